@@ -31,7 +31,11 @@ namespace Ixrerio.Data
 			/// </summary>
 			READ_WRITE,
 			// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
-			NONE
+			NONE,
+			// Named by 074 (XV.UI: the results page's depreciation dialog), which no version of the enum held; added at the end, no number moved.
+			CREATE_UPDATE,
+			// Named by 046 (XV.UI.ManufacturedHome: the results page's depreciation dialog), which no version of the enum held; added at the end, no number moved.
+			SERVICE,
 		}
 		#endregion
 

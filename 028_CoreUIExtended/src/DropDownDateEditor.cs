@@ -50,7 +50,7 @@ namespace Core.UI.Extended
 			// Determine the mask position and type for dates based on the standard date
 			// format for the current cultural settings.
 			SetDatePositions(CultureInfo.CurrentUICulture);
-			_maskType = MaskType.Mixed;
+			_maskType = MaskType.Custom;
 			_mask = GetCultureSpecificDateMask(CultureInfo.CurrentUICulture);
 
 			// Create buffer for the mask
@@ -142,14 +142,14 @@ namespace Core.UI.Extended
 			get
 			{
 				if (_maxDate == null)
-					_maxDate = new XWDateTime(DateTime.MaxValue, SaveFormat.DateOnly);
+					_maxDate = new XWDateTime(DateTime.MaxValue, SaveFormat.Date);
 
 				return _maxDate;
 			}
 			set { _maxDate = value; }
 		}
 		#region Hide and disable base public properties
-		[DefaultValue(MaskType.Mixed)]
+		[DefaultValue(MaskType.Custom)]
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public override MaskType MaskType
@@ -343,7 +343,7 @@ namespace Core.UI.Extended
 		private XWDateTime GetDateFromField()
 		{
 			// Failure and blank both return this MinValue date, which callers treat as empty.
-			XWDateTime date = new XWDateTime(DateTime.MinValue, SaveFormat.DateOnly);
+			XWDateTime date = new XWDateTime(DateTime.MinValue, SaveFormat.Date);
 
 			if (this.UnmaskedText.Length == 0)
 				return date;
@@ -429,7 +429,7 @@ namespace Core.UI.Extended
 			if (_calendar != null)
 			{
 				_hideDropDown = false;
-				SetFieldFromDate(new XWDateTime(e.Start, SaveFormat.DateOnly));
+				SetFieldFromDate(new XWDateTime(e.Start, SaveFormat.Date));
 				if (!_calendar.Visible)
 					SelectAll();
 			}
@@ -440,7 +440,7 @@ namespace Core.UI.Extended
 			//We've selected a date so close the drop-down and select our date
 
 			_dropDownVisibleOnMouseLeave = false;
-			SetFieldFromDate(new XWDateTime(e.Start, SaveFormat.DateOnly));
+			SetFieldFromDate(new XWDateTime(e.Start, SaveFormat.Date));
 			SelectAll();
 			_hideDropDown = false;
 			if (_dropDown != null)

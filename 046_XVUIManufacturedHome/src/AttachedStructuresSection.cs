@@ -465,8 +465,8 @@ namespace XV.UI.ManufacturedHome
 			{
 				// One list holds both garages and carports, and saving can switch a room between
 				// the two types, so both are marked edited.
-				_pXVData.PutRoomTypeEdited(GroupingType.MHDetachedGarage, true);
-				_pXVData.PutRoomTypeEdited(GroupingType.MHOpenCarport, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Garage, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Carport, true);
 				SetChanged();
 			}
 		}
@@ -475,7 +475,7 @@ namespace XV.UI.ManufacturedHome
 		{
 			if (!_onLoad)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.MHDeckBalcony, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Deck, true);
 				SetChanged();
 			}
 		}
@@ -484,7 +484,7 @@ namespace XV.UI.ManufacturedHome
 		{
 			if (!_onLoad)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.MHPatioPorch, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Porch, true);
 				SetChanged();
 			}
 		}
@@ -495,9 +495,9 @@ namespace XV.UI.ManufacturedHome
 			{
 				// The three room kinds share one list and each item can change kind, so all three
 				// are marked edited.
-				_pXVData.PutRoomTypeEdited(GroupingType.MHGreenhouse, true);
-				_pXVData.PutRoomTypeEdited(GroupingType.MHScreenedLanai, true);
-				_pXVData.PutRoomTypeEdited(GroupingType.MHSunroom, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.SunroomAttached, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.MiscGrouping, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.SunroomIntegral, true);
 				SetChanged();
 			}
 		}
@@ -508,9 +508,9 @@ namespace XV.UI.ManufacturedHome
             {
                 // Bath and kitchen are marked too, because a site-built item's type can be bath or
                 // kitchen, as the validation switch shows.
-                _pXVData.PutRoomTypeEdited(GroupingType.MHSiteBuiltAddition, true);
-                _pXVData.PutRoomTypeEdited(GroupingType.MHBath, true);
-                _pXVData.PutRoomTypeEdited(GroupingType.MHKitchen, true);
+                _pXVData.PutRoomTypeEdited(GroupingType.Living, true);
+                _pXVData.PutRoomTypeEdited(GroupingType.Bathroom, true);
+                _pXVData.PutRoomTypeEdited(GroupingType.Kitchen, true);
                 SetChanged();
             }
         }
@@ -563,7 +563,7 @@ namespace XV.UI.ManufacturedHome
 		{
 			int count = _garageContainer._garageItemArray.Count;
             GarageItem item = (GarageItem)_garageContainer._garageItemArray.ToArray()[count - 1];
-			item.GarageTypeSelectedIndexChanged +=new GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
+			item.GarageTypeSelectedIndexChanged +=new GarageItem.GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
 			this.GarageStyleSelectedIndexChanged(item, new EventArgs());
 		}
  
@@ -620,8 +620,8 @@ namespace XV.UI.ManufacturedHome
 
             object[] items = _garageContainer._garageItemArray.ToArray();  // convert ArrayList to Array  // issue #2378
             GarageItem item = (GarageItem)items[GARAGE_PARENT_INDEX];
-            item.GarageTypeSelectedIndexChanged +=new GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
-            item.GarageAddRemoveClicked +=new GarageAddRemoveClickedEventHandler(GarageAddRemoveClicked);
+            item.GarageTypeSelectedIndexChanged +=new GarageItem.GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
+            item.GarageAddRemoveClicked +=new GarageItem.GarageAddRemoveClickedEventHandler(GarageAddRemoveClicked);
             // The placeholder starts as an attached garage.
             _garageContainer.SetStyleText(GARAGE_PARENT_INDEX, _defaultGarageStyle);
             GarageStyleSelectedIndexChanged(item, new EventArgs());
@@ -632,20 +632,20 @@ namespace XV.UI.ManufacturedHome
             _siteBuiltAttachments.ClearSiteBuiltAdditions();
             _firstAddedSiteBuiltAttachment = true;
 
-            QuestionSectionItemsInfo roofTypeQuestions = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SBA);
-            QuestionSectionItemsInfo profileQuestions = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.Profile);
-            QuestionSectionItemsInfo foundationShapeItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.Found_Shape);
-            QuestionSectionItemsInfo foundationTypeItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.Found_Type);
-            QuestionSectionItemsInfo foundationMaterialItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.Found_Mtrl);
-            QuestionSectionItemsInfo roofCoveringItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.RoofCov);
-            QuestionSectionItemsInfo exteriorWallFinishItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.ExtWFin);
-            QuestionSectionItemsInfo floorCoveringItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.FlrCov);
-            QuestionSectionItemsInfo wallFinishItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.WallFin);
-            QuestionSectionItemsInfo roomFeaturesItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.RmFea);
-            QuestionSectionItemsInfo kitchenAppliancesItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.KitchPl);
-            QuestionSectionItemsInfo countertopItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.Cntrtps);
-            QuestionSectionItemsInfo cabinetFeaturesItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.Cabinet);
-            QuestionSectionItemsInfo bathroomFixtureItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.Bath_Fi);
+            QuestionSectionItemsInfo roofTypeQuestions = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuildRoofType);
+            QuestionSectionItemsInfo profileQuestions = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltProfile);
+            QuestionSectionItemsInfo foundationShapeItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltFoundationShape);
+            QuestionSectionItemsInfo foundationTypeItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltFoundationType);
+            QuestionSectionItemsInfo foundationMaterialItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltFoundationMaterial);
+            QuestionSectionItemsInfo roofCoveringItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltRoofCovering);
+            QuestionSectionItemsInfo exteriorWallFinishItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltExteriorWallFinish);
+            QuestionSectionItemsInfo floorCoveringItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltFloorCovering);
+            QuestionSectionItemsInfo wallFinishItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltInteriorWallFinish);
+            QuestionSectionItemsInfo roomFeaturesItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltRoomFeatures);
+            QuestionSectionItemsInfo kitchenAppliancesItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltKitchenAppliances);
+            QuestionSectionItemsInfo countertopItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltCountertops);
+            QuestionSectionItemsInfo cabinetFeaturesItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltCabinetFeatures);
+            QuestionSectionItemsInfo bathroomFixtureItems = GetQuestionSectionItemsInfo(XVDataMH.MhQuestSection.SiteBuiltBathroomFeatures);
             bool readOnly = _pXVWrit.IsReadOnly;
             // Error icons show once the results page has been seen, or after a SaveData in this
             // instance has cleared _firstTime.
@@ -688,10 +688,10 @@ namespace XV.UI.ManufacturedHome
             InitializeDecks();
             int DECK_ANSWER_INDEX = 3; //Deck Features questoin list index; defaults to Pressure Treated Wounds
 
-			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.DeckFea);
+			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.DeckFloorCovering);
             int qCount = questions.Count;
             ABPairSet abps = new ABPairSet();
-            _pXVData.CreateSectionFilter(abps, (int)XVDataMH.MhQuestSection.DeckFea);
+            _pXVData.CreateSectionFilter(abps, (int)XVDataMH.MhQuestSection.DeckFloorCovering);
 
             for (int qIndex = 0; qIndex < qCount; qIndex++)
             {
@@ -723,10 +723,10 @@ namespace XV.UI.ManufacturedHome
 
             InitializePorches();
             int PORCH_ANSWER_INDEX = 0; //Porch Features question list index; defaults to "Concrete Pad"
-			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.PorFea);
+			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.PorchFloorCovering);
             int qCount = questions.Count;
             ABPairSet abps = new ABPairSet();
-            _pXVData.CreateSectionFilter(abps, (int)XVDataMH.MhQuestSection.PorFea);
+            _pXVData.CreateSectionFilter(abps, (int)XVDataMH.MhQuestSection.PorchFloorCovering);
 
             for (int qIndex = 0; qIndex < qCount; qIndex++)
             {
@@ -769,10 +769,10 @@ namespace XV.UI.ManufacturedHome
             _firstAddedGreenhouseSunroom = true;
             InitializeGreenhouseAndSunrooms();
             var groupingRoutines = new Core.Data.Estimation.GroupingRoutines();
-            _grnSRSL.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, groupingRoutines.GetUIName(GroupingType.MHGreenhouse));
-            _grnSRSL.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, groupingRoutines.GetUIName(GroupingType.MHScreenedLanai));
-            _grnSRSL.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, groupingRoutines.GetUIName(GroupingType.MHSunroom));
-            _grnSRSL.SetRoomType(GREENHOUSE_SUNROOM_PARENT_INDEX, groupingRoutines.GetUIName(GroupingType.MHGreenhouse));
+            _grnSRSL.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, groupingRoutines.GetUIName(GroupingType.SunroomAttached));
+            _grnSRSL.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, groupingRoutines.GetUIName(GroupingType.MiscGrouping));
+            _grnSRSL.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, groupingRoutines.GetUIName(GroupingType.SunroomIntegral));
+            _grnSRSL.SetRoomType(GREENHOUSE_SUNROOM_PARENT_INDEX, groupingRoutines.GetUIName(GroupingType.SunroomAttached));
         }
 
 		#endregion
@@ -801,11 +801,11 @@ namespace XV.UI.ManufacturedHome
 					// alone, here and in SaveRooms.
 					if (GroupingRoutines.IsGarageType(grpType))
 						LoadGarages(room);
-					else if (grpType == GroupingType.MHDeckBalcony)
+					else if (grpType == GroupingType.Deck)
 						LoadDecks(room);
-					else if (grpType == GroupingType.MHPatioPorch)
+					else if (grpType == GroupingType.Porch)
 						LoadPorches(room);
-					else if (grpType == GroupingType.MHGreenhouse || grpType == GroupingType.MHScreenedLanai || grpType == GroupingType.MHSunroom)
+					else if (grpType == GroupingType.SunroomAttached || grpType == GroupingType.MiscGrouping || grpType == GroupingType.SunroomIntegral)
 					{
                         // The flag is true only for the first greenhouse, sunroom or lanai room
                         // loaded after PopulateGreenhouseSunroomRoomTypes reset it.
@@ -842,13 +842,13 @@ namespace XV.UI.ManufacturedHome
 			// Only a detached garage reads its subtype; a carport keeps the attached default,
 			// which the mapping below ignores. A subtype that is neither attached nor basement
 			// leaves the type empty.
-			if (grpType == GroupingType.MHDetachedGarage) // not carport
+			if (grpType == GroupingType.Garage) // not carport
 			{
                 subType = room.GarageSubtype;
 			}
 
 			// map to tag:
-			if (grpType == GroupingType.MHDetachedGarage)
+			if (grpType == GroupingType.Garage)
 			{
                 if (subType == XVData.xvDataGarageSubTypeTags[(int)XVData.GarageSubType.Attached])
 				{
@@ -859,7 +859,7 @@ namespace XV.UI.ManufacturedHome
                     type = GarageTypeUINames[2];
 				}
 			}				
-			else if (grpType == GroupingType.MHOpenCarport)
+			else if (grpType == GroupingType.Carport)
 			{
 				type = GarageTypeUINames[1];
 			}
@@ -891,17 +891,17 @@ namespace XV.UI.ManufacturedHome
             object[] items = _garageContainer._garageItemArray.ToArray();  // convert ArrayList to Array // issue #2378
             int parentIndex = checked(items.Length - 1);
             GarageItem item = (GarageItem)items[parentIndex];
-            item.GarageTypeSelectedIndexChanged += new GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
+            item.GarageTypeSelectedIndexChanged += new GarageItem.GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
             GarageStyleSelectedIndexChanged(item, new EventArgs());
 		}
 
 		private void LoadDecks(XVRoomDoc room)
 		{
 			string material = "";
-			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.DeckFea);
+			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.DeckFloorCovering);
 		    int count = questions.Count;
             ABPairSet filter = new ABPairSet();
-            _pXVData.CreateSectionFilter(filter, (int)XVDataMH.MhQuestSection.DeckFea);
+            _pXVData.CreateSectionFilter(filter, (int)XVDataMH.MhQuestSection.DeckFloorCovering);
 
             // The material is the first question with a nonzero answer; if none has one, the deck
             // loads with no material. Save matches by translated display text, so load and save
@@ -912,7 +912,7 @@ namespace XV.UI.ManufacturedHome
                 string t_material = _pXVWrit.Translator.IHEldaVioRealToDisp(questions[index].Desc, _pXVWrit.ProfileCode);
 		        ABPairSet af = new ABPairSet();
 		        ABPair ab = new ABPair(tag, 0);
-                _pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.DeckFea);
+                _pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.DeckFloorCovering);
                 room.XpertVars.GetAnswer(af, ab);
 				if (ab.Answer.GetInt() != 0)
 				{
@@ -934,7 +934,7 @@ namespace XV.UI.ManufacturedHome
 
 		    ABPairSet af2 = new ABPairSet();
 		    ABPair ab2 = new ABPair("BIB", 0);
-            _pXVData.CreateSectionFilter(af2, (int)XVDataMH.MhQuestSection.FloorC);
+            _pXVData.CreateSectionFilter(af2, (int)XVDataMH.MhQuestSection.DeckRoomFeatures);
             room.XpertVars.GetAnswer(af2, ab2);
 
 			int benches = ab2.Answer.GetInt();
@@ -955,18 +955,18 @@ namespace XV.UI.ManufacturedHome
 		{
 			int totalSF = room.TotalSF;
 			string material = "";
-			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.PorFea);
+			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.PorchFloorCovering);
 
             int count = questions.Count;
             ABPairSet af = new ABPairSet();
-            _pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.PorFea);
+            _pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.PorchFloorCovering);
             for (int index = 0; index < count; index++)
 			{
                 string tag = questions[index].Tag;
                 string t_material = _pXVWrit.Translator.IHEldaVioRealToDisp(questions[index].Desc, _pXVWrit.ProfileCode);
                 ABPairSet af2 = new ABPairSet();
                 ABPair ab = new ABPair(tag, 0);
-                _pXVData.CreateSectionFilter(af2, (int)XVDataMH.MhQuestSection.PorFea); 
+                _pXVData.CreateSectionFilter(af2, (int)XVDataMH.MhQuestSection.PorchFloorCovering); 
                 room.XpertVars.GetAnswer(af2, ab);
 
                 if (ab.Answer.GetInt() != 0)
@@ -1019,20 +1019,20 @@ namespace XV.UI.ManufacturedHome
             groupID = grpRoutines.GetUIName(room.Type);
             builtDate = room.YearBuilt;
             foundTypeEdit = room.FoundationTypeEdited;
-            roofType = GetSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.SBA);
-            profile = GetSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.Profile);
-            foundationShape = GetSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.Found_Shape);
-            foundationType = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Found_Type);
-            foundationMatl = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Found_Mtrl);
-            roofCoverMatl = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.RoofCov);
-            exteriorMatl = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.ExtWFin);
-            floorCover = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.FlrCov);
-            wallFinish = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.WallFin);
-            roomFeatures = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.RmFea);
-            kitchenAppliances = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.KitchPl);
-            counterMatl = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Cntrtps);
-            cabinetry = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Cabinet);
-            bathFixtures = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Bath_Fi);
+            roofType = GetSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.SiteBuildRoofType);
+            profile = GetSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.SiteBuiltProfile);
+            foundationShape = GetSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.SiteBuiltFoundationShape);
+            foundationType = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltFoundationType);
+            foundationMatl = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltFoundationMaterial);
+            roofCoverMatl = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltRoofCovering);
+            exteriorMatl = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltExteriorWallFinish);
+            floorCover = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltFloorCovering);
+            wallFinish = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltInteriorWallFinish);
+            roomFeatures = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltRoomFeatures);
+            kitchenAppliances = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltKitchenAppliances);
+            counterMatl = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltCountertops);
+            cabinetry = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltCabinetFeatures);
+            bathFixtures = GetSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltBathroomFeatures);
 
             _siteBuiltAttachments.AddSiteBuiltAttachmentItemFromData(grpID, totalSF, groupID, builtDate, roofType, profile, foundationShape, foundationType, foundationMatl, roofCoverMatl, exteriorMatl, floorCover, wallFinish, roomFeatures, kitchenAppliances, counterMatl, cabinetry, bathFixtures, foundTypeEdit, 
                 _firstAddedSiteBuiltAttachment);
@@ -1126,15 +1126,15 @@ namespace XV.UI.ManufacturedHome
 					{
 						SaveGarageInfo(room, garageIDsToDelete);
 					}
-					else if (grpType == GroupingType.MHDeckBalcony)
+					else if (grpType == GroupingType.Deck)
 					{
 						SaveDeckInfo(room, deckIDsToDelete);
 					}
-					else if (grpType == GroupingType.MHPatioPorch)
+					else if (grpType == GroupingType.Porch)
 					{
 						SavePorchInfo(room, porchIDsToDelete);
 					}
-					else if (grpType == GroupingType.MHGreenhouse || grpType == GroupingType.MHScreenedLanai || grpType == GroupingType.MHSunroom)
+					else if (grpType == GroupingType.SunroomAttached || grpType == GroupingType.MiscGrouping || grpType == GroupingType.SunroomIntegral)
 					{
                         if (_grnSRSL != null && _pXVData != null)
                         {
@@ -1180,17 +1180,17 @@ namespace XV.UI.ManufacturedHome
                 do
                 {
                     var grpType = room.Type;
-                    if (grpType == GroupingType.MHDeckBalcony)
+                    if (grpType == GroupingType.Deck)
                     {
                         deckSeqNum = checked((deckSeqNum+1));
                         room.SequenceNum = deckSeqNum;
                     }
-                    else if (grpType == GroupingType.MHPatioPorch)
+                    else if (grpType == GroupingType.Porch)
                     {
                         porchSeqNum = checked((porchSeqNum+1));
                         room.SequenceNum = porchSeqNum;
                     }
-                    else if (grpType == GroupingType.MHGreenhouse || grpType == GroupingType.MHScreenedLanai || grpType == GroupingType.MHSunroom)
+                    else if (grpType == GroupingType.SunroomAttached || grpType == GroupingType.MiscGrouping || grpType == GroupingType.SunroomIntegral)
                     {
                         grnSRSLSeqNum = checked((grnSRSLSeqNum+1));
                         room.SequenceNum = grnSRSLSeqNum;
@@ -1240,20 +1240,20 @@ namespace XV.UI.ManufacturedHome
 			// convert attached & carport to general garage.
 			if (type == carportStr)
 			{				
-				room.Type = GroupingType.MHOpenCarport;
-				groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.MHOpenCarport);
+				room.Type = GroupingType.Carport;
+				groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.Carport);
 			}
 			else if (type == attachedStr)
 			{
-				room.Type = GroupingType.MHDetachedGarage;
+				room.Type = GroupingType.Garage;
 				room.GarageSubtype = XVData.xvDataGarageSubTypeTags[(int)XVData.GarageSubType.Attached];
-				groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.MHDetachedGarage);
+				groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.Garage);
 			}
 			else if (type == basementStr)
 			{
-				room.Type = GroupingType.MHDetachedGarage;
+				room.Type = GroupingType.Garage;
 				room.GarageSubtype = XVData.xvDataGarageSubTypeTags[(int)XVData.GarageSubType.Basement];
-				groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.MHDetachedGarage);
+				groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.Garage);
 			}
 
 			SetCodeAndDesc(groupName, _pXVWrit, room, grpID);
@@ -1434,20 +1434,20 @@ namespace XV.UI.ManufacturedHome
 
 				if (type == carportStr) // convert carport to general garage
 				{				
-					room.Type = GroupingType.MHOpenCarport;
-					groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.MHOpenCarport);
+					room.Type = GroupingType.Carport;
+					groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.Carport);
 				}
                 else if (type == attachedStr)
 				{
-					room.Type = GroupingType.MHDetachedGarage;
+					room.Type = GroupingType.Garage;
 					room.GarageSubtype = XVData.xvDataGarageSubTypeTags[(int)XVData.GarageSubType.Attached];
-					groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.MHDetachedGarage);
+					groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.Garage);
 				}
 				else if (type == basementStr)
 				{
-					room.Type = GroupingType.MHDetachedGarage;
+					room.Type = GroupingType.Garage;
 					room.GarageSubtype = XVData.xvDataGarageSubTypeTags[(int)XVData.GarageSubType.Basement];
-					groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.MHDetachedGarage);
+					groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.Garage);
 				}
 
 				SetCodeAndDesc(groupName, _pXVWrit, room, grpID);
@@ -1496,8 +1496,8 @@ namespace XV.UI.ManufacturedHome
 					
                     room.ID = grpID; // issue #2142
 
-					room.Type = GroupingType.MHDeckBalcony;
-					string groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.MHDeckBalcony);
+					room.Type = GroupingType.Deck;
+					string groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.Deck);
 					SetCodeAndDesc(groupName, _pXVWrit, room, grpID);
 
 					_pXVData.InitializeRoom(room, false, first, useDefault);
@@ -1533,10 +1533,10 @@ namespace XV.UI.ManufacturedHome
 
 		private void AddDeckMaterial(XVRoomDoc room, string material)
 		{
-			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.DeckFea);
+			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.DeckFloorCovering);
 		    int count = questions.Count;
             ABPairSet filter = new ABPairSet();
-            _pXVData.CreateSectionFilter(filter, (int)XVDataMH.MhQuestSection.DeckFea);
+            _pXVData.CreateSectionFilter(filter, (int)XVDataMH.MhQuestSection.DeckFloorCovering);
 
             for (int index = 0; index < count; index++)
 			{
@@ -1544,7 +1544,7 @@ namespace XV.UI.ManufacturedHome
                 string tag = questions[index].Tag;
                 ABPairSet af = new ABPairSet(); // Moved from init to loop- just in case. XQ#10
                 var aboolean = new ABPair(tag, 100);
-                _pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.DeckFea);
+                _pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.DeckFloorCovering);
 
                 // Only the option whose translated text equals the chosen material is saved, with
                 // 100. Every other option's answer is deleted, so changing the material leaves a
@@ -1563,15 +1563,15 @@ namespace XV.UI.ManufacturedHome
 		private void AddBenches(XVRoomDoc room, int benches)
 		{
             ABPairSet af = new ABPairSet();
-            _pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.FloorC);
+            _pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.DeckRoomFeatures);
             // The section's own answer is deleted before the bench count is written. The count is
             // stored as the answer value rather than 100, and LoadDecks reads it back from the
             // same pair.
-            room.XpertVars.DeleteAnswer(af, new ABQuestion(XVDataMH.mhSectionTags[(int)XVDataMH.MhQuestSection.FloorC]));
+            room.XpertVars.DeleteAnswer(af, new ABQuestion(XVDataMH.mhSectionTags[(int)XVDataMH.MhQuestSection.DeckRoomFeatures]));
 
             ABPairSet af2 = new ABPairSet();
             var aboolean = new ABPair("BIB", benches);
-            _pXVData.CreateSectionFilter(af2, (int)XVDataMH.MhQuestSection.FloorC);
+            _pXVData.CreateSectionFilter(af2, (int)XVDataMH.MhQuestSection.DeckRoomFeatures);
             room.XpertVars.SaveAnswer(af2, aboolean);
         }
 
@@ -1598,9 +1598,9 @@ namespace XV.UI.ManufacturedHome
 				
                     room.ID = grpID; // issue #2142
 
-					room.Type = GroupingType.MHPatioPorch;
+					room.Type = GroupingType.Porch;
 
-					string groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.MHPatioPorch);
+					string groupName = _pXVData.GetGroupNameFromGroupType(GroupingType.Porch);
 					SetCodeAndDesc(groupName, _pXVWrit, room, grpID);
 
 					string material = _patiosPorches.GetMaterialByIndex(index);
@@ -1624,10 +1624,10 @@ namespace XV.UI.ManufacturedHome
 
 		private void AddPorchMaterial(XVRoomDoc room, string material)
 		{
-			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.PorFea);
+			Questions questions = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.PorchFloorCovering);
             int count = questions.Count;
             ABPairSet filter = new ABPairSet();
-            _pXVData.CreateSectionFilter(filter, (int)XVDataMH.MhQuestSection.PorFea);
+            _pXVData.CreateSectionFilter(filter, (int)XVDataMH.MhQuestSection.PorchFloorCovering);
 
             for (int index = 0; index < count; index++)
 			{
@@ -1635,7 +1635,7 @@ namespace XV.UI.ManufacturedHome
                 string tag = questions[index].Tag;
 				ABPairSet af = new ABPairSet(); // Moved from init to loop XQ#10
 				var aboolean = new ABPair(tag, 100);
-				_pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.PorFea);
+				_pXVData.CreateSectionFilter(af, (int)XVDataMH.MhQuestSection.PorchFloorCovering);
 
 				if (t_material == material)
 				{
@@ -1730,20 +1730,20 @@ namespace XV.UI.ManufacturedHome
                     room.TotalSF = totalSF;
                     room.YearBuilt = builtDate;
                     XVData.SaveRoomSize(ref room, totalSF); //Save to RoomData
-                    SaveSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.SBA, material);
-                    SaveSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.Profile, floorCover);
-                    SaveSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.Found_Shape, wallFinish);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Found_Type, foundationType);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Found_Mtrl, foundationMtrl);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.RoofCov, roofCov);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.ExtWFin, exteriorMtrl);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.FlrCov, floorCov);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.WallFin, wallFin);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.RmFea, rmFeatures);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Cntrtps, countertops);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Cabinet, cabinets);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.Bath_Fi, bathFixts);
-                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.KitchPl, kitchPlmbg);
+                    SaveSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.SiteBuildRoofType, material);
+                    SaveSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.SiteBuiltProfile, floorCover);
+                    SaveSiteBuiltAttachmentComboBox(room, XVDataMH.MhQuestSection.SiteBuiltFoundationShape, wallFinish);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltFoundationType, foundationType);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltFoundationMaterial, foundationMtrl);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltRoofCovering, roofCov);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltExteriorWallFinish, exteriorMtrl);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltFloorCovering, floorCov);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltInteriorWallFinish, wallFin);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltRoomFeatures, rmFeatures);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltCountertops, countertops);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltCabinetFeatures, cabinets);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltBathroomFeatures, bathFixts);
+                    SaveSiteBuiltAttachmentPicklist(room, XVDataMH.MhQuestSection.SiteBuiltKitchenAppliances, kitchPlmbg);
                     room.FoundationTypeEdited = foundTypeEdit;
                     // Only new rooms are added; an existing room was fetched by GetFromID and is
                     // not added again.
@@ -1914,11 +1914,11 @@ namespace XV.UI.ManufacturedHome
                     // vanity tops message.
                     switch (grpType)
                     {
-                        case GroupingType.MHBath:
-                        case GroupingType.MHKitchen:
+                        case GroupingType.Bathroom:
+                        case GroupingType.Kitchen:
                             if (SysMath.CompareDoubles(countertops.GetTotal(), 100) < 0)
                             {
-                                string errorMessage = generalSiteBuiltAttachmentErrorMessage + (grpType == GroupingType.MHBath
+                                string errorMessage = generalSiteBuiltAttachmentErrorMessage + (grpType == GroupingType.Bathroom
                                         ? XVRS.THE_VANITY_TOPS_ARE_INVALIDDOT
                                         : XVRS.THE_COUNTERS_ARE_INVALIDDOT);
                                 info = AddPageErrorInfo(info, pageID, grpID, controlID, errorMessage);

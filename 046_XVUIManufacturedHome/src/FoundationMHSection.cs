@@ -10,22 +10,18 @@ using System.Windows.Forms;
 using Core.Sys;
 using Core.UI;
 using Core.Data;
-using Core.Data.Air;
 
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.UI.Calculator;
 using Ixrerio.UI.Writer;
 using Ixrerio.UI.Low;
 using Ixrerio.Data.XV;
 using Ixrerio.Data.XVRes;
-using Ixrerio.Data.Query;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.Contact;
 using Core.Interface.ITables;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.PLNav;
 using XV.UI;
 #endregion
 

@@ -210,7 +210,7 @@ namespace XV.UI.ManufacturedHome {
             // 
             // _calcBoxSF
             // 
-            this._calcBoxSF.Format = Core.UI.Extended.CalcBoxFormat.Integer;
+            this._calcBoxSF.Format = Core.MP.Model.CalcBoxFormat.Number;
             this._calcBoxSF.Location = new System.Drawing.Point(173, 51);
             this._calcBoxSF.MaxLength = 5;
             this._calcBoxSF.MaxValue = new decimal(new int[] {
@@ -320,7 +320,7 @@ namespace XV.UI.ManufacturedHome {
 				if (!_initialized) {
 					WireUpEvents();
 				}
-				_pXVData.PutUISectionSeen(XVMH.GENINFO, true);
+				_pXVData.PutUISectionSeen((int)XVDataMH.MhUiSection.GeneralInfo, true);
 				if (_pXVWrit.IsReadOnly) {
 					SetEnabled(false);
 				} else {
@@ -347,11 +347,11 @@ namespace XV.UI.ManufacturedHome {
 		private void LoadManufacturer() {
 			_cmbManufacturer.Items.Clear();
 			int newCmbId = 0;
-			XV.Questions desireds = _pXVData.GetQuestions(XVMH_Q.MANUFACTURER);
+			XV.Questions desireds = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.Manufacturer);
 			ABSymbolTree3Doc pDoc = _pXVData.EstData.Info.XpertVars;
 			ABPairSet pFilter = new ABPairSet();
 			int numQ = desireds.Count;
-			_pXVData.CreateSectionFilter(pFilter, XVMH_Q.MANUFACTURER);
+			_pXVData.CreateSectionFilter(pFilter, (int)XVDataMH.MhQuestSection.Manufacturer);
 			for (int i = 0; i < numQ; i++) {
 				string tag = desireds[i].Tag;
 				string desc = desireds[i].Desc;
@@ -379,11 +379,11 @@ namespace XV.UI.ManufacturedHome {
 			// selection so that the "configuration not selected" error can appear.
 			int newCmbId = -1;
 			string currentTag = _pXVData.GetTagForSingleAnswerQuestionSection(_pXVData.ConfigQuestionSection);
-			XV.Questions desireds = _pXVData.GetQuestions(XVMH_Q.CONFIGURATION);
+			XV.Questions desireds = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.HomeConfiguration);
 			ABSymbolTree3Doc pDoc = _pXVData.EstData.Info.XpertVars;
 			ABPairSet pFilter = new ABPairSet();
 			int numQ = desireds.Count;
-			_pXVData.CreateSectionFilter(pFilter, XVMH_Q.CONFIGURATION);
+			_pXVData.CreateSectionFilter(pFilter, (int)XVDataMH.MhQuestSection.HomeConfiguration);
 			_cbConfiguration.Items.Clear();
 			for (int i = 0; i < numQ; i++) {
 				string tag = desireds[i].Tag;
@@ -400,11 +400,11 @@ namespace XV.UI.ManufacturedHome {
 		}
 		private string GetTagForConfiguration(string configDesc) {
 			if(configDesc.Length > 0) {
-				XV.Questions desireds = _pXVData.GetQuestions(XVMH_Q.CONFIGURATION);
+				XV.Questions desireds = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.HomeConfiguration);
 				ABSymbolTree3Doc pDoc = _pXVData.EstData.Info.XpertVars;
 				ABPairSet pFilter = new ABPairSet();
 				int numQ = desireds.Count;
-				_pXVData.CreateSectionFilter(pFilter, XVMH_Q.CONFIGURATION);
+				_pXVData.CreateSectionFilter(pFilter, (int)XVDataMH.MhQuestSection.HomeConfiguration);
 				for (int i = 0; i < numQ; i++) {
 					string tag = desireds[i].Tag;
 					string desc = desireds[i].Desc;
@@ -535,11 +535,11 @@ namespace XV.UI.ManufacturedHome {
 		}
 		private void SaveManufacturer() {
 			string desiredDesc = _pXVWrit.Translator.IHEldaVioDispToReal(_cmbManufacturer.Text, _pXVWrit.ProfileCode);
-			XV.Questions desireds = _pXVData.GetQuestions(XVMH_Q.MANUFACTURER);
+			XV.Questions desireds = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.Manufacturer);
 			ABSymbolTree3Doc pDoc = _pXVData.EstData.Info.XpertVars;
 			ABPairSet pFilter = new ABPairSet();
 			int numQ = desireds.Count;
-			_pXVData.CreateSectionFilter(pFilter, XVMH_Q.MANUFACTURER);
+			_pXVData.CreateSectionFilter(pFilter, (int)XVDataMH.MhQuestSection.Manufacturer);
 			for (int i = 0; i < numQ; i++) {
 				int nValue = 0;
 				string tag = desireds[i].Tag;
@@ -557,11 +557,11 @@ namespace XV.UI.ManufacturedHome {
 		}
 		private void SaveConfiguration() {
 			string desiredDesc = _pXVWrit.Translator.IHEldaVioDispToReal(_cbConfiguration.Text, _pXVWrit.ProfileCode);
-			XV.Questions desireds = _pXVData.GetQuestions(XVMH_Q.CONFIGURATION);
+			XV.Questions desireds = _pXVData.GetQuestions((int)XVDataMH.MhQuestSection.HomeConfiguration);
 			ABSymbolTree3Doc pDoc = _pXVData.EstData.Info.XpertVars;
 			ABPairSet pFilter = new ABPairSet();
 			int numQ = desireds.Count;
-			_pXVData.CreateSectionFilter(pFilter, XVMH_Q.CONFIGURATION);
+			_pXVData.CreateSectionFilter(pFilter, (int)XVDataMH.MhQuestSection.HomeConfiguration);
 			for (int i = 0; i < numQ; i++) {
 				string desc = desireds[i].Desc;
 				if (desc == desiredDesc) {

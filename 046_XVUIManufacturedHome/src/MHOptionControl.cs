@@ -226,7 +226,7 @@ namespace XV.UI.ManufacturedHome
                 // duplicate SetChanged calls.
                 if (!_initialized)
                     WireUpEvents();
-                _pXVData.PutUISectionSeen((int)SectionsSeen.ManufacturedHome, true);
+                _pXVData.PutUISectionSeen(_questionSectionID, true);
                 if (_pXVWrit.IsReadOnly)
                     SetEnabled(false);
                 else

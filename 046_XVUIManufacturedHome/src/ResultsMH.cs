@@ -22,7 +22,7 @@ namespace XV.UI.ManufacturedHome
 {
 	// ResultsMH
 	// -------------------------------------------------------------------------
-	public class ResultsMH : XV.XVWriterChild, IPage
+	public class ResultsMH : XV.UI.XVWriterChild, IPage
 	{
 		private const int LABEL_MARGIN_WIDTH = 10;
 		private const int LABEL_HEIGHT = 16;
@@ -39,7 +39,7 @@ namespace XV.UI.ManufacturedHome
 
 		//XV DATA
 		private XV.XVDataMH _pXVData;
-		private XV.XVWriterMH _pXVWrit;
+		private XVWriterMH _pXVWrit;
 		private System.Windows.Forms.Panel _innerPanel;
 		private System.Windows.Forms.Panel _panelNotes;
 		private System.Windows.Forms.Label _lblDisclaimer;
@@ -130,7 +130,7 @@ namespace XV.UI.ManufacturedHome
 
 			// Record Only is shown only when the REPORTONLYFLAG feature is available; otherwise it
 			// stays hidden and unchecked.
-			if (!((Core.Interface.ITables.ICoreState)_pXVWrit.GetEDPL().ED.Xm8State).IsAvailable(Core.Interface.ITables.AvailableEnum.REPORTONLYFLAG))
+			if (!((Core.Interface.ITables.ICoreState)_pXVWrit.GetEDPL().ED.Xm8State).IsAvailable(Core.Interface.ITables.AvailableEnum.NOT_REPORTED))
 			{
 				_doNotReport.Hide();
 			}
@@ -158,11 +158,11 @@ namespace XV.UI.ManufacturedHome
 
 			// Listed statuses, or an explicit ProgressLock, freeze the Record Only checkbox. They
 			// also switch the link to offer In Progress instead of In Transit.
-			bool progressLock = info.Status == ProjectStatus.INTRANSIT ||
-							info.Status == ProjectStatus.REVIEWED ||
-							info.Status == ProjectStatus.SENT ||
-							info.Status == ProjectStatus.COMPLETED ||
-							info.Status == ProjectStatus.CLOSED ||
+			bool progressLock = info.Status == ProjectStatus.Completed ||
+							info.Status == ProjectStatus.Review ||
+							info.Status == ProjectStatus.Uploaded ||
+							info.Status == ProjectStatus.Completed ||
+							info.Status == ProjectStatus.Closed ||
 							info.ProgressLock;
 
 			// The checkbox is enabled if the appropriate permissions are set, and the progress
@@ -181,14 +181,14 @@ namespace XV.UI.ManufacturedHome
 
             if (!isReadOnly)
             {
-                _chgStatus1.Text = Ixrerio.Data.Res.RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString(progressLock ? ProjectStatus.INPROGRESS : ProjectStatus.INTRANSIT, isAssigned, isFieldAsgn, isQRA, isCollab, isProgLock));
+                _chgStatus1.Text = Ixrerio.Data.Res.RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString(progressLock ? ProjectStatus.InProgress : ProjectStatus.Completed, isAssigned, isFieldAsgn, isQRA, isCollab, isProgLock));
                 _chgStatus1.Visible = true;
             }
             else
             {
                 _chgStatus1.Text = "";
                 // In read-only mode the link is hidden and its Tag marks the read-only state.
-                _chgStatus1.Tag = ProjectStatus.ReadOnly;
+                _chgStatus1.Tag = ProjectStatus.READ_ONLY;
                 _chgStatus1.Visible = false;
             }
 		} // RefreshStatus
@@ -1422,11 +1422,11 @@ namespace XV.UI.ManufacturedHome
 			data.ActualAge = _pXVData.ACVActualAge;
 			if (_pXVData.ACVBasedOnAge == true)
 			{
-				data.ACVBasedOn = ACVType.actual_age;
+				data.ACVBasedOn = ACVType.AgeOfStructure;
 			}
 			else
 			{
-				data.ACVBasedOn = ACVType.percentage;
+				data.ACVBasedOn = ACVType.Percentage;
 			}
 
 			double acvCond = _pXVData.ACVCondition;
@@ -1455,7 +1455,7 @@ namespace XV.UI.ManufacturedHome
 				// Service and read-only access open the ACV dialog with the thirty-percent stop
 				// already checked.
 				if (_pXVWrit.GetAccess() == Ixrerio.Data.Access.AccessType.SERVICE ||
-					_pXVWrit.GetAccess() == Ixrerio.Data.Access.AccessType.READONLY)
+					_pXVWrit.GetAccess() == Ixrerio.Data.Access.AccessType.READ_ONLY)
 				{
 					thirtyPercentStopChecked = true;
 				}
@@ -1475,7 +1475,7 @@ namespace XV.UI.ManufacturedHome
 						// get the house acv values
 						if (i == 0)
 						{
-							if (info.ACVBasedOn == ACVType.percentage)
+							if (info.ACVBasedOn == ACVType.Percentage)
 							{
 								_pXVData.ACVBasedOnAge = false;
 							}
@@ -1552,7 +1552,7 @@ namespace XV.UI.ManufacturedHome
 		{
 			Ixrerio.Data.Contact.AddressDoc addressDoc = new Ixrerio.Data.Contact.AddressDoc();
 			string s = "";
-			estData2.Client.Addresses.GetPrimary(ref addressDoc);
+			estData2.Client.Addresses.GetPrimary(out addressDoc);
 
 			_lblStreetAddress.Text = addressDoc.Street;
 
@@ -1905,11 +1905,13 @@ namespace XV.UI.ManufacturedHome
 
             reportTemplate.Profile = _pXVData.ProfileCode;
 
+#if false // PrintForm (the report print dialog) is out in 093 (Compile Remove there).
             using (Ixrerio.UI.Print.PrintForm form = new Ixrerio.UI.Print.PrintForm())
 			{
 				form.Initialize(_pXVData.EstData, reportTemplate) ;
                 form.ShowDialog(_pXVWrit);
 			}
+#endif
 		} // HandlePrintButtonClicked
 
 		// -----------------------------------
@@ -1928,7 +1930,7 @@ namespace XV.UI.ManufacturedHome
 
             // The status text is refreshed only when leaving In Transit succeeds; other changes
             // keep the current display.
-            if (  prevStatus == ProjectStatus.INTRANSIT 
+            if (  prevStatus == ProjectStatus.Completed 
                && bStatusChanged
                )
             {

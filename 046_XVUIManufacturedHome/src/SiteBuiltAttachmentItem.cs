@@ -384,7 +384,7 @@ namespace XV.UI.ManufacturedHome
             // 
             // _upDownSF
             // 
-            this._upDownSF.Increment = ((long)(1));
+            this._upDownSF.Increment = 1;
             this._upDownSF.Location = new System.Drawing.Point(103, 8);
             this._upDownSF.MaxLength = 5;
             this._upDownSF.MaxValue = 9999;
@@ -407,7 +407,7 @@ namespace XV.UI.ManufacturedHome
             // 
             // _upDownYearBuilt
             // 
-            this._upDownYearBuilt.Increment = ((long)(1));
+            this._upDownYearBuilt.Increment = 1;
             this._upDownYearBuilt.Location = new System.Drawing.Point(383, 8);
             this._upDownYearBuilt.MaxLength = 4;
             this._upDownYearBuilt.MaxValue = 9999;
@@ -648,7 +648,7 @@ namespace XV.UI.ManufacturedHome
         private void AddRoomTypes()
         {
             _roomTypeInfos.Clear();
-            AddRoomType(GroupingType.SingleRoom);
+            AddRoomType(GroupingType.Living);
             AddRoomType(GroupingType.Bathroom);
             AddRoomType(GroupingType.Kitchen);
             if (_cmbType.Items.Count > 0)
@@ -1032,7 +1032,7 @@ namespace XV.UI.ManufacturedHome
 
         private bool _initializing;
 
-        private GroupingType _oldRoomType = GroupingType.SingleRoom;
+        private GroupingType _oldRoomType = GroupingType.Living;
 
         /// <summary>
         /// The room-type switch is a transition table from _oldRoomType to the new selection.
@@ -1050,7 +1050,7 @@ namespace XV.UI.ManufacturedHome
                 {
                     switch (_oldRoomType)
                     {
-                        case GroupingType.SingleRoom:
+                        case GroupingType.Living:
                             switch (newRoomType)
                             {
                                 case GroupingType.Bathroom:
@@ -1070,7 +1070,7 @@ namespace XV.UI.ManufacturedHome
                             ClearBathFullFixtures();
                             switch (newRoomType)
                             {
-                                case GroupingType.SingleRoom:
+                                case GroupingType.Living:
                                     ClearCounterVanityTops();
                                     ClearCabinetFeatures();
                                     break;
@@ -1088,7 +1088,7 @@ namespace XV.UI.ManufacturedHome
                             ClearKitchenAppliances();
                             switch (newRoomType)
                             {
-                                case GroupingType.SingleRoom:
+                                case GroupingType.Living:
                                     ClearCounterVanityTops();
                                     ClearCabinetFeatures();
                                     break;

@@ -595,12 +595,12 @@ namespace XV.UI.ManufacturedHome
 				// ref arguments unchanged.
 				switch (groupingType)
 				{
-					case GroupingType.kitchen:
+					case GroupingType.Kitchen:
 						countertopAnswers = selectedSbaRec.GetCountertopAnswers();
 						cabinetFeatureAnswers = selectedSbaRec.GetCabinetFeatureAnswers();
 						kitchenApplianceAnswers = selectedSbaRec.GetKitchenAppliancesAnswers();
 						break;
-					case GroupingType.bath:
+					case GroupingType.Bathroom:
 						countertopAnswers = selectedSbaRec.GetCountertopAnswers();
 						cabinetFeatureAnswers = selectedSbaRec.GetCabinetFeatureAnswers();
 						bathroomFixtureAnswers = selectedSbaRec.GetBathroomFixtureAnswers();

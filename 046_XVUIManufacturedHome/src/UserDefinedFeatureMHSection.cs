@@ -112,7 +112,7 @@ namespace XV.UI.ManufacturedHome
 			Ixrerio.Data.ProjDoc.XVAddFeaturesDoc pXVAddFeaturesDoc = pXVDoc.AddFeatures;
 			Ixrerio.Data.ProjDoc.XVAddFeatureDoc pXVAddFeatureDoc = new Ixrerio.Data.ProjDoc.XVAddFeatureDoc();
 
-			if (pXVAddFeaturesDoc.GetFirst(ref pXVAddFeatureDoc))
+			if (pXVAddFeaturesDoc.GetFirst(out pXVAddFeatureDoc))
 			{
 				do
 				{

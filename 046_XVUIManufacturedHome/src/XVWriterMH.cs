@@ -10,7 +10,7 @@ using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.XVRes;
@@ -70,7 +70,7 @@ namespace XV.UI.ManufacturedHome
             CurrentModeIsInterview = false;
 
             // update usage counts
-            Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.XV_Man_Home);
+            Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.ValuationMH);
 
             // initialize the page array which specifies which pages
             // are in Navigation (in order)
@@ -105,10 +105,10 @@ namespace XV.UI.ManufacturedHome
             // This is the order of pages used for navigation. The tab strip shows only the
             // Worksheet and Results pages.
             _pagesInNavigation = new int[] { 
-				(int)XVWriter.CommonPageIDs.Worksheet,
-				(int)XVWriter.CommonPageIDs.Errors,
-				(int)XVWriter.CommonPageIDs.Results,
-				(int)XVWriter.CommonPageIDs.Parameters
+				(int)ToolBarIDMH.Worksheet,
+				(int)NavigatorTabID.Errors,
+				(int)NavigatorTabID.Results,
+				(int)NavigatorTabID.Parameters
 			};
         }
         #endregion
@@ -204,7 +204,7 @@ namespace XV.UI.ManufacturedHome
         {
             ProjectDoc project = (ProjectDoc)GetEDPL().ED;
 
-            project.Adm.CoverageLossInfo.PolicyType = CovLossInfoDoc.PolicyTypeEnum.HomeOwners;
+            project.Adm.CoverageLossInfo.PolicyType = CovLossInfoDoc.PolicyTypeEnum.Residential;
 
             return base.DerivedInitNew();
         }
@@ -394,7 +394,7 @@ namespace XV.UI.ManufacturedHome
             // Parameters has no tab, so the tab tracking is cleared. Otherwise, picking the tab
             // that was last selected would not fire navigation on the way back.
             _currentIndex = -1;
-            Navigate(NavigateCommand.Show, (int)CommonPageIDs.Parameters);
+            Navigate(NavigateCommand.NAVIGATE_TO, (int)NavigatorTabID.Parameters);
         }
 
         protected override void UncheckCurrentToolBarItem()
@@ -407,7 +407,7 @@ namespace XV.UI.ManufacturedHome
         /// </summary>
         public override void CheckParametersItem(int id)
         {
-            if (id == (int)CommonPageIDs.Parameters)
+            if (id == (int)NavigatorTabID.Parameters)
             {
                 _toolBarControl.CheckParametersItem();
                 _currentIndex = -1;
@@ -421,7 +421,7 @@ namespace XV.UI.ManufacturedHome
 
         private void NavigateToResults()
         {
-            Navigate(NavigateCommand.Show, (int)CommonPageIDs.Results);
+            Navigate(NavigateCommand.NAVIGATE_TO, (int)NavigatorTabID.Results);
             _toolBarControl.UncheckCurrentItem();
         }
 
@@ -432,7 +432,7 @@ namespace XV.UI.ManufacturedHome
 
         private void NavigateToWorksheet()
         {
-            Navigate(NavigateCommand.Show, (int)ToolBarIDMH.Worksheet);
+            Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDMH.Worksheet);
             _toolBarControl.UncheckCurrentItem();
         }
 
@@ -446,6 +446,7 @@ namespace XV.UI.ManufacturedHome
             string logFile = @"c:\xr_walk_ih_mh.log";
 
             // display the results
+#if false // XVCalcResultsForm (the calculation-results view) is in no part.
             XVCalcResultsForm form = new XVCalcResultsForm();
             form.Initialize(
                 Data.FinalCalcResults,
@@ -454,6 +455,7 @@ namespace XV.UI.ManufacturedHome
                 logFile);
             form.ShowDialog(this);
             form.Dispose();
+#endif
         }
         #endregion
 
@@ -487,8 +489,8 @@ namespace XV.UI.ManufacturedHome
             {
                 if (!ZipCodeMatching())
                 {
-                    toID = (int)XVWriter.CommonPageIDs.Parameters;
-                    cmd = NavigateCommand.Show;
+                    toID = (int)NavigatorTabID.Parameters;
+                    cmd = NavigateCommand.NAVIGATE_TO;
                 }
             }
         }
@@ -506,9 +508,9 @@ namespace XV.UI.ManufacturedHome
         /// </summary>
         protected override bool HandleSpecialNavigation(NavigateCommand cmd, ref int toID)
         {
-            if (toID == (int)CommonPageIDs.Errors || toID == (int)CommonPageIDs.Results)
+            if (toID == (int)NavigatorTabID.Errors || toID == (int)NavigatorTabID.Results)
             {
-                base.NavigateToErrorsOrResults(cmd, ref toID, (int)CommonPageIDs.Errors, (int)CommonPageIDs.Results);
+                base.NavigateToErrorsOrResults(cmd, ref toID, (int)NavigatorTabID.Errors, (int)NavigatorTabID.Results);
             }
 
             return false;
@@ -545,26 +547,26 @@ namespace XV.UI.ManufacturedHome
                     _toolBarTab.SelectedIndex = page;
                     break;
 
-                case (int)CommonPageIDs.Errors:
-                case (int)CommonPageIDs.Results:
+                case (int)NavigatorTabID.Errors:
+                case (int)NavigatorTabID.Results:
                     _toolBarTab.SelectedIndex = (int)ToolBarIDMH.Results;
                     break;
             }
 
             _miWorksheet.Enabled = (page != (int)ToolBarIDMH.Worksheet);
-            _miResults.Enabled = ((page != (int)CommonPageIDs.Results) &&
-                                  (page != (int)CommonPageIDs.Errors));
-            _miParams.Enabled = (page != (int)CommonPageIDs.Parameters);
+            _miResults.Enabled = ((page != (int)NavigatorTabID.Results) &&
+                                  (page != (int)NavigatorTabID.Errors));
+            _miParams.Enabled = (page != (int)NavigatorTabID.Parameters);
 
             // Back is available only on Errors or Results, which return to the worksheet. Next is
             // available only on the worksheet, which leads to Results. The Parameters page
             // disables both.
             backAllow = (page != (int)ToolBarIDMH.Worksheet) &&
-                        (page != (int)CommonPageIDs.Parameters);
+                        (page != (int)NavigatorTabID.Parameters);
 
-            nextAllow = (page != (int)CommonPageIDs.Parameters) &&
-                        (page != (int)CommonPageIDs.Results) &&
-                        (page != (int)CommonPageIDs.Errors);
+            nextAllow = (page != (int)NavigatorTabID.Parameters) &&
+                        (page != (int)NavigatorTabID.Results) &&
+                        (page != (int)NavigatorTabID.Errors);
 
             _miBack.Enabled = backAllow;
             _backBtn.Enabled = backAllow;
@@ -572,13 +574,13 @@ namespace XV.UI.ManufacturedHome
             _miNext.Enabled = nextAllow;
             _nextBtn.Enabled = nextAllow;
 
-            _miSave.Enabled = (access == AccessType.UpdateData);
-            _miImportClient.Enabled = (access == AccessType.UpdateData);
-            _miChangeStatus.Enabled = (access != AccessType.ReadOnlyData);
+            _miSave.Enabled = (access == AccessType.READ_WRITE);
+            _miImportClient.Enabled = (access == AccessType.READ_WRITE);
+            _miChangeStatus.Enabled = (access != AccessType.READ_ONLY);
 
             // if legal, when the data was calculated, that means RLV info was used to fill out choice combos, and the
             // old data is probably no good at this point, so give them the option to reprice after saving
-            _miReprice.Enabled = (access == AccessType.UpdateData) &&
+            _miReprice.Enabled = (access == AccessType.READ_WRITE) &&
                                 Data.FinalValuationIsLegal(epl.PL) &&
                                 (((ProjectDoc)epl.ED).PLCode != null) &&
                                 (((ProjectDoc)epl.ED).PLCode.Length > 0);
@@ -619,7 +621,7 @@ namespace XV.UI.ManufacturedHome
                     // navigation pointing at the worksheet.
                     Data.CurrentPage = (int)ToolBarIDMH.Worksheet;
                     toID = (int)ToolBarIDMH.Worksheet;
-                    cmd = NavigateCommand.Show;
+                    cmd = NavigateCommand.NAVIGATE_TO;
                     return (false);
                 }
             }
@@ -636,7 +638,7 @@ namespace XV.UI.ManufacturedHome
             {
                 do
                 {
-                    if (GroupingType.Group == rm.Type || GroupingType.Element == rm.Type)
+                    if (GroupingType.Deck == rm.Type || GroupingType.Porch == rm.Type)
                     {
                         int coverage = rm.Covered;
                         int enclosed = rm.Enclosed;
@@ -662,7 +664,7 @@ namespace XV.UI.ManufacturedHome
                 {
                     Data.CurrentPage = (int)ToolBarIDMH.Worksheet;
                     toID = (int)ToolBarIDMH.Worksheet;
-                    cmd = NavigateCommand.Show;
+                    cmd = NavigateCommand.NAVIGATE_TO;
                     return (false);
                 }
                 else
@@ -785,7 +787,7 @@ namespace XV.UI.ManufacturedHome
 
         protected override void LoadAndSaveDates()
         {
-            XVWriterChild response = GetChildWindowCreateIfNecessary((int)XVWriter.CommonPageIDs.Worksheet);
+            XVWriterChild response = GetChildWindowCreateIfNecessary((int)ToolBarIDMH.Worksheet);
 
             if (response != null)
             {
@@ -805,7 +807,7 @@ namespace XV.UI.ManufacturedHome
         {
             int toID = GetActiveWindowID();
 
-            if (toID == (int)XVWriter.CommonPageIDs.Results)
+            if (toID == (int)NavigatorTabID.Results)
             {
                 XVWriterChild response = GetActiveWindow();
 
@@ -838,7 +840,7 @@ namespace XV.UI.ManufacturedHome
         {
             int activeID = GetActiveWindowID();
 
-            if (activeID == (int)CommonPageIDs.Worksheet)
+            if (activeID == (int)ToolBarIDMH.Worksheet)
             {
                 XVWriterChild response = GetActiveWindow();
 
@@ -881,9 +883,9 @@ namespace XV.UI.ManufacturedHome
 
             if (currentPageID == (int)ToolBarIDMH.Worksheet)
             {
-                childID = (int)CommonPageIDs.Results;
+                childID = (int)NavigatorTabID.Results;
             }
-            else if (currentPageID == (int)XVWriter.CommonPageIDs.Parameters)
+            else if (currentPageID == (int)NavigatorTabID.Parameters)
             {
                 childID = _prevNormalNavigationPageID;
             }
@@ -894,12 +896,12 @@ namespace XV.UI.ManufacturedHome
         {
             int childID = -1;
 
-            if ((currentPageID == (int)CommonPageIDs.Results) ||
-                (currentPageID == (int)XVWriter.CommonPageIDs.Errors))
+            if ((currentPageID == (int)NavigatorTabID.Results) ||
+                (currentPageID == (int)NavigatorTabID.Errors))
             {
                 childID = (int)ToolBarIDMH.Worksheet;
             }
-            else if (currentPageID == (int)XVWriter.CommonPageIDs.Parameters)
+            else if (currentPageID == (int)NavigatorTabID.Parameters)
             {
                 childID = _prevNormalNavigationPageID;
             }
@@ -923,25 +925,25 @@ namespace XV.UI.ManufacturedHome
                         child = new WorksheetMH(Data, this);
                         break;
 
-                    case (int)CommonPageIDs.Errors:
+                    case (int)NavigatorTabID.Errors:
                         ErrorsPage errorsPage = new ErrorsPage();
-                        errorsPage.Initialize(Data, this, (int)CommonPageIDs.Errors, false);
+                        errorsPage.Initialize(Data, this, (int)NavigatorTabID.Errors, false);
                         child = errorsPage;
                         break;
 
-                    case (int)CommonPageIDs.Results:
+                    case (int)NavigatorTabID.Results:
                         ResultsMH results = new ResultsMH();
                         results.Initialize(Data, this);
                         child = results;
                         break;
 
-                    case (int)CommonPageIDs.Parameters:
+                    case (int)NavigatorTabID.Parameters:
                         // create it
                         XVParamInfo xvPI = new XVParamInfo();
                         // The parameters page is also kept in ParamForm and opens read-only when
                         // the writer is read-only.
-                        xvPI.Initialize(this, IsReadOnly, (int)CommonPageIDs.Parameters, WDelegates);
-                        xvPI.PageID = (int)CommonPageIDs.Parameters;
+                        xvPI.Initialize(this, IsReadOnly, (int)NavigatorTabID.Parameters, (XVWriterDelegates)WDelegates);
+                        xvPI.PageID = (int)NavigatorTabID.Parameters;
                         child = xvPI;
                         ParamForm = xvPI;
                         break;
@@ -973,7 +975,7 @@ namespace XV.UI.ManufacturedHome
         #region Print / Finish / Save / Load
         protected override void _miPrint_Click(object sender, EventArgs e)
         {
-            if (GetAccess() == AccessType.UpdateData && Data.FinalNeedsRefresh)
+            if (GetAccess() == AccessType.READ_WRITE && Data.FinalNeedsRefresh)
             {
                 // Page edits are saved first so the legality check and the recalculation both see
                 // what is currently on screen. This block only runs when the data can be edited
@@ -1016,10 +1018,12 @@ namespace XV.UI.ManufacturedHome
                 IReportTemplate repTemplate = Data.Xm8Tables.Core.ReportTemplate;
                 repTemplate.Profile = Data.ProfileCode;
 
+#if false // PrintForm (the report print dialog) is out in 093 (Compile Remove there).
                 PrintForm form = new PrintForm();
                 form.Initialize(Data.EstData, repTemplate);
                 form.ShowDialog(this);
                 form.Dispose();
+#endif
             }
         }
         #endregion
@@ -1041,13 +1045,13 @@ namespace XV.UI.ManufacturedHome
         {
             switch (id)
             {
-                case (int)CommonPageIDs.Errors:
-                case (int)CommonPageIDs.Results:
+                case (int)NavigatorTabID.Errors:
+                case (int)NavigatorTabID.Results:
 
                     this.ErrorInfoPage = null;
                     break;
 
-                case (int)CommonPageIDs.Parameters:
+                case (int)NavigatorTabID.Parameters:
 
                     this.ErrorInfoPage = ValidatePLAndJurisdiction(id);
                     break;
@@ -1103,7 +1107,7 @@ namespace XV.UI.ManufacturedHome
 
             // The argument must be read before Status is overwritten on the next line. Once Status
             // is InProgress, the Correction test would always be false.
-            RemoveArchivedEstimate(estData.Info.Status == ProjectStatus.Correction);
+            RemoveArchivedEstimate(estData.Info.Status == ProjectStatus.PROJECT_CORRECTIONS);
 
             estData.Info.Status = ProjectStatus.InProgress;
             // The assignment code is cleared only for field assignments, and the status goes back
@@ -1124,7 +1128,7 @@ namespace XV.UI.ManufacturedHome
             // raised only around this call so the current page reloads with the reopened data,
             // then it is lowered again.
             PutOkayToNavigateToSamePage(true);
-            Navigate(XVWriter.NavigateCommand.Show, GetActiveWindowID());
+            Navigate(NavigateCommand.NAVIGATE_TO, GetActiveWindowID());
             PutOkayToNavigateToSamePage(false);
         }
         /// <summary>
@@ -1135,7 +1139,7 @@ namespace XV.UI.ManufacturedHome
         {
             int currentPage = Data.CurrentPage;
 
-            if (currentPage == (int)CommonPageIDs.Parameters)
+            if (currentPage == (int)NavigatorTabID.Parameters)
             {
                 currentPage = (int)ToolBarIDMH.Worksheet;
             }
@@ -1143,11 +1147,11 @@ namespace XV.UI.ManufacturedHome
             // show navigation loaded page or navigate to first page if none loaded.
             if (currentPage == -1)
             {
-                Navigate(XVWriter.NavigateCommand.Show, (int)ToolBarIDMH.Worksheet);
+                Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDMH.Worksheet);
             }
             else
             {
-                Navigate(XVWriter.NavigateCommand.Show, currentPage);
+                Navigate(NavigateCommand.NAVIGATE_TO, currentPage);
             }
         }
 
@@ -1162,7 +1166,7 @@ namespace XV.UI.ManufacturedHome
             if (!data.FillQuestionsFromItemHierarchy(GetEDPL().PL, false, true))
             {
                 MessageBoxOld.WarningNoParent(XVRS.UNABLE_TO_OBTAIN_QUESTIONS_FROM_IH_NOTICE);
-                SetAccess(AccessType.ReadOnlyData);
+                SetAccess(AccessType.READ_ONLY);
             }
 
             return (true);

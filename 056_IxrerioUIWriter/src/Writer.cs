@@ -26,7 +26,9 @@ namespace Ixrerio.UI.Writer
 	/// Center puts the first child control in the middle and adds scrolling if it is too large;
 	/// Fill leaves the layout alone and turns scrolling off.
 	/// </summary>
-	public enum WriterChildSize { Center, Fill };		// Different handling for sizing a writer child window relative window's resolution.
+	public enum WriterChildSize { Center, Fill,
+		// Named by 074 (XV.UI's errors page: its size is left as it is), which no version of the enum held; added at the end, no number moved.
+		ApplyNothing };		// Different handling for sizing a writer child window relative window's resolution.
 
 	#endregion
 

@@ -315,6 +315,10 @@ namespace Ixrerio.UI.Writer
 
                #endregion
 
+            case WriterChildSize.ApplyNothing:
+               // The child keeps its size, position and scrolling.
+               return;
+
             default:    //WriterChildSize.Fill
                // Fill entire area - nothing to position or determine auto scroll based off of.
                break;

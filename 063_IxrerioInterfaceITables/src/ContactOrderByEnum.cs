@@ -64,5 +64,7 @@ namespace Ixrerio.Interface.ITables
     Contractor = 28,
     Primary = 29,
     TradeContractor = 30,
+    // Named by 074 (XV.UI: the valuation writer's owner, property, parameter and writer pages), which no version of the enum held; added at the end, no number moved.
+    ADMIN_ASSIGNER_DESC = 31,
   }
 }

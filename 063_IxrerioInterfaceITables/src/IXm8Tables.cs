@@ -164,6 +164,8 @@ namespace Ixrerio.Interface.ITables {
 		NonProfilePricingIncluded,
 		// Named by 149 (Ixrerio.UI.EWD: the reprice dialog's price list picker), which no version of the enum held; added at the end, no number moved.
 		FullCreateDate,
+		// Named by 074 (XV.UI: the valuation writer's owner, property, parameter and writer pages), which no version of the enum held; added at the end, no number moved.
+		AccessibilityRestrictionSearch,
 	}
 
 	public enum MessageOrderByEnum {

@@ -301,7 +301,7 @@ namespace XV.UI
                 for(int ix=0; ix < xCount; ix++)
                 {
                     XVAdditionDoc deleterDoc = new XVAdditionDoc();
-                    pXVAdditionsDoc.Get(0,ref deleterDoc);
+                    pXVAdditionsDoc.Get(0,out deleterDoc);
                     pXVAdditionsDoc.Remove(deleterDoc);
                 }
                 // A single row with year 0, area 0 and null stories counts as "no additions", so

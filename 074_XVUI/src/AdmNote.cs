@@ -121,8 +121,8 @@ namespace XV.UI
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this._note.EditorCtrlFlags = new Core.UI.Extended.EditFlags[] {
-        Core.UI.Extended.EditFlags.AllRtfEdit,
-        Core.UI.Extended.EditFlags.RestrictedLength};
+        Core.UI.Extended.EditFlags.MODIFY_MODE,
+        Core.UI.Extended.EditFlags.SPELL_CHECKER};
             this._note.Location = new System.Drawing.Point(16, 10);
             this._note.MaxCodeLength = 32767;
             this._note.Name = "_note";

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using XV.Busi;
 using Core.UI;
 
 namespace XV.UI {
@@ -161,6 +160,8 @@ namespace XV.UI {
         Phase,
         None,
         Trade,
+        // Named by 097 (XV.UI.Residential: the finish grid groups its summary by room), which no version of the enum held; added at the end, no number moved.
+        Room,
     }
 
     public enum GridViewType {

@@ -177,7 +177,7 @@ namespace XV.UI
 
             List<string> questionList = _xvData.GetAuxiliaryStructureQuestionList(auxStructureDoc.Tag);
             Dictionary<string, object> answers = new Dictionary<string, object>();
-            // Attribute questions store an int count and List questions store the chosen tag
+            // Count questions store an int count and List questions store the chosen tag
             // string. Any other type gets no answer.
             foreach (string questionTag in questionList)
             {
@@ -187,7 +187,7 @@ namespace XV.UI
 
                 switch (type)
                 {
-                    case AuxiliaryStructureQuestionType.Attribute:
+                    case AuxiliaryStructureQuestionType.Count:
                         int count = _xvData.GetCountAnswerValue(questionAttr, auxStructureDoc);
                         answers.Add(questionTag, count);
                         break;
@@ -375,7 +375,7 @@ namespace XV.UI
 
                         switch (type)
                         {
-                            case AuxiliaryStructureQuestionType.Attribute:
+                            case AuxiliaryStructureQuestionType.Count:
                                 AuxiliaryStructureCountItem countItem = new AuxiliaryStructureCountItem();
                                 string desc = _xvWrit.Translator.IHEldaVioRealToDisp(auxQuestion.Desc, _xvWrit.ProfileCode);
                                 countItem.Initialize(auxQuestion.Tag, desc, ShowError);

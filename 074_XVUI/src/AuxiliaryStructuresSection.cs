@@ -236,7 +236,7 @@ namespace XV.UI
                 {
                     _auxiliaryStructuresControl.AddExistingAuxiliaryStructure(auxStructDoc);
                 }
-                while (auxStructs.GetNext(out auxStructDoc));
+                while (auxStructs.GetNext(ref auxStructDoc));
             }
             else //no items
             {

@@ -163,9 +163,9 @@ namespace XV.UI{
 			
 			// The material, size and railing lists must be filled before LoadBalconies, since the
 			// saved balcony rows are set by their descriptions against these choices.
-			PopulateBalconySection(XVDataCmc.CmcQuestSection.BALCONY_MATERIAL,  tBalconyDescList,  tBalconyTagList);
-			PopulateBalconySection(XVDataCmc.CmcQuestSection.BALCONY_SIZE,      tSizeDescList,     tSizeTagList);
-			PopulateBalconySection(XVDataCmc.CmcQuestSection.BALCONY_RAILING,   tRailingDescList,  tRailingTagList);
+			PopulateBalconySection(XVDataCmc.CmcQuestSection.BalconyMaterial,  tBalconyDescList,  tBalconyTagList);
+			PopulateBalconySection(XVDataCmc.CmcQuestSection.BalconySize,      tSizeDescList,     tSizeTagList);
+			PopulateBalconySection(XVDataCmc.CmcQuestSection.BalconyRailing,   tRailingDescList,  tRailingTagList);
 			_balcony.AddBalconyFromIH(tBalconyDescList, tBalconyTagList, tSizeDescList, tSizeTagList, tRailingDescList, tRailingTagList);
 		}
 
@@ -187,7 +187,7 @@ namespace XV.UI{
 
         private void LoadBenchesPicklist(XVBalconiesDoc balconies)
         {
-            Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BUILT_IN_BENCHES);
+            Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BalconyBuiltInBenches);
             int tQuestSize = tQuestions.Count;
 			for (int i = 0; i < tQuestSize; i++)
 			{
@@ -202,7 +202,7 @@ namespace XV.UI{
 
         private void LoadStaircasePicklist(XVBalconiesDoc balconies)
         {
-            Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BALCONY_STAIRCASES);
+            Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BalconyStaircases);
             int tQuestSize = tQuestions.Count;
 			for (int i = 0; i < tQuestSize; i++)
 			{
@@ -215,7 +215,7 @@ namespace XV.UI{
 
         private void LoadOtherPicklist(XVBalconiesDoc balconies)
         {
-            Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.OTHER_DETAILS);
+            Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BalconyOther);
             int tQuestSize = tQuestions.Count;
 			for (int i = 0; i < tQuestSize; i++)
 			{
@@ -416,7 +416,7 @@ namespace XV.UI{
 				// is no longer among the questions is dropped on save.
 				tCont.RemoveAll();
 
-				Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BUILT_IN_BENCHES);
+				Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BalconyBuiltInBenches);
 				int tQuestSize = tQuestions.Count;
 				for (int i = 0; i < tQuestSize; i++)
 				{
@@ -465,7 +465,7 @@ namespace XV.UI{
 				XVBalconyStaircasesDoc tCont = tBalconies.Staircases;
 				tCont.RemoveAll();
 
-				Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BALCONY_STAIRCASES);
+				Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BalconyStaircases);
 				int tQuestSize = tQuestions.Count;
 				for (int i = 0; i < tQuestSize; i++)
 				{
@@ -512,7 +512,7 @@ namespace XV.UI{
 				XVBalconyOthersDoc tCont = tBalconies.Others;
 				tCont.RemoveAll();
 
-				Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.OTHER_DETAILS);
+				Questions tQuestions = _pXVData.GetQuestions((int) XVDataCmc.CmcQuestSection.BalconyOther);
 				int tQuestSize = tQuestions.Count;
 				for (int i = 0; i < tQuestSize; i++)
 				{

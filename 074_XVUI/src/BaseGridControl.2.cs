@@ -296,7 +296,7 @@ namespace XV.UI {
 				gridCol.Width = _roomColumnWidth;
 				// "#" formats zero as an empty string, so zero cells stay blank.
 				gridCol.FormatString = "#;;";
-				gridCol.Options = ColumnOptions.CanFocus;
+				gridCol.Options = ColumnOptions.CanFocused;
 				gridCol.ColumnEdit = _repositoryItemTextEdit;
 				SetCustomGridColumnSettings(gridCol, dc);
 			}
@@ -337,7 +337,7 @@ namespace XV.UI {
 				gridCol.VisibleIndex = 999;
 				gridCol.Width = DEFAULT_TOTAL_COLUMN_WIDTH;
 				gridCol.FormatString = "#;;";
-				gridCol.Options = ColumnOptions.CanFocus;
+				gridCol.Options = ColumnOptions.CanFocused;
 				gridCol.StyleName = "Style1";
 				SetCustomGridColumnSettings(gridCol, dc);
 			}
@@ -377,7 +377,7 @@ namespace XV.UI {
 				}
 				gridCol.VisibleIndex = 999;
 				gridCol.Width = DEFAULT_TOTAL_COLUMN_WIDTH;
-				gridCol.Options = ColumnOptions.CanFocus;
+				gridCol.Options = ColumnOptions.CanFocused;
 				SetCustomGridColumnSettings(gridCol, dc);
 			}
 		}

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Columns.ViewInfo;
 using DevExpress.XtraGrid.Views.Base;
 using System.Drawing;
 using System.Data;

@@ -339,7 +339,7 @@ namespace XV.UI
 						string oldStr = null;
 						// The validated, normalized editor value is stored, not the raw default
 						// text.
-						if (_data.IsEditorValueValid(row, tableCol, defaultStr, oldStr))
+						if (_data.IsEditorValueValid(row, tableCol, defaultStr, null))
 						{
 							defaultObj = _data.GetLastValidEditorValue(defaultStr);
 							_gridView.SetRowCellValue(rowHandle, actionCol, defaultObj);
@@ -667,7 +667,7 @@ namespace XV.UI
 
 				// The delegate is copied to a local so the null check and the call see the same
 				// listener list.
-				FocusRowChangedEventHandler ev = ai;
+				FocusRowChangedEventHandler ev = this.FocusRowChanged;
 				if (ev != null)
 				{
 					DataRow focusedRow = _gridView.GetDataRow(_gridView.FocusedRowHandle);

@@ -7,7 +7,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.Data;
-using DevExpress.Data.Filtering;
 using DevExpress.XtraGrid.Views.Base;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;

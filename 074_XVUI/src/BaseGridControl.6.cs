@@ -688,7 +688,7 @@ namespace XV.UI
 		{
 			// The handler is copied to a local, so an unsubscribe between the null check and the
 			// call cannot null it. The event is raised only when the focused row has a data row.
-			FocusRowChangedEventHandler handler = ai;
+			FocusRowChangedEventHandler handler = this.FocusRowChanged;
 			if (handler != null)
 			{
 				DataRow row = _gridView.GetDataRow(_gridView.FocusedRowHandle);

@@ -15,7 +15,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.Utils;
-using DevExpress.LookAndFeel;
 
 using Core.Win32;
 using Ixrerio.Data.Res;

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.UI.Contact;
 using Ixrerio.Data.XVRes;
-using Ixrerio.XVADT.Technical;
 using Ixrerio.Data.SystemDoc;
 
 namespace XV.UI

@@ -9,7 +9,6 @@ using Ixrerio.Data.XVRes;
 using Core.UI;
 using Ixrerio.Data;
 using Ixrerio.Busi.EDPL;
-using XV.Busi;
 using Core.UI.Extended;
 using Ixrerio.Data.XV;
 
@@ -511,19 +510,19 @@ namespace XV.UI
 				//Done with translations . . .
 
 				string type = question.Type;
-				PicklistItemType itemType = PicklistItemType.UNKNOWN;
+				PicklistItemType itemType = PicklistItemType.Default;
 				
 				if (type == "COUNT")
 				{
-					itemType = PicklistItemType.COUNT;
+					itemType = PicklistItemType.Count;
 				}
 				else if (type == "PERCENT")
 				{
-					itemType = PicklistItemType.PERCENT;
+					itemType = PicklistItemType.Percent;
 				}
 				else if (type == "SQFT")
 				{
-					itemType = PicklistItemType.SQUAREFOOTAGE;
+					itemType = PicklistItemType.SquareFootage;
 				}
 
 				int limit = question.Limit;
@@ -904,18 +903,18 @@ namespace XV.UI
 				//Done with translations . . .
 				
 				string type = questions[i].Type;
-				PicklistItemType itemType = PicklistItemType.UNKNOWN;
+				PicklistItemType itemType = PicklistItemType.Default;
 				if (type == "COUNT")
 				{
-					itemType = PicklistItemType.COUNT;
+					itemType = PicklistItemType.Count;
 				}
 				else if (type == "PERCENT")
 				{
-					itemType = PicklistItemType.PERCENT;
+					itemType = PicklistItemType.Percent;
 				}
 				else if (type == "SQFT")
 				{
-					itemType = PicklistItemType.SQUAREFOOTAGE;
+					itemType = PicklistItemType.SquareFootage;
 				}
 
 				int limit = questions[i].Limit;

@@ -1,5 +1,4 @@
 using System;
-using XV.Busi.DynamicSection;
 
 namespace XV.UI
 {

@@ -6,11 +6,8 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 
 using Core.UI;
-using XV.Busi.DynamicSection;
-using XV.Busi;
 
 namespace XV.UI {
     #region EventHandler Delegates
@@ -23,6 +20,7 @@ namespace XV.UI {
     public delegate void PowerGridPreMouseEventHandler(object sender, PowerGridPreMouseEventArgs e);
     public delegate void ShowOnlyUsedItemsEventHandler(object sender, EventArgs e);
     public delegate void ShowFooterEventHandler(object sender, EventArgs e);
+#if false // RoomHeaderControl.cs declares these three (same signatures).
     /// <summary>
     /// The first index means a selection start or a hover index depending on doSelection.
     /// </summary>
@@ -32,5 +30,6 @@ namespace XV.UI {
     /// Takes no arguments, so handlers get no sender and must know their source themselves.
     /// </summary>
     public delegate void RoomHeaderEventHandler();
+#endif
     #endregion
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using XV.Busi;
-using XV.Busi.EDEValidate;
 using Ixrerio.Data.ProjPLShared;
 
 namespace XV.UI

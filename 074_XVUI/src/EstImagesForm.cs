@@ -2,13 +2,10 @@ using System;
 
 using Core.Sys;
 using Core.UI;
-using XV.Busi.EDEValidate;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.UI.Global;
-using Ixrerio.UI.Proj.Images;
-using XV.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.PL;

@@ -4,8 +4,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 
-using XV.Busi.DynamicSection;
-using XV.Busi;
 
 namespace XV.UI {
     /// <summary>

@@ -645,8 +645,8 @@ namespace XV.UI
 			ICompany compTables = _pXVData.Xm8State.Xm8Tables.Company;
 			compTables.Type = "Reference";
 
-			AdministrativeSmartlistModel model = new AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.SLREFERENCE);
-			model.Initialize(compTables, _pXVData.Xm8State, _pXVData.EstData.Translator, new string[] { _txtReference.Text }, Core.MP.Model.SmartListModel.SLFlags.SuppressNew);
+			AdministrativeSmartlistModel model = new AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.XM8ReferenceSmartListID);
+			model.Initialize(compTables, _pXVData.Xm8State, _pXVData.EstData.Translator, new string[] { _txtReference.Text }, Core.MP.Model.SmartListModel.SLFlags.SL_NO_ADD);
 
 			ContactSmartListPresenter presenter = new ContactSmartListPresenter(model);
 			// OK and None share the same handler; None is assumed to leave SelectedType as the
@@ -776,8 +776,8 @@ namespace XV.UI
 				return;
 			}
 
-			AdministrativeSmartlistModel model = new AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.SLCLAIMREP);
-			model.Initialize(ContactTypeEnum.Estimator, _pXVData.Xm8State, _pXVData.EstData.Translator, new string[] { _txtInterviewer.Text }, Core.MP.Model.SmartListModel.SLFlags.SuppressNew);
+			AdministrativeSmartlistModel model = new AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.XM8ClaimRepSmartListID);
+			model.Initialize(ContactTypeEnum.Estimator, _pXVData.Xm8State, _pXVData.EstData.Translator, new string[] { _txtInterviewer.Text }, Core.MP.Model.SmartListModel.SLFlags.SL_NO_ADD);
 
 			ContactSmartListPresenter presenter = new ContactSmartListPresenter(model);
 			var okHandler = new EventHandler((o, e) => InterviewerOkNoneClicked(presenter.SelectedType));
@@ -1341,7 +1341,7 @@ namespace XV.UI
 			this._txtAgentCode.BorderAdjustY = 1;
 			this._txtAgentCode.IgnoreAutoCompleteCase = false;
 			this._txtAgentCode.Location = new System.Drawing.Point(184, 56);
-			this._txtAgentCode.MaskType = Core.Data.MaskType.Code;
+			this._txtAgentCode.MaskType = Core.Data.MaskType.Default;
 			this._txtAgentCode.Name = "_txtAgentCode";
 			this._txtAgentCode.Size = new System.Drawing.Size(96, 21);
 			this._txtAgentCode.TabIndex = 3;
@@ -1509,8 +1509,8 @@ namespace XV.UI
 			ICompany tables = _pXVData.Xm8State.Xm8Tables.Company;
 			tables.Type = "Company";
 
-			AdministrativeSmartlistModel model = new AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.SLCOMPANY);
-			model.Initialize(tables, _pXVData.Xm8State, _pXVData.EstData.Translator, new string[] { _txtAgentCode.Text }, Core.MP.Model.SmartListModel.SLFlags.SuppressNew);
+			AdministrativeSmartlistModel model = new AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.XM8CompanySmartListID);
+			model.Initialize(tables, _pXVData.Xm8State, _pXVData.EstData.Translator, new string[] { _txtAgentCode.Text }, Core.MP.Model.SmartListModel.SLFlags.SL_NO_ADD);
 
 			ContactSmartListPresenter presenter = new ContactSmartListPresenter(model);
 			var okHandler = new EventHandler((o, e) => SetAgencyCode(presenter.SelectedType));
@@ -1669,7 +1669,7 @@ namespace XV.UI
 
 			if (modified)
 			{
-				_pXVWrit.GetEDPL().SetChanged(true);
+				_pXVWrit.GetEDPL().ED.Changed = true;
 			}
 		}
 

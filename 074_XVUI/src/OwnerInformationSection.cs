@@ -13,7 +13,7 @@ namespace XV.UI {
 	using Ixrerio.Busi;
 	using Ixrerio.Busi.EstimateData;
 	using Ixrerio.Data;
-	using Ixrerio.Data.Access;
+	using static Ixrerio.Data.Access;
 	using Ixrerio.Data.Contact;
 	using Ixrerio.Data.ProjDoc;
 	using Ixrerio.Data.Res;
@@ -72,9 +72,9 @@ namespace XV.UI {
 		protected CheckBox _chkPrimaryPhone;
 		protected CheckBox _chkPrimaryAddress;
 		protected Button _btnDetail;
-		protected ComboBox _cmbAddress;
-		protected ComboBox _cmbPhone;
-		protected ComboBox _cmbCountry;
+		protected System.Windows.Forms.ComboBox _cmbAddress;
+		protected System.Windows.Forms.ComboBox _cmbPhone;
+		protected System.Windows.Forms.ComboBox _cmbCountry;
 		protected TextBox _txtName;
 		protected Label _lblName;
 		protected Label _lblAddress;
@@ -510,7 +510,7 @@ namespace XV.UI {
 			this._txtClaimNumber.BorderAdjustX = 1;
 			this._txtClaimNumber.BorderAdjustY = 1;
 			this._txtClaimNumber.Location = new System.Drawing.Point(514, 112);
-			this._txtClaimNumber.MaskType = Core.Data.MaskType.AlphaNumeric;
+			this._txtClaimNumber.MaskType = Core.Data.MaskType.Default;
 			this._txtClaimNumber.Name = "_txtClaimNumber";
 			this._txtClaimNumber.Size = new System.Drawing.Size(208, 20);
 			this._txtClaimNumber.TabIndex = 23;
@@ -1053,7 +1053,7 @@ namespace XV.UI {
 				RequiredInputStatus status = ValidProjData.CheckValidClaimNum(doc_claim, _pXVData.EstData.Xm8State, _pXVData.EstData.Info.IsAsgn);
 				if (status == RequiredInputStatus.SERVER_REQUIRED ||
 					status == RequiredInputStatus.ECS_REQUIRED ||
-					status != RequiredInputStatus.VALID) {
+					status != RequiredInputStatus.OK) {
 					string tmpStr = _txtClaimNumber.UnmaskedText;
 					if (tmpStr.Length == 0 && (_pXVWrit.GetResultsPageSeen() || !_firstTime)) {
 						string valeur = ERROR_MESSAGE_CLAIM_NUMBER;
@@ -1280,7 +1280,7 @@ namespace XV.UI {
 			CountryType guessedCountry = Core.Data.State.GuessCountryFromStateAbbrev(Core.Data.CountryProductType.Any, theCountry, enteredText);
 			// A recognized abbreviation also switches the country combo to the country it belongs
 			// to.
-			if (guessedCountry != CountryType.None) {
+			if (guessedCountry != CountryType.UNKNOWN) {
 				if (_cmbCountry.Items.Count > 0) {
 					_cmbCountry.Text = Core.Data.Country.GetName(guessedCountry);
 				}
@@ -1312,7 +1312,7 @@ namespace XV.UI {
 			// The zip button is always offered; read-only projects open the list read only.
 			Core.MP.Model.SmartListModel.SLFlags flags = Core.MP.Model.SmartListModel.SLFlags.SHOW_ZIP_BUTTON;
 			if (_pXVWrit.IsReadOnly) {
-				flags |= Core.MP.Model.SmartListModel.SLFlags.READ_ONLY;
+				flags |= Core.MP.Model.SmartListModel.SLFlags.SL_READ_ONLY;
 			}
 			using (Core.UI.WinForms.StateSmartListUI ssl = new Core.UI.WinForms.StateSmartListUI()) {
 				AddressFormats formats = default(AddressFormats);
@@ -1373,6 +1373,7 @@ namespace XV.UI {
 		}
 
 		private void DisplayDetailForm() {
+#if false // ContactDetailsFormView (the contact-details dialog) is in no part.
 			ContactFlags flags = ContactFlags.DO_VALIDATION;
 			bool readOnly = !(_pXVWrit.GetAccess() == AccessType.ATWrite);
 			if (readOnly) {
@@ -1391,13 +1392,14 @@ namespace XV.UI {
 				_pXVData.EstData.Contacts.Client = clientDoc;
 				_pXVWrit.SetChanged(true);
 			}
+#endif
 		}
 
 		private void DisplayNotesForm() {
 			// The dialog is read only unless access is ATWrite. Only an OK marks the project
 			// changed.
 			using (AdmNote dlg = new AdmNote()) {
-				dlg.Initialize(_pXVData.EstData, !(_pXVWrit.GetAccess() == AccessType.ATWrite));
+				dlg.Initialize(_pXVData.EstData, !(_pXVWrit.GetAccess() == AccessType.READ_WRITE));
 				//If user clicked OK, set the changed flag.
 
 				if (dlg.ShowDialog(_pXVWrit) == DialogResult.OK) {
@@ -1569,15 +1571,15 @@ namespace XV.UI {
 				string policyNumber = CoverageLossInfo.Policy;
 				string claimNumber = CoverageLossInfo.Claim;
 				_txtPolicyNumber.Text = policyNumber;
-				// With OWNERS_UNINSURED the policy box takes the limited numeric mask and the
+				// With OWNERS_UNINSURED the policy box takes the Default mask (121 has no limited numeric one) and the
 				// claim box is shown. Otherwise the policy box allows 20 alphanumeric characters.
 				if (_pXVData.EstData.Xm8State.IsAvailable(AvailableEnum.OWNERS_UNINSURED)) {
-					_txtPolicyNumber.MaskType = MaskType.LimitedNumeric;
+					_txtPolicyNumber.MaskType = MaskType.Default;
 					_lblClaimNumber.Visible = true;
 					_txtClaimNumber.Visible = true;
 					_txtClaimNumber.Text = claimNumber;
 				} else {
-					_txtPolicyNumber.MaskType = MaskType.AlphaNumeric;
+					_txtPolicyNumber.MaskType = MaskType.Default;
 					_txtPolicyNumber.Mask = new string('c', 20);
 				}
 				// Marks the section as seen before the enabled state is applied.
@@ -2086,7 +2088,7 @@ namespace XV.UI {
 			return info;
 		}
 
-		private PageErrorInfo AddPageErrorInfo(PageErrorInfo info, int pageID, ComboBox comboBoxControl, String comboBoxText, Control focusControl, String message) {
+		private PageErrorInfo AddPageErrorInfo(PageErrorInfo info, int pageID, System.Windows.Forms.ComboBox comboBoxControl, String comboBoxText, Control focusControl, String message) {
 			if (info == null) {
 				PageErrorInfo newInfo = new PageErrorInfo(pageID, comboBoxControl, comboBoxText, focusControl, message);
 				info = newInfo;

@@ -968,7 +968,7 @@ namespace XV.UI
 		{			
 			PropertyContactDoc propertyContact = _pXVData.EstData.Contacts.PropertyContact;
 			PhoneDoc phoneDoc = new PhoneDoc();
-			propertyContact.ContactMethods.GetPhone(CoreForm.GetComboDbValue(_cmbPhone), ref phoneDoc);
+			propertyContact.ContactMethods.GetPhone(CoreForm.GetComboDbValue(_cmbPhone), out phoneDoc);
 
 			if(phoneDoc != null)
 			{
@@ -1010,9 +1010,9 @@ namespace XV.UI
 				return true;
 
 			CountryType country = Country.GetFromName(_cmbCountry.Text);
-			// CountryType.None means no country matched the abbreviation.
+			// CountryType.UNKNOWN means no country matched the abbreviation.
 			CountryType c = State.GuessCountryFromStateAbbrev(CountryProductType.XV, country, state);
-			if(c != CountryType.None)
+			if(c != CountryType.UNKNOWN)
 			{
 				if( _cmbCountry.Items.Count > 0 )
 				{
@@ -1038,7 +1038,7 @@ namespace XV.UI
 
 			using (StateSmartListUI stateUI = new StateSmartListUI())
 			{
-				AddressFormats addressFormats = AddressFormats.None;
+				AddressFormats addressFormats = AddressFormats.NorthAmerica;
 				stateUI.Initialize(Country.GetFromName(_cmbCountry.Text), _inputState.Text.Trim(), flags, addressFormats);	
 
 				_stateSmartListCreated = true;
@@ -1087,11 +1087,11 @@ namespace XV.UI
 
 			switch(country)
 			{
-				case CountryType.Canada:
+				case CountryType.CANADA:
 					_lblCityStZip.Text = XVRS.CITY_PROVINCE_POSTAL_COLON;
 					_txtZip.Properties.MaskData.EditMask = ">L0L 0L0";
 					break;
-				case CountryType.UnitedStates:
+				case CountryType.USA:
 				default:
 					_lblCityStZip.Text  = XVRS.CITY_STATE_ZIP_COLON;
 					_txtZip.Properties.MaskData.EditMask = "00000-9999";
@@ -1107,7 +1107,7 @@ namespace XV.UI
 		private bool IsStateInCountry()
 		{
 			string countryText = _cmbCountry.Text;
-			CountryType country = CountryType.UnitedStates;
+			CountryType country = CountryType.USA;
 
 			int numCountries = Enum.GetNames(typeof(CountryType)).Length;
 			for (int countryIndex = 0; countryIndex < numCountries; countryIndex++)
@@ -1151,13 +1151,13 @@ namespace XV.UI
     			// only values up to and including Canada in the enum order appear.
     			for (int countryIndex = 0; countryIndex < numCountries; countryIndex++)
     			{
-    				if( countryIndex != (int)CountryType.None )			// skip None type
+    				if( countryIndex != (int)CountryType.UNKNOWN )			// skip None type
     				{
     					string countryName = Country.GetName((CountryType)countryIndex);
     					_cmbCountry.Items.Add(countryName);
     				}
 
-    				if(countryIndex == (int)CountryType.Canada)
+    				if(countryIndex == (int)CountryType.CANADA)
     				{
     					break;			// bail out if we hit Canada
     				}
@@ -1166,7 +1166,7 @@ namespace XV.UI
     			// Defaulting Country to US by no more citing us.
     			if( _cmbCountry.Items.Count > 0 )
     			{
-    				_cmbCountry.Text = Country.GetName(CountryType.UnitedStates);
+    				_cmbCountry.Text = Country.GetName(CountryType.USA);
     			}
 
     			_txtName.Text = propertyContact.Name;
@@ -1188,7 +1188,7 @@ namespace XV.UI
     				_txtCity.Text     = string.Empty;
     				_inputState.Text  = string.Empty;
     				_txtZip.Text      = string.Empty;
-    				_cmbCountry.Text  = Country.GetName(CountryType.UnitedStates);
+    				_cmbCountry.Text  = Country.GetName(CountryType.USA);
     			}
 
     			_txtBuildingNumber.Text  = propertyContact.BuildingNumber;
@@ -1198,7 +1198,7 @@ namespace XV.UI
 
     			// Only the primary phone is loaded. With none stored, the type falls back to Home
     			// and the other phone fields are blanked.
-    			if(propertyContact.ContactMethods.GetPrimaryPhone(ref phoneDoc))
+    			if(propertyContact.ContactMethods.GetPrimaryPhone(out phoneDoc))
     			{
     				DbUIList phoneTypeList = (new PhoneDoc()).PhoneTypeList;
     				_cmbPhone.Text = phoneTypeList.GetDisplayText(phoneDoc.Type);
@@ -1560,7 +1560,7 @@ namespace XV.UI
 			_txtContact.Text  = doc.Contacts.PropertyContact.Contact;
 			_txtEmail.Text    = doc.Contacts.PropertyContact.ContactMethods.Email.Address;
 			PhoneDoc phoneDoc = new PhoneDoc();
-			if(propertyContact.ContactMethods.GetPrimaryPhone(ref phoneDoc))
+			if(propertyContact.ContactMethods.GetPrimaryPhone(out phoneDoc))
 			{
 				string phoneUnformatted;
 				phoneUnformatted = phoneDoc.PhoneUnformatted;

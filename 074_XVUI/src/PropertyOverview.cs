@@ -9,8 +9,6 @@ using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.XV;
 using Ixrerio.Data.ProjDoc;
 using Core.UI;
-using Core.UI.Controls;
-using PicklistDB = Ixrerio.Data.SystemDoc.Picklist;
 
 
 namespace XV.UI

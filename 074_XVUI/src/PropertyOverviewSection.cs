@@ -10,7 +10,6 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.UI.Writer;
 using Ixrerio.UI.Global;
-using XV.Busi;
 using Ixrerio.Data.XV;
 
 namespace XV.UI
@@ -1409,7 +1408,7 @@ namespace XV.UI
 			// 
 			// _calcBoxSF
 			// 
-			this._calcBoxSF.Format = Core.UI.Extended.CalcBoxFormat.Numeric;
+			this._calcBoxSF.Format = Core.MP.Model.CalcBoxFormat.Number;
 			this._calcBoxSF.Location = new System.Drawing.Point(316, 2);
 			this._calcBoxSF.MaxLength = 5;
 			this._calcBoxSF.MaxValue = new decimal(new int[] {

@@ -199,10 +199,10 @@ namespace XV.UI
                 // state the record-only box is disabled and the link offers to move back to in
                 // progress.
                 bool isProgressLocked = (_pXVWrit.GetEDPL().ED.Info.Status == ProjectStatus.PROGESSLOCKED)
-                    || (_pXVWrit.GetEDPL().ED.Info.Status == ProjectStatus.COMPLETED)
+                    || (_pXVWrit.GetEDPL().ED.Info.Status == ProjectStatus.Completed)
                     || (_pXVWrit.GetEDPL().ED.Info.Status == ProjectStatus.SYSTEM_UPDATED)
                     || (_pXVWrit.GetEDPL().ED.Info.Status == ProjectStatus.GATHERING_INFORMATION) 
-                    || (_pXVWrit.GetEDPL().ED.Info.Status == ProjectStatus.CLOSED)
+                    || (_pXVWrit.GetEDPL().ED.Info.Status == ProjectStatus.Closed)
 					|| (_pXVWrit.GetEDPL().ED.Info.ProgressLock);
 
                 // Once the estimate has been corrected, the record-only box cannot be turned on.
@@ -229,9 +229,9 @@ namespace XV.UI
                     // then toggle the change option available
                     // if already not done, let the user do it
                     if (isProgressLocked)
-                        _chgStatus1.Text = Ixrerio.Data.Res.RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString(ProjectStatus.IN_PROGRESS, isAsg, isF, isQR, iscol, isProgressLocking));
+                        _chgStatus1.Text = Ixrerio.Data.Res.RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString(ProjectStatus.InProgress, isAsg, isF, isQR, iscol, isProgressLocking));
                     else
-                        _chgStatus1.Text = Ixrerio.Data.Res.RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString(ProjectStatus.COMPLETED, isAsg, isF, isQR, iscol, isProgressLocking));
+                        _chgStatus1.Text = Ixrerio.Data.Res.RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString(ProjectStatus.Completed, isAsg, isF, isQR, iscol, isProgressLocking));
                     // show it
                     _chgStatus1.Visible = true;
                 }
@@ -1507,11 +1507,13 @@ namespace XV.UI
             Core.Interface.ITables.IReportTemplate reportNode = _pXVData.Xm8Tables.Core.ReportTemplate;
             reportNode.Profile = _pXVData.ProfileCode;
 
+#if false // PrintForm (the report print dialog) is in no part.
             using (PrintForm printForm = new PrintForm())
             {
                 printForm.Initialize(_pXVData.EstData, reportNode);
                 printForm.ShowDialog(_pXVWrit);
             }
+#endif
         }
 
         /// <summary>
@@ -1552,7 +1554,7 @@ namespace XV.UI
             ACVItemInfo acvItemInfo = new ACVItemInfo();
 
             acvItemInfo.ActualAge = _pXVData.ACVActualAge;
-            acvItemInfo.ACVBasedOn = (_pXVData.ACVBasedOnAge == true ? ACVType.YearBuilt : ACVType.Percentage);
+            acvItemInfo.ACVBasedOn = (_pXVData.ACVBasedOnAge == true ? ACVType.AgeOfStructure : ACVType.Percentage);
             Double condition = _pXVData.ACVCondition;
             acvItemInfo.ACVCondition = condition;
             acvItemInfo.EffectiveAge = _pXVData.ACVEffectiveAge;
@@ -1714,7 +1716,7 @@ namespace XV.UI
                         ACVItemInfo acvItemInfo = new ACVItemInfo();
 
                         acvItemInfo.ActualAge = xvSecondaryDoc.ACVActualAge;
-                        acvItemInfo.ACVBasedOn = (xvSecondaryDoc.ACVBasedOnAge == true ? ACVType.YearBuilt : ACVType.Percentage);
+                        acvItemInfo.ACVBasedOn = (xvSecondaryDoc.ACVBasedOnAge == true ? ACVType.AgeOfStructure : ACVType.Percentage);
                         Double condition = xvSecondaryDoc.ACVCondition;
                         acvItemInfo.ACVCondition = condition;
                         acvItemInfo.EffectiveAge = xvSecondaryDoc.ACVEffectiveAge;
@@ -1759,7 +1761,7 @@ namespace XV.UI
 			Ixrerio.Data.ProjDoc.ProjectStatus goodStatus = _pXVWrit.GetEDPL().ED.Info.Status;
 
             bool wasChanged = _pXVWrit.ChangeStatus();
-            if (goodStatus != Ixrerio.Data.ProjDoc.ProjectStatus.IN_PROGRESS)
+            if (goodStatus != Ixrerio.Data.ProjDoc.ProjectStatus.InProgress)
             {
                 if (wasChanged)
                 {

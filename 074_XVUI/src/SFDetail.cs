@@ -10,7 +10,6 @@ using Core.UI;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XV;
-using XV.Busi;
 
 namespace XV.UI
 {
@@ -89,7 +88,7 @@ namespace XV.UI
 			if (_updatingAddSpinners) return;
 			// Editing the area spinner makes area the basis for the next group and recalculates
 			// the percent spinner.
-			_calcTypeToAdd = XVSqFtUtil.CalcType.BySqFt;
+			_calcTypeToAdd = XVSqFtUtil.CalcType.SF;
 			UpdateAddSpinners(_calcTypeToAdd);
 		}
 
@@ -98,8 +97,8 @@ namespace XV.UI
 			if (_updatingAddSpinners) return;
 			// Editing the percent spinner makes percent the basis and recalculates the area
 			// spinner.
-			_calcTypeToAdd = XVSqFtUtil.CalcType.ByPercent;
-			UpdateAddSpinners(XVSqFtUtil.CalcType.ByPercent);
+			_calcTypeToAdd = XVSqFtUtil.CalcType.Percent;
+			UpdateAddSpinners(XVSqFtUtil.CalcType.Percent);
 		}
 
 		private void _btnResetFields_Click(object sender, EventArgs e)
@@ -325,7 +324,7 @@ namespace XV.UI
 			}
 
 			// Add Above Grade docs
-			sfDetails = XVData.GetSFDetailItems(_sfDetailDocs, XVSqFtUtil.GradeType.AboveGrade);
+			sfDetails = XVData.GetSFDetailItems(_sfDetailDocs, XVSqFtUtil.GradeType.Above);
 			foreach (XVSqFtDetailDoc sfDetail in sfDetails)
 			{
 				int level = sfDetail.Level;
@@ -337,7 +336,7 @@ namespace XV.UI
 			}
 
 			// Add Below Grade docs
-			sfDetails = XVData.GetSFDetailItems(_sfDetailDocs, XVSqFtUtil.GradeType.BelowGrade);
+			sfDetails = XVData.GetSFDetailItems(_sfDetailDocs, XVSqFtUtil.GradeType.Below);
 			bool isFirstDoc = true;
 			foreach (XVSqFtDetailDoc sfDetail in sfDetails)
 			{
@@ -379,7 +378,7 @@ namespace XV.UI
 
 			// Save the Ground Level Doc
 			XVSqFtDetailDoc sfDetailDoc;
-			if (!GetSFDetailItem(0, XVSqFtUtil.GradeType.GroundLevel, out sfDetailDoc))
+			if (!GetSFDetailItem(0, XVSqFtUtil.GradeType.Ground, out sfDetailDoc))
 			{
 				return;
 			}
@@ -388,7 +387,7 @@ namespace XV.UI
 			// Save the Above Grade Docs
 			for (int i = 0; i < _sfDetailControl.AboveGradeCount; i++)
 			{
-				if (GetSFDetailItem(i, XVSqFtUtil.GradeType.AboveGrade, out sfDetailDoc))
+				if (GetSFDetailItem(i, XVSqFtUtil.GradeType.Above, out sfDetailDoc))
 				{
 					_sfDetailDocs.Add(sfDetailDoc);
 				}
@@ -397,7 +396,7 @@ namespace XV.UI
 			// Save the Below Grade Docs
 			for (int i = 0; i < _sfDetailControl.BelowGradeCount; i++) 
 			{
-				if (GetSFDetailItem(i, XVSqFtUtil.GradeType.BelowGrade, out sfDetailDoc))
+				if (GetSFDetailItem(i, XVSqFtUtil.GradeType.Below, out sfDetailDoc))
 				{
 					_sfDetailDocs.Add(sfDetailDoc);
 				}
@@ -411,7 +410,7 @@ namespace XV.UI
 			[NotNull]out XVSqFtDetailDoc sfDetailDoc)
 		{
 			sfDetailDoc = CreateSFDetailDoc(itemIndex, gradeType);
-			if (gradeType == XVSqFtUtil.GradeType.BelowGrade)
+			if (gradeType == XVSqFtUtil.GradeType.Below)
 				sfDetailDoc.PercentFullBasement = _spnPctFullBsmt.Value;
 			// Items with zero area are not added to the saved collection.
 			return sfDetailDoc.TotalSF > 0;
@@ -425,7 +424,7 @@ namespace XV.UI
 			var result = new XVSqFtDetailDoc();
 
 			int levelNumber, percentOfGround, totalSF;
-			if (gradeType == XVSqFtUtil.GradeType.GroundLevel)
+			if (gradeType == XVSqFtUtil.GradeType.Ground)
 			{
 				levelNumber = SFDetailControl.GetGroundItemLevel();
 				percentOfGround = SFDetailControl.GetGroundItemPercent();
@@ -461,13 +460,13 @@ namespace XV.UI
 		{
 			switch (gradeType)
 			{
-				case XVSqFtUtil.GradeType.AboveGrade:
+				case XVSqFtUtil.GradeType.Above:
 					// First above grade is level 2
 					levelNumber = itemIndex + 2;
 					return (levelNumber >= 2);
-				case XVSqFtUtil.GradeType.GroundLevel:
+				case XVSqFtUtil.GradeType.Ground:
 					return (levelNumber == 1);
-				case XVSqFtUtil.GradeType.BelowGrade:
+				case XVSqFtUtil.GradeType.Below:
 					// First below grade is level 1
 					levelNumber = itemIndex + 1;
 					return (levelNumber >= 1);
@@ -495,7 +494,7 @@ namespace XV.UI
 		{
 			switch (gradeType)
 			{
-				case XVSqFtUtil.GradeType.AboveGrade:
+				case XVSqFtUtil.GradeType.Above:
 					// Limit is max levels minus ground level
 					int maxAboveGradeLevels = _sfDetailControl.MaxAboveGradeLevels - 1;
 					// Don't let max levels be lower than existing number of levels
@@ -505,7 +504,7 @@ namespace XV.UI
 						maxAboveGradeLevels = aboveGradeCount;
 					}
 					return maxAboveGradeLevels - aboveGradeCount;
-				case XVSqFtUtil.GradeType.BelowGrade:
+				case XVSqFtUtil.GradeType.Below:
 					// Below-grade capacity can change with the above-grade count, so the control's
 					// limit is recalculated before it is read.
 					ValidateBelowGradeLevels();
@@ -578,7 +577,7 @@ namespace XV.UI
 			List<XVSqFtDetailDoc> sfDetails;
 			if (!XVData.GetGroundLevelDetailItem(_sfDetailDocs, out sfDetails)) { return 0; }
 			int groundLevelCount = 1;
-			sfDetails = XVData.GetSFDetailItems(_sfDetailDocs, XVSqFtUtil.GradeType.AboveGrade);
+			sfDetails = XVData.GetSFDetailItems(_sfDetailDocs, XVSqFtUtil.GradeType.Above);
 			groundLevelCount += sfDetails.Count;
 
 			return groundLevelCount;
@@ -602,13 +601,13 @@ namespace XV.UI
 			int spinnerValue = GetAddSpinnerValue(groundSF, calcType);
 			switch (calcType)
 			{
-				case XVSqFtUtil.CalcType.BySqFt:
+				case XVSqFtUtil.CalcType.SF:
 					int maxPercent = 
 						SFDetailControl.GetMaxPercent(_sfDetailControl.GetGroundItemSF());
 					// The derived percent is capped by the control's maximum for this ground area.
 					_spnPct.Value = Math.Min(spinnerValue, maxPercent);
 					break;
-				case XVSqFtUtil.CalcType.ByPercent:
+				case XVSqFtUtil.CalcType.Percent:
 					_spnSqFt.Value = spinnerValue;
 					break;
 			}
@@ -625,13 +624,13 @@ namespace XV.UI
 
 			switch (calcType)
 			{
-				case XVSqFtUtil.CalcType.BySqFt:
+				case XVSqFtUtil.CalcType.SF:
 					double totalSF = _spnSqFt.Value;
 					// Example: 1,500 sq.ft. on a 2,000 sq.ft. ground level gives 75 percent.
 					double percent = totalSF / groundSF * 100d;
 					result = SysMath.RoundDoubleToInt(percent);
 					break;
-				case XVSqFtUtil.CalcType.ByPercent:
+				case XVSqFtUtil.CalcType.Percent:
 					double percentToAdd = _spnPct.Value;
 					// Example: 50 percent of a 2,000 sq.ft. ground level gives 1,000 sq.ft.
 					double sf = groundSF * percentToAdd / 100d;
@@ -650,7 +649,7 @@ namespace XV.UI
 			int groundItemSF = _sfDetailControl.GetGroundItemSF();
 			var groundSFIsPresent = groundItemSF > 0;
 			bool groundSFAndGradeLimitsSatisfied;
-			if (GetGradeTypeToAdd() == XVSqFtUtil.GradeType.AboveGrade)
+			if (GetGradeTypeToAdd() == XVSqFtUtil.GradeType.Above)
 			{
 				// The count here includes the ground level, so the limit applies to ground plus
 				// upper floors.
@@ -692,8 +691,8 @@ namespace XV.UI
 
 		private XVSqFtUtil.GradeType GetGradeTypeToAdd()
 		{
-			if (_rbBelowGrade.Checked) { return XVSqFtUtil.GradeType.BelowGrade; }
-			return XVSqFtUtil.GradeType.AboveGrade;
+			if (_rbBelowGrade.Checked) { return XVSqFtUtil.GradeType.Below; }
+			return XVSqFtUtil.GradeType.Above;
 		}
 
 		private void SetHeightBreakdownVisible()
@@ -1255,7 +1254,7 @@ namespace XV.UI
 		private int _aboveGradeLimit;
 		private int _belowGradeLimit;
 		
-		private XVSqFtUtil.CalcType _calcTypeToAdd = XVSqFtUtil.CalcType.BySqFt;
+		private XVSqFtUtil.CalcType _calcTypeToAdd = XVSqFtUtil.CalcType.SF;
 		private List<string> _belowGradeInclusions = new List<string>();
 		private List<string> _belowGradeExclusions = new List<string>();
 		#endregion private data

@@ -280,7 +280,7 @@ namespace XV.UI
                     break;
             }
 
-            return XVSqFtUtil.CalcType.SquareFeet;
+            return XVSqFtUtil.CalcType.SF;
         }
 
         /// <summary>
@@ -591,7 +591,7 @@ namespace XV.UI
             {
                 // Square-foot mode derives the percent. For example, 300 sf on a 1200 sf ground
                 // gives 25%. The result is capped at the maximum percent.
-                case XVSqFtUtil.CalcType.SquareFeet:
+                case XVSqFtUtil.CalcType.SF:
                     var maxPct = GetMaxPercent( groundLevelSF );
 
                     double sf = itemSF;

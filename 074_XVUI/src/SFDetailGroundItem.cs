@@ -27,7 +27,7 @@ namespace XV.UI {
     #region Constants
     const int PERCENT_AMOUNT = 0;
     const int LEVEL_NUMBER = 1;
-    const XVSqFtUtil.CalcType CALC_TYPE = XVSqFtUtil.CalcType.SquareFootage;
+    const XVSqFtUtil.CalcType CALC_TYPE = XVSqFtUtil.CalcType.SF;
     #endregion
 
     #region Class Constructors

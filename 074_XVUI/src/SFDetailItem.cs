@@ -98,7 +98,7 @@ namespace XV.UI {
 
       // Whichever spinner the user edited last sets the mode, so typing square feet switches the
       // row to SquareFootage and typing a percent switches it to Percent.
-      this.CalcType = XVSqFtUtil.CalcType.SquareFootage;
+      this.CalcType = XVSqFtUtil.CalcType.SF;
       OnSFDetailItemSFChanged();
     }
 

@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using Ixrerio.UI;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.UI.EWD;
-using XV.Busi;
 using Ixrerio.Data.XVRes;
 using Ixrerio.UI.ProjPLShared;
-using Ixrerio.UI.Global.Styles.Default;
 
 
 namespace XV.UI
@@ -152,9 +150,9 @@ namespace XV.UI
             int pageForFocusAndInterview;
 
             if (_isCommercial)
-                pageForFocusAndInterview = (int)XVData.XVPage.OCCUPANCY_STRUCTURE;
+                pageForFocusAndInterview = WinID; // this page (XVData.XVPage.OCCUPANCY_STRUCTURE of another version)
             else
-                pageForFocusAndInterview = (int)XVData.XVPage.OCCUPANCY_STRUCTURE;
+                pageForFocusAndInterview = WinID; // this page (XVData.XVPage.OCCUPANCY_STRUCTURE of another version)
 
             // Focus page, visited flag and current page are all set to the same page ID, which
             // ends the load.
@@ -275,7 +273,7 @@ namespace XV.UI
             if (_pStructuralOptionsSection != null)
             {
                 int			    ctr, i;
-                UseTypeControl	uso;
+                UseTypeItem	uso;
 
                 ctr = _pStructuralOptionsSection._useType.ItemCount;
 
@@ -355,9 +353,9 @@ namespace XV.UI
             int pageID;
 
             if (_isCommercial)
-                pageID = (int)XVData.XVPage.OCCUPANCY_STRUCTURE;
+                pageID = WinID; // this page (XVData.XVPage.OCCUPANCY_STRUCTURE of another version)
             else
-                pageID = (int)XVData.XVPage.OCCUPANCY_STRUCTURE;
+                pageID = WinID; // this page (XVData.XVPage.OCCUPANCY_STRUCTURE of another version)
 
             // The main section is validated under the same condition under which it is saved.
             // Secondary occupancies are then validated from the document, not from the panels.

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using CMP = Core.MP;
-using CDA = Core.Data.Access;
-using CDM = Core.Data.Misc;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using XVRS = Ixrerio.Data.XVRes.XVRS;
@@ -1466,7 +1464,7 @@ namespace XV.UI
 				if( roofMaterialCount == 0 )
 				{
 					// create the form with a custom warning
-					using( DontShowAgainForm form = new DontShowAgainForm() )
+					using( Ixrerio.UI.ThirdParty.DontShowAgainForm form = new Ixrerio.UI.ThirdParty.DontShowAgainForm() )
 					{
 						form.Message = XVRS.FLAT_STYLE_ROOF_MATERIAL_WARNING;
 						form.ShowDialog();
@@ -1712,7 +1710,7 @@ namespace XV.UI
 					{
 						bool isBuiltIn = false;
 
-						_secondaryOccupancyDoc.GetSecondaryOccupancyIsBuiltInToAttachedOccupancy( out isBuiltIn );
+						_secondaryOccupancyDoc.GetSecondaryOccupancyIsBuiltInToAttachedOccupancy( ref isBuiltIn );
 
 						if( _pXVData.GetUnfinishedInteriorPartitionWallsApplies( _secondaryOccupancyDoc ) )
 						{

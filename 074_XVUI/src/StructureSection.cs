@@ -1390,9 +1390,9 @@ namespace XV.UI
 						// within this method.
 						var BothWaysSODocCopy = new XVSecondaryOccupancyDoc(secondaryOccupancy);
 						byte[] binaryData = null;
-						BothWaysSODocCopy.Save(ref binaryData);
+						BothWaysSODocCopy.Save(out binaryData, false);
 						var reloadedXVSODoc = new XVSecondaryOccupancyDoc();
-						reloadedXVSODoc.Load(binaryData);
+						reloadedXVSODoc.Load(binaryData, false);
 
 						var innerSecondaryOccupancies = secondaryOccupancy.AdditionalOccupanciesUses;
 

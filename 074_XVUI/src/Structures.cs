@@ -1,5 +1,4 @@
 using System;
-using XV.Busi;
 
 namespace XV.UI {
     #region EventHandlers

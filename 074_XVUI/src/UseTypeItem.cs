@@ -113,7 +113,7 @@ namespace XV.UI
 			this._pklistInteriorPartitionWalls.OneColumn = true;
 			this._pklistInteriorPartitionWalls.Percent = true;
 			this._pklistInteriorPartitionWalls.PercentSignSecondColumnLeft = 400;
-			this._pklistInteriorPartitionWalls.PicklistItemHeight = SsPicklistItemHeights.sPicklistItemHeight25;
+			this._pklistInteriorPartitionWalls.PicklistItemHeight = 25;
 			this._pklistInteriorPartitionWalls.SecondColumnLeft = 0;
 			this._pklistInteriorPartitionWalls.ShowErrorIcons = false;
 			this._pklistInteriorPartitionWalls.Size = new System.Drawing.Size(496, 72);

@@ -17,7 +17,6 @@ using DevExpress.XtraEditors;
 
 using Ixrerio.Data.XVRes;
 
-using XV.Busi;
 
 namespace XV.UI
 {

@@ -10,9 +10,8 @@ using Ixrerio.UI.EWD;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Interface.ITables;
 using Core.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.Global.Presenter.IndexWindows;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
@@ -255,7 +254,7 @@ namespace XV.UI
 
         public void SetAccessLevel(AccessType accessRights)
         {
-            _readOnly = accessRights == AccessType.None || accessRights == AccessType.ReadOnly;
+            _readOnly = accessRights == AccessType.NONE || accessRights == AccessType.READ_ONLY;
             SetupForReadOnly();
         }
 
@@ -366,7 +365,7 @@ namespace XV.UI
                 if (ed.Prm.CumulativeOP != _cumONP.Checked) ed.Prm.CumulativeOP = _cumONP.Checked;
 
                 // save the permit amount
-                if (ed.Prm.PermitsAndFees.GetFirstAmount() != _permit.DoubleVal) ed.Prm.PermitsAndFees.SetFirstAmount(_permit.DoubleVal);
+                if (ed.Prm.PermitsAndFees.GetFirstAmount() != _permit.DoubleVal) ed.Prm.PermitsAndFees.SetFirstAmount(_permit.DoubleVal, null);
 
                 if (_xvWriter.IsResidential)
                 {
@@ -593,7 +592,7 @@ namespace XV.UI
             // Assigned estimates restrict the picker to lists the user can access.
             SelectPLViewModel viewModel = new SelectPLViewModel(ed.Xm8State, flags, new List<string>() { _chkPL.Text },
                                                                      _edpl.PriceListProfileFilter,
-                                                                     (ed.Info.IsAsgn ? PLSelectionRestriction.AccessibilityRestrictionSearch : PLSelectionRestriction.NoRestriction));
+                                                                     (ed.Info.IsAsgn ? PLSelectionRestriction.AccessibilityRestrictionSearch : PLSelectionRestriction.None));
             viewModel.DialogClosing += SelectPLClosed;
 
             var dialog = new SelectPLView();
@@ -781,7 +780,7 @@ namespace XV.UI
             }
             SelectPLViewModel viewModel = new SelectPLViewModel(ed.Xm8State, flags, new List<string> { _pl.UnmaskedText },
                                                                      _edpl.PriceListProfileFilter,
-                                                                     ed.Info.IsAsgn ? PLSelectionRestriction.AccessibilityRestrictionSearch : PLSelectionRestriction.NoRestriction);
+                                                                     ed.Info.IsAsgn ? PLSelectionRestriction.AccessibilityRestrictionSearch : PLSelectionRestriction.None);
             viewModel.DialogClosing += SelectPLClosed;
 
             var dialog = new SelectPLView();
@@ -1048,7 +1047,7 @@ namespace XV.UI
         /// </summary>
         private void _lbrBurdens_Click(object sender, EventArgs e)
         {
-            ComponentDoc comp;
+            Ixrerio.Data.ProjDoc.ComponentDoc comp;
             int burdenCount = 0;
             ContractorLabComponentsDoc contractorLabComponents = _edpl.ED.Components.ContractorLabComponents;
             if (contractorLabComponents.GetFirst(out comp))
@@ -1162,7 +1161,7 @@ namespace XV.UI
             EldaVioScheduleModel model = new EldaVioScheduleModel(
                 commPricingSchedule,
                 bpPricingSchedule,
-                EldaVioScheduleType.CommOverheadAndProfit,
+                EldaVioScheduleType.OverheadAndProfit,
                 true); // Quantities are disabled for valuation
 
             EldaVioSchedulePresenter presenter = new EldaVioSchedulePresenter(model);
@@ -1207,7 +1206,7 @@ namespace XV.UI
             EldaVioScheduleModel model = new EldaVioScheduleModel(
                 commPricingSchedule,
                 bpPricingSchedule,
-                EldaVioScheduleType.CommPermits,
+                EldaVioScheduleType.Permits,
                 true); // Quantities are disabled for valuation
 
             EldaVioSchedulePresenter presenter = new EldaVioSchedulePresenter(model);
@@ -1252,7 +1251,7 @@ namespace XV.UI
             EldaVioScheduleModel model = new EldaVioScheduleModel(
                 commPricingSchedule,
                 bpPricingSchedule,
-                EldaVioScheduleType.CommArchitectFees,
+                EldaVioScheduleType.ArchitectFees,
                 true); // Quantities are disabled for valuation
 
             EldaVioSchedulePresenter presenter = new EldaVioSchedulePresenter(model);
@@ -1639,7 +1638,7 @@ namespace XV.UI
                     {
                         values[resultCount++] = juris.Name;
                     }
-                    while (jurisdictions.GetNext(juris, ref juris));
+                    while (jurisdictions.GetNext(juris, out juris));
                 }
                 Array.Sort<string>(values);
             }
@@ -2134,7 +2133,7 @@ namespace XV.UI
             // 
             // _onpDefinition
             // 
-            this._onpDefinition.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+            this._onpDefinition.Format = Core.MP.Model.CalcBoxFormat.PERCENT;
             this._onpDefinition.Location = new System.Drawing.Point(210, 66);
             this._onpDefinition.MaxValue = new decimal(new int[] { 9999, 0, 0, 65536 });
             this._onpDefinition.MinValue = new decimal(new int[] { 0, 0, 0, 0 });
@@ -2208,7 +2207,7 @@ namespace XV.UI
             // 
             // _permitsDefinition
             // 
-            this._permitsDefinition.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+            this._permitsDefinition.Format = Core.MP.Model.CalcBoxFormat.PERCENT;
             this._permitsDefinition.Location = new System.Drawing.Point(210, 66);
             this._permitsDefinition.MaxValue = new decimal(new int[] { 9999, 0, 0, 65536 });
             this._permitsDefinition.MinValue = new decimal(new int[] { 0, 0, 0, 0 });
@@ -2293,7 +2292,7 @@ namespace XV.UI
             // 
             // _afDefinition
             // 
-            this._afDefinition.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+            this._afDefinition.Format = Core.MP.Model.CalcBoxFormat.PERCENT;
             this._afDefinition.Location = new System.Drawing.Point(210, 66);
             this._afDefinition.MaxValue = new decimal(new int[] { 9999, 0, 0, 65536 });
             this._afDefinition.MinValue = new decimal(new int[] { 0, 0, 0, 0 });
@@ -2433,7 +2432,7 @@ namespace XV.UI
             // 
             // _profit
             // 
-            this._profit.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+            this._profit.Format = Core.MP.Model.CalcBoxFormat.PERCENT;
             this._profit.Location = new System.Drawing.Point(96, 40);
             this._profit.MaxValue = new decimal(new int[] { 9999, 0, 0, 65536 });
             this._profit.MinValue = new decimal(new int[] { 0, 0, 0, 0 });
@@ -2447,7 +2446,7 @@ namespace XV.UI
             // 
             // _overhead
             // 
-            this._overhead.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+            this._overhead.Format = Core.MP.Model.CalcBoxFormat.PERCENT;
             this._overhead.Location = new System.Drawing.Point(96, 16);
             this._overhead.MaxValue = new decimal(new int[] { 9999, 0, 0, 65536 });
             this._overhead.MinValue = new decimal(new int[] { 0, 0, 0, 0 });

@@ -40,7 +40,7 @@ namespace XV.UI {
 			Initialize(xm8State);
 			_estTbl = xm8State.Xm8Tables.Estimate;
 			_estCode = estCode;
-			_hasFemaFlood = xm8State.IsAvailable(AvailableEnum.FEMA_FLOOD);
+			_hasFemaFlood = xm8State.IsAvailable(AvailableEnum.FEMAFlood);
 
 			// Hidden, so ProjectType gives Val or Est unless code checks this button.
 			_rbFemaFlood.Visible = false;
@@ -110,12 +110,12 @@ namespace XV.UI {
 		public ProjectType ProjectType {
 			get {
 				if (_rbValuation.Checked) {
-					return ProjectType.Val;
+					return ProjectType.Valuation;
 				}
 				if (_hasFemaFlood && _rbFemaFlood.Checked) {
-					return ProjectType.FEMAFlood;
+					return ProjectType.FemaFlood;
 				}
-				return ProjectType.Est;
+				return ProjectType.Standard;
 			}
 		}
 
@@ -233,7 +233,7 @@ namespace XV.UI {
 			this._projCodeCed.BorderAdjustX = 1;
 			this._projCodeCed.BorderAdjustY = 1;
 			this._projCodeCed.Location = new System.Drawing.Point(94, 0);
-			this._projCodeCed.MaskType = Core.Data.MaskType.ProjCode;
+			this._projCodeCed.MaskType = Core.Data.MaskType.Default;
 			this._projCodeCed.Name = "_projCodeCed";
 			this._projCodeCed.Size = new System.Drawing.Size(187, 20);
 			this._projCodeCed.TabIndex = 3;

@@ -22,7 +22,7 @@ using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.PLDoc;
@@ -51,6 +51,17 @@ namespace XV.UI
       ModifyACV,
       Parameters,
       ChangeStatus
+    }
+
+    /// <summary>
+    /// Page IDs of the pages every writer type reaches from its navigator. Written from 126's XVWriterAB, which
+    /// creates them at its own last toolbar ID (1) and the two after it.
+    /// </summary>
+    public enum NavigatorTabID
+    {
+      Errors = 1,
+      Results,
+      Parameters
     }
 
     #region Private data
@@ -91,7 +102,7 @@ namespace XV.UI
     private PageErrorInfo _errorInfoPage;
     protected XVData _xvData;
     protected XVProgressForm _xvProgressForm;
-    private Core.Busi.XactNet.NeedToShutdownHandler _needToShutdownFunction;
+    private Core.Busi.VelmeRo.NeedToShutdownHandler _needToShutdownFunction;
     #endregion
 
     #region Event handlers
@@ -135,7 +146,7 @@ namespace XV.UI
 
     #region Startup
 
-    public void Initialize(Core.Busi.XactNet.NeedToShutdownHandler needToShutdownFunction)
+    public void Initialize(Core.Busi.VelmeRo.NeedToShutdownHandler needToShutdownFunction)
     {
       _needToShutdownFunction = needToShutdownFunction;
     }
@@ -528,7 +539,9 @@ namespace XV.UI
       _edpl.SetCulture(culture);
 
       progForm.SetLine2Text(RS.RESTARTING_ESTIMATE);
+#if false // No part holds the writer's FullReset (056's Writer has none; its Reset is private to Init): the pages keep the old culture/symbol until the estimate is reopened.
       FullReset();
+#endif
       progForm.Close();
       progForm.Dispose();
     }
@@ -544,7 +557,9 @@ namespace XV.UI
       // A full reset happens only when the symbol actually changes.
       if (CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol != currency.Symbol) {
         CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol = currency.Symbol;
+#if false // No part holds the writer's FullReset (056's Writer has none; its Reset is private to Init): the pages keep the old culture/symbol until the estimate is reopened.
         FullReset();
+#endif
       }
     }
 
@@ -622,10 +637,12 @@ namespace XV.UI
 
     protected virtual void _miViewCalcResults_Click(object sender, EventArgs e)
     {
+#if false // XVCalcResultsForm (the calculation-results view) is in no part.
       using (XVCalcResultsForm viewCalcs = new XVCalcResultsForm()) {
         viewCalcs.Initialize("", _xvData.FinalCalcResults);
         viewCalcs.ShowDialog(this);
       }
+#endif
     }
     #endregion
     #region Import client
@@ -637,7 +654,7 @@ namespace XV.UI
     private void ImportClient()
     {
       AdministrativeSmartlistModel slModel = new AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.CLIENTS);
-      slModel.Initialize(Ixrerio.Interface.ITables.ContactTypeEnum.ADMIN_CLIENT_DESC, _xvData.Xm8State, _xvData.EstData.Translator, new string[] { string.Empty });
+      slModel.Initialize(Ixrerio.Interface.ITables.ContactTypeEnum.Client, _xvData.Xm8State, _xvData.EstData.Translator, new string[] { string.Empty }, Core.MP.Model.SmartListModel.SLFlags.SL_NONE);
       ContactSmartListPresenter presenter = new ContactSmartListPresenter(slModel);
       
       SmartListPresenter spres = presenter.SlPresenter;
@@ -669,7 +686,7 @@ namespace XV.UI
     private void LoadImportClientInfoAsync([CanBeNull]string code)
     {
       if (code != null)
-        _xvData.EstData.Xm8Tables.Contact.SelectDocAsync(Ixrerio.Interface.ITables.ContactTypeEnum.ADMIN_CLIENT_DESC, code, (bytes) =>
+        _xvData.EstData.Xm8Tables.Contact.SelectDocAsync(Ixrerio.Interface.ITables.ContactTypeEnum.Client, code, (bytes) =>
         {
           ContactDoc oldDoc = new ContactDoc();
           // If the contact cannot be loaded, an empty client is assigned. The import still
@@ -698,11 +715,11 @@ namespace XV.UI
       IContact contact = _edpl.ED.Xm8Tables.Contact;
       // A code is derived from the client name with length 5. The document is written only when
       // AddIfNotExist returns true, but the code message is shown either way.
-      string code = contact.GenerateCode(ContactTypeEnum.ADMIN_CLIENT_DESC, cd.Name, 5);
-      if (contact.AddIfNotExist(ContactTypeEnum.ADMIN_CLIENT_DESC, code)) {
+      string code = contact.GenerateCode(ContactTypeEnum.Client, cd.Name, 5);
+      if (contact.AddIfNotExist(ContactTypeEnum.Client, code)) {
         ClientDoc tmpDoc = new ClientDoc(cd);
         tmpDoc.QuickCode = code;
-        contact.UpdateDoc(ContactTypeEnum.ADMIN_CLIENT_DESC, code, tmpDoc);
+        contact.UpdateDoc(ContactTypeEnum.Client, code, tmpDoc);
       }
       MessageBoxOld.Info(parent, RS.EW_CLIENT_INFO(code));
       return true;
@@ -873,7 +890,7 @@ namespace XV.UI
           return;
         }
 
-        if (projType != ProjectType.V2) {
+        if (projType != ProjectType.Valuation) {
           // The final value is recalculated before copying only when the estimate is editable and
           // marked dirty. If validation fails, the user may still go on, and the copy then keeps
           // the stale totals.
@@ -897,7 +914,7 @@ namespace XV.UI
           _edpl.ED.Info.ProjType = projType;
           _edpl.ED.Info.ProjCode = saveAsCode;
           _edpl.ED.Info.AsgnCode = "";
-          _edpl.ED.Info.Status = ProjectStatus.IN_PROGRESS;
+          _edpl.ED.Info.Status = ProjectStatus.InProgress;
           _edpl.ED.Info.ValuationType = GetDataType();
 
           _edpl.ED.ResetExternalLinks();
@@ -939,7 +956,7 @@ namespace XV.UI
           });
 
           // restore the project changes notes and type
-          _edpl.ED.Info.ProjType = ProjectType.V2;
+          _edpl.ED.Info.ProjType = ProjectType.Valuation;
           _edpl.ED.Info.ProjCode = originalCode;
           _edpl.ED.Info.Notes = prevNote;
           // change val name watches for timed backups
@@ -991,7 +1008,7 @@ namespace XV.UI
           if (!PhoneFormatting.ValidatePhone(phoneDoc.Format, phone)) {
             _edpl.ED.Client.ContactMethods.RemovePhone(phoneDoc);
           }
-        } while (_edpl.ED.Client.ContactMethods.GetNextPhone(phoneDoc, ref phoneDoc));
+        } while (_edpl.ED.Client.ContactMethods.GetNextPhone(phoneDoc, out phoneDoc));
       }
     }
 
@@ -1004,7 +1021,7 @@ namespace XV.UI
           if (!AddressDoc.IsPostalCodeValidForXV(zip, addrDoc.Country)) {
             addrDoc.Postal = "";
           }
-        } while (_edpl.ED.Client.Addresses.GetNext(addrDoc, ref addrDoc));
+        } while (_edpl.ED.Client.Addresses.GetNext(addrDoc, out addrDoc));
       }
     }
 
@@ -1121,19 +1138,19 @@ namespace XV.UI
       if (addr != null && addr.City.Length != 0) tmpAddrDoc.City = addr.City;
       // not doing this makes certain state abbreviations change into their US equivalents.
       if (addr != null && addr.State.Length != 0) {
-        CountryType stateCountry = State.GuessCountryFromStateAbbrev(CountryProductType.US, CountryType.US, addr.State);
-        if (CountryType.US != stateCountry)
+        CountryType stateCountry = State.GuessCountryFromStateAbbrev(CountryProductType.US, CountryType.USA, addr.State);
+        if (CountryType.USA != stateCountry)
           tmpAddrDoc.State = string.Empty;
         else
           tmpAddrDoc.State = addr.State;
       }
       tmpAddrDoc.PostalUnformatted = "00000";
-      tmpAddrDoc.Country = CountryType.US;
+      tmpAddrDoc.Country = CountryType.USA;
 
       clientDoc.Addresses.Add(tmpAddrDoc);
 
       _edpl.ED.Contacts.Client.Assign(clientDoc);
-      _edpl.SetChanged(true);
+      _edpl.ED.Changed = true;
 
       XfrXactNet.QueueUpAdminSmartObjs(_edpl.ED.Xm8State, _edpl.ED, false, false, _emDel != null ? _emDel.XnetConnectResults : null);
 
@@ -1194,15 +1211,18 @@ namespace XV.UI
       }
 
       switch (e.ID) {
+#if false // 125's CSEstUIExchange sends no such message (another version's message set).
         case CommunicateMessage.PL_CHANGED:// controls get updated
           // due to LME changes within PL
           SetChanges(EstChangeFlags.UpdatedRefresh);
           break;
+#endif
 
-        case CommunicateMessage.MARKSVCHANGE:
-          SetChanges(EstChangeFlags.MarkAssnChanged);
+        case CommunicateMessage.ChangeMarkedGroupings: // MARKSVCHANGE of another version
+          SetChanges(EstChangeFlags.GroupingMarks);
           break;
 
+#if false // 125's CSEstUIExchange sends no such message (another version's message set).
         case CommunicateMessage.LINEITEMSTATUSCHANGED: // delete performed
           SetChanges(EstChangeFlags.LineItemWorksheets);
           break;
@@ -1214,17 +1234,19 @@ namespace XV.UI
         case CommunicateMessage.TAXRATECHANGE:
           SetChanges(EstChangeFlags.TaxRates);
           break;
+#endif
 
-        case CommunicateMessage.IMAGESTABCHANGE:
+        case CommunicateMessage.PhotosModified: // IMAGESTABCHANGE of another version
           SetChanges(EstChangeFlags.Images);
           break;
 
-        case CommunicateMessage.ITEMHIERTAB:
-        case CommunicateMessage.IHCHANGE:
+        case CommunicateMessage.RefreshGrouping: // ITEMHIERTAB of another version
+        case CommunicateMessage.GroupingStructureModified: // IHCHANGE of another version
           {
-            SetChanges(EstChangeFlags.ItemHierWorksheetsRefresh);
+            SetChanges(EstChangeFlags.Grouping);
             break;
           }
+#if false // 125's CSEstUIExchange sends no such message (another version's message set).
         case CommunicateMessage.IHITERATIONREQUESTED:
           {
             _edpl.ED.EstItemsGroupMarks.UnmarkAll();
@@ -1260,7 +1282,8 @@ namespace XV.UI
         case CommunicateMessage.PLSWITCHED:
           SetChanges(EstChangeFlags.ResultsSummary);            
           break;
-        case CommunicateMessage.FINALDIRTYNOTIFYCHANGE:
+#endif
+        case CommunicateMessage.SavePageData: // FINALDIRTYNOTIFYCHANGE of another version
           SavePageData(false);
           GetXVData().WriteToEstData();
           break;
@@ -1347,7 +1370,7 @@ namespace XV.UI
       set { _pParamForm = value; }
     }
 
-    public Translator Translator
+    public Ixrerio.Interface.ITables.Translator Translator
     {
       get { return GetEDPL().ED.Translator; }
     }
@@ -1413,7 +1436,7 @@ namespace XV.UI
       // Only the first page with a matching WinID is refreshed.
       foreach (XVWriterChild page in _childPnl.Controls) {
         if (page.WinID == win) {
-          page.Changes |= EstChangeFlags.UpdatedRefresh;
+          page.Changes |= EstChangeFlags.All; // UpdatedRefresh of another version
           page.RefreshData();
           break;
         }
@@ -1446,18 +1469,18 @@ namespace XV.UI
       ProjectStatus status = _edpl.ED.Info.Status;
       // Opening an estimate in any of these states puts the UI into completed mode. An archived
       // estimate reopens as in progress.
-      if ((status == ProjectStatus.COMPLETED) ||
-          (status == ProjectStatus.DOWNLOADED) ||
-          (status == ProjectStatus.RECEIVED) ||
-          (status == ProjectStatus.UPLOADED) ||
+      if ((status == ProjectStatus.Completed) ||
+          (status == ProjectStatus.Downloaded) ||
+          (status == ProjectStatus.Received) ||
+          (status == ProjectStatus.Uploaded) ||
           (status == ProjectStatus.VOICE) ||
           (status == ProjectStatus.INOUTBOX)) {
         SetEstimateCompletedStatus(true);
       }
-      else if (status == ProjectStatus.ARCHIVED) {
+      else if (status == ProjectStatus.Archived) {
         // change status archived to in progress
         // because we are opening a fresh estimate again to modify
-        _edpl.ED.Info.Status = ProjectStatus.IN_PROGRESS;
+        _edpl.ED.Info.Status = ProjectStatus.InProgress;
       }
 
       // if the assignment initial stamp is different then update it
@@ -1672,7 +1695,7 @@ namespace XV.UI
     public virtual void SetChanged(bool value)
     {
       bool oldVal = _edpl.ED.Changed;
-      _edpl.SetChanged(value);
+      _edpl.ED.Changed = value;
       // Any change marks the final valuation as needing a refresh and re-arms the quality prompt.
       // Clearing the flag leaves both as they are.
       if (value && !GetXVData().FinalNeedsRefresh) {
@@ -1694,7 +1717,9 @@ namespace XV.UI
 
     public void ShowCalculator()
     {
+#if false // Ixrerio.UI.Proj (100) leaves GenericCalculator out.
       GenericCalculator.Show(this, "");
+#endif
     }
 
     public void DisplayImagesForm()
@@ -2121,7 +2146,7 @@ namespace XV.UI
         // A completed estimate is never recalculated here. If the sanity checks fail, the method
         // stops before calculating and leaves cmd and toID as the checks set them.
         if ((_xvData.FinalNeedsRefresh) &&
-            (_edpl.ED.Info.Status != ProjectStatus.COMPLETED)) {
+            (_edpl.ED.Info.Status != ProjectStatus.Completed)) {
           if (!PerformSanityChecks(ref cmd, ref toID)) {
             return;
           }
@@ -2271,7 +2296,7 @@ namespace XV.UI
 
     public bool ChangeStatus()
     {
-      if (_edpl.ED.Info.Status == ProjectStatus.IN_PROGRESS) {
+      if (_edpl.ED.Info.Status == ProjectStatus.InProgress) {
         string error;
         return SetEstimateCompleted(false, true, out error);// changes the status
       }//else
@@ -2398,6 +2423,7 @@ namespace XV.UI
       }
 
       if (!uploadAll) {
+#if false // XVCompleteForm (the complete-valuation dialog) is in no part.
         using (XVCompleteForm frm = new XVCompleteForm()) {
           frm.Initialize(GetXVData().FinalValuation);
           DialogResult diag = frm.ShowDialog(this);
@@ -2408,13 +2434,14 @@ namespace XV.UI
 
           printRptChecked = frm.PrintReportChecked;
         }
+#endif
       }
 
       {
         // The previous status is kept so that a failed archive can undo the status change.
         // Completion is treated as a transaction.
         ProjectStatus prevStatus = estData.Info.Status;
-        estData.Info.Status = ProjectStatus.COMPLETED;
+        estData.Info.Status = ProjectStatus.Completed;
         SetEstimateCompletedStatus(true);
         SetChanged(true);
 
@@ -2436,7 +2463,7 @@ namespace XV.UI
             }
 
             if (sendImmediately) {
-              if (estData.Info.IsAsgn && estData.Xm8State.IsAvailable(AvailableEnum.XACTNET_ARCHIVE_SEND_ON_COMPLETE) && estData.Xm8State.IsAvailable(AvailableEnum.SEND_ON_COMPLETE)) {
+              if (estData.Info.IsAsgn && estData.Xm8State.IsAvailable(AvailableEnum.XACTNET_ARCHIVE_SEND_ON_COMPLETE) && estData.Xm8State.IsAvailable(AvailableEnum.SendOnCompleteOption)) {
                 InstanceSettingsDoc instanceSettings = estData.Xm8State.InstanceSettings;
                 if (instanceSettings.SendOnComplete && estData.Info.SystemID.Length > 0) {
                   IsForceClose = true;
@@ -2450,10 +2477,12 @@ namespace XV.UI
             GetXVData().WriteToEstData();
             IReportTemplate template = GetXVData().Xm8Tables.Core.ReportTemplate;
             template.Profile = estData.Info.ProfileCode;
+#if false // PrintForm (the report print dialog) is in no part.
             using (PrintForm print = new PrintForm()) {
               print.Initialize(GetXVData().EstData, template);
               print.ShowDialog(this);
             }
+#endif
           }
 
           // The estimate is saved and closed before the outbox is processed. Sending happens after
@@ -2715,8 +2744,8 @@ namespace XV.UI
 
       bool retVal = true;
       string message = string.Format("{0}", RS.IDS_MSG_PRINT_REQ_MSG);
-      if ((_edpl.ED.Info.Status != ProjectStatus.COMPLETED) &&
-          (_edpl.ED.Info.Status != ProjectStatus.DOWNLOADED)) {
+      if ((_edpl.ED.Info.Status != ProjectStatus.Completed) &&
+          (_edpl.ED.Info.Status != ProjectStatus.Downloaded)) {
         PrmDoc prmDoc = _edpl.ED.Prm;
         string jurisdiction = prmDoc.Jurisdiction;
         if (!prmDoc.NoJurisdiction) {
@@ -2754,10 +2783,10 @@ namespace XV.UI
     /// </summary>
     protected bool IsComplete(ProjectStatus estStatus)
     {
-      if (estStatus == ProjectStatus.COMPLETED ||
-          estStatus == ProjectStatus.DOWNLOADED ||
-          estStatus == ProjectStatus.RECEIVED ||
-          estStatus == ProjectStatus.UPLOADED ||
+      if (estStatus == ProjectStatus.Completed ||
+          estStatus == ProjectStatus.Downloaded ||
+          estStatus == ProjectStatus.Received ||
+          estStatus == ProjectStatus.Uploaded ||
           estStatus == ProjectStatus.VOICE) {
         return true;
       }
@@ -2772,7 +2801,7 @@ namespace XV.UI
 
       // V2 projects always try to match. Other types return at once unless zip code matching is
       // enabled in the project defaults.
-      bool isv2Type = (estData.Info.ProjType == ProjectType.V2);
+      bool isv2Type = (estData.Info.ProjType == ProjectType.Valuation);
       // If we are in v2 lets just proceed.
 
       if (!isv2Type && (!estData.Xm8State.ProjDefaults.ZipCodeMatching)) {
@@ -2780,7 +2809,7 @@ namespace XV.UI
       }
 
       //don't even try to do some match if the zip code isn't a correct zip code
-      if (zip.Length < 5 && country != CountryType.GB) {
+      if (zip.Length < 5 && country != CountryType.UK) {
         return true;
       }
 
@@ -2790,7 +2819,7 @@ namespace XV.UI
 
       // When no match is found, the user is warned and may pick a price list by hand. Cancelling
       // that dialog returns false.
-      if (!_edpl.ZIPCodeMatch(country, newZip, ref newPL, ref jurList)) {
+      if (!_edpl.ZIPCodeMatch(country, newZip, out newPL, out jurList)) {
         // Zip code not found - offer the user a list of choice
         string strMsg = RS.EWD_NO_PL_FOR_ZIP(zip, estData.Info.ProjCode);
         if (isv2Type) {
@@ -2799,7 +2828,7 @@ namespace XV.UI
 
         MessageBoxOld.Warning(parentWin, strMsg);
         List<string> newPLList = new List<string>() { newPL };
-        var model = new SelectPLViewModel(estData.Xm8State, estData, SelectPLFlags.None, newPLList, _edpl.PriceListProfileFilter, Ixrerio.Interface.ITables.PLSelectionRestriction.None, null, supportsDeselectPriceList: true);
+        var model = new SelectPLViewModel(estData.Xm8State, estData, SelectPLFlags.NONE, newPLList, _edpl.PriceListProfileFilter, Ixrerio.Interface.ITables.PLSelectionRestriction.None, null); // 041's SelectPLViewModel has no deselect option (supportsDeselectPriceList).
         var gui = new SelectPLView();
         gui.SetOwner(parentWin);
         gui.Initialize(model);
@@ -2818,17 +2847,17 @@ namespace XV.UI
       bool plChanged = false;
       ZipCodeJurisdictions zipCodeJuris = new ZipCodeJurisdictions();
       // US jurisdictions are keyed by the shortened zip. Other countries keep the zip as entered.
-      zipCodeJuris.ZipCode = (country == CountryType.US) ? newZip : zip;
+      zipCodeJuris.ZipCode = (country == CountryType.USA) ? newZip : zip;
       zipCodeJuris.Jurisdictions = jurList;
-      if (!WriterPrmWin.ChangePriceList(_edpl, newPL, zipCodeJuris, wrDel, parentWin, false, string.Empty, ref plChanged)) {
+      if (!WriterPrmWin.ChangePriceList(_edpl, newPL, zipCodeJuris, wrDel, parentWin, false, string.Empty, out plChanged)) {
         return false;
       }
 
       // disallow changing price list to non fendanex pl - validate allowed fendanex pl
-      if (estData.Info.AsgnCode.Length == 0 && estData.Info.ProjType != ProjectType.V2) {
+      if (estData.Info.AsgnCode.Length == 0 && estData.Info.ProjType != ProjectType.Valuation) {
         // If an assignment estimate and if pl is a chkpnt of a fendanex pl then this pl change is fine.
         // All other cases we need to validate we have a fendanex pl here
-        if (_edpl.PriceListIsFendanexPricing(newPL)) {
+        if (_edpl.ED.Xm8Tables.PriceList.IsFendanexPricing(newPL)) {
           string strRet;
           if (!_edpl.ChangeChkPntPriceList(newPL, out strRet)) {
             MessageBoxOld.Warning(parentWin, strRet);
@@ -2842,10 +2871,12 @@ namespace XV.UI
 
     public void DisplayImagesForm(System.Windows.Forms.IWin32Window parentWin, bool isReadOnly)
     {
+#if false // EstImagesForm stays out: its base, Ixrerio.UI.Global's ImageViewer, is out in 002 (TWAIN library).
       using (EstImagesForm imagesViewer = new EstImagesForm()) {
         imagesViewer.Initialize(_edpl.ED, true, 0, isReadOnly);
         imagesViewer.ShowDialog(parentWin);
       }
+#endif
       Core.Data.ApplicationData.Collect = true;
     }
 

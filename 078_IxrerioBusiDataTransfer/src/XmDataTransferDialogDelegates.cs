@@ -90,6 +90,12 @@ namespace Ixrerio.Busi.DataTransfer
         Cancel,
         // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
         DownLoaded,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        Accept,
+        Error,
+        NotDownloaded,
+        Reject,
+        Request
     }
 
     public enum ConflictSameActionForEnum
@@ -205,6 +211,8 @@ namespace Ixrerio.Busi.DataTransfer
         Current,
         // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
         RequestPriceListUpdate,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        LordeVex
     }
 
     public enum EWDestination

@@ -64,7 +64,9 @@ namespace Ixrerio.Busi.DataTransfer
         // Named by 204 for the member this enum holds as Receive; added at the end as the same number, no number moved.
         Retrieve = Receive,
         // Named by 204, which no version of the enum held; added at the end, no number moved.
-        Backup = Delete + 1, Export}
+        Backup = Delete + 1, Export,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        Update}
     /// <summary>
     /// XactNet is the only destination for which CreateXnetSendFiles builds a smart object.
     /// </summary>

@@ -388,6 +388,36 @@ namespace Core.UI
             dialog.ShowDialog(presenter);
         }
     
+        /// <summary>The window the panel sits in (null before it is loaded into a UIWindowBase).</summary>
+        public UIWindowBase ParentWindow
+        {
+            get { return Window.GetWindow(this) as UIWindowBase; }
+        }
+
+        /// <summary>Opens a dialog for presenter owned by this panel, with the panel's window dimmed while it is open.</summary>
+        public void OpenDialogWithOpaqueParent<DV, DP, DM>(DP presenter) where DM : IModel
+            where DV : UIWindowBase, IWindowBase<DP, DM>, new()
+            where DP : PresenterDialog<DM>
+        {
+            OpenDialogWithOpaqueParent<DV, DP, DM>(presenter, null);
+        }
+
+        /// <summary>As above; beforeShow sets the dialog up before it is shown.</summary>
+        public void OpenDialogWithOpaqueParent<DV, DP, DM>(DP presenter, Action<DV> beforeShow) where DM : IModel
+            where DV : UIWindowBase, IWindowBase<DP, DM>, new()
+            where DP : PresenterDialog<DM>
+        {
+            var dialog = new DV();
+
+            dialog.SetOwnerControl(this);
+            if (beforeShow != null)
+            {
+                beforeShow(dialog);
+            }
+
+            UIWindowBase.ApplyAndRemoveOpacity(ParentWindow, () => dialog.ShowDialog(presenter));
+        }
+
         public void OpenDialogVM<V, T, VM>(VM viewModel) where V : Core.UI.WindowBaseVM<T, VM>, new()
             where T : ViewModelBaseEventArgs
             where VM : ViewModelBase<T> 

@@ -513,6 +513,59 @@ namespace Core.UI
             return new DummyWindow(_helper.Owner);
         }
 
+        /// <summary>Dims the window while a dialog it owns is shown over it.</summary>
+        public void ApplyOpacity()
+        {
+            ApplyOpacity(this);
+        }
+
+        /// <summary>Takes the dimming of ApplyOpacity off again.</summary>
+        public void RemoveOpacity()
+        {
+            RemoveOpacity(this);
+        }
+
+        /// <summary>Shows a dialog (showDialog) over the window, dimmed while the dialog is open.</summary>
+        public void ApplyAndRemoveOpacity(Func<bool?> showDialog)
+        {
+            ApplyAndRemoveOpacity(this, () => showDialog());
+        }
+
+        public void ApplyAndRemoveOpacity(Action action)
+        {
+            ApplyAndRemoveOpacity(this, action);
+        }
+
+        public static void ApplyOpacity([CanBeNull] Window window)
+        {
+            if (window != null)
+            {
+                window.Opacity = 0.5;
+            }
+        }
+
+        public static void RemoveOpacity([CanBeNull] Window window)
+        {
+            if (window != null)
+            {
+                window.ClearValue(OpacityProperty);
+            }
+        }
+
+        /// <summary>Runs action (a dialog shown over window) with window dimmed, and undims it afterwards.</summary>
+        public static void ApplyAndRemoveOpacity([CanBeNull] Window window, Action action)
+        {
+            ApplyOpacity(window);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                RemoveOpacity(window);
+            }
+        }
+
         public void SetOwnerControl(UIElement controlBase)
         {
             SetOwner(controlBase);

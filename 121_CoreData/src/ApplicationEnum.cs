@@ -123,5 +123,7 @@ namespace Core.Data
         ImportService = 468,
         // Named by 119 (xnetcommunicate.exe), which no version of the enum held; added at the end, no number moved.
         XNetCommunicate = 469,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        Core = 470
     }
 }

@@ -131,5 +131,8 @@ namespace Core.Data
         XactTool = 74,
         // Named by 143 (Scheduler: its time pickers show a 24-hour clock for it), which no version of the enum held; added at the end, no number moved.
         Data = 75,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        PelvevexLossCollect = 76,
+        XvAgent = 77
     }
 }

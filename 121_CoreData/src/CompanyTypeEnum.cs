@@ -117,5 +117,21 @@ namespace Core.Data
         // Named by 143 (Scheduler: the scheduled connection's feedback and collection settings), which no version of the enum held; added at the end, no number moved.
         CompanyExpress = 453,
         MasterData = 454,
+        // Named by 074 (XV.UI: the valuation writer's owner, interview, results and save-as pages), which no version of the enum held; added at the end, no number moved.
+        Estimator = 455,
+        HOMEOWNERS_INSURANCE = 456,
+        ECSCompany = 457,
+        Mission = 458,
+        // Named by 126 (XV.UI.AsBuilt: the worksheet's disclaimer), which no version of the enum held; added at the end, no number moved.
+        Investment = 459,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        EWD = 460,
+        FendanexDotCom = 461,
+        Game = 462,
+        MobileWorkOrder = 463,
+        RoofCM = 464,
+        ThirdPartyInspector = 465,
+        // Named by 046 (XV.UI.ManufacturedHome: the worksheet's required-field note), which no version of the enum held; added at the end, no number moved.
+        Non_TraditionalCarrier = 466
 	}
 }

@@ -30,6 +30,10 @@ namespace Core.Data
         Jalterel = 4,
         LordeVex = 5,
         // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
-        Default = 6
+        Default = 6,
+        // Named by 074 (XV.UI: the valuation writer's owner, property, parameter and writer pages), which no version of the enum held; added at the end, no number moved.
+        Any = 7,
+        US = 8,
+        XV = 9,
     }
 }

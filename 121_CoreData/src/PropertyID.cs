@@ -284,5 +284,21 @@ namespace Core.Data
 		FromWorkstation = 261,
 		// Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
 		MitchellStatus = 262,
+		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+		AssignmentAccepted = 263,
+		CheckpointPL = 264,
+		ClaimRefNumber = 265,
+		EstimateCode = 266,
+		NtsSubject = 267,
+		PriceListStamp = 268,
+		SfAdjusterId = 269,
+		SfAssignedTo = 270,
+		SfAssignmentAction = 271,
+		SfAssignmentName = 272,
+		SfClaimNumber = 273,
+		SfCloseReason = 274,
+		SfEstimatorId = 275,
+		XnAddress1 = 276,
+		XnAddress2 = 277
     };
 }

@@ -24,6 +24,9 @@ namespace Core.Data
         Failed_NoDatabase = -1008,
         // Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
         UserCanceled = -1009,
-        ReinstallRestart = -1010
+        ReinstallRestart = -1010,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        ClientConnecting = -1011,
+        XactNetDataOptionsDisplayed = -1012
     }
 }

@@ -235,6 +235,13 @@ namespace Core.Data
             FalseApplyCoverageLimits = 246,
             SalvageByAmount = 247,
             Upgrade_Coverage_Dialog = 248,
+            // Named by 126 (XV.UI.AsBuilt: the as-built writer opened), which no version of the enum held; added at the end, no number moved.
+            XVAsBuilt = 249,
+            // Named by 097 (XV.UI.Residential: the residential and condo bare-walls writers opened), which no version of the enum held; added at the end, no number moved.
+            ResWriterOpened = 250,
+            CndBareWallsWriterOpened = 251,
+            // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+            UPDATE_DATA = 250
         }
 
         /// <summary>

@@ -30,5 +30,9 @@ namespace Ixrerio.Busi.EstimateData
         NOTNEEDED,
         None,
         Removed,
+        // Named by 074 (XV.UI: the valuation writer's owner, property, parameter and writer pages), which no version of the enum held; added at the end, no number moved.
+        SERVER_REQUIRED,
+        ECS_REQUIRED,
+        ECS_MASKED,
     }
 }

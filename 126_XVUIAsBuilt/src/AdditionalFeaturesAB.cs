@@ -7,8 +7,6 @@ using Core.Sys;
 using Core.UI;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.ProjDoc.Query;
-using Ixrerio.Data.WList.Query;
 using Ixrerio.Data.XV;
 using Ixrerio.Data.XVRes;
 using XV;
@@ -684,7 +682,7 @@ namespace XV.UI.AsBuilt
 			// Selections are loaded before the saved items, so the group's pick lists exist when
 			// the saved values are applied. Without a document only the selections are loaded and
 			// the group stays empty.
-			WorksheetAB.LoadIRGroupSelections((int)AdditionalItemInfo.Codes.Chandeliers,
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.Chandelier,
 				_irgControlChandeliers, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -696,7 +694,7 @@ namespace XV.UI.AsBuilt
 
 		private void LoadBathVanityLightsData(AdditionalFeaturesDoc pAddFeatDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections((int)AdditionalItemInfo.Codes.BathVanityLights,
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.BathVanityLights,
 				_irgControlBathVanityLights, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -708,7 +706,7 @@ namespace XV.UI.AsBuilt
 
 		private void LoadOtherLightsData(AdditionalFeaturesDoc pAddFeatDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections((int)AdditionalItemInfo.Codes.OtherLights,
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.OtherLights,
 				_irgControlOtherLights, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -720,7 +718,7 @@ namespace XV.UI.AsBuilt
 
 		private void LoadInteriorDoorsData(AdditionalFeaturesDoc pAddFeatDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections((int)AdditionalItemInfo.Codes.InteriorDoors,
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.InteriorDoors,
 				_irgControlInteriorDoors, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -732,7 +730,7 @@ namespace XV.UI.AsBuilt
 
 		private void LoadWindowTrimData(AdditionalFeaturesDoc pAddFeatDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections((int)AdditionalItemInfo.Codes.WindowTrim,
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.WindowTrim,
 				_irgControlWindowTrim, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -744,7 +742,7 @@ namespace XV.UI.AsBuilt
 
 		private void LoadBaseMoldingData(AdditionalFeaturesDoc pAddFeatDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections((int)AdditionalItemInfo.Codes.BaseMolding,
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.BaseMolding,
 				_irgControlBaseMolding, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -756,7 +754,7 @@ namespace XV.UI.AsBuilt
 
 		private void LoadCrownMoldingData(AdditionalFeaturesDoc pAddFeatDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections((int)AdditionalItemInfo.Codes.CrownMolding,
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.CrownMolding,
 				_irgControlCrownMolding, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -768,7 +766,7 @@ namespace XV.UI.AsBuilt
 
 		private void LoadChairRailData(AdditionalFeaturesDoc pAddFeatDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections((int)AdditionalItemInfo.Codes.ChairRail,
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.ChairRail,
 				_irgControlChairRail, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -782,7 +780,7 @@ namespace XV.UI.AsBuilt
 		{
 			// New-feature groups follow the same order as replacement groups: selections first,
 			// then saved values when a document exists.
-			WorksheetAB.LoadNFGroupSelections((int)AdditionalItemInfo.Codes.OtherInteriorFeatures,
+			WorksheetAB.LoadNFGroupSelections((int)XVDataAB.ABQuestionSection.InteriorFeaturesAdded,
 				_nfgOtherInteriorFeatures, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -794,7 +792,7 @@ namespace XV.UI.AsBuilt
 
 		private void LoadNewLightsAddedData(AdditionalFeaturesDoc pAddFeatDoc)
 		{
-			WorksheetAB.LoadNFGroupSelections((int)AdditionalItemInfo.Codes.NewLightsAdded,
+			WorksheetAB.LoadNFGroupSelections((int)XVDataAB.ABQuestionSection.LightsAdded,
 				_nfgControlLightsAdded, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)
@@ -806,7 +804,7 @@ namespace XV.UI.AsBuilt
 
 		private void LoadNewFeaturesData(AdditionalFeaturesDoc pAddFeatDoc)
 		{
-			WorksheetAB.LoadNFGroupSelections((int)AdditionalItemInfo.Codes.NewFeatures,
+			WorksheetAB.LoadNFGroupSelections((int)XVDataAB.ABQuestionSection.DecorativeBeams,
 				_nfgControlFeaturesAdded, _pXVData, _pXVWrit);
 
 			if(pAddFeatDoc != null)

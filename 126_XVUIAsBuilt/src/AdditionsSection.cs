@@ -39,14 +39,14 @@ namespace XV.UI.AsBuilt
 		protected override void SetupStoriesSelection() 
 		{
 			int TotalAdditionStories = _pXVData.GetQuestions( 
-				(int)Ixrerio.Data.XVRes.XVRS.ADDITIONSTORIES).Count;
+				(int)XVDataAB.ABQuestionSection.Profile).Count;
 			// One entry per question in the ADDITIONSTORIES section; an empty section gives an
 			// empty array.
 			StoryData[] Stories = new StoryData[ TotalAdditionStories];
 			for ( int i = 0; i < TotalAdditionStories; i++)
 			{
 				string Tag = _pXVData.GetTagForQuestionSectionAndIndex(
-					(int)Ixrerio.Data.XVRes.XVRS.ADDITIONSTORIES, i);
+					(int)XVDataAB.ABQuestionSection.Profile, i);
 				// The description is translated for the writer's profile code before it is
 				// displayed.
 				string Descr = _pXVWrit.Translator.IHEldaVioRealToDisp( 

@@ -664,7 +664,7 @@ namespace XV.UI.AsBuilt {
         /// skipped in that case, leaving the group with its lists but no values.
         /// </summary>
         private void LoadSinksData(BathroomsDoc pBathroomsDoc) {
-            WorksheetAB.LoadIRGroupSelections((int)PageID.BathroomSection_Sinks, _irgControlSinks, _pXVData, _pXVWrit);
+            WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.Sink, _irgControlSinks, _pXVData, _pXVWrit);
 
             if (pBathroomsDoc != null) {
                 XVReplItemsDoc itemsDoc = pBathroomsDoc.SinkItemsDoc;
@@ -673,7 +673,7 @@ namespace XV.UI.AsBuilt {
         }
 
         private void LoadBathtubData(BathroomsDoc pBathroomsDoc) {
-            WorksheetAB.LoadIRGroupSelections((int)PageID.BathroomSection_Bathtub, _irgControlBathtub, _pXVData, _pXVWrit);
+            WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.Bathtub, _irgControlBathtub, _pXVData, _pXVWrit);
 
             if (pBathroomsDoc != null) {
                 XVReplItemsDoc itemsDoc = pBathroomsDoc.BathtubItemsDoc;
@@ -682,7 +682,7 @@ namespace XV.UI.AsBuilt {
         }
 
         private void LoadShowerData(BathroomsDoc pBathroomsDoc) {
-            WorksheetAB.LoadIRGroupSelections((int)PageID.BathroomSection_Shower, _irgControlShower, _pXVData, _pXVWrit);
+            WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.SeparateShower, _irgControlShower, _pXVData, _pXVWrit);
 
             if (pBathroomsDoc != null) {
                 XVReplItemsDoc itemsDoc = pBathroomsDoc.SeparateShowerItemsDoc;
@@ -691,7 +691,7 @@ namespace XV.UI.AsBuilt {
         }
 
         private void LoadCommodeData(BathroomsDoc pBathroomsDoc) {
-            WorksheetAB.LoadIRGroupSelections((int)PageID.BathroomSection_Commode, _irgControlCommode, _pXVData, _pXVWrit);
+            WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.Toilet, _irgControlCommode, _pXVData, _pXVWrit);
 
             if (pBathroomsDoc != null) {
                 XVReplItemsDoc itemsDoc = pBathroomsDoc.CommodeItemsDoc;
@@ -700,7 +700,7 @@ namespace XV.UI.AsBuilt {
         }
 
         private void LoadBidetData(BathroomsDoc pBathroomsDoc) {
-            WorksheetAB.LoadIRGroupSelections((int)PageID.BathroomSection_Bidet, _irgControlBidet, _pXVData, _pXVWrit);
+            WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.Bidet, _irgControlBidet, _pXVData, _pXVWrit);
 
             if (pBathroomsDoc != null) {
                 XVReplItemsDoc itemsDoc = pBathroomsDoc.BidetItemsDoc;
@@ -709,7 +709,7 @@ namespace XV.UI.AsBuilt {
         }
 
         private void LoadVanityTopsData(BathroomsDoc pBathroomsDoc) {
-            WorksheetAB.LoadIRGroupSelections((int)PageID.BathroomSection_VanityTops, _irgControlVanityTops, _pXVData, _pXVWrit);
+            WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.VanityTops, _irgControlVanityTops, _pXVData, _pXVWrit);
 
             if (pBathroomsDoc != null) {
                 XVReplItemsDoc itemsDoc = pBathroomsDoc.VanityTopsItemsDoc;
@@ -718,7 +718,7 @@ namespace XV.UI.AsBuilt {
         }
 
         private void LoadVanityCabinetData(BathroomsDoc pBathroomsDoc) {
-            WorksheetAB.LoadIRGroupSelections((int)PageID.BathroomSection_VanityCabinet, _irgControlVanityCabinet, _pXVData, _pXVWrit);
+            WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.VanityCabinets, _irgControlVanityCabinet, _pXVData, _pXVWrit);
 
             if (pBathroomsDoc != null) {
                 XVReplItemsDoc itemsDoc = pBathroomsDoc.VanityCabinetItemsDoc;
@@ -730,7 +730,7 @@ namespace XV.UI.AsBuilt {
         /// Feature groups load without the writer object, unlike the replacement groups.
         /// </summary>
         private void LoadNewVanityFeaturesData(BathroomsDoc pBathroomsDoc) {
-            WorksheetAB.LoadNFGroupSelections((int)PageID.BathroomSection_VanityFeatures, _nfgNewVanityFeatures, _pXVData, _pXVWrit);
+            WorksheetAB.LoadNFGroupSelections((int)XVDataAB.ABQuestionSection.NewVanityFeatures, _nfgNewVanityFeatures, _pXVData, _pXVWrit);
 
             if (pBathroomsDoc != null) {
                 XVNewFeaturesDoc featuresDoc = pBathroomsDoc.NewVanityFeaturesDoc;
@@ -739,7 +739,7 @@ namespace XV.UI.AsBuilt {
         }
 
         private void LoadOtherFeaturesData(BathroomsDoc pBathroomsDoc) {
-            WorksheetAB.LoadNFGroupSelections((int)PageID.BathroomSection_OtherFeatures, _nfgOtherFeatures, _pXVData, _pXVWrit);
+            WorksheetAB.LoadNFGroupSelections((int)XVDataAB.ABQuestionSection.OtherFeaturesAdded, _nfgOtherFeatures, _pXVData, _pXVWrit);
 
             if (pBathroomsDoc != null) {
                 XVNewFeaturesDoc featuresDoc = pBathroomsDoc.OtherFeaturesDoc;

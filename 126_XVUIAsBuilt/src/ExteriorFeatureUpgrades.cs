@@ -592,7 +592,7 @@ namespace XV.UI.AsBuilt
 		{
 			// The available selections for the group are loaded first, then the saved values from
 			// the document. When the document is null, only the selections are loaded.
-			WorksheetAB.LoadIRGroupSelections(WorksheetAB.REPL_ITEM_SYSTEM.DOORS, _irgControlDoors, _pXVData, _pXVWrit);
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.ExteriorDoors, _irgControlDoors, _pXVData, _pXVWrit);
 
 			if (pExtFeatUpgradesDoc != null)
 			{
@@ -603,7 +603,7 @@ namespace XV.UI.AsBuilt
 
 		void LoadWindowsData(ExteriorFeatureUpgradesDoc pExtFeatUpgradesDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections(WorksheetAB.REPL_ITEM_SYSTEM.WINDOWS, _irgControlWindows, _pXVData, _pXVWrit);
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.Windows, _irgControlWindows, _pXVData, _pXVWrit);
 
 			if (pExtFeatUpgradesDoc != null)
 			{
@@ -616,7 +616,7 @@ namespace XV.UI.AsBuilt
 		{
 			// Other features are loaded through the new-feature helpers rather than the
 			// replacement-item helpers.
-			WorksheetAB.LoadNFGroupSelections(WorksheetAB.NEW_FEATURE_SYSTEM.OTHER_EXTERIOR_FEATURES, _nfgOtherFeaturesAdded, _pXVData, _pXVWrit);
+			WorksheetAB.LoadNFGroupSelections((int)XVDataAB.ABQuestionSection.OtherExteriorFeatures, _nfgOtherFeaturesAdded, _pXVData, _pXVWrit);
 
 			if (pExtFeatUpgradesDoc != null)
 			{
@@ -627,7 +627,7 @@ namespace XV.UI.AsBuilt
 
 		void LoadPatioDecksData(ExteriorFeatureUpgradesDoc pExtFeatUpgradesDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections(WorksheetAB.REPL_ITEM_SYSTEM.PATIO_DECKS, _irgControlPatioDecks, _pXVData, _pXVWrit);
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.PatioDecks, _irgControlPatioDecks, _pXVData, _pXVWrit);
 
 			if (pExtFeatUpgradesDoc != null)
 			{
@@ -638,7 +638,7 @@ namespace XV.UI.AsBuilt
 
 		void LoadPatioDeckCoverData(ExteriorFeatureUpgradesDoc pExtFeatUpgradesDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections(WorksheetAB.REPL_ITEM_SYSTEM.PATIO_DECK_COVER, _irgControlPatioDeckCover, _pXVData, _pXVWrit);
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.PatioDeckCover, _irgControlPatioDeckCover, _pXVData, _pXVWrit);
 
 			if (pExtFeatUpgradesDoc != null)
 			{
@@ -649,7 +649,7 @@ namespace XV.UI.AsBuilt
 
 		void LoadEnclosureData(ExteriorFeatureUpgradesDoc pExtFeatUpgradesDoc)
 		{
-			WorksheetAB.LoadIRGroupSelections(WorksheetAB.REPL_ITEM_SYSTEM.ENCLOSURE, _irgControlEnclosure, _pXVData, _pXVWrit);
+			WorksheetAB.LoadIRGroupSelections((int)XVDataAB.ABQuestionSection.Enclosure, _irgControlEnclosure, _pXVData, _pXVWrit);
 
 			if (pExtFeatUpgradesDoc != null)
 			{

@@ -3,13 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using XSB = Core.Sys.XmlStringBuilder;
-using Typ = Ixrerio.Busi.PL.PLTypes;
-using PLuc = Ixrerio.UI.Low.PicklistUserControl;
-using varEnum = XHTypes.varEnum;
 
-using Ky = Ixrerio.Data.MainKeys;
-using Sy = Ixrerio.Data.MainSetups;
 using Ixrerio.Data.ProjDoc;
 using Core.Sys;
 using Ixrerio.Busi.PL;

@@ -4,10 +4,9 @@ using Core.Sys;
 
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XV;
-using Ixrerio.Data.Xfer;
 using Ixrerio.UI.EWD;
 using Ixrerio.UI.Low;
 using Ixrerio.UI.Writer;

@@ -7,7 +7,6 @@ namespace XV.UI.AsBuilt
 	using System.Windows.Forms;
 	using Core.UI;
 	using XV.UI.Residential;
-	using XV.UI.Residential.Worksheets;
 	using Ixrerio.Data.ProjDoc;
 	using Ixrerio.Data.Res;
 	using Ixrerio.Data.XVRes;

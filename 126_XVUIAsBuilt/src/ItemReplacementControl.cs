@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Core.Data;
 using XV.UI.Residential;
 using Core.UI;
-using XV.Busi;
 using Ixrerio.Data.XVRes;
 using Core.Interface.ITables;
 using Core.Sys;

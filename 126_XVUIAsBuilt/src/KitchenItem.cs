@@ -6,11 +6,9 @@ using System.Windows.Forms;
 using XV;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XVRes;
-using Ixrerio.Xm8Busi.EstimateData;
 using Core.Sys;
 using Core.Busi;
 using Core.Data;
-using XV.Busi;
 
 
 namespace XV.UI.AsBuilt
@@ -827,7 +825,7 @@ namespace XV.UI.AsBuilt
 			KitchenItemDoc pKitchenDoc = new KitchenItemDoc();
 			// If no document exists for this kitchen, the sections are not loaded at all. The
 			// enabled state below is still applied.
-			if (pKitchensDoc.Get(kitchenID, ref pKitchenDoc))
+			if (pKitchensDoc.Get(kitchenID, out pKitchenDoc))
 			{
 				// The stored size is applied only when it was edited. Otherwise the combo keeps
 				// whatever selection it already had. The index must lie within the list given
@@ -1038,7 +1036,7 @@ namespace XV.UI.AsBuilt
 			KitchenItemDoc pKitchenDoc = new KitchenItemDoc();
 			// The kitchen's document is looked up by the string in Tag. If Get returns false, the
 			// whole save is skipped silently.
-			if (pKitchensDoc.Get((string)this.Tag, ref pKitchenDoc))
+			if (pKitchensDoc.Get((string)this.Tag, out pKitchenDoc))
 			{
 				// An unselected size leaves the stored KitchenSize and KitchenSizeEdited untouched
 				// rather than writing -1. Saving never clears a size that was set earlier.

@@ -56,7 +56,7 @@ namespace XV.UI.AsBuilt
       {
         if (kc.Tag != null)
         {
-          PageErrorInfo info = kc.ValidateData(pageID, (Control)this);
+          PageErrorInfo info = kc.ValidateData(pageID, this);
           if (info != null)
             pageError = AddErrorInfo(pageError, info);
         }

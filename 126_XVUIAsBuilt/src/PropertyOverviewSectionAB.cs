@@ -56,7 +56,7 @@ namespace XV.UI.AsBuilt
 
             // Decides the home style once at Initialize; call Initialize again if IsResidential
             // changes.
-            _homeStyle = ( _pXVData.IsResidential )? HomeStyle.RegularHome : HomeStyle.Condo;
+            _homeStyle = ( _pXVData.IsResidential )? HomeStyle.Residential : HomeStyle.Condo;
         }
 
 
@@ -67,21 +67,21 @@ namespace XV.UI.AsBuilt
             _onLoad = true;
             using (WaitIndicator w = new WaitIndicator())
             {
-                Questions pts = _pXVData.GetQuestions(XVData.XactCalcQuestionSections.Profile);
-                XpertVariableMap xptMap = (_pXVData.EstData as Ixrerio.Data.ProjDoc.ProjectDoc).Info.XpertVars;
+                Questions pts = _pXVData.GetQuestions((int)XVDataAB.ABQuestionSection.Profile);
+                Core.Sys.ABSymbolTree3Doc xptMap = (_pXVData.EstData as Ixrerio.Data.ProjDoc.ProjectDoc).Info.XpertVars;
 
                 ABPairSet describeSets = new ABPairSet ();
                 int nSize = pts.Count;
-                XVData.CreateSectionFilter(describeSets, XVData.xvDataQuestSectTags[XVData.XactCalcQuestionSections.Profile]);
+                XVData.CreateSectionFilter(describeSets, _pXVData.GetTagForQuestionSection((int)XVDataAB.ABQuestionSection.Profile));
                 int j = 0;
                 // Takes the descriptions of the tool-and-die, industrial and residential profiles
                 // in question order into the shared _profiles array; j counts only the matches.
                 for (int i = 0; i < nSize; i ++)
                 {
                     string tag = pts[i].Tag;
-                    if (tag == QualityWizardPointSystem.GetProfileTag(Profile.ToolandDie) ||
-                        tag == QualityWizardPointSystem.GetProfileTag(Profile.Industrial)  ||
-                        tag == QualityWizardPointSystem.GetProfileTag(Profile.Residential))
+                    if (tag == QualityWizardPointSystem.GetProfileTag(1) ||
+                        tag == QualityWizardPointSystem.GetProfileTag(3)  ||
+                        tag == QualityWizardPointSystem.GetProfileTag(8))
                     {
 
                         PropertyOverviewSection._profiles[j] = _pXVWrit.Translator.IHEldaVioRealToDisp(pts[i].Desc, _pXVWrit.ProfileCode);
@@ -113,7 +113,7 @@ namespace XV.UI.AsBuilt
                     WireUpEvents();
                 }
 
-                _pXVData.PutUISectionSeen(XVData.XMLIndicatorSections.PropertyOverviewSection, true) ;
+                _pXVData.PutUISectionSeen((int)XVDataAB.AbUiSection.GeneralInfo, true) ;
 
                 if (_pXVWrit.IsReadOnly)
                 {
@@ -194,9 +194,9 @@ namespace XV.UI.AsBuilt
             _cmbProfile.Items.Clear();
             int index = 0;
             int dominantProf = 0; //set to 0 because profile area field could be 0 causing the dominantProf to not be set.
-            for (int i = 0, nSize = _pXVData.GetQuestions(XVData.XactCalcQuestionSections.Profile).Count; i < nSize; i++)
+            for (int i = 0, nSize = _pXVData.GetQuestions((int)XVDataAB.ABQuestionSection.Profile).Count; i < nSize; i++)
             {
-                string tag = _pXVData.GetTagForQuestionSectionAndIndex(XVData.XactCalcQuestionSections.Profile, i);
+                string tag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataAB.ABQuestionSection.Profile, i);
                 string desc = _pXVWrit.Translator.IHEldaVioRealToDisp(_pXVData.GetStructTypeDesc(tag), _pXVWrit.ProfileCode);
                 _cmbProfile.Items.Add(desc);
 
@@ -212,7 +212,7 @@ namespace XV.UI.AsBuilt
             }
             if (_cmbProfile.Items.Count > 0)
             {
-                _cmbProfile.Text = _pXVWrit.Translator.IHEldaVioRealToDisp(_pXVData.GetStructTypeDesc(_pXVData.GetTagForQuestionSectionAndIndex(XVData.XactCalcQuestionSections.Profile, index)), _pXVWrit.ProfileCode);
+                _cmbProfile.Text = _pXVWrit.Translator.IHEldaVioRealToDisp(_pXVData.GetStructTypeDesc(_pXVData.GetTagForQuestionSectionAndIndex((int)XVDataAB.ABQuestionSection.Profile, index)), _pXVWrit.ProfileCode);
             }
             AdjustDropdownWidth(_cmbProfile);
         }
@@ -253,6 +253,7 @@ namespace XV.UI.AsBuilt
                 if (_cmbUsage.SelectedIndex > 0 && _pXVData.IsResidential && ! _pXVData.Settings.ResHideMultiplexAlert)
                 {
                     // Show a confirmation
+#if false // MultiplexAlert (the multiplex usage alert dialog) is in no part.
                     using (MultiplexAlert dlgAlert = new MultiplexAlert())
                     {
                         bool hideAlert = false;
@@ -271,6 +272,7 @@ namespace XV.UI.AsBuilt
                             _pXVData.EstData.Xm8State.XTSettings.ResHideMultiplexAlert = false;
                         }
                     }
+#endif
 
                     _cmbUsage.Focus();
                 }
@@ -296,7 +298,7 @@ namespace XV.UI.AsBuilt
             XVAdditionDoc added = new XVAdditionDoc();
             // GetFirst refills the same object each pass, so the loop runs until the additions
             // list is empty.
-            while (additionsDoc.GetFirst(ref added))
+            while (additionsDoc.GetFirst(out added))
             {
                 additionsDoc.Remove(added);
             }
@@ -377,9 +379,9 @@ namespace XV.UI.AsBuilt
         private void SaveProfile()
         {
             string profile = _cmbProfile.Text;
-            for (int i = 0, nSize = _pXVData.GetQuestions(XVData.XactCalcQuestionSections.Profile).Count; i < nSize; i++)
+            for (int i = 0, nSize = _pXVData.GetQuestions((int)XVDataAB.ABQuestionSection.Profile).Count; i < nSize; i++)
             {
-                string tag = _pXVData.GetTagForQuestionSectionAndIndex(XVData.XactCalcQuestionSections.Profile, i);
+                string tag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataAB.ABQuestionSection.Profile, i);
                 // Compares with the untranslated description, while LoadProfile fills the box with
                 // translated text; the matching profile gets 100 percent and all others get 0.
                 if (profile == _pXVData.GetStructTypeDesc(tag))

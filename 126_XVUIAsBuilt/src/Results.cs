@@ -110,7 +110,7 @@ namespace XV.UI.AsBuilt
         /// </summary>
         public void Initialize(XVDataAB xvData, XVWriterAB xvWrit)
         {
-            _type = ChildType.Results;
+            _type = (int)XVWriter.NavigatorTabID.Results;
 
             _pXVData = xvData;
             _pXVWrit = xvWrit;
@@ -136,7 +136,7 @@ namespace XV.UI.AsBuilt
 
             // The Record Only box is shown only when that feature is available. When it is shown,
             // it starts from the value already stored in the project info.
-            if (_pXVWrit.GetEDPL().ED.Xm8State.IsAvailable(AvailableEnum.PROJECT_DONT_REPORT) == false)
+            if (_pXVWrit.GetEDPL().ED.Xm8State.IsAvailable(AvailableEnum.NOT_REPORTED) == false)
             {
                 _doNotReport.Hide(); 
             }
@@ -162,7 +162,7 @@ namespace XV.UI.AsBuilt
 
             // These statuses, or a set progress lock, count as the corrections state, in which
             // Record Only cannot be edited.
-            bool isAscendCorr = ed.Info.Status == ProjectStatus.PROJECT_PROGRESSEND ||
+            bool isAscendCorr = ed.Info.Status == ProjectStatus.Completed ||
                                 ed.Info.Status == ProjectStatus.PROJECT_CORRECTIONS ||
                                 ed.Info.Status == ProjectStatus.PROJECT_CORRECTION_EMAILED ||
                                 ed.Info.Status == ProjectStatus.PROJECT_CORRECTIONS_GENERATED ||
@@ -188,7 +188,7 @@ namespace XV.UI.AsBuilt
             {
                 // The link offers the opposite state. From a corrections state it offers In
                 // Progress; from any other state it offers the progress-end status.
-                _chgStatus1.Text = RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString(isCorrectionsState ? ProjectStatus.PROJECT_INPROGRESS : ProjectStatus.PROJECT_PROGRESSEND,
+                _chgStatus1.Text = RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString(isCorrectionsState ? ProjectStatus.InProgress : ProjectStatus.Completed,
                                                                                       isAssigned,
                                                                                       isFieldAssigned,
                                                                                       isQRAssigned,
@@ -201,7 +201,7 @@ namespace XV.UI.AsBuilt
                 _chgStatus1.Text = "";
                 // In a read-only project the link is hidden and tagged read-only, so it offers no
                 // status change.
-                _chgStatus1.Tag = ProjectStatus.PROJECT_READONLY;
+                _chgStatus1.Tag = ProjectStatus.READ_ONLY;
                 _chgStatus1.Visible = false;
             }
         }
@@ -924,7 +924,7 @@ namespace XV.UI.AsBuilt
             LoadTotals();
 
             // Marks this page as the current one in the shared data.
-            _pXVData.CurrentPage = (int)XVPage.RESULTS_PAGE;
+            _pXVData.CurrentPage = WinID;
         }
         public override void ClearData() { }
         public override void SaveData(bool clearPicklists) { }
@@ -941,7 +941,7 @@ namespace XV.UI.AsBuilt
             AddressDoc primAddrDoc = new AddressDoc();
             // Fills primAddrDoc in place with the client's primary address. Street and city come
             // from that document.
-            estData2.Client.Addresses.GetPrimary(ref primAddrDoc);
+            estData2.Client.Addresses.GetPrimary(out primAddrDoc);
 
             _lblStreetAddress.Text = primAddrDoc.Street;
             _lblCityStateZip.Text = primAddrDoc.CityStatePostal;
@@ -977,7 +977,7 @@ namespace XV.UI.AsBuilt
         {
             string txt = "";
 
-			int sectionIdx = (int)XVSectionAB.CONFIGURATION;
+			int sectionIdx = (int)XVDataAB.ABQuestionSection.Profile;
 			int qCount = _pXVData.GetQuestions(sectionIdx).Count;
             for (int index = 0; index < qCount; ++index)
             {
@@ -1051,7 +1051,7 @@ namespace XV.UI.AsBuilt
         private void AddDisplayItemsFromReplItemsDoc(string pGroupName, XVReplItemsDoc pReplItems, List<ABResultItem> pDisplayItemsList)
         {
             XVReplItemDoc replacementItemDoc = new XVReplItemDoc();
-            if (pReplItems.GetFirst(ref replacementItemDoc))
+            if (pReplItems.GetFirst(out replacementItemDoc))
             {
                 do
                 {
@@ -1099,7 +1099,7 @@ namespace XV.UI.AsBuilt
                     }
 
                     pDisplayItemsList.Add(resultItem);
-                } while (pReplItems.GetNext(replacementItemDoc, ref replacementItemDoc)); 
+                } while (pReplItems.GetNext(replacementItemDoc, out replacementItemDoc)); 
             }
         }
 
@@ -1116,7 +1116,7 @@ namespace XV.UI.AsBuilt
         private static void AddDisplayItemsFromNewFeaturesDoc(string pGroupName, XVNewFeaturesDoc pNewFeatures, List<ABResultItem> pDisplayItemsList)
         {
             XVNewFeatureDoc newFeatureDoc = new XVNewFeatureDoc();
-            if (pNewFeatures.GetFirst(ref newFeatureDoc))
+            if (pNewFeatures.GetFirst(out newFeatureDoc))
             {
                 do
                 {
@@ -1128,7 +1128,7 @@ namespace XV.UI.AsBuilt
                     resultItem.ReplacementCost = GetCostString(newFeatureDoc.ReplacementCost);
 
                     pDisplayItemsList.Add(resultItem);
-                } while (pNewFeatures.GetNext(newFeatureDoc, ref newFeatureDoc));
+                } while (pNewFeatures.GetNext(newFeatureDoc, out newFeatureDoc));
             }
         }
 
@@ -1169,7 +1169,7 @@ namespace XV.UI.AsBuilt
             for (int i = 0; i < count; ++i)
             {
                 KitchenItemDoc kitchenItemDoc = new KitchenItemDoc();
-                if (kitchensDoc.GetNth(i, ref kitchenItemDoc))
+                if (kitchensDoc.GetNth(i, out kitchenItemDoc))
                 {
                     XVReplItemsDoc refrigItems = kitchenItemDoc.RefrigeratorItemsDoc;
                     AddDisplayItemsFromReplItemsDoc(XVRS.KITCHEN___REFRIGERATORS, refrigItems, displayItemsList);
@@ -1178,7 +1178,7 @@ namespace XV.UI.AsBuilt
             for (int i = 0; i < count; ++i)
             {
                 KitchenItemDoc kitchenItemDoc = new KitchenItemDoc();
-                if (kitchensDoc.GetNth(i, ref kitchenItemDoc))
+                if (kitchensDoc.GetNth(i, out kitchenItemDoc))
                 {
                     XVReplItemsDoc rangeItems = kitchenItemDoc.RangeOvenItemsDoc;
                     AddDisplayItemsFromReplItemsDoc(XVRS.KITCHEN___RANGE___OVENS, rangeItems, displayItemsList);
@@ -1187,7 +1187,7 @@ namespace XV.UI.AsBuilt
             for (int i = 0; i < count; ++i)
             {
                 KitchenItemDoc kitchenItemDoc = new KitchenItemDoc();
-                if (kitchensDoc.GetNth(i, ref kitchenItemDoc))
+                if (kitchensDoc.GetNth(i, out kitchenItemDoc))
                 {
                     XVReplItemsDoc rangeHoodItems = kitchenItemDoc.RangeHoodItemsDoc;
                     AddDisplayItemsFromReplItemsDoc(XVRS.KITCHEN___RANGE_HOODS, rangeHoodItems, displayItemsList);
@@ -1196,7 +1196,7 @@ namespace XV.UI.AsBuilt
             for (int i = 0; i < count; ++i)
             {
                 KitchenItemDoc kitchenItemDoc = new KitchenItemDoc();
-                if (kitchensDoc.GetNth(i, ref kitchenItemDoc))
+                if (kitchensDoc.GetNth(i, out kitchenItemDoc))
                 {
                     XVReplItemsDoc dishwasherItems = kitchenItemDoc.DishwasherItemsDoc;
                     AddDisplayItemsFromReplItemsDoc(XVRS.KITCHEN___DISHWASHERS, dishwasherItems, displayItemsList);
@@ -1205,7 +1205,7 @@ namespace XV.UI.AsBuilt
             for (int i = 0; i < count; ++i)
             {
                 KitchenItemDoc kitchenItemDoc = new KitchenItemDoc();
-                if (kitchensDoc.GetNth(i, ref kitchenItemDoc))
+                if (kitchensDoc.GetNth(i, out kitchenItemDoc))
                 {
                     XVReplItemsDoc kitchenItems = kitchenItemDoc.OtherItemsDoc;
                     AddDisplayItemsFromReplItemsDoc(XVRS.KITCHEN___OTHER, kitchenItems, displayItemsList);
@@ -1214,7 +1214,7 @@ namespace XV.UI.AsBuilt
             for (int i = 0; i < count; ++i)
             {
                 KitchenItemDoc kitchenItemDoc = new KitchenItemDoc();
-                if (kitchensDoc.GetNth(i, ref kitchenItemDoc))
+                if (kitchensDoc.GetNth(i, out kitchenItemDoc))
                 {
                     XVReplItemsDoc kitchenItems = kitchenItemDoc.CountertopsItemsDoc;
                     AddDisplayItemsFromReplItemsDoc(XVRS.KITCHEN___COUNTERTOPS, kitchenItems, displayItemsList);
@@ -1223,7 +1223,7 @@ namespace XV.UI.AsBuilt
             for (int i = 0; i < count; ++i)
             {
                 KitchenItemDoc kitchenItemDoc = new KitchenItemDoc();
-                if (kitchensDoc.GetNth(i, ref kitchenItemDoc))
+                if (kitchensDoc.GetNth(i, out kitchenItemDoc))
                 {
                     XVReplItemsDoc kitchenItems = kitchenItemDoc.CabinetryItemsDoc;
                     AddDisplayItemsFromReplItemsDoc(XVRS.KITCHEN___CABINETRY, kitchenItems, displayItemsList);
@@ -1232,7 +1232,7 @@ namespace XV.UI.AsBuilt
             for (int i = 0; i < count; ++i)
             {
                 KitchenItemDoc kitchenItemDoc = new KitchenItemDoc();
-                if (kitchensDoc.GetNth(i, ref kitchenItemDoc))
+                if (kitchensDoc.GetNth(i, out kitchenItemDoc))
                 {
                     XVNewFeaturesDoc newCabinetFeatures = kitchenItemDoc.NewCabinetFeaturesDoc;
                     AddDisplayItemsFromNewFeaturesDoc(XVRS.KITCHEN___NEW_CABINET_FEATURES, newCabinetFeatures, displayItemsList);
@@ -1397,7 +1397,7 @@ namespace XV.UI.AsBuilt
             List<ABResultItem> displayItemsList = new List<ABResultItem>();
 
             XVAsBuiltUserDefinedFeatureDoc featureItemDoc = new XVAsBuiltUserDefinedFeatureDoc();
-            if (featuresDoc != null && featuresDoc.GetFirst(ref featureItemDoc))
+            if (featuresDoc != null && featuresDoc.GetFirst(out featureItemDoc))
             {
                 do
                 {
@@ -1418,7 +1418,7 @@ namespace XV.UI.AsBuilt
                         resultItem.ReplacementCost = GetCostString(replCost);
                     }
                     displayItemsList.Add(resultItem);
-                } while (featuresDoc.GetNext(featureItemDoc, ref featureItemDoc));
+                } while (featuresDoc.GetNext(featureItemDoc, out featureItemDoc));
             }
             _costBreakdownDisplay.AddDisplayItems(displayItemsList);
         }
@@ -1434,11 +1434,13 @@ namespace XV.UI.AsBuilt
             _pXVData.WriteToEstData();
             IReportTemplate rt = _pXVData.Xm8Tables.Core.ReportTemplate;
             rt.Profile = _pXVData.ProfileCode;
+#if false // PrintForm (the report print dialog) is in no part.
             using (PrintForm printForm = new PrintForm())
             {
                 printForm.Initialize(_pXVData.EstData, rt);
                 printForm.ShowDialog(_pXVWrit);
             }
+#endif
         }
 
         private void _doNotReport_CheckedChanged(object sender, EventArgs e)
@@ -1456,7 +1458,7 @@ namespace XV.UI.AsBuilt
             bool done = _pXVWrit.ChangeStatus();
             // The page refreshes only when the project was at progress end and the change
             // succeeded.
-            if (status == ProjectStatus.PROJECT_PROGRESSEND)
+            if (status == ProjectStatus.Completed)
             {
                 if (done == true)
                 {

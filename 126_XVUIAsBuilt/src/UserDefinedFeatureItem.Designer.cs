@@ -121,7 +121,7 @@ namespace XV.UI.AsBuilt {
             0,
             0,
             0});
-			this._numericUpDownOriginalCost2.Format = Core.UI.OldNBFormat.Decimal;
+			this._numericUpDownOriginalCost2.Format = Core.UI.OldNBFormat.Number;
 			this._numericUpDownOriginalCost2.Location = new System.Drawing.Point(180, 0);
 			this._numericUpDownOriginalCost2.MaxValue = new decimal(new int[] {
             999999999,
@@ -149,7 +149,7 @@ namespace XV.UI.AsBuilt {
             0,
             0,
             0});
-			this._numericUpDownReplacementCost2.Format = Core.UI.OldNBFormat.Decimal;
+			this._numericUpDownReplacementCost2.Format = Core.UI.OldNBFormat.Number;
 			this._numericUpDownReplacementCost2.Location = new System.Drawing.Point(464, 0);
 			this._numericUpDownReplacementCost2.MaxLength = 10;
 			this._numericUpDownReplacementCost2.MaxValue = new decimal(new int[] {

@@ -490,13 +490,13 @@ namespace XV.UI.AsBuilt
 
             Ixrerio.Data.ProjDoc.XVAsBuiltUserDefinedFeatureDoc featuresDoc = 
                 new Ixrerio.Data.ProjDoc.XVAsBuiltUserDefinedFeatureDoc();
-            if (featuresDocs != null && featuresDocs.GetFirst(ref featuresDoc))
+            if (featuresDocs != null && featuresDocs.GetFirst(out featuresDoc))
             {
                 do
                 {
                     AddNewControl(featuresDoc.OriginalDesc, (decimal)featuresDoc.OriginalCost,
                         featuresDoc.ReplacementDesc, (decimal)featuresDoc.ReplacementCost);
-                } while (featuresDocs.GetNext(featuresDoc, ref featuresDoc));
+                } while (featuresDocs.GetNext(featuresDoc, out featuresDoc));
             }
 
             // Read-only documents disable every row and the add link.
@@ -528,12 +528,12 @@ namespace XV.UI.AsBuilt
                 new Ixrerio.Data.ProjDoc.XVAsBuiltUserDefinedFeatureDoc();
 
             // remove all existing docs
-            if (featuresDocs.GetFirst(ref featuresDoc))
+            if (featuresDocs.GetFirst(out featuresDoc))
             {
                 do
                 {
                     featuresDocs.Remove(featuresDoc);
-                } while (featuresDocs.GetFirst(ref featuresDoc));
+                } while (featuresDocs.GetFirst(out featuresDoc));
             }
 
             for (int ct = 0; ct < controlCount; ct++)

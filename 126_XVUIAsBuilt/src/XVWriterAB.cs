@@ -10,12 +10,10 @@ using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
 
-using Ixrerio.Busi.Base;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
-using Ixrerio.Data.IO;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.XV;
@@ -26,7 +24,6 @@ using Ixrerio.UI.Low;
 using Ixrerio.UI.Print;
 using Ixrerio.UI.Writer;
 
-using XV.Busi;
 using XV.UI.Residential;
 
 namespace XV.UI.AsBuilt
@@ -185,7 +182,7 @@ namespace XV.UI.AsBuilt
 		protected override bool DerivedInitNew()
 		{
 			//Set Initial Values
-			_edpl.ED.Adm.CoverageLossInfo.PolicyType = CovLossInfoDoc.PolicyTypeEnum.DwellingApartment;
+			_edpl.ED.Adm.CoverageLossInfo.PolicyType = CovLossInfoDoc.PolicyTypeEnum.Condominium;
 			return base.DerivedInitNew();
 		}
 
@@ -361,7 +358,7 @@ namespace XV.UI.AsBuilt
 			// Reset so that clicking the previously selected tab after leaving Parameters still
 			// triggers navigation.
 			_currentIndex = -1;
-			Navigate(NavigateCommand.GoTo, (int)NavigatorTabID.Parameters);
+			Navigate(NavigateCommand.NAVIGATE_TO, (int)NavigatorTabID.Parameters);
 		}
 
 		protected override void UncheckCurrentToolBarItem()
@@ -385,7 +382,7 @@ namespace XV.UI.AsBuilt
 
 		private void NavigateToResults()
 		{
-			Navigate(NavigateCommand.GoTo, (int)NavigatorTabID.Results);
+			Navigate(NavigateCommand.NAVIGATE_TO, (int)NavigatorTabID.Results);
 			_toolBarControl.UncheckCurrentItem();
 		}
 
@@ -396,7 +393,7 @@ namespace XV.UI.AsBuilt
 
 		private void NavigateToWorksheet()
 		{
-			Navigate(NavigateCommand.GoTo, (int)ToolBarIDCndAB.Worksheet);
+			Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDCndAB.Worksheet);
 			_toolBarControl.UncheckCurrentItem();
 		}
 
@@ -410,12 +407,14 @@ namespace XV.UI.AsBuilt
 
 			string fileName = "c:\\xr_walk_ih_ab.log";
 
+#if false // XVCalcResultsForm (the calculation-results view) is in no part.
 			using (XVCalcResultsForm form = new XVCalcResultsForm())
 			{
 				form.Initialize(Data.FinalCalcResults, "RESULTS FOR WALKING ITEM HIERARCHY IN THE CONDO\\CALCULATION BRANCH:\n",
 					"Walk Item Hierarchy for Condo\\Calculation Branch Results", fileName);
 				form.ShowDialog(this);
 			}
+#endif
 		}
 
 		public override void SetConversionFlags()
@@ -432,7 +431,7 @@ namespace XV.UI.AsBuilt
 				if (ZipCodeMatching() == false)
 				{
 					toID = (int)NavigatorTabID.Parameters;
-					cmd = NavigateCommand.GoTo;
+					cmd = NavigateCommand.NAVIGATE_TO;
 				}
 			}
 		}
@@ -490,11 +489,11 @@ namespace XV.UI.AsBuilt
 			_nextBtn.Enabled = enableNextBtn;
 
 			AccessType access = GetAccess();
-			_miSave.Enabled = (access == AccessType.Update);
-			_miImportClient.Enabled = (access == AccessType.Update);
-			_miChangeStatus.Enabled = access != AccessType.ReadOnly;
+			_miSave.Enabled = (access == AccessType.READ_WRITE);
+			_miImportClient.Enabled = (access == AccessType.READ_WRITE);
+			_miChangeStatus.Enabled = access != AccessType.READ_ONLY;
 			// Reprice also needs a legal final valuation and a non-empty PL code.
-			_miReprice.Enabled = access == AccessType.Update && Data.FinalValuationIsLegal(_edpl.PL) &&
+			_miReprice.Enabled = access == AccessType.READ_WRITE && Data.FinalValuationIsLegal(_edpl.PL) &&
 				_edpl.ED.PLCode != null && _edpl.ED.PLCode.Length > 0;
 		}
 
@@ -662,7 +661,7 @@ namespace XV.UI.AsBuilt
 						break;
 					case (ToolBarIDCndAB.Results + 2):
 						XVParamInfo paramPage = new XVParamInfo();
-						paramPage.Initialize(this, IsReadOnly, (int)NavigatorTabID.Parameters, this.WDelegates);
+						paramPage.Initialize(this, IsReadOnly, (int)NavigatorTabID.Parameters, (XVWriterDelegates)this.WDelegates);
 						paramPage.PageID = (int)NavigatorTabID.Parameters;
 						page = paramPage;
 						ParamForm = paramPage;
@@ -692,7 +691,7 @@ namespace XV.UI.AsBuilt
 		protected override void _miPrint_Click(object sender, System.EventArgs e)
 		{
 			// save first if needed.  Any prompting should happen there
-			if (GetAccess() == AccessType.Update && Data.FinalNeedsRefresh)
+			if (GetAccess() == AccessType.READ_WRITE && Data.FinalNeedsRefresh)
 			{
 				SavePageData(false);
 
@@ -736,11 +735,13 @@ namespace XV.UI.AsBuilt
 			// The report is printed with this writer's profile.
 			newReportTemplate.Profile = ProfileCode;
 
+#if false // PrintForm (the report print dialog) is in no part.
 			using (PrintForm form = new PrintForm())
 			{
 				form.Initialize(Data.EstData, newReportTemplate);
 				form.ShowDialog(this);
 			}
+#endif
 		}
 
 		public override XVData CreateXVData()
@@ -803,8 +804,8 @@ namespace XV.UI.AsBuilt
 			// overwritten, because removal depends on whether the estimate was FINALIZED.
 			ed.Adm.DateProjectCompleted = new XWDateTime();
 			//Remove Last Archived EST
-			RemoveArchivedEstimate(ed.Info.Status == ProjectStatus.FINALIZED);
-			ed.Info.Status = ProjectStatus.NOTCOMPLETED;
+			RemoveArchivedEstimate(ed.Info.Status == ProjectStatus.Finalized);
+			ed.Info.Status = ProjectStatus.InProgress;
 			if (ed.Info.IsFieldAsgn)
 				ed.Info.AsgnCode = "";
 
@@ -817,7 +818,7 @@ namespace XV.UI.AsBuilt
 			// now navigate to current page to update the UI: since same page ID, need to tell navigate to
 			// do it anyway use a helper function
 			PutOkayToNavigateToSamePage(true);
-			Navigate(NavigateCommand.GoTo, GetActiveWindowID());
+			Navigate(NavigateCommand.NAVIGATE_TO, GetActiveWindowID());
 
 			//And tell it not to do it again
 			PutOkayToNavigateToSamePage(false);
@@ -833,9 +834,9 @@ namespace XV.UI.AsBuilt
 				page = (int)ToolBarIDCndAB.Worksheet;
 
 			if (page == -1)
-				Navigate(NavigateCommand.GoTo, (int)ToolBarIDCndAB.Worksheet);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDCndAB.Worksheet);
 			else
-				Navigate(NavigateCommand.GoTo, page);
+				Navigate(NavigateCommand.NAVIGATE_TO, page);
 		}
 
 		public override bool GetUseDefaults()
@@ -850,7 +851,7 @@ namespace XV.UI.AsBuilt
 			{
 				MessageBoxOld.WarningNoParent(XVRS.UNABLE_TO_OBTAIN_QUESTIONS_FROM_IH_NOTICE);
 				// Returns true even on failure; the estimate still opens, but read-only.
-				SetAccess(AccessType.ReadOnly);
+				SetAccess(AccessType.READ_ONLY);
 			}
 			return true;
 		}
@@ -861,7 +862,7 @@ namespace XV.UI.AsBuilt
 
 		protected override Ixrerio.Data.ProjDoc.ValuationType GetDataType()
 		{
-			return Ixrerio.Data.ProjDoc.ValuationType.AsBuilt;
+			return Ixrerio.Data.ProjDoc.ValuationType.CondoAsBuilt;
 		}
 
 		internal void Recalculate()

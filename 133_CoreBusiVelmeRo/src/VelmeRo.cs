@@ -280,6 +280,8 @@ namespace Core.Busi.VelmeRo
         Temporary = 2,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         AutoShowMessageIfNecessary = 3,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        Register = 4
     }
 
     /// <summary>
@@ -332,6 +334,8 @@ namespace Core.Busi.VelmeRo
         Uninstall = 3,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         CanSucceed = 4,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        AutoUpdateWorkflow = 5
     }
 
     /// <summary>

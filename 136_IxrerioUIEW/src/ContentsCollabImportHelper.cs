@@ -18,7 +18,7 @@ internal class ContentsCollabImportHelper
 		System.Windows.Window dialogOwner)
 	{
 		// Declared as null first so the lambda can refer to itself and unsubscribe when it runs.
-		Presenter<ICollaborationImportModel>.ClosedAction onClosed = null;
+		Core.Sys.Presenter<ICollaborationImportModel>.ClosedAction onClosed = null;
 		onClosed = (model) =>
 		{
 			// Unsubscribing here makes the handler fire once, so a reused view model never imports
@@ -35,7 +35,7 @@ internal class ContentsCollabImportHelper
 					Owner = dialogOwner,
 					Title = RS.CONTENTS_COLLABORATION
 				};
-				MessageBoxNew.Show(MessageType.OK, RS.IMPORT_LATER_PROMPT, messageBoxInfo);
+				MessageBoxNew.Show(MessageType.Info, RS.IMPORT_LATER_PROMPT, messageBoxInfo);
 			}
 		};
 		viewModel.WindowClosedEvent += onClosed;
@@ -55,6 +55,7 @@ internal class ContentsCollabImportHelper
 		return CollabUtils.IsCollabAssignment(estData) && !estData.IsReadOnly();
 	}
 
+#if false // No caller; CollabImportInfo.Contractor/Both and CollaborationImportType.Both/ContractorOnly are another version's (172's flags are Inventory/AdditionalInfo/Receipts, 142's import types AdditionalInfo/Receipts): no member of that meaning.
 	public CollaborationImportViewModel MakeImportViewModel(EDPL edpl)
 	{
 		CollabImportInfo importInfo = CollabUtils.HasPendingImports(edpl?.ED);
@@ -72,6 +73,8 @@ internal class ContentsCollabImportHelper
 		return CollaborationImportInfoContains(importInfo, CollabImportInfo.Contractor) ||
 		       CollaborationImportInfoContains(importInfo, CollabImportInfo.Both);
 	}
+
+#endif
 
 	private bool CollaborationImportInfoContains(CollabImportInfo importInfo, CollabImportInfo testValue)
 	{

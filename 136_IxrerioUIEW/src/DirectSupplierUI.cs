@@ -13,6 +13,7 @@ using Ixrerio.Data.Res;
 using static Core.Sys.FunctionalExtensions;
 using static Core.Sys.HttpUtils;
 using static Core.Sys.Result<Core.Sys.Windows.RelayCommand>;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.UI.EW
 {

@@ -79,6 +79,16 @@ namespace Ixrerio.UI.EW
             }
 
         /// <summary>
+        /// Opens the presenter's dialog over the estimate window (the window's own OpenDialog).
+        /// </summary>
+        private void OpenDialogView<DM, DV, DP>(DP presenter) where DM : IModel
+            where DV : IWindowBase<DP, DM>, new()
+            where DP : PresenterDialog<DM>
+            {
+            _ewv.OpenDialog<DM, DV, DP>(presenter);
+            }
+
+        /// <summary>
         /// Detaches every handler added in the constructor so the shared dialog source no longer
         /// reaches this view or its window; call it when the estimate window closes.
         /// </summary>
@@ -108,9 +118,9 @@ namespace Ixrerio.UI.EW
             var parent = this._ewv;
             // With no default button given, the message box's own default is used.
             if (!defaultButton.HasValue)
-                Core.UI.MessageBoxNew.YesNoQuestion(parent, question, "", (o, e) => onAnswer(e.Result == Result.YES));
+                Core.UI.MessageBoxNew.YesNoQuestion(parent, question, "", (o, e) => onAnswer(e.Result == Result.Yes));
             else
-                Core.UI.MessageBoxNew.YesNoQuestion(parent, question, "", defaultButton.GetValueOrDefault(), (o, e) => onAnswer(e.Result == Result.YES));
+                Core.UI.MessageBoxNew.YesNoQuestion(parent, question, "", defaultButton.GetValueOrDefault(), (o, e) => onAnswer(e.Result == Result.Yes));
             }
 
         private void SendWarning(string warning)

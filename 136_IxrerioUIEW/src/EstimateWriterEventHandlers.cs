@@ -10,23 +10,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using Core.Busi.Testing;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.MP.Presenter.UI;
 using Core.Sys;
-using Core.Sys.ABProps.MVVM.Command;
-using Core.Sys.Busi;
-using Core.Sys.IO;
-using Core.Sys.Log;
-using Core.Sys.Log.Entry;
 using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Core.Sys.Windows.MVVM;
 using Core.UI;
 using Core.UI.Extended;
-using Core.UI.Message;
 using Core.UI.Reporting;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;
@@ -35,22 +28,20 @@ using Shared.Res;
 using TinyMessenger;
 using Jalterel.Core.ResourceStrings;
 using Jalterel.Core.Project;
+// The forms 197's presenter raises and 002's price-list view sends (both names stand in two namespaces imported here).
+using CultureItem = Core.Sys.CultureItem;
+using FileDialogArgs = Core.Sys.FileDialogArgs;
+using RequestPLMessage = Ixrerio.UI.Global.RequestPLMessage;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.Report;
-using Jalterel.Core.Project.Reporting;
-using Jalterel.Core.Project.Xm8Schema;
 using Jalterel.Core.Pricelist;
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
-using Ixrerio.Busi.EDPL.DataTransfer;
-using Ixrerio.Busi.Estimate;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Estimate.DataTransfer;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.PL.DataTransfer;
 using Ixrerio.Busi.SolveLioRoofRepair;
 using Ixrerio.Busi.Windows;
 using Ixrerio.Data;
@@ -64,7 +55,6 @@ using Ixrerio.MP.EW.ViewModel;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Presenter;
 using Ixrerio.MP.EWD.ViewModel;
-using Ixrerio.MP.EWD.Resources.Messages;
 using Ixrerio.MP.Global.Model.Low;
 using Ixrerio.MP.Global.Presenter.Low;
 using Ixrerio.MP.DataTransfer.ViewModel;
@@ -77,23 +67,17 @@ using Ixrerio.Rpt.DataParse.JalterelReports;
 using Ixrerio.UI.DataTransfer;
 using Ixrerio.UI.EW.JalterelReports.ViewModels;
 using Ixrerio.UI.EW.JalterelReports.Views;
-using Ixrerio.UI.EW.ControlCenter;
-using Ixrerio.UI.EW.Views;
 using Ixrerio.UI.EWD;
 using Ixrerio.UI.Global;
 using Ixrerio.UI.Low;
 using Ixrerio.UI.Print;
-using Ixrerio.MP.Print.Model.Support;
 using Ixrerio.UI.PaymentTracker;
-using Ixrerio.UI.Print.Support;
 using Ixrerio.UI.PrintLib;
 using Ixrerio.UI.Proj;
 using Ixrerio.UI.QualityReviewWizard;
 using Ixrerio.UI.ThirdParty;
 using Ixrerio.UI.VendorInvoice;
 using Ixrerio.UI.WorkOrder;
-using RepairClientData = Ixrerio.Busi.Estimate.DataTransfer.RepairClientData;
-using Telerik.Windows.Documents.Proofing;
 using static System.Windows.Threading.DispatcherPriority;
 using System.Windows.Threading;
 using DialogResult = System.Windows.Forms.DialogResult;
@@ -101,6 +85,9 @@ using System.Collections.Concurrent;
 using Ixrerio.UI.EW.JalterelReports;
 using Ixrerio.UI.EW.JalterelReports.DataAccess;
 using Ixrerio.MP.EW.Model;
+// The estimate's RS and 232's licence enum (Xm8State.IsAvailable's); both names stand in two imported namespaces.
+using RS = Ixrerio.Data.Res.RS;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.UI.EW
 {
@@ -116,7 +103,7 @@ namespace Ixrerio.UI.EW
 
       private void OnRequestNavigate(object sender, EstimateNavigationEventArgs e)
       {
-         _presenter.OnNavigateToViewCommand(e.EwDestination);
+         _writerWpf.NavigateToDestination(e.EwDestination);
       }
 
       /// <summary>
@@ -135,12 +122,14 @@ namespace Ixrerio.UI.EW
          _presenter = estimateWriter.WriterPresenter; //create pointer to the presenter
 
          // subscribe to the presenter events to handle the to change the language through code, without any action
-         _presenter.ChangeLanguageAsync += OnChangeLanguage;
+         _presenter.ChangeLanguage += cultureItem => OnChangeLanguage(cultureItem, null);
 
          // The presenter drives the loading dialog through these delegates rather than events, so
          // only this handler set can show or close it.
+#if false // 197's presenter has no loading-dialog delegates (nothing of it downloads the help file).
          _presenter.ShowLoadingDialog = ShowLoadingDialog;
          _presenter.CloseLoadingDialog = CloseLoadingDialog;
+#endif
          // when "priceListChangerMessage" message comes in, run the PriceListChangerMessageReceived(msg) method
          Messenger.Register<PriceListChangerMessage>(this, PriceListChangerMessageReceived);
 
@@ -149,11 +138,13 @@ namespace Ixrerio.UI.EW
          //Subscribes to request PL from PC Estimate in Editor
          Messenger.Register<RequestPLMessage>(this, RequestPL);
 
-         _dialogs = new EstimateDialogsView(_presenter.ProfileCode, _presenter.ProjectCode, estimateWriter);
+         _dialogs = new EstimateDialogsView(_presenter.ProfileCode, _presenter.ProjectCode, estimateWriter._estimateWriter);
 
+#if false // 197's presenter (and 142's ChangeStatusPresenter) take no view action provider and launch no password dialog.
          _presenter.ChangeStatusPresenterViewActionProvider = new ChangeStatusPresenterViewActionProvider(estimateWriter);
 
          _presenter.LaunchPasswordDialog += ShowPasswordDialog;
+#endif
 
          //For feature 15454: In Estimate screen, system shows message informing there is no internet connection available
          Messenger.Register<InternetConnectionMessage>(this, ReceiveInternetConnectionMessage);
@@ -165,16 +156,20 @@ namespace Ixrerio.UI.EW
 
          // Quality-review data is recorded at startup only for estimates with a quality-review
          // assignment.
-         if (_presenter.EstData.EstimateDoc.Info.IsQRAsgn())
+#if false // 197's presenter records no quality-review data at startup.
+         if (_presenter.EstData.EstimateDoc.Info.IsQRAsgn)
          {
             _presenter.RecordQRDataOnStarting();
          }
+#endif
 
          SetupJalterelReports();
+#if false // No part holds these two (nothing creates EstimateWriterEventHandlers: this version's EstimateWriterWPF leaves its presenter's events to EstimateWriterView).
          SubscribeToABunchaPresenterEvents();
 
          // Wireup Tool events
          WireupToolEvents();
+#endif
 
          _presenter.Initialized();
       }
@@ -201,6 +196,7 @@ namespace Ixrerio.UI.EW
             }, profileCode);
       }
 
+#if false // Their callers, the presenter's loading-dialog delegates, are not in 197's presenter; EstimateWriterWPF holds no ApplyOpacity/RemoveOpacity.
       private void ShowLoadingDialog()
       {
          // Each call replaces the stored dialog reference, so a second show before a close leaves
@@ -232,19 +228,21 @@ namespace Ixrerio.UI.EW
 
       }
 
+#endif
+
       private void GetAndDisplayRoofRepairData()
       {
          // Sel codes are translated before Cat codes because TranslateSels looks up each selection
          // by the original category code; if the order were swapped, the lookup would get an
          // already translated category.
          IEnumerable<RoofRepairParams> data = RoofRepairServices
-            .GetRoofRepairParams(_presenter.EDPL.PL, _presenter.EDPL.ED.EstimateDoc.Prm.LaborEfficienciesTypeValue,
-               _presenter.EDPL.Translator)
+            .GetRoofRepairParams(_presenter.EDPL.PL, (Jalterel.Core.Pricelist.LaborEfficienciesType)_presenter.EDPL.ED.EstimateDoc.Prm.LaborEfficienciesTypeValue,
+               _presenter.EDPL.Translator as Jalterel.Core.Pricelist.ITranslator)
             .Select(TranslateSels)
             .Select(TranslateCats);
             
-         DataGrid grid = new DataGrid {Margin = new Thickness(5)}.Tee(g => {g.ColumnWidth = DataGridLength.Auto;});
-         DataGrid dataGrid = grid.Tee(g =>
+         System.Windows.Controls.DataGrid grid = new System.Windows.Controls.DataGrid {Margin = new Thickness(5)}.Tee(g => {g.ColumnWidth = DataGridLength.Auto;});
+         System.Windows.Controls.DataGrid dataGrid = grid.Tee(g =>
          {
             g.AutoGenerateColumns = false;
             g.Columns.Add(new DataGridTextColumn().Tee(column =>
@@ -308,10 +306,10 @@ namespace Ixrerio.UI.EW
       {
          switch (displayType)
          {
-            case DisplayType.None:
-               _writerWpf.ShowMessage(MessageType.Info, RS.PL_UI_SELECT_A_PL);
+            case DisplayType.ChoosePriceList:
+               _writerWpf.ShowMessage(Core.Sys.Windows.MessageType.Info, RS.PL_UI_SELECT_A_PL, null, default(MessageBoxAutoId));
                break;
-            case DisplayType.Success:
+            case DisplayType.RepairVsReplaceData:
                GetAndDisplayRoofRepairData();
                break;
             default:
@@ -400,11 +398,13 @@ namespace Ixrerio.UI.EW
       {
          // The spell checker resource may be missing; in that case the language is not switched,
          // but onComplete still runs.
+#if false // Telerik's spell checker (Telerik.Windows.Documents.Proofing) has no stand-in, and no resource of this window holds one.
          DocumentSpellChecker spellChecker = (DocumentSpellChecker)_writerWpf.Resources["SpellChecker"];
          if (spellChecker != null)
          {
             spellChecker.SpellCheckingCulture = cultureItem.CultureInfo;
          }
+#endif
 
          SysAction.RunAction(onComplete);
       }
@@ -447,7 +447,7 @@ namespace Ixrerio.UI.EW
 
       public void SelectSketchToolTab()
       {
-         _presenter.OnNavigateToViewCommand(EWDestination.ToolView);
+         _writerWpf.NavigateToDestination(EWDestination.Sketch);
       }
 
       private static void ShowOpenFileDialog(
@@ -518,6 +518,7 @@ namespace Ixrerio.UI.EW
       /// <param name="presenter">Either a Poo or Forensic presenter</param>
       public void OnOpenInspectionWriter([NotNull] InspectionWriterPresenter presenter)
       {
+#if false // 149 leaves InspectionWriterView out (its pages are ModifyItemCtrlViews: RtfEditorControl).
          var inspectionView = new InspectionWriterView();
          inspectionView.SetOwner(_writerWpf);
          inspectionView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -527,10 +528,12 @@ namespace Ixrerio.UI.EW
          {
             return inspectionView.ShowDialog(presenter);
          });
+#endif
       }
 
       private void OnInspectionWriterClosed(object sender, EventArgs eventArgs)
       {
+#if false // 149 leaves InspectionWriterView out; only its opener (above, #if false) hooks this.
          // Only an InspectionWriterView sender is handled; any other sender is ignored.
          if (sender is InspectionWriterView view)
          {
@@ -547,14 +550,17 @@ namespace Ixrerio.UI.EW
                _presenter.DropReferencesToInspectionWriterPresenter();
             }
          }
+#endif
       }
 
       private void ShowReferralView()
       {
+#if false // 100 leaves ReferralAssignmentView out until 028's RtfEditorControl builds.
          var referralView = new ReferralAssignmentView();
          referralView.Initialize(_presenter.CreateReferralPresenter());
          referralView.SetOwnerControl(_writerWpf);
          referralView.Show();
+#endif
       }
 
       private static void OpenScenarioSl(ScenarioSLPresenter pres)
@@ -570,10 +576,11 @@ namespace Ixrerio.UI.EW
          {
             _presenter.SketchPresenter.EstimateStatusChanged();
 
+#if false // 197's presenter holds no filter commands (FilterCommand/FilterToggleOn/OffCommand) and 232 no Filter licence.
             // The filter commands are only updated for quality-review estimates with the filter
             // feature available; each command is enabled only when the estimate is not read-only
             // and is skipped if null.
-            if (_presenter.EstData.EstimateDoc.Info.IsQRAsgn())
+            if (_presenter.EstData.EstimateDoc.Info.IsQRAsgn)
             {
                if (_presenter.EstData.Xm8State.IsAvailable(AvailableEnum.Filter))
                {
@@ -591,6 +598,7 @@ namespace Ixrerio.UI.EW
                   }
                }
             }
+#endif
          }
       }
 
@@ -625,14 +633,17 @@ namespace Ixrerio.UI.EW
 
       private void OnShowMaxLimits(MaximumLimitsViewModel vm)
       {
+#if false // 149 leaves MaximumLimitsView out (its XAML is in no part).
          var view = new MaximumLimitsView();
          view.Initialize(vm);
          view.SetOwnerControl(_writerWpf);
          view.ShowDialog();
+#endif
       }
 
       private void OnShowGrandTotalAdjustments(GrandTotalAdjustmentViewModel vm)
       {
+#if false // 100 leaves GrandTotalAdjustmentView out (its presenter is Core.Sys.Windows'; Core.UI's windows take Core.Sys's).
          var view  = new GrandTotalAdjustmentView();
          view.Initialize(vm);
          view.SetOwnerControl(_writerWpf);
@@ -642,12 +653,13 @@ namespace Ixrerio.UI.EW
          view.NavigateRequested += _presenter.OnNavigateToViewCommand;
          view.ShowDialog();
          view.NavigateRequested -= _presenter.OnNavigateToViewCommand;
+#endif
       }
 
       private void ShowPrint(EstData estData, string reportName)
       {
          // The report is generated as PDF, using the calling thread's UI culture name.
-         PrintLibUI.GenerateReport(estData, reportName, null, true, false, PrintFormat.PDF, _writerWpf, null, false, Thread.CurrentThread.CurrentUICulture.ToString());
+         PrintLibUI.GenerateReport(estData, reportName, null, true, false, Core.Rpt.Data.PrintFormat.PDF, _writerWpf, null, false, Thread.CurrentThread.CurrentUICulture.ToString(), null);
       }
 
 
@@ -663,11 +675,13 @@ namespace Ixrerio.UI.EW
          // The project transfer form opens only after the project view form is accepted with OK.
          if (dr == DialogResult.OK)
          {
+#if false // 132 leaves MSProjectForm out (it holds 028's DropDownDateEditor, which 028 leaves out).
             using (MSProjectForm f = new MSProjectForm())
             {
                f.Initialize(estData);
                f.ShowDialog();
             }
+#endif
          }
       }
 

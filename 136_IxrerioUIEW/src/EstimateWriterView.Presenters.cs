@@ -65,10 +65,12 @@ namespace Ixrerio.UI.EW
 
         public static void OpenWorkOrderSmartList(this UI.EW.EstimateWriterView ewv, WorkOrderSLPresenter presenter)
             {
+#if false // 224 leaves WorkOrderSLView out (it opens the work-order shell, whose notes pages need 028's RtfEditorControl).
             WorkOrderSLView workOrderSLView = new WorkOrderSLView();
             workOrderSLView.Initialize(presenter);
             workOrderSLView.SetOwnerControl(ewv);
             workOrderSLView.ShowDialog();
+#endif
             }
 
         /// <summary>
@@ -92,10 +94,12 @@ namespace Ixrerio.UI.EW
 
         public static void OpenCopyFromProject(this UI.EW.EstimateWriterView ewv, CopyFromProjectPresenter presenter)
             {
+#if false // 100 leaves CopyFromProjectView out (it opens 002's ProjectSmartListDialogView, whose XAML is in no part).
             CopyFromProjectView view = new CopyFromProjectView();
             view.Initialize(presenter);
             view.SetOwnerControl(ewv);
             view.ShowDialog();
+#endif
             }
 
         public static void OnShowSaveSnapshot(this UI.EW.EstimateWriterView ewv, SaveSnapshotPresenter presenter)
@@ -118,10 +122,12 @@ namespace Ixrerio.UI.EW
 
         public static void OpenImageViewer(this UI.EW.EstimateWriterView ewv, ImageViewerControlPresenter presenter)
             {
+#if false // 100 leaves ImageViewerControlView out until 028's RtfEditorControl builds.
             ImageViewerControlView view = new Ixrerio.UI.Proj.ImageViewerControlView();
             view.Initialize(presenter);
             view.SetOwnerControl(ewv);
             view.ShowDialog();
+#endif
             }
 
         public static void OnShowEstimateSaveOptions(this UI.EW.EstimateWriterView ewv, EstimateSaveOptionsPresenter estimateSaveOptionsPresenter)
@@ -134,10 +140,12 @@ namespace Ixrerio.UI.EW
 
         public static void OpenAboutWindow(this EstimateWriterView ewv, AboutPresenter presenter)
             {
+#if false // 028 leaves AboutDialog out (its XAML is in no part).
             AboutDialog about = new AboutDialog();
             about.Initialize(presenter);
             about.SetOwnerControl(ewv);
             about.ShowDialog();
+#endif
             }
 
         public static void OnShowEmailVendorItems(this UI.EW.EstimateWriterView ewv, EmailVendorItemsDialogPresenter presenter)
@@ -151,7 +159,7 @@ namespace Ixrerio.UI.EW
         public static void ShowYesNo(this UI.EW.EstimateWriterView ewv, String question, [NotNull] Action<Boolean> callback)
             {
             // Cancel or any result other than YES reaches the callback as false.
-            Core.UI.MessageBoxNew.YesNoQuestion(ewv, question, (result, model) => callback(result == Result.YES));
+            Core.UI.MessageBoxNew.YesNoQuestion(ewv, question, (result, model) => callback(result == Result.Yes));
             }
 
         public static void ShowYesNoCancel(this UI.EW.EstimateWriterView ewv, String question, [NotNull] Action<Result> callback)
@@ -163,7 +171,7 @@ namespace Ixrerio.UI.EW
             {
             // The second callback value is the state of the show-again box, passed whatever button
             // was chosen.
-            Core.UI.MessageBoxNew.YesNoQuestionWithShowAgain(ewv, question, showAgainText, (result, model) => callback(result == Result.YES, model.IsShowAgainChecked));
+            Core.UI.MessageBoxNew.YesNoQuestionWithShowAgain(ewv, question, showAgainText, (result, model) => callback(result == Result.Yes, model.IsShowAgainChecked));
             }
 
         public static  void OpenCollaborationLog(this UI.EW.EstimateWriterView ewv, CollaborationImportViewModel viewModel)
@@ -193,10 +201,12 @@ namespace Ixrerio.UI.EW
 
         public static void OnShowRoofRequestResult(this UI.EW.EstimateWriterView ewv, MultAdmDLImportLogPresenter presenter)
             {
+#if false // 002 leaves MultAdmDLImportLogView out (its XAML is in no part).
             Ixrerio.UI.Global.MultAdmDLImportLogView view = new Ixrerio.UI.Global.MultAdmDLImportLogView();
             view.Initialize(presenter);
             view.SetOwnerControl(ewv);
             view.ShowDialog();
+#endif
             }
 
         public static void OnShowRoofRequestNote(this UI.EW.EstimateWriterView ewv, RoofRequestNotePresenter presenter)
@@ -229,6 +239,7 @@ namespace Ixrerio.UI.EW
 
         public static void OpenVendorInvoice(this UI.EW.EstimateWriterView ewv, VendorInvoiceSLDialogPresenter presenter)
             {
+#if false // 066 leaves VendorInvoiceSLDialogView out until 028's RtfEditorControl builds.
             UI.VendorInvoice.VendorInvoiceSLDialogView view = new Ixrerio.UI.VendorInvoice.VendorInvoiceSLDialogView();
             view.Initialize(presenter);
             view.SetOwnerControl((UIElement)ewv);
@@ -237,6 +248,7 @@ namespace Ixrerio.UI.EW
             // Called directly after Show with null sender and arguments so the view's opening
             // logic runs right away.
             view.OnOpened(null, null);
+#endif
             }
 
         /// <summary>

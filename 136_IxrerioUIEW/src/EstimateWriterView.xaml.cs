@@ -21,7 +21,6 @@ using Core.UI.Extended;
 using Microsoft.Win32;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RibbonView;
-using Telerik.Windows.Documents.Proofing;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
@@ -64,6 +63,10 @@ using Ixrerio.UI.DataTransfer;
 using RS = Ixrerio.Data.Res.RS;
 using Ixrerio.Busi;
 using FormattedText = System.Windows.Media.FormattedText;
+// The form 002's price-list view sends (the name stands in Ixrerio.UI.Global and Ixrerio.UI.DataTransfer).
+using RequestPLMessage = Ixrerio.UI.Global.RequestPLMessage;
+// 149's items page (the name also stands in Ixrerio.MP.EWD.Presenter).
+using EstimateItemsView = Ixrerio.UI.EWD.EstimateItemsView;
 #endregion
 
 namespace Ixrerio.UI.EW
@@ -97,6 +100,75 @@ namespace Ixrerio.UI.EW
             _tabs.TabChanged += OnTabChanged;
             Loaded += OnInitialLoad;
 
+        }
+
+        /// <summary>
+        /// Attaches the window's presenter (EstimateWriterWPF calls this before the first navigation); the tab
+        /// handlers and the page creators read it, and it is the view's DataContext.
+        /// </summary>
+        public void Initialize(EstimateWriterPresenter presenter)
+        {
+            DataContext = _presenter = presenter;
+            InitializePresenterEvents();
+        }
+
+        /// <summary>
+        /// Hooks the view's handlers (here and in EstimateWriterView.Presenters.cs) to 197's presenter events of
+        /// their types and names, as 107's JalterelView does for its presenter. The window takes Exit, ResetViews,
+        /// ShowPrintForm, ChangeLanguage, SaveWindowInfo and EstimateCopiedFromProject, and Core.UI's WindowBase
+        /// the base presenter's questions, errors and save-as dialog.
+        /// </summary>
+        private void InitializePresenterEvents()
+        {
+            _presenter.NavigateToDestination += NavigateToDestination;
+            _presenter.SelectSketchToolTabEvent = SelectSketchToolTab;
+            _presenter.UpdatbrimeRelWindows += UpdatbrimeRelViewWindows;
+            _presenter.UpdateTabStrip += OnUpdateTabStrip;
+            _presenter.UpdateToolbarAfterEstimateStatusChanged += UpdateToolbarAfterEstimateStatusChanged;
+            _presenter.ClearFocus += ClearFocus;
+            _presenter.SendFocusToGotoItem += SendFocusToGotoItem;
+            _presenter.GotDataAboutFutureChanges += DisplayDataAboutFutureChanges;
+            _presenter.YesNoWithDefaultResult += OnYesNoQuestionWithDefaultResult;
+            _presenter.ShowMessage += this.ShowMessage;
+            _presenter.ShowOpenFileDialogEvent += ShowOpenFileDialog;
+            _presenter.ShowProgressFormView = ShowProgressFormView;
+            _presenter.ShowPrint += ShowPrint;
+            _presenter.ShowReferralView += ShowReferralView;
+            _presenter.ShowRoomMapping += OnShowRoomMapping;
+            _presenter.ShowMaxLimits += OnShowMaxLimits;
+            _presenter.ShowExportXml += OnShowExportXml;
+            _presenter.ShowLanneraSubmitWindow += OnShowLanneraSubmit;
+            _presenter.ShowCollaborationDialog += OnShowCollaborationDialog;
+            _presenter.OpenCollaborationImportLog += this.OpenCollaborationLog;
+            _presenter.CollaborationProvideMissingClaimRepOrCompanyHeaderYesNoQuestion += OnCollaborationProvideMissingClaimRepOrCompanyHeaderYesNoQuestion;
+            _presenter.OpenInventoryExportView += PresenterOnOpenInventoryExportView;
+            _presenter.OpenInspectionWriter += OnOpenInspectionWriter;
+            _presenter.OpenCovLimits += OpenCovLimits;
+            _presenter.OpenRequestForm += OpenRequestForm;
+            _presenter.ShowScenarioSL += OpenScenarioSL;
+            _presenter.DoMicrosoftProjectCommunicate += OnMicrosoftProjectCommunicate;
+            _presenter.DoQuickBooksCommunicate += OnQuickBooksCommunicate;
+            _presenter.DoJobViewCommunicate += OnJobViewCommunicate;
+            _presenter.OpenSaveAs += this.OpenSaveAs;
+            _presenter.OpenImportOptions += this.OpenImportOptions;
+            _presenter.OpenPrepareEstimateReprice += this.OpenPrepareEstimateReprice;
+            _presenter.OpenCopyFromProject += this.OpenCopyFromProject;
+            _presenter.OpenWorkOrderSmartList += this.OpenWorkOrderSmartList;
+            _presenter.OpenImageViewer += this.OpenImageViewer;
+            _presenter.OpenUnderwritingCheckListView += this.OpenUnderWritingCheckListView;
+            _presenter.OpenPaymentTrackerGroupByView += this.OpenPaymentTrackerGroupByView;
+            _presenter.OpenPaymentTrackerView += this.OpenPaymentTrackerView;
+            _presenter.ShowEmailVendorItems += this.OnShowEmailVendorItems;
+            _presenter.ShowSaveSnapshotWindow += this.OnShowSaveSnapshot;
+            _presenter.ShowSnapshotSmartlist += this.OnShowSnapshotSmartlist;
+            _presenter.ShowEstimateSaveOptionsEvent += this.OnShowEstimateSaveOptions;
+            _presenter.ShowDamageEvalAndDepr += this.OpenDamageEvalAndDepr;
+            _presenter.ShowVendorInvoice += this.OpenVendorInvoice;
+            _presenter.ShowResultDialog += this.OnShowRoofRequestResult;
+            _presenter.ShowRoofRequestNote += this.OnShowRoofRequestNote;
+            Messenger.Register<RequestPLMessage>(this, RequestPL);
+            Messenger.Register<PriceListChangerMessage>(this, PriceListChangerMessageReceived);
+            Messenger.Register<InternetConnectionMessage>(this, ReceiveInternetConnectionMessage);
         }
 
         /// <summary>
@@ -171,7 +243,7 @@ namespace Ixrerio.UI.EW
             {
                 //  Verify status is complete. start button update process.
                 WorkOrderTabStripCommandButton.State =
-                    _presenter.ChangeStatusPresenter.WorkOrderIsVisible ? TabStripButtonState.Enabled : TabStripButtonState.Disabled;
+                    _presenter.ChangeStatusPresenter.WorkOrderIsVisible ? TabStripButtonState.Normal : TabStripButtonState.Hidden;
                 // Setting State alone does not redraw the button; Update must follow each state
                 // change.
                 WorkOrderTabStripCommandButton.Update();
@@ -180,7 +252,7 @@ namespace Ixrerio.UI.EW
             // Both command buttons must have been assigned before this runs, otherwise a
             // NullReferenceException is thrown.
             PaymentTrackerTabStripCommandButton.State =
-                _presenter.ChangeStatusPresenter.PaymentTrackerIsVisible ? TabStripButtonState.Enabled : TabStripButtonState.Disabled;
+                _presenter.ChangeStatusPresenter.PaymentTrackerIsVisible ? TabStripButtonState.Normal : TabStripButtonState.Hidden;
             PaymentTrackerTabStripCommandButton.Update();
         }
 
@@ -292,6 +364,7 @@ namespace Ixrerio.UI.EW
 
         #region Tab Creation
 
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         /// <summary>
         /// Both previous-loss tabs reuse the PreviousLoss control. Only the view model differs:
         /// this one shows the Ixrerio data, the next one the ISO claim search.
@@ -307,7 +380,9 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
+#endif
 
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitPreviousLossClaimSearch(TabStrip sender)
         {
             Control view = new PreviousLoss();
@@ -316,6 +391,7 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
+#endif
 
 
         /// <summary>
@@ -340,6 +416,7 @@ namespace Ixrerio.UI.EW
                        };
         }
 
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitClaimInfo(TabStrip sender)
         {
             Control view = new AdminInfoView();
@@ -348,6 +425,7 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
+#endif
 
         private Control LazyInitCoverageLoss(TabStrip sender)
         {
@@ -371,6 +449,7 @@ namespace Ixrerio.UI.EW
             return view;
         }
 
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitPropertyInsight(TabStrip sender)
         {
             Control view = new PropertyInsightView();
@@ -379,7 +458,9 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
+#endif
 
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitLossRecap(TabStrip sender)
         {
             Control view = new LossRecapView();
@@ -388,7 +469,9 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
+#endif
 
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitAssignReferral(TabStrip sender)
         {
             Control view = new AssignReferralView();
@@ -397,7 +480,9 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
+#endif
 
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitReportManagement(TabStrip sender)
         {
             var presenter = _presenter.ReportManagementPresenter;
@@ -420,6 +505,7 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
+#endif
 
         private Control LazyInitEstimateItems(TabStrip sender)
         {
@@ -450,6 +536,7 @@ namespace Ixrerio.UI.EW
             return view;
 
         }
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitActivityReport(TabStrip sender)
         {
             Control view = new ActivityDiaryView();
@@ -458,6 +545,7 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
+#endif
 
         /// <summary>
         /// Re-raised for outside listeners whenever the estimate items grid or the sketch view
@@ -587,11 +675,13 @@ namespace Ixrerio.UI.EW
         /// </summary>
         private void OnRefreshLossRecapTab(object sender, EventArgs e)
         {
+#if false // 058 leaves LossRecapView's window out (it opens 002's ProjectSmartListDialogView, whose XAML is in no part).
             LossRecapView lrpView = sender as LossRecapView;
             if (lrpView != null)
             {
                 lrpView.Refresh();
             }
+#endif
         }
 
         /// <summary>
@@ -633,7 +723,7 @@ namespace Ixrerio.UI.EW
                 // Entering property insight puts the shared sketch host into PropertyInsight mode;
                 // OnLeavePropertyInsight sets it back to Normal. Every reference along the way may
                 // be null while the estimate loads.
-                _presenter.EstData.SketchHost.SkMode = Sketch.Interface.SketchMode.PropertyInsight;
+                _presenter.EstData.SketchHost.SkMode = Sketch.Interface.SketchMode.PIMode;
             }
 
         }
@@ -653,7 +743,7 @@ namespace Ixrerio.UI.EW
             // sketch should not be in property insight mode.
             if ((_presenter != null) && (_presenter.EstData != null) && _presenter.EstData.SketchHost != null)
             {
-                _presenter.EstData.SketchHost.SkMode = Sketch.Interface.SketchMode.Normal;
+                _presenter.EstData.SketchHost.SkMode = Sketch.Interface.SketchMode.IXRERIO;
             }
         }
 
@@ -662,6 +752,7 @@ namespace Ixrerio.UI.EW
         /// </summary>
         private void OnRefreshReportManagementTab(object sender, EventArgs e)
         {
+#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, out).
             ReportManagementView rmView = sender as ReportManagementView;
 
             if (rmView != null)
@@ -682,6 +773,7 @@ namespace Ixrerio.UI.EW
                 // sub-presenter.
                 rmView.RefreshLossRecap();
             }
+#endif
         }
 
         /// <summary>
@@ -753,19 +845,23 @@ namespace Ixrerio.UI.EW
 
         private void OnShowCollaborationDialog(CollaborationViewModel collaborationViewModel)
         {
+#if false // 149 leaves CollaborationView out until 028's RtfEditorControl builds.
             var view = new CollaborationView();
             view.SetOwnerControl(this);
             view.ShowDialog(collaborationViewModel);
+#endif
         }
 
         private void OnChangeLanguage(CultureItem cultureItem)
         {
             // Update the spellcheck resource to point to the new spell check culture.
+#if false // Telerik's spell checker (Telerik.Windows.Documents.Proofing) has no stand-in, and no resource of this view holds one.
             DocumentSpellChecker dsc = (DocumentSpellChecker)Resources["SpellChecker"];
             if (dsc != null)
             {
                 dsc.SpellCheckingCulture = cultureItem.CultureInfo;
             }
+#endif
         }
 
         private void OnCollaborationProvideMissingClaimRepOrCompanyHeaderYesNoQuestion(Action<bool> onComplete)
@@ -786,7 +882,7 @@ namespace Ixrerio.UI.EW
         {
             MessageBoxNew.YesNoQuestion(this,
                                         question,
-                                        defaultResult == Result.Yes ? DefaultButton.Yes : DefaultButton.No,
+                                        defaultResult == Result.Yes ? DefaultButton.Button1 : DefaultButton.No,
                                         (result, model) =>
                                         {
                                             bool answeredYes = result == Result.Yes;
@@ -891,7 +987,7 @@ namespace Ixrerio.UI.EW
         /// </summary>
         public void SelectSketchToolTab()
         {
-            NavigateToDestination(EWDestination.SketchToolTab);
+            NavigateToDestination(EWDestination.Sketch);
         }
 
         public void SaveLayoutAsync(Action<bool> onComplete)
@@ -996,7 +1092,7 @@ namespace Ixrerio.UI.EW
 
         private ImageSource GetCoreResourceImage(string resourceName)
         {
-            return XImage.GetBitmapImageFromByteArray(RC.GetImageResource(resourceName));
+            return XImage.GetBitmapImageFromByteArray(Core.Data.Res.RC.GetImageResource(resourceName));
         }
         private static ImageSource LoadImageResource(string uri)
         {
@@ -1096,14 +1192,17 @@ namespace Ixrerio.UI.EW
         }
         public void OnOpenInspectionWriter([NotNull] InspectionWriterPresenter presenter)
         {
+#if false // 149 leaves InspectionWriterView out (its pages are ModifyItemCtrlViews: RtfEditorControl).
             InspectionWriterView view = new InspectionWriterView();
             view.SetOwnerControl(this);
             // The Closed handler refreshes the pages and then releases the view and presenter. It
             // removes itself, so the view holds no reference back to this control.
             view.Closed += OnInspectionWriterClosed;
             view.ShowDialog(presenter);
+#endif
         }
 
+#if false // 149 leaves InspectionWriterView out (its pages are ModifyItemCtrlViews: RtfEditorControl); only its opener (above, #if false) hooks this.
         private void OnInspectionWriterClosed(object sender, EventArgs eventArgs)
         {
             InspectionWriterView view = sender as InspectionWriterView;
@@ -1131,13 +1230,16 @@ namespace Ixrerio.UI.EW
 
             }
         }
+#endif
 
         private void ShowReferralView()
         {
+#if false // 100 leaves ReferralAssignmentView out until 028's RtfEditorControl builds.
             ReferralAssignmentView raView = new ReferralAssignmentView();
             raView.Initialize(_presenter.CreateReferralPresenter());
             raView.SetOwnerControl(this);
             raView.Show();
+#endif
         }
         private void UpdatbrimeRelViewWindows([NotNull] SketchPresenter presenter)
         {
@@ -1219,16 +1321,18 @@ namespace Ixrerio.UI.EW
 
         private void OnShowMaxLimits(MaximumLimitsViewModel vm)
         {
+#if false // 149 leaves MaximumLimitsView out (its XAML is in no part).
             MaximumLimitsView view = new MaximumLimitsView();
             view.Initialize(vm);
             view.SetOwnerControl(this);
             view.ShowDialog();
+#endif
         }
         private void ShowPrint(EstData estData, string reportName)
         {
-            // The report is produced as FaxPdf in the current UI culture, with this view's Win32
+            // The report is produced as a PDF in the current UI culture, with this view's Win32
             // window as the owner.
-            PrintLibUI.GenerateReport(estData, reportName, null, true, false, PrintFormat.FaxPdf, Win32Window, null, false,
+            PrintLibUI.GenerateReport(estData, reportName, null, true, false, PrintFormat.PDF, Win32Window, null, false,
                 System.Threading.Thread.CurrentThread.CurrentUICulture.ToString(), null);
         }
         private static void OnJobViewCommunicate([NotNull]EstData estData)
@@ -1257,11 +1361,13 @@ namespace Ixrerio.UI.EW
             //export the file, showing the confirm dialog only if DR1 is true
             if (dr == System.Windows.Forms.DialogResult.OK)
             {
+#if false // 132 leaves MSProjectForm out (it holds 028's DropDownDateEditor, which 028 leaves out).
                 using (MSProjectForm msDialog = new MSProjectForm())
                 {
                     msDialog.Initialize(estData);
                     msDialog.ShowDialog();
                 }
+#endif
             }
 
         }
@@ -1289,55 +1395,57 @@ namespace Ixrerio.UI.EW
             // resource names. Any value without a case throws, and None does nothing.
             switch (ewDestination)
             {
-                case EWDestination.QuickBooksCommunication:
+                case EWDestination.QuickBooks:
                     _presenter.QuickBooksCommunicate();
                     break;
-                case EWDestination.SketchToolTab:
+                case EWDestination.Sketch:
                     NavigateChild(RS.SKETCH, RS.MENU_TOOLS, ewDestination);
                     break;
 
-                case EWDestination.ListItems:
+                case EWDestination.EstItems:
+#if false // 078's EWDestination has one destination for the items list (EstItems, above).
                 case EWDestination.ListGrid:
+#endif
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LIST_ITEMS, ewDestination);
                     break;
 
-                case EWDestination.ListComponents:
+                case EWDestination.Components:
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LIST_COMP, ewDestination);
                     break;
 
-                case EWDestination.ListSupportingEvents:
+                case EWDestination.SupportingEvents:
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LIST_SUPP_EVENTS, ewDestination);
                     break;
 
-                case EWDestination.ListBaseServiceCharge:
+                case EWDestination.BaseServiceCharge:
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LIST_BSC, ewDestination);
                     break;
 
-                case EWDestination.ListLaborSummary:
+                case EWDestination.LaborSummary:
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LIST_LAB_SUM, ewDestination);
                     break;
 
-                case EWDestination.ListLaborMinimums:
+                case EWDestination.LaborMinimums:
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LABOR_MINIMUMS, ewDestination);
                     break;
 
-                case EWDestination.ListMarkup:
+                case EWDestination.MarginAndMarkup:
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LIST_MARKUP, ewDestination);
                     break;
 
-                case EWDestination.XactContentsInventory:
+                case EWDestination.Inventory:
                     NavigateChild(RS.XACTCONTENTS, RS.INVENTORY, ewDestination);
                     break;
 
-                case EWDestination.XactContentsPricing:
+                case EWDestination.Pricing:
                     NavigateChild(RS.XACTCONTENTS, RS.PRICING, ewDestination);
                     break;
 
-                case EWDestination.XactContentsInterview:
+                case EWDestination.Interview:
                     NavigateChild(RS.XACTCONTENTS, RS.INTERVIEW, ewDestination);
                     break;
 
-                case EWDestination.XactContentsOpening:
+                case EWDestination.CatSelReview:
                     NavigateChild(RS.XACTCONTENTS, RS.CAT_SEL_REVIEW, ewDestination);
                     break;
 
@@ -1345,12 +1453,12 @@ namespace Ixrerio.UI.EW
                     NavigateChild(RS.CLAIM_INFO, RS.REPORT_MANAGEMENT, ewDestination);
                     break;
 
-                case EWDestination.Xm8LossInfo:
-                case EWDestination.XCCLossInfo:
+                case EWDestination.Admin:
+                case EWDestination.InsuredInformation:
                     {
                         // The sub-page depends on whether the client contact tab is available:
                         // client info when it is, insured info when it is not.
-                        string subPage = _presenter.IsAvailable(AvailableEnum.ClientContactTab)
+                        string subPage = _presenter.IsAvailable(AvailableEnum.ClientInfoInsteadOfInsuredInfo)
                                              ? RS.CLIENT_INFO
                                              : RS.INSURED_INFO;
 
@@ -1358,15 +1466,15 @@ namespace Ixrerio.UI.EW
                         break;
                     }
 
-                case EWDestination.Xm8ParameterInfo:
+                case EWDestination.Params:
                     NavigateChild(RS.CLAIM_INFO, RS.PROJ_UI_NAVIGATOR_PARAM, ewDestination);
                     break;
 
                 case EWDestination.CoverageLoss:
-                    NavigateChild(RS.CLAIM_INFO, RS.COVERAGE_LOSS, ewDestination);
+                    NavigateChild(RS.CLAIM_INFO, Shared.Res.RS.COVERAGE_LOSS, ewDestination);
                     break;
 
-                case EWDestination.ParameterInfoNoCatastropheSelection:
+                case EWDestination.ProjectParameterInformation:
                     NavigateChild(RS.CLAIM_INFO, RS.PROJ_UI_NAVIGATOR_PARAM, ewDestination);
                     break;
 
@@ -1374,15 +1482,15 @@ namespace Ixrerio.UI.EW
                     NavigateChild(RS.CLAIM_INFO, RS.LOSS_RECAP, ewDestination);
                     break;
 
-                case EWDestination.ReferralAssignment:
+                case EWDestination.AssignmentReferral:
                     NavigateChild(RS.CLAIM_INFO, RS.ASSIGNMENT_REFERRAL, ewDestination);
                     break;
 
-                case EWDestination.ActivityDiary:
+                case EWDestination.XCActivityDiary:
                     NavigateChild(RS.CLAIM_INFO, RS.ACTIVITY_DIARY, ewDestination);
                     break;
 
-                case EWDestination.CompleteMain:
+                case EWDestination.Complete:
                 case EWDestination.CompleteTransfer:
                 case EWDestination.CompleteEmail:
                 case EWDestination.CompleteFax:
@@ -1392,7 +1500,7 @@ namespace Ixrerio.UI.EW
                     NavigateChild(RS.COMPLETE_NO_ELIPSIS, string.Empty, ewDestination);
                     break;
 
-                case EWDestination.JobViewCommunication:
+                case EWDestination.JobView:
                     _presenter.JobViewCommunicate();
                     break;
 
@@ -1400,10 +1508,10 @@ namespace Ixrerio.UI.EW
                     _presenter.PrintCommand.Execute(null);
                     break;
 
-                case EWDestination.Preferences:
+                case EWDestination.Options:
                     // The constant is passed instead of the parameter; in this case the two hold
                     // the same value.
-                    NavigateChild(RS.PROJECT, RS.OPTIONS, EWDestination.Preferences);
+                    NavigateChild(RS.PROJECT, RS.OPTIONS, EWDestination.Options);
                     break;
 
                 default:

@@ -86,7 +86,7 @@ namespace Ixrerio.UI.EW
 
             // EstData is cast to ProjectDoc here and throughout this class. It is assumed to
             // always be a ProjectDoc.
-            _writerPresenter.DefaultTitle = ((ProjectDoc)_writerPresenter.EstData).Info.ProjType == ProjectType.FEMAFlood ? " - Jalterel FEMA Flood" : " - Jalterel Estimate";
+            _writerPresenter.DefaultTitle = ((ProjectDoc)_writerPresenter.EstData).Info.ProjType == ProjectType.FemaFlood ? " - Jalterel FEMA Flood" : " - Jalterel Estimate";
             _writerPresenter.WindowTitle = ((ProjectDoc)_writerPresenter.EstData).Info.ProjCode + _writerPresenter.DefaultTitle;
 
             //create UIExchange
@@ -103,7 +103,7 @@ namespace Ixrerio.UI.EW
         /// </summary>
         private void SaveWindowInfo()
         {
-            this.SaveWindowSizeToDoc(DialogIDEnum.EstimateWriter, EdPL.ED.Xm8State.DialogsDoc);
+            this.SaveWindowSizeToDoc(DialogIDEnum.EstimateWriterID, EdPL.ED.Xm8State.DialogsDoc);
             _estimateWriter.SaveLayoutAsync(success =>
             {
                 if (!success)
@@ -115,7 +115,7 @@ namespace Ixrerio.UI.EW
 
         private void RestoreWindowInfo()
         {
-            this.RestoreWindowInfoFromDoc(DialogIDEnum.EstimateWriter, EdPL.ED.Xm8State.DialogsDoc);
+            this.RestoreWindowInfoFromDoc(DialogIDEnum.EstimateWriterID, EdPL.ED.Xm8State.DialogsDoc);
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace Ixrerio.UI.EW
             var writerPresenter = new EstimateWriterPresenter(new Ixrerio.MP.EW.Model.EstimateWriterModel(edpl, xnetComm, false), activeTab);
                         
             //-- initialize the writer and all presenters
-            Initialize(writerPresenter, EWDestination.DEFAULT);
+            Initialize(writerPresenter, EWDestination.None);
         }
 
         void OnRefSearchWindowClosing(object sender, EventArgs e)
@@ -234,7 +234,7 @@ namespace Ixrerio.UI.EW
 
                     switch (result)
                     {
-                        case Result.YES:
+                        case Result.Yes:
                             _writerPresenter.SaveAsync(() =>
                             {
                                 _okToClose = true;
@@ -242,7 +242,7 @@ namespace Ixrerio.UI.EW
                             });
                             break;
 
-                        case Result.NO:
+                        case Result.No:
                             ProjInfoDoc projInfo = ((ProjectDoc)_writerPresenter.EstData).Info;
                             // Choosing No discards the edits, so the timed backup for this project
                             // and profile is removed. Otherwise it would still be there to be
@@ -350,7 +350,7 @@ namespace Ixrerio.UI.EW
             if (_writerPresenter != null)
             {
                 _writerPresenter.OnClosed();
-                _writerPresenter.CleanUp();
+                _writerPresenter.Dispose(); // 197: Dispose runs its CleanUp
             }
 
             base.OnClosed(e);
@@ -395,24 +395,24 @@ namespace Ixrerio.UI.EW
                 switch (WindowState)
                 {
                     case WindowState.Maximized:
-                        return Xm8WindowState.BBMaximize;
+                        return Xm8WindowState.Maximized;
 
                     case WindowState.Minimized:
-                        return Xm8WindowState.BBMinimize;
+                        return Xm8WindowState.Minimized;
 
                     default:
-                        return Xm8WindowState.BBNormal;
+                        return Xm8WindowState.Normal;
                 }
             }
             set
             { 
                 switch (value)
                 {
-                    case Xm8WindowState.BBMaximize:
+                    case Xm8WindowState.Maximized:
                         WindowState = WindowState.Maximized;
                         break;
 
-                    case Xm8WindowState.BBMinimize:
+                    case Xm8WindowState.Minimized:
                         WindowState = WindowState.Minimized;
                         break;
 
@@ -530,7 +530,7 @@ namespace Ixrerio.UI.EW
             string saveProfile = info.ProfileCode;
             string saveProj = info.ProjCode;
             ProjectType saveProjType = info.ProjType;
-            info.ProjType = ProjectType.Normal;
+            info.ProjType = ProjectType.Standard;
             info.ProjCode = newProjCode;
             info.ProfileCode = newProfile;
             // Restoring the codes right after Execute assumes the save has read them by then. If
@@ -538,7 +538,7 @@ namespace Ixrerio.UI.EW
             _writerPresenter.SaveCommand.Execute(null);
             info.ProjCode = saveProj;
             info.ProfileCode = saveProfile;
-            if (saveProjType == ProjectType.FEMAFlood)
+            if (saveProjType == ProjectType.FemaFlood)
             {
                 info.ProjType = saveProjType;
             }
@@ -590,6 +590,7 @@ namespace Ixrerio.UI.EW
 
         private void OnPrint(EstData estData, IReportTemplate reportTemplate)
         {
+#if false // 093 leaves the Windows Forms PrintForm out (its panes derive from PrintFormChild, which no part declares).
             bool refreshDisplay;
             using (PrintForm printForm = new PrintForm())
             {
@@ -630,6 +631,7 @@ namespace Ixrerio.UI.EW
                 EstimateMessenger.GetMessenger(WriterPresenter.EstData).Send(new XCRefreshMessage(true, null));
             }
 
+#endif
         }
 
         private static void RefreshXactNet(object sender, EventArgs eventArgs)

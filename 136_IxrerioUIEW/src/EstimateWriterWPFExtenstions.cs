@@ -21,6 +21,8 @@ using Ixrerio.UI.Proj;
 using Ixrerio.UI.QualityReviewWizard;
 using Ixrerio.UI.VendorInvoice;
 using Ixrerio.UI.WorkOrder;
+// The form 197's presenter raises (the name stands in Core.Sys and Core.Sys.Windows).
+using SaveAsArgs = Core.Sys.SaveAsArgs;
 
 namespace Ixrerio.UI.EW
 {
@@ -40,10 +42,12 @@ namespace Ixrerio.UI.EW
 
 		public static void OpenWorkOrderSmartList(this EstimateWriterWPF ewv, WorkOrderSLPresenter presenter)
 		{
+#if false // 224 leaves WorkOrderSLView out (it opens the work-order shell, whose notes pages need 028's RtfEditorControl).
 			var view = new WorkOrderSLView();
 			view.Initialize(presenter);
 			view.SetOwnerControl(ewv);
 			view.ShowDialog();
+#endif
 		}
 
 		public static void OpenSaveAs(this EstimateWriterWPF ewv, SaveAsPresenter presenter)
@@ -123,7 +127,7 @@ namespace Ixrerio.UI.EW
 					Owner = ewv,
 					Title = Ixrerio.Data.Res.RS.CONTENTS_COLLABORATION
 				};
-				MessageBoxNew.Show(MessageType.OK, Ixrerio.Data.Res.RS.IMPORT_LATER_PROMPT, info, MessageBoxAutoId.None);
+				MessageBoxNew.Show(MessageType.Info, Ixrerio.Data.Res.RS.IMPORT_LATER_PROMPT, info, default(MessageBoxAutoId));
 			};
 
 			var view = new ImportCollabInventory();
@@ -169,10 +173,12 @@ namespace Ixrerio.UI.EW
 
 		public static void OpenVendorInvoice(this EstimateWriterWPF ewv, VendorInvoiceSLDialogPresenter presenter)
 		{
+#if false // 066 leaves VendorInvoiceSLDialogView out until 028's RtfEditorControl builds.
 			var view = new VendorInvoiceSLDialogView();
 			view.Initialize(presenter);
 			view.SetOwnerControl(ewv);
 			view.ShowDialog();
+#endif
 		}
 
 		public static void ShowSaveAsDialog(this EstimateWriterWPF ewv, SaveAsArgs args, Action<SaveAsArgs> oncomplete)
@@ -211,7 +217,7 @@ namespace Ixrerio.UI.EW
 								Owner = ewv,
 								Title = Core.Data.Res.RS.ERROR
 							};
-							MessageBoxNew.Show(MessageType.OK, Ixrerio.Data.Res.RS.FILE_IN_USE(dialog.SafeFileName), info, MessageBoxAutoId.None);
+							MessageBoxNew.Show(MessageType.Info, Ixrerio.Data.Res.RS.FILE_IN_USE(dialog.SafeFileName), info, default(MessageBoxAutoId));
 						}
 					}
 				}

@@ -83,7 +83,11 @@ namespace Ixrerio.UI.EW
                     List<Object> data = new List<object>();
                     // Floor and wall are toggle buttons, so the workspace gets the control itself
                     // to read or change its checked state.
-                    if (msg == MESSAGE_ID.MM_SK_BTN_FLOOR || msg == MESSAGE_ID.MM_SK_BTN_WALL)
+                    if (
+#if false // MESSAGE_ID holds no floor button (MM_SK_BTN_FLOOR is another version's; none of that meaning).
+                        msg == MESSAGE_ID.MM_SK_BTN_FLOOR ||
+#endif
+                        msg == MESSAGE_ID.SKE_WALL)
                     {
                         data.Add(cc);
                     }
@@ -180,7 +184,9 @@ namespace Ixrerio.UI.EW
         public void ResetSketchTab(string tab)
         {
             _currentTab = tab;
-            _presenter.SketchPresenter.Workspace.ResetSketchTab(_buttons, tab, _presenter.EstData.Info.IsMetric,
+            // ResetSketchTab, UpdateRibbonBarState, UpdatbrimeRelViewWindows and QuickReferenceButtons are the WPF
+            // workspace's (042's Daddy), not the platform-neutral ISketchWorkspace's.
+            (_presenter.SketchPresenter.Workspace as Sketch.UI.Daddy)?.ResetSketchTab(_buttons, tab, _presenter.EstData.Info.IsMetric,
                                                                            _presenter.SketchPresenter.IsSearchPaneVisible,
                                                                            _presenter.SketchPresenter.IsItemPaneVisible,
                                                                            _presenter.SketchPresenter.IsPhotosPaneVisible,
@@ -291,20 +297,20 @@ namespace Ixrerio.UI.EW
 
         private void RibbonStateBtnClicked()
         {
-            // Any state other than Expanded or Minimized is left unchanged.
+            // Any state other than Expanded or Condensed is left unchanged.
             switch ( _presenter.SketchToolbarState )
             {
                 case RibbonBarState.Expanded:
-                    _presenter.SketchToolbarState = RibbonBarState.Minimized;
+                    _presenter.SketchToolbarState = RibbonBarState.Condensed;
                     break;
-                case RibbonBarState.Minimized:
+                case RibbonBarState.Condensed:
                     _presenter.SketchToolbarState = RibbonBarState.Expanded;
                     break;
             }
 
             if (_presenter.SketchPresenter != null && _presenter.SketchPresenter.Workspace != null)
             {
-                _presenter.SketchPresenter.Workspace.UpdateRibbonBarState(_presenter.SketchToolbarState);
+                (_presenter.SketchPresenter.Workspace as Sketch.UI.Daddy)?.UpdateRibbonBarState(_presenter.SketchToolbarState);
             }
 
             UpdateRibbonStateImage();
@@ -324,7 +330,7 @@ namespace Ixrerio.UI.EW
                     _ribbonStateBtn.SmallImage = Res.GetImageResource("_16.full.png");
                     ToolTipService.SetToolTip(_ribbonStateBtn, Res.GetString("RIBBON_BAR_MINIMIZE"));
                     break;
-                case RibbonBarState.Minimized:
+                case RibbonBarState.Condensed:
                     _ribbonStateBtn.SmallImage = Res.GetImageResource("_16.condensed.png");
                     ToolTipService.SetToolTip(_ribbonStateBtn, Res.GetString("RIBBON_BAR_EXPAND"));
                     break;
@@ -339,7 +345,7 @@ namespace Ixrerio.UI.EW
         {
             if (this._presenter != null && this._presenter.SketchPresenter != null && this._presenter.SketchPresenter.Workspace != null)
             {
-                _presenter.SketchPresenter.Workspace.UpdatbrimeRelViewWindows(presenter.IsSearchPaneVisible,
+                (_presenter.SketchPresenter.Workspace as Sketch.UI.Daddy)?.UpdatbrimeRelViewWindows(presenter.IsSearchPaneVisible,
                                                                              presenter.IsItemPaneVisible,
                                                                              presenter.IsPhotosPaneVisible,
                                                                              presenter.IsSymbolsPaneVisible);
@@ -379,7 +385,11 @@ namespace Ixrerio.UI.EW
             {
                 // Floor and wall must be toggle buttons to match ToolButtonClick, which passes
                 // them to the workspace.
-                if (imb.Msg == MESSAGE_ID.MM_SK_BTN_FLOOR || imb.Msg == MESSAGE_ID.MM_SK_BTN_WALL)
+                if (
+#if false // MESSAGE_ID holds no floor button (MM_SK_BTN_FLOOR is another version's; none of that meaning).
+                    imb.Msg == MESSAGE_ID.MM_SK_BTN_FLOOR ||
+#endif
+                    imb.Msg == MESSAGE_ID.SKE_WALL)
                 {
                     RadRibbonToggleButton b = new RadRibbonToggleButton();
                     
@@ -430,7 +440,7 @@ namespace Ixrerio.UI.EW
                     tb.Children.Add(b);
 
                     // Expanding/condensing sketch ribbon button
-                    if (imb.Msg == MESSAGE_ID.MM_SK_BTN_RIBBON_BAR)
+                    if (imb.Msg == MESSAGE_ID.SKE_RIBBON_BAR_STATE)
                     {
                         // If several entries carry this message, the last one wins.
                         _ribbonStateBtn = b;
@@ -443,9 +453,9 @@ namespace Ixrerio.UI.EW
             {
                 // The workspace's list is replaced, not merged, so it always matches the buttons
                 // now on screen.
-                var rtbs = _presenter.SketchPresenter.Workspace.QuickReferenceButtons;
-                rtbs.Clear();
-                rtbs.AddRange(_quickAccessBtns);
+                var rtbs = (_presenter.SketchPresenter.Workspace as Sketch.UI.Daddy)?.QuickReferenceButtons;
+                rtbs?.Clear();
+                rtbs?.AddRange(_quickAccessBtns);
             }
 
             // Sets the icon and tooltip of the newly built ribbon-state button to the current

@@ -34,7 +34,7 @@ namespace XV.UI.Commercial
             // Section 0 holds the purpose questions; the label shows the description of the
             // question whose tag matches the saved purpose.
             Questions questions = _pXVData.GetQuestions(0);
-            XVScrDoc vars = _pXVData.EstData.Info.XpertVars;
+            ABSymbolTree3Doc vars = _pXVData.EstData.Info.XpertVars;
             ABPairSet filter = new ABPairSet();
 
             int questionCount = questions.Count;
@@ -79,7 +79,7 @@ namespace XV.UI.Commercial
             // Quality answers come from section 11, read through GetStructQuality with the same
             // section tag.
             Questions questions = _pXVData.GetQualities(false,false);
-            XVScrDoc vars = _pXVData.EstData.Info.XpertVars;
+            ABSymbolTree3Doc vars = _pXVData.EstData.Info.XpertVars;
             ABPairSet filter = new ABPairSet();
 
             int questionCount = questions.Count;

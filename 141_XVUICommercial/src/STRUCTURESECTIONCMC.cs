@@ -97,7 +97,7 @@ namespace XV.UI.Commercial
         {
             base.Initialize((XVData)xvData, (XVWriter)xvWrit, uiSectionSeen, 
                             true, false, null, 
-                            (int)XVSections.esSTRUCTURE, XVDataCmc.cmcSectionTags[(int)XVSections.esSTRUCTURE]);
+                            (int)XVDataCmc.CmcQuestSection.Quality, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.Quality]);
             // The writer and data are stored after base.Initialize, so the base call cannot rely
             // on these fields.
             _pXVWrit = xvWrit;
@@ -121,7 +121,7 @@ namespace XV.UI.Commercial
             // been edited.  PutQuestionSectionEdited only sets a bool and nothing else.
             base.Initialize((XVData)xvData, (XVWriter)xvWrit, uiSectionSeen,
                              true, true, secondaryOccupancyDoc,
-                             (int)XVSections.esSTRUCTURE, XVDataCmc.cmcSectionTags[(int)XVSections.esSTRUCTURE]);
+                             (int)XVDataCmc.CmcQuestSection.Quality, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.Quality]);
             _pXVWrit = xvWrit;
             _isSecondaryOccupancy = true;
             _pXVData = xvData;
@@ -292,7 +292,7 @@ namespace XV.UI.Commercial
             _lnkESOSelectTypes.Enabled = _chkUnfinished.Checked;
             if (!GetOnLoad())
             {
-                _pXVData.PutStructVarEdited((int)XVController.xvStructVariable.xbUnfinished, true);
+                _pXVData.PutStructVarEdited((int)XVDataCmc.CmcStructVar.Unfinished, true);
 
                 // Flag the data as changed for the edit process.
                 SetChanged();
@@ -384,39 +384,41 @@ namespace XV.UI.Commercial
             bool clearTypeOfConstruction, bool clearPropertySlope)
         {
             // Clear out the ancillary edited flags and the Model question section edited flags.
-            _pXVData.PutStructVarEdited((int)XVController.xvStructVariable.xbAvgStoryHeight, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esSTRUCTURE, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esPROPERTY_USE, false);
+            _pXVData.PutStructVarEdited((int)XVDataCmc.CmcStructVar.AverageStoryHeight, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.Quality, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.Purpose, false);
 
             if (clearPropertySlope)
             {
-                _pXVData.PutQuestionSectionEdited((int)XVSections.esWARNINGS, false);
+                _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.PropertySlope, false);
             }
 
             if (clearFoundation)
             {
-                _pXVData.PutQuestionSectionEdited((int)XVSections.esFOUNDATION, false);
+                _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.Foundation, false);
+#if false // CmcStructVar holds no foundation variable: this version records foundation edits by the Foundation question section's flag.
                 _pXVData.PutStructVarEdited((int)XVController.xvStructVariable.xbFoundationTag, false);
                 _pXVData.PutStructVarEdited((int)XVController.xvStructVariable.xbFoundationArray, false);
+#endif
             }
 
             if (clearTypeOfConstruction)
             {
-                _pXVData.PutQuestionSectionEdited((int)XVSections.esTYPE_OF_CONSTRUCTION, false);
+                _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.TypeOfConstruction, false);
             }
 
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esEXTERIOR_WALL_FINISH, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esRATE_CLASS, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esRF_STRUCTURE, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esROOF, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esFLOOR_STRUCTURE, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esINTERIOR_WALL_SURFACE, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esFLOOR_MATERIAL, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esWINDOW_DOOR, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esGLOBAL_QUESTIONS, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esCSF, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esFRAME_COMPONENT, false);
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esFIXTURES, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.ExteriorWallFinish, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.RoofCovering, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.RoofSystem, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.RoofType, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.FloorSystem, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.InteriorWallSystem, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.FoundationMaterial, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.WindowDensity, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.Global, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.CommonStructureFixtures, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.ComboHeatingAndCoolingSystems, false);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.FireplaceSystems, false);
         }
 
         private void HandleBelowGradeUseChanged()
@@ -466,7 +468,9 @@ namespace XV.UI.Commercial
                     // never during load.
                     if (!GetOnLoad())
                     {
+#if false // CmcStructVar holds no foundation variable: this version records foundation edits by the Foundation question section's flag.
                         _pXVData.PutStructVarEdited((int)XVController.xvStructVariable.xbFoundationArray, true);
+#endif
 
                         // Flag the data as changed for the edit process.
                         SetChanged();
@@ -615,7 +619,7 @@ namespace XV.UI.Commercial
 
         private void MarkGlobalQuestionEdited() 
         {
-            _pXVData.PutQuestionSectionEdited((int)XVSections.esGLOBAL_QUESTIONS, true);
+            _pXVData.PutQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.Global, true);
         }
 
         /// <summary>Handles when the average story height changes.</summary>
@@ -623,7 +627,7 @@ namespace XV.UI.Commercial
         {
             if (!GetOnLoad())
             {
-                _pXVData.PutStructVarEdited((int)XVController.xvStructVariable.xbAvgStoryHeight, true);
+                _pXVData.PutStructVarEdited((int)XVDataCmc.CmcStructVar.AverageStoryHeight, true);
 
                 // Flag the data as changed for the edit process.
                 SetChanged();
@@ -655,7 +659,7 @@ namespace XV.UI.Commercial
                 }
 
                 string purposeOrUseDesc;
-                Dictionary<string, string> questionSectionMap = _pXVData.GetQuestionSectionTagsAndDescs((int)XVSections.esPURPOSE);
+                Dictionary<string, string> questionSectionMap = _pXVData.GetQuestionSectionTagsAndDescs((int)XVDataCmc.CmcQuestSection.Purpose);
                 // A use tag missing from the purpose map yields an empty description in the dialog
                 // title.
                 if (questionSectionMap.ContainsKey(purposeOrUse))
@@ -747,7 +751,7 @@ namespace XV.UI.Commercial
                 if (!_isSecondaryOccupancy)
                 {
                     // Flag the structure section as edited and the given component to the foundation section.
-                    _pXVData.PutStructVarEdited((int)XVController.xvStructVariable.xbProfileTag, true);
+                    _pXVData.PutStructVarEdited((int)XVDataCmc.CmcStructVar.Profile, true);
 
                     _pXVData.PutStructuralOptionsDefaultsApplied(false);
                     _pXVData.PutCommonFixturesDefaultsApplied(false);
@@ -811,7 +815,7 @@ namespace XV.UI.Commercial
                  int selectedIndex = -1;
                  List<string> qualityDescs = new List<string>();
                  List<string> qualityTags = new List<string>();
-                 string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVSections.esBASEMENT_QUALITY);   // Quality
+                 string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVDataCmc.CmcQuestSection.Quality);   // Quality
                  _pXVData.FillQuestionsForQuestionSectionFromItemHierarchy(_pXVWrit.GetEDPL().PL, ref questionSectionTag);
                  Questions questions = _pXVData.GetQualities(true, true);
                  int qualityCount = questions.Count;
@@ -929,16 +933,16 @@ namespace XV.UI.Commercial
                 }
 
                 // Fill the questions for the question section from the Item Hierarchy.
-                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVSections.esGLOBAL_QUESTIONS);
+                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVDataCmc.CmcQuestSection.Global);
                 _pXVData.FillQuestionsForQuestionSectionFromItemHierarchy(_pXVWrit.GetEDPL().PL, ref questionSectionTag);
 
                 // Now get the questions.
-                Questions questions = _pXVData.GetQuestions((int)XVSections.esGLOBAL_QUESTIONS, true);
+                Questions questions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.Global, true);
 
                 // Get the information from the model.
                 ABSymbolTree3Doc root = _pXVData.EstData.Info.XpertVars;
                 ABPairSet questionFilter = new ABPairSet();
-                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVSections.esGLOBAL_QUESTIONS]);         
+                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.Global]);         
 
                 int questionCount = questions.Count;
                 for (int i = 0; i < questionCount; i++)
@@ -973,7 +977,7 @@ namespace XV.UI.Commercial
                         string tag = globalQuestion.Tag;
                         string desc = globalQuestion.Desc;
                         int value = GetSecOccGlobalQuestionValue(tag, globalQuestion);
-                        int limit = _pXVData.GetLimitForQuestion((int)XVSections.esGLOBAL_QUESTIONS, tag);
+                        int limit = _pXVData.GetLimitForQuestion((int)XVDataCmc.CmcQuestSection.Global, tag);
                         LoadGlobalQuestion(tag, desc, value, limit); 
                     }
                     while (_secondaryOccupancyDoc.GBLItemsInfo.GetNext(globalQuestion, globalQuestion));
@@ -1087,17 +1091,17 @@ namespace XV.UI.Commercial
             if (!_isSecondaryOccupancy)
             {
                 // Fill the questions for the question section from the Item Hierarchy.
-                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVSections.esFOUNDATION);
+                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVDataCmc.CmcQuestSection.Foundation);
                 _pXVData.FillQuestionsForQuestionSectionFromItemHierarchy(_pXVWrit.GetEDPL().PL, ref questionSectionTag);
 
                 // Now get the questions.
-                Questions questions = _pXVData.GetQuestions((int)XVSections.esFOUNDATION, true);
+                Questions questions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.Foundation, true);
 
                 // Get the information from the model.
                 ABSymbolTree3Doc root = _pXVData.EstData.Info.XpertVars;
                 int questionCount = questions.Count;
                 ABPairSet questionFilter = new ABPairSet();
-                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVSections.esFOUNDATION]);
+                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.Foundation]);
 
                 for (int i = 0; i < questionCount; i++)
                 {
@@ -1191,11 +1195,11 @@ namespace XV.UI.Commercial
                 XVSecondaryOccupancyDoc secondaryDoc = builtIns[i];
                 AddUse(_pXVWrit.GetDisplayPurposeDesc(secondaryDoc.PurposeDesc), secondaryDoc.SF, false);
             }
-            Questions qualities = _pXVData.GetQuestions((int)XVSections.esPURPOSE, true);
+            Questions qualities = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.Purpose, true);
             int qualityCount = qualities.Count;
 
             ABPairSet purposeFilter = new ABPairSet();
-            XVData.CreateSectionFilter(purposeFilter, XVDataCmc.cmcSectionTags[(int)XVSections.esPURPOSE]);
+            XVData.CreateSectionFilter(purposeFilter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.Purpose]);
   
             for (int i = 0; i < qualityCount; i++)
             {
@@ -1258,14 +1262,14 @@ namespace XV.UI.Commercial
             // Primary defaults are applied only while the type-of-construction section has not
             // been user-edited. Secondary defaults are applied only while supporting walls have
             // not been edited.
-            if (!_isSecondaryOccupancy && !_pXVData.GetQuestionSectionEdited((int)XVSections.esTYPE_OF_CONSTRUCTION))
+            if (!_isSecondaryOccupancy && !_pXVData.GetQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.TypeOfConstruction))
             {
 
                 // Fill the questions for the question section from the Item Hierarchy.
-                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVSections.esTYPE_OF_CONSTRUCTION);
+                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVDataCmc.CmcQuestSection.TypeOfConstruction);
                 _pXVData.FillQuestionsForQuestionSectionFromItemHierarchy(_pXVWrit.GetEDPL().PL, ref questionSectionTag);
                 // Now get the questions.
-                Questions questions = _pXVData.GetQuestions((int)XVSections.esTYPE_OF_CONSTRUCTION, true);
+                Questions questions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.TypeOfConstruction, true);
 
                 int selectedItemCount = 0;
 
@@ -1273,7 +1277,7 @@ namespace XV.UI.Commercial
                 ABSymbolTree3Doc root = _pXVData.EstData.Info.XpertVars;
                 int questionCount = questions.Count;
                 ABPairSet questionFilter = new ABPairSet();
-                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVSections.esTYPE_OF_CONSTRUCTION]);
+                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.TypeOfConstruction]);
 
                 // This is sorted by group separated by the null item.
                 List<List<PicklistItemInfo>> itemGroups = new List<List<PicklistItemInfo>>();
@@ -1405,17 +1409,17 @@ namespace XV.UI.Commercial
             if (!_isSecondaryOccupancy)
             {
                 // Fill the questions for the question section from the Item Hierarchy.
-                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVSections.esTYPE_OF_CONSTRUCTION);
+                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVDataCmc.CmcQuestSection.TypeOfConstruction);
                 _pXVData.FillQuestionsForQuestionSectionFromItemHierarchy(_pXVWrit.GetEDPL().PL, ref questionSectionTag);
 
                 // Now get the questions.
-                Questions questions = _pXVData.GetQuestions((int)XVSections.esTYPE_OF_CONSTRUCTION, true);
+                Questions questions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.TypeOfConstruction, true);
 
                 // Get the information from the model.
                 ABSymbolTree3Doc root = _pXVData.EstData.Info.XpertVars;
                 int questionCount = questions.Count;
                 ABPairSet questionFilter = new ABPairSet();
-                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVSections.esTYPE_OF_CONSTRUCTION]);
+                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.TypeOfConstruction]);
 
                 for (int i = 0; i < questionCount; i++)
                 {
@@ -1651,16 +1655,16 @@ namespace XV.UI.Commercial
             string questionSectionTag = "";
             // The list before refill is the baseline. Tags that drop out after the refill have
             // their answers deleted.
-            Questions defaultQuestions = _pXVData.GetQuestions((int)XVSections.esTYPE_OF_CONSTRUCTION);
+            Questions defaultQuestions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.TypeOfConstruction);
             // The questions are refilled only when type of construction has been edited. Otherwise
             // both lists are the same and nothing is deleted.
-            if (_pXVData.GetQuestionSectionEdited((int)XVSections.esTYPE_OF_CONSTRUCTION))
+            if (_pXVData.GetQuestionSectionEdited((int)XVDataCmc.CmcQuestSection.TypeOfConstruction))
             {
-                questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVSections.esTYPE_OF_CONSTRUCTION);
+                questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVDataCmc.CmcQuestSection.TypeOfConstruction);
                 _pXVData.FillQuestionsForQuestionSectionFromItemHierarchy(_pXVWrit.GetEDPL().PL, ref questionSectionTag);
             }
 
-            Questions currQuestions = _pXVData.GetQuestions((int)XVSections.esTYPE_OF_CONSTRUCTION);
+            Questions currQuestions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.TypeOfConstruction);
             int defaultQuestionCount = defaultQuestions.Count;
             int currQuestionCount = currQuestions.Count;
             for (int defaultQuestynCtr = 0; defaultQuestynCtr < defaultQuestionCount; defaultQuestynCtr++)
@@ -1681,7 +1685,7 @@ namespace XV.UI.Commercial
                 {
                     ABSymbolTree3Doc root = _pXVData.EstData.Info.XpertVars;
                     ABPairSet filter = new ABPairSet();
-                    XVData.CreateSectionFilter(filter, XVDataCmc.cmcSectionTags[(int)XVSections.esTYPE_OF_CONSTRUCTION]);
+                    XVData.CreateSectionFilter(filter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.TypeOfConstruction]);
                     root.DeleteAnswer(filter, new ABQuestion(defaultTag));
                 }
 
@@ -1717,27 +1721,27 @@ namespace XV.UI.Commercial
         /// This method is backed by the ResetPtrs virtual method.</summary>
         protected override void ResetInputData()
         {
-            _pXVData.ResetInputData((int)XVSections.esCSF, _CSFInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esEXTERIOR_WALL_FINISH, _EWFInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esFOUNDATION, _FInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esFIXTURES, _FPInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esFLOOR_STRUCTURE, _FSInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esFRAME_COMPONENT, _HCInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esINTERIOR_WALL_SURFACE, _IWSInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.CommonStructureFixtures, _CSFInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.ExteriorWallFinish, _EWFInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.Foundation, _FInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.FireplaceSystems, _FPInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.FloorSystem, _FSInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.ComboHeatingAndCoolingSystems, _HCInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.InteriorWallSystem, _IWSInputDataBlock);
             // The structure section restores from the Q block.
-            _pXVData.ResetInputData((int)XVSections.esSTRUCTURE, _QInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esRF_STRUCTURE, _RFSInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esROOF, _ROInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esRATE_CLASS, _RCInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esTYPE_OF_CONSTRUCTION, _TCInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esFLOOR_MATERIAL, _FMInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esWINDOW_DOOR, _WDInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esGLOBAL_QUESTIONS, _GBLInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esUSER, _USInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esKITCHEN, _KITInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esBATHROOMS, _BTHInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esENTRYWAYS, _BELRINEXInputDataBlock);
-            _pXVData.ResetInputData((int)XVSections.esCENTRAL_CORE, _CCInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.Quality, _QInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.RoofSystem, _RFSInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.RoofType, _ROInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.RoofCovering, _RCInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.TypeOfConstruction, _TCInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.FoundationMaterial, _FMInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.WindowDensity, _WDInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.Global, _GBLInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.UnitSize, _USInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.Kitchens, _KITInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.Bathrooms, _BTHInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.Entry, _BELRINEXInputDataBlock);
+            _pXVData.ResetInputData((int)XVDataCmc.CmcQuestSection.ConstructionClass, _CCInputDataBlock);
         }
 
         protected override void SaveBasementQuality(bool clear)
@@ -1809,10 +1813,10 @@ namespace XV.UI.Commercial
 
             if (!_isSecondaryOccupancy)
             {
-                Questions questions = _pXVData.GetQuestions((int)XVSections.esGLOBAL_QUESTIONS);
+                Questions questions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.Global);
                 ABSymbolTree3Doc root = _pXVData.EstData.Info.XpertVars;
                 ABPairSet accessFilter = new ABPairSet();
-                XVData.CreateSectionFilter(accessFilter, XVDataCmc.cmcSectionTags[(int)XVSections.esGLOBAL_QUESTIONS]);
+                XVData.CreateSectionFilter(accessFilter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.Global]);
    
                 int questionCount = questions.Count;
                 for (int i = 0; i < questionCount; i++)
@@ -1892,9 +1896,9 @@ namespace XV.UI.Commercial
             if (!_isSecondaryOccupancy)
             {
                 SaveNumberOfStories();
-                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVSections.esGLOBAL_QUESTIONS);
+                string questionSectionTag = _pXVData.GetQuestionSectionTag((int)XVDataCmc.CmcQuestSection.Global);
                 _pXVData.FillQuestionsForQuestionSectionFromItemHierarchy(_pXVWrit.GetEDPL().PL, ref questionSectionTag);
-                Questions questions = _pXVData.GetQuestions((int)XVSections.esGLOBAL_QUESTIONS, true);
+                Questions questions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.Global, true);
                 // does this global question exist for this primary use
                 int questionCount = questions.Count;
                 for (int i = 0; i < questionCount; i++)
@@ -1970,14 +1974,14 @@ namespace XV.UI.Commercial
             if (!_isSecondaryOccupancy)
             {
                 // Get the questions for the question section.
-                Questions questions = _pXVData.GetQuestions((int)XVSections.esFOUNDATION, true);
+                Questions questions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.Foundation, true);
 
                 // Get the information from the model.
                 ABSymbolTree3Doc root = _pXVData.EstData.Info.XpertVars;
 
                 int questionCount = questions.Count;
                 ABPairSet questionFilter = new ABPairSet();
-                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVSections.esFOUNDATION]);
+                XVData.CreateSectionFilter(questionFilter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.Foundation]);
                 for (int i = 0; i < questionCount; i++)
                 {
                     string tag = questions[i].Tag;
@@ -2056,13 +2060,13 @@ namespace XV.UI.Commercial
         /// This method is backed by the SaveFoundationItems virtual method.</summary>
         protected override void SetFoundationItems(bool gotFocus)
         {
-            Questions questions = _pXVData.GetQuestions((int)XVSections.esFOUNDATION, true);
+            Questions questions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.Foundation, true);
 
             // Get the information from the model.
             ABSymbolTree3Doc root = _pXVData.EstData.Info.XpertVars;
             int questionCount = questions.Count;
             ABPairSet foundationFilter = new ABPairSet();
-            XVData.CreateSectionFilter(foundationFilter, XVDataCmc.cmcSectionTags[(int)XVSections.esFOUNDATION]);
+            XVData.CreateSectionFilter(foundationFilter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.Foundation]);
 
             for (int i = 0; i < questionCount; i++)
             {
@@ -2090,13 +2094,13 @@ namespace XV.UI.Commercial
         protected override void SetTypeOfConstructionItems(bool gotFocus)
         {
             // Get the questions for the question section.
-            Questions questions = _pXVData.GetQuestions((int)XVSections.esTYPE_OF_CONSTRUCTION, true);
+            Questions questions = _pXVData.GetQuestions((int)XVDataCmc.CmcQuestSection.TypeOfConstruction, true);
 
             // Get the information from the model.
             ABSymbolTree3Doc root = _pXVData.EstData.Info.XpertVars;
             int questionCount = questions.Count;
             ABPairSet tocFilter = new ABPairSet();
-            XVData.CreateSectionFilter(tocFilter, XVDataCmc.cmcSectionTags[(int)XVSections.esTYPE_OF_CONSTRUCTION]);
+            XVData.CreateSectionFilter(tocFilter, XVDataCmc.cmcSectionTags[(int)XVDataCmc.CmcQuestSection.TypeOfConstruction]);
 
             for (int i = 0; i < questionCount; i++)
             {
@@ -2176,7 +2180,7 @@ namespace XV.UI.Commercial
 
     protected override bool GetAvgStoryHeightStructVarEdited()
     {
-        return _pXVData.GetStructVarEdited((int)XVController.xvStructVariable.xbAvgStoryHeight);
+        return _pXVData.GetStructVarEdited((int)XVDataCmc.CmcStructVar.AverageStoryHeight);
     }
 
     protected override void DoSFDetailCustomizations()
@@ -2283,7 +2287,7 @@ namespace XV.UI.Commercial
            _pXVData.NewXVDoc.XVSqFtDetails;
 
         // Essentially counts the basements.
-        List<XVSqFtDetailDoc> sqFtDetails = XVData.GetSFDetailItems(sqfDetailDocs, XVSqFtUtil.GradeType.PercentOfBasement);
+        List<XVSqFtDetailDoc> sqFtDetails = XVData.GetSFDetailItems(sqfDetailDocs, XVSqFtUtil.GradeType.Below);
         if (sqFtDetails.Count == 0)
         {
             return false;

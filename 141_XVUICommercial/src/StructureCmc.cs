@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Core.CompileControl;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XV;

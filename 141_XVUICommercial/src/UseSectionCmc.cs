@@ -298,7 +298,7 @@ namespace XV.UI.Commercial
 				
 				// Get all above-grade detail items in a list
 				List<XVSqFtDetailDoc> aboveDetails = 
-					XVData.GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.ABOVE_GRADE);
+					XVData.GetSFDetailItems(sfDetails, XVSqFtUtil.GradeType.Above);
 
 				aboveGradeCount += aboveDetails.Count;				
 			}//endif

@@ -9,7 +9,7 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.UI.Writer;
 using Ixrerio.Data.XV;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Busi;
@@ -59,7 +59,7 @@ namespace XV.UI.Commercial
             IsCondoBWI = false;
             IsCondoAB = false;
             IsManHome = false;
-            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.CommercialEmbeddedWizard);
+            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ValuationCMC);
 
             this.SetPagesInNavigation();
 
@@ -68,14 +68,14 @@ namespace XV.UI.Commercial
 
         private void SetPagesInNavigation()
         {
-            _pagesInNavigation = new int[] { (int)ChildIDs.Overview
-                                             , (int)ChildIDs.Use
-                                             , (int)ChildIDs.Structure
-                                             , (int)ChildIDs.StructuralOptions
-                                             , (int)ChildIDs.CommonFixtures
-                                             , (int)ChildIDs.Errors
-                                             , (int)ChildIDs.Results
-                                             , (int)ChildIDs.Parameters
+            _pagesInNavigation = new int[] { (int)XVDestinationCmc.PGID_CMC_PROPERTY
+                                             , (int)XVDestinationCmc.PGID_CMC_USE
+                                             , (int)XVDestinationCmc.PGID_CMC_STRUCTURE
+                                             , (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS
+                                             , (int)XVDestinationCmc.PGID_CMC_COMMON_FIXTURES
+                                             , (int)XVDestinationCmc.PGID_CMC_ERRORS
+                                             , (int)XVDestinationCmc.PGID_CMC_RESULTS
+                                             , (int)XVDestinationCmc.PGID_CMC_PARAMS
                                             };
         }
 
@@ -174,7 +174,7 @@ namespace XV.UI.Commercial
         protected override bool DerivedInitNew()
         {
             // Set to Commercial Policy
-            _edpl.ED.Adm.CoverageLossInfo.PolicyType = CovLossInfoDoc.PolicyTypeEnum.CommercialPolicy;
+            _edpl.ED.Adm.CoverageLossInfo.PolicyType = CovLossInfoDoc.PolicyTypeEnum.Commercial;
             return base.DerivedInitNew();
         }
         #endregion Event Handling
@@ -386,7 +386,7 @@ namespace XV.UI.Commercial
         private void NavigateToParams()
         {
             _currentIndex = -1;
-            Navigate( NavigateCommand.SetPage, (int)ChildIDs.Parameters );
+            Navigate( NavigateCommand.NAVIGATE_TO, (int)XVDestinationCmc.PGID_CMC_PARAMS );
         }
 
         protected override void UncheckCurrentToolBarItem()
@@ -397,7 +397,7 @@ namespace XV.UI.Commercial
         // Called from parameter panel to keep tool button in synch
         public override void CheckParametersItem( int id )
         {
-            if (id == (int)ChildIDs.Parameters)
+            if (id == (int)XVDestinationCmc.PGID_CMC_PARAMS)
             {
                 _toolBarControl.CheckParametersItem();
                 _currentIndex = -1;
@@ -411,7 +411,7 @@ namespace XV.UI.Commercial
 
         private void NavigateToResults()
         {
-            this.Navigate( NavigateCommand.SetPage, (int)ChildIDs.Results );
+            this.Navigate( NavigateCommand.NAVIGATE_TO, (int)XVDestinationCmc.PGID_CMC_RESULTS );
             _toolBarControl.UncheckCurrentItem();
         }
 
@@ -422,7 +422,7 @@ namespace XV.UI.Commercial
 
         private void NavigateToCommonFixtures()
         {
-            Navigate( NavigateCommand.SetPage, (int) ChildIDs.CommonFixtures );
+            Navigate( NavigateCommand.NAVIGATE_TO, (int) XVDestinationCmc.PGID_CMC_COMMON_FIXTURES );
             _toolBarControl.UncheckCurrentItem();
         }
 
@@ -433,7 +433,7 @@ namespace XV.UI.Commercial
 
         private void NavigateToStructuralOptions()
         {
-            Navigate( NavigateCommand.SetPage, (int)ChildIDs.StructuralOptions );
+            Navigate( NavigateCommand.NAVIGATE_TO, (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS );
             _toolBarControl.UncheckCurrentItem();
         }
 
@@ -444,7 +444,7 @@ namespace XV.UI.Commercial
 
         private void NavigateToStructure()
         {
-            Navigate( NavigateCommand.SetPage, (int)ChildIDs.Structure );
+            Navigate( NavigateCommand.NAVIGATE_TO, (int)XVDestinationCmc.PGID_CMC_STRUCTURE );
             _toolBarControl.UncheckCurrentItem();
         }
 
@@ -455,7 +455,7 @@ namespace XV.UI.Commercial
 
         private void NavigateToUse()
         {
-            Navigate( NavigateCommand.SetPage, (int)ChildIDs.Use );
+            Navigate( NavigateCommand.NAVIGATE_TO, (int)XVDestinationCmc.PGID_CMC_USE );
             _toolBarControl.UncheckCurrentItem();
         }
 
@@ -466,7 +466,7 @@ namespace XV.UI.Commercial
 
         private void NavigateToOverview()
         {
-            Navigate( NavigateCommand.SetPage, (int)ChildIDs.Overview );
+            Navigate( NavigateCommand.NAVIGATE_TO, (int)XVDestinationCmc.PGID_CMC_PROPERTY );
             _toolBarControl.UncheckCurrentItem();
         }
 
@@ -478,6 +478,7 @@ namespace XV.UI.Commercial
         {
             Data.WalkItemHierarchyForDebug( _edpl.PL );
 
+#if false // XVCalcResultsForm (the calculation-results view) is in no part.
             using( XVCalcResultsForm calcResults = new XVCalcResultsForm() )
             {
                 calcResults.Initialize( Data.FinalCalcResults,
@@ -486,6 +487,7 @@ namespace XV.UI.Commercial
                                         "c:\\xr_walk_ih_cmc.log" );
                 calcResults.ShowDialog( this );
             }
+#endif
         }
 
         public XVDataCmc Data
@@ -501,12 +503,12 @@ namespace XV.UI.Commercial
 
         protected override void HandleZipCodeMatching( int activeID, ref NavigateCommand cmd, ref int toID )
         {
-            if( activeID == (int)ChildIDs.Overview )
+            if( activeID == (int)XVDestinationCmc.PGID_CMC_PROPERTY )
             {
                 if( !ZipCodeMatching() )
                 {
-                    toID = (int)ChildIDs.Parameters;
-                    cmd = NavigateCommand.SetPage;
+                    toID = (int)XVDestinationCmc.PGID_CMC_PARAMS;
+                    cmd = NavigateCommand.NAVIGATE_TO;
                 }
             }
         }
@@ -520,10 +522,10 @@ namespace XV.UI.Commercial
 
         protected override bool HandleSpecialNavigation( NavigateCommand cmd, ref int toID )
         {
-            if( toID == (int)ChildIDs.Errors || toID == (int)ChildIDs.Results )
+            if( toID == (int)XVDestinationCmc.PGID_CMC_ERRORS || toID == (int)XVDestinationCmc.PGID_CMC_RESULTS )
             {
                 // This logic sets the toID to next page, and navigates when errors are fixed.
-                NavigateToErrorsOrResults( cmd, ref toID, (int)ChildIDs.Errors, (int)ChildIDs.Results );
+                NavigateToErrorsOrResults( cmd, ref toID, (int)XVDestinationCmc.PGID_CMC_ERRORS, (int)XVDestinationCmc.PGID_CMC_RESULTS );
             }
             return false;
         }
@@ -533,7 +535,7 @@ namespace XV.UI.Commercial
             get 
             {
                 // The property overview is the first tab on the commercial tab page.
-                return ( GetActiveWindowID() == (int)ChildIDs.Overview );
+                return ( GetActiveWindowID() == (int)XVDestinationCmc.PGID_CMC_PROPERTY );
             }
         }
 
@@ -542,52 +544,52 @@ namespace XV.UI.Commercial
             int currentPage = Data.CurrentPage;
             switch( currentPage )
             {
-                case (int)ChildIDs.Overview:
-                case (int)ChildIDs.Use:
-                case (int)ChildIDs.Structure:
-                case (int)ChildIDs.StructuralOptions:
-                case (int)ChildIDs.CommonFixtures:
+                case (int)XVDestinationCmc.PGID_CMC_PROPERTY:
+                case (int)XVDestinationCmc.PGID_CMC_USE:
+                case (int)XVDestinationCmc.PGID_CMC_STRUCTURE:
+                case (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS:
+                case (int)XVDestinationCmc.PGID_CMC_COMMON_FIXTURES:
                     _toolBarTab.SelectedIndex = currentPage;
                     break;
-                case (int)ChildIDs.Errors:
-                case (int)ChildIDs.Results:
+                case (int)XVDestinationCmc.PGID_CMC_ERRORS:
+                case (int)XVDestinationCmc.PGID_CMC_RESULTS:
                      _toolBarTab.SelectedIndex = (int)ToolBarIDCmc.Results;
                     break;
             }
 
 
-            _miOverview.Enabled = (currentPage != (int)ChildIDs.Overview);
-            _miUse.Enabled = (currentPage != (int)ChildIDs.Use);
-            _miStructure.Enabled = (currentPage != (int)ChildIDs.Structure);
-            _miStructuralOptions.Enabled = ( currentPage != ( int )ChildIDs.StructuralOptions );
-            _miCommonFixtures.Enabled = (currentPage != (int)ChildIDs.CommonFixtures);
-            _miResults.Enabled = ((currentPage != (int)ChildIDs.Results) && (currentPage != (int) ChildIDs.Errors));
-            _miParams.Enabled = (currentPage != (int)ChildIDs.Parameters);
+            _miOverview.Enabled = (currentPage != (int)XVDestinationCmc.PGID_CMC_PROPERTY);
+            _miUse.Enabled = (currentPage != (int)XVDestinationCmc.PGID_CMC_USE);
+            _miStructure.Enabled = (currentPage != (int)XVDestinationCmc.PGID_CMC_STRUCTURE);
+            _miStructuralOptions.Enabled = ( currentPage != ( int )XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS );
+            _miCommonFixtures.Enabled = (currentPage != (int)XVDestinationCmc.PGID_CMC_COMMON_FIXTURES);
+            _miResults.Enabled = ((currentPage != (int)XVDestinationCmc.PGID_CMC_RESULTS) && (currentPage != (int) XVDestinationCmc.PGID_CMC_ERRORS));
+            _miParams.Enabled = (currentPage != (int)XVDestinationCmc.PGID_CMC_PARAMS);
 
-            bool enableBack = ( ( currentPage != (int)ChildIDs.Overview ) && ( currentPage != (int)ChildIDs.Parameters ) );
-            bool enableNext = ( ( currentPage != (int)ChildIDs.Parameters ) && ( currentPage != (int)ChildIDs.Results ) && ( currentPage != (int)ChildIDs.Errors ) );
+            bool enableBack = ( ( currentPage != (int)XVDestinationCmc.PGID_CMC_PROPERTY ) && ( currentPage != (int)XVDestinationCmc.PGID_CMC_PARAMS ) );
+            bool enableNext = ( ( currentPage != (int)XVDestinationCmc.PGID_CMC_PARAMS ) && ( currentPage != (int)XVDestinationCmc.PGID_CMC_RESULTS ) && ( currentPage != (int)XVDestinationCmc.PGID_CMC_ERRORS ) );
             _miBack.Enabled = enableBack;
             this._backBtn.Enabled = enableBack;
             _miNext.Enabled = enableNext;
             this._nextBtn.Enabled = enableNext;
 
             AccessType atype = GetAccess();
-            _miSave.Enabled = ( atype == AccessType.ReadWrite );
-            _miImportClient.Enabled = ( atype == AccessType.ReadWrite );
-            _miChangeStatus.Enabled = ( atype != AccessType.ReadOnly );
-            _miReprice.Enabled = ( atype == AccessType.ReadWrite
+            _miSave.Enabled = ( atype == AccessType.READ_WRITE );
+            _miImportClient.Enabled = ( atype == AccessType.READ_WRITE );
+            _miChangeStatus.Enabled = ( atype != AccessType.READ_ONLY );
+            _miReprice.Enabled = ( atype == AccessType.READ_WRITE
                                     && Data.FinalValuationIsLegal( _edpl.PL )
                                     && ( !String.IsNullOrEmpty( _edpl.ED.PLCode ) ) );
         }
 
         private void HandleNavigationPastUsePage( int toID, int activeID )
         {
-            if( ( ( ( activeID <= (int)ChildIDs.Use ) && ( toID > (int)ChildIDs.Use ) )
-                    && ( toID != (int)ChildIDs.Parameters ) )
-                || ( ( activeID == (int)ChildIDs.Parameters )
-                    && ( toID > (int)ChildIDs.Use ) && ( toID != (int)ChildIDs.Parameters ) ) )
+            if( ( ( ( activeID <= (int)XVDestinationCmc.PGID_CMC_USE ) && ( toID > (int)XVDestinationCmc.PGID_CMC_USE ) )
+                    && ( toID != (int)XVDestinationCmc.PGID_CMC_PARAMS ) )
+                || ( ( activeID == (int)XVDestinationCmc.PGID_CMC_PARAMS )
+                    && ( toID > (int)XVDestinationCmc.PGID_CMC_USE ) && ( toID != (int)XVDestinationCmc.PGID_CMC_PARAMS ) ) )
             {
-                if( GetAccess() == AccessType.ReadWrite )
+                if( GetAccess() == AccessType.READ_WRITE )
                 {
                     if( Data.Settings.CmcUseDefaults 
                         && !Data.StructureDefaultsApplied )
@@ -611,12 +613,12 @@ namespace XV.UI.Commercial
 
         private void HandleNavigationPastStructurePage( int toID, int activeID )
         {
-            if( ( ( ( activeID <= (int)ChildIDs.Structure ) && ( toID > (int)ChildIDs.Structure ) )
-                    && ( toID != (int)ChildIDs.Parameters ) )
-                || ( ( activeID == (int)ChildIDs.Parameters ) && ( toID > (int)ChildIDs.Structure ) 
-                    && ( toID != (int)ChildIDs.Parameters ) ) )
+            if( ( ( ( activeID <= (int)XVDestinationCmc.PGID_CMC_STRUCTURE ) && ( toID > (int)XVDestinationCmc.PGID_CMC_STRUCTURE ) )
+                    && ( toID != (int)XVDestinationCmc.PGID_CMC_PARAMS ) )
+                || ( ( activeID == (int)XVDestinationCmc.PGID_CMC_PARAMS ) && ( toID > (int)XVDestinationCmc.PGID_CMC_STRUCTURE ) 
+                    && ( toID != (int)XVDestinationCmc.PGID_CMC_PARAMS ) ) )
             {
-                if( GetAccess() == AccessType.ReadWrite )
+                if( GetAccess() == AccessType.READ_WRITE )
                 {
                     if( Data.Settings.CmcUseDefaults 
                         && !Data.StructuralOptionsDefaultsApplied )
@@ -640,12 +642,12 @@ namespace XV.UI.Commercial
 
         private void HandleNavigationPastStructuralOptionsPage( int toID, int activeID )
         {
-            if( ( ( ( activeID <= (int)ChildIDs.StructuralOptions ) && ( toID > (int)ChildIDs.StructuralOptions ) )
-                    && ( toID != (int)ChildIDs.Parameters ) )
-                || ( ( activeID == (int)ChildIDs.Parameters ) && ( toID > (int)ChildIDs.StructuralOptions ) 
-                    && ( toID != (int)ChildIDs.Parameters ) ) )
+            if( ( ( ( activeID <= (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS ) && ( toID > (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS ) )
+                    && ( toID != (int)XVDestinationCmc.PGID_CMC_PARAMS ) )
+                || ( ( activeID == (int)XVDestinationCmc.PGID_CMC_PARAMS ) && ( toID > (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS ) 
+                    && ( toID != (int)XVDestinationCmc.PGID_CMC_PARAMS ) ) )
             {
-                if( GetAccess() == AccessType.ReadWrite )
+                if( GetAccess() == AccessType.READ_WRITE )
                 {
                     if( Data.Settings.CmcUseDefaults 
                         && !Data.CommonFixturesDefaultsApplied )
@@ -669,7 +671,7 @@ namespace XV.UI.Commercial
 
         public override bool PerformSanityChecks( ref NavigateCommand cmd, ref int toID )
         {
-            if( !CheckForDuplicateOccupancies( ref cmd, ref toID, (int)ChildIDs.Use ) )
+            if( !CheckForDuplicateOccupancies( ref cmd, ref toID, (int)XVDestinationCmc.PGID_CMC_USE ) )
             {
                 return false;
             }
@@ -691,7 +693,7 @@ namespace XV.UI.Commercial
         protected override void LoadPageDataSpecial()
         {
             XVWriterChild _activeWindow = GetActiveWindow();
-            PropertyOverview pov = new PropertyOverview( Data, ( XVWriter )this, (int)ChildIDs.Overview, 1 );
+            PropertyOverview pov = new PropertyOverview( Data, ( XVWriter )this, (int)XVDestinationCmc.PGID_CMC_PROPERTY, 1 );
             if( _activeWindow.GetType() == pov.GetType() )
             {
                 PropertyOverview ovr = _activeWindow as PropertyOverview;
@@ -702,7 +704,7 @@ namespace XV.UI.Commercial
 
         protected override void LoadAndSaveDates()
         {
-            XVWriterChild child = GetChildWindowCreateIfNecessary( (int)ChildIDs.Overview );
+            XVWriterChild child = GetChildWindowCreateIfNecessary( (int)XVDestinationCmc.PGID_CMC_PROPERTY );
             if( child != null )
             {
                 PropertyOverview poVer = child as PropertyOverview;
@@ -715,7 +717,7 @@ namespace XV.UI.Commercial
         private void HandleToolbarButtonClicked( ButtonClicked button )
         {
             int activeID = GetActiveWindowID();
-            if( activeID == (int)ChildIDs.Results )
+            if( activeID == (int)XVDestinationCmc.PGID_CMC_RESULTS )
             {
                 XVWriterChild activeWindow = GetActiveWindow();
                 if( activeWindow != null )
@@ -743,7 +745,7 @@ namespace XV.UI.Commercial
         protected override bool HandleSpecialCasesForCurrentPage()
         {
             int activeID = GetActiveWindowID();
-            if( activeID == (int)ChildIDs.Overview )
+            if( activeID == (int)XVDestinationCmc.PGID_CMC_PROPERTY )
             {
                 XVWriterChild activeWindow = GetActiveWindow();
                 if( activeWindow != null )
@@ -755,7 +757,7 @@ namespace XV.UI.Commercial
                     }
                 }
             }
-            else if( activeID == (int)ChildIDs.Use )
+            else if( activeID == (int)XVDestinationCmc.PGID_CMC_USE )
             {
                 XVWriterChild activeWindow = GetActiveWindow();
                 if( activeWindow != null )
@@ -767,7 +769,7 @@ namespace XV.UI.Commercial
                     }
                 }
             }
-            else if( activeID == (int)ChildIDs.Structure )
+            else if( activeID == (int)XVDestinationCmc.PGID_CMC_STRUCTURE )
             {
                 XVWriterChild activeWindow = GetActiveWindow();
                 if( activeWindow != null )
@@ -779,7 +781,7 @@ namespace XV.UI.Commercial
                     }
                 }
             }
-            else if( activeID == (int)ChildIDs.StructuralOptions )
+            else if( activeID == (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS )
             {
                 XVWriterChild activeWindow = GetActiveWindow();
                 if( activeWindow != null )
@@ -797,7 +799,7 @@ namespace XV.UI.Commercial
         protected override void SavePageDataSpecial()
         {
             XVWriterChild _activeWindow = GetActiveWindow();
-            PropertyOverview pov = new PropertyOverview( Data, ( XVWriter )this, (int)ChildIDs.Overview, 1 );
+            PropertyOverview pov = new PropertyOverview( Data, ( XVWriter )this, (int)XVDestinationCmc.PGID_CMC_PROPERTY, 1 );
             // The ZCM page does not contain a property summary, so no need to save.
             if( _activeWindow.GetType() == pov.GetType() )
             {
@@ -810,27 +812,27 @@ namespace XV.UI.Commercial
         public override int GetNextChildID( int currentPageID )
         {
             int retVal = -1;
-            if( currentPageID == (int)ChildIDs.Overview )
+            if( currentPageID == (int)XVDestinationCmc.PGID_CMC_PROPERTY )
             {
-                retVal = (int)ChildIDs.Use;
+                retVal = (int)XVDestinationCmc.PGID_CMC_USE;
             }
-            else if( currentPageID == (int)ChildIDs.Use )
+            else if( currentPageID == (int)XVDestinationCmc.PGID_CMC_USE )
             {
-                retVal = (int)ChildIDs.Structure;
+                retVal = (int)XVDestinationCmc.PGID_CMC_STRUCTURE;
             }
-            else if( currentPageID == (int)ChildIDs.Structure )
+            else if( currentPageID == (int)XVDestinationCmc.PGID_CMC_STRUCTURE )
             {
-                retVal = (int)ChildIDs.StructuralOptions;
+                retVal = (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS;
             }
-            else if( currentPageID == ( int )ChildIDs.StructuralOptions )
+            else if( currentPageID == ( int )XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS )
             {
-                retVal = ( int )ChildIDs.CommonFixtures;
+                retVal = ( int )XVDestinationCmc.PGID_CMC_COMMON_FIXTURES;
             }
-            else if( currentPageID == (int)ChildIDs.CommonFixtures )
+            else if( currentPageID == (int)XVDestinationCmc.PGID_CMC_COMMON_FIXTURES )
             {
-                retVal = (int)ChildIDs.Results;
+                retVal = (int)XVDestinationCmc.PGID_CMC_RESULTS;
             }
-            else if( currentPageID == (int)ChildIDs.Parameters )
+            else if( currentPageID == (int)XVDestinationCmc.PGID_CMC_PARAMS )
             {
                 retVal = _prevNormalNavigationPageID;
             }
@@ -841,28 +843,28 @@ namespace XV.UI.Commercial
         public override int GetPrevChildID( int currentPageID )
         {
             int retVal = -1;
-            if( currentPageID == (int)ChildIDs.Use )
+            if( currentPageID == (int)XVDestinationCmc.PGID_CMC_USE )
             {
-                retVal = (int)ChildIDs.Overview;
+                retVal = (int)XVDestinationCmc.PGID_CMC_PROPERTY;
             }
-            if( currentPageID == (int)ChildIDs.Structure )
+            if( currentPageID == (int)XVDestinationCmc.PGID_CMC_STRUCTURE )
             {
-                retVal = (int)ChildIDs.Use;
+                retVal = (int)XVDestinationCmc.PGID_CMC_USE;
             }
-            else if( currentPageID == (int)ChildIDs.StructuralOptions )
+            else if( currentPageID == (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS )
             {
-                retVal = (int)ChildIDs.Structure;
+                retVal = (int)XVDestinationCmc.PGID_CMC_STRUCTURE;
             }
-            else if( currentPageID == (int)ChildIDs.CommonFixtures )
+            else if( currentPageID == (int)XVDestinationCmc.PGID_CMC_COMMON_FIXTURES )
             {
-                retVal = (int)ChildIDs.StructuralOptions;
+                retVal = (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS;
             }
-            else if( ( currentPageID == (int)ChildIDs.Results )
-                     || ( currentPageID == (int)ChildIDs.Errors ) )
+            else if( ( currentPageID == (int)XVDestinationCmc.PGID_CMC_RESULTS )
+                     || ( currentPageID == (int)XVDestinationCmc.PGID_CMC_ERRORS ) )
             {
-                retVal = (int)ChildIDs.CommonFixtures;
+                retVal = (int)XVDestinationCmc.PGID_CMC_COMMON_FIXTURES;
             }
-            else if( currentPageID == (int)ChildIDs.Parameters )
+            else if( currentPageID == (int)XVDestinationCmc.PGID_CMC_PARAMS )
             {
                 retVal = _prevNormalNavigationPageID;
             }
@@ -880,34 +882,34 @@ namespace XV.UI.Commercial
             {
                 switch( pageID )
                 {
-                    case (int)ChildIDs.Overview:
-                        child = new PropertyOverview( Data, ( XVWriter )this, (int)ChildIDs.Overview, 1 );
+                    case (int)XVDestinationCmc.PGID_CMC_PROPERTY:
+                        child = new PropertyOverview( Data, ( XVWriter )this, (int)XVDestinationCmc.PGID_CMC_PROPERTY, 1 );
                         break;
-                    case (int)ChildIDs.Use:
-                        child = new UseCmc( Data, this, (int)ChildIDs.Use, 8 );
+                    case (int)XVDestinationCmc.PGID_CMC_USE:
+                        child = new UseCmc( Data, this, (int)XVDestinationCmc.PGID_CMC_USE, 8 );
                         break;
-                    case (int)ChildIDs.Structure:
-                        child = new StructureCmc( Data, this, (int)ChildIDs.Structure, (int)ChildIDs.StructuralOptions );
+                    case (int)XVDestinationCmc.PGID_CMC_STRUCTURE:
+                        child = new StructureCmc( Data, this, (int)XVDestinationCmc.PGID_CMC_STRUCTURE, (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS );
                         break;
-                    case ( int )ChildIDs.StructuralOptions:
-                        child = new StructuralOptions( Data, ( XVWriter )this, (int)ChildIDs.StructuralOptions, (int)ChildIDs.CommonFixtures, true );
+                    case ( int )XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS:
+                        child = new StructuralOptions( Data, ( XVWriter )this, (int)XVDestinationCmc.PGID_CMC_STRUCTURAL_OPTIONS, (int)XVDestinationCmc.PGID_CMC_COMMON_FIXTURES, true );
                         break;
-                    case (int)ChildIDs.CommonFixtures:
-                        child = new CommonFixtures( Data, ( XVWriter )this, true, (int)ChildIDs.CommonFixtures, (int)ChildIDs.Errors, Data.Settings.CmcAllowNegativeUserDefinedFeatures );
+                    case (int)XVDestinationCmc.PGID_CMC_COMMON_FIXTURES:
+                        child = new CommonFixtures( Data, ( XVWriter )this, true, (int)XVDestinationCmc.PGID_CMC_COMMON_FIXTURES, (int)XVDestinationCmc.PGID_CMC_ERRORS, Data.Settings.CmcAllowNegativeUserDefinedFeatures );
                         break;
-                    case (int)ChildIDs.Errors:
+                    case (int)XVDestinationCmc.PGID_CMC_ERRORS:
                         ErrorsPage errorsPage = new ErrorsPage();
-                        errorsPage.Initialize( Data, this, (int)ChildIDs.Errors, false );
+                        errorsPage.Initialize( Data, this, (int)XVDestinationCmc.PGID_CMC_ERRORS, false );
                         child = errorsPage;
                         break;
-                    case (int)ChildIDs.Results:
+                    case (int)XVDestinationCmc.PGID_CMC_RESULTS:
                         ResultsCmc resultsCmc = new ResultsCmc();
-                        resultsCmc.Initialize( Data, this, (int)ChildIDs.Results );
+                        resultsCmc.Initialize( Data, this, (int)XVDestinationCmc.PGID_CMC_RESULTS );
                         child = resultsCmc;
                         break;
-                    case (int)ChildIDs.Parameters:
+                    case (int)XVDestinationCmc.PGID_CMC_PARAMS:
                         XVParamInfo paramForm = new XVParamInfo();
-                        paramForm.Initialize( this, this.IsReadOnly, (int)ChildIDs.Parameters, this.WDelegates );
+                        paramForm.Initialize( this, this.IsReadOnly, (int)XVDestinationCmc.PGID_CMC_PARAMS, (XVWriterDelegates)this.WDelegates );
                         child = paramForm;
                         this.ParamForm = paramForm;
                         break;
@@ -938,7 +940,7 @@ namespace XV.UI.Commercial
         #region Custom Menu Handlers
         protected override void _miPrint_Click( object sender, EventArgs e )
         {
-            if( GetAccess() == AccessType.ReadWrite
+            if( GetAccess() == AccessType.READ_WRITE
                 && Data.FinalNeedsRefresh )
             {
                 this.SavePageData( false );
@@ -974,11 +976,13 @@ namespace XV.UI.Commercial
                 IReportTemplate template = Data.Xm8Tables.Core.ReportTemplate;
                 template.Profile = Data.ProfileCode;
 
+#if false // PrintForm (the report print dialog) is out in 093 (Compile Remove there).
                 using( Ixrerio.UI.Print.PrintForm dl = new Ixrerio.UI.Print.PrintForm() )
                 {
                     dl.Initialize( Data.EstData, template );
                     dl.ShowDialog( this );
                 }
+#endif
             }
         }
         #endregion
@@ -994,11 +998,11 @@ namespace XV.UI.Commercial
         {
             switch( id )
             {
-                case (int)ChildIDs.Errors:
-                case (int)ChildIDs.Results:
+                case (int)XVDestinationCmc.PGID_CMC_ERRORS:
+                case (int)XVDestinationCmc.PGID_CMC_RESULTS:
                     ErrorInfoPage = null;
                     break;
-                case (int)ChildIDs.Parameters:
+                case (int)XVDestinationCmc.PGID_CMC_PARAMS:
                     ErrorInfoPage = ValidatePLAndJurisdiction( id );
                     break;
                 default:
@@ -1033,7 +1037,7 @@ namespace XV.UI.Commercial
 
             estData.Adm.DateProjectCompleted = new XWDateTime();
             RemoveArchivedEstimate( estData.Info.Status == ProjectStatus.Archived );
-            estData.Info.Status = ProjectStatus.NotCompleted;
+            estData.Info.Status = ProjectStatus.InProgress;
 
             if( estData.Info.IsFieldAsgn )
             {
@@ -1045,9 +1049,9 @@ namespace XV.UI.Commercial
             Data.PutFinalDoesNotNeedRefresh();
 
             PutOkayToNavigateToSamePage( true );
-            Navigate( NavigateCommand.SetPage, GetActiveWindowID() );
+            Navigate( NavigateCommand.NAVIGATE_TO, GetActiveWindowID() );
 
-            if( GetActiveWindowID() == (int)ChildIDs.Parameters )
+            if( GetActiveWindowID() == (int)XVDestinationCmc.PGID_CMC_PARAMS )
             {
                 XVParamInfo winXVParamInfo = ParamForm;
                 winXVParamInfo.SetAccessLevel( GetAccess() );
@@ -1060,18 +1064,18 @@ namespace XV.UI.Commercial
             int currentPage = Data.CurrentPage;
             // There is no page (need a none) to navigate to,
             // PLUS if in parameter mode, navigate to Use
-            if( ( int )ChildIDs.Parameters == currentPage )
+            if( ( int )XVDestinationCmc.PGID_CMC_PARAMS == currentPage )
             {
-                currentPage = ( int )ChildIDs.Use;
+                currentPage = ( int )XVDestinationCmc.PGID_CMC_USE;
             }
             
             if( currentPage == -1 )
             {
-                Navigate( NavigateCommand.SetPage, ( int )ChildIDs.Overview );
+                Navigate( NavigateCommand.NAVIGATE_TO, ( int )XVDestinationCmc.PGID_CMC_PROPERTY );
             }
             else
             {
-                Navigate( NavigateCommand.SetPage, currentPage );
+                Navigate( NavigateCommand.NAVIGATE_TO, currentPage );
             }
         }
 
@@ -1088,7 +1092,7 @@ namespace XV.UI.Commercial
             if( !xvDataCmc.FillQuestionsFromItemHierarchy( GetEDPL().PL, false, true ) )
             {
                 MessageBoxOld.WarningNoParent( XVRS.UNABLE_TO_OBTAIN_QUESTIONS_FROM_IH_NOTICE );
-                SetAccess( AccessType.ReadOnly );
+                SetAccess( AccessType.READ_ONLY );
             }
             return true;
         }

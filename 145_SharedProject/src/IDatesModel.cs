@@ -81,5 +81,10 @@ namespace Shared.Project
         /// on it having run.
         /// </summary>
         void SetupDateTypesAndDependencies();
+
+        // Whether a date shows and requires its time, as 260's version of this interface asks (DatesModel holds them;
+        // the Android app, 275, calls them).
+        bool ShouldShowTime(DateType type);
+        bool IsTimeRequired(DateType type);
     }
 }

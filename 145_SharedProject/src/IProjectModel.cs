@@ -25,10 +25,12 @@ namespace Shared.Project
         string ProjectGUID { get; }
         string ProfileCode { get; }
         string ProjectCode { get; }
-        // The estimate's key and whether this is an Xact Contents instance, as 260's version of this interface gives
-        // them (the Android app, 275, asks them).
+        // The estimate's key, whether this is an Xact Contents instance, whether a sketch is loaded and its sketch
+        // operations, as 260's version of this interface gives them (the Android app, 275, asks them).
         Ixrerio.Interface.ITables.EstimateKeyPlus EstKey { get; }
         bool IsXactContentsInstance { get; }
+        bool IsSketchLoaded { get; }
+        global::Xm8Operations.ISketchOperations SketchOperations { get; }
 
         /// <summary>
         /// These flags choose which sections the project shows.

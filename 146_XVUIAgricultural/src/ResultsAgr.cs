@@ -23,12 +23,12 @@ namespace XV.UI.Agricultural
 
     protected override String LoadPurpose()
     {
-      Questions purposes = _pXVData.GetQuestions((Int32)ExpertQuestionEnum.exqPurpose);
-      XpertVariables expertVars = _pXVData.EstData.Info.XpertVars;
+      Questions purposes = _pXVData.GetQuestions(0);
+      ABSymbolTree3Doc expertVars = _pXVData.EstData.Info.XpertVars;
       ABPairSet filter = new ABPairSet();
       int count = purposes.Count;
       // The filter is built but never read here; the loop matches the stored purpose tag directly.
-      XVData.CreateSectionFilter(filter, XVDataAgr.agrSectionTags[(Int32)AgrSectionType.agrPurpose]);
+      XVData.CreateSectionFilter(filter, _pXVData.GetQuestionSectionTag(0));
       String purposeOrUse = _pXVData.PurposeOrUse;
       String targetDesc = "";
       // The loop does not stop at a match, so if several purposes share the tag, the last one
@@ -50,14 +50,14 @@ namespace XV.UI.Agricultural
     }
     protected override void LoadQuality()
     {
-      Questions purposes = _pXVData.GetQualities(false, false);
-      XpertVariables expertVars = _pXVData.EstData.Info.XpertVars;
+      Questions purposes = _pXVData.GetQualities(false, false, 9, false);
+      ABSymbolTree3Doc expertVars = _pXVData.EstData.Info.XpertVars;
       ABPairSet filter = new ABPairSet();
       int count = purposes.Count;
-      XVData.CreateSectionFilter(filter, XVDataAgr.agrSectionTags[(Int32)AgrSectionType.agrQuality]);
+      XVData.CreateSectionFilter(filter, _pXVData.GetQuestionSectionTag(9));
       // The stored quality tag is compared with each quality's tag; only a matching description is
       // translated for display.
-      String quality = _pXVData.GetStructQuality((Int32)Ixrerio.Data.Estimate.XpertQualityType.xqtQuality, XVDataAgr.agrSectionTags[(Int32)AgrSectionType.agrQuality]);
+      String quality = _pXVData.GetStructQuality(9, _pXVData.GetQuestionSectionTag(9));
       String targetDesc = "";
       for (int i = 0; i < count; i++)
       {

@@ -20,7 +20,7 @@ namespace XV.UI.Agricultural
 
     public StructureAgr(XVDataAgr xvData, XVWriterAgr xvWrit, Int32 pageID, Int32 uiSectionSeen)
     {
-      _type = (Int32)XVWriterType.xvstrStructure;
+      _type = pageID;
       _pXVData = xvData;
       _pXVWrit = xvWrit;
 

@@ -1,13 +1,10 @@
 using System;
 using System.CodeDom.Compiler;
-using Core.Data.Languages;
 using Core.Sys;
 using Core.UI;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Core.Interface.ITables;
-using Core.ITables;
-using PL = Ixrerio.Data.PL;
 using PLBusi = Ixrerio.Busi.PL;
 using Ixrerio.Data;
 using Ixrerio.Data.XVRes;
@@ -16,7 +13,6 @@ using Ixrerio.UI.Low;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 using XV;
-using XV.UI.Shared;
 
 namespace XV.UI.Agricultural
 {
@@ -60,7 +56,7 @@ namespace XV.UI.Agricultural
         public void Initialize(XVDataAgr xvData, XVWriterAgr xvWrit, int uiSectionSeen)
         {
             // Section 9 is this section's index into the agricultural section tags.
-            base.Initialize(xvData, xvWrit, uiSectionSeen, false, false, null, 9, XVDataAgr.agrSectionTags[9]);
+            base.Initialize(xvData, xvWrit, uiSectionSeen, false, false, null, 9, xvData.GetQuestionSectionTag(9));
 
             _pXVData = xvData;
             _pXVWrit = xvWrit;
@@ -101,7 +97,7 @@ namespace XV.UI.Agricultural
 
         public void Initialize(XVSecondaryOccupancyDoc secondaryOccupancyDoc, XVDataAgr xvData, XVWriterAgr xvWrit, int uiSectionSeen, bool firstTime)
         {
-            base.Initialize(xvData, xvWrit, uiSectionSeen, false, true, secondaryOccupancyDoc, 9, XVDataAgr.agrSectionTags[9]);
+            base.Initialize(xvData, xvWrit, uiSectionSeen, false, true, secondaryOccupancyDoc, 9, xvData.GetQuestionSectionTag(9));
 
             _pXVData = xvData;
             _pXVWrit = xvWrit;
@@ -452,7 +448,7 @@ namespace XV.UI.Agricultural
                 int questCount = foundationQuestions.Count;
                 ABPairSet symbolSet = new ABPairSet();
 
-                XV.XVData.CreateSectionFilter(symbolSet, XVDataAgr.agrSectionTags[2]);
+                XV.XVData.CreateSectionFilter(symbolSet, _pXVData.GetQuestionSectionTag(2));
                 for (int index = 0; index < questCount; ++index)
                 {
                     bool selectable = true;
@@ -596,7 +592,7 @@ namespace XV.UI.Agricultural
                 int questCount = numberOfStoriesQuestions.Count;
                 ABPairSet symbolSet = new ABPairSet();
 
-                XV.XVData.CreateSectionFilter(symbolSet, XVDataAgr.agrSectionTags[14]);
+                XV.XVData.CreateSectionFilter(symbolSet, _pXVData.GetQuestionSectionTag(14));
                 for (int index = 0; index < questCount; ++index)
                 {
                     double value = 0.0;
@@ -708,7 +704,7 @@ namespace XV.UI.Agricultural
             int questCount = purposeQuests.Count;
             ABPairSet symbolSet = new ABPairSet();
 
-            XV.XVData.CreateSectionFilter(symbolSet, XVDataAgr.agrSectionTags[0]);
+            XV.XVData.CreateSectionFilter(symbolSet, _pXVData.GetQuestionSectionTag(0));
 
             XV.Question pq;
             for (int i = 0; i < questCount; i++)
@@ -823,7 +819,7 @@ namespace XV.UI.Agricultural
                 int questCount = supportingWallsQuestions.Count;
                 ABPairSet symbolSet = new ABPairSet();
 
-                XV.XVData.CreateSectionFilter(symbolSet, XVDataAgr.agrSectionTags[1]);
+                XV.XVData.CreateSectionFilter(symbolSet, _pXVData.GetQuestionSectionTag(1));
                 for (int index = 0; index < questCount; ++index)
                 {
 
@@ -961,6 +957,7 @@ namespace XV.UI.Agricultural
             string STFInputDataBlock = "";
             string TCInputDataBlock = "";
 
+#if false // XVDataAgr (010) reads no agricultural input blocks (the tree holds no agricultural question sections): the blocks stay empty.
             _pXVData.PopulateCachedInputDataBlocks(ref ACInputDataBlock,
                                                     ref EWFInputDataBlock,
                                                     ref FInputDataBlock,
@@ -975,6 +972,7 @@ namespace XV.UI.Agricultural
                                                     ref ROInputDataBlock,
                                                     ref STFInputDataBlock,
                                                     ref TCInputDataBlock);
+#endif
 
             _ACInputDataBlock = ACInputDataBlock;
             _EWFInputDataBlock = EWFInputDataBlock;
@@ -1039,7 +1037,7 @@ namespace XV.UI.Agricultural
                 {
                     ABSymbolTree3Doc symbolDoc = _pXVData.EstData.Info.XpertVars;
                     ABPairSet symbolSet = new ABPairSet();
-                    XV.XVData.CreateSectionFilter(symbolSet, XVDataAgr.agrSectionTags[1]);
+                    XV.XVData.CreateSectionFilter(symbolSet, _pXVData.GetQuestionSectionTag(1));
                     symbolDoc.DeleteAnswer(symbolSet, new ABQuestion(oldQuestTag));
                 }
             }
@@ -1101,7 +1099,7 @@ namespace XV.UI.Agricultural
                 int questCount = foundationQuestions.Count;
                 ABPairSet pairSet = new ABPairSet();
 
-                XV.XVData.CreateSectionFilter(pairSet, XVDataAgr.agrSectionTags[2]);
+                XV.XVData.CreateSectionFilter(pairSet, _pXVData.GetQuestionSectionTag(2));
                 for (int index = 0; index < questCount; ++index)
                 {
                     string tag = foundationQuestions[index].Tag;
@@ -1198,7 +1196,7 @@ namespace XV.UI.Agricultural
                 ABSymbolTree3Doc symbolDoc = _pXVData.EstData.Info.XpertVars;
                 ABPairSet pairSet = new ABPairSet();
                 int questCount = numberOfStoriesQuestions.Count;
-                XV.XVData.CreateSectionFilter(pairSet, XVDataAgr.agrSectionTags[14]);
+                XV.XVData.CreateSectionFilter(pairSet, _pXVData.GetQuestionSectionTag(14));
 
                 for (int index = 0; index < questCount; ++index)
                 {
@@ -1303,7 +1301,9 @@ namespace XV.UI.Agricultural
 
             // The result is always saved through the primary data object, even for a secondary
             // use, but using that use's dimensioning and diameter.
+#if false // XVDataAgr (010) holds no roofing square footage (no agricultural question sections in this tree).
             _pXVData.SaveRoofingSquareFootage(dimensionedBy, diameter);
+#endif
         }
 
         protected override void SaveAvgStoryHeight()
@@ -1328,7 +1328,7 @@ namespace XV.UI.Agricultural
             int questCount = foundationQuestions.Count;
             ABPairSet pairSet = new ABPairSet();
 
-            XV.XVData.CreateSectionFilter(pairSet, XVDataAgr.agrSectionTags[2]);
+            XV.XVData.CreateSectionFilter(pairSet, _pXVData.GetQuestionSectionTag(2));
             for (int index = 0; index < questCount; ++index)
             {
                 string tag = foundationQuestions[index].Tag;
@@ -1353,7 +1353,7 @@ namespace XV.UI.Agricultural
             int questCount = typeOfConstructionQuestions.Count;
             ABPairSet pairSet = new ABPairSet();
 
-            XV.XVData.CreateSectionFilter(pairSet, XVDataAgr.agrSectionTags[1]);
+            XV.XVData.CreateSectionFilter(pairSet, _pXVData.GetQuestionSectionTag(1));
             for (int index = 0; index < questCount; ++index)
             {
                 string tag = typeOfConstructionQuestions[index].Tag;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using XV;
 using Core;
 using Core.Sys;
-using XVCommon;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.EstimateData;
 namespace XV.UI.Agricultural
@@ -60,7 +59,7 @@ namespace XV.UI.Agricultural
         {
             if (_pXVWrit.FocusSection != null)
             {
-                DOSection currSection = _pXVWrit.FocusSection;
+                Control currSection = _pXVWrit.FocusSection;
             }
         }
         // Save the data from the USE section controls
@@ -135,12 +134,12 @@ namespace XV.UI.Agricultural
         /// Derives the perimeter from the mode in DimensionedBy. Both diameter modes give pi times
         /// diameter, height/bushel capacity gives 0, and every other mode gives 2L + 2W.
         /// </summary>
-        private double CalculateAgrPerimeter(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        private double CalculateAgrPerimeter(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             double calculatedPerimeter = 0;
             switch (primaryUseDataToSave.DimensionedBy)
             {
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.Diameter):
+                case (XV.UI.UseDimensionedBy.DiameterHeight):
                     int primaryUseDiameter = primaryUseDataToSave.Diameter;
                     int quantity = 1;
                     double pi = System.Math.PI; 
@@ -148,16 +147,16 @@ namespace XV.UI.Agricultural
                     // 62.83.
                     calculatedPerimeter =  pi * primaryUseDiameter * quantity;                
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.DiameterBushelCapacity):
+                case (XV.UI.UseDimensionedBy.DiameterBushelCapacityHeight):
                     int primaryUseDiameter1 = primaryUseDataToSave.Diameter;
                     int quantity1 = 1;
                     double pi1 = System.Math.PI; 
                     calculatedPerimeter =  pi1 * primaryUseDiameter1 * quantity1;                
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.HeightBushelCapacity):
+                case (XV.UI.UseDimensionedBy.HeightBushelCapacity):
                     calculatedPerimeter = 0;
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.LengthWidthPitch):                
+                case (XV.UI.UseDimensionedBy.LengthWidthProfile):                
                     int primaryUseLength = primaryUseDataToSave.Length; 
                     int primaryUseWidth = primaryUseDataToSave.Width;
                     // For example, 30 by 40 gives 140.
@@ -179,14 +178,14 @@ namespace XV.UI.Agricultural
         /// circle area, length/width/pitch gives footprint times stories, and the rest pass SF
         /// through.
         /// </summary>
-        private double CalculateAgrTotalSF(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        private double CalculateAgrTotalSF(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             double calculatedSF = 0;
 
             switch (primaryUseDataToSave.DimensionedBy)
             {
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.Diameter):
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.DiameterBushelCapacity):
+                case (XV.UI.UseDimensionedBy.DiameterHeight):
+                case (XV.UI.UseDimensionedBy.DiameterBushelCapacityHeight):
                     // The diameter is read into a double, so the halving keeps the fraction. For
                     // example, diameter 15 gives radius 7.5, not 7.
                     double use1Diameter = primaryUseDataToSave.Diameter;
@@ -199,12 +198,12 @@ namespace XV.UI.Agricultural
                     // the int range, Convert.ToInt32 throws OverflowException.
                     calculatedSF = System.Convert.ToInt32(System.Math.Ceiling(lSF));
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.HeightBushelCapacity):
+                case (XV.UI.UseDimensionedBy.HeightBushelCapacity):
                     calculatedSF = 0;
                     // Returned to the caller as the area, so this mode always stores 0 square
                     // feet.
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.LengthWidthPitch):
+                case (XV.UI.UseDimensionedBy.LengthWidthProfile):
                     int use1Length = primaryUseDataToSave.Length;
                     int use1Width = primaryUseDataToSave.Width;
                     // Footprint times the story count rounded to a whole number. For example, 30
@@ -212,7 +211,7 @@ namespace XV.UI.Agricultural
                     int use1StoryHeight = ((int)SysMath.Round(_pXVData.NumberOfStories, 0));
                     calculatedSF = use1Length * use1Width * use1StoryHeight;
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.LengthWidthHeight):
+                case (XV.UI.UseDimensionedBy.LengthWidth):
                 // This mode and any unlisted mode take the SF already held on the record instead
                 // of computing one.
                 default:
@@ -230,21 +229,21 @@ namespace XV.UI.Agricultural
         }
 
 
-        private void LoadBushelCapacity(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        private void LoadBushelCapacity(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             int primaryUseBushelCapacity = _pXVData.BushelCapacity;
             primaryUseDataToSave.BushelCapacity = primaryUseBushelCapacity;
         }
 
-        private void LoadDisabledControl(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        private void LoadDisabledControl(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             int disabledControl = _pXVData.DisabledControl;
             // The stored int is cast straight to the enum, so it must hold a value that
             // SaveDisabledControl wrote.
-            primaryUseDataToSave.DisabledControl = (Ixrerio.Data.ProjDoc.DBCHDisabledControl)disabledControl;
+            primaryUseDataToSave.DisabledControl = (XV.UI.DBCHDisabledControl)disabledControl;
         }
 
-        private void LoadDiameter(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        private void LoadDiameter(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             int primaryUseDiameter = _pXVData.Diameter;
             primaryUseDataToSave.Diameter = primaryUseDiameter;
@@ -254,7 +253,7 @@ namespace XV.UI.Agricultural
         /// Copies every stored dimension into the record whatever the mode. Fields the mode does
         /// not use come through as the 0 that SaveDimensions wrote.
         /// </summary>
-        protected override void LoadDimensions(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        protected override void LoadDimensions(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             LoadLength(primaryUseDataToSave);
             LoadWidth(primaryUseDataToSave);
@@ -264,19 +263,19 @@ namespace XV.UI.Agricultural
             LoadDisabledControl(primaryUseDataToSave);
         }
 
-        private void LoadHeight(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        private void LoadHeight(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             int primaryUseHeight = _pXVData.Height;
             primaryUseDataToSave.Height = primaryUseHeight;
         }
 
-        private void LoadLength(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        private void LoadLength(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             int primaryUseHeight = _pXVData.Length;
             primaryUseDataToSave.Length = primaryUseHeight;
         }
 
-        private void LoadWidth(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        private void LoadWidth(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             int primaryUseWidth = _pXVData.Width;
             primaryUseDataToSave.Width = primaryUseWidth;
@@ -292,13 +291,13 @@ namespace XV.UI.Agricultural
         /// StoryHeight for length/width/pitch. Other modes leave both alone. Wall count is always 4
         /// here.
         /// </summary>
-        protected override void SaveDefaults(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        protected override void SaveDefaults(XV.UI.UseDataToSave primaryUseDataToSave)
         {
-            if (primaryUseDataToSave.DimensionedBy == Ixrerio.Data.ProjDoc.UseDimensionedBy.LengthWidthHeight)
+            if (primaryUseDataToSave.DimensionedBy == XV.UI.UseDimensionedBy.LengthWidth)
             {
                 _pXVData.PutHeight(primaryUseDataToSave.EaveHeight);
             }
-            else if (primaryUseDataToSave.DimensionedBy == Ixrerio.Data.ProjDoc.UseDimensionedBy.LengthWidthPitch)
+            else if (primaryUseDataToSave.DimensionedBy == XV.UI.UseDimensionedBy.LengthWidthProfile)
             {
                 _pXVData.PutStoryHeight(primaryUseDataToSave.EaveHeight);
             }
@@ -309,16 +308,16 @@ namespace XV.UI.Agricultural
         /// <summary>
         /// Secondary-building defaults. Nothing happens when the document is null.
         /// </summary>
-        protected override void SaveDefaults(ref Ixrerio.Data.ProjDoc.XVSecondaryOccupancyDoc secondaryOccupancyDoc, Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        protected override void SaveDefaults(ref Ixrerio.Data.ProjDoc.XVSecondaryOccupancyDoc secondaryOccupancyDoc, XV.UI.UseDataToSave primaryUseDataToSave)
         {
             if (secondaryOccupancyDoc != null)
             {
-                if (primaryUseDataToSave.DimensionedBy == Ixrerio.Data.ProjDoc.UseDimensionedBy.LengthWidthHeight)
+                if (primaryUseDataToSave.DimensionedBy == XV.UI.UseDimensionedBy.LengthWidth)
                 {
                     // The cast to int drops any fraction of the eave height.
                     secondaryOccupancyDoc.Height = (int)primaryUseDataToSave.EaveHeight;
                 }
-                else if (primaryUseDataToSave.DimensionedBy == Ixrerio.Data.ProjDoc.UseDimensionedBy.LengthWidthPitch)
+                else if (primaryUseDataToSave.DimensionedBy == XV.UI.UseDimensionedBy.LengthWidthProfile)
                 {
                     secondaryOccupancyDoc.StoryHeight = (int)primaryUseDataToSave.EaveHeight;
                 }
@@ -346,13 +345,13 @@ namespace XV.UI.Agricultural
         /// from a mode chosen earlier are not kept. Height is written only by the diameter and
         /// height/bushel-capacity modes, and DisabledControl only by DBCH.
         /// </summary>
-        protected override void SaveDimensions(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        protected override void SaveDimensions(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             String dimensionedBy = "";
 
             switch (primaryUseDataToSave.DimensionedBy)
             {
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.Diameter):
+                case (XV.UI.UseDimensionedBy.DiameterHeight):
                     SaveDiameter(primaryUseDataToSave.Diameter);
                     SaveHeight(primaryUseDataToSave.Height);
                     SaveBushelCapacity(0);
@@ -360,7 +359,7 @@ namespace XV.UI.Agricultural
                     SaveWidth(0);
                     dimensionedBy = "DH";
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.DiameterBushelCapacity):
+                case (XV.UI.UseDimensionedBy.DiameterBushelCapacityHeight):
                     SaveDiameter(primaryUseDataToSave.Diameter);
                     SaveBushelCapacity(primaryUseDataToSave.BushelCapacity);
                     SaveHeight(primaryUseDataToSave.Height);
@@ -369,7 +368,7 @@ namespace XV.UI.Agricultural
                     SaveWidth(0);
                     dimensionedBy = "DBCH";
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.HeightBushelCapacity):
+                case (XV.UI.UseDimensionedBy.HeightBushelCapacity):
                     SaveHeight(primaryUseDataToSave.Height);
                     SaveBushelCapacity(primaryUseDataToSave.BushelCapacity);
                     SaveDiameter(0);
@@ -377,14 +376,14 @@ namespace XV.UI.Agricultural
                     SaveWidth(0);
                     dimensionedBy = "HBC";
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.LengthWidthPitch):
+                case (XV.UI.UseDimensionedBy.LengthWidthProfile):
                     SaveLength(primaryUseDataToSave.Length);
                     SaveWidth(primaryUseDataToSave.Width);
                     SaveDiameter(0);
                     SaveBushelCapacity(0);
                     dimensionedBy = "LWP";
                     break;
-                case (Ixrerio.Data.ProjDoc.UseDimensionedBy.LengthWidthHeight):
+                case (XV.UI.UseDimensionedBy.LengthWidth):
                 default:
                     SaveLength(primaryUseDataToSave.Length);
                     SaveWidth(primaryUseDataToSave.Width);
@@ -420,7 +419,7 @@ namespace XV.UI.Agricultural
             _pXVData.PutDimensionedBy(dimensionedBy);
         }
 
-        protected override void SaveTotalPerimeterLength(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        protected override void SaveTotalPerimeterLength(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             double calculatedPerimeter = 0;
 
@@ -429,7 +428,7 @@ namespace XV.UI.Agricultural
             _pXVData.PutPerimeter(calculatedPerimeter);
         }
 
-        protected override void SaveTotalSquareFootage(Ixrerio.Data.ProjDoc.UseDataToSave primaryUseDataToSave)
+        protected override void SaveTotalSquareFootage(XV.UI.UseDataToSave primaryUseDataToSave)
         {
             double calculatedSF = 0;
             calculatedSF = CalculateAgrTotalSF(primaryUseDataToSave);

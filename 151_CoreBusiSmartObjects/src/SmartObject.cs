@@ -20,6 +20,8 @@ namespace Core.Busi.SmartObjects
         PriceListRequest, PriceListRequestProOffice,
         // Named by 142 (Ixrerio.MP.EWD: the LANNERA submission), which no version of the enum held; added at the end, no number moved.
         Processing,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        SmarterWayCorporate
     }
     public class SmartObject
     {

@@ -15,5 +15,7 @@ namespace Ixrerio.Busi.XssCache
         SendAndReceive = 3,
         // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
         All = 4,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        Burn = 5
     }
 }

@@ -256,6 +256,8 @@ namespace Ixrerio.Data.Res {
 		public static  string FEWER_THAN_THREE_BASE_SERVICE { get { return RC.GetStr( "FEWER_THAN_THREE_BASE_SERVICE" ); } }
 		[NotNull]
 		public static  string FIELD_ASSIGNMENTS { get { return RC.GetStr( "FIELD_ASSIGNMENTS" ); } }
+		// Named by 136 (Ixrerio.UI.EW: the required pane's estimate type), which no version of RS held; looked up like its neighbours.
+		public static  string FIELD_ASSIGNMENT { get { return RC.GetStr( "FIELD_ASSIGNMENT" ); } }
 		[NotNull]
 		public static  string FIELD_CANT_BE_EMPTY( [NotNull] object arg0 ) { return RC.GetStr( "FIELD_CANT_BE_EMPTY", new object[] { arg0 } ); }
 		[NotNull]

@@ -213,5 +213,14 @@ namespace Ixrerio.Data.ProjDoc
 		JobView = 1078,
 		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
 		UPDATE_PROJECT = 1079,
+		// Named by 074 (XV.UI: the valuation writer's owner, interview, results and save-as pages), which no version of the enum held; added at the end, no number moved.
+		PolicyNumberChange = 1080,
+		ClaimNumberChange = 1081,
+		PrmTaxJurisdiction = 1082,
+		// Named by 260 (Shared.Project's AddGroupHelper: a group added to the estimate), which no version of the enum held; added at the end, no number moved.
+		GROUP_ADD = 1083,
+		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+		ProjectTotalsCalculated = 1084,
+		ReCalculate = 1085
 	}
 }

@@ -156,5 +156,36 @@ namespace Ixrerio.Data.ProjDoc
 		SavedScreen,
 		IceMonitor,
 		IceReview,
+		// Named by 074 (XV.UI: the valuation writer's owner, interview, results and save-as pages), which no version of the enum held; added at the end, no number moved.
+		PROGESSLOCKED,
+		SYSTEM_UPDATED,
+		GATHERING_INFORMATION,
+		VOICE,
+		INOUTBOX,
+		Authorized,
+		// Named by 126 (XV.UI.AsBuilt: the results page's corrections states), which no version of the enum held; added at the end, no number moved.
+		PROJECT_CORRECTIONS,
+		PROJECT_CORRECTION_EMAILED,
+		PROJECT_CORRECTIONS_GENERATED,
+		PROJECT_CORRECTIONS_CLOSED,
+		// Named by 097 (XV.UI.Residential: the results page's QA error and QA hold states), which no version of the enum held; added at the end, no number moved.
+		Qaerror,
+		Qahold,
+		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+		AdjAppoint,
+		AdjExamined,
+		AdjRemote,
+		EmptyPL,
+		ExportedToClaimXpresscom,
+		ExportedToFENSALIXUpload,
+		ExportedToUpload,
+		ExportedToWorkSmart,
+		Rejected,
+		RepAppoint,
+		RepComplete,
+		TTLFailed,
+		UploadAsgn,
+		UploadFailed,
+		UploadReady
     }
 }

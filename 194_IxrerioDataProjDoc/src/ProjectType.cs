@@ -69,5 +69,15 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
 		E = 47,
 		PriceSummarization = 48,
+		// Named by 074 (XV.UI: the valuation writer's owner, interview, results and save-as pages), which no version of the enum held; added at the end, no number moved.
+		PT_TASK_SITE = 49,
+		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+		AB = 50,
+		FieldEstimate = 51,
+		LordeVex = 52,
+		Res = 53,
+		RoofVendor = 54,
+		StormEstimate = 55,
+		ValuationOnly = 56
 	}
 }

@@ -31,5 +31,7 @@ namespace Ixrerio.Data.ProjDoc
 		ENGINEERING = 18,
 		// Named by 103 (Ixrerio.MP.ControlCenter: the project preview's policy type), which no version of the enum held; added at the end, no number moved.
 		CommercialWIC = 19,
+		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+		AsIsValue = 20
 	}
 }

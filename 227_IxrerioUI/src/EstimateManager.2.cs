@@ -7,7 +7,7 @@ namespace Ixrerio.UI
 
     using Core.Busi.SmartObjects;
     using Core.Data;
-    using Core.Data.LabelColor;
+    using static Core.Data.LabelColor;
     using Core.Interface.ITables;
     using Core.MP.Model;
     using Core.Sys;
@@ -68,7 +68,7 @@ namespace Ixrerio.UI
 				MessageBoxNew.YesNoQuestion(Parent, RS.DUPLICATE_OPEN_ESTIMATE, (result, model) =>
 				{
 					bool success = true;
-					if (result == Result.YES)
+					if (result == Result.Yes)
 					{
 						if (!CloneOpenProject(profile, projCode, newProfile, newProjectCode))
 							success = false;
@@ -105,6 +105,20 @@ namespace Ixrerio.UI
 			}
 		}
 
+		/// <summary>
+		/// Duplicating is a copy of the project: the user's own projects need CopyEstimatesUser, other users'
+		/// CopyEstimatesAll (as deleting checks DeleteEstimatesUser/DeleteEstimatesAll).
+		/// </summary>
+		void CheckDuplicateRightsAsync([NotNull] string profile, [NotNull] string user, [NotNull] string projCode, [NotNull] Action<bool> onComplete)
+		{
+			bool allow = _xm8State.IsAvailable(user == _xm8State.UserCode ? AvailableEnum.CopyEstimatesUser : AvailableEnum.CopyEstimatesAll);
+			if (!allow)
+			{
+				MessageBoxNew.Warning(Parent, RS.IXRERIO_INSUF_PRIV);
+			}
+			onComplete(allow);
+		}
+
 		void DuplicateProjectContinuedAsync([NotNull] EstimateRecord estRec, [NotNull] Action<bool, string, string, ProjectType, ValuationType> onComplete)
 		{
 			string profile = estRec.Profile;
@@ -117,7 +131,7 @@ namespace Ixrerio.UI
 						// If the user isn't in the right role, don't let the duplicate happen.
 						if (!allow)
 						{
-							onComplete(false, "", "", estRec.ProjectType, ValuationType.NoneSelected);
+							onComplete(false, "", "", estRec.ProjectType, ValuationType.Unknown);
 							return;
 						}
 
@@ -126,9 +140,9 @@ namespace Ixrerio.UI
 
 						presenter.WindowClosedEvent += modifiedModel =>
 							{
-								if (modifiedModel.DialogResult != Result.YES)
+								if (modifiedModel.DialogResult != Result.Yes)
 								{
-									onComplete(false, "", "", estRec.ProjectType, ValuationType.NoneSelected);
+									onComplete(false, "", "", estRec.ProjectType, ValuationType.Unknown);
 									return;
 								}
 
@@ -142,11 +156,12 @@ namespace Ixrerio.UI
 									string pro = modifiedModel.SelectedProfile != null ? modifiedModel.SelectedProfile.ProfileCode : null;
 									string proj = string.IsNullOrEmpty(modifiedModel.Project) ? null : modifiedModel.Project;
 									var projType = modifiedModel.SelectedProjectType == null ? estRec.ProjectType : modifiedModel.SelectedProjectType.Type;
-									var valType = modifiedModel.SelectedValuationType == null ? ValuationType.NoneSelected : modifiedModel.SelectedValuationType.Type;
+									var valType = modifiedModel.SelectedValuationType == null ? ValuationType.Unknown : modifiedModel.SelectedValuationType.Type;
 									SysAction.RunAction(onComplete, success, pro, proj, projType, valType);
 								});
 							};
 
+#if false // 002's NewProjectView is out of 002: its XAML is in no part.
 						// show new project dialog
 						var view = new Ixrerio.UI.Global.NewProjectView();
 						view.Initialize(presenter);
@@ -157,6 +172,7 @@ namespace Ixrerio.UI
 						CreateDuplicateProjectNameAsync(profile, estRec.Name, 1, name => presenter.Project = name);
 
 						view.ShowDialog();
+#endif
 					});
 		}
 
@@ -194,7 +210,7 @@ namespace Ixrerio.UI
 	        // runs under the source profile.
 	        string origProfileCode = SaveProfile();
 
-			ProjectType type = ProjectType.Estimate;
+			ProjectType type = ProjectType.Standard;
 			Action<bool, string, string, ProjectType, ValuationType> finallyAction = (success, newProfileCode, newProjectCode, projectType, valType) =>
 				{
 					RestoreProfile(origProfileCode);
@@ -213,7 +229,7 @@ namespace Ixrerio.UI
 						{
 							// On a failed lookup estimateRecord may not hold a usable value, yet
 							// its ProjectType is read here.
-							finallyAction(false, null, null, estimateRecord.ProjectType, ValuationType.NoneSelected);
+							finallyAction(false, null, null, estimateRecord.ProjectType, ValuationType.Unknown);
 							return;
 						}
 
@@ -226,7 +242,7 @@ namespace Ixrerio.UI
 		        // The finally runs as soon as the request is issued, before the lookup callback
 		        // fires, so finallyAction runs here on every path and may run again from the
 		        // callback; RestoreProfile and onComplete can therefore be reached more than once.
-		        SysAction.RunAction(finallyAction, false, null, null, type, ValuationType.NoneSelected);
+		        SysAction.RunAction(finallyAction, false, null, null, type, ValuationType.Unknown);
 	        }
         }
         #endregion
@@ -244,7 +260,7 @@ namespace Ixrerio.UI
 			bool daylightSavings = false;
 			// The zip code's offset from GMT is stored on the estimate before printing so printed
 			// times use the loss location's time zone.
-			estData.GetZipGmtDiff(ref tsEx, ref daylightSavings);
+			estData.GetZipGmtDiff(out tsEx, out daylightSavings);
 			estData.Adm.ZipUTCDiff = tsEx;
 
 			// Printing is refused while the project is open in a writer, so the print path never
@@ -262,13 +278,14 @@ namespace Ixrerio.UI
 
 			ForceEnglishCultureIfNecessary(estData);
 
-			if (estData.Info.ProjType == ProjectType.Estimate || estData.Info.ProjType == ProjectType.RoofVendor || estData.Info.ProjType == ProjectType.LordeVex)
+			if (estData.Info.ProjType == ProjectType.Standard || estData.Info.ProjType == ProjectType.RoofVendor || estData.Info.ProjType == ProjectType.LordeVex)
 			{
 				IReportTemplate printTemplates = estData.Xm8State.CoreTables.ReportTemplate;
 				printTemplates.Profile = profileCode;
 
+#if false // 093's PrintForm (the older version's WinForms print window) is out of 093: its panes derive from PrintFormChild, which no part declares.
 				// Print the estimate.
-				using (PrintForm pf = new PrintForm())
+				using (Ixrerio.UI.Print.PrintForm pf = new Ixrerio.UI.Print.PrintForm())
 				{
 					pf.Initialize(estData, printTemplates);
 
@@ -290,6 +307,7 @@ namespace Ixrerio.UI
 					// alive.
 					pf.RefreshXactnet -= RefreshXactNet;
 				}
+#endif
 			}
 			else
 			{
@@ -301,8 +319,9 @@ namespace Ixrerio.UI
 				IReportTemplate printTemplates = estData.Xm8State.CoreTables.ReportTemplate;
 				printTemplates.Profile = profileCode;
 
+#if false // 093's PrintForm (the older version's WinForms print window) is out of 093: its panes derive from PrintFormChild, which no part declares.
 				// Print the estimate.
-				using (PrintForm pf = new PrintForm())
+				using (Ixrerio.UI.Print.PrintForm pf = new Ixrerio.UI.Print.PrintForm())
 				{
 					pf.Initialize(estData, printTemplates);
 
@@ -311,6 +330,7 @@ namespace Ixrerio.UI
 
 					pf.RefreshXactnet -= RefreshXactNet;
 				}
+#endif
 			}
 
 			if (!readOnly)
@@ -363,7 +383,7 @@ namespace Ixrerio.UI
 
         public bool DataTransfer(List<SmartListRow> selectedRows)
         {
-            Dictionary<XfrDataType, IEnumerable<ISmartListRow>> selectedItems = new Dictionary<XfrDataType, IEnumerable<ISmartListRow>> { { XfrDataType.Projects, selectedRows } };
+            Dictionary<XfrDataType, IEnumerable<ISmartListRow>> selectedItems = new Dictionary<XfrDataType, IEnumerable<ISmartListRow>> { { XfrDataType.Project, selectedRows } };
 
 			_dataTransferMainViewModel = new DataTransferConfigViewModel(_xm8State, selectedItems);
 
@@ -474,7 +494,7 @@ namespace Ixrerio.UI
 				ForceEnglishCultureIfNecessary(edplJob.ED);
 
 				// Can we get the licenses to open and print?
-				if (CanOpenXV(edplJob, openPrint:true, newProject: true, xnetConnectResults: _xnetConnectResults, owner: Parent))
+				if (CanOpenXV(edplJob, true, true, _xnetConnectResults, Parent))
 				{
 
 					OpenEstWriterParams openParams = new OpenEstWriterParams{EdPL = edplJob, IsNewEstimate = true, OpenModal = openModal};
@@ -705,7 +725,7 @@ namespace Ixrerio.UI
 		SmartObject RejectRoofVendorAssignment(Ixrerio.Interface.ITables.EstimateRecord estRec)
 		{
 			// Create a model so we can pass in a owner.
-			SmartObjectInfoModel mouseOverInfoModel = new SmartObjectInfoModel(_xm8State, new byte[0], false, OperationMode.Add, true);
+			Ixrerio.MP.VelmeRo.Model.SmartObjectInfoModel mouseOverInfoModel = new Ixrerio.MP.VelmeRo.Model.SmartObjectInfoModel(_xm8State, new byte[0], false, Ixrerio.MP.VelmeRo.Model.OperationMode.Add, true);
 
 			SmartObjectInfoPresenter presenter = new SmartObjectInfoPresenter(mouseOverInfoModel);
 
@@ -725,9 +745,9 @@ namespace Ixrerio.UI
 
 				EstData estData = new EstData(_xm8State);
 
-				if (_xm8State.Xm8Tables.Estimate.SelectDoc(estRec.Profile, estRec.Name, estData, compute: true, out string _))
+				if (_xm8State.Xm8Tables.Estimate.SelectDoc(estRec.Profile, estRec.Name, estData, true, out string _))
 				{
-					claim = estData.Adm.CoverageLossInfo.GetClaimUnformatted(_xm8State.IsAvailable(AvailableEnum.AllowClaimUnformattedNumbers));
+					claim = estData.Adm.CoverageLossInfo.GetClaimUnformatted(_xm8State.IsAvailable(AvailableEnum.UnFormattedClaimCode));
 				}
 
 				vendorAddress = estRec.XactNetAddresses;
@@ -735,15 +755,15 @@ namespace Ixrerio.UI
 				SmartObject xferObject;
 				// Estimates and roof vendor projects send a reassign-acceptance object keyed by
 				// project name; other types send a reject object keyed by the assignment name.
-				if (estRec.ProjectType == ProjectType.Estimate || estRec.ProjectType == ProjectType.RoofVendor)
+				if (estRec.ProjectType == ProjectType.Standard || estRec.ProjectType == ProjectType.RoofVendor)
 				{
-					xferObject = new SmartObject(SmartObjectTypeEnum.ReassignXAVendorAcceptance, _xm8State);
+					xferObject = new SmartObject(Core.Interface.ITables.SmartObjectTypeEnum.ReassignXAVendorAcceptance, _xm8State);
 					xferObject.Recipients.Add(estRec.XactNetAddresses);
 					xferObject.Properties.SetValue(PropertyID.ClaimRefNumber, estRec.Name, true);
 				}
 				else
 				{
-					xferObject = new SmartObject(SmartObjectTypeEnum.RejectVendorAssignment, _xm8State);
+					xferObject = new SmartObject(Core.Interface.ITables.SmartObjectTypeEnum.RejectVendorAssignment, _xm8State);
 					xferObject.Recipients.Add(vendorAddress);
 					xferObject.Properties.SetValue(PropertyID.ClaimRefNumber, estRec.AssignmentName, true);
 				}
@@ -764,7 +784,7 @@ namespace Ixrerio.UI
 				// Build the INI file.
 				byte[] array = mouseOverInfoModel.Info.Length == 0 ? Encoding.UTF8.GetBytes(" ") : mouseOverInfoModel.Info;
 
-				AttachedFile iniFile = new AttachedFile(array, "INF", "INF", isCompressed: false);
+				AttachedFile iniFile = new AttachedFile(array, "INF", "INF");
 
 				xferObject.Files.Add(iniFile);
 

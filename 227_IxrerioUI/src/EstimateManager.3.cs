@@ -7,16 +7,12 @@ using System.Windows.Controls;
 using Core.Busi.SmartObjects;
 using Core.Data;
 using Core.Interface.ITables;
-using Core.Interface.Utility;
 using Core.MP;
-using Core.MP.Controllers;
 using Core.MP.Model;
-using Core.MP.Model.Data;
 using Core.Rpt.Data;
 using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
-using Core.UI.Extended.Windows;
 using Core.UI.WPF;
 using Telerik.Windows.Controls;
 using Ixrerio.Busi;
@@ -32,17 +28,13 @@ using Ixrerio.MP.Global.Model;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.UI.Contact;
 using Ixrerio.UI.Global;
-using Ixrerio.UI.Global.Windows;
 using Ixrerio.UI.Print;
 using Ixrerio.UI.PrintLib;
-using Ixrerio.UI.PrintLib.Model;
 using Ixrerio.UI.Reporting;
 using Ixrerio.UI.Writer;
-using Ixrerio.UI.WorkOrder.Model;
 using XV.UI.Agricultural;
 using XV.UI.AsBuilt;
 using XV.UI.Commercial;
-using XV.UI.EWDWrapper;
 using XV.UI.ManufacturedHome;
 using XV.UI.Residential;
 
@@ -72,7 +64,7 @@ namespace Ixrerio.UI
 			var sbAddresses = new StringBuilder(estRec.XactNetAddresses);
 			var addresses = sbAddresses.ToString();
 
-			if (estRec.ProjectType == ProjectType.Estimate ||
+			if (estRec.ProjectType == ProjectType.Standard ||
 				estRec.ProjectType == ProjectType.Assignment)
 			{
 				if (addresses.IndexOf(SmartObject.XactNetAddressDelimiter) >= 0)
@@ -89,7 +81,7 @@ namespace Ixrerio.UI
 					tempProjDoc.Info.XactnetAddr = addresses.Substring(tempStrArray[0].Length + 1, addresses.Length - tempStrArray[0].Length - 1);
 					tempProjDoc.DoubleZip = false;
 					var tempFileDialog = new XwFilename(XwFilename.GetNewTempFilename());
-					tempProjDoc.Save(tempFileDialog.ToString());
+					tempProjDoc.Save(tempFileDialog.ToString(), true);
 					smartObject.Files.Add(new AttachedFile(tempFileDialog.ToString(), "ZIP", "001", true, false));
 					smartObject.Properties.SetValue(PropertyID.SfAssignmentName, estRec.Name);
 				}
@@ -140,7 +132,7 @@ namespace Ixrerio.UI
 
 			var deleted = false;
 			var selItems = _xm8State.CoreTables.SmartObject.GetSelectionItems("O",
-						new[] { isVal ? SmartObjectTypeEnum.Xv : SmartObjectTypeEnum.Estimate });
+						new[] { isVal ? SmartObjectTypeEnum.Valuation : SmartObjectTypeEnum.Estimate });
 			if (selItems != null)
 			{
 				foreach (var selItem in selItems)
@@ -259,7 +251,7 @@ namespace Ixrerio.UI
 			}
 			if (estRec.User == _xm8State.UserCode)
 			{
-				if (! _xm8State.IsAvailable(AvailableEnum.ALLOW_DELETE_OWN_PROJ))
+				if (! _xm8State.IsAvailable(AvailableEnum.DeleteEstimatesUser))
 				{
 					MessageBoxNew.Warning(Parent, RS.IXRERIO_INSUF_PRIV);
 					return false;
@@ -267,7 +259,7 @@ namespace Ixrerio.UI
 			}
 			else
 			{
-				if (! _xm8State.IsAvailable(AvailableEnum.ALLOW_DELETE_OTHERS_PROJ))
+				if (! _xm8State.IsAvailable(AvailableEnum.DeleteEstimatesAll))
 				{
 					MessageBoxNew.Warning(Parent, RS.IXRERIO_INSUF_PRIV);
 					return false;
@@ -290,17 +282,17 @@ namespace Ixrerio.UI
 			}
 			if (estRec.AssignmentName.Length > 0)
 			{
-				if (estRec.ProjectType == ProjectType.Estimate || estRec.ProjectType == ProjectType.Assignment)
+				if (estRec.ProjectType == ProjectType.Standard || estRec.ProjectType == ProjectType.Assignment)
 				{
 					// Without ALLOW_DELETE_ASSIGNMENT, only assignments still in Created status
 					// may be deleted. With it, any status except BeingCompleted may be deleted.
-					if (! _xm8State.IsAvailable(AvailableEnum.ALLOW_DELETE_ASSIGNMENT) && 
-						estRec.ProjectStatus != ProjectStatus.Created)
+					if (! _xm8State.IsAvailable(AvailableEnum.DeleteAsgn) && 
+						estRec.ProjectStatus != ProjectStatus.New)
 					{
 						MessageBoxNew.Warning(Parent, RS.GLOBAL_CANT_DEL_ASSIGNMENT(tempCode));
 						return false;
 					}
-					else if (estRec.ProjectStatus == ProjectStatus.BeingCompleted)
+					else if (estRec.ProjectStatus == ProjectStatus.Completing)
 					{
 						MessageBoxNew.Warning(Parent, RS.GLOBAL_CANT_DEL_COMP_ASSIGNMENT(tempCode));
 						return false;
@@ -429,7 +421,7 @@ namespace Ixrerio.UI
 
 			// For any other project type onComplete is never called and the culture is not
 			// restored.
-			if (estData.Info.ProjType == ProjectType.Estimate || estData.Info.ProjType == ProjectType.Assignment)
+			if (estData.Info.ProjType == ProjectType.Standard || estData.Info.ProjType == ProjectType.Assignment)
 			{
 				OpenEstimateAsync(estData, forceRO, 
 					(bool result) =>
@@ -547,7 +539,7 @@ namespace Ixrerio.UI
 						{
 							// A new payment tracker with no payments defaults to benefits within
 							// coverage.
-							if (_xm8State.IsAvailable(AvailableEnum.PAYMENT_TRACKER_SETTINGS_TAB) && estData.PaymentTracker.Payments.Count == 0)
+							if (_xm8State.IsAvailable(AvailableEnum.PaymentTracker) && estData.PaymentTracker.Payments.Count == 0)
 							{
 								estData.Info.PTBenefitsWithinCoverage = true;
 							}

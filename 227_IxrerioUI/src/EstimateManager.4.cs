@@ -47,7 +47,7 @@ namespace Ixrerio.UI
         {
             EstData estData = edpl.ED;
 
-            if (!skipExtra && ExtraStuffNeedRequest(edpl, xnetConnectResults, parent))
+            if (!skipExtra && ExtraStuffNeedRequest(edpl, xnetConnectResults, parent as UIWindowBase))
                 return false;
 
             // The flag is set up front because every early return after this point keeps it set.
@@ -124,7 +124,7 @@ namespace Ixrerio.UI
             {
                 if (MessageBoxNew.YesNoQuestion(parent, RS.CHANGE_USING_ZIPCODE_MATCHED_PL) == Result.Yes)
                 {
-                    estData.ProjectAuditTrailFromTo(AuditType.ProjectChangeUsedPriceList,
+                    estData.ProjectAuditTrailFromTo(AuditType.Pl,
                         estData.Prm.PriceList, estData.Prm.ZipCodeMatchedJurisPL, "", "", "");
                     // Release the lock on the old list before switching codes, so it is not left
                     // locked under a code the estimate no longer uses.
@@ -233,7 +233,7 @@ namespace Ixrerio.UI
             ProjectStatus projStatus = estData.Info.Status;
             // Complete and UploadReady estimates keep their taxes. The question text depends on
             // whether the user edited the taxes by hand.
-            if (!estData.NewProject && (projStatus != ProjectStatus.Complete) &&
+            if (!estData.NewProject && (projStatus != ProjectStatus.Completed) &&
                 (projStatus != ProjectStatus.UploadReady) && edpl.ModifiedPriceListSalesTaxes())
             {
                 // If user modified sales tax, indicate that PL sales tax setting doesn't match estimate sales taxes.
@@ -317,7 +317,7 @@ namespace Ixrerio.UI
 			bool changeDefJur, string oldJuris, UIElement parent, out bool currencyChanged)
 		{
 			currencyChanged = false;
-			edpl.SetChanged(true);
+			edpl.ED.Changed = true;
 			CurrencyDoc newPLCurr = null;
 			bool currencyRepriceHandling = false;
 			EstData estData = edpl.ED;
@@ -434,7 +434,7 @@ namespace Ixrerio.UI
 					{
 						estData.Xm8State.ProjDefaults.PriceListJurisdiction = primaryJuris;
 						string errMsg = null;
-						estData.Xm8State.SaveProjectDefaultsDoc(ref errMsg);
+						estData.Xm8State.SaveProjectDefaultsDoc(out errMsg);
 					}
 				}
 				else
@@ -449,7 +449,7 @@ namespace Ixrerio.UI
 						{
 							estData.Xm8State.ProjDefaults.PriceListJurisdiction = jurisdiction;
 							string errMsg = null;
-							estData.Xm8State.SaveProjectDefaultsDoc(ref errMsg);
+							estData.Xm8State.SaveProjectDefaultsDoc(out errMsg);
 						}
 					}
 					else
@@ -461,7 +461,7 @@ namespace Ixrerio.UI
             // If the user cancelled choosing a jurisdiction, taxes are left as they were.
             if (edpl.PL != null && !jurWasCancelled)
 			    edpl.SetTaxesFromPL(edpl.PL, true);
-			estData.ProjectAuditTrailFromTo(AuditType.ProjectChangeUsedPriceList, oldPLCode, plCode, "", "", "");
+			estData.ProjectAuditTrailFromTo(AuditType.Pl, oldPLCode, plCode, "", "", "");
             if (edpl.PL != null && EDPL.SetCheckpointPLtoPL(estData.Xm8State, estData, edpl.PL.PLDoc.PLInfo.FendanexPricing))
             {
                 UpdatePLModified(edpl);
@@ -531,13 +531,13 @@ namespace Ixrerio.UI
 		private static int RepriceProcess([NotNull] EDPL edpl, string oldPLCode, bool fromMIL, UIElement parent)
 		{
             EstData estData = edpl.ED;
-			if (estData.Info.ProjType == ProjectType.XV)
+			if (estData.Info.ProjType == ProjectType.Valuation)
 				return XVRepriceProcess(edpl, GetXVData(edpl.ED), parent);
 
             // Repricing another user's estimate needs the broader privilege.
             if (estData.Xm8State.UserCode == estData.Info.User)
             {
-                if (!estData.Xm8State.IsAvailable(AvailableEnum.REPRICE_ESTIMATE))
+                if (!estData.Xm8State.IsAvailable(AvailableEnum.RepriceEstimatesUser))
                 {
                     MessageBoxNew.Warning(parent, RS.IXRERIO_INSUF_PRIV);
                     return 0;
@@ -545,7 +545,7 @@ namespace Ixrerio.UI
             }
             else
             {
-                if (!estData.Xm8State.IsAvailable(AvailableEnum.REPRICE_ALL_ESTIMATES))
+                if (!estData.Xm8State.IsAvailable(AvailableEnum.RepriceEstimatesAll))
                 {
                     MessageBoxNew.Warning(parent, RS.IXRERIO_INSUF_PRIV);
                     return 0;
@@ -571,7 +571,7 @@ namespace Ixrerio.UI
 			if (estData.Prm.PriceList.Length > 0 && string.Compare(estData.Prm.PriceList, oldPLCode, true) != 0)
 				rp.PLCode = estData.Prm.PriceList;
 			rp.FromMIL = fromMIL;
-            if (!RepriceDialog.ShowModal(parent, rp, edpl.GetAvailableCatsWithDesc()))
+            if (!RepriceDialog.ShowModal(parent as UIWindowBase, rp, edpl.GetAvailableCatsWithDesc()))
 				return 0;
 			string warningMessage = RS.OPERATION_REPLACES_UNIT_PRICES;
 			if (MessageBoxNew.OKCancelQuestion(parent, warningMessage) != Result.OK)
@@ -581,7 +581,7 @@ namespace Ixrerio.UI
             edpl.SaveRestorePoint(RS.IXRERIO_REPRICE);
 			using (Reprice repricer = new Reprice(edpl, rp))
 			{
-				int count = repricer.LaunchSingleEstReprice(parent);
+				int count = repricer.LaunchSingleEstReprice(parent as UIWindowBase);
 				estData.Prm.AskReprice = false;
 		        return count;
 			}
@@ -590,7 +590,7 @@ namespace Ixrerio.UI
 		private static void RepriceCurrencyProcess(string oldPLCode, [NotNull] EDPL edpl, string newCurSym, UIElement parent)
 		{
             EstData estData = edpl.ED;
-            if (estData.Info.ProjType == ProjectType.XV)
+            if (estData.Info.ProjType == ProjectType.Valuation)
             {
                 XVRepriceProcess(edpl, GetXVData(edpl.ED), parent);
                 return;
@@ -605,12 +605,12 @@ namespace Ixrerio.UI
 			rp.RepricePriceDiffers = rp.RepriceDescDiffers = true;
 			rp.SkipNotExist = true;
 			rp.NewCurSym = newCurSym;
-            if (!RepriceDialog.ShowModal(parent, rp, edpl.GetAvailableCatsWithDesc()))
+            if (!RepriceDialog.ShowModal(parent as UIWindowBase, rp, edpl.GetAvailableCatsWithDesc()))
                 return;
             edpl.SaveRestorePoint(RS.IXRERIO_REPRICE);
             using (Reprice repricer = new Reprice(edpl, rp))
 			{
-				repricer.LaunchSingleEstReprice(parent);
+				repricer.LaunchSingleEstReprice(parent as UIWindowBase);
 				estData.Prm.AskReprice = false;
 			}
 		}
@@ -661,7 +661,7 @@ namespace Ixrerio.UI
             Core.Interface.ITables.IReportTemplate reportTemplate = edpl.ED.Xm8Tables.Core.ReportTemplate;
             reportTemplate.Profile = edpl.ED.Info.ProfileCode;
             string printTitle = Ixrerio.Data.Res.RS.VALUATION_REPRICE;
-            PrintLibUI.GenerateReport(edpl.ED.Xm8State, printTitle, answer, Core.Rpt.Data.PrintFormat.None, parent);
+            PrintLibUI.GenerateReport(edpl.ED.Xm8State, printTitle, answer, Core.Rpt.Data.PrintFormat.None, parent as UIWindowBase, "", false, false, null);
         }
 
 		#endregion Reprice Handling

@@ -24,7 +24,6 @@ using Ixrerio.Busi.PL;
 using Ixrerio.Busi.PLData;
 using Ixrerio.Busi.XssCache;
 using Ixrerio.Data;
-using Ixrerio.Data.Dynamic;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
@@ -37,11 +36,8 @@ using Ixrerio.MP.Proj.Model.TaxJurisdiction;
 using Ixrerio.MP.Proj.Presenter.TaxJurisdiction;
 using Ixrerio.MP.Proj.ViewModel;
 using Ixrerio.MP.XactNet.Presenter;
-using Ixrerio.UI.DataChange;
 using Ixrerio.UI.Global;
 using Ixrerio.UI.Proj;
-using Ixrerio.UI.XactNet.Presenter;
-using Ixrerio.UI.XactNet.View;
 
 #endregion
 
@@ -60,7 +56,7 @@ namespace Ixrerio.UI
                 case ValuationType.Commercial:
                     xvData = new XVDataCmc(estData, true);
                     break;
-                case ValuationType.AsBuilt:
+                case ValuationType.CondoAsBuilt:
                     xvData = new XVDataAB(estData, true);
                     break;
                 case ValuationType.Residential:
@@ -113,7 +109,7 @@ namespace Ixrerio.UI
             }
             est.Changed = true;
 
-            est.ProjectAuditTrailFromTo(AuditType.ChangeJurisdiction, oldJuris, jur);
+            est.ProjectAuditTrailFromTo(AuditType.Juris, oldJuris, jur);
             return true; // effectively changed.
         }
 
@@ -328,7 +324,7 @@ namespace Ixrerio.UI
             // refreshes the valid-category cache.
             RestrictToPriceList(edpl);
 
-            edpl.ED.ProjectAuditTrailFromTo(AuditType.ChangePriceList, "", "");
+            edpl.ED.ProjectAuditTrailFromTo(AuditType.Pl, "", "");
         }
 
         private static bool SelectPriceListFromPLSmartList(EDPL edpl, UIElement parent, out string pl, out bool changedDefaultJur)
@@ -641,11 +637,11 @@ namespace Ixrerio.UI
             if (xnetConnectResults != null && xnetConnectResults.XfrDelegates.RemoteXm8StateFunction != null)
             {
                 var remoteXm8StateParams = new RemoteXm8StateParams(ed.Xm8State.UserCode, ed.Xm8State.ProfileCode, xnetConnectResults.DynamicProgressDelegates);
-                xnetConnectResults.XfrDelegates.RemoteXm8StateFunction(remoteXm8StateParams, ref reason);
+                xnetConnectResults.XfrDelegates.RemoteXm8StateFunction(remoteXm8StateParams, out reason);
                 remoteXm8State = remoteXm8StateParams.RemoteXm8State;
                 if (remoteXm8State != null)
                 {
-                    remoteXm8State.SetUserAndProfile(ed.Xm8State.UserCode, ed.Xm8State.ProfileCode, ref reason);
+                    remoteXm8State.SetUserAndProfile(ed.Xm8State.UserCode, ed.Xm8State.ProfileCode, out reason);
 
                     // be real-sure it's not a timing issue
                     if (remoteXm8State.Xm8Tables.PriceList.Exists(edpl.PriceListProfileFilter, pl))
@@ -701,9 +697,9 @@ namespace Ixrerio.UI
                 // get complete copy..
                 XfrItems list = new XfrItems();
                 list.Clear();
-                list.Add(XfrDataType.PlDef, ed.Xm8State.ProfileCode, pl);
+                list.Add(XfrDataType.PL, ed.Xm8State.ProfileCode, pl);
 
-                XfrData xfr = new XfrData(XfrDataType.PlDef, ed.Xm8State, remoteXm8State, ed.Xm8State, new ConflictActions(), xnetConnectResults != null ? xnetConnectResults.DynamicProgressDelegates : null, null)
+                XfrData xfr = new XfrData(XfrDataType.PL, ed.Xm8State, remoteXm8State, ed.Xm8State, new ConflictActions(), xnetConnectResults != null ? xnetConnectResults.DynamicProgressDelegates : null, null)
                 {
                                               Action = XfrAction.Update,
                                               DestType = XfrDestinationType.Database, Items = list
@@ -786,9 +782,9 @@ namespace Ixrerio.UI
             return false;
         }
 
-        private static void SendPLQuickRequest(StandardClientPresenter presenter)
+        private static void SendPLQuickRequest(Core.MP.VelmeRo.Presenter.StandardClientPresenter presenter)
         {
-            StandardClientView view = new StandardClientView();
+            Core.UI.VelmeRo.StandardClientView view = new Core.UI.VelmeRo.StandardClientView();
             view.Initialize(presenter);
             view.ShowDialog(true);
         }

@@ -9,7 +9,7 @@ using Ixrerio.Busi.XssCache;
 using Ixrerio.Data.ProjDoc;
 using Core.UI;
 using Ixrerio.UI.Writer;
-using Core.Data.LabelColor;
+using static Core.Data.LabelColor;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.Res;
@@ -165,7 +165,7 @@ namespace Ixrerio.UI
                 SmartObject smartObject = new SmartObject(dataRecord, estData.Xm8State.CoreTables);
                 smartObjectManager = new SmartObjectManager(estData.Xm8State, dynProg, parent, xnetConnectResults.XfrDelegates);
 
-                retVal = smartObjectManager.AcceptSmartObject(smartObject, ref reason);
+                retVal = smartObjectManager.AcceptSmartObject(smartObject, out reason);
 
                 // A shutdown during the accept turns the result into false, whatever
                 // AcceptSmartObject returned.
@@ -521,7 +521,7 @@ namespace Ixrerio.UI
                 return true;
             }
 
-            if (coreState.IsAvailable(AvailableEnum.OpenReadOnly))
+            if (coreState.IsAvailable(AvailableEnum.ReadOnly))
             {
                 readOnly = true;
                 return true;
@@ -621,7 +621,7 @@ namespace Ixrerio.UI
             estData.Info.ProjType = type;
             estData.Info.LabelColor = lblColor;
 
-            if (type == ProjectType.Comm)
+            if (type == ProjectType.Commercial)
             {
                 estData.Info.ValuationType = valType;
             }
@@ -657,7 +657,7 @@ namespace Ixrerio.UI
         {
             if (pl != null)
             {
-                PLFilterData plFilterData = new PLFilterData(estData.Xm8State);
+                PLFilterData plFilterData = new PLFilterData(estData.Xm8State, null);
 
                 // The loaded price list is filtered by the estimate's saved filter selection. The
                 // search index is built only outside the XvAgent build.

@@ -16,14 +16,11 @@ namespace Ixrerio.UI
     using Core.Rpt.Data;
     using Core.Sys;
     using Core.UI;
-    using Core.UI.Extended.WPF.Controls;
-    using Core.UI.WPF.Global;
     using Telerik.Windows.Controls;
     using Ixrerio.Busi;
     using Ixrerio.Busi.DataTransfer;
     using Ixrerio.Busi.EDPL;
     using Ixrerio.Busi.EstimateData;
-    using Ixrerio.Busi.EstimateData.API;
     using Ixrerio.Busi.PL;
     using Ixrerio.Data;
     using Ixrerio.Data.ProjDoc;
@@ -31,13 +28,11 @@ namespace Ixrerio.UI
     using Ixrerio.Interface.ITables;
     using Ixrerio.MP.EW.Model;
     using Ixrerio.MP.EW.Presenter;
-    using Ixrerio.Report.DataParse.Detail;
     using Ixrerio.Rpt.DataParse;
     using Ixrerio.UI.Contact;
     using Ixrerio.UI.EW;
     using Ixrerio.UI.EWD;
     using Ixrerio.UI.Global;
-    using Ixrerio.UI.Global.Dialogs;
     using Ixrerio.UI.WorkOrder;
     using Ixrerio.UI.Writer;
     using XV.UI;
@@ -245,24 +240,26 @@ namespace Ixrerio.UI
                     {
                         if (hasAgr)
                         {
+#if false // 146's XVWriterAgr is abstract: the agricultural writer's body (pages, navigation, toolbar) is in no part.
                             xvWriter = OpenNewXVWriterAgr(xnetConnectResults);
+#endif
                         }
                     }
-                    else if (valType == ValuationType.Cid)
+                    else if (valType == ValuationType.CondoBareWallsIn)
                     {
                         if (methods.HasCondoBWIValuations)
                         {
                             xvWriter = OpenNewXVWriterRes(true, xnetConnectResults);
                         }
                     }
-                    else if (valType == ValuationType.Cnd)
+                    else if (valType == ValuationType.CondoAsBuilt)
                     {
                         if (methods.HasCondoABValuations)
                         {
                             xvWriter = OpenNewXVWriterCndAB(xnetConnectResults);
                         }
                     }
-                    else if (valType == ValuationType.Man)
+                    else if (valType == ValuationType.ManufacturedHome)
                     {
                         if (methods.HasManHomeValuations)
                         {
@@ -287,6 +284,7 @@ namespace Ixrerio.UI
             return commercialWriter;
         }
 
+#if false // 146's XVWriterAgr is abstract: the agricultural writer's body (pages, navigation, toolbar) is in no part.
         [NotNull]
         private static XVWriterAgr OpenNewXVWriterAgr([NotNull] XnetConnectResults xnetConnectResults)
         {
@@ -294,6 +292,7 @@ namespace Ixrerio.UI
             agrWriter.Initialize(xnetConnectResults.ConnectionDelegates.NeedToShutdownFunction);
             return agrWriter;
         }
+#endif
 
         [NotNull]
         private static XVWriterAB OpenNewXVWriterCndAB([NotNull] XnetConnectResults xnetConnectResults)
@@ -386,16 +385,14 @@ namespace Ixrerio.UI
                 curWriter = wpfEstWriter;
                 OnCleanUpEstimateWriter += wpfEstWriter.CleanupExistingWriter;
 
-                xm8Tables = edpl.ED.Xm8State.CoreTables.XM8Tables;
-                profile = edpl.ED.Xm8State.CoreTables.CoreState.ProfileCode;
+                xm8Tables = edpl.ED.Xm8Tables;
+                profile = edpl.ED.Xm8State.ProfileCode;
                 projCode = edpl.ED.Info.ProjCode;
 
                 EstimateWriterModel estModel = new EstimateWriterModel(edpl, _obtainXactNetCommunication(), false);
                 var estPresenter = new EstimateWriterPresenter(estModel);
                 // Only Commercial knows its initial destination, so Mh or GL rely on this value.
-                estPresenter.InitialDestination = _estDestination; // Needed for Mh or GL, only Commercial really knows the init destination
-
-                wpfEstWriter.Initialize(estPresenter);
+                wpfEstWriter.Initialize(estPresenter, _estDestination);
                 wpfEstWriter.Closed += WpfEstimateWindowClosed;
 
                 lock (_openedThreadWritersMutex)
@@ -493,7 +490,7 @@ namespace Ixrerio.UI
                             }
                         };
 
-                        ControlCenterSingleton.Instance.AdminDownloadHandler.Download(downloads, OnECSDownloadComplete);
+                        ControlCenterSingleton.Instance.AdminDownloadHandler.Download(downloads, OnECSDownloadComplete, openAfter: false, fillEstimate: true);
                     }
                 }
             }
@@ -770,13 +767,13 @@ namespace Ixrerio.UI
             if (doc == null || coreState.CompanyType == CompanyTypeEnum.Game)
             {
                 reason = null;
-                return ValidationStatusEnum.OK;
+                return ValidationStatusEnum.Success;
             }
 
             if (doc.IsSysDateLocked)
             {
                 reason = RS.SYSTEM_DATETIME_CONFLICT + "\n\n" + doc.SysDateLockedReason;
-                return ValidationStatusEnum.Error;
+                return ValidationStatusEnum.Failure;
             }
 
             DateTime curTimeUTC = curTime.ToUniversalTime();
@@ -788,7 +785,7 @@ namespace Ixrerio.UI
             // the DST delta so the clock falling back is not counted. Example: last run recorded
             // at 01:50 local before the change, now 01:10 after it with a one-hour delta, gives a
             // raw gap of minus 40 minutes that becomes plus 20.
-            if (diff.TotalSeconds.IsNegative())
+            if (SysMath.IsNegative(diff.TotalSeconds))
             {
                 DaylightTime daylightTime = TimeZone.CurrentTimeZone.GetDaylightChanges(curTime.Year);
                 if (curTime < daylightTime.End)
@@ -804,12 +801,12 @@ namespace Ixrerio.UI
             // hours warns, anything further locks the instance and persists the lock. The
             // last-modified time is not advanced on OK-by-tolerance or warning, so a later forward
             // clock resumes normally.
-            if (diff.TotalSeconds.IsNegative())
+            if (SysMath.IsNegative(diff.TotalSeconds))
             {
                 if (diff.TotalMinutes > -3)
                 {
                     reason = null;
-                    return ValidationStatusEnum.OK;
+                    return ValidationStatusEnum.Success;
                 }
                 if (diff.TotalHours > -5)
                 {
@@ -825,7 +822,7 @@ namespace Ixrerio.UI
                         lastModTimeUTC.ToLocalTime(), ApplicationData.ComputerName, curTime);
                     saveInstanceSettings = true;
                     reason = RS.SYSTEM_DATETIME_CONFLICT + "\n\n" + doc.SysDateLockedReason;
-                    return ValidationStatusEnum.Error;
+                    return ValidationStatusEnum.Failure;
                 }
             }
             
@@ -835,7 +832,7 @@ namespace Ixrerio.UI
             doc.SysModifiedBy = ApplicationData.ComputerName;
             saveInstanceSettings = true;
             reason = null;
-            return ValidationStatusEnum.OK;
+            return ValidationStatusEnum.Success;
         }
 
         private static bool ValidateSysDateTime([NotNull] ICoreState coreState, System.Windows.UIElement parent)
@@ -857,7 +854,7 @@ namespace Ixrerio.UI
 
                 switch (result)
                 {
-                    case ValidationStatusEnum.Error:
+                    case ValidationStatusEnum.Failure:
                         MessageBoxNew.Warning(parent, reason, null);
                         return false;
                     case ValidationStatusEnum.Warning:
@@ -875,7 +872,7 @@ namespace Ixrerio.UI
                                 }
                             });
                         return true;
-                    case ValidationStatusEnum.OK:
+                    case ValidationStatusEnum.Success:
                         return true;
                     // Unknown statuses are treated as failure so an unhandled result never lets
                     // the caller proceed.

@@ -8,6 +8,7 @@ namespace Ixrerio.UI
     using System.Windows;
     using System.Windows.Threading;
     using Core.Busi.XactNet;
+    using Core.Busi.VelmeRo;
     using Core.Data;
     using Core.Interface.ITables;
     using Core.Sys;
@@ -48,7 +49,7 @@ namespace Ixrerio.UI
                 // to quit without restart or a message.
                 if (shutdownInfo != null)
                 {
-                    shutdownInfo.SetShutdown(ShutdownReason.ClientQuit);
+                    shutdownInfo.SetShutdown(ShutdownReason.UserCanceled);
                     shutdownInfo.Restart = false;
                     shutdownInfo.MessageShown = false;
                 }
@@ -77,7 +78,7 @@ namespace Ixrerio.UI
             // and returns true.
             if (requiredConnectionView.ShowDialog() == true)
             {
-                reason = ShutdownReason.ClientQuit;
+                reason = ShutdownReason.UserCanceled;
                 switch (model.Style)
                 {
                     case RequiredConnectionStyleEnum.ContinueConnecting:
@@ -87,7 +88,7 @@ namespace Ixrerio.UI
                         reason = ShutdownReason.ClientConnecting;
                         break;
                     case RequiredConnectionStyleEnum.ConnectNow:
-                        reason = ShutdownReason.ClientQuit;
+                        reason = ShutdownReason.UserCanceled;
                         break;
                     case RequiredConnectionStyleEnum.AutoConnectWorkflow:
                         reason = ShutdownReason.XactNetDataOptionsDisplayed;
@@ -116,9 +117,9 @@ namespace Ixrerio.UI
                 var connectParams = new ConnectParams(
                     new ConnectionParams(
                         new ProtocolParams(licenseStyle, RegisterStyleEnum.Register, InventoryStyleEnum.Skip,
-                                           UploadDownloadStyleEnum.UploadAndDownload),
-                        OutboxFlagEnum.All, RequestForUsersEnum.IfOutboxEmpty, SmartObjectTypeEnum.None, ""),
-                    ClientStyleEnum.CommandCenter, true, true);
+                                           UploadDownloadStyleEnum.Both),
+                        OutboxFlagEnum.All, RequestForUsersEnum.ConnectIfNoOutbox, Core.Interface.ITables.SmartObjectTypeEnum.None, ""),
+                    Core.MP.VelmeRo.Model.ClientStyleEnum.CommandCenter, true, true);
                 // This replaces the caller's after-connect handler. The ValidateConnectionParams
                 // built above has already saved the old one so it can be restored and chained.
                 xnetConnectResults.ConnectionDelegates.AfterConnectFunction = AfterConnectFunction;

@@ -6,64 +6,41 @@ using System.Linq;
 using Core.Busi;
 using Core.Busi.SmartObjects;
 using Core.Busi.XactNet;
-using Core.Busi.XactNet.Soap;
 using Core.Data;
-using Core.Data.LabelColor;
-using Core.Imaging;
+using static Core.Data.LabelColor;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
-using Core.Interface.ITables.Utilities;
 using Core.MP;
-using Core.MP.Administration.XactNet.Presenter;
 using Core.MP.Model;
-using Core.MP.LordeVex.PC.Presenter;
-using Core.MP.LordeVex.PC.PresenterInterface;
 using Core.MP.XactNet.Presenter;
-using Core.MP.XactNet.PresenterInterface;
-using Core.RPT.Data;
-using Core.RPT.Data.Res;
 using Core.Sys;
 using Core.UI;
-using Precept.Utility.Channels;
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
-using Ixrerio.Busi.EDPL.Data;
-using Ixrerio.Busi.EDPL.EDPLProgressBridge;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.PL.Data.Res;
 using Ixrerio.Busi.PLData;
 using Ixrerio.Busi.XssCache;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.PyItems;
-using Ixrerio.Data.PyItems.Data.Res;
-using Ixrerio.Data.PyItems.Unit;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.DataTransfer.Presenter;
 using Ixrerio.MP.DataTransfer.ViewModel;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
-using Ixrerio.MP.Global.PresenterInterface;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter;
-using Ixrerio.MP.Proj.PresenterInterface;
+using NewProjectModel = Ixrerio.MP.Global.Model.NewProjectModel;
+using NewProjectPresenter = Ixrerio.MP.Global.Presenter.NewProjectPresenter;
 using Ixrerio.MP.WorkOrder.Presenter;
-using Ixrerio.MP.XactNet.EstimateAssignment.Model;
-using Ixrerio.MP.XactNet.EstimateAssignment.Presenter;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.UI.Contact;
-using Ixrerio.UI.EstBase;
 using Ixrerio.UI.EWD;
 using Ixrerio.UI.Global;
-using Ixrerio.UI.MultiPrice;
 using Ixrerio.UI.PrintLib;
-using Ixrerio.UI.PriceListComponents;
-using Ixrerio.UI.PriceListComponents.ItemGrid;
 using Ixrerio.UI.Proj;
-using Ixrerio.UI.Response;
 using Ixrerio.UI.WorkOrder;
 using Ixrerio.UI.Writer;
 
@@ -233,10 +210,10 @@ namespace Ixrerio.UI
                 // every other type goes to the estimate writer.
                 if (projectType == (int)ProjectType.Valuation)
                 {
-                    return OpenNewXVWriter(profileCode, projCode, valuationType, companyType, LabelColor.ColorEnum.White, false, null);
+                    return OpenNewXVWriter(profileCode, projCode, valuationType, companyType, LabelColor.ColorEnum.None, false, null);
                 }
 
-                return OpenNewEstimateWriter(profileCode, projCode, (ProjectType)projectType, companyType, LabelColor.ColorEnum.White);
+                return OpenNewEstimateWriter(profileCode, projCode, (ProjectType)projectType, companyType, LabelColor.ColorEnum.None);
             }
             finally
             {
@@ -337,9 +314,9 @@ namespace Ixrerio.UI
             // Valuation Add Project happens in MyDesk Selection.
             if (projectType == ProjectType.ValuationOnly)
             {
-                // The callback is called with ValuationType.None and false, so the caller sees
+                // The callback is called with ValuationType.Unknown and false, so the caller sees
                 // that nothing was added.
-                onComplete(profile, newName, ValuationType.None, "", false);
+                onComplete(profile, newName, ValuationType.Unknown, "", false);
                 return;
             }
 
@@ -376,6 +353,7 @@ namespace Ixrerio.UI
 
                 newProjectPresenter.WindowClosedEvent += NewProjectWindowClosed;
                 
+#if false // 002's NewProjectView is out of 002: its XAML is in no part.
                 var newProjectView = new NewProjectView();
 
                 //If non Modal we want to set the Owner to the MyDesk Screen
@@ -385,6 +363,7 @@ namespace Ixrerio.UI
                 }
 
                 newProjectView.ShowDialog(newProjectPresenter);
+#endif
             }
             finally
             {
@@ -401,10 +380,10 @@ namespace Ixrerio.UI
             var profCode = "";
             var projName = "";
             var companyType = "";
-            ValuationType valuationType = ValuationType.None;
-            var labelColor = LabelColor.ColorEnum.White;
+            ValuationType valuationType = ValuationType.Unknown;
+            var labelColor = LabelColor.ColorEnum.None;
 
-            if (newProjectModel.DialogResult == Result.Ok)
+            if (newProjectModel.DialogResult == Result.OK)
             {
                 profCode = newProjectModel.SelectedProfile.ProfileCode;
                 projName = newProjectModel.Project;
@@ -521,7 +500,7 @@ namespace Ixrerio.UI
                 // name count as XactNet assignments.
                 var assignOverride
                     = !string.IsNullOrEmpty(estRec.AssignmentName) &&
-                      (estRec.ProjectType == ProjectType.Estimate
+                      (estRec.ProjectType == ProjectType.Standard
                        || estRec.ProjectType == ProjectType.Valuation
                        || estRec.ProjectType == ProjectType.StormEstimate);
 
@@ -547,7 +526,7 @@ namespace Ixrerio.UI
                             && estData != null && estData.XNetInfo.ValuationID.Length > 0 && estData.XNetInfo.ValuationID.Substring(0, 3) != "FLD"
                         )
                         {
-                            if (_xm8State.CompanyType == CompanyTypeEnum.PublicAdjuster && estData.Info.SystemID.Length > 0)
+                            if (_xm8State.CompanyType == CompanyTypeEnum.Public && estData.Info.SystemID.Length > 0)
                             {
                                 //Delete associated SF PA SmartObject for XV type assignment
                                 String sClaimNumber = estData.Adm.CoverageLossInfo.GetClaimUnformatted(_xm8State.IsAvailable(AvailableEnum.ClaimRegEx));
@@ -565,7 +544,7 @@ namespace Ixrerio.UI
                         }
                     }
                 }
-                else if (estRec.ProjectType == ProjectType.Estimate || estRec.ProjectType == ProjectType.StormEstimate)
+                else if (estRec.ProjectType == ProjectType.Standard || estRec.ProjectType == ProjectType.StormEstimate)
                 {
                     // Do I have a valuation in this estimate?  If so, I need to delete that, too.
                     if (assignOverride)
@@ -645,7 +624,7 @@ namespace Ixrerio.UI
                                 return false;           //Returning the reject smartobject failed, supporting data is missing: XML, EST, PDF, etc.
                             }
                         }
-                        else if (_xm8State.CompanyType == CompanyTypeEnum.PublicAdjuster && (estData != null) && (estData.Info.SystemID.Length > 0))
+                        else if (_xm8State.CompanyType == CompanyTypeEnum.Public && (estData != null) && (estData.Info.SystemID.Length > 0))
                         {
                             //Delete associated SF PA SmartObject 
                             String sClaimNumber = estData.Adm.CoverageLossInfo.GetClaimUnformatted(_xm8State.IsAvailable(AvailableEnum.ClaimRegEx));
@@ -746,7 +725,7 @@ namespace Ixrerio.UI
                                                                 }
 
                                                                 SetEstRecordDefaultsFromDuplicate(pEstRec);
-                                                                pEstRec.LabelColor = LabelColor.ColorEnum.White;
+                                                                pEstRec.LabelColor = LabelColor.ColorEnum.None;
                                                                 // onComplete always gets true once the update call
                                                                 // returns; the update result is ignored.
                                                                 _xm8State.Xm8Tables.Estimate.UpdateRecordAsync(newProfile, newProjectCode, pEstRec, updated => onComplete(true));
@@ -762,7 +741,7 @@ namespace Ixrerio.UI
         {
             if (!string.IsNullOrEmpty(pEstRec.AssignmentName))
             {
-                pEstRec.ProjectStatus = ProjectStatus.Created;
+                pEstRec.ProjectStatus = ProjectStatus.New;
             }
             else
             {
@@ -773,7 +752,7 @@ namespace Ixrerio.UI
                     case ProjectStatus.RepAppoint:
                     case ProjectStatus.RepComplete:
                     case ProjectStatus.AdjAppoint:
-                        pEstRec.ProjectStatus = ProjectStatus.Created;
+                        pEstRec.ProjectStatus = ProjectStatus.New;
                         break;
                 }
             }

@@ -104,7 +104,7 @@ namespace Ixrerio.UI
             // negative number, which falls into the "already expired" branches below.
             int daysLeft = Convert.ToInt32(Math.Floor(_expires.Subtract(DateTime.Now).TotalDays));
 
-            string renewURL = Urls.GetRenewURL(XactNetUtils.GetKeyCode(Xm8State.CoreTables),
+            string renewURL = Urls.GetRenewURL(Core.Busi.VelmeRo.VelmeRoUtils.GetKeyCode(Xm8State.CoreTables),
                     Xm8State.InstanceProduct);
 
             string msg;
@@ -497,7 +497,7 @@ namespace Ixrerio.UI
 
             if (result)
             {
-                result = form.ReconcileProfileVersions(true, ref message, false, false);
+                result = form.ReconcileProfileVersions(true, out message, false, false);
 
                 // If profiles could not be reconciled due to a shutdown
                 // close this dialog also. if someone uses other settings 

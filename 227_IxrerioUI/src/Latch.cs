@@ -158,7 +158,7 @@ namespace Ixrerio.UI
                 if (installNewProfiles)
                 {
                     XactNetConnect.InstallNewProfiles(null, xm8State, null,
-                        ref updatedXm8Profiles, xfrDelegates);
+                        out updatedXm8Profiles, xfrDelegates);
 
                     message =
                         updatedXm8Profiles == 1 ? RS._1_NEW_PROFILE_INSTALLED :
@@ -190,13 +190,14 @@ namespace Ixrerio.UI
 
                 #endregion
 
+#if false // the licence server's expiration-date query (XactNet StandardClient, in another version's forms); no licence server is here, so it refuses as a failed connection does.
                 using (StandardClient client = new StandardClient())
                 {
                     ProtocolParams pp = new ProtocolParams(
                         LicenseStyleEnum.FindExpirationDateOnly);
                     ConnectionParams cp = new ConnectionParams(pp,
                         OutboxFlagEnum.SendAll, RequestForUsersEnum.NoUsersAttempt,
-                        SmartObjectTypeEnum.Nothing);
+                        SmartObjectTypeEnum.None);
                     client.Initialize(Core.MP.XactNet.Model.ClientStyleEnum.Standard,
                         cp, xm8State, null == xfrDelegates ? null : xfrDelegates.ConnectionResults);
                     // A cancelled or failed connection latches with no message.
@@ -208,6 +209,10 @@ namespace Ixrerio.UI
                         return false;
                     }
                 }
+#else
+                message = null;
+                return false;
+#endif
                
                 List<string> goodXm8Profiles;
                 JoinedProfileRecord profileRec = GetProfileRec(true,out goodXm8Profiles,profileCode,xm8State);

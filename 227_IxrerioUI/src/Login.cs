@@ -11,7 +11,6 @@ using Ixrerio.UI.Low;
 using Core.UI;
 using Core.Sys;
 using Core.Busi.XactNet;
-using Ixrerio.UI.Properties;
 
 namespace Ixrerio.UI
 {
@@ -38,8 +37,10 @@ namespace Ixrerio.UI
             switch (BuildType.Product)
             {
                 case BuildProductEnum.PelvevexLossCollect:
+#if false // Ixrerio.UI's Properties.Resources (the login buttons' background images) is in no part.
                     _ok.BackgroundImage = Resources.buttonBkg_rm;
                     _cancel.BackgroundImage = Resources.buttonBkg_rm;
+#endif
 
                     // The Pelvevex custom shell can set its own background image so we should set our size to it.
                     Height = BackgroundImage.Height;
@@ -64,7 +65,7 @@ namespace Ixrerio.UI
             Text = string.Format("{0} - {1}", ApplicationData.GetApplicationForDisplay(), RS.LOGIN);
             // The label's designer text holds a {0} placeholder that the eService URL fills in, so
             // Initialize must run once per instance.
-            _eServiceLbl.Text = string.Format(_eServiceLbl.Text, Urls.GetURL(UrlEnum.EServiceCenter));
+            _eServiceLbl.Text = string.Format(_eServiceLbl.Text, Urls.GetURL(UrlEnum.EService));
             _userID.Text = fendanexId ?? string.Empty;
             
             // Have to wait until the dialog is rendered before setting focus.
@@ -240,7 +241,9 @@ namespace Ixrerio.UI
             // _cancel
             // 
             _cancel.BackColor = System.Drawing.SystemColors.ActiveCaption;
+#if false // Ixrerio.UI's Properties.Resources (the login buttons' background images) is in no part.
             _cancel.BackgroundImage = Resources.buttonBkg;
+#endif
             _cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             _cancel.FlatAppearance.BorderSize = 0;
             _cancel.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(192)))), ((int)(((byte)(192)))));
@@ -258,7 +261,9 @@ namespace Ixrerio.UI
             // _ok
             // 
             _ok.BackColor = System.Drawing.SystemColors.ActiveCaption;
+#if false // Ixrerio.UI's Properties.Resources (the login buttons' background images) is in no part.
             _ok.BackgroundImage = Resources.buttonBkg;
+#endif
             _ok.FlatAppearance.BorderSize = 0;
             _ok.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             _ok.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
@@ -342,7 +347,7 @@ namespace Ixrerio.UI
             LoginController.FailedFieldEnum failedField;
             // The controller can return a message alongside a failed field. Any message is shown
             // before focus moves to the failing control.
-            var ok = _controller.ValidateAll(UserID, false, _password.Text, false, false, ApplicationData.IsStandAloneApp, out failedField, out errMsg);
+            var ok = _controller.ValidateAll(UserID, false, _password.Text, false, false, false, out failedField, out errMsg); // no version of ApplicationData holds IsStandAloneApp: the licence check is not skipped
 
             // If there is an error message, display it here since there was no lead control when
             // there was one.
@@ -355,7 +360,7 @@ namespace Ixrerio.UI
             {
                 switch (failedField)
                 {
-                    case LoginController.FailedFieldEnum.UserId:
+                    case LoginController.FailedFieldEnum.User:
                         _userID.Focus();
                         _userID.SelectAll();
                         break;
@@ -423,7 +428,7 @@ namespace Ixrerio.UI
             var notExpiredRecs = new SysSortedList<DateTime, JoinedProfileRecord>();
             JoinedProfileRecord mainCoreRec = null;
             var mainCoreID = VersionData.IsHistoricalVersion ?
-                coreTables.ProfileMethods.HistoricalSuiteID : InstallDataPlus.GetAppID(coreTables);
+                coreTables.ProfileMethods.HistoricalSuiteID : Core.Busi.VelmeRo.InstallDataPlus.GetAppID(coreTables);
 
             foreach (var interestingRec in allRecs)
             {
@@ -621,14 +626,14 @@ namespace Ixrerio.UI
         
         private void _registerLnk_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var url = Urls.GetURL(UrlEnum.AppsXactComRegister, UrlPrefixEnum.Https);
+            var url = Urls.GetURL(UrlEnum.Xid_Account_Creation, UrlPrefixEnum.HTTPS);
             string errorMsg;
             App.LaunchAppForFile(url, out errorMsg);
         }
 
         private void _forgotLnk_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var url = Urls.GetURL(UrlEnum.AppsXactComForgot, UrlPrefixEnum.Https);
+            var url = Urls.GetURL(UrlEnum.Xid_Recovery, UrlPrefixEnum.HTTPS);
             string errorMsg;
             App.LaunchAppForFile(url, out errorMsg);
         }

@@ -34,8 +34,8 @@ namespace Ixrerio.UI {
 
 		public bool ModifyUserLicenses( [NotNull] IXm8State xm8State ) {
 			var model = new UserLicensesDialogModel(xm8State);
-			var view = new UserLicensesDialogView();
-			bool? result = view.ShowDialog(new UserLicensesDialogPresenter(model));
+			var view = new Core.UI.VelmeRo.UserLicensesDialogView();
+			bool? result = view.ShowDialog(new Core.MP.VelmeRo.Presenter.UserLicensesDialogPresenter(model));
 			// A dialog closed with OK still counts as false unless the model reports that its
 			// changes were actually saved.
 			return result == true && model.ChangesSaved;

@@ -73,13 +73,13 @@ namespace Ixrerio.UI
 			{
 				this.Text = RS.OTHER_PROFILES_FOUND;
 			}
-			string currDisplay = versionData.StoredOrActualToDisplay(VersionData.CurrentVersionStoredValue);
+			string currDisplay = versionData.StoredOrActualToDisplay(VersionData.CurrentVersionStoredValue, null);
 			_labelMessage.Text = (someProfilesStyle) ? RS.SOME_PROFILES_FOR_OTHER_VERSIONS(currDisplay) : RS.NO_PROFILES_FOR_THIS_VERSION(currDisplay);
 			// The designer text carries a {0} placeholder, so this must run only once per form
 			// instance.
-			_labelSupport.Text = string.Format(_labelSupport.Text, Urls.GetURL(UrlEnum.TechSupportWeb));
+			_labelSupport.Text = string.Format(_labelSupport.Text, Core.Data.Urls.GetURL(UrlEnum.Support));
 			_labelCDKey.Text = IniFileRecord.FormatCDKey(IniFileRecord.GetCDKey(xm8State.CoreTables));
-			_labelUninstall.Text = (someProfilesStyle) ? string.Empty : RS.NO_PROFILES_MAY_WANT_TO_UNINSTALL(versionData.StoredOrActualToDisplay(VersionData.CurrentVersionStoredValue));
+			_labelUninstall.Text = (someProfilesStyle) ? string.Empty : RS.NO_PROFILES_MAY_WANT_TO_UNINSTALL(versionData.StoredOrActualToDisplay(VersionData.CurrentVersionStoredValue, null));
 
 			bool usingTempAddr;
 			// A null address is shown as an empty label; a temporary address gets a marker
@@ -184,21 +184,21 @@ namespace Ixrerio.UI
 										allowedVersionIsCurrent = true;
 									}
 								}
-								while(profileAllowedVersions.AllowedVersions.GetNext(out allowedVersion));
+								while(profileAllowedVersions.AllowedVersions.GetNext(ref allowedVersion));
 							}
 
 							if (_someProfilesStyle && (allowedVersionIsCurrent != false))
 							{
-								displayKey = versionData.StoredOrActualToDisplay(VersionData.CurrentVersionActualValue);
+								displayKey = versionData.StoredOrActualToDisplay(VersionData.CurrentVersionActualValue, null);
 							}
 							else if (VersionData.CompareVersions(veryLatestActualVersion, versionData.StoredToActualVersion(liveProfile.StoredVersion)) > 0)
 							{
-								displayKey = versionData.StoredOrActualToDisplay(veryLatestActualVersion);
+								displayKey = versionData.StoredOrActualToDisplay(veryLatestActualVersion, null);
 							}
 						}
 						else
 						{
-							displayKey = versionData.StoredOrActualToDisplay(liveProfile.StoredVersion);
+							displayKey = versionData.StoredOrActualToDisplay(liveProfile.StoredVersion, null);
 						}
 
 						// Add the profile to the lookup.
@@ -225,7 +225,7 @@ namespace Ixrerio.UI
 						}
 					}
 				}
-				while (versionData.LastLive.LiveProfiles.GetNext(out liveProfile));
+				while (versionData.LastLive.LiveProfiles.GetNext(ref liveProfile));
 			}
 
 			// Clear the nodes.
@@ -257,7 +257,7 @@ namespace Ixrerio.UI
 
 			if (success)
 			{
-				success = profVersMgr.ReconcileProfileVersions(true, ref reason, false);
+				success = profVersMgr.ReconcileProfileVersions(true, out reason, false, false);
 				if (XactNetConnect.CheckForShutdown(null, _xfrDelegates))
 				{
 					this.DialogResult = DialogResult.Abort;

@@ -192,7 +192,7 @@ namespace Ixrerio.UI
 				try
 				{
 					// is locked
-					if( dtm.IsLocked( name, Core.Interface.ITables.LockTypeEnum.Edit))
+					if( dtm.IsLocked( name, Core.Interface.ITables.LockTypeEnum.Editing))
 					{
 						// An edit lock that comes with an UnlockedModel lock means the list is
 						// being modified, so opening is refused outright. Any other edit lock lets
@@ -408,7 +408,7 @@ namespace Ixrerio.UI
 							Created			= created,
 							Modified		= created,
 							User			= _xm8State.UserCode,
-							LcmUsed			= PLInfoDoc.LCMType.Yes
+							LcmUsed			= PLInfoDoc.LCMType.MinimumsOnly
 						}
 					};
 					// A new list gets an empty document as its original copy.
@@ -545,7 +545,7 @@ namespace Ixrerio.UI
 		{
 			// start XmlTransfer
 			var selectedGridRows						= new Dictionary<Ixrerio.Data.XfrDataType, IEnumerable<ISmartListRow>>();
-			selectedGridRows.Add( Ixrerio.Data.XfrDataType.pl, selectedRows);
+			selectedGridRows.Add( Ixrerio.Data.XfrDataType.PL, selectedRows);
 
 			_dataTransferMainViewModel				= new DataTransferConfigViewModel( this._xm8State, selectedGridRows, TransferSelectionEnum.LordeVex);
 			_dataTransferMainViewModel.ViewModelFinished+= DataTransferMainViewModelOnViewModelFinished;

@@ -25,7 +25,7 @@ namespace Ixrerio.UI
 
         private static void MaybeUpdateProjInfoStamp(PriceList2SelectionItem plItem, string checkpointPLStamp, EstData estData)
         {
-            if (EstimateManager.IsPriceListStampChanged(estData, plItem, checkpointPLStamp))
+            if (EstimateManager.IsPriceListStampChanged(estData, plItem.Name, checkpointPLStamp))
             {
                 var projInfoDoc = ((ProjectDoc)estData.EstimateDoc).Info;
                 var checkpointDate = Core.Sys.XWDateTime.GetStampDateTime(checkpointPLStamp);

@@ -1,6 +1,7 @@
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.VelmeRo.Model;
 using Ixrerio.MP.VelmeRo.Presenter;
+using Ixrerio.MP.XactNet.Presenter;
 using Ixrerio.Data.Res;
 using Ixrerio.UI.PrintLib;
 
@@ -36,7 +37,7 @@ namespace Ixrerio.UI
         /// </summary>
         void PrintNote(IXm8State xm8State, string noteText)
         {
-            PrintLibUI.DirectPrintFromString(noteText, xm8State);
+            PrintLibUI.DirectPrintFromString(noteText, xm8State, null);
         }
     }
 }

@@ -1427,5 +1427,29 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		// Named by 056 (Ixrerio.UI.Writer: the writer hides its online help links in disconnected mode and its profile label without mini updates), which no version of the enum held; added at the end, no number moved.
 		Disconn = 1358,
 		MiniUpdate = 1359,
+		// Named by 074 (XV.UI: the valuation writer's owner, parameter, results and save-as pages), which no version of the enum held; added at the end, no number moved.
+		ULTIMATE_BACKCOMPAT = 1360,
+		OWNERS_UNINSURED = 1361,
+		AllowSalesTaxes = 1362,
+		AllowCommercialAgOnPWithoutValues = 1363,
+		AllowCompanyHeaders = 1364,
+		CLAIM_NUMBER_HAS_UNLIMITED_NUMBER_OF_CHARACTER = 1365,
+		CODE_VALIDATION_REMOVE_LOCK_INDICATOR = 1366,
+		EstimateNotes = 1367,
+		FEMA_PROJ_CODE = 1368,
+		NOT_REPORTED = 1369,
+		PRINT_VALIDATION = 1370,
+		UPLOAD_DELETE_COMPLETE_EST = 1371,
+		XACTNET_ARCHIVE_SEND_ON_COMPLETE = 1372,
+		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+		COVERAGE_LOSS_USE_POLICY_NO = 1373,
+		ClaimRegEx = 1374,
+		FeatureVersionManager = 1375,
+		InstanceSettingsDoc = 1376,
+		OpenEstModal = 1377,
+		OpenEstReadOnly119 = 1378,
+		ProfileVersionManager = 1379,
+		RequestPriceListFromOtherOffice = 1380,
+		RequestSmartFile = 1381
 	}
 }

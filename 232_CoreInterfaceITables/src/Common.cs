@@ -529,7 +529,12 @@ namespace Core.Interface.ITables
         // Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
         SmallWork = 447,
         JobReceipt = 448,
-        SpecialDocument = 449
+        SpecialDocument = 449,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        Zip = 450,
+        PriceListAndSketch = 451,
+        ReassignXAVendorAcceptance = 452,
+        RejectVendorAssignment = 453
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -1038,6 +1043,19 @@ namespace Core.Interface.ITables
         NoChoiceSupervisorLocked = 30,
         // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
         New = 31,
+        // Named by 074 (XV.UI: the valuation writer's owner, interview, results and save-as pages), which no version of the enum held; added at the end, no number moved.
+        EST_MGMT = 32,
+        ESTIMATE = 33,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        EstimateWriter = 34,
+        ExclusiveTemp = 35,
+        Indeterminate = 36,
+        Modal = 37,
+        One = 38,
+        Print = 39,
+        UnlockedModel = 40,
+        UnlockedModelToAdd = 41,
+        Zero = 42
     }
     #endregion //Locking
 

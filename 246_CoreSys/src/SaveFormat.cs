@@ -32,5 +32,7 @@ namespace Core.Sys {
         NORMALSQLFORMAT = 16,
         // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
         Compressed = 17,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        ZuluXml = 18
     }
 }

@@ -38,5 +38,11 @@ namespace Ixrerio.MP.Proj.ViewModel
 		// Named by 202 (Ixrerio.UI.PLWriter2: opening a price list), which no version of the enum held; added at the end, no number moved.
 		ShowTemplates = 256,
 		ShowOrdersDocuments = 512,
+		// Named by 074 (XV.UI: the valuation parameter page's price list picker), which no version of the enum held; added at the end, no number moved.
+		ValidPrice = 1024,
+		ValidChkPoint = 2048,
+		PriceLocked = 4096,
+		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+		DisableFilter = 8192
 	}
 }

@@ -341,6 +341,30 @@ namespace Core.Data.Estimation
 		EstimationRoom,
 		[System.ComponentModel.Browsable(false)]
 		GroupingSB,
+		// Named by 097 (XV.UI.Residential: the room selector's room kinds, the quality wizard's sketch variables and the finish
+		// grid's cabinet summary groups), which no version of the enum held; added at the end, no number moved.
+		[System.ComponentModel.Browsable(false)]
+		FAH_BATH,
+		[System.ComponentModel.Browsable(false)]
+		GUEST_BATH,
+		[System.ComponentModel.Browsable(false)]
+		POWDER_RM,
+		[System.ComponentModel.Browsable(false)]
+		FLOOR_PLAN_ROOMS,
+		[System.ComponentModel.Browsable(false)]
+		WHOLE_HOUSE_ROOMS,
+		[System.ComponentModel.Browsable(false)]
+		ROOM,
+		[System.ComponentModel.Browsable(false)]
+		SketchQuestion,
+		[System.ComponentModel.Browsable(false)]
+		KitchenCabinets,
+		[System.ComponentModel.Browsable(false)]
+		KitchenCabinetsAndCounterTops,
+		[System.ComponentModel.Browsable(false)]
+		BathroomCabinets,
+		[System.ComponentModel.Browsable(false)]
+		BathroomCabinetsAndCounterTops,
 	}
 
 	/// <summary>

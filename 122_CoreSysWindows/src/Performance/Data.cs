@@ -77,6 +77,8 @@ namespace Core.Sys.Windows.Performance
             ExportEstimate = 38,
             // Named by 041, which no version of the enum held; added at the end, no number moved.
             AddProject = 39,
+            // Named by 136 (Ixrerio.UI.EW: the required-items slide-out), which no version of the enum held; added at the end, no number moved.
+            RequiredWizardSlideOut = 40,
         }
     }
 }

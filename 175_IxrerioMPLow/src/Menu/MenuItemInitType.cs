@@ -43,6 +43,8 @@ namespace Ixrerio.MP.Low.Menu
     InitOnce = 11,
     Load = 12,
     OnActivated = 13,
-    OnSelect = 14
+    OnSelect = 14,
+    // Named by 136 (Ixrerio.UI.EW: the estimate writer's side menu), which no version of the enum held; added at the end, no number moved.
+    EstimateWriter = 15
   }
 }

@@ -84,6 +84,8 @@ namespace Ixrerio.MP.Low.Menu
     UnderwritingChecklist = 6009,
     VendorExchange = 6010,
     VideoCollab = 6011,
-    WorkOrder = 6012
+    WorkOrder = 6012,
+    // Named by 136 (Ixrerio.UI.EW: the estimate writer's side menu), which no version of the enum held; added at the end, no number moved.
+    EstimateSideMenu = 6013
   }
 }

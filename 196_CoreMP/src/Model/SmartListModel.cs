@@ -358,7 +358,17 @@ namespace Core.MP.Model
             // Named by 029 (Ixrerio.UI.Reporting's template list), which no version of the enum held; like the ones above,
             // nothing reads them and the ulong has too few free bits, so they set no bit of their own.
             SingleSelect = SL_NONE,
-            HideToolbar = SL_NONE
+            HideToolbar = SL_NONE,
+            // Named by 074 (XV.UI: the valuation writer's smart lists); as the entries above, nothing reads them and the ulong has
+            // too few free bits, so they set no bit of their own.
+            ManualOrder = SL_NONE,
+            DisablePrint = SL_NONE,
+            DlgReadOnly = SL_NONE,
+            DlgFindOrReplace = SL_NONE,
+            SHOW_ZIP_BUTTON = SL_NONE,
+            // Named by 227 (Ixrerio.UI: the estimate manager's tax-jurisdiction list); as the entries above, nothing reads it and
+            // the ulong has too few free bits, so it sets no bit of its own.
+            DisableFilter = SL_NONE
         }
 
 
@@ -498,6 +508,8 @@ namespace Core.MP.Model
             PartIInspectionSelectItemsForMaximumAmounts = 271,
             SalesRepContact = 272,
             TradeContactorContact = 273,
+            // Named by 074 (XV.UI: the valuation writer's owner, property, parameter and writer pages), which no version of the enum held; added at the end, no number moved.
+            CLIENTS = 274,
         }
 
         private static void OnErase()

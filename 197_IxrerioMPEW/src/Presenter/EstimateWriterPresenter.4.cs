@@ -510,6 +510,12 @@ namespace Ixrerio.MP.EW.Presenter
       }
     }
 
+    // Named by 136 (Ixrerio.UI.EW's menu pages, which refresh these on leaving a page): the presenter if it has been made,
+    // else null; reading them does not make one.
+    public SketchPresenter NonLazySketchPresenter { get { return _sketchPresenter; } }
+    public EstimateItemViewPresenter NonLazyEstimateViewPresenter { get { return _estimateViewPresenter; } }
+    public ReportManagementPresenter NonLazyReportManagementPresenter { get { return _reportManagementPresenter; } }
+
     [NotNull]
     public SketchPresenter SketchPresenter
     {

@@ -64,7 +64,7 @@ namespace Shared.Project.ItemEntry {
                 return;
 	        }
 	        var groupName = GroupNameOrSuggestedName;
-	        _addGroupHelper.AddNonDimensionedGroup(ParentGroupId, groupName, GroupingType.FOLDER);
+	        _addGroupHelper.AddNonDimensionedGroup(ParentGroupId, groupName, Core.Data.Estimation.GroupingType.Unknown);
 		    
             OnFolderAddOrUpdate?.Invoke(RS.PLD_DESC_ADD(RS.FOLDER, groupName));
 		}

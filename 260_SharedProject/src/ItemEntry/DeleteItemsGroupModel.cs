@@ -46,7 +46,7 @@ namespace Shared.Project.ItemEntry
             {
                 _itemsEntryListModel.SetCurrentLevel(grouping.Key);
                 _projectModel.WorkspaceController.SelectGroups(grouping.Select(x => (uint)x.GroupId).ToList());
-                _projectModel.WorkspaceController.SendSketchMessage(Sketch.Interface.MESSAGE_ID.WM_SKTUSER_DELETE_GROUP);
+                _projectModel.WorkspaceController.SendSketchMessage(Sketch.Interface.MESSAGE_ID.SKE_DELETE);
             }
             
             // When the working root is among the groups, its own items are deleted and then only

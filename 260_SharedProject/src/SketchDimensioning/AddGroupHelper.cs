@@ -31,12 +31,10 @@ namespace Shared.Project.SketchDimensioning
         }
 
         public GroupingDoc AddNonDimensionedGroup(int parentGroupId, string groupName,
-            GroupingType groupingType = GroupingType.Grouping)
+            Core.Data.Estimation.GroupingType groupingType = Core.Data.Estimation.GroupingType.Unknown)
         {
-            // If no group matches parentGroupId, parentGroup is null and the uniqueness check
-            // throws.
-            var parentGroup = _estData.EstimateDoc.GetAllGroups().Where(group => group.ID == parentGroupId)
-                .FirstOrDefault();
+            // If no group matches parentGroupId, Get still hands back a new, unattached doc.
+            _estData.Get(parentGroupId, out GroupingDoc parentGroup);
             // The name is made unique before Code and Desc are derived from it, so both of them
             // reflect the unique name.
             groupName = GetUniqueGroupNameWithinParent(parentGroup, groupName);
@@ -44,13 +42,13 @@ namespace Shared.Project.SketchDimensioning
             {
                 Code = SketchClient.GetValidCodeFromName(_estData.SketchHost.TranslateGroupNameToDisplay(groupName)).Trim(),
                 Desc = _estData.SketchHost.TranslateGroupNameFromDisplay(groupName).Trim(),
-                ID = _estData.EstimateDoc.GetNextAvailGrpID(),
+                ID = _estData.EstimateDoc.GetNextAvailGrpID(true),
                 Type = groupingType
             };
             // The next free ID is taken inside the initializer, before the group is attached, so
             // the attach call takes that ID.
             _estData.AttachGroup(parentGroup, groupingDoc);
-            _estData.ProjectAuditTrail(AuditType.GROUP_ADD, groupingDoc.Type.ToString());
+            _estData.ProjectAuditTrail(Ixrerio.Data.ProjDoc.AuditType.GROUP_ADD, groupingDoc.Type.ToString());
             if (_workspaceController != null)
             {
                 NotifyController();
@@ -62,20 +60,19 @@ namespace Shared.Project.SketchDimensioning
         public void UpdateNonDimensionedGroup(int groupId, string groupCode, string groupName)
         {
             bool force;
-            _estData.ModifyGrp(groupId, groupCode, groupName, Jalterel.Core.Project.GroupingType.Grouping, out force);
+            _estData.ModifyGrp(groupId, groupCode, groupName, Core.Data.Estimation.GroupingType.Unknown, out force);
         }
 
         public string GetUniqueGroupNameWithinParent(int parentGroupId, string defaultGroupName)
         {
-            var parentGroup = _estData.EstimateDoc.GetAllGroups().Where(group => group.ID == parentGroupId)
-                .FirstOrDefault();
+            _estData.Get(parentGroupId, out GroupingDoc parentGroup);
             return GetUniqueGroupNameWithinParent(parentGroup, defaultGroupName);
         }
 
-        string GetUniqueGroupNameWithinParent(IGroupingDoc parentGroup, string defaultGroupName)
+        string GetUniqueGroupNameWithinParent(GroupingDoc parentGroup, string defaultGroupName)
         {
             // Names are compared by exact, case-sensitive Desc among direct children only.
-            if (!parentGroup.GroupingItems.Any(group => group.Desc == defaultGroupName))
+            if (!ChildGroups(parentGroup).Any(group => group.Desc == defaultGroupName))
                 return defaultGroupName;
 
             // Trailing digits are stripped before a new suffix is generated. For example, "Room2",
@@ -83,8 +80,17 @@ namespace Shared.Project.SketchDimensioning
             // rejected, so "Room" alone cannot replace "Room2".
             return Uniquify.MakeUnique(defaultGroupName.TrimEnd('1', '2', '3', '4', '5', '6', '7', '8', '9', '0'), 12,
                 "",
-                groupName => !parentGroup.GroupingItems.Any(group => group.Desc == groupName) &&
+                groupName => !ChildGroups(parentGroup).Any(group => group.Desc == groupName) &&
                              groupName.Length >= defaultGroupName.Length);
+        }
+
+        static System.Collections.Generic.IEnumerable<GroupingDoc> ChildGroups(GroupingDoc parent)
+        {
+            for (int n = 0; n < parent.Count; n++)
+            {
+                if (parent.GetNth(n, out GroupingDoc child))
+                    yield return child;
+            }
         }
 
         /// <summary>
@@ -96,7 +102,7 @@ namespace Shared.Project.SketchDimensioning
             _workspaceController.ZoomExtents();
             _workspaceController.RefreshSelectPrim();
             _workspaceController.SendUINotification(UINotification.SKETCH_CHANGED);
-            _workspaceController.SendSketchMessage(Sketch.Interface.MESSAGE_ID.s1ForceCalcSample2);
+            _workspaceController.SendSketchMessage(Sketch.Interface.MESSAGE_ID.SKE_CALC_START);
         }
 
         void RemoveWorkspaceSelections(Base[] toRemove)

@@ -45,7 +45,7 @@ namespace EldeRex.AndroidShared
             // is being replaced.
             lock (_syncRoot)
             {
-                var cpfm = new ProjectFilterModel(ProjectFilterType.LocalProjectFilter);
+                var cpfm = new ProjectFilterModel(ProjectFilterType.Local);
                 // The list model is rebuilt only when the filter saves; otherwise the existing
                 // instance is kept.
                 if (cpfm.SaveFilter())
@@ -129,7 +129,7 @@ namespace EldeRex.AndroidShared
                     {
                         if (_cloudProjectFilterModel == null)
                         {
-                            _cloudProjectFilterModel = new ProjectFilterModel(ProjectFilterType.CloudProjectFilter);
+                            _cloudProjectFilterModel = new ProjectFilterModel(ProjectFilterType.Server);
                             // Filters are adjusted once, when the model is created, before any
                             // caller can see it.
                             _cloudProjectFilterModel.TurnOffUnsupportedFiltersForMobile();
@@ -175,7 +175,7 @@ namespace EldeRex.AndroidShared
 
                 // Refreshed on every access from the current project's pricelist; false when there
                 // is no project or pricelist.
-                _translatorModel.IsPricelistNonEnglishBased = _currentProjectModel?.EDPL.PL?.IsNonEnglishBased() ?? false;
+                _translatorModel.IsPricelistNonEnglishBased = _currentProjectModel?.EDPL.PL?.IsNonEnglishBasedPL ?? false;
 
                 return _translatorModel;
             }

@@ -914,7 +914,7 @@ namespace EldeRex.AndroidShared
 		public string GetGuidBeingUsedToDuplicateProject(string projectGuid)
 		{
 			var projectsBeingDuplicated = GetProjectsBeingDuplicated();
-			return projectsBeingDuplicated.GetValueOrDefault(projectGuid);
+			return projectsBeingDuplicated.TryGetValue(projectGuid, out var name) ? name : null;
 		}
 
 		/// <summary>
@@ -1641,7 +1641,7 @@ namespace EldeRex.AndroidShared
 			}
 		}
 
-		public Jalterel.Core.Project.Platform Platform { get { return Jalterel.Core.Project.Platform.Android; } }
+		public Jalterel.Core.Project.Platform Platform { get { return Jalterel.Core.Project.Platform.MobileAndroid; } }
 
 		public int ApplicationRegion
 		{

@@ -94,7 +94,7 @@ namespace EldeRex.AndroidShared
                 LocaleUtil.SetLocale(newConfig.Locale, true);
                 _previousCultureCode = newCode;
 
-                Shared.Data.GlobalXm8StateWrapper.Xm8State?.Translator?.ResetCulture();
+                Shared.Data.GlobalXm8StateWrapper.Xm8State?.Translator?.ResetCulture(null);
             }
 
             // The base call runs on every change, whether or not the culture changed.

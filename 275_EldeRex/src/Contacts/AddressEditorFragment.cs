@@ -195,7 +195,7 @@ namespace EldeRex.Contacts
             // broadcast while stopped is not seen here.
             _receiver.SetListener(this);
             IntentFilter filter = new IntentFilter();
-            filter.AddAction(XactBroadcastReceiver.PermissionResultAction);
+            filter.AddAction(XactPermissionResults.PermissionResultAction);
             LocalBroadcastManager.GetInstance(Activity).RegisterReceiver(_receiver, filter);
         }
         public override void OnStop()
@@ -374,7 +374,7 @@ namespace EldeRex.Contacts
         {
             if (_spinnerCountryType != null)
             {
-                if (countryType == CountryType.Unspecified)
+                if (countryType == CountryType.Unknown)
                 {
                     CountryModel countryModel = new CountryModel();
                     _spinnerCountryType.SetSelection(countryModel.GetDefaultCountryPosition(RegionUtil.CountryProductType));
@@ -597,7 +597,7 @@ namespace EldeRex.Contacts
 
         private CountryType GetCountryType(string name)
         {
-            CountryType type = CountryType.Unspecified;
+            CountryType type = CountryType.Unknown;
             if (name == RS.COUNTRY_USA) { type = CountryType.USA; }
             else if (name == RS.COUNTRY_CANADA) { type = CountryType.Canada; }
             else if (name == RS.COUNTRY_IRELAND) { type = CountryType.Ireland; }
@@ -627,9 +627,9 @@ namespace EldeRex.Contacts
         #region VelroFenBroadcastReceiverListener
         public void OnReceive(Context context, Intent intent)
         {
-            if (intent.Action == XactBroadcastReceiver.PermissionResultAction)
+            if (intent.Action == XactPermissionResults.PermissionResultAction)
             {
-                XactPermissionResults result = (XactPermissionResults)intent.GetParcelableExtra(XactBroadcastReceiver.PermissionResult);
+                XactPermissionResults result = (XactPermissionResults)intent.GetParcelableExtra(XactPermissionResults.PermissionResultsKey);
                 if (result.RequestCode == PermissionRequestCode)
                 {
                     foreach (XactPermissionResult permissionResult in result)

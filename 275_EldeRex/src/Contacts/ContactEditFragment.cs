@@ -38,6 +38,8 @@ using EldeRex.AndroidShared.Utilities;
 using Ixrerio.Busi;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
+using BuildProductEnum = Core.Data.BuildProductEnum;
+using EmailFormatting = Core.Data.EmailFormatting;
 
 namespace EldeRex.Contacts
 {
@@ -306,7 +308,7 @@ namespace EldeRex.Contacts
             {
                 if (resultCode == (int)Android.App.Result.Ok)
                 {
-                    var dataExtra = data.GetBundleExtra(AddressEditorActivity.Bundle);
+                    var dataExtra = data.GetBundleExtra(AddressEditorActivity.BundleKey);
                     var addressDataId = dataExtra.GetInt("AddressEditorFragment.DataId", 0);
                     var currentAddressType = dataExtra.GetString("AddressEditorFragment.CurrentAddressType");
                     var model = new AddressModel(dataExtra.GetString("AddressEditorFragment.AddressModel"));
@@ -685,7 +687,7 @@ namespace EldeRex.Contacts
                 model,
                 helper.ShouldForcePrimaryAddress(itemId == -1, _addressViewer.AddressCount, model.IsPrimary),
                 _data.GetSameAsAddressCandidates(model));
-            intent.PutExtra(AddressEditorActivity.Bundle, data);
+            intent.PutExtra(AddressEditorActivity.BundleKey, data);
             StartActivityForResult(intent, 111);
         }
 
@@ -798,7 +800,7 @@ namespace EldeRex.Contacts
         {
             if (intent.Action == XactPermissionResults.PermissionResultAction)
             {
-                XactPermissionResults permissions = (XactPermissionResults)intent.GetParcelableExtra(XactPermissionResults.PermissionResult);
+                XactPermissionResults permissions = (XactPermissionResults)intent.GetParcelableExtra(XactPermissionResults.PermissionResultsKey);
 
                 // The request code must match the one used when CALL_PHONE was requested in
                 // OnOptionClick.

@@ -7,6 +7,8 @@ using Shared.Logging;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Project;
 using EldeRex.AndroidShared.Utilities;
+using EldeRex.AndroidShared;
+using DividerItemDecoration = EldeRex.AndroidShared.Utilities.DividerItemDecoration;
 using Ixrerio.Busi;
 
 namespace EldeRex.Contacts

@@ -34,6 +34,7 @@ using EldeRex.AndroidShared.Project;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.Login;
 using Ixrerio.Data.NetworkingModels;
+using AnalyticsStrings = Shared.Logging.AnalyticsStrings;
 
 namespace EldeRex.Documents
 {
@@ -368,7 +369,7 @@ namespace EldeRex.Documents
                 // On a login failure _availableDocChosen is kept on purpose, so that OnResume can
                 // retry that download after the login wizard returns. Every other failure clears
                 // it.
-                if(message.DocumentException is NetworkTaskException te && te.Error == NetworkTaskException.ErrorType.LoginFail)
+                if(message.DocumentException is NetworkTaskException te && te.Error == NetworkTaskException.ErrorType.NotAuthorized)
                 {
                     Preferences.Instance.IsLoggedIn = false;
                     UiDisplayUtil.MakeCenteredToast(Activity, RS.LOGIN_REQUIRED, ToastLength.Long).Show();
@@ -402,7 +403,7 @@ namespace EldeRex.Documents
         
         private void CheckNetworkWifi(WifiBypassHandler handlerName)
         {
-            if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NoConnection)
+            if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NoInternet)
             {
                 ShowMessage(RS.ERROR_NO_NETWORK);
             }
@@ -507,7 +508,7 @@ namespace EldeRex.Documents
 
         private void HandleNetworkTaskException(NetworkTaskException networkTaskException)
         {
-            if (networkTaskException.Error == NetworkTaskException.ErrorType.LoginFail)
+            if (networkTaskException.Error == NetworkTaskException.ErrorType.NotAuthorized)
             {
                 Preferences.Instance.IsLoggedIn = false;
                 UiDisplayUtil.MakeCenteredToast(Activity, RS.LOGIN_REQUIRED, ToastLength.Long).Show();
@@ -753,7 +754,7 @@ namespace EldeRex.Documents
 
         private void OnDocumentDownloadMessage(DocumentDownloadMessage message)
         {
-            _logger.Log(MessageLevel.Normal, MessageSensitivity.None,
+            _logger.Log(MessageLevel.Info, MessageSensitivity.None,
                 $"DocumentDownloadCompleted {(message.Success ? "Downloaded" : "Failure")}");
             // The progress state is cleared before the result is posted, so the dialog is gone
             // before any error message appears.
@@ -798,7 +799,7 @@ namespace EldeRex.Documents
                 }
                 catch (Exception e)
                 {
-                    _logger.Log(MessageLevel.Normal, MessageSensitivity.None, e.Message);
+                    _logger.Log(MessageLevel.Info, MessageSensitivity.None, e.Message);
                     _logger.LogException(ExceptionLevel.Crash, e);
                     _documentUploaded.PostException(e);
                 }

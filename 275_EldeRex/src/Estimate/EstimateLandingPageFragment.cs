@@ -177,7 +177,7 @@ namespace EldeRex.Estimate
                 case Resource.Id.SketchViewButtonDescription:
                 case Resource.Id.SketchViewBtn:
                     SaveDefaultViewIfNeeded(isChecked, isListView: false);
-                    _listener?.EstimateViewSelected(SelectedEstimateView.Sketch, navigateOnEstimate: true);
+                    _listener?.EstimateViewSelected(SelectedEstimateView.Sketch, switchToEstimateView: true);
                     break;
                 case Resource.Id.ListBtnTitle:
                 case Resource.Id.ListBtnDescription:
@@ -191,7 +191,7 @@ namespace EldeRex.Estimate
                     }
 
                     SaveDefaultViewIfNeeded(isChecked, isListView: true);
-                    _listener?.EstimateViewSelected(SelectedEstimateView.ListView, navigateOnEstimate: true);
+                    _listener?.EstimateViewSelected(SelectedEstimateView.ListView, switchToEstimateView: true);
                     break;
             }
 

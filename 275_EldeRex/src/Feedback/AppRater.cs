@@ -94,13 +94,13 @@ namespace EldeRex.Feedback
 
         public static async Task<BaseResponse> SendNegativeRating()
         {
-            IFeedbackApi feedbackApi = NetworkApi.Resolve<IFeedbackApi>();
+            Shared.Networking.Bridge.INetworkErrorBridge<IFeedbackApi> feedbackApi = NetworkApi.Resolve<IFeedbackApi>();
             return await feedbackApi.Execute(api => api.NegativeRating(negativeRatingData));
         }
 
         public static async Task<BaseResponse> SendPositiveRating()
         {
-            IFeedbackApi feedbackApi = NetworkApi.Resolve<IFeedbackApi>();
+            Shared.Networking.Bridge.INetworkErrorBridge<IFeedbackApi> feedbackApi = NetworkApi.Resolve<IFeedbackApi>();
             return await feedbackApi.Execute(api => api.PositiveRating(positiveRatingData));
         }
         #endregion

@@ -139,7 +139,7 @@ namespace EldeRex.Feedback
             catch (Exception e)
             {
                 var crashlogger = IoCContainer.Instance.Resolve<IMobileLogger>();
-                crashlogger.Log(MessageLevel.Error, MessageSensitivity.NotSensitive, e.ToString());
+                crashlogger.Log(MessageLevel.Error, MessageSensitivity.NonSensitive, e.ToString());
                 crashlogger.LogException(ExceptionLevel.Unhandled, e);
             }
 
@@ -155,7 +155,7 @@ namespace EldeRex.Feedback
         private void ShowFeedbackConfirmation(string name, string email, string feedback)
         {
             // With no data connection the flag is set and nothing else is checked or shown.
-            if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionState.ConnectionFailure.NoConnection)
+            if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionState.ConnectionFailure.NoInternet)
             {
                 XactMessageDialogFragment.CreateDismissing(RS.WARNING, RS.ERROR_NO_NETWORK, RS.OK, null, null).Show(FragmentManager, NoConnectionMessageDlgTag);
                 noConnection = true;

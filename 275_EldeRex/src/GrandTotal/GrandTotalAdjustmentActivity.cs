@@ -318,7 +318,7 @@ namespace EldeRex.GrandTotal
             // Unsubscribe first so a reused dialog doesn't fire this handler twice.
             sender.OnXactDialogButton -= OnDialogButtonPressed;
 
-            if (buttonId == (int)XactDialogButton.Yes)
+            if (buttonId == XactDialogFragment.DialogEventPositiveButton)
             {
                 base.OnBackPressed();
             }

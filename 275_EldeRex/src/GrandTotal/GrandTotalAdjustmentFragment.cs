@@ -258,7 +258,7 @@ namespace EldeRex.GrandTotal
                 // Steps start from the current text, not the model, so a partly typed value is
                 // stepped: 1,000.00 becomes 1,050.00 or 950.00.
                 double incOrDec = (v == _incrementTotal) ? IncrementAmount : -IncrementAmount;
-                GrandTotalUpdated(_grandTotal.Text.DoubleValueOf(_currencySymbol) + incOrDec);
+                GrandTotalUpdated(CurrencyUtil.DoubleValueOf(_grandTotal.Text, _currencySymbol) + incOrDec);
                 _grandTotal.Text = _modelListener.GTAModel.AdjustedGrandTotal.GetFormattedCurrency(_currencySymbol, 2);
             }
         }
@@ -329,7 +329,7 @@ namespace EldeRex.GrandTotal
 
         public void OnTextChanged(ICharSequence s, int start, int before, int count)
         {
-            GrandTotalUpdated(s.ToString().DoubleValueOf(_currencySymbol));
+            GrandTotalUpdated(CurrencyUtil.DoubleValueOf(s.ToString(), _currencySymbol));
         }
 
         public bool OnEditorAction(TextView v, ImeAction actionId, KeyEvent e)

@@ -235,15 +235,15 @@ namespace EldeRex.Help
             SeamlessLoginPage? eServiceCenterPage = null;
             if (preference == _liveChat)
             {
-                eServiceCenterPage = SeamlessLoginPage.LiveChat;
+                eServiceCenterPage = SeamlessLoginPage.Chat;
             }
             else if (preference == _answerCenter)
             {
-                eServiceCenterPage = SeamlessLoginPage.Answers;
+                eServiceCenterPage = SeamlessLoginPage.AnswerCenter;
             }
             else if (preference == _askAQuestion)
             {
-                eServiceCenterPage = SeamlessLoginPage.AskQuestion;
+                eServiceCenterPage = SeamlessLoginPage.AskAQuestion;
             }
             else if (preference == _supportHistory)
             {

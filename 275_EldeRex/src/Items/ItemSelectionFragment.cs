@@ -478,7 +478,7 @@ namespace EldeRex.Items
         public void DeleteItem(TransferItemDoc item)
         {
             var addItemModel = ModelManager.CurrentProjectModel.ItemModelFactory.CreateAddItemModel();
-            var itemModel = ModelManager.CurrentProjectModel.ItemModelFactory.CreateItemDetailModel(addItemModel, item);
+            var itemModel = ModelManager.CurrentProjectModel.ItemModelFactory.CreateItemDetailModel(addItemModel, item, false);
             itemModel.DeleteItem();
         }
 
@@ -527,7 +527,7 @@ namespace EldeRex.Items
 
             // True when the repository returns any recommendation entries for this item's price
             // list in the current culture.
-            var isOnRecommendationTab = IoC.IoCContainer.Instance.Resolve<ISuperItemRepository>().GetSuperItemSelectionItems(Preferences.Instance.CultureCode, new List<String> { transferItem.PriceListID })
+            var isOnRecommendationTab = Shared.IoC.IoCContainer.Instance.Resolve<ISuperItemRepository>().GetSuperItemSelectionItems(Preferences.Instance.CultureCode, new List<String> { transferItem.PricelistEvolutionItemId }, searchTermFilter: null)
                 .ToList().Any();
 
             ItemsLogger.AddedLineItem(input: inputMethod

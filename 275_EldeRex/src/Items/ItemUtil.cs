@@ -33,6 +33,7 @@ using EldeRex.AndroidShared;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.Res;
 using Core.Data;
+using Preferences = EldeRex.AndroidShared.Preferences;
 
 namespace EldeRex.Items
 {

@@ -21,6 +21,7 @@ using EldeRex.Estimate;
 using EldeRex.Onboarding;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Transfer;
+using Res = Shared.Res;
 
 namespace EldeRex.Items {
     /// <summary>

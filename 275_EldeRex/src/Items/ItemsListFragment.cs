@@ -86,7 +86,7 @@ namespace EldeRex.Items
             _itemsList.SetAdapter(_itemsAdapter);
             // A new swipe helper is attached on each load; swipes in both directions are enabled
             // and dragging is disabled.
-            new ItemTouchHelper(new SwipeItemCallback(this, this, _itemsAdapter, leftSwipe: true, rightSwipe:true, dragAndDrop:false)).AttachToRecyclerView(_itemsList);
+            new ItemTouchHelper(new SwipeItemCallback(this, this, _itemsAdapter, isLeftSwipeEnabled: true, isRightSwipeEnabled: true, isDragEnabled: false)).AttachToRecyclerView(_itemsList);
             _progressSpinner.Visibility = ViewStates.Gone;
         }
         #endregion

@@ -13,6 +13,7 @@ using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.Estimate.Interfaces;
 using Ixrerio.Busi.Transfer;
+using Res = Shared.Res;
 
 namespace EldeRex.Items
 {

@@ -14,6 +14,7 @@ using EldeRex.AndroidShared.Interfaces;
 using EldeRex.Estimate.Interfaces;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Transfer;
+using Res = Shared.Res;
 
 namespace EldeRex.Items
 {

@@ -247,7 +247,7 @@ namespace EldeRex.Login {
                 case Ixrerio.Data.NetworkingModels.InstanceStatus.AccountExpired:
                     HandleAccountExpired();
                     break;
-                case Ixrerio.Data.NetworkingModels.InstanceStatus.SynchronizationUnavailable:
+                case Ixrerio.Data.NetworkingModels.InstanceStatus.NoLicense:
                     HandleNoMobileLicense();
                     break;
                 default:
@@ -433,8 +433,8 @@ namespace EldeRex.Login {
             var dialog = XactMessageDialogFragment.CreateDismissing(
                 Shared.Res.RS.LOGIN,
                 Shared.Res.RS.AN_ISSUE_RELATED_TO_YOUR_COMPANYS_SECURITY_SETTINGS,
-                positive: Shared.Res.RS.YES,
-                negative: Shared.Res.RS.NO,
+                positiveButtonText: Shared.Res.RS.YES,
+                negativeButtonText: Shared.Res.RS.NO,
                 useDefaultPadding: true);
             dialog.OnPositiveButton = bundle => OnConfirmLoginSecurityBypass();
             DialogFragmentPresenter.ShowAllowingStateLoss(
@@ -558,7 +558,7 @@ namespace EldeRex.Login {
         public void OnClick(View view) {
             switch (view.Id) {
                 case Resource.Id.cancelBtn:
-                    _loginWizardChildListener?.OnFinish(Shared.Models.LoginContext.ForCancel);
+                    _loginWizardChildListener?.OnFinish(Shared.Models.LoginContext.Finish);
                     break;
                 case Resource.Id.loginBtn:
                     OnNextClicked();

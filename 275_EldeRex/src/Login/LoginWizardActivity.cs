@@ -136,10 +136,10 @@ namespace EldeRex.Login
                 case LoginContext.Login:
                     next = new LoginFragment();
                     break;
-                case LoginContext.LoginSplash:
+                case LoginContext.Splash:
                     next = new LoginSplashFragment();
                     break;
-                case LoginContext.ProfileGlobalTableSync:
+                case LoginContext.Profiles:
                     if(_loginViewModel.HasGlobalDataSynced)
                     {
                         next = new ProfileSelectionFragment();
@@ -153,7 +153,7 @@ namespace EldeRex.Login
                     // the project list even when the activity is not the task root.
                     _forceProjectListOnExit = true;
                     break;
-                case LoginContext.EnterpriseInstanceBranchSelection:
+                case LoginContext.Instances:
                     next = new SelectInstanceFragment();
                     break;
             }

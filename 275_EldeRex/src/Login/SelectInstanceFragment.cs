@@ -232,7 +232,7 @@ namespace EldeRex.Login
                 case InstanceStatus.EXPIRED:
                     HandleAccountExpired();
                     break;
-                case InstanceStatus.LICENSE_NOT_FOUND:
+                case InstanceStatus.NoLicense:
                     HandleNoMobileLicense();
                     break;
                 default:
@@ -252,7 +252,7 @@ namespace EldeRex.Login
             DialogFragmentPresenter
                 .ShowAllowingStateLoss(FragmentManager, MessageDialogTag, accountexpirydialog, false);
 
-            FeatureLogging.LoginLogger.AccountExpired();
+            Shared.Logging.AnalyticsLogging.FeatureLogging.LoginLogger.AccountExpired();
         }
 
         private void HandleNoMobileLicense()
@@ -270,7 +270,7 @@ namespace EldeRex.Login
             DialogFragmentPresenter
                 .ShowAllowingStateLoss(FragmentManager, MessageDialogTag, messageDialog, false);
 
-            FeatureLogging.LoginLogger.NoMobileLicense();
+            Shared.Logging.AnalyticsLogging.FeatureLogging.LoginLogger.NoMobileLicense();
         }
 
         private void ShowMobileLicenseExplanation()

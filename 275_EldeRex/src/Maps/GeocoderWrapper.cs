@@ -5,6 +5,7 @@ using Shared.IoC;
 using Shared.Logging;
 using System;
 using Jalterel.Core.Project;
+using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
 using EldeRex.AndroidShared.Networking;
 
 namespace EldeRex.Maps
@@ -34,7 +35,7 @@ namespace EldeRex.Maps
             catch (Exception e)
             {
                 var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-                logger.Log(MessageLevel.Error, MessageSensitivity.High, $"Attempted to geocode Address: {address} got error {e}");
+                logger.Log(MessageLevel.Error, MessageSensitivity.Sensitive, $"Attempted to geocode Address: {address} got error {e}");
             }
 
             return latLng;
@@ -44,11 +45,11 @@ namespace EldeRex.Maps
         {
             switch (status)
             {
-                case ProjectStatus.ProjClosed:
+                case ProjectStatus.Closed:
                     // Closed projects are green, new ones are red, and every other status is
                     // yellow.
                     return BitmapDescriptorFactory.HueGreen;
-                case ProjectStatus.ProjNew:
+                case ProjectStatus.New:
                     return BitmapDescriptorFactory.HueRed;
                 default:
                     return BitmapDescriptorFactory.HueYellow;

@@ -31,7 +31,7 @@ namespace EldeRex.Maps
 
         public override Java.Lang.Object LoadInBackground()
         {
-            IMapHelper mapHelper = new MapHelper(GeocoderWrapper.ProjectStatusToColorFloat);
+            IMapHelper mapHelper = new MapHelper(status => GeocoderWrapper.ProjectStatusToColorFloat((Ixrerio.Data.ProjDoc.ProjectStatus)(int)status));
             var mapList = LocalProjectListModel.FilteredEstimateSelectionItems
                 .Select(project => mapHelper.MapPinDataFromEstimateSelectionItem(project)).ToList();
 

@@ -7,6 +7,7 @@ using Shared.Project;
 using EldeRex.Estimate;
 using Jalterel.Core.Project;
 using Shared.Res;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace EldeRex.Navigation
 {

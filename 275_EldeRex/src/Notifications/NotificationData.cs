@@ -18,7 +18,7 @@ namespace EldeRex.Notifications
         public override NotificationRecord MakeRecord()
         {
             NotificationRecord notificationRecord = base.MakeRecord();
-            notificationRecord.Sent = new XWDateTime(LongToLocalDateTime(this.SentTime), SaveFormat.vs_AltUniversal);
+            notificationRecord.Sent = new XWDateTime(LongToLocalDateTime(this.SentTime), SaveFormat.TimeZone);
             return notificationRecord;
         }
 

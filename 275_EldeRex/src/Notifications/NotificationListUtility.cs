@@ -101,7 +101,7 @@ namespace EldeRex.Notifications
         /// day's notifications when sorting.
         /// </summary>
         private XWDateTime GetEndOfDay(XWDateTime date) =>
-            new XWDateTime(new System.DateTime(date.Year, date.Month, date.Day, 23, 59, 59, 999), SaveFormat.LEVEL1);
+            new XWDateTime(new System.DateTime(date.Year, date.Month, date.Day, 23, 59, 59, 999), SaveFormat.DateTime);
 
         private string GetHeaderTitle(XWDateTime date)
         {

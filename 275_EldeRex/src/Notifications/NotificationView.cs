@@ -20,7 +20,7 @@ namespace EldeRex.Notifications
         public float Progress { get; }
         public bool Unread { get; }
         public string ProjectGuid { get; }
-        public int ViewType => (int)NotificationViewType.Notification;
+        public int ViewType => NotificationAdapter.NotificationType;
         public bool IsDownloadAssignmentNotification { get; }
 
         public NotificationView(

@@ -63,7 +63,7 @@ namespace EldeRex.Notifications
             _title = record.Subject;
             _sender = record.From;
             // Only Unread counts as unread; Read and Dismissed records both give false.
-            _unread = record.Status == NotificationStatus.Unread;
+            _unread = record.Status == (int)NotificationStatus.Unread;
 
             // A message that fails to deserialize leaves the row without details or buttons.
             var message = record.DeserializeMessage();
@@ -99,7 +99,7 @@ namespace EldeRex.Notifications
         private bool IsCheckingOutProject(EstimatePrimaryKey estimateKey, IQueueManager<IGlobalQueueTask> queueManager)
         {
             var checkoutProjectQueueItems = queueManager.QueuedItemsSnapshot
-                .Where(item => item.Type == GlobalQueueTaskType.CheckOutProject &&
+                .Where(item => item.Type == GlobalQueueTaskType.CheckoutProject &&
                                item.Identifier == estimateKey.ToQueueIdentifier());
 
             if (checkoutProjectQueueItems == null)

@@ -216,7 +216,7 @@ namespace EldeRex.Notifications
         public void MarkNotificationAsRead(string notificationId)
         {
             var notification = _notificationModel.GetRecord(notificationId);
-            if (notification != null && notification.Status == NotificationStatus.Unread)
+            if (notification != null && notification.Status == (int)NotificationStatus.Unread)
             {
                 _notificationModel.ChangeNotificationStatus(notification, NotificationStatus.Read);
 
@@ -241,7 +241,7 @@ namespace EldeRex.Notifications
         public void MarkNotificationAsDismissed(string notificationId)
         {
             var notification = _notificationModel.GetRecord(notificationId);
-            if (notification != null && notification.Status != NotificationStatus.Dismissed)
+            if (notification != null && notification.Status != (int)NotificationStatus.Dismissed)
             {
                 _notificationModel.ChangeNotificationStatus(notification, NotificationStatus.Dismissed);
                 _listUtility.RemoveNotificationFromList(notificationId, _notificationsList);
@@ -348,7 +348,7 @@ namespace EldeRex.Notifications
             // Makes sure the project's profile is visible in the project list filter before the
             // download is queued.
             ProjectDownloadHelper.AddProfileToFilterIfNecessary(
-                estimateKeyPlus.ProfileCode, new ProjectFilterModel(ProjectFilterType.All));
+                estimateKeyPlus.ProfileCode, new ProjectFilterModel(ProjectFilterType.Local));
 
             ProjectDownloadHelper.EnqueueProjectDownload(estimateKeyPlus, null);
 

@@ -60,7 +60,7 @@ namespace EldeRex.Notifications
         public void OnProjectMessageAction(EstimateKeyPlus estKey)
         {
             Intent intent = new Intent();
-            EstimateKeyUtil.SetEstimateKey(intent, estKey, EstimateKeyUtil.EstimateKey);
+            EstimateKeyUtil.SetEstimateKey(intent, estKey, EstimateKeyUtil.EstimateKeyUtilKey);
             SetResult(Result.Ok, intent);
 
             Finish();
@@ -71,7 +71,7 @@ namespace EldeRex.Notifications
             var fragment = new NotificationsFragment();
             Android.Support.V4.App.FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
             // Replace, not Add, so only one fragment ever sits in the holder.
-            transaction.Replace(Resource.Id.notifications_fragment_holder, fragment, NotificationsFragment.Tag);
+            transaction.Replace(Resource.Id.notifications_fragment_holder, fragment, NotificationsFragment.FragmentTag);
             transaction.Commit();
         }
     }

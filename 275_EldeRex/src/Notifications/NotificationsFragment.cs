@@ -445,7 +445,7 @@ namespace EldeRex.Notifications
         {
             // A login-required error logs the user out and opens the login wizard; this takes
             // priority over showing the error message.
-            var isLoginRequiredError = projException.InnerException is NetworkTaskException networkTaskException && networkTaskException.Error == NetworkTaskException.ErrorType.LOGIN_REQUIRED;
+            var isLoginRequiredError = projException.InnerException is NetworkTaskException networkTaskException && networkTaskException.Error == NetworkTaskException.ErrorType.AuthenticationRequired;
             if (isLoginRequiredError)
             {
                 AndroidShared.Preferences.Instance.IsLoggedIn = false;

@@ -60,7 +60,7 @@ namespace EldeRex.Photos
 			{
 				// Only authentication errors are reported; other network errors just leave the
 				// download marked as failed.
-				if (ex.Error == NetworkTaskException.ErrorType.InvalidAuthentication)
+				if (ex.Error == NetworkTaskException.ErrorType.NotAuthorized)
 				{
 					BroadcastUtil.SendAuthenticationErrorBroadcast();
 				}
@@ -88,7 +88,7 @@ namespace EldeRex.Photos
 			}
 			catch (NetworkTaskException ex)
             {
-                if (ex.Error == NetworkTaskException.ErrorType.InvalidAuthentication)
+                if (ex.Error == NetworkTaskException.ErrorType.NotAuthorized)
                 {
                     BroadcastUtil.SendAuthenticationErrorBroadcast();
                 }

@@ -79,7 +79,7 @@ namespace EldeRex.Photos
 			};
 			// Selection mode is on from the start; multi-select is allowed unless the intent turns
 			// it off.
-			_adapter.EnterSelectionMode(MultiSelect: MultiSelect, animate: false);
+			_adapter.EnterSelectionMode(multiSelect: MultiSelect, autoExit: false);
 
 			if (savedInstanceState != null)
 			{

@@ -174,7 +174,7 @@ namespace EldeRex.Photos
             // Permission results arrive as a local broadcast. The receiver is registered only
             // between OnStart and OnStop, so a result delivered while stopped is not seen here.
             var filter = new IntentFilter();
-            filter.AddAction(XactBroadcastReceiver.PermissionResultAction);
+            filter.AddAction(XactPermissionResults.PermissionResultAction);
             LocalBroadcastManager.GetInstance(Activity).RegisterReceiver(_receiver, filter);
         }
 
@@ -216,8 +216,8 @@ namespace EldeRex.Photos
                     _albumsViewModel.RefreshViewModel();
                     if (data != null)
                     {
-                        var albumId = data.GetStringExtra(PhotoNameActivity.AlbumIdExtraKey);
-                        var name = data.GetStringExtra(PhotoNameActivity.AlbumNameExtraKey);
+                        var albumId = data.GetStringExtra(PhotoNameActivity.AlbumIdTag);
+                        var name = data.GetStringExtra(PhotoNameActivity.NameTag);
                         var isEditing = data.GetBooleanExtra(IsEditingKey, false);
                         HandleCustomAlbum(albumId, name, isEditing);
                     }
@@ -231,7 +231,7 @@ namespace EldeRex.Photos
                     // The recording activity returns a file path string, not a content URI.
                     if (resultCode == (int)Result.Ok && data != null)
                     {
-                        var uri = data.GetStringExtra(VideoRecordingActivity.FilePathIntent);
+                        var uri = data.GetStringExtra(VideoRecordingActivity.FilePath);
                         ImportVideo(uri);
                     }
                     break;
@@ -311,7 +311,7 @@ namespace EldeRex.Photos
         {
             // Assumes the broadcast always carries results under PermissionResultKey. A missing
             // extra would throw on the RequestCode access.
-            var permissionResults = (XactPermissionResults)intent.GetParcelableExtra(XactBroadcastReceiver.PermissionResultKey);
+            var permissionResults = (XactPermissionResults)intent.GetParcelableExtra(XactPermissionResults.PermissionResultsKey);
 
             if(permissionResults.RequestCode == 46)
             {
@@ -391,7 +391,7 @@ namespace EldeRex.Photos
             if (result != (int)Result.Ok)
                 return;
 
-            var importedImageIds = data?.GetStringArrayExtra(PhotoSelectionActivity.IntentSelectedImagesKey);
+            var importedImageIds = data?.GetStringArrayExtra(PhotoSelectionActivity.SelectedImagesKey);
             if (importedImageIds != null && importedImageIds.Any())
             {
                 ImportPhotos(importedImageIds);
@@ -403,7 +403,7 @@ namespace EldeRex.Photos
             var progressDialog = XactProgressDialogFragment.Create(XactProgressDialogFragment.ProgressStyle.IndeterminateWheel, RS.IMPORTING_PHOTOS_MSG);
             progressDialog.Show(FragmentManager, ImportMediaDialogTag);
 
-            _albumsViewModel.ImportPhotos(imageIds);
+            _albumsViewModel.ImportPhotos(imageIds, null);
         }
 
         private void OnImportCompleted()
@@ -419,7 +419,7 @@ namespace EldeRex.Photos
             _adapter.IsEditing = false;
             var intent = new Intent(Context, typeof(MediaListActivity));
             intent.PutExtra("MediaListActivity.title", albumTitle);
-            intent.PutExtra(MediaListActivity.AlbumIdIntentKey, albumId);
+            intent.PutExtra(MediaListActivity.AlbumIdKey, albumId);
             StartActivityForResult(intent,  AlbumRequestCode);
         }
 
@@ -454,8 +454,8 @@ namespace EldeRex.Photos
         private void ShowAlbumNameActivity(string albumId, string name, bool isEditing)
         {
             var intent = new Intent(Activity, typeof(PhotoNameActivity));
-            intent.PutExtra(PhotoNameActivity.AlbumIdExtraKey, albumId);
-            intent.PutExtra(PhotoNameActivity.AlbumNameExtraKey, name);
+            intent.PutExtra(PhotoNameActivity.AlbumIdTag, albumId);
+            intent.PutExtra(PhotoNameActivity.NameTag, name);
             // PhotoNameActivity is expected to echo these extras back, because HandleCustomAlbum
             // reads the id, name and IsEditingKey from the result.
             intent.PutExtra(IsEditingKey, isEditing);
@@ -465,7 +465,7 @@ namespace EldeRex.Photos
         private void ShowPhotoGalleryActivity()
         {
             var intent = new Intent(Activity, typeof(PhotoSelectionActivity));
-            intent.PutExtra(PhotoSelectionActivity.IntentAllowMultiSelect, true);
+            intent.PutExtra(PhotoSelectionActivity.AllowMultiSelectKey, true);
             StartActivityForResult(intent, PickImagesRequestCode);
         }
 
@@ -533,7 +533,7 @@ namespace EldeRex.Photos
 
         public void OnReceive(Context context, Intent intent)
         {
-            if (intent.Action == XactBroadcastReceiver.PermissionResultAction)
+            if (intent.Action == XactPermissionResults.PermissionResultAction)
             {
                 HandlePermissionBroadcast(intent);
             }

@@ -213,7 +213,7 @@ namespace EldeRex.ProjectLists {
         /// drawable wins.
         /// </summary>
         void SetOption(int index, int panelIndex, Drawable drawable, string text, ViewStates visibility, bool enabled) {
-            if (drawable == null && string.IsNullOrWhiteSpace(text)) throw new ArgumentNullException(Res.RS.ERROR_DRAWABLE_OR_TEXT_REQUIRED);
+            if (drawable == null && string.IsNullOrWhiteSpace(text)) throw new ArgumentNullException(Shared.Res.RS.ERROR_DRAWABLE_OR_TEXT_REQUIRED);
 
             ViewGroup panel = _optionPanels[panelIndex];
 
@@ -224,13 +224,13 @@ namespace EldeRex.ProjectLists {
                 // Button with that index already exists.
                 if (drawable != null) {
                     ImageButton ib = (panel.GetChildAt(index) as ImageButton);
-                    if (ib == null) throw new InvalidOperationException(Res.RS.ERROR_CANT_CHANGE_BUTTON_TYPE);
+                    if (ib == null) throw new InvalidOperationException(Shared.Res.RS.ERROR_CANT_CHANGE_BUTTON_TYPE);
                     ib.SetImageDrawable(drawable);
                     ib.Visibility = visibility;
                     ib.Enabled = enabled;
                 } else {
                     Button button = (panel.GetChildAt(index) as Button);
-                    if (button == null) throw new InvalidOperationException(Res.RS.ERROR_CANT_CHANGE_BUTTON_TYPE);
+                    if (button == null) throw new InvalidOperationException(Shared.Res.RS.ERROR_CANT_CHANGE_BUTTON_TYPE);
                     button.Text = text;
                     button.Visibility = visibility;
                     button.Enabled = enabled;
@@ -238,7 +238,7 @@ namespace EldeRex.ProjectLists {
             } else if (index == buttonCount) {
                 AddDynamicButton(panelIndex, drawable, text, visibility, enabled);
             } else {
-                throw new InvalidOperationException(Res.RS.ERROR_ADD_BUTTONS_IN_ORDER);
+                throw new InvalidOperationException(Shared.Res.RS.ERROR_ADD_BUTTONS_IN_ORDER);
             }
         }
 
@@ -260,7 +260,7 @@ namespace EldeRex.ProjectLists {
         }
 
         void AddDynamicButton(int panelIndex, Drawable drawable, string text, ViewStates visibility, bool enabled) {
-            if (drawable == null && string.IsNullOrWhiteSpace(text)) throw new ArgumentNullException(Res.RS.ERROR_DRAWABLE_OR_TEXT_REQUIRED);
+            if (drawable == null && string.IsNullOrWhiteSpace(text)) throw new ArgumentNullException(Shared.Res.RS.ERROR_DRAWABLE_OR_TEXT_REQUIRED);
             ViewGroup panel = _optionPanels[panelIndex];
             var lp = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             View button;

@@ -46,7 +46,7 @@ namespace EldeRex.ProjectLists {
         private void UpdateTitle() {
             // The claim number is used as the title only under the Claim sort view and only when
             // it is non-empty. Otherwise the insured name or project code is used.
-            bool useClaimNumberForTitle = ListModel?.SortCriteria?.View == ProjectSortView.Claim;
+            bool useClaimNumberForTitle = ListModel?.SortCriteria?.View == ProjectSortView.ClaimNumber;
             string title = useClaimNumberForTitle && !string.IsNullOrEmpty(ScopeInfoItem.ClaimNumber)
                 ? ScopeInfoItem.ClaimNumber
                 : ScopeInfoItem.InsuredNameOrProjectCode;

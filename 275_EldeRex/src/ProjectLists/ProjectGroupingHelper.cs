@@ -21,7 +21,7 @@ namespace EldeRex.ProjectLists
         /// </summary>
         public static List<Category> GetCategories(BaseProjectListModel model)
         {
-            if (model?.SortCriteria?.Direction == SortDirection.ASC)
+            if (model?.SortCriteria?.Direction == SortDirection.Ascending)
             {
                 return Categories.OrderByDescending(dateCategory => dateCategory).ToList();
             }

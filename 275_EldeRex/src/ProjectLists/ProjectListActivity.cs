@@ -137,7 +137,7 @@ namespace EldeRex.ProjectLists
 				var type = SelectedListTypeIndex.LocalList;
 
 				if (CurrentFragmentTag == "CloudProjectListFragment")
-					type = SelectedListTypeIndex.CloudList;
+					type = SelectedListTypeIndex.CloudProjectList;
 
 				return type;
 			}
@@ -352,8 +352,8 @@ namespace EldeRex.ProjectLists
 			var authErrorIntentFilter = new IntentFilter(LocalProjectListener.ProjectAuthError);
 			var messageErrorIntentFilter = new IntentFilter(LocalProjectListener.ProjectMessageError);
 			var onProjectUpdatedWithNewCodeFilter = new IntentFilter(LocalProjectListener.ProjUpdatedWithNewCode);
-			var pushNotifyFilter = new IntentFilter(PushNotificationArrival);
-			var permissionResultsFilter = new IntentFilter(PermissionResultAction);
+			var pushNotifyFilter = new IntentFilter(NotificationsFragment.PushNotificationArrival);
+			var permissionResultsFilter = new IntentFilter(XactPermissionResults.PermissionResultAction);
 
 			// One receiver instance is registered once per action; OnStop unregisters it in one
 			// call and detaches the listener, so events are not delivered to a stopped activity.
@@ -451,7 +451,7 @@ namespace EldeRex.ProjectLists
 
 			if (requestCode == NotificationActionResult && resultCode == Result.Ok)
 			{
-				var estKey = EstimateKeyUtil.GetEstimateKey(data, EstimateKeyUtil.EstimateKey);
+				var estKey = EstimateKeyUtil.GetEstimateKey(data, EstimateKeyUtil.EstimateKeyUtilKey);
 
 				OnProjectMessageAction(estKey);
 				return;
@@ -648,13 +648,13 @@ namespace EldeRex.ProjectLists
 		#region IHelpFile
 		public void HelpClicked()
 		{
-			DownloadHelpFile(HelpFileDocs.LockBreak);
+			DownloadHelpFile(HelpFileDocs.LockBreakHelpDoc);
 		}
 		#endregion
 
 		public static ProjectList GetListTypeForLogging(SelectedListTypeIndex listType)
 		{
-			if (listType == SelectedListTypeIndex.CloudList)
+			if (listType == SelectedListTypeIndex.CloudProjectList)
 			{
 				return ProjectList.CloudList;
 			}
@@ -684,7 +684,7 @@ namespace EldeRex.ProjectLists
 			// OnCheckBypassWifiHandler, which has no handler argument.
 			_handler = handlerName;
 
-			if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NotReachable)
+			if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NoInternet)
 			{
 				// Display the message saying there are no network connections
 				var messageDlg = XactMessageDialogFragment.CreateDismissing(
@@ -715,7 +715,7 @@ namespace EldeRex.ProjectLists
 			switch (handlerName)
 			{
 				case WifiBypassHandler.LockBreakHelpDoc:
-					_helpCenterViewModel?.DownloadHelpFileAsync(HelpFileDocs.LockBreak);
+					_helpCenterViewModel?.DownloadHelpFileAsync(HelpFileDocs.LockBreakHelpDoc);
 					break;
 				case WifiBypassHandler.LicenseAgreementHelpDoc:
 					_helpCenterViewModel?.DownloadHelpFileAsync(HelpFileDocs.LicenseAgreement);
@@ -917,7 +917,7 @@ namespace EldeRex.ProjectLists
 		{
 			if (_activeFragment is ILocalProjectServiceHandler localFrag)
 			{
-				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKey);
+				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKeyUtilKey);
 				localFrag.ProjectStarted(estKey);
 			}
 		}
@@ -926,7 +926,7 @@ namespace EldeRex.ProjectLists
 		{
 			if (_activeFragment is ILocalProjectServiceHandler localFrag)
 			{
-				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKey);
+				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKeyUtilKey);
 				localFrag.ProjectEnded(estKey);
 			}
 		}
@@ -937,7 +937,7 @@ namespace EldeRex.ProjectLists
 
 			if (_activeFragment is ILocalProjectServiceHandler localFrag)
 			{
-				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKey);
+				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKeyUtilKey);
 				localFrag.SucceededProcessingEstimate(estKey);
 			}
 		}
@@ -946,7 +946,7 @@ namespace EldeRex.ProjectLists
 		{
 			if (_activeFragment is ILocalProjectServiceHandler localFrag)
 			{
-				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKey);
+				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKeyUtilKey);
 				var successMessage = LocalProjectListener.GetProjectSuccessMessage(intent);
 				localFrag.QueueItemProcessed(estKey, successMessage);
 			}
@@ -956,7 +956,7 @@ namespace EldeRex.ProjectLists
 		{
 			if (_activeFragment is ILocalProjectServiceHandler localFrag)
 			{
-				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKey);
+				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKeyUtilKey);
 				localFrag.ProjectError(estKey);
 			}
 
@@ -975,7 +975,7 @@ namespace EldeRex.ProjectLists
 
 			if (_activeFragment is ILocalProjectServiceHandler localFrag)
 			{
-				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKey);
+				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKeyUtilKey);
 				localFrag.ProjectError(estKey);
 			}
 		}
@@ -1007,7 +1007,7 @@ namespace EldeRex.ProjectLists
 		{
 			if (_activeFragment is ILocalProjectServiceHandler localFrag)
 			{
-				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKey);
+				var estKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKeyUtilKey);
 				localFrag.ProjectUpdatedWithNewCode(estKey);
 			}
 		}
@@ -1076,7 +1076,7 @@ namespace EldeRex.ProjectLists
 			if (result.Success)
 			{
 				var intent = new Intent(this, typeof(EditProjectActivity));
-				EstimateKeyUtil.SetEstimateKey(intent, result.EstimateKey, EstimateKeyUtil.EstimateKey);
+				EstimateKeyUtil.SetEstimateKey(intent, result.EstimateKey, EstimateKeyUtil.EstimateKeyUtilKey);
 				StartActivity(intent);
 				this.OverridePendingTransition(Resource.Animation.slide_in_right, Resource.Animation.slide_out_left);
 			}
@@ -1156,7 +1156,11 @@ namespace EldeRex.ProjectLists
 					case FilterRule.RuleType.Profile:
 						backgroundColorId = Resource.Color.chip_profile;
 						break;
-					case FilterRule.RuleType.Status:
+					case FilterRule.RuleType.Active:
+					case FilterRule.RuleType.Pending:
+					case FilterRule.RuleType.Completed:
+					case FilterRule.RuleType.Closed:
+					case FilterRule.RuleType.NoStatus:
 						backgroundColorId = Resource.Color.chip_status;
 						break;
 					case FilterRule.RuleType.Date:
@@ -1238,7 +1242,7 @@ namespace EldeRex.ProjectLists
 				// case it is dropped.
 				if (_chipInputView.IsPopupShowing)
 				{
-					AddRulesToAutocomplete(names.Select(name => new TextFilterRule(name)).ToList(), true);
+					AddRulesToAutocomplete(names.Select(name => new TextFilterRule(name)).ToList<FilterRule>(), true);
 				}
 			});
 		}
@@ -1547,17 +1551,17 @@ namespace EldeRex.ProjectLists
 			{
 				HandleProjectUpdatedWithNewCode(intent);
 			}
-			else if (intent.Action == PushNotificationArrival)
+			else if (intent.Action == NotificationsFragment.PushNotificationArrival)
 			{
 				// The icon is switched to unread only on the first push that carries an id; later
 				// pushes do not rebuild the menu again.
-				if (!string.IsNullOrEmpty(intent.GetStringExtra(PushNotificationId)) && (_unreadNotifications == false))
+				if (!string.IsNullOrEmpty(intent.GetStringExtra(NotificationsFragment.PushNotificationIdKey)) && (_unreadNotifications == false))
 				{
 					_unreadNotifications = true;
 					InvalidateOptionsMenu();
 				}
 			}
-			else if (intent.Action == PermissionResultAction)
+			else if (intent.Action == XactPermissionResults.PermissionResultAction)
 			{
 				var results = (XactPermissionResults)intent.GetParcelableExtra("PermissionResult");
 				// Only results for this activity's microphone request start voice input; other
@@ -1700,7 +1704,7 @@ namespace EldeRex.ProjectLists
 
 				// The cloud is only queried for names when the cloud list is showing; the local
 				// list uses its loaded items only.
-				GenerateAutocompleteSuggestions(_searchText, CurrentListType == SelectedListTypeIndex.CloudList, true);
+				GenerateAutocompleteSuggestions(_searchText, CurrentListType == SelectedListTypeIndex.CloudProjectList, true);
 			}
 		}
 
@@ -1733,7 +1737,7 @@ namespace EldeRex.ProjectLists
 
 		void CheckNetworkConnection()
 		{
-			if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NotReachable)
+			if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NoInternet)
 			{
 				// Display the message saying there are no network connections
 				var messageDlg = XactMessageDialogFragment.CreateDismissing(
@@ -1759,7 +1763,7 @@ namespace EldeRex.ProjectLists
 		{
 			switch (helpFile)
 			{
-				case HelpFileDocs.LockBreak:
+				case HelpFileDocs.LockBreakHelpDoc:
 					CheckNetworkWiFi(WifiBypassHandler.LockBreakHelpDoc);
 					break;
 				case HelpFileDocs.LicenseAgreement:

@@ -17,7 +17,7 @@ namespace EldeRex.ProjectLists
         
         public ProjectMetadata(ProjectMetadataResponse metadataResponse)
         {
-            Address = metadataResponse.Address.FullyFormatted(true, Country.GetName(metadataResponse.Address.Country));
+            Address = metadataResponse.Address.FullyFormatted(true, Core.Data.Country.GetName(metadataResponse.Address.Country));
             ClaimNumber = metadataResponse.ClaimNumber;
             // Totals under 0.01, including zero and negatives, show as an empty string instead of
             // a currency amount.

@@ -12,7 +12,7 @@ namespace EldeRex.ProjectLists
             string title, Ixrerio.Interface.ITables.EstimateKeyPlus estKey)
         {
             var args =
-                GetArguments(message: RS.CONFIRM_REJECT_ASSIGNMENT);
+                GetArguments(null, null, message: RS.CONFIRM_REJECT_ASSIGNMENT);
 
             var dialogResult = new RejectProjectReasonDialog(title, RS.REJECT, RS.CANCEL)
             {

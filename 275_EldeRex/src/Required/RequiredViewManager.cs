@@ -314,7 +314,7 @@ namespace EldeRex.Required
 
             // The project is marked as uploading before the network check runs, because the rest
             // of the flow continues on a background worker and through dialogs.
-            ProjectsInProgress.Add(SelectedListTypeIndex.Saved, projectModel.EstKey, ProjectsInProgress.ProjectActionTypeEnum.Upload);
+            ProjectsInProgress.Add(SelectedListTypeIndex.LocalList, projectModel.EstKey, ProjectsInProgress.ProjectActionTypeEnum.UploadEstimate);
 
             var worker = new XactBackgroundWorker();
             worker.DoWork += (s, args) =>
@@ -911,7 +911,7 @@ namespace EldeRex.Required
                 // The position i is stored on the row, so a click can fetch the violation again
                 // through GetViolationAtIndex. The row therefore refers to the current
                 // inspection's Violations order.
-                var violationField = _helper.CreateViolationFieldState(violationId, violationMessage, i, RequiredField.NotSet);
+                var violationField = _helper.CreateViolationFieldState(violationId, violationMessage, i, RequiredField.NONE);
 
                 if (!violationsHeader.StateIds.Contains(violationId))
                 {
@@ -1049,7 +1049,7 @@ namespace EldeRex.Required
                 if (violation != null)
                 {
                     var activityContext = _contextProvider?.GetActivityContext();
-                    activityContext?.MakeCenteredToast(RS.VIOLATION_IGNORED, ToastLength.Long).Show();
+                    if (activityContext != null) UiDisplayUtil.MakeCenteredToast(activityContext, RS.VIOLATION_IGNORED, ToastLength.Long).Show();
                     _helper.IgnoreViolationWithoutExplaination(violation);
                     // The estimate is re-inspected so the ignored violation disappears and the
                     // counts update.
@@ -1164,7 +1164,7 @@ namespace EldeRex.Required
             }
             else
             {
-                CompleteAndSend(EstimateQueueTaskType.CompleteEstimate, projectModel, bypassWifiOnly);
+                CompleteAndSend(EstimateQueueTaskType.CompleteProjectQueueTask, projectModel, bypassWifiOnly);
             }
         }
 
@@ -1181,15 +1181,15 @@ namespace EldeRex.Required
 
             // The lock is released for the current project model's key before the upload is
             // queued.
-            IoC.IoCContainer.Instance.Resolve<LockedProjects>().Remove(ModelManager.CurrentProjectModel.EstKey);
+            Shared.IoC.IoCContainer.Instance.Resolve<LockedProjects>().Remove(ModelManager.CurrentProjectModel.EstKey);
 
-            var queueItemBuilder = IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
+            var queueItemBuilder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
             queueItemBuilder.EstKey = estKey;
             // The save task is added before the completion task, and both use the same Wi-Fi
             // bypass setting.
-            queueItemBuilder.AddTask(EstimateQueueTaskType.SaveEstimate, bypassWifiOnly);
+            queueItemBuilder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, bypassWifiOnly);
             queueItemBuilder.AddTask(completeProjectTask, bypassWifiOnly);
-            IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>().Enqueue(queueItemBuilder.Build());
+            Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>().Enqueue(queueItemBuilder.Build());
 
             FinishCompleteAndSend?.Invoke(estKey);
         }
@@ -1234,7 +1234,7 @@ namespace EldeRex.Required
         {
             bool bypassWifiOnly = callbackData.GetBoolean(BypassWifiOnlyKey, false);
 
-            CompleteAndSend(EstimateQueueTaskType.CompleteEstimate, _helper.ProjectModel, bypassWifiOnly);
+            CompleteAndSend(EstimateQueueTaskType.CompleteProjectQueueTask, _helper.ProjectModel, bypassWifiOnly);
 
             ProjectLogger.CreatedFieldAssignment(false);
         }
@@ -1246,7 +1246,7 @@ namespace EldeRex.Required
             // assignment is queued and saved.
             projectModel.Pricing.ChkPntPLKeyObj = projectModel.Pricing.PLKeyObj;
 
-            CompleteAndSend(EstimateQueueTaskType.CreateFieldAssignment, projectModel, bypassWifiOnly);
+            CompleteAndSend(EstimateQueueTaskType.CompleteProjectCreateFieldAssignmentTask, projectModel, bypassWifiOnly);
         }
 
         #endregion Private Methods

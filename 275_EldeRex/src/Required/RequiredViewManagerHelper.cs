@@ -59,7 +59,7 @@ namespace EldeRex.Required
         {
             // Unlike the info section, this adds to the caller's list itself, so the inspected
             // date stays in requiredIds after the call.
-            if (_estimateData.IsAvailable(AvailableEnum.DateInspected) &&
+            if (_estimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DateInspected) &&
                 !requiredIds.Contains("INSPECT_ADM_DATE_INSPECTED"))
             {
                 requiredIds.Add("INSPECT_ADM_DATE_INSPECTED");

@@ -13,6 +13,7 @@ using Ixrerio.Busi.EstimateData;
 using Sketch.Busi.Data;
 using Shared.Logging;
 using Groups = Sketch.Busi.Groups;
+using Group = Sketch.Busi.Group;
 
 namespace EldeRex.Sketch
 {
@@ -44,7 +45,7 @@ namespace EldeRex.Sketch
       {
         if (type.GrpID == groupId)
         {
-          if (type.SketchType == TypeID.Roof)
+          if (type.SketchType == TypeID.Roof2)
           {
             return true;
           }

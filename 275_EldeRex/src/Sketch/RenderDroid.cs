@@ -9,6 +9,7 @@ using Sketch.Sys;
 using Jalterel.Core.Calculations;
 using Bitmap = Android.Graphics.Bitmap;
 using Rect = Android.Graphics.Rect;
+using Color = Android.Graphics.Color;
 
 namespace EldeRex.Sketch
 {
@@ -109,7 +110,7 @@ namespace EldeRex.Sketch
                {
                   var type = prim.TypeID;
 
-                  if (type == Primitive.PrimitiveType.TEXT)
+                  if (type == Primitive.PrimitiveType.Text)
                   {
                      // draw the text in the correct position and size in the canvas
                      Canvas.Save();
@@ -136,7 +137,7 @@ namespace EldeRex.Sketch
                      Canvas.DrawText(prim.Text, 0, _rect.Height(), _paint);
                      Canvas.Restore();
                   }
-                  else if (type == Primitive.PrimitiveType.IMAGE)
+                  else if (type == Primitive.PrimitiveType.Image)
                   {
                      Bitmap imgBmp = null;
                      var key = prim.ImageName;
@@ -187,7 +188,7 @@ namespace EldeRex.Sketch
                         Canvas.DrawBitmap(imgBmp, (float)pd.X, (float)pd.Y, _paint);
                      }
                   }
-                  else if (type == Primitive.PrimitiveType.POLYGON)
+                  else if (type == Primitive.PrimitiveType.Polygon)
                   {
                      Canvas.Save();
                      // called when drawing a floor
@@ -238,7 +239,7 @@ namespace EldeRex.Sketch
                      _paint.AntiAlias = true;
 
                      // fill
-                     if (prim.RenderFillType != RenderFillType.FillLineOnly && prim.FillStyle != RenderFillStyle.None)
+                     if (prim.RenderFillType != RenderFillType.RFT_OUTLINE && prim.FillStyle != RenderFillStyle.RFS_NONE)
                      {
                         _paint.Color = Color.Argb(prim.FillAlpha, SysCore.GetRed(prim.FillColor), SysCore.GetGreen(prim.FillColor), SysCore.GetBlue(prim.FillColor));
                         _paint.SetStyle(Paint.Style.Fill);
@@ -246,7 +247,7 @@ namespace EldeRex.Sketch
                      }
 
                      // line
-                     if (prim.RenderFillType != RenderFillType.FillOnly)
+                     if (prim.RenderFillType != RenderFillType.RFT_FILL)
                      {
                         _paint.Color = Color.Rgb(SysCore.GetRed(prim.PenColor), SysCore.GetGreen(prim.PenColor), SysCore.GetBlue(prim.PenColor));
                         _paint.SetStyle(Paint.Style.Stroke);
@@ -275,7 +276,7 @@ namespace EldeRex.Sketch
                      _paint.AntiAlias = true;
                      _paint.StrokeWidth = prim.PenWidth;
 
-                     if (prim.RenderFillType != RenderFillType.FillLineOnly && prim.FillStyle != RenderFillStyle.None)
+                     if (prim.RenderFillType != RenderFillType.RFT_OUTLINE && prim.FillStyle != RenderFillStyle.RFS_NONE)
                      {
                         _paint.Color = Color.Argb(prim.FillAlpha, SysCore.GetRed(prim.FillColor), SysCore.GetGreen(prim.FillColor), SysCore.GetBlue(prim.FillColor));
                         _paint.SetStyle(Paint.Style.Fill);
@@ -284,7 +285,7 @@ namespace EldeRex.Sketch
                         Canvas.DrawPath(path, _paint);
                      }
 
-                     if (prim.RenderFillType != RenderFillType.FillOnly)
+                     if (prim.RenderFillType != RenderFillType.RFT_FILL)
                      {
                         _paint.Color = Color.Rgb(SysCore.GetRed(prim.PenColor), SysCore.GetGreen(prim.PenColor), SysCore.GetBlue(prim.PenColor));
                         _paint.SetStyle(Paint.Style.Stroke);
@@ -340,7 +341,7 @@ namespace EldeRex.Sketch
 
       static Android.Graphics.Typeface MapFontStyle(RenderFontStyle fontStyle)
       {
-         if (fontStyle.HasFlag(RenderFontStyle.Bold))
+         if (fontStyle.HasFlag(RenderFontStyle.BOLD))
          {
             return Typeface.DefaultBold;
          }
@@ -367,7 +368,7 @@ namespace EldeRex.Sketch
                   _oval.Right = (x + width);
                   _oval.Bottom = (y + height);
 
-                  _path.AddOval(_oval, Path.Direction.Cw);
+                  _path.AddOval(_oval, Android.Graphics.Path.Direction.Cw);
                   // The matrix is never reset between items. A second Arc in the same primitive
                   // therefore adds its rotation to the first one, and each Transform also rotates
                   // everything already in the path.
@@ -429,11 +430,11 @@ namespace EldeRex.Sketch
                   var oval = new RectF(new RectF(x - width / 2, y - height / 2, x + width / 2, y + height / 2));
                   path.AddArc(oval, startAngle, sweepAngle);
                }
-               else if(pi.PathItemType == PathItemType.MoveTo)
+               else if(pi.PathItemType == PathItemType.Move)
                {
                   path.MoveTo((float)pi.X, (float)pi.Y);
                }
-               else if (pi.PathItemType == PathItemType.CurveTo)
+               else if (pi.PathItemType == PathItemType.Bezier)
                {
                   // A curve item first draws a straight line to its start point and then the cubic
                   // through the next three points, so Points must hold at least four entries.
@@ -453,7 +454,7 @@ namespace EldeRex.Sketch
 
       private void AddItemToPath(Path path, PathItem pi, bool project, Primitive.PrimitiveType primType)
       {
-         if (pi.PathItemType == PathItemType.Line || pi.PathItemType == PathItemType.PolyLine || pi.PathItemType == PathItemType.LineClosed)
+         if (pi.PathItemType == PathItemType.Line || pi.PathItemType == PathItemType.Lines || pi.PathItemType == PathItemType.LineClosed)
          {
             foreach (var pp in pi.Points)
             {
@@ -486,7 +487,7 @@ namespace EldeRex.Sketch
 
       void SetPathLineStyle(Primitive prim)
       {
-         if(prim.LineStyle == RenderLineStyle.Dot)
+         if(prim.LineStyle == RenderLineStyle.RLS_DOT)
          {
             // Draws dashes 2px long separated by 5px gaps.
             _paint.SetPathEffect(new DashPathEffect(new float[]{2, 5}, 0));
@@ -495,7 +496,7 @@ namespace EldeRex.Sketch
 
       void SetPathFillStyle(Primitive prim)
       {
-         if (prim.FillStyle == RenderFillStyle.Horizontal)
+         if (prim.FillStyle == RenderFillStyle.RFS_HORIZONTAL)
          {
             // A 5px diagonal gradient that repeats from the fill colour to white gives a striped
             // fill.

@@ -154,7 +154,7 @@ namespace EldeRex.Sketch
          if (WkspController == null || WkspController.Engine is RenderBase2d) return false;
          WkspController.ConfigureEngine(WkspController.Engine);
          WkspController.Engine.Start();
-         var p = DrawProps.GetDrawProp(DrawingProps.BackgroundColor) as DrawProps;
+         var p = DrawProps.GetDrawProp(DrawingProps.BACKGROUND_3D) as DrawProps;
          WkspController.Engine.Clear(p.FillColor);
          // The in-progress edit operation is painted before the document.
          WkspController.CurrentEditOpPaint(_uiInfo);

@@ -202,7 +202,7 @@ namespace EldeRex.Sketch
                         Preferences.Instance.SketchCamVideoShown = true;
                         // Only reached after the sketch-cam result is OK; the flag records that
                         // the intro video was shown, so it is set before the camera starts.
-                        SketchEditView.StartSketchCam(this, shouldSaveDoc: true);
+                        SketchEditView.StartSketchCam(this, fromVideo: true);
                     }
                     break;
 

@@ -33,6 +33,7 @@ using Ixrerio.Data.ProjDoc;
 using Activity = Android.App.Activity;
 using Color = Android.Graphics.Color;
 using View = Android.Views.View;
+using RS = Shared.Res.RS;
 
 namespace EldeRex.Sketch
 {
@@ -334,10 +335,10 @@ namespace EldeRex.Sketch
         #region Perspective Tools
         public void ShowCarpetView()
         {
-            if (!_controller.IsModeOn(MESSAGE_ID.MSG_FLOORING))
+            if (!_controller.IsModeOn(MESSAGE_ID.SKE_SHOW_FLOORING))
             {
                 _controller.UpdateFlooring();
-                _controller.SendSketchMessage(MESSAGE_ID.MSG_FLOORING);
+                _controller.SendSketchMessage(MESSAGE_ID.SKE_SHOW_FLOORING);
             }
 
             // Flooring mode is turned on first. The flooring display flag is then cleared when the
@@ -350,7 +351,7 @@ namespace EldeRex.Sketch
 
         public void LeaveCarpetView()
         {
-            if (_controller.IsModeOn(MESSAGE_ID.MSG_FLOORING))
+            if (_controller.IsModeOn(MESSAGE_ID.SKE_SHOW_FLOORING))
             {
                 _sketchCarpetTools.Visibility = ViewStates.Gone;
                 ModelManager.CurrentProjectModel.WorkspaceController.GetView()
@@ -361,15 +362,15 @@ namespace EldeRex.Sketch
 
         public void LeaveAnnotationsView()
         {
-            if (_controller.IsModeOn(MESSAGE_ID.MSG_ANNOTATIONS))
+            if (_controller.IsModeOn(MESSAGE_ID.SKE_SHOW_ANNOTATIONS))
             {
                 _lineWidthIndicator.Visibility = ViewStates.Gone;
                 _lineWidthSeekBar.Visibility = ViewStates.Gone;
-                _controller.SendSketchMessage(MESSAGE_ID.MSG_ANNOTATIONS);
+                _controller.SendSketchMessage(MESSAGE_ID.SKE_SHOW_ANNOTATIONS);
                 // The annotations message toggles the mode, so the mode is read back afterwards to
                 // set the preference. ShowAnnotations ends up as the inverse of whether annotation
                 // mode is still on.
-                SketchRenderView.Prefs.ShowAnnotations = !_controller.IsModeOn(MESSAGE_ID.MSG_ANNOTATIONS);
+                SketchRenderView.Prefs.ShowAnnotations = !_controller.IsModeOn(MESSAGE_ID.SKE_SHOW_ANNOTATIONS);
             }
         }
 
@@ -420,9 +421,9 @@ namespace EldeRex.Sketch
         {
             if (_controller.ViewIs3D)
             {
-                // MSG_3D_TO_VIEW is sent only while the view is in 3D. Sending it again from 2D
+                // SKE_PLAN_VIEW is sent only while the view is in 3D. Sending it again from 2D
                 // would toggle the view state once more.
-                _controller.SendSketchMessage(MESSAGE_ID.MSG_3D_TO_VIEW);
+                _controller.SendSketchMessage(MESSAGE_ID.SKE_PLAN_VIEW);
                 _contextualSketchTools.Hide();
             }
 
@@ -436,7 +437,7 @@ namespace EldeRex.Sketch
             // flip back to 2D.
             if (!_controller.ViewIs3D)
             {
-                _controller.SendSketchMessage(MESSAGE_ID.MSG_2D_TO_3D);
+                _controller.SendSketchMessage(MESSAGE_ID.SKE_CAMERA_VIEW);
             }
 
             _titleImage.SetImageResource(Resource.Drawable.ic_3d_bw);
@@ -454,13 +455,13 @@ namespace EldeRex.Sketch
 
         public void SetToAnnotations()
         {
-            if (!_controller.IsModeOn(MESSAGE_ID.MSG_ANNOTATIONS))
+            if (!_controller.IsModeOn(MESSAGE_ID.SKE_SHOW_ANNOTATIONS))
             {
                 // Selections are cleared before annotation mode is entered, so that no geometry
                 // selection carries over into annotation editing.
                 _controller.ClearSelections();
-                _controller.SendSketchMessage(MESSAGE_ID.MSG_ANNOTATIONS);
-                SketchRenderView.Prefs.ShowAnnotations = !_controller.IsModeOn(MESSAGE_ID.MSG_ANNOTATIONS);
+                _controller.SendSketchMessage(MESSAGE_ID.SKE_SHOW_ANNOTATIONS);
+                SketchRenderView.Prefs.ShowAnnotations = !_controller.IsModeOn(MESSAGE_ID.SKE_SHOW_ANNOTATIONS);
             }
 
             _lineWidthSeekBar.Visibility = ViewStates.Visible;
@@ -651,7 +652,7 @@ namespace EldeRex.Sketch
 
         private void SetUndoVisibility()
         {
-            _undoEnabledListener?.OnUndoEnabled(_controller.IsMessageValid(MESSAGE_ID.MSG_UNDO));
+            _undoEnabledListener?.OnUndoEnabled(_controller.IsMessageValid(MESSAGE_ID.SKE_UNDO));
         }
 
         private void Init()
@@ -758,7 +759,7 @@ namespace EldeRex.Sketch
             var selections = ModelManager.CurrentProjectModel.WorkspaceController.GetSelections();
 
             // Both NULL_TYPE and UNKNOWN_OBJECT count as having no selection.
-            return selections.ObjectType == TypeID.NULL_TYPE ||
+            return selections.ObjectType == TypeID.None ||
                 selections.ObjectType == TypeID.UNKNOWN_OBJECT;
         }
 

@@ -36,6 +36,7 @@ using Ixrerio.Busi.EstimateData;
 using static Android.Widget.PopupMenu;
 using View = Android.Views.View;
 using IMenuItem = Android.Views.IMenuItem;
+using PopupMenu = Android.Widget.PopupMenu;
 
 namespace EldeRex.Sketch
 {
@@ -131,7 +132,7 @@ namespace EldeRex.Sketch
 
 			if(savedInstanceState != null)
 			{
-				_sketchEdit.Retrieve(savedInstanceState);
+				_sketchEdit.Retrieve(savedInstanceState, "SketchEditView");
 			}
 
 			var sketchChangeListener = Activity as IOnSketchSelectionChangedListener;
@@ -315,7 +316,7 @@ namespace EldeRex.Sketch
 
 		public override void OnSaveInstanceState(Bundle outState)
 		{
-			_sketchEdit.Store(outState);
+			_sketchEdit.Store(outState, "SketchEditView");
 
 			var anchorableDialog = FragmentManager.FindFragmentByTag("EldeRex.sketchdroid.DropDownList") as AnchorableDialog;
 			if (anchorableDialog != null)
@@ -340,7 +341,7 @@ namespace EldeRex.Sketch
 
 			_undoButton?.SetTitle(RS.UNDO);
 
-			OnUndoEnabled(ModelManager.CurrentProjectModel.WorkspaceController.IsMessageValid(MESSAGE_ID.M_UNDO));
+			OnUndoEnabled(ModelManager.CurrentProjectModel.WorkspaceController.IsMessageValid(MESSAGE_ID.SKE_UNDO));
 
 			var distoButton = menu.FindItem(Resource.Id.distoButton);
 			distoButton.SetTitle(RS.DISTO);
@@ -689,9 +690,9 @@ namespace EldeRex.Sketch
 			switch (item.ItemId)
 			{
 				case Resource.Id.undo:
-					ModelManager.CurrentProjectModel.WorkspaceController.SendSketchMessage(MESSAGE_ID.M_UNDO);
+					ModelManager.CurrentProjectModel.WorkspaceController.SendSketchMessage(MESSAGE_ID.SKE_UNDO);
 					// Checks validity again after the undo, since the stack may now be empty.
-					OnUndoEnabled(ModelManager.CurrentProjectModel.WorkspaceController.IsMessageValid(MESSAGE_ID.M_UNDO));
+					OnUndoEnabled(ModelManager.CurrentProjectModel.WorkspaceController.IsMessageValid(MESSAGE_ID.SKE_UNDO));
 					_sketchEdit.ClearActiveTool();
 					break;
 				case Resource.Id.sketchAndLevelSelection:

@@ -431,13 +431,13 @@ namespace EldeRex.Sketch
                                         CreateTextProperty(property, sectionContent);
                                     });
                                     break;
-                                case PROP_TYPE.MEASUREMENT:
+                                case PROP_TYPE.MEASURE:
                                     Activity.RunOnUiThread(() =>
                                     {
                                         CreateMeasurementProperty(property, sectionContent);
                                     });
                                     break;
-                                case PROP_TYPE.MEASURE_WITH_OPT:
+                                case PROP_TYPE.MEASURE_W_OPT:
                                     Activity.RunOnUiThread(() =>
                                     {
                                         CreateMeasurementWithOptProperty(property, sectionContent);
@@ -449,7 +449,7 @@ namespace EldeRex.Sketch
                                         CreateYesNoProperty(property, sectionContent);
                                     });
                                     break;
-                                case PROP_TYPE.POPUPLIST:
+                                case PROP_TYPE.OPTION:
                                     Activity.RunOnUiThread(() =>
                                     {
                                         CreateSpinnerProperty(property, sectionContent);
@@ -626,7 +626,7 @@ namespace EldeRex.Sketch
         {
             PropID propId = (PropID)view.GetTag(XactControlUtilities.PropIDKey, null);
             Property property = _loader.GetProperty(propId);
-            if (property.PropType == PROP_TYPE.MEASUREMENT || property.PropType == PROP_TYPE.MEASURE_WITH_OPT || property.PropType == PROP_TYPE.ALL_VARIABLES)
+            if (property.PropType == PROP_TYPE.MEASURE || property.PropType == PROP_TYPE.MEASURE_W_OPT || property.PropType == PROP_TYPE.ALL_VARS)
             {
                 MeasurementPickerDialogData data = new MeasurementPickerDialogData(property);
                 // The PropID is passed as the caller id so OnDone can find the property again.
@@ -656,7 +656,7 @@ namespace EldeRex.Sketch
         {
             PropID propId = (PropID)view.GetTag(XactControlUtilities.PropIDKey, null);
             Property property = _loader.GetProperty(propId);
-            if (property.PropType == PROP_TYPE.MEASUREMENT || property.PropType == PROP_TYPE.MEASURE_WITH_OPT || property.PropType == PROP_TYPE.ALL_VARIABLES)
+            if (property.PropType == PROP_TYPE.MEASURE || property.PropType == PROP_TYPE.MEASURE_W_OPT || property.PropType == PROP_TYPE.ALL_VARS)
             {
                 MeasurementPickerDialogData data = new MeasurementPickerDialogData(property);
                 MeasurementPickerDialog dialog = MeasurementPickerDialog.Create((int)view.GetTag(XactControlUtilities.PropIDKey, null), data);
@@ -829,7 +829,7 @@ namespace EldeRex.Sketch
                 bool hipGablFound = false;
                 foreach (Base selctedObj in objs)
                 {
-                    if (selctedObj.IsA(TypeID.ROOF2))
+                    if (selctedObj.IsA(TypeID.Roof2))
                     {
                         Roof2 roof = (Roof2)selctedObj;
                         switch (roof.RoofType)

@@ -15,6 +15,7 @@ using System.Linq;
 using Jalterel.SketchCam.Shared;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Controls;
+using EldeRex.AndroidShared.Utilities;
 using Constants = Sketch.CoreEnumerations.Constants;
 using SRes = Shared.Res.RS;
 using SRC = Shared.Res.RC;
@@ -151,14 +152,14 @@ namespace EldeRex.Sketch
             // First pick the first main group identified in the selection items
             // or exclude the first subgroup object.
             Dimensioned dimensioned = selectedObjs.FirstOrDefault((obj) =>
-                obj.IsA(TypeID.MAIN_GROUP) && obj.IsA(TypeID.GROUP) && (obj as Group)?.IsSubGroup() == false) as Dimensioned;
+                obj.IsA(TypeID.MAIN_GROUP) && obj.IsA(TypeID.Group) && (obj as Group)?.IsSubGroup() == false) as Dimensioned;
 
             // If there are no main groups pick the first group inside the selected
             // selection items.
             if (dimensioned == null) {
                 // If no selected object is a group, dimensioned stays null, and
                 // InitializeAllVariables then returns an empty list.
-                dimensioned = selectedObjs.FirstOrDefault((obj) => obj.IsA(TypeID.GROUP)) as Dimensioned;
+                dimensioned = selectedObjs.FirstOrDefault((obj) => obj.IsA(TypeID.Group)) as Dimensioned;
             }
 
             return InitializeAllVariables(dimensioned);

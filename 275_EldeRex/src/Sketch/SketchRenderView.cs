@@ -140,7 +140,7 @@ namespace EldeRex.Sketch
             _controller.PostEngineInit(); //Resets _controller.DisplayingAllLevels = false;
 
             if (!_controller.ViewIsPlan)
-                _controller.ChangeViewType(SketchInterface.MESSAGE_ID.SM_VIEW_PLAN, true);
+                _controller.ChangeViewType(SketchInterface.MESSAGE_ID.SKE_PLAN_VIEW, true);
 
             //Want to show Sketch by default when it is opened
             if (!_controller.CurrentStructureIsExisting)
@@ -187,7 +187,7 @@ namespace EldeRex.Sketch
         {
             // Only wall surfaces that are not the reserved kind open the menu, and the current
             // edit op is reset first.
-            if ((ShowSurfaceMenu != null) && (targetObject.IsA(TypeID.WALL_SURFACE)) && (!targetObject.IsA(TypeID.WALL_SURFACE_RESERVED)))
+            if ((ShowSurfaceMenu != null) && (targetObject.IsA(TypeID.WallSurface)) && (!targetObject.IsA(TypeID.WALL_SURFACE_RESERVED)))
             {
                 _controller.ResetEditOp();
                 ShowSurfaceMenu(uiInfo, targetObject);
@@ -381,18 +381,18 @@ namespace EldeRex.Sketch
         private void PickerShown()
         {
             _controller.WorkspacePickerSizeUpdated(Height, Width, _twoMeasurementPicker.Height, Width, 0);
-            _controller.SendUINotification(UINotification.Draw);
+            _controller.SendUINotification(UINotification.INVALIDATE);
         }
 
         private void PickerHidden()
         {
-            _controller.SendUINotification(UINotification.Draw);
+            _controller.SendUINotification(UINotification.INVALIDATE);
         }
 
         private void WallSurfaceMeasurementChange(double newValInSku)
         {
             _controller.CurrentEditOpUpdateMeasurement(newValInSku, LockOptions.None, true);
-            _controller.SendUINotification(UINotification.Draw);
+            _controller.SendUINotification(UINotification.INVALIDATE);
         }
 
         private void WallSurfacePickerDone()
@@ -418,7 +418,7 @@ namespace EldeRex.Sketch
         private void WallSurfaceToggled()
         {
             _controller?.ToggleEditMsrSide();
-            _controller?.SendUINotification(UINotification.Draw);
+            _controller?.SendUINotification(UINotification.INVALIDATE);
         }
 
         private void ShowMeasurementPopup(PointD srcPt, double initialValue, LockOptions lockOption)
@@ -434,21 +434,21 @@ namespace EldeRex.Sketch
         private void UpdateTwoMeasurementPopup(double newValue0, double newValue1)
         {
             TwoMeasurementPicker.LiveUpdate(newValue0, newValue1);
-            _controller.SendUINotification(UINotification.Draw);
+            _controller.SendUINotification(UINotification.INVALIDATE);
         }
 
         private void UpdateTwoMeasurementPopupSingleMeasurement(double newValue0)
         {
             List<object> newValues = new List<object>(2) { newValue0 };
             TwoMeasurementPicker.LiveUpdate(newValue0, 0);
-            _controller.SendUINotification(UINotification.Draw);
+            _controller.SendUINotification(UINotification.INVALIDATE);
         }
 
         private void ShowTwoMeasurementPopup(double initialValue0, double initialValue1, bool hasTwoMeasurements)
         {
             TwoMeasurementPicker.Show();
             TwoMeasurementPicker.Update(initialValue0, initialValue1, hasTwoMeasurements);
-            _controller.SendUINotification(UINotification.Draw);
+            _controller.SendUINotification(UINotification.INVALIDATE);
         }
 
         #region SketchWorkspace Events
@@ -480,30 +480,30 @@ namespace EldeRex.Sketch
                     if (args.Flags == SketchUILogic.UIUpdateFlags.Recalc)
                         _sketchEditView?.UpdateToolbars();
                     break;
-                case (SketchUILogic.UINotification.Draw):
+                case (SketchUILogic.UINotification.INVALIDATE):
                     ClearAndInvalidate();
                     break;
-                case (SketchUILogic.UINotification.ViewChanged):
+                case (SketchUILogic.UINotification.VIEW_TYPE_CHANGE):
                     ViewChanged?.Invoke();
                     break;
-                case (SketchUILogic.UINotification.EventMouseMove):
+                case (SketchUILogic.UINotification.FAKE_MOUSEMOVE):
                     _controller.CurrentEditOpMouseMove(_uiInfo);
                     break;
-                case (SketchUILogic.UINotification.ShowMeasurement):
+                case (SketchUILogic.UINotification.EDIT_MEASUREMENT):
                     List<object> measurementValues = (List<object>)args.Data;
                     // The popup shows element 1 of the data list; a list with one item or none
                     // shows nothing.
                     if (measurementValues.Count > 1)
                         ShowMeasurementPopup((Double)measurementValues[1]);
                     break;
-                case (SketchUILogic.UINotification.LabelEditStart):
+                case (SketchUILogic.UINotification.SHOW_TEXT_ED):
                     ShowTextEditor();
                     break;
-                case (SketchUILogic.UINotification.StartTimer):
+                case (SketchUILogic.UINotification.START_TIMER):
                     var values = (List<object>)args.Data;
                     _touch.StartTimer((int)values[0], (int)values[1]);
                     break;
-                case (SketchUILogic.UINotification.StopTimer):
+                case (SketchUILogic.UINotification.STOP_TIMER):
                     // If the picker is still visible when the timer stops, the pending measurement
                     // is confirmed as if Done was pressed.
                     _touch.StopTimer((int)args.Data);
@@ -523,7 +523,7 @@ namespace EldeRex.Sketch
                         double val2 = (Double)valuesList[1];
                         // Two equal values are shown as a single measurement; the second field
                         // appears only when they differ.
-                        bool hasValue2 = !val1.EQ(val2);
+                        bool hasValue2 = !Core.Sys.SysMathExt.EQ(val1, val2);
                         ShowTwoMeasurementPopup(val1, val2, hasValue2);
                     }
                     else
@@ -567,7 +567,7 @@ namespace EldeRex.Sketch
             Base selectedBase = _controller.GetLastSelectedObject();
             if (selectedBase == null)
                 return;
-            if (!selectedBase.IsA(TypeID.LABEL))
+            if (!selectedBase.IsA(TypeID.Lbl))
                 return;
             if ((selectedBase as Lbl).IsRoofAnnotation)
                 return;
@@ -588,12 +588,12 @@ namespace EldeRex.Sketch
             {
                 switch (eventId)
                 {
-                    case XactDialogFragment.DialogEventConst.BUTTON_OK:
+                    case XactDialogFragment.DialogEventPositiveButton:
                         string text = selectedLabel.LineLengthFilter(((TextInputDialog)sender).TextValue);
                         selectedLabel.Text = text;
                         _sketchEditView.SketchTouchUpEnd();
                         break;
-                    case XactDialogFragment.DialogEventConst.BUTTON_CANCEL:
+                    case XactDialogFragment.DialogEventNegativeButton:
                         // Check if there is an existing name, as the user may clear a name by mistake when intending to cancel 
                         // No undo will be made if there is an existing name
                         if (selectedLabel.Text.IsNullOrEmpty())
@@ -661,16 +661,16 @@ namespace EldeRex.Sketch
             _controller.Engine.Start();
 
             //Clear background
-            DrawProps drawProps = DrawProps.GetDrawProp(DrawingProps.Select);
+            DrawProps drawProps = DrawProps.GetDrawProp(DrawingProps.BACKGROUND);
             _controller.Engine.Clear(drawProps.FillColor);
 
             // In SELECT, the edit op is painted only during a single-pointer touch that did not
             // end a two-pointer gesture. Any other op always paints.
-            if (_controller.CurrentOpType == SketchBusiness.SKT_OP_ID.SELECT && _touch.PointersDown == 1 && !_touchUpWithTwoPointers)
+            if (_controller.CurrentOpType == SketchBusiness.SKT_OP_ID.OP_SELECT && _touch.PointersDown == 1 && !_touchUpWithTwoPointers)
             {
                 _controller.CurrentEditOpPaint(_uiInfo);
             }
-            else if (_controller.CurrentOpType != SketchBusiness.SKT_OP_ID.SELECT)
+            else if (_controller.CurrentOpType != SketchBusiness.SKT_OP_ID.OP_SELECT)
             {
                 _controller.CurrentEditOpPaint(_uiInfo);
             }
@@ -706,7 +706,7 @@ namespace EldeRex.Sketch
                 // clears the highlight so later draws stop trying.
                 poly.InflateUniformXY(254);
                 engine.SetLineWidth(2);
-                engine.SetLineStyle(RenderLineStyle.Solid);
+                engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                 engine.SetPenColor(SysCore.STDCOLOR_RED);
             }
         }
@@ -773,7 +773,7 @@ namespace EldeRex.Sketch
                 case MESSAGE_ID.SM_CLEAR:
                     result = false;
                     break;
-                case MESSAGE_ID.SM_REDO:
+                case MESSAGE_ID.SKE_REDO:
                     result = false;
                     break;
                 case MESSAGE_ID.SM_READOLD:
@@ -940,7 +940,7 @@ namespace EldeRex.Sketch
                         if (data == null)
                             data = new List<object>();
                         data.Add(0);
-                        data.Add(_touch.ShiftActivated ? RotateDir.Counterclockwise : RotateDir.Rotate);
+                        data.Add(_touch.ShiftActivated ? RotateDir.CCW : RotateDir.CW);
                     }
                     result = _controller.SendSketchMessage(message, data);
                     break;

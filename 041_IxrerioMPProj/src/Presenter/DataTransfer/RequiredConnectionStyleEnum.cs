@@ -28,6 +28,13 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 		/// <summary>
 		/// Unable to connect. Invalid address.
 		/// </summary>
-		InvalidAddress
+		InvalidAddress,
+		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+		AutoConnectWorkflow,
+		ConnectNow,
+		ContinueConnecting,
+		OkConnected,
+		RetryError,
+		RetryNoConnection
 	}
 }

@@ -12,15 +12,14 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Grid.Handler;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid.Views.Base;
 
 using Ixrerio.UI;
-using Ixrerio.Util;
 using System.Data;
 
-namespace GALSAFEN.UI {
+// The rest of XV.UI's BaseGridControl (its Designer hooks these handlers); GALSAFEN.UI was the namespace's older name.
+namespace XV.UI {
 	public partial class BaseGridControl : UserControl {
 		protected void _gridView_CustomDrawRowFooter( object sender, RowCustomDrawEventArgs e ) {
 			Rectangle r = e.Bounds;	
@@ -58,7 +57,7 @@ namespace GALSAFEN.UI {
 
 				// Only the first group summary item is shown, so at least one group summary must
 				// be defined.
-				string text = ( _gridView.GroupSummary[ 0 ] as GridGroupSummaryItem ).GetDisplayText( ht[ _gridView.GroupSummary[ 0 ] ], true );
+				string text = ( _gridView.GroupSummary[ 0 ] as GridSummaryItem ).GetDisplayText( ht[ _gridView.GroupSummary[ 0 ] ], true );
 				using ( Font font = new Font( e.Style.Font, FontStyle.Bold) ) {
 					// The height fits one line of bold text plus 2 px.
 					r.Height = (int)e.Graphics.MeasureString( text, font ).Height + 2;
@@ -116,7 +115,7 @@ namespace GALSAFEN.UI {
 							}
 						} else if ( DetailExpandButtonHitTest( hi ) ) {
 							SetShowDetail( !_showDetail );
-						} else if ( _allowFilterSelection && _data.DistributionType != EDistributionType.None
+						} else if ( _allowFilterSelection && _data.DistributionType != GridDistribType.None
 							&& e.Y > RoomHeaderHeight )
 						{
 							if ( hi.Column == _itemCatSelCol
@@ -251,7 +250,7 @@ namespace GALSAFEN.UI {
 						UpdateHoverTarget( HoverTargets.RoomScrollBtnRight, -1 );
 					} else if ( DetailExpandButtonHitTest( hi ) ) {
 						UpdateHoverTarget( HoverTargets.DetailsExpandBtn, -1 );
-					} else if ( _allowFilterSelection && _data.DistributionType != EDistributionType.None
+					} else if ( _allowFilterSelection && _data.DistributionType != GridDistribType.None
 						&& e.Y > RoomHeaderHeight
 						&& hi.Column.AbsoluteIndex >= ( _firstDetailGridColumn < 0 ? _firstTotalGridColumn : _firstDetailGridColumn ) )
 					{
@@ -449,7 +448,7 @@ namespace GALSAFEN.UI {
 						break;
 					case Keys.Up:
 						newRowHandle = rowHandle;
-						if ( !_gridView.IsFirstRow ) {
+						if ( _gridView.GetVisibleIndex( _gridView.FocusedRowHandle ) > 0 ) { // not on the first row (IsFirstRow of another DevExpress version)
 							// Handles are stepped back until a visible one is found, stopping at
 							// 0. For example, from handle 5 with 4 hidden, focus lands on 3.
 							do {

@@ -1,4 +1,5 @@
-namespace GALSAFEN.UI
+// GALSAFEN.UI was the older name of XV.UI (see GALSAFEN/UI/BaseGridControl.cs); XVParamInfo opens this dialog.
+namespace XV.UI
 {
     using Core.Data;
     using Core.Sys;
@@ -460,7 +461,7 @@ namespace GALSAFEN.UI
                     // dollar-type as its wCAmt argument; a row only ever carries one of the two,
                     // the other being 0.0.
                     double genLiab = (doc.WorkersCompType == WorkersCompType.Percent) ? doc.WorkersCompAmount : 0.0;
-                    double wCAmt = (doc.WorkersCompType == WorkersCompType.Dollars) ? doc.WorkersCompAmount : 0.0;
+                    double wCAmt = (doc.WorkersCompType == WorkersCompType.Amount) ? doc.WorkersCompAmount : 0.0;
                     // AccumulatedRate is scaled by 100 so the total column shows a percentage like
                     // the other rate columns; an accumulated 0.125 shows as 12.5.
                     this._otherLBList.Add(new Burden(doc.ID, displayName, "", doc.FringeBenefitsPercent, doc.FringeBenefitsAmount, wCAmt, genLiab, doc.GeneralLiabilityPercent, doc.BurdenTaxes.AccumulatedRate * 100.0));
@@ -546,7 +547,9 @@ namespace GALSAFEN.UI
 
         private void _otherLBView_CustomDrawColumnHeader(object sender, ColumnHeaderCustomDrawEventArgs e)
         {
+#if false // LaborBurdenSharedUI (the labor-burden grids' shared header drawing) is in no part; the headers draw as the grid's default.
             LaborBurdenSharedUI.OtherLaborBurdenViewCustomDrawColumnHeader(sender, e, this._otherLBView, this._otherLBTable, this._laborType, this._fringeAmt, this._workerAmt, this._genLiab);
+#endif
         }
 
         /// <summary>

@@ -8,5 +8,7 @@ namespace Ixrerio.MP.VelmeRo.Model
         Delete,
         Reject,
         Info,
+        // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+        Add
     }
 }

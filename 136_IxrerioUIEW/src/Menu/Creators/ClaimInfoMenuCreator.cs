@@ -35,11 +35,13 @@ namespace Ixrerio.UI.EW.Menu.Creators
         {
             return new MP.Low.Menu.MenuItemParams.ClaimInfoParameters()
             {
-                IsFemaFlood = _doc.Info.ProjType == ProjectType.FemaFlood,
+                IsFemaFlood = _doc.Info.ProjType == Ixrerio.Data.ProjDoc.ProjectType.FemaFlood,
                 EstUiDoc = _doc.UI,
                 HasPreviousLossIxrerio = _doc.PreviousLossesIxrerio != null && _doc.PreviousLossesIxrerio.Items.Count > 0,
                 HasPreviousLossIso = _doc.PreviousLossesISO != null && _doc.PreviousLossesISO.Items.Count > 0,
+#if false // No version of Ixrerio.Data.ProjDoc's EstimateDoc holds PropertyMeasurements.
                 HasPropeortyInSightData = _doc.PropertyMeasurements != null && _doc.PropertyMeasurements.Count > 0,
+#endif
             };
         }
 
@@ -63,6 +65,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     _menuControls.Add(menuItem, child);
                     return child;
                 }
+#if false // 149's AdminInfoView stays out there (its XAML is in no part).
                 case "InsuredInfoMenuItem":
                 {
                     // On leaving, postal changes are handled first and the state change is run as
@@ -73,6 +76,8 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     _menuControls.Add(menuItem, v);
                     return v;
                 }
+#endif
+#if false // 058's AssignReferralView stays out there.
                 case "AssignmentReferralMenuItem":
                 {
                     AssignReferralView v = new AssignReferralView();
@@ -80,6 +85,8 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     _menuControls.Add(menuItem, v);
                     return v;
                 }
+#endif
+#if false // the side menu of another version: its pages are Ixrerio.UI.Low NotifyControls, 149's/100's views are ControlBase tab pages.
                 case "CovLossMenuItem":
                 {
                     menuItem.Enter = (s, e) =>
@@ -112,6 +119,8 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     _menuControls.Add(menuItem, v);
                     return v;
                 }
+#endif
+#if false // 058's LossRecapView stays out there.
                 case "LossRecapMenuItem":
                 {
                     LossRecapView pageControl = new LossRecapView();
@@ -128,6 +137,8 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     _menuControls.Add(menuItem, pageControl);
                     return pageControl;
                 }
+#endif
+#if false // 149's PreviousLoss stays out there (its XAML is in no part).
                 case "PrevLossMenuItem":
                 {
                     PreviousLoss previousLoss = new PreviousLoss();
@@ -142,6 +153,8 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     _menuControls.Add(menuItem, previousLoss);
                     return previousLoss;
                 }
+#endif
+#if false // 058's ActivityDiaryView stays out there.
                 case "ActivityReportMenuItem":
                 {
                     ActivityDiaryView v = new ActivityDiaryView();
@@ -149,6 +162,8 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     _menuControls.Add(menuItem, v);
                     return v;
                 }
+#endif
+#if false // 058's PropertyInsightView stays out there.
                 case "ValbenixPropertyMenuItem":
                 {
                     menuItem.Enter = (s, e) =>
@@ -157,7 +172,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                         // leaving restores Normal.
                         if (_writerPresenter?.EstData?.SketchHost != null)
                         {
-                            _writerPresenter.EstData.SketchHost.SkMode = Sketch.Interface.SketchMode.Property;
+                            _writerPresenter.EstData.SketchHost.SkMode = Sketch.Interface.SketchMode.PIMode;
                         }
                     };
                     var dispatcher = Dispatcher.CurrentDispatcher;
@@ -166,7 +181,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                         _writerPresenter?.PropertyInsightPresenter?.StopAnimation();
                         if (_writerPresenter?.EstData?.SketchHost != null)
                         {
-                            _writerPresenter.EstData.SketchHost.SkMode = Sketch.Interface.SketchMode.Normal;
+                            _writerPresenter.EstData.SketchHost.SkMode = Sketch.Interface.SketchMode.IXRERIO;
                         }
                     };
                     PropertyInsightView v = new PropertyInsightView();
@@ -176,6 +191,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     _menuControls.Add(menuItem, v);
                     return v;
                 }
+#endif
                 default:
                 {
                     // Unknown item types are cached as null, so later calls return null without

@@ -26,7 +26,9 @@ namespace Ixrerio.UI.EW.Menu.Creators
         private EstimateWriterPresenter _writerPresenter;
         private ControlBase _parent;
         private ReportsMenuItem _reportsMenuItem;
+#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, which 058 leaves out).
         private ReportManagementView _reportManagementView;
+#endif
         private CustomFormsView _customFormsView;
         private bool _printingFromReportPage = false;
         private bool _onPrintInitialized = false;
@@ -48,7 +50,9 @@ namespace Ixrerio.UI.EW.Menu.Creators
         #region Public Methods
         internal void OnClosing()
         {
+#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, which 058 leaves out).
             _reportManagementView?.CleanUpControl();
+#endif
             _customFormsView?.CleanUpControl();
         }
         #endregion Public Methods
@@ -111,13 +115,14 @@ namespace Ixrerio.UI.EW.Menu.Creators
         {
             presenter?.SaveAndRefresh();
             _writerPresenter?.RefreshAttTemDocsInMergeLists();
-            _writerPresenter?.SaveProfileLastUsedAsync((result, reason) =>
+            // 197's callback gets the failure reason (null if none) in place of a result flag.
+            _writerPresenter?.SaveProfileLastUsedAsync(reason =>
             {
-                if (!result)
+                if (!reason.IsNullOrEmpty())
                 {
                     // A failed profile save is reported but does not stop the print changes from
                     // being saved.
-                    MessageBoxNew.Show(MessageType.Informational, RS.PRINT_SETTINGS_SAVE_ERROR,
+                    MessageBoxNew.Show(MessageType.Info, RS.PRINT_SETTINGS_SAVE_ERROR,
                         new MessageBoxInfo() { Owner = _parent });
                 }
                 _writerPresenter.SavePrintChangesIfNeededAsync((savePrintChangesResult, reason2) =>
@@ -125,7 +130,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     // Failure here is judged by a non-empty reason, not by the result flag.
                     if (!reason2.IsNullOrEmpty())
                     {
-                        MessageBoxNew.Show(MessageType.Informational, RS.PRINT_SETTINGS_SAVE_ERROR,
+                        MessageBoxNew.Show(MessageType.Info, RS.PRINT_SETTINGS_SAVE_ERROR,
                             new MessageBoxInfo() { Owner = _parent });
                     }
                 });
@@ -140,6 +145,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
         internal void OnRefreshReportManagementTab(object sender, EventArgs e)
         {
+#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, which 058 leaves out).
             if (sender is ReportManagementView report)
             {
                 var presenter = report.DataContext as ReportManagementPresenter;
@@ -153,6 +159,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
                 report.RefreshLossRecap();
             }
+#endif
         }
 
         public override void Cleanup()
@@ -162,12 +169,16 @@ namespace Ixrerio.UI.EW.Menu.Creators
             {
                 // Unsubscribes before the presenter is dropped, so the presenter keeps no
                 // reference to this creator.
+#if false // 197's EstimateWriterPresenter has no OpenPrintFormView event (nothing subscribes it).
                 _writerPresenter.OpenPrintFormView -= OnPrintWpf;
+#endif
                 _writerPresenter = null;
             }
             _parent = null;
             _reportsMenuItem = null;
+#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, which 058 leaves out).
             _reportManagementView = null;
+#endif
             _customFormsView = null;
             _printReportsHeader = null;
         }
@@ -192,10 +203,12 @@ namespace Ixrerio.UI.EW.Menu.Creators
             return _writerPresenter.ReportManagementPresenter;
         }
 
+#if false // 197's EstimateWriterPresenter holds no CustomFormsViewModel; nothing calls this.
         private object OnGetCustomFormsView()
         {
             return _writerPresenter.CustomFormsViewModel;
         }
+#endif
 
         private void OnRefreshImages(object s, EventArgs e)
         {

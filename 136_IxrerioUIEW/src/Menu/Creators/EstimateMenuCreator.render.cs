@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Core.Analytics.Windows;
 using Core.Busi;
-using Core.Commands.Windows;
 using Core.Data;
 using Core.Data.Res;
 using Core.Interface.ITables;
@@ -24,6 +23,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EW;
 using Ixrerio.MP.EW.Menu.Estimate;
+using Ixrerio.MP.EW.Menu.Estimate.EstimateItems;
 using Ixrerio.MP.EW.Menu.Estimate.Sketch;
 using Ixrerio.MP.EW.Menu.Estimate.XactContents;
 using Ixrerio.MP.EW.Presenter;
@@ -37,9 +37,15 @@ using Ixrerio.UI.EWD;
 using Ixrerio.UI.EWD.XactContents;
 using Ixrerio.UI.EWD.XactContents.CatSelReview;
 using Ixrerio.UI.EWD.XactContents.InventoryGrid;
-using Ixrerio.UI.EWD.XactContents.XactContentsCommands;
 using Ixrerio.UI.Low;
 using Ixrerio.UI.Low.Menu;
+// Names that stand in two imported namespaces: the estimate's RS, 232's licence enum (Xm8State.IsAvailable's), Core.Busi's
+// URL lookups and 149's items page.
+using RS = Ixrerio.Data.Res.RS;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
+using Urls = Core.Busi.Urls;
+using EstimateItemsView = Ixrerio.UI.EWD.EstimateItemsView;
+using AnalyticsString = Core.Analytics.Windows.AnalyticsString;
 
 namespace Ixrerio.UI.EW.Menu.Creators
 {
@@ -80,6 +86,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 				_writerPresenter.UpdatbrimeRelWindows+= SketchView.UpdatbrimeRelViewWindows;
 			}
 		
+#if false // 197's EstimateWriterPresenter holds no property/roof InSight availability callbacks, commands or tooltips.
 			// The button shows only when the presenter allows the check and the service reports
 			// availability; otherwise it is collapsed, not just disabled. Until
 			// GetDefaultQuickAccess creates the button, calls do nothing.
@@ -105,13 +112,14 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
 			};
 
+#endif
 			// ShowCollaboration and ShowCollaborationButton always carry the same value.
 			return new EstimateParameters
 				{
 					IsXactContentsOnline = this.State.IsXactContentsOnline,
-					LaborCostModel = this.EstDoc.Prm.LaborCostModel,
+					LaborCostModel = (Jalterel.Core.Project.LCMChoice)this.EstDoc.Prm.LaborCostModel,
 					ShowLaborSummary = this.State.IsAvailable(AvailableEnum.LaborSummary),
-					ShowPriceAdjustments = this.State.IsAvailable(AvailableEnum.Change_All_LIne_Items_by_Agreement),
+					ShowPriceAdjustments = this.State.IsAvailable(AvailableEnum.PRICE_ADJUSTMENT),
 					ShowCollaboration = showCollab,
 					ShowCollaborationButton = showCollab,
 					LineItemSearch = new LinItemSearchUtility(new LinItemSearchHelper(_writerPresenter.EDPL))						
@@ -128,11 +136,15 @@ namespace Ixrerio.UI.EW.Menu.Creators
 			{
 				_writerPresenter.UpdatbrimeRelWindows -= SketchView.UpdatbrimeRelViewWindows;
 				SketchView.RefSearchWindowClosing -= OnRefSearchWindowClosing;
+#if false // 136's SketchWrapperView (the tab version's) has no ChangbrimeRelSubTabEvent or GetSketchMenuItem, nor ResetSketchTab(menu item).
 				SketchView.ChangbrimeRelSubTabEvent -= SketchView.ResetSketchTab;
+#endif
 				SketchView.CleanUpControl();
+#if false // as above; 197's presenter holds no SketchMenuItem.
 				// Set after cleanup and just before the field is cleared, so the released view
 				// still resolves the current sketch menu item on any later call.
 				SketchView.GetSketchMenuItem = () => _writerPresenter.SketchMenuItem;
+#endif
 				SketchView = null;
 			}
 		
@@ -171,6 +183,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 			}
 		}
 
+#if false // the side menu of another version: its sketch page is another SketchWrapperView (a NotifyControl with the side menu's members: RefreshEstimateWriterTab, GivbrimeRelQuickAccessPanel, ShowValbenixTabEvent, ResetPathId, ...) and 197's presenter holds no SketchMenuItem.
 		/// <summary>
 		/// The main sketch item returns the navigation header that wraps the sketch; sub-items
 		/// return the shared sketch view.
@@ -252,12 +265,16 @@ namespace Ixrerio.UI.EW.Menu.Creators
 			}
 		}
 
+#endif
 		public void SetImagePopupView(SketchImagePopupViewManager popup)
 		{
 			ImagePopupView = popup;
+#if false // 136's SketchWrapperView (the tab version's) takes no image popup view.
 			SketchView?.SetImagePopupView(ImagePopupView);
+#endif
 		}
 
+#if false // the side menu's sketch page (above, #if false) is their only user.
 		private void OnShowValbenixTab(bool show)
 		{
 			var valbenix = _writerPresenter?.SketchMenuItem?.ValbenixMenuItem;
@@ -309,12 +326,14 @@ namespace Ixrerio.UI.EW.Menu.Creators
 			return _writerPresenter;
 		}
 
+#endif
 		/// <summary>
 		/// Both aerial buttons start collapsed; calling the availability callbacks right after
 		/// adding them sets their real state.
 		/// </summary>
 		internal void GetDefaultQuickAccess(Panel quickAccessPanel)
 		{
+#if false // 197's EstimateWriterPresenter holds no property/roof InSight availability callbacks, commands or tooltips.
 			_btnPropertyInSightButton = this.CreateQuickAccessButton(_writerPresenter.PropertyInSightCommand, this.GetCoreResourceImage("_16.Property InSight.png"), this._writerPresenter.PropertyInSightIsAvailableToolTip, "_btn_property_insight");
 			_btnPropertyInSightButton.Visibility = System.Windows.Visibility.Collapsed;
 			quickAccessPanel.Children.Add(_btnPropertyInSightButton);
@@ -326,7 +345,9 @@ namespace Ixrerio.UI.EW.Menu.Creators
 			_writerPresenter.UpdatePropertyInSightAvailability(_writerPresenter.PropertyInSightIsEnabled);
 			_writerPresenter.UpdateRoofInSightAvailability(_writerPresenter.RoofInSightIsEnabled);
 
-			if (_writerPresenter.EstData.EstimateDoc.Info.IsQRAsgn() &&
+#endif
+#if false // 232 holds no QRFilter or DirectSupplier licence and 197's presenter no filter or direct-supplier commands (FilterCommand, FilterToggleOn/OffCommand, DirectSupplierCommand).
+			if (_writerPresenter.EstData.EstimateDoc.Info.IsQRAsgn &&
 				_writerPresenter.EstData.Xm8State.IsAvailable(AvailableEnum.QRFilter))
 			{
 				AddQrFilterToQuickAccess(quickAccessPanel);
@@ -344,13 +365,15 @@ namespace Ixrerio.UI.EW.Menu.Creators
 					}
 				});
 			}
+#endif
 
 		}
 
+#if false // Their only callers (GetDefaultQuickAccess's QR filter and direct-supplier buttons) are under #if false above.
 		private void AddDirectSupplierToQuickAccess(Panel quickAccessPanel)
 		{
 			// Read-only estimates get a disabled button.
-			_writerPresenter.DirectSupplierCommand = new RelayCommand(this.SendRequestOrReportError) { IsEnabled = !_writerPresenter.EstData.IsReadOnlyStatus() };
+			_writerPresenter.DirectSupplierCommand = new Core.Sys.Windows.RelayCommand(this.SendRequestOrReportError) { IsEnabled = !_writerPresenter.EstData.IsReadOnlyStatus() };
 			quickAccessPanel.Children.Add(this.CreateQuickAccessButton(_writerPresenter.DirectSupplierCommand, GetCoreResourceImage("_16.DirectSupplier.png"), RS.DIRECT_SUPPLIER_TOOLTIP, "_btn_directSupplier"));
 		}
 
@@ -362,7 +385,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 				// Each error sits on its own line prefixed with "- ", below the prerequisites
 				// heading.
 				var lines = errMsgs.Select(err => Environment.NewLine + $"- {err}");
-				MessageBoxNew.Show(MessageType.Information, $"{RS.DIRECT_SUPPLIER_PREREQS}:{Environment.NewLine}{ string.Join("", lines)}", null, MessageBoxAutoId.None);
+				MessageBoxNew.Show(MessageType.Info, $"{RS.DIRECT_SUPPLIER_PREREQS}:{Environment.NewLine}{ string.Join("", lines)}", null, default(MessageBoxAutoId));
 			}
 			else
 			{
@@ -376,7 +399,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 		/// </summary>
 		private void SendDirectSupplierRequestAndOpenDialog()
 		{
-			Urls.GetUrlAsync(UrlEnum.GenericAccountAccess, UrlPrefixEnum.None, _writerPresenter.EstData.Xm8State, (loginUrl) =>
+			Urls.GetUrlAsync(UrlEnum.DirectSupplierLogin, UrlPrefixEnum.None, _writerPresenter.EstData.Xm8State, (loginUrl) =>
 			{
 				Urls.GetUrlWithDataAsync(UrlEnum.DirectSupplierSubmit, UrlPrefixEnum.None, _writerPresenter.EstData.Xm8State, (UrlWithData submitUrlWithData) =>
 				{
@@ -412,9 +435,11 @@ namespace Ixrerio.UI.EW.Menu.Creators
 			quickAccessPanel.Children.Add(offBtn);
 		}
 
+#endif
+
 		private ImageSource GetCoreResourceImage(string resourceName)
 		{
-			return RC.GetImageResource(resourceName).GetBitmapImageFromByteArray();
+			return Core.Sys.Drawing.XImage.GetBitmapImageFromByteArray(Core.Data.Res.RC.GetImageResource(resourceName));
 		}
 
 		/// <summary>
@@ -436,6 +461,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
 		private XactContentsViewModel XactContentsViewModel => _writerPresenter.ContentsViewModel;
 
+#if false // the side menu of another version: its contents sub-tab pages are NotifyControls, 149's XactContentsSubTabWrapper a ControlBase page; 149's Toolbar has no GroupingDdbEnabled, InventoryGridView no GetStatusIndicatorSubMenu, InventoryGridViewModel no SetLastSelectedItemID.
 		/// <summary>
 		/// Built once on first access and shared by all contents sub-tabs.
 		/// </summary>
@@ -535,12 +561,15 @@ namespace Ixrerio.UI.EW.Menu.Creators
 			return view;
 		}
 
+#endif
+#if false // its only user, GetControl's components page, is under #if false below; 136's SketchWrapperView (the tab version's) has no RefreshEstimateWriterTab.
 		internal void OnRefreshComponents(object sender, EventArgs e)
 		{
 			SketchView?.RefreshEstimateWriterTab();
 			_writerPresenter.RefreshComponents();
 		}
 
+#endif
 		/// <summary>
 		/// Rebuilds the view when absent or when it reports it is no longer initialized; the other
 		/// contents views follow the same rule.
@@ -697,6 +726,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 					var childControl = GetNavHeader(menuItem, _writerPresenter, null);
 					_menuControls.Add(menuItem, childControl);
 					return childControl;
+#if false // the side menu of another version: its pages are Ixrerio.UI.Low NotifyControls, 149's views are ControlBase tab pages.
 				case nameof(EstItemsSubMenuItem):
 					menuItem.Leave = (s, e) =>
 					{
@@ -770,6 +800,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 					}
 					_menuControls.Add(menuItem, _laborSummaryView);
 					return _laborSummaryView;
+#endif
 				case nameof(PriceAdjustmentsMenuItem)://no UI for the PriceAdjustments tab
 
 					_menuControls.Add(menuItem, null);

@@ -7,7 +7,6 @@ using Core.UI;
 using Core.UI.Extended;
 using Ixrerio.Busi.DataTransfer;
 using Jalterel.Core.Project;
-using Ixrerio.Data.ProjDoc.Collections;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.ViewModel;
@@ -30,7 +29,6 @@ using Ixrerio.MP.EW.Menu.Tools;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.EW.Presenter;
-using Core.Data.Res.MobileData;
 using System.Windows.Input;
 using Ixrerio.MP.Low.Menu.MenuItemParams;
 using Ixrerio.MP.Low.Menu.MenuItemBases;
@@ -40,8 +38,6 @@ using Ixrerio.MP.Low.Menu;
 using System.Threading.Tasks;
 using Ixrerio.UI.ClaimManager;
 using Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems;
-using Ixrerio.MP.EW.Menu.Documents.ReportManagement.Models;
-using Ixrerio.MP.EW.Presenter.Lazy;
 using Ixrerio.UI.Writer;
 using System.Windows;
 
@@ -106,8 +102,10 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
             // These three subscriptions are removed again in OnClosing.
             _ed.OnChangedPropertyModified += SaveStatusUnSavedHandler;
+#if false // 197's EstimateWriterPresenter raises no save-started/finished events.
             _writerPresenter.SaveStarted += SaveStatusBeginHandler;
             _writerPresenter.SaveFinished += SaveStatusFinishedHandler;
+#endif
 
             // All sub-creators must exist before CreateMenus runs, because CreateSideMenu asks
             // each of them for its parameters.
@@ -117,22 +115,27 @@ namespace Ixrerio.UI.EW.Menu.Creators
             _toolsMenuCreator = new ToolsMenuCreator(sideBar, _writerPresenter,
                 (WorkOrderMenuItem menuItem) =>
                 {
+#if false // 224's WorkOrderSLView stays out there.
                     var view = new WorkOrderSLView();
                     view.SetOwner(parentWindow);
                     view.Initialize(menuItem.GetDataContext() as WorkOrderSLPresenter);
                     // ShowDialog blocks until the dialog closes, so the opacity change only lasts
                     // while the dialog is open.
                     UIWindowBase.ApplyAndRemoveOpacity(parentWindow, () => view.ShowDialog());
+#endif
                 },
                 (ReferralAssignmentMenuItem menuItem) =>
                 {
+#if false // 100's ReferralAssignmentView stays out there.
                     var view = new ReferralAssignmentView();
                     view.SetOwner(parentWindow);
                     view.Initialize(menuItem.GetDataContext() as ReferralAssignmentPresenter);
                     UIWindowBase.ApplyAndRemoveOpacity(parentWindow, () => view.ShowDialog());
+#endif
                 },
                 (GrandTotalAdjustmentMenuItem menuItem) =>
                 {
+#if false // 100's GrandTotalAdjustmentView stays out there.
                     var view = new GrandTotalAdjustmentView();
                     view.Initialize(menuItem.GetDataContext() as GrandTotalAdjustmentViewModel);
                     // Subscribed only while the dialog is open. The handler is removed once
@@ -141,6 +144,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     view.NavigateRequested += NavigateToDestination;
                     UIWindowBase.ApplyAndRemoveOpacity(parentWindow, () => view.ShowDialog());
                     view.NavigateRequested -= NavigateToDestination;
+#endif
                 });
             _documentsMenuCreator = new DocumentsMenuCreator(sideBar, _writerPresenter);
 
@@ -176,10 +180,14 @@ namespace Ixrerio.UI.EW.Menu.Creators
             _documentsMenuCreator.OnClosing();
             // Undoes the subscription made in HookUpTheGrandTotalRefresh and those made in the
             // constructor.
+#if false // 041's EstimateStatusBarPresenter raises no grand-total event (it notifies the GrandTotal property).
             _writerPresenter.StatusBarPresenter.GrandTotalChanged -= RefreshSideMenuHeader;
+#endif
             _ed.OnChangedPropertyModified -= SaveStatusUnSavedHandler;
+#if false // 197's EstimateWriterPresenter raises no save-started/finished events.
             _writerPresenter.SaveStarted -= SaveStatusBeginHandler;
             _writerPresenter.SaveFinished -= SaveStatusFinishedHandler;
+#endif
         }
 
         /// <summary>
@@ -239,13 +247,14 @@ namespace Ixrerio.UI.EW.Menu.Creators
                 case EWDestination.Sketch:
                     path = _topMenu.TryGetPath(typeof(SketchMenuItem));
                     break;
+#if false // No version of 078's EWDestination names the sketch tools page.
                 case EWDestination.SketchTools:
                     path = _topMenu.TryGetPath(typeof(SketchToolsMenuItem));
                     break;
+#endif
                 // Several destinations share one screen, so case labels are grouped onto the same
                 // menu item type.
-                case EWDestination.EstimateItems:
-                case EWDestination.LineItems:
+                case EWDestination.EstItems:
                     path = _topMenu.TryGetPath(typeof(EstItemsSubMenuItem));
                     break;
                 case EWDestination.Components:
@@ -275,21 +284,21 @@ namespace Ixrerio.UI.EW.Menu.Creators
                 case EWDestination.CatSelReview:
                     path = _topMenu.TryGetPath(typeof(CatSelReviewMenuItem));
                     break;
-                case EWDestination.ActivityReport:
+                case EWDestination.Activity:
                     path = _topMenu.TryGetPath(typeof(ActivityReportMenuItem));
                     break;
-                case EWDestination.ClaimInfo:
-                case EWDestination.InsuredInfo:
+                case EWDestination.Admin:
+                case EWDestination.InsuredInformation:
                     path = _topMenu.TryGetPath(typeof(InsuredInfoMenuItem));
                     break;
                 case EWDestination.CoverageLoss:
                     path = _topMenu.TryGetPath(typeof(CovLossMenuItem));
                     break;
-                case EWDestination.ClaimParameters:
-                case EWDestination.Parameters:
+                case EWDestination.ProjectParameterInformation:
+                case EWDestination.Params:
                     path = _topMenu.TryGetPath(typeof(ParametersMenuItem));
                     break;
-                case EWDestination.PreviousLoss:
+                case EWDestination.PrevLoss:
                     path = _topMenu.TryGetPath(typeof(PrevLossMenuItem));
                     break;
                 case EWDestination.LossRecap:
@@ -299,23 +308,27 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     path = _topMenu.TryGetPath(typeof(AssignmentReferralMenuItem));
                     break;
                 // Required, Complete and Warnings all open the single required-steps screen.
+#if false // No version of 078's EWDestination names the required or warnings pages; Complete leads there.
                 case EWDestination.Required:
-                case EWDestination.Complete:
                 case EWDestination.Warnings:
+#endif
+                case EWDestination.Complete:
                     path = _topMenu.TryGetPath(typeof(RequiredMenuItem));
                     break;
-                case EWDestination.UnderwritingChecklist:
+                case EWDestination.UWChecklist:
                     path = _topMenu.TryGetPath(typeof(UnderwritingChecklistMenuItem));
                     break;
                 case EWDestination.PaymentTracker:
                     path = _topMenu.TryGetPath(typeof(PaymentTrackerMenuItem));
                     break;
-                case EWDestination.Reports:
+                case EWDestination.ReportManagement:
                     path = _topMenu.TryGetPath(typeof(ReportsMenuItem));
                     break;
+#if false // No version of 078's EWDestination names the photos page.
                 case EWDestination.Photos:
                     path = _topMenu.TryGetPath(typeof(PhotosMenuItem));
                     break;
+#endif
             }
 
             // Skips navigation when the target path is already selected at any depth of the
@@ -391,7 +404,9 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
         private void HookUpTheGrandTotalRefresh()
         {
+#if false // 041's EstimateStatusBarPresenter raises no grand-total event (it notifies the GrandTotal property).
             _writerPresenter.StatusBarPresenter.GrandTotalChanged += RefreshSideMenuHeader;
+#endif
         }
 
         private void RefreshSideMenuHeader()
@@ -424,7 +439,9 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
         private void ShowViewSummary(object sender, RoutedEventArgs e)
         {
+#if false // 197's EstimateWriterPresenter has no SummaryTotalsCommand (its summary totals run through the private OnSummaryTotalsClick).
             _writerPresenter.SummaryTotalsCommand.Execute(null);
+#endif
         }
 
         private double CurrentGrandTotal => EstDoc.LastCalculatedGrandTotal;
@@ -456,11 +473,13 @@ namespace Ixrerio.UI.EW.Menu.Creators
         {
             // These are base types checked before the name switch, so any subclass is handled
             // without listing its type name.
+#if false // the side menu of another version: its sketch page is another SketchWrapperView (a NotifyControl with the side menu's members) and its contents sub-tab wrappers (149's XactContentsSubTabWrapper) are ControlBase pages.
             if (menuItem is SketchMenuItemBase sketchMenuItem)
                 return _estimateMenuCreator.SetupSketchControl(sketchMenuItem);
 
             if (menuItem is XactContentsMenuItemBase contentsMenuItem)
                 return _estimateMenuCreator.SetupXactContentsControl(contentsMenuItem);
+#endif
 
             // Matches on the exact runtime type name. Renaming a menu item class makes it fall
             // through to the default case and get no control. A null item also yields null.
@@ -478,6 +497,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                 case "ISOClaimSearchMenuItem":
                 case "ActivityReportMenuItem":
                     return _claimInfoMenuCreator.GetControl(menuItem as EstimateMenuItemBase);
+#if false // 058's PropertyInsightView stays out there.
                 case "ValbenixPropertyMenuItem":
                 {
                     // Only this view needs the sketch image popup. It is null if PostLoadSetup has
@@ -486,6 +506,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     propertyView?.SetImagePopupView(_imagePopupView);
                     return propertyView;
                 }
+#endif
                 case "CopyFromProjectMenuItem":
                 case "PaymentTrackerMenuItem":
                 case "ContentsCollabMenuItem":
@@ -502,11 +523,14 @@ namespace Ixrerio.UI.EW.Menu.Creators
                 case "LaborSummaryMenuItem":
                 case "PriceAdjustmentsMenuItem":
                     return _estimateMenuCreator.GetControl(menuItem);
+#if false // the side menu of another version: its pages are Ixrerio.UI.Low NotifyControls; this DocumentsMenuCreator makes none (no GetControl).
                 case "DocumentsMenuItem":
                 case "ReportsMenuItem":
                 case "ReportManagementMenuItem":
                 case "FormsMenuItem":
                     return _documentsMenuCreator.GetControl(menuItem);
+#endif
+#if false // 100's ImageViewerControlView stays out there (the photos page).
                 case "PhotosMenuItem":
                     // Assigned on every request for this control, replacing any earlier Leave
                     // handler. On leaving the photos screen, other screens reload images;
@@ -518,6 +542,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                         _writerPresenter.NonLazyCustomFormsViewModel?.UpdateOnImageBrowserClose();
                     };
                     return GetNavHeader(menuItem, _writerPresenter, new ImageViewerControlView());
+#endif
                 default:
                     return null;
             }

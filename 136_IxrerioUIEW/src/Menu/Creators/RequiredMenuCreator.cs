@@ -44,7 +44,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
         private ChangeStatusPresenter StatusChanger => _writerPresenter.ChangeStatusPresenter;
 
-        public bool IsCompleted => _doc.Info.Status == ProjectStatus.Completed;
+        public bool IsCompleted => _doc.Info.Status == Ixrerio.Data.ProjDoc.ProjectStatus.Completed;
 
         #endregion Private Propeties
 
@@ -128,7 +128,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
             // read when the callback runs.
             _requiredView.SetRequiredState(status =>
             {
-                StatusChanger.ChangeStatus(status);
+                StatusChanger.ChangeStatus(status, null);
             });
         }
         #endregion

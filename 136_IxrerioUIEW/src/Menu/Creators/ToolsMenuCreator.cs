@@ -68,6 +68,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     var navHeaderCopyFromProject = GetNavHeader(menuItem, _writerPresenter, new CopyFromProjectToolsView());                    
                     _menuControls.Add(menuItem, navHeaderCopyFromProject);
                     return navHeaderCopyFromProject;
+#if false // The payment tracker page is written against another version of 070's PaymentTrackerFormView (a presenter constructor, CleanUpControl) and of 197's presenter (SetupPaymentTrackerStuff, OnLeavePaymentTracker).
                 case "PaymentTrackerMenuItem":
                     // The payment tracker is never put in _menuControls, so it skips the cache
                     // check above and is checked for staleness on every visit.
@@ -93,14 +94,18 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     // marks the view as stale next time.
                     _ptLastVisited = DateTime.Now;
                     return _ptHeader;
+#endif
+#if false // 149's CollaborationView stays out there (RtfEditorControl).
                 case "ContentsCollabMenuItem":
                     var headerCollab = GetNavHeader(menuItem, _writerPresenter, new CollaborationView());
                     _menuControls.Add(menuItem, headerCollab);
                     return headerCollab;
+#endif
                 case "VendorExchangeMenuItem":
                     var headerVendorExchange = GetNavHeader(menuItem, _writerPresenter, new VendorExportView());
                     _menuControls.Add(menuItem, headerVendorExchange);
                     return headerVendorExchange;
+#if false // the side menu of another version: its pages are Ixrerio.UI.Low NotifyControls, 149's/100's views are ControlBase tab pages.
                 case "UnderwritingChecklistMenuItem":
                     // Saves the checklist whenever the user leaves its view, and tolerates a
                     // presenter that has already been cleared.
@@ -112,11 +117,13 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     var navHeaderLanneraSubmit = GetNavHeader(menuItem, _writerPresenter, new LanneraSubmitView());
                     _menuControls.Add(menuItem, navHeaderLanneraSubmit);
                     return navHeaderLanneraSubmit;
+#endif
                 default:
                     return null;                
             }
         }
 #nullable disable
+#if false // The payment tracker page is written against another version of 070's PaymentTrackerFormView (a presenter constructor, CleanUpControl) and of 197's presenter (SetupPaymentTrackerStuff, OnLeavePaymentTracker).
         private void SetupPaymentTracker(MenuItemBase menuItem) 
         {
             // This must run before the presenter is read below, since the form view and the menu
@@ -137,6 +144,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
             // 10:05 means a rebuild.
             return current == false || _ptLastVisited < _writerPresenter.EstData.Estimate.Info.DateTimeStatusChanged;
         }
+#endif
 
         #endregion //Methods
 
@@ -154,7 +162,9 @@ namespace Ixrerio.UI.EW.Menu.Creators
             _ptHeader = null;
             // Called before the field is cleared; _ptHeader was cleared first, but it is not
             // cleaned up here.
+#if false // The payment tracker page is written against another version of 070's PaymentTrackerFormView (a presenter constructor, CleanUpControl) and of 197's presenter (SetupPaymentTrackerStuff, OnLeavePaymentTracker).
             _ptFormView?.CleanUpControl();
+#endif
             _ptFormView = null;
         }
         #endregion //Cleanup

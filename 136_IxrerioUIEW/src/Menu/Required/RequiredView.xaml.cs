@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using Core.Sys.Windows;
 using Core.Sys.Windows.Performance;
-using Core.Sys.Windows.Performance.Data;
+using static Core.Sys.Windows.Performance.Data;
 using Core.UI;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Extensions.ProjDoc;
@@ -13,6 +13,8 @@ using Ixrerio.MP.Low.Data;
 using Ixrerio.MP.Low.Menu.MenuItemBases;
 using Ixrerio.MP.Low.Model;
 using Ixrerio.UI.Low;
+// The estimate's status is Ixrerio.Data.ProjDoc's (ProjInfoDoc.Status, ChangeStatusPresenter.ChangeStatus).
+using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
 
 namespace Ixrerio.UI.EW.Menu.Required
 {
@@ -28,7 +30,8 @@ namespace Ixrerio.UI.EW.Menu.Required
         private RequiredPresenter Presenter => _tempDataContext ?? (DataContext as RequiredPresenter);
         private Action<ProjectStatus> _changeStatusCommand;
         private bool _isEstimateInProgress;
-        public RelayCommandBase ExitEstimate;
+        // 197's ExitCommand is a Core.Sys RelayCommandBase.
+        public Core.Sys.RelayCommandBase ExitEstimate;
 
         private readonly System.Windows.Media.SolidColorBrush _blue = (System.Windows.Media.SolidColorBrush)new System.Windows.Media.BrushConverter().ConvertFrom("#069ABC");
         private readonly System.Windows.Media.SolidColorBrush _green = (System.Windows.Media.SolidColorBrush)new System.Windows.Media.BrushConverter().ConvertFrom("#00B16A");
@@ -71,7 +74,7 @@ namespace Ixrerio.UI.EW.Menu.Required
         /// Any missing link in the presenter chain gives NotSet, which shows as "no status" in
         /// black.
         /// </summary>
-        private ProjectStatus Status => Presenter?.EstData.EstimateDoc.Info.Status ?? ProjectStatus.NotSet;
+        private ProjectStatus Status => Presenter?.EstData.EstimateDoc.Info.Status ?? ProjectStatus.NoStatus;
 
         /// <summary>
         /// Maps the project status to a colour and label. Blue covers working states, green
@@ -84,15 +87,17 @@ namespace Ixrerio.UI.EW.Menu.Required
 
             switch (Status)
             {
+#if false // No version of ProjectStatus holds a lock broken by an administrator (194 has LockBroken, shown below).
                 case ProjectStatus.LOCK_BROKEN_ADMIN:
                     SetStatus(_black, Shared.Res.RS.PROJ_LOCK_BROKEN_TITLE);
                     break;
+#endif
 
-                case ProjectStatus.SUPPLEMENTAL_INFO_NEEDED:
+                case ProjectStatus.SupplementalInfoNeeded:
                     SetStatus(_black, RS.PROJECT_STATUS_SUPPLEMENTAL_INFO_NEEDED);
                     break;
 
-                case ProjectStatus.NotSet:
+                case ProjectStatus.NoStatus:
                     SetStatus(_black, toTitleCase(RS.PROJECT_STATUS_NO_STATUS));
                     break;
 
@@ -100,11 +105,11 @@ namespace Ixrerio.UI.EW.Menu.Required
                     SetStatus(_blue, RS.PROJECT_STATUS_NEW);
                     break;
 
-                case ProjectStatus.In_Progress:
+                case ProjectStatus.InProgress:
                     SetStatus(_blue, toTitleCase(RS.PROJECT_STATUS_IN_PROGRESS));
                     break;
                 
-                case ProjectStatus.REASSIGNED_IN_PROGRESS:
+                case ProjectStatus.ReassignedInProgress:
                     SetStatus(_blue, toTitleCase(RS.PROJECT_STATUS_REASSIGNED_IN_PROGRESS));
                     break;
 
@@ -124,11 +129,11 @@ namespace Ixrerio.UI.EW.Menu.Required
                     SetStatus(_blue, RS.PROJECT_STATUS_PENDED);
                     break;
                 
-                case ProjectStatus.XSCOPE_IN_PROGRESS:
+                case ProjectStatus.XScopeInProgress:
                     SetStatus(_blue, RS.PROJECT_STATUS_XSCOPE_IN_PROGRESS);
                     break;
 
-                case ProjectStatus.Checked_Out:
+                case ProjectStatus.CheckedOut:
                     SetStatus(_orange, toTitleCase(RS.PROJECT_STATUS_CHECKED_OUT));
                     break;
 
@@ -140,7 +145,7 @@ namespace Ixrerio.UI.EW.Menu.Required
                     SetStatus(_green, RS.PROJECT_STATUS_UPLOADED);
                     break;
 
-                case ProjectStatus.LOCK_BROKEN_USER:
+                case ProjectStatus.LockBroken:
                     SetStatus(_red, Shared.Res.RS.PROJ_LOCK_BROKEN_TITLE);
                     break;
 
@@ -148,15 +153,15 @@ namespace Ixrerio.UI.EW.Menu.Required
                     SetStatus(_red, RS.PROJECT_STATUS_REASSIGNED);
                     break;
 
-                case ProjectStatus.CLOSED:
+                case ProjectStatus.Closed:
                     SetStatus(_red, RS.PROJECT_STATUS_CLOSED);
                     break;
 
-                case ProjectStatus.REVIEW:
+                case ProjectStatus.Review:
                     SetStatus(_yellow, RS.PROJECT_STATUS_REVIEW);
                     break;
 
-                case ProjectStatus.COUNT:
+                case ProjectStatus.Count:
                     SetStatus(_black, RS.PROJECT_STATUS_COUNT);
                     break;
 
@@ -185,7 +190,7 @@ namespace Ixrerio.UI.EW.Menu.Required
         {
             var info = Presenter.EstData.EstimateDoc.Info;
 
-            if (info.IsQRAsgn())
+            if (info.IsQRAsgn)
             {
                 return RS.GLOBAL_QR;
             }
@@ -193,11 +198,11 @@ namespace Ixrerio.UI.EW.Menu.Required
             {
                 return RS.COLLABORATION;
             }
-            if (info.IsFieldAsgn())
+            if (info.IsFieldAsgn)
             {
                 return RS.FIELD_ASSIGNMENT;
             }
-            if (info.IsAsgn())
+            if (info.IsAsgn)
             {
                 return RS.ASSIGNMENT;
             }
@@ -278,7 +283,7 @@ namespace Ixrerio.UI.EW.Menu.Required
                 return;
             }
 
-            ChangeStatus(IsComplete ? ProjectStatus.In_Progress : ProjectStatus.Completed);
+            ChangeStatus(IsComplete ? ProjectStatus.InProgress : ProjectStatus.Completed);
         }
 
         /// <summary>
@@ -295,7 +300,7 @@ namespace Ixrerio.UI.EW.Menu.Required
                 RequiredMenuItem?.UpdateWarning(numInvalid);
             }
             
-            _requiresAttentionTextBox.Text = RS.ITEMS_REQUIRE_ATTENTION;
+            _requiresAttentionTextBox.Text = Shared.Res.RS.ITEMS_REQUIRE_ATTENTION(numInvalid);
             _everythingLooksGreat.Visibility = valid && (_everythingLooksGreat.Visibility == Visibility.Visible || !isFromCache) ? Visibility.Visible : Visibility.Collapsed;
             _requiresAttention.Visibility = valid ? Visibility.Collapsed : Visibility.Visible;
         }
@@ -360,12 +365,14 @@ namespace Ixrerio.UI.EW.Menu.Required
         private void CloseAndUpload(object sender, RoutedEventArgs e)
         {
             // The estimate is exited only from the completion callback of save-and-upload.
+#if false // No version of 142's ChangeStatusPresenter holds DoSaveAndUpload.
             Presenter.StatusChanger.DoSaveAndUpload(() => { ExitEstimate?.Execute(null); });
+#endif
         }
 
         private void MarkInProgress(object sender, RoutedEventArgs e)
         {
-            ChangeStatus(ProjectStatus.In_Progress);
+            ChangeStatus(ProjectStatus.InProgress);
         }
 
         public override void CleanUpControl()

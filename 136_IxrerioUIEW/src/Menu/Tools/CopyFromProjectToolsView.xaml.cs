@@ -1,10 +1,8 @@
-using Core.Sys.Windows.Presenters;
 using Jalterel.Core.Project.Extensions;
 using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.MP.Proj.Data;
 using Ixrerio.MP.Low.Data;
 using Ixrerio.MP.Proj.Presenter.Project;
-using Ixrerio.Rpt.DataParse.Estimating.Binding;
 
 namespace Ixrerio.UI.EW.Menu.Tools
 {
@@ -38,7 +36,9 @@ namespace Ixrerio.UI.EW.Menu.Tools
             {
                 _presenter = presenter;
             }
+#if false // 041's CopyFromProjectPresenter raises no ShowMessage.
 	        _presenter.ShowMessage += ShowMessage;
+#endif
         }
 
         /// <summary>
@@ -49,7 +49,9 @@ namespace Ixrerio.UI.EW.Menu.Tools
         {
 	        if (_presenter != null)
 	        {
+#if false // 041's CopyFromProjectPresenter raises no ShowMessage.
 		        _presenter.ShowMessage -= ShowMessage;
+#endif
 	        }
 	        base.CleanUpControl();
         }

@@ -11,5 +11,7 @@ namespace Core.MP.VelmeRo.Model
 	/// </summary>
 	public enum ClientStyleEnum{Normal, NormalAutoClose, StatusOnly,
 		// Named by 142 (Ixrerio.MP.EWD: the XactContents price-list request), which no version of the enum held; added at the end, no number moved.
-		WindowsSmallMinimizedSuppressUI}
+		WindowsSmallMinimizedSuppressUI,
+		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
+		CommandCenter}
 }

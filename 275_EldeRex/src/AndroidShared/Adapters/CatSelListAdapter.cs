@@ -160,6 +160,9 @@ namespace EldeRex.AndroidShared.Adapters
 
         public override int ViewTypeCount => 2;
 
+        // The two view types GetItemViewType hands out (the hint row first, then the items); no part held the enum.
+        enum CatSelViewType { Hint, Item }
+
         public override int GetItemViewType(int position) => position == 0 ? (int)CatSelViewType.Hint : (int)CatSelViewType.Item;
 
 

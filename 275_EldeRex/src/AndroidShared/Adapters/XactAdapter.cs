@@ -139,7 +139,7 @@ namespace EldeRex.AndroidShared.Adapters
         /// </summary>
         public void Remove(T data, bool notify = true)
         {
-            int index = IndexOf(data);
+            int index = _data.IndexOf(data);
             if (index != -1)
                 Remove(index, notify);
         }

@@ -7,6 +7,7 @@ using Shared;
 using Shared.Project;
 using System.Collections.Generic;
 using System.Linq;
+using Res = Shared.Res;
 
 namespace EldeRex.AndroidShared.Controls
 {

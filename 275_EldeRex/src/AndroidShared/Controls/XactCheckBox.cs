@@ -75,7 +75,7 @@ namespace EldeRex.AndroidShared.Controls
 			string contentDescText = ta.GetString(Resource.Styleable.XactCheckBox_XactContentDescription);
 			ta.Recycle();
 
-			Orientation = Orientation.Vertical;
+			Orientation = Android.Widget.Orientation.Vertical;
 
 			((LayoutInflater)context.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.view_xact_check_box, this);
 

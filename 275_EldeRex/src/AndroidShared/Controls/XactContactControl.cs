@@ -598,7 +598,7 @@ namespace EldeRex.AndroidShared.Controls
 			var type = _contactData.ContactType;
 			// Only claims reps and estimators go through the chooser flow. Other types open the
 			// editor directly.
-			if (type == AdminContactType.ClaimsRep || type == AdminContactType.Estimator)
+			if (type == AdminContactType.ClaimRep || type == AdminContactType.Estimator)
 			{
 				OnClaimRepOrEstimatorClick();
 				return;

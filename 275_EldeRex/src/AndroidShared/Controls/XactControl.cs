@@ -82,7 +82,7 @@ namespace EldeRex.AndroidShared.Controls
         protected virtual void Initialize(IAttributeSet attrs, int defStyle)
         {
             var attributes = GetContext().ObtainStyledAttributes(attrs, Resource.Styleable.XactControl);
-            int size = attributes.GetInt(Resource.Styleable.XactControl_size, (int)ControlSize.Normal);
+            int size = attributes.GetInt(Resource.Styleable.XactControl_size, (int)ControlSize.Default);
             // The typed array must be recycled before it goes out of use. Size is assigned
             // afterwards from the int read above.
             attributes.Recycle();

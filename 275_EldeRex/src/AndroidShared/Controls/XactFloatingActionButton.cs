@@ -42,7 +42,7 @@ namespace EldeRex.AndroidShared.Controls
             var marginBottom = typedArray.GetDimensionPixelSize(Resource.Styleable.XactFloatingActionButton_marginBottom, 0);
             typedArray.Recycle();
 
-            Orientation = Orientation.Horizontal;
+            Orientation = Android.Widget.Orientation.Horizontal;
             Clickable = true;
 
             // Inflate layout

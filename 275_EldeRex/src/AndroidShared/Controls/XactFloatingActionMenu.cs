@@ -57,7 +57,7 @@ namespace EldeRex.AndroidShared.Controls
             // The same color with alpha 0 lets the backdrop stay in place while drawing nothing.
             _gradientRemoveColor = new Color(_gradientColor.R, _gradientColor.G, _gradientColor.B, 0);
 
-            Orientation = Orientation.Vertical;
+            Orientation = Android.Widget.Orientation.Vertical;
             SetGravity(GravityFlags.Bottom | GravityFlags.Right);
             // The menu itself takes clicks so that a tap on the backdrop area collapses the menu;
             // Clickable is only true while expanded.

@@ -317,7 +317,7 @@ namespace EldeRex.AndroidShared.Controls
 			// The TypedArray must be recycled only after all attributes have been read.
 			typedArray.Recycle();
 
-			Orientation = Orientation.Vertical;
+			Orientation = Android.Widget.Orientation.Vertical;
 
 			// Initialize layout
 			LayoutInflater layoutInflater = (LayoutInflater)context.GetSystemService(Context.LayoutInflaterService);

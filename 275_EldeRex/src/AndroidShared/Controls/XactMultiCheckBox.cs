@@ -75,7 +75,7 @@ namespace EldeRex.AndroidShared.Controls
             _titleView = (TextView)GetChildAt(0);
             _titleColor = new Color(_titleView.CurrentTextColor);
             _checkBoxColumnsContainer = (ViewGroup)GetChildAt(1);
-            Orientation = Orientation.Vertical;
+            Orientation = Android.Widget.Orientation.Vertical;
 
             Title = GetXactTitle(attrs);
         }

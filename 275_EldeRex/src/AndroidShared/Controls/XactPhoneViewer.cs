@@ -7,6 +7,7 @@ using Android.Views;
 using Core.Sys;
 using Shared;
 using Shared.Models;
+using Res = Shared.Res;
 
 namespace EldeRex.AndroidShared.Controls
 {

@@ -292,7 +292,7 @@ namespace EldeRex.AndroidShared.Controls
             HasHint = true;
             HideErrorOnItemSelected = true;
             _context = context;
-            Orientation = Orientation.Vertical;
+            Orientation = Android.Widget.Orientation.Vertical;
             ((LayoutInflater) context.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.XactSpinnerView, this, true);
 
             var typedArray = GetContext().ObtainStyledAttributes(attrs, Resource.Styleable.XactSpinner);

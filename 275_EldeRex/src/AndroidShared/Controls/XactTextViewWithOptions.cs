@@ -13,6 +13,7 @@ using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Utilities;
 using Sketch.Busi;
 using View = Android.Views.View;
+using Res = Shared.Res;
 
 namespace EldeRex.AndroidShared.Controls
 {

@@ -9,6 +9,7 @@ using Shared;
 using EldeRex.AndroidShared.Interfaces;
 using Sketch.Busi;
 using View = Android.Views.View;
+using Res = Shared.Res;
 
 namespace EldeRex.AndroidShared.Controls
 {

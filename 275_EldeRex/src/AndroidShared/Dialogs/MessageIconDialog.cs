@@ -32,7 +32,7 @@ namespace EldeRex.AndroidShared.Dialogs
 
         MessageIconDialog(string title, string message, int iconResId, IconClicked clickHandler,
             string posText = null, string negText = null, string neutralText = null)
-            : base(Resource.Layout.iconMessageDialog, title, posText: posText, negText: negText, neutralText: neutralText)
+            : base(Resource.Layout.iconMessageDialog, title, positiveText: posText, negativeText: negText, neutralText: neutralText)
         {
             // Arguments are set to an empty Bundle so Arguments is never null.
             Arguments = new Bundle();

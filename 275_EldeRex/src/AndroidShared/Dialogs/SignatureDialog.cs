@@ -23,7 +23,7 @@ namespace EldeRex.AndroidShared.Dialogs
         public SignatureDialog() { }
 
         SignatureDialog(string title)
-            : base(Resource.Layout.signatureDialog, title, posText: RS.SAVE, negText: RS.CANCEL)
+            : base(Resource.Layout.signatureDialog, title, positiveText: RS.SAVE, negativeText: RS.CANCEL)
         {
 
         }

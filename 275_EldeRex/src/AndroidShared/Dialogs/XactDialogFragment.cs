@@ -345,7 +345,7 @@ namespace EldeRex.AndroidShared.Dialogs
         /// its minimum width becomes a percentage of screen width; for example, 1080 px at a
         /// dialogFloat of 80 gives 864 px.
         /// </summary>
-        public void AdjustDialogWidth(bool wrapContent)
+        public void AdjustDialogWidth(bool wrapContent = false)
         {
             var contentView = GetContentView();
             if (contentView == null)

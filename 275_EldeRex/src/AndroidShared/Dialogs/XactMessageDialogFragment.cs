@@ -43,7 +43,7 @@ namespace EldeRex.AndroidShared.Dialogs
         #endregion
 
         #region Statics
-        public static XactMessageDialogFragment CreateDismissing(string title, string message, string positiveButtonText, string negativeButtonText, Bundle passThroughData = null, string contentDescription = null, bool cancelOnTouchOutside = true)
+        public static XactMessageDialogFragment CreateDismissing(string title, string message, string positiveButtonText, string negativeButtonText = null, Bundle passThroughData = null, string contentDescription = null, bool cancelOnTouchOutside = true)
         {
             XactMessageDialogFragment frag = new XactMessageDialogFragment();
 

@@ -51,7 +51,7 @@ namespace EldeRex.AndroidShared.Dialogs
 
         public static XactProgressDialogFragment Create(
             ProgressStyle style,
-            string status, int progress, bool cancelable = false)
+            string status, int progress = 0, bool cancelable = false)
         {
             // The object initializer sets Arguments after the base constructor, so the merge
             // setter keeps the layout and title keys the constructor stored.
@@ -75,7 +75,7 @@ namespace EldeRex.AndroidShared.Dialogs
 
         protected static Bundle CreateStartingArguments(
             ProgressStyle style,
-            string status, int progress, bool cancelable = false)
+            string status, int progress = 0, bool cancelable = false)
         {
             Bundle bundle = new Bundle();
             bundle.PutInt(XactProgressDialogFragment.BundleStyle, (int)style);

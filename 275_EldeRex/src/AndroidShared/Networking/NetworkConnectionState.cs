@@ -83,7 +83,7 @@ namespace EldeRex.AndroidShared.Networking
 
         public bool IsNetworkConnectivityAvailable => HasPreferredConnection;
 
-        public bool HasInternetConnection => HasDataConnection == ConnectionFailure.Nothing;
+        public bool HasInternetConnection => HasDataConnection == ConnectionFailure.None;
 
         private bool InAirplaneMode
         {

@@ -95,10 +95,10 @@ namespace EldeRex.AndroidShared.Networking
         {
             switch (message.TaskState)
             {
-                case QueueTaskState.Started:
+                case QueueTaskState.Slow:
                     ShowSnackbar(RS.SLOW_CONNECTION, BaseTransientBottomBar.LengthIndefinite);
                     break;
-                case QueueTaskState.Ended:
+                case QueueTaskState.Completed:
                     _snackbar?.Dismiss();
                     _snackbar = null;
                     break;

@@ -6,6 +6,7 @@ using Android.Support.V4.App;
 using Android.Content;
 using Android.Net;
 using Android.Support.V4.Content;
+using Android.OS;
 using Shared.Res;
 using Android.Support.V7.App;
 using EldeRex.AndroidShared.Dialogs;

@@ -174,7 +174,7 @@ namespace EldeRex.AndroidShared.Project
                 // LoadFragment then saves the current fragment and dismisses its loading dialog.
                 PreviousFragmentTag = CurrentFragmentTag;
 
-                _selectedEstimateView = (SelectedEstimateView)savedInstanceState.GetInt(SelectedEstimateViewKey, (int)SelectedEstimateView.Unknown);
+                _selectedEstimateView = (SelectedEstimateView)savedInstanceState.GetInt(SelectedEstimateViewKey, (int)SelectedEstimateView.None);
 
                 _shouldBackArrowBeEnabled = savedInstanceState.GetBoolean(ShouldBackArrowBeEnabledKey);
             }
@@ -228,8 +228,8 @@ namespace EldeRex.AndroidShared.Project
         {
             // An intent value takes priority; the stored sketch or list preference is used only
             // when the intent left the view as Unknown.
-            _selectedEstimateView = (SelectedEstimateView)Intent.GetIntExtra(SelectedEstimateViewKey, (int)SelectedEstimateView.Unknown);
-            if (_selectedEstimateView == SelectedEstimateView.Unknown && Preferences.Instance.HasDefaultSketchViewPreference)
+            _selectedEstimateView = (SelectedEstimateView)Intent.GetIntExtra(SelectedEstimateViewKey, (int)SelectedEstimateView.None);
+            if (_selectedEstimateView == SelectedEstimateView.None && Preferences.Instance.HasDefaultSketchViewPreference)
             {
                 _selectedEstimateView = Preferences.Instance.DefaultChosenSketchViewIsListView ? SelectedEstimateView.ListView : SelectedEstimateView.Sketch;
             }
@@ -365,7 +365,7 @@ namespace EldeRex.AndroidShared.Project
         {
             SaveFragment(CurrentFragmentTag);
             EstData estData = ModelManager.CurrentProjectModel.EstimateData;
-            estData.EstimateDoc.Info.MobileUpdateAction = MobileUpdateAction.modified;
+            estData.EstimateDoc.Info.MobileUpdateAction = MobileUpdateAction.Update;
 
             // The project is removed from the locked set before the sync is queued, so the queued
             // tasks are not blocked by its own lock.
@@ -383,7 +383,7 @@ namespace EldeRex.AndroidShared.Project
         {
             _eventMsg.State = EventMsgEditProject.EditOperation.BackButtonPressed;
             EventBus.Publish(_eventMsg);
-            Drawer?.RemoveScrim(instantaneous: false); // close drawer if its open
+            Drawer?.RemoveScrim(animate: true); // close drawer if its open
         }
 
         public virtual void LaunchFragmentFromDeath()
@@ -478,7 +478,7 @@ namespace EldeRex.AndroidShared.Project
             {
                 // An unset view is inferred from the sketch or list fragment tag, so the next
                 // activity opens the same estimate view.
-                if (_selectedEstimateView == SelectedEstimateView.Unknown)
+                if (_selectedEstimateView == SelectedEstimateView.None)
                 {
                     if (newTag == "SketchFragment" || newTag == "ListViewItemsInventoryFragment")
                     {
@@ -496,10 +496,10 @@ namespace EldeRex.AndroidShared.Project
             var builder = IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
 
             builder.EstKey = estKey;
-            // Task order matters: ProjSync is added before ProjSave, and both share the same Wi-Fi
+            // Task order matters: the sync task is added before the save task, and both share the same Wi-Fi
             // bypass choice.
-            builder.AddTask(EstimateQueueTaskType.ProjSync, bypassWifiOnly);
-            builder.AddTask(EstimateQueueTaskType.ProjSave, bypassWifiOnly);
+            builder.AddTask(EstimateQueueTaskType.SyncProjectQueueTask, bypassWifiOnly);
+            builder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, bypassWifiOnly);
 
             queue.Enqueue(builder.Build());
         }

@@ -105,14 +105,14 @@ namespace EldeRex.AndroidShared.Project
             if (Preferences.Instance.SmallScreen)
             {
                 var intent = new Intent(Activity, typeof(CreateProjectActivity));
-                intent.PutExtra(FullscreenDialogActivity.FragmentTag, CreateProjectFragment.FragmentKey);
+                intent.PutExtra(EldeRex.AndroidShared.Activities.FullscreenDialogActivity.FragmentTagKey, CreateProjectFragment.FragmentTag);
                 StartActivityForResult(intent, CreateProjectRequestCode);
             }
             else
             {
                 var createProjFrag = new CreateProjectFragment();
                 createProjFrag.SetDialogClosedListener(this);
-                createProjFrag.Show(FragmentManager, CreateProjectFragment.FragmentKey);
+                createProjFrag.Show(FragmentManager, CreateProjectFragment.FragmentTag);
             }
         }
 
@@ -154,7 +154,7 @@ namespace EldeRex.AndroidShared.Project
 
             Preferences preferences = Preferences.Instance;
             preferences.LastCreatedProjectProfileCode = args.ProfileCode;
-            preferences.LastCreatedProjectType = (ProjectType)args.ProjectType;
+            preferences.LastCreatedProjectType = (Ixrerio.Data.ProjDoc.ProjectType)args.ProjectType;
             ProjectLogger.CreatedProject(args.ProfileCode, preferences.InstanceId, preferences.InstanceName);
             await OpenProject(projModel);
         }
@@ -181,7 +181,7 @@ namespace EldeRex.AndroidShared.Project
             }
             else
             {
-                ProjectDownloadHelper.AddProfileToFilterIfNecessary(profileCode, new ProjectFilterModel(ProjectFilterType.Downloaded));
+                ProjectDownloadHelper.AddProfileToFilterIfNecessary(profileCode, new ProjectFilterModel(ProjectFilterType.Local));
                 AddNewProject();
             }
         }

@@ -368,7 +368,7 @@ namespace EldeRex.AndroidShared.Services
 
         private void AssignmentClosedMessageReceived(AssignmentClosedMessage message)
         {
-            var reason = message.IsDueToCancellation ? ProjectClosed.ProjectClosedReason.Canceled : ProjectClosed.ProjectClosedReason.Closed;
+            var reason = message.IsDueToCancellation ? ProjectClosed.ProjectClosedReason.ProjectCanceled : ProjectClosed.ProjectClosedReason.ProjectClosed;
             Preferences.Instance.AddProjectThatWasClosedExternally(message.Content, reason);
         }
 
@@ -379,16 +379,16 @@ namespace EldeRex.AndroidShared.Services
         private bool IsGooglePlayServicesAvailable()
         {
             int resultCode = GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(this);
-            if (resultCode != ConnectionResult.Success)
+            if (resultCode != Android.Gms.Common.ConnectionResult.Success)
             {
                 string errorString = GoogleApiAvailability.Instance.GetErrorString(resultCode);
                 Log.Info(nameof(InitializationService), errorString);
                 if (GoogleApiAvailability.Instance.IsUserResolvableError(resultCode))
                 {
-                    GoogleApiAvailability.Instance.ShowErrorNotification(this, new ConnectionResult(resultCode, null, errorString));
+                    GoogleApiAvailability.Instance.ShowErrorNotification(this, new Android.Gms.Common.ConnectionResult(resultCode, null, errorString));
                 }
             }
-            return resultCode == ConnectionResult.Success;
+            return resultCode == Android.Gms.Common.ConnectionResult.Success;
         }
 
         /// <summary>

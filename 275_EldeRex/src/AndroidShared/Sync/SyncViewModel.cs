@@ -67,7 +67,7 @@ namespace EldeRex.AndroidShared.Sync
 			// the profile sync already failed, that earlier failure is what gets returned.
 			if (!instanceSuccess && result == ProfileSyncResult.Success)
 			{
-				return ProfileSyncResult.UnknownError;
+				return ProfileSyncResult.UnableToComplete;
 			}
 
 			var userRecordError = await SyncUserRecordAsync(model);
@@ -189,7 +189,7 @@ namespace EldeRex.AndroidShared.Sync
 			var instanceSuccess = await model.SyncInstanceData();
 			if (!instanceSuccess)
 			{
-				return ProfileSyncResult.UnknownError;
+				return ProfileSyncResult.UnableToComplete;
 			}
 
 			await WaitUntilNotSyncing();
@@ -240,24 +240,24 @@ namespace EldeRex.AndroidShared.Sync
 
     /// <summary>
     /// Turns every failure into a result value: denied access becomes AccessDenied, and a false
-    /// return or any other exception becomes UnknownError. No exception leaves this method.
+    /// return or any other exception becomes UnableToComplete. No exception leaves this method.
     /// </summary>
     private async Task<ProfileSyncResult> SyncUserRecordAsync(SyncDataModel model)
 		{
 			// Try to sync the user record
 			try
 			{
-				return await model.SyncUserRecord() ? ProfileSyncResult.Success : ProfileSyncResult.UnknownError;
+				return await model.SyncUserRecord() ? ProfileSyncResult.Success : ProfileSyncResult.UnableToComplete;
 			}
 			catch (NetworkTaskException exception)
 			{
 				return exception.Error == NetworkTaskException.ErrorType.DeniedAccess
 					? ProfileSyncResult.AccessDenied :
-					ProfileSyncResult.UnknownError;
+					ProfileSyncResult.UnableToComplete;
 			}
 			catch (Exception)
 			{
-				return ProfileSyncResult.UnknownError;
+				return ProfileSyncResult.UnableToComplete;
 			}
 		}
 

@@ -3,6 +3,7 @@ using System;
 using Core.Data;
 
 using Jalterel.Core.Project;
+using ApplicationEnvironmentEnum = Core.Data.ApplicationEnvironmentEnum;
 
 namespace EldeRex.AndroidShared.Utilities
 {
@@ -29,7 +30,7 @@ namespace EldeRex.AndroidShared.Utilities
             }
             else
             {
-                ApplicationEnvironment.OverrideApplicationEnvironment(ApplicationEnvironmentEnum.Release);
+                ApplicationEnvironment.OverrideApplicationEnvironment(ApplicationEnvironmentEnum.Prod);
             }
         }
     }

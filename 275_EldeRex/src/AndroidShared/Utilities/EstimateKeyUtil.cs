@@ -17,7 +17,7 @@ namespace EldeRex.AndroidShared.Utilities
         /// <param name="bundle">The bundle to contain the estimate key.</param>
         /// <param name="key">The key for the bundle to access the data.</param>
         /// <returns>The estimate key if present; otherwise null.</returns>
-        public static EstimateKeyPlus GetEstimateKey(Bundle bundle, string key = EstimateKeyUtilKey)
+        public static EstimateKeyPlus GetEstimateKey(this Bundle bundle, string key = EstimateKeyUtilKey)
         {
             // A null bundle or an absent key both give null.
             if (bundle == null)
@@ -35,7 +35,7 @@ namespace EldeRex.AndroidShared.Utilities
         /// <param name="bundle">The Android bundle destination.</param>
         /// <param name="estimateKey">The value to set the estimate key to.</param>
         /// <param name="key">The key for the bundle to access the data.</param>
-        public static void SetEstimateKey(Bundle bundle, EstimateKeyPlus estimateKey, string key = EstimateKeyUtilKey)
+        public static void SetEstimateKey(this Bundle bundle, EstimateKeyPlus estimateKey, string key = EstimateKeyUtilKey)
         {
             if (bundle != null)
             {
@@ -51,7 +51,7 @@ namespace EldeRex.AndroidShared.Utilities
         /// <param name="intent">The intent to contain the estimate key.</param>
         /// <param name="key">The key for the bundle to access the data.</param>
         /// <returns>The estimate key if present; otherwise null.</returns>
-        public static EstimateKeyPlus GetEstimateKey(Intent intent, string key = EstimateKeyUtilKey)
+        public static EstimateKeyPlus GetEstimateKey(this Intent intent, string key = EstimateKeyUtilKey)
         {
             if (intent == null)
             {
@@ -68,7 +68,7 @@ namespace EldeRex.AndroidShared.Utilities
         /// <param name="intent">The intent to pass the target information inside.</param>
         /// <param name="estimateKey">The value to set the estimate key to.</param>
         /// <param name="key">The key for the bundle to access the data.</param>
-        public static void SetEstimateKey(Intent intent, EstimateKeyPlus estimateKey, string key = EstimateKeyUtilKey)
+        public static void SetEstimateKey(this Intent intent, EstimateKeyPlus estimateKey, string key = EstimateKeyUtilKey)
         {
             if (intent != null)
             {

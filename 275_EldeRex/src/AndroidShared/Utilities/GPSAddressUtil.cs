@@ -19,7 +19,7 @@ namespace EldeRex.AndroidShared.Utilities
             // The geocoding lookup runs on a worker thread so the caller's thread is not blocked.
             var geoClient = new GeocodeClient(new GoogleGeocodeUrl(), new GoogleResponseParser());
             var response = await Task.Run(() => geoClient.GetAddressForGeoLocation(curLoc));
-            if (response.Status == GeocodeResultStatus.Ok)
+            if (response.Status == GeocodeResultStatus.Successful)
             {
                 // AddressModel takes longitude before latitude. The values come from ToString, so
                 // their format follows the current culture.
@@ -40,7 +40,7 @@ namespace EldeRex.AndroidShared.Utilities
             var client = new GeocodeClient(new GoogleGeocodeUrl(), new GoogleResponseParser());
             var geoAddr = MakeGeoAddr(addrModel);
             var result = client.GetGeoLocationForAddress(geoAddr);
-            if (result.Status == GeocodeResultStatus.Ok)
+            if (result.Status == GeocodeResultStatus.Successful)
             {
                 addrModel.Latitude = result.Location.Latitude.ToString();
                 addrModel.Longitude = result.Location.Longitude.ToString();

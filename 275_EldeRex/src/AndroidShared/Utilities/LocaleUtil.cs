@@ -65,7 +65,7 @@ namespace EldeRex.AndroidShared.Utilities
             var appReg = (ApplicationRegionEnum)Preferences.Instance.ApplicationRegion;
             // With no region chosen yet, the region is inferred from the locale's country and a
             // login culture is used.
-            if (ApplicationRegionEnum.None == appReg)
+            if (ApplicationRegionEnum.Unknown == appReg)
             {
                 RegionUtil.SetupRegionFromCultureCountry(locale.Country);
                 cultureCode = RegionUtil.GetClosestSupportedLoginCulture(locale.Language, locale.Country);

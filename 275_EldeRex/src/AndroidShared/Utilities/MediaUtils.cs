@@ -23,6 +23,7 @@ using System.Linq;
 using System.Reflection;
 using ExifInterface = Android.Support.Media.ExifInterface;
 using Path = System.IO.Path;
+using AnalyticsStrings = Shared.Logging.AnalyticsStrings;
 
 namespace EldeRex.AndroidShared.Utilities
 {

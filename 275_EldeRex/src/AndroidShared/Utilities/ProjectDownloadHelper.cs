@@ -35,7 +35,7 @@ namespace EldeRex.AndroidShared.Utilities
             {
                 return ProjectDownloadyReadyState.ExceedsProjectCount;
             }
-            if (EldeRex.AndroidShared.Networking.NetworkConnectionState.Instance.HasDataConnection == Shared.Abstracts.NetworkConnectionStateBase.ConnectionFailure.NoConnection)
+            if (EldeRex.AndroidShared.Networking.NetworkConnectionState.Instance.HasDataConnection == Shared.Abstracts.NetworkConnectionStateBase.ConnectionFailure.NoInternet)
             {
                 return ProjectDownloadyReadyState.NoInternet;
             }

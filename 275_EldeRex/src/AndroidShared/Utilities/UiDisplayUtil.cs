@@ -15,6 +15,7 @@ namespace EldeRex.AndroidShared.Utilities
     using Android.Widget;
     using Shared.IoC;
     using Shared.Logging;
+    using AnalyticsStrings = Shared.Logging.AnalyticsStrings;
 
     public static class UiDisplayUtil
     {

@@ -1,5 +1,6 @@
 using System;
 using Android.Views;
+using EldeRex.AndroidShared.SlidingBottomSheet;
 
 
 namespace EldeRex.AndroidShared.Utilities

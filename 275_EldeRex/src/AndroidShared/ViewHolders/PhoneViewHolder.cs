@@ -89,12 +89,12 @@ namespace EldeRex.AndroidShared.ViewHolders
                 return;
             }
             // Tapping an entry behaves like choosing Update; read-only rows ignore the tap.
-            OnOptionClick(view, entry, (int) XactTextViewWithOptions.OptionId.Update);
+            OnOptionClick(view, entry, XactPhoneViewer.Edit);
         }
 
         public void OnOptionClick(XactViewer view, XactTextViewWithOptions entry, int optionId)
         {
-            if (optionId == (int) XactTextViewWithOptions.OptionId.Delete)
+            if (optionId == XactPhoneViewer.Delete)
             {
                 // Delete is saved immediately from what the viewer now holds; no error is cleared
                 // on this path.
@@ -113,7 +113,7 @@ namespace EldeRex.AndroidShared.ViewHolders
                 bundle.PutString(PhoneJsonKey, JsonConvert.SerializeObject(phone));
                 // Only Update sends the index and the type list, where the phone's own type stays
                 // available.
-                if (optionId == (int) XactTextViewWithOptions.OptionId.Update)
+                if (optionId == XactPhoneViewer.Edit)
                 {
                     _fieldState.Error = null;
                     bundle.PutInt(PhoneIndexKey, GetIndexOfPhone(phone));

@@ -27,6 +27,9 @@ namespace EldeRex.ClaimInfo.Insured
     using Ixdalor.Helpers.States;
     using Ixdalor.Helpers.States.Factories;
     using TextFieldState = Ixdalor.Helpers.States.TextFieldState;
+    using AndroidShared.Controls;
+    using AndroidShared.ViewHolders;
+    using Ixrerio.Busi;
 
     /// <summary>
     /// Screen logic for the insured section: builds one field state per id in
@@ -99,19 +102,19 @@ namespace EldeRex.ClaimInfo.Insured
         {
             switch (fieldState.Id)
             {
-                case StateIdValues.ProjectNameState:
+                case StateIdList.ProjectNameField:
                     ShowProjectNameEditDialog(fieldState as ProjectNameFieldState);
                     break;
-                case StateIdValues.InsuredEmailState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_EMAIL:
                     SendEmailIntent(fieldState as EmailFieldState);
                     break;
-                case StateIdValues.InsuredPhoneState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_PHONE:
                     HandlePhoneClick(fieldState as PhoneFieldState, data);
                     break;
-                case StateIdValues.InsuredAddressState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ADDRESS:
                     HandleAddressClick(fieldState as AddressFieldState, data);
                     break;
-                case StateIdValues.InsuredMortgageesState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_MORTGAGEE:
                     HandleMortgageesClicked(fieldState as TextFieldState);
                     break;
             }
@@ -180,7 +183,7 @@ namespace EldeRex.ClaimInfo.Insured
 
                 // On failure the field is reset to the current project code so the view does not
                 // show a name that was rejected.
-                ProjectNameFieldState projectNameState = _states.Single(state => state.Id == StateIdValues.ProjectNameState) as ProjectNameFieldState;
+                ProjectNameFieldState projectNameState = _states.Single(state => state.Id == StateIdList.ProjectNameField) as ProjectNameFieldState;
                 PopulateProjectNameFieldState(projectNameState, adminInfo.ProjectCode);
                 UpdateState?.Invoke(projectNameState.Id);
             }
@@ -246,7 +249,7 @@ namespace EldeRex.ClaimInfo.Insured
 
                 InsuredData insuredData = _helper?.FetchInsuredData();
                 AddressFieldState addressState =
-                    _states.Single(state => state.Id == StateIdValues.InsuredAddressState) as AddressFieldState;
+                    _states.Single(state => state.Id == ProjMasterInspectDataNew.INSPECT_ADM_ADDRESS) as AddressFieldState;
                 PopulateAddressFieldState(addressState, insuredData);
                 UpdateState?.Invoke(addressState.Id);
 
@@ -284,11 +287,11 @@ namespace EldeRex.ClaimInfo.Insured
                 {
                     // A cancelled editor still returns true below so the request code is treated
                     // as handled.
-                    if (resultCode == (int)Result.Ok)
+                    if (resultCode == (int)Android.App.Result.Ok)
                     {
-                        Bundle bundle = data.GetBundleExtra(AddressEditorActivity.BundleIdentifier);
+                        Bundle bundle = data.GetBundleExtra(AddressEditorActivity.BundleKey);
                         string untranslatedAddressType = bundle.GetString(AddressEditorFragment.UntranslatedAddressTypeKey);
-                        string currentAddressType = bundle.GetString(AddressEditorFragment.CurrentAddressTypeKey);
+                        string currentAddressType = bundle.GetString(AddressEditorFragment.OriginalAddressTypeKey);
                         AddressModel selectedModel = new AddressModel(bundle.GetString(AddressEditorFragment.AddressModelKey));
 
                         _helper?.AddOrUpdateAddress(selectedModel, currentAddressType);
@@ -365,22 +368,22 @@ namespace EldeRex.ClaimInfo.Insured
         {
             switch (field?.Id)
             {
-                case StateIdValues.ProjectNameState:
+                case StateIdList.ProjectNameField:
                     PopulateProjectNameFieldState(field as ProjectNameFieldState, insuredData.ProjectName);
                     break;
-                case StateIdValues.InsuredNameState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_FIRST_NAME:
                     PopulateInsuredNameFieldState(field as EditTextFieldState, insuredData.Name);
                     break;
-                case StateIdValues.InsuredEmailState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_EMAIL:
                     PopulateEmailFieldState(field as EmailFieldState, insuredData.Email);
                     break;
-                case StateIdValues.InsuredPhoneState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_PHONE:
                     PopulatePhoneFieldState(field as PhoneFieldState, insuredData.Phones);
                     break;
-                case StateIdValues.InsuredAddressState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ADDRESS:
                     PopulateAddressFieldState(field as AddressFieldState, insuredData);
                     break;
-                case StateIdValues.InsuredMortgageesState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_MORTGAGEE:
                     PopulateMortgageesFieldState(field);
                     break;
                 default:
@@ -497,24 +500,24 @@ namespace EldeRex.ClaimInfo.Insured
 
             switch (field.Id)
             {
-                case StateIdValues.ProjectNameState:
+                case StateIdList.ProjectNameField:
                     SaveProjectName(field as ProjectNameFieldState, insuredData);
                     break;
-                case StateIdValues.InsuredNameState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_FIRST_NAME:
                     insuredData.Name = field.Val as string;
                     break;
-                case StateIdValues.InsuredEmailState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_EMAIL:
                     insuredData.Email = field.Val as string;
                     break;
-                case StateIdValues.InsuredPhoneState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_PHONE:
                     insuredData.Phones = field.Val as PhoneJSON[];
                     break;
-                case StateIdValues.InsuredAddressState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ADDRESS:
                     insuredData.Addresses = field.Val as AddressJSON[];
                     break;
                 // Mortgagees are edited in their own activity, so there is nothing to copy into
                 // InsuredData.
-                case StateIdValues.InsuredMortgageesState:
+                case ProjMasterInspectDataNew.INSPECT_ADM_MORTGAGEE:
                     break;
                 default:
                     if (StateIdList.InsuredStates.Contains(field.Id))
@@ -559,8 +562,8 @@ namespace EldeRex.ClaimInfo.Insured
             {
                 FragmentManager manager = _contextProvider?.GetFragmentManager();
                 // -1 marks a missing option id and matches no option.
-                int optionId = data.GetInt(PhoneFieldView.PhoneOptionIdKey, -1);
-                PhoneJSON phoneJson = GetPhoneJson(data.GetString(PhoneFieldView.PhoneJsonKey));
+                int optionId = data.GetInt(EldeRex.AndroidShared.ViewHolders.PhoneViewHolder.PhoneOptionIdKey, -1);
+                PhoneJSON phoneJson = GetPhoneJson(data.GetString(EldeRex.AndroidShared.ViewHolders.PhoneViewHolder.PhoneJsonKey));
 
                 // Option 0 means call: the number is kept until the CallPhone permission result
                 // arrives in HandlePermissionBroadcast.
@@ -572,15 +575,15 @@ namespace EldeRex.ClaimInfo.Insured
                 else if (manager != null)
                 {
                     // -1 means a new phone; OnSave appends when the index is negative.
-                    int index = data.GetInt(PhoneFieldView.PhoneIndexKey, -1);
-                    var phoneTypesList = data.GetStringArrayList(PhoneFieldView.AvailablePhoneTypesKey);
+                    int index = data.GetInt(EldeRex.AndroidShared.ViewHolders.PhoneViewHolder.PhoneIndexKey, -1);
+                    var phoneTypesList = data.GetStringArrayList(EldeRex.AndroidShared.ViewHolders.PhoneViewHolder.AvailablePhoneTypesKey);
                     if (phoneTypesList != null)
                     {
                         PhoneEditDialogData dialogData = PhoneEditDialogData.Create(phoneJson,
                             phoneTypesList.ToList(), _helper?.GetDefaultPhoneType(), true);
                         PhoneEditDialog dialog = PhoneEditDialog.Create(PhoneViewerCallerId, index, dialogData);
                         dialog.SetListener(this);
-                        DialogFragmentPresenter.Show(manager,PhoneEditDialog.PhoneEditorDialogTag, dialog);
+                        DialogFragmentPresenter.Show(manager,PhoneEditDialog.TagId, dialog);
                     }
                 }
             }
@@ -591,20 +594,20 @@ namespace EldeRex.ClaimInfo.Insured
             if (fieldState != null && data != null && _helper != null)
             {
                 Context context = _contextProvider?.GetActivityContext();
-                int optionId = data.GetInt(AddressFieldView.AddressOptionIdKey, -1);
+                int optionId = data.GetInt(AddressViewHolder.AddressOptionIdKey, -1);
                 switch(optionId)
                 {
-                    case AddressFieldView.MapOptionIdIndex:
+                    case XactAddressViewer.Map:
                     {
-                        IntentUtils.ShowMap(context, data.GetString(AddressFieldView.FormattedAddressKey));
+                        IntentUtils.ShowMap(context, data.GetString(AddressViewHolder.FormattedAddressKey));
                     }
                     break;
-                    case AddressFieldView.RoofOptionId:
+                    case XactAddressViewer.RoofRequest:
                     {
                         HandleRoofRequest();
                     }
                     break;
-                    case AddressFieldView.PropertyOptionId:
+                    case XactAddressViewer.PropertyRequest:
                     {
                         HandlePropertyRequest();
                     }
@@ -627,7 +630,7 @@ namespace EldeRex.ClaimInfo.Insured
             string error = null;
             if (_helper?.CanRequestRoofInsight(out error) ?? false)
             {
-                var dialog = PropertyInsightRequestDlg.CreateRoofRequestDialog();
+                var dialog = EldeRex.Sketch.Sketching.Dialogs.PropertyInsightRequestDlg.CreateRoofRequestDialog();
                 dialog.SetListener(this);
                 dialog.Show(_contextProvider.GetFragmentManager(), "InsightRequestDialog");
             }
@@ -649,7 +652,7 @@ namespace EldeRex.ClaimInfo.Insured
             string error = null;
             if (_helper?.CanRequestPropertyInsight(out error) ?? false)
             {
-                var dialog = PropertyInsightRequestDlg.CreatePropertyRequestDialog();
+                var dialog = EldeRex.Sketch.Sketching.Dialogs.PropertyInsightRequestDlg.CreatePropertyRequestDialog();
                 dialog.SetListener(this);
                 dialog.Show(_contextProvider.GetFragmentManager(), "InsightRequestDialog");
             }
@@ -666,9 +669,9 @@ namespace EldeRex.ClaimInfo.Insured
                 return;
             }
 
-            int index = data.GetInt(AddressFieldView.AddressIndexKey, -1);
-            List<string> phoneTypesList = data.GetStringArrayList(AddressFieldView.AvailableAddressTypesKey).ToList();
-            string addressJson = data.GetString(AddressFieldView.AddressJsonKey);
+            int index = data.GetInt(AddressViewHolder.AddressIndexKey, -1);
+            List<string> phoneTypesList = data.GetStringArrayList(AddressViewHolder.AvailableAddressTypesKey).ToList();
+            string addressJson = data.GetString(AddressViewHolder.AddressJsonKey);
             // A null JSON means a new address, which starts from the helper's default model.
             AddressModel model = addressJson == null ? _helper.GetDefaultAddressModel() : new AddressModel(addressJson);
             var addressIntent = new Intent(_contextProvider.GetActivityContext(), typeof(AddressEditorActivity));
@@ -676,7 +679,7 @@ namespace EldeRex.ClaimInfo.Insured
             var addressBundle = AddressEditorFragment.GetBundle(index, phoneTypesList,
                 _helper.GetDefaultAddressType(), model, _helper.ShouldForcePrimaryAddress(index == -1, fieldState.Val.Length, model.IsPrimary),
                 _helper.GetSameAsAddressCandidates(model));
-            addressIntent.PutExtra(AddressEditorActivity.BundleIdentifier, addressBundle);
+            addressIntent.PutExtra(AddressEditorActivity.BundleKey, addressBundle);
             _contextProvider?.LaunchActivityForResult(addressIntent, InsuredAddressRequestCode);
 
         }
@@ -778,8 +781,8 @@ namespace EldeRex.ClaimInfo.Insured
             if (manager != null)
             {
                 (manager.FindFragmentByTag("ProjectNameEditDialog") as ProjectNameEditDialog)?.SetListener(this);
-                (manager.FindFragmentByTag(PhoneEditDialog.PhoneEditorDialogTag) as PhoneEditDialog)?.SetListener(this);
-                (manager.FindFragmentByTag("InsightRequestDialog") as PropertyInsightRequestDlg)?.SetListener(this);
+                (manager.FindFragmentByTag(PhoneEditDialog.TagId) as PhoneEditDialog)?.SetListener(this);
+                (manager.FindFragmentByTag("InsightRequestDialog") as EldeRex.Sketch.Sketching.Dialogs.PropertyInsightRequestDlg)?.SetListener(this);
             }
         }
 
@@ -793,7 +796,7 @@ namespace EldeRex.ClaimInfo.Insured
                 // Only the field value changes here; the actual rename happens on the next focus
                 // loss or Save.
                 projectName = projectName.Trim();
-                var state = _states.Single(s => s.Id == StateIdValues.ProjectNameState) as ProjectNameFieldState;
+                var state = _states.Single(s => s.Id == StateIdList.ProjectNameField) as ProjectNameFieldState;
                 state.Val = projectName;
                 UpdateState?.Invoke(state.Id);
             }
@@ -809,7 +812,7 @@ namespace EldeRex.ClaimInfo.Insured
             {
                 int index = id;
                 var selection = data.CreatePhoneJson();
-                PhoneFieldState state = _states.Single(s => s.Id == StateIdValues.InsuredPhoneState) as PhoneFieldState;
+                PhoneFieldState state = _states.Single(s => s.Id == ProjMasterInspectDataNew.INSPECT_ADM_PHONE) as PhoneFieldState;
                 if (index < 0)
                 {
                     // New phone: the array is copied one element larger and the new entry goes at

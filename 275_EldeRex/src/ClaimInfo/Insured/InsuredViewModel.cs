@@ -59,7 +59,7 @@ namespace EldeRex.ClaimInfo.Insured
             // the end on every handled outcome.
             _insightRequestCompleted.PostValue(false);
                 
-            ProjectResponse response = null;
+            Ixrerio.Data.NetworkingModels.ProjectResponse response = null;
             bool success = false;
             bool loginNeeded = false;
             try
@@ -72,7 +72,7 @@ namespace EldeRex.ClaimInfo.Insured
             catch(NetworkTaskException e)
             {
                 success = false;
-                if (e.Error == NetworkTaskException.ErrorType.LoginNeeded)
+                if (e.Error == NetworkTaskException.ErrorType.AuthenticationRequired)
                     loginNeeded = true;
             }
             finally

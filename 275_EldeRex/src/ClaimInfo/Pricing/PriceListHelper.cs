@@ -26,6 +26,7 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Interface.ITables;
 using FragmentManager = Android.Support.V4.App.FragmentManager;
 using AlertDialog = Android.Support.V7.App.AlertDialog;
+using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
 
 namespace EldeRex.ClaimInfo.Pricing
 {

@@ -259,7 +259,7 @@ namespace EldeRex.ClaimInfo.Pricing
       }
       catch (NetworkTaskException e)
       {
-        if (e.Error == NetworkTaskException.ErrorType.Authorization)
+        if (e.Error == NetworkTaskException.ErrorType.NotAuthorized)
         {
           NetworkingLogger.NetworkingEnded(NetworkCall.DownloadPriceList, NetworkStatus.NotAuthorized);
           this._loginRequired.PostValue(true);
@@ -320,7 +320,7 @@ namespace EldeRex.ClaimInfo.Pricing
       var hasPriceListKeys           = ModelManager.CurrentProjectModel.Pricing.PLKeyObj.IsNullOrEmpty();
       var pricingPreferenceEnabled   = Preferences.Instance.UseGPSPriceList;
       var hasNoLineItems             = ModelManager.CurrentProjectModel.EDPL.ED.EstimateDoc.TotalLineItems == 0;
-      var isConnectedToNetwork       = NetworkConnectionState.Instance.HasDataConnection != NetworkConnectionStateBase.ConnectionFailure.NoConnection;
+      var isConnectedToNetwork       = NetworkConnectionState.Instance.HasDataConnection != NetworkConnectionStateBase.ConnectionFailure.NoInternet;
       var isLoggedIn                 = Preferences.Instance.IsLoggedIn;
 
       return hasPriceListKeys && pricingPreferenceEnabled && hasNoLineItems && isConnectedToNetwork && isLoggedIn;

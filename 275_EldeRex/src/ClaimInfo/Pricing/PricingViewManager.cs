@@ -25,6 +25,7 @@ using System.Linq;
 
 using Ixdalor.Helpers.States;
 using Ixdalor.Helpers.States.Factories;
+using RS = Shared.Res.RS;
 
 namespace EldeRex.ClaimInfo.Pricing
 {

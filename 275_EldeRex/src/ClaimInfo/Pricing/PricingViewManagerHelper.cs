@@ -122,7 +122,7 @@ namespace EldeRex.ClaimInfo.Pricing
 			fieldState.Title = RS.LBL_NEW_CONSTRUCTION;
 			fieldState.Visible = true;
 			fieldState.ReadOnly = false;
-			fieldState.Val = _pricingModel.LaborEfficiencyType == LaborEfficienciesType.NEW_CONSTRUCTION;
+			fieldState.Val = _pricingModel.LaborEfficiencyType == Ixrerio.Data.LaborEfficienciesType.NewConstruction;
 			fieldState.ViewId = Resource.Id.pricing_new_construction;
 		}
 
@@ -133,14 +133,14 @@ namespace EldeRex.ClaimInfo.Pricing
 			if (!_pricingModel.PLKeyObj.IsNullOrEmpty())
 			{
 				var fieldState = state.ToCheckboxFieldState();
-				_pricingModel.SetDefaultRepairedBy(fieldState.Val ? RepairedBy.Contractor : RepairedBy.Homeowner);
+				_pricingModel.SetDefaultRepairedBy(fieldState.Val ? Ixrerio.Data.RepairedBy.Contractor : Ixrerio.Data.RepairedBy.Homeowner);
 			}
 		}
 
 		public void SaveNewConstruction(IState state)
 		{
 			var fieldState = state.ToCheckboxFieldState();
-			_pricingModel.LaborEfficiencyType = fieldState.Val ? LaborEfficienciesType.NEW_CONSTRUCTION : LaborEfficienciesType.NORMAL;
+			_pricingModel.LaborEfficiencyType = fieldState.Val ? Ixrerio.Data.LaborEfficienciesType.NewConstruction : Ixrerio.Data.LaborEfficienciesType.Normal;
 		}
 	}
 }

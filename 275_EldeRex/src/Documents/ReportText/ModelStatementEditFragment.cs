@@ -14,6 +14,7 @@ using Jalterel.Core.Project;
 using EldeRex.AndroidShared;
 using Xm8State = Shared.Data.GlobalXm8StateWrapper;
 using EldeRex.AndroidShared.Utilities;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace EldeRex.Documents.ReportText
 {

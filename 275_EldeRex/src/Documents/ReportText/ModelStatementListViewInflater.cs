@@ -9,6 +9,7 @@ using Jalterel.Core.Project;
 using Shared.Data;
 using Shared.Project;
 using Shared.Res;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace EldeRex.Documents.ReportText
 {

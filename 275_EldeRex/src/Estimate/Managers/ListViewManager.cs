@@ -132,9 +132,8 @@ namespace EldeRex.Estimate.Managers
             if (!CurrentProjectModel.IsSketchLoaded)
                 return;
 
-            // The result is unused here. The call is made for its effect on the project's sketch
-            // grouping.
-            bool isSketchOrganized = CurrentProjectModel.VerifySketchDocsAreInGrouping(true);
+            // The call is made for its effect on the project's sketch grouping.
+            CurrentProjectModel.VerifySketchDocsAreInGrouping(true);
 
             WorkspaceModel model = CurrentProjectModel.WorkspaceModel;
             WorkspaceController workspaceController = CurrentProjectModel.WorkspaceController;

@@ -172,7 +172,7 @@ namespace EldeRex.Estimate.Navigators
 
         public virtual void LaunchPricelistSearch()
         {
-            ChangeSubScreen(nameof(Items.PricelistSearchFragment));
+            ChangeSubScreen(nameof(Items.Search.PricelistSearchFragment));
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace EldeRex.Estimate.Navigators
         {
             var selectedTag = (this._projectModel.IsXactContentsInstance ?
                     "ContentsCombinedSearchFragment" :
-                    nameof(Items.PricelistSearchFragment));
+                    nameof(Items.Search.PricelistSearchFragment));
             LaunchItemsFragment(selectedTag);
         }
 

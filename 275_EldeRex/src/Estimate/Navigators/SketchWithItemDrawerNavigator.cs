@@ -89,13 +89,13 @@ namespace EldeRex.Estimate.Navigators
         {
             // The menu may be null when no factory is set. What LaunchMasterFragment does with a
             // null fragment depends on the base class.
-            Fragment f = _estimateFragmentFactory?.CreateFragment("EldeRex.Sketch.SelectionMenus.SketchAndLevelsMenu");
+            Fragment f = _estimateFragmentFactory?.CreateFragment("EldeRex.Sketch.SelectionMenus.SketchAndLevelsMenu", null);
             LaunchMasterFragment("EldeRex.sketchdroid.DropDownList", f);
         }
 
         public void LaunchDistoMenu()
         {
-            Fragment f = _estimateFragmentFactory?.CreateFragment("EldeRex.sketchdroid.distomenu");
+            Fragment f = _estimateFragmentFactory?.CreateFragment("EldeRex.sketchdroid.distomenu", null);
             LaunchMasterFragment("EldeRex.sketchdroid.DropDownList", f);
         }
 

@@ -246,7 +246,7 @@ namespace EldeRex.Items.Inventory
             newDoc.Type = Jalterel.Core.Project.TransferItemType.Note;
             newDoc.ItemNote.Text = text;
             newDoc.Attached = false;
-            newDoc.ItemAutoCreated = Jalterel.Core.Project.ItemAutoCreatedType.Created;
+            newDoc.ItemAutoCreated = Ixrerio.Data.ProjDoc.ItemAutoCreatedType.User;
 
             foreach (var groupId in Arguments.GetIntArray(SelectedGroupsKey))
             {

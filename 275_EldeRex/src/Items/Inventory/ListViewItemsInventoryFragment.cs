@@ -554,7 +554,7 @@ namespace EldeRex.Items.Inventory
             sender.OnXactDialogButton -= OnAddEditGroupDialogButtonClicked;
 
             // we don't care about cancel events
-            if (eventId == (int)DialogEvent.Ok)
+            if (eventId == XactDialogFragment.DialogEventPositiveButton)
             {
                 // needed to commit the changes to the Sketch document
                 _itemsEntryListModel.SaveEstimateItems();
@@ -923,7 +923,7 @@ namespace EldeRex.Items.Inventory
                     ClearAllSelections();
                     _itemInventoryAdapter.SingleSelectRefId = item.RefItemID;
                     _itemInventoryAdapter.NotifyDataSetChanged();
-                    EditItems(new List<TransferItemDoc> { item });
+                    EditItems(new List<TransferItemDoc> { item }, false);
                 }
                 else
                 {
@@ -963,7 +963,7 @@ namespace EldeRex.Items.Inventory
                     // Notes are removed from a multi-select so the editor only gets line items.
                     // The count returned replaces the caller's total.
                     totalSelected = _itemInventoryAdapter.DeselectAllNoteItems();
-                    EditItems(_itemInventoryAdapter.GetSelectedItems());
+                    EditItems(_itemInventoryAdapter.GetSelectedItems(), false);
                 }
                 else
                 {
@@ -1116,7 +1116,7 @@ namespace EldeRex.Items.Inventory
             }
         }
 
-        public override void OnInventoryNoteClick(TransferItemListItemPresenter.InventoryNoteViewHolder holder, int position)
+        public override void OnInventoryNoteClick(InventoryNoteViewHolder holder, int position)
         {
             if (Preferences.Instance.ListViewTablet)
             {

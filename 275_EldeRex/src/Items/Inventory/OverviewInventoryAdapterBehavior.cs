@@ -115,8 +115,8 @@ namespace EldeRex.Items.Inventory
                     if (position < section.HeaderCount)
                     {
                         return section.Header.IsSubSection ?
-                               (int)ViewType.Subsection
-                             : (int)ViewType.Header;
+                               ItemInventoryAdapter.TypeSubSectionHeader
+                             : ItemInventoryAdapter.TypeSectionHeader;
                     }
 
                     position -= section.HeaderCount;
@@ -126,8 +126,8 @@ namespace EldeRex.Items.Inventory
                         // Note line items get their own row type so a note holder is used instead
                         // of a priced item row.
                         return IsNoteLineItem(section.Items[position].TransferItem) ? 
-                               (int)ViewType.NoteLineItem
-                             : (int)ViewType.Item;
+                               ItemInventoryAdapter.TypeNote
+                             : ItemInventoryAdapter.TypeItem;
 
                     }
 
@@ -135,7 +135,7 @@ namespace EldeRex.Items.Inventory
 
                     if (position < section.SubtotalCount)
                     {
-                        return (int)ViewType.Subtotal;
+                        return ItemInventoryAdapter.TypeSubtotal;
                     }
 
                     position -= section.SubtotalCount;
@@ -147,7 +147,7 @@ namespace EldeRex.Items.Inventory
             }
 
             // A position past the last section falls back to an item row.
-            return (int)ViewType.Item;
+            return ItemInventoryAdapter.TypeItem;
         }
 
         public override void OnBindHeaderViewHolder(InventoryHeaderViewHolder headerView, int position, bool showCalc, bool showCoverage, Action<InventoryHeaderViewHolder, View, int> onClick)
@@ -306,7 +306,7 @@ namespace EldeRex.Items.Inventory
 
         private bool IsNoteLineItem(Ixrerio.Busi.Transfer.TransferItemDoc item)
         {
-            return item.Type == TransferItemType.NOTE;
+            return item.Type == TransferItemType.Note;
         }
     }
 }

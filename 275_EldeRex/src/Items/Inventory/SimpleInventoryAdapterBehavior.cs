@@ -115,7 +115,7 @@ namespace EldeRex.Items.Inventory
 
                 if (position < startingSection)
                 {
-                    return (int)ViewType.Sketches;
+                    return ItemInventoryAdapter.TypbrimeReles;
                 }
 
                 position -= startingSection;
@@ -131,15 +131,15 @@ namespace EldeRex.Items.Inventory
                     if (position < section.HeaderCount)
                     {
                         return section.Header.IsSubSection ?
-                               (int)ViewType.Subsection
-                             : (int)ViewType.Header;
+                               ItemInventoryAdapter.TypeSubSectionHeader
+                             : ItemInventoryAdapter.TypeSectionHeader;
                     }
 
                     position -= section.HeaderCount;
 
                     if (position < section.SubfolderCount)
                     {
-                        return (int)ViewType.Subfolder;
+                        return ItemInventoryAdapter.TypeSubFolders;
                     }
 
                     position -= section.SubfolderCount;
@@ -147,8 +147,8 @@ namespace EldeRex.Items.Inventory
                     if (position < section.ItemCount)
                     {
                         return IsNoteLineItem(section.Items[position].TransferItem) ? 
-                               (int)ViewType.NoteLineItem
-                             : (int)ViewType.Item;
+                               ItemInventoryAdapter.TypeNote
+                             : ItemInventoryAdapter.TypeItem;
 
                     }
 
@@ -156,7 +156,7 @@ namespace EldeRex.Items.Inventory
 
                     if (position < section.SubtotalCount)
                     {
-                        return (int)ViewType.Subtotal;
+                        return ItemInventoryAdapter.TypeSubtotal;
                     }
 
                     position -= section.SubtotalCount;
@@ -167,12 +167,12 @@ namespace EldeRex.Items.Inventory
                 }
             }
 
-            return (int)ViewType.Item;
+            return ItemInventoryAdapter.TypeItem;
         }
 
         private bool IsNoteLineItem(Ixrerio.Busi.Transfer.TransferItemDoc item)
         {
-            return item.Type == TransferItemType.NOTE;
+            return item.Type == TransferItemType.Note;
         }
 
         public override void OnBindHeaderViewHolder(InventoryHeaderViewHolder headerView, int position, bool showCalc, bool showCoverage, Action<InventoryHeaderViewHolder, View, int> onClick)

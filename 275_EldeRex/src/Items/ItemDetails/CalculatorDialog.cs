@@ -444,7 +444,7 @@ namespace EldeRex.Items.ItemDetails
 
         private void LoadVariables()
         {
-            ProjectModel projectModel = AndroidShared.ModelManager.CurrentProjectModel;
+            Shared.Project.ProjectModel projectModel = AndroidShared.ModelManager.CurrentProjectModel;
 
             _optionValues = GetCalculatorVars(_roomSelected, _roofSelected, _levelSelected, true);
             // Names are built from _optionValues in the same order, so an index picked in the

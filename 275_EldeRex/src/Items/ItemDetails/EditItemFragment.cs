@@ -30,6 +30,7 @@ using EldeRex.Estimate.Interfaces;
 using EldeRex.Items.ItemDetails.ViewModels;
 using EldeRex.Items.ItemDetails.ViewModels.Data;
 using EldeRex.Sketch;
+using Preferences = EldeRex.AndroidShared.Preferences;
 
 namespace EldeRex.Items.ItemDetails
 {

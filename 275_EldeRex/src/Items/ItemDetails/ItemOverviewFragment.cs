@@ -288,7 +288,7 @@ namespace EldeRex.Items.ItemDetails
         AddTab((RS.PRICING, ItemPricingFragment.FragmentTag, Resource.String.atag_ItemDetailTab_ItemPricing), _tabLayout.TabCount);
         if (_showBulk == false)
         {
-          AddTab((RS.NOTES, ItemNotesFragment.FragmentTag, Resource.String.atag_ItemDetailTab_ItemNotes), _tabLayout.TabCount);
+          AddTab((RS.NOTES, EditItemNotes.ItemNotesListFragment.FragmentTag, Resource.String.atag_ItemDetailTab_ItemNotes), _tabLayout.TabCount);
         }
         // Restores the saved index. A stored -1, or an index past the last tab, makes GetTabAt
         // return null, so nothing is selected.
@@ -514,9 +514,9 @@ namespace EldeRex.Items.ItemDetails
       var tag = tab.Tag.ToString();
       // Each selection builds a new fragment for that tab and replaces the container's content, so
       // a tab's fragment does not persist while another tab is shown.
-      ReplaceCurrentFragment(_estimateFragmentFactory.CreateFragment(tag), tag);
+      ReplaceCurrentFragment(_estimateFragmentFactory.CreateFragment(tag, null), tag);
 
-      if (tag == ItemNotesFragment.FragmentTag)
+      if (tag == EditItemNotes.ItemNotesListFragment.FragmentTag)
       {
         // The notes tab collapses the toolbar.
         _provider?.ProvideManager()?.View?.CollapseToolbar();

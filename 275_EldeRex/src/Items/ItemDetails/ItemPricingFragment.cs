@@ -223,13 +223,13 @@ namespace EldeRex.Items.ItemDetails
         private void LoadBulkTaxableIntoView(BulkEditItemDetailModel bulkItem)
         {
             _taxable.SetListener(null);
-            if (!bulkItem.IsMultiValueSelected(ItemDetailField.TaxableToggle))
+            if (!bulkItem.IsMultiValueSelected(ItemDetailField.Taxable))
             {
                 _taxable.YesSelected = bulkItem.Taxable;
             }
 
-            _taxable.InitialStateIsMulti = bulkItem.IsFieldMultiValue(ItemDetailField.TaxableToggle);
-            _taxable.MultipleValuesExist = bulkItem.IsMultiValueSelected(ItemDetailField.TaxableToggle);
+            _taxable.InitialStateIsMulti = bulkItem.IsFieldMultiValue(ItemDetailField.Taxable);
+            _taxable.MultipleValuesExist = bulkItem.IsMultiValueSelected(ItemDetailField.Taxable);
             _taxable.SetListener(new XactYesNoWithMultiControlListener
             {
                 OnChangeAction = (state, sender) =>
@@ -267,13 +267,13 @@ namespace EldeRex.Items.ItemDetails
         private void LoadBulkContractorIntoView(BulkEditItemDetailModel bulkItem)
         {
             _priceContractor.SetListener(null);
-            if (!bulkItem.IsMultiValueSelected(ItemDetailField.Homeowner))
+            if (!bulkItem.IsMultiValueSelected(ItemDetailField.ContractorPrice))
             {
                 _priceContractor.YesSelected = !bulkItem.Homeowner;
             }
 
-            _priceContractor.InitialStateIsMulti = bulkItem.IsFieldMultiValue(ItemDetailField.Homeowner);
-            _priceContractor.MultipleValuesExist = bulkItem.IsMultiValueSelected(ItemDetailField.Homeowner);
+            _priceContractor.InitialStateIsMulti = bulkItem.IsFieldMultiValue(ItemDetailField.ContractorPrice);
+            _priceContractor.MultipleValuesExist = bulkItem.IsMultiValueSelected(ItemDetailField.ContractorPrice);
             _priceContractor.SetListener(new XactYesNoWithMultiControlListener
             {
                 OnChangeAction = (state, sender) => { OnContractorPricingCheckChanged(state); }
@@ -373,7 +373,7 @@ namespace EldeRex.Items.ItemDetails
             }
 
             _jobTaxTypeSpinner.SetListener(null);
-            if (detailModel is BulkEditItemDetailModel bulkModel && bulkModel.IsMultiValueSelected(ItemDetailField.TaxClass))
+            if (detailModel is BulkEditItemDetailModel bulkModel && bulkModel.IsMultiValueSelected(ItemDetailField.TaxJobType))
             {
                 _jobTaxTypeSpinner.HasHint = false;
                 // A mixed selection adds a leading deselected "multiple values" entry and drops
@@ -430,7 +430,7 @@ namespace EldeRex.Items.ItemDetails
             _recoverableSpinner.SetListener(null);
 
             if (itemModel is BulkEditItemDetailModel bulkModel &&
-                bulkModel.IsMultiValueSelected(ItemDetailField.RecoverableIndex))
+                bulkModel.IsMultiValueSelected(ItemDetailField.Depreciation))
             {
                 _recoverableSpinner.HasHint = false;
                 _recoverableSpinner.SetOptions(bulkModel.AvailableDepreciationOptions, SpinnerSelectionState.HasInitialDeselectedOption, RS.MULTIPLE_VALUES);
@@ -511,7 +511,7 @@ namespace EldeRex.Items.ItemDetails
             // entry shifted the positions by one, so the view model can map the position back to a
             // depreciation type.
             bool hasOptionCountChanged = false;
-            if (itemModel is BulkEditItemDetailModel bulkModel && bulkModel.IsMultiValueSelected(ItemDetailField.DepreciationType))
+            if (itemModel is BulkEditItemDetailModel bulkModel && bulkModel.IsMultiValueSelected(ItemDetailField.DepreciateBy))
             {
                 hasOptionCountChanged = true;
                 _depreciateBySpinner.HasHint = false;

@@ -229,7 +229,7 @@ namespace EldeRex.Items.Macros
 			// whichever button was pressed.
 			sender.OnXactDialogButton -= HandleAddToNewDialogAsync;
 
-			if (eventId == XactDialogFragment.EventPositiveButtonClicked && sender.Arguments.GetInt(AddToMacroDialogIdTag, -1) == AddToMacroDialogId)
+			if (eventId == XactDialogFragment.DialogEventPositiveButton && sender.Arguments.GetInt(AddToMacroDialogIdTag, -1) == AddToMacroDialogId)
 			{
 				string inputName = ((TextInputDialog)sender).TextValue;
 				// A blank or whitespace-only name falls back to the default macro label instead of

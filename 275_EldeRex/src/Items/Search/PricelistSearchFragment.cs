@@ -46,6 +46,7 @@ using EldeRex.Onboarding;
 using EldeRex.Items.Suggested;
 using SearchView = Android.Support.V7.Widget.SearchView;
 using PopupMenu = Android.Support.V7.Widget.PopupMenu;
+using RS = Shared.Res.RS;
 
 namespace EldeRex.Items.Search
 {

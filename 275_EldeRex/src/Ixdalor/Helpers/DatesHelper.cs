@@ -53,7 +53,7 @@ namespace Ixdalor.Helpers
         /// </summary>
         private DateDisplayData GetDateInspected()
         {
-            var dateType = DateType.Inspected;
+            var dateType = DateType.DateInspected;
             var dateIdent = _model.AvailableDateTypes.Find(ident => ident.Type == dateType);
 
             if (dateIdent == null) {
@@ -79,21 +79,21 @@ namespace Ixdalor.Helpers
         {
             var datesData = new DatesData();
 
-            datesData.DateLoss = GetDateDisplayDate(DateType.LossDate);
-            datesData.DateReceived = GetDateDisplayDate(DateType.Received);
-            datesData.DateAssigned = GetDateDisplayDate(DateType.Assigned);
-            datesData.DateEntered = GetDateDisplayDate(DateType.Entered);
-            datesData.DateContacted = GetDateDisplayDate(DateType.Contacted);
+            datesData.DateLoss = GetDateDisplayDate(DateType.DateOfLoss);
+            datesData.DateReceived = GetDateDisplayDate(DateType.DateReceived);
+            datesData.DateAssigned = GetDateDisplayDate(DateType.DateAssigned);
+            datesData.DateEntered = GetDateDisplayDate(DateType.DateEntered);
+            datesData.DateContacted = GetDateDisplayDate(DateType.DateContacted);
             datesData.DateAppointment = GetDateDisplayDate(DateType.Appointment);
-            datesData.DateProjectCompleted = GetDateDisplayDate(DateType.Completed);
-            datesData.DateJobCompleted = GetDateDisplayDate(DateType.JobCompleted);
+            datesData.DateProjectCompleted = GetDateDisplayDate(DateType.DateProjectCompleted);
+            datesData.DateJobCompleted = GetDateDisplayDate(DateType.DateJobCompleted);
             datesData.DateContentsCompleted = GetDateDisplayDate(DateType.ReceivedCQ);
-            datesData.DateProjectedStart = GetDateDisplayDate(DateType.ProjectedStart);
-            datesData.DateProjectedComplete = GetDateDisplayDate(DateType.ProjectedComplete);
+            datesData.DateProjectedStart = GetDateDisplayDate(DateType.DateProjectedStart);
+            datesData.DateProjectedComplete = GetDateDisplayDate(DateType.DateProjectedComplete);
             datesData.DateInspected = GetDateInspected();
             // Availability of the inspection section is taken from the model, not from
             // DateInspected.Visible, which follows IsInspectionPerformed.
-            datesData.DisplayInspectionSection = _model.IsDateAvailable(DateType.Inspected);
+            datesData.DisplayInspectionSection = _model.IsDateAvailable(DateType.DateInspected);
             return datesData;
         }
 
@@ -134,32 +134,32 @@ namespace Ixdalor.Helpers
 
         void SaveDate(DateType type, DateTime date)
         {
-            _model.SaveDate(type, new XWDateTime(date, SaveFormat.SaveFormatShortDateTime));
+            _model.SaveDate(type, new XWDateTime(date, SaveFormat.DateTime));
         }
 
         public void SaveDateLoss(XWDateTime date)
         {
-            SaveDate(DateType.LossDate, date);
+            SaveDate(DateType.DateOfLoss, date);
         }
 
         public void SaveDateReceived(XWDateTime date)
         {
-            SaveDate(DateType.Received, date);
+            SaveDate(DateType.DateReceived, date);
         }
 
         public void SaveDateAssigned(XWDateTime date)
         {
-            SaveDate(DateType.Assigned, date);
+            SaveDate(DateType.DateAssigned, date);
         }
 
         public void SaveDateEntered(XWDateTime date)
         {
-            SaveDate(DateType.Entered, date);
+            SaveDate(DateType.DateEntered, date);
         }
 
         public void SaveDateContacted(XWDateTime date)
         {
-            SaveDate(DateType.Contacted, date);
+            SaveDate(DateType.DateContacted, date);
         }
 
         public void SaveDateAppointment(XWDateTime date)
@@ -169,12 +169,12 @@ namespace Ixdalor.Helpers
 
         public void SaveDateCompleted(XWDateTime date)
         {
-            SaveDate(DateType.Completed, date);
+            SaveDate(DateType.DateProjectCompleted, date);
         }
 
         public void SaveDateJobCompleted(XWDateTime date)
         {
-            SaveDate(DateType.JobCompleted, date);
+            SaveDate(DateType.DateJobCompleted, date);
         }
 
         public void SaveDateContentsCompleted(XWDateTime date)
@@ -185,17 +185,17 @@ namespace Ixdalor.Helpers
 
         public void SaveDateProjectedComplete(XWDateTime date)
         {
-            SaveDate(DateType.ProjectedComplete, date);
+            SaveDate(DateType.DateProjectedComplete, date);
         }
 
         public void SaveDateProjectedStart(XWDateTime date)
         {
-            SaveDate(DateType.ProjectedStart, date);
+            SaveDate(DateType.DateProjectedStart, date);
         }
 
         public void SaveDateInspection(XWDateTime date)
         {
-            SaveDate(DateType.Inspected, date);
+            SaveDate(DateType.DateInspected, date);
         }
 
         public bool IsOnsiteInspectionAnswered { get => _model.IsOnsiteInspectionAnswered; }

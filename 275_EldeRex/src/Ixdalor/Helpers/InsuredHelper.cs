@@ -100,7 +100,7 @@ namespace Ixdalor.Helpers
 		/// Mortgagees are shown only in the Jalterel One build and only when the mortgagee dialog
 		/// is available.
 		/// </summary>
-		public bool IsMortgageesShown => Constants.IsJalterelOne() && _projectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.MortgageeDialog);
+		public bool IsMortgageesShown => Shared.Util.Constants.IsJalterelOne() && _projectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.MortgageeDialog);
 
 		public int MaxNumberCharsProjectName => 20;
 
@@ -152,7 +152,7 @@ namespace Ixdalor.Helpers
 			var estimateDoc = _projectModel.EstimateData.EstimateDoc;
 			// The contact is rebuilt entirely from insuredData, so any phone or address missing
 			// from it is dropped when it is saved.
-			var contactModel = new ContactModel(AdminContactType.Unknown, estimateDoc.Contacts.Client, _xm8EstDataOperations)
+			var contactModel = new ContactModel(AdminContactType.None, estimateDoc.Contacts.Client, _xm8EstDataOperations)
 			{
 				Name = insuredData.Name,
 				Email = insuredData.Email,
@@ -300,7 +300,7 @@ namespace Ixdalor.Helpers
 				? estimateData.EstimateDoc.Contacts.ClaimRep
 				: estimateData.EstimateDoc.Contacts.Estimator;
 
-			var missingInfo = EstData.GetMissingRoofMeasurementInfo(false, propertyAddress, roofDocUpdater, _projectModel.LossInfo.ClaimNumber, estimateData.Xm8State);
+			var missingInfo = Ixrerio.Busi.EstimateData.EstData.GetMissingRoofMeasurementInfo(false, propertyAddress, roofDocUpdater, _projectModel.LossInfo.ClaimNumber, estimateData.Xm8State);
 			if (missingInfo.Any())
 			{
 				var formatString = errorHeaderBase + " {0}";
@@ -314,7 +314,7 @@ namespace Ixdalor.Helpers
 
 		private ContactModel GetDefaultInsuredContactModel()
 		{
-			return new ContactModel(AdminContactType.Unknown, _projectModel.EstimateData.EstimateDoc.Contacts.Client, _xm8EstDataOperations);
+			return new ContactModel(AdminContactType.None, _projectModel.EstimateData.EstimateDoc.Contacts.Client, _xm8EstDataOperations);
 		}
 
 		private void LogAddressAddedAnalytic(AddressModel addressModel)

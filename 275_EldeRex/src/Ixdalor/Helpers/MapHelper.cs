@@ -7,6 +7,7 @@ using Shared.Res;
 using Jalterel.Core.Project;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
+using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
 
 namespace Ixdalor.Helpers
 {

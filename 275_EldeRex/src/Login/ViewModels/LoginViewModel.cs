@@ -185,16 +185,16 @@ namespace EldeRex.Login.ViewModels
 
                 if (_model.ShouldPerformQuickLoginNoSync(forceLocalLogin))
                 {
-                    _onLoginCompleted.PostValue(LoginContext.LoginSucceess);
+                    _onLoginCompleted.PostValue(LoginContext.Finish);
                 }
                 else if (!IsSameUserAndInstance() || !HasGlobalDataSynced
                         || !Preferences.Instance.HasPerformedInitialProfileSync)
                 {
-                    _onLoginCompleted.PostValue(LoginContext.LoginWithDataSync);
+                    _onLoginCompleted.PostValue(LoginContext.Profiles);
                 }
                 else if (IsSameUserAndInstance())
                 {
-                    _onLoginCompleted.PostValue(LoginContext.LoginSucceess);
+                    _onLoginCompleted.PostValue(LoginContext.Finish);
                 }
             }
             else
@@ -236,7 +236,7 @@ namespace EldeRex.Login.ViewModels
         {
             if (_model.Instances.Count > 1)
             {
-                _onLoginCompleted.PostValue(LoginContext.InstanceSelection);
+                _onLoginCompleted.PostValue(LoginContext.Instances);
             }
             else if (_model.Instances.Count == 1)
             {

@@ -10,6 +10,7 @@ using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Utilities;
+using EldeRex.AndroidShared.SlidingBottomSheet;
 using EldeRex.Photos.ViewModels;
 using Ixdalor.Helpers.Media;
 

@@ -17,6 +17,7 @@ using EldeRex.AndroidShared.Utilities;
 using EldeRex.Photos.Annotations;
 using EldeRex.Photos.ViewModels;
 using EldeRex.Photos.ViewModels.DisplayData;
+using EldeRex.AndroidShared.SlidingBottomSheet;
 
 namespace EldeRex.Photos.MediaEdit
 {
@@ -168,7 +169,7 @@ namespace EldeRex.Photos.MediaEdit
 
     public override bool OnOptionsItemSelected(IMenuItem item)
     {
-      _listener?.SetBottomSheetBehaviorState(BottomSheetBehaviorState.Hidden);
+      _listener?.SetBottomSheetBehaviorState(SlidingBottomSheetBehavior.StateHidden);
       var itemId = item.ItemId;
       switch (itemId)
       {
@@ -389,7 +390,7 @@ namespace EldeRex.Photos.MediaEdit
     private void OnFinishedText(XactDialogFragment sender, int eventId)
     {
       // If DialogResult was OK, then get the text from the dialog
-      if (eventId == XactDialogFragment.OkDialogResult)
+      if (eventId == XactDialogFragment.DialogEventPositiveButton)
       {
         var textValue = ((TextInputDialog) sender).TextValue;
         _imageView.AddTextAnnotation(textValue, _textX, _textY, true);
@@ -424,7 +425,7 @@ namespace EldeRex.Photos.MediaEdit
           _annotateToolbar.SetIndicatorColorId(color);
           break;
         case SetAnnotationFactory:
-          _listener?.SetBottomSheetBehaviorState(BottomSheetBehaviorState.Hidden);
+          _listener?.SetBottomSheetBehaviorState(SlidingBottomSheetBehavior.StateHidden);
           // A failed cast leaves the image view with a null factory.
           var annoFactory = intent.GetParcelableExtra(ActiveAnnotation) as IAnnotationFactory;
           _imageView.AnnotationFactory = annoFactory;

@@ -20,6 +20,7 @@ using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Permissions;
 using EldeRex.AndroidShared.Services;
 using EldeRex.AndroidShared.Utilities;
+using EldeRex.AndroidShared.SlidingBottomSheet;
 using EldeRex.Photos.ViewModels;
 using EldeRex.Photos.ViewModels.DisplayData;
 using Toolbar = Android.Support.V7.Widget.Toolbar;

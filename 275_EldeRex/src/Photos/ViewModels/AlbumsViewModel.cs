@@ -111,12 +111,12 @@ namespace EldeRex.Photos.ViewModels
             _builder = MediaAlbumBuilderUtil.CreateBuilder(ModelManager.CurrentProjectModel, new CryptoFileSystem());
 
             PostAlbums();
-            foreach (var (key, value) in _media)
+            foreach (var key in _media.Keys)
             {
                 var albumKey = key;
                 PostMediaForAlbum(albumKey.AlbumId);
             }
-            foreach (var (key, value) in _thumbnails)
+            foreach (var key in _thumbnails.Keys)
             {
                 var albumKey = key;
                 PostThumbnailsForAlbum(albumKey.AlbumId);
@@ -586,7 +586,7 @@ namespace EldeRex.Photos.ViewModels
                 }
                 catch (NetworkTaskException ex)
                 {
-                    if (ex.Error == NetworkTaskException.ErrorType.InvalidAuthentication)
+                    if (ex.Error == NetworkTaskException.ErrorType.NotAuthorized)
                     {
                         BroadcastUtil.SendAuthenticationErrorBroadcast();
                     }

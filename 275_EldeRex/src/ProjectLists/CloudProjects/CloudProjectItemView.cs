@@ -17,6 +17,7 @@ using Android.Support.V7.App;
 using Android.Support.V7.Widget;
 
 using Jalterel.Core.Project;
+using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
 using Shared.Models;
 using Shared.Util;
 using Ixrerio.Data;
@@ -205,7 +206,7 @@ namespace EldeRex.ProjectLists.CloudProjects
                 .QueuedItemsSnapshot
                 .Where(item => 
                     item.Identifier == estKey.ToQueueIdentifier()
-                    && item.Type == GlobalQueueTaskType.DownloadEstimate
+                    && item.Type == GlobalQueueTaskType.CheckoutProject
                 );
 
             // An item that is already processing takes priority over one that is only queued. If
@@ -271,7 +272,7 @@ namespace EldeRex.ProjectLists.CloudProjects
                 .QueuedItemsSnapshot
                 .FirstOrDefault(item => 
                     item.Identifier == estKey.ToQueueIdentifier()
-                    && item.Type == GlobalQueueTaskType.DownloadEstimate
+                    && item.Type == GlobalQueueTaskType.CheckoutProject
                 );
 
             // A failed queued download replaces the pending text and shows the retry button. This
@@ -329,7 +330,7 @@ namespace EldeRex.ProjectLists.CloudProjects
             // and removing a handler that is no longer attached is harmless in C#.
             sender.OnXactDialogButton -= HandleConfirmBreakLock;
 
-            if (eventId == XactMessageDialogFragment.DialogButtonEventPositive)
+            if (eventId == XactDialogFragment.DialogEventPositiveButton)
             {
                 if (OnCheckWifiForBreaklockBypass != null)
                     OnCheckWifiForBreaklockBypass(ScopeInfoItem.ToKeyPlus());
@@ -368,7 +369,7 @@ namespace EldeRex.ProjectLists.CloudProjects
                     // hide progress bar and display error
                     ProgressShowing = false;
 
-                    var fm = (( ProjectListActivity ) (this as IProjectItemView).Context).SupportFragmentManager;
+                    var fm = (( ProjectListActivity ) Context).SupportFragmentManager;
                     dlg.Show(fm, UpdateNotificationDlgTag);
                 }
             });
@@ -440,7 +441,7 @@ namespace EldeRex.ProjectLists.CloudProjects
                     confirmationAlreadyOwnerDlg.Show(fm, ConfirmAlreadyOwnerDlgTag);
                 }
             }
-            else if (info.ProjectStatus == ProjectStatus.Complete)
+            else if (info.ProjectStatus == ProjectStatus.Completed)
             {
                 if (UserRightsUtil.CanOpenOrRequestProject(info.EstimateItem.User))
                 {

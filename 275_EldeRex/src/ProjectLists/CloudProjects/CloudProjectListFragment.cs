@@ -51,6 +51,7 @@ using SearchView = Android.Support.V7.Widget.SearchView;
 using PopupMenu = Android.Widget.PopupMenu;
 using SR_RS = Shared.Res.RS;
 using Ixrerio.Data.NetworkingModels;
+using DividerItemDecoration = Android.Support.V7.Widget.DividerItemDecoration;
 
 namespace EldeRex.ProjectLists.CloudProjects
 {
@@ -577,7 +578,7 @@ namespace EldeRex.ProjectLists.CloudProjects
         {
             // The project's profile is added to the profile filter before the download is
             // enqueued. This keeps the downloaded project visible under the current filter.
-            ProjectDownloadHelper.AddProfileToFilterIfNecessary(estKey.ProfileCode, new ProjectFilterModel(ProjectFilterType.Profile));
+            ProjectDownloadHelper.AddProfileToFilterIfNecessary(estKey.ProfileCode, new ProjectFilterModel(ProjectFilterType.Local));
             ProjectDownloadHelper.EnqueueProjectDownload(estKey, supplementCorrectionInfo);
             // The row is redrawn so it shows the queued or downloading state at once.
             _projListAdapter.NotifyItemChanged(estKey.ProjectID);
@@ -617,7 +618,7 @@ namespace EldeRex.ProjectLists.CloudProjects
                 }
                 catch (NetworkTaskException nte)
                 {
-                    if (nte.Error == NetworkTaskException.ErrorType.Authentication)
+                    if (nte.Error == NetworkTaskException.ErrorType.NotAuthorized)
                     {
                         HandleAuthenticationError();
                         return;
@@ -653,7 +654,7 @@ namespace EldeRex.ProjectLists.CloudProjects
             if (message.ProcessException != null)
             {
                 var networkException = message.ProcessException as NetworkTaskException;
-                if (networkException != null && networkException.Error == NetworkTaskException.ErrorType.Authentication)
+                if (networkException != null && networkException.Error == NetworkTaskException.ErrorType.NotAuthorized)
                 {
                     ProjectListDisplayItem localProject = ModelManager.CloudProjectsListModel.GetProject(message.EstKey);
                     if (localProject != null)
@@ -703,7 +704,7 @@ namespace EldeRex.ProjectLists.CloudProjects
             var networkException = ex.InnerException as NetworkTaskException;
             if (networkException != null)
             {
-                if (networkException.Error == NetworkTaskException.ErrorType.Authentication)
+                if (networkException.Error == NetworkTaskException.ErrorType.NotAuthorized)
                 {
                     _projListAdapter.NotifyItemChanged(estKey.ProjectID);
                     HandleAuthenticationError();
@@ -713,7 +714,7 @@ namespace EldeRex.ProjectLists.CloudProjects
 
                 // An unreachable host carrying the plain connection-error text only resets the
                 // row, with no dialog, so the user is not sent repeated connectivity pop-ups.
-                if (networkException.Error == NetworkTaskException.ErrorType.RemoteHostUnreachable && ex.Message == SR_RS.CONNECTION_ERROR)
+                if (networkException.Error == NetworkTaskException.ErrorType.LostInternet && ex.Message == SR_RS.CONNECTION_ERROR)
                 {
                     _projListAdapter.NotifyItemChanged(estKey.ProjectID);
                     ToggleProgress(estKey, false);
@@ -1178,7 +1179,7 @@ namespace EldeRex.ProjectLists.CloudProjects
         {
             _cloudProjectListModel.Delete(estKey);
             ProjectProperties.SetIsServerDeleting(estKey, false);
-            ProjectsInProgress.Remove(SelectedListTypeIndex.Cloud, estKey, ProjectsInProgress.ProjectActionTypeEnum.Delete);
+            ProjectsInProgress.Remove(SelectedListTypeIndex.CloudProjectList, estKey, ProjectsInProgress.ProjectActionTypeEnum.ProjectDelete);
         }
 
         private void OnAuthenticationError(Intent result)
@@ -1198,10 +1199,10 @@ namespace EldeRex.ProjectLists.CloudProjects
 
         private void OnProjectListDownloadStarted(Intent intent)
         {
-            var querySetup = (PagedQueryParamsSetup)intent.GetIntExtra("CloudProjectListService.QueryParamsSetup", (int)(PagedQueryParamsSetup.ReturnToStart));
+            var querySetup = (PagedQueryParamsSetup)intent.GetIntExtra("CloudProjectListService.QueryParamsSetup", (int)(PagedQueryParamsSetup.ResetToFirstPage));
             // The swipe spinner shows only for full list loads. Next-page loads use the inline
             // progress row added in PerformGetNextCloudListPageAsync.
-            if (querySetup == PagedQueryParamsSetup.ReturnToStart || querySetup == PagedQueryParamsSetup.Refresh)
+            if (querySetup == PagedQueryParamsSetup.ResetToFirstPage || querySetup == PagedQueryParamsSetup.RefreshAllPages)
             {
                 ShowSwipeRefreshLayoutProgress();
             }

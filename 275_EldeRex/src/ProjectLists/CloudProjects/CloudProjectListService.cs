@@ -39,7 +39,7 @@ namespace EldeRex.ProjectLists.CloudProjects
             {
                 var result = new Factory();
 
-                result.AddParameter(QueryParamsSetupKey, PagedQueryParamsSetup.RefreshCurrentPage);
+                result.AddParameter(QueryParamsSetupKey, (int)PagedQueryParamsSetup.RefreshAllPages);
                 result.AddParameter(HideNetworkErrorMessagesKey, hideNetworkErrorMessages);
 
                 return result;
@@ -49,7 +49,7 @@ namespace EldeRex.ProjectLists.CloudProjects
             {
                 var result = new Factory();
 
-                result.AddParameter(QueryParamsSetupKey, PagedQueryParamsSetup.GetNextPage);
+                result.AddParameter(QueryParamsSetupKey, (int)PagedQueryParamsSetup.GetNextPage);
                 result.AddParameter(HideNetworkErrorMessagesKey, false);
 
                 return result;
@@ -59,7 +59,7 @@ namespace EldeRex.ProjectLists.CloudProjects
             {
                 var result = new Factory();
 
-                result.AddParameter(QueryParamsSetupKey, PagedQueryParamsSetup.RefreshAllPages);
+                result.AddParameter(QueryParamsSetupKey, (int)PagedQueryParamsSetup.RefreshAllPages);
                 result.AddParameter(HideNetworkErrorMessagesKey, hideNetworkErrorMessages);
 
                 return result;
@@ -96,7 +96,7 @@ namespace EldeRex.ProjectLists.CloudProjects
         {
             var hideNetworkErrorMessages = inputIntent.GetBooleanExtra(HideNetworkErrorMessagesKey, false);
 
-            var queryParamsSetup = (PagedQueryParamsSetup)inputIntent.GetIntExtra(QueryParamsSetupKey, (int)PagedQueryParamsSetup.RefreshCurrentPage);
+            var queryParamsSetup = (PagedQueryParamsSetup)inputIntent.GetIntExtra(QueryParamsSetupKey, (int)PagedQueryParamsSetup.RefreshAllPages);
 
             _model.SetupPagedQueryParams(queryParamsSetup);
 

@@ -26,7 +26,7 @@ namespace EldeRex.ProjectLists.CreateProject
             iconToChange.SetColorFilter(color, PorterDuff.Mode.SrcAtop);
             // Replaces the Up arrow with the close (X) icon for this full-screen dialog.
             this.SupportActionBar.SetHomeAsUpIndicator(iconToChange);
-            this.FindViewById<CollapsingToolbarLayout>(Resource.Id.collapsingtoolbar).SetTitle(RS.LBL_NEW_PROJECT);
+            this.FindViewById<CollapsingToolbarLayout>(Resource.Id.collapsingtoolbar).Title = RS.LBL_NEW_PROJECT;
         }
 
         public override bool OnPrepareOptionsMenu(IMenu menu)

@@ -26,6 +26,7 @@ using SharedPreferences = Shared.Interfaces.IPreferences;
 using AcPreferences = EldeRex.AndroidShared.Preferences;
 using XmRS = Ixrerio.Data.Res.RS;
 using Android.Support.V7.App;
+using ProjectType = Ixrerio.Data.ProjDoc.ProjectType;
 
 namespace EldeRex.ProjectLists.CreateProject
 {
@@ -265,8 +266,8 @@ namespace EldeRex.ProjectLists.CreateProject
 
 			// Only a fresh dialog restores the last created project type; on recreation the
 			// control keeps its own restored state.
-			if (_preferences.LastCreatedProjectType != ProjectType.Undefined && savedState == null)
-				_projectTypeControl.LeftButtonSelected = _preferences.LastCreatedProjectType == ProjectType.Estimate;
+			if (_preferences.LastCreatedProjectType != ProjectType.Unknown && savedState == null)
+				_projectTypeControl.LeftButtonSelected = _preferences.LastCreatedProjectType == ProjectType.Standard;
 		}
 
 		#endregion
@@ -319,7 +320,7 @@ namespace EldeRex.ProjectLists.CreateProject
 			if(_selectedTypeOfLoss?.UntranslatedDesc != null)
 				ProjectLogger.TypeOfLossSelected(_selectedTypeOfLoss.UntranslatedDesc);
 
-			var selectedProjectType = _projectTypeControl.LeftButtonSelected ? ProjectType.Estimate : ProjectType.FemaFlood;
+			var selectedProjectType = _projectTypeControl.LeftButtonSelected ? ProjectType.Standard : ProjectType.FemaFlood;
 
 			return new CreateProjectArgs
 			{

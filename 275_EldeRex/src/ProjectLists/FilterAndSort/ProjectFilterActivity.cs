@@ -36,7 +36,7 @@ namespace EldeRex.ProjectLists.FilterAndSort
             if (savedInstanceState == null)
             {
                 //init member vars
-                _listType = (SelectedListTypeIndex)Intent.GetIntExtra(ListTypeKey, (int)SelectedListTypeIndex.Local);
+                _listType = (SelectedListTypeIndex)Intent.GetIntExtra(ListTypeKey, (int)SelectedListTypeIndex.LocalList);
               
             }           
             else

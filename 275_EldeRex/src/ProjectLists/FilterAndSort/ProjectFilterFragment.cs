@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Android.OS;
 using Android.Runtime;
-using Android.Support.V14.Preferences;
 using Android.Support.V7.Preferences;
 using Android.Views;
 using EldeRex.AndroidShared.Interfaces;
@@ -161,16 +160,16 @@ namespace EldeRex.ProjectLists.FilterAndSort
             // through the setter.
             if (Model == null) // Model is not set externally
             {
-                Model = new ProjectFilterModel(_listType == SelectedListTypeIndex.Local
+                Model = new ProjectFilterModel(_listType == SelectedListTypeIndex.LocalList
                     ? ProjectFilterType.Local
-                    : ProjectFilterType.Cloud);
+                    : ProjectFilterType.Server);
             }
             else
             {
                 LoadDataFromFilterModel();
             }
 
-            if (_listType == SelectedListTypeIndex.Local) // Hide user and status filter
+            if (_listType == SelectedListTypeIndex.LocalList) // Hide user and status filter
             {
                 _showUser.Visible = false;
                 _statusFilter.Visible = false;
@@ -543,14 +542,14 @@ namespace EldeRex.ProjectLists.FilterAndSort
             SaveDataToFilterModel();
             // Only the local and cloud lists receive the saved filter document. For any other list
             // type, saving to the model is the only effect.
-            if (_listType == SelectedListTypeIndex.Local || _listType == SelectedListTypeIndex.Cloud)
+            if (_listType == SelectedListTypeIndex.LocalList || _listType == SelectedListTypeIndex.CloudProjectList)
             {
                 (Model as ProjectFilterModel)?.SaveFilterDoc(out filterDoc);
                 if (filterDoc != null)
                 {
                     switch (_listType)
                     {
-                        case SelectedListTypeIndex.Cloud:
+                        case SelectedListTypeIndex.CloudProjectList:
                             // For the cloud list, the document is stored and the cloud model is
                             // marked dirty so it is applied later. The local list applies the
                             // filter immediately.
@@ -559,7 +558,7 @@ namespace EldeRex.ProjectLists.FilterAndSort
                             model.FilterDoc = filterDoc;
                             model.IsDirty = true;
                             break;
-                        case SelectedListTypeIndex.Local:
+                        case SelectedListTypeIndex.LocalList:
                             AndroidShared.ModelManager.LocalProjectListModel.ApplyFilter(filterDoc);
                             break;
                     }
@@ -610,14 +609,14 @@ namespace EldeRex.ProjectLists.FilterAndSort
                 return new XWDateTime();
             }
 
-            return new XWDateTime(DateTime.Parse(dateText), SaveFormat.Local);
+            return new XWDateTime(DateTime.Parse(dateText), SaveFormat.DateTime);
         }
 
         private void ShowDatePickerDialog(Preference preference)
         {
             // An empty summary opens the picker on today's date.
             var currentDate = string.IsNullOrEmpty(preference.Summary)
-                    ? new XWDateTime(DateTime.Now, SaveFormat.Local)
+                    ? new XWDateTime(DateTime.Now, SaveFormat.DateTime)
                     : GetDate(preference);
 
             var datePicker = ClaimInfo.Dates.DatePickerFragment.Create(currentDate);

@@ -43,7 +43,7 @@ namespace EldeRex.ProjectLists.FilterAndSort
             // sent none; after recreation it comes from the saved bundle so the tabs keep editing
             // the same list.
             if (savedInstanceState == null)
-                _listType = (SelectedListTypeIndex) Intent.GetIntExtra(ListTypeKey, (int) SelectedListTypeIndex.Local);
+                _listType = (SelectedListTypeIndex) Intent.GetIntExtra(ListTypeKey, (int) SelectedListTypeIndex.LocalList);
             else
                 _listType = (SelectedListTypeIndex) savedInstanceState.GetInt(ListTypeKey);
 

@@ -53,7 +53,7 @@ namespace EldeRex.ProjectLists.FilterAndSort
             _sortByGroup.AddPreference(RS.SORT_VIEW_DATE_CREATED);
 			_sortByGroup.AddPreference(RS.SORT_VIEW_DATE_MODIFIED);
 		    // Appointment date is offered only for the local list.
-		    if (_listType == SelectedListTypeIndex.Local)
+		    if (_listType == SelectedListTypeIndex.LocalList)
                 _sortByGroup.AddPreference(RS.LBL_SORT_BY_APPOINTMENT_DATE);
 			_sortByGroup.RadioButtonGroupChangedListener = this;		// to display checkmark before selected radio button, and uncheck others 
 
@@ -74,11 +74,11 @@ namespace EldeRex.ProjectLists.FilterAndSort
         {
 			switch (_listType)
 			{
-				case SelectedListTypeIndex.Cloud:
+				case SelectedListTypeIndex.CloudProjectList:
 				_listModel = ModelManager.CloudProjectsListModel;
 				break;
 
-				case SelectedListTypeIndex.Local:
+				case SelectedListTypeIndex.LocalList:
                 _listModel = ModelManager.LocalProjectListModel;
 				break;
 			}
@@ -274,11 +274,11 @@ namespace EldeRex.ProjectLists.FilterAndSort
         {
             switch (_listType)
             {
-                case SelectedListTypeIndex.Cloud:
+                case SelectedListTypeIndex.CloudProjectList:
                 (_listModel as CloudProjectsListModel)?.UpdateSortPreferences();
                 break;
 
-                case SelectedListTypeIndex.Local:
+                case SelectedListTypeIndex.LocalList:
                 (_listModel as LocalProjectListModel)?.UpdateSortPreferences();
                 break;
             }

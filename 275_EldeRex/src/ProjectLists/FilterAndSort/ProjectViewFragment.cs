@@ -56,11 +56,11 @@ namespace EldeRex.ProjectLists.FilterAndSort
         {
 			switch(_listType)
             {
-				case SelectedListTypeIndex.Cloud:
+				case SelectedListTypeIndex.CloudProjectList:
 				ListModel = ModelManager.CloudProjectsListModel;
 				break;
               
-				case SelectedListTypeIndex.Local:
+				case SelectedListTypeIndex.LocalList:
 				ListModel = ModelManager.LocalProjectListModel;
 				break;
 			}
@@ -120,7 +120,7 @@ namespace EldeRex.ProjectLists.FilterAndSort
 
             // Any selection other than claim number is saved as the insured-name view.
             var claimNumSelected = (_viewByGroup?.SelectedRadioButton.Title == RS.CLAIM_NUMBER);
-            ListModel.SortCriteria.View = claimNumSelected ? ProjectSortView.ClaimNumber : ProjectSortView.InsuredName;
+            ListModel.SortCriteria.View = claimNumSelected ? ProjectSortView.ClaimNumber : ProjectSortView.Name;
             ProjectLogger.AppliedProjectListView(ProjectListActivity.GetListTypeForLogging(_listType), ListModel.SortCriteria.View.ToString());
             UpdateSortInPreferences();
         }
@@ -142,11 +142,11 @@ namespace EldeRex.ProjectLists.FilterAndSort
 		{
 			switch (_listType)
 			{
-				case SelectedListTypeIndex.Cloud:
+				case SelectedListTypeIndex.CloudProjectList:
 				(_listModel as CloudProjectsListModel)?.UpdateSortPreferences();
 				break;
 
-				case SelectedListTypeIndex.Local:
+				case SelectedListTypeIndex.LocalList:
 				(_listModel as LocalProjectListModel)?.UpdateSortPreferences();
 				break;
 			}

@@ -365,7 +365,7 @@ namespace EldeRex.ProjectLists.LocalProjects
         private void OnUploadPressed()
         {
             var estKey = (EstimateKeyPlus) ScopeInfoItem.ToKeyPlus();
-            bool isInProgress = ProjectsInProgress.IsInProgress(SelectedListTypeIndex.Local, estKey, ProjectsInProgress.ProjectActionTypeEnum.Upload);
+            bool isInProgress = ProjectsInProgress.IsInProgress(SelectedListTypeIndex.LocalList, estKey, ProjectsInProgress.ProjectActionTypeEnum.UploadEstimate);
             // Uploads that are already in progress for this local project are ignored, so repeated
             // taps do not queue duplicate uploads.
             if (_uploadDelegate != null && !isInProgress)

@@ -42,7 +42,6 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
-using Xm8Operations.Networking;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Extensions;
@@ -58,8 +57,9 @@ using EldeRex.Feedback;
 using EldeRex.ProjectLists.ViewModels;
 using EldeRex.Maps;
 using static EldeRex.AndroidShared.Dialogs.XactMessageDialogFragment;
-using static Xm8Operations.Networking.ApiConstants;
 using EldeRex.AndroidShared.Utilities.ProjectClosed;
+using Preferences = EldeRex.AndroidShared.Preferences;
+using DividerItemDecoration = Android.Support.V7.Widget.DividerItemDecoration;
 
 namespace EldeRex.ProjectLists.LocalProjects
 {
@@ -196,14 +196,14 @@ namespace EldeRex.ProjectLists.LocalProjects
 			} catch (Exception ex) {
 				// _logger is assigned in OnCreate, which runs after OnAttach.
 				_logger.Log (Shared.Logging.MessageLevel.Error, Shared.Logging.MessageSensitivity.None, ex.Message);
-				_logger.LogException (Shared.Logging.ExceptionLevel.NonFatalError, ex, null);
+				_logger.LogException (Shared.Logging.ExceptionLevel.NonFatal, ex, null);
 			}
 		}
 
 		public override void OnCreate (Bundle savedInstanceState)
 		{
 			base.OnCreate (savedInstanceState);
-			_logger = IoC.IoCContainer.Instance.Resolve<IMobileLogger> ();
+			_logger = Shared.IoC.IoCContainer.Instance.Resolve<IMobileLogger> ();
 			_helpCenterViewModel = new HelpCenterViewModel ();
 			// The fragment is retained across configuration changes, so fields such as
 			// _projEditLoader and _isShowingRatingDlg survive rotation.
@@ -289,7 +289,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			base.OnResume ();
 
 			RegisterEvents ();
-			_filterModel = new ProjectFilterModel ();
+			_filterModel = new ProjectFilterModel (ProjectFilterType.Local);
 			Activity.InvalidateOptionsMenu ();
 			ModelManager.LocalProjectListModel.RefreshList ();
 			HandleProjectThatWasClosedOrCanceled ();
@@ -367,7 +367,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			base.OnStart();
 			NavigationLogger.EnteredPage( NavigationPage.LocalProjectList );
 
-			var messager = IoC.IoCContainer.Instance.Resolve<TinyMessenger.ITinyMessengerHub>();
+			var messager = Shared.IoC.IoCContainer.Instance.Resolve<TinyMessenger.ITinyMessengerHub>();
 			_checkoutCompleteToken = messager.Subscribe<Shared.Project.Checkout.CheckoutCompleteMessage>( OnCheckoutComplete );
 			// Push messages can arrive off the UI thread, so handling is posted to it.
 			_projectClosedToken = messager.Subscribe<AssignmentClosedMessage>(msg => Activity.RunOnUiThread(() => HandleProjectThatWasClosedOrCanceled()));
@@ -428,7 +428,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			if (!started)
 				return;
 
-			var duplicateDialog = XactProgressDialogFragment.Create(XactProgressDialogFragment.ProgressStyle.IndeterminateWheel, RS.DUPLICATING_PROJECT, progressMax: 0);
+			var duplicateDialog = XactProgressDialogFragment.Create(XactProgressDialogFragment.ProgressStyle.IndeterminateWheel, RS.DUPLICATING_PROJECT, progress: 0);
 			duplicateDialog.Show(FragmentManager, DuplicationProgressDialogTag);
 		}
 
@@ -472,7 +472,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 					return;
 				}
 
-				if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NoConnection)
+				if (NetworkConnectionState.Instance.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NoInternet)
 				{
                     var noConnectionDialog = XactMessageDialogFragment.CreateDismissing(
                         RS.WARNING,
@@ -491,7 +491,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 				else
 				{
 					var args = new Android.OS.Bundle();
-					EstimateKeyUtil.SetEstimateKey(args, estKey, EstimateKeyUtil.EstimateKeyTag);
+					EstimateKeyUtil.SetEstimateKey(args, estKey, EstimateKeyUtil.EstimateKeyUtilKey);
 					var dialog = XactMessageDialogFragment.CreateDismissing(
                         estKey.ProjectName + " (" + estKey.ProfileCode + ")",
                         RS.MSG_CONFIRM_UPLOAD_PROJECT,
@@ -508,7 +508,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 
 		void OnUploadConfirmed (Android.OS.Bundle callbackData)
 		{
-			var dialogArgsEstimateKey = EstimateKeyUtil.GetEstimateKey(callbackData, EstimateKeyUtil.EstimateKeyTag);
+			var dialogArgsEstimateKey = EstimateKeyUtil.GetEstimateKey(callbackData, EstimateKeyUtil.EstimateKeyUtilKey);
 			CheckNetworkWiFi(WifiBypassHandler.ProjectUpload, dialogArgsEstimateKey);
 		}
 
@@ -521,7 +521,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			var projectItem = v.ScopeInfoItem;
 			var project = projectItem.ToKey();
 
-			var queueManager = IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
+			var queueManager = Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
 			if (ProjectProperties.GetIsLocalProcessing (project) || queueManager.IsQueueItemProcessing (project.ProjectID))
 				return;
 
@@ -597,19 +597,19 @@ namespace EldeRex.ProjectLists.LocalProjects
 		{
 			if (_scopeDownloadReceiver == null)
 			{
-				_scopeDownloadReceiver = new BroadcastReceiverDelegator(HandleScopeDownloaded);
+				_scopeDownloadReceiver = new BroadcastReceiverDelegator(HandleScopeDownloaded, true);
 				var builder = BroadcastUtil.CreateServiceUriBuilder("EldeRex.abstracts.XactService.ServiceCompletionUri");
 				Activity.RegisterReceiver(_scopeDownloadReceiver, BroadcastUtil.CreateServiceLiteralFilter(builder.Build()));
 			}
 			if (_assignmentRejectionReceiver == null)
 			{
-				_assignmentRejectionReceiver = new BroadcastReceiverDelegator(this.OnAssignmentRejectionComplete);
+				_assignmentRejectionReceiver = new BroadcastReceiverDelegator(this.OnAssignmentRejectionComplete, true);
 				Activity.RegisterReceiver(_assignmentRejectionReceiver, BroadcastUtil.CreateIntentFilter("SingleServerScopeService"));
             }
 
 			if(_authenticationErrorReceiver == null)
 			{
-				_authenticationErrorReceiver = new BroadcastReceiverDelegator(this.OnAuthenticationError);
+				_authenticationErrorReceiver = new BroadcastReceiverDelegator(this.OnAuthenticationError, true);
 				Activity.RegisterReceiver(_authenticationErrorReceiver, new IntentFilter("com.fendanex.jalterelaction.AUTHENTICATION_ERROR"));
 			}
 		}
@@ -692,7 +692,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 				}
 
 				var modelInfo = ModelManager.LocalProjectListModel;
-				var key = EstimateKeyUtil.GetEstimateKey(result, EstimateKeyUtil.EstimateKeyTag);
+				var key = EstimateKeyUtil.GetEstimateKey(result, EstimateKeyUtil.EstimateKeyUtilKey);
 				var isSuccess = result.GetBooleanExtra("Success", false);
 				if (isSuccess)
 				{
@@ -746,7 +746,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 		{
 			if (FragmentManager.FindFragmentByTag (UploadFailedDialogTag) == null) {
 				var args = new Bundle();
-				EstimateKeyUtil.SetEstimateKey(args, estKey, EstimateKeyUtil.EstimateKeyTag);
+				EstimateKeyUtil.SetEstimateKey(args, estKey, EstimateKeyUtil.EstimateKeyUtilKey);
 
 				var dialog = XactMessageDialogFragment.CreateDismissing(RS.UPLOAD_FAILED, 
                                                                         RS.CONTACT_SUPPORT, 
@@ -776,7 +776,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 						RS.DELETE,
 						RS.CANCEL);
 					dialog.OnXactDialogButton += OnDuplicateDeleteDialogClick;
-					EstimateKeyUtil.SetEstimateKey (dialog.Arguments, estKey, EstimateKeyUtil.EstimateKeyTag);
+					EstimateKeyUtil.SetEstimateKey (dialog.Arguments, estKey, EstimateKeyUtil.EstimateKeyUtilKey);
 					dialog.Show (FragmentManager, OwnershipChangedDialogTag);
 				}
 			}
@@ -796,7 +796,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 				return;
 			}
 
-			var estKey = EstimateKeyUtil.GetEstimateKey(sender.Arguments, EstimateKeyUtil.EstimateKeyTag);
+			var estKey = EstimateKeyUtil.GetEstimateKey(sender.Arguments, EstimateKeyUtil.EstimateKeyUtilKey);
 			// The index is taken before any removal; it must be looked up while the project is
 			// still in the adapter.
 			var itemIndex = _projListAdapter.GetItemIndex(estKey);
@@ -810,7 +810,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 					if (progDialog == null) {
 						var savingDialog = XactProgressDialogFragment.Create (XactProgressDialogFragment.ProgressStyle.IndeterminateWheel,
 							RS.SAVING,
-							progressMax: 0);
+							progress: 0);
 						savingDialog.Show (FragmentManager, SavingScopeDialogTag);
 					} else
 						progDialog.UpdateStatus (RS.SAVING);
@@ -857,16 +857,16 @@ namespace EldeRex.ProjectLists.LocalProjects
 					var estData = new EstData( GlobalXm8StateWrapper.Xm8State );
 					estData.EstimateDoc.Load( projectResponse.ProjectEstData, true );
 
-					var projectBuilder = IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
+					var projectBuilder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
 					projectBuilder.EstKey = estData.ToKeyPlus();
-					projectBuilder.AddTask( EstimateQueueTaskType.Save );
+					projectBuilder.AddTask( EstimateQueueTaskType.SaveProjectQueueTask );
 					var projectQueueItem = projectBuilder.Build();
 
-					var queueManager = IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
+					var queueManager = Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
 					queueManager.Enqueue( projectQueueItem );
 
 					LocalProjectListener.DeleteEstimate( estKey );
-				} else if ( projectResponse.ErrorMessage == NetworkTaskException.GetMessageForNetworkError(NetworkTaskException.ErrorType.AuthFailure, -1) &&
+				} else if ( projectResponse.ErrorMessage == NetworkTaskException.GetMessageForNetworkError(NetworkTaskException.ErrorType.NotAuthorized, -1) &&
 					this.Activity is ILogoutHandler logoutHandler)
 				{
 					logoutHandler.Logout();
@@ -888,7 +888,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 				SavingProjectDialog?.Dismiss();
 
 				ProjectProperties.SetIsLocalProcessing (estKey, false);
-				ProjectsInProgress.Remove (SelectedListTypeIndex.LocalProjectListTab, estKey, ProjectsInProgress.ProjectActionTypeEnum.ProjectDelete);
+				ProjectsInProgress.Remove (SelectedListTypeIndex.LocalList, estKey, ProjectsInProgress.ProjectActionTypeEnum.ProjectDelete);
 
 				// With an error, the toast replaces the list refresh. A null projectResponse,
 				// meaning an exception was thrown, falls through to refresh.
@@ -918,7 +918,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			if (estData == null || oldImages == null || oldImages.Items.Count <= 0)
 				return;
 
-			var queueManager = IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
+			var queueManager = Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
 			var queueItem = await queueManager.Remove(estKey.ToQueueIdentifier());
 
 			// Grab attachment GUIDs for images in the attachment sync task that haven't uploaded.
@@ -931,7 +931,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			// otherwise removing it from the queue is the end of it.
 			if (attachmentGUIDsInQueue != null && attachmentGUIDsInQueue.Count > 0)
 			{
-				var projectBuilder = IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
+				var projectBuilder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
 				projectBuilder.EstKey = estData.ToKeyPlus();
 				foreach (var task in queueItem.Tasks)
 				{
@@ -1078,7 +1078,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 					if (string.IsNullOrEmpty(project.AssignmentName))
 					{
 						var args = new Android.OS.Bundle();
-						EstimateKeyUtil.SetEstimateKey(args, estKey, EstimateKeyUtil.EstimateKeyTag);
+						EstimateKeyUtil.SetEstimateKey(args, estKey, EstimateKeyUtil.EstimateKeyUtilKey);
 						var dialog = XactMessageDialogFragment.CreateDismissing(estKey.ProjectName + " (" + estKey.ProfileCode + ")", 
 							RS.MSG_CONFIRM_REMOVE_PROJECT, 
 							RS.YES,
@@ -1125,7 +1125,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 		{
 			if (eventId == 10001)
 			{
-				var projInfo = EstimateKeyUtil.GetEstimateKey(sender.Arguments, EstimateKeyUtil.EstimateKeyTag);
+				var projInfo = EstimateKeyUtil.GetEstimateKey(sender.Arguments, EstimateKeyUtil.EstimateKeyUtilKey);
 
 				// The reason is kept in a field because the Wi-Fi bypass prompt may run before
 				// PerformAssignmentDelete reads it.
@@ -1140,7 +1140,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 
 		void HandleDeleteConfirmed (Android.OS.Bundle callbackData)
 		{
-			var projInfo = EstimateKeyUtil.GetEstimateKey(callbackData, EstimateKeyUtil.EstimateKeyTag);
+			var projInfo = EstimateKeyUtil.GetEstimateKey(callbackData, EstimateKeyUtil.EstimateKeyUtilKey);
 			CheckNetworkWiFi(WifiBypassHandler.ProjectDelete, projInfo);
 		}
 
@@ -1158,7 +1158,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 
 		void HandleUploadFailedOpen(Bundle callbackData)
 		{
-			var estKey = EstimateKeyUtil.GetEstimateKey(callbackData, EstimateKeyUtil.EstimateKeyTag);
+			var estKey = EstimateKeyUtil.GetEstimateKey(callbackData, EstimateKeyUtil.EstimateKeyUtilKey);
 			var project = ModelManager.LocalProjectListModel.GetProject(estKey) as EstimateProjectListDisplayItem;
 
 			EditProject (project);
@@ -1310,13 +1310,13 @@ namespace EldeRex.ProjectLists.LocalProjects
 			    try
 			    {
 			        ProjectLogger.StartedDeleteProject(Preferences.Instance.InstanceName, project.ProfileCode);
-			        var result = await projectListModel.ConnectToDeleteProject(project);
+			        var result = await projectListModel.ConnectToDeleteProject(project, true);
 					ProjectLogger.EndedDeleteProject (result.Successful);
 			        if (result.Successful)
 			        {
 			            projectListModel.Delete(project);
 
-			           await IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>()
+			           await Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>()
 			                .Remove(project.ProjectGUID);
 			        }
 			        else if (result.ErrorMessage != null)
@@ -1377,7 +1377,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 
 			ProjectProperties.SetIsServerDeleting(estKey, false);
 			ProjectProperties.SetIsLocalProcessing(estKey, false);
-			ProjectsInProgress.Remove(SelectedListTypeIndex.LocalProjectListTab, estKey, ProjectsInProgress.ProjectActionTypeEnum.ProjectDelete);
+			ProjectsInProgress.Remove(SelectedListTypeIndex.LocalList, estKey, ProjectsInProgress.ProjectActionTypeEnum.ProjectDelete);
 		}
 
 		void HandleProjectListMessage(string message)
@@ -1408,13 +1408,13 @@ namespace EldeRex.ProjectLists.LocalProjects
 				_projectMapDisplayListener?.OnMapProjectDisplayChanged(estKey);
 			}
 
-			var builder = IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
+			var builder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
 			builder.EstKey = estKey;
 			builder.AddTask(EstimateQueueTaskType.Upload, bypassWifiOnly);
 
 			var item = builder.Build();
 
-			var queueManager = IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
+			var queueManager = Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
 			queueManager.Enqueue(item);
 		}
 
@@ -1523,7 +1523,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			try {
 				await AppRater.SendPositiveRating();
 			} catch (NetworkTaskException e) {
-				if (e.Error == NetworkTaskException.ErrorType.AuthFailure && Activity != null) {
+				if (e.Error == NetworkTaskException.ErrorType.NotAuthorized && Activity != null) {
 					Preferences.Instance.IsLoggedIn = false;
                     UiDisplayUtil.MakeCenteredToast(Activity, RS.LOGIN_REQUIRED, ToastLength.Short).Show();
 					this.StartActivity (new Intent(this.Activity, typeof(LoginWizardActivity)));
@@ -1584,9 +1584,9 @@ namespace EldeRex.ProjectLists.LocalProjects
 				_syncViewModel.SyncAllChanges();
 			}
 
-			IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>().StartQueueIfNeeded();
-			IoC.IoCContainer.Instance.Resolve<IQueueManager<ICRUDQueueTask>>().StartQueueIfNeeded();
-			IoC.IoCContainer.Instance.Resolve<IQueueManager<IGlobalQueueTask>>().StartQueueIfNeeded();
+			Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>().StartQueueIfNeeded();
+			Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<ICRUDQueueTask>>().StartQueueIfNeeded();
+			Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IGlobalQueueTask>>().StartQueueIfNeeded();
 		}
 
 		void SyncProjectsIfNeeded()
@@ -1611,8 +1611,8 @@ namespace EldeRex.ProjectLists.LocalProjects
 		/// </summary>
 		static void SyncProjects(IEnumerable<ListDisplayItem> projects, EvaluateDisplayItem shouldSyncProject)
 		{
-			var queueManager = IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
-			var builder = IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
+			var queueManager = Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
+			var builder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
 
 			var syncQueueItems = new List<IEstimateQueueItem>();
 			foreach (var item in projects)
@@ -1632,7 +1632,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 		static bool QueueContainsCompletionTaskForProject(EstimateProjectListDisplayItem item, IQueueManager<IEstimateQueueItem> queueManager)
 		{
 			return queueManager.QueuedItemsSnapshot.Where(queueItem => queueItem.EstKey.CompareEstKeys(item.ToKey()) == 0)
-					.SelectMany(queueItem => queueItem.Tasks).Any(task => task.Type == EstimateQueueTaskType.Completion);
+					.SelectMany(queueItem => queueItem.Tasks).Any(task => task.Type == EstimateQueueTaskType.CompleteProjectQueueTask);
 		}
 
 		/// <summary>
@@ -1642,7 +1642,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 		static IEstimateQueueItem BuildSaveAndSyncQueueItem(EstimateProjectListDisplayItem projectDisplayItem, IEstimateQueueTaskBuilder builder)
 		{
 			builder.EstKey = projectDisplayItem.ToKeyPlus();
-			builder.AddTask(EstimateQueueTaskType.Save);
+			builder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask);
 			builder.AddTask(EstimateQueueTaskType.Monitor);
 			return builder.Build();
 		}
@@ -1658,7 +1658,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 
 			if (projectItemView != null)
 			{
-				var queueManager = IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
+				var queueManager = Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
 				queueManager.RetryQueueItem(projectItemView.ScopeInfoItem.ToKey().ToQueueIdentifier());
 				projectItemView.SetStatusPending();
 			}
@@ -1678,7 +1678,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			if (est.Get(estKey, out estRec))
 			{
 				// Stores the current time in UTC as the last sync time.
-				estRec.LastTimeSynced = new Core.Sys.XWDateTime(asUTC: true);
+				estRec.LastTimeSynced = new Core.Sys.XWDateTime(DateTime.UtcNow);
 				est.UpdateRec(estKey, estRec);
 			}
 
@@ -1693,7 +1693,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 		{
 			if (item != null && item.Tasks != null)
 			{
-				return item.Tasks.Where(task => task.Type == EstimateQueueTaskType.AttachmentSync)
+				return item.Tasks.Where(task => task.Type == EstimateQueueTaskType.AddAttachmentQueueTask)
 					.Select(task => task as IEstimateQueueTaskAttachmentData)
 					.Select(task => task.AttachmentGUID).ToList();
 			}
@@ -1766,7 +1766,7 @@ namespace EldeRex.ProjectLists.LocalProjects
                 : RS.X_IS_NOW_CLOSED(project.InsuredNameOrProjectCode);
 
 			var args = new Bundle();
-			EstimateKeyUtil.SetEstimateKey(args, project.ToKeyPlus(), EstimateKeyUtil.EstimateKeyTag);
+			EstimateKeyUtil.SetEstimateKey(args, project.ToKeyPlus(), EstimateKeyUtil.EstimateKeyUtilKey);
 
 			var dialog = XactMessageDialogFragment.CreateDismissing(
 				body,
@@ -1796,7 +1796,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 		{
 			// The key comes from the dialog arguments, not a field, so it survives rotation and
 			// recreation of the dialog.
-			var key = EstimateKeyUtil.GetEstimateKey(bundle, EstimateKeyUtil.EstimateKeyTag);
+			var key = EstimateKeyUtil.GetEstimateKey(bundle, EstimateKeyUtil.EstimateKeyUtilKey);
 
 			if (yesButtonTapped)
 			{
@@ -1849,7 +1849,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 				{
 					SyncProjects();
 				}
-				else if (syncResult.Result == ProfileSyncTask.ProfileSyncResult.PBTokenExpired)
+				else if (syncResult.Result == ProfileSyncTask.ProfileSyncResult.InvalidCredential)
 				{
 					HandleAuthenticationError();
 				}
@@ -2043,7 +2043,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			};
 
 			Shared.Logging.ProjectLogger.ProjectInfoDisplayed (Shared.Logging.ProjectList.LocalList);
-			ProjectInfoDialog.NewInstance(projectInfoItem, _projListAdapter.IndexOf(project), this)
+			ProjectInfoDialog.NewInstance(projectInfoItem, _projListAdapter.IndexOf(project), this, false)
 				.Show(FragmentManager, "ProjectInfoDialogFragment");
 			
 			return true;

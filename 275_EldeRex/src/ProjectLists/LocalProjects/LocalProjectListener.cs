@@ -141,7 +141,7 @@ namespace EldeRex.ProjectLists.LocalProjects
             // finished for a project still in the local list, and then it uses the assignment or
             // estimate wording.
             var successMessage = string.Empty;
-            if (message.Content.Type == EstimateQueueTaskType.SyncEstimate)
+            if (message.Content.Type == EstimateQueueTaskType.SyncProjectQueueTask)
             {
                 var project = ModelManager.LocalProjectListModel.GetProject(message.Content.EstKey) as EstimateProjectListDisplayItem;
                 if (project != null)
@@ -219,7 +219,7 @@ namespace EldeRex.ProjectLists.LocalProjects
             // ProjectsInProgress and marked as locally processing.
             var estimate = ModelManager.LocalProjectListModel.GetProject(message.Content) as EstimateProjectListDisplayItem;
             var estKey = estimate.ToKeyPlus();
-            ProjectsInProgress.Add(SelectedListTypeIndex.Manual, estKey, ProjectsInProgress.ProjectActionTypeEnum.Upload);
+            ProjectsInProgress.Add(SelectedListTypeIndex.LocalList, estKey, ProjectsInProgress.ProjectActionTypeEnum.UploadEstimate);
             ProjectProperties.SetIsLocalProcessing(estKey, true);
             estimate.CurrentUploadFailed = false;
         }
@@ -228,7 +228,7 @@ namespace EldeRex.ProjectLists.LocalProjects
         {
             var estimate = ModelManager.LocalProjectListModel.GetProject(message.Content) as EstimateProjectListDisplayItem;
             var estKey = estimate.ToKeyPlus();
-            ProjectsInProgress.Remove(SelectedListTypeIndex.Manual, estKey, ProjectsInProgress.ProjectActionTypeEnum.Upload);
+            ProjectsInProgress.Remove(SelectedListTypeIndex.LocalList, estKey, ProjectsInProgress.ProjectActionTypeEnum.UploadEstimate);
             ProjectProperties.SetIsLocalProcessing(estKey, false);
 
             // The started handler resets CurrentUploadFailed to false, and the error handler may
@@ -245,9 +245,9 @@ namespace EldeRex.ProjectLists.LocalProjects
             // Loops because the same key may have been added to the upload set more than once;
             // each Remove drops one entry, and the loop clears them all so the project stops
             // showing as uploading.
-            while (ProjectsInProgress.IsInProgress(SelectedListTypeIndex.Manual, estKey, ProjectsInProgress.ProjectActionTypeEnum.Upload))
+            while (ProjectsInProgress.IsInProgress(SelectedListTypeIndex.LocalList, estKey, ProjectsInProgress.ProjectActionTypeEnum.UploadEstimate))
             {
-                ProjectsInProgress.Remove(SelectedListTypeIndex.Manual, estKey, ProjectsInProgress.ProjectActionTypeEnum.Upload);
+                ProjectsInProgress.Remove(SelectedListTypeIndex.LocalList, estKey, ProjectsInProgress.ProjectActionTypeEnum.UploadEstimate);
             }
         }
 
@@ -276,7 +276,7 @@ namespace EldeRex.ProjectLists.LocalProjects
             // the error as handled.
             if (exception == null)
             {
-                ProjectsInProgress.Remove(SelectedListTypeIndex.Manual, estKey, ProjectsInProgress.ProjectActionTypeEnum.Upload);
+                ProjectsInProgress.Remove(SelectedListTypeIndex.LocalList, estKey, ProjectsInProgress.ProjectActionTypeEnum.UploadEstimate);
             }
             else
             {
@@ -304,7 +304,7 @@ namespace EldeRex.ProjectLists.LocalProjects
                     // the whole list. When retries ran out, the item is also removed from the
                     // estimate queue so it is not picked up again.
                     var syncQueueTaskException = exception as SyncQueueTaskException;
-                    if (syncQueueTaskException != null && syncQueueTaskException.Error == SyncQueueTaskException.ErrorType.ExceededRetries)
+                    if (syncQueueTaskException != null && syncQueueTaskException.Error == SyncQueueTaskException.ErrorType.TooManyFailures)
                     {
                         IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>().Remove(message.Content.EstKey.ToQueueIdentifier());
                     }
@@ -348,7 +348,7 @@ namespace EldeRex.ProjectLists.LocalProjects
             {
                 // An authorization failure gets its own action with no message text, so receivers
                 // can react to that case apart from other errors.
-                if (networkTaskException.Error == NetworkTaskException.ErrorType.Authorization)
+                if (networkTaskException.Error == NetworkTaskException.ErrorType.NotAuthorized)
                 {
                     intent = new Intent(ProjectAuthError);
                 }
@@ -403,7 +403,7 @@ namespace EldeRex.ProjectLists.LocalProjects
             if (networkTaskException != null)
             {
                 Intent intent;
-                if (networkTaskException.Error == NetworkTaskException.ErrorType.Authorization)
+                if (networkTaskException.Error == NetworkTaskException.ErrorType.NotAuthorized)
                 {
                     intent = new Intent(ProjectAuthError);
                 }

@@ -72,7 +72,7 @@ namespace EldeRex.ProjectLists.ViewModels
                 };
 
                 IoCContainer.Instance.Resolve<IMobileLogger>()?.LogException(
-                    ExceptionLevel.Critical,
+                    ExceptionLevel.Error,
                     ex,
                     exceptionDetails
                 );

@@ -71,7 +71,7 @@ namespace EldeRex.ProjectLists.ViewModels
                 var response = await bridge.Execute<ProjectMetadataResponse>(
                     api => api.GetMetadata( ( ( EstimateProjIDKey ) estKey ).ProjectID ) );
 
-                response.Address.FullyFormatted( true, Country.GetName( response.Address.Country ) );
+                response.Address.FullyFormatted( true, Core.Data.Country.GetName( response.Address.Country ) );
                 _projectMetadata.PostValue( new ProjectMetadata( response ) );
             }
             catch ( Exception ex )

@@ -13,6 +13,7 @@ using System.Linq;
 using Jalterel.Core.Project;
 
 using static EldeRex.AndroidShared.ModelManager;
+using FeatureLogging = Shared.Logging.AnalyticsLogging.FeatureLogging;
 
 namespace EldeRex.Sketch.DimensionDialogs
 {
@@ -65,7 +66,7 @@ namespace EldeRex.Sketch.DimensionDialogs
         protected override void SaveDimensionObject(int index)
         {
             var result = _model.AddDimensionedGroup(index);
-            if (result.Code != ResultCodes.Success)
+            if (result.Code != ResultCodes.RC_OK)
             {
                 // On failure the dialog stays open so the user can correct the input, and the
                 // error comes up on top of it.

@@ -14,6 +14,7 @@ using System.Linq;
 using EldeRex.AndroidShared.Controls;
 using static EldeRex.AndroidShared.ModelManager;
 using View = Android.Views.View;
+using FeatureLogging = Shared.Logging.AnalyticsLogging.FeatureLogging;
 
 namespace EldeRex.Sketch.DimensionDialogs
 {

@@ -24,7 +24,9 @@ using Shared.Res;
 using Shared.Util;
 using Shared.Project.SketchProperties;
 using Ixrerio.Data.ProjDoc;
+using EldeRex.AndroidShared.Utilities;
 using View = Android.Views.View;
+using RS = Shared.Res.RS;
 
 namespace EldeRex.Sketch.DimensionDialogs
 {
@@ -174,7 +176,7 @@ namespace EldeRex.Sketch.DimensionDialogs
             if (isMetric && dimension.Type == AutoAddValue.RoofSlopeCode)
                 return Math.Round(SysCore.SlopeToDegree(dimension.Value)) + "°";
 
-            return property.PropType != PROP_TYPE.PROP_STRING
+            return property.PropType != PROP_TYPE.TEXT
                 ? PropertyUtils.PropValueAsString(property, isMetric)
                 : property.Value.ToString();
         }

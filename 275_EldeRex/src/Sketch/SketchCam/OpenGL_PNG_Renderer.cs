@@ -4,6 +4,7 @@ using Android.Opengl;
 
 namespace EldeRex.Sketch.SketchCam 
 {
+#if false // No caller, and it needs the OpenGL ES API (GLES10), which the Android stand-in does not hold.
 	internal class OpenGL_PNG_Renderer
 	{
 		/// <summary>
@@ -46,4 +47,5 @@ namespace EldeRex.Sketch.SketchCam
 			return textureHandle[0];
 		}
 	}
+#endif
 }

@@ -42,7 +42,7 @@ namespace EldeRex.Sketch.SketchCam
 		private bool _guidesOn = false;
 		private bool _savedUndoBtnState;
 		private bool _savedCompleteBtnState;
-		private Point _previewSize;
+		private Android.Graphics.Point _previewSize;
 		public bool IsInCalibrationMode = false;
 		public bool IsInCoachingMode = false;
 
@@ -239,19 +239,19 @@ namespace EldeRex.Sketch.SketchCam
 		{
 			var layout = _previewView.LayoutParameters;
 			_previewView.LayoutParameters = layout;
-			_previewSize = new Point(layout.Width, layout.Height);
+			_previewSize = new Android.Graphics.Point(layout.Width, layout.Height);
 		}
 
-		static Point GetSizeForMaxHeight(int origWidth, int origHeight, int maxHeight)
+		static Android.Graphics.Point GetSizeForMaxHeight(int origWidth, int origHeight, int maxHeight)
 		{
 			if (origHeight > maxHeight)
 			{
 				float scaleFactor = (float)maxHeight / (float)origHeight;
 				int newWidth = Convert.ToInt32(origWidth * scaleFactor);
 				int newHeight = Convert.ToInt32(origHeight * scaleFactor);
-				return new Point(newWidth, newHeight);
+				return new Android.Graphics.Point(newWidth, newHeight);
 			}
-			return new Point(origWidth, origHeight);
+			return new Android.Graphics.Point(origWidth, origHeight);
 		}
 
 		private void AttachButtonEvents()
@@ -589,7 +589,7 @@ namespace EldeRex.Sketch.SketchCam
 			get { return _sensorManager; }
 			set { _sensorManager = value; }
 		}
-		public Point PreviewSize
+		public Android.Graphics.Point PreviewSize
 		{
 			get { return _previewSize; }
 			set { _previewSize = value; }

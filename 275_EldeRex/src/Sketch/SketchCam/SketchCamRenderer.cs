@@ -685,15 +685,15 @@ namespace EldeRex.Sketch.SketchCam
 				PointD p1 = c1.Location, p2 = c2.Location;
 
 				SCI.PostProcessor.RotationDirection dir = default(SCI.PostProcessor.RotationDirection);
-				SCI.PostProcessor.YawDirection(c1.Yaw, c2.Yaw, ref dir);
+				SCI.PostProcessor.YawDirection(c1.Yaw, c2.Yaw, out dir);
 
 				// The offset grows with the yaw gap: a pi/2 difference gives 0.35 units.
 				double extrude = System.Math.Abs((SCI.CornersToWalls.YawDifference(c1.Yaw, c2.Yaw) / System.Math.PI) * 0.7);
 				PointD pp = new PointD();
 
-				// The first end is pushed along its dominant horizontal axis, outward for RIGHT
+				// The first end is pushed along its dominant horizontal axis, outward for CW
 				// rotation and inward otherwise.
-				if (dir == SCI.PostProcessor.RotationDirection.RIGHT)
+				if (dir == SCI.PostProcessor.RotationDirection.CW)
 				{
 					if (System.Math.Abs(p1.Z) > System.Math.Abs(p1.X))
 					{

@@ -73,23 +73,23 @@ namespace EldeRex.Sketch.SketchTools
             var annotationList = new List<CategoryButton>();
 
             var freeFormCategory = new CategoryButton(Context);
-            AddAnnotationCategory(freeFormCategory, MESSAGE_ID.DRAWFREEFORM, Resources.GetString(Resource.String.sketch_tool_freeform_desc), Resource.Drawable.sketch_icn_freeform);
+            AddAnnotationCategory(freeFormCategory, MESSAGE_ID.SKE_FREE_FORM, Resources.GetString(Resource.String.sketch_tool_freeform_desc), Resource.Drawable.sketch_icn_freeform);
             freeFormCategory.ContentDescriptionId = Resource.String.sketch_tool_freeform_desc;
 
             var arrowCategory = new CategoryButton(Context);
-            AddAnnotationCategory(arrowCategory, MESSAGE_ID.DRAWARROW, Resources.GetString(Resource.String.sketch_tool_arrow_desc), Resource.Drawable.sketch_icn_arrow);
+            AddAnnotationCategory(arrowCategory, MESSAGE_ID.SKE_ARROW, Resources.GetString(Resource.String.sketch_tool_arrow_desc), Resource.Drawable.sketch_icn_arrow);
             arrowCategory.ContentDescriptionId = Resource.String.sketch_tool_arrow_desc;
 
             var textCategory = new CategoryButton(Context);
-            AddAnnotationCategory(textCategory, MESSAGE_ID.TEXTMODE, Resources.GetString(Resource.String.sketch_tool_annotation_text_desc), Resource.Drawable.sketch_icn_annotate_text);
+            AddAnnotationCategory(textCategory, MESSAGE_ID.SKE_TEXT, Resources.GetString(Resource.String.sketch_tool_annotation_text_desc), Resource.Drawable.sketch_icn_annotate_text);
             textCategory.ContentDescriptionId = Resource.String.sketch_tool_annotation_text_desc;
 
             var rectangleCategory = new CategoryButton(Context);
-            AddAnnotationCategory(rectangleCategory, MESSAGE_ID.DRAWRECTANGLE, Resources.GetString(Resource.String.sketch_tool_rectangle_desc), Resource.Drawable.sketch_icn_rectangle);
+            AddAnnotationCategory(rectangleCategory, MESSAGE_ID.SKE_RECT, Resources.GetString(Resource.String.sketch_tool_rectangle_desc), Resource.Drawable.sketch_icn_rectangle);
             rectangleCategory.ContentDescriptionId = Resource.String.sketch_tool_rectangle_desc;
 
             var ellipseCategory = new CategoryButton(Context);
-            AddAnnotationCategory(ellipseCategory, MESSAGE_ID.DRAWELLIPSE, Resources.GetString(Resource.String.sketch_tool_ellipse_desc), Resource.Drawable.sketch_icn_ellipse);
+            AddAnnotationCategory(ellipseCategory, MESSAGE_ID.SKE_ELLIPSE, Resources.GetString(Resource.String.sketch_tool_ellipse_desc), Resource.Drawable.sketch_icn_ellipse);
             ellipseCategory.ContentDescriptionId = Resource.String.sketch_tool_ellipse_desc;
 
             annotationList.Add(freeFormCategory);

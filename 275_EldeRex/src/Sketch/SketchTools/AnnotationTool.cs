@@ -6,6 +6,7 @@ using Android.Support.V4.App;
 using Sketch.Interface;
 using EldeRex.AndroidShared.Controls.Flyout;
 using Shared.Logging.AnalyticsLogging;
+using FeatureLogging = Shared.Logging.AnalyticsLogging.FeatureLogging;
 using Shared.Logging.AnalyticsStrings;
 
 namespace EldeRex.Sketch.SketchTools
@@ -59,19 +60,19 @@ namespace EldeRex.Sketch.SketchTools
 
             switch (_sketchMessage)
             {
-                case MESSAGE_ID.DRAWFREEFORM:
+                case MESSAGE_ID.SKE_FREE_FORM:
                     toolUsed = SketchAnnotationTool.FreeForm;
                     break;
-                case MESSAGE_ID.DRAWARROW:
+                case MESSAGE_ID.SKE_ARROW:
                     toolUsed = SketchAnnotationTool.Arrow;
                     break;
-                case MESSAGE_ID.TEXTMODE:
+                case MESSAGE_ID.SKE_TEXT:
                     toolUsed = SketchAnnotationTool.Text;
                     break;
-                case MESSAGE_ID.DRAWRECTANGLE:
+                case MESSAGE_ID.SKE_RECT:
                     toolUsed = SketchAnnotationTool.Rectangle;
                     break;
-                case MESSAGE_ID.DRAWELLIPSE:
+                case MESSAGE_ID.SKE_ELLIPSE:
                     toolUsed = SketchAnnotationTool.Ellipse;
                     break;
             }

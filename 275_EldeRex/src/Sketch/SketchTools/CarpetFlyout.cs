@@ -6,6 +6,7 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Shared.Logging.AnalyticsLogging;
+using FeatureLogging = Shared.Logging.AnalyticsLogging.FeatureLogging;
 
 namespace EldeRex.Sketch.SketchTools
 {

@@ -26,6 +26,8 @@ using Shared.Project.ItemEntry;
 using TID = Sketch.Busi.TypeID;
 using MID = Sketch.Interface.MESSAGE_ID;
 using View = Android.Views.View;
+using RS = Sketch.Data.Res.RS;
+using RC = Shared.Res.RC;
 
 namespace EldeRex.Sketch.SketchTools
 {
@@ -185,7 +187,7 @@ namespace EldeRex.Sketch.SketchTools
                     }
                 case Resource.Id.buttonCopy:
                     {
-                        controller.SendSketchMessage(MID.sknMsgSELECTION_COPY);
+                        controller.SendSketchMessage(MID.SKE_COPY);
                         Hide();
                         SelectionsChanged?.Invoke();
                         break;
@@ -214,7 +216,7 @@ namespace EldeRex.Sketch.SketchTools
                     {
                         if (global::Sketch.Interface.CoolNewFeatures.IsOn(global::Sketch.Interface.CoolNewFeature.ElevationViewStack))
                         {
-                            controller.SendSketchMessage(global::Sketch.Interface.MESSAGE_ID.sknMsgNAV_TO_ELEVATION_VIEW);
+                            controller.SendSketchMessage(global::Sketch.Interface.MESSAGE_ID.SKE_ELEVATION_VIEW);
                             UpdateForElevationView?.Invoke();
                         }
 
@@ -297,7 +299,7 @@ namespace EldeRex.Sketch.SketchTools
                         // The clear message is sent before the delete message, and the Delete
                         // button's visibility depends on the clear message being valid.
                         controller.SendSketchMessage(MID.sknMsgSELECTION_CLEAR);
-                        controller.SendSketchMessage(MID.sknMsgSELECTION_DELETE);
+                        controller.SendSketchMessage(MID.SKE_DELETE);
                         Toast.MakeText(Context, RS.MOBILE_COPY_PASTE, ToastLength.Short).Show();
                         break;
                     }
@@ -397,7 +399,7 @@ namespace EldeRex.Sketch.SketchTools
                     ViewStates.Visible :
                     ViewStates.Gone;
 
-            FindViewById(Resource.Id.buttonEditValue).Visibility = isMultiselect && singleSelection != null && singleSelection.SktObject.IsA(TID.STAIR) ?
+            FindViewById(Resource.Id.buttonEditValue).Visibility = isMultiselect && singleSelection != null && singleSelection.SktObject.IsA(TID.Staircase) ?
                 ViewStates.Visible :
                 ViewStates.Gone;
 
@@ -422,7 +424,7 @@ namespace EldeRex.Sketch.SketchTools
                     ViewStates.Visible :
                     ViewStates.Gone;
             FindViewById(Resource.Id.buttonCopy).Visibility =
-                controller.IsMessageValid(MID.sknMsgSELECTION_COPY) ?
+                controller.IsMessageValid(MID.SKE_COPY) ?
                     ViewStates.Visible :
                     ViewStates.Gone;
             FindViewById(Resource.Id.buttonAdjustOpening).Visibility =
@@ -491,7 +493,7 @@ namespace EldeRex.Sketch.SketchTools
 
             foreach (var obj in objs)
             {
-                if (!obj.IsA(TID.ROOF)) { return false; }
+                if (!obj.IsA(TID.Roof2)) { return false; }
             }
 
             return true;

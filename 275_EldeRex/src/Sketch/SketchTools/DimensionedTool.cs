@@ -30,12 +30,12 @@ namespace EldeRex.Sketch.SketchTools
             : base(
                 contentDescription: contentDescription,
                 imageId: imageId,
-                imageSelectedId: imageId,
-                imageDisabledId: imageId,
+                activatedImageId: imageId,
+                deactivatedImageId: imageId,
                 label: label,
                 usesDoneMode: usesDoneMode,
-                borderId: Resource.Color.sketch_buttons_border,
-                backgroundSelectedId: Resource.Color.highlighted_tool_background_color)
+                controlColor: Resource.Color.sketch_buttons_border,
+                activatedColor: Resource.Color.highlighted_tool_background_color)
         {
             _showDialogAction = showDialogAction;
             _dialogType = dialogType;

@@ -13,8 +13,8 @@ namespace EldeRex.Sketch.SketchTools
     /// </summary>
     public class DoorTool : SketchToolData
     {
-        private const MID DoorMessage = MID.sknMsgDOOR_NEW;
-        private const global::Sketch.Interface.DoorStyleID DoorStyle = global::Sketch.Interface.DoorStyleID.DOOR_STYLE_RIGHT_DOOR;
+        private const MID DoorMessage = MID.SKE_DOORWAY;
+        private const global::Sketch.Interface.DoorStyleID DoorStyle = global::Sketch.Interface.DoorStyleID.Right;
         private global::Sketch.Interface.DoorTypeID _doorType;
 
         public DoorTool(
@@ -27,12 +27,12 @@ namespace EldeRex.Sketch.SketchTools
         (
             contentDescription: contentDescription,
             imageId: imageId,
-            imageSelectedId: imageId,
-            imageDisabledId: imageId,
+            activatedImageId: imageId,
+            deactivatedImageId: imageId,
             label: label,
             usesDoneMode: usesDoneMode,
-            borderId: Resource.Color.sketch_buttons_border,
-            backgroundSelectedId: Resource.Color.highlighted_tool_background_color)
+            controlColor: Resource.Color.sketch_buttons_border,
+            activatedColor: Resource.Color.highlighted_tool_background_color)
         {
             _doorType = doorType;
         }
@@ -66,25 +66,25 @@ namespace EldeRex.Sketch.SketchTools
             var sketchToolToLog = Sketch2and3DTool.UnknownTool;
             switch (_doorType)
             {
-                case global::Sketch.Interface.DoorTypeID.DOOR_BIFOLD:
+                case global::Sketch.Interface.DoorTypeID.SKT_DT_BIFOLD:
                     sketchToolToLog = Sketch2and3DTool.BifoldDoor;
                     break;
-                case global::Sketch.Interface.DoorTypeID.DOOR_DUTCH:
+                case global::Sketch.Interface.DoorTypeID.SKT_DT_DUTCH:
                     sketchToolToLog = Sketch2and3DTool.DutchDoor;
                     break;
-                case global::Sketch.Interface.DoorTypeID.DOOR_GATE:
+                case global::Sketch.Interface.DoorTypeID.SKT_DT_GATE:
                     sketchToolToLog = Sketch2and3DTool.GateDoor;
                     break;
-                case global::Sketch.Interface.DoorTypeID.DOOR_GARAGE:
+                case global::Sketch.Interface.DoorTypeID.SKT_DT_OVERHEAD:
                     sketchToolToLog = Sketch2and3DTool.OverheadDoor;
                     break;
-                case global::Sketch.Interface.DoorTypeID.DOOR_POCKET:
+                case global::Sketch.Interface.DoorTypeID.SKT_DT_POCKET:
                     sketchToolToLog = Sketch2and3DTool.PocketDoor;
                     break;
-                case global::Sketch.Interface.DoorTypeID.DOOR_SLIDING:
+                case global::Sketch.Interface.DoorTypeID.SKT_DT_SLIDING:
                     sketchToolToLog = Sketch2and3DTool.SlidingDoor;
                     break;
-                case global::Sketch.Interface.DoorTypeID.DOOR_SNGSWING:
+                case global::Sketch.Interface.DoorTypeID.SKT_DT_STANDARD:
                     sketchToolToLog = Sketch2and3DTool.StandardDoor;
                     break;
             }

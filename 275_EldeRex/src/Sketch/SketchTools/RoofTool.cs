@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Shared.Logging;
+using AnalyticsLogging = Shared.Logging.AnalyticsLogging;
 using Shared.Logging.AnalyticsStrings;
 using Shared.Res;
 using Sketch.CoreEnumerations;
@@ -15,7 +16,7 @@ namespace EldeRex.Sketch.SketchTools
     {
         #region Member Variables
 
-        private const MESSAGE_ID RoofMessage = MESSAGE_ID.EDIT_ROOM_ADD_ROOF;
+        private const MESSAGE_ID RoofMessage = MESSAGE_ID.SKE_ROOF;
 
         private readonly RoofType _roofType;
 
@@ -59,36 +60,36 @@ namespace EldeRex.Sketch.SketchTools
                 return;
 
             // Roof types not listed below are logged as UnknownTool rather than skipped. Note that
-            // RoofType.SHED is reported as FlatShedRoof.
+            // RoofType.Shed is reported as FlatShedRoof.
             Sketch2and3DTool tool = Sketch2and3DTool.UnknownTool;
 
             switch (_roofType)
             {
-                case RoofType.BARREL:
+                case RoofType.Barrel:
                     tool = Sketch2and3DTool.BarrelRoof;
                     break;
-                case RoofType.DUTCH_HIP:
+                case RoofType.DutchHip:
                     tool = Sketch2and3DTool.DutchHipRoof;
                     break;
-                case RoofType.GABLE:
+                case RoofType.Gable:
                     tool = Sketch2and3DTool.GableRoof;
                     break;
-                case RoofType.GAMBREL:
+                case RoofType.Gambrel:
                     tool = Sketch2and3DTool.GambrelRoof;
                     break;
-                case RoofType.HALFHIP:
+                case RoofType.HalfHip:
                     tool = Sketch2and3DTool.HalfHipRoof;
                     break;
-                case RoofType.HIP:
+                case RoofType.Hip:
                     tool = Sketch2and3DTool.HipRoof;
                     break;
-                case RoofType.PARTIAL_HIP:
+                case RoofType.PartialHip:
                     tool = Sketch2and3DTool.PartialHipRoof;
                     break;
-                case RoofType.SHED:
+                case RoofType.Shed:
                     tool = Sketch2and3DTool.FlatShedRoof;
                     break;
-                case RoofType.TURRET:
+                case RoofType.Turret:
                     tool = Sketch2and3DTool.TurretRoof;
                     break;
             }

@@ -15,6 +15,7 @@ using EldeRex.AndroidShared.Controls.Flyout;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.Sketch.DimensionDialogs;
 using EldeRex.Sketch.SelectionMenus.Preferences;
+using EldeRex.Sketch.SketchCam;
 using IRS = Sketch.Data.Res.RS;
 using CoreRS = Jalterel.Core.ResourceStrings.Data.RS;
 
@@ -107,7 +108,7 @@ namespace EldeRex.Sketch.SketchTools
 			var dimensionedTool = new DimensionedTool(Resources.GetString(Resource.String.SKT_DIMENSIONED_ROOM), Resource.Drawable.sk_dimensioned_room, RS.DIMENSIONED, false, DimensionDialogType.Room, ShowDimensionDialog);
 			roomCategory.AddToolToCategory(dimensionedTool);
 
-			var roomTool = new Sketch2DTool(Resources.GetString(Resource.String.ROOM), Resource.Drawable.sk_room, RS.ROOM, true, MESSAGE_ID.EDIT_ROOM_ADD_ROOM);
+			var roomTool = new Sketch2DTool(Resources.GetString(Resource.String.ROOM), Resource.Drawable.sk_room, RS.ROOM, true, MESSAGE_ID.SKE_ROOM);
 			roomCategory.AddToolToCategory(roomTool);
 			// The room category defaults to the plain Room tool, not to SketchCam, even though
 			// SketchCam is listed first.
@@ -119,32 +120,32 @@ namespace EldeRex.Sketch.SketchTools
 			var roofDimTool = new DimensionedTool(Resources.GetString(Resource.String.DIMENSIONED_ROOF), Resource.Drawable.dimensioned_roof, RS.DIMENSIONED, false, DimensionDialogType.Roof, ShowDimensionDialog);
 			roofCategory.AddToolToCategory(roofDimTool);
 
-			var barrelTool = new RoofTool(Resources.GetString(Resource.String.BARREL), Resource.Drawable.barrel_roof, RS.BARREL, true, RoofType.BARREL);
+			var barrelTool = new RoofTool(Resources.GetString(Resource.String.BARREL), Resource.Drawable.barrel_roof, RS.BARREL, true, RoofType.Barrel);
 			roofCategory.AddToolToCategory(barrelTool);
 
-			var flatShedTool = new RoofTool(Resources.GetString(Resource.String.FLAT_SHED), Resource.Drawable.flatshed_roof, RS.FLAT_SHED, true, RoofType.SHED);
+			var flatShedTool = new RoofTool(Resources.GetString(Resource.String.FLAT_SHED), Resource.Drawable.flatshed_roof, RS.FLAT_SHED, true, RoofType.Shed);
 			roofCategory.AddToolToCategory(flatShedTool);
 
-			var turretTool = new RoofTool(Resources.GetString(Resource.String.TURRET), Resource.Drawable.turret_roof_large, RS.TURRET, false, RoofType.TURRET);
+			var turretTool = new RoofTool(Resources.GetString(Resource.String.TURRET), Resource.Drawable.turret_roof_large, RS.TURRET, false, RoofType.Turret);
 			roofCategory.AddToolToCategory(turretTool);
 
-			var partialHip = new RoofTool(Resources.GetString(Resource.String.ROOF_PARTIAL_HIP), Resource.Drawable.partial_hip_roof, RS.PARTIAL_HIP, true, RoofType.PARTIAL_HIP);
+			var partialHip = new RoofTool(Resources.GetString(Resource.String.ROOF_PARTIAL_HIP), Resource.Drawable.partial_hip_roof, RS.PARTIAL_HIP, true, RoofType.PartialHip);
 			roofCategory.AddToolToCategory(partialHip);
 
-			var dutchHip = new RoofTool(Resources.GetString(Resource.String.DUTCH_HIP), Resource.Drawable.dutch_hip_roof, RS.DUTCH_HIP, true, RoofType.DUTCH_HIP);
+			var dutchHip = new RoofTool(Resources.GetString(Resource.String.DUTCH_HIP), Resource.Drawable.dutch_hip_roof, RS.DUTCH_HIP, true, RoofType.DutchHip);
 			roofCategory.AddToolToCategory(dutchHip);
 
-			var halfHip = new RoofTool(Resources.GetString(Resource.String.HALFHIP), Resource.Drawable.halfhip_roof, RS.HALF_HIP, true, RoofType.HALFHIP);
+			var halfHip = new RoofTool(Resources.GetString(Resource.String.HALFHIP), Resource.Drawable.halfhip_roof, RS.HALF_HIP, true, RoofType.HalfHip);
 			roofCategory.AddToolToCategory(halfHip);
 
-			// The "mobile hip" tool sends RoofType.HIP, so analytics log it as HipRoof.
-			var mobileHip = new RoofTool(Resources.GetString(Resource.String.MOBILE_HIP), Resource.Drawable.mobile_hip_roof, RS.MOBILE_HIP, true, RoofType.HIP);
+			// The "mobile hip" tool sends RoofType.Hip, so analytics log it as HipRoof.
+			var mobileHip = new RoofTool(Resources.GetString(Resource.String.MOBILE_HIP), Resource.Drawable.mobile_hip_roof, RS.MOBILE_HIP, true, RoofType.Hip);
 			roofCategory.AddToolToCategory(mobileHip);
 
-			var gambrelTool = new RoofTool(Resources.GetString(Resource.String.GAMBREL), Resource.Drawable.gambrel_roof, RS.GAMBREL, true, RoofType.GAMBREL);
+			var gambrelTool = new RoofTool(Resources.GetString(Resource.String.GAMBREL), Resource.Drawable.gambrel_roof, RS.GAMBREL, true, RoofType.Gambrel);
 			roofCategory.AddToolToCategory(gambrelTool);
 
-			var gableTool = new RoofTool(Resources.GetString(Resource.String.GABLE), Resource.Drawable.gable_roof, RS.GABLE, true, RoofType.GABLE);
+			var gableTool = new RoofTool(Resources.GetString(Resource.String.GABLE), Resource.Drawable.gable_roof, RS.GABLE, true, RoofType.Gable);
 			roofCategory.AddToolToCategory(gableTool);
 
 			// Gable is added last, so it is the roof default. Adding a tool after it changes the
@@ -157,7 +158,7 @@ namespace EldeRex.Sketch.SketchTools
 			var dimensionedTool = new DimensionedTool(Resources.GetString(Resource.String.DIMENSIONED_STAIR), Resource.Drawable.stair_dimensioned, RS.DIMENSIONED, false, DimensionDialogType.Stair, ShowDimensionDialog);
 			stairCategory.AddToolToCategory(dimensionedTool);
 
-			var stairTool = new Sketch2DTool(Resources.GetString(Resource.String.STAIRS), Resource.Drawable.sk_stair_free, RS.STAIRS, false, MESSAGE_ID.EDIT_ROOM_ADD_STAIR);
+			var stairTool = new Sketch2DTool(Resources.GetString(Resource.String.STAIRS), Resource.Drawable.sk_stair_free, RS.STAIRS, false, MESSAGE_ID.SKE_STAIRS);
 			stairCategory.AddToolToCategory(stairTool);
 
 			stairCategory.CurrentTool = stairCategory.CategoryTools[stairCategory.CategoryTools.Count - 1];
@@ -166,10 +167,10 @@ namespace EldeRex.Sketch.SketchTools
 		// A category for fence segment and decks
 		private void AddFenceCategoryTools(CategoryButton fenceCategory)
 		{
-			var impl = new Sketch2DTool(Resources.GetString(Resource.String.DECK), Resource.Drawable.deck_icon, RS.DECK, true, MESSAGE_ID.LAYOUT_DECK);	//this is the sketch message to start drawing a deck
+			var impl = new Sketch2DTool(Resources.GetString(Resource.String.DECK), Resource.Drawable.deck_icon, RS.DECK, true, MESSAGE_ID.SKE_DECK);	//this is the sketch message to start drawing a deck
 			fenceCategory.AddToolToCategory(impl);
 
-			impl = new Sketch2DTool(Resources.GetString(Resource.String.FENCE), Resource.Drawable.sk_fence, RS.FENCE, true, MESSAGE_ID.LAYOUT_FENCE);	//this is the sketch message to start drawing a fence segment
+			impl = new Sketch2DTool(Resources.GetString(Resource.String.FENCE), Resource.Drawable.sk_fence, RS.FENCE, true, MESSAGE_ID.SKE_FENCE);	//this is the sketch message to start drawing a fence segment
 			fenceCategory.AddToolToCategory(impl);
 
 			fenceCategory.CurrentTool = fenceCategory.CategoryTools[fenceCategory.CategoryTools.Count - 1];
@@ -177,10 +178,10 @@ namespace EldeRex.Sketch.SketchTools
 
 		private void AddWallCategoryTools(CategoryButton wallCategory)
 		{
-			var option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_WALL_SQ_BREAK), Resource.Drawable.sk_square_break, RS.SKT_SQUARE_BREAK, false, MESSAGE_ID.EDIT_WALL_ADD_BREAK);
+			var option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_WALL_SQ_BREAK), Resource.Drawable.sk_square_break, RS.SKT_SQUARE_BREAK, false, MESSAGE_ID.SKE_BREAK);
 			wallCategory.AddToolToCategory(option);
 
-			option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_WALL), Resource.Drawable.sk_wall, RS.SKT_WALL, true, MESSAGE_ID.EDIT_WALL_ADD_WALL);
+			option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_WALL), Resource.Drawable.sk_wall, RS.SKT_WALL, true, MESSAGE_ID.SKE_WALL);
 			wallCategory.AddToolToCategory(option);
 
 			option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_VERTEX), Resource.Drawable.sk_move_vertex, RS.VERTEX, false, MESSAGE_ID.EDIT_WALL_MOVE_CORNER);
@@ -194,10 +195,10 @@ namespace EldeRex.Sketch.SketchTools
 
 		protected void AddReferenceGeometryCategoryTools(CategoryButton refCategory)
 		{
-			var impl = new Sketch2DTool(Resources.GetString(Resource.String.SK2D_REF_GEOMETRY_POINT), Resource.Drawable.point_trans, RS.POINT, true, MESSAGE_ID.EDIT_POINT_ADD_POINT);
+			var impl = new Sketch2DTool(Resources.GetString(Resource.String.SK2D_REF_GEOMETRY_POINT), Resource.Drawable.point_trans, RS.POINT, true, MESSAGE_ID.SKE_REF_POINT);
 			refCategory.AddToolToCategory(impl);
 
-			impl = new Sketch2DTool(Resources.GetString(Resource.String.SK2D_REF_GEOMETRY_LINE), Resource.Drawable.reference_line, RS.LINE, false, MESSAGE_ID.EDIT_REFERENCE_LINE);
+			impl = new Sketch2DTool(Resources.GetString(Resource.String.SK2D_REF_GEOMETRY_LINE), Resource.Drawable.reference_line, RS.LINE, false, MESSAGE_ID.SKE_REF_LINE);
 			refCategory.AddToolToCategory(impl);
 
 			impl = new Sketch2DTool(Resources.GetString(Resource.String.SKPROPDEF_SHAPE_LOSS_SKETCH_ALT_AREA), Resource.Drawable.brush_area, RS.AREA, false, MESSAGE_ID.EDIT_BULK_AREA);
@@ -237,7 +238,7 @@ namespace EldeRex.Sketch.SketchTools
 			option = new DoorTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_DUTCH), Resource.Drawable.sk_door_dutch, IRS.SKT_DT_DUTCH, true, DoorTypeID.SKT_DT_DUTCH);
 			doorCategory.AddToolToCategory(option);
 
-			option = new DoorTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_STANDARD_DOOR), Resource.Drawable.sk_door_standard, IRS.STANDARD, true, DoorTypeID.SKT_STANDARD);
+			option = new DoorTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_STANDARD_DOOR), Resource.Drawable.sk_door_standard, IRS.STANDARD, true, DoorTypeID.SKT_DT_STANDARD);
 			doorCategory.AddToolToCategory(option);
 
 			doorCategory.CurrentTool = doorCategory.CategoryTools[doorCategory.CategoryTools.Count - 1];
@@ -248,19 +249,19 @@ namespace EldeRex.Sketch.SketchTools
 			var option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_BAY), Resource.Drawable.skt_hb_w_bay, RS.BAY, false, WindowTypeID.SKT_WT_BAY);
 			windowCategory.AddToolToCategory(option);
 
-			option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_BAY_ROOF), Resource.Drawable.skt_hb_w_bayroof, RS.BAY_ROOF, false, WindowTypeID.SKT_WT_BAYROOF);
+			option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_BAY_ROOF), Resource.Drawable.skt_hb_w_bayroof, RS.BAY_ROOF, false, WindowTypeID.SKT_WT_BAYWROOF);
 			windowCategory.AddToolToCategory(option);
 
 			option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_BOW), Resource.Drawable.skt_hb_w_bow, RS.BOW, false, WindowTypeID.SKT_WT_BOW);
 			windowCategory.AddToolToCategory(option);
 
-			option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_BOW_ROOF), Resource.Drawable.skt_hb_w_bowroof, RS.BOW_ROOF, false, WindowTypeID.SKT_WT_BOWROOF);
+			option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_BOW_ROOF), Resource.Drawable.skt_hb_w_bowroof, RS.BOW_ROOF, false, WindowTypeID.SKT_WT_BOWWROOF);
 			windowCategory.AddToolToCategory(option);
 
 			option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_BOX), Resource.Drawable.skt_hb_w_box, RS.BOX, false, WindowTypeID.SKT_WT_BOX);
 			windowCategory.AddToolToCategory(option);
 
-			option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_BOX_ROOF), Resource.Drawable.skt_hb_w_boxroof, RS.BOX_ROOF, false, WindowTypeID.SKT_WT_BOXROOF);
+			option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_BOX_ROOF), Resource.Drawable.skt_hb_w_boxroof, RS.BOX_ROOF, false, WindowTypeID.SKT_WT_BOXWROOF);
 			windowCategory.AddToolToCategory(option);
 
 			option = new WindowTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_STANDARD_WINDOW), Resource.Drawable.skt_hb_w_standard_depth, RS.STANDARD, true, WindowTypeID.SKT_WT_STANDARD);

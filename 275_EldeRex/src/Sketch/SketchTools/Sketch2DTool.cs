@@ -48,34 +48,34 @@ namespace EldeRex.Sketch.SketchTools
 
       switch (_sketchMessage)
       {
-        case MESSAGE_ID.brimeRelMessage_AddOpeningAutoCreateRoom:
+        case MESSAGE_ID.SKE_ROOM:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.StandardRoom;
           break;
-        case MESSAGE_ID.brimeRelMessage_NewSketchDeckFence:
+        case MESSAGE_ID.SKE_DECK:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.DeckFence;
           break;
-        case MESSAGE_ID.brimeRelMessage_NewSketchStandardFence:
+        case MESSAGE_ID.SKE_FENCE:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.StandardFence;
           break;
-        case MESSAGE_ID.brimeRelMessage_NewSketchStairs:
+        case MESSAGE_ID.SKE_STAIRS:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.StandardStairs;
           break;
-        case MESSAGE_ID.brimeRelMessage_AddSquareBreakWall:
+        case MESSAGE_ID.SKE_BREAK:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.SquareBreakWall;
           break;
-        case MESSAGE_ID.brimeRelMessage_BreakWall:
+        case MESSAGE_ID.SKE_WALL:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.StandardWall;
           break;
         case MESSAGE_ID.brimeRelMessage_BreakWallAndAddPoint:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.VertexWall;
           break;
-        case MESSAGE_ID.brimeRelMessage_SplitWallWithPointPerpendicularity:
+        case MESSAGE_ID.SKE_MISSING_WALL:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.MissingWall;
           break;
-        case MESSAGE_ID.brimeRelMessage_ReferenceTool_AddPoint:
+        case MESSAGE_ID.SKE_REF_POINT:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.ReferencePoint;
           break;
-        case MESSAGE_ID.brimeRelMessage_ReferenceTool_AddLine:
+        case MESSAGE_ID.SKE_REF_LINE:
           toolEnum = AnalyticsStrings.Sketch2and3DTool.ReferenceLine;
           break;
         case MESSAGE_ID.brimeRelMessage_ReferenceTool_AddArea:

@@ -61,7 +61,7 @@ namespace EldeRex.Sketch.SketchTools
     {
       var standardWindowTool = new WindowTool(Resources.GetString(Resource.String.stringStandard),
         Resource.Drawable.window_sketch_icon, RS.STANDARD,
-        true, WindowTypeID.STANDARD_2D);
+        true, WindowTypeID.SKT_WT_STANDARD);
 
       windowCategory.AddToolToCategory(standardWindowTool);
 

@@ -73,8 +73,8 @@ namespace EldeRex.Sketch.SketchTools
     {
       if (ActiveCategory.CurrentTool != null)
       {
-        if ((ActiveCategory.CurrentTool as Sketch2DTool)?.Message == MESSAGE_ID.brimeRelMessage_BreakWall
-            || (ActiveCategory.CurrentTool as Sketch2DTool)?.Message == MESSAGE_ID.brimeRelMessage_NewSketchStandardFence)
+        if ((ActiveCategory.CurrentTool as Sketch2DTool)?.Message == MESSAGE_ID.SKE_WALL
+            || (ActiveCategory.CurrentTool as Sketch2DTool)?.Message == MESSAGE_ID.SKE_FENCE)
         {
           return;
         }

@@ -80,7 +80,7 @@ namespace EldeRex.Sketch.SketchTools
       // The row count is half of how many buttons fit across the screen. For example, 1080px /
       // 120px gives 9, and 9 / 2 gives 4 rows. A very narrow screen could give 0.
       var layoutManager = new StaggeredGridLayoutManager((displayMetrics != null ? (displayMetrics.WidthPixels / symbolButtonsize) : 10)/2, StaggeredGridLayoutManager.Horizontal)
-        {GapStrategy = StaggeredGridLayoutManager.GapHandlingMoveItems};
+        {GapStrategy = StaggeredGridLayoutManager.GapHandlingMoveItemsBetweenSpans};
       _symbolsGrid.SetLayoutManager(layoutManager);
       _symbolAdapter = new SketchToolAdapter(this, NumLabelLines);
       _symbolsGrid.SetAdapter(_symbolAdapter);

@@ -7,6 +7,7 @@ using Android.Content;
 using Shared.Res;
 using View = Android.Views.View;
 using Shared.Logging;
+using AnalyticsStrings = Shared.Logging.AnalyticsStrings;
 
 namespace EldeRex.Sketch.SketchTools
 {
@@ -19,9 +20,9 @@ namespace EldeRex.Sketch.SketchTools
 
 		#region Fields (3) 
 
-		private const MESSAGE_ID WindowMessage = MESSAGE_ID.UI_PE_PleaseAdd;
+		private const MESSAGE_ID WindowMessage = MESSAGE_ID.SKE_WINDOW;
 		const WOPShapeID ShapeID = WOPShapeID.WOPShapeID_Unknown;
-		const WindowStyleID WindowStyle = WindowStyleID.WS_Standard;
+		const WindowStyleID WindowStyle = WindowStyleID.Std_Windows;
 		private WindowTypeID _windowType;
 
 		#endregion Fields 
@@ -62,7 +63,7 @@ namespace EldeRex.Sketch.SketchTools
 		{
 			// The payload order is window type, style, shape; the receiver reads the list by
 			// position, so the order must not change.
-			SketchFlyout.SendSketchMessage(MESSAGE_ID.UI_PE_PleaseAdd, ToSketchMessageData(_windowType));
+			SketchFlyout.SendSketchMessage(MESSAGE_ID.SKE_WINDOW, ToSketchMessageData(_windowType));
 		}
 
         private static List<object> ToSketchMessageData(WindowTypeID windowType)
@@ -83,25 +84,25 @@ namespace EldeRex.Sketch.SketchTools
             AnalyticsStrings.Sketch2and3DTool tool = AnalyticsStrings.Sketch2and3DTool.UnknownTool;
             switch (_windowType)
             {
-                case WindowTypeID.Bay:
+                case WindowTypeID.SKT_WT_BAY:
                     tool = AnalyticsStrings.Sketch2and3DTool.BayWindow;
                     break;
-                case WindowTypeID.BayRoof:
+                case WindowTypeID.SKT_WT_BAYWROOF:
                     tool = AnalyticsStrings.Sketch2and3DTool.BayRoofWindow;
                     break;
-                case WindowTypeID.Bow:
+                case WindowTypeID.SKT_WT_BOW:
                     tool = AnalyticsStrings.Sketch2and3DTool.BowWindow;
                     break;
-                case WindowTypeID.BowRoof:
+                case WindowTypeID.SKT_WT_BOWWROOF:
                     tool = AnalyticsStrings.Sketch2and3DTool.BowRoofWindow;
                     break;
-                case WindowTypeID.Box:
+                case WindowTypeID.SKT_WT_BOX:
                     tool = AnalyticsStrings.Sketch2and3DTool.BoxWindow;
                     break;
-                case WindowTypeID.BoxRoof:
+                case WindowTypeID.SKT_WT_BOXWROOF:
                     tool = AnalyticsStrings.Sketch2and3DTool.BoxRoofWindow;
                     break;
-                case WindowTypeID.Standard:
+                case WindowTypeID.SKT_WT_STANDARD:
                     tool = AnalyticsStrings.Sketch2and3DTool.StandardWindow;
                     break;
             }

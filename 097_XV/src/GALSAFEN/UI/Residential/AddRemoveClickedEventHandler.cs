@@ -1,6 +1,6 @@
 using System;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Raised with empty EventArgs, so handlers learn what was added or removed only from the

@@ -7,7 +7,7 @@ using Core.Sys;
 using Core.UI;
 using Ixrerio.Data.XVRes;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	public class DeckPatio : UserControl, IPickListResizable
 	{

@@ -1,6 +1,6 @@
 using System;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Plain click notification; the sender tells which detail was asked for.

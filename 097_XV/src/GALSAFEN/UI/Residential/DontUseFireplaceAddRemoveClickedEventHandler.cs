@@ -1,6 +1,6 @@
 using System;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Add or remove click for a fireplace entry, carrying no extra data beyond the sender.

@@ -1,4 +1,4 @@
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Takes no EventArgs, so only the sender tells handlers what to scroll into view.

@@ -1,6 +1,6 @@
 using System;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Click asking for more fireplace detail; the sender identifies the entry.

@@ -1,4 +1,4 @@
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Takes only the sender, which is the item or control to bring into view.

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Ixrerio.Data;
 using Ixrerio.Data.XVRes;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	public delegate void FireplaceAddRemoveClickedEventHandler(object sender, EventArgs e);
 	public delegate void FireplaceMoreDetailClickedEventHandler(object sender, EventArgs e);

@@ -1,13 +1,13 @@
 using System.Windows.Forms;
-using GALSAFEN;
+using XV;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Foundation page: it hosts the shape section and the detail section and runs load, save,
 	/// focus and validation across both, always with page ID 1.
 	/// </summary>
-	internal class Foundation : XVWriterChild, GALSAFEN.UI.Residential.IPage
+	internal class Foundation : XVWriterChild, XV.UI.IPage
 	{
 		private readonly XVDataRes _pXVData;
 		private readonly XVWriterRes _pXVWrit;
@@ -17,7 +17,7 @@ namespace GALSAFEN.UI.Residential
 
 		public Foundation( XVDataRes xvData, XVWriterRes xvWrit )
 		{
-			this._type = Ixrerio.UI.Writer.WriterChild.PageType.FIRE_AND_FOUND;
+			this._type = (int)XVWriterRes.ToolBarIDResInt.Foundation;
 			this._pXVData = xvData;
 			this._pXVWrit = xvWrit;
 			this._firstTime = true;

@@ -10,7 +10,7 @@ using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	public class GreenhouseSunroomItem : UserControl
 	{

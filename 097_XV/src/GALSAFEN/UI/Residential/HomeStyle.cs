@@ -1,4 +1,4 @@
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Home style chosen for the estimate; Residential is the default value zero.

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Extends the base grid data with a context menu for each cell.

@@ -1,6 +1,6 @@
 using System;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	/// <summary>
 	/// Add or remove click raised from a single list item, identified by the sender.

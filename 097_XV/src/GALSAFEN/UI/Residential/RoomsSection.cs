@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.ComponentModel;
 
-using GALSAFEN;
+using XV;
 using Core.Data.Estimation;
 
 using Core.UI;
@@ -16,7 +16,7 @@ using Ixrerio.Data.XVRes;
 using Ixrerio.UI.Writer;
 using Ixrerio.Busi.EstimateData;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
 	public class RoomsSection : UserControl, IPickListResizable
 	{
@@ -717,10 +717,10 @@ namespace GALSAFEN.UI.Residential
 		{
 			if (_onLoad == false)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.HalfBath, true);
-				_pXVData.PutRoomTypeEdited(GroupingType.ThreeQuarterBath, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.BathHalf, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Bath3Q, true);
 				_pXVData.PutRoomTypeEdited(GroupingType.FullBath, true);
-				_pXVData.PutRoomTypeEdited(GroupingType.OneAndHalfBath, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Bath_1_5, true);
 				SetChanged();
 			}
 			EnableDisableFinishAndFeaturesLink();
@@ -731,7 +731,7 @@ namespace GALSAFEN.UI.Residential
 		{
 			if (_onLoad == false)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.Bedroom, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Bed, true);
 				SetChanged();
 			}
 			EnableDisableFinishAndFeaturesLink();
@@ -779,11 +779,11 @@ namespace GALSAFEN.UI.Residential
 
 			if (_pXVWrit.CurrentModeIsInterview == true)
 			{
-				_pXVWrit.Navigate(NavigateCommand.main, 10);
+				_pXVWrit.Navigate(NavigateCommand.NAVIGATE_TO, 10);
 			}
 			else
 			{
-				_pXVWrit.Navigate(NavigateCommand.main, 18);
+				_pXVWrit.Navigate(NavigateCommand.NAVIGATE_TO, 18);
 			}
 		}
 
@@ -860,15 +860,15 @@ namespace GALSAFEN.UI.Residential
 			// Baths are summed under the single "Bathrooms" key because all four bath kinds live
 			// in one picker item.
 			roomCount += _rmsBathrooms.GetTotalRoomCount("Bathrooms");
-			roomCount += _rmsBedrooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.Bedroom));
+			roomCount += _rmsBedrooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.Bed));
 
 			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.LivingRoom));
-			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.DiningRoom));
+			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.Dining));
 			roomCount += _rmsAdditionalRooms.GetTotalRoomCount("Family Rooms");
-			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.LaundryRoom));
-			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.UtilityRoom));
+			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.Laundry));
+			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.Util));
 			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.Entry));
-			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.Hallway));
+			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.Hall));
 			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.Nook));
 			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.WalkInCloset));
 			roomCount += _rmsAdditionalRooms.GetTotalRoomCount(_groupingRoutines.GetDBNamePlural(GroupingType.SportCourt));
@@ -986,7 +986,7 @@ namespace GALSAFEN.UI.Residential
 
 		private void PopulateBedrooms()
 		{
-			_rmsBedrooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.Bedroom), _groupingRoutines.GetDBNamePlural(GroupingType.Bedroom), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, true, GroupingType.Bedroom);
+			_rmsBedrooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.Bed), _groupingRoutines.GetDBNamePlural(GroupingType.Bed), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, true, GroupingType.Bed);
 
             object[] array = _rmsBedrooms._roomSelectorItemArray.ToArray();
             int length = array.Length;
@@ -1001,7 +1001,7 @@ namespace GALSAFEN.UI.Residential
 			lastRoomSelectorItem.DetailClicked += new DetailClickedEventHandler(RoomSelectorItem_DetailClicked);
 			lastRoomSelectorItem.RoomSelectorItemChanged += new RoomSelectorItemChangedEventHandler(LivingRooms_Changed);
 
-			_rmsAdditionalRooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.DiningRoom), _groupingRoutines.GetDBNamePlural(GroupingType.DiningRoom), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, false, GroupingType.DiningRoom);
+			_rmsAdditionalRooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.Dining), _groupingRoutines.GetDBNamePlural(GroupingType.Dining), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, false, GroupingType.Dining);
 			lastRoomSelectorItem = GetLastRoomSelectorItem();
 			lastRoomSelectorItem.DetailClicked += new DetailClickedEventHandler(RoomSelectorItem_DetailClicked);
 			lastRoomSelectorItem.RoomSelectorItemChanged += new RoomSelectorItemChangedEventHandler(DiningRooms_Changed);
@@ -1011,12 +1011,12 @@ namespace GALSAFEN.UI.Residential
 			lastRoomSelectorItem.DetailClicked += new DetailClickedEventHandler(RoomSelectorItem_DetailClicked);
 			lastRoomSelectorItem.RoomSelectorItemChanged += new RoomSelectorItemChangedEventHandler(FamilyRooms_Changed);
 
-			_rmsAdditionalRooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.LaundryRoom), _groupingRoutines.GetDBNamePlural(GroupingType.LaundryRoom), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, false, GroupingType.LaundryRoom);
+			_rmsAdditionalRooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.Laundry), _groupingRoutines.GetDBNamePlural(GroupingType.Laundry), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, false, GroupingType.Laundry);
 			lastRoomSelectorItem = GetLastRoomSelectorItem();
 			lastRoomSelectorItem.DetailClicked += new DetailClickedEventHandler(RoomSelectorItem_DetailClicked);
 			lastRoomSelectorItem.RoomSelectorItemChanged += new RoomSelectorItemChangedEventHandler(LaundryRooms_Changed);
 
-			_rmsAdditionalRooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.UtilityRoom), _groupingRoutines.GetDBNamePlural(GroupingType.UtilityRoom), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, false, GroupingType.UtilityRoom);
+			_rmsAdditionalRooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.Util), _groupingRoutines.GetDBNamePlural(GroupingType.Util), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, false, GroupingType.Util);
 			lastRoomSelectorItem = GetLastRoomSelectorItem();
 			lastRoomSelectorItem.DetailClicked += new DetailClickedEventHandler(RoomSelectorItem_DetailClicked);
 			lastRoomSelectorItem.RoomSelectorItemChanged += new RoomSelectorItemChangedEventHandler(UtilityRooms_Changed);
@@ -1026,7 +1026,7 @@ namespace GALSAFEN.UI.Residential
 			lastRoomSelectorItem.DetailClicked += new DetailClickedEventHandler(RoomSelectorItem_DetailClicked);
 			lastRoomSelectorItem.RoomSelectorItemChanged += new RoomSelectorItemChangedEventHandler(Entries_Changed);
 
-			_rmsAdditionalRooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.Hallway), _groupingRoutines.GetDBNamePlural(GroupingType.Hallway), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, false, GroupingType.Hallway);
+			_rmsAdditionalRooms.AddRoomSelectorItem(_groupingRoutines.GetUINamePlural(GroupingType.Hall), _groupingRoutines.GetDBNamePlural(GroupingType.Hall), RoomsSection._roomSizeUINames, RoomsSection._roomQualityUINames, _defaultRoomQuality, false, GroupingType.Hall);
 			lastRoomSelectorItem = GetLastRoomSelectorItem();
 			lastRoomSelectorItem.DetailClicked += new DetailClickedEventHandler(RoomSelectorItem_DetailClicked);
 			lastRoomSelectorItem.RoomSelectorItemChanged += new RoomSelectorItemChangedEventHandler(Hallways_Changed);
@@ -1065,18 +1065,18 @@ namespace GALSAFEN.UI.Residential
 		private void SetRoomQualities()
 		{
 			_rmsKitchens.SetRoomItemAllowMixedQuality(GroupingType.Kitchen, _pXVData.AllowMixedRoomQuality(GroupingType.Kitchen));
-			_rmsBedrooms.SetRoomItemAllowMixedQuality(GroupingType.Bedroom, _pXVData.AllowMixedRoomQuality(GroupingType.Bedroom));
+			_rmsBedrooms.SetRoomItemAllowMixedQuality(GroupingType.Bed, _pXVData.AllowMixedRoomQuality(GroupingType.Bed));
 			_rmsBathrooms.SetRoomItemAllowMixedQuality(GroupingType.FullBath, _pXVData.AllowMixedRoomQuality(GroupingType.FullBath));
 
 			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.LivingRoom, _pXVData.AllowMixedLivingRoomQuality(false));
-			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.DiningRoom, _pXVData.AllowMixedRoomQuality(GroupingType.DiningRoom));
+			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.Dining, _pXVData.AllowMixedRoomQuality(GroupingType.Dining));
 			// The trailing true appears to target the second living-room-type item, the family
 			// rooms, since both share GroupingType.LivingRoom.
 			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.LivingRoom, _pXVData.AllowMixedLivingRoomQuality(true), true);
-			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.LaundryRoom, _pXVData.AllowMixedRoomQuality(GroupingType.LaundryRoom));
-			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.UtilityRoom, _pXVData.AllowMixedRoomQuality(GroupingType.UtilityRoom));
+			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.Laundry, _pXVData.AllowMixedRoomQuality(GroupingType.Laundry));
+			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.Util, _pXVData.AllowMixedRoomQuality(GroupingType.Util));
 			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.Entry, _pXVData.AllowMixedRoomQuality(GroupingType.Entry));
-			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.Hallway, _pXVData.AllowMixedRoomQuality(GroupingType.Hallway));
+			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.Hall, _pXVData.AllowMixedRoomQuality(GroupingType.Hall));
 			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.Nook, _pXVData.AllowMixedRoomQuality(GroupingType.Nook));
 			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.WalkInCloset, _pXVData.AllowMixedRoomQuality(GroupingType.WalkInCloset));
 			_rmsAdditionalRooms.SetRoomItemAllowMixedQuality(GroupingType.SportCourt, _pXVData.AllowMixedRoomQuality(GroupingType.SportCourt));
@@ -1104,10 +1104,10 @@ namespace GALSAFEN.UI.Residential
 			if (roomSelecterItem.Key.CompareTo("Bathrooms") == 0)
 			{
 				groups = new string[4];
-				groups[0] = _groupingRoutines.GetDBNamePlural(GroupingType.HalfBath);
-				groups[1] = _groupingRoutines.GetDBNamePlural(GroupingType.ThreeQuarterBath);
+				groups[0] = _groupingRoutines.GetDBNamePlural(GroupingType.BathHalf);
+				groups[1] = _groupingRoutines.GetDBNamePlural(GroupingType.Bath3Q);
 				groups[2] = _groupingRoutines.GetDBNamePlural(GroupingType.FullBath);
-				groups[3] = _groupingRoutines.GetDBNamePlural(GroupingType.OneAndHalfBath);
+				groups[3] = _groupingRoutines.GetDBNamePlural(GroupingType.Bath_1_5);
 			}
 			else
 			{
@@ -1117,11 +1117,11 @@ namespace GALSAFEN.UI.Residential
 
 			if (_pXVWrit.CurrentModeIsInterview == true)
 			{
-				_pXVWrit.Navigate(NavigateCommand.main, 10);
+				_pXVWrit.Navigate(NavigateCommand.NAVIGATE_TO, 10);
 			}
 			else
 			{
-				_pXVWrit.Navigate(NavigateCommand.main, 18);
+				_pXVWrit.Navigate(NavigateCommand.NAVIGATE_TO, 18);
 			}
 		}
 
@@ -1137,7 +1137,7 @@ namespace GALSAFEN.UI.Residential
 		{
 			if (_onLoad == false)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.DiningRoom, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Dining, true);
 			}
 		}
 
@@ -1153,7 +1153,7 @@ namespace GALSAFEN.UI.Residential
 		{
 			if (_onLoad == false)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.LaundryRoom, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Laundry, true);
 			}
 		}
 
@@ -1161,7 +1161,7 @@ namespace GALSAFEN.UI.Residential
 		{
 			if (_onLoad == false)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.UtilityRoom, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Util, true);
 			}
 		}
 
@@ -1177,7 +1177,7 @@ namespace GALSAFEN.UI.Residential
 		{
 			if (_onLoad == false)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.Hallway, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Hall, true);
 			}
 		}
 
@@ -1334,7 +1334,7 @@ namespace GALSAFEN.UI.Residential
 					}
 					_kitchenFirstQuality = false;
 					break;
-				case GroupingType.Bedroom:
+				case GroupingType.Bed:
 					if (_bedroomFirstQuality != true)
 					{
 						quality = _rmsBedrooms.GetQualityComboBoxItemByKey(key);
@@ -1342,10 +1342,10 @@ namespace GALSAFEN.UI.Residential
 					}
 					_bedroomFirstQuality = false;
 					break;
-				case GroupingType.HalfBath:
-				case GroupingType.ThreeQuarterBath:
+				case GroupingType.BathHalf:
+				case GroupingType.Bath3Q:
 				case GroupingType.FullBath:
-				case GroupingType.OneAndHalfBath:
+				case GroupingType.Bath_1_5:
 					if (_bathroomFirstQuality != true)
 					{
 						quality = _rmsBathrooms.GetQualityComboBoxItemByKey(key);
@@ -1373,7 +1373,7 @@ namespace GALSAFEN.UI.Residential
 						_livingFirstQuality = false;
 					}
 					break;
-				case GroupingType.DiningRoom:
+				case GroupingType.Dining:
 					if (_diningFirstQuality != true)
 					{
 						quality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(key);
@@ -1381,7 +1381,7 @@ namespace GALSAFEN.UI.Residential
 					}
 					_diningFirstQuality = false;
 					break;
-				case GroupingType.LaundryRoom:
+				case GroupingType.Laundry:
 					if (_laundryFirstQuality != true)
 					{
 						quality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(key);
@@ -1389,7 +1389,7 @@ namespace GALSAFEN.UI.Residential
 					}
 					_laundryFirstQuality = false;
 					break;
-				case GroupingType.UtilityRoom:
+				case GroupingType.Util:
 					if (_utilityFirstQuality != true)
 					{
 						quality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(key);
@@ -1405,7 +1405,7 @@ namespace GALSAFEN.UI.Residential
 					}
 					_foyerFirstQuality = false;
 					break;
-				case GroupingType.Hallway:
+				case GroupingType.Hall:
 					if (_hallwayFirstQuality != true)
 					{
 						quality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(key);
@@ -1480,21 +1480,21 @@ namespace GALSAFEN.UI.Residential
 				case GroupingType.Kitchen:
 					LoadRoomSizes(_rmsKitchens, key, roomSize, quality, sequenceNumber);
 					break;
-				case GroupingType.Bedroom:
+				case GroupingType.Bed:
 					LoadRoomSizes(_rmsBedrooms, key, roomSize, quality, sequenceNumber);
 					break;
-				case GroupingType.HalfBath:
+				case GroupingType.BathHalf:
 					// A bath's size slot comes from its bath kind, not from the stored RoomSize,
 					// so bath-kind slots stay in 0..3.
 					LoadRoomSizes(_rmsBathrooms, key, 0, quality, sequenceNumber);
 					break;
-				case GroupingType.ThreeQuarterBath:
+				case GroupingType.Bath3Q:
 					LoadRoomSizes(_rmsBathrooms, key, 1, quality, sequenceNumber);
 					break;
 				case GroupingType.FullBath:
 					LoadRoomSizes(_rmsBathrooms, key, 2, quality, sequenceNumber);
 					break;
-				case GroupingType.OneAndHalfBath:
+				case GroupingType.Bath_1_5:
 					LoadRoomSizes(_rmsBathrooms, key, 3, quality, sequenceNumber);
 					break;
 				case GroupingType.LivingRoom:
@@ -1507,19 +1507,19 @@ namespace GALSAFEN.UI.Residential
 						LoadRoomSizes(_rmsAdditionalRooms, key, roomSize, quality, sequenceNumber);
 					}
 					break;
-				case GroupingType.UtilityRoom:
+				case GroupingType.Util:
 					LoadRoomSizes(_rmsAdditionalRooms, key, roomSize, quality, sequenceNumber);
 					break;
-				case GroupingType.Hallway:
+				case GroupingType.Hall:
 					LoadRoomSizes(_rmsAdditionalRooms, key, roomSize, quality, sequenceNumber);
 					break;
-				case GroupingType.DiningRoom:
+				case GroupingType.Dining:
 					LoadRoomSizes(_rmsAdditionalRooms, key, roomSize, quality, sequenceNumber);
 					break;
 				case GroupingType.Entry:
 					LoadRoomSizes(_rmsAdditionalRooms, key, roomSize, quality, sequenceNumber);
 					break;
-				case GroupingType.LaundryRoom:
+				case GroupingType.Laundry:
 					LoadRoomSizes(_rmsAdditionalRooms, key, roomSize, quality, sequenceNumber);
 					break;
 				case GroupingType.Nook:
@@ -1558,15 +1558,15 @@ namespace GALSAFEN.UI.Residential
 		private void PopulateLoadedRoomQualities()
 		{
             _kitchenQualityUINameWhenLoaded = _rmsKitchens.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Kitchen));
-            _bedroomQualityUINameWhenLoaded = _rmsBedrooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Bedroom));
+            _bedroomQualityUINameWhenLoaded = _rmsBedrooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Bed));
             _bathroomQualityUINameWhenLoaded = _rmsBathrooms.GetQualityComboBoxItemByKey("Bathrooms");
             _familyRoomQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey("Family Rooms");
             _livingQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.LivingRoom));
-            _utilityQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.UtilityRoom));
-            _hallQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Hallway));
-            _diningQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.DiningRoom));
+            _utilityQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Util));
+            _hallQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Hall));
+            _diningQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Dining));
             _entryQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Entry));
-            _laundryQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.LaundryRoom));
+            _laundryQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Laundry));
             _nookQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Nook));
             _walkInQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.WalkInCloset));
             _sportCourtQualityUINameWhenLoaded = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.SportCourt));
@@ -1696,13 +1696,13 @@ namespace GALSAFEN.UI.Residential
                                     currentQuality = _rmsKitchens.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Kitchen));
                                     storedQuality = _kitchenQualityUINameWhenLoaded;
                                     break;
-                                case GroupingType.Bedroom:
+                                case GroupingType.Bed:
                                     _bedroomRoomCounts[roomSize]++;
                                     qtyFromPicklist = _rmsBedrooms.GetValueByKeyAndSize(key, roomSize);
-                                    currentQuality = _rmsBedrooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Bedroom));
+                                    currentQuality = _rmsBedrooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Bed));
                                     storedQuality = _bedroomQualityUINameWhenLoaded;
                                     break;
-                                case GroupingType.HalfBath:
+                                case GroupingType.BathHalf:
                                     // Bath rooms are counted by bath kind rather than by RoomSize:
                                     // half, three-quarter, full and one-and-a-half map to slots 0
                                     // to 3, matching the order in FillBathroomSizeArray.
@@ -1711,7 +1711,7 @@ namespace GALSAFEN.UI.Residential
                                     currentQuality = _rmsBathrooms.GetQualityComboBoxItemByKey("Bathrooms");
                                     storedQuality = _bathroomQualityUINameWhenLoaded;
                                     break;
-                                case GroupingType.ThreeQuarterBath:
+                                case GroupingType.Bath3Q:
                                     _bathroomRoomCounts[1]++;
                                     qtyFromPicklist = _rmsBathrooms.GetValueByKeyAndSize(key, 1);
                                     currentQuality = _rmsBathrooms.GetQualityComboBoxItemByKey("Bathrooms");
@@ -1723,7 +1723,7 @@ namespace GALSAFEN.UI.Residential
                                     currentQuality = _rmsBathrooms.GetQualityComboBoxItemByKey("Bathrooms");
                                     storedQuality = _bathroomQualityUINameWhenLoaded;
                                     break;
-                                case GroupingType.OneAndHalfBath:
+                                case GroupingType.Bath_1_5:
                                     _bathroomRoomCounts[3]++;
                                     qtyFromPicklist = _rmsBathrooms.GetValueByKeyAndSize(key, 3);
                                     currentQuality = _rmsBathrooms.GetQualityComboBoxItemByKey("Bathrooms");
@@ -1745,22 +1745,22 @@ namespace GALSAFEN.UI.Residential
                                         storedQuality = _livingQualityUINameWhenLoaded;
                                     }
                                     break;
-                                case GroupingType.UtilityRoom:
+                                case GroupingType.Util:
                                     _utilityRoomCounts[roomSize]++;
                                     qtyFromPicklist = _rmsAdditionalRooms.GetValueByKeyAndSize(key, roomSize);
-                                    currentQuality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.UtilityRoom));
+                                    currentQuality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Util));
                                     storedQuality = _utilityQualityUINameWhenLoaded;
                                     break;
-                                case GroupingType.Hallway:
+                                case GroupingType.Hall:
                                     _hallwayRoomCounts[roomSize]++;
                                     qtyFromPicklist = _rmsAdditionalRooms.GetValueByKeyAndSize(key, roomSize);
-                                    currentQuality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Hallway));
+                                    currentQuality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Hall));
                                     storedQuality = _hallQualityUINameWhenLoaded;
                                     break;
-                                case GroupingType.DiningRoom:
+                                case GroupingType.Dining:
                                     _diningRoomCounts[roomSize]++;
                                     qtyFromPicklist = _rmsAdditionalRooms.GetValueByKeyAndSize(key, roomSize);
-                                    currentQuality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.DiningRoom));
+                                    currentQuality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Dining));
                                     storedQuality = _diningQualityUINameWhenLoaded;
                                     break;
                                 case GroupingType.Entry:
@@ -1769,10 +1769,10 @@ namespace GALSAFEN.UI.Residential
                                     currentQuality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Entry));
                                     storedQuality = _entryQualityUINameWhenLoaded;
                                     break;
-                                case GroupingType.LaundryRoom:
+                                case GroupingType.Laundry:
                                     _laundryRoomCounts[roomSize]++;
                                     qtyFromPicklist = _rmsAdditionalRooms.GetValueByKeyAndSize(key, roomSize);
-                                    currentQuality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.LaundryRoom));
+                                    currentQuality = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Laundry));
                                     storedQuality = _laundryQualityUINameWhenLoaded;
                                     break;
                                 case GroupingType.Nook:
@@ -1931,8 +1931,8 @@ namespace GALSAFEN.UI.Residential
 			{
 				for (int count2 = currentRoomCount + 1; count2 <= totalRoomCount; count2++)
 				{
-					string name = _pXVData.GetGroupNameFromGroupType(GroupingType.HalfBath);
-					AddRoom(GroupingType.HalfBath, 0, count2, currentQualityText, name, checkQualityEdited, bathroomsQualityEdited, resetInputData);
+					string name = _pXVData.GetGroupNameFromGroupType(GroupingType.BathHalf);
+					AddRoom(GroupingType.BathHalf, 0, count2, currentQualityText, name, checkQualityEdited, bathroomsQualityEdited, resetInputData);
 					checkQualityEdited = false;
 					resetInputData = false;
 				}
@@ -1944,8 +1944,8 @@ namespace GALSAFEN.UI.Residential
 			{
 				for (int count2 = currentRoomCount + 1; count2 <= totalRoomCount; count2++)
 				{
-					string name = _pXVData.GetGroupNameFromGroupType(GroupingType.ThreeQuarterBath);
-					AddRoom(GroupingType.ThreeQuarterBath, 1, count2, currentQualityText, name, checkQualityEdited, bathroomsQualityEdited, resetInputData);
+					string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Bath3Q);
+					AddRoom(GroupingType.Bath3Q, 1, count2, currentQualityText, name, checkQualityEdited, bathroomsQualityEdited, resetInputData);
 					checkQualityEdited = false;
 					resetInputData = false;
 				}
@@ -1970,8 +1970,8 @@ namespace GALSAFEN.UI.Residential
 			{
 				for (int count2 = currentRoomCount + 1; count2 <= totalRoomCount; count2++)
 				{
-					string name = _pXVData.GetGroupNameFromGroupType(GroupingType.OneAndHalfBath);
-					AddRoom(GroupingType.OneAndHalfBath, 3, count2, currentQualityText, name, checkQualityEdited, bathroomsQualityEdited, resetInputData);
+					string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Bath_1_5);
+					AddRoom(GroupingType.Bath_1_5, 3, count2, currentQualityText, name, checkQualityEdited, bathroomsQualityEdited, resetInputData);
 					checkQualityEdited = false;
 					resetInputData = false;
 				}
@@ -1981,16 +1981,16 @@ namespace GALSAFEN.UI.Residential
 			for (int count = 0; count < 4; count++)
 			{
 				currentRoomCount = _bedroomRoomCounts[count];
-				totalRoomCount = _rmsBedrooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.Bedroom), count);
-				currentQualityText = _rmsBedrooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Bedroom));
+				totalRoomCount = _rmsBedrooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.Bed), count);
+				currentQualityText = _rmsBedrooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Bed));
 				bool qualityEdited = (currentQualityText != _bedroomQualityUINameWhenLoaded);
 
 				if (totalRoomCount > currentRoomCount)
 				{
 					for (int count2 = currentRoomCount + 1; count2 <= totalRoomCount; count2++)
 					{
-						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Bedroom);
-						AddRoom(GroupingType.Bedroom, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
+						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Bed);
+						AddRoom(GroupingType.Bed, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
 						checkQualityEdited = false;
 						resetInputData = false;
 					}
@@ -2022,15 +2022,15 @@ namespace GALSAFEN.UI.Residential
 			for (int count = 0; count < 4; count++)
 			{
 				currentRoomCount = _diningRoomCounts[count];
-				totalRoomCount = _rmsAdditionalRooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.DiningRoom), count);
-				currentQualityText = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.DiningRoom));
+				totalRoomCount = _rmsAdditionalRooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.Dining), count);
+				currentQualityText = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Dining));
 				bool qualityEdited = (currentQualityText != _diningQualityUINameWhenLoaded);
 				if (totalRoomCount > currentRoomCount)
 				{
 					for (int count2 = currentRoomCount + 1; count2 <= totalRoomCount; count2++)
 					{
-						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.DiningRoom);
-						AddRoom(GroupingType.DiningRoom, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
+						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Dining);
+						AddRoom(GroupingType.Dining, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
 						checkQualityEdited = false;
 						resetInputData = false;
 					}
@@ -2062,15 +2062,15 @@ namespace GALSAFEN.UI.Residential
 			for (int count = 0; count < 4; count++)
 			{
 				currentRoomCount = _laundryRoomCounts[count];
-				totalRoomCount = _rmsAdditionalRooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.LaundryRoom), count);
-				currentQualityText = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.LaundryRoom));
+				totalRoomCount = _rmsAdditionalRooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.Laundry), count);
+				currentQualityText = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Laundry));
 				bool qualityEdited = (currentQualityText != _laundryQualityUINameWhenLoaded);
 				if (totalRoomCount > currentRoomCount)
 				{
 					for (int count2 = currentRoomCount + 1; count2 <= totalRoomCount; count2++)
 					{
-						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.LaundryRoom);
-						AddRoom(GroupingType.LaundryRoom, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
+						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Laundry);
+						AddRoom(GroupingType.Laundry, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
 						checkQualityEdited = false;
 						resetInputData = false;
 					}
@@ -2081,15 +2081,15 @@ namespace GALSAFEN.UI.Residential
 			for (int count = 0; count < 4; count++)
 			{
 				currentRoomCount = _utilityRoomCounts[count];
-				totalRoomCount = _rmsAdditionalRooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.UtilityRoom), count);
-				currentQualityText = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.UtilityRoom));
+				totalRoomCount = _rmsAdditionalRooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.Util), count);
+				currentQualityText = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Util));
 				bool qualityEdited = (currentQualityText != _utilityQualityUINameWhenLoaded);
 				if (totalRoomCount > currentRoomCount)
 				{
 					for (int count2 = currentRoomCount + 1; count2 <= totalRoomCount; count2++)
 					{
-						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.UtilityRoom);
-						AddRoom(GroupingType.UtilityRoom, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
+						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Util);
+						AddRoom(GroupingType.Util, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
 						checkQualityEdited = false;
 						resetInputData = false;
 					}
@@ -2119,15 +2119,15 @@ namespace GALSAFEN.UI.Residential
 			for (int count = 0; count < 4; count++)
 			{
 				currentRoomCount = _hallwayRoomCounts[count];
-				totalRoomCount = _rmsAdditionalRooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.Hallway), count);
-				currentQualityText = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Hallway));
+				totalRoomCount = _rmsAdditionalRooms.GetValueByKeyAndSize(_groupingRoutines.GetDBNamePlural(GroupingType.Hall), count);
+				currentQualityText = _rmsAdditionalRooms.GetQualityComboBoxItemByKey(_groupingRoutines.GetDBNamePlural(GroupingType.Hall));
 				bool qualityEdited = (currentQualityText != _hallQualityUINameWhenLoaded);
 				if (totalRoomCount > currentRoomCount)
 				{
 					for (int count2 = currentRoomCount + 1; count2 <= totalRoomCount; count2++)
 					{
-						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Hallway);
-						AddRoom(GroupingType.Hallway, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
+						string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Hall);
+						AddRoom(GroupingType.Hall, count, count2, currentQualityText, name, checkQualityEdited, qualityEdited, resetInputData);
 						checkQualityEdited = false;
 						resetInputData = false;
 					}
@@ -2307,12 +2307,12 @@ namespace GALSAFEN.UI.Residential
 		private void UpdateSummaryLabel()
 		{
 			int numberLivingRooms = this.GetTotalRoomCountForGroupType(GroupingType.LivingRoom);
-			int numberDiningRooms = this.GetTotalRoomCountForGroupType(GroupingType.DiningRoom);
+			int numberDiningRooms = this.GetTotalRoomCountForGroupType(GroupingType.Dining);
 			int numberFamilyRooms = this.GetTotalRoomCountForFamilyRooms();
-			int numberLaundryRooms = this.GetTotalRoomCountForGroupType(GroupingType.LaundryRoom);
-			int numberUtilityRooms = this.GetTotalRoomCountForGroupType(GroupingType.UtilityRoom);
+			int numberLaundryRooms = this.GetTotalRoomCountForGroupType(GroupingType.Laundry);
+			int numberUtilityRooms = this.GetTotalRoomCountForGroupType(GroupingType.Util);
 			int numberEntryRooms = this.GetTotalRoomCountForGroupType(GroupingType.Entry);
-			int numberHallwayRooms = this.GetTotalRoomCountForGroupType(GroupingType.Hallway);
+			int numberHallwayRooms = this.GetTotalRoomCountForGroupType(GroupingType.Hall);
 			int numberNookRooms = this.GetTotalRoomCountForGroupType(GroupingType.Nook);
 			// This counts walk-in closets despite its name.
 			int numberBathRooms = this.GetTotalRoomCountForGroupType(GroupingType.WalkInCloset);
@@ -2333,7 +2333,7 @@ namespace GALSAFEN.UI.Residential
 			if (numberDiningRooms != 0)
 			{
 				AddCommaToSummary();
-				AddRoomTypeCountToSummary(GroupingType.DiningRoom, numberDiningRooms);
+				AddRoomTypeCountToSummary(GroupingType.Dining, numberDiningRooms);
 			}
 
 			if (numberFamilyRooms != 0)
@@ -2345,13 +2345,13 @@ namespace GALSAFEN.UI.Residential
 			if (numberLaundryRooms != 0)
 			{
 				AddCommaToSummary();
-				AddRoomTypeCountToSummary(GroupingType.LaundryRoom, numberLaundryRooms);
+				AddRoomTypeCountToSummary(GroupingType.Laundry, numberLaundryRooms);
 			}
 
 			if (numberUtilityRooms != 0)
 			{
 				AddCommaToSummary();
-				AddRoomTypeCountToSummary(GroupingType.UtilityRoom, numberUtilityRooms);
+				AddRoomTypeCountToSummary(GroupingType.Util, numberUtilityRooms);
 			}
 
 			if (numberEntryRooms != 0)
@@ -2363,7 +2363,7 @@ namespace GALSAFEN.UI.Residential
 			if (numberHallwayRooms != 0)
 			{
 				AddCommaToSummary();
-				AddRoomTypeCountToSummary(GroupingType.Hallway, numberHallwayRooms);
+				AddRoomTypeCountToSummary(GroupingType.Hall, numberHallwayRooms);
 			}
 
 			if (numberNookRooms != 0)
@@ -2541,7 +2541,7 @@ namespace GALSAFEN.UI.Residential
 		private bool SurfaceItemPercentageIsValid(XVRoomDoc room)
 		{
 			ABPairSet filter = new ABPairSet();
-			const XVDataRes.ResQuestSection section = XVDataRes.ResQuestSection.SurfaceItems;
+			const XVDataRes.ResQuestSection section = XVDataRes.ResQuestSection.CounterVanityTops;
 			XVData.CreateSectionFilter(filter, XVData.xvDataQuestSectTags[(int)section]);
 			Questions questions = new Questions();
 			questions = _pXVData.GetQuestions((int)section);
@@ -2641,12 +2641,14 @@ namespace GALSAFEN.UI.Residential
 		#region Default Room Sizes dialog
 		private void _lnkDefaultRoomSizes_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
+#if false // DefaultRoomSizes stays out: its grid is Ixrerio.UI.Global's XWGrid (Xceed.Grid, which no stand-in has; 002 leaves it out).
 			using (DefaultRoomSizes dialog = new DefaultRoomSizes())
 			{
 				dialog.Initialize(_pXVData.GetDefaultRoomSizeData());
 
 				dialog.ShowDialog(this);
 			}
+#endif
 		}
 		#endregion
 	}

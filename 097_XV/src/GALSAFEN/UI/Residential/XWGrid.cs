@@ -17,7 +17,7 @@ using Core.Data.Res;
 using System.Data;
 using DataRow = Xceed.Grid.DataRow;
 
-namespace GALSAFEN.UI.Residential
+namespace XV.UI.Residential
 {
     public class XWDataRow : DataRow
     {

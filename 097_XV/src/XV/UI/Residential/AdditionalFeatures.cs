@@ -59,11 +59,11 @@ namespace XV.UI.Residential
             
             // Poold And Spas Section
             _pPoolsAndSpasSection = new ResListItemSection();
-            _pPoolsAndSpasSection.Initialize(_pXVData, _pXVWrit, XVDataRes.ResQuestSection.RQS_Pools, XVRS.POOLS_AND_SPAS, true, true );
+            _pPoolsAndSpasSection.Initialize(_pXVData, _pXVWrit, XVDataRes.ResQuestSection.PoolsAndSpas, XVRS.POOLS_AND_SPAS, true, true );
             
             // Alternative Energy Section
             _pAlternativeEnergySection = new ResListItemSection();
-            _pAlternativeEnergySection.Initialize(_pXVData, _pXVWrit, XVDataRes.ResQuestSection.RQS_AlternativeEnergy, XVRS.ALTERNATIVE_ENERGY, true, true );
+            _pAlternativeEnergySection.Initialize(_pXVData, _pXVWrit, XVDataRes.ResQuestSection.AlternativeEnergy, XVRS.ALTERNATIVE_ENERGY, true, true );
 
             // User Defined Feature Section
             _pUserDefinedFeatureSection = new UserDefinedFeatureSection();
@@ -71,7 +71,7 @@ namespace XV.UI.Residential
             
             //Handicap Access Features Section
             _pHandicapAccessSection = new ResListItemSection();
-            _pHandicapAccessSection.Initialize(_pXVData, _pXVWrit, XVDataRes.ResQuestSection.RQS_Handicap, XVRS.HANDICAP_ACCESS, true, true);
+            _pHandicapAccessSection.Initialize(_pXVData, _pXVWrit, XVDataRes.ResQuestSection.HandicapAccess, XVRS.HANDICAP_ACCESS, true, true);
 
             //Detached Structure
             if (!_isCondo)
@@ -129,14 +129,14 @@ namespace XV.UI.Residential
             // flag always use the interview page id.
             if (_pXVWrit.CurrentModeIsInterview)
             {
-                _pXVData.CurrentPage = (int)XVDataRes.ResPage.RP_ADDITIONAL_FEATURES;
+                _pXVData.CurrentPage = (int)XVData.ToolBarIDInt.AdditionalFeatures;
             }
             else
             {
-                _pXVData.CurrentPage = (int)XVDataRes.ResPage.RP_ADDITIONAL_FEATURES_FULL;
+                _pXVData.CurrentPage = (int)XVData.ToolBarIDInt.AdditionalFeaturesFS;
             }
-            _pXVWrit.PutFocusPageID( (int)XVDataRes.ResPage.RP_ADDITIONAL_FEATURES );
-            _pXVData.PutPageVisitedInInterview((int)XVDataRes.ResPage.RP_ADDITIONAL_FEATURES, true); 
+            _pXVWrit.PutFocusPageID( (int)XVData.ToolBarIDInt.AdditionalFeatures );
+            _pXVData.PutPageVisitedInInterview((int)XVData.ToolBarIDInt.AdditionalFeatures, true); 
 
         }
 

@@ -309,7 +309,7 @@ namespace XV.UI.Residential
 
 				// Save off on screen indicator
 				//
-				_pXVData.PutUISectionSeen( (int) XVDataRes.ResUISection.RUS_AdditionalFeatures, true );
+				_pXVData.PutUISectionSeen( (int) XVDataRes.XDR_UI_SECTION.XDR_UI_ADDL_FEATURES, true );
 
 				if ( _pXVWrit.IsReadOnly )
 				{
@@ -346,11 +346,11 @@ namespace XV.UI.Residential
 			//
 			this._showAdditionalFeaturesNonTopFive  = false;
 
-            Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.RQS_AdditionalFeatures);
+            Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.AdditionalFeatures);
 			ABSymbolTree3Doc pDoc   = _pXVData.EstData.Info.XpertVars;
 			ABPairSet pairSet = new ABPairSet();
 			int nQuests = questions.Count;
-			XVData.CreateSectionFilter( pairSet, XVData.xvDataQuestSectTags[ (int) XVDataRes.ResQuestSection.RQS_AdditionalFeatures] );
+			XVData.CreateSectionFilter( pairSet, XVData.xvDataQuestSectTags[ (int) XVDataRes.ResQuestSection.AdditionalFeatures] );
 
 			for ( int i = 0; i < nQuests; i++ )
 			{
@@ -452,8 +452,8 @@ namespace XV.UI.Residential
 			// made while loading.
 			if (!_onLoad)
 			{
-				_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.RQS_AdditionalFeatures, true);
-				_pXVData.PutTagEditedForQuestionSection((int) XVDataRes.ResQuestSection.RQS_AdditionalFeatures, e.Tag, true); 
+				_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.AdditionalFeatures, true);
+				_pXVData.PutTagEditedForQuestionSection((int) XVDataRes.ResQuestSection.AdditionalFeatures, e.Tag, true); 
 				SetChanged();
 			}
 
@@ -495,11 +495,11 @@ namespace XV.UI.Residential
 		//
 		private void SaveAdditionalFeatures(bool clearPicklists)
 		{
-            Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.RQS_AdditionalFeatures);
+            Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.AdditionalFeatures);
 			ABSymbolTree3Doc	pDoc = _pXVData.EstData.Info.XpertVars;
 			ABPairSet pairSet = new ABPairSet();
 			int nQuests = questions.Count;
-            XVData.CreateSectionFilter(pairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.RQS_AdditionalFeatures]);
+            XVData.CreateSectionFilter(pairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.AdditionalFeatures]);
 
 			for ( int i = 0; i < nQuests; i++ )
 			{

@@ -41,7 +41,7 @@ namespace XV.UI.Residential
 		{
             // Each addition question becomes one story choice, in question order, with its
             // translated description.
-            int nQuestions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.RQS_Additions).Count;
+            int nQuestions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Profile).Count;
 
 			// Set the number of selections
 			//
@@ -51,7 +51,7 @@ namespace XV.UI.Residential
 			//
 			for(int i = 0; i < nQuestions; i++)
 			{
-				string tag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataRes.ResQuestSection.RQS_Additions, i);
+				string tag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataRes.ResQuestSection.Profile, i);
 
 				string description = "";
 				description = _pXVData.GetStructTypeDesc(tag);

@@ -306,7 +306,7 @@ namespace XV.UI.Residential {
                 }
 
                 // Marks this section as seen in the estimate whenever it is loaded.
-                _pXVData.PutUISectionSeen((int)XVData.EnumUISection.UI_SECT_DETACHED_STRUCTURES, true);
+                _pXVData.PutUISectionSeen((int)XVDataRes.XDR_UI_SECTION.XDR_UI_DETACHED_STRUCT, true);
 
                 if (_pXVWrit.IsReadOnly) {
                     SetEnabled(false);
@@ -334,12 +334,12 @@ namespace XV.UI.Residential {
         private void LoadDetachedStructures() {
             // One picklist item per SID_USER question; questions with no group text become single
             // items, others are added under their group.
-            Questions questions = _pXVData.GetQuestions((int)XVData.EnumSid.SID_USER);
+            Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.DetachedStructures);
             ABSymbolTree3Doc EstVars = _pXVData.EstData.Info.XpertVars;
             ABPairSet listColl = new ABPairSet();
             int count = questions.Count;
 
-            XVData.CreateSectionFilter(listColl, XV.XVData.xvDataQuestSectTags[(int)XVData.EnumSid.SID_USER]);
+            XVData.CreateSectionFilter(listColl, XV.XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.DetachedStructures]);
 
             for (int j = 0; j < count; j++) {
                 bool showItems = false;
@@ -409,8 +409,8 @@ namespace XV.UI.Residential {
         /// </summary>
         private void _pklstDetachedStructures_Changed(object sender, PicklistChangedEventArgs e) {
             if (!_onLoad) {
-                _pXVData.PutQuestionSectionEdited((int)XVData.EnumSid.SID_USER, true);
-                _pXVData.PutTagEditedForQuestionSection((int)XVData.EnumSid.SID_USER, e.Tag, true);
+                _pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.DetachedStructures, true);
+                _pXVData.PutTagEditedForQuestionSection((int)XVDataRes.ResQuestSection.DetachedStructures, e.Tag, true);
                 SetChanged();
             }
             _mrlsDetachedStructures.Enabled = _pklstDetachedStructures.CanCollapse();
@@ -437,12 +437,12 @@ namespace XV.UI.Residential {
         /// </summary>
         private void SaveDetachedStructures(bool clearPicklists) {
             if (_pXVData.IsResidential) {
-                Questions questions = _pXVData.GetQuestions((int)XVData.EnumSid.SID_USER);
+                Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.DetachedStructures);
                 ABSymbolTree3Doc EstVars = _pXVData.EstData.Info.XpertVars;
                 ABPairSet listColl = new ABPairSet();
                 int count = questions.Count;
 
-                XVData.CreateSectionFilter(listColl, XVData.xvDataQuestSectTags[(int)XVData.EnumSid.SID_USER]);
+                XVData.CreateSectionFilter(listColl, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.DetachedStructures]);
 
                 // record Xpert Xpert Variable Info
                 for (int j = 0; j < count; j++) {

@@ -49,13 +49,13 @@ namespace XV.UI.Residential {
             // The current page id depends on the mode, but focus and visited state below always
             // use the interview page id.
             if (_pXVWrit.CurrentModeIsInterview) {
-                _pXVData.CurrentPage = (int)XVData.EnumInterviewPages.INT_PAGE_DETAILS;
+                _pXVData.CurrentPage = (int)XVData.ToolBarIDInt.Features_Start;
             } else {
-                _pXVData.CurrentPage = (int)XVData.EnumDesignPages.DES_PAGE_DETAILS;
+                _pXVData.CurrentPage = (int)XVData.ToolBarIDInt.FeaturesFS_Start;
             }
 
-			_pXVWrit.PutFocusPageID((int)XVData.EnumInterviewPages.INT_PAGE_DETAILS);
-			_pXVData.PutPageVisitedInInterview((int)XVData.EnumInterviewPages.INT_PAGE_DETAILS, true);
+			_pXVWrit.PutFocusPageID((int)XVData.ToolBarIDInt.Features_Start);
+			_pXVData.PutPageVisitedInInterview((int)XVData.ToolBarIDInt.Features_Start, true);
         }
 
         public override void ClearData() {

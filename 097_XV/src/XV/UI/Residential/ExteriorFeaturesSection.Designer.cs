@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Xceed.Editors;
-using Xceed.Grid;
 
 using Core.Busi;
 using Core.Sys;
 using Core.UI;
-using Ixrerio.Busi.Estimate;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;

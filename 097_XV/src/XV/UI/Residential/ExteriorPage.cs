@@ -4,19 +4,11 @@ using Core.Busi;
 using Core.Data;
 using Core.Sys;
 using Core.UI;
-using Ixrerio.Contact.Busi.Roles;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.Row;
-using Ixrerio.Data.Sql;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Print;
-using Ixrerio.Res.Busi.Rows;
-using Ixrerio.Res.Busi.Sections;
 using Ixrerio.UI.Writer;
-using XV.Busi;
-using Xceed.Data.Errors;
 
 namespace XV.UI.Residential
 {
@@ -42,7 +34,7 @@ namespace XV.UI.Residential
         public ExteriorPage(XVDataRes xvData, XVWriterRes xvWrit)
             : base()
         {
-            _type = XVWriterChildren.Exterior;
+            _type = (int)XVWriterRes.ToolBarIDResInt.Exterior;
 
             _pXVData = xvData;
             _pXVWrit = xvWrit;
@@ -71,7 +63,7 @@ namespace XV.UI.Residential
             }
 
             _pExteriorDoorsSection = new ResListItemSection();
-            _pExteriorDoorsSection.Initialize(_pXVData, _pXVWrit, XVDataRes.ResQuestSection.RoomsInProperty, XVRS.EXTERIOR_DOORS, true, true);
+            _pExteriorDoorsSection.Initialize(_pXVData, _pXVWrit, XVDataRes.ResQuestSection.ExteriorDoorsAndWindows, XVRS.EXTERIOR_DOORS, true, true);
 
             _pWindowsSection = new WindowsSection();
             _pWindowsSection.Initialize(_pXVData, _pXVWrit);

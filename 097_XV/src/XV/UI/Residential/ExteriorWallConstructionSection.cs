@@ -40,8 +40,8 @@ namespace XV.UI.Residential
 			Core.UI.Picklist picklist = sender as Core.UI.Picklist;
 			if ( picklist == null ) return;
 
-			_pXVData.PutQuestionSectionEdited( (int)XVData.xvDataQuestSect.ExteriorWallConstruction, true );
-			_pXVData.PutTagEditedForQuestionSection( (int)XVData.xvDataQuestSect.ExteriorWallConstruction, e.Tag, true );
+			_pXVData.PutQuestionSectionEdited( (int)XVDataRes.ResQuestSection.ExteriorWallType, true );
+			_pXVData.PutTagEditedForQuestionSection( (int)XVDataRes.ResQuestSection.ExteriorWallType, e.Tag, true );
 			_pXVWrit.SetChanged();
 		}
 
@@ -100,7 +100,7 @@ namespace XV.UI.Residential
 
 				LoadExteriorWallConstruction();
 
-				_pXVData.PutUISectionSeen((int)XVData.xvDataUISect.ExteriorWallConstruction, true);
+				_pXVData.PutUISectionSeen((int)XVDataRes.XDR_UI_SECTION.XDR_UI_EXT_CONST, true);
 				bool enabled = !_pXVWrit.IsReadOnly;
 				SetEnabled(enabled);
 				AdjustHeight();
@@ -121,12 +121,12 @@ namespace XV.UI.Residential
 			_pklstExteriorWallConstruction.UpDownIncrement = 5;
 			_pklstExteriorWallConstruction.UpDownDecrement = 1;
 
-			Questions questions = _pXVData.GetQuestions(((int)XVData.xvDataQuestSect.ExteriorWallConstruction));
+			Questions questions = _pXVData.GetQuestions(((int)XVDataRes.ResQuestSection.ExteriorWallType));
 			int qSize = questions.Count;
 
 			ABSymbolTree3Doc symbolTree = _pXVData.EstData.Info.XpertVars;
 			ABPairSet filter = new ABPairSet();
-			XVData.CreateSectionFilter(filter, XVData.xvDataQuestSectTags[((int)XVData.xvDataQuestSect.ExteriorWallConstruction)]);
+			XVData.CreateSectionFilter(filter, XVData.xvDataQuestSectTags[((int)XVDataRes.ResQuestSection.ExteriorWallType)]);
 
 			for (int i = 0; i < qSize; i++)
 			{
@@ -182,12 +182,12 @@ namespace XV.UI.Residential
 		{
 			if (!_isCondo)
 			{
-				Questions questions = _pXVData.GetQuestions(((int)XVData.xvDataQuestSect.ExteriorWallConstruction));
+				Questions questions = _pXVData.GetQuestions(((int)XVDataRes.ResQuestSection.ExteriorWallType));
 
 				ABSymbolTree3Doc symbolTree = _pXVData.EstData.Info.XpertVars;
 				ABPairSet filter = new ABPairSet();
 				int qSize = questions.Count;
-				XVData.CreateSectionFilter(filter, XVData.xvDataQuestSectTags[((int)XVData.xvDataQuestSect.ExteriorWallConstruction)]);
+				XVData.CreateSectionFilter(filter, XVData.xvDataQuestSectTags[((int)XVDataRes.ResQuestSection.ExteriorWallType)]);
 
 				for (int i = 0; i < qSize; i++)
 				{
@@ -220,7 +220,7 @@ namespace XV.UI.Residential
 			ABSymbolTree3Doc symbolTree = _pXVData.EstData.Info.XpertVars;
 			// The check runs against the stored answers, not the picklist, so SaveData must run
 			// before validation for the user's latest edits to count.
-			if (!_pXVData.ValidateSection(symbolTree, (int)XVData.xvDataQuestSect.ExteriorWallConstruction, _pXVData.GetQuestionSectionTag((int)XVData.xvDataQuestSect.ExteriorWallConstruction), false, false))
+			if (!_pXVData.ValidateSection(symbolTree, (int)XVDataRes.ResQuestSection.ExteriorWallType, _pXVData.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.ExteriorWallType), false, false))
 			{
 				info = AddPageErrorInfo(info,pageID,_pklstExteriorWallConstruction, XVRS.THE_EXTERIOR_WALL_CONSTRUCTION_PERCENTAGE_DOES_NOT_TOTAL_100PERCENTDOT);
 			}

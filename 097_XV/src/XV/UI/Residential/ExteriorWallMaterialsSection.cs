@@ -329,11 +329,11 @@ namespace XV.UI.Residential
 			// The target page number depends on whether the writer is in interview mode.
 			if (_pXVWrit.CurrentModeIsInterview)
 			{
-				_pXVWrit.Navigate(NavigateCommand.NextPage, 7);
+				_pXVWrit.Navigate(NavigateCommand.NAVIGATE_NEXT, 7);
 			}
 			else
 			{
-				_pXVWrit.Navigate(NavigateCommand.NextPage, 15);
+				_pXVWrit.Navigate(NavigateCommand.NAVIGATE_NEXT, 15);
 			}
 		}
 

@@ -4,14 +4,12 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using Ixrerio.Busi.PL;
-using XM.UI;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XVRes;
 using Core.Sys;
 using Core.Data.Estimation;
 using DevExpress.XtraGrid.Columns;
 using System.Drawing;
-using XM.UI.Estimation;
 
 namespace XV.UI.Residential
 {
@@ -116,12 +114,12 @@ namespace XV.UI.Residential
 
 			// Section order sets the display order and the index used by GetSectionName.
 			_itemSections = new int[] { 
-				(int)XVDataRes.ResQuestSection.Sect0_ExteriorFixtures,
-				(int)XVDataRes.ResQuestSection.Sect1_KitchenAppliances,
-				(int)XVDataRes.ResQuestSection.Sect8_BathFixtures,
-				(int)XVDataRes.ResQuestSection.Sect4_KitchenCabinetsCountertops,
-				(int)XVDataRes.ResQuestSection.Sect5_BathCabinetsCounterTops,
-				(int)XVDataRes.ResQuestSection.SecA1_SportsCourt_H
+				(int)XVDataRes.ResQuestSection.ExteriorFeatures,
+				(int)XVDataRes.ResQuestSection.KitchenAppliances,
+				(int)XVDataRes.ResQuestSection.BathroomFeatures,
+				(int)XVDataRes.ResQuestSection.CounterVanityTops,
+				(int)XVDataRes.ResQuestSection.CabinetVanityFeatures,
+				(int)XVDataRes.ResQuestSection.SportCourtRoomFeatures
 			};
 
 			// set up qualities
@@ -191,7 +189,7 @@ namespace XV.UI.Residential
         
         public GridViewType ViewType
         {
-            get {return GridViewType.Room;}
+            get {return GridViewType.Grouping;}
         }
         
         public bool ReadOnly
@@ -257,8 +255,8 @@ namespace XV.UI.Residential
 
 		public EditorMaskData GetEditorMask(DataRow row, DataColumn column)
 		{
-			EditorMaskData emd = new EditorMaskData(EditorMaskType.Default);
-			emd.MaskType = EditorMaskType.RegEx;
+			EditorMaskData emd = new EditorMaskData(EditorMaskType.None);
+			emd.MaskType = EditorMaskType.Other;
 			emd.Mask = @"\d\d\d";
 			return emd;
 		}
@@ -266,7 +264,7 @@ namespace XV.UI.Residential
         public CellEditorType GetCellEditorType(DataRow row, DataColumn column)
         {
 			if (ReadOnly)
-				return CellEditorType.DisplayOnly;
+				return CellEditorType.None;
 
 			if (IsRoomQualityCell(row, column) || IsBasementRoomCell(row, column) || IsRoomFeatureYesNoCell(row, column))
 			{
@@ -274,10 +272,10 @@ namespace XV.UI.Residential
 			}
 			else if (IsHeaderCell(row, column))
 			{
-				return CellEditorType.DisplayOnly;
+				return CellEditorType.None;
 			}
 
-			return CellEditorType.NumericEditbox;
+			return CellEditorType.SpinButton;
 		}
 
         public int[] DetailColumns
@@ -323,7 +321,7 @@ namespace XV.UI.Residential
         
 		public GridDistribType DistributionType
 		{
-			get {return GridDistribType.Level;}
+			get {return GridDistribType.Connected;}
 			set {}
 		}
 
@@ -743,7 +741,7 @@ namespace XV.UI.Residential
 			col.RoomID = room.ID;
 			col.IsKitchen = (room.Type == GroupingType.Kitchen);
 			col.IsBath = GroupingRoutines.IsBathType(room.Type);
-			col.IsSportsCourt = (room.Type == GroupingType.SportsCourt);
+			col.IsSportsCourt = (room.Type == GroupingType.SportCourt);
 			
 
 			_itemsTable.Columns.Add(col);
@@ -845,7 +843,7 @@ namespace XV.UI.Residential
 				}
 
 
-				if (Array.IndexOf(_summaryGroups, routines.GetDBNamePlural(GroupingType.SportsCourt)) == -1)
+				if (Array.IndexOf(_summaryGroups, routines.GetDBNamePlural(GroupingType.SportCourt)) == -1)
 					showRoomPlumbingFixtures = false;
 			}
 
@@ -856,30 +854,30 @@ namespace XV.UI.Residential
 				bool isLivingAreaCategory = false;
 				
 				// set up room feature filter
-				isKitchenCategory = (section == XVDataRes.ResQuestSection.Sect1_KitchenAppliances)
-									|| (section == XVDataRes.ResQuestSection.Sect4_KitchenCabinetsCountertops);
-				isBathCategory = (section == XVDataRes.ResQuestSection.Sect5_BathCabinetsCounterTops)
-								|| (section == XVDataRes.ResQuestSection.Sect8_BathFixtures);
+				isKitchenCategory = (section == XVDataRes.ResQuestSection.KitchenAppliances)
+									|| (section == XVDataRes.ResQuestSection.CounterVanityTops);
+				isBathCategory = (section == XVDataRes.ResQuestSection.CabinetVanityFeatures)
+								|| (section == XVDataRes.ResQuestSection.BathroomFeatures);
 
-				isSportsCourtCategory = (section == XVDataRes.ResQuestSection.SecA1_SportsCourt_H);
+				isSportsCourtCategory = (section == XVDataRes.ResQuestSection.SportCourtRoomFeatures);
 
 				// if condo, skip things that don't apply
 				if (_pXVData.IsCondoBWI)
 				{
-					if ((section == XVDataRes.ResQuestSection.Sect1_KitchenAppliances && _pXVData.CondoIncludesAppliances == false)
-						|| ((section == XVDataRes.ResQuestSection.Sect4_KitchenCabinetsCountertops
-							 || section == XVDataRes.ResQuestSection.Sect5_BathCabinetsCounterTops)
+					if ((section == XVDataRes.ResQuestSection.KitchenAppliances && _pXVData.CondoIncludesAppliances == false)
+						|| ((section == XVDataRes.ResQuestSection.CounterVanityTops
+							 || section == XVDataRes.ResQuestSection.CabinetVanityFeatures)
 							&& _pXVData.CondoIncludesCabinetsAndCountertops == false)
-							|| (section == XVDataRes.ResQuestSection.Sect8_BathFixtures && _pXVData.CondoIncludesPlumbingFixtures == false))
+							|| (section == XVDataRes.ResQuestSection.BathroomFeatures && _pXVData.CondoIncludesPlumbingFixtures == false))
 					{
 						continue;
 					}
 
 					// if living area fixtures, then fill them
-					if (section == XVDataRes.ResQuestSection.Sect0_ExteriorFixtures)
+					if (section == XVDataRes.ResQuestSection.ExteriorFeatures)
 					{
 						// get and fill the items in the living-area sections
-						string albTag = _pXVData.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.Sect0_ExteriorFixtures);
+						string albTag = _pXVData.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.ExteriorFeatures);
 						_pXVData.FillQuestionsForQuestionSectionFromItemHierarchy(_pl, ref albTag);
 						isLivingAreaCategory = true;
 					}
@@ -1440,7 +1438,7 @@ namespace XV.UI.Residential
 			return false;
 		}
 
-		public XM.UI.Estimation.GridColumnSettings SetGridColumnOptions(DevExpress.XtraGrid.Columns.GridColumn gridColumn, DataColumn dataColumn)
+		public GridColumnSettings SetGridColumnOptions(DevExpress.XtraGrid.Columns.GridColumn gridColumn, DataColumn dataColumn)
 		{
 			// uses defaults
 			return null;

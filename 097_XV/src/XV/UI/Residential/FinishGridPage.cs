@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using XV;
-using XV.BP;
 using Ixrerio.Data.XVRes;
 
 namespace XV.UI.Residential {

@@ -6,16 +6,12 @@ using System.Windows.Forms;
 
 using Core.UI;
 using Core.Sys;
-using XV.Busi.EstimateData.PL;
 using Ixrerio.Data.XVRes;
 using Core.UI.Extended;
 using Ixrerio.Data;
-using Ixrerio.Data.PL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.XV;
-using Ixrerio.Data.Item;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.EstimateData.PL;
 using Core.Busi.XactNet;
 
 namespace XV.UI.Residential {

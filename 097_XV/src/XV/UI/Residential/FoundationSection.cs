@@ -4,20 +4,15 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using XV.UI;
-using Ixrerio.Global;
-using Ixrerio.Busi.XVData;
-using Ixrerio.Busi.DD;
 using Core.UI;
 using Core.Sys;
 using XV;
 using Ixrerio.Data;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Contact.Booking;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.XV;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Busi.XV;
 using Ixrerio.UI.Global;
 using Ixrerio.UI.Print;
 using Ixrerio.UI.Writer;
@@ -285,7 +280,7 @@ namespace XV.UI.Residential
             bool isBiLevel = IsBiLevelProfile();
             ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
             ABPairSet sectionFilter = new ABPairSet();
-            XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.foundTypes]);
+            XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Foundation]);
 
             ABPair pair = new ABPair("B", 0);
             xvars.GetAnswer(sectionFilter, pair);
@@ -986,13 +981,13 @@ namespace XV.UI.Residential
                 // load foundation error checking picklist basement choices
                 string[] basements = new string[2];
 
-                XV.Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.foundTypes);
+                XV.Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Foundation);
                 ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
                 ABPairSet sectionFilter = new ABPairSet();
                 int questionCount = questions.Count;
 
                 XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)
-                    XVDataRes.ResQuestSection.foundTypes]);
+                    XVDataRes.ResQuestSection.Foundation]);
 
                 int cnt = 0;
                 for (int i = 0; i < questionCount; i++)
@@ -1066,14 +1061,14 @@ namespace XV.UI.Residential
 
             // get the Foundation Types questions
             XV.Questions questions = _pXVData.GetQuestions((int)
-                XVDataRes.ResQuestSection.foundTypes);
+                XVDataRes.ResQuestSection.Foundation);
 
             ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
             ABPairSet sectionFilter = new ABPairSet();
             int questionCount = questions.Count;
 
             XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)
-                XVDataRes.ResQuestSection.foundTypes]);
+                XVDataRes.ResQuestSection.Foundation]);
 
             for (int i = 0; i < questionCount; i++)
             {
@@ -1130,13 +1125,13 @@ namespace XV.UI.Residential
             // wire up checkboxes for basement, elevated, stilts.
             PicklistItem[] pklItemList = this._pklstFoundationType._picklistItemList.ToArray();
             string basementDesc = _pXVWrit.Translator.IHEldaVioRealToDisp(_pXVData.GetUINameFromQuestionSectionAndTag(
-                XVDataRes.ResQuestSection.foundTypes, "B"), _pXVData.ProfileCode);
+                XVDataRes.ResQuestSection.Foundation, "B"), _pXVData.ProfileCode);
             string hgtBasementDesc = _pXVWrit.Translator.IHEldaVioRealToDisp(_pXVData.GetUINameFromQuestionSectionAndTag(
-                XVDataRes.ResQuestSection.foundTypes, "HB"), _pXVData.ProfileCode);
+                XVDataRes.ResQuestSection.Foundation, "HB"), _pXVData.ProfileCode);
             string elevatedDesc = _pXVWrit.Translator.IHEldaVioRealToDisp(_pXVData.GetUINameFromQuestionSectionAndTag(
-                XVDataRes.ResQuestSection.foundTypes, "E"), _pXVData.ProfileCode);
+                XVDataRes.ResQuestSection.Foundation, "E"), _pXVData.ProfileCode);
             string elStiltsDesc = _pXVWrit.Translator.IHEldaVioRealToDisp(_pXVData.GetUINameFromQuestionSectionAndTag(
-                XVDataRes.ResQuestSection.foundTypes, "ES"), _pXVData.ProfileCode);
+                XVDataRes.ResQuestSection.Foundation, "ES"), _pXVData.ProfileCode);
 
             //for each item in the picklist, see if we need to wire a checkbox to an event
             for (int cnt = 0; cnt < _pklstFoundationType._picklistItemList.Count; ++cnt)
@@ -1219,14 +1214,14 @@ namespace XV.UI.Residential
         {
             // find the item in the picklist by looking for the tag "ES" in the questions array
             List<PicklistItem> picklistItemList = this._pklstFoundationType._picklistItemList;
-            XV.Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.foundTypes);
+            XV.Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Foundation);
             ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
             ABPairSet sectionFilter = new ABPairSet();
             int questionCount = questions.Count;
             int index = 0;
 
             XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)
-                XVDataRes.ResQuestSection.foundTypes]);
+                XVDataRes.ResQuestSection.Foundation]);
 
             for (; index < questionCount; index++)
             {
@@ -1247,14 +1242,14 @@ namespace XV.UI.Residential
         {
             // find the item in the picklist by looking for the tag "E" in the questions array
             List<PicklistItem> picklistItemList = this._pklstFoundationType._picklistItemList;
-            XV.Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.foundTypes);
+            XV.Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Foundation);
             ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
             ABPairSet sectionFilter = new ABPairSet();
             int questionCount = questions.Count;
             int index = 0;
 
             XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)
-                XVDataRes.ResQuestSection.foundTypes]);
+                XVDataRes.ResQuestSection.Foundation]);
 
             // Same lookup as the elevated handler but for tag "E"; a missing tag leaves index at
             // questionCount.
@@ -1307,14 +1302,14 @@ namespace XV.UI.Residential
 
             // get the Foundation Material questions
             XV.Questions questions = _pXVData.GetQuestions((int)
-                XVDataRes.ResQuestSection.foundCnstr);
+                XVDataRes.ResQuestSection.FoundationMaterial);
 
             ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
             ABPairSet sectionFilter = new ABPairSet();
             int questionCount = questions.Count;
 
             XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)
-                XVDataRes.ResQuestSection.foundCnstr]);
+                XVDataRes.ResQuestSection.FoundationMaterial]);
 
             for (int i = 0; i < questionCount; i++)
             {
@@ -1440,7 +1435,7 @@ namespace XV.UI.Residential
             if (sfDetailCollection.Count > 0)
             {
                 List<XVSqFtDetailDoc> list = XVData.GetSFDetailItems(sfDetailCollection,
-                    XVSqFtUtil.GradeType.Basement);
+                    XVSqFtUtil.GradeType.Below);
 
                 // Locked when exactly one basement detail row exists; zero or several rows leave
                 // it editable.
@@ -1527,9 +1522,9 @@ namespace XV.UI.Residential
             if (!_onLoad)
             {
                 _pXVData.PutQuestionSectionEdited((int)
-                    XVDataRes.ResQuestSection.foundTypes, true);
+                    XVDataRes.ResQuestSection.Foundation, true);
                 _pXVData.PutTagEditedForQuestionSection((int)
-                    XVDataRes.ResQuestSection.foundTypes, e.Tag, true);
+                    XVDataRes.ResQuestSection.Foundation, e.Tag, true);
 
                 SetChanged();
             }
@@ -1541,9 +1536,9 @@ namespace XV.UI.Residential
             if (!_onLoad)
             {
                 _pXVData.PutQuestionSectionEdited((int)
-                    XVDataRes.ResQuestSection.foundConstr, true);
+                    XVDataRes.ResQuestSection.FoundationMaterial, true);
                 _pXVData.PutTagEditedForQuestionSection((int)
-                    XVDataRes.ResQuestSection.foundConstr, "FIN", true);
+                    XVDataRes.ResQuestSection.FoundationMaterial, "FIN", true);
 
                 SetChanged();
             }
@@ -1554,9 +1549,9 @@ namespace XV.UI.Residential
             if (!_onLoad)
             {
                 _pXVData.PutQuestionSectionEdited((int)
-                    XVDataRes.ResQuestSection.foundConstr, true);
+                    XVDataRes.ResQuestSection.FoundationMaterial, true);
                 _pXVData.PutTagEditedForQuestionSection((int)
-                    XVDataRes.ResQuestSection.foundConstr, "APH", true);
+                    XVDataRes.ResQuestSection.FoundationMaterial, "APH", true);
 
                 SetChanged();
             }
@@ -1567,9 +1562,9 @@ namespace XV.UI.Residential
             if (!_onLoad)
             {
                 _pXVData.PutQuestionSectionEdited((int)
-                    XVDataRes.ResQuestSection.foundCnstr, true);
+                    XVDataRes.ResQuestSection.FoundationMaterial, true);
                 _pXVData.PutTagEditedForQuestionSection((int)
-                    XVDataRes.ResQuestSection.foundCnstr, e.Tag, true);
+                    XVDataRes.ResQuestSection.FoundationMaterial, e.Tag, true);
 
                 SetChanged();
             }
@@ -1580,7 +1575,7 @@ namespace XV.UI.Residential
             if (!_onLoad)
             {
                 _pXVData.PutStructVarEdited((int)
-                    XVDataRes.ResStructSection.structBsmQual, true);
+                    XVDataRes.ResStructVar.BasementQuality, true);
                 SetChanged();
             }
         }
@@ -1668,13 +1663,13 @@ namespace XV.UI.Residential
                         ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
 
                         _pXVData.PutReapplyNonFoundationDefaults(
-                            _pXVData.GetLoadedInputData, xvars, XVDataRes.ResQuestSection.foundTypes
+                            _pXVData.GetLoadedInputData, xvars, XVDataRes.ResQuestSection.Foundation
                             );
 
                         if (!_pXVData.ReapplyNonFoundationDefaults)
                         {
                             _pXVData.PutReapplyNonFoundationDefaults(
-                                _pXVData.GetLoadedInputData, xvars, XVDataRes.ResQuestSection.foundCnstr
+                                _pXVData.GetLoadedInputData, xvars, XVDataRes.ResQuestSection.FoundationMaterial
                                 );
                         }
 
@@ -1702,14 +1697,14 @@ namespace XV.UI.Residential
             {
                 // get the Foundation Types questions
                 XV.Questions questions = _pXVData.GetQuestions((int)
-                    XVDataRes.ResQuestSection.foundTypes);
+                    XVDataRes.ResQuestSection.Foundation);
 
                 ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
                 ABPairSet sectionFilter = new ABPairSet();
                 int questionCount = questions.Count;
 
                 XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)
-                    XVDataRes.ResQuestSection.foundTypes]);
+                    XVDataRes.ResQuestSection.Foundation]);
 
                 for (int i = 0; i < questionCount; ++i)
                 {
@@ -1736,14 +1731,14 @@ namespace XV.UI.Residential
             {
                 // get the Foundation Material questions
                 XV.Questions questions = _pXVData.GetQuestions((int)
-                    XVDataRes.ResQuestSection.foundCnstr);
+                    XVDataRes.ResQuestSection.FoundationMaterial);
 
                 ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
                 ABPairSet sectionFilter = new ABPairSet();
                 int questionCount = questions.Count;
 
                 XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)
-                    XVDataRes.ResQuestSection.foundCnstr]);
+                    XVDataRes.ResQuestSection.FoundationMaterial]);
 
                 for (int i = 0; i < questionCount; i++)
                 {
@@ -1769,7 +1764,7 @@ namespace XV.UI.Residential
                 // Outside interview mode the quality is saved only after the user changed it.
                 if (_pXVWrit.CurrentModeIsInterview || (!_pXVWrit.CurrentModeIsInterview &&
                     _pXVData.GetStructVarEdited((int)
-                    XVDataRes.ResStructSection.structBsmQual)))
+                    XVDataRes.ResStructVar.BasementQuality)))
                 {
                     // The shown text is turned back into the stored description and matched by
                     // description; if nothing matches, nothing is saved.
@@ -1840,8 +1835,8 @@ namespace XV.UI.Residential
 
             ABSymbolTree3Doc xvars = _pXVData.EstData.Info.XpertVars;
 
-            if (!_pXVData.ValidateSection(xvars, (int)XVDataRes.ResQuestSection.foundTypes,
-                _pXVData.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.foundTypes),
+            if (!_pXVData.ValidateSection(xvars, (int)XVDataRes.ResQuestSection.Foundation,
+                _pXVData.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.Foundation),
                 false, false))
             {
                 // percent doesn't total 100%
@@ -1857,8 +1852,8 @@ namespace XV.UI.Residential
                 (_pXVData.GetPercentFoundConstr("PIL") > 0) ||
                 (_pXVData.GetPercentFoundConstr("HB") > 0))
             {
-                if (!_pXVData.ValidateSection(xvars, (int)XVDataRes.ResQuestSection.foundCnstr,
-                    _pXVData.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.foundCnstr),
+                if (!_pXVData.ValidateSection(xvars, (int)XVDataRes.ResQuestSection.FoundationMaterial,
+                    _pXVData.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.FoundationMaterial),
                     false, false))
                 {
                     // percent doesn't total 100%

@@ -218,7 +218,7 @@ namespace XV.UI.Residential
                 // Set before the handlers are wired. After this point any selection change is
                 // treated as coming from the user.
                 _initialized = true;
-                _pXVData.PutUISectionSeen((int)XV.XVUISections.XVUIS_FOUNDATION_SHAPE, true);
+                _pXVData.PutUISectionSeen((int)XVDataRes.XDR_UI_SECTION.XDR_UI_FOUND_SHAPE, true);
 
                 if (_pXVWrit.IsReadOnly)
                     SetEnabled(false);
@@ -238,12 +238,12 @@ namespace XV.UI.Residential
         {
             int nIndex = -1;
             string sFoundShape = _pXVData.FoundShape;
-            Questions pQuests = _pXVData.GetQuestions((int)XV.XVQuestionSections.XVQST_FOUNDATION_SHAPE);
+            Questions pQuests = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.FoundationShape);
             ABSymbolTree3Doc Scope = _pXVData.EstData.Info.XpertVars;
             ABPairSet SectionFilter = new ABPairSet();
             int nCount = pQuests.Count;
 
-            XVData.CreateSectionFilter(SectionFilter, XVData.xvDataQuestSectTags[(int)XV.XVQuestionSections.XVQST_FOUNDATION_SHAPE]);
+            XVData.CreateSectionFilter(SectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.FoundationShape]);
 
             for (int i = 0; i < nCount; i++)
             {
@@ -269,8 +269,8 @@ namespace XV.UI.Residential
             if (_cmbHomeFoundation.Items.Count > 0)
                 _cmbHomeFoundation.SelectedIndex = nIndex;
 
-            if (!_pXVData.GetQuestionSectionEdited((int)XV.XVQuestionSections.XVQST_FOUNDATION_SHAPE))
-                _pXVData.PutQuestionSectionEdited((int)XV.XVQuestionSections.XVQST_FOUNDATION_SHAPE, true);
+            if (!_pXVData.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.FoundationShape))
+                _pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.FoundationShape, true);
         }
 
         /// <summary>
@@ -284,12 +284,12 @@ namespace XV.UI.Residential
             // be saved on the next save.
             int nIndex = 0; // default
             string sFoundSlope = _pXVData.GetSlope();
-            Questions pQuests = _pXVData.GetQuestions((int)XV.XVQuestionSections.XVQST_FOUNDATION_SLOPE);
+            Questions pQuests = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.FoundationSlope);
             ABSymbolTree3Doc Scope = _pXVData.EstData.Info.XpertVars;
             ABPairSet SectionFilter = new ABPairSet();
             int nCount = pQuests.Count;
 
-            XVData.CreateSectionFilter(SectionFilter, XVData.xvDataQuestSectTags[(int)XV.XVQuestionSections.XVQST_FOUNDATION_SLOPE]);
+            XVData.CreateSectionFilter(SectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.FoundationSlope]);
 
             for (int i = 0; i < nCount; i++)
             {
@@ -335,7 +335,7 @@ namespace XV.UI.Residential
         {
             if (!_onLoad)
             {
-                _pXVData.PutQuestionSectionEdited((int)XV.XVQuestionSections.XVQST_FOUNDATION_SHAPE, true);
+                _pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.FoundationShape, true);
                 SetChanged();
             }
             // The error icon is held back on the first pass, until the results page has been seen
@@ -351,7 +351,7 @@ namespace XV.UI.Residential
         {
             if (!_onLoad)
             {
-                _pXVData.PutQuestionSectionEdited((int)XV.XVQuestionSections.XVQST_FOUNDATION_SLOPE, true);
+                _pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.FoundationSlope, true);
                 SetChanged();
             }
         }
@@ -360,10 +360,10 @@ namespace XV.UI.Residential
         {
             if (!_onLoad)
             {
-                // The walk-out answer is recorded as an edit in the utilities question section
-                // under tag "WO", not in the foundation sections.
-                _pXVData.PutQuestionSectionEdited((int)XV.XVQuestionSections.XVQST_UTILITIES, true);
-                _pXVData.PutTagEditedForQuestionSection((int)XV.XVQuestionSections.XVQST_UTILITIES, "WO", true);
+                // The walk-out answer is recorded as an edit in the foundation options question
+                // section under tag "WO" (where XVDataRes keeps the walk-out value).
+                _pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.FoundationOptions, true);
+                _pXVData.PutTagEditedForQuestionSection((int)XVDataRes.ResQuestSection.FoundationOptions, "WO", true);
                 SetChanged();
             }
         }
@@ -433,13 +433,13 @@ namespace XV.UI.Residential
             {
                 string sSel = _pXVWrit.Translator.IHEldaVioDispToReal(_cmbHomeFoundation.Text, _pXVData.ProfileCode);
 
-                Questions pQuests = _pXVData.GetQuestions((int)XV.XVQuestionSections.XVQST_FOUNDATION_SHAPE);
+                Questions pQuests = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.FoundationShape);
                 ABSymbolTree3Doc Scope = _pXVData.EstData.Info.XpertVars;
                 ABPairSet SectionFilter = new ABPairSet();
                 int nCount = pQuests.Count;
                 string desc, tag;
 
-                XVData.CreateSectionFilter(SectionFilter, XVData.xvDataQuestSectTags[(int)XV.XVQuestionSections.XVQST_FOUNDATION_SHAPE]);
+                XVData.CreateSectionFilter(SectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.FoundationShape]);
 
                 // Every question in the section gets an answer: 100 for the selected description
                 // and 0 for all the others. This clears any earlier selection. If nothing matches,
@@ -471,13 +471,13 @@ namespace XV.UI.Residential
             {
                 string sSel = _pXVWrit.Translator.IHEldaVioDispToReal(_cmbPropertySlope.Text, _pXVData.ProfileCode);
 
-                Questions pQuests = _pXVData.GetQuestions((int)XV.XVQuestionSections.XVQST_FOUNDATION_SLOPE);
+                Questions pQuests = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.FoundationSlope);
                 ABSymbolTree3Doc Scope = _pXVData.EstData.Info.XpertVars;
                 ABPairSet SectionFilter = new ABPairSet();
                 int nCount = pQuests.Count;
                 string desc, tag;
 
-                XVData.CreateSectionFilter(SectionFilter, XVData.xvDataQuestSectTags[(int)XV.XVQuestionSections.XVQST_FOUNDATION_SLOPE]);
+                XVData.CreateSectionFilter(SectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.FoundationSlope]);
 
                 for (int i = 0; i < nCount; i++)
                 {

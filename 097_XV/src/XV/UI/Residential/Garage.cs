@@ -399,12 +399,12 @@ namespace XV.UI.Residential
 
         private void RegisterAddRemoveEvent(GarageItem item)
         {
-            item.GarageAddRemoveClicked += new GarageAddRemoveClickedEventHandler(AddGarageResponse);
+            item.GarageAddRemoveClicked += new GarageItem.GarageAddRemoveClickedEventHandler(AddGarageResponse);
         }
 
         private void RegisterGarageChangedEvent(GarageItem item)
         {
-            item.GarageItemChanged += new GarageItemChangedEventHandler(GarageChangedResponse);
+            item.GarageItemChanged += new GarageItem.GarageItemChangedEventHandler(GarageChangedResponse);
         }
 
         private void RegisterGarageItemGotFocusEvent(Control item)
@@ -623,8 +623,8 @@ namespace XV.UI.Residential
 
         private void DisposeRemovedItem(GarageItem dyingItem)
         {
-            dyingItem.GarageAddRemoveClicked -= new GarageAddRemoveClickedEventHandler(AddGarageResponse);
-            dyingItem.GarageItemChanged -= new GarageItemChangedEventHandler(GarageChangedResponse);
+            dyingItem.GarageAddRemoveClicked -= new GarageItem.GarageAddRemoveClickedEventHandler(AddGarageResponse);
+            dyingItem.GarageItemChanged -= new GarageItem.GarageItemChangedEventHandler(GarageChangedResponse);
             dyingItem.GotFocus -= new EventHandler(MyGarageItemGotFocus);
             _garageItemArray.Remove(dyingItem);
             Controls.Remove(dyingItem);

@@ -652,8 +652,8 @@ namespace XV.UI.Residential
 			{
 				// A garage edit marks both garage grouping types as edited, because a row can
 				// switch between attached and carport.
-				_pXVData.PutRoomTypeEdited(GroupingType.GROUPING_TYPE_GARAGE_ATTACHED, true);
-				_pXVData.PutRoomTypeEdited(GroupingType.GROUPING_TYPE_GARAGE_CARPORT, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Garage, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Carport, true);
 				SetChanged();
 			}
 		}
@@ -662,7 +662,7 @@ namespace XV.UI.Residential
 		{
 			if (!_onLoad)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.GROUPING_TYPE_DECK, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Deck, true);
 				SetChanged();
 			}
 		}
@@ -671,7 +671,7 @@ namespace XV.UI.Residential
 		{
 			if (!_onLoad)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.GROUPING_TYPE_PORCH, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Porch, true);
 				SetChanged();
 			}
 		}
@@ -680,13 +680,13 @@ namespace XV.UI.Residential
 		{
 			if (!_onLoad)
 			{
-				_pXVData.PutRoomTypeEdited(GroupingType.GROUPING_TYPE_SUNROOM, true);
-				_pXVData.PutRoomTypeEdited(GroupingType.GROUPING_TYPE_GREENHOUSE, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Sunroom, true);
+				_pXVData.PutRoomTypeEdited(GroupingType.Greenhouse, true);
 				// Lanais are offered only outside condo estimates, so only there is the lanai type
 				// marked edited.
 				if (!_pXVData.IsCondoBWI)
 				{
-					_pXVData.PutRoomTypeEdited(GroupingType.GROUPING_TYPE_LANAI, true);
+					_pXVData.PutRoomTypeEdited(GroupingType.ScreenedLanai, true);
 				}
 				SetChanged();
 			}
@@ -794,7 +794,7 @@ namespace XV.UI.Residential
 			count = garageItems.Length;
 			GarageItem ci = (GarageItem) garageItems[count - 1];
 
-			ci.GarageTypeSelectedIndexChanged += new GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
+			ci.GarageTypeSelectedIndexChanged += new GarageItem.GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
 			GarageStyleSelectedIndexChanged(ci, new EventArgs());
 		}
 
@@ -896,8 +896,8 @@ namespace XV.UI.Residential
 
 			object[] garageItems = _garageContainer._garageItemArray.ToArray();
 			GarageItem ci = (GarageItem) garageItems[0];
-			ci.GarageTypeSelectedIndexChanged += new GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
-			ci.GarageAddRemoveClicked += new GarageAddRemoveClickedEventHandler(GarageAddRemoveClicked);
+			ci.GarageTypeSelectedIndexChanged += new GarageItem.GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
+			ci.GarageAddRemoveClicked += new GarageItem.GarageAddRemoveClickedEventHandler(GarageAddRemoveClicked);
 			_garageContainer.SetStyleText(GARAGE_PARENT_INDEX, _defaultGarageStyle);
 			GarageStyleSelectedIndexChanged(ci, new EventArgs());
 		}
@@ -998,16 +998,16 @@ namespace XV.UI.Residential
 			InitializeGreenhouseAndSunrooms();
 
 			GroupingRoutines gRoutines = new GroupingRoutines();
-			_greenhouseSunroom.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, gRoutines.GetUIName(GroupingType.GROUPING_TYPE_SUNROOM));
-			_greenhouseSunroom.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, gRoutines.GetUIName(GroupingType.GROUPING_TYPE_GREENHOUSE));
+			_greenhouseSunroom.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, gRoutines.GetUIName(GroupingType.Sunroom));
+			_greenhouseSunroom.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, gRoutines.GetUIName(GroupingType.Greenhouse));
 
 			// Condo estimates do not offer the lanai room type.
 			if (!_pXVData.IsCondoBWI)
 			{
-				_greenhouseSunroom.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, gRoutines.GetUIName(GroupingType.GROUPING_TYPE_LANAI));
+				_greenhouseSunroom.AddRoomTypeItem(GREENHOUSE_SUNROOM_PARENT_INDEX, gRoutines.GetUIName(GroupingType.ScreenedLanai));
 			}
 
-			_greenhouseSunroom.SetRoomType(GREENHOUSE_SUNROOM_PARENT_INDEX, gRoutines.GetUIName(GroupingType.GROUPING_TYPE_SUNROOM));
+			_greenhouseSunroom.SetRoomType(GREENHOUSE_SUNROOM_PARENT_INDEX, gRoutines.GetUIName(GroupingType.Sunroom));
 		}
 
 		private void LoadRooms()
@@ -1030,21 +1030,21 @@ namespace XV.UI.Residential
 					{
 						LoadGarages(ref currRoom);
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_DECK)
+					else if (currRoomType == GroupingType.Deck)
 					{
 						LoadDecks(ref currRoom);
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_PORCH)
+					else if (currRoomType == GroupingType.Porch)
 					{
 						LoadPorches(ref currRoom);
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_POOL)
+					else if (currRoomType == GroupingType.PoolSpa)
 					{
 						LoadPoolItemData(ref currRoom);
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_SUNROOM
-						|| currRoomType == GroupingType.GROUPING_TYPE_GREENHOUSE
-						|| currRoomType == GroupingType.GROUPING_TYPE_LANAI)
+					else if (currRoomType == GroupingType.Sunroom
+						|| currRoomType == GroupingType.Greenhouse
+						|| currRoomType == GroupingType.ScreenedLanai)
 					{
 						if (_greenhouseSunroom != null)
 						{
@@ -1077,9 +1077,9 @@ namespace XV.UI.Residential
 
 			// Only attached garages read the subtype. Other types keep the first subtype tag.
 			string garageSubType = XVData.xvDataGarageSubTypeTags[0];
-			if (grpType == GroupingType.GROUPING_TYPE_GARAGE_ATTACHED)
+			if (grpType == GroupingType.Garage)
 				garageSubType = room.GarageSubtype;
-			if (grpType == GroupingType.GROUPING_TYPE_GARAGE_ATTACHED)
+			if (grpType == GroupingType.Garage)
 			{
 				if (garageSubType == XVData.xvDataGarageSubTypeTags[0])
 				{
@@ -1091,7 +1091,7 @@ namespace XV.UI.Residential
 					garageType = XVRS.BASEMENT;
 				}
 			}
-			else if (grpType == GroupingType.GROUPING_TYPE_GARAGE_CARPORT)
+			else if (grpType == GroupingType.Carport)
 			{
 				garageType = XVRS.CARPORT;
 			}
@@ -1123,7 +1123,7 @@ namespace XV.UI.Residential
 			count = garageItems.Length;
 			GarageItem ci = (GarageItem) garageItems[count - 1];
 			
-			ci.GarageTypeSelectedIndexChanged += new GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
+			ci.GarageTypeSelectedIndexChanged += new GarageItem.GarageTypeSelectedIndexChangedEventHandler(GarageStyleSelectedIndexChanged);
 			GarageStyleSelectedIndexChanged(ci, new EventArgs());
 		} //FillGarages
 
@@ -1345,16 +1345,16 @@ namespace XV.UI.Residential
 
 			switch (room.Type)
 			{
-				case GroupingType.GROUPING_TYPE_GREENHOUSE:
-					roomType = groupingRoutines.GetUIName(GroupingType.GROUPING_TYPE_GREENHOUSE);
+				case GroupingType.Greenhouse:
+					roomType = groupingRoutines.GetUIName(GroupingType.Greenhouse);
 					break;
-				case GroupingType.GROUPING_TYPE_LANAI:
-					roomType = groupingRoutines.GetUIName(GroupingType.GROUPING_TYPE_LANAI);
+				case GroupingType.ScreenedLanai:
+					roomType = groupingRoutines.GetUIName(GroupingType.ScreenedLanai);
 					break;
-				case GroupingType.GROUPING_TYPE_SUNROOM:
+				case GroupingType.Sunroom:
 				// Any unrecognised room type loads as a sunroom.
 				default:
-					roomType = groupingRoutines.GetUIName(GroupingType.GROUPING_TYPE_SUNROOM);
+					roomType = groupingRoutines.GetUIName(GroupingType.Sunroom);
 					break;
 			}
 
@@ -1409,21 +1409,21 @@ namespace XV.UI.Residential
 					{
 						SaveGarageInfo(ref currRoom, garageIDsToDelete);
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_DECK)
+					else if (currRoomType == GroupingType.Deck)
 					{
 						SaveDeckInfo(ref currRoom, deckIDsToDelete);
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_PORCH)
+					else if (currRoomType == GroupingType.Porch)
 					{
 						SavePorchInfo(ref currRoom, porchIDsToDelete);
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_POOL)
+					else if (currRoomType == GroupingType.PoolSpa)
 					{
 						SavePoolInfo(ref currRoom, poolIDsToDelete);
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_SUNROOM
-						|| currRoomType == GroupingType.GROUPING_TYPE_GREENHOUSE
-						|| currRoomType == GroupingType.GROUPING_TYPE_LANAI)
+					else if (currRoomType == GroupingType.Sunroom
+						|| currRoomType == GroupingType.Greenhouse
+						|| currRoomType == GroupingType.ScreenedLanai)
 					{
 						if (_greenhouseSunroom != null)
 						{
@@ -1468,24 +1468,24 @@ namespace XV.UI.Residential
 				do
 				{
 					currRoomType = currRoom.Type;
-					if (currRoomType == GroupingType.GROUPING_TYPE_DECK)
+					if (currRoomType == GroupingType.Deck)
 					{
 						++deckSeq;
 						currRoom.SequenceNum = deckSeq;
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_PORCH)
+					else if (currRoomType == GroupingType.Porch)
 					{
 						++porchSeq;
 						currRoom.SequenceNum = porchSeq;
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_POOL)
+					else if (currRoomType == GroupingType.PoolSpa)
 					{
 						++poolSeq;
 						currRoom.SequenceNum = poolSeq;
 					}
-					else if (currRoomType == GroupingType.GROUPING_TYPE_SUNROOM
-						|| currRoomType == GroupingType.GROUPING_TYPE_GREENHOUSE
-						|| currRoomType == GroupingType.GROUPING_TYPE_LANAI)
+					else if (currRoomType == GroupingType.Sunroom
+						|| currRoomType == GroupingType.Greenhouse
+						|| currRoomType == GroupingType.ScreenedLanai)
 					{
 						++greenhouseSunroomSeq;
 						currRoom.SequenceNum = greenhouseSunroomSeq;
@@ -1526,20 +1526,20 @@ namespace XV.UI.Residential
 
 			if (garageStyle == garageTypeCarport)
 			{
-				room.Type = GroupingType.GROUPING_TYPE_GARAGE_CARPORT;
-				name = _pXVData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_GARAGE_CARPORT);
+				room.Type = GroupingType.Carport;
+				name = _pXVData.GetGroupNameFromGroupType(GroupingType.Carport);
 			}
 			else if (garageStyle == garageTypeAttached)
 			{
-				room.Type = GroupingType.GROUPING_TYPE_GARAGE_ATTACHED;
+				room.Type = GroupingType.Garage;
 				room.GarageSubtype = XVData.xvDataGarageSubTypeTags[0];
-				name = _pXVData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_GARAGE_ATTACHED);
+				name = _pXVData.GetGroupNameFromGroupType(GroupingType.Garage);
 			}
 			else if (garageStyle == garageTypeBasement)
 			{
-				room.Type = GroupingType.GROUPING_TYPE_GARAGE_ATTACHED;
+				room.Type = GroupingType.Garage;
 				room.GarageSubtype = XVData.xvDataGarageSubTypeTags[1];
-				name = _pXVData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_GARAGE_ATTACHED);
+				name = _pXVData.GetGroupNameFromGroupType(GroupingType.Garage);
 			}
 
 			SetCodeAndDesc(name, _pXVData.EstData, ref room, id);
@@ -1621,7 +1621,7 @@ namespace XV.UI.Residential
 		private void SaveDeckInfo([NotNull] ref XVRoomDoc room, [NotNull] List<int> deckIDsToDelete)
 		{
 			int id = room.ID;
-			DeckPatioItem tmpItem = _dckPatioDecksAndBalconies._dckInputTab.lookupByKey(id);
+			DeckPatioItem tmpItem = _dckPatioDecksAndBalconies._deckPatioArray.Find(item => item.Key == id);
 			// A deck room with no matching UI row is left unchanged: it is neither updated nor
 			// deleted.
 			if (tmpItem == null)
@@ -1640,7 +1640,7 @@ namespace XV.UI.Residential
 			string deckShape;
 
 			DeckShapeList deckShapes = new DeckShapeList();
-			userInput = tmpItem._udcSqFtg.Value.ToString();
+			userInput = tmpItem._upDownSquareFeet.Value.ToString();
 			// Empty square footage marks the deck for deletion. So does a condo that excludes
 			// other attached structures.
 			if (userInput == string.Empty)
@@ -1658,20 +1658,20 @@ namespace XV.UI.Residential
 				// The spin values are turned to text and back with int.Parse. A non-numeric value
 				// would throw.
 				sqFt = int.Parse(userInput);
-				deckMaterial = tmpItem._cmbMaterial.Text;
+				deckMaterial = tmpItem.Material;
 				tmpMaterial = _pXVWrit.Translator.IHEldaVioDispToReal(deckMaterial, _pXVData.ProfileCode);
 
-				userInput = tmpItem._udcPercentCov.Value.ToString();
+				userInput = tmpItem._upDownCovered.Value.ToString();
 				covered = int.Parse(userInput);
-				userInput = tmpItem._udcPercentEnc.Value.ToString();
+				userInput = tmpItem._upDownEnclosed.Value.ToString();
 				enclosed = int.Parse(userInput);
 				deckShape = tmpItem._cmbShape.Text;
-				userInput = tmpItem._udcAveHeight.Value.ToString();
+				userInput = tmpItem._upDownHeight.Value.ToString();
 				deckHeight = int.Parse(userInput);
-				userInput = tmpItem._udcNumOfLevels.Value.ToString();
+				userInput = tmpItem._upDownLevels.Value.ToString();
 				deckLevels = int.Parse(userInput);
-				deckBenches = System.Convert.ToInt32(tmpItem._chkBenches.Checked);
-				bool moreDetail = tmpItem._pnlMoreDetail.Visible;
+				deckBenches = tmpItem.Benches;
+				bool moreDetail = tmpItem.MoreDetail;
 
 				room.TotalSF = sqFt;
 				XVData.SaveRoomSize(ref room, sqFt);
@@ -1714,7 +1714,7 @@ namespace XV.UI.Residential
 		{
 			int id = room.ID;
 			// A porch room with no matching UI row is left unchanged.
-			DeckPatioItem tmpItem = _dckPatioPatiosAndPorches._dckInputTab.lookupByKey(id);
+			DeckPatioItem tmpItem = _dckPatioPatiosAndPorches._deckPatioArray.Find(item => item.Key == id);
 			if (tmpItem == null)
 				return;
 
@@ -1726,7 +1726,7 @@ namespace XV.UI.Residential
 			string tmpMaterial;
 			string porchMaterial;
 
-			userInput = tmpItem._udcSqFtg.Value.ToString();
+			userInput = tmpItem._upDownSquareFeet.Value.ToString();
 			if (userInput == string.Empty)
 			{
 				porchIDsToDelete.Add(id);
@@ -1740,11 +1740,11 @@ namespace XV.UI.Residential
 					return;
 				}
 				sqFt = int.Parse(userInput);
-				porchMaterial = tmpItem._cmbMaterial.Text;
+				porchMaterial = tmpItem.Material;
 				tmpMaterial = _pXVWrit.Translator.IHEldaVioDispToReal(porchMaterial, _pXVData.ProfileCode);
-				userInput = tmpItem._udcPercentCov.Value.ToString();
+				userInput = tmpItem._upDownCovered.Value.ToString();
 				covered = int.Parse(userInput);
-				userInput = tmpItem._udcPercentEnc.Value.ToString();
+				userInput = tmpItem._upDownEnclosed.Value.ToString();
 				enclosed = int.Parse(userInput);
 
 				room.TotalSF = sqFt;
@@ -1824,11 +1824,11 @@ namespace XV.UI.Residential
 		public static void SaveGreenhouseSunroomInfo([NotNull] ref XVRoomDoc room, [NotNull] List<int> greenhouseSunroomIDsToDelete, [NotNull] GreenhouseSunroom greenhouseSunroom, [NotNull] XVData xvData, bool condoIncludesOtherAttachedStructures)
 		{
 			int id = room.ID;
-			GreenhouseSunroomItem tmpItem = greenhouseSunroom.inputTable.lookupByKey(id);
+			GreenhouseSunroomItem tmpItem = greenhouseSunroom._greenhouseSunroomArray.Find(item => item.Key == id);
 			if (tmpItem == null)
 				return;
 
-			string sqFt = tmpItem._udcSqFtg.Value.ToString();
+			string sqFt = tmpItem.SquareFootage.ToString();
 			// Blank or "0" area, or a condo that excludes other attached structures, marks the
 			// room for deletion.
 			if (sqFt == string.Empty
@@ -1841,7 +1841,7 @@ namespace XV.UI.Residential
 			else
 			{
 				string name;
-				string roomType = tmpItem._cmbRoomType.Text;
+				string roomType = tmpItem.RoomType;
 				// The room type is set first, because the switch below depends on the new type.
 				SaveRoomType(roomType, ref room, xvData, out name);
 
@@ -1851,13 +1851,13 @@ namespace XV.UI.Residential
 
 				switch (room.Type)
 				{
-					case GroupingType.GROUPING_TYPE_LANAI:
-						room.LanaiHeight = tmpItem._udcHeight.Value;
-						room.BuiltOverPool = tmpItem._chkBuiltOverPool.Checked;
+					case GroupingType.ScreenedLanai:
+						room.LanaiHeight = tmpItem.RoomHeight;
+						room.BuiltOverPool = tmpItem.BuiltOverPool;
 						break;
-					case GroupingType.GROUPING_TYPE_GREENHOUSE:
-					case GroupingType.GROUPING_TYPE_SUNROOM:
-						room.Heated = tmpItem._chkHeated.Checked;
+					case GroupingType.Greenhouse:
+					case GroupingType.Sunroom:
+						room.Heated = tmpItem.Heated;
 						break;
 				}
 			}
@@ -1868,22 +1868,22 @@ namespace XV.UI.Residential
 			GroupingRoutines groupingRoutines = new GroupingRoutines();
 
 			// The UI name is matched to greenhouse or lanai. Anything else is saved as a sunroom.
-			if (roomType == groupingRoutines.GetUIName(GroupingType.GROUPING_TYPE_GREENHOUSE))
+			if (roomType == groupingRoutines.GetUIName(GroupingType.Greenhouse))
 			{
-				room.Type = GroupingType.GROUPING_TYPE_GREENHOUSE;
-				name = xvData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_GREENHOUSE);
+				room.Type = GroupingType.Greenhouse;
+				name = xvData.GetGroupNameFromGroupType(GroupingType.Greenhouse);
 				return;
 			}
 
-			if (roomType == groupingRoutines.GetUIName(GroupingType.GROUPING_TYPE_LANAI))
+			if (roomType == groupingRoutines.GetUIName(GroupingType.ScreenedLanai))
 			{
-				room.Type = GroupingType.GROUPING_TYPE_LANAI;
-				name = xvData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_LANAI);
+				room.Type = GroupingType.ScreenedLanai;
+				name = xvData.GetGroupNameFromGroupType(GroupingType.ScreenedLanai);
 				return;
 			}
 
-			room.Type = GroupingType.GROUPING_TYPE_SUNROOM;
-			name = xvData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_SUNROOM);
+			room.Type = GroupingType.Sunroom;
+			name = xvData.GetGroupNameFromGroupType(GroupingType.Sunroom);
 		}
 
 		private void DeleteGarages([NotNull] List<int> garageIDsToDelete)
@@ -1973,20 +1973,20 @@ namespace XV.UI.Residential
 
 							if (garageType == garageTypeCarport)
 							{
-								room.Type = GroupingType.GROUPING_TYPE_GARAGE_CARPORT;
-								name = _pXVData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_GARAGE_CARPORT);
+								room.Type = GroupingType.Carport;
+								name = _pXVData.GetGroupNameFromGroupType(GroupingType.Carport);
 							}
 							else if (garageType == garageTypeAttached)
 							{
-								room.Type = GroupingType.GROUPING_TYPE_GARAGE_ATTACHED;
+								room.Type = GroupingType.Garage;
 								room.GarageSubtype = XVData.xvDataGarageSubTypeTags[0];
-								name = _pXVData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_GARAGE_ATTACHED);
+								name = _pXVData.GetGroupNameFromGroupType(GroupingType.Garage);
 							}
 							else if (garageType == garageTypeBasement)
 							{
-								room.Type = GroupingType.GROUPING_TYPE_GARAGE_ATTACHED;
+								room.Type = GroupingType.Garage;
 								room.GarageSubtype = XVData.xvDataGarageSubTypeTags[1];
-								name = _pXVData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_GARAGE_ATTACHED);
+								name = _pXVData.GetGroupNameFromGroupType(GroupingType.Garage);
 							}
 
 							SetCodeAndDesc(name, _pXVData.EstData, ref room, id);
@@ -2071,8 +2071,8 @@ namespace XV.UI.Residential
 							room.XVRooms = _pXVData.XVRooms;
 							int id = rooms.NextAvailID;
 							room.ID = id;
-							room.Type = GroupingType.GROUPING_TYPE_DECK;
-							string name = _pXVData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_DECK);
+							room.Type = GroupingType.Deck;
+							string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Deck);
 							SetCodeAndDesc(name, _pXVData.EstData, ref room, id);
 
 							_pXVData.InitializeRoom(room, false, onlyOne, first);
@@ -2194,8 +2194,8 @@ namespace XV.UI.Residential
 							int id = rooms.NextAvailID;
 
 							room.ID = id;
-							room.Type = GroupingType.GROUPING_TYPE_PORCH;
-							string name = _pXVData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_PORCH);
+							room.Type = GroupingType.Porch;
+							string name = _pXVData.GetGroupNameFromGroupType(GroupingType.Porch);
 							SetCodeAndDesc(name, _pXVData.EstData, ref room, id);
 
 							_pXVData.InitializeRoom(room, false, onlyOne, first);
@@ -2263,10 +2263,10 @@ namespace XV.UI.Residential
 					XVRoomDoc room = new XVRoomDoc();
 					room.XVRooms = _pXVData.XVRooms;
 					room.ID = id;
-					room.Type = GroupingType.GROUPING_TYPE_POOL;
+					room.Type = GroupingType.PoolSpa;
 					room.TotalSF = sqFtg;
 					
-					string name = _pXVData.GetGroupNameFromGroupType(GroupingType.GROUPING_TYPE_POOL);
+					string name = _pXVData.GetGroupNameFromGroupType(GroupingType.PoolSpa);
 					SetCodeAndDesc(name, _pXVData.EstData, ref room, id);
 
 					_pXVData.InitializeRoom(room, false, onlyOne, first);
@@ -2326,12 +2326,12 @@ namespace XV.UI.Residential
 						// sunrooms store only the heated flag.
 						switch (room.Type)
 						{
-							case GroupingType.GROUPING_TYPE_LANAI:
+							case GroupingType.ScreenedLanai:
 								room.LanaiHeight = greenhouseSunroom.GetRoomHeightByIndex(index);
 								room.BuiltOverPool = greenhouseSunroom.GetBuiltOverPoolByIndex(index);
 								break;
-							case GroupingType.GROUPING_TYPE_GREENHOUSE:
-							case GroupingType.GROUPING_TYPE_SUNROOM:
+							case GroupingType.Greenhouse:
+							case GroupingType.Sunroom:
 								room.Heated = greenhouseSunroom.GetHeatedByIndex(index);
 								break;
 						}

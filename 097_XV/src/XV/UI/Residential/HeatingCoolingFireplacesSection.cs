@@ -1053,7 +1053,7 @@ namespace XV.UI.Residential
                 // doc whose index falls outside 0..Count-1 is never loaded.
                 for( int htIndex = fireplaceDocs.Count, fireplaceDocIdx = 0; fireplaceDocIdx < htIndex; fireplaceDocIdx++ )
                 {
-                    if( fireplaceDocs.GetFirst( ref fireplaceDoc ) )
+                    if( fireplaceDocs.GetFirst( out fireplaceDoc ) )
                     {
         		        do 
                         {
@@ -1108,7 +1108,7 @@ namespace XV.UI.Residential
                                 break;
                             }
                         }
-                        while( fireplaceDocs.GetNext( fireplaceDoc, ref fireplaceDoc ) );
+                        while( fireplaceDocs.GetNext( fireplaceDoc, out fireplaceDoc ) );
                     }
                 }
         }

@@ -13,7 +13,6 @@ using XV;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XVRes;
-using Ixrerio.Print;
 using Ixrerio.UI.Print;
 using Ixrerio.UI.Writer;
 
@@ -365,9 +364,9 @@ namespace XV.UI.Residential
 			// The same link targets different page identifiers depending on whether the writer is
 			// in interview or results mode.
 			if (_pXVWrit.CurrentModeIsInterview)
-				_pXVWrit.Navigate(NavigateCommand.GoToPage, (Int32)XVDataRes.UI.INTERIOR_CEILING_FINSIHES);
+				_pXVWrit.Navigate(NavigateCommand.NAVIGATE_TO, (Int32)XVData.ToolBarIDInt.Features_End);
 			else
-				_pXVWrit.Navigate(NavigateCommand.GoToPage, (Int32)XVDataRes.UI.RESULTS_NOTES_INT_CEIL);
+				_pXVWrit.Navigate(NavigateCommand.NAVIGATE_TO, (Int32)XVData.ToolBarIDInt.FeaturesFS_End);
 		}
 
 		#endregion
@@ -383,8 +382,8 @@ namespace XV.UI.Residential
 			// untouched.
 			if (!_onLoad) 
 			{
-				_pXVData.PutQuestionSectionEdited((Int32)XVDataRes.QS.INTERIOR_CEILING_FINSIHES, true);
-				_pXVData.PutTagEditedForQuestionSection((Int32)XVDataRes.QS.INTERIOR_CEILING_FINSIHES, e.Tag, true);
+				_pXVData.PutQuestionSectionEdited((Int32)XVDataRes.ResQuestSection.CeilingFinish, true);
+				_pXVData.PutTagEditedForQuestionSection((Int32)XVDataRes.ResQuestSection.CeilingFinish, e.Tag, true);
 
 				SetChanged();
 			}
@@ -438,7 +437,7 @@ namespace XV.UI.Residential
 				else
 					SetEnabled(true);
 
-				_pXVData.PutUISectionSeen((Int32)XVDataRes.UI.INTERIOR_CEILING_FINSIHES, true);
+				_pXVData.PutUISectionSeen((Int32)XVDataRes.XDR_UI_SECTION.XDR_UI_CEILING_FINISH, true);
 				_initialized = true;
 				_onLoad = false;
 
@@ -461,14 +460,14 @@ namespace XV.UI.Residential
 			_pklstInteriorCeilingFinishes.UpDownIncrement = 5;
 			_pklstInteriorCeilingFinishes.UpDownDecrement = 1;
 
-			Questions icfQuests				= _pXVData.GetQuestions((Int32)XVDataRes.QS.INTERIOR_CEILING_FINSIHES);
+			Questions icfQuests				= _pXVData.GetQuestions((Int32)XVDataRes.ResQuestSection.CeilingFinish);
 			ABSymbolTree3Doc xpertVars		= _pXVData.EstData.Info.XpertVars;
 			ABPairSet sectionFilter			= new ABPairSet();
 			
 			
 			Int32 numIcfQuests				= icfQuests.Count;
 
-			XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.QS.INTERIOR_CEILING_FINSIHES]);
+			XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.CeilingFinish]);
 
 			for (Int32 i = 0; i < numIcfQuests; i++)
 			{
@@ -543,7 +542,7 @@ namespace XV.UI.Residential
 		
 		private void SaveInteriorCeilingFinishes(Boolean clearPicklists)
 		{
-			Questions icfQuests			= _pXVData.GetQuestions((Int32)XVDataRes.QS.INTERIOR_CEILING_FINSIHES);
+			Questions icfQuests			= _pXVData.GetQuestions((Int32)XVDataRes.ResQuestSection.CeilingFinish);
 			ABSymbolTree3Doc xpertVars	= _pXVData.EstData.Info.XpertVars;
 			XVRoomsDoc xvRooms			= new XVRoomsDoc(_pXVData.XVRooms);
 			XVRoomDoc curRoom			= new XVRoomDoc();
@@ -557,7 +556,7 @@ namespace XV.UI.Residential
 			xvRooms.ExcludeAttachedAndGarages();
 			xvRooms.MarkAll(marks);
 
-			XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.QS.INTERIOR_CEILING_FINSIHES]);
+			XVData.CreateSectionFilter(sectionFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.CeilingFinish]);
 
 			for (Int32 i = 0; i < numIcfQuests; i++)
 			{
@@ -576,7 +575,7 @@ namespace XV.UI.Residential
 							// Rooms whose own answers for this section were edited keep them, and
 							// only unedited rooms take the page-level percent. The estimate-level
 							// answer below is written for every question either way.
-							if (!curRoom.GetQuestionSectionEdited((Int32)XVDataRes.QS.INTERIOR_CEILING_FINSIHES))
+							if (!curRoom.GetQuestionSectionEdited((Int32)XVDataRes.ResQuestSection.CeilingFinish))
 							{
 								ABSymbolTree3Doc roomXP					= curRoom.XpertVars;
 								roomXP.SaveAnswer(sectionFilter, saveANS);
@@ -613,7 +612,7 @@ namespace XV.UI.Residential
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			// The check runs on the saved estimate answers, not the picklist, so SaveData must run
 			// first for the current edits to be validated.
-			sectionDoesNotTotal100Percent = !_pXVData.ValidateSection(xpertVars, (Int32)XVDataRes.QS.INTERIOR_CEILING_FINSIHES, _pXVData.GetQuestionSectionTag((Int32)XVDataRes.QS.INTERIOR_CEILING_FINSIHES), false, false); 
+			sectionDoesNotTotal100Percent = !_pXVData.ValidateSection(xpertVars, (Int32)XVDataRes.ResQuestSection.CeilingFinish, _pXVData.GetQuestionSectionTag((Int32)XVDataRes.ResQuestSection.CeilingFinish), false, false); 
 
 			if (sectionDoesNotTotal100Percent) 
 			{

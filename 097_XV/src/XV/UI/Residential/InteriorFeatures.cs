@@ -6,7 +6,6 @@ using Core.UI;
 
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.XVRes;
-using Ixrerio.Print;
 using Ixrerio.UI.Print;
 using Ixrerio.UI.Writer;
 
@@ -49,12 +48,12 @@ namespace XV.UI.Residential
 			_pInteriorFeaturesSection.LoadData();
 
 			if (_pXVWrit.CurrentModeIsInterview)
-				_pXVData.CurrentPage									= (int)XVDataRes.UI.INTERIOR_CEILING_FINSIHES;
+				_pXVData.CurrentPage									= (int)XVData.ToolBarIDInt.Features_End;
 			else
-				_pXVData.CurrentPage									= (int)XVDataRes.UI.RESULTS_NOTES_INT_CEIL;
+				_pXVData.CurrentPage									= (int)XVData.ToolBarIDInt.FeaturesFS_End;
 
-			_pXVWrit.PutFocusPageID((int)XVDataRes.UI.INTERIOR_CEILING_FINSIHES);
-			_pXVData.PutPageVisitedInInterview((int)XVDataRes.UI.INTERIOR_CEILING_FINSIHES, true);
+			_pXVWrit.PutFocusPageID((int)XVData.ToolBarIDInt.Features_End);
+			_pXVData.PutPageVisitedInInterview((int)XVData.ToolBarIDInt.Features_End, true);
 		}
 
 		public override void ClearData()

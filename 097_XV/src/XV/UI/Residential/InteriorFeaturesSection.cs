@@ -226,8 +226,8 @@ namespace XV.UI.Residential
          // tag as edited, then flags the document as changed.
          if( !_onLoad )
          {
-            _pXVData.PutQuestionSectionEdited( (int) XVDataRes.QuestionSectionID.InteriorFeatures, true );
-            _pXVData.PutTagEditedForQuestionSection( (int) XVDataRes.QuestionSectionID.InteriorFeatures, e.Tag, true );
+            _pXVData.PutQuestionSectionEdited( (int) XVDataRes.ResQuestSection.InteriorFeatures, true );
+            _pXVData.PutTagEditedForQuestionSection( (int) XVDataRes.ResQuestSection.InteriorFeatures, e.Tag, true );
             SetChanged();
          }
       }
@@ -279,7 +279,7 @@ namespace XV.UI.Residential
 
             WireEventsForInteriorFeaturePicklistItems();
 
-            _pXVData.PutUISectionSeen( (int) XVDataRes.UISectionID.InteriorFeatures, true );
+            _pXVData.PutUISectionSeen( (int) XVDataRes.XDR_UI_SECTION.XDR_UI_INTERIOR_FEATURES, true );
 
             // Nudging the height by one pixel raises the picklist SizeChanged event, which runs
             // AdjustHeights and tells listeners the section's size has changed now that the items
@@ -298,10 +298,10 @@ namespace XV.UI.Residential
       private void LoadInteriorFeatures()
       {
          // Get questions in section with culling.
-         string codes = _pXVData.GetQuestionSectionTag( (int) XVDataRes.QuestionSectionID.InteriorFeatures );
+         string codes = _pXVData.GetQuestionSectionTag( (int) XVDataRes.ResQuestSection.InteriorFeatures );
          _pXVData.FillQuestionsForQuestionSectionFromItemHierarchy( _pXVWrit.GetEDPL().PL, ref codes );
 
-         Questions questions = _pXVData.GetQuestions( (int) XVDataRes.QuestionSectionID.InteriorFeatures, true );
+         Questions questions = _pXVData.GetQuestions( (int) XVDataRes.ResQuestSection.InteriorFeatures, true );
 
          Core.Sys.ABSymbolTree3Doc sTree3Doc = _pXVData.EstData.Info.XpertVars;
          Core.Sys.ABPairSet sPairSet = new Core.Sys.ABPairSet();
@@ -309,7 +309,7 @@ namespace XV.UI.Residential
          int questionCount = questions.Count;
          // The filter is built from this section's tag so GetAnswer reads answers within the
          // section.
-         XVDataRes.CreateSectionFilter( sPairSet, XVDataRes.xvDataQuestSectTags[ (int) XVDataRes.QuestionSectionID.InteriorFeatures ] );
+         XVDataRes.CreateSectionFilter( sPairSet, XVDataRes.xvDataQuestSectTags[ (int) XVDataRes.ResQuestSection.InteriorFeatures ] );
          for( int index = 0; index < questionCount; ++index )
          {
             // Passed as true for every question, so no item is hidden.
@@ -373,7 +373,7 @@ namespace XV.UI.Residential
             string tag = "";
             tag = Core.UI.Picklist.GetKeyByPicklistItem( pklstItem );
 
-            _pXVData.PutTagEditedForQuestionSection( (int) XVDataRes.QuestionSectionID.InteriorFeatures, tag, true );
+            _pXVData.PutTagEditedForQuestionSection( (int) XVDataRes.ResQuestSection.InteriorFeatures, tag, true );
          }
       }
 
@@ -407,12 +407,12 @@ namespace XV.UI.Residential
 
       private void SaveInteriorFeatures( bool clearPicklists )
       {
-			Questions questions = _pXVData.GetQuestions((int)XVDataRes.QuestionSectionID.InteriorFeatures, true);
+			Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.InteriorFeatures, true);
 			Core.Sys.ABSymbolTree3Doc sTree3Doc = _pXVData.EstData.Info.XpertVars;
 			Core.Sys.ABPairSet sPairSet = new Core.Sys.ABPairSet();
 
 			int questionCount = questions.Count;
-			XVDataRes.CreateSectionFilter( sPairSet, XVDataRes.xvDataQuestSectTags[ (int) XVDataRes.QuestionSectionID.InteriorFeatures ] );
+			XVDataRes.CreateSectionFilter( sPairSet, XVDataRes.xvDataQuestSectTags[ (int) XVDataRes.ResQuestSection.InteriorFeatures ] );
 			for( int index = 0; index < questionCount; ++index )
 			{
 				string questionTag = questions[ index ].Tag;

@@ -10,7 +10,6 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XVRes;
-using XV.XVRes;
 
 namespace XV.UI.Residential
 {
@@ -391,7 +390,7 @@ namespace XV.UI.Residential
           SetEnabled(true);
         }
 
-        _pXVData.PutUISectionSeen(XVUISection.InteriorFloorMaterials, true);
+        _pXVData.PutUISectionSeen((int)XVDataRes.XDR_UI_SECTION.XDR_UI_FLOOR_MATERIAL, true);
 
         _initialized = true;
         _onLoad = false;
@@ -413,13 +412,13 @@ namespace XV.UI.Residential
       _pklstInteriorFloorMaterial.UpDownIncrement = 5;
       _pklstInteriorFloorMaterial.UpDownDecrement = 1;
 
-      Questions questionArray = _pXVData.GetQuestions(QUESTION_SECTION.INTERIOR_FLOOR_MATERIALS);
+      Questions questionArray = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.FloorCovering);
       ABSymbolTree3Doc xpertVarsDoc = _pXVData.EstData.Info.XpertVars;
       ABPairSet clearanceList = new ABPairSet();
 
       int numCoverings = questionArray.Count;
 
-      XVData.CreateSectionFilter(clearanceList, XVData.xvDataQuestSectTags[(int)QUESTION_SECTION.INTERIOR_FLOOR_MATERIALS]);
+      XVData.CreateSectionFilter(clearanceList, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.FloorCovering]);
 
       for (int i = 0; i < numCoverings; i++)
       {
@@ -472,7 +471,7 @@ namespace XV.UI.Residential
 
     private void SaveInteriorFloorMaterials(bool clearPicklists)
     {
-      Questions questionArray = _pXVData.GetQuestions(QUESTION_SECTION.INTERIOR_FLOOR_MATERIALS);
+      Questions questionArray = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.FloorCovering);
       ABSymbolTree3Doc xpertVarsDoc = _pXVData.EstData.Info.XpertVars;
 
       XVRoomsDoc rooms = new XVRoomsDoc(_pXVData.XVRooms);
@@ -485,7 +484,7 @@ namespace XV.UI.Residential
       rooms.ExcludeAttachedAndGarages();
       rooms.MarkAll(groupMarks);
 
-      XVData.CreateSectionFilter(clearanceList, XVData.xvDataQuestSectTags[(int)QUESTION_SECTION.INTERIOR_FLOOR_MATERIALS]);
+      XVData.CreateSectionFilter(clearanceList, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.FloorCovering]);
 
       for (int i = 0; i < numCoverings; i++)
       {
@@ -500,7 +499,7 @@ namespace XV.UI.Residential
           {
             // Rooms edited individually keep their own percentages; this check runs per covering,
             // so a room edited after load keeps all of its values.
-            if (!Core.Data.Estimation.GroupingRoutines.IsAttachedType(room.Type) && !room.GetQuestionSectionEdited((int)QUESTION_SECTION.INTERIOR_FLOOR_MATERIALS))
+            if (!Core.Data.Estimation.GroupingRoutines.IsAttachedType(room.Type) && !room.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.FloorCovering))
             {
               ABSymbolTree3Doc roomsXpertVars = room.XpertVars;
 
@@ -534,7 +533,7 @@ namespace XV.UI.Residential
 
       // The section fails validation when its percentages in the estimate do not meet the section
       // rule; the picklist gets focus for the message.
-      if (!_pXVData.ValidateSection(xpertVarsDoc, QUESTION_SECTION.INTERIOR_FLOOR_MATERIALS, _pXVData.GetQuestionSectionTag(QUESTION_SECTION.INTERIOR_FLOOR_MATERIALS), false, false))
+      if (!_pXVData.ValidateSection(xpertVarsDoc, (int)XVDataRes.ResQuestSection.FloorCovering, _pXVData.GetQuestionSectionTag((int)XVDataRes.ResQuestSection.FloorCovering), false, false))
       {
         errorInfo = AddPageErrorInfo(errorInfo, pageID, _pklstInteriorFloorMaterial, XVRS.INTERIOR_FLOOR_MATERIAL_PERCENTAGE_NOT_100PERCENTDOT_NEWLINE);
       }
@@ -604,7 +603,7 @@ namespace XV.UI.Residential
     {
       if (!_onLoad)
       {
-        QUESTION_SECTION tagIndex = (QUESTION_SECTION) QUESTION_SECTION.INTERIOR_FLOOR_MATERIALS;
+        int tagIndex = (int)XVDataRes.ResQuestSection.FloorCovering;
 
         // The section has been modified so it should be saved.
         _pXVData.PutQuestionSectionEdited(tagIndex, true);

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using Core.UI;
 
-using Ixrerio.Estimating;
 using Ixrerio.Data.ProjDoc;
 
 namespace XV.UI.Residential
@@ -29,7 +28,7 @@ namespace XV.UI.Residential
 
 		public InteriorPage(XV.XVDataRes xvData, XVWriterRes xvWrit)
 		{
-			_type		         = XVWriterRes.PageType.INTERIOR;
+			_type		         = (int)XVWriterRes.ToolBarIDResInt.Interior;
 			_pXVData		     = xvData;
 			_pXVWrit		     = xvWrit;
 			_firstTime           = true;
@@ -48,19 +47,19 @@ namespace XV.UI.Residential
 			// caption they are given.
 			_pStaircasesAndConveyances = new ResListItemSection();
 			_pStaircasesAndConveyances.Initialize(_pXVData, _pXVWrit, 
-				XV.XVDataRes.ResQuestSection.STAIRCASES_AND_CONVEYANCES, 
+				XV.XVDataRes.ResQuestSection.StaircasesAndConveyances, 
 				Ixrerio.Data.XVRes.XVRS.STAIRCASES_AND_CONVEYANCES,
 				true, //useQuestions
 				true );//pageIsInt
 			_pElectricalFeaturesSection = new ResListItemSection();
 			_pElectricalFeaturesSection.Initialize(_pXVData, _pXVWrit, 
-				XV.XVDataRes.ResQuestSection.ELECTRICAL_FEATURES, 
+				XV.XVDataRes.ResQuestSection.ElectricalFeatures, 
 				Ixrerio.Data.XVRes.XVRS.ELECTRICAL_FEATURES,
 				true, //useQuestions
 				true );//pageIsInt
 			_pLightingSection = new ResListItemSection();
 			_pLightingSection.Initialize(_pXVData, _pXVWrit, 
-				XV.XVDataRes.ResQuestSection.LIGHTING, 
+				XV.XVDataRes.ResQuestSection.Lighting, 
 				Ixrerio.Data.XVRes.XVRS.LIGHTING,
 				true, //useQuestions
 				true );//pageIsInt
@@ -101,8 +100,8 @@ namespace XV.UI.Residential
 			}
 			// The page is registered as focused and visited before the sections load, so sections
 			// reading that state during LoadData see this page.
-			_pXVWrit.PutFocusPageID(XVWriterRes.PAGE_TYPE_INTERIOR);
-			_pXVData.PutPageVisitedInInterview( XVWriterRes.PAGE_TYPE_INTERIOR, true );
+			_pXVWrit.PutFocusPageID((int)XVWriterRes.ToolBarIDResInt.Interior);
+			_pXVData.PutPageVisitedInInterview( (int)XVWriterRes.ToolBarIDResInt.Interior, true );
 			_pInteriorWallMaterialSection.LoadData();
 			_pInteriorFloorMaterialSection.LoadData();
 			_pInteriorWallFinishesSection.LoadData();
@@ -111,7 +110,7 @@ namespace XV.UI.Residential
 			_pElectricalFeaturesSection.LoadData();
 			_pLightingSection.LoadData();			
 			_pRoomsSection.LoadData();
-			_pXVData.CurrentPage = XVWriterRes.PAGE_TYPE_INTERIOR;
+			_pXVData.CurrentPage = (int)XVWriterRes.ToolBarIDResInt.Interior;
 		}		
 
 		/// <summary>
@@ -196,11 +195,11 @@ namespace XV.UI.Residential
 			PageErrorInfo	info8			= null;	
 
 
-			info1			= _pInteriorWallMaterialSection.ValidatePage((int)XVWriterRes.PAGE_TYPE_INTERIOR);
-			info2			= _pInteriorFloorMaterialSection.ValidatePage((int)XVWriterRes.PAGE_TYPE_INTERIOR);
-			info3			= _pInteriorWallFinishesSection.ValidatePage((int)XVWriterRes.PAGE_TYPE_INTERIOR);
-			info4			= _pInteriorCeilingFinishesSection.ValidatePage((int)XVWriterRes.PAGE_TYPE_INTERIOR);
-			info8			= _pRoomsSection.ValidatePage((int)XVWriterRes.PAGE_TYPE_INTERIOR);
+			info1			= _pInteriorWallMaterialSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.Interior);
+			info2			= _pInteriorFloorMaterialSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.Interior);
+			info3			= _pInteriorWallFinishesSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.Interior);
+			info4			= _pInteriorCeilingFinishesSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.Interior);
+			info8			= _pRoomsSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.Interior);
 			
 			info = AddPageErrorInfo( info, info1 );
 			info = AddPageErrorInfo( info, info2 );

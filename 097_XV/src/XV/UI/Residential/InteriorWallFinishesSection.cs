@@ -8,7 +8,6 @@ using Core.Data.Estimation;
 using Core.UI;
 using Core.Sys;
 
-using Ixrerio.Estimating;
 using Ixrerio.Data.ProjDoc;
 
 namespace XV.UI.Residential
@@ -260,8 +259,8 @@ namespace XV.UI.Residential
 			// from the user. Without this check, loading would flag every room default as edited.
 			if(!_onLoad)
 			{
-				_pXVData.PutQuestionSectionEdited((int)XV.XVDataRes.ResQuestSection.INTERIOR_WALL_FINISHES, true);
-				_pXVData.PutTagEditedForQuestionSection((int)XV.XVDataRes.ResQuestSection.INTERIOR_WALL_FINISHES, e.Tag, true);
+				_pXVData.PutQuestionSectionEdited((int)XV.XVDataRes.ResQuestSection.InteriorWallFinish, true);
+				_pXVData.PutTagEditedForQuestionSection((int)XV.XVDataRes.ResQuestSection.InteriorWallFinish, e.Tag, true);
 				SetChanged();
 			}
 			return;
@@ -306,7 +305,7 @@ namespace XV.UI.Residential
 				else
 					SetEnabled(true);
 				
-				_pXVData.PutUISectionSeen((int)XV.XVDataRes.XVResSectionEnumeration.INTERIOR_WALL_FINISHES, true);
+				_pXVData.PutUISectionSeen((int)XV.XVDataRes.XDR_UI_SECTION.XDR_UI_WALL_FINISH, true);
 				_initialized = true;
 				
 				// The flag is cleared before AdjustHeights, so layout-driven picklist events after
@@ -333,7 +332,7 @@ namespace XV.UI.Residential
 			double	valInt	= 0;
 
 			Questions	questions	= (Questions)_pXVData.GetQuestions(
-				(int)XV.XVDataRes.ResQuestSection.INTERIOR_WALL_FINISHES);
+				(int)XV.XVDataRes.ResQuestSection.InteriorWallFinish);
 
 			Ixrerio.Data.ProjDoc.ProjectDoc		estData = (Ixrerio.Data.ProjDoc.ProjectDoc)_pXVData.EstData;
 			Core.Sys.ABSymbolTree3Doc		info	= estData.Info.XpertVars;
@@ -341,7 +340,7 @@ namespace XV.UI.Residential
 
 			int								count		= questions.Count;
 
-			XV.XVData.CreateSectionFilter( filter, XV.XVData.xvDataQuestSectTags[(int)XV.XVDataRes.ResQuestSection.INTERIOR_WALL_FINISHES] );
+			XV.XVData.CreateSectionFilter( filter, XV.XVData.xvDataQuestSectTags[(int)XV.XVDataRes.ResQuestSection.InteriorWallFinish] );
 			
 			for (int k = 0; k < count; k++)
 			{
@@ -393,7 +392,7 @@ namespace XV.UI.Residential
 		private void SaveInteriorWallFinishes(bool clearPicklists)
 		{
 			Questions	questions	= (Questions)_pXVData.GetQuestions(
-				(int)XV.XVDataRes.ResQuestSection.INTERIOR_WALL_FINISHES);
+				(int)XV.XVDataRes.ResQuestSection.InteriorWallFinish);
 
 			Ixrerio.Data.ProjDoc.ProjectDoc		estData = (Ixrerio.Data.ProjDoc.ProjectDoc)_pXVData.EstData;
 			Core.Sys.ABSymbolTree3Doc		info	= estData.Info.XpertVars;
@@ -407,7 +406,7 @@ namespace XV.UI.Residential
 			// IsAttachedType skips attached types again.
 			xvRooms.ExcludeAttachedAndGarages();
 			xvRooms.MarkAll(marks);
-			XV.XVData.CreateSectionFilter( filter, XV.XVData.xvDataQuestSectTags[(int)XV.XVDataRes.ResQuestSection.INTERIOR_WALL_FINISHES] );
+			XV.XVData.CreateSectionFilter( filter, XV.XVData.xvDataQuestSectTags[(int)XV.XVDataRes.ResQuestSection.InteriorWallFinish] );
 
 			for (int k = 0; k < count; k++)
 			{
@@ -427,7 +426,7 @@ namespace XV.UI.Residential
 						{
 							// Rooms whose wall finishes were edited individually keep their own
 							// answers. Only unedited rooms receive the estimate-level default.
-							if (!xvRoom.GetQuestionSectionEdited((int)XV.XVDataRes.ResQuestSection.INTERIOR_WALL_FINISHES))
+							if (!xvRoom.GetQuestionSectionEdited((int)XV.XVDataRes.ResQuestSection.InteriorWallFinish))
 							{
 								Core.Sys.ABSymbolTree3Doc roomInfo	= xvRoom.XpertVars;
 								roomInfo.SaveAnswer(filter, writePair);
@@ -459,8 +458,8 @@ namespace XV.UI.Residential
 			// here as not totalling 100 percent. It reads saved data, not the picklist, so
 			// SaveData must run first for current edits to count.
 			if( !_pXVData.ValidateSection( info1, 
-				(int)XV.XVDataRes.ResQuestSection.INTERIOR_WALL_FINISHES,
-				_pXVData.GetQuestionSectionTag( (int)XV.XVDataRes.ResQuestSection.INTERIOR_WALL_FINISHES ), false, false) )
+				(int)XV.XVDataRes.ResQuestSection.InteriorWallFinish,
+				_pXVData.GetQuestionSectionTag( (int)XV.XVDataRes.ResQuestSection.InteriorWallFinish ), false, false) )
 			
 			info = AddPageErrorInfo(info, pageID, _pklstInteriorWallFinishes, Ixrerio.Data.XVRes.XVRS.INTERIOR_WALL_FINISH_DOES_NOT_TOTAL_100PERCENTDOT );
 			

@@ -3,7 +3,6 @@ namespace XV.UI.Residential {
     using System.Drawing;
     using System.Windows.Forms;
     using System.ComponentModel;
-    using Core.Misc;
     using Core.Sys;
     using Core.UI;
     using Core.UI.Extended;
@@ -12,11 +11,9 @@ namespace XV.UI.Residential {
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.XV;
     using Ixrerio.Data.XVRes;
-    using Ixrerio.Misc;
     using Ixrerio.MP.Proj;
     using Ixrerio.UI.Global;
     using XV;
-    using XV.Busi;
     using XV.UI;
 
     public class InteriorWallMaterialSection: UserControl
@@ -284,8 +281,8 @@ namespace XV.UI.Residential {
         {
             if (!this._onLoad)
             {
-                this._pXVData.PutQuestionSectionEdited(Ixrerio.Busi.EDPL.ResSection.INTERIOR_WALL_MATERIALS, true);
-                this._pXVData.PutTagEditedForQuestionSection(Ixrerio.Busi.EDPL.ResSection.INTERIOR_WALL_MATERIALS, e.Tag, true);
+                this._pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.WallMaterial, true);
+                this._pXVData.PutTagEditedForQuestionSection((int)XVDataRes.ResQuestSection.WallMaterial, e.Tag, true);
                 this.SetChanged();
             }
         }
@@ -366,7 +363,7 @@ namespace XV.UI.Residential {
                     SetEnabled(true);
                 }
 
-                _pXVData.PutUISectionSeen(Ixrerio.Busi.EDPL.ResUISection.INTERIOR_WALL_MATERIALS, true);
+                _pXVData.PutUISectionSeen((int)XVDataRes.XDR_UI_SECTION.XDR_UI_WALL_MATERIAL, true);
                 AdjustHeights();
                 _onLoad = false;
             }
@@ -406,7 +403,7 @@ namespace XV.UI.Residential {
             _pklstInteriorWallMaterials.UpDownIncrement = 5;
             _pklstInteriorWallMaterials.UpDownDecrement = 1;
 
-            Questions questions = _pXVData.GetQuestions(Ixrerio.Busi.EDPL.ResSection.INTERIOR_WALL_MATERIALS);
+            Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.WallMaterial);
             ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 
             //Retrieves all of the rooms from the data system
@@ -444,11 +441,11 @@ namespace XV.UI.Residential {
                     xvRooms.MarkAll(groupMarks);
 
                     _pXVData.FillMRIArray(mriArray, xvRooms, groupMarks);
-                    _pXVData.FillInputDataFromMRIArray(xpertVars, mriArray, XVDataRes.ResQuestSection.INTERIOR_WALL_MATERIALS);
+                    _pXVData.FillInputDataFromMRIArray(xpertVars, mriArray, XVDataRes.ResQuestSection.WallMaterial);
                 }
             }
 
-            XVData.CreateSectionFilter(answerFilter, XVData.xvDataQuestSectTags[Ixrerio.Busi.EDPL.ResSection.INTERIOR_WALL_MATERIALS]);
+            XVData.CreateSectionFilter(answerFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.WallMaterial]);
 
             //Walks through the questions in the data system's interior Wall Materials section,
             //retrieves the stored values and displays the questions with their answers.
@@ -556,7 +553,7 @@ namespace XV.UI.Residential {
         {
             if (_pXVData.IsResidential || (_pXVData.IsCondoBWI && _pXVData.CondoIncludesInteriorWallMaterials))
             {
-                Questions questions = _pXVData.GetQuestions(Ixrerio.Busi.EDPL.ResSection.INTERIOR_WALL_MATERIALS);
+                Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.WallMaterial);
                 ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
                 XVRoomsDoc xvRooms = new XVRoomsDoc(_pXVData.XVRooms);
                 XVRoomDoc xvRoom = new XVRoomDoc();
@@ -567,7 +564,7 @@ namespace XV.UI.Residential {
                 xvRooms.ExcludeAttachedAndGarages();
                 xvRooms.MarkAll(groupMarks);
 
-                XVData.CreateSectionFilter(answerFilter, XVData.xvDataQuestSectTags[Ixrerio.Busi.EDPL.ResSection.INTERIOR_WALL_MATERIALS]);
+                XVData.CreateSectionFilter(answerFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.WallMaterial]);
 
                 //Walks all of the questions
                 for (int loop = 0; loop < length; ++loop)
@@ -583,7 +580,7 @@ namespace XV.UI.Residential {
                         do
                         {
                             if (!Core.Data.Estimation.GroupingRoutines.IsAttachedType(xvRoom.Type) &&
-                                !xvRoom.GetQuestionSectionEdited(Ixrerio.Busi.EDPL.ResSection.INTERIOR_WALL_MATERIALS))
+                                !xvRoom.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.WallMaterial))
                             {
                                 ABSymbolTree3Doc roomInputData = xvRoom.XpertVars;
                                 roomInputData.SaveAnswer(answerFilter, answer);
@@ -616,7 +613,7 @@ namespace XV.UI.Residential {
 
             PageErrorInfo errorInfo = null;
             double total = 0;
-            Questions questions = _pXVData.GetQuestions(Ixrerio.Busi.EDPL.ResSection.INTERIOR_WALL_MATERIALS);
+            Questions questions = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.WallMaterial);
             ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 
             //Retrieves all of the rooms from the data system
@@ -654,11 +651,11 @@ namespace XV.UI.Residential {
                     xvRooms.MarkAll(groupMarks);
 
                     _pXVData.FillMRIArray(mriArray, xvRooms, groupMarks);
-                    _pXVData.FillInputDataFromMRIArray(xpertVars, mriArray, XVDataRes.ResQuestSection.INTERIOR_WALL_MATERIALS);
+                    _pXVData.FillInputDataFromMRIArray(xpertVars, mriArray, XVDataRes.ResQuestSection.WallMaterial);
                 }
             }
 
-            XVData.CreateSectionFilter(answerFilter, XVData.xvDataQuestSectTags[Ixrerio.Busi.EDPL.ResSection.INTERIOR_WALL_MATERIALS]);
+            XVData.CreateSectionFilter(answerFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.WallMaterial]);
 
             //Walks all of the questions
             for (int loop = 0; loop < length; ++loop)

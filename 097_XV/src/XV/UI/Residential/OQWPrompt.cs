@@ -392,7 +392,7 @@ namespace XV.UI.Residential
 		private void UpdateQualityFromComboBox()
 		{
 			string desc = _pXVWrit.Translator.IHEldaVioDispToReal(_cmbQualities.Text, _pXVWrit.ProfileCode);
-			string tag = _pXVData.GetTagForQuestionSectionAndDescription(Ixrerio.Data.XV.XVQuestionSection.OverallQuality, desc);
+			string tag = _pXVData.GetTagForQuestionSectionAndDescription((int)XVDataRes.ResQuestSection.Quality, desc);
 			_pXVData.StructQuality = tag;
 			_pXVData.QualityPoints = _pXVData.GetQualityPointsFromTag(tag);
 		}

@@ -40,7 +40,7 @@ namespace XV.UI.Residential
 
 		public OwnerInformation(XVDataRes xvData, XVWriterRes xvWrit) : base ()
 		{
-			_type     = (int)WriterBase.WriterTypes.xvNone;
+			_type     = (int)XVWriterRes.ToolBarIDResInt.OwnerInfo;
 			_pXVData = xvData;
 			_pXVWrit = xvWrit;
 			_firstTime = true;
@@ -96,13 +96,13 @@ namespace XV.UI.Residential
 		public override void LoadData()
 		{
 			// load questions
-			Questions profileQuals = _pXVData.GetQuestions((int)XV.XVQuestionSection.OverallQuality);
-			PD        edt         = _pXVData.EstData.Info.XpertVars;
+			Questions profileQuals = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Quality);
+			ABSymbolTree3Doc edt         = _pXVData.EstData.Info.XpertVars;
 			ABPairSet specPair    = new ABPairSet();
 			int     count       = profileQuals.Count;
 
 			// create question section filter
-			XVData.CreateSectionFilter(specPair, XVData.xvDataQuestSectTags[(int)XV.XVQuestionSection.OverallQuality]);
+			XVData.CreateSectionFilter(specPair, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Quality]);
 
 			// set _profiles array
 			int currDest = 0;
@@ -124,8 +124,8 @@ namespace XV.UI.Residential
                 _firstTime = false;
 			}
 			// put page visited
-			_pXVWrit.PutFocusPageID((int)XV.XVPageID.OwnerInformation);
-			_pXVData.PutPageVisitedInInterview((int) XV.XVPageID.OwnerInformation, true);
+			_pXVWrit.PutFocusPageID((int)XVWriterRes.ToolBarIDResInt.OwnerInfo);
+			_pXVData.PutPageVisitedInInterview((int)XVWriterRes.ToolBarIDResInt.OwnerInfo, true);
 
 			// load data
 			_pOwnerInformationSection.LoadData();
@@ -134,7 +134,7 @@ namespace XV.UI.Residential
 			_pHistoricHomeSectionView.LoadData();
 			
 			// finally set the current page
-			_pXVData.CurrentPage = (int) XV.XVPageID.OwnerInformation;
+			_pXVData.CurrentPage = (int)XVWriterRes.ToolBarIDResInt.OwnerInfo;
 		}
 
 		public override void ClearData()
@@ -231,15 +231,15 @@ namespace XV.UI.Residential
 			PageErrorInfo section = null;
 
 			// validate owner information section
-            section = _pOwnerInformationSection.ValidatePage((int)XVPageID.OwnerInformation);
+            section = _pOwnerInformationSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.OwnerInfo);
 			info = AddPageErrorInfo(info, section);
 
 			// validate interview information section
-            section = _pInterviewInformationSection.ValidatePage((int)XVPageID.OwnerInformation);
+            section = _pInterviewInformationSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.OwnerInfo);
 			info = AddPageErrorInfo(info, section);
 
 			// validate property overview section
-            section = _pPropertyOverviewSection.ValidatePage((int)XVPageID.OwnerInformation);
+            section = _pPropertyOverviewSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.OwnerInfo);
 			info = AddPageErrorInfo(info, section);
 
 			return info;

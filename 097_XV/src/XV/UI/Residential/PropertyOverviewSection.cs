@@ -56,11 +56,11 @@ namespace XV.UI.Residential
 			WaitIndicator pWI = new WaitIndicator();
 			try
 			{
-				XV.Questions pPropQuests = _pXVData.GetQuestions(XVData.IDX_QUEST_STRUCT_PROFILE);
+				XV.Questions pPropQuests = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Profile);
 				ABPairSet pPropFilter = new ABPairSet();
 
 				int questSize2 = pPropQuests.Count;
-				XVData.CreateSectionFilter(pPropFilter, XVData.xvDataQuestSectTags[XVData.IDX_QUEST_STRUCT_PROFILE]);
+				XVData.CreateSectionFilter(pPropFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Profile]);
 				int arrInd = 0;
 				for (int i = 0; i < questSize2; i++)
 				{
@@ -105,7 +105,7 @@ namespace XV.UI.Residential
 					WireUpEvents();
 				}
 
-                _pXVData.PutUISectionSeen(XVData.QUALITY_WIZARD_SECTION_INDEX, true);
+                _pXVData.PutUISectionSeen((int)XVDataRes.XDR_UI_SECTION.XDR_UI_PROPERTY, true);
 
 				if (_pXVWrit.IsReadOnly)
 					SetEnabled(false);
@@ -145,14 +145,14 @@ namespace XV.UI.Residential
 			// Load usage
 			//********************
 			_cmbUsage.Items.Clear();
-			List<string> pDescs = _pXVData.GetDescriptionsFromQuestionSection(XVDataRes.IDX_QUEST_STRUCT_PURPOSE);
+			List<string> pDescs = _pXVData.GetDescriptionsFromQuestionSection(XVDataRes.ResQuestSection.Purpose);
 			foreach (string pDesc in pDescs)
 			{
 				_cmbUsage.Items.Add(pDesc);
 			}
 
 			_cmbUsage.SelectedIndex = _pXVData.GetSelectedIndexFromSingleAnswerQuestionSection(
-				XVDataRes.IDX_QUEST_STRUCT_PURPOSE, true);
+				XVDataRes.ResQuestSection.Purpose, true);
 
 			AdjustDropdownWidth(_cmbUsage);
 		}
@@ -218,11 +218,11 @@ namespace XV.UI.Residential
 			{
 				int iSelectedIndex = 0;
 				string strStyle = _pXVData.StructStyle;
-				XV.Questions pStyles = _pXVData.GetQuestions(XVData.IDX_QUEST_STRUCT_STYLE);
+				XV.Questions pStyles = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Style);
 				ABPairSet pStyleFilter = new ABPairSet();
 
 				int nQuests = pStyles.Count;
-				XVData.CreateSectionFilter(pStyleFilter, XVData.xvDataQuestSectTags[XVData.IDX_QUEST_STRUCT_STYLE]);
+				XVData.CreateSectionFilter(pStyleFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Style]);
 				for (int nQuest=0; nQuest<nQuests; nQuest++)
 				{
 					string strTag  = pStyles[nQuest].Tag;
@@ -286,10 +286,10 @@ namespace XV.UI.Residential
 			int iMax = 0;
 			int iMaxIdx = 0;
 
-			int nQuests = _pXVData.GetQuestions(XVData.IDX_QUEST_STRUCT_PROFILE).Count;
+			int nQuests = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Profile).Count;
 			for (int i=0; i<nQuests; i++)
 			{
-				string strTag		 = _pXVData.GetTagForQuestionSectionAndIndex(XVData.IDX_QUEST_STRUCT_PROFILE,i);
+				string strTag		 = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataRes.ResQuestSection.Profile,i);
 				string strDescEN_US	 = _pXVData.GetStructTypeDesc(strTag);
 				string strDescXXAA = _pXVWrit.Translator.IHEldaVioRealToDisp(strDescEN_US,_pXVWrit.ProfileCode);
 				_cmbProfile.Items.Add(strDescXXAA);
@@ -309,7 +309,7 @@ namespace XV.UI.Residential
 
 			if (_cmbProfile.Items.Count > 0)
 			{
-				string strTag = _pXVData.GetTagForQuestionSectionAndIndex(XVData.IDX_QUEST_STRUCT_PROFILE,iMaxIdx);
+				string strTag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataRes.ResQuestSection.Profile,iMaxIdx);
 				string strDescEN_US = _pXVData.GetStructTypeDesc(strTag);
 				_cmbProfile.Text = _pXVWrit.Translator.IHEldaVioRealToDisp(strDescEN_US,_pXVWrit.ProfileCode);
 			}
@@ -383,11 +383,11 @@ namespace XV.UI.Residential
 			//********************
 			int iSelectedIndex = 0;
 			string strStyle = _pXVData.SiteAccess;
-			XV.Questions pSiteAccessQuest = _pXVData.GetQuestions(XVData.IDX_QUEST_STRUCT_SITEACCESS);
+			XV.Questions pSiteAccessQuest = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.SiteAccess);
 			ABPairSet pSiteAccessFilter = new ABPairSet();
 
 			int nQuests = pSiteAccessQuest.Count;
-			XVData.CreateSectionFilter(pSiteAccessFilter, XVData.xvDataQuestSectTags[XVData.IDX_QUEST_STRUCT_SITEACCESS]);
+			XVData.CreateSectionFilter(pSiteAccessFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.SiteAccess]);
 			for (int nQuest=0; nQuest<nQuests; nQuest++)
 			{
 				string strTag  = pSiteAccessQuest[nQuest].Tag;
@@ -481,6 +481,7 @@ namespace XV.UI.Residential
 				// shows the alert unless the user has turned it off.
 				if ((_cmbUsage.SelectedIndex > 0) && _pXVData.IsResidential && (false == _pXVData.Settings.ResHideMultiplexAlert))
 				{
+#if false // MultiplexAlert (the multiplex usage alert dialog) is in no part.
 					using (MultiplexAlert multiplexAlert = new MultiplexAlert())
 					{
 						bool bMultiplexAlertDSTOChecked = multiplexAlert.ShowDialog(this, false);
@@ -499,6 +500,7 @@ namespace XV.UI.Residential
 							_pXVData.EstData.Xm8State.XTSettings.ResHideMultiplexAlert = false;
 						}
 					}
+#endif
 					_cmbUsage.Focus(); // Work around an OS issue
 				}
 			}
@@ -533,7 +535,7 @@ namespace XV.UI.Residential
 				{
 					// Always reads index 0 because each Remove shifts the rest down; the loop runs
 					// the starting count of times so every addition is removed.
-					pAdditions.Get(0, ref pAddt);
+					pAdditions.Get(0, out pAddt);
 					pAdditions.Remove(pAddt);
 				}
 
@@ -662,7 +664,7 @@ namespace XV.UI.Residential
 			int totalSF = SysMath.RoundDoubleToInt(aboveGradeSF + belowGradeSF);
 
 			// Display the value calculated
-			_calcBoxSF.IntVal = Math.Max(totalSF, XVData.MININUM_SQUARE_FOOTAGE);
+			_calcBoxSF.IntVal = Math.Max(totalSF, XVData.XV_MIN_SF);
 
 			// The total is read-only whenever any square-footage detail rows exist; the asterisk
 			// marks it as derived from them.
@@ -690,7 +692,7 @@ namespace XV.UI.Residential
 			}
 
 			// List of all struct types available
-			XV.Questions pStructAvailQuests = _pXVData.GetQuestions(XVData.IDX_QUEST_STRUCT_PROFILE);
+			XV.Questions pStructAvailQuests = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Profile);
 			int nStructAvail = pStructAvailQuests.Count;
 			int iPropToSel = -1;
 
@@ -787,7 +789,7 @@ namespace XV.UI.Residential
 			ABPairSet pQuestDataFilter = new ABPairSet();
 
 			int nQuests = pQuestData.Count;
-			XVData.CreateSectionFilter(pQuestDataFilter, XVData.xvDataQuestSectTags[XVData.IDX_QUEST_STRUCT_QUALITY]);
+			XVData.CreateSectionFilter(pQuestDataFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Quality]);
 			for (int nQuest=0; nQuest<nQuests; nQuest++)
 			{
 				string strDesc = pQuestData[nQuest].Desc;
@@ -798,7 +800,7 @@ namespace XV.UI.Residential
 					_pXVData.StructQuality = strTag;
 
 					// Tie basement quality to chosen quality if it hasn't been done so manually
-					if (!_pXVData.GetStructVarEdited(XVData.KEY_IDX_BASEMENT_TYPE))
+					if (!_pXVData.GetStructVarEdited((int)XVDataRes.ResStructVar.BasementQuality))
 					{
 						_pXVData.PutBasementQuality(strTag);
 					}
@@ -828,12 +830,12 @@ namespace XV.UI.Residential
 			{
 				strUsageDesc = _pXVWrit.Translator.IHEldaVioDispToReal(_cmbUsage.Text, _pXVData.ProfileCode);
 
-				XV.Questions pStructOccupValQuest = _pXVData.GetQuestions(XVData.IDX_QUEST_STRUCT_PURPOSE);
+				XV.Questions pStructOccupValQuest = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Purpose);
 				ABSymbolTree3Doc pXpertVars = _pXVData.EstData.Info.XpertVars;
 
 				ABPairSet pStructOccupValFilter = new ABPairSet();
 				int nQuests = pStructOccupValQuest.Count;
-				XVData.CreateSectionFilter(pStructOccupValFilter, XVData.xvDataQuestSectTags[XVData.IDX_QUEST_STRUCT_PURPOSE]);
+				XVData.CreateSectionFilter(pStructOccupValFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Purpose]);
 				for (int nQuest=0; nQuest<nQuests; nQuest++)
 				{
 					string strDesc = pStructOccupValQuest[nQuest].Desc;
@@ -843,7 +845,7 @@ namespace XV.UI.Residential
 						strUsageTag = pStructOccupValQuest[nQuest].Tag;
 
 						// Save in session - but not in the value - it's special
-						pStructOccupValPair = new ABPair(strUsageTag, XVData.DWELLING_OCCUP_VALUE);
+						pStructOccupValPair = new ABPair(strUsageTag, 100);
 						pXpertVars.SaveAnswer(pStructOccupValFilter, pStructOccupValPair);
 
 						// Save in API
@@ -870,10 +872,10 @@ namespace XV.UI.Residential
 		{
 			string strStyleDesc = _pXVWrit.Translator.IHEldaVioDispToReal(_cmbStyle.Text, _pXVData.ProfileCode);
 
-			XV.Questions pStyleData = _pXVData.GetQuestions(XVData.IDX_QUEST_STRUCT_STYLE);
+			XV.Questions pStyleData = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Style);
 			ABPairSet pStyleDataFilter = new ABPairSet();
 			int nQuests = pStyleData.Count;
-			XVData.CreateSectionFilter(pStyleDataFilter, XVData.xvDataQuestSectTags[XVData.IDX_QUEST_STRUCT_STYLE]);
+			XVData.CreateSectionFilter(pStyleDataFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Style]);
 
 			// Quality points are recalculated before the style tag changes.
 			_pXVData.CalculateQualityPoints();
@@ -942,10 +944,10 @@ namespace XV.UI.Residential
 		{
 			string strProfileDesc = _pXVWrit.Translator.IHEldaVioDispToReal(_cmbProfile.Text, _pXVWrit.ProfileCode);
 
-			int nQuestions			   = _pXVData.GetQuestions(XVData.IDX_QUEST_STRUCT_PROFILE).Count;
+			int nQuestions			   = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Profile).Count;
 			for( int i=0; i<nQuestions; i++ )
 			{
-				string strTag = _pXVData.GetTagForQuestionSectionAndIndex(XVData.IDX_QUEST_STRUCT_PROFILE, i);
+				string strTag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataRes.ResQuestSection.Profile, i);
 
 				if (strProfileDesc == _pXVData.GetStructTypeDesc(strTag))
 				{
@@ -1001,11 +1003,11 @@ namespace XV.UI.Residential
 		{
 			string strSiteAccessDesc = _pXVWrit.Translator.IHEldaVioDispToReal(_cmbSiteAccess.Text, _pXVData.ProfileCode);
 
-			XV.Questions pSiteAccessQuest = _pXVData.GetQuestions(XVData.IDX_QUEST_STRUCT_SITEACCESS);
+			XV.Questions pSiteAccessQuest = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.SiteAccess);
 
 			ABPairSet pSiteAccessFilter = new ABPairSet();
 			int nQuests = pSiteAccessQuest.Count;
-			XVData.CreateSectionFilter(pSiteAccessFilter, XVData.xvDataQuestSectTags[XVData.IDX_QUEST_STRUCT_STYLE]);
+			XVData.CreateSectionFilter(pSiteAccessFilter, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Style]);
 			for (int nQuest=0; nQuest<nQuests; nQuest++)
 			{
 				string strDesc = pSiteAccessQuest[nQuest].Desc;

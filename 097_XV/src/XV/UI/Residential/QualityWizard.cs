@@ -207,7 +207,7 @@ namespace XV.UI.Residential
             _pXVData.PutTagEditedForQuestionSection(11, "TRN", _pXVData.GetTagEditedForQuestionSection(11, "TRN"));
 
             // Sketch variables
-            _pXVData.PutRoomTypeEdited(Estimation.GroupingType.SketchQuestion, _pXVData.GetRoomTypeEdited(Estimation.GroupingType.SketchQuestion));
+            _pXVData.PutRoomTypeEdited(Core.Data.Estimation.GroupingType.SketchQuestion, _pXVData.GetRoomTypeEdited(Core.Data.Estimation.GroupingType.SketchQuestion));
             _pXVData.PutQuestionSectionEdited(13, _pXVData.GetQuestionSectionEdited(13));
             _pXVData.PutTagEditedForQuestionSection(13, "OS", _pXVData.GetTagEditedForQuestionSection(13, "OS"));
             _pXVData.PutTagEditedForQuestionSection(13, "CV", _pXVData.GetTagEditedForQuestionSection(13, "CV"));
@@ -246,7 +246,7 @@ namespace XV.UI.Residential
             _pXVData.PutTagEditedForQuestionSection(11, "TRN", true);
 
             // Sketch variables
-            _pXVData.PutRoomTypeEdited(Estimation.GroupingType.SketchQuestion, true);
+            _pXVData.PutRoomTypeEdited(Core.Data.Estimation.GroupingType.SketchQuestion, true);
             _pXVData.PutQuestionSectionEdited(13, true);
             _pXVData.PutTagEditedForQuestionSection(13, "OS", true);
             _pXVData.PutTagEditedForQuestionSection(13, "CV", true);

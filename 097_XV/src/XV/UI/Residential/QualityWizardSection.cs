@@ -9,7 +9,6 @@ using Core.Data.Estimation;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.UI;
-using XV.UI.Global;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XV;
 using Ixrerio.Busi.EstimateData;
@@ -1465,13 +1464,13 @@ namespace XV.UI.Residential {
 
 		private void LoadRoofCoverings() {
 			if(_cmbRoofCovering != null) {
-				LoadQuestionSection((int) XVDataRes.ResQuestSection.RoofCoveringAndGutters, _cmbRoofCovering, _roofTags, new string[0]);
+				LoadQuestionSection((int) XVDataRes.ResQuestSection.RoofCovering, _cmbRoofCovering, _roofTags, new string[0]);
 			}
 		}
 
 		private void LoadExteriorWallFinishes() {
 			if(_cmbExteriorWallFinish != null) {
-				LoadQuestionSection((int) XVDataRes.ResQuestSection.ExtWallsAndDecorCovers, _cmbExteriorWallFinish, _exteriorWallFinishTags, new string[0]);
+				LoadQuestionSection((int) XVDataRes.ResQuestSection.ExteriorWallFinish, _cmbExteriorWallFinish, _exteriorWallFinishTags, new string[0]);
 			}
 		}
 
@@ -1500,12 +1499,12 @@ namespace XV.UI.Residential {
 			var specialTags = new[] { TAG_CARPET_FLOOR_COVERING };
 
 			if(_cmbFloorCovering != null) {
-				LoadQuestionSection((int) XVDataRes.ResQuestSection.InteriorFloorFinishes, _cmbFloorCovering, _floorCoveringTags, specialTags);
+				LoadQuestionSection((int) XVDataRes.ResQuestSection.FloorCovering, _cmbFloorCovering, _floorCoveringTags, specialTags);
 			}
 		}
 
 		private void LoadCountertops() {
-			Questions questions = _pXVData.GetQuestions((int) XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc);
+			Questions questions = _pXVData.GetQuestions((int) XVDataRes.ResQuestSection.CounterVanityTops);
 			var rooms = new XVRoomsDoc(_pXVData.XVRooms);
 			var room = new XVRoomDoc();
 			var rps = new GroupMarks();
@@ -1516,7 +1515,7 @@ namespace XV.UI.Residential {
 			// the countertop vote.
 			rooms.ExcludeAttachedAndGarages();
 			rooms.MarkAll(rps);
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.CounterVanityTops]);
 
 			_cmbCountertopMaterial.Items.Clear();
 
@@ -1559,7 +1558,7 @@ namespace XV.UI.Residential {
 			// With no kitchen rooms, the selection falls back to the material saved by a previous
 			// SaveCountertops.
 			string selectedCountertop = !hasKitchen ? _pXVData.QualityWizardKitchenCountertopMaterial :
-				FindTagWithGreatestValue(tagValueSums, XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc);
+				FindTagWithGreatestValue(tagValueSums, XVDataRes.ResQuestSection.CounterVanityTops);
 
 			if(!String.IsNullOrEmpty(selectedCountertop)) {
 				// The index is -1 when the tag is not in the question list, which leaves the combo
@@ -1754,7 +1753,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.IntStairAndSkylights]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.InteriorFeatures]);
 
 			var pair = new ABPair("BB", (object) 0);
 			xpertVars.GetAnswer(filterPairSet, pair);
@@ -1797,7 +1796,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.IntStairAndSkylights]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.InteriorFeatures]);
 
 			var pair = new ABPair("8", (object) 0);
 			xpertVars.GetAnswer(filterPairSet, pair);
@@ -1810,7 +1809,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.IntStairAndSkylights]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.InteriorFeatures]);
 
 			var pair = new ABPair("ARC", (object) 0);
 			xpertVars.GetAnswer(filterPairSet, pair);
@@ -1823,7 +1822,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.IntStairAndSkylights]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.InteriorFeatures]);
 
 			var pair = new ABPair("TRN", (object) 0);
 			xpertVars.GetAnswer(filterPairSet, pair);
@@ -1923,7 +1922,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.StaircaseHandrails]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.HomeSystems]);
 
 			var pair = new ABPair("OS", (object) 0);
 			xpertVars.GetAnswer(filterPairSet, pair);
@@ -1936,7 +1935,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.PetActIslands]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.HomeSystems]);
 
 			var pair = new ABPair("CV", (object) 0);
 			xpertVars.GetAnswer(filterPairSet, pair);
@@ -2045,7 +2044,7 @@ namespace XV.UI.Residential {
 			
 			// The section is flagged as edited on every selection change, even one ignored for
 			// scoring. Downstream code can then see that the wizard touched it.
-			_pXVData.PutQuestionSectionEdited((int) XVDataRes.ResQuestSection.RoofCoveringAndGutters, true);
+			_pXVData.PutQuestionSectionEdited((int) XVDataRes.ResQuestSection.RoofCovering, true);
 
 			if(!_onLoad) {
 				CalculateRoofingPoints();
@@ -2057,7 +2056,7 @@ namespace XV.UI.Residential {
 				toolTip1.SetToolTip(_cmbExteriorWallFinish, _cmbExteriorWallFinish.Text);
 			}
 
-			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.ExtWallsAndDecorCovers, true);
+			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.ExteriorWallFinish, true);
 
 			if(!_onLoad) {
 				CalculateExteriorWallFinishPoints();
@@ -2078,7 +2077,7 @@ namespace XV.UI.Residential {
 			if(_cmbFloorCovering != null) {
 				toolTip1.SetToolTip(_cmbFloorCovering, _cmbFloorCovering.Text);
 			}
-			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.InteriorFloorFinishes, true);
+			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.FloorCovering, true);
 
 			if(!_onLoad) {
 				CalculateFloorCoveringPoints();
@@ -2089,7 +2088,7 @@ namespace XV.UI.Residential {
 			if(_cmbCountertopMaterial != null) {
 				toolTip1.SetToolTip(_cmbCountertopMaterial, _cmbCountertopMaterial.Text);
 			}
-			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc, true);
+			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.CounterVanityTops, true);
 
 			if(!_onLoad) {
 				CalculateCountertopPoints();
@@ -2159,8 +2158,8 @@ namespace XV.UI.Residential {
 		}
 
 		private void _upDownBuiltInBookcases_ValueChanged(object sender, EventArgs e) {
-			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.IntStairAndSkylights, true);
-			_pXVData.PutTagEditedForQuestionSection((int)XVDataRes.ResQuestSection.IntStairAndSkylights, "BB", true);
+			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.InteriorFeatures, true);
+			_pXVData.PutTagEditedForQuestionSection((int)XVDataRes.ResQuestSection.InteriorFeatures, "BB", true);
 
 			if(!_onLoad) {
 				CalculateBuiltInBookcasePoints();
@@ -2178,8 +2177,8 @@ namespace XV.UI.Residential {
 		}
 
 		private void _upDownOrnateStaircases_ValueChanged(object sender, EventArgs e) {
-			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.StaircaseHandrails, true);
-			_pXVData.PutTagEditedForQuestionSection((int)XVDataRes.ResQuestSection.StaircaseHandrails, "OS", true);
+			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.HomeSystems, true);
+			_pXVData.PutTagEditedForQuestionSection((int)XVDataRes.ResQuestSection.HomeSystems, "OS", true);
 
 			if(!_onLoad) {
 				CalculateOrnateStaircasePoints();
@@ -2187,8 +2186,8 @@ namespace XV.UI.Residential {
 		}
 
 		private void _upDownCentralVacuumSystems_ValueChanged(object sender, EventArgs e) {
-			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.PetActIslands, true);
-			_pXVData.PutTagEditedForQuestionSection((int)XVDataRes.ResQuestSection.PetActIslands, "CV", true);
+			_pXVData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.HomeSystems, true);
+			_pXVData.PutTagEditedForQuestionSection((int)XVDataRes.ResQuestSection.HomeSystems, "CV", true);
 
 			if(!_onLoad) {
 				CalculateCentralVacuumSystemPoints();
@@ -2288,7 +2287,7 @@ namespace XV.UI.Residential {
 				if(yearBuilt < 1955 && XVDataRes.UseBeforeYearBuiltCutoffRoofingValue(tag)) {
 					_roofingQualityPoints = XVDataRes.GetBeforeYearBuiltRoofingValue(tag);
 				} else {
-					_roofingQualityPoints = GetSectionQualityPoints((int) XVDataRes.ResQuestSection.RoofCoveringAndGutters, _cmbRoofCovering,
+					_roofingQualityPoints = GetSectionQualityPoints((int) XVDataRes.ResQuestSection.RoofCovering, _cmbRoofCovering,
 						_roofTags);
 				}
 			}
@@ -2297,7 +2296,7 @@ namespace XV.UI.Residential {
 
 		private void CalculateExteriorWallFinishPoints() {
 			if(_cmbExteriorWallFinish != null) {
-				_exteriorWallFinishQualityPoints = GetSectionQualityPoints((int) XVDataRes.ResQuestSection.ExtWallsAndDecorCovers,
+				_exteriorWallFinishQualityPoints = GetSectionQualityPoints((int) XVDataRes.ResQuestSection.ExteriorWallFinish,
 					_cmbExteriorWallFinish, _exteriorWallFinishTags);
 			}
 
@@ -2318,7 +2317,7 @@ namespace XV.UI.Residential {
 
 		private void CalculateFloorCoveringPoints() {
 			if(_cmbFloorCovering != null) {
-				_floorCoveringQualityPoints = GetSectionQualityPoints((int) XVDataRes.ResQuestSection.InteriorFloorFinishes, _cmbFloorCovering,
+				_floorCoveringQualityPoints = GetSectionQualityPoints((int) XVDataRes.ResQuestSection.FloorCovering, _cmbFloorCovering,
 					_floorCoveringTags);
 			}
 
@@ -2327,7 +2326,7 @@ namespace XV.UI.Residential {
 
 		private void CalculateCountertopPoints() {
 			if(_cmbCountertopMaterial != null) {
-				_countertopQualityPoints = GetSectionQualityPoints((int) XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc,
+				_countertopQualityPoints = GetSectionQualityPoints((int) XVDataRes.ResQuestSection.CounterVanityTops,
 					_cmbCountertopMaterial, _countertopMaterialTags);
 			}
 
@@ -2696,22 +2695,22 @@ namespace XV.UI.Residential {
 			// 12.1–26.0 Fair, 0–12.0 Poor. A total of 38.0 is Average. Only a negative total gives
 			// None.
 			if(_totalQualityPoints >= 50.1f) {
-				resOQ = OVERALL_QUALITY.Superior;
+				resOQ = OVERALL_QUALITY.OVERALL_QUALITY_PREMIUM;
 			} else if(_totalQualityPoints >= 38.1f) {
-				resOQ = OVERALL_QUALITY.Good;
+				resOQ = OVERALL_QUALITY.OVERALL_QUALITY_CUSTOM;
 			} else if(_totalQualityPoints >= 26.1f) {
-				resOQ = OVERALL_QUALITY.Average;
+				resOQ = OVERALL_QUALITY.OVERALL_QUALITY_ABOVE_AVERAGE;
 			} else if(_totalQualityPoints >= 12.1f) {
-				resOQ = OVERALL_QUALITY.Fair;
+				resOQ = OVERALL_QUALITY.OVERALL_QUALITY_STANDARD;
 			} else if(_totalQualityPoints >= 0) {
-				resOQ = OVERALL_QUALITY.Poor;
+				resOQ = OVERALL_QUALITY.OVERALL_QUALITY_ECONOMY;
 			} else {
-				resOQ = OVERALL_QUALITY.None;
+				resOQ = OVERALL_QUALITY.OVERALL_QUALITY_UNKOWN;
 			}
 
 			// Unknown shows an empty label. Every other value indexes OverallQualityResNames by
 			// its enum number.
-			string text = (resOQ == OVERALL_QUALITY.Unknown) ? string.Empty : QualityWizardPointSystem.OverallQualityResNames[(int) resOQ];
+			string text = (resOQ == OVERALL_QUALITY.OVERALL_QUALITY_UNKOWN) ? string.Empty : QualityWizardPointSystem.OverallQualityResNames[(int) resOQ];
 			// The label is assigned only when the text differs, which avoids needless repaints
 			// during the repeated recalculations.
 			if(_lblQuality.Text != text) {
@@ -2859,13 +2858,13 @@ namespace XV.UI.Residential {
 
 		private void SaveRoofCoverings() {
 			if(_cmbRoofCovering != null) {
-				SaveQuestionSection((int) XVDataRes.ResQuestSection.RoofCoveringAndGutters, _cmbRoofCovering, _roofTags);
+				SaveQuestionSection((int) XVDataRes.ResQuestSection.RoofCovering, _cmbRoofCovering, _roofTags);
 			}
 		}
 
 		private void SaveExteriorWallFinishes() {
 			if(_cmbExteriorWallFinish != null) {
-				SaveQuestionSection((int) XVDataRes.ResQuestSection.ExtWallsAndDecorCovers, _cmbExteriorWallFinish, _exteriorWallFinishTags);
+				SaveQuestionSection((int) XVDataRes.ResQuestSection.ExteriorWallFinish, _cmbExteriorWallFinish, _exteriorWallFinishTags);
 			}
 		}
 
@@ -2900,7 +2899,7 @@ namespace XV.UI.Residential {
 		/// Sets all the values for all floor coverings to 0.
 		/// </summary>
 		private void ClearFloorCoveringValues() {
-			Questions questions = _pXVData.GetQuestions((int) XVDataRes.ResQuestSection.InteriorFloorFinishes);
+			Questions questions = _pXVData.GetQuestions((int) XVDataRes.ResQuestSection.FloorCovering);
 			ABSymbolTree3Doc profileXpert = _pXVData.EstData.Info.XpertVars;
 			var rooms = new XVRoomsDoc(_pXVData.XVRooms);
 			var room = new XVRoomDoc();
@@ -2910,7 +2909,7 @@ namespace XV.UI.Residential {
 
 			rooms.ExcludeAttachedAndGarages();
 			rooms.MarkAll(rps);
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.InteriorFloorFinishes]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.FloorCovering]);
 
 			for(int questionIndex = 0; questionIndex < numQuestions; questionIndex++) {
 				Question q = questions[questionIndex];
@@ -2921,7 +2920,7 @@ namespace XV.UI.Residential {
 					do {
 						// Rooms whose floor section was edited by hand keep their own answers.
 						// Attached rooms are skipped as well. The profile is always cleared.
-						if(!GroupingRoutines.IsAttachedType(room.Type) && !room.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.InteriorFloorFinishes)) {
+						if(!GroupingRoutines.IsAttachedType(room.Type) && !room.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.FloorCovering)) {
 							ABSymbolTree3Doc roomXpert = room.XpertVars;
 							roomXpert.SaveAnswer(filterPairSet, pair);
 						}
@@ -2942,13 +2941,13 @@ namespace XV.UI.Residential {
 
 			rooms.ExcludeAttachedAndGarages();
 			rooms.MarkAll(rps);
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.InteriorFloorFinishes]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.FloorCovering]);
 
 			var pair = new ABPair(tag, (object) valueToSave);
 
 			if(rooms.GetFirst(room)) {
 				do {
-					if(!GroupingRoutines.IsAttachedType(room.Type) && !room.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.InteriorFloorFinishes)) {
+					if(!GroupingRoutines.IsAttachedType(room.Type) && !room.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.FloorCovering)) {
 						ABSymbolTree3Doc roomXpert = room.XpertVars;
 						roomXpert.SaveAnswer(filterPairSet, pair);
 					}
@@ -2979,7 +2978,7 @@ namespace XV.UI.Residential {
 		}
 
 		private void ClearCountertopValues() {
-			Questions questions = _pXVData.GetQuestions((int) XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc);
+			Questions questions = _pXVData.GetQuestions((int) XVDataRes.ResQuestSection.CounterVanityTops);
 			var rooms = new XVRoomsDoc(_pXVData.XVRooms);
 			var room = new XVRoomDoc();
 			var rps = new GroupMarks();
@@ -2988,7 +2987,7 @@ namespace XV.UI.Residential {
 
 			rooms.ExcludeAttachedAndGarages();
 			rooms.MarkAll(rps);
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.CounterVanityTops]);
 
 			for(int questionIndex = 0; questionIndex < numQuestions; questionIndex++) {
 				Question q = questions[questionIndex];
@@ -3000,7 +2999,7 @@ namespace XV.UI.Residential {
 						// Only kitchen rooms without hand-edited fixture answers are cleared here.
 						// Other rooms keep their countertop answers.
 						if(room.Type == GroupingType.Kitchen) {
-							if(!room.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc)) {
+							if(!room.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.CounterVanityTops)) {
 								ABSymbolTree3Doc roomXpert = room.XpertVars;
 								roomXpert.SaveAnswer(filterPairSet, pair);
 							}
@@ -3018,14 +3017,14 @@ namespace XV.UI.Residential {
 
 			rooms.ExcludeAttachedAndGarages();
 			rooms.MarkAll(rps);
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int) XVDataRes.ResQuestSection.CounterVanityTops]);
 
 			var pair = new ABPair(tag, (object) valueToSave);
 
 			if(rooms.GetFirst(room)) {
 				do {
 					if(room.Type == GroupingType.Kitchen) {
-						if(!room.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.BathAndKitchenFixturesAndMisc)) {
+						if(!room.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.CounterVanityTops)) {
 							ABSymbolTree3Doc roomXpert = room.XpertVars;
 							roomXpert.SaveAnswer(filterPairSet, pair);
 						}
@@ -3121,7 +3120,7 @@ namespace XV.UI.Residential {
 				}
 
 				var filterImpactPairSet = new ABPairSet();
-				Questions impactFireplaceList = _pXVData.GetQuestions((int) XVDataRes.ResQuestSection.FireplaceDetails);
+				Questions impactFireplaceList = _pXVData.GetQuestions((int) XVDataRes.ResQuestSection.Fireplaces);
 				ABSymbolTree3Doc userProfileXpert = _pXVData.EstData.Info.XpertVars;
 				int numImpactFps = impactFireplaceList.Count;
 
@@ -3130,7 +3129,7 @@ namespace XV.UI.Residential {
 				string optionTags = "";
 				string optionValues = "";
 
-				XVDataRes.CreateSectionFilter(filterImpactPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.FireplaceDetails]);
+				XVDataRes.CreateSectionFilter(filterImpactPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Fireplaces]);
 
 				for(int optionIndex = 0; optionIndex < numImpactFps; optionIndex++) {
 					if(optionIndex != 0) {
@@ -3149,9 +3148,9 @@ namespace XV.UI.Residential {
 					optionTags += tag;
 
 					// get the value for this option
-					var pair = new ABPair(tag, (object) 0);
-					userProfileXpert.GetAnswer(filterImpactPairSet, pair);
-					double doubleValue = pair.Answer.GetDouble();
+					var optionPair = new ABPair(tag, (object) 0);
+					userProfileXpert.GetAnswer(filterImpactPairSet, optionPair);
+					double doubleValue = optionPair.Answer.GetDouble();
 					var intValue = (int) doubleValue;
 					optionValues += intValue.ToString();
 				}
@@ -3201,7 +3200,7 @@ namespace XV.UI.Residential {
 
 					// Removes the first record of this type, then shifts every later index down by
 					// one so the indices stay contiguous.
-					if(fireplaces.GetFirst(ref xve)) {
+					if(fireplaces.GetFirst(out xve)) {
 						do {
 							string xveType = xve.FireplaceType;
 							
@@ -3211,7 +3210,7 @@ namespace XV.UI.Residential {
 								fireplaces.Remove(xve);
 
 								// decrease index of any subsequent ones
-								if(!fireplaces.GetFirst(ref xve)) {
+								if(!fireplaces.GetFirst(out xve)) {
 									break;
 								}
 
@@ -3221,13 +3220,13 @@ namespace XV.UI.Residential {
 									if(otherIndex > savedIndex) {
 										xve.FireplaceIndex = otherIndex - 1;
 									}
-								} while(fireplaces.GetNext(xve, ref xve));
+								} while(fireplaces.GetNext(xve, out xve));
 
 								// One record is removed per outer iteration. The outer loop
 								// repeats for the full difference.
 								break;
 							}
-						} while(fireplaces.GetNext(xve, ref xve));
+						} while(fireplaces.GetNext(xve, out xve));
 					}
 				}
 			}
@@ -3246,7 +3245,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.IntStairAndSkylights]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.InteriorFeatures]);
 
 			int bldRes = _upDownBuiltInBookcases.Value;
 			var pair = new ABPair("BB", (object) bldRes);
@@ -3282,7 +3281,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.IntStairAndSkylights]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.InteriorFeatures]);
 
 			int bldRes = _upDownEightFootDoors.Value;
 			var pair = new ABPair("8", (object) bldRes);
@@ -3293,7 +3292,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.IntStairAndSkylights]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.InteriorFeatures]);
 
 			int bldRes = _upDownArchTopDoors.Value;
 			var pair = new ABPair("ARC", (object) bldRes);
@@ -3304,7 +3303,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.IntStairAndSkylights]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.InteriorFeatures]);
 
 			int bldRes = _upDownTransomWindows.Value;
 			var pair = new ABPair("TRN", (object) bldRes);
@@ -3482,7 +3481,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.StaircaseHandrails]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.HomeSystems]);
 
 			int bldRes = _upDownOrnateStaircases.Value;
 			var pair = new ABPair("OS", (object) bldRes);
@@ -3493,7 +3492,7 @@ namespace XV.UI.Residential {
 			ABSymbolTree3Doc xpertVars = _pXVData.EstData.Info.XpertVars;
 			var filterPairSet = new ABPairSet();
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.PetActIslands]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.HomeSystems]);
 
 			int bldRes = _upDownCentralVacuumSystems.Value;
 			var pair = new ABPair("CV", (object) bldRes);
@@ -3512,7 +3511,7 @@ namespace XV.UI.Residential {
 			var filterPairSet = new ABPairSet();
 			int numQualities = res1Qualities.Count;
 
-			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.OverallQuality]);
+			XVDataRes.CreateSectionFilter(filterPairSet, XVData.xvDataQuestSectTags[(int)XVDataRes.ResQuestSection.Quality]);
 
 			for(int i = 0; i < numQualities; i++) {
 				string desc = res1Qualities[i].Desc;

@@ -32,9 +32,9 @@ namespace XV.UI.Residential
 
         private XVDataRes _pXVData;
         private XVWriterRes _pXVWrit;
-        private Ixrerio.Data.XV.XVSqFtUtil.CalcType _levelTwoCalcType = Ixrerio.Data.XV.XVSqFtUtil.CalcType.Sf;
-        private Ixrerio.Data.XV.XVSqFtUtil.CalcType _levelThreeCalcType = Ixrerio.Data.XV.XVSqFtUtil.CalcType.Sf;
-        private Ixrerio.Data.XV.XVSqFtUtil.CalcType _levelFourCalcType = Ixrerio.Data.XV.XVSqFtUtil.CalcType.Sf;
+        private Ixrerio.Data.XV.XVSqFtUtil.CalcType _levelTwoCalcType = Ixrerio.Data.XV.XVSqFtUtil.CalcType.SF;
+        private Ixrerio.Data.XV.XVSqFtUtil.CalcType _levelThreeCalcType = Ixrerio.Data.XV.XVSqFtUtil.CalcType.SF;
+        private Ixrerio.Data.XV.XVSqFtUtil.CalcType _levelFourCalcType = Ixrerio.Data.XV.XVSqFtUtil.CalcType.SF;
         private bool _loading;
         private bool _okToSave;
         private bool _updating;
@@ -525,7 +525,7 @@ namespace XV.UI.Residential
 
         private void LoadAboveGradeItems(XVSqFtDetailsDoc sfDetailsDoc)
         {
-            List<XVSqFtDetailDoc> aboveGradeItems = XVData.GetSFDetailItems(sfDetailsDoc, XVSqFtUtil.GradeType.AboveGrade);
+            List<XVSqFtDetailDoc> aboveGradeItems = XVData.GetSFDetailItems(sfDetailsDoc, XVSqFtUtil.GradeType.Above);
 
             // If there's more than 3 something is wrong!
             int count = aboveGradeItems.Count;
@@ -627,7 +627,7 @@ namespace XV.UI.Residential
 
         private void LoadBasementItem(XVSqFtDetailsDoc sfDetailsDoc)
         {
-            List<XVSqFtDetailDoc> basementItems = XVData.GetSFDetailItems(sfDetailsDoc, XVSqFtUtil.GradeType.Basement);
+            List<XVSqFtDetailDoc> basementItems = XVData.GetSFDetailItems(sfDetailsDoc, XVSqFtUtil.GradeType.Below);
 
             // A basement is loaded only when there is exactly one such item. Zero or several leave
             // the basement panel hidden.
@@ -743,8 +743,8 @@ namespace XV.UI.Residential
             int finishedSquareFootage = isBiLevel ? _spnUpperLevelFinSF.Value : _spnGroundFinSF.Value;
             // The ground item carries the bi-level and split-level flags. Loading reads the layout
             // back from this item alone.
-            var gradeType = XVSqFtUtil.GradeType.GrdBsmt;
-            var calcType = XVSqFtUtil.CalcType.Sf;
+            var gradeType = XVSqFtUtil.GradeType.Below;
+            var calcType = XVSqFtUtil.CalcType.SF;
             bool isSplitLevel = IsSplitLevel;
 
             XVSqFtDetailDoc xvGroundDetail = new XVSqFtDetailDoc
@@ -783,7 +783,7 @@ namespace XV.UI.Residential
             int level = 2;
             int finishedSquareFootage = _spnLevel2FinSF.Value;
             int percentOfGround = _spnLevel2PctGround.Value;
-            var gradeType = XVSqFtUtil.GradeType.AboveGrade;
+            var gradeType = XVSqFtUtil.GradeType.Above;
 
             // A checked level with neither an area nor a percent is skipped. Later levels are then
             // skipped too, because each one is written only after the one below it.
@@ -914,7 +914,7 @@ namespace XV.UI.Residential
                 PercentFullBasement = percentFullBasement,
                 TotalSF = basementTotalSF,
                 PercentFinished = basementPctFin,
-                GradeType = XVSqFtUtil.GradeTypeToInt(XVSqFtUtil.GradeType.Basement),
+                GradeType = XVSqFtUtil.GradeTypeToInt(XVSqFtUtil.GradeType.Below),
                 FinishedSF = basementFinishedSF,
                 IsBiLevel = isBiLevel
             };
@@ -977,7 +977,7 @@ namespace XV.UI.Residential
 
             switch (calcType)
             {
-                case XVSqFtUtil.CalcType.Sf:
+                case XVSqFtUtil.CalcType.SF:
                     int maxPercent = GetMaxPercent(groundLevelSF);
                     double dFSFPercent = finishedSF;
                     double dGroundLevelSF = groundLevelSF;
@@ -1962,7 +1962,7 @@ namespace XV.UI.Residential
 
             // Typing an area makes this level area-driven. A later change to the ground level then
             // recomputes the percent and leaves the area alone.
-            _levelTwoCalcType = XVSqFtUtil.CalcType.Sf;
+            _levelTwoCalcType = XVSqFtUtil.CalcType.SF;
             HandleLevel2Changed();
         }
         #endregion Method: _spnLevel2FinSF_Spinner2ValueChanged()
@@ -1991,7 +1991,7 @@ namespace XV.UI.Residential
             }
 
             // Same switch to area-driven as for level two.
-            _levelThreeCalcType = XVSqFtUtil.CalcType.Sf;
+            _levelThreeCalcType = XVSqFtUtil.CalcType.SF;
             HandleLevel3Changed();
         }
         #endregion Method: _spnLevel3FinSF_Spinner2ValueChanged()
@@ -2019,7 +2019,7 @@ namespace XV.UI.Residential
             }
 
             // Same switch to area-driven as for level two.
-            _levelFourCalcType = XVSqFtUtil.CalcType.Sf;
+            _levelFourCalcType = XVSqFtUtil.CalcType.SF;
             HandleLevel4Changed();
         }
         #endregion Method: _spnLevel4FinSF_Spinner2ValueChanged()

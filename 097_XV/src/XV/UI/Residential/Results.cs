@@ -16,11 +16,10 @@ using Core.Interface.ITables;
 using Core.UI;
 
 using Ixrerio;
-using Ixrerio.Global;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.UI.Low;
 using Ixrerio.UI.Writer;
 using Ixrerio.Data;
@@ -107,7 +106,7 @@ using Ixrerio.UI.Print;
 			_pXVWrit = xvWrit;
 			// Record Only is hidden when that feature is unavailable. Otherwise it is shown and
 			// starts from the stored flag.
-			if (!((ICoreState)_pXVWrit.GetEDPL().ED.Xm8State).IsAvailable(AvailableEnum.DoNotReport))
+			if (!((ICoreState)_pXVWrit.GetEDPL().ED.Xm8State).IsAvailable(AvailableEnum.NOT_REPORTED))
 			{
 				_doNotReport.Hide();
 			}
@@ -1184,7 +1183,7 @@ using Ixrerio.UI.Print;
 				do
 				{
 					total += pAS.Total;
-				} while (pAuxiliaryStructures.GetNext(out pAS));
+				} while (pAuxiliaryStructures.GetNext(ref pAS));
 			}
 
 			total += GetUserDefinedFeaturesAmountForAuxiliaryStructures();
@@ -1246,11 +1245,13 @@ using Ixrerio.UI.Print;
 			IReportTemplate pdl = _pXVData.EstData.Xm8Tables.Core.ReportTemplate;
 			pdl.Profile = _pXVData.ProfileCode;
 
+#if false // PrintForm (the report print dialog) is in no part.
 			using (PrintForm dlg = new PrintForm())
 			{
 				dlg.Initialize(_pXVData.EstData, pdl);
 				dlg.ShowDialog(_pXVWrit);
 			}
+#endif
 		}
 
 		#endregion
@@ -1295,7 +1296,7 @@ using Ixrerio.UI.Print;
 			item.ActualAge = _pXVData.ACVActualAge;
 			if (_pXVData.ACVBasedOnAge == true)
 			{
-				item.ACVBasedOn = ACVType.Age;
+				item.ACVBasedOn = ACVType.AgeOfStructure;
 			}
 			else
 			{
@@ -1321,8 +1322,8 @@ using Ixrerio.UI.Print;
 			using (ACVModule ACVForm = new ACVModule())
 			{
 				// The dialog allows edits only for office access levels.
-				bool allowChanges = _pXVWrit.GetAccess() == AccessType.Office
-					|| _pXVWrit.GetAccess() == AccessType.OfficeCo;
+				bool allowChanges = _pXVWrit.GetAccess() == AccessType.READ_WRITE
+					|| _pXVWrit.GetAccess() == AccessType.READ_WRITE;
 				if (ACVForm.ShowDialog(
 						this,
 						listData,
@@ -1407,7 +1408,7 @@ using Ixrerio.UI.Print;
             ProjectStatus status = projInfoDoc.Status;
             // Reopened, error, QA error, QA hold and a progress lock all count as in progress
             // here.
-            bool isInProgress = (status == ProjectStatus.InProgress || status == ProjectStatus.Reopened || status == ProjectStatus.Error || status == ProjectStatus.Qaerror || status == ProjectStatus.Qahold || projInfoDoc.ProgressLock);
+            bool isInProgress = (status == ProjectStatus.InProgress || status == ProjectStatus.ReOpen || status == ProjectStatus.Error || status == ProjectStatus.Qaerror || status == ProjectStatus.Qahold || projInfoDoc.ProgressLock);
             bool isCorrectedAndReported = (projInfoDoc.CorrectedCnt > 0 && !_doNotReport.Checked);
             // Record Only can be changed only on a completed, non-archived project, and not once a
             // corrected version has been reported.
@@ -1424,7 +1425,7 @@ using Ixrerio.UI.Print;
             {
                 // The link text names the status the project would move to: back to initial when
                 // in progress, otherwise to in progress.
-                _chgStatus1.Text = RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString((isInProgress) ? ProjectStatus.Initial : ProjectStatus.InProgress, isAsgn, isFieldAsgn, isQRAsgn, collaborate, progressLock));
+                _chgStatus1.Text = RS.CHANGE_VAL_STATUS(ProjInfoDoc.ProjectStatusString((isInProgress) ? ProjectStatus.Completed : ProjectStatus.InProgress, isAsgn, isFieldAsgn, isQRAsgn, collaborate, progressLock));
                 _chgStatus1.Visible = true;
             }
             else

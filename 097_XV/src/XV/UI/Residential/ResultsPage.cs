@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using XV;
-using XM8Utils.Global;
 using Ixrerio.UI.Writer;
 
 namespace XV.UI.Residential

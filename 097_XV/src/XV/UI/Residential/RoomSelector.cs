@@ -236,8 +236,8 @@ namespace XV.UI.Residential
 
          switch ( roomType )
          {
-         case GroupingType.BEDROOM:
-         case GroupingType.BATHROOM:
+         case GroupingType.Bed:
+         case GroupingType.Bathroom:
          case GroupingType.FAH_BATH:
          case GroupingType.GUEST_BATH:
          case GroupingType.POWDER_RM:

@@ -409,8 +409,8 @@ namespace XV.UI.Residential
 		{
             if ( !_onLoad )
             {
-                _pXVData.PutQuestionSectionEdited( (int)XVData.DefinedSections.Specialty, true );
-                _pXVData.PutTagEditedForQuestionSection( (int)XVData.DefinedSections.Specialty, e.Tag, true);
+                _pXVData.PutQuestionSectionEdited( (int)XVDataRes.ResQuestSection.HomeSystems, true );
+                _pXVData.PutTagEditedForQuestionSection( (int)XVDataRes.ResQuestSection.HomeSystems, e.Tag, true);
 
                 SetChanged();
             }
@@ -426,11 +426,11 @@ namespace XV.UI.Residential
 		{
 			if (_pXVWrit.CurrentModeIsInterview)
 			{
-				_pXVWrit.Navigate (NavigateCommand.ToSelectedPage, (int)InterviewSectionIDs.InterviewSectionAdditionalFeatures);
+				_pXVWrit.Navigate (NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.AdditionalFeatures);
 			}
 			else
 			{
-				_pXVWrit.Navigate (NavigateCommand.ToSelectedPage, (int)PageIDs.AdditionalFeatures);
+				_pXVWrit.Navigate (NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.AdditionalFeaturesFS);
 			}
 		}
 
@@ -440,10 +440,10 @@ namespace XV.UI.Residential
         /// </summary>
         public void OpenAdditionalFeaturesPopUp()
         {
-            int pageID = (int)PageIDs.AdditionalFeatures;
+            int pageID = (int)XVData.ToolBarIDInt.AdditionalFeaturesFS;
             if (_pXVWrit.CurrentModeIsInterview)
             {
-                pageID = (int)InterviewSectionIDs.InterviewSectionAdditionalFeatures;
+                pageID = (int)XVData.ToolBarIDInt.AdditionalFeatures;
             }
 
             _pAdditionalFeatures = new AdditionalFeatures(_pXVData, _pXVWrit, pageID);
@@ -526,7 +526,7 @@ namespace XV.UI.Residential
                 }
 
                 // Show the section as viewed
-                _pXVData.PutUISectionSeen((int)Defs.Sections.SectionSpecialtySystems, (bool)true);
+                _pXVData.PutUISectionSeen((int)XVDataRes.XDR_UI_SECTION.XDR_UI_SPECIAL_SYS, (bool)true);
 
                 // Set the card to disabled if the section is read only
                 if (_pXVWrit.IsReadOnly)
@@ -567,14 +567,14 @@ namespace XV.UI.Residential
         {
             _showSpecialtyNonTopFive = false;
             // set up our question section
-            Questions	questions	= _pXVData.GetQuestions( (int) XVData.DefinedSections.Specialty );
+            Questions	questions	= _pXVData.GetQuestions( (int) XVDataRes.ResQuestSection.HomeSystems );
             int			numQuests	= questions.Count;
 
             // set up filters and initial variables
             Core.Sys.ABSymbolTree3Doc       docTree     = _pXVData.EstData.Info.XpertVars;
             Core.Sys.ABPairSet              filter      = new Core.Sys.ABPairSet();
             Core.Sys.ABPair                 ansPair;
-            XVData.CreateSectionFilter( filter,XVData.xvDataQuestSectTags[ (int) XVData.DefinedSections.Specialty ] );
+            XVData.CreateSectionFilter( filter,XVData.xvDataQuestSectTags[ (int) XVDataRes.ResQuestSection.HomeSystems ] );
 
             for( int i = 0; i < numQuests; i++ )
             {
@@ -648,14 +648,14 @@ namespace XV.UI.Residential
         /// </summary>
         private void SaveSpecialtySystems(bool clearPicklists)
 		{
-			Questions	questions = _pXVData.GetQuestions( (int) XVData.DefinedSections.Specialty );
+			Questions	questions = _pXVData.GetQuestions( (int) XVDataRes.ResQuestSection.HomeSystems );
 			int			numQuests = questions.Count;
 
 			// set up filters and initial variables
 			Core.Sys.ABSymbolTree3Doc	docTree = _pXVData.EstData.Info.XpertVars;
 			Core.Sys.ABPairSet			filter	= new Core.Sys.ABPairSet();
 			Core.Sys.ABPair				ansPair;
-			XVData.CreateSectionFilter( filter,XVData.xvDataQuestSectTags[ (int) XVData.DefinedSections.Specialty ] );
+			XVData.CreateSectionFilter( filter,XVData.xvDataQuestSectTags[ (int) XVDataRes.ResQuestSection.HomeSystems ] );
 
 			for (int i = 0; i < numQuests; i++)
 			{

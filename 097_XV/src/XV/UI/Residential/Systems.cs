@@ -28,7 +28,7 @@ namespace XV.UI.Residential
 		/// </summary>
 		public Systems (XVDataRes xvData, XVWriterRes xvWrit)
 		{
-			_type = (int)WriterChildTypes.Container;
+			_type = (int)XVWriterRes.ToolBarIDResInt.Systems;
 
 			_pXVData  = xvData;
 			_pXVWrit  = xvWrit;
@@ -87,10 +87,10 @@ namespace XV.UI.Residential
 			}
 
 			// set focus page
-			_pXVWrit.PutFocusPageID( (int)PageIDs.Systems ); 
+			_pXVWrit.PutFocusPageID( (int)XVWriterRes.ToolBarIDResInt.Systems ); 
 			
 			// The page has now been viewed
-			_pXVData.PutPageVisitedInInterview ( (int)PageIDs.Systems,true );
+			_pXVData.PutPageVisitedInInterview ( (int)XVWriterRes.ToolBarIDResInt.Systems,true );
 	
 			_pHeatingCoolingSection.LoadData();
 			_pSpecialtySystemsSection.LoadData();
@@ -99,7 +99,7 @@ namespace XV.UI.Residential
 				_pAuxiliaryStructuresSection.LoadData();
 			}
 
-            _pXVData.CurrentPage = (int)PageIDs.Systems;
+            _pXVData.CurrentPage = (int)XVWriterRes.ToolBarIDResInt.Systems;
 
 		}
 
@@ -162,15 +162,15 @@ namespace XV.UI.Residential
 		public override PageErrorInfo ValidatePage()
 		{
 			PageErrorInfo info = null;
-			PageErrorInfo heatingSection = _pHeatingCoolingSection.ValidatePage((int)PageIDs.Systems);
-			PageErrorInfo specialtySection = _pSpecialtySystemsSection.ValidatePage((int)PageIDs.Systems);
+			PageErrorInfo heatingSection = _pHeatingCoolingSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.Systems);
+			PageErrorInfo specialtySection = _pSpecialtySystemsSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.Systems);
 			info = AddPageErrorInfo(info, heatingSection);
 			info = AddPageErrorInfo(info, specialtySection);
 			
 			// The auxiliary section is validated only when the estimate is residential.
 			if(_pXVData.IsResidential)
 			{
-				PageErrorInfo auxiliarySection = _pAuxiliaryStructuresSection.ValidatePage((int)PageIDs.Systems);
+				PageErrorInfo auxiliarySection = _pAuxiliaryStructuresSection.ValidatePage((int)XVWriterRes.ToolBarIDResInt.Systems);
 				info = AddPageErrorInfo(info, auxiliarySection);
 			}
 

@@ -10,13 +10,12 @@ using Ixrerio.Data.XV;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data;
-using Core.Data.Contact;
 
 namespace XV.UI.Residential
 {
     public class WindowsSection : UserControl
     {
-        private const XVDataRes.ResQuestSection materialsSection = XVDataRes.ResQuestSection.Materials;
+        private const XVDataRes.ResQuestSection materialsSection = XVDataRes.ResQuestSection.WindowMaterial;
         private const XVDataRes.ResQuestSection typeSection = XVDataRes.ResQuestSection.WindowType;
         private const XVDataRes.ResQuestSection sizeSection = XVDataRes.ResQuestSection.WindowSize;
         private const XVDataRes.ResQuestSection featuresSection = XVDataRes.ResQuestSection.WindowFeatures;
@@ -283,8 +282,8 @@ namespace XV.UI.Residential
         /// </summary>
         private void MarkQuestionSectionsEdited()
         {
-            if (!_xvData.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.Materials))
-                _xvData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.Materials, true);
+            if (!_xvData.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.WindowMaterial))
+                _xvData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.WindowMaterial, true);
             if (!_xvData.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.WindowType))
                 _xvData.PutQuestionSectionEdited((int)XVDataRes.ResQuestSection.WindowType, true);
             if (!_xvData.GetQuestionSectionEdited((int)XVDataRes.ResQuestSection.WindowSize))

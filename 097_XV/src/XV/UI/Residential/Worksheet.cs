@@ -6,10 +6,8 @@ using Core.UI;
 
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.XVRes;
-using Ixrerio.Busi.Est;
-using Ixrerio.Busi.XactNet;
 using Ixrerio.UI.Writer;
 
 using Contact = Ixrerio.Data.Contact;
@@ -48,7 +46,7 @@ namespace XV.UI.Residential
 
 		public Worksheet(XVDataRes xvData, XVWriterRes xvWrit)
 		{
-			_type = XVConstantsRes.ID_PAGE_WORKSHEET;
+			_type = (int)XVData.ToolBarIDInt.Worksheet;
 			_pXVData = xvData;
 			_pXVWrit = xvWrit;
 			_firstTimeLoading = true;
@@ -574,7 +572,7 @@ namespace XV.UI.Residential
 		{
 			AccessType access = _pXVWrit.GetAccess();
 
-			if (access == AccessType.ReadWrite)
+			if (access == AccessType.READ_WRITE)
 			{
 				bool clearPicklists = false;
 				_pOwnerInformationSection.SaveData(clearPicklists);
@@ -638,7 +636,7 @@ namespace XV.UI.Residential
 		{
 			AccessType access = _pXVWrit.GetAccess();
 
-			if (access == AccessType.ReadWrite)
+			if (access == AccessType.READ_WRITE)
 			{
 				bool clearPicklists = false;
 
@@ -785,7 +783,7 @@ namespace XV.UI.Residential
 				_firstTimeLoading = false;
 			}
 
-			_pXVData.CurrentPage = XVConstantsRes.ID_PAGE_WORKSHEET;
+			_pXVData.CurrentPage = (int)XVData.ToolBarIDInt.Worksheet;
 			// This runs after every section has loaded, so the snapshots hold the values just
 			// shown.
 			PopulateLoadedValues();
@@ -828,11 +826,11 @@ namespace XV.UI.Residential
 
             // The profile is the first building-type question at exactly 100%. If none reaches
             // 100%, GetLoadedProfile keeps its previous value.
-            int numQues = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.ID_RESQUEST_BUILDING_TYPE_OVERRIDE).Count;
+            int numQues = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Profile).Count;
 
             for (int i = 0; i < numQues; i++)
             {
-                string quesTag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataRes.ResQuestSection.ID_RESQUEST_BUILDING_TYPE_OVERRIDE, i);
+                string quesTag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataRes.ResQuestSection.Profile, i);
                 if (_pXVData.GetPercentStructType(quesTag) == 100)
                 {
 					_pXVData.GetLoadedProfile = quesTag;
@@ -964,11 +962,11 @@ namespace XV.UI.Residential
                 // PopulateLoadedPropertyOverviewValues keeps the first. The profile stays null if
                 // no question reaches 100%.
                 string savedProfile = null;
-                int numQues = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.ID_RESQUEST_BUILDING_TYPE_OVERRIDE).Count;
+                int numQues = _pXVData.GetQuestions((int)XVDataRes.ResQuestSection.Profile).Count;
 
                 for (int i = 0; i < numQues; i++)
                 {
-                    string quesTag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataRes.ResQuestSection.ID_RESQUEST_BUILDING_TYPE_OVERRIDE, i);
+                    string quesTag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataRes.ResQuestSection.Profile, i);
                     if (_pXVData.GetPercentStructType(quesTag) == 100)
                     {
                         savedProfile = quesTag;
@@ -1017,7 +1015,7 @@ namespace XV.UI.Residential
 
 				ABSymbolTree3Doc inputData = new ABSymbolTree3Doc();
                inputData.Assign(_pXVData.EstData.Info.XpertVars);
-                _pXVData.PutReapplyNonFoundationDefaults(_pXVData.GetLoadedInputData, inputData, XVDataRes.ResQuestSection.ID_RESQUEST_BUILDING_FOUNDATION);
+                _pXVData.PutReapplyNonFoundationDefaults(_pXVData.GetLoadedInputData, inputData, XVDataRes.ResQuestSection.Foundation);
             }
 			else { return; }
 
@@ -1039,7 +1037,7 @@ namespace XV.UI.Residential
             {
                 ABSymbolTree3Doc inputData = new ABSymbolTree3Doc();
                 inputData.Assign(_pXVData.EstData.Info.XpertVars);
-                _pXVData.PutReapplyNonFoundationDefaults(_pXVData.GetLoadedInputData, inputData, XVDataRes.ResQuestSection.ID_RESQUEST_BUILDING_ROOMS);
+                _pXVData.PutReapplyNonFoundationDefaults(_pXVData.GetLoadedInputData, inputData, XVDataRes.ResQuestSection.RoomFeatures);
             }
 		}
 
@@ -1066,36 +1064,36 @@ namespace XV.UI.Residential
             // them.
             PageErrorInfo info = null, section;
 
-			section = _pOwnerInformationSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pOwnerInformationSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pInterviewInformationSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pInterviewInformationSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pPropertyOverviewSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pPropertyOverviewSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pFoundationShapeSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pFoundationShapeSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pFoundationSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pFoundationSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pRoofSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pRoofSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pExteriorWallMaterialsSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pExteriorWallMaterialsSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pGarageDecksPatiosSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pGarageDecksPatiosSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pInteriorWallMaterialSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pInteriorWallMaterialSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pInteriorFloorMaterialSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pInteriorFloorMaterialSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pInteriorWallFinishesSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pInteriorWallFinishesSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pInteriorCeilingFinishesSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pInteriorCeilingFinishesSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-			section = _pRoomsSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+			section = _pRoomsSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
 
-            section = _pHeatingCoolingSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+            section = _pHeatingCoolingSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
-            section = _pSpecialtySystemsSection.ValidatePage(XVConstantsRes.ID_PAGE_WORKSHEET);
+            section = _pSpecialtySystemsSection.ValidatePage((int)XVData.ToolBarIDInt.Worksheet);
 			info = AddPageErrorInfo(info, section);
             return info;
         }

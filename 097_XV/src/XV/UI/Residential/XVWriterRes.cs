@@ -12,8 +12,7 @@ using System.Windows.Forms;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
-using Ixrerio.Data.DBQueries;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.XVRes;
@@ -33,7 +32,7 @@ namespace XV.UI.Residential
 		/// Residential tab and page order. These values are both interview page IDs 0 to 5 and tab
 		/// indexes. Results (5) is used only as a tab index.
 		/// </summary>
-		private enum ToolBarIDResInt { OwnerInfo, Foundation, Exterior, Interior, Systems, Results };
+		internal enum ToolBarIDResInt { OwnerInfo, Foundation, Exterior, Interior, Systems, Results };
 		/// <summary>
 		/// Condo tab order, with no foundation tab.
 		/// </summary>
@@ -77,7 +76,7 @@ namespace XV.UI.Residential
 
 		public void Initialize(
 			bool isCondoBareWallsIn, 
-			NeedToShutdownHandler needToShutdownFunction)
+			Core.Busi.VelmeRo.NeedToShutdownHandler needToShutdownFunction)
 		{
 			base.Initialize(needToShutdownFunction);
 
@@ -156,17 +155,17 @@ namespace XV.UI.Residential
 
 		private void _toolBarControl_Print_Click(object sender, System.EventArgs e)
 		{
-			HandleToolbarButtonClicked(ButtonClicked.Print_Click);
+			HandleToolbarButtonClicked(ButtonClicked.Print);
 		}
 
 		private void _toolBarControl_ModifyACV_Click(object sender, System.EventArgs e)
 		{
-			HandleToolbarButtonClicked(ButtonClicked.Modify_ACV_Click);
+			HandleToolbarButtonClicked(ButtonClicked.ModifyACV);
 		}
 
 		private void _toolBarControl_ChangeStatus_Click(object sender, System.EventArgs e)
 		{
-			HandleToolbarButtonClicked(ButtonClicked.Change_Status_Click);
+			HandleToolbarButtonClicked(ButtonClicked.ChangeStatus);
 		}
 
 		private void SetPagesInNavigation()
@@ -545,7 +544,7 @@ namespace XV.UI.Residential
 			// Before printing, a modifiable estimate with a stale final valuation gets its
 			// defaults reapplied and is recalculated. If required data is missing, printing stops
 			// and the missing items are listed.
-			if (GetAccess() == AccessType.Modify && Data.FinalNeedsRefresh)
+			if (GetAccess() == AccessType.READ_WRITE && Data.FinalNeedsRefresh)
 			{
 				ReapplyDefaults();
 
@@ -586,16 +585,18 @@ namespace XV.UI.Residential
 			// Subtotal descriptions must be written before the report reads the estimate.
 			Data.WriteSubTotalDescriptions();
 
-			ITables tables = Data.Xm8Tables;
+			Ixrerio.Interface.ITables.IXm8Tables tables = Data.Xm8Tables;
 			IReportTemplate template = tables.Core.ReportTemplate;
 			// The report template uses the estimate's profile.
 			template.Profile = Data.ProfileCode; 
 
+#if false // PrintForm (the report print dialog) is in no part.
             using (PrintForm print = new PrintForm())
 			{
 				print.Initialize(Data.EstData, template);
 				print.ShowDialog(this);
 			}
+#endif
 		}
 		
 		//*************************************************************************
@@ -610,7 +611,7 @@ namespace XV.UI.Residential
 		{
 			if (CurrentModeIsInterview)
 			{
-				Navigate(NavigateCommand.GoTo, (int)ToolBarIDResInt.OwnerInfo);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDResInt.OwnerInfo);
 				_toolBarControl.UncheckCurrentItem();
 			}
 		}
@@ -624,7 +625,7 @@ namespace XV.UI.Residential
 		{
 			if (CurrentModeIsInterview)
 			{
-				Navigate(NavigateCommand.GoTo, (int)ToolBarIDResInt.Foundation);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDResInt.Foundation);
 				_toolBarControl.UncheckCurrentItem();
 			}
 		}
@@ -638,7 +639,7 @@ namespace XV.UI.Residential
 		{
 			if (CurrentModeIsInterview)
 			{
-                Navigate(NavigateCommand.GoTo, (int)ToolBarIDResInt.Exterior);
+                Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDResInt.Exterior);
                 _toolBarControl.UncheckCurrentItem();
 			}
 		}
@@ -652,7 +653,7 @@ namespace XV.UI.Residential
 		{
 			if (CurrentModeIsInterview)
 			{
-                Navigate(NavigateCommand.GoTo, (int)ToolBarIDResInt.Interior);
+                Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDResInt.Interior);
                 _toolBarControl.UncheckCurrentItem();
 			}
 		}
@@ -666,7 +667,7 @@ namespace XV.UI.Residential
 		{
 			if (CurrentModeIsInterview)
 			{
-                Navigate(NavigateCommand.GoTo, (int)ToolBarIDResInt.Systems);
+                Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDResInt.Systems);
                 _toolBarControl.UncheckCurrentItem();
 			}
 		}
@@ -680,12 +681,12 @@ namespace XV.UI.Residential
         {
             if (CurrentModeIsInterview)
             {
-                Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.Results_Start);
+                Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.Results_Start);
                 _toolBarControl.UncheckCurrentItem();
             }
             else
             {
-                Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.Results_End);
+                Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.Results_End);
                 _toolBarControl.UncheckCurrentItem();
             }
 		}
@@ -699,12 +700,12 @@ namespace XV.UI.Residential
 		{
 			if (CurrentModeIsInterview)
 			{
-				Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.AdditionalFeatures);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.AdditionalFeatures);
 				_toolBarControl.UncheckCurrentItem();
 			}
 			else
 			{
-				Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.AdditionalFeaturesFS);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.AdditionalFeaturesFS);
 				_toolBarControl.UncheckCurrentItem();
 			}
 		}
@@ -718,12 +719,12 @@ namespace XV.UI.Residential
 		{
 			if (CurrentModeIsInterview)
 			{
-				Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.Features_End);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.Features_End);
 				_toolBarControl.UncheckCurrentItem();
 			}
 			else
 			{
-                Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.FeaturesFS_End);
+                Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.FeaturesFS_End);
                 _toolBarControl.UncheckCurrentItem();
 			}
 		}
@@ -741,12 +742,12 @@ namespace XV.UI.Residential
 			{
 				if (CurrentModeIsInterview)
 				{
-					Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.FinishAndFeatures);
+					Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.FinishAndFeatures);
 					_toolBarControl.UncheckCurrentItem();
 				}
 				else
 				{
-					Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.FinishAndFeaturesFS);
+					Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.FinishAndFeaturesFS);
 					_toolBarControl.UncheckCurrentItem();
 				}
 			}
@@ -761,12 +762,12 @@ namespace XV.UI.Residential
 		{
 			if (CurrentModeIsInterview)
 			{
-				Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.Features_Start);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.Features_Start);
 				_toolBarControl.UncheckCurrentItem();
 			}
 			else
 			{
-                Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.FeaturesFS_Start);
+                Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.FeaturesFS_Start);
                 _toolBarControl.UncheckCurrentItem();
 			}
 		}
@@ -780,7 +781,7 @@ namespace XV.UI.Residential
 		{
 			if (!CurrentModeIsInterview)
 			{
-				Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.Worksheet);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.Worksheet);
 				_toolBarControl.UncheckCurrentItem();
 			}
 		}
@@ -798,12 +799,12 @@ namespace XV.UI.Residential
 			_currentIndex = -1;
 			if (CurrentModeIsInterview)
 			{
-				Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.Parameters);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.Parameters);
 				ParamForm.SetFocusToFirstField();
 			}
 			else
 			{
-				Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.ParametersFS);
+				Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.ParametersFS);
 				ParamForm.SetFocusToFirstField();
 			}
 		}
@@ -819,12 +820,14 @@ namespace XV.UI.Residential
 			string path = @"c:\xr_walk_ih_res.log";
 			if (IsCondoBWI) path = @"c:\xr_walk_ih_bwi.log";
 			
+#if false // XVCalcResultsForm (the calculation-results view) is in no part.
 			using (XVCalcResultsForm form = new XVCalcResultsForm())
 			{
 				form.Initialize(Data.FinalCalcResults, "RESULTS FOR WALKING ITEM HIERARCHY IN THE RESIDENTIAL\\CALCULATION BRANCH:\n",
 					"Walk Item Hierarchy for Residential\\Calculation Branch Results", path);
 				form.ShowDialog(this);
 			}
+#endif
 		}
 
 		private void SetStartupMode(bool isCondoBareWallsIn)
@@ -911,7 +914,7 @@ namespace XV.UI.Residential
 			// inside DerivedInitNew, access to coverage is negotiated and in this method
 			// we need the coverage to be taken into account.  we use 127028 as our test case
 			// we are trying to create a 2008 cond memb esimate and want the page to be usable
-			GetEDPL().ED.Adm.CoverageLossInfo.PolicyType = CovLossInfoDoc.PolicyTypeEnum.Cov1;
+			GetEDPL().ED.Adm.CoverageLossInfo.PolicyType = CovLossInfoDoc.PolicyTypeEnum.Residential;
 
 			base.DerivedInitNew();
 
@@ -964,7 +967,7 @@ namespace XV.UI.Residential
 			if (!tempXVData.FillQuestionsFromItemHierarchy(GetEDPL().PL, false, true))
 			{
 				MessageBoxOld.WarningNoParent(Ixrerio.Data.XVRes.XVRS.UNABLE_TO_OBTAIN_QUESTIONS_FROM_IH_NOTICE);
-				SetAccess(AccessType.View);
+				SetAccess(AccessType.READ_ONLY);
 			}
 
 			if (!firstTime)
@@ -1038,10 +1041,10 @@ namespace XV.UI.Residential
 					case 11: 
                         // The parameter page reads Data.CurrentPage while initializing, so the
                         // page ID must be set before Initialize.
-                        Data.CurrentPage = (int)XVParamInfo.EnumParamPages.ToolBarID;
+                        Data.CurrentPage = (int)XVData.ToolBarIDInt.Parameters;
                         int paramPageRes = (int)XVData.ToolBarIDInt.Parameters;
 						XVParamInfo paramWindow = new XVParamInfo();
-						paramWindow.Initialize(this, (IsReadOnly), paramPageRes, WDelegates);
+						paramWindow.Initialize(this, (IsReadOnly), paramPageRes, (XVWriterDelegates)WDelegates);
 						pChildWin = paramWindow;
 						ParamForm = paramWindow;
 						break;
@@ -1081,10 +1084,10 @@ namespace XV.UI.Residential
 						pChildWin = FinishGridPage;
 						break;
 					case 19: 
-                        Data.CurrentPage = (int)XVParamInfo.EnumParamPages.ToolBarIDWorksheet;
+                        Data.CurrentPage = (int)XVData.ToolBarIDInt.ParametersFS;
                         int paramPageWs = (int)XVData.ToolBarIDInt.ParametersFS;
 						XVParamInfo paramWindow = new XVParamInfo();
-						paramWindow.Initialize(this, (IsReadOnly), paramPageWs, WDelegates);
+						paramWindow.Initialize(this, (IsReadOnly), paramPageWs, (XVWriterDelegates)WDelegates);
 						paramWindow.PageID = (int)XVData.ToolBarIDInt.ParametersFS;
 						pChildWin = paramWindow;
 						ParamForm = paramWindow;
@@ -1284,12 +1287,12 @@ namespace XV.UI.Residential
 						// 11 is the interview Parameters page ID. When the zip code does not
 						// match, the user is sent to parameters instead of the requested page.
 						toID = 11;
-						cmd = NavigateCommand.GoTo;
+						cmd = NavigateCommand.NAVIGATE_TO;
 					}
 					else
 					{
 						toID = (int)XVData.ToolBarIDInt.ParametersFS;
-						cmd = NavigateCommand.GoTo;
+						cmd = NavigateCommand.NAVIGATE_TO;
 					}
 				}
 			}
@@ -1307,19 +1310,19 @@ namespace XV.UI.Residential
 				}
 				else if (IsCondoBWI && toID == (int)ToolBarIDResInt.Foundation)
 				{
-					// This nested Navigate must run as a new navigation, so _inNavigate is cleared
+					// This nested Navigate must run as a new navigation, so InNavigate is cleared
 					// for the call and then restored. Returning true tells the caller this request
 					// was fully handled, which keeps condo estimates off the foundation page (1).
-					bool saveInNav = _inNavigate;
-					_inNavigate = false;
+					bool saveInNav = InNavigate;
+					InNavigate = false;
 					// Condo estimates have no foundation page, so a request for page 1 is
 					// redirected. Rewind goes on to the next page (2, exterior) and any other
 					// command falls back to the previous one (0, owner info).
-					if (cmd == NavigateCommand.Rewind)
-						Navigate(NavigateCommand.GoTo, GetNextChildID(toID));
+					if (cmd == NavigateCommand.NAVIGATE_NEXT)
+						Navigate(NavigateCommand.NAVIGATE_TO, GetNextChildID(toID));
 					else
-						Navigate(NavigateCommand.GoTo, GetPrevChildID(toID));
-					_inNavigate = saveInNav;
+						Navigate(NavigateCommand.NAVIGATE_TO, GetPrevChildID(toID));
+					InNavigate = saveInNav;
 		
 					return true;
 				}
@@ -1396,7 +1399,7 @@ namespace XV.UI.Residential
         protected override void HandleNavigationForDefaults(ref NavigateCommand cmd, ref int toID, ref int activeID)
         {
             // Defaults are never applied in view-only access.
-            if (GetAccess() == AccessType.Modify)
+            if (GetAccess() == AccessType.READ_WRITE)
             {
                 if (CurrentModeIsInterview)
                 {
@@ -1421,11 +1424,11 @@ namespace XV.UI.Residential
             // parameters.
             if ((activeID <= (int) ToolBarIDResInt.OwnerInfo &&
                      toID > (int) ToolBarIDResInt.OwnerInfo &&
-                     toID != (int) XVParamInfo.EnumParamPages.ToolBarID) //navigate forward
+                     toID != (int)XVData.ToolBarIDInt.Parameters) //navigate forward
                 ||
-                (activeID == (int) XVParamInfo.EnumParamPages.ToolBarID &&	//param page
+                (activeID == (int)XVData.ToolBarIDInt.Parameters &&	//param page
                      toID > (int) ToolBarIDResInt.OwnerInfo &&
-                     toID != (int) XVParamInfo.EnumParamPages.ToolBarID))
+                     toID != (int)XVData.ToolBarIDInt.Parameters))
                      {
                         styleDefMsg  = HandleStyleDefaults(out resetFocus);
                         foundDefMsg = HandleNavigationForFoundationDefaults(toID, out resetFocus);
@@ -1435,11 +1438,11 @@ namespace XV.UI.Residential
             // foundation answers are in place before they are built.
             if ((activeID <= (int)ToolBarIDResInt.Foundation && 
                      toID > (int) ToolBarIDResInt.Foundation &&
-                     toID != (int) XVParamInfo.EnumParamPages.ToolBarID) //navigate forward
+                     toID != (int)XVData.ToolBarIDInt.Parameters) //navigate forward
                 ||
-                (activeID == (int) XVParamInfo.EnumParamPages.ToolBarID &&	//param page
+                (activeID == (int)XVData.ToolBarIDInt.Parameters &&	//param page
                      toID > (int) ToolBarIDResInt.Foundation &&
-                     toID != (int) XVParamInfo.EnumParamPages.ToolBarID))
+                     toID != (int)XVData.ToolBarIDInt.Parameters))
                      {
                         nonFoundMsg = HandleNavigationForNonFoundationDefaults (out resetFocus);
                     }
@@ -1448,8 +1451,10 @@ namespace XV.UI.Residential
             // pushed into every room so the rooms match the new answers.
             if (styleDefMsg || foundDefMsg || nonFoundMsg)
             {
+#if false // IH.ItemCodes is in no part and which question groups it names is written nowhere: the rooms keep their own answers.
                 Data.PutQuestionSectionValuesAllInRooms((int)IH.ItemCodes.FinishInQuestionGroup);								
                 Data.PutQuestionSectionValuesAllInRooms((int)IH.ItemCodes.RoomCountInQuestionGroup);
+#endif
             }
         }
         private void HandleNavigationForWorksheetDefaults(ref NavigateCommand cmd, ref int toID, ref int activeID)
@@ -1493,8 +1498,10 @@ namespace XV.UI.Residential
 
             if (foundDefMsg || nonFoundDefMsg)
             {
+#if false // IH.ItemCodes is in no part and which question groups it names is written nowhere: the rooms keep their own answers.
                 Data.PutQuestionSectionValuesAllInRooms((int)IH.ItemCodes.FinishInQuestionGroup);								
                 Data.PutQuestionSectionValuesAllInRooms((int)IH.ItemCodes.RoomCountInQuestionGroup);
+#endif
             }
         }
 
@@ -1847,7 +1854,7 @@ namespace XV.UI.Residential
             // original target.
             if (!KeyRoomQualitiesOkay() || !BasementRoomQualitiesOkay() || NoBasementRooms())
                 {
-                    cmd = NavigateCommand.GoTo;
+                    cmd = NavigateCommand.NAVIGATE_TO;
                     if (CurrentModeIsInterview)
                     {
                         Data.CurrentPage = (int)XVData.ToolBarIDInt.FinishAndFeatures;
@@ -2130,13 +2137,13 @@ namespace XV.UI.Residential
                     {
                         switch (button)
                         {
-                            case XVWriter.ButtonClicked.Print_Click:
+                            case XVWriter.ButtonClicked.Print:
                                 pResultsWindow.PrintButtonClicked();
                                 break;
-                            case XVWriter.ButtonClicked.Modify_ACV_Click:
+                            case XVWriter.ButtonClicked.ModifyACV:
                                 pResultsWindow.ModifyACVButtonClicked();
                                 break;
-                            case XVWriter.ButtonClicked.Change_Status_Click:
+                            case XVWriter.ButtonClicked.ChangeStatus:
                                 GoStatus();
                                 break;
                         }
@@ -2356,12 +2363,12 @@ namespace XV.UI.Residential
             Ixrerio.Busi.EDPL.EDPL pEDPL = GetEDPL();
             AccessType editFlag = GetAccess();
 
-            _miSave.Enabled = editFlag == AccessType.Modify;
-            _miImportClient.Enabled = editFlag == AccessType.Modify;
-            _miChangeStatus.Enabled = editFlag != AccessType.View;
+            _miSave.Enabled = editFlag == AccessType.READ_WRITE;
+            _miImportClient.Enabled = editFlag == AccessType.READ_WRITE;
+            _miChangeStatus.Enabled = editFlag != AccessType.READ_ONLY;
             // Reprice needs modify access, a legal final valuation and a non-empty price-list
             // code.
-            _miReprice.Enabled = (editFlag == AccessType.Modify && Data.FinalValuationIsLegal(pEDPL.PL)
+            _miReprice.Enabled = (editFlag == AccessType.READ_WRITE && Data.FinalValuationIsLegal(pEDPL.PL)
                 && pEDPL.ED.PLCode != null && pEDPL.ED.PLCode.Length > 0);
         }
 
@@ -2466,9 +2473,9 @@ namespace XV.UI.Residential
             pEstData.Adm.DateProjectCompleted = new XWDateTime();
 
             // remove the record from the temp/archived index file
-            RemoveArchivedEstimate(info.Status == ProjectStatus.Submitted);
+            RemoveArchivedEstimate(info.Status == ProjectStatus.Finalized);
 
-            info.Status = ProjectStatus.Unassigned;
+            info.Status = ProjectStatus.InProgress;
             // Field assignments lose their assignment code when reopened.
             if (info.IsFieldAsgn)
             {
@@ -2486,7 +2493,7 @@ namespace XV.UI.Residential
                 // Navigating to the same page is normally blocked. It is allowed briefly so the
                 // active page reloads with the new access level.
                 PutOkayToNavigateToSamePage(true);
-                Navigate(NavigateCommand.GoTo, GetActiveWindowID());
+                Navigate(NavigateCommand.NAVIGATE_TO, GetActiveWindowID());
 
                 // if on the parameters page, its access level needs to be updated
                 if (CurrentModeIsInterview && GetActiveWindowID() == (int)XVData.ToolBarIDInt.Parameters ||
@@ -2654,7 +2661,7 @@ namespace XV.UI.Residential
 
                 // Basement quality follows the structure quality unless the user edited it and it
                 // is a known quality.
-                if (Data.IsUnknownQualityTag(currentBasementQuality) || (!Data.GetStructVarEdited(XVData.StructVarsEditedInt.Basement)))
+                if (Data.IsUnknownQualityTag(currentBasementQuality) || (!Data.GetStructVarEdited((int)XVDataRes.ResStructVar.BasementQuality)))
                 {
                     Data.PutBasementQuality(strStructQuality);
                 }
@@ -2680,7 +2687,7 @@ namespace XV.UI.Residential
                     {
                         // Rooms whose quality the user never edited follow the new basement or
                         // structure quality, according to whether they are below grade.
-                        if (!roomDoc.GetVarEdited(XVData.RoomVarsEditedInt.RoomQuality))
+                        if (!roomDoc.GetVarEdited((int)XVData.RoomVariables.Quality))
                         {
                             if (roomDoc.BelowGrade)
                             {
@@ -2996,12 +3003,12 @@ namespace XV.UI.Residential
             if (activeID == -1)
             {
                 if (CurrentModeIsInterview)
-                    Navigate(NavigateCommand.GoTo, (int)ToolBarIDResInt.OwnerInfo);
+                    Navigate(NavigateCommand.NAVIGATE_TO, (int)ToolBarIDResInt.OwnerInfo);
                 else
-                    Navigate(NavigateCommand.GoTo, (int)XVData.ToolBarIDInt.Worksheet);
+                    Navigate(NavigateCommand.NAVIGATE_TO, (int)XVData.ToolBarIDInt.Worksheet);
             }
             else
-                Navigate(NavigateCommand.GoTo, activeID);
+                Navigate(NavigateCommand.NAVIGATE_TO, activeID);
         }
         #endregion
 

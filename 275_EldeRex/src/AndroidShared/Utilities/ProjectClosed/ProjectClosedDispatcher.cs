@@ -51,14 +51,14 @@ namespace EldeRex.AndroidShared.Utilities.ProjectClosed
                 // Reasons other than sent or canceled trigger nothing.
                 switch (closedReason)
                 {
-                    case ProjectClosedReason.ProjectSent:
+                    case ProjectClosedReason.ProjectClosed:
                         // The false argument marks a sent project, as opposed to the canceled case
                         // below.
                         MessageReceived(new AssignmentClosedMessage(this, false, currentProjectKey));
                         break;
 
                     case ProjectClosedReason.ProjectCanceled:
-                        MessageReceived(new AssignmentClosedMessage(this, canceled: true, currentProjectKey));
+                        MessageReceived(new AssignmentClosedMessage(this, isDueToCancellation: true, currentProjectKey));
                         break;
                 }
             }

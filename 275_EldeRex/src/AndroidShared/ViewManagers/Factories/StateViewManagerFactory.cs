@@ -154,7 +154,7 @@ namespace EldeRex.AndroidShared.ViewManagers.Factories
 			{
 				// The FEMA flood flag is read once at creation, so the cached manager keeps the
 				// value from that time.
-				var helper = new CoverageViewManagerHelper(((ProjectDoc)_projectModel.EstimateData.EstimateDoc).Info.IsFemaFlood());
+				var helper = new CoverageViewManagerHelper(((ProjectDoc)_projectModel.EstimateData.EstimateDoc).Info.ProjType == Ixrerio.Data.ProjDoc.ProjectType.FemaFlood);
 				_coverageViewManager = new CoverageViewManager(helper);
 			}
 

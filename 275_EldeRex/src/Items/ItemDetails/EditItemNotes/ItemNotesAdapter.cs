@@ -10,6 +10,7 @@ using Android.Widget;
 using Android.Support.V7.Widget;
 using Android.Support.V7.Util;
 using Ixrerio.Busi.Transfer;
+using EldeRex.Items.ItemDetails.ViewModels;
 
 namespace EldeRex.Items.ItemDetails.EditItemNotes
 {
@@ -68,7 +69,7 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
 
         public override int GetItemViewType(int position)
         {
-            if (_notesList[position].Type == Jalterel.Core.Project.TransferItemType.SoundNote)
+            if (_notesList[position].Type == Jalterel.Core.Project.TransferItemType.Sound)
             {
                 return (int)ItemNoteType.VoiceNote;
             }
@@ -183,7 +184,7 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
             }
 
             holder.SetLoading(_downloadModel.IsDownloadingVoiceNote(item));
-            holder.SetTimeStamp(item.DateTimeStamp);
+            holder.SetTimeStamp(item.DateTimeStamp.DateTime);
             // The voice note counts as present once no download is needed for it.
             holder.HasVoiceNote(!_downloadModel.IsVoiceNoteDownloadNeeded(item));
 

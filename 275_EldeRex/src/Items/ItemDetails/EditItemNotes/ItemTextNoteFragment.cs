@@ -201,7 +201,7 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
             if(_noteView.Text.Trim().Length > 0) {
                 SaveNote();
             } else if(IsEditingTextNote()) {
-                _ = _notesModel.RemoveNote(_noteDoc);
+                _notesModel.RemoveNote(_noteDoc);
             }
         }
 

@@ -566,4 +566,17 @@ namespace EldeRex.Items.ItemDetails.ViewModels
             return false;
         }
     }
+
+    /// <summary>
+    /// Stack.TryPeek, which .NET Framework 4.8's Stack lacks (the view model's back stack calls it): the top item, and
+    /// false when the stack is empty.
+    /// </summary>
+    static class StackTryPeekExtension
+    {
+        public static bool TryPeek<T>(this System.Collections.Generic.Stack<T> stack, out T result)
+        {
+            result = stack.Count > 0 ? stack.Peek() : default(T);
+            return stack.Count > 0;
+        }
+    }
 }

@@ -65,11 +65,11 @@ namespace EldeRex.Items.ItemDetails.ViewModels
         {
             // Builds one spinner per attribute with its display values in ValueIds order. The list
             // is rebuilt on every change.
-            _attributes.PostValue(_attributesModel.Attributes
+            _attributes.PostValue(_attributesModel.ItemAttributes
                 .Select(attribute => new SpinnerFieldState(attribute.AttributeId)
                 {
-                    Title = attribute.Name,
-                    Items = attribute.ValueIds.Select(valueId => attribute.GetDisplayValue(valueId)).ToList(),
+                    Title = attribute.AttributeName,
+                    Options = attribute.ValueIds.Select(valueId => attribute.GetDisplayValue(valueId)).ToList(),
                     ViewId = Resource.Id.itemView
                 })
                 .OfType<IState>()

@@ -146,7 +146,7 @@ namespace EldeRex.Items.ItemDetails.ViewModels
 			{
 				IsVisible = !IsDepreciateByMultiValue() && _itemModel.DepreciationType == Jalterel.Core.Pricelist.DeprecType.Age,
 				Age = _itemModel.Age,
-				IsMultiValue = ((_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.Age) ?? false)
+				IsMultiValue = ((_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.DepreciationAge) ?? false)
 			});
 		}
 
@@ -156,13 +156,13 @@ namespace EldeRex.Items.ItemDetails.ViewModels
 			{
 				IsVisible = !IsDepreciateByMultiValue() && _itemModel.DepreciationType == Jalterel.Core.Pricelist.DeprecType.Percent,
 				Percentage = _itemModel.DepreciationAmount,
-				IsMultiValue = ((_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.DepreciationOrAge) ?? false)
+				IsMultiValue = ((_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.DepreciationPercentage) ?? false)
 			});
 		}
 
 		private bool IsDepreciateByMultiValue()
 		{
-			return (_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.DepreciationType) ?? false;
+			return (_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.DepreciateBy) ?? false;
 		}
     }
 }

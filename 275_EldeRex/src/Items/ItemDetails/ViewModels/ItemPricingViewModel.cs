@@ -67,7 +67,7 @@ namespace EldeRex.Items.ItemDetails.ViewModels
             }
             else if (_itemModel is BulkEditItemDetailModel bemodel)
             {
-                bemodel.SetFieldMultiValue(ItemDetailField.ApplyOverheadProfitAndTaxableFlags);
+                bemodel.SetFieldMultiValue(ItemDetailField.ApplyOP, true);
             }
             PostOverheadAndProfitDataValue();
         }
@@ -80,7 +80,7 @@ namespace EldeRex.Items.ItemDetails.ViewModels
             }
             else if (_itemModel is BulkEditItemDetailModel bemodel)
             {
-                bemodel.SetFieldMultiValue(ItemDetailField.TaxFlag);
+                bemodel.SetFieldMultiValue(ItemDetailField.Taxable, true);
             }
             PostTaxDataValue();
         }
@@ -95,7 +95,7 @@ namespace EldeRex.Items.ItemDetails.ViewModels
                 _itemModel.CreditItem = (bool)state;
             }else if (_itemModel is BulkEditItemDetailModel bemodel)
             {
-                bemodel.SetFieldMultiValue(ItemDetailField.CreditItemsTaxFlag);
+                bemodel.SetFieldMultiValue(ItemDetailField.CreditItem, true);
             }
             PostLaborMinimumsValue();
         }
@@ -112,7 +112,7 @@ namespace EldeRex.Items.ItemDetails.ViewModels
             }
             else if (_itemModel is BulkEditItemDetailModel bemodel)
             {
-                bemodel.SetFieldMultiValue(ItemDetailField.ContractorPriceFlag);
+                bemodel.SetFieldMultiValue(ItemDetailField.ContractorPrice, true);
             }
             PostOverheadAndProfitDataValue();
         }
@@ -137,7 +137,7 @@ namespace EldeRex.Items.ItemDetails.ViewModels
         {
             ITaxData newData = new TaxData()
             {
-                Taxable = (_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.TaxFlag) == false ? (bool?)_itemModel.Taxable : null,
+                Taxable = (_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.Taxable) == false ? (bool?)_itemModel.Taxable : null,
                 ContainsMultipleTaxJobTypes = _itemModel.ContainsMultipleTaxJobTypes
             };
 
@@ -150,15 +150,15 @@ namespace EldeRex.Items.ItemDetails.ViewModels
         /// </summary>
         private void PostOverheadAndProfitDataValue()
         {
-            var isMultiValue = (_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.ContractorPriceFlag) ?? false;
+            var isMultiValue = (_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.ContractorPrice) ?? false;
             var isContactorPrice = !_itemModel.Homeowner;
 
             IOverheadProfitData data = new OverheadProfitData()
             {
                 ApplyOverheadAndProfitEnabled = isContactorPrice && !isMultiValue,
                 ApplyOverheadAndProfit = !isMultiValue && _itemModel.OPable,
-                IsMultiValueSelected = (_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.ApplyOverheadProfitAndTaxableFlags) ?? false,
-                HasMultiValue = (_itemModel as BulkEditItemDetailModel)?.IsFieldMultiValue(ItemDetailField.ApplyOverheadProfitAndTaxableFlags) ?? false
+                IsMultiValueSelected = (_itemModel as BulkEditItemDetailModel)?.IsMultiValueSelected(ItemDetailField.ApplyOP) ?? false,
+                HasMultiValue = (_itemModel as BulkEditItemDetailModel)?.IsFieldMultiValue(ItemDetailField.ApplyOP) ?? false
             };
             _overheadProfitData.PostValue(data);
         }

@@ -145,7 +145,7 @@ namespace Ixdalor.Helpers.SketchHelpers
         {
             int currentSketchDocIndex = _workspaceController.CurrentSketchDocIndex;
             Document sktDoc = _workspaceModel.AppDoc.GetWrapDoc(currentSketchDocIndex).SktDoc;
-            Level levelByID = sktDoc.GetLevelByID(levelID);
+            Level levelByID = sktDoc.GetLevelByID((SktID)levelID);
             if (levelByID == null)
                 return false;
             IEnumerable<Level> allLevels = sktDoc.GetAllLevels();
@@ -155,9 +155,9 @@ namespace Ixdalor.Helpers.SketchHelpers
                 return false;
             // Moves the current level to the one above, or below if there is none, before
             // deleting, so the current level never points at the removed one.
-            long num = parent.GetLevelAbove(levelID);
+            long num = (long)parent.GetLevelAbove((SktID)levelID);
             if (num == 0L)
-                num = parent.GetLevelBelow(levelID);
+                num = (long)parent.GetLevelBelow((SktID)levelID);
             _workspaceController.SetCurrentLevel(num);
             Selections selections = new Selections();
             Selection selection = new Selection(levelByID);
@@ -191,7 +191,7 @@ namespace Ixdalor.Helpers.SketchHelpers
 
         private long GetSelectedLevelId()
         {
-            long? nullable = _workspaceController.GetCurrentLevel()?.ID;
+            long? nullable = (long?)_workspaceController.GetCurrentLevel()?.ID;
             long num1 = 0;
 
             // A current level with ID 0 or below, or a single level, falls back to the first level

@@ -1,5 +1,6 @@
 using System;
 using Shared.Res;
+using Ixrerio.Busi;
 
 namespace Ixdalor.Helpers.States
 {
@@ -259,11 +260,11 @@ namespace Ixdalor.Helpers.States
         public static string[] InsuredStates = new string[]
             {
                 ProjectNameField,
-                RS.INSPECT_ADM_FIRST_NAME,
-                RS.INSPECT_ADM_EMAIL,
-                RS.INSPECT_ADM_PHONE,
-                RS.INSPECT_ADM_ADDRESS,
-                RS.INSPECT_ADM_MORTGAGEE
+                ProjMasterInspectDataNew.INSPECT_ADM_FIRST_NAME,
+                ProjMasterInspectDataNew.INSPECT_ADM_EMAIL,
+                ProjMasterInspectDataNew.INSPECT_ADM_PHONE,
+                ProjMasterInspectDataNew.INSPECT_ADM_ADDRESS,
+                ProjMasterInspectDataNew.INSPECT_ADM_MORTGAGEE
             };
 
         /// <summary>
@@ -271,22 +272,22 @@ namespace Ixdalor.Helpers.States
         /// </summary>
         public static string[] DatesStates = new string[]
             {
-                RS.INSPECT_ADM_DATE_OF_LOSS,
-                RS.INSPECT_ADM_DATE_RECEIVED,
-                RS.INSPECT_ADM_DATE_ASSIGNED,
-                RS.INSPECT_ADM_DATE_ENTERED,
-                RS.INSPECT_ADM_DATE_CONTACTED,
+                ProjMasterInspectDataNew.INSPECT_ADM_DATE_OF_LOSS,
+                ProjMasterInspectDataNew.INSPECT_ADM_DATE_RECEIVED,
+                ProjMasterInspectDataNew.INSPECT_ADM_DATE_ASSIGNED,
+                ProjMasterInspectDataNew.INSPECT_ADM_DATE_ENTERED,
+                ProjMasterInspectDataNew.INSPECT_ADM_DATE_CONTACTED,
                 DateAppointmentField,
                 DateCompletedField,
-                RS.INSPECT_ADM_DATE_INSPECTED,
+                ProjMasterInspectDataNew.INSPECT_ADM_DATE_INSPECTED,
                 DateJobCompleted,
-                RS.INSPECT_ADM_DATE_CONTENTS_COMPLETED,
-                RS.INSPECT_ADM_DATE_PROJECTED_START,
-                RS.INSPECT_ADM_DATE_PROJECTED_COMPLETE,
-                RS.INSPECT_ADM_ONSITE,
-                RS.INSPECT_ADM_ESTIMATED_ONSITE,
-                RS.INSPECT_ADM_PRINTED_ONSITE,
-                RS.INSPECT_ADM_ONSITE_PAYMENT
+                ProjMasterInspectDataNew.INSPECT_ADM_DATE_CONTENTS_COMPLETED,
+                ProjMasterInspectDataNew.INSPECT_ADM_DATE_PROJECTED_START,
+                ProjMasterInspectDataNew.INSPECT_ADM_DATE_PROJECTED_COMPLETE,
+                ProjMasterInspectDataNew.INSPECT_ADM_ONSITE,
+                ProjMasterInspectDataNew.INSPECT_ADM_ESTIMATED_ONSITE,
+                ProjMasterInspectDataNew.INSPECT_ADM_PRINTED_ONSITE,
+                ProjMasterInspectDataNew.INSPECT_ADM_ONSITE_PAYMENT
             };
 
         /// <summary>
@@ -294,31 +295,31 @@ namespace Ixdalor.Helpers.States
         /// </summary>
         public static string[] LossStates = new string[]
             {
-                RS.INSPECT_LOSS_INFO_CLAIM_NUM,
-                RS.INSPECT_LOSS_INFO_POLICY_NUM,
-                RS.INSPECT_LOSS_INFO_ADJ_FILE_NO,
-                RS.INSPECT_ADM_POLICY_INDEX,
-                RS.INSPECT_ADM_LOSS_DATE_INDEX,
+                ProjMasterInspectDataNew.INSPECT_LOSS_INFO_CLAIM_NUM,
+                ProjMasterInspectDataNew.INSPECT_LOSS_INFO_POLICY_NUM,
+                ProjMasterInspectDataNew.INSPECT_LOSS_INFO_ADJ_FILE_NO,
+                ProjMasterInspectDataNew.INSPECT_ADM_POLICY_INDEX,
+                ProjMasterInspectDataNew.INSPECT_ADM_LOSS_DATE_INDEX,
                 PolicyTypeField,
-                RS.INSPECT_LOSS_INFO_CATASTROPHE,
-                RS.INSPECT_ADM_ROOMS_AFFECTED,
-                RS.INSPECT_LOSS_INFO_TOL,
-                RS.INSPECT_LOSS_INFO_COL,
-                RS.INSPECT_ADM_WATER_LOSS_CAT,
-                RS.INSPECT_LOSS_INFO_WATER_CLASS,
-                RS.INSPECT_ADM_DENIAL_OPTION,
-                RS.INSPECT_ADM_DENIAL_NOTES,
-                RS.INSPECT_SCOPE_TYPE,
-                RS.INSPECT_ADM_ROOF_REPLACEMENT,
+                ProjMasterInspectDataNew.INSPECT_LOSS_INFO_CATASTROPHE,
+                ProjMasterInspectDataNew.INSPECT_ADM_ROOMS_AFFECTED,
+                ProjMasterInspectDataNew.INSPECT_LOSS_INFO_TOL,
+                ProjMasterInspectDataNew.INSPECT_LOSS_INFO_COL,
+                ProjMasterInspectDataNew.INSPECT_ADM_WATER_LOSS_CAT,
+                ProjMasterInspectDataNew.INSPECT_LOSS_INFO_WATER_CLASS,
+                ProjMasterInspectDataNew.INSPECT_ADM_DENIAL_OPTION,
+                ProjMasterInspectDataNew.INSPECT_ADM_DENIAL_NOTES,
+                ProjMasterInspectDataNew.INSPECT_SCOPE_TYPE,
+                ProjMasterInspectDataNew.INSPECT_ADM_ROOF_REPLACEMENT,
                 RoofTypeField,
                 RoofAgeField,
-                RS.INSPECT_LOSS_REPORTING_ROOF_REPLACEMENT,
+                ProjMasterInspectDataNew.INSPECT_LOSS_REPORTING_ROOF_REPLACEMENT,
                 FullRoofReplacementField,
                 PaidBillOnlyField,
                 WaiverField,
-                RS.INSPECT_INCEPTION_DATE,
-                RS.INSPECT_EFFECTIVE_DATE,
-                RS.INSPECT_EXPIRATION_DATE
+                ProjMasterInspectDataNew.INSPECT_INCEPTION_DATE,
+                ProjMasterInspectDataNew.INSPECT_EFFECTIVE_DATE,
+                ProjMasterInspectDataNew.INSPECT_EXPIRATION_DATE
             };
 
         /// <summary>
@@ -326,9 +327,9 @@ namespace Ixdalor.Helpers.States
         /// </summary>
         public static string[] PricingStates = new string[]
             {
-                RS.INSPECT_PRM_PRICE_LIST,
-                RS.INSPECT_PRM_CHK_PRICE_LIST,
-                RS.INSPECT_CONTENTS_VALID_TAX_JURISDICTION,
+                ProjMasterInspectDataNew.INSPECT_PRM_PRICE_LIST,
+                ProjMasterInspectDataNew.INSPECT_PRM_CHK_PRICE_LIST,
+                ProjMasterInspectDataNew.INSPECT_CONTENTS_VALID_TAX_JURISDICTION,
                 ContractorPriceField,
                 NewConstructionField
             };
@@ -351,17 +352,17 @@ namespace Ixdalor.Helpers.States
         public static string[] PersonnelStates = new string[]
             {
                 PersonnelRequiredHeader,
-                RS.INSPECT_ADM_ESTIMATOR,
-                RS.INSPECT_ADM_CLAIM_REP,
+                ProjMasterInspectDataNew.INSPECT_ADM_ESTIMATOR,
+                ProjMasterInspectDataNew.INSPECT_ADM_CLAIM_REP,
                 PersonnelAdditionalHeader,
-                RS.INSPECT_ADM_REFERENCE,
-                RS.INSPECT_ADM_CONTRACTOR,
-                RS.INSPECT_ADM_AGENCY,
+                ProjMasterInspectDataNew.INSPECT_ADM_REFERENCE,
+                ProjMasterInspectDataNew.INSPECT_ADM_CONTRACTOR,
+                ProjMasterInspectDataNew.INSPECT_ADM_AGENCY,
                 ClaimantField,
                 KeyholderField,
                 PersonnelFemaHeader,
-                RS.INSPECT_ADM_MORTGAGEE,
-                RS.INSPECT_ADM_LOSS_PAYEE
+                ProjMasterInspectDataNew.INSPECT_ADM_MORTGAGEE,
+                ProjMasterInspectDataNew.INSPECT_ADM_LOSS_PAYEE
             };
 
         /// <summary>
@@ -369,7 +370,7 @@ namespace Ixdalor.Helpers.States
         /// </summary>
         public static string[] TypeOfEstimateStates = new string[]
             {
-                RS.INSPECT_ADM_TYPE_OF_EST,
+                ProjMasterInspectDataNew.INSPECT_ADM_TYPE_OF_EST,
                 DeductibleField,
                 FileNumberField,
             };
@@ -379,8 +380,8 @@ namespace Ixdalor.Helpers.States
         /// </summary>
         public static string[] CDMStates = new string[]
             {
-                RS.INSPECT_ADM_30_WORKING_DAYS,
-                RS.INSPECT_ADM_500_PERSON_DAYS
+                ProjMasterInspectDataNew.INSPECT_ADM_30_WORKING_DAYS,
+                ProjMasterInspectDataNew.INSPECT_ADM_500_PERSON_DAYS
             };
 
         /// <summary>
@@ -400,8 +401,8 @@ namespace Ixdalor.Helpers.States
                 DepreciationField,
                 DepreciateByField,
                 OverheadAndProfitHeader,
-                RS.INSPECT_PRM_OVERHEAD,
-                RS.INSPECT_PRM_PROFIT,
+                ProjMasterInspectDataNew.INSPECT_PRM_OVERHEAD,
+                ProjMasterInspectDataNew.INSPECT_PRM_PROFIT,
                 CumulativeOverheadAndProfitField,
                 OtherHeader,
                 DistributeMarketConditionsField
@@ -412,7 +413,7 @@ namespace Ixdalor.Helpers.States
         /// and the claim status. Each list in this class is public static and mutable, not
         /// readonly. Every factory calls Contains on it on each CanCreateState call, so replacing
         /// or editing an array changes which factory accepts an id. The same id can appear in more
-        /// than one list: RS.INSPECT_ADM_MORTGAGEE is in both InsuredStates and PersonnelStates.
+        /// than one list: ProjMasterInspectDataNew.INSPECT_ADM_MORTGAGEE is in both InsuredStates and PersonnelStates.
         /// Which factory then builds it depends on the order in which callers try the factories.
         /// The entries mix local constants with RS resource values, and both take part in plain
         /// string equality. A resource value that equals one of the constants here would therefore

@@ -46,28 +46,28 @@ namespace EldeRex.Sketch.SelectionMenus.Preferences
             List<ISketchDropDownMenuData> items = new List<ISketchDropDownMenuData>
             {
                 new HeaderItemData { Text = RS.LBL_OPTIONS },
-                CreateOptionItem(SketchRS.LABELS, MESSAGE_ID.SHOW_LABLES),
+                CreateOptionItem(SketchRS.LABELS, MESSAGE_ID.SKE_SHOW_OBJECT_LABELS),
                 CreateOptionItem(SketchRS.MEASUREMENT_LOCKS, MESSAGE_ID.LOCK_MEASUREMENTS),
-                CreateOptionItem(SketchRS.MEASUREMENTS, MESSAGE_ID.SHOW_MEASUREMENTS),
+                CreateOptionItem(SketchRS.MEASUREMENTS, MESSAGE_ID.SKE_SHOW_MSR),
                 CreateMeasurementOption(SketchRS.MEASUREMENT_ROUNDING, GetRoundingOptions(), GetSelectedDisplay()),
-                CreateOptionItem(SketchRS.ROOF_ANNOTATIONS, MESSAGE_ID.SHOW_ROOF_ANNOTATION, IsRoofAnnotationPreferenceEnabled()),
+                CreateOptionItem(SketchRS.ROOF_ANNOTATIONS, MESSAGE_ID.SKE_SHOW_ROOF_ANNOTATION, IsRoofAnnotationPreferenceEnabled()),
 
                 //Selective View
-                CreateDualOptionItem(SketchRS.SELECTIVE_VIEW_ROOFS, MESSAGE_ID.SHOW_ROOF_TOOL, MESSAGE_ID.DIM_ROOF_TOOL),
-                CreateDualOptionItem(SketchRS.SELECTIVE_VIEW_ROOMS, MESSAGE_ID.SHOW_ROOM_TOOL, MESSAGE_ID.DIM_ROOM_TOOL),
-                CreateDualOptionItem(SketchRS.SELECTIVE_VIEW_EXTERIORSURFACES, MESSAGE_ID.SHOW_WALL_TOOL, MESSAGE_ID.DIM_WALL_TOOL),
-                CreateDualOptionItem(SketchRS.SELECTIVE_VIEW_AREAS, MESSAGE_ID.SHOW_AREA_TOOL, MESSAGE_ID.DIM_AREA_TOOL),
+                CreateDualOptionItem(SketchRS.SELECTIVE_VIEW_ROOFS, MESSAGE_ID.SKE_SELECTIVE_VIEW_ROOFS_SHOW, MESSAGE_ID.SKE_SELECTIVE_VIEW_ROOFS_OUTLINE),
+                CreateDualOptionItem(SketchRS.SELECTIVE_VIEW_ROOMS, MESSAGE_ID.SKE_SELECTIVE_VIEW_ROOMS_SHOW, MESSAGE_ID.SKE_SELECTIVE_VIEW_ROOMS_OUTLINE),
+                CreateDualOptionItem(SketchRS.SELECTIVE_VIEW_EXTERIORSURFACES, MESSAGE_ID.SKE_SELECTIVE_VIEW_EXTERIORSURFACES_SHOW, MESSAGE_ID.SKE_SELECTIVE_VIEW_EXTERIORSURFACES_OUTLINE),
+                CreateDualOptionItem(SketchRS.SELECTIVE_VIEW_AREAS, MESSAGE_ID.SKE_SELECTIVE_VIEW_AREAS_SHOW, MESSAGE_ID.SKE_SELECTIVE_VIEW_AREAS_OUTLINE),
 
                 //on off
                 CreateOptionItem(SketchRS.BEARING_WALLS, MESSAGE_ID.SHOW_BEARING_WALLS_OVERLAY),
-                CreateOptionItem(SketchRS.FOOTINGS, MESSAGE_ID.SHOW_FOOTINGS_OVERLAY),
-                CreateOptionItem(SketchRS.VIEW_BTN_TEXT_FRAMING, MESSAGE_ID.SHOW_FRAMING_OVERLAY),
+                CreateOptionItem(SketchRS.FOOTINGS, MESSAGE_ID.SKE_SHOW_FOOTINGS),
+                CreateOptionItem(SketchRS.VIEW_BTN_TEXT_FRAMING, MESSAGE_ID.SKE_SHOW_FRAMING),
 
-                CreateOptionItem(SketchRS.VIEW_BTN_TEXT_GRID, MESSAGE_ID.SHOW_GRID),
+                CreateOptionItem(SketchRS.VIEW_BTN_TEXT_GRID, MESSAGE_ID.SKE_SHOW_GRID),
                 CreateOptionItem(SketchRS.VIEW_BTN_TEXT_OUTLINE, MESSAGE_ID.SET_VIEW_DETAIL_TYPE_WIREFRAME),
                 CreateOptionItem(SketchRS.ROOMS_BELOW_STAIRS, MESSAGE_ID.ROOMS_BELOW_STAIRS),
-                CreateOptionItem(SketchRS.CEILING_SURFACE, MESSAGE_ID.SHOW_CEILING_SURFACE, IsCeilingSurfacePreferenceEnabled()),
-                CreateOptionItem(SketchRS._3D_GRID, MESSAGE_ID.SHOW_3D_GRID, IsGrid3DPreferenceEnabled())
+                CreateOptionItem(SketchRS.CEILING_SURFACE, MESSAGE_ID.SKE_CEILING_SURFACES, IsCeilingSurfacePreferenceEnabled()),
+                CreateOptionItem(SketchRS._3D_GRID, MESSAGE_ID.SKE_SHOW_GRID_3D, IsGrid3DPreferenceEnabled())
             };
 
             return items;

@@ -95,16 +95,16 @@ namespace EldeRex.Sketch.SelectionMenus.Preferences
             {
                 if (_sharedPreferences.GetBoolean(ShowOutlineKey, false))
                 {
-                    return ViewDetailOption.WireFrame;
+                    return ViewDetailOption.Outline;
                 }
                 else
                 {
-                    return ViewDetailOption.Numerical;
+                    return ViewDetailOption.Normal;
                 }
             }
             private set
             {
-                _sharedPreferences.Edit().PutBoolean(ShowOutlineKey, value == ViewDetailOption.WireFrame).Apply();
+                _sharedPreferences.Edit().PutBoolean(ShowOutlineKey, value == ViewDetailOption.Outline).Apply();
             }
         }
 
@@ -121,23 +121,23 @@ namespace EldeRex.Sketch.SelectionMenus.Preferences
         {
             switch (sketchMessage)
             {
-                case MESSAGE_ID.SHOW_LABLES:
+                case MESSAGE_ID.SKE_SHOW_OBJECT_LABELS:
                     ShowLabels = controller.IsModeOn(sketchMessage);
                     break;
-                case MESSAGE_ID.SHOW_MEASUREMENTS:
+                case MESSAGE_ID.SKE_SHOW_MSR:
                     ShowAllMeasurements = controller.IsModeOn(sketchMessage);
                     break;
-                case MESSAGE_ID.SHOW_ROOF_ANNOTATION:
+                case MESSAGE_ID.SKE_SHOW_ROOF_ANNOTATION:
                     ShowRoofAnnotation = controller.IsModeOn(sketchMessage);
                     break;
-                case MESSAGE_ID.SHOW_FOOTINGS_OVERLAY:
+                case MESSAGE_ID.SKE_SHOW_FOOTINGS:
                     ShowFootings = controller.IsModeOn(sketchMessage);
                     break;
-                case MESSAGE_ID.SHOW_FRAMING_OVERLAY:
+                case MESSAGE_ID.SKE_SHOW_FRAMING:
                     ShowFraming = controller.IsModeOn(sketchMessage);
                     break;
                 case MESSAGE_ID.SET_VIEW_DETAIL_TYPE_WIREFRAME:
-                    ViewDetailType = controller.IsModeOn(sketchMessage) ? ViewDetailOption.WireFrame : ViewDetailOption.Numerical;
+                    ViewDetailType = controller.IsModeOn(sketchMessage) ? ViewDetailOption.Outline : ViewDetailOption.Normal;
                     break;
                 default:
                     break;

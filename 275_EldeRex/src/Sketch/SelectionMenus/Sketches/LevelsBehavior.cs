@@ -6,6 +6,7 @@ using Jalterel.Core.ResourceStrings.Data;
 using EldeRex.Sketch.SelectionMenus.RecyclerViewItems.Data;
 using Ixdalor.Helpers.SketchHelpers;
 using Vertex = OpenTK.Vector3;
+using RS = Shared.Res.RS;
 
 namespace EldeRex.Sketch.SelectionMenus.Sketches
 {

@@ -22,6 +22,7 @@ using Sketch.Interface;
 using static Sketch.UI.Logic.WorkspaceController;
 using static EldeRex.Sketch.SelectionMenus.RecyclerViewItems.Data.MenuItemData;
 using Shared.Res;
+using EldeRex.Sketch.Fragments;
 
 namespace EldeRex.Sketch.SelectionMenus.Sketches
 {

@@ -42,10 +42,10 @@ namespace Ixdalor.Helpers.States.Factories
                 case MaxDepreciationField:
                     return new PercentFieldState(id);
 
-                case RS.INSPECT_PRM_OVERHEAD:
+                case ProjMasterInspectDataNew.INSPECT_PRM_OVERHEAD:
                     return new PercentFieldState(id, RequiredField.PRM_OVERHEAD);
 
-                case RS.INSPECT_PRM_PROFIT:
+                case ProjMasterInspectDataNew.INSPECT_PRM_PROFIT:
                     return new PercentFieldState(id, RequiredField.PRM_PROFIT);
 
                 case IgnoreDepreciationLessThanField:

@@ -21,12 +21,12 @@ namespace Ixdalor.Helpers.States.Factories
         {
             switch (id)
             {
-                case RS.INSPECT_ADM_30_WORKING_DAYS:
+                case ProjMasterInspectDataNew.INSPECT_ADM_30_WORKING_DAYS:
                     // Each spinner gets its own requirement rule so the two can be validated
                     // independently.
                     return new SpinnerFieldState(id, RequiredField.ADM_30_WORKING_DAYS);
 
-                case RS.INSPECT_ADM_500_PERSON_DAYS:
+                case ProjMasterInspectDataNew.INSPECT_ADM_500_PERSON_DAYS:
                     return new SpinnerFieldState(id, RequiredField.ADM_500_PERSON_DAYS);
 
             }

@@ -22,19 +22,19 @@ namespace Ixdalor.Helpers.States.Factories
             {
                 // Most dates carry their own requirement rule. The appointment, completed and
                 // job-completed dates are created without one.
-                case RS.INSPECT_ADM_DATE_OF_LOSS:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DATE_OF_LOSS:
                     return new DateTimeFieldState(id, RequiredField.ADM_DATE_OF_LOSS);
 
-                case RS.INSPECT_ADM_DATE_RECEIVED:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DATE_RECEIVED:
                     return new DateTimeFieldState(id, RequiredField.ADM_DATE_RECEIVED);
 
-                case RS.INSPECT_ADM_DATE_ASSIGNED:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DATE_ASSIGNED:
                     return new DateTimeFieldState(id, RequiredField.ADM_DATE_ASSIGNED);
 
-                case RS.INSPECT_ADM_DATE_ENTERED:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DATE_ENTERED:
                     return new DateTimeFieldState(id, RequiredField.ADM_DATE_ENTERED);
 
-                case RS.INSPECT_ADM_DATE_CONTACTED:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DATE_CONTACTED:
                     return new DateTimeFieldState(id, RequiredField.ADM_DATE_CONTACTED);
 
                 case DateAppointmentField:
@@ -43,34 +43,34 @@ namespace Ixdalor.Helpers.States.Factories
                 case DateCompletedField:
                     return new DateTimeFieldState(id);
 
-                case RS.INSPECT_ADM_DATE_INSPECTED:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DATE_INSPECTED:
                     // The inspected date is the only checkbox-plus-date state in this section.
                     return new CheckboxDateFieldState(id, RequiredField.ADM_DATE_INSPECTED);
 
                 case DateJobCompleted:
                     return new DateTimeFieldState(id);
 
-                case RS.INSPECT_ADM_DATE_CONTENTS_COMPLETED:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DATE_CONTENTS_COMPLETED:
                     return new DateTimeFieldState(id, RequiredField.ADM_DATE_CONTENTS_COMPLETED);
 
-                case RS.INSPECT_ADM_DATE_PROJECTED_START:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DATE_PROJECTED_START:
                     return new DateTimeFieldState(id, RequiredField.ADM_DATE_PROJECTED_START);
 
-                case RS.INSPECT_ADM_DATE_PROJECTED_COMPLETE:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DATE_PROJECTED_COMPLETE:
                     return new DateTimeFieldState(id, RequiredField.ADM_DATE_PROJECTED_COMPLETE);
 
-                case RS.INSPECT_ADM_ONSITE:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ONSITE:
                     // The onsite flags are tri-state, so an unanswered value stays distinct from
                     // no.
                     return new TriStateFieldState(id, RequiredField.ADM_ONSITE);
 
-                case RS.INSPECT_ADM_ESTIMATED_ONSITE:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ESTIMATED_ONSITE:
                     return new TriStateFieldState(id, RequiredField.ADM_ESTIMATED_ONSITE);
 
-                case RS.INSPECT_ADM_PRINTED_ONSITE:
+                case ProjMasterInspectDataNew.INSPECT_ADM_PRINTED_ONSITE:
                     return new TriStateFieldState(id, RequiredField.ADM_PRINTED_ONSITE);
 
-                case RS.INSPECT_ADM_ONSITE_PAYMENT:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ONSITE_PAYMENT:
                     return new TriStateFieldState(id, RequiredField.ADM_ONSITE_PAYMENT);
             }
 

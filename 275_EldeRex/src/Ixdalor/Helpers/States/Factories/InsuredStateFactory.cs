@@ -26,21 +26,21 @@ namespace Ixdalor.Helpers.States.Factories
                     // The project name is created with no requirement rule.
                     return new ProjectNameFieldState(id);
 
-                case RS.INSPECT_ADM_FIRST_NAME:
+                case ProjMasterInspectDataNew.INSPECT_ADM_FIRST_NAME:
                     // The first name uses the general RequiredText rule rather than a
                     // field-specific one.
                     return new EditTextFieldState(id, RequiredField.RequiredText);
 
-                case RS.INSPECT_ADM_EMAIL:
+                case ProjMasterInspectDataNew.INSPECT_ADM_EMAIL:
                     return new EmailFieldState(id, RequiredField.ADM_EMAIL);
 
-                case RS.INSPECT_ADM_PHONE:
+                case ProjMasterInspectDataNew.INSPECT_ADM_PHONE:
                     return new PhoneFieldState(id, RequiredField.ADM_PHONE);
 
-                case RS.INSPECT_ADM_ADDRESS:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ADDRESS:
                     return new AddressFieldState(id, RequiredField.ADM_ADDRESS);
 
-                case RS.INSPECT_ADM_MORTGAGEE:
+                case ProjMasterInspectDataNew.INSPECT_ADM_MORTGAGEE:
                     return new TextFieldState(id, RequiredField.ADM_MORTGAGEE);
             }
 

@@ -20,15 +20,15 @@ namespace Ixdalor.Helpers.States.Factories
         {
             switch (id)
             {
-                case RS.INSPECT_LOSS_INFO_CLAIM_NUM:
+                case ProjMasterInspectDataNew.INSPECT_LOSS_INFO_CLAIM_NUM:
                     // The claim number is the only masked field. All other identifiers in this
                     // section are free text.
                     return new MaskedStringFieldState(id, RequiredField.LOSS_INFO_CLAIM_NUM);
 
-                case RS.INSPECT_LOSS_INFO_POLICY_NUM:
+                case ProjMasterInspectDataNew.INSPECT_LOSS_INFO_POLICY_NUM:
                     return new EditTextFieldState(id, RequiredField.LOSS_INFO_POLICY_NUM);
 
-                case RS.INSPECT_LOSS_INFO_ADJ_FILE_NO:
+                case ProjMasterInspectDataNew.INSPECT_LOSS_INFO_ADJ_FILE_NO:
                     return new EditTextFieldState(id, RequiredField.LOSS_INFO_ADJ_FILE_NO);
 
                 case PolicyTypeField:
@@ -36,34 +36,34 @@ namespace Ixdalor.Helpers.States.Factories
                     // spinners.
                     return new SpinnerFieldState(id);
 
-                case RS.INSPECT_LOSS_INFO_CATASTROPHE:
+                case ProjMasterInspectDataNew.INSPECT_LOSS_INFO_CATASTROPHE:
                     return new EditTextFieldState(id, RequiredField.LOSS_INFO_CATASTROPHE);
 
-                case RS.INSPECT_ADM_ROOMS_AFFECTED:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ROOMS_AFFECTED:
                     return new EditTextFieldState(id, RequiredField.ADM_ROOMS_AFFECTED);
 
-                case RS.INSPECT_LOSS_INFO_TOL:
+                case ProjMasterInspectDataNew.INSPECT_LOSS_INFO_TOL:
                     return new SpinnerFieldState(id, RequiredField.LOSS_INFO_TOL);
 
-                case RS.INSPECT_LOSS_INFO_COL:
+                case ProjMasterInspectDataNew.INSPECT_LOSS_INFO_COL:
                     return new CauseOfLossFieldState(id, RequiredField.LOSS_INFO_COL);
 
-                case RS.INSPECT_ADM_WATER_LOSS_CAT:
+                case ProjMasterInspectDataNew.INSPECT_ADM_WATER_LOSS_CAT:
                     return new SpinnerFieldState(id, RequiredField.ADM_WATER_LOSS_CAT);
 
-                case RS.INSPECT_LOSS_INFO_WATER_CLASS:
+                case ProjMasterInspectDataNew.INSPECT_LOSS_INFO_WATER_CLASS:
                     return new SpinnerFieldState(id, RequiredField.LOSS_INFO_WATER_CLASS);
 
-                case RS.INSPECT_ADM_DENIAL_OPTION:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DENIAL_OPTION:
                     return new SpinnerFieldState(id, RequiredField.ADM_DENIAL_OPTION);
 
-                case RS.INSPECT_ADM_DENIAL_NOTES:
+                case ProjMasterInspectDataNew.INSPECT_ADM_DENIAL_NOTES:
                     return new EditTextFieldState(id, RequiredField.ADM_DENIAL_NOTES);
 
-                case RS.INSPECT_SCOPE_TYPE:
+                case ProjMasterInspectDataNew.INSPECT_SCOPE_TYPE:
                     return new SpinnerFieldState(id, RequiredField.ScopeType);
 
-                case RS.INSPECT_ADM_ROOF_REPLACEMENT:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ROOF_REPLACEMENT:
                     // The roof replacement spinner uses the ConditionalInformational rule rather
                     // than a rule of its own.
                     return new SpinnerFieldState(id, RequiredField.ConditionalInformational);
@@ -75,7 +75,7 @@ namespace Ixdalor.Helpers.States.Factories
                 case RoofAgeField:
                     return new EditTextFieldState(id);
 
-                case RS.INSPECT_LOSS_REPORTING_ROOF_REPLACEMENT:
+                case ProjMasterInspectDataNew.INSPECT_LOSS_REPORTING_ROOF_REPLACEMENT:
                     return new SpinnerFieldState(id, RequiredField.LossReportingRoofReplacement);
 
                 case FullRoofReplacementField:
@@ -88,21 +88,21 @@ namespace Ixdalor.Helpers.States.Factories
                 case WaiverField:
                     return new CheckboxFieldState(id);
 
-                case RS.INSPECT_INCEPTION_DATE:
+                case ProjMasterInspectDataNew.INSPECT_INCEPTION_DATE:
                     // The policy dates each have their own rule, so they can be required
                     // separately.
                     return new DateTimeFieldState(id, RequiredField.InceptionDate);
 
-                case RS.INSPECT_EFFECTIVE_DATE:
+                case ProjMasterInspectDataNew.INSPECT_EFFECTIVE_DATE:
                     return new DateTimeFieldState(id, RequiredField.EffectiveDate);
 
-                case RS.INSPECT_EXPIRATION_DATE:
+                case ProjMasterInspectDataNew.INSPECT_EXPIRATION_DATE:
                     return new DateTimeFieldState(id, RequiredField.ExpirationDate);
 
-                case RS.INSPECT_ADM_POLICY_INDEX:
+                case ProjMasterInspectDataNew.INSPECT_ADM_POLICY_INDEX:
                     return new EditTextFieldState(id, RequiredField.PolicyIndex);
 
-                case RS.INSPECT_ADM_LOSS_DATE_INDEX:
+                case ProjMasterInspectDataNew.INSPECT_ADM_LOSS_DATE_INDEX:
                     return new EditTextFieldState(id, RequiredField.LossDateIndex);
             }
 

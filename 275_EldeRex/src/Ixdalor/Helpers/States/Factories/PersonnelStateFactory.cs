@@ -20,21 +20,21 @@ namespace Ixdalor.Helpers.States.Factories
         {
             switch (id)
             {
-                case RS.INSPECT_ADM_ESTIMATOR:
+                case ProjMasterInspectDataNew.INSPECT_ADM_ESTIMATOR:
                     // The named contacts each carry their own rule. The claimant and keyholder are
                     // created without one.
                     return new ContactFieldState(id, RequiredField.ADM_ESTIMATOR);
 
-                case RS.INSPECT_ADM_CLAIM_REP:
+                case ProjMasterInspectDataNew.INSPECT_ADM_CLAIM_REP:
                     return new ContactFieldState(id, RequiredField.ADM_CLAIM_REP);
 
-                case RS.INSPECT_ADM_REFERENCE:
+                case ProjMasterInspectDataNew.INSPECT_ADM_REFERENCE:
                     return new ContactFieldState(id, RequiredField.ADM_REFERENCE);
 
-                case RS.INSPECT_ADM_CONTRACTOR:
+                case ProjMasterInspectDataNew.INSPECT_ADM_CONTRACTOR:
                     return new ContactFieldState(id, RequiredField.ADM_CONTRACTOR);
 
-                case RS.INSPECT_ADM_AGENCY:
+                case ProjMasterInspectDataNew.INSPECT_ADM_AGENCY:
                     return new ContactFieldState(id, RequiredField.ADM_AGENCY);
 
                 case ClaimantField:
@@ -43,12 +43,12 @@ namespace Ixdalor.Helpers.States.Factories
                 case KeyholderField:
                     return new ContactFieldState(id);
 
-                case RS.INSPECT_ADM_MORTGAGEE:
+                case ProjMasterInspectDataNew.INSPECT_ADM_MORTGAGEE:
                     // The same type and rule as in InsuredStateFactory, so the field behaves alike
                     // whichever factory builds it.
                     return new TextFieldState(id, RequiredField.ADM_MORTGAGEE);
 
-                case RS.INSPECT_ADM_LOSS_PAYEE:
+                case ProjMasterInspectDataNew.INSPECT_ADM_LOSS_PAYEE:
                     return new TextFieldState(id, RequiredField.ADM_LOSS_PAYEE);
             }
 

@@ -20,12 +20,12 @@ namespace Ixdalor.Helpers.States.Factories
         {
             switch (id)
             {
-                case RS.INSPECT_PRM_PRICE_LIST:
+                case ProjMasterInspectDataNew.INSPECT_PRM_PRICE_LIST:
                     return new PriceListFieldState(id, RequiredField.PRM_PRICE_LIST);
-                case RS.INSPECT_PRM_CHK_PRICE_LIST:
+                case ProjMasterInspectDataNew.INSPECT_PRM_CHK_PRICE_LIST:
                     // The check price list shares the price list type but uses a separate rule.
                     return new PriceListFieldState(id, RequiredField.PRM_CHK_PRICE_LIST);
-                case RS.INSPECT_CONTENTS_VALID_TAX_JURISDICTION:
+                case ProjMasterInspectDataNew.INSPECT_CONTENTS_VALID_TAX_JURISDICTION:
                     return new TaxJurisdictionFieldState(id, RequiredField.RequiredTaxJurisdiction);
 
                 case ContractorPriceField:

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Ixdalor.Helpers;
+using Ixrerio.Busi;
 
 namespace Ixdalor.Helpers.States.Factories
 {
@@ -18,13 +19,13 @@ namespace Ixdalor.Helpers.States.Factories
             switch (id)
             {
                 case "INSPECT_ADM_TYPE_OF_EST":
-                    return new SpinnerFieldState(id, Shared.RequiredFields.DocType);
+                    return new SpinnerFieldState(id, RequiredField.ADM_TYPE_OF_EST);
 
                 case "DeductibleField":
                     return new CurrencyFieldState(id, Shared.RequiredFields.Deductible);
 
                 case "FileNumberField":
-                    return new EditTextFieldState(id, Shared.RequiredFields.FileNumber, StateType.EditText);
+                    return new EditTextFieldState(id, RequiredField.LOSS_INFO_ADJ_FILE_NO, StateType.EditText);
 
                 default:
                     throw new NotImplementedException("The field " + id + " has not been implemented yet.");
