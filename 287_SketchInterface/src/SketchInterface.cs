@@ -96,7 +96,12 @@ namespace Sketch.Interface
         ObjFiles,
         // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
         // CoolNewFeatures.IsOn has no branch for it, so it reads as off.
-        NewSelectionMode
+        NewSelectionMode,
+        // Named by 275 (EldeRex), which no version of the enum held; added at the end, no number moved.
+        // CoolNewFeatures.IsOn has no branch for them, so they read as off.
+        ElevationViewStack,
+        ShapeLossReferenceGeometry,
+        cf_AVPolylines_O_SK
     }
 
 }

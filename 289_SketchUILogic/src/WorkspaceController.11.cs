@@ -834,7 +834,10 @@ namespace Sketch.UI.Logic {
 		/// <summary>The elevation shell of the sketch document at that index is to close (data: the index).</summary>
 		ELEV_SHELL_CLOSE,
 		/// <summary>A sketch document was renamed (data: its SketchDocPropData).</summary>
-		SKETCH_RENAME
+		SKETCH_RENAME,
+		// Named by 260 (Shared.Project's AddGroupHelper), which no version of the enum held; added at the end, no number moved.
+		/// <summary>The sketch's groups changed (a group was added).</summary>
+		SKETCH_CHANGED
 	}
 
 	/// <summary>An enumeration of UI flags that can optionally be set when posting a notification to the UI.

@@ -210,6 +210,7 @@ namespace Android.App
     [Register("android/app/Activity", DoNotGenerateAcw = true)]
     public class Activity : ContextThemeWrapper
     {
+        public bool RequestWindowFeature(Android.Views.WindowFeatures featureId) => true;
         View content;
         FragmentManager fragmentManager;
 

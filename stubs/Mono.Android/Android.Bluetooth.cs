@@ -5,6 +5,11 @@ using Android.Runtime;
 
 namespace Android.Bluetooth
 {
+    public sealed class BluetoothAdapter : Java.Lang.Object
+    {
+        public const string ActionRequestEnable = "android.bluetooth.adapter.action.REQUEST_ENABLE";
+    }
+
     [Register("android/bluetooth/BluetoothDevice", DoNotGenerateAcw = true)]
     public sealed class BluetoothDevice : Java.Lang.Object
     {

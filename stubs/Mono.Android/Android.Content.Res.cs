@@ -209,7 +209,7 @@ namespace Android.Content.PM
     public enum Permission { Denied = -1, Granted = 0 }
     public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, Locked = 14, FullSensor = 10 }
     [Flags] public enum ConfigChanges { Orientation = 128, ScreenSize = 1024, KeyboardHidden = 32, Keyboard = 16, Locale = 4, ScreenLayout = 256, UiMode = 512, SmallestScreenSize = 2048 }
-    [Flags] public enum PackageInfoFlags { Activities = 1, MetaData = 128, Permissions = 4096, Signatures = 64 }
+    [Flags] public enum PackageInfoFlags { Activities = 1, MetaData = 128, Permissions = 4096, Signatures = 64, MatchDefaultOnly = 65536 }
 
     /// <summary>The package manager: the app is the only package; nothing else is installed and no other activity resolves.</summary>
     public class PackageManager : Java.Lang.Object

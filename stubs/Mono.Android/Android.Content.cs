@@ -461,4 +461,10 @@ namespace Android.Content
             }
         }
     }
+
+    public class ActivityNotFoundException : Java.Lang.RuntimeException
+    {
+        public ActivityNotFoundException() { }
+        public ActivityNotFoundException(string message) : base(message) { }
+    }
 }

@@ -129,6 +129,7 @@ namespace Android.Media
         public void SetDataSource(string path) { }
         public string ExtractMetadata(MetadataKey keyCode) => null;
         public Android.Graphics.Bitmap GetFrameAtTime(long timeUs) => null;
+        public Android.Graphics.Bitmap FrameAtTime => GetFrameAtTime(-1);
         public void Release() { }
     }
 
@@ -385,7 +386,9 @@ namespace Android.Provider
                 public static readonly Android.Net.Uri ExternalContentUri = Android.Net.Uri.Parse("content://media/external/images/media");
                 public static Android.Graphics.Bitmap GetBitmap(ContentResolver cr, Android.Net.Uri url) => Android.Graphics.BitmapFactory.DecodeFile(url.Path);
                 public static string InsertImage(ContentResolver cr, string imagePath, string name, string description) => null;
+                public static class InterfaceConsts { public const string Id = "_id"; public const string Data = "_data"; public const string DateTaken = "datetaken"; }
             }
+            public static class ImageColumns { public const string DateTaken = "datetaken"; }
             public static class Thumbnails
             {
                 public const int MiniKind = 1, MicroKind = 3;

@@ -9,12 +9,13 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        readonly int argb;
+        int argb;
         public Color(int argb) { this.argb = argb; }
         public Color(int r, int g, int b) : this(255, r, g, b) { }
         public Color(int r, int g, int b, int a) : this(a << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255)) { }
         Color(int a, int r, int g, int b, bool _) : this(a << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255)) { }
-        public byte A => (byte)(argb >> 24);
+        /// <summary>The alpha byte; settable, as Xamarin's Color (A, R, G and B have setters there).</summary>
+        public byte A { get => (byte)(argb >> 24); set => argb = (argb & 0x00FFFFFF) | value << 24; }
         public byte R => (byte)(argb >> 16);
         public byte G => (byte)(argb >> 8);
         public byte B => (byte)argb;
@@ -222,6 +223,7 @@ namespace Android.Graphics
         public void Reset() { }
         public void Offset(float dx, float dy) { }
         public void Transform(Matrix matrix) { }
+        public void Transform(Matrix matrix, Path dst) { }
         public void ComputeBounds(RectF bounds, bool exact) { }
         public bool IsEmpty => true;
         public sealed class Direction : Java.Lang.Object { public static readonly Direction Cw = new Direction(), Ccw = new Direction(); }
@@ -375,6 +377,9 @@ namespace Android.Graphics.Drawables
 {
     public abstract class Drawable : Java.Lang.Object
     {
+        public bool IsVisible { get; private set; } = true;
+        /// <summary>Returns whether the visibility changed.</summary>
+        public virtual bool SetVisible(bool visible, bool restart) { var changed = IsVisible != visible; IsVisible = visible; return changed; }
         public Rect Bounds { get; set; } = new Rect();
         public int Alpha { get; set; } = 255;
         public virtual void SetAlpha(int alpha) => Alpha = alpha;
@@ -389,6 +394,8 @@ namespace Android.Graphics.Drawables
         public void SetTint(int tintColor) { }
         public void SetTintList(Android.Content.Res.ColorStateList tint) { }
         public Drawable Mutate() => this;
+        public int Level { get; private set; }
+        public bool SetLevel(int level) { var changed = Level != level; Level = level; return changed; }
         public Drawable Current => this;
         public bool SetState(int[] stateSet) => false;
         public void InvalidateSelf() { }
@@ -444,6 +451,17 @@ namespace Android.Graphics.Drawables
         public void Start() { }
         public void Stop() { }
         public bool IsRunning => false;
+    }
+
+    public class ShapeDrawable : Drawable
+    {
+        public Paint Paint { get; } = new Paint();
+    }
+
+    public class ScaleDrawable : Drawable
+    {
+        public ScaleDrawable(Drawable drawable, Android.Views.GravityFlags gravity, float scaleWidth, float scaleHeight) { Drawable = drawable; }
+        public Drawable Drawable { get; }
     }
 
     public interface IAnimatable : Android.Runtime.IJavaObject { void Start(); void Stop(); bool IsRunning { get; } }

@@ -79,6 +79,7 @@ namespace Android.Text
         public SpannableStringBuilder() : base("") { }
         public SpannableStringBuilder(string text) : base(text) { }
         public SpannableStringBuilder(ICharSequence text) : base(text) { }
+        public SpannableStringBuilder(string text, int start, int end) : base(text.Substring(start, end - start)) { }
         public IEditable Append(string t) { text.Append(t); return this; }
         public IEditable Append(ICharSequence t) { text.Append(t?.ToString()); return this; }
         public SpannableStringBuilder Append(ICharSequence t, Java.Lang.Object what, SpanTypes flags) { int s = text.Length; text.Append(t?.ToString()); SetSpan(what, s, text.Length, flags); return this; }

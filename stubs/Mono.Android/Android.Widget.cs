@@ -39,6 +39,7 @@ namespace Android.Widget
 
     public class TextView : View
     {
+        public void SetSelectAllOnFocus(bool selectAllOnFocus) { }
         readonly List<ITextWatcher> watchers = new List<ITextWatcher>();
         IEditable text = new SpannableStringBuilder();
         IInputFilter[] filters = new IInputFilter[0];
@@ -199,6 +200,8 @@ namespace Android.Widget
         public int Threshold { get; set; }
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
         public virtual bool EnoughToFilter() => Text.Length >= Threshold;
+        /// <summary>The listener the drop-down's item clicks go to (as ItemClick).</summary>
+        public AdapterView.IOnItemClickListener OnItemClickListener { get; set; }
         public void SetOnDismissListener(IOnDismissListener dismissListener) { }
         public interface IOnDismissListener : IJavaObject { void OnDismiss(); }
         public void ShowDropDown() { }
@@ -305,7 +308,8 @@ namespace Android.Widget
         public Matrix ImageMatrix { get; set; } = new Matrix();
         public bool AdjustViewBounds { get; set; }
         public Android.Content.Res.ColorStateList ImageTintList { get; set; }
-        public void SetImageAlpha(int alpha) { }
+        public void SetImageAlpha(int alpha) => ImageAlpha = alpha;
+        public int ImageAlpha { get; set; } = 255;
         public sealed class ScaleType : Java.Lang.Object
         {
             public static readonly ScaleType Center = new ScaleType(), CenterCrop = new ScaleType(), CenterInside = new ScaleType(), FitCenter = new ScaleType(), FitXy = new ScaleType(), Matrix = new ScaleType(), FitStart = new ScaleType(), FitEnd = new ScaleType();
@@ -558,6 +562,9 @@ namespace Android.Widget
         public int Duration => 0;
         public event EventHandler Prepared;
         public event EventHandler Completion;
+        public void SetOnPreparedListener(Android.Media.MediaPlayer.IOnPreparedListener l) { }
+        public void SetOnCompletionListener(Android.Media.MediaPlayer.IOnCompletionListener l) { }
+        public void SetOnErrorListener(Android.Media.MediaPlayer.IOnErrorListener l) { }
     }
 
     public class MediaController : FrameLayout

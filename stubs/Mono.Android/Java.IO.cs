@@ -47,6 +47,7 @@ namespace Java.IO
         public string[] List() => IsDirectory ? Directory.GetFileSystemEntries(Path).Select(System.IO.Path.GetFileName).ToArray() : null;
         public Java.Net.URI ToURI() => new Java.Net.URI("file://" + AbsolutePath);
         public override string ToString() => Path;
+        public static File CreateTempFile(string prefix, string suffix) => CreateTempFile(prefix, suffix, null);
         public static File CreateTempFile(string prefix, string suffix, File directory)
         {
             var f = new File(directory?.Path ?? System.IO.Path.GetTempPath(), prefix + Guid.NewGuid().ToString("N") + (suffix ?? ".tmp"));

@@ -19,7 +19,11 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>A ribbon toggle button: a RadToggleButton.</summary>
-    public class RadRibbonToggleButton : RadToggleButton { }
+    public class RadRibbonToggleButton : RadToggleButton
+    {
+        /// <summary>The small image (136's sketch quick-access toggles); kept, not drawn.</summary>
+        public ImageSource SmallImage { get; set; }
+    }
 
     /// <summary>A ribbon radio button (136's time-and-materials filter buttons): a RadRadioButton.</summary>
     public class RadRibbonRadioButton : RadRadioButton { }

@@ -65,6 +65,7 @@ namespace Com.Bumptech.Glide
             if (bitmap == null)
             {
                 var error = new GlideException("Failed to load resource " + path);
+                if (path != null && !System.IO.File.Exists(path)) error.RootCauses.Add(new Java.IO.FileNotFoundException(path));
                 if (listener?.OnLoadFailed(error, path == null ? null : new Java.Lang.String(path), target, true) != true)
                     target.OnLoadFailed(options.ErrorId != 0 ? context.Resources.GetDrawable(options.ErrorId) : null);
                 return target;
@@ -117,6 +118,7 @@ namespace Com.Bumptech.Glide.Load.Engine
     {
         public GlideException(string message) : base(message) { }
         public void LogRootCauses(string tag) { }
+        public System.Collections.Generic.IList<Java.Lang.Throwable> RootCauses { get; } = new System.Collections.Generic.List<Java.Lang.Throwable>();
     }
 }
 
@@ -126,6 +128,14 @@ namespace Com.Bumptech.Glide.Signature
     {
         public ObjectKey(Java.Lang.Object @object) { Object = @object; }
         public Java.Lang.Object Object { get; }
+    }
+
+    public sealed class MediaStoreSignature : Java.Lang.Object, Com.Bumptech.Glide.Load.IKey
+    {
+        public MediaStoreSignature(string mimeType, long dateModified, int orientation) { MimeType = mimeType; DateModified = dateModified; Orientation = orientation; }
+        public string MimeType { get; }
+        public long DateModified { get; }
+        public int Orientation { get; }
     }
 }
 
@@ -194,6 +204,14 @@ namespace Com.Bumptech.Glide.Request.Target
     }
 
     public abstract class CustomTarget : SimpleTarget { }
+
+    public class DrawableImageViewTarget : BaseTarget
+    {
+        readonly ImageView view;
+        public DrawableImageViewTarget(ImageView view) { this.view = view; }
+        public override void OnResourceReady(Java.Lang.Object resource, ITransition transition) => view.SetImageDrawable(resource as Drawable);
+        public override void OnLoadFailed(Drawable errorDrawable) => view.SetImageDrawable(errorDrawable);
+    }
 }
 
 namespace Com.Bumptech.Glide.Request.Transition

@@ -46,6 +46,7 @@ namespace Android.Support.Constraints
     {
         public void Clone(ConstraintLayout constraintLayout) { }
         public void ApplyTo(ConstraintLayout constraintLayout) { }
+        public void SetHorizontalBias(int viewId, float bias) { }
         public void Connect(int startID, int startSide, int endID, int endSide) { }
         public void Connect(int startID, int startSide, int endID, int endSide, int margin) { }
         public void Clear(int viewId, int anchor) { }

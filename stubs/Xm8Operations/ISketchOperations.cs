@@ -83,5 +83,7 @@ namespace Xm8Operations
         void UpdatePropertyVisibility(Sketch.Busi.Properties props, bool allInOneGroupSelected, bool allSameTypes);
 
         void UpdatePropertyVisibility(Sketch.Busi.Properties props);
+
+        void SetSketchWindowActive(bool active);
     }
 }

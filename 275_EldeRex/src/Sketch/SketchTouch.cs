@@ -131,7 +131,7 @@ namespace EldeRex.Sketch
 
             UnprojectPos(_uiInfo);
             _uiInfo.MouseDownWasFired = true;
-            _uiInfo.MouseButtons = MButtonStates.Left;
+            _uiInfo.MouseButtons = MButtonStates.LEFT;
             _uiInfo.MouseInsideClient = true;
             // Modifier modes are reset and then re-applied from the copy and shift toggles before
             // the button-down is sent.
@@ -149,7 +149,7 @@ namespace EldeRex.Sketch
             _uiInfo.MouseInsideClient = true;
             _controller.CurrentEditOpLButtonUp(_uiInfo);
             _uiInfo.MouseDownWasFired = false;
-            _uiInfo.MouseButtons = MButtonStates.None;
+            _uiInfo.MouseButtons = MButtonStates.NONE;
             // Copy mode lasts for one tap only and is cleared on every release.
             _controller.IsCopyMode = false;
         }
@@ -164,7 +164,7 @@ namespace EldeRex.Sketch
             // release as a cancel.
             _controller.CurrentEditOpLButtonUp(_uiInfo);
             _uiInfo.MouseDownWasFired = false;
-            _uiInfo.MouseButtons = MButtonStates.None;
+            _uiInfo.MouseButtons = MButtonStates.NONE;
         }
 
         public void SetPointOnMove(PointD point)
@@ -226,7 +226,7 @@ namespace EldeRex.Sketch
                 {
                     // A release within the threshold is treated as a tap, which the gesture
                     // detector confirms, so only auto-scroll is stopped here.
-                    StopTimer((int)EventTimerID.AUTOSCROLL);
+                    StopTimer((int)UiCore.TIMER_ID.TIMER_AUTO_SCROLL);
                 }
 
             }
@@ -239,7 +239,7 @@ namespace EldeRex.Sketch
 
         public override bool OnDoubleTap(MotionEvent e)
         {
-            _controller.SendSketchMessage(MESSAGE_ID.CORE_ZOOMEXTENTS);
+            _controller.SendSketchMessage(MESSAGE_ID.SKE_ZOOM_EXTENTS);
             return true;
         }
 
@@ -270,7 +270,7 @@ namespace EldeRex.Sketch
 
         public void TouchMoved(MotionEvent motion, PointD singleMotionPoint)
         {
-            if (!IsTimerOn((int)EventTimerID.AUTOSCROLL) && _pointersDown == 1)
+            if (!IsTimerOn((int)UiCore.TIMER_ID.TIMER_AUTO_SCROLL) && _pointersDown == 1)
             {
                 _controller.CheckAutoScroll(_uiInfo);
             }

@@ -201,7 +201,7 @@ namespace EldeRex.Startup
 		{
 			// Here's where we take the user to the right activity
 			AndroidShared.Preferences.Instance.HasPerformedInitialProfileSync = true;
-			Finish(LoginContext.Existing);
+			Finish(LoginContext.Finish);
 		}
 	}
 }

@@ -100,7 +100,7 @@ namespace EldeRex.Startup
 			if (existingDialog != null)
 			{
 				existingDialog.OnPositiveButton = bundle => StartSync();
-				existingDialog.OnNegativeButton = bundle => Finish(LoginContext.New);
+				existingDialog.OnNegativeButton = bundle => Finish(LoginContext.Finish);
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace EldeRex.Startup
 				RS.CANCEL,
 				null, null, true);
 			dialog.OnPositiveButton = bundle => StartSync();
-			dialog.OnNegativeButton = (bundle) => Finish(LoginContext.New);
+			dialog.OnNegativeButton = (bundle) => Finish(LoginContext.Finish);
 			dialog.Show(FragmentManager, RetryMessageDialogTag);
 		}
 
@@ -142,7 +142,7 @@ namespace EldeRex.Startup
 		{
 			SignOutModel model = new SignOutModel(AndroidShared.Preferences.Instance);
 			await model.SignOut();
-			Finish(LoginContext.New);
+			Finish(LoginContext.Finish);
 		}
 
 		/// <summary>
@@ -214,7 +214,7 @@ namespace EldeRex.Startup
 							 .SetListener(this)
 							 .Start();
 			}
-			else if (syncResult.Result == ProfileSyncResult.LogoutRequired)
+			else if (syncResult.Result == ProfileSyncResult.InvalidCredential)
 			{
 				UiDisplayUtil.MakeCenteredToast(Activity, RS.LOGIN_REQUIRED, ToastLength.Short).Show();
 				Logout();

@@ -164,7 +164,7 @@ namespace EldeRex.UserSettings
 					HideProgressDialog();
 					break;
 				// A rejected login marks the user logged out and sends them to the login flow.
-				case ProfileSyncResult.InvalidLogin:
+				case ProfileSyncResult.InvalidCredential:
 					HideProgressDialog();
 					Preferences.Instance.IsLoggedIn = false;
 					UiDisplayUtil.MakeCenteredToast(Activity, RS.LOGIN_REQUIRED, Android.Widget.ToastLength.Short).Show();
@@ -180,7 +180,7 @@ namespace EldeRex.UserSettings
 
 		private void ShowAppRestartDialog()
 		{
-			XactMessageDialogFragment dialog = XactMessageDialogFragment.CreatePopBack(null, RS.PLEASE_RESTART_APP, RS.OK);
+			XactMessageDialogFragment dialog = XactMessageDialogFragment.CreatePopBack(null, RS.PLEASE_RESTART_APP, RS.OK, null);
 			dialog.Show(FragmentManager, AppRestartDialogTag);
 		}
 

@@ -46,7 +46,9 @@ namespace DevExpress.XtraGrid.Views.Base {
 
 	public enum ShowButtonModeEnum { ShowAlways, ShowForFocusedRow,
 		// Named by 195 (Ixrerio.UI.PLControls), which no version of the enum held; added at the end, no number moved.
-		ShowOnlyInEditor }
+		ShowOnlyInEditor,
+		// Named by 074 (XV.UI's BaseGridControl), which no version of the enum held; added at the end, no number moved.
+		ShowForFocusedCell }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid {
@@ -141,6 +143,11 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		RightTabEditVertical = 0,
 		VariableRowHeight = 0,
 		WantsFocusOnHover = 0,
+		// Named by 074 (XV.UI's labor burden grids); as above, the stand-in's grid has none of these, so each is 0.
+		ColumnCantRemoveOnColumnChooser = 0,
+		CopyToClipboardEnabled = 0,
+		NavigationPrevHotTrackedColumn = 0,
+		SortByColumnHeaderControlDisabled = 0,
 	}
 
 	[Flags]

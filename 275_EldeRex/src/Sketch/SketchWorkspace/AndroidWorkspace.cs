@@ -424,7 +424,7 @@ namespace EldeRex.Sketch.SketchWorkspace
         /// </summary>
         public void InsertSymbol(int symbolId)
         {
-            _controller.LoadStylusWithImage(symbolId);
+            _controller.LoadStylusWithImage(symbolId, 0, (int)MESSAGE_ID.SKE_SYMBOL);
         }
 
         public void SetFocus()

@@ -34,7 +34,7 @@ namespace EldeRex.Startup.OutsideVendor
         ModelManager.RefreshLocalProjectListModel(GlobalXm8StateWrapper.Xm8State);
 
         var projectListModel = ModelManager.LocalProjectListModel;
-        var filter = new ProjectFilterModel(ProjectFilterType.Assignment)
+        var filter = new ProjectFilterModel(ProjectFilterType.OutsideVendor)
         {
           ShowAssignments = true,
           ShowEstimates = false,

@@ -1,4 +1,5 @@
 using Jalterel.Core.Project;
+using ApplicationRegionEnum = Core.Data.ApplicationRegionEnum;
 
 namespace EldeRex.Startup.Region
 {

@@ -103,8 +103,8 @@ namespace EldeRex.Startup.Region
 			{
 				case ApplicationRegionEnum.NorthAmerica: return Shared.Logging.Region.NorthAmerica;
 				case ApplicationRegionEnum.Europe: return Shared.Logging.Region.Europe;
-				// Other covers both Australia and New Zealand, and both are logged as Australia.
-				case ApplicationRegionEnum.Other: return Shared.Logging.Region.Australia;
+				// Australia covers both Australia and New Zealand, and both are logged as Australia.
+				case ApplicationRegionEnum.Australia: return Shared.Logging.Region.Australia;
 				default: return Shared.Logging.Region.Unknown;
 			}
 		}

@@ -26,24 +26,24 @@ namespace EldeRex.Startup.Region
 		{
 			AddRegion(RegionId.NorthAmerica, RS.NORTH_AMERICA, ApplicationRegionEnum.NorthAmerica);
 			AddRegion(RegionId.Europe, RS.EUROPE, ApplicationRegionEnum.Europe);
-			// Australia and New Zealand both map to ApplicationRegionEnum.Other, so they differ
+			// Australia and New Zealand both map to ApplicationRegionEnum.Australia, so they differ
 			// only in display name.
-			AddRegion(RegionId.Australia, RS.COUNTRY_AUSTRALIA, ApplicationRegionEnum.Other);
-			AddRegion(RegionId.NewZealand, RS.COUNTRY_NEWZEALAND, ApplicationRegionEnum.Other);
+			AddRegion(RegionId.Australia, RS.COUNTRY_AUSTRALIA, ApplicationRegionEnum.Australia);
+			AddRegion(RegionId.NewZealand, RS.COUNTRY_NEWZEALAND, ApplicationRegionEnum.Australia);
 		}
 
 		/// <summary>
-		/// Other maps to New Zealand only for "en-NZ"; any other code gives Australia.
+		/// Australia maps to New Zealand only for "en-NZ"; any other code gives Australia.
 		/// </summary>
 		RegionId GetRegionIdFromApplicationRegionAndCountryCode(ApplicationRegionEnum applicationRegion, string countryCode) =>
 			applicationRegion == ApplicationRegionEnum.NorthAmerica ? RegionId.NorthAmerica :
-			applicationRegion == ApplicationRegionEnum.Other ? (countryCode == "en-NZ" ? RegionId.NewZealand : RegionId.Australia) : RegionId.Europe;
+			applicationRegion == ApplicationRegionEnum.Australia ? (countryCode == "en-NZ" ? RegionId.NewZealand : RegionId.Australia) : RegionId.Europe;
 
 		public string GetRegionDisplayName(string countryCode)
 		{
 			// Takes the country part after a four-character culture such as "en-NZ" giving "NZ".
 			// Without one it falls back to "UK" for global builds and "US" otherwise.
-			var appRegion = Language.GetAppRegionFromCultureCountry(!string.IsNullOrWhiteSpace(countryCode) && countryCode.Length > 3 ? countryCode.Substring(3) : RegionUtil.IsGlobal ? "UK" : "US");
+			var appRegion = Core.Data.Language.GetAppRegionFromCultureCountry(!string.IsNullOrWhiteSpace(countryCode) && countryCode.Length > 3 ? countryCode.Substring(3) : RegionUtil.IsGlobal ? "UK" : "US");
 			return _regions[GetRegionIdFromApplicationRegionAndCountryCode(appRegion, countryCode)].DisplayName;
 		}
 

@@ -215,7 +215,7 @@ namespace EldeRex.UserSettings.LicenseRegistration
 
 		private static void HandleNetworkTaskException(NetworkTaskException networkTaskException)
 		{
-			if (networkTaskException.Error == NetworkTaskException.ErrorType.NotAuthenticated)
+			if (networkTaskException.Error == NetworkTaskException.ErrorType.NotAuthorized)
 			{
 				BroadcastUtil.SendAuthenticationErrorBroadcast();
 			}

@@ -186,7 +186,7 @@ namespace EldeRex.UserSettings.Profiles
 					XactProgressDialogFragment.Create(
 						XactProgressDialogFragment.ProgressStyle.DeterminateBar,
 						RS.SYNCING_PROFILES,
-						status);
+						status, 0);
 
 				// Not cancelable so the user cannot leave the dialog while the sync runs.
 				dialog.Cancelable = false;
@@ -246,7 +246,7 @@ namespace EldeRex.UserSettings.Profiles
 					HideProgressDialog();
 					Activity.OnBackPressed();
 					break;
-				case Shared.SyncData.ProfileSyncTask.ProfileSyncResult.AuthenticationError:
+				case Shared.SyncData.ProfileSyncTask.ProfileSyncResult.InvalidCredential:
 					HideProgressDialog();
 
 					// Expired credentials clear the logged-in flag before sending the user to the
