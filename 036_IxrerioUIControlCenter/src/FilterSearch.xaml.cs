@@ -17,7 +17,6 @@ using Jalterel.Core.ResourceStrings.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.ControlCenter.Data;
 using Ixrerio.MP.ControlCenter.Presenter;
-using Ixrerio.UI.Global.Behaviors;
 
 namespace Ixrerio.UI.ControlCenter
 {
@@ -728,13 +727,13 @@ namespace Ixrerio.UI.ControlCenter
                 }
             }
 
-            var results = new BatchObservableCollection<FilterChipItem>(startingResults);
+            var results = new Core.Sys.BatchObservableCollection<FilterChipItem>(startingResults);
             results.AddRange(containingResults);
             results.Insert(0, _noneChip);
             
             // GetRange(0, maxResults) cuts the list without reordering it, so the "None" chip and
             // prefix matches survive the cap ahead of contains-only matches.
-            return new BatchObservableCollection<FilterChipItem>(results.Count <= maxResults ? results : new BatchObservableCollection<FilterChipItem>(results.ToList().GetRange(0, maxResults)));
+            return new Core.Sys.BatchObservableCollection<FilterChipItem>(results.Count <= maxResults ? results : new Core.Sys.BatchObservableCollection<FilterChipItem>(results.ToList().GetRange(0, maxResults)));
         }
 
         /// <summary>

@@ -91,7 +91,7 @@ namespace Ixrerio.UI.ControlCenter
                     Content = FailureString;
                     Foreground = _failureBrush;
                     break;
-                case SyncButtonStateEnum.NotConn:
+                case SyncButtonStateEnum.NoConnection:
                     Content = NotConnString;
                     Foreground = _failureBrush;
                     break;

@@ -10,6 +10,8 @@ namespace Ixrerio.MP.ControlCenter
         Failure = 2,
         NoConnection = 3,
         Aborted = 4,
-        SilentSyncing = 5
+        SilentSyncing = 5,
+        // Named by 036 (SyncButton), which no version of the enum held; added at the end, no number moved.
+        Mismatch = 6
     }
 }

@@ -11,6 +11,9 @@ namespace Ixrerio.MP.ControlCenter
         TableSync,
         // Named by ProjectsPresenter (syncs started in the background), which no version of the enum held; added at
         // the end, no number moved.
-        Background
+        Background,
+        // Named by 144 (DataMigrationTool: the projects it uploads), which no version of the enum held; added at the end,
+        // no number moved.
+        Projects
     }
 }

@@ -536,34 +536,39 @@ namespace Core.UI
             ApplyAndRemoveOpacity(this, action);
         }
 
-        public static void ApplyOpacity([CanBeNull] Window window)
+        public static void ApplyOpacity([CanBeNull] UIElement element)
         {
-            if (window != null)
+            if (element != null)
             {
-                window.Opacity = 0.5;
+                element.Opacity = 0.5;
             }
         }
 
-        public static void RemoveOpacity([CanBeNull] Window window)
+        public static void RemoveOpacity([CanBeNull] UIElement element)
         {
-            if (window != null)
+            if (element != null)
             {
-                window.ClearValue(OpacityProperty);
+                element.ClearValue(OpacityProperty);
             }
         }
 
-        /// <summary>Runs action (a dialog shown over window) with window dimmed, and undims it afterwards.</summary>
-        public static void ApplyAndRemoveOpacity([CanBeNull] Window window, Action action)
+        /// <summary>Runs action (a dialog shown over element) with element dimmed, and undims it afterwards.</summary>
+        public static void ApplyAndRemoveOpacity([CanBeNull] UIElement element, Action action)
         {
-            ApplyOpacity(window);
+            ApplyOpacity(element);
             try
             {
                 action();
             }
             finally
             {
-                RemoveOpacity(window);
+                RemoveOpacity(element);
             }
+        }
+
+        public static void ApplyAndRemoveOpacity([CanBeNull] UIElement element, Func<bool?> showDialog)
+        {
+            ApplyAndRemoveOpacity(element, () => { showDialog(); });
         }
 
         public void SetOwnerControl(UIElement controlBase)

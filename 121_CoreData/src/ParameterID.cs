@@ -60,5 +60,8 @@ namespace Core.Data
         NoAutoUpdate = 42,
         // Named by 103 (Ixrerio.MP.ControlCenter: the command-line document kinds the main window opens), which no version of the enum held; added at the end, no number moved.
         AttachToFileRepo = 43,
+        // Named by 208 (x.exe: its /Install run and the launch mode Deliverer, Patcher and SmallUpdate pass), which no version of the enum held; added at the end, no number moved.
+        Install = 44,
+        LaunchMode = 45,
     };
 }

@@ -22,6 +22,9 @@ namespace Ixrerio.Data.ProjDoc
         [EnumMember]
         None = 5,
         [EnumMember]
-        FileNumber = 6
+        FileNumber = 6,
+        // Named by 036 (FilterSearch's homeowner search), which no version of the enum held; added at the end, no number moved.
+        [EnumMember]
+        PlannerJob = 7
     }
 }

@@ -29,7 +29,7 @@ namespace Ixrerio.UI.ControlCenter.Columns
         public EstimateOrderByEnum SortBy { get; }
         bool IsVisible => Column.Visibility == Visibility.Visible;
 
-        public BaseDataGridColumn(GridColumnType columnType, DataGridColumn col, int gridPos, double? width = null, EstimateOrderByEnum sortBy = EstimateOrderByEnum.None, Func<bool> shouldSee = null)
+        public BaseDataGridColumn(GridColumnType columnType, DataGridColumn col, int gridPos, double? width = null, EstimateOrderByEnum sortBy = EstimateOrderByEnum.Default, Func<bool> shouldSee = null)
         {
             Column = col;
             GridPosition = gridPos;

@@ -6,7 +6,7 @@ namespace Ixrerio.UI.ControlCenter.Columns
     public class ProjectGridColumn : BaseDataGridColumn
 
     {
-        public ProjectGridColumn(GridColumnType columnType, DataGridColumn col, int gridPos, double? width = null, EstimateOrderByEnum sortBy = EstimateOrderByEnum.None) 
+        public ProjectGridColumn(GridColumnType columnType, DataGridColumn col, int gridPos, double? width = null, EstimateOrderByEnum sortBy = EstimateOrderByEnum.Default) 
             : base(columnType, col, gridPos, width, sortBy)
         {
         }

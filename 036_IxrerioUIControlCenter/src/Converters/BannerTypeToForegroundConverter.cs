@@ -20,11 +20,11 @@ namespace Ixrerio.UI.ControlCenter.Converters
             {
                 switch(bannerType.Value)
                 {
-                    case BannerType.FailureBanner:
+                    case BannerType.Failure:
                         return FailureForegroundColorBrush; 
-                    case BannerType.NotificationBanner:
+                    case BannerType.Notification:
                         return NotificationForegroundColorBrush; 
-                    case BannerType.SuccessBanner:
+                    case BannerType.Success:
                         return SuccessForegroundColorBrush; 
                 }
             }

@@ -27,11 +27,11 @@ namespace Ixrerio.UI.ControlCenter.Converters
             {
                 switch(bannerType.Value)
                 {
-                    case BannerType.FailureBanner:
+                    case BannerType.Failure:
                         return _lightImageBrush; 
-                    case BannerType.NotificationBanner:
+                    case BannerType.Notification:
                         return _darkImageBrush; 
-                    case BannerType.SuccessBanner:
+                    case BannerType.Success:
                         return _lightImageBrush; 
                 }
             }

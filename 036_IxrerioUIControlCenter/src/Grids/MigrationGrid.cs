@@ -1,6 +1,5 @@
 using Core.MP.ExtensionMethods;
 using Core.UI.Converters;
-using Core.UI.Data;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -14,10 +13,8 @@ using System.Windows.Markup;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Data;
-using Ixrerio.UI.Contact.Core;
 using Ixrerio.UI.ControlCenter.Columns;
 using Ixrerio.UI.ControlCenter.Converters;
-using MigrationSorter = Ixrerio.MP.ControlCenter.Sort.Data.MigrationSorter;
 
 namespace Ixrerio.UI.ControlCenter.Grids
 {
@@ -76,7 +73,7 @@ namespace Ixrerio.UI.ControlCenter.Grids
             // without this the collection would keep growing across selection changes.
             SelectedRows.Clear();
 
-            SetSelections(sender as DataGrid, row => SelectedRow = row,rows => SelectedRows.AddRange(rows));
+            SetSelections<MigrationRow>(sender as DataGrid, row => SelectedRow = row,rows => SelectedRows.AddRange(rows));
         }
 
         #endregion Grid Events
@@ -119,7 +116,7 @@ namespace Ixrerio.UI.ControlCenter.Grids
                 new Setter(FontFamilyProperty, bold ? RobotoRegular :  RobotoLight)
             });
             // Sorting is turned off for this column with false.
-            var col = CreateTextColumn(header, "Destination",false, cellStyle, convert: converter);
+            var col = CreateTextColumn(header, "Destination",false, cellStyle, converter: converter);
             return new BaseDataGridColumn(GridColumnType.Destination, col, gridPos);
         }
 
@@ -149,19 +146,23 @@ namespace Ixrerio.UI.ControlCenter.Grids
 
             // Text colour depends on both IsSyncing and Status, so it changes when either of them
             // changes.
+#if false // 116 leaves ProjectStatusToColorConverter out (written against ProjectStatus members no version holds); the status text keeps the default colour.
             var statBinding = new MultiBinding {Converter = new ProjectStatusToColorConverter()};
             statBinding.Bindings.Add(new Binding("IsSyncing"));
             statBinding.Bindings.Add(new Binding("Status"));
+#endif
 
             var textBlock = new FrameworkElementFactory(typeof(TextBlock));
-            textBlock.SetBinding(TextBlock.TextProperty, new Binding("DisplayStatus") { Converter = new TextToIconText() });
+            textBlock.SetBinding(TextBlock.TextProperty, new Binding("DisplayStatus") { Converter = new Ixrerio.UI.Converters.TextToIconText() });
             // Visibility is inverted against the progress bar below, so a row shows either the
             // status text or the progress bar, never both.
             textBlock.SetBinding(VisibilityProperty, new Binding("IsSyncing") { Converter = new InvertedBoolToVisibilityConverter() });
             textBlock.SetValue(StyleProperty, CreateStyle(typeof(TextBlock), new List<SetterBase>
             {
                 new Setter(FontFamilyProperty, RobotoRegular),
+#if false // ProjectStatusToColorConverter (above).
                 new Setter(TextBlock.ForegroundProperty, statBinding)
+#endif
             }));
 
             stackPanel.AppendChild(textBlock);
@@ -171,7 +172,7 @@ namespace Ixrerio.UI.ControlCenter.Grids
             pBar.SetValue(StyleProperty, GetResource<Style>("LinearProgressBarStyle"));
 
             pBar.SetBinding(ProgressBar.ValueProperty, new Binding("Progress"));
-            pBar.SetBinding(VisibilityProperty, new Binding("IsSyncing") {Converter = GetResource<BoolToVisibilityConverter>("BoolToVisibilityConverter")});
+            pBar.SetBinding(VisibilityProperty, new Binding("IsSyncing") {Converter = new BooleanToVisibilityConverter()});
 
             // Gives each row's progress bar an automation id like "progress_" followed by the
             // row's Guid, so UI automation can find the bar for one project.
@@ -182,7 +183,7 @@ namespace Ixrerio.UI.ControlCenter.Grids
             // the cell lays out the same in both states.
             templateColumn.VisualTree = stackPanel;
 
-            var col = CreateTemplateColumn(RS.STATUS, templateColumn);
+            var col = CreateTemplateColumn(RS.STATUS, templateColumn, null);
             return new BaseDataGridColumn(GridColumnType.Status, col, gridPos, resize);
         }
 

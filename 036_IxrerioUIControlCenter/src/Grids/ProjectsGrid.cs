@@ -158,7 +158,7 @@ namespace Ixrerio.UI.ControlCenter.Grids
             EstimateOrderByEnum sortBy = EstimateOrderByEnum.Modified)
         {
             DataGridTextColumn column = CreateTextColumn(Ixrerio.Data.Res.RS.MODIFIED, "LastModifiedDisplay",
-                width: 93);
+                minWidth: 93);
             return new ProjectGridColumn(GridColumnType.Modified, column, gridPos, width, sortBy);
         }
 
@@ -183,7 +183,7 @@ namespace Ixrerio.UI.ControlCenter.Grids
         }
 
         public BaseDataGridColumn CreateProjectColumn(int gridPos = ProjectPosition, double? width = null,
-            EstimateOrderByEnum sortBy = EstimateOrderByEnum.LocationName, bool? sort = null,
+            EstimateOrderByEnum sortBy = EstimateOrderByEnum.Name, bool? sort = null,
             Func<bool> shouldSee = null)
         {
             var bindingStyle = CreateStyle(CellStyle, typeof(DataGridCell),
@@ -199,22 +199,24 @@ namespace Ixrerio.UI.ControlCenter.Grids
         }
 
         public ProjectGridColumn CreateProjectTypeColumn(int gridPos = ProjectTypePosition, double? width = null,
-            EstimateOrderByEnum sortBy = EstimateOrderByEnum.Type)
+            EstimateOrderByEnum sortBy = EstimateOrderByEnum.ProjectType)
         {
             DataGridTextColumn column = CreateTextColumn(Ixrerio.Data.Res.RS.TYPE, "DisplayType", false);
             return new ProjectGridColumn(GridColumnType.ProjectType, column, gridPos, width, sortBy);
         }
 
         public ProjectGridColumn CreateStatusColumn(int gridPos = ProjectStatusPosition, double? width = null,
-            EstimateOrderByEnum sortBy = EstimateOrderByEnum.ProjStatus)
+            EstimateOrderByEnum sortBy = EstimateOrderByEnum.Status)
         {
             DataTemplate template = new DataTemplate();
             FrameworkElementFactory stackPanelFactory = new FrameworkElementFactory(typeof(StackPanel));
             // The text colour depends on both IsSyncing and Status, so it updates when either one
             // changes.
+#if false // 116 leaves ProjectStatusToColorConverter out (written against ProjectStatus members no version holds); the status text keeps the default colour.
             MultiBinding multiBind = new MultiBinding { Converter = new ProjectStatusToColorConverter() };
             multiBind.Bindings.Add(new Binding("IsSyncing"));
             multiBind.Bindings.Add(new Binding("Status"));
+#endif
 
             var textBlockFactory = new FrameworkElementFactory(typeof(TextBlock));
             // The status text is hidden while ShowProgress is true, and the progress bar is shown
@@ -230,7 +232,9 @@ namespace Ixrerio.UI.ControlCenter.Grids
                     new List<SetterBase>
                     {
                         new Setter(FontFamilyProperty, RobotoRegular),
+#if false // ProjectStatusToColorConverter (above).
                         new Setter(TextBlock.ForegroundProperty, multiBind)
+#endif
                     }));
             stackPanelFactory.AppendChild(textBlockFactory);
             FrameworkElementFactory progressBarFactory = new FrameworkElementFactory(typeof(ProgressBar));
@@ -241,7 +245,7 @@ namespace Ixrerio.UI.ControlCenter.Grids
             progressBarFactory.SetBinding(ProgressBar.ValueProperty, new Binding("Progress"));
             progressBarFactory.SetBinding(VisibilityProperty,
                 new Binding("ShowProgress")
-                    { Converter = GetResource<BoolToVisibilityConverter>("BoolToVisibilityConverter") });
+                    { Converter = new BooleanToVisibilityConverter() });
             // Each progress bar gets an automation id such as "progress_" followed by the row's
             // Guid. UI automation can then find the bar for a specific project.
             progressBarFactory.SetBinding(AutomationProperties.AutomationIdProperty,
@@ -250,12 +254,12 @@ namespace Ixrerio.UI.ControlCenter.Grids
 
             template.VisualTree = stackPanelFactory;
 
-            DataGridTemplateColumn column = CreateTemplateColumn(Ixrerio.Data.Res.RS.STATUS, template);
+            DataGridTemplateColumn column = CreateTemplateColumn(Ixrerio.Data.Res.RS.STATUS, template, null);
             return new ProjectGridColumn(GridColumnType.Status, column, gridPos, width, sortBy);
         }
 
         public ProjectGridColumn CreateTotalColumn(int gridPos = TotalPosition, double? width = null,
-            EstimateOrderByEnum sortBy = EstimateOrderByEnum.Total)
+            EstimateOrderByEnum sortBy = EstimateOrderByEnum.GrandTotal)
         {
             DataTemplate template = new DataTemplate(typeof(DataGridCell));
             FrameworkElementFactory gridFactory = new FrameworkElementFactory(typeof(TextBlock));
@@ -331,7 +335,7 @@ namespace Ixrerio.UI.ControlCenter.Grids
             // dropped.
             SelectedProjects.Clear();
 
-            SetSelections(sender as DataGrid,
+            SetSelections<ProjectGridRow>(sender as DataGrid,
                 row => { SelectedProject = row; },
                 row => { SelectedProjects.AddRange(row); });
         }

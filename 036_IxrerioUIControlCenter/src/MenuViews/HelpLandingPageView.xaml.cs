@@ -65,8 +65,10 @@ namespace Ixrerio.UI.ControlCenter.MenuViews
 
         private void ShowAboutJalterel(HelpLandingModel model, string xactNetAddress)
         {
+#if false // AboutDialog's XAML is in no part (the class stays out).
             var presenter = new AboutPresenter(new AboutModel(model.HelpXm8State, xactNetAddress));
             OpenDialogWithOpaqueParent<AboutDialog, AboutPresenter, AboutModel>(presenter);
+#endif
         }
 
         private void ShowLoadingDialog()
@@ -76,7 +78,7 @@ namespace Ixrerio.UI.ControlCenter.MenuViews
             if (_dialog == null)
             {
                 _dialog = new LoadingDialog(ParentWindow);
-                var presenter = new LoadingDialogPresenter(new LoadingDialogModel(RS.DOWNLOAD_HELP_FILE, true));
+                var presenter = new LoadingDialogPresenter(new LoadingDialogModel(RS.DOWNLOAD_HELP_FILE));
                 _dialog.Initialize(presenter);
             }
             // The parent window is dimmed on every call; CloseLoadingDialog removes it again only

@@ -24,7 +24,9 @@ namespace Ixrerio.MP.ControlCenter.Data
         Filter = 1,
         Search = 2,
         Action = 3,
-        Other = 4
+        Other = 4,
+        // Named by 036 (FilterSearch's server-search rows), which no version of the enum held; added at the end, no number moved.
+        Server = 5
     }
 
     /// <summary>

@@ -14,5 +14,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         // Named by ProjectsPresenter (the search list's section headers), which no version of the enum held; added at
         // the end, no number moved.
         Header = 21,
+        // Named by 036 (FilterSearch's homeowner chip and description-search row), which no version of the enum held;
+        // added at the end, no number moved.
+        HomeOwner = 22,
+        DescriptionSearch = 23,
     }
 }

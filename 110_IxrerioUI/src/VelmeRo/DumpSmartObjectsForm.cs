@@ -101,7 +101,7 @@ namespace Ixrerio.UI.VelmeRo
          {
             return false;
          }
-         if (!xactZip.Unzip(Path.GetDirectoryName(filename), ref reason))
+         if (!xactZip.Unzip(Path.GetDirectoryName(filename), out reason))
          {
             return false;
          }
@@ -279,7 +279,7 @@ namespace Ixrerio.UI.VelmeRo
          SmartObjectRecord record = default(SmartObjectRecord);
          foreach (string stamp in _stamps)
          {
-            if (table.Get(stamp, ref record))
+            if (table.Get(stamp, out record))
             {
                SmartObject smartObj = new SmartObject(record, coreTables);
                if (_chkDecrypt.Checked)
@@ -310,7 +310,7 @@ namespace Ixrerio.UI.VelmeRo
          {
             return false;
          }
-         if (!xactZip.Unzip(Path.GetDirectoryName(filename), ref reason))
+         if (!xactZip.Unzip(Path.GetDirectoryName(filename), out reason))
          {
             return false;
          }

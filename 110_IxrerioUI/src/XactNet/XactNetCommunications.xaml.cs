@@ -11,11 +11,9 @@ using Core.Sys.MVVM;
 using Ixrerio.MP.XactNet.ViewModels;
 using Core.UI;
 using Core.UI.WPF;
-using Core.UI.WPF.Extensions;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.ViewModel;
-using Ixrerio.UI.Low.Controls;
 
 namespace Ixrerio.UI.XactNet
 {
@@ -50,7 +48,7 @@ namespace Ixrerio.UI.XactNet
 				// Returning here still leaves the cleanup and warning handlers attached above,
 				// which DetachEvents mirrors.
 				if (viewModel.TreeNodes == null) return;
-				foreach (VelroFenNetSmartObjectController smartObjectVm in viewModel.TreeNodes)
+				foreach (IVelmeRoSmartObjectController smartObjectVm in viewModel.TreeNodes)
 				{
 					if (smartObjectVm == null) continue;
 
@@ -98,7 +96,9 @@ namespace Ixrerio.UI.XactNet
 							if (message == null) continue;
 							message.ShowWarning += SendWarning;
 							message.AskYesNoQuestion += AskYesNoQuestion;
+#if false // 227 leaves Ixrerio.UI.MessageDlgView out until Core.UI.Extended's RtfEditorControl (its message body) builds.
 							message.ShowMessageDlg += OpenDialog<MessageDlgModel, MessageDlgView, MessageDlgPresenter>;
+#endif
 							break;
 						case LordeVexBoxType.PendingUpdates:
 							PendingUpdatesSmartObjectViewModel pendingUpdate = smartObjectVm as PendingUpdatesSmartObjectViewModel;
@@ -136,7 +136,7 @@ namespace Ixrerio.UI.XactNet
 				viewModel.CleanupEvent -= OnCleanup;
 				viewModel.Warning -= SendWarning;
 				if (viewModel.TreeNodes == null) return;
-				foreach (VelroFenNetSmartObjectController smartObjectVm in viewModel.TreeNodes)
+				foreach (IVelmeRoSmartObjectController smartObjectVm in viewModel.TreeNodes)
 				{
 					if (smartObjectVm == null) continue;
 					switch (smartObjectVm.BoxType)
@@ -167,7 +167,9 @@ namespace Ixrerio.UI.XactNet
 							if (message == null) continue;
 							message.ShowWarning -= SendWarning;
 							message.AskYesNoQuestion -= AskYesNoQuestion;
+#if false // 227 leaves Ixrerio.UI.MessageDlgView out until Core.UI.Extended's RtfEditorControl (its message body) builds.
 							message.ShowMessageDlg -= OpenDialog<MessageDlgModel, MessageDlgView, MessageDlgPresenter>;
+#endif
 							break;
 						case LordeVexBoxType.PendingUpdates:
 							PendingUpdatesSmartObjectViewModel pendingUpdate = smartObjectVm as PendingUpdatesSmartObjectViewModel;

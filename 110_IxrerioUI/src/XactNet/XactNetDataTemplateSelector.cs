@@ -18,9 +18,9 @@ namespace Ixrerio.UI.XactNet
             // The keys below are looked up only on this container's own Resources, so they must be
             // defined there.
             if (templatedControl == null) return null;
-            if (item is VelroFenNetSmartObjectController)
+            if (item is IVelmeRoSmartObjectController)
             {
-                switch (((VelroFenNetSmartObjectController)item).BoxType)
+                switch (((IVelmeRoSmartObjectController)item).BoxType)
                 {
                     case Data.LordeVexBoxType.Outbox:
                         // A missing key or a resource that is not a ControlTemplate gives null

@@ -45,6 +45,10 @@ namespace Ixrerio.MP.Low.Menu
     OnActivated = 13,
     OnSelect = 14,
     // Named by 136 (Ixrerio.UI.EW: the estimate writer's side menu), which no version of the enum held; added at the end, no number moved.
-    EstimateWriter = 15
+    EstimateWriter = 15,
+    // Named by 144 (DataMigrationTool's menu items, which OR the two together), which no version of the enum held;
+    // added at the end, no number moved (own bits, so the pair stays apart from the members above).
+    VerifyResources = 16,
+    FontAwesome = 32
   }
 }

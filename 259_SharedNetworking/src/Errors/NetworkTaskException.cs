@@ -72,7 +72,10 @@ namespace Shared.Networking.Errors
 			InvalidCredentialsGrant,
 			InvalidGrant,
 			InvalidUserNamePassword,
-			RenewBadCredentials
+			RenewBadCredentials,
+
+			// Named by 144 (DataMigrationTool: the cloud refused a project upload, which is then archived), which no version of the enum held; added at the end, no number moved.
+			Archive
 		}
 
 		/// <summary>

@@ -16,6 +16,8 @@ using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.ViewModel;
+using Ixrerio.MP.Global.Presenter;
+using Ixrerio.Busi.EstimateData;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -24,10 +26,11 @@ namespace Ixrerio.Tests
     /// The project list and the new-project dialog of Ixrerio.MP.Global over a SQLite product database.
     /// The list is ProjectSmartListViewModel (as 041's dashboard makes it); its grid loads the rows through the
     /// view model's pager (GetPagedData), which queries the estimate table and makes the rows, each naming its
-    /// profile from the installed profiles. Opening a project goes on in 227's EstimateManager, which is not built; the
-    /// test goes as far as the project read back by the row's key. The new project goes through NewProjectModel, which
-    /// fills the dialog once the profiles are read, and the name check its OK button runs before the project
-    /// is added.
+    /// profile from the installed profiles. Opening a project goes on in 227's EstimateManager, which opens the estimate writer window; the
+    /// test goes as far as the project read back by the row's key. The new project goes through NewProjectPresenter,
+    /// made as EstimateManager.AddProjectAsync makes it and driven as its view would (002's NewProjectView is out, so
+    /// AddProjectAsync shows no dialog and its presenter cannot be reached); on OK the project is added as
+    /// EstimateManager's private CreateNewEDPL adds it.
     /// </summary>
     public class ProjectListTests : IDisposable
     {
@@ -116,33 +119,46 @@ namespace Ixrerio.Tests
             }
 
             // Opening the row reads its project by the row's key (profile and name), as the list model's open does
-            // before it hands the project to the estimate manager (227, not built).
+            // before it hands the project to the estimate manager (227, which opens the estimate writer window).
             EstimateRecord record;
             Assert.True(state.Xm8Tables.Estimate.Get(found.ProfileCode, found.Name, out record));
             Assert.Equal("C-2", record.Extra);
         }
 
         [Fact]
-        public void ANewProjectIsAddedUnderTheDialogsProfileAndName()
+        public void TheNewProjectDialogsOkAddsTheProjectUnderTheChosenProfileAndName()
         {
             Xm8State state = NewState();
+            // As 227's EstimateManager.AddProjectAsync makes the dialog for the list's add (no name given); the dialog
+            // itself (002's NewProjectView) is out, so the test does what the view does.
             var model = new NewProjectModel(state, false, false, null);
-            // The profile list as the dialog reads it from the installed profiles.
-            model.Profiles.Add(new Ixrerio.Data.ProfileItem("Profile 00", "00"));
-            var initialized = new ManualResetEventSlim();
-            model.Initialize(false, initialized.Set);
-            Assert.True(initialized.Wait(TimeSpan.FromSeconds(30)));
-            Assert.Equal("00", model.SelectedProfile.ProfileCode);
-            Assert.Equal(ProjectType.Standard, model.SelectedProjectType.Type);
+            var presenter = new NewProjectPresenter(model);
+            // The dialog is busy while the presenter reads the profiles and types.
+            Assert.True(SpinWait.SpinUntil(() => !presenter.IsBusy, TimeSpan.FromSeconds(30)));
+            presenter.GetFormattedText += () => "DELTA-7";
+            presenter.EventCloseWindow += presenter.DialogClosed;
+            NewProjectModel closed = null;
+            var done = new ManualResetEventSlim();
+            presenter.WindowClosedEvent += m => { closed = m; done.Set(); };
 
-            model.Project = "GAMMA";
-            // What the project manager does with the dialog's choices on OK: the estimate is added under the
-            // chosen profile and the name without its mask.
-            bool existed;
-            Assert.True(state.Xm8Tables.Estimate.AddIfNotExist(model.SelectedProfile.ProfileCode, model.StripMask(model.Project), state.UserCode, out existed));
-            Assert.False(existed);
+            // The user picks the profile from the installed profiles, types the name and presses OK.
+            presenter.SelectedProfile = presenter.Profiles.Single(p => p.ProfileCode == "XM");
+            presenter.Project = "DELTA-7";
+            presenter.CommandOk.Execute(null);
+            Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal(Core.MP.Model.Result.OK, closed.DialogResult);
 
-            Assert.True(state.Xm8Tables.Estimate.Exists("00", "GAMMA"));
+            // What EstimateManager.NewProjectWindowClosed does on OK for a standard project (OpenNewEstimateWriter's
+            // CreateNewEDPL): the estimate is made under the dialog's profile and name and added before the writer opens.
+            EstData estData = EstData.CreateNewEst(closed.SelectedProfile.ProfileCode, closed.Project, "", state);
+            estData.Info.ProjType = closed.SelectedProjectType.Type;
+            // The estimate is added first; its billing transaction is saved compressed, which the Xceed licence check
+            // (in force, see the README) refuses.
+            Exception refused = Record.Exception(() => TransactionalEstimateAdmin.AddEstimateWithTransaction(estData));
+            Assert.IsType<System.ComponentModel.LicenseException>(refused is TypeInitializationException ? refused.InnerException : refused);
+
+            Assert.True(state.Xm8Tables.Estimate.Exists("XM", "DELTA-7"));
+            Assert.False(state.Xm8Tables.Estimate.Exists("00", "DELTA-7"));
         }
     }
 }

@@ -13,7 +13,6 @@ using Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences;
 using Ixrerio.MP.Low.Data;
 using Ixrerio.MP.Low.Model;
 using Ixrerio.UI.Global;
-using Ixrerio.UI.DataTransfer.PriceList;
 using Ixrerio.UI.Low;
 using Ixrerio.MP.Contact.Presenter;
 using Ixrerio.UI.Contact;
@@ -22,11 +21,9 @@ using Ixrerio.Data.SmartListRows;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.UI.DataTransfer;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.MP.Proj.ViewModel.ProjectMetadata;
 using Ixrerio.MP.CovLoss.Presenter;
 using Ixrerio.UI.CovLoss;
 using Ixrerio.MP.Global.Model;
-using Ixrerio.UI.ControlCenter.MenuViews.Preferences.ProjectPreferences;
 using Ixrerio.UI.Proj;
 using Core.UI.WPF;
 
@@ -110,7 +107,9 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences
 
         private void OpenPriceListFilterSl(PriceListFilterSLPresenter pres)
         {
+#if false // 002 leaves PriceListFilterSLView out (its XAML is in no part).
             OpenDialogWithOpaqueParent<PriceListFilterSLView, PriceListFilterSLPresenter, Ixrerio.MP.Global.Model.PriceListFilterSLModel>(pres);
+#endif
         }
 
         /// <summary>
@@ -119,20 +118,24 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences
         /// </summary>
         private void OpenPriceListSl(SelectPriceListViewModel viewModel)
         {
+#if false // 089 leaves PriceListSelectionWindow out (it hosts SelectPriceListView and TaxJurisdictionView, out there).
             var priceListSelectionWin = new PriceListSelectionWindow();
             priceListSelectionWin.Initialize(viewModel, null);
             priceListSelectionWin.SetOwner(this);
             // The parent window is dimmed while the modal dialog is open and restored when it
             // closes.
             ParentWindow.ApplyAndRemoveOpacity(priceListSelectionWin.ShowDialog);
+#endif
         }
 
         private void OpenTaxJurisdiction(TaxJurisdictionViewModel viewModel)
         {
+#if false // 089 leaves PriceListSelectionWindow out (above).
             var priceListSelectionWin = new PriceListSelectionWindow();
             priceListSelectionWin.Initialize(null, viewModel);
             priceListSelectionWin.SetOwner(this);
             ParentWindow.ApplyAndRemoveOpacity(priceListSelectionWin.ShowDialog);
+#endif
         }
     }
 }

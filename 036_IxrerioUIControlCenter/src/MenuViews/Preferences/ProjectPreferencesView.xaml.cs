@@ -5,7 +5,6 @@ using Ixrerio.MP.CovLoss.Presenter;
 using Ixrerio.MP.Low.Data;
 using Ixrerio.MP.Low.Model;
 using Ixrerio.UI.CovLoss;
-using Ixrerio.UI.ControlCenter.MenuViews.Preferences.ProjectPreferences;
 using Core.Sys.Windows;
 using Core.UI;
 using Core.UI.WPF;
@@ -19,7 +18,6 @@ using Ixrerio.Data.SmartListRows;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.UI.DataTransfer;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.MP.Proj.ViewModel.ProjectMetadata;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.UI.Global;
 
@@ -103,10 +101,11 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences
             
             // Closing the window without a choice ends the list with an empty, unsuccessful result
             // so the requester is not left waiting.
-            dialog.ClosedCommand = new RelayCommand(() =>
+            // 014's CreateSmartListDialog makes a plain Window (no ClosedCommand): its Closed event runs the same.
+            dialog.Closed += (s, e) =>
             {
                 viewModel.ForceFinish(new Core.Data.SmartListFinishedEventArgs<CompanyHeaderPagedSlRow>(null, false));
-            });
+            };
             dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             ParentWindow.ApplyAndRemoveOpacity(dialog.ShowDialog);
         }
@@ -131,6 +130,7 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences
 
         private void ShowStatementsSmartList(ModelStatementSLDialogPresenter presenter)
         {
+#if false // 089 leaves ModelStatementSLDialogView out (its XAML is in no part).
             var dialog = new ModelStatementSLDialogView();
             dialog.Initialize(presenter);
             dialog.Owner = ParentWindow;
@@ -139,6 +139,7 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences
             dialog.ClosedCommand = new RelayCommand(presenter.DialogClosed);
             
             ParentWindow.ApplyAndRemoveOpacity(dialog.ShowDialog);
+#endif
         }
 
         private void ShowTypeOfLossSmartList(TypeOfLossSLPresenter presenter)

@@ -2,7 +2,6 @@ using Core.Sys.Windows;
 using Core.UI;
 using System.Windows.Controls.Primitives;
 using System.Windows.Controls;
-using Ixrerio.MP.Low.UI;
 using System.Windows;
 using System.Windows.Input;
 using Ixrerio.MP.ControlCenter.Presenter.Preferences;

@@ -24,6 +24,12 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences.Sketch
             LostFocus += CalculationsView_LostFocus;
         }
 
+        // Written for the build (no version holds it), as PlacementView's: leaving the page saves its settings.
+        private void CalculationsView_LostFocus(object sender, RoutedEventArgs e)
+        {
+            (DataContext as Ixrerio.MP.ControlCenter.Presenter.Preferences.Sketch.CalculationsPresenter)?.SaveChanges();
+        }
+
         /// <summary>
         /// Declines navigation and key handling so the host processes them instead.
         /// </summary>

@@ -66,6 +66,7 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences.Sketch
         private void OpenRegionalWindow(Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction.RegionalSettingsPresenter presenter, Ixrerio.MP.Proj.Model.RegionalSettingsOpenMode mode)
         {
             // The window is dimmed while the modal regional settings dialog is open.
+#if false // 162 leaves RegionalSettingsControlsView out.
             UIWindowBase.ApplyAndRemoveOpacity(this, () =>
             {
                 var rsw = new RegionalSettingsControlsView();
@@ -73,6 +74,7 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences.Sketch
                 rsw.SetOwner(this);
                 rsw.ShowDialog();
             });
+#endif
         }
     }
 }

@@ -19,6 +19,12 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences.Sketch
             this.LostFocus += ViewEditView_LostFocus;
         }
 
+        // Written for the build (no version holds it), as PlacementView's: leaving the page saves its settings.
+        private void ViewEditView_LostFocus(object sender, RoutedEventArgs e)
+        {
+            (DataContext as Ixrerio.MP.ControlCenter.Presenter.Preferences.Sketch.ViewEditPresenter)?.SaveChanges();
+        }
+
         /// <summary>
         /// Returning false reports navigation and key presses as not handled by this page.
         /// </summary>
