@@ -31,7 +31,7 @@ namespace Ixrerio.App.Helper
             }
 
             UserAuthentication migratedUser;
-            foreach (var user in _users)
+            foreach (UserDeviceSettingsDoc user in _users)
             {
                 // Users already present in the table are skipped, so running this again never
                 // overwrites newer sign-in data.

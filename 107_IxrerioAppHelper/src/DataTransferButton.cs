@@ -4,12 +4,9 @@ using System.Linq;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RibbonView;
-using Telerik.Windows.Controls.Navigation;
-using Ixrerio.UI.Global.Global;
 using Ixrerio.UI.Low;
 using Ixrerio.Busi;
 using Ixrerio.Data;
-using Ixrerio.Busi.Global;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.UI.DataTransfer;
 using System.Windows;
@@ -19,30 +16,24 @@ using Core.Win32;
 using Core.Data;
 using Core.Sys;
 using Core.Busi.XactNet;
-using Ixrerio.XactNet;
-using Ixrerio.Microprojects.DataTransfer;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 using Ixrerio.Db.Tables;
 using Core.Db.Database;
-using Core.Interface.IBusi;
 using DataFormats = System.Windows.Forms.DataFormats;
 
 using Ixrerio.UI;
 using Core.UI;
 using DragDropButton = Telerik.Windows.Controls.RadButton;
-using Ixrerio.Microprojects.Global;
 using Core.UI.XactNet;
 using Telerik.Windows.DragDrop;
-using Core.Low.UI;
 using Ixrerio.UI.XactNet;
 using System.ComponentModel;
-using Ixrerio.XactNet.Contrib;
 using Ixrerio.UI.Reporting;
 
 namespace Ixrerio.App.Helper
 {
-    public class DataTransferButton : TabStripCommandButton, IDropTarget
+    public class DataTransferButton : TabStripCommandButton
     {
         public event Action RefreshLists;
 
@@ -79,6 +70,7 @@ namespace Ixrerio.App.Helper
                 // drop.
                 var retrieveTypes = new List<XfrDataType>
                 { 
+#if false // every member here names an XfrDataType of another product (survey/mapping: ProjectSF, ProjectNetMap, AutocadMapFile, DataSchema_*...); 017's XfrDataType holds none of them
                    XfrDataType.CustomerFile,
                    XfrDataType.FieldPrintsPackage, 
                    XfrDataType.CustomerIndex,
@@ -107,6 +99,7 @@ namespace Ixrerio.App.Helper
                    XfrDataType.ProjectTemplate,
                    XfrDataType.ProjectSettings,
                    XfrDataType.CompressedProject,
+#endif
                 };
 
 

@@ -13,10 +13,10 @@ namespace Ixrerio.App.Helper
     /// </summary>
     public class DataTransferViewLogic
     {
-        private readonly DataTransferViewModel _viewModel;
+        private readonly XnetCommunicationViewModel _viewModel;
         private Dispatcher _dispatcher;
 
-        public DataTransferViewLogic(DataTransferViewModel viewModel, Dispatcher dispatcher)
+        public DataTransferViewLogic(XnetCommunicationViewModel viewModel, Dispatcher dispatcher)
         {
             _viewModel = viewModel;
             _dispatcher = dispatcher;

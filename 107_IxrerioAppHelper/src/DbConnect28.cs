@@ -27,7 +27,7 @@ namespace Ixrerio.App.Helper
                 if (_xm8State28 == null
                     && !GetClientXm8State28(DbAccess28.DataPath28, out _xm8State28, out var reason))
                 {
-                    Log.WriteLog(LogLevel.FATAL, $"Error connecting to 28 Database, {reason}");
+                    Log.WriteLog(LogLevel.Fatal, $"Error connecting to 28 Database, {reason}");
                 }
 
                 return _xm8State28;
@@ -79,7 +79,6 @@ namespace Ixrerio.App.Helper
             xm8State = null;
             Core.Db.Database.TableManager.ConnectFailureEnum connectFailureEnum;
             string exceptionMessage = "";
-            List<string> missingDatabaseFileNames = new List<string>();
             // Shared tables must connect first because the Ixrerio tables are built on top of
             // sharedTables.Shared.
             SharedTableManagers sharedTables = new SharedTableManagers(new SharedTables());
@@ -87,9 +86,7 @@ namespace Ixrerio.App.Helper
                     CommonDataPath,
                     false,
                     out connectFailureEnum,
-                    out exceptionMessage,
-                    missingDatabaseFileNames,
-                    true))
+                    ref exceptionMessage))
             {
                 // An empty string is passed when the formatter returns null, so the message always
                 // gets a reason argument.
@@ -100,14 +97,12 @@ namespace Ixrerio.App.Helper
                 return false;
             }
 
-            Xm8TableManagers xm8Tables = new Xm8TableManagers(new Xm8Tables(sharedTables.Shared));
+            Xm8TableManagers xm8Tables = new Xm8TableManagers(new Xm8Tables(new CoreTables(sharedTables.Shared)));
             if (!xm8Tables.Connect(
                     versionSpecificDataPath,
                     false,
                     out connectFailureEnum,
-                    out exceptionMessage,
-                    missingDatabaseFileNames,
-                    true))
+                    ref exceptionMessage))
             {
                 reason = RS.UNABLE_TO_CONNECT_TO_DATABASE_WITH_REASON(
                     string.Empty,
@@ -117,8 +112,6 @@ namespace Ixrerio.App.Helper
             }
 
             xm8State = new Xm8State(
-                versionSpecificDataPath,
-                sharedTables.Shared,
                 xm8Tables.Ixrerio);
 
             reason = null;

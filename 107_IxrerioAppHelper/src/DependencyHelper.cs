@@ -20,9 +20,6 @@ namespace Ixrerio.App.Helper
     using MP.Proj.Presenter;
     using MP.Proj.Presenter.Login;
     using MP.Proj.Queue;
-    using MP.Proj.Record;
-    using MP.Proj.Record.CustomerWorkFile;
-    using MP.ControlCenter.Data.Image;
     using MP.ControlCenter.Presenter;
     using MP.ControlCenter.Presenter.Preferences.Sketch;
     using MP.Proj.Data;
@@ -33,19 +30,14 @@ namespace Ixrerio.App.Helper
     using Shared.IoC;
     using Shared.Logging;
     using Shared.Models;
-    using Shared.Networking.Caching.Cache;
-    using Shared.Networking.Upload;
     using Shared.SyncQueue.Interfaces.Estimate;
     using Shared.SyncQueue.Shared;
-    using SyncState.Complete;
-    using UI.ControlCenter.ECS;
     using Ixrerio.Busi.DataTransfer;
     using Ixrerio.MP.Global.Model;
     using Ixrerio.Rpt.DataParse.JalterelReports;
     using Ixrerio.Rpt.DataParse.JalterelReports.DataAccess;
     using Ixrerio.Rpt.DataParse.JalterelReports.HtmlTemplates;
     using Ixrerio.Rpt.DataParse.JalterelReports.Pdf;
-    using Ixrerio.Busi.Depreciation.Tables;
     using Ixrerio.Db.Inspection;
     using Ixrerio.Db.Inspection.Interfaces;
     using Ixrerio.Notifications;
@@ -64,7 +56,7 @@ namespace Ixrerio.App.Helper
             RegisterApplicationId();
             // The check runs on each construction, so it reflects the price lists present at that
             // moment.
-            RegisterRegionalSettingsHelper(() => database.Xm8State.Xm8Tables.PriceList.Count() > 0);
+            RegisterRegionalSettingsHelper(() => database.Xm8State.Xm8Tables.PriceList.Count(1) > 0);
             RegisterNotificationActionsFactory();
             RegisterNotificationPresenterConverter();
             RegisterIBuildEstimateQueueStrategies();
@@ -116,6 +108,7 @@ namespace Ixrerio.App.Helper
 
         private static void RegisterECSWorkflowManager(Interface.ITables.IXm8State xm8State)
         {
+#if false // 036 leaves ExistingECSProjectsDialog out (its presenter is Core.Sys.Windows'); the ECS workflow managers are not registered.
             var container = IoCContainer.Instance;
             container.RegisterAsMultiInstance<ECSWorkflowManager, ECSWorkflowManager>(() =>
             {
@@ -151,16 +144,20 @@ namespace Ixrerio.App.Helper
                 return new ECSWorkflowManager(singleECSManager, multiECSManager);
             });
 
+#endif
         }
 
 
         private static void RegisterApplicationId()
         {
+#if false // CreateAttachmentOptions stands only in 006's GarraLix (out there) and 248 (no project); Core.Sys's XactDoc takes no attachment options.
             CreateAttachmentOptions.ApplicationId = DeviceSettings.Instance.ApplicationIdentifier;
+#endif
         }
 
         private static void RegisterJalterelReportsService()
         {
+#if false // 050 leaves JintHtmlService out; the Jalterel reports service is not registered.
             var container = IoCContainer.Instance;
             // A fresh reports service, PDF converter and file copier are built for every resolve.
             container.RegisterAsMultiInstance<JalterelReportsService, JalterelReportsService>(() =>
@@ -170,6 +167,7 @@ namespace Ixrerio.App.Helper
                     new JintHtmlService(container.Resolve<IHandlebarsCompiledTemplatesRepo>()),
                     new CopyToFileStream());
             });
+#endif
         }
 
         private static void RegisterIBuildEstimateQueueStrategies()
@@ -178,8 +176,8 @@ namespace Ixrerio.App.Helper
                 (guid, instance, user) => EstimateQueue.EnqueueCompleteProjectTask(guid, instance, user),
                 (guid, instance, user) => EstimateQueue.EnqueueSaveProjectTask(guid, instance, user),
                 (guid, instance, user) => EstimateQueue.EnqueueSyncProjectTask(guid, instance, user),
-                (guid, status, instance, user) => EstimateQueue.EnqueueSendToCloudTask(guid, status, instance, user),
-                guid => EstimateQueue.HasQueueTaskType(guid, EstimateQueueTaskType.Complete));
+                (guid, status, instance, user) => EstimateQueue.EnqueueSendToCloudTask(guid, (Ixrerio.Data.ProjDoc.ProjectStatus)System.Enum.Parse(typeof(Ixrerio.Data.ProjDoc.ProjectStatus), status.ToString()), instance, user),
+                guid => EstimateQueue.HasQueueTaskType(guid, EstimateQueueTaskType.CompleteProjectQueueTask));
             IoCContainer.Instance.RegisterAsSingleton<IBuildEstimateQueueStrategies, TheFirstStrategyBuilder>(strategies);
         }
 
@@ -194,7 +192,7 @@ namespace Ixrerio.App.Helper
                         MessageType.Error,
                         RS.PRICE_LIST_REQUIRED_TO_ACCESS,
                         null,
-                        MessageBoxAutoId.None)));
+                        default(MessageBoxAutoId))));
         }
 
         private static void RegisterNotificationActionsFactory()

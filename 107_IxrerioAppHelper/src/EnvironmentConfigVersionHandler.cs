@@ -25,7 +25,9 @@ namespace Ixrerio.App.Helper
         public EnvironmentConfigVersionHandler(IGlobalData globalData)
         {
             GlobalData = globalData;
+#if false // IGlobalData (232) and its GlobalData (186) hold no GetLastUpdated in this version; _lastModified stays null, so the embedded config is written each time.
             _lastModified = GlobalData.GetLastUpdated(GlobalDataType.EnvironmentConfig);
+#endif
         }
 
         private IGlobalData GlobalData { get; }
@@ -77,7 +79,7 @@ namespace Ixrerio.App.Helper
                 }
                 catch (Exception ex)
                 {
-                    Log.WriteLog(LogLevel.ERROR, ex.Message);
+                    Log.WriteLog(LogLevel.Error, ex.Message);
                     return false;
                 }
             }

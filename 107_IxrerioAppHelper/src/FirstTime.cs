@@ -406,7 +406,7 @@ namespace Ixrerio.App.Helper
 				var keys = new List<string>();
 				switch (BuildType.Product)
 				{
-					case BuildProductEnum.Remodel:
+					case BuildProductEnum.Remodelers:
 						keys.Add("Software\\Fendanex\\XactRemodel27");
 						break;
 					case BuildProductEnum.UK:
@@ -837,14 +837,14 @@ namespace Ixrerio.App.Helper
 					// Post connect
 
 					var setupIni = new SetupIni(false);
-					if (!setupIni.SetPostConnectVersion(VersionData.CurrentVersionActualValue, Xact.GetPostConnectVersion(false), ref reason))
+					if (!setupIni.SetPostConnectVersion(VersionData.CurrentVersionActualValue, Xact.GetPostConnectVersion(false), out reason))
 					{
 						MessageBoxOld.SeriousError(_parent, reason);
 						return false;
 					}
 
 					var setupShareIni = new SetupIni(true);
-					if (!setupShareIni.SetPostConnectVersion(VersionData.CurrentVersionActualValue, Xact.GetPostConnectVersion(true), ref reason))
+					if (!setupShareIni.SetPostConnectVersion(VersionData.CurrentVersionActualValue, Xact.GetPostConnectVersion(true), out reason))
 					{
 						MessageBoxOld.SeriousError(_parent, reason);
 						return false;
@@ -852,7 +852,7 @@ namespace Ixrerio.App.Helper
 
 					// Post data update
 
-					if (!setupIni.SetPostDataUpdateVersion(VersionData.CurrentVersionActualValue, Xact.PostDataUpdateVersion, ref reason))
+					if (!setupIni.SetPostDataUpdateVersion(VersionData.CurrentVersionActualValue, Xact.PostDataUpdateVersion, out reason))
 					{
 						MessageBoxOld.SeriousError(_parent, reason);
 						return false;
@@ -893,7 +893,7 @@ namespace Ixrerio.App.Helper
 							{
 								var dir = new RealDirectory(xmlTableDir);
 								PreWriteResultEnum[] results = null;
-								savedFtIni = profileTable.Import(dir, true, true, true, null, ref results, null, ref reason);
+								savedFtIni = profileTable.Import(dir, new Core.Interface.IDatabase.ImportOptions(true, true, true), null, out results, null, out reason);
 
 								Directory.Delete(xmlTableDir, true);
 
@@ -931,7 +931,7 @@ namespace Ixrerio.App.Helper
 
 					foreach (UrlEnum url in Enum.GetValues(typeof(UrlEnum)))
 					{
-						if (url != UrlEnum.None)
+						if (url != UrlEnum.Unknown)
 						{
 							// Only this URL is given an https scheme when the configured value has
 							// none; the others are copied as written.
@@ -986,11 +986,11 @@ namespace Ixrerio.App.Helper
 			string reason = null;
 
 			SetupIni siServiceTotalIni = new SetupIni(true);
-			if (siServiceTotalIni.GetValue("HaveRemoteServer", ref value, ref reason))
+			if (siServiceTotalIni.GetValue("HaveRemoteServer", ref value, out reason))
 				return value == "Yes";
 
 			var have = FirstTimeIni.GetBoolEnum(FirstTimeIni.HaveRemoteDatabase);
-			if (have == ApplicationData.BoolEnum.Invalid)
+			if (have == ApplicationData.BoolEnum.Unknown)
 			{
 				have = ApplicationData.BoolEnum.No;
 				if (MessageBoxOld.YesNoQuestion(
@@ -1143,7 +1143,7 @@ namespace Ixrerio.App.Helper
 
 					if (savedFtIni)
 					{
-						movedLicensesOver = _xm8State.MoveLicensesBetweenInstalls(_previousDataPath, PREVIOUS_DATA_STORED_VERSION, false, true, ref reason);
+						movedLicensesOver = _xm8State.MoveLicensesBetweenInstalls(_previousDataPath, PREVIOUS_DATA_STORED_VERSION, false, true, out reason);
 						if (!movedLicensesOver)
 						{
 							savedFtIni = false;
@@ -1179,12 +1179,12 @@ namespace Ixrerio.App.Helper
 							Core.Sys.ProgressHelpers.Begin(_stepsForm, RS.CONNECTING_TO_LORDEVEX, int.MaxValue);
 							try
 							{
-								using (var client = new Core.UI.XactNet.StandardClient())
+								using (var client = new Core.UI.VelmeRo.StandardClient())
 								{
 									var protocol = new ProtocolParams(LicenseStyleEnum.Remote, RegisterStyleEnum.Confirm, InventoryStyleEnum.Skip, UploadDownloadStyleEnum.Quick);
-									var connectionParams = new ConnectionParams(protocol, OutboxFlagEnum.FailOnData, RequestForUsersEnum.RequestFormForUsername, SmartObjectTypeEnum.Undefined, "");
+									var connectionParams = new ConnectionParams(protocol, OutboxFlagEnum.FailOnData, RequestForUsersEnum.RequestFormForUsername, SmartObjectTypeEnum.Unknown, "");
 
-									client.Initialize(Core.MP.XactNet.Model.ClientStyleEnum.SimpleLicenseWorkflow, connectionParams, _xm8State, ConnectionResults);
+									client.Initialize(Core.MP.VelmeRo.Model.ClientStyleEnum.SimpleLicenseWorkflow, connectionParams, _xm8State, ConnectionResults);
 									savedFtIni = client.ShowDialog(_parent, false);
 								}
 
@@ -1194,7 +1194,7 @@ namespace Ixrerio.App.Helper
 								}
 								else if (!savedFtIni)
 								{
-									savedErrorReason = RS.CANNOT_COPY_CONFIG(RS.ERROR_COMMUNICATING_WITH_XACTNET);
+									savedErrorReason = RS.CANNOT_COPY_CONFIG(Ixrerio.Data.Res.RS.ERROR_COMMUNICATING_WITH_XACTNET);
 								}
 							}
 							finally
@@ -1221,7 +1221,7 @@ namespace Ixrerio.App.Helper
 							iniFile.Delete("versions.ini", "Major Upgrade", PREVIOUS_DATA_STORED_VERSION);
 
 						if (movedLicensesOver)
-							_xm8State.MoveLicensesBetweenInstalls(_previousDataPath, PREVIOUS_DATA_STORED_VERSION, true, true, ref reason);
+							_xm8State.MoveLicensesBetweenInstalls(_previousDataPath, PREVIOUS_DATA_STORED_VERSION, true, true, out reason);
 
 						if (copiedPreviousSettings)
 							CopyPreviousInstallSettings(true, originalSettings, out reason);
@@ -1305,7 +1305,7 @@ namespace Ixrerio.App.Helper
 			connectionResults.UseSetup = true;
 			try
 			{
-				using (var getInstForm = new Core.UI.XactNet.GetInst(_xm8State))
+				using (var getInstForm = new Core.UI.VelmeRo.GetInst(_xm8State))
 				{
 					int? numberInstalls = null;
 					string recommendedInstalls = FirstTimeIni.NumberofInstalls;
@@ -1314,7 +1314,7 @@ namespace Ixrerio.App.Helper
 					if (recommendedInstalls.Length > 0)
 						numberInstalls = Convert.ToInt32(recommendedInstalls);
 
-					int nResult = getInstForm.RunGetInst(_parent, InstallFlags.None, FirstTimeIni.Profiles, numberInstalls, connectionResults);
+					int nResult = getInstForm.RunGetInst(_parent, Core.Data.XactNet.InstallFlags.None, FirstTimeIni.Profiles, numberInstalls, connectionResults);
 
 					if (BaseClient.CheckForShutdown(_parent, connectionResults))
 						return false;
@@ -1375,19 +1375,19 @@ namespace Ixrerio.App.Helper
 
 							string softwarePath = Core.Data.Paths.SoftwareCorePath;
 
-							retVal = dz.UnzipCoreFiles(softwarePath, Core.Data.Paths.LocalDataPath, companyTypeStr, ref reason);
+							retVal = dz.UnzipCoreFiles(softwarePath, Core.Data.Paths.LocalDataPath, companyTypeStr, out reason);
 
 							if (retVal)
-								retVal = dz.UnzipCoreDataFiles(softwarePath, Core.Data.Paths.DataPath, companyTypeStr, ref reason);
+								retVal = dz.UnzipCoreDataFiles(softwarePath, Core.Data.Paths.DataPath, companyTypeStr, out reason);
 
 							if (retVal)
 								retVal = CreateProfileFolders();
 
 							if (retVal)
-								retVal = dz.UnzipXm8Files(softwarePath, Core.Data.Paths.DataPath, companyTypeStr, ref reason);
+								retVal = dz.UnzipXm8Files(softwarePath, Core.Data.Paths.DataPath, companyTypeStr, out reason);
 
 							if (retVal)
-								retVal = dz.UnzipXcentralFiles(softwarePath, Core.Data.Paths.DataPath, ref reason);
+								retVal = dz.UnzipXcentralFiles(softwarePath, Core.Data.Paths.DataPath, out reason);
 
 							if (retVal && !XwCommandLine.Contains(ParameterID.MultiMachineSetup))
 							{
@@ -1401,7 +1401,7 @@ namespace Ixrerio.App.Helper
 								{
 									retVal = dz.UnzipXmlDataFiles(restoredDatabase, softwarePath,
 																														Core.Data.Paths.LocalDataXm8XMLDataPath,
-																														companyTypeStr, ref reason);
+																														companyTypeStr, out reason);
 
 									if (retVal)
 									{
@@ -1523,21 +1523,21 @@ namespace Ixrerio.App.Helper
 			{
 				// Reset
 				reason = "";
-				connectFailure = TableManager.ConnectFailureEnum.None;
+				connectFailure = TableManager.ConnectFailureEnum.NoError;
 				sharedTableManagers = new SharedTableManagers(new SharedTables());
 				retVal = false;
 
 				string commonDataPath;
 				if (Core.Data.Paths.GetCommonPath(dataPath, out commonDataPath, out var baseReason))
 				{
-					retVal = sharedTableManagers.Connect(commonDataPath, false, ref connectFailure, ref reason, true, true);
+					retVal = sharedTableManagers.Connect(commonDataPath, false, out connectFailure, ref reason, true, true);
 				}
 
 				var tableManagers = new Xm8TableManagers(new CoreTables(sharedTableManagers.Shared));
 
 				if (retVal)
 				{
-					retVal = tableManagers.Connect(dataPath, false, ref connectFailure, ref reason, true, true);
+					retVal = tableManagers.Connect(dataPath, false, out connectFailure, ref reason, true, true);
 				}
 
 				if (retVal)
@@ -1748,7 +1748,7 @@ namespace Ixrerio.App.Helper
 					var versionData = new ProfileVersionData();
 					string reason;
 					if (versionData.Load(_xm8State, out reason) &&
-						!versionData.GetStoredVersionForActualVersion(sectionActualVersion, ref previousStoredVersion))
+						!versionData.GetStoredVersionForActualVersion(sectionActualVersion, out previousStoredVersion))
 					{
 						previousStoredVersion = null;
 					}
@@ -1869,7 +1869,7 @@ namespace Ixrerio.App.Helper
 		/// </summary>
 		private static bool ValidatePreviousInstallLocation(string path, out ApplicationVersionEnum appVersion, out string reason)
 		{
-			appVersion = ApplicationVersionEnum.None;
+			appVersion = ApplicationVersionEnum.Unknown;
 			reason = null;
 
 			if (!Directory.Exists(path))
@@ -1886,14 +1886,14 @@ namespace Ixrerio.App.Helper
 				return false;
 			}
 
-			if (!PreviousDatabase.GetOldApplicationVersion(path, ref appVersion, ref reason))
+			if (!PreviousDatabase.GetOldApplicationVersion(path, out appVersion, out reason))
 				return false;
 
 			if (appVersion != AppVersionForProduct)
 			{
 				reason = RS.VERSION_CANNOT_COPY_CONFIG(
 					path, ApplicationData.AppVersionToName(appVersion));
-				appVersion = ApplicationVersionEnum.None;
+				appVersion = ApplicationVersionEnum.Unknown;
 				return false;
 			}
 
@@ -1904,7 +1904,7 @@ namespace Ixrerio.App.Helper
 		{
 			previousDataPath = "";
 
-			appVersion = ApplicationVersionEnum.None;
+			appVersion = ApplicationVersionEnum.Unknown;
 
 			bool retVal = false;
 
@@ -1935,7 +1935,7 @@ namespace Ixrerio.App.Helper
 		private void CheckForPreviousData(string dataPath)
 		{
 			_previousDataPath = string.Empty;
-			_previousAppVersion = ApplicationVersionEnum.None;
+			_previousAppVersion = ApplicationVersionEnum.Unknown;
 
 			SetupIni siConfigIni = null;
 
@@ -1951,7 +1951,7 @@ namespace Ixrerio.App.Helper
 
 			if (siConfigIni != null)
 			{
-				found = siConfigIni.GetValue("PreviousDataPath", ref result, ref reason);
+				found = siConfigIni.GetValue("PreviousDataPath", ref result, out reason);
 
 				if (found && !string.IsNullOrEmpty(result))
 				{
@@ -1962,7 +1962,7 @@ namespace Ixrerio.App.Helper
 					_previousDataPath = result;
 				}
 
-				versionFound = siConfigIni.GetValue("PreviousDataVersion", ref result, ref reason);
+				versionFound = siConfigIni.GetValue("PreviousDataVersion", ref result, out reason);
 
 				if (versionFound)
 				{
@@ -2013,7 +2013,7 @@ namespace Ixrerio.App.Helper
 					{
 						done = false;
 						_previousDataPath = string.Empty;
-						_previousAppVersion = ApplicationVersionEnum.None;
+						_previousAppVersion = ApplicationVersionEnum.Unknown;
 					}
 
 					if (!done)
@@ -2029,8 +2029,8 @@ namespace Ixrerio.App.Helper
 				if (siConfigIni != null)
 				{
 					string path = (string.IsNullOrEmpty(_previousDataPath) ? string.Empty : Core.Data.Paths.GetRelativePath(dataPath, _previousDataPath));
-					siConfigIni.SetValue("PreviousDataPath", path, ref reason);
-					siConfigIni.SetValue("PreviousDataVersion", ApplicationData.AppVersionToName(_previousAppVersion), ref reason);
+					siConfigIni.SetValue("PreviousDataPath", path, out reason);
+					siConfigIni.SetValue("PreviousDataVersion", ApplicationData.AppVersionToName(_previousAppVersion), out reason);
 				}
 			}
 
@@ -2073,7 +2073,7 @@ namespace Ixrerio.App.Helper
 				case ApplicationVersionEnum.CMS2FS_81:
 					{
 						_previousDataPath = string.Empty;
-						_previousAppVersion = ApplicationVersionEnum.None;
+						_previousAppVersion = ApplicationVersionEnum.Unknown;
 					}
 					break;
 			}
@@ -2089,7 +2089,7 @@ namespace Ixrerio.App.Helper
 		private bool HasPreviousData(out string previousDataPath, out ApplicationVersionEnum previousAppVersion)
 		{
 			previousDataPath = "";
-			previousAppVersion = ApplicationVersionEnum.None;
+			previousAppVersion = ApplicationVersionEnum.Unknown;
 
 			string ftIniValue = FirstTimeIni.PreviousInstallDataPath;
 
@@ -2123,7 +2123,7 @@ namespace Ixrerio.App.Helper
 					{
 						if (!DebugAskWannaCopy(previousDataPath, previousAppVersion))
 						{
-							return ApplicationData.BoolEnum.Invalid;
+							return ApplicationData.BoolEnum.Unknown;
 						}
 
 						string localDataPath = Registry.GetValue(RegistryRootEnum.CurrentUser, regBase, "LocalData");
@@ -2137,7 +2137,7 @@ namespace Ixrerio.App.Helper
 				}
 			}
 
-			return ApplicationData.BoolEnum.Invalid;
+			return ApplicationData.BoolEnum.Unknown;
 		}
 
 		/// <summary>
@@ -2336,7 +2336,7 @@ namespace Ixrerio.App.Helper
 			var wantUninstall = FirstTimeIni.GetBoolEnum(FirstTimeIni.UninstallPrevious);
 
 			// Error => don't uninstall
-			if (wantUninstall == ApplicationData.BoolEnum.Invalid)
+			if (wantUninstall == ApplicationData.BoolEnum.Unknown)
 				wantUninstall = ApplicationData.BoolEnum.No;
 
 			return wantUninstall == ApplicationData.BoolEnum.Yes;
@@ -2348,7 +2348,7 @@ namespace Ixrerio.App.Helper
 			{
 				switch (BuildType.Product)
 				{
-					case BuildProductEnum.Remodel:
+					case BuildProductEnum.Remodelers:
 						return ApplicationVersionEnum.CMS2FS_83;
 					case BuildProductEnum.UK:
 						return ApplicationVersionEnum.CMS2FS_99;
@@ -2674,13 +2674,13 @@ namespace Ixrerio.App.Helper
 		private bool CheckForNewerStandardVersion(string commonPath)
 		{
 			string reason;
-			TableManager.ConnectFailureEnum connectFailure = TableManager.ConnectFailureEnum.None;
+			TableManager.ConnectFailureEnum connectFailure = TableManager.ConnectFailureEnum.NoError;
 
 			if (VersionData.IsHistoricalVersion)
 			{
 				reason = "";
 				var sharedTableManagers = new SharedTableManagers(new SharedTables());
-				bool noError = sharedTableManagers.Connect(commonPath, false, ref connectFailure, ref reason, true, true);
+				bool noError = sharedTableManagers.Connect(commonPath, false, out connectFailure, ref reason, true, true);
 
 				if (!noError)
 				{
@@ -2847,8 +2847,8 @@ namespace Ixrerio.App.Helper
 							return false;
 
 						string reason = null;
-						ApplicationVersionEnum appVersion = ApplicationVersionEnum.None;
-						if (!PreviousDatabase.GetOldApplicationVersion(dataPath, ref appVersion, ref reason))
+						ApplicationVersionEnum appVersion = ApplicationVersionEnum.Unknown;
+						if (!PreviousDatabase.GetOldApplicationVersion(dataPath, out appVersion, out reason))
 						{
 							string etext = RS.INVALID_NET_DATA_PATH(reason);
 							MessageBoxOld.SeriousError(_parent, etext);

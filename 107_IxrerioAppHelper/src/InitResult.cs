@@ -47,7 +47,7 @@ namespace Ixrerio.App.Helper
                     this.LaunchResult = 1;
                     break;
 
-                case LoginResult.LoginFailed:
+                case LoginResult.Failed:
                 default:
                     this.LaunchResult = 0;
                     break;

@@ -7,11 +7,10 @@ using System.Windows.Input;
 
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Docking;
-using Telerik.Windows.Controls.Navigation;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.RibbonView;
 
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 
 using DialogResult = System.Windows.Forms.DialogResult;
 using RS = Ixrerio.Data.Res.RS;
@@ -41,7 +40,6 @@ using Ixrerio.MP.Proj.ViewModel.App;
 using Ixrerio.MP.ProjMan.Presenter;
 using Ixrerio.UI;
 using Ixrerio.UI.Contact;
-using Ixrerio.UI.Debugging;
 using Ixrerio.UI.Global;
 using Ixrerio.UI.Low;
 using Ixrerio.UI.ProjMan;
@@ -109,7 +107,7 @@ namespace Ixrerio.App.Helper {
       // As with export, other grid types are ignored. The preview flag is inverted to give the
       // argument that sends the output without a preview.
       if ( msg.Grid is GridViewDataControl ) {
-        var reportHelper = new SLPrinting( ColScaleTypes.UseGridSizes, msg.PrintLandscape ) {
+        var reportHelper = new SLPrinting( ColScaleTypes.Grid, msg.PrintLandscape ) {
           SecondaryView = null,
           GridView = msg.Grid as GridViewDataControl
         };
@@ -187,10 +185,14 @@ namespace Ixrerio.App.Helper {
         },
         new TabStripMainTab {
           Text = RS.CONTROL_CENTER, Selected = true, Pages = new TabStripPageButton[] {
-            new TabStripPageButton { Text = RS.DASHBOARD, State = TabStripButtonState.Maximized, InitType = TabStripInitType.Lazy, LazyInit = OnDashboardLoad },
-            new TabStripPageButton { Text = RS.PREFERENCES, InitType = TabStripInitType.Lazy, LazyInit = OnPreferencesLoad, Leave = OnLeavePreferences, Refresh = OnPreferencesRefresh },
-            new TabStripPageButton { Text = RS.DOCUMENT_MODULES, InitType = TabStripInitType.Lazy, LazyInit = OnDocumentModulesLoad },
-            new TabStripPageButton { Text = RS.CONTACT_MANAGER, PageType = typeof( ContactManagerPagedSl ), InitType = TabStripInitType.Lazy, LazyInit = OnContactManagerLoad}
+            new TabStripPageButton { Text = RS.DASHBOARD, State = TabStripButtonState.Selected, InitType = TabStripInitType.LazyDataContext, LazyInit = OnDashboardLoad },
+#if false // PreferencesView stays out (it holds 162's SetupWindowView, out there).
+            new TabStripPageButton { Text = RS.PREFERENCES, InitType = TabStripInitType.LazyDataContext, LazyInit = OnPreferencesLoad, Leave = OnLeavePreferences, Refresh = OnPreferencesRefresh },
+#endif
+#if false // DocumentModulesView stays out (it holds 089's DocumentModulesControlView, out there).
+            new TabStripPageButton { Text = RS.DOCUMENT_MODULES, InitType = TabStripInitType.LazyDataContext, LazyInit = OnDocumentModulesLoad },
+#endif
+            new TabStripPageButton { Text = RS.CONTACT_MANAGER, PageType = typeof( ContactManagerPagedSl ), InitType = TabStripInitType.LazyDataContext, LazyInit = OnContactManagerLoad}
           },
           CommandControls = dataTransferButton,
           Leave = OnLeavePreferences
@@ -198,13 +200,13 @@ namespace Ixrerio.App.Helper {
         new TabStripMainTab {
           Text = RS.PROJECTS, 
           Pages = new TabStripPageButton[]{
-            new TabStripPageButton { Text = RS.DATA_TRANS_LOCAL, State = TabStripButtonState.Maximized, InitType = TabStripInitType.CommandActivatedRefresh, LazyInit = OnProjectsLoad },
-            new TabStripPageButton { Text = RS.IXRERIO_CLOUD, InitType = TabStripInitType.Lazy, LazyInit = OnOnlineProjectsLoad, Refresh = OnRefreshOnline, HidesCommandControls = true }
+            new TabStripPageButton { Text = RS.DATA_TRANS_LOCAL, State = TabStripButtonState.Selected, InitType = TabStripInitType.LazyInitialize, LazyInit = OnProjectsLoad },
+            new TabStripPageButton { Text = RS.IXRERIO_CLOUD, InitType = TabStripInitType.LazyDataContext, LazyInit = OnOnlineProjectsLoad, Refresh = OnRefreshOnline, HidesCommandControls = true }
           },
           CommandControls = _projCommands.ToArray()
         },
         new TabStripMainTab {
-          Text = RS.PRICE_LIST, InitType = TabStripInitType.Lazy, LazyInit = OnPriceListLoad,
+          Text = RS.PRICE_LIST, InitType = TabStripInitType.LazyDataContext, LazyInit = OnPriceListLoad,
           CommandControls = priceListCommands.ToArray()
         }
       };
@@ -213,11 +215,11 @@ namespace Ixrerio.App.Helper {
         mainTabs.Add( new TabStripMainTab() {
           Text = RS.PROJECT_MANAGEMENT,
           Pages = new TabStripPageButton[] {
-            new TabStripPageButton { Text = RS.PROJ_MAN_SCHEDULES, InitType = TabStripInitType.CommandActivatedRefresh, LazyInit = this.OnSchedulesLoad, Refresh = OnScheduleRefresh },
-            new TabStripPageButton { Text = RS.PROJ_MAN_CHARTS, InitType = TabStripInitType.CommandActivatedRefresh, Refresh = this.OnResourceChartsRefresh, LazyInit = this.OnChartsLoad },
-            new TabStripPageButton { Text = RS.PROJ_MAN_TEMPLATES, InitType = TabStripInitType.CommandActivatedRefresh, LazyInit = this.OnTemplatesLoad },
-            new TabStripPageButton { Text = RS.PROJ_MAN_SETUP, InitType = TabStripInitType.CommandActivatedRefresh, LazyInit = this.OnPMSetupLoad, Leave = LeaveSetup , Refresh = SetupRefresh },
-            new TabStripPageButton { Text = RS.PROJ_MAN_RESOURCES, InitType = TabStripInitType.CommandActivatedRefresh, LazyInit = this.OnResourcesLoad, Refresh = OnResourceRefresh }
+            new TabStripPageButton { Text = RS.PROJ_MAN_SCHEDULES, InitType = TabStripInitType.LazyInitialize, LazyInit = this.OnSchedulesLoad, Refresh = OnScheduleRefresh },
+            new TabStripPageButton { Text = RS.PROJ_MAN_CHARTS, InitType = TabStripInitType.LazyInitialize, Refresh = this.OnResourceChartsRefresh, LazyInit = this.OnChartsLoad },
+            new TabStripPageButton { Text = RS.PROJ_MAN_TEMPLATES, InitType = TabStripInitType.LazyInitialize, LazyInit = this.OnTemplatesLoad },
+            new TabStripPageButton { Text = RS.PROJ_MAN_SETUP, InitType = TabStripInitType.LazyInitialize, LazyInit = this.OnPMSetupLoad, Leave = LeaveSetup , Refresh = SetupRefresh },
+            new TabStripPageButton { Text = RS.PROJ_MAN_RESOURCES, InitType = TabStripInitType.LazyInitialize, LazyInit = this.OnResourcesLoad, Refresh = OnResourceRefresh }
           }
         } );
       }
@@ -270,7 +272,9 @@ namespace Ixrerio.App.Helper {
 
 
     private void InitializePresenterEvents() {
+#if false // 162 leaves AddProfileDlgView out.
       _presenter.AddProfileEvent += OpenDialog<AddProfileDlgModel, AddProfileDlgView, AddProfileDlgPresenter>;
+#endif
       _presenter.CleanUpEvent += DoCleanUp;
       _presenter.SchedulerEvent += OnSchedule;
       _presenter.ServerSchedulerEvent += OnServerSchedule;
@@ -281,10 +285,16 @@ namespace Ixrerio.App.Helper {
       _presenter.ManageUserLicenseEvent += OpenDialog<UserLicensesDialogModel, UserLicensesDialogView, UserLicensesDialogPresenter>;
       _presenter.AdminLoginEvent += OpenDialog<AdminLoginDialogModel, AdminLoginDialogView, AdminLoginDialogPresenter>;
       _presenter.ShowDebuggingFormEvent += ShowDebuggingForm;
+#if false // 002 leaves OfficeTemplateToolboxView out.
       _presenter.ShowOfficeTemplateEvent += OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
+#endif
+#if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent += OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
+#endif
       _presenter.ShowActivityDaycardEvent += OpenDialog<EvvezoDayCardModel, EvvezoDayCardView, EvvezoDayCardPresenter>;
+#if false // 100 leaves EBRCBSettingsView out.
       _presenter.ShowEBRCBEvent += OpenDialog<EBRCBSettingsModel, EBRCBSettingsView, EBRCBSettingsPresenter>;
+#endif
 
 
       _presenter.YesNoQuestion += AskYesNoQuestion;
@@ -292,10 +302,14 @@ namespace Ixrerio.App.Helper {
       _presenter.ShowErrorEvent += ShowError;
       _presenter.Warning += SendWarning;
 
+#if false // 002 leaves TagListView out (its XAML is in no part).
       _presenter.RunModifyLITagsEvent += OpenDialog<TagSmartListModel, TagListView, TagSmartListPresenter>;
+#endif
       _presenter.ShowSignatureCapture += OpenDialog<SignatureCaptureDialogModel, SignatureCaptureDialogView, SignatureCaptureDialogPresenter>;
       _presenter.LaunchTemplateGalleryEvent += LaunchTemplateGallery;
+#if false // 036 leaves AboutDialog out (its XAML is in no part).
       _presenter.ShowAboutDialogEvent += OpenDialog<AboutModel, AboutDialog, AboutPresenter>;
+#endif
       _presenter.ShowInfoWithNoParentEvent += ShowInfoWithNoParent;
 
       _presenter.PriceListsDeleted += OnPriceListsDeleted;
@@ -342,7 +356,9 @@ namespace Ixrerio.App.Helper {
     /// to presenter events after cleanup.
     /// </summary>
     private void DoCleanUp() {
+#if false // 162 leaves AddProfileDlgView out.
       _presenter.AddProfileEvent -= OpenDialog<AddProfileDlgModel, AddProfileDlgView, AddProfileDlgPresenter>;
+#endif
       _presenter.SchedulerEvent -= OnSchedule;
       _presenter.ServerSchedulerEvent -= OnServerSchedule;
       _presenter.ShowReportEditorEvent -= ShowReportEditor;
@@ -357,10 +373,16 @@ namespace Ixrerio.App.Helper {
       _presenter.ShowDebuggingFormEvent -= ShowDebuggingForm;
       // This removes a recycle-bin handler on the project center presenter.
       _presenter.ProjectCenterPresenter.ShowRecycleBinEvent -= OpenDialog<RecycleBinSLModel, RecycleBinSLView, RecycleBinSLPresenter>;
+#if false // 002 leaves OfficeTemplateToolboxView out.
       _presenter.ShowOfficeTemplateEvent -= OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
+#endif
+#if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent -= OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
+#endif
       _presenter.ShowSignatureCapture -= OpenDialog<SignatureCaptureDialogModel, SignatureCaptureDialogView, SignatureCaptureDialogPresenter>;
+#if false // 100 leaves EBRCBSettingsView out.
       _presenter.ShowEBRCBEvent -= OpenDialog<EBRCBSettingsModel, EBRCBSettingsView, EBRCBSettingsPresenter>;
+#endif
       _presenter.CleanUpEvent -= DoCleanUp;
 
       _presenter.YesNoQuestion -= AskYesNoQuestion;
@@ -368,9 +390,13 @@ namespace Ixrerio.App.Helper {
       _presenter.ShowErrorEvent -= ShowError;
       _presenter.Warning -= SendWarning;
 
+#if false // 002 leaves TagListView out (its XAML is in no part).
       _presenter.RunModifyLITagsEvent -= OpenDialog<TagSmartListModel, TagListView, TagSmartListPresenter>;
+#endif
       _presenter.LaunchTemplateGalleryEvent -= LaunchTemplateGallery;
+#if false // 036 leaves AboutDialog out (its XAML is in no part).
       _presenter.ShowAboutDialogEvent -= OpenDialog<AboutModel, AboutDialog, AboutPresenter>;
+#endif
       _presenter.ShowInfoWithNoParentEvent -= ShowInfoWithNoParent;
 
       _presenter.PriceListsDeleted -= OnPriceListsDeleted;
@@ -424,6 +450,7 @@ namespace Ixrerio.App.Helper {
       return dash;
     }
 
+#if false // PreferencesView stays out (it holds 162's SetupWindowView, out there); its page is not listed.
     private Control OnPreferencesLoad( TabStrip sender ) {
       Control pref = new PreferencesView();
       sender.LazyInitPage( pref, _presenter.ControlCenterPresenter.PreferencesPresenter );
@@ -432,7 +459,9 @@ namespace Ixrerio.App.Helper {
       _presenter.ControlCenterPresenter.CurrentSection = ControlCenterPresenter.ControlCenterSection.Preferences;
       return pref;
     }
+#endif
 
+#if false // DocumentModulesView stays out (it holds 089's DocumentModulesControlView, out there); its page is not listed.
     private Control OnDocumentModulesLoad( TabStrip sender ) {
       Control pageControl = new DocumentModulesView();
       // As with price lists, the data context arrives asynchronously and is bound when the
@@ -443,6 +472,7 @@ namespace Ixrerio.App.Helper {
         } );
       return pageControl;
     }
+#endif
 
     private Control OnContactManagerLoad( TabStrip sender ) {
       // NOTE: pagetype is defined in the main tabstrip implementation above.
@@ -522,12 +552,14 @@ namespace Ixrerio.App.Helper {
     /// A dialog closed with OK requests an application restart.
     /// </summary>
     private void ShowDebuggingForm( IXm8State xm8State ) {
+#if false // Xm8DebuggingForm is in no part.
       using ( Xm8DebuggingForm debuggingForm = new Xm8DebuggingForm() ) {
         debuggingForm.Initialize( xm8State );
         if ( debuggingForm.ShowDialog() == DialogResult.OK ) {
           _presenter.RestartJalterel();
         }
       }
+#endif
     }
 
     /// <summary>
@@ -566,7 +598,9 @@ namespace Ixrerio.App.Helper {
       }
       else {
         try {
+#if false // XWApplications (121) holds no LaunchServerScheduler and no part names the server scheduler's program; nothing is launched.
           XWApplications.LaunchServerScheduler( string.Empty );
+#endif
         }
         catch {
         }
@@ -580,7 +614,7 @@ namespace Ixrerio.App.Helper {
     /// </summary>
     private static void OnSchedule( string userCode ) {
       foreach ( CultureItem ci in SysLang.SpecificCultures.Values ) {
-        string title = RC.GetCultureStr( "XC_TIMERFORM_NOTIFY_ICON_TEXT", ci.SpecificCulture );
+        string title = Core.Data.Res.RC.GetCultureStr( "XC_TIMERFORM_NOTIFY_ICON_TEXT", ci.SpecificCulture );
         IntPtr handleWindow = User32.FindWindow( null, title );
         if ( handleWindow != IntPtr.Zero ) {
           User32.ShowWindow( handleWindow, 9 /*SW_RESTORE*/);

@@ -18,13 +18,13 @@ using Core.MP.XactNet.Model;
 using Core.MP.XactNet.Presenter;
 using Ixrerio.App.FieldApp;
 using Ixrerio.Busi;
+using Security = Ixrerio.Busi.Security;
 using Ixrerio.Busi.DataTransfer;
 using Core.UI.XactNet;
 using Ixrerio.MP.Proj.Model.App;
 using Ixrerio.MP.Proj.Presenter.App;
 using Ixrerio.UI;
 using Ixrerio.UI.DataTransfer;
-using Ixrerio.UI.Debugging;
 using Ixrerio.UI.Setup;
 using Ixrerio.UI.XactNet;
 using Ixrerio.MP.Proj;
@@ -138,13 +138,13 @@ namespace Ixrerio.App.Helper
 					case ParameterID.Automatic:
 						_flags |= LaunchFlags.Automatic;
 						break;
-					case ParameterID.AutoSend:
+					case ParameterID.SendOutbox:
 						_flags |= LaunchFlags.SendOutbox;
 						break;
-					case ParameterID.AutoUpdate:
+					case ParameterID.Connect:
 						_flags |= LaunchFlags.Connect;
 						break;
-					case ParameterID.EnableVersionControl:
+					case ParameterID.Update:
 						_flags |= LaunchFlags.UpdateVersion;
 						break;
 					case ParameterID.TransferOut:
@@ -153,13 +153,13 @@ namespace Ixrerio.App.Helper
 					case ParameterID.TransferIn:
 						_flags |= LaunchFlags.TransferIn;
 						break;
-					case ParameterID.ReturnLicense:
+					case ParameterID.ReturnLicenses:
 						_flags |= LaunchFlags.ReturnLicenses;
 						break;
 					case ParameterID.DropDatabase:
 						_flags |= LaunchFlags.DropDatabase;
 						break;
-					case ParameterID.SetWorkStation:
+					case ParameterID.SetWorkstation:
 						_flags |= LaunchFlags.SetWorkstation;
 						break;
 					case ParameterID.SetTypical:
@@ -183,7 +183,7 @@ namespace Ixrerio.App.Helper
 							_transferPath = kvp.Value[0];
 						}
 						break;
-					case ParameterID.Profiles:
+					case ParameterID.TransferProfiles:
 						if (kvp.Value.Count > 0) {
 							_profiles = kvp.Value[0];
 						}
@@ -205,7 +205,7 @@ namespace Ixrerio.App.Helper
 							_profiles = kvp.Value[0];
 						}
 						break;
-					case ParameterID.Message:
+					case ParameterID.ShowMessage:
 						_flags |= LaunchFlags.ShowMessage;
 						if (kvp.Value.Count > 0) {
 							_message = kvp.Value[0];
@@ -222,7 +222,7 @@ namespace Ixrerio.App.Helper
 							_profiles = kvp.Value[0];
 						}
 						break;
-					case ParameterID.BaseVersion:
+					case ParameterID.CheckBaseVersion:
 						if (kvp.Value.Count > 0) {
 							_baseVersion = kvp.Value[0];
 						}
@@ -479,7 +479,7 @@ namespace Ixrerio.App.Helper
 				string vs = string.Empty;
 				foreach (InstalledVersionInfo ivi in otherVersionInfos) {
 					if (ivi.IsHistorical) {
-						string displayText = (profileVersionData == null) ? ivi.Key : profileVersionData.StoredOrActualToDisplay(ivi.Key);
+						string displayText = (profileVersionData == null) ? ivi.Key : profileVersionData.StoredOrActualToDisplay(ivi.Key, null);
 						vs += displayText + "\n";
 					}
 				}
@@ -487,7 +487,7 @@ namespace Ixrerio.App.Helper
 					return true;
 				}
 
-				string currentVersion = (profileVersionData == null) ? VersionData.CurrentVersionActualValue : profileVersionData.StoredOrActualToDisplay(VersionData.CurrentVersionActualValue);
+				string currentVersion = (profileVersionData == null) ? VersionData.CurrentVersionActualValue : profileVersionData.StoredOrActualToDisplay(VersionData.CurrentVersionActualValue, null);
 				string question = RS.HISTORICAL_VERSIONS_WILL_BECOME_INACTIVE_WARNING(currentVersion, vs);
 
 				// A Yes answer to the warning aborts the uninstall with ERROR. No continues with
@@ -581,14 +581,14 @@ namespace Ixrerio.App.Helper
 					SharedTableManagers sharedTMs = new SharedTableManagers(new SharedTables());
 					// The shared (common) tables are connected first, because the Ixrerio tables are
 					// built on top of them.
-					if (!((TableManagerCollection)sharedTMs).Connect(commonDataPath, false, ref failCode, ref reason, false, true)) {
+					if (!((TableManagerCollection)sharedTMs).Connect(commonDataPath, false, out failCode, ref reason, false, true)) {
 						return false;
 					}
 
 					reason = string.Empty;
 					Xm8Tables tables = new Xm8Tables(new CoreTables(sharedTMs.Shared));
 					Xm8TableManagers xm8TMs = new Xm8TableManagers(tables);
-					if (!((TableManagerCollection)xm8TMs).Connect(Paths.DataPath, false, ref failCode, ref reason, false, true)) {
+					if (!((TableManagerCollection)xm8TMs).Connect(Paths.DataPath, false, out failCode, ref reason, false, true)) {
 						return false;
 					}
 					_xm8TMs = xm8TMs;
@@ -680,7 +680,7 @@ namespace Ixrerio.App.Helper
 					redirectedDataPath = folderSelector.Folder;
 				}
 				// The user is asked again until the folder validates or the dialog is cancelled.
-				validated = Paths.ValidateDataPath(redirectedDataPath, false, ref reason);
+				validated = Paths.ValidateDataPath(redirectedDataPath, false, out reason);
 				if (!validated) {
 					DisplaySeriousError(reason);
 				}
@@ -976,7 +976,7 @@ namespace Ixrerio.App.Helper
 				foreach (StepItem item in steps) {
 					stepsInfo.Add(new StepInfo(item.DisplayText));
 				}
-				stepsForm.Initialize(title, stepsInfo, false, StepsForm.CornerEnum.LowerLeft);
+				stepsForm.Initialize(title, stepsInfo, false, StepsForm.CornerEnum.BottomLeft);
 				stepsForm.Show();
 				foreach (StepItem item in steps) {
 					stepsForm.StepBegin();
@@ -1053,7 +1053,7 @@ namespace Ixrerio.App.Helper
 			numToSend = 0;
 
 			ISmartObject tb = ((ICoreState)_database.Xm8State).CoreTables.SmartObject;
-			List<SmartObjectSelectionItem> soItems = tb.GetSelectionItems(@"O");
+			List<SmartObjectSelectionItem> soItems = tb.GetSelectionItems(@"O", null);
 			if (soItems == null) {
 				return false;
 			}
@@ -1063,7 +1063,7 @@ namespace Ixrerio.App.Helper
 			foreach (SmartObjectSelectionItem soItem in soItems) {
 				if (soItem.Send) {
 					++numToSend;
-				} else if (!tb.Get(soItem.Stamp, ref soRec)) {
+				} else if (!tb.Get(soItem.Stamp, out soRec)) {
 					++nErrors;
 				} else {
 					((SmartObjectSelectionItem)soRec).Send = true;
@@ -1082,7 +1082,7 @@ namespace Ixrerio.App.Helper
 			try {
 
 				// Do the send
-				ProtocolParams pparams = new ProtocolParams(LicenseStyleEnum.Update, RegisterStyleEnum.NextAvailable, InventoryStyleEnum.Skip, UploadDownloadStyleEnum.DownloadThenUpload);
+				ProtocolParams pparams = new ProtocolParams(LicenseStyleEnum.Update, RegisterStyleEnum.NextAvailable, InventoryStyleEnum.Skip, UploadDownloadStyleEnum.Both);
 				string activeUserCode = ((ICoreState)_database.Xm8State).UserCode;
 				string activeProfileCode = _database.Xm8State.ProfileCode;
 
@@ -1097,8 +1097,8 @@ namespace Ixrerio.App.Helper
 
 				XfrXactNet dataXfr = new XfrXactNet(_database.Xm8State);
 				// This passes outbox flag value 7 as a raw enum.
-				ConnectionParams cparams = new ConnectionParams(pparams, (OutboxFlagEnum)7, RequestForUsersEnum.RequestUsers, SmartObjectTypeEnum.Null, string.Empty);
-				StandardClientPresenter clientPresenter = dataXfr.GetClient(ClientStyleEnum.Standard, cparams, xfrDelegates == null ? null : xfrDelegates.ConnectionResults);
+				ConnectionParams cparams = new ConnectionParams(pparams, (OutboxFlagEnum)7, RequestForUsersEnum.All, SmartObjectTypeEnum.Unknown, string.Empty);
+				StandardClientPresenter clientPresenter = dataXfr.GetClient(ClientStyleEnum.Normal, cparams, xfrDelegates == null ? null : xfrDelegates.ConnectionResults);
 				((ICoreState)_database.Xm8State).SetUserAndProfile(activeUserCode, activeProfileCode, out reason);
 
 				StandardClientView clientView = new StandardClientView();
@@ -1240,7 +1240,7 @@ namespace Ixrerio.App.Helper
 					}
 					if (dirty.Count > 0) {
 						string reason;
-						if (XactNetUtils.CreateRequests(dirty, database.Xm8Tables.CoreTables.Inventory, (ICoreState)database.Xm8State, out reason)) {
+						if (VelmeRoUtils.CreateRequests(dirty, database.Xm8Tables.CoreTables.Inventory, (ICoreState)database.Xm8State, out reason)) {
 							XactNetConnect.Connect(true, true, null, launchProgress, database.Xm8State, xfrDelegates);
 						}
 					}
@@ -1286,14 +1286,14 @@ namespace Ixrerio.App.Helper
 			// accept, the accept was actually attempted, and this is a workstation.
 			if (!_servicePackUpdatesRecorded.ContainsKey(key)) {
 				if (acceptSmartObjectsAttempted && ApplicationData.IsWorkStation) {
-    				patcherUIData.SetSubState(_spVersionIfServicePacking, PatcherUISubStepEnum.Data, DynamicProgressStateEnum.Finished, null);
-					_servicePackUpdatesRecorded.Add(key, DynamicProgressStateEnum.Finished);
+    				patcherUIData.SetSubState(_spVersionIfServicePacking, PatcherUISubStepEnum.Data, DynamicProgressStateEnum.Succeeded, null);
+					_servicePackUpdatesRecorded.Add(key, DynamicProgressStateEnum.Succeeded);
 				}
 			}
 
 			DynamicProgressStateEnum state;
 			if (_servicePackUpdatesRecorded.TryGetValue(key, out state)) {
-				if (state == DynamicProgressStateEnum.Finished) {
+				if (state == DynamicProgressStateEnum.Succeeded) {
 					// The patcher as a whole is marked finished only when the data step is
 					// Finished and the data version is at or above the service-pack target. A
 					// lower version leaves it unfinished but does not mark it as failed.
@@ -1322,7 +1322,7 @@ namespace Ixrerio.App.Helper
 			// local data path.
 			bool success = (VersionData.CompareVersions(_spVersionIfServicePacking, VersionData.CurrentVersionActualValue) == 0);
 			string failedNote = success ? null : Path.Combine(Paths.LocalDataPath, _spVersionIfServicePacking + ".program.log");
-			DynamicProgressStateEnum state = success ? DynamicProgressStateEnum.Finished : DynamicProgressStateEnum.Failed;
+			DynamicProgressStateEnum state = success ? DynamicProgressStateEnum.Succeeded : DynamicProgressStateEnum.Failed;
 
 			PatcherUIData patcherUIData = new PatcherUIData();
 			string key = GetServicePackUpdateKey(_spVersionIfServicePacking, PatcherUISubStepEnum.Program);
@@ -1338,7 +1338,7 @@ namespace Ixrerio.App.Helper
 				return false;
 			}
 
-			patcherUIData.SetSubState(_spVersionIfServicePacking, PatcherUISubStepEnum.Data, DynamicProgressStateEnum.Started, null);
+			patcherUIData.SetSubState(_spVersionIfServicePacking, PatcherUISubStepEnum.Data, DynamicProgressStateEnum.InProgress, null);
 			return true;
 		}
 
@@ -1399,7 +1399,7 @@ namespace Ixrerio.App.Helper
 					}
 
 					if (!_servicePackUpdatesRecorded.ContainsKey(key)) {
-						DynamicProgressStateEnum state = result ? DynamicProgressStateEnum.Finished : DynamicProgressStateEnum.Failed;
+						DynamicProgressStateEnum state = result ? DynamicProgressStateEnum.Succeeded : DynamicProgressStateEnum.Failed;
 						patcherUIData.SetSubState(spVersion, step, state, result ? null : Core.Data.Log.Filename);
 						_servicePackUpdatesRecorded.Add(key, state);
 					}
@@ -1472,7 +1472,7 @@ namespace Ixrerio.App.Helper
 					commonDataPath = null;
 				} else {
 					sharedTMs = new SharedTableManagers(new SharedTables());
-					if (!((TableManagerCollection)sharedTMs).Connect(commonDataPath, false, ref failCode, ref reason, false, true)) {
+					if (!((TableManagerCollection)sharedTMs).Connect(commonDataPath, false, out failCode, ref reason, false, true)) {
 						sharedTMs = null;
 					}
 				}
@@ -1481,7 +1481,7 @@ namespace Ixrerio.App.Helper
 				// so dropping them touches only the data-path databases.
 				Xm8Tables xm8Tables = new Xm8Tables(new CoreTables(new SharedTables()));
 				xm8TMs = new Xm8TableManagers(xm8Tables);
-				if (!((TableManagerCollection)xm8TMs).Connect(dataPath, false, ref failCode, ref reason, false, true)) {
+				if (!((TableManagerCollection)xm8TMs).Connect(dataPath, false, out failCode, ref reason, false, true)) {
 					xm8TMs = null;
 				}
 			}
@@ -1625,7 +1625,7 @@ namespace Ixrerio.App.Helper
 				if (svi.Load(((CoreState)xm8State).CoreTables)) {
 					IsOnlyStandardVersion = svi.IsOnlyStandardVersion;
 				}
-				success = ((ITable)_xm8TMs.Ixrerio.Estimate).IDatabase.Drop();
+				success = ((global::Core.Db.Database.Table)_xm8TMs.Ixrerio.Estimate).Database.Drop(); // 242's ITable holds no IDatabase; the tables are 240's Table
 			}
 			if (!success) {
 				string msg = string.Format("{0}\n{1}", RS.COULD_NOT_DROP_DATABASE_UNINSTALL, RS.CONTINUE_TO_UNINSTALL_DATA_LEFT_INTACT(ApplicationData.GetApplicationForDisplay()));
@@ -1638,7 +1638,7 @@ namespace Ixrerio.App.Helper
 			ISharedTables shared = _xm8TMs.Ixrerio == null ? null : _xm8TMs.Ixrerio.Core.Shared;
 			if (shared != null) {
 				if (IsOnlyStandardVersion) {
-					if (!((ITable)shared.Config).IDatabase.Drop()) {
+					if (!((global::Core.Db.Database.Table)shared.Config).Database.Drop()) {
 						// Not an error
 					}
 				} else {
@@ -1730,7 +1730,7 @@ namespace Ixrerio.App.Helper
 			return true;
 		}
 
-		private bool ReturnLicenses(Core.Busi.XactNet.ConnectionResults connectionResults) {
+		private bool ReturnLicenses(Core.Busi.VelmeRo.ConnectionResults connectionResults) {
 			using (GetInst getInst = new GetInst((ICoreState)_database.Xm8State)) {
 				// A return code of 0 means success. On failure or shutdown the user decides
 				// whether the uninstall continues.
@@ -1794,11 +1794,11 @@ namespace Ixrerio.App.Helper
 			}
 
 			// Both the data location and its common path must be swapped together.
-			if (!Core.Db.Database.Settings.UseSwappedOrOriginal(originalLocation, workstation, ref reason)) {
+			if (!Core.Sys.Settings.UseSwappedOrOriginal(originalLocation, workstation, out reason)) {
 				return false;
 			}
 
-			if (!Core.Db.Database.Settings.UseSwappedOrOriginal(originalCommonPath, workstation, ref reason)) {
+			if (!Core.Sys.Settings.UseSwappedOrOriginal(originalCommonPath, workstation, out reason)) {
 				return false;
 			}
 			return true;

@@ -17,6 +17,7 @@ using Ixrerio.MP.Proj.Presenter.App;
 using Ixrerio.MP.XactNet.ViewModels;
 using Ixrerio.UI.DataTransfer;
 using Ixrerio.UI.Global;
+using XfrEngine = Ixrerio.UI.DataTransfer.XfrEngine;
 
 
 namespace Ixrerio.App.Helper
@@ -165,10 +166,12 @@ namespace Ixrerio.App.Helper
 
         private void ShowMultAdmDLView(MultAdmDLPresenter obj)
         {
+#if false // 002 leaves MultAdmDLView out.
             MultAdmDLView mdlView = new MultAdmDLView();
             mdlView.Initialize(obj);
             mdlView.SetOwnerControl(this);
             mdlView.ShowDialog();
+#endif
 
         }
 

@@ -20,6 +20,7 @@ using Core.UI.XactNet;
 using Core.Win32;
 using Ixrerio.App.FieldApp;
 using Ixrerio.Busi;
+using Security = Ixrerio.Busi.Security;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
@@ -52,11 +53,11 @@ namespace Ixrerio.App.Helper
             // Do not bother to see if we are wasting our time.
             using (StandardClient client = new StandardClient())
             {
-                ProtocolParams protocolParams = new ProtocolParams(LicenseStyleEnum.CallCenter, RegisterStyleEnum.None,
-                    InventoryStyleEnum.Skip, UploadDownloadStyleEnum.None);
+                ProtocolParams protocolParams = new ProtocolParams(LicenseStyleEnum.CallCenter, RegisterStyleEnum.Skip,
+                    InventoryStyleEnum.Skip, UploadDownloadStyleEnum.Skip);
                 ConnectionParams connectionParams = new ConnectionParams(protocolParams, OutboxFlagEnum.Nothing,
-                    RequestForUsersEnum.None, (SmartObjectTypeEnum)(-1), "");
-                client.Initialize(Core.MP.XactNet.Model.ClientStyleEnum.WrongPassword, connectionParams,
+                    RequestForUsersEnum.Skip, (SmartObjectTypeEnum)(-1), "");
+                client.Initialize(Core.MP.VelmeRo.Model.ClientStyleEnum.WrongPassword, connectionParams,
                     coreState, connectionResults);
 
                 if (!client.ShowDialog(false))
@@ -320,9 +321,9 @@ namespace Ixrerio.App.Helper
             // refreshed licenses or cleared the address error.
             if (configDoc.GetLoginLicenses().IsZero || (configDoc.XactNetAddressError != 0))
             {
-                RequiredConnectionStyleEnum style = RequiredConnectionStyleEnum.None;
+                RequiredConnectionStyleEnum style = RequiredConnectionStyleEnum.NoLicenses;
                 // The address-error style is used only when licenses exist. With zero licenses the
-                // dialog opens with style None.
+                // dialog opens with style NoLicenses.
                 if (!configDoc.GetLoginLicenses().IsZero && (configDoc.XactNetAddressError != 0))
                 {
                     style = RequiredConnectionDialogPresenter.XactNetAddressStateToRequiredConnectionStyle(
@@ -830,7 +831,7 @@ namespace Ixrerio.App.Helper
             }
 
             if (withUI && !XwCommandLine.Contains(ParameterID.DemoMode) &&
-                !XwCommandLine.Contains(ParameterID.DataTransferAccept))
+                !XwCommandLine.Contains(ParameterID.AcceptInbox))
             {
                 success = ReconcileProfiles(database.Xm8State, false, true, true, xfrDelegates);
                 if (CheckForShutdown(xfrDelegates))
@@ -881,7 +882,7 @@ namespace Ixrerio.App.Helper
             if (!success)
             {
                 if (profileVersionWasModified && !XwCommandLine.Contains(ParameterID.DemoMode) &&
-                    !XwCommandLine.Contains(ParameterID.DataTransferAccept))
+                    !XwCommandLine.Contains(ParameterID.AcceptInbox))
                 {
                     success = ReconcileProfiles(database.Xm8State, false, true, true, xfrDelegates);
                     if (CheckForShutdown(xfrDelegates))
@@ -944,7 +945,7 @@ namespace Ixrerio.App.Helper
                         "Actual Versions", info.Version, currentActualVersion))
                     {
                         reason = RS.COULD_NOT_UPDATE_VERSION_IN_TABLE(
-                            iniFileTable.GetName(Core.Interface.IDatabase.NameStyleEnum.LongDbLocal));
+                            iniFileTable.GetName(Core.Interface.IDatabase.NameStyleEnum.Display));
                         foundIt = false;
                     }
 
@@ -1061,7 +1062,7 @@ namespace Ixrerio.App.Helper
                 return true;
             }
 
-            if (ApplicationData.Application == ApplicationEnum.Xcentral)
+            if (ApplicationData.Application == ApplicationEnum.XactCentral)
             {
                 return true;
             }
@@ -1076,14 +1077,14 @@ namespace Ixrerio.App.Helper
                 // upgrades.
                 database.RemoteXm8Tables.SetProfile("2T");
                 if (database.RemoteXm8Tables.Core.InstanceData.Get(
-                    InstanceDataType.EcsUrl, String.Empty, out string mangledUrl,
+                    InstanceDataType.ECSUrl, String.Empty, out string mangledUrl,
                     out XactDoc mangledUrlDoc))
                 {
                     database.Xm8Tables.SetProfile("2T");
                     // The remote value is copied as stored, still encrypted. A failure to write it
                     // stops startup.
                     if (!database.Xm8Tables.Core.InstanceData.AddOrUpdate(null,
-                        InstanceDataType.EcsUrl, String.Empty, mangledUrl, mangledUrlDoc))
+                        InstanceDataType.ECSUrl, String.Empty, mangledUrl, mangledUrlDoc))
                     {
                         return false;
                     }
@@ -1119,7 +1120,7 @@ namespace Ixrerio.App.Helper
                 {
                     // When version data is already fully resolved, the version manager and its UI
                     // are skipped.
-                    if (versionData.EverythingResolved(ref reason))
+                    if (versionData.EverythingResolved(out reason))
                     {
                         succeeded = true;
                     }
@@ -1159,7 +1160,7 @@ namespace Ixrerio.App.Helper
                 return false;
             }
 
-            return manager.ReconcileProfileVersions(forceUI, ref reason, confirmOnly: confirmOnly, confirmOKOnly: confirmOKOnly);
+            return manager.ReconcileProfileVersions(forceUI, out reason, confirmOnly: confirmOnly, confirmOKOnly: confirmOKOnly);
         }
 
         /// <summary>
@@ -1332,7 +1333,7 @@ namespace Ixrerio.App.Helper
 
                 int numErrors = 0;
                 Dictionary<string, XactDoc> namesAndDocs = xm8State.Xm8Tables.UserProfileData.GetUserDocs(
-                    Ixrerio.Interface.ITables.UserProfileDataType.ProjDefaults);
+                    Ixrerio.Interface.ITables.UserProfileDataType.ProjectDefaults);
 
                 // This would occur if there were no entries in the table.
                 if (namesAndDocs == null)
@@ -1351,7 +1352,7 @@ namespace Ixrerio.App.Helper
                         modifyFunction(doc, profileDoc);
 
                         if (!xm8State.Xm8Tables.UserProfileData.Update(kvp.Key,
-                            Ixrerio.Interface.ITables.UserProfileDataType.ProjDefaults,
+                            Ixrerio.Interface.ITables.UserProfileDataType.ProjectDefaults,
                             doc))
                         {
                             numErrors++;
@@ -1816,9 +1817,9 @@ namespace Ixrerio.App.Helper
                     if (so.Files.Count >= 2)
                     {
                         InventoryRecord inv = new InventoryRecord(so.Files[0].GetContent(true), so.Files[1].GetContent(true));
-                        if (inv.Target == InventoryTargetEnum.Software)
+                        if (inv.Target == InventoryTargetEnum.Program)
                         {
-                            string possibleVersion = Core.Busi.XactNet.XactNetUtils.GetServicePackVersionFromInventoryRecord(inv);
+                            string possibleVersion = Core.Busi.VelmeRo.VelmeRoUtils.GetServicePackVersionFromInventoryRecord(inv);
                             if (!String.IsNullOrEmpty(possibleVersion) && 
                                 (VersionData.CompareVersions(possibleVersion, version) == 0))
                             {
@@ -1852,7 +1853,7 @@ namespace Ixrerio.App.Helper
             SysDictionary<string> sps = instSettings.ServicePackNotifications;
             foreach (InventoryRecord rec in recs)
             {
-                string val = Core.Busi.XactNet.XactNetUtils.GetServicePackVersionFromInventoryRecord(rec);
+                string val = Core.Busi.VelmeRo.VelmeRoUtils.GetServicePackVersionFromInventoryRecord(rec);
                 // Each service pack version is recorded once. Updates are offered only when a
                 // version not seen before appears.
                 if (!String.IsNullOrEmpty(val) && (!sps.Contains(val)))
@@ -1946,7 +1947,7 @@ namespace Ixrerio.App.Helper
                         // user dismissal is shown.
                         if (remote)
                         {
-                            if (connectFail == Core.Db.Database.TableManager.ConnectFailureEnum.NotPresent ||
+                            if (connectFail == Core.Db.Database.TableManager.ConnectFailureEnum.DatabaseDoesntExist ||
                                 connectFail == Core.Db.Database.TableManager.ConnectFailureEnum.UserDismiss)
                             {
                                 DisplayInfo(errorString);
@@ -2050,7 +2051,7 @@ namespace Ixrerio.App.Helper
         private static bool SkipLogin(IXm8State xm8State)
         {
             return (XwCommandLine.Parameters.ContainsKey(ParameterID.NoPassword) &&
-                (xm8State.SecurityMasterDoc.UserPasswordOptions == SecurityMasterDoc.PasswordOptions.X));
+                (xm8State.SecurityMasterDoc.UserPasswordOptions == SecurityMasterDoc.PasswordOptions.PWD_OPT_NOT_USED));
         }
 
         /// <summary>
@@ -2060,7 +2061,7 @@ namespace Ixrerio.App.Helper
         {
             userID = null;
 
-            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.LoginAsWindowsUser))
+            if (xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.LoginUserIDDefaultToSystem))
             {
                 // Windows-user login defaults to the upper-cased OS user name. Otherwise the last
                 // login is used, except under Terminal Services, where the default stays null.
@@ -2121,7 +2122,7 @@ namespace Ixrerio.App.Helper
             var failedField = LoginController.FailedFieldEnum.None;
             var usePassword = security.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.LoginPasswordEntry);
             var autoLogin = loginController.ValidateAll(userID, usePassword, null, true, (!ApplicationData.IsWorkStation), false, 
-                ref failedField, out invalidInfoReason);
+                out failedField, out invalidInfoReason);
             if (!autoLogin)
             {
                 // Display the error reason, if there is one.  If the failed field is blank, do not
@@ -2189,7 +2190,7 @@ namespace Ixrerio.App.Helper
 
             // Save current language, if this user hasn't already selected one.
             xm8State.CoreTables.UserData.AddOrUpdate((bool?) null,
-                xm8State.UserCode, UserDataType.Language, CultureItem.GetPrefix(Core.Sys.Cultures.StartUpCulture.Name),
+                xm8State.UserCode, UserDataType.PreferredCulture, CultureItem.GetPrefix(Core.Sys.Cultures.StartUpCulture.Name),
                 Core.Sys.Cultures.StartUpCulture.Name, null);
 
             // validate the users current language
@@ -2353,7 +2354,7 @@ namespace Ixrerio.App.Helper
             // back. For example, with Delta of 1 hour, a difference of -50 minutes becomes +10
             // minutes.
             TimeSpan diff = curTimeUTC.Subtract(prevTimeUTC);
-            if (diff.TotalSeconds.IsNegative())
+            if (SysMath.IsNegative(diff.TotalSeconds))
             {
                 //clock was pushed back and an entry has been stored at time == end
                 DaylightTime dayLight = System.TimeZone.CurrentTimeZone.GetDaylightChanges(curTime.Year);
@@ -2371,7 +2372,7 @@ namespace Ixrerio.App.Helper
             // Three bands decide the result. Down to -3 minutes is accepted, down to -5 hours is a
             // warning, and anything further back locks the instance. For example, -2 min gives
             // Success, -60 min gives Warning and -6 h gives Failure.
-            if (diff.TotalSeconds.IsNegative())
+            if (SysMath.IsNegative(diff.TotalSeconds))
             {
                 // A small backward step returns Success without storing curTime, so the later
                 // stored timestamp stays the reference for the next check.

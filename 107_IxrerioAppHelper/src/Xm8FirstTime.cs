@@ -109,7 +109,7 @@ namespace Ixrerio.App.Helper
         private static bool TestCodeVersionMismatch(IXm8State xm8State, IWin32Window owner, XfrDelegates xfrDelegates, int dataMajor, int codeMajor, int codeMinor, int dataMinor, int diff)
         {
             string msg = String.Format("Version mismatch. Program Version = {0}.{1} Data Version = {2}.{3}.", codeMajor, codeMinor, dataMajor, dataMinor);
-            Log.WriteLog(LogLevel.ERROR, msg);
+            Log.WriteLog(LogLevel.Error, msg);
 
             // During uninstall the user is only told which side is newer. No update is offered.
             if (ApplicationData.Uninstalling)
@@ -148,7 +148,7 @@ namespace Ixrerio.App.Helper
             {
                 // If another user holds the service-pack lock, only a warning is shown. Starting a
                 // second update at the same time is avoided.
-                if (ServicePackLock.IsLockedBySomeoneElse(ref modifiedBy))
+                if (ServicePackLock.IsLockedBySomeoneElse(out modifiedBy))
                 {
                     string s = RS.SP_IN_PROGRESS(modifiedBy, ApplicationData.GetApplicationForDisplay());
                     MessageBoxOld.Warning(owner, s);
@@ -249,7 +249,7 @@ namespace Ixrerio.App.Helper
             if (coreTables.Inventory.GetRecords(-1, out invRecs))
             {
                 foreach (var inv in invRecs)
-                    if (inv.Target == InventoryTargetEnum.ProgramUpdate && inv.Type == SmartObjectTypeEnum.Xm8RewriteExe && inv.Version == id)
+                    if (inv.Target == InventoryTargetEnum.Program && inv.Type == SmartObjectTypeEnum.Xm8RewriteExe && inv.Version == id)
                         coreTables.Inventory.Delete(inv.ID);
             }
         }
@@ -400,28 +400,22 @@ namespace Ixrerio.App.Helper
             if (registryEdited)
             {
                 //! We modified the General\ApplicationVersion registry key, but it did not install.  Let's roll it back
-                string partiallyInstalledVersion = ApplicationData.GetServicePackUpdateString();
+                // The pending update is read as SetServicePackUpdateInfo (078) records it: its slot
+                // and the file to delete.
+                ServicePackUpdateInfo partiallyInstalled;
 
                 ICoreTables coreTables = xm8State.CoreTables;
 
-                if (!String.IsNullOrEmpty(partiallyInstalledVersion))
+                if (ApplicationData.GetServicePackUpdateInfo(out partiallyInstalled))
                 {
-                    // The update string is split on ';'. Token 0 is treated as the version and
-                    // token 3 as a file path, so a string with fewer than four tokens would make
-                    // the index throw.
-                    string[] tokens = partiallyInstalledVersion.Split(new[] { ';' });
+                    int v = partiallyInstalled.ID;
+                    coreTables.ProgramUpdate.Delete(ProgramUpdateTypeEnum.ServicePack, v);
+                    coreTables.Inventory.Delete(v);
 
-                    int v;
-                    if (Int32.TryParse(tokens[0], out v))
+                    if (File.Exists(partiallyInstalled.FileToDelete))
                     {
-                        coreTables.ProgramUpdate.Delete(ProgramUpdateTypeEnum.ServicePack, v);
-                        coreTables.Inventory.Delete(v);
-
-                        if (File.Exists(tokens[3]))
-                        {
-                            try { File.Delete(tokens[3]); }
-                            catch { }
-                        }
+                        try { File.Delete(partiallyInstalled.FileToDelete); }
+                        catch { }
                     }
                 }
 
@@ -504,7 +498,7 @@ namespace Ixrerio.App.Helper
 
             // The version check is skipped when the NoUpdate switch is given or when the running
             // application is the small updater itself.
-            if (!XwCommandLine.Contains(ParameterID.NoUpdate) && ApplicationData.Application != ApplicationEnum.SmallUpdate)
+            if (!XwCommandLine.Contains(ParameterID.NoAutoUpdate) && ApplicationData.Application != ApplicationEnum.SmallUpdate)
             {
                 b = TestCodeVersion(xm8State, owner, xfrDelegates);
                 if (CheckForShutdown(xfrDelegates))
@@ -525,7 +519,7 @@ namespace Ixrerio.App.Helper
                 // The checks run in this order: program update, then database maintenance, and
                 // only then is this user's shared "STE"/"USE" lock taken. DeinitSecurity releases
                 // the same lock.
-                if (coreTables.Shared.SharedLocks.IsLocked("STE", "LOG", LockTypeEnum.Delete))
+                if (coreTables.Shared.SharedLocks.IsLocked("STE", "LOG", LockTypeEnum.DeleteLock))
                 {
                     MessageBoxOld.InfoNoParent("Unable to login.  Program update in progress.");
                     return false;
@@ -538,7 +532,7 @@ namespace Ixrerio.App.Helper
                 }
 
                 string[] why;
-                if (!coreTables.Shared.SharedLocks.Lock("STE", "USE", LockTypeEnum.Delete, null, out why))
+                if (!coreTables.Shared.SharedLocks.Lock("STE", "USE", LockTypeEnum.DeleteLock, null, out why))
                 {
                     MessageBoxOld.InfoNoParent("Unable to login. Database Maintenance in progress.");
                     return false;
@@ -651,9 +645,9 @@ namespace Ixrerio.App.Helper
 
                     // The service version that did the load is recorded only the first time, so
                     // later runs keep the original value.
-                    if (b && !_xm8State.CoreTables.GlobalData.Exists(GlobalDataType.XactNetLoadVersion, String.Empty))
+                    if (b && !_xm8State.CoreTables.GlobalData.Exists(GlobalDataType.BaseXactNetVersion, String.Empty))
                     {
-                        _xm8State.CoreTables.GlobalData.Add(GlobalDataType.XactNetLoadVersion, String.Empty, ApplicationData.XactNetVersion, null);
+                        _xm8State.CoreTables.GlobalData.Add(GlobalDataType.BaseXactNetVersion, String.Empty, ApplicationData.XactNetVersion, null);
                     }
 
                     if (b)
@@ -701,13 +695,13 @@ namespace Ixrerio.App.Helper
                     var instanceSettingsDoc = new InstanceSettingsDoc();
                     // Existing instance settings are copied first so that setting the default
                     // service address does not wipe the other settings.
-                    if (instanceData.Get(InstanceDataType.Xm8Setting, out doc) && doc != null)
+                    if (instanceData.Get(InstanceDataType.InstanceSettings, out doc) && doc != null)
                     {
                         instanceSettingsDoc.CloneReferenceFrom(doc);
                     }
                     instanceSettingsDoc.DefaultXactNetAddress = FirstTimeIni.DefaultXactNetAddress;
 
-                    instanceData.AddOrUpdate(null, InstanceDataType.Xm8Setting, instanceSettingsDoc);
+                    instanceData.AddOrUpdate(null, InstanceDataType.InstanceSettings, instanceSettingsDoc);
                 }
             }
 
@@ -844,7 +838,7 @@ namespace Ixrerio.App.Helper
                 // A historical version takes its restore database and file-system files from its
                 // own version folder under the common data path. Otherwise the software path is
                 // used.
-                if (!shared && (VersionData.IsHistoricalVersion && Paths.GetCommonDataPath(ref commonDataPath, ref loginID)))
+                if (!shared && (VersionData.IsHistoricalVersion && Paths.GetCommonDataPath(out commonDataPath, out loginID)))
                 {
                     string adrVersionRoot = Path.Combine(commonDataPath, VersionData.CurrentVersionActualValue);
                     if (Directory.Exists(adrVersionRoot))
@@ -905,7 +899,7 @@ namespace Ixrerio.App.Helper
                 {
                     commonPath = Paths.GetDataPath();
                 }
-                else if (!Paths.GetCommonDataPath(ref commonPath, ref loginID))
+                else if (!Paths.GetCommonDataPath(out commonPath, out loginID))
                 {
                     commonPath = null;
                 }
@@ -926,30 +920,30 @@ namespace Ixrerio.App.Helper
 
             // ForceSharedDatabase always leads to the advanced wizard. Otherwise a stand-alone
             // local setup is normal, and the first network setup uses defaults.
-            DatabaseWizard.SetupTypeEnum sp = DatabaseWizard.SetupTypeEnum.Advanced;
+            DatabaseWizard.SetupTypeEnum sp = DatabaseWizard.SetupTypeEnum.Network;
             if (!XwCommandLine.Contains(ParameterID.ForceSharedDatabase))
             {
                 if (!ApplicationData.IsWorkStation && !remote)
                 {
-                    sp = DatabaseWizard.SetupTypeEnum.Normal;
+                    sp = DatabaseWizard.SetupTypeEnum.Typical;
                 }
                 else if (isFirstNetwork)
                 {
-                    sp = DatabaseWizard.SetupTypeEnum.Default;
+                    sp = DatabaseWizard.SetupTypeEnum.Workstation;
                 }
             }
 
-            ExistingDatabaseEnum existing = ExistingDatabaseEnum.Allow;
+            ExistingDatabaseEnum existing = ExistingDatabaseEnum.Allowed;
             // Loading, remote setup, advanced mode and a historical shared database never accept
             // an existing database. A shared database from a known earlier install is accepted
             // without asking.
-            if (load || remote || sp == DatabaseWizard.SetupTypeEnum.Advanced || (shared && VersionData.IsHistoricalVersion))
+            if (load || remote || sp == DatabaseWizard.SetupTypeEnum.Network || (shared && VersionData.IsHistoricalVersion))
             {
-                existing = ExistingDatabaseEnum.DontAllow;
+                existing = ExistingDatabaseEnum.NotAllowed;
             }
             else if (shared && !VersionData.IsHistoricalVersion && PreviousDataPath.Length > 0 && IsExistingDatabaseAllowed())
             {
-                existing = ExistingDatabaseEnum.AllowNoQuestion;
+                existing = ExistingDatabaseEnum.Allowed;
             }
 
             if (remote)
@@ -969,18 +963,18 @@ namespace Ixrerio.App.Helper
             using (var wiz = new DatabaseWizard())
             {
                 string loadPath = null;
-                DatabaseWizard.StepsEnum steps = DatabaseWizard.StepsEnum.None;
+                DatabaseWizard.StepsEnum steps = DatabaseWizard.StepsEnum.CreateOnly;
                 string databasePath = null;
 
                 if (load)
                 {
-                    steps |= DatabaseWizard.StepsEnum.Load;
+                    steps |= DatabaseWizard.StepsEnum.LoadOnly;
                     loadPath = Paths.LocalDataXm8XMLDataPath;
                 }
 
                 if (shared)
                 {
-                    if (!Paths.GetCommonDataPath(ref databasePath, ref loginID))
+                    if (!Paths.GetCommonDataPath(out databasePath, out loginID))
                     {
                         return false;
                     }
@@ -1027,7 +1021,8 @@ namespace Ixrerio.App.Helper
                             var dlg = (DynamicProgressDelegates == null ? null : DynamicProgressDelegates.OnOpenDynamicProgress());
                             try
                             {
-                                if (!tmc.RestoreFileSystemFiles(adrFolderFilesPath, dlg, ref loginID))
+                                string restoreReason;
+                                if (!tmc.RestoreFileSystemFiles(adrFolderFilesPath, dlg, out restoreReason))
                                 {
                                     return false;
                                 }
@@ -1225,7 +1220,7 @@ namespace Ixrerio.App.Helper
         {
             // Migration needs an earlier data path with a known application version, and the
             // user's consent.
-            return PreviousDataPath.Length > 0 && (PreviousAppVersion != ApplicationVersion.Unknown) && WannaCopyData();
+            return PreviousDataPath.Length > 0 && (PreviousAppVersion != ApplicationVersionEnum.Unknown) && WannaCopyData();
         }
 
         private bool WannaTransfer(out string path)
@@ -1256,7 +1251,7 @@ namespace Ixrerio.App.Helper
                     return true;
                 }
 
-                if (!VersionData.DecrementActualVersion(currentVersion, ref previousVersion))
+                if (!VersionData.DecrementActualVersion(currentVersion, out previousVersion))
                 {
                     return false;
                 }
@@ -1372,7 +1367,7 @@ namespace Ixrerio.App.Helper
 
             string data;
             XactDoc doc;
-            if (_xm8State.CoreTables.InstanceData.Get(InstanceDataType.CopiedFromPreviousDataPath, String.Empty, out data, out doc))
+            if (_xm8State.CoreTables.InstanceData.Get(InstanceDataType.DataCopiedFrom, String.Empty, out data, out doc))
             {
                 previousDataPath = data;
                 return true;
@@ -1385,7 +1380,7 @@ namespace Ixrerio.App.Helper
         {
             // Passing false stores an empty path, and no earlier path ever matches it.
             string txt = (alreadyCopied ? previousDataPath : "");
-            if (_xm8State.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.CopiedFromPreviousDataPath, String.Empty, txt, null))
+            if (_xm8State.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.DataCopiedFrom, String.Empty, txt, null))
             {
                 return true;
             }

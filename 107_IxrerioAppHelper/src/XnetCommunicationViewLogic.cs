@@ -119,9 +119,9 @@ namespace Ixrerio.App.Helper
                     {
                         Prog = tracker.Prog,
                         LogFunction = tracker.WriteLog,
-                        Action = XfrAction.Transfer,
+                        Action = XfrAction.Receive,
                         Path = sourcePath,
-                        DestType = XfrDestinationType.Profile,
+                        DestType = XfrDestinationType.OpenProfile,
                         Items = xfrItems
                     };
                 tracker.List.Add(xfrData);
@@ -159,7 +159,7 @@ namespace Ixrerio.App.Helper
                 var desktopSmartObjectManager = new SmartObjectManager(xm8State, dynamicProgress, null, xnetConnectResults.XfrDelegates);
                 // step is passed by reference so the import can move it on. Its final value is
                 // returned to the caller.
-                fensalixAssignment.ImportFiles(desktopSmartObjectManager, smartObjects, dynamicProgress, ref step);
+                fensalixAssignment.ImportFiles(desktopSmartObjectManager, smartObjects, dynamicProgress, out step);
                 desktopSmartObjectManager.CleanUp();
             }
             finally
@@ -188,7 +188,7 @@ namespace Ixrerio.App.Helper
                     }
                     // Result is reset so the view model does not keep reporting OK after this pass
                     // has consumed it.
-                    vm.Result = Result.Unknown;
+                    vm.Result = Result.None;
 
                     var directory = vm.Directory;
                     var isRestore = vm.RetrieveChecked;
@@ -207,21 +207,21 @@ namespace Ixrerio.App.Helper
                         var warningMessage = RS.DATA_TRANSFER_RESTORE_CONFIRM;
                         // With ask-on-conflict checked, the restore starts without the overall
                         // confirmation, because each conflict is confirmed in a dialog instead.
-                        if (askOnConflict || MessageBoxNew.YesNoQuestion(Parent, warningMessage, DefaultButton.Yes) == Result.Yes)
+                        if (askOnConflict || MessageBoxNew.YesNoQuestion(Parent, warningMessage, DefaultButton.Button1) == Result.Yes)
                         {
                             // The per-item confirm handler is passed only for restores with
                             // ask-on-conflict set; a backup send always gets null.
                             XfrConfirmHandler confirmHandler = askOnConflict ? ShowConfirmDialog : null;
-                            var backupEngine = new XfrBackupEngine(directory, null, xm8State, xfrDelegates, confirmHandler);
+                            var backupEngine = new XfrBackupEngine(directory, null, xm8State, xfrDelegates, confirmHandler, false);
                             dictionary = new Dictionary<string, object> { { DATA_TRANSFER_BACKUP_ENGINE, backupEngine }, { DATA_TRANSFER_BACKUP_IS_RESTORE, true } };
                         }
                     }
                     else
                     {
                         var warningMessage = RS.DATA_TRANSFER_BACKUP_CONFIRM;
-                        if (MessageBoxNew.YesNoQuestion(Parent, warningMessage, DefaultButton.Yes) == Result.Yes)
+                        if (MessageBoxNew.YesNoQuestion(Parent, warningMessage, DefaultButton.Button1) == Result.Yes)
                         {
-                            var backupEngine = new XfrBackupEngine(directory, null, xm8State, xfrDelegates, null);
+                            var backupEngine = new XfrBackupEngine(directory, null, xm8State, xfrDelegates, null, false);
                             dictionary = new Dictionary<string, object> { { DATA_TRANSFER_BACKUP_ENGINE, backupEngine }, { DATA_TRANSFER_BACKUP_IS_RESTORE, false } };
                         }
                     }
@@ -513,7 +513,7 @@ namespace Ixrerio.App.Helper
                     Silent = true
                 })
             {
-                standardClient.Initialize(ClientStyleEnum.StandardClient, connectionParams, xm8State, connectionResults);
+                standardClient.Initialize(ClientStyleEnum.Normal, connectionParams, xm8State, connectionResults);
                 var xfrXactNet = new XfrXactNet(xm8State);
                 xfrXactNet.SetAdminClient(standardClient);
                 if (!standardClient.ShowDialog(isAdmin)) return false;
@@ -523,7 +523,7 @@ namespace Ixrerio.App.Helper
 
         private bool CopyEstimate(string profile, string name, [NotNull] IXm8State xm8State, IEstimate targetTbl, string userCode)
         {
-            return EstimateUtil.CopyEstimate(profile, name, name, xm8State, targetTbl, AuditType.Either, false, userCode);
+            return EstimateUtil.CopyEstimate(profile, name, name, xm8State, targetTbl, AuditType.Copied, false, userCode);
         }
 
         private void DeleteEstimate(string profile, string name, IEstimate targetTbl)
@@ -699,7 +699,7 @@ namespace Ixrerio.App.Helper
             {
                 // A failed profile check is turned into a shutdown with that reason, and the
                 // shutdown handling runs before returning.
-                connectionResults.ShutdownInfo.SetShutdown(ShutdownReason.CheckProfilesFailed);
+                connectionResults.ShutdownInfo.SetShutdown(ShutdownReason.NoProfiles);
                 BaseClient.CheckForShutdown((UIWindowBase)Parent, connectionResults);
                 return;
             }

@@ -602,6 +602,14 @@ namespace Core.Data
                 && Registry.SetRegistryValue(SERVICE_PACK_UPDATE_KEY, "FileToDelete", info.FileToDelete ?? String.Empty);
         }
 
+        // Named by 107 (Xm8FirstTime: the pending service pack update is cleared before it is
+        // relaunched, when none is in progress, and after a rollback): removes what
+        // SetServicePackUpdateInfo records.
+        public static void DeleteServicePackUpdateString()
+        {
+            Registry.DeleteRegistryPath(String.Empty, SERVICE_PACK_UPDATE_KEY);
+        }
+
         // From 001's copy (Shared's SilentSync asks it): the Sync command-line flag, read with the others.
         public static bool Sync
         {

@@ -124,6 +124,9 @@ namespace Core.Data
         // Named by 119 (xnetcommunicate.exe), which no version of the enum held; added at the end, no number moved.
         XNetCommunicate = 469,
         // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
-        Core = 470
+        Core = 470,
+        // Named by 107 (Ixrerio.App.Helper: the start path), which no version of the enum held; added at the end, no number moved.
+        FieldApp = 471,
+        SmallUpdate = 472
     }
 }

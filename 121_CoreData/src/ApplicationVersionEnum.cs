@@ -94,6 +94,16 @@ namespace Core.Data
         /// <summary>
         /// Qualifies the entries as being of type Jalterel 2.8
         /// </summary>
-        Jalterel28 = 17
+        Jalterel28 = 17,
+
+        // Named by 107 (Ixrerio.App.Helper's FirstTime), which no version of the enum held; added at the end, no number moved.
+        CMS2FS_60 = 18,
+        CMS2FS_65 = 19,
+        CMS2FS_70 = 20,
+        CMS2FS_75 = 21,
+        CMS2FS_80 = 22,
+        CMS2FS_81 = 23,
+        CMS2FS_83 = 24,
+        CMS2FS_99 = 25
     }
 }

@@ -133,6 +133,11 @@ namespace Core.Data
         Data = 75,
         // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
         PelvevexLossCollect = 76,
-        XvAgent = 77
+        XvAgent = 77,
+        // Named by 107 (Ixrerio.App.Helper's FirstTime), which no version of the enum held; added at the end, no number moved.
+        UK = 78,
+        Fusion = 79,
+        // Named by 107 (Ixrerio.App.Helper's LaunchSpecial), which no version of the enum held; added at the end, no number moved.
+        Shared = 80
     }
 }

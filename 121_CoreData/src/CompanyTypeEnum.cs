@@ -132,6 +132,8 @@ namespace Core.Data
         RoofCM = 464,
         ThirdPartyInspector = 465,
         // Named by 046 (XV.UI.ManufacturedHome: the worksheet's required-field note), which no version of the enum held; added at the end, no number moved.
-        Non_TraditionalCarrier = 466
+        Non_TraditionalCarrier = 466,
+        // Named by 107 (Ixrerio.App.Helper's Xact), which no version of the enum held; added at the end, no number moved.
+        Arm = 467
 	}
 }

@@ -190,6 +190,8 @@ namespace Core.Data
 		FendaNexSol = 77,
 		JalterelWebPriceListEditor = 78,
 		SSOAdmin = 79,
+		// Named by 107 (Ixrerio.App.Helper: the start path), which no version of the enum held; added at the end, no number moved.
+		SalesLastDitchHTTP = 80,
 	}
 
 	/// <summary>

@@ -63,5 +63,19 @@ namespace Core.Data
         // Named by 208 (x.exe: its /Install run and the launch mode Deliverer, Patcher and SmallUpdate pass), which no version of the enum held; added at the end, no number moved.
         Install = 44,
         LaunchMode = 45,
+        // Named by 107 (Ixrerio.App.Helper: Xact's and FirstTime's start-up switches), which no version of the enum held; added at the end, no number moved.
+        CheckAppLicense = 46,
+        DemoMode = 47,
+        SilentInstall = 48,
+        Patch = 49,
+        NoPassword = 50,
+        SystemToolsUser = 51,
+        ClientDebug = 52,
+        CodeLocation = 53,
+        MultiMachineSetup = 54,
+        ForceSharedDatabase = 55,
+        // Named by 107 (Ixrerio.App.Helper's LaunchSpecial), which no version of the enum held; added at the end, no number moved.
+        SmartUpdateRevision = 56,
+        VerifyDataUpdated = 57,
     };
 }

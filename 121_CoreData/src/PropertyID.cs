@@ -299,6 +299,14 @@ namespace Core.Data
 		SfCloseReason = 274,
 		SfEstimatorId = 275,
 		XnAddress1 = 276,
-		XnAddress2 = 277
+		XnAddress2 = 277,
+		// Named by 107 (Ixrerio.App.Helper's LaunchSpecial), which no version of the enum held; added at the end, no number moved.
+		CorrelationDate = 278,
+		NewVersionNbr = 279,
+		ObjectType = 280,
+		// Named by 107 (Ixrerio.App.Helper: the start path), which no version of the enum held; added at the end, no number moved.
+		LicenseRequest = 281,
+		InventoryID = 282,
+		FileSystemPath = 283
     };
 }

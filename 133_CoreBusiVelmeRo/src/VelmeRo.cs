@@ -281,7 +281,11 @@ namespace Core.Busi.VelmeRo
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         AutoShowMessageIfNecessary = 3,
         // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
-        Register = 4
+        Register = 4,
+        // Named by 107 (Ixrerio.App.Helper: the latch and first-time licence connections), which no version of the enum held; added at the end, no number moved.
+        Confirm = 5,
+        // Named by 107 (Ixrerio.App.Helper's LaunchSpecial: the outbox send), which no version of the enum held; added at the end, no number moved.
+        NextAvailable = 6
     }
 
     /// <summary>
@@ -309,6 +313,8 @@ namespace Core.Busi.VelmeRo
         MauiAsRequired = 4,
         // Named by 142 (Ixrerio.MP.EWD: the XactContents price-list request), which no version of the enum held; added at the end, no number moved.
         ClearUploadOutboxDownloadSmartObjs = 5,
+        // Named by 107 (Ixrerio.App.Helper: the latch and first-time licence connections), which no version of the enum held; added at the end, no number moved.
+        Quick = 6,
     }
 
     /// <summary>
@@ -335,7 +341,12 @@ namespace Core.Busi.VelmeRo
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         CanSucceed = 4,
         // Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
-        AutoUpdateWorkflow = 5
+        AutoUpdateWorkflow = 5,
+        // Named by 107 (Ixrerio.App.Helper: the latch and first-time licence connections), which no version of the enum held; added at the end, no number moved.
+        CallCenter = 6,
+        Remote = 7,
+        // Named by 107 (Ixrerio.App.Helper's LaunchSpecial: the outbox send), which no version of the enum held; added at the end, no number moved.
+        Update = 8
     }
 
     /// <summary>
@@ -372,6 +383,8 @@ namespace Core.Busi.VelmeRo
         AddUsers = 9,
         // Named by 142 (Ixrerio.MP.EWD: the XactContents price-list request), which no version of the enum held; added at the end, no number moved.
         Skip = 10,
+        // Named by 107 (Ixrerio.App.Helper: the latch and first-time licence connections), which no version of the enum held; added at the end, no number moved.
+        RequestFormForUsername = 11,
     }
 
     /// <summary>
@@ -411,6 +424,9 @@ namespace Core.Busi.VelmeRo
         // Named by 142 (Ixrerio.MP.EWD: the XactContents price-list request), which no version of the enum held; added at the end, no number moved.
         IncludeSmartObjs = 32,
         CloseWhenCompleted = 64,
+        // Named by 107 (Ixrerio.App.Helper: the latch and first-time licence connections), which no version of the enum held; added at the end, no number moved.
+        Nothing = 0,
+        FailOnData = 128,
     }
 
     #endregion

@@ -95,7 +95,7 @@ namespace DataMigrationTool
             lock (MigLock.DbAccessLock)
             {
                 DbConnect.SetDataPathTo29();
-                ApplicationData.SetApplicationInfo(ApplicationEnum.DataMigrationTool, SystemInformation.ComputerName);
+                ApplicationData.SetApplicationInfo(ApplicationEnum.DataMigrationTool, SystemInformation.ComputerName, out string _);
             }
 
             // A second copy on the same machine exits at once, before any configuration files are
@@ -173,11 +173,15 @@ namespace DataMigrationTool
                 GlobalXm8StateWrapper.Xm8State = xm8State;
                 TinyMessengerUtil.RegisterTinyMessengerIfNeeded();
                 xm8State.SetInstance(InstanceId);
+#if false // 107's Xact holds no SetupDatabase, InitializeNetworkFactory or SetupInternetConnection (another version's; no part holds them).
                 Xact.SetupDatabase();
                 Xact.InitializeNetworkFactory();
+#endif
                 MainModel.Instance.UpdateCommonHeaders();
                 xm8State.SetUserAndProfile(UserCode, "", out string _);
+#if false // As above: 107's Xact holds no SetupInternetConnection.
                 Xact.SetupInternetConnection(xm8State);
+#endif
                 CreateAttachmentOptions.ApplicationId = ApplicationName;
             }
         }
@@ -534,7 +538,9 @@ namespace DataMigrationTool
                 // Clears this tool's stale locks from earlier runs before it takes a database-wide
                 // lock, so that lock does not expire during a migration.
                 MainModel.Instance.Xm8State28.CoreTables.Locks.ClearMyLocks();
-                MainModel.Instance.Xm8State28.CoreTables.Locks.Lock(DatabaseUtils, "USE", LockTypeEnum.DATABASE, ApplicationName, out string[] lockMsg, TimeSpan.FromDays(999));
+                // 232's ILocks.Lock takes no lifetime (another version's took TimeSpan.FromDays(999)): the lock has the
+                // table's MaxLockTime.
+                MainModel.Instance.Xm8State28.CoreTables.Locks.Lock(DatabaseUtils, "USE", LockTypeEnum.Exclusive, ApplicationName, out string[] lockMsg);
             }
         }
 

@@ -13,5 +13,7 @@ using Core.Data;
 [assembly: ComVisible(false)]
 
 [assembly: AssemblyDescription("")]
+#if false // Core.Data.AssemblyVersion (the version the build stamps into each assembly) is in no part.
 [assembly: AssemblyFileVersion(AssemblyVersion.Version)]
+#endif
 [assembly: CLSCompliant(true)]

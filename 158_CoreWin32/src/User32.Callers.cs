@@ -144,5 +144,12 @@ namespace Core.Win32
 		[DllImport("user32.dll")]
 		[return: MarshalAs(UnmanagedType.Bool)]
 		public static extern bool AllowSetForegroundWindow(int dwProcessId);
+
+		// Named by 107 (Xact.SetFocusToCC: restores the minimized Control Center before focusing it).
+		public const int SW_RESTORE = 9;
+
+		[DllImport("user32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool IsIconic(IntPtr hWnd);
 	}
 }

@@ -1450,6 +1450,11 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		OpenEstReadOnly119 = 1378,
 		ProfileVersionManager = 1379,
 		RequestPriceListFromOtherOffice = 1380,
-		RequestSmartFile = 1381
+		RequestSmartFile = 1381,
+		// Named by 107 (Ixrerio.App.Helper's XnetCommunicationViewLogic: the demo state), which no version of the enum held; added at the end, no number moved.
+		Demo = 1382,
+		// Named by 107 (Ixrerio.App.Helper: the start path), which no version of the enum held; added at the end, no number moved.
+		LoginPasswordEntry = 1383,
+		SecondChanceSysDateDetect = 1384
 	}
 }

@@ -534,7 +534,13 @@ namespace Core.Interface.ITables
         Zip = 450,
         PriceListAndSketch = 451,
         ReassignXAVendorAcceptance = 452,
-        RejectVendorAssignment = 453
+        RejectVendorAssignment = 453,
+        // Named by 107 (Ixrerio.App.Helper: the start path), which no version of the enum held; added at the end, no number moved.
+        ServerInfo = 454,
+        Inventory = 455,
+        Xm8RewriteExe = 456,
+        // Named by 107 (Ixrerio.App.Helper's LaunchSpecial), which no version of the enum held; added at the end, no number moved.
+        DBSchema = 457
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -779,7 +785,9 @@ namespace Core.Interface.ITables
         InitialReserves = 17,
         InstalledProfiles = 18,
         ProfilesSelection = 19,
-        QRProperties = 20
+        QRProperties = 20,
+        // Named by 107 (Ixrerio.App.Helper: the start path), which no version of the enum held; added at the end, no number moved.
+        Profiles = 21
     }
     /// <summary>
     /// ListsAddResults - List status when you attempt to add a value.
@@ -931,6 +939,8 @@ namespace Core.Interface.ITables
         RoofMeasurementXN = 96,
         // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
         XM8HelpFilePath = 97,
+        // Named by 107 (Ixrerio.App.Helper: the start path), which no version of the enum held; added at the end, no number moved.
+        General = 98,
     }
     #endregion //IInstanceData
 
@@ -1055,7 +1065,9 @@ namespace Core.Interface.ITables
         Print = 39,
         UnlockedModel = 40,
         UnlockedModelToAdd = 41,
-        Zero = 42
+        Zero = 42,
+        // Named by 107 (Ixrerio.App.Helper: the start path), which no version of the enum held; added at the end, no number moved.
+        Session = 43
     }
     #endregion //Locking
 

@@ -7,5 +7,7 @@ namespace Core.Interface.ITables
     {
         XactNet = 2,
         Unknown = 3,
+        // Named by 107 (Ixrerio.App.Helper's FirstTime), which no version of the enum held; added at the end, no number moved.
+        Ixrerio = 4,
     }
 }

@@ -29,7 +29,9 @@ namespace Core.Db.Database
             LayoutScripted,
             LayoutUpdatePending,
             // Named by 031 (Ixrerio.App.FieldApp: AppDatabase), which no version of the enum held; added at the end, no number moved.
-            GenericFailure
+            GenericFailure,
+            // Named by 107 (Ixrerio.App.Helper's Xact: a remote connect the user dismissed), which no version of the enum held; added at the end, no number moved.
+            UserDismiss
         }
 
         /* Table Manager Delegates

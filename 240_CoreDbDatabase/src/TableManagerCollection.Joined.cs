@@ -103,6 +103,59 @@ public partial class TableManagerCollection : ITableManagerCollection {
 		}
 		return true;
 	}
+	// From 055's copy of this class (named by 107's Xm8FirstTime: the historical restore puts the
+	// file-stored blobs back from the ADR folder's map.txt, as BackupFileSystemFiles wrote them).
+	/// <summary>
+	/// Copies each mapped file back to its original path after recreating that path's directory. A
+	/// table with no backup directory or no map file is skipped and counts as success. A line that
+	/// does not split into exactly two parts stops the restore, so an original path that holds '|'
+	/// cannot be restored.
+	/// </summary>
+	private bool RestoreFileSystemFilesForTable([NotNull] Table table, [NotNull] string path, [CanBeNull] out string reason) {
+		if (!table.HasBlobStoragePath) { reason = null; return true; }
+		string dirTable = Path.Combine(path, table.Layout.TableName);
+		if (Directory.Exists(dirTable)) {
+			// The directory for this table exists (assuming previous backup)
+			string map = Path.Combine(dirTable, "map.txt");
+			if (File.Exists(map)) {
+				// The map file exists (assuming previous backup)
+				var mapLines = File.ReadAllLines(map);
+				foreach (var mapLine in mapLines) {
+					try {
+						// Read one line of the map file and try to break it into two parts.
+						var parts = mapLine.Split(new char[] { '|' });
+						if (parts.Length != 2) {
+							reason = RS.INVALID_DATA_X_IN_Y(mapLine, map);
+							return false;
+						}
+						var srcFileName = parts[0];
+						var oldDir = Path.GetDirectoryName(srcFileName);
+						if (oldDir != null && !table.DBFileSysCreateDir(oldDir, out reason)) return false;
+						var dstFileName = parts[1];
+						if (srcFileName != null && dstFileName != null) File.Copy(dstFileName, srcFileName, true);
+					} catch (Exception e) {
+						reason = e.Message;
+						return false;
+					}
+				}
+			}
+		}
+		reason = null;
+		return true;
+	}
+	public bool RestoreFileSystemFiles([NotNull] string path, [CanBeNull] IDynamicProgress prog, out string reason) {
+		reason = null;
+		ProgressHelpers.Begin(prog, RS.RESTORING_DATABASES, int.MaxValue);
+		try {
+			foreach (Table table in GetAllTables(false)) {
+				if (table == null) continue;
+				if (!RestoreFileSystemFilesForTable(table, path, out reason)) return false;
+			}
+		} finally {
+			ProgressHelpers.End(prog);
+		}
+		return true;
+	}
 	/// <summary>
 	/// Adds the manager's database only when no entry already compares equal to it. Managers that
 	/// share a database therefore appear just once, and order of first appearance is kept.

@@ -1,7 +1,9 @@
 // Stand-in for the Windows Script Host object library, for Core.UI (109)'s NetworkTypicalForm, which makes
 // and reads program shortcuts. Windows .lnk files are not written here: a shortcut is kept at its path as
 // plain "Name=value" lines (TargetPath, Arguments, WorkingDirectory, IconLocation, Description), which
-// CreateShortcut reads back.
+// CreateShortcut reads back. For 107 (Ixrerio.App.Helper's FirstTime, which backs up the shortcuts in the
+// desktop and start-menu folders): IWshShell3's SpecialFolders, named as the script host names them.
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -25,9 +27,39 @@ namespace IWshRuntimeLibrary
         object CreateShortcut(string pathLink);
     }
 
-    /// <summary>The shell object: makes shortcuts, reading an existing one's settings.</summary>
-    public class WshShellClass : WshShell
+    /// <summary>The special folders by their script-host names.</summary>
+    public interface IWshCollection
     {
+        object Item(ref object index);
+    }
+
+    /// <summary>The shell object with its special folders.</summary>
+    public interface IWshShell3 : WshShell
+    {
+        IWshCollection SpecialFolders { get; }
+    }
+
+    /// <summary>The shell object: makes shortcuts, reading an existing one's settings.</summary>
+    public class WshShellClass : IWshShell3
+    {
+        public IWshCollection SpecialFolders { get { return new Folders(); } }
+
+        private sealed class Folders : IWshCollection
+        {
+            // An unknown name gives null.
+            public object Item(ref object index)
+            {
+                switch (index as string)
+                {
+                    case "Desktop": return Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+                    case "AllUsersDesktop": return Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory);
+                    case "StartMenu": return Environment.GetFolderPath(Environment.SpecialFolder.StartMenu);
+                    case "AllUsersStartMenu": return Environment.GetFolderPath(Environment.SpecialFolder.CommonStartMenu);
+                    default: return null;
+                }
+            }
+        }
+
         public object CreateShortcut(string pathLink)
         {
             return new Shortcut(pathLink);

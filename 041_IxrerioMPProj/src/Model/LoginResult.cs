@@ -11,6 +11,10 @@ namespace Ixrerio.MP.Proj.Model
         Skipped,
         Abort,
         Retry,
-        SuccessWithErrors
+        SuccessWithErrors,
+        // Named by 107 (Ixrerio.App.Helper's InitResult: the launch codes), which no version of the enum held; added at the end, no number moved.
+        VersionUpgradeAvailable,
+        ExpiredSubscriptionError,
+        NetworkConnectionError
     }
 }

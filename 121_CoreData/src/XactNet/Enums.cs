@@ -399,7 +399,14 @@ namespace Core.Data.XactNet
 		InstBilling = 0x0100,
 		InstDraftRecvr = 0x0200,
 		InstRpmAdmin = 0x0400,
-		AllOptions = 0x0800
+		AllOptions = 0x0800,
+		// Named by 107 (Ixrerio.App.Helper's JalterelView/LaunchSpecial), which no version of the enum held; added at the end, no number moved.
+		Count = 0x1000,
+		NoTwinSpecCount = 0x2000,
+		Quick = 0x4000,
+		NoSms = 0x8000,
+		PreferCache = 0x10000,
+		UninstallQuery = 0x20000
 	};
 
 	/// <summary>

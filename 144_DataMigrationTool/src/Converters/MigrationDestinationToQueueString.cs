@@ -28,7 +28,7 @@ namespace DataMigrationTool.Converters
                 case MigrationDestination.Migration:
                     return RS.MIGRATE;
                 case MigrationDestination.Upload:
-                    return RS.UPLOAD_STR;
+                    return Core.Data.Res.RS.UPLOAD_STR;
                 case MigrationDestination.ArchiveProfile:
                 case MigrationDestination.ArchiveUser:
                 case MigrationDestination.ArchiveError:

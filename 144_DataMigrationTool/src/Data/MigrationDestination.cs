@@ -11,6 +11,9 @@ namespace DataMigrationTool.Data
         ArchiveUser = 4,
         ArchiveError = 5,
         ArchiveUninstall = 6,
-        EstimateNotFound = 7
+        EstimateNotFound = 7,
+        // Named by 144's MainModel (as DestinationEnum.NoAction, the row's destination cleared), which no version of the
+        // enum held; added at the end as 0, the value of a row no destination was set on, no number moved.
+        NoAction = 0
     }
 }

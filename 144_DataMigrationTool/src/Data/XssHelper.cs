@@ -13,6 +13,29 @@ namespace DataMigrationTool.Data
     public class XssHelper
     {
         /// <summary>
+        /// Written from its callers (another version's Core.Data.BaseXssCache; no part holds it): the client XSS
+        /// cache folder under the current data path, as XssClientCache lays it out.
+        /// </summary>
+        internal static string BaseXssCache => Path.Combine(Paths.DataXM8DataPath, "XssCache");
+
+        /// <summary>
+        /// Written from its callers (another version's Core.Data.Paths.TryGetXssFolderPath; no part holds it): the folder
+        /// of the project's attachments in the client XSS cache (CacheID.ShortName under BaseXssCache), false for a guid
+        /// that is none. The folder need not exist.
+        /// </summary>
+        internal static bool TryGetXssFolderPath(string projectGuid, string profileCode, out string xssFolderPath)
+        {
+            xssFolderPath = null;
+            if (!Guid.TryParse(projectGuid, out _))
+            {
+                return false;
+            }
+            var cacheId = new XssCacheBase.CacheID { ProfileCode = profileCode, Guid = projectGuid };
+            xssFolderPath = Path.Combine(BaseXssCache, cacheId.ShortName);
+            return true;
+        }
+
+        /// <summary>
         /// Recursively collects files whose extension exactly matches, with case counted. An
         /// unreadable folder is logged and skipped, and the search carries on.
         /// </summary>
@@ -38,7 +61,7 @@ namespace DataMigrationTool.Data
         public static Dictionary<string, List<FileInfo>> GetProjectsWithAttachmentsNotInXss()
         {
             var xmlFiles = new List<FileInfo>();
-            SearchDirectoryForExtension(Paths.BaseXssCache, ".xml", xmlFiles);
+            SearchDirectoryForExtension(BaseXssCache, ".xml", xmlFiles);
             var divider = new Dictionary<string, List<FileInfo>>();
             foreach (var file in xmlFiles)
             {
@@ -68,7 +91,7 @@ namespace DataMigrationTool.Data
             var xmlFiles = new List<FileInfo>();
             var filesNotInXss = new List<FileInfo>();
 
-            if (!Paths.TryGetXssFolderPath(projectGuid, profileCode, out string xssFolderPath))
+            if (!TryGetXssFolderPath(projectGuid, profileCode, out string xssFolderPath))
             {
                 return new List<FileInfo>();
             }
@@ -128,7 +151,7 @@ namespace DataMigrationTool.Data
             const double formatKbToMb = 1000;
             const int kbxUploadSpeedAssumption = 25;
 
-            if (!Paths.TryGetXssFolderPath(migrationRow.Guid, migrationRow.ProfileCode, out string xssFolderPath))
+            if (!TryGetXssFolderPath(migrationRow.Guid, migrationRow.ProfileCode, out string xssFolderPath))
             {
                 return 0;
             }
@@ -177,7 +200,7 @@ namespace DataMigrationTool.Data
             var currentFile = string.Empty; var destinationFile = string.Empty;
             try
             {
-                Paths.TryGetXssFolderPath(proj29Guid, proj29ProfileCode, out string xssFolderPath);
+                TryGetXssFolderPath(proj29Guid, proj29ProfileCode, out string xssFolderPath);
                 if (!string.IsNullOrEmpty(xssFolderPath))
                 {
                     System.IO.Directory.CreateDirectory(xssFolderPath);
@@ -195,7 +218,7 @@ namespace DataMigrationTool.Data
             {
                 // The first failure ends the copy. Only the file pair involved is logged, as a
                 // warning.
-                Log.WriteLog("Failed to copy XSS files from:" + currentFile + " to:" + destinationFile + " Exception: " + ex.Message, LogLevel.Warn);
+                Log.WriteLog("Failed to copy XSS files from:" + currentFile + " to:" + destinationFile + " Exception: " + ex.Message, LogLevel.Warning);
             }
 
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ixrerio.MP.Low.Menu;
-using Ixrerio.MP.Low.Menu.Cache;
 using Ixrerio.MP.Low.Menu.MenuItemBases;
 
 namespace DataMigrationTool.Menu

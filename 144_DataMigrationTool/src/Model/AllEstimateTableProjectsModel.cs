@@ -111,7 +111,7 @@ namespace DataMigrationTool.Model
             EstimatePagedQueryParams queryParams = new EstimatePagedQueryParams()
             {
                 MaxRows = int.MaxValue,
-                OrderBy = EstimateOrderByEnum.MODIFIED,
+                OrderBy = EstimateOrderByEnum.Modified,
                 Descending = true,
             };
 
@@ -150,7 +150,7 @@ namespace DataMigrationTool.Model
                 // is never checked.
                 if (!(item.Modified > _recentThreshhold)) break;
 
-                if (item.ProjectStatus == ProjectStatus.IN_PROGRESS)
+                if (item.ProjectStatus == Ixrerio.Data.ProjDoc.ProjectStatus.InProgress)
                 {
                     recentItemsInProgressList.Add(item);
                 }
@@ -173,10 +173,10 @@ namespace DataMigrationTool.Model
             // Only the current user's recent in-progress work goes local, and only when the tool
             // is not running in network mode; everything else defaults to network.
             var destination = !App.IsNetwork && item.User == App.UserCode &&
-                              item.ProjectStatus == ProjectStatus.IN_PROGRESS &&
+                              item.ProjectStatus == Ixrerio.Data.ProjDoc.ProjectStatus.InProgress &&
                               item.Modified > _recentThreshhold
-                ? MigrationDestination.LOCAL
-                : MigrationDestination.NETWORK;
+                ? MigrationDestination.Migration
+                : MigrationDestination.Upload;
 
             return new MigrationRow
                 (

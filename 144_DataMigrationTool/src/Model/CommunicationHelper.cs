@@ -43,7 +43,7 @@ namespace DataMigrationTool.Model
             // Marked before publishing, so if the write below throws the profile is still treated
             // as sent and is not retried.
             SyncedProfiles.Add(profile);
-            Log.WriteLog(LogLevel.Information, $"notification published to sync {profile}");
+            Log.WriteLog(LogLevel.Message, $"notification published to sync {profile}");
             PublishMessageToDb(ProjectMigratedLocally(profile));
         }
 
@@ -51,7 +51,7 @@ namespace DataMigrationTool.Model
         {
             if(App.IsUninstall) return;
             
-            Log.WriteLog(LogLevel.Information, "notification published that migration is finished");
+            Log.WriteLog(LogLevel.Message, "notification published that migration is finished");
             // Not deduplicated: every call posts another completion notification.
             PublishMessageToDb(MigrationCompleted());
         }

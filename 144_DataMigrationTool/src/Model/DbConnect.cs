@@ -66,9 +66,8 @@ namespace DataMigrationTool.Model
 				true,
 				null,
 				out connectFailure,
-				out reason,
-				completionRequestList
-			))
+				out reason
+			)) // 031's AppDatabase.Connect takes no completion-request list (another version's last argument).
 			{
 				xm8State = appDatabase.Xm8State;
 				reason = null;

@@ -297,21 +297,21 @@ namespace DataMigrationTool.Model
             {
                 lock (MigLock.UpdateTotalsAccessLock)
                 {
-                    Totals.ArchiveMigratingProjects();
+                    Totals.ArchiveMigratingProjects(1);
                 }
             }
             else if (oldDestination == MigrationDestination.Upload && IsArchiveDestination(newDestination))
             {
                 lock (MigLock.UpdateTotalsAccessLock)
                 {
-                    Totals.ArchiveUploadingProjects();
+                    Totals.ArchiveUploadingProjects(1);
                 }
             }
             else if (oldDestination == MigrationDestination.Migration && newDestination == MigrationDestination.Upload)
             {
                 lock (MigLock.UpdateTotalsAccessLock)
                 {
-                    Totals.UploadMigratingProjects();
+                    Totals.UploadMigratingProjects(1);
                 }
             }
         }
@@ -584,12 +584,13 @@ namespace DataMigrationTool.Model
                     try
                     {
                         DbConnect.SetDataPathTo28();
-                        bytes = x.LoadEstBytesFromTable(currentMigrationRow.ProfileCode, currentMigrationRow.ProjectCode);
+                        bytes = x.LoadEstBytesFromTable(new EstimatePrimaryKey(Xm8State28.Instance, currentMigrationRow.ProfileCode, currentMigrationRow.ProjectCode));
 
                         // Attachments are uploaded only once per row; XssFinished stops a retried
                         // upload from repeating the wait.
                         if (!currentMigrationRow.XssFinished && _projectsWithXssNotUploaded.ContainsKey(currentMigrationRow.Guid))
                         {
+#if false // Another version's EstData XSS upload: a static GetValidProfiles hook, InitXSSCache(ref bool, bool, bool) and WaitForXSSUploads(timeout) returning whether it finished; 125's EstData holds none of these (its InitXSSCache takes out dataUpdated, its WaitForXSSUploads a callback). The attachments are not sent first.
                             bool suppressPriceList = false;
                             var estData = new EstData(Xm8State28);
                             if (estData.EstimateDoc.Load(bytes, true))
@@ -607,6 +608,7 @@ namespace DataMigrationTool.Model
                             }
 
                             EstData.GetValidProfiles = null;
+#endif
                             currentMigrationRow.XssFinished = true;
                         }
                     }
@@ -700,7 +702,7 @@ namespace DataMigrationTool.Model
                             // old data, then the path switches before the estimate is added to the
                             // new tables.
                             DbConnect.SetDataPathTo28();
-                            var didGet28XssFolder = Paths.TryGetXssFolderPath(currentMigrationRow.Guid, estData.EstimateDoc.Info.ProfileCode, out var original28XssFolder);
+                            var didGet28XssFolder = XssHelper.TryGetXssFolderPath(currentMigrationRow.Guid, estData.EstimateDoc.Info.ProfileCode, out var original28XssFolder);
                             DbConnect.SetDataPathTo29();
                             added = Xm8State29.Xm8Tables.Estimate.Add(Xm8State29, estData.EstimateDoc);
                             XssHelper.CopyXssFilesIfNecessary(didGet28XssFolder, original28XssFolder, estData.EstimateDoc.Info.ProjectGUID, estData.EstimateDoc.Info.ProfileCode);
@@ -836,7 +838,9 @@ namespace DataMigrationTool.Model
                 ObservableCollection<XfrData> xfrData = null;
                 // Success needs exactly one transfer result with one item and an empty reason; any
                 // other shape counts as a failure.
-                xfer.DoTransfer(Int32.MinValue, xfrItems, XfrAction.Archive, XfrDestinationType.Zip, MigFile.ArchiveProjectsFolderPath, null, xfrDataList =>
+                // Another version's archive to a zip (XfrAction.Archive, XfrDestinationType.Zip, results also returned by
+                // ref) is 204's send into the archive folder.
+                xfer.DoTransfer(Int32.MinValue, xfrItems, XfrAction.Send, XfrDestinationType.Folder, MigFile.ArchiveProjectsFolderPath, null, xfrDataList =>
                 {
                     var xfrDataItems = xfrDataList.ToList();
                     if (xfrDataItems.Count == 1 && xfrDataItems[0].AllItems.Count == 1)
@@ -850,7 +854,7 @@ namespace DataMigrationTool.Model
                             Log.WriteLog(LogLevel.Warning, xfrDataItems[0].AllItems[0].Reason);
                         }
                     }
-                }, ref xfrData);
+                });
             }
 
             if (archiveResult)

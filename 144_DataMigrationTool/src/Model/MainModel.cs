@@ -16,7 +16,7 @@ namespace DataMigrationTool.Model
     /// Process-wide singleton that holds the migration totals, the user-code-to-xid cache and queue
     /// assignment. Instance creation has no lock.
     /// </summary>
-    public class MainModel : IModel
+    public class MainModel : Core.Sys.IModel
     {
         private readonly Dictionary<string, long> _userCodeXidMatching;
         private MigrationTotals _totals;
@@ -82,7 +82,7 @@ namespace DataMigrationTool.Model
                     foreach (var project in allEstimateTableProjects.Select(project => project.Value))
                     {
                         EstimateQueueModel.Instance.AddToQueue(project.Guid, MigrationDestination.ArchiveUninstall, true);
-                        project.Destination = (int)DestinationEnum.NoAction;
+                        project.Destination = (int)MigrationDestination.NoAction;
                     }
                     return;
                 }
@@ -95,7 +95,7 @@ namespace DataMigrationTool.Model
                     {
                         MigrationDestination destination;
                         // Any destination other than Migrate counts as an upload.
-                        if (project.Destination == (int) DestinationEnum.Migrate)
+                        if (project.Destination == (int) MigrationDestination.Migration)
                         {
                             migrationCount++;
                             destination = MigrationDestination.Migration;
@@ -109,7 +109,7 @@ namespace DataMigrationTool.Model
                     }
                     else
                     {
-                        project.Destination = (int)DestinationEnum.ArchiveProfile;
+                        project.Destination = (int)MigrationDestination.ArchiveProfile;
                         projectsToArchive.Add(project.Guid);
                     }
                 }

@@ -55,6 +55,7 @@ namespace DataMigrationTool.Model
         // The shared backup must exist first, because each per-user pass below compares against
         // it.
         MigrateUserData("", String.Empty);
+#if false // Copies into another version of the 29 store (tables' GetDataItems/AddOrUpdate by key, DocData(xid), TypeColumn, XfrBackupEngine.GetProfiles), which no part holds.
         MigrateUserPriceLists( xm8State28.Xm8Tables.PriceList, xm8State29.Xm8Tables.PriceList );
         var backupEngine28 = Build28XfrBackupEngine( MigFile.UserDataFolderPath );
         var profiles = backupEngine28.GetProfiles();
@@ -63,6 +64,7 @@ namespace DataMigrationTool.Model
         MigrateClaimReps(xm8State28, xm8State29, users);
         MigrateCompanies(xm8State28, xm8State29, users);
         MigrateStatements(xm8State28, xm8State29, users);
+#endif
 
         foreach( var user in users )
         {
@@ -80,6 +82,7 @@ namespace DataMigrationTool.Model
 
     }
 
+#if false // Copies into another version of the 29 store (tables' GetDataItems/AddOrUpdate by key, DocData(xid), TypeColumn, XfrBackupEngine.GetProfiles), which no part holds.
     /// <summary>
     /// A 28 statement is copied when no 29 statement has the same Name and Xid; one with Xid 0 is
     /// copied once per user with that user's Xid, e.g. 3 users give 3 rows.
@@ -256,26 +259,15 @@ namespace DataMigrationTool.Model
         xm8State29.Xm8Tables.CompanyHeader.Add( header );
       }
     }
+#endif
 
     private static XfrBackupEngine Build28XfrBackupEngine(string backupPath)
     {
       // Each table access runs under the database lock with the path set to 28; errors are logged
       // and the backup goes on.
-      return new XfrBackupEngine(backupPath, null, MainModel.Instance.Xm8State28, null, null, true, accessTable =>
-      {
-        lock(MigLock.DbAccessLock)
-        {
-          try
-          {
-            DbConnect.SetDataPathTo28();
-            accessTable.RunAction();
-          }
-          catch(Exception e)
-          {
-            Log.WriteLog( LogLevel.Error, e.Message );
-          }
-        }
-      }, true);
+      // 078's engine takes no table-access wrapper (another version ran each table access through one, under the
+      // database lock on the 28 path, logging errors); MigrateUserData runs the whole backup that way instead.
+      return new XfrBackupEngine(backupPath, null, MainModel.Instance.Xm8State28, null, null, true);
     }
 
 
@@ -293,7 +285,18 @@ namespace DataMigrationTool.Model
       }
 
       var backupEngine28 = Build28XfrBackupEngine(userDataPath);
-      backupEngine28.DoBackupSend( null );
+      lock(MigLock.DbAccessLock)
+      {
+        try
+        {
+          DbConnect.SetDataPathTo28();
+          backupEngine28.DoBackupSend( null );
+        }
+        catch(Exception e)
+        {
+          Log.WriteLog( LogLevel.Error, e.Message );
+        }
+      }
 
       if( !String.IsNullOrEmpty( userCode ) ) // move documents from backup to user directory
       {
@@ -354,6 +357,7 @@ namespace DataMigrationTool.Model
     }
 
 
+#if false // Copies into another version of the 29 store (tables' GetDataItems/AddOrUpdate by key, DocData(xid), TypeColumn, XfrBackupEngine.GetProfiles), which no part holds.
     private static void MigrateUserPreferences(IXm8State xm8State28, IXm8State xm8State29, SysSortedList<string, string> profiles, Dictionary<string, int> userRecs)
     {
       MigrateProfilelessUserPreferences( xm8State28, xm8State29, userRecs );
@@ -440,5 +444,6 @@ namespace DataMigrationTool.Model
         // ignored
       }
     }
+#endif
   }
 }

@@ -9,7 +9,6 @@ using System.Windows.Threading;
 using Core.Sys.Windows;
 using DataMigrationTool.Data;
 using DataMigrationTool.Model;
-using DataMigrationTool.Properties;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.ControlCenter.Data;
 using Ixrerio.MP.ControlCenter.Model;
@@ -31,7 +30,7 @@ namespace DataMigrationTool.Presenter
         public System.Windows.Input.ICommand EnterCommand { get; protected set; }
         public bool MultipleProfiles { get; set; }
         public ActionItemPresenter ActionItems { get; set; } = new ActionItemPresenter();
-        public virtual BatchObservableCollection<MigrationRow> Projects { get; set; }
+        public virtual Core.Sys.BatchObservableCollection<MigrationRow> Projects { get; set; }
         public System.Windows.Input.ICommand RowDoubleClick { get; protected set; }
         public MigrationRow SelectedProject
         {
@@ -62,12 +61,12 @@ namespace DataMigrationTool.Presenter
             DashboardPresenter = new DashboardPresenter(
                                     type,
                                     null,
-                                    new UserButtonPresenter(new UserButtonModel(Model.Xm8State), false),
+                                    new UserButtonPresenter(new UserButtonModel(Model.Xm8State29), false),
                                     null);
 
             // Subclasses may replace this collection or override Projects to return a model-owned
             // collection.
-            Projects = new BatchObservableCollection<MigrationRow>();
+            Projects = new Core.Sys.BatchObservableCollection<MigrationRow>();
 
             // Subscribed here and removed in CleanUp. Skipping CleanUp keeps this presenter alive
             // through the model's collection.

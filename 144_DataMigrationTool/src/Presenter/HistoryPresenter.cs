@@ -2,7 +2,6 @@ using Core.Sys;
 using Core.Sys.Windows;
 using DataMigrationTool.Data;
 using DataMigrationTool.Model;
-using DataMigrationTool.Properties;
 using Ixrerio.UI.Low;
 using Ixrerio.MP.Low.Model;
 using Ixrerio.MP.Low.Presenter;
@@ -16,7 +15,7 @@ namespace DataMigrationTool.Presenter
 {
     public class HistoryPresenter : BaseMigrationPresenter<HistoryModel>
     {
-        public override BatchObservableCollection<MigrationRow> Projects { get { return HistoryModel.Rows; } }
+        public override Core.Sys.BatchObservableCollection<MigrationRow> Projects { get { return HistoryModel.Rows; } }
 
         public HistoryPresenter(HistoryModel model) : base(model, DashboardType.History)
         {

@@ -2,7 +2,6 @@ using Core.Sys.Windows;
 using DataMigrationTool.Data;
 using DataMigrationTool.Model;
 using System.Linq;
-using DataMigrationTool.Properties;
 using System.Diagnostics;
 using Ixrerio.MP.Low.Presenter;
 using Ixrerio.MP.Low.Model;
@@ -36,9 +35,9 @@ namespace DataMigrationTool.Presenter
 
         public System.Windows.Input.ICommand ShowArchiveLocation { get; private set; }
 
-        public QueuedProjectsPresenter(QueuedProjectsModel model) : base(model, DashboardType.Queue)
+        public QueuedProjectsPresenter(QueuedProjectsModel model) : base(model, DashboardType.Queued)
         {
-            Projects = new BatchObservableCollection<MigrationRow>();
+            Projects = new Core.Sys.BatchObservableCollection<MigrationRow>();
             ShowArchiveLocation = new RelayCommand(OnShowArchiveLocation);
             LoadProjectsFromQueue();
             EstimateQueueModel.Instance.ProjectRemoved += RemoveProject;
@@ -49,14 +48,14 @@ namespace DataMigrationTool.Presenter
             if (!App.IsUninstall)
             {
                 _prioritize = ActionItems.CreateNewActionItem(
-                    ActionFlags.ExistsAndVisible,
+                    ActionFlags.SingleAndMultiAction,
                     "publish",
                     RS.PRIORITIZE,
                     Prioritize,
                     "prioritizeBtn",
                     Key.P);
                 _archiveAction = ActionItems.CreateNewActionItem(
-                    ActionFlags.ExistsAndVisible,
+                    ActionFlags.SingleAndMultiAction,
                     "archive",
                     RS.ARCHIVE,
                     ArchiveSelected,

@@ -9,7 +9,6 @@ using Ixrerio.UI.ControlCenter;
 using Ixrerio.UI.ControlCenter.Columns;
 using Ixrerio.UI.ControlCenter.Grids;
 using Ixrerio.UI.Low;
-using Ixrerio.UI.Login;
 using Ixrerio.UI.Converters;
 using Ixrerio.MP.Low.Data;
 using System.Windows;
@@ -48,7 +47,7 @@ namespace DataMigrationTool.View
                 columns.Add(_migrationGrid.CreateProfileColumn(3, 5));
             }
 
-            _migrationGrid.InitializeColumns(UserLayoutType.HistoryGrid, columns);
+            _migrationGrid.InitializeColumns(UserLayoutType.DataMigrationHistoryGridLayout, columns);
         }
         public override void CleanUpControl()
         {

@@ -9,12 +9,11 @@ using DataMigrationTool.Model;
 using Ixrerio.MP.Low.Data;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter.Login;
-using Ixrerio.UI.Login;
 using Ixrerio.UI.Low;
 
 namespace DataMigrationTool.View
 {
-    public partial class MigrationMessage : UserControl, IHeaderedView
+    public partial class MigrationMessage : UserControl
     {
         private readonly Action _close;
         public MigrationMessage(Action close)

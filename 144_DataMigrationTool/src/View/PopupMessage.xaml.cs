@@ -17,11 +17,13 @@ namespace DataMigrationTool.View
 
             // The login presenter is built only for its side effects; the instance is never kept.
             new LoginPresenter(new DesktopLoginModel(DeviceSettings.Instance), null,
-                LoginMode.PopupAbsent, null);
+                LoginMode.DataMigration, null);
+#if false // _header is Ixrerio.UI.Login.LoginHeader, out of 227 (commented out in PopupMessage.xaml).
             var loginHeaderPresenter = new LoginHeaderPresenter(LoginViewState.Default);
             _header.Initialize(loginHeaderPresenter, result => Close(), null, () => false);
             // The message body receives the window's Close, so its OK button closes this popup.
             _header.SelectedControl = new MigrationMessage(Close);
+#endif
         }
     }
 }

@@ -45,7 +45,16 @@ namespace DataMigrationTool.View
                 columns.Add(_migrationGrid.CreateProfileColumn(3, 5));
             }
 
-            _migrationGrid.InitializeColumns(UserLayoutType.QueueGrid, columns);
+            _migrationGrid.InitializeColumns(UserLayoutType.DataMigrationQueuedProjectsGridLayout, columns);
+        }
+
+        /// <summary>
+        /// Written from its caller (no part holds it): hooks the archive-location button, which the XAML leaves unbound, to
+        /// the presenter's ShowArchiveLocation; a context that is no QueuedProjectsPresenter leaves it without a command.
+        /// </summary>
+        private void AttachEvents()
+        {
+            _btnArchiveLocation.Command = (DataContext as DataMigrationTool.Presenter.QueuedProjectsPresenter)?.ShowArchiveLocation;
         }
     }
 }

@@ -7,7 +7,6 @@ using Core.Data;
 using Core.UI;
 using Shared.IoC;
 using Shared.Networking.Bridge;
-using Shared.Networking.DataClient;
 using Shared.Networking.Message;
 using SingleSignOnUtilities = Ixrerio.MP.Global.SingleSignOn.SingleSignOnUtilities;
 using TinyMessenger;
@@ -17,7 +16,6 @@ using Ixrerio.MP.Global.SingleSignOn;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter.Login;
 using Ixrerio.UI;
-using Ixrerio.UI.Login;
 
 namespace X
 {
@@ -74,9 +72,9 @@ namespace X
 
         private async Task<bool> ReauthenticateAsync()
         {
-            // LoginView.LoginSessionActive also blocks, so a login already open elsewhere is not
-            // stacked with a second one.
-            if (_isReathenticating || LoginView.LoginSessionActive)
+            // The WPF login (Ixrerio.UI.Login.LoginView, whose LoginSessionActive also blocked here) is never
+            // opened in this program (227 leaves it out), so no login session of it can be active.
+            if (_isReathenticating)
             {
                 return await Task.FromResult(false);
             }

@@ -40,7 +40,9 @@ namespace Ixrerio.MP.Proj.Presenter.App
             Dashboard,
             Preferences,
             DocumentModules,
-            ContactManager
+            ContactManager,
+            // Named by 107 (Ixrerio.App.Helper's JalterelView: no section after leaving preferences), which no version of the enum held; added at the end, no number moved.
+            None
         }
         public delegate void CurrentSectionChangedDelegate(ControlCenterSection previousSection, ControlCenterSection newSection);
         public event CurrentSectionChangedDelegate SectionChangedEvent;

@@ -13,5 +13,7 @@ namespace Core.MP.VelmeRo.Model
 		// Named by 142 (Ixrerio.MP.EWD: the XactContents price-list request), which no version of the enum held; added at the end, no number moved.
 		WindowsSmallMinimizedSuppressUI,
 		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
-		CommandCenter}
+		CommandCenter,
+		// Named by 107 (Ixrerio.App.Helper: the latch and first-time licence connections), which no version of the enum held; added at the end, no number moved.
+		WrongPassword, SimpleLicenseWorkflow}
 }

@@ -22,6 +22,7 @@ using Core.UI.WPF;
 using Core.UI.XactNet;
 using Telerik.Windows.Controls;
 using Ixrerio.Busi;
+using Security = Ixrerio.Busi.Security;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.App.FieldApp;
@@ -122,9 +123,11 @@ namespace Ixrerio.App.X
         {
             if (!ApplicationData.Silent)
             {
+#if false // Telerik's Windows8 palettes are not in the Telerik stand-in, and 028 leaves RtfEditorControl out.
                 Windows8Palette.Palette.Freeze();
                 Windows8TouchPalette.Palette.Freeze();
                 RtfEditorControl.SatisfyImports();
+#endif
             }
         }
 
@@ -190,7 +193,7 @@ namespace Ixrerio.App.X
             return _database.RemoteServerIsPreviousVersion(_database.Xm8State, ControlCenterSingleton.Instance.XnetConnectResults.DynamicProgressDelegates);
         }
 
-        private static IXactnetClient GetXactNetClient()
+        private static Core.Busi.VelmeRo.IVelmeroClient GetXactNetClient()
         {
             return new XactnetClient(_database.Xm8State, ControlCenterSingleton.Instance.XnetConnectResults.XfrDelegates);
         }
@@ -199,13 +202,13 @@ namespace Ixrerio.App.X
         /// Each step is skipped once a shutdown is signalled. It checks again after accepting smart
         /// objects, because that step can start a shutdown.
         /// </summary>
-        private static void AfterConnect(ConnectionResults connectionResults)
+        private static void AfterConnect(Core.Busi.VelmeRo.ConnectionResults connectionResults)
         {
             if (ApplicationData.Uninstalling)
             {
                 return;
             }
-            if (BaseClient.CheckForShutdown(null, connectionResults))
+            if (Core.UI.VelmeRo.BaseClient.CheckForShutdown(null, connectionResults))
             {
                 return;
             }
@@ -216,7 +219,7 @@ namespace Ixrerio.App.X
             }
             var controlCenterSingleton = ControlCenterSingleton.Instance;
             SmartObjectManager.AcceptSmartObjectsForceUI(xm8State, null, controlCenterSingleton.XnetConnectResults.XfrDelegates);
-            if (BaseClient.CheckForShutdown(null, controlCenterSingleton.XnetConnectResults.ConnectionResults))
+            if (Core.UI.VelmeRo.BaseClient.CheckForShutdown(null, controlCenterSingleton.XnetConnectResults.ConnectionResults))
             {
                 return;
             }
@@ -235,7 +238,7 @@ namespace Ixrerio.App.X
             {
                 BuildType.UtilityApplicationOverrideProduct(IniFile.GetBaseInstall(IniFile.GetBaseRegFilename()));
                 string message;
-                if (!ApplicationData.SetApplicationInfo(ApplicationEnum.X, Environment.MachineName, out message))
+                if (!ApplicationData.SetApplicationInfo(ApplicationEnum.Jalterel, Environment.MachineName, out message))
                 {
                     MessageBoxNew.SeriousErrorNoParent(message);
                     // Shutdown does not stop this thread, so DoRun still executes after a failed
@@ -289,7 +292,7 @@ namespace Ixrerio.App.X
                     Current.Shutdown(-1);
                 }
 
-                ApplicationData.IsTerminalServices = SystemParameters.IsRemoteSession;
+                ApplicationData.IsTerminalServices = System.Windows.SystemParameters.IsRemoteSession;
 
                 var currentDomain = AppDomain.CurrentDomain;
                 currentDomain.UnhandledException += UnhandledException;
@@ -381,7 +384,7 @@ namespace Ixrerio.App.X
                 {
                     var db = _database.Xm8State.CoreTables.Shared;
                     // Prompts only when not silent and no read lock on "STE"/"LOG" is held.
-                    var promptIfTypical = !ApplicationData.Silent && !db.SharedLocks.IsLocked("STE", "LOG", LockTypeEnum.Read);
+                    var promptIfTypical = !ApplicationData.Silent && !db.SharedLocks.IsLocked("STE", "LOG", LockTypeEnum.Shared);
                     XWApplications.ApplySmallUpdates(promptIfTypical);
                 }
             }
@@ -498,7 +501,7 @@ namespace Ixrerio.App.X
                     XfrXactNet.DumpSmallUpdates(xm8Tables.Core);
                 }
             }
-            Xact.Deinit(_database, out security);
+            Xact.Deinit(_database, ref security);
         }
 
         private static Stream EstGetResourceStream(Uri uri)
@@ -704,9 +707,11 @@ namespace Ixrerio.App.X
                 SysAction.RunAction(onComplete, selectedRows);
             };
 
+#if false // ProjectSmartListDialogView's XAML is in no part (002 leaves it out): the dialog is not shown.
             var smartListDialog = new ProjectSmartListDialogView();
             smartListDialog.SetOwner(_jalterelWindow);
             smartListDialog.ShowDialog(presenter);
+#endif
         }
 
         private static SmartListDoc SmartListModel_RestoreSLSettings(int smartListId)
@@ -825,7 +830,7 @@ namespace Ixrerio.App.X
             // Cancellations and the no-license message are not logged. A null exception from
             // UnhandledException would throw on e.Message.
             if ((e is OperationCanceledException ||
-                e.Message.Equals(XfrEngine.NO_LICENSE_MESSAGE)))
+                e.Message.Equals(Ixrerio.UI.DataTransfer.XfrEngine.NO_LICENSE_MESSAGE)))
             {
                 return;
             }
@@ -843,9 +848,9 @@ namespace Ixrerio.App.X
             int screenDPI = Core.Win32.Gdi32.GetDeviceCaps(screenDC, LogPixelsX);
             Core.Win32.User32.ReleaseDC(IntPtr.Zero, screenDC);
 
-            if (screenDPI != ApplicationData.LastDPI)
+            if (screenDPI != Core.Sys.Registry.LastDPI)
             {
-                ApplicationData.LastDPI = screenDPI;
+                Core.Sys.Registry.LastDPI = screenDPI;
                 if (screenDPI != 96)
                 {
                     MessageBoxNew.WarningNoParent(Core.Data.Res.RS.DPI_WARNING(screenDPI, (ApplicationData.IsXP ? Core.Data.Res.RS.DPI_XP : Core.Data.Res.RS.DPI_VISTA)));

@@ -390,10 +390,10 @@ namespace Ixrerio.App.X
         {
             var importCount = 0;
             bool shuttingDown = false;
-            // The local flag and count are passed by ref but ignored afterwards; the caller reads
+            // The local flag and count are passed on but ignored afterwards; the caller reads
             // shutdown state from xfrDelegates.SOResults.
             LaunchSpecial.DoAutomatic((AppDatabase)appDatabase, xfrDelegates,
-                ref shuttingDown, ref importCount);
+                out shuttingDown, ref importCount);
         }
     }
 }
