@@ -498,8 +498,8 @@ namespace EldeRex.Contacts
             otherContact.Addresses = contactModel.Addresses.ToList();
             otherContact.SaveAddresses();
 
-            otherContact.UpdateContact(changedModel: contactModel);
-            otherContact.SaveToContactDoc(saveToDoc: true);
+            otherContact.UpdateContact(contactModel);
+            otherContact.SaveToContactDoc();
         }
 
         private void SaveContactToEstimate(AdminContactType type, ContactModel contactModel)
@@ -507,7 +507,7 @@ namespace EldeRex.Contacts
             ContactIdent ident = _personnelModel.ContactIdentities.FirstOrDefault(x => x.Type == type);
             ContactModel model = _personnelModel.GetContactTypeInfo(ident);
             model.UpdateContact(contactModel);
-            model.SaveToContactDoc(saveToDoc: true);
+            model.SaveToContactDoc();
         }
 
         private void SaveToContactList(ContactModel contactModel, string quickCode)
@@ -601,7 +601,7 @@ namespace EldeRex.Contacts
         {
             if (view == _addressViewer)
             {
-                var model = new AddressModel(RegionLanguage.GetCountryType(Preferences.Instance.RegionFormat, RegionUtil.IsGlobal))
+                var model = new AddressModel((Jalterel.Core.Project.CountryType)RegionLanguage.GetCountryType(Preferences.Instance.RegionFormat, RegionUtil.IsGlobal))
                 {
                     AddressType = string.Empty
                 };
@@ -679,7 +679,7 @@ namespace EldeRex.Contacts
         private void ShowAddressEditorActivity(int itemId, AddressModel model)
         {
             var intent = new Intent(Activity, typeof(AddressEditorActivity));
-            var helper = new Ixdalor.Helpers.InsuredHelper(ModelManager.CurrentProjectModel);
+            var helper = new Ixdalor.Helpers.InsuredHelper(ModelManager.CurrentProjectModel, Preferences.Instance);
             var data = AddressEditorFragment.GetBundle(
                 itemId, 
                 _addressViewer.GetAvailableAddressTypes(model.AddressType),

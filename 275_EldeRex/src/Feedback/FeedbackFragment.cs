@@ -125,7 +125,7 @@ namespace EldeRex.Feedback
             catch (NetworkTaskException networkException)
             {
                 // Activity is checked because the await may finish after the fragment is detached.
-                if (networkException.Error == NetworkTaskException.ErrorType.PermissionDenied &&
+                if (networkException.Error == NetworkTaskException.ErrorType.NotAuthorized &&
                     Activity != null)
                 {
                     Preferences.Instance.IsLoggedIn = false;

@@ -95,7 +95,7 @@ namespace EldeRex.Forms
 		{
 			var view = inflater.Inflate(Resource.Layout.fragment_form_detail, container, false);
 
-			_stateAdapter = new RecyclerViewStateAdapter(new StateViewHolderFactory(fragmentManagerProvider: this), new StateSaverFactory());
+			_stateAdapter = new RecyclerViewStateAdapter(new StateViewHolderFactory(this), new StateSaverFactory());
 
 			var fab = view.FindViewById<Android.Support.Design.Widget.FloatingActionButton>(Resource.Id.fragmentFormDetailFab);
 			fab.Click += OnFabClick;
@@ -262,7 +262,7 @@ namespace EldeRex.Forms
 		{
 			// Date and date-with-time use the day picker; any other value type gets the month and
 			// year picker.
-			if (dateFieldState.DateValueType == DateValueType.DateWithTime || dateFieldState.DateValueType == DateValueType.Date)
+			if (dateFieldState.DateValueType == DateValueType.DateTime || dateFieldState.DateValueType == DateValueType.Date)
 			{
 				_datePickerHelper.ShowDatePicker(dateFieldState.Id, dateFieldState.Val);
 			}

@@ -403,7 +403,7 @@ namespace EldeRex.Forms
             state.Format = EldeRex.ClaimInfo.Dates.DateTimePickerHelper.GetDateFormat(state.DateValueType);
             // With no answer, the field holds new DateTime(), which is DateTime.MinValue, rather
             // than null.
-            state.Val = model.Answer.HasValue == true ? new XWDateTime(model.Answer.Value, SaveFormat.UTC) : new XWDateTime(new DateTime(), SaveFormat.UTC);
+            state.Val = model.Answer.HasValue == true ? new XWDateTime(model.Answer.Value, SaveFormat.Utc) : new XWDateTime(new DateTime(), SaveFormat.Utc);
             return state;
         }
 
@@ -467,7 +467,7 @@ namespace EldeRex.Forms
         {
             switch (model.Type)
             {
-                case Xm8ComponentType.StaticText:
+                case Xm8ComponentType.TextBlock:
                     return ConvertToTextField(model);
                 case Xm8ComponentType.Text:
                     return model.HasExpression ? ConvertToTextField(model) : ConvertToEditTextField(model);

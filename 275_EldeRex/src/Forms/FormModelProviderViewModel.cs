@@ -23,7 +23,7 @@ namespace EldeRex.Forms
         {
             // Built from the current project's estimate each time, so
             // ModelManager.CurrentProjectModel must be set before this view model is created.
-            CombinedFormList = new CombinedFormList(ModelManager.CurrentProjectModel.EstimateData, Jalterel.Core.Project.Platform.AndroidPhone);
+            CombinedFormList = new CombinedFormList(ModelManager.CurrentProjectModel.EstimateData, Jalterel.Core.Project.Platform.MobileAndroid);
             // formIndex must be a valid index into AddedForms; any other value throws here.
             AddedFormSelectionItem = CombinedFormList.AddedForms[formIndex];
             FormViewModel = new FormViewModel(CombinedFormList.LoadForm(AddedFormSelectionItem));

@@ -49,7 +49,7 @@ namespace EldeRex.Forms
             base.OnCreate(savedInstanceState);
             // The view model is scoped to this fragment, so the form list it wraps survives
             // configuration changes; the factory is only used the first time.
-            var viewModelFactory = new FormsListViewModel.Factory(new CombinedFormList(ModelManager.CurrentProjectModel.EstimateData, Jalterel.Core.Project.Platform.Android));
+            var viewModelFactory = new FormsListViewModel.Factory(new CombinedFormList(ModelManager.CurrentProjectModel.EstimateData, Jalterel.Core.Project.Platform.MobileAndroid));
             _viewModel = this.GetViewModel<FormsListViewModel>(viewModelFactory);
             // Observed for the fragment's lifetime, not the view's; the handler shows or dismisses
             // the progress dialog and, once loading ends, opens the picker.

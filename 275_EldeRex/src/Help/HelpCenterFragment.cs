@@ -265,7 +265,7 @@ namespace EldeRex.Help
         {
             if (preference == _gettingStarted)
             {
-                _helpCenterViewModel.DownloadHelpFileAsync(HelpFileDocs.GetUserStartedGetting);
+                _helpCenterViewModel.DownloadHelpFileAsync(HelpFileDocs.StartupHelpDoc);
                 return true;
             }
 

@@ -530,14 +530,13 @@ namespace EldeRex.Items
             var isOnRecommendationTab = Shared.IoC.IoCContainer.Instance.Resolve<ISuperItemRepository>().GetSuperItemSelectionItems(Preferences.Instance.CultureCode, new List<String> { transferItem.PricelistEvolutionItemId }, searchTermFilter: null)
                 .ToList().Any();
 
-            ItemsLogger.AddedLineItem(input: inputMethod
-                                     ,itemCode: transferItem?.GetCode() ?? string.Empty
+            ItemsLogger.AddedLineItem(inputMethod: inputMethod
+                                     ,item: transferItem?.GetCode() ?? string.Empty
                                      ,instanceId: preferences.InstanceId
                                      ,instanceName: preferences.InstanceName
-                                     ,workTypeCode: null
-                                     ,isCustom: isCustomItem
-                                     , isOnRecommendationTab: isOnRecommendationTab
-                                     , lineItemSource: LineItemSource.FromSuggested(IsSuggestedItems)
+                                     ,isCustomItem: isCustomItem
+                                     , isSuperItem: isOnRecommendationTab
+                                     , source: LineItemSource.FromSuggested(IsSuggestedItems)
                                      , suggestedItemState:null);
         }
 

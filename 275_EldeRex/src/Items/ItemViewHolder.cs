@@ -112,7 +112,7 @@ namespace EldeRex.Items {
 
             itemView.FindViewById<TextView>(Resource.Id.AddText).Text = Res.RS.ADD.ToUpper();
             _swipeCalcLabelTextView = itemView.FindViewById<TextView>(Resource.Id.CalcLabelSwipe);
-            _swipeCalcLabelTextView.Text = Ixrerio.Data.Res.RS.CALC_COLON;
+            _swipeCalcLabelTextView.Text = Ixrerio.Data.Res.RS.CALC_COL;
             _swipeCalcTextView = itemView.FindViewById<TextView>(Resource.Id.CalcTextSwipe);
             itemView.FindViewById<TextView>(Resource.Id.RelatedText).Text = Res.RS.RELATED.ToUpper();
 

@@ -29,11 +29,11 @@ namespace EldeRex.Notifications
                 // Creating a channel that already exists only updates its name, so calling this on
                 // every start is allowed.
                 NotificationManager notificationManager = context.GetSystemService(Context.NotificationService) as NotificationManager;
-                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.AppUpdate));
+                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.ProgramUpdate));
                 notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.Message));
                 notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.ProjectMessage));
                 notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.General));
-                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.WeatherService));
+                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.WeatherAlert));
             }
         }
 
@@ -73,12 +73,12 @@ namespace EldeRex.Notifications
         /// </summary>
         private IDictionary<NotificationType, string> notificationTypeToChannelId = new Dictionary<NotificationType, string>()
         {
-            { NotificationType.AppUpdate, NotificationChannelAppUpdates },
+            { NotificationType.ProgramUpdate, NotificationChannelAppUpdates },
             { NotificationType.ProjectMessage, NotificationChannelProjects },
             { NotificationType.Message, NotificationChannelMessages },
             { NotificationType.TeamManagementMessage, NotificationChannelMessages },
             { NotificationType.General, NotificationChannelGeneral },
-            { NotificationType.WeatherService, NotificationChannelWeather }
+            { NotificationType.WeatherAlert, NotificationChannelWeather }
         };
 
         private IDictionary<string, string> channelIdToChannelName = new Dictionary<string, string>()

@@ -365,7 +365,7 @@ namespace EldeRex.Notifications
             for (int i = 0; i < _notificationsList.Count; i++)
             {
                 if (_notificationsList[i] is NotificationView notification &&
-                    notification.ProjectGuid == estimateKeyPlus.ProjectID)
+                    notification.ProjectGuid == estimateKeyPlus)
                 {
                     var builder = new NotificationViewBuilder(notification)
                         .SetIsProcessing(false)
@@ -395,7 +395,7 @@ namespace EldeRex.Notifications
         {
             if (message.Content is ProjectException projException)
             {
-                SetIsProcessingByProjectGuid(projException.EstKey.ProjectID, false);
+                SetIsProcessingByProjectGuid(projException.ProjectGUID, false);
                 _notifications.PostValue(_notificationsList);
 
                 _checkoutError.PostValue(projException);
@@ -408,14 +408,14 @@ namespace EldeRex.Notifications
         /// </summary>
         private void HandleCheckoutProgressMessage(CheckoutProgressMessage message)
         {
-            var estimateKeyPlus = message.Content.EstKey;
+            var report = message.Content;
             var progress = message.Content.Progress;
             var notificationsToUpdate = new List<NotificationProgressPosition>();
 
             for (int i = 0; i < _notificationsList.Count; i++)
             {
                 if (_notificationsList[i] is NotificationView notification &&
-                    notification.ProjectGuid == estimateKeyPlus.ProjectID)
+                    notification.ProjectGuid == report.ProjectID)
                 {
                     _notificationsList[i] = new NotificationViewBuilder(notification)
                         .SetProgress(progress)

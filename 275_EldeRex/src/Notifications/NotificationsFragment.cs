@@ -454,7 +454,7 @@ namespace EldeRex.Notifications
             }
             else if (string.IsNullOrEmpty(projException?.Message))
             {
-                UiDisplayUtil.MakeCenteredToast(Activity, Res.RS.ERROR_SCOPE_DOWNLOAD(projException?.EstKey.ProjectName), ToastLength.Short).Show();
+                UiDisplayUtil.MakeCenteredToast(Activity, Res.RS.ERROR_SCOPE_DOWNLOAD(projException?.ProjectName), ToastLength.Short).Show();
             }
             else
             {

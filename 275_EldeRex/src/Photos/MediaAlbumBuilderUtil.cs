@@ -9,7 +9,7 @@ namespace EldeRex.Photos
         public static PhotoAlbumBuilder CreateBuilder(IProjectModel projectModel, IFileSystem fileSystem)
         {
             // The root album is read here, but only the builder is returned.
-            var rootAlbumBuilder = new PhotoAlbumBuilder(projectModel, fileSystem, projectModel.PhotoAttachmentsCache);
+            var rootAlbumBuilder = new PhotoAlbumBuilder(projectModel, fileSystem, projectModel.FullPhotoAttachmentPath);
 
             var rootAlbum = rootAlbumBuilder.RootAlbum;
 

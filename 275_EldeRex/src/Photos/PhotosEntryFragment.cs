@@ -157,7 +157,7 @@ namespace EldeRex.Photos
             fabVideo.Text = Shared.Res.RS.VIDEO;
 
             // The video button appears only when the video feature is reported available.
-            fabVideo.Visibility = Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(AvailableEnum.AVAILABLE_VIDEO) ? ViewStates.Visible : ViewStates.Gone;
+            fabVideo.Visibility = new Shared.Xm8Operations.Xm8EstimateOperations(Shared.Data.GlobalXm8StateWrapper.Xm8State).IsAvailable(AvailableEnum.JalterelVideo) ? ViewStates.Visible : ViewStates.Gone;
 
             var fabName = (XactFloatingActionButton) _fam.FindViewById(Resource.Id.fabtn_photo_name);
             fabName.Visibility = ViewStates.Gone;

@@ -141,7 +141,7 @@ namespace EldeRex.ProjectLists {
 
             if(exception is ProjectException projException){
                 if(projException.InnerException is NetworkTaskException networkException
-                   && networkException.Error == NetworkTaskException.ErrorType.HtmlResponseDenied) 
+                   && networkException.Error == NetworkTaskException.ErrorType.NotAuthorized) 
                 {
                     // Server responded with invalid mime type, check login credentials
                     _completionSemaphore.Release();

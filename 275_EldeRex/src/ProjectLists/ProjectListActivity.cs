@@ -993,10 +993,12 @@ namespace EldeRex.ProjectLists
 			}
 			else
 			{
-				var newProject = LocalProjectListModel.UnfilteredEstimateSelectionItems?.FirstOrDefault(item => item.ToKey().CompareEstKeys(estKey) == 0);
-				if (newProject != null && !string.IsNullOrEmpty(newProject.DescriptionOrName))
+				var newProject = LocalProjectListModel.UnfilteredEstimateSelectionItems?.FirstOrDefault(item => EstimateKeyExtensions.ToKey(estKey.Instance, item.Name, item.Profile, item.ProjectID).CompareEstKeys(estKey) == 0);
+				// The description when it has one, else the project name.
+				var descriptionOrName = string.IsNullOrEmpty(newProject?.Description) ? newProject?.Name : newProject.Description;
+				if (newProject != null && !string.IsNullOrEmpty(descriptionOrName))
 				{
-					projName = newProject.DescriptionOrName;
+					projName = descriptionOrName;
 				}
 			}
 

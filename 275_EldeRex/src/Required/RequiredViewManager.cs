@@ -1063,7 +1063,7 @@ namespace EldeRex.Required
             var fragmentManager = _contextProvider?.GetFragmentManager();
             if (fragmentManager != null)
             {
-                var violationMessageDialog = RequiredTextInputDialog.Create(RS.VIOLATION_REQUIRES_ATTENTION, RS.EXPLANATION, violation.BypassNote, RS.IGNORE, RS.CANCEL, RS.REQUIRED_FIELD_DEFAULT, violation.GetFormattedHelpDesc());
+                var violationMessageDialog = RequiredTextInputDialog.Create(RS.VIOLATION_REQUIRES_ATTENTION, RS.EXPLANATION, violation.IgnoredExplanationForViolation, RS.IGNORE, RS.CANCEL, RS.REQUIRED_FIELD_DEFAULT, violation.GetFormattedHelpDesc());
                 violationMessageDialog.Arguments.PutInt(ViolationIndexKey, violationIndex);
                 violationMessageDialog.OnXactDialogButton += HandleViolationIgnoredResult;
                 violationMessageDialog.Show(fragmentManager, ViolationIgnoreWithExplainationDialogTag);
@@ -1176,12 +1176,12 @@ namespace EldeRex.Required
             // Before completing and sending the estimate we need to update the project's outgoing estimate forms to reflect its 'complete' state.
             FormUtils.UpdateFormsOnComplete(projectModel.EstimateData.FormsData);
 
-            theInfo.MobileUpdateAction = Ixrerio.Data.ProjDoc.MobileUpdateAction.CompleteEstimate;
+            theInfo.MobileUpdateAction = Ixrerio.Data.ProjDoc.MobileUpdateAction.Upload;
             projectModel.SaveEstimate();
 
             // The lock is released for the current project model's key before the upload is
             // queued.
-            Shared.IoC.IoCContainer.Instance.Resolve<LockedProjects>().Remove(ModelManager.CurrentProjectModel.EstKey);
+            Shared.IoC.IoCContainer.Instance.Resolve<LockedProjects>().Remove(ModelManager.CurrentProjectModel.ProjectGUID);
 
             var queueItemBuilder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
             queueItemBuilder.EstKey = estKey;

@@ -304,7 +304,7 @@ namespace EldeRex.Sketch
     {
       if (eventMsg is EventMsgDisto msg)
       {
-        if (msg.DistoEvent == DistoEventType.Ready && _distoListeningText != null)
+        if (msg.DistoEvent == DistoEventType.Connected && _distoListeningText != null)
         {
           // Events may arrive on a background thread, so view changes are posted to the UI thread.
           _distoListeningText.Post(() =>

@@ -798,7 +798,7 @@ namespace EldeRex.Sketch
 				case "PermissionResultAction":
 				{
 					var results = (XactPermissionResults)intent.GetParcelableExtra("PermissionResult");
-					if (results.RequestCode == (int)EventResultCodes.PdfActivity)
+					if (results.RequestCode == SketchEditView.PermissionRequestCode)
 					{
 						foreach (var permissionResult in results)
 						{

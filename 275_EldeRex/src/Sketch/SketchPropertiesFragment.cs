@@ -510,17 +510,17 @@ namespace EldeRex.Sketch
         }
 
         /// <summary>
-        /// Returns the drawable id of the lock icon, or -1 when the property is neither AutoLocked
-        /// nor NotAutoLocked. For example, an AutoLocked property in the RedLight state resolves to
-        /// ic_red_lock, and a NotAutoLocked one in any other state resolves to ic_grey_unlock.
+        /// Returns the drawable id of the lock icon, or -1 when the property is neither Locked
+        /// nor Unlocked. For example, a Locked property in the RedLight state resolves to
+        /// ic_red_lock, and an Unlocked one in any other state resolves to ic_grey_unlock.
         /// GetIdentifier yields 0 if no drawable has that name.
         /// </summary>
         public int GetLockState(Property p)
         {
             int iconResource = -1;
-            if (p.LockState == LockOptions.AutoLocked || p.LockState == LockOptions.NotAutoLocked)
+            if (p.LockState == LockOptions.Locked || p.LockState == LockOptions.Unlocked)
             {
-                string iconSuffix = (p.LockState == LockOptions.AutoLocked ? "lock" : "unlock");
+                string iconSuffix = (p.LockState == LockOptions.Locked ? "lock" : "unlock");
                 string iconPrefix;
                 if (p.State == PropState.RedLight)
                 {
@@ -676,9 +676,9 @@ namespace EldeRex.Sketch
             {
                 PropID propId = (PropID)view.GetTag(XactControlUtilities.PropIDKey, null);
                 Property property = _loader.GetProperty(propId);
-                // Toggles only between AutoLocked and NotAutoLocked. The option exists only for
+                // Toggles only between Locked and Unlocked. The option exists only for
                 // properties that GetLockState reported as lockable.
-                property.LockState = (property.LockState == LockOptions.AutoLocked ? LockOptions.NotAutoLocked : LockOptions.AutoLocked);
+                property.LockState = (property.LockState == LockOptions.Locked ? LockOptions.Unlocked : LockOptions.Locked);
                 // Marks the change as coming from this grid and clears the multiple-value-edited
                 // flag before the edit is saved.
                 property.ChangedByGrid = true;

@@ -240,7 +240,7 @@ namespace EldeRex.Sketch
                 prop.UIName = label.ToUpper();
                 // Unitless variables are shown as whole numbers, with the fraction cut off, so 3.9
                 // shows as "3". Measured values keep two decimals, so 12.345 shows as "12.35".
-                prop.Value = varDef.unit == SKT_DIM_UNIT.eDUT_unknown
+                prop.Value = varDef.unit == SKT_DIM_UNIT.SKT_DIM_COUNT
                     ? ((int)varInfo.GetValue(i)).ToString()
                     : varInfo.GetValue(i).ToString("f2");
                 prop.IsVariable = true;
@@ -287,15 +287,15 @@ namespace EldeRex.Sketch
                 document.Host.TranslateCalcToDisplay(varKey, out var label);
                 var prop = new Property(PropID.VAR_READONLY, _isMetric);
                 VariableDef varDef = varDefs[i];
-                // In metric, every measured unit is replaced by eDUT_SF before the value is
+                // In metric, every measured unit is replaced by SKT_DIM_SQUARE before the value is
                 // formatted. Only the unitless check below reads this unit, so the numeric value
                 // itself is not converted.
-                if (_isMetric && varDef.unit != SKT_DIM_UNIT.eDUT_unknown) {
-                    varDef.unit = SKT_DIM_UNIT.eDUT_SF;
+                if (_isMetric && varDef.unit != SKT_DIM_UNIT.SKT_DIM_COUNT) {
+                    varDef.unit = SKT_DIM_UNIT.SKT_DIM_SQUARE;
                 }
                 prop.Category = (PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL4;
                 prop.UIName = label.ToUpper();
-                prop.Value = varDef.unit == SKT_DIM_UNIT.eDUT_unknown
+                prop.Value = varDef.unit == SKT_DIM_UNIT.SKT_DIM_COUNT
                     ? ((int)varInfo.GetValue(i)).ToString()
                     : varInfo.GetValue(i).ToString("f2");
                 prop.IsVariable = true;
@@ -317,12 +317,12 @@ namespace EldeRex.Sketch
                 var prop = new Property(PropID.VAR_READONLY, _isMetric);
                 VariableDef varDef = varDefs[i];
                 document.Host.TranslateCalcToDisplay(varKey, out var uiName);
-                if (_isMetric && varDef.unit != SKT_DIM_UNIT.eDUT_unknown) {
-                    varDef.unit = SKT_DIM_UNIT.eDUT_SF;
+                if (_isMetric && varDef.unit != SKT_DIM_UNIT.SKT_DIM_COUNT) {
+                    varDef.unit = SKT_DIM_UNIT.SKT_DIM_SQUARE;
                 }
                 prop.Category = (PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL5;
                 prop.UIName = uiName.ToUpper();
-                prop.Value = varDef.unit == SKT_DIM_UNIT.eDUT_unknown
+                prop.Value = varDef.unit == SKT_DIM_UNIT.SKT_DIM_COUNT
                     ? ((int)varInfo.GetValue(i)).ToString()
                     : varInfo.GetValue(i).ToString("f2");
                 prop.IsVariable = true;
@@ -407,8 +407,8 @@ namespace EldeRex.Sketch
             // With no options, the spinner is put in its no-selection state, and the index set
             // below stays 0.
             var state = spinnerOptions.Count == 0
-                ? Ixdalor.Helpers.States.SpinnerSelectionState.NoSelection
-                : Ixdalor.Helpers.States.SpinnerSelectionState.SelectionMade;
+                ? Ixdalor.Helpers.States.SpinnerSelectionState.AlwaysHasDeselectedOption
+                : Ixdalor.Helpers.States.SpinnerSelectionState.AlwaysHasSelection;
             spinner.SetOptions(spinnerOptions, state, string.Empty);
             spinner.Title = prop.UIName;
             spinner.SetListener(parent);

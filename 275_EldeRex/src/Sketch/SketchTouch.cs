@@ -464,7 +464,7 @@ namespace EldeRex.Sketch
             if (ShowWallSurfaceMenu != null)
             {
                 var b = _controller.GetSketchObject(_uiInfo);
-                if (b != null && b.IsA(TypeID.WallSeg))
+                if (b != null && b.IsA(TypeID.Wall))
                     ShowWallSurfaceMenu(_uiInfo, b);
             }
         }

@@ -86,7 +86,7 @@ namespace EldeRex.AndroidShared.Controls
             if (bundle != null) {
                 _isShowingDialog = bundle.GetBoolean (IsShowingDialog);
                 // The base must get its own saved state, not the wrapping bundle.
-                state = bundle.GetParcelable (OriginalParcelable);
+                state = (Android.OS.IParcelable)bundle.GetParcelable (OriginalParcelable);
             }
 
             base.OnRestoreInstanceState (state);

@@ -97,7 +97,7 @@ namespace EldeRex.AndroidShared.Controls
 				// deletion.
 				if (string.Equals(source.ToString(), ". ", StringComparison.OrdinalIgnoreCase))
 				{
-					source = new Java.Lang.String(_tempDelete.ToArray());
+					source = new Java.Lang.String(new string(_tempDelete.ToArray()));
 					start = 0;
 					end = source.Length();
 				}
@@ -131,7 +131,7 @@ namespace EldeRex.AndroidShared.Controls
 					}
 				}
 
-				return new Java.Lang.String(acceptedSourceChars.ToArray());
+				return new Java.Lang.String(new string(acceptedSourceChars.ToArray()));
 			}
 		}
 

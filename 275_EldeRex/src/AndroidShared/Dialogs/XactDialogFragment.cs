@@ -267,6 +267,9 @@ namespace EldeRex.AndroidShared.Dialogs
         public bool DismissOnNeutralButton { get; set; }
         public bool DismissOnPositiveButton { get; set; }
 
+        /// <summary>The layout resource id given to the constructor (LoginHelpFragment inflates it itself on small screens).</summary>
+        protected int Layout => Arguments.GetInt(LayoutIdKey);
+
         public string UniqueStringId { get; set; }
 
         public bool PositiveButtonEnabled { get; set; }

@@ -137,7 +137,7 @@ namespace EldeRex.AndroidShared.InputFilters
                     returnSequence.Add(source.CharAt(i));
                 }
             }
-            return new Java.Lang.String(returnSequence.ToArray());
+            return new Java.Lang.String(new string(returnSequence.ToArray()));
         }
 
         /// <summary>

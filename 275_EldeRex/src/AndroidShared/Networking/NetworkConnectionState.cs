@@ -101,6 +101,9 @@ namespace EldeRex.AndroidShared.Networking
             get { return IsActiveNetworkConnectedByType(ConnectivityType.Wifi); }
         }
 
+        // Any connected active network that is not Wi-Fi (mobile data, ethernet, ...).
+        private bool HasAlternativeDataConnection => IsNetworkAvailable && !HasWifiDataConnection;
+
         protected override bool HasNoDataConnection
         {
             get { return InAirplaneMode || (!HasWifiDataConnection && !HasAlternativeDataConnection); }

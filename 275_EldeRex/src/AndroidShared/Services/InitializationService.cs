@@ -126,7 +126,7 @@ namespace EldeRex.AndroidShared.Services
             // model for this key.
             ModelManager.RemoveCurrentProject();
             ProjectModel projModel = ModelManager.CurrentProjectModel;
-            await projModel.LoadEstimateAsync(estKey, hideProgress: false, showOfflineMessage: true);
+            await projModel.LoadEstimateAsync(estKey);
             projModel.InitContactsDataSource(Preferences.Instance);
             projModel.HasBeenOpened = true;
         }
@@ -300,9 +300,6 @@ namespace EldeRex.AndroidShared.Services
                 userXid
             );
 
-            var queueProcessorConcurrencyLimiter = new DefaultQueueProcessorConcurrencyLimiter();
-            var queueProcessorRetryBehavior = new DefaultQueueProcessorRetryBehavior();
-
             var networkState = IoCContainer.Instance.Resolve<INetworkState>();
             // The initializer must be created before Instance is read just below.
             QueueInitializer.CreateQueueInitializer(sqliteDbPath, xm8EstimateOperations, networkState);
@@ -310,22 +307,16 @@ namespace EldeRex.AndroidShared.Services
             queueInitializer.SetupEstimateQueue(
                 estimateQueueMigration,
                 lockedProjects,
-                queueProcessorConcurrencyLimiter,
-                queueProcessorRetryBehavior,
                 true
             );
             // Each time the CRUD queue finishes a pass, HandleCRUDQueueItemsFinishedProcessing
             // runs, which may start a profile-less data sync.
             queueInitializer.SetupCrudQueue(
                 HandleCRUDQueueItemsFinishedProcessing,
-                crudQueueMigration,
-                queueProcessorConcurrencyLimiter,
-                queueProcessorRetryBehavior
+                crudQueueMigration
             );
             queueInitializer.SetupGlobalQueue(
-                globalQueueMigration,
-                queueProcessorConcurrencyLimiter,
-                queueProcessorRetryBehavior
+                globalQueueMigration
             );
         }
 
@@ -368,7 +359,7 @@ namespace EldeRex.AndroidShared.Services
 
         private void AssignmentClosedMessageReceived(AssignmentClosedMessage message)
         {
-            var reason = message.IsDueToCancellation ? ProjectClosed.ProjectClosedReason.ProjectCanceled : ProjectClosed.ProjectClosedReason.ProjectClosed;
+            var reason = message.IsDueToCancellation ? Utilities.ProjectClosed.ProjectClosedReason.ProjectCanceled : Utilities.ProjectClosed.ProjectClosedReason.ProjectClosed;
             Preferences.Instance.AddProjectThatWasClosedExternally(message.Content, reason);
         }
 
@@ -482,7 +473,7 @@ namespace EldeRex.AndroidShared.Services
             });
             var sketchLogger = new SketchLocalLogger(loggerComposite);
             IoCContainer.Instance.RegisterAsSingleton<IMobileLogger, CompositeLogger>(loggerComposite);
-            IoCContainer.Instance.RegisterAsSingleton<Sketch.Interface.ISketchLogger, SketchLocalLogger>(sketchLogger);
+            IoCContainer.Instance.RegisterAsSingleton<global::Sketch.Interface.ISketchLogger, SketchLocalLogger>(sketchLogger);
 
             AnalyticsWrapper.SharedInstance.Logger = consoleLogger;
         }
@@ -510,7 +501,7 @@ namespace EldeRex.AndroidShared.Services
             }
             catch (Exception e)
             {
-                IoCContainer.Instance.Resolve<IMobileLogger>().Log(MessageLevel.Verbose, MessageSensitivity.None, e.Message);
+                IoCContainer.Instance.Resolve<IMobileLogger>().Log(MessageLevel.Debug, MessageSensitivity.None, e.Message);
             }
         }
 

@@ -46,7 +46,7 @@ namespace EldeRex.AndroidShared.Utilities
             // the requested locale, so they follow any fallback.
             Preferences.Instance.RegionFormat = RegionLanguage.GetFormat(xwDesiredLocale.Name, RegionUtil.IsGlobal);
             var country = RegionLanguage.GetCountryType(Preferences.Instance.RegionFormat, RegionUtil.IsGlobal);
-            Preferences.Instance.DefaultCountry = CountryModel.GetFullCountryName(country);
+            Preferences.Instance.DefaultCountry = CountryModel.GetFullCountryName((Jalterel.Core.Project.CountryType)country);
             Preferences.Instance.DefaultCurrencySymbol = Cultures.CurrentInfo.NumberFormat.CurrencySymbol;
 
             if (isNewLocale)
@@ -72,7 +72,7 @@ namespace EldeRex.AndroidShared.Utilities
             }
             else
             {
-                RegionUtil.SetupRegionFromApplicationRegionEnum(appReg);
+                RegionUtil.SetupRegionFromApplicationRegionEnum((Core.Data.ApplicationRegionEnum)appReg);
                 cultureCode = RegionUtil.GetClosestSupportedCulture(locale.Language, locale.Country);
             }
 

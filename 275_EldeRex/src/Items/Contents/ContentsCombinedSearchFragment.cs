@@ -57,7 +57,7 @@ namespace EldeRex.Items.Contents
                 Retrieve(savedInstanceState, null);
 
             // Load search tabs 
-            _tabLayout = view.FindViewById<TabLayout>(Id.fragment_contents_search_tablayout);
+            _tabLayout = view.FindViewById<TabLayout>(Resource.Id.fragment_contents_search_tablayout);
             _tabLayout.AddOnTabSelectedListener(this);
             TabLayout.Tab tab = _tabLayout.NewTab();
             tab.SetTag(nameof(GeneralQuoteFragment));
@@ -183,7 +183,7 @@ namespace EldeRex.Items.Contents
 
             // Commit is asynchronous, so SelectedFragment may still return the old fragment until
             // the transaction runs.
-            ChildFragmentManager.BeginTransaction().Replace(Id.fragment_google_search_contents_container, fragment, _selectedFragmentTag).Commit();
+            ChildFragmentManager.BeginTransaction().Replace(Resource.Id.fragment_google_search_contents_container, fragment, _selectedFragmentTag).Commit();
         }
 
         public void OnTabUnselected(TabLayout.Tab tab)

@@ -295,7 +295,7 @@ namespace EldeRex.Items.Inventory
                 confirmDeleteGroupsDialogFragment.OnPositiveButton = bundle => DeleteSelectedGroup();
             }
 
-            _sketchButton.Visibility = ModelManager.CurrentProjectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.Sketch) && IsSketchLoaded ? ViewStates.Visible : ViewStates.Gone;
+            _sketchButton.Visibility = ModelManager.CurrentProjectModel.EstimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Sketch) && IsSketchLoaded ? ViewStates.Visible : ViewStates.Gone;
         }
 
         public override void OnPause()

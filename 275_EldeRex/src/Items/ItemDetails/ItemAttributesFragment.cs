@@ -34,7 +34,7 @@ namespace EldeRex.Items.ItemDetails
             recyclerView.SetPadding(recyclerView.PaddingLeft, recyclerView.PaddingTop, recyclerView.PaddingRight,
                 (int) Resources.GetDimension(Resource.Dimension.edit_item_fields_margin_bottom));
             _attributesAdapter = new StateAdapter(new StateViewHolderFactory(this), new StateSaverFactory());
-            var layoutManager = new Android.Support.V7.Widget.LinearLayoutManager(Context, Android.Widget.LinearLayout.Vertical, false);
+            var layoutManager = new Android.Support.V7.Widget.LinearLayoutManager(Context, Android.Support.V7.Widget.LinearLayoutManager.Vertical, false);
             recyclerView.SetLayoutManager(layoutManager);
             recyclerView.SetAdapter(_attributesAdapter);
 

@@ -74,7 +74,7 @@ namespace EldeRex.Items.ReferenceSearch
             _refSearchModel.UpdateItems();
             // The real results are written into the model, so the returned value only marks the
             // load as done and lets OnStartLoading skip reloading when the loader restarts.
-            return new String(); //just return something so it doesn't throw an error
+            return new String(""); //just return something so it doesn't throw an error
         }
         #endregion
     }

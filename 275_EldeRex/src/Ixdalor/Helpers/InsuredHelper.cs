@@ -100,7 +100,7 @@ namespace Ixdalor.Helpers
 		/// Mortgagees are shown only in the Jalterel One build and only when the mortgagee dialog
 		/// is available.
 		/// </summary>
-		public bool IsMortgageesShown => Shared.Util.Constants.IsJalterelOne() && _projectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.MortgageeDialog);
+		public bool IsMortgageesShown => Shared.Util.Constants.IsJalterelOne() && _projectModel.EstimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Mortgagee);
 
 		public int MaxNumberCharsProjectName => 20;
 
@@ -234,7 +234,7 @@ namespace Ixdalor.Helpers
 
 		public AddressModel GetDefaultAddressModel()
 		{
-			return new AddressModel(RegionLanguage.GetCountryType(_prefs.RegionFormat, RegionUtil.IsGlobal)) { AddressType = string.Empty };
+			return new AddressModel((Jalterel.Core.Project.CountryType)RegionLanguage.GetCountryType(_prefs.RegionFormat, RegionUtil.IsGlobal)) { AddressType = string.Empty };
 		}
 
 		/// <summary>
@@ -296,7 +296,7 @@ namespace Ixdalor.Helpers
 
 			// The roof request uses the claim rep contact when that feature is available and the
 			// estimator contact otherwise.
-			var roofDocUpdater = estimateData.Xm8State.IsAvailable(AvailableEnum.ClaimRep)
+			var roofDocUpdater = estimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ClaimRep)
 				? estimateData.EstimateDoc.Contacts.ClaimRep
 				: estimateData.EstimateDoc.Contacts.Estimator;
 

@@ -349,7 +349,7 @@ namespace EldeRex.Login.ViewModels
             {
                 if (_model.Instances.Count == 0)
                 {
-                    _onGetInstancesFailure.PostValue(LoginState.NO_INSTANCES_FOUND);
+                    _onGetInstancesFailure.PostValue(LoginState.NoInstanceFound);
                     return;
                 }
 

@@ -139,7 +139,7 @@ namespace EldeRex.Photos.Video
         {
             if (cookies != null)
             {
-                var builder = new Java.Lang.StringBuilder();
+                var builder = new System.Text.StringBuilder();
 
                 foreach (var cookie in cookies)
                 {

@@ -55,11 +55,11 @@ namespace EldeRex.Sketch.DimensionDialogs
             {
                 var controller = CurrentProjectModel.WorkspaceController;
                 // The grouping options for rooms come from a property whose default is
-                // GroupingType.None, and new rooms start ungrouped.
-                var groupingTypeProperty = new Property(PropID.DefaultToNewConditionWhenAutoMoveCopy, GroupingType.None, controller.IsMetric);
+                // GroupingType.Unknown, and new rooms start ungrouped.
+                var groupingTypeProperty = new Property(PropID.DefaultToNewConditionWhenAutoMoveCopy, GroupingType.Unknown, controller.IsMetric);
                 _model.GroupingTypeProperty = groupingTypeProperty;
                 SetGroupingNamesFromProperty();
-                _model.GroupingType = GroupingType.None;
+                _model.GroupingType = GroupingType.Unknown;
             }
         }
 

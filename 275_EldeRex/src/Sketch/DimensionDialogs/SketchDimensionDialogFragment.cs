@@ -487,7 +487,7 @@ namespace EldeRex.Sketch.DimensionDialogs
 
         /// <summary>
         /// A name matches a mapping by its key or by the display string of its type, ignoring case
-        /// under the current culture; the first match wins and no match gives Undefined.
+        /// under the current culture; the first match wins and no match gives Unknown.
         /// </summary>
         private GroupingType GetAutoPickedGroupType(string groupingName)
         {
@@ -518,7 +518,7 @@ namespace EldeRex.Sketch.DimensionDialogs
                 }
             }
 
-            return GroupingType.Undefined;
+            return GroupingType.Unknown;
         }
 
         #endregion
@@ -690,7 +690,7 @@ namespace EldeRex.Sketch.DimensionDialogs
             // convert it
             var groupType = GetAutoPickedGroupType(groupingName);
             // if the group type is valid (not undefined)
-            if (groupType != GroupingType.Undefined)
+            if (groupType != GroupingType.Unknown)
             {
                 // Only a recognised name changes the room type; other text leaves the current
                 // selection.

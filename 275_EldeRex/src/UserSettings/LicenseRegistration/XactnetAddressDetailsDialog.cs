@@ -521,7 +521,7 @@ namespace EldeRex.UserSettings.LicenseRegistration
 		{
 			if (view == _addressViewer)
 			{
-				var emptyAddress = new AddressModel(Core.Sys.RegionLanguage.GetCountryType(Preferences.Instance.RegionFormat, Shared.Util.RegionUtil.IsGlobal));
+				var emptyAddress = new AddressModel((Jalterel.Core.Project.CountryType)(int)Core.Sys.RegionLanguage.GetCountryType(Preferences.Instance.RegionFormat, Shared.Util.RegionUtil.IsGlobal));
 				// An empty type tells the editor that no address type has been chosen yet.
 				emptyAddress.AddressType = "";
 
