@@ -47,18 +47,7 @@ namespace Ixrerio.Tests
             int coverage = project.Adm.CoverageLossInfo.Coverages.AddCoverage(null, new CoverageDoc { Type = CovBaseType.Structural, Name = "Dwelling", PolicyLimit = 10000 });
             var room = new GroupingDoc { Code = "KITCHEN", Desc = "Kitchen", ID = project.NextAvailGrpID };
             Assert.True(project.AddNewGroup(project.RootGroup, null, room));
-            var line = TransferItemDoc.Create();
-            line.Cat = "DRY";
-            line.Sel = "1/2";
-            line.Act = "+";
-            line.Unit = "SF";
-            line.Desc = "Drywall";
-            line.Calc = "100";
-            line.Qty = 100;
-            line.KnownCoverageID = coverage;
-            TransferItemActivityDoc act = line.FindActivityCreateIfNeeded("+");
-            act.MatNCS = 1.00;
-            act.LabBase = 2.00;
+            var line = EstimateLines.Drywall(coverage);
             Assert.True(project.LIN_AppendItem(room.ID, project.NextAvailLinID, line, 0, LinInsertSource.Standard, true));
             return project;
         }

@@ -69,18 +69,7 @@ namespace Ixrerio.Tests
             var presenter = new EstimateItemViewPresenter(new EstimateItemViewModel(edpl, false, false));
 
             // 100 SF of drywall, material 1.00 and labor 2.00 a unit.
-            var line = TransferItemDoc.Create();
-            line.Cat = "DRY";
-            line.Sel = "1/2";
-            line.Act = "+";
-            line.Unit = "SF";
-            line.Desc = "Drywall";
-            line.Calc = "100";
-            line.Qty = 100;
-            line.KnownCoverageID = coverage;
-            TransferItemActivityDoc act = line.FindActivityCreateIfNeeded("+");
-            act.MatNCS = 1.00;
-            act.LabBase = 2.00;
+            var line = EstimateLines.Drywall(coverage);
             var container = new TransferContainerDoc();
             container.AddItem(line);
             presenter.AddItemsHandlingDuplicates(container);

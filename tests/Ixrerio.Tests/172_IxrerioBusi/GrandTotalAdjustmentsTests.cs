@@ -78,20 +78,9 @@ namespace Ixrerio.Tests
             var room = new GroupingDoc { Code = "KITCHEN", Desc = "Kitchen", ID = est.NextAvailGrpID };
             Assert.True(est.AddNewGroup(est.RootGroup, null, room));
 
-            var line = TransferItemDoc.Create();
-            line.Cat = "DRY";
-            line.Sel = "1/2";
-            line.Act = "+";
-            line.Unit = "SF";
-            line.Desc = "Drywall";
-            line.Calc = "100";
-            line.Qty = 100;
+            var line = EstimateLines.Drywall(coverage);
             line.Taxable = true;
             line.RawOPable = true;
-            line.KnownCoverageID = coverage;
-            TransferItemActivityDoc act = line.FindActivityCreateIfNeeded("+");
-            act.MatNCS = 1.00;
-            act.LabBase = 2.00;
             Assert.True(est.LIN_AppendItem(room.ID, est.NextAvailLinID, line, 0, LinInsertSource.Standard, true));
             return est;
         }
