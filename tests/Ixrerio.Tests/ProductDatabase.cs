@@ -4,6 +4,7 @@ using Core.Db.Database;
 using Core.Db.Tables;
 using Core.Sys;
 using Ixrerio.Db.Tables;
+using Ixrerio.Interface.ITables;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -44,6 +45,15 @@ namespace Ixrerio.Tests
                     string.Join("; ", failed.ConvertAll(f => f.ToString())));
             }
             return managers;
+        }
+
+        /// <summary>The program's state over a new product database, on instance 3 and profile 00.</summary>
+        public static Xm8State State(string dataPath, string database)
+        {
+            Xm8Tables tables = Create(dataPath, database).Ixrerio;
+            tables.Instance = 3;
+            tables.SetProfile("00");
+            return new Xm8State(tables);
         }
     }
 }

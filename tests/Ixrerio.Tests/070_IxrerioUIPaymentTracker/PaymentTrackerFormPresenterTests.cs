@@ -33,11 +33,7 @@ namespace Ixrerio.Tests
 
         private Xm8State NewState()
         {
-            Xm8TableManagers managers = ProductDatabase.Create(_dataPath, "payments");
-            Xm8Tables tables = managers.Ixrerio;
-            tables.Instance = 3;
-            tables.SetProfile("00");
-            return new Xm8State(tables);
+            return ProductDatabase.State(_dataPath, "payments");
         }
 
         /// <summary>A project with a dwelling coverage (limit 10,000) and 100 SF of drywall at 3.00 a unit.</summary>

@@ -28,11 +28,7 @@ namespace Ixrerio.Tests
 
         public LoginControllerTests()
         {
-            Xm8TableManagers managers = ProductDatabase.Create(_dataPath, "login");
-            Xm8Tables tables = managers.Ixrerio;
-            tables.Instance = 3;
-            tables.SetProfile("00");
-            _state = new Xm8State(tables);
+            _state = ProductDatabase.State(_dataPath, "login");
         }
 
         public void Dispose()
