@@ -21,7 +21,10 @@ namespace Ixrerio.Data.NetworkingModels
             Enterprise = 3,
 
             // Named by 130, which no version of the enum held; added at the end, no number moved.
-            SIGNIN = 4
+            SIGNIN = 4,
+
+            // Named by 275 (the Android app's Preferences.PushCertOptions), which no version of the enum held; added at the end, no number moved.
+            Prod = 5
         }
 
         /// <summary>

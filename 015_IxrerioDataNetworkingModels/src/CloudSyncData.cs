@@ -66,6 +66,11 @@ namespace Ixrerio.Data.NetworkingModels
             ItemHierarchy,
             MiscFiles,
             Qxml,
+            // Named by 275 (the app's global and profile syncs), which no version of the enum held; added at the end, no number moved.
+            Global,
+            Foldout,
+            Serial,
+            ControlUnits,
         }
 
         /// <summary>

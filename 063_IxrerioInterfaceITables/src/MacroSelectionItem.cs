@@ -48,5 +48,21 @@ namespace Ixrerio.Interface.ITables
 		{ 
 			set; get;
 		}
+
+		/// <summary>
+		/// The instance and the user id (Xid) the macro is stored under; a macro with Xid 0 is a standard one, not a
+		/// user's. Both stay 0 where the table records no owner.
+		/// </summary>
+		[DataMember]
+		public int Instance
+		{
+			set; get;
+		}
+
+		[DataMember]
+		public long Xid
+		{
+			set; get;
+		}
 	}
 }

@@ -138,6 +138,8 @@ namespace Core.Data
         UK = 78,
         Fusion = 79,
         // Named by 107 (Ixrerio.App.Helper's LaunchSpecial), which no version of the enum held; added at the end, no number moved.
-        Shared = 80
+        Shared = 80,
+        // Named by 275 (EldeRex's contact editor), which no version of the enum held; added at the end, no number moved.
+        UKSketch = 81
     }
 }

@@ -346,6 +346,10 @@ namespace Core.Data {
                 }
                 return _dataPathOverride;
             }
+            // The mobile start-up sets it (001's form), before anything reads it.
+            set {
+                _dataPathOverride = value;
+            }
         }
 
         [NotNull]

@@ -49,6 +49,19 @@ namespace Ixrerio.Busi.EstimateData
             }
         }
 
+        /// <summary>
+        /// Gives every form of the estimate a new ID and moves the image filters that named the old ID to it (Shared's
+        /// DuplicateProjectOperations asks it: a duplicated project's forms must not share IDs with the original's).
+        /// </summary>
+        public static void AssignNewFormsIdsAndAlterAssociatedFilterIds(EstData estData)
+        {
+            var estimateDoc = estData.EstimateDoc.GetDOM();
+            foreach (var formDoc in new FormsContainerDoc(estData).Forms.Items)
+            {
+                Ixrerio.Data.Forms.FormUtils.AssignNewFormIdsAndAlterAssociatedFilterIds(formDoc, estimateDoc);
+            }
+        }
+
         public string GetEstimateTimeZonePlatformSpecificId()
         {
             AddressDoc addressDoc;

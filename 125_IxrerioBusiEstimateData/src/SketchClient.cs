@@ -43,6 +43,15 @@ namespace Ixrerio.Busi.EstimateData
         }
 
         /// <summary>
+        /// The estimate's full translator (the host's Translator is only Sketch.Interface's ISketchTranslator). Named by
+        /// 275's SymbolsFlyout, which shows the symbol names through it; no version of SketchClient held it.
+        /// </summary>
+        public Ixrerio.Interface.ITables.Translator GetFullFeaturedTranslator()
+        {
+            return _estData.Translator;
+        }
+
+        /// <summary>
         /// A grouping code made from a display name: at most 12 characters, beginning with a letter.
         /// </summary>
         public static string GetValidCodeFromName(string name)

@@ -39,6 +39,9 @@ namespace Shared.Project
         bool HasPartialRoofReplacement { get; }
         bool HasPaidBillOnly { get; }
         bool HasWaiver { get; }
+        // From 260's copy (the other version of this interface): the loss page's index fields.
+        bool HasLossDateIndex { get; }
+        bool HasPolicyIndex { get; }
 
         // Claim Number
         bool ClaimNumberModifiable { get; }

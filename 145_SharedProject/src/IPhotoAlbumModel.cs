@@ -28,6 +28,11 @@ namespace Shared.Project
         bool IsAllPhotos { get; }
 
         /// <summary>
+        /// Whether the user may rename the album (the Android app's album list asks it).
+        /// </summary>
+        bool CanChangeName { get; }
+
+        /// <summary>
         /// Gets a value indicating whether this album is the
         /// unassigned photos album.
         /// </summary>

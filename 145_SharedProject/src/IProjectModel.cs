@@ -78,9 +78,7 @@ namespace Shared.Project
 #if false // PersonnelModel stays out (the Android app's personnel page, written against contact members and classes no version holds); only the Android app (275, not built) reads it.
         PersonnelModel Personnel { get; }
 #endif
-#if false // No version of ProjectModel implements it; only the Android app (275, not built) reads it.
         LossInformationModel LossInfo { get; }
-#endif
 #if false // the coverage page (CoverageLossModel and its coverage models) stays out; only the Android app (275, not built) reads it.
         CoverageLossModel Coverage { get; }
 #endif

@@ -247,6 +247,45 @@ namespace Shared.Project
         }
 
         /// <summary>
+        /// The album with this ID (260's copy holds it; the Android app's photo screens ask it): no ID means all
+        /// images, "-1" the unassigned album (missing from the tree while it has no media), else a depth-first search
+        /// from the root; null when none matches.
+        /// </summary>
+        public IPhotoAlbumModel GetAlbumById(string albumId)
+        {
+            if (string.IsNullOrEmpty(albumId))
+            {
+                return AllImagesAlbum;
+            }
+
+            if (albumId == "-1")
+            {
+                return UnassignedAlbum;
+            }
+
+            return GetAlbumById(albumId, RootAlbum);
+        }
+
+        IPhotoAlbumModel GetAlbumById(string albumId, IPhotoAlbumModel root)
+        {
+            if (root.ID == albumId)
+            {
+                return root;
+            }
+
+            foreach (var album in root.PhotoAlbums)
+            {
+                var possibleMatch = GetAlbumById(albumId, album);
+                if (possibleMatch != null)
+                {
+                    return possibleMatch;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
         /// Returns the index the album had in the custom section, or -1 when the section was never
         /// built or the album is not in it, so callers can update views by position.
         /// </summary>

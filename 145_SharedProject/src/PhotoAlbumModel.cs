@@ -54,6 +54,12 @@ namespace Shared.Project
 
         public string ID { get; }
 
+        /// <summary>
+        /// Only personal groups with an ID above 3 can be renamed (as 260's copy); albums without a personal
+        /// grouping doc never can.
+        /// </summary>
+        public bool CanChangeName => (_personalGroupingDoc?.ID ?? 0) > 3;
+
         public string Name
         {
             get

@@ -280,6 +280,11 @@ namespace Shared.Project
             _model.Refresh();
         }
 
+        public void SetMissingSalesTaxes()
+        {
+            _model.SetMissingSalesTaxes();
+        }
+
         public void ReloadModel()
         {
             _model.ReloadModel();

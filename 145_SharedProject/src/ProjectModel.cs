@@ -226,7 +226,6 @@ namespace Shared.Project
                                        _xm8Operations.IsAvailable(AvailableEnum.DepGroups) ||
                                        _xm8Operations.IsAvailable(AvailableEnum.Itemset);
 
-#if false // ReportTextModel stays out (the Android app's report text page, written against the mobile company header and opening statement tables); only the Android app (275) reads it.
         public bool ShouldShowReportText
         {
             get
@@ -239,7 +238,6 @@ namespace Shared.Project
                        reportText.ShouldShowClosingStatement;
             }
         }
-#endif
 
         public bool ShouldShowSketchDecks => _xm8Operations.IsAvailable(AvailableEnum.NFMCXactSketchDecks);
 
@@ -278,8 +276,7 @@ namespace Shared.Project
             return result && !GlobalXm8StateWrapper.Xm8State.Xm8Tables.Estimate.Exists(profileCode, formattedProjectCode);
         }
 
-#if false // Written against project and policy types no version of the enums holds (ProjectType.Residential/HOI, PolicyTypeEnum.HOI/Undefined); its only caller is the Android app (275), not built.
-        public bool CreateEstimate(string profileCode, string code = null, ProjectType projectType = ProjectType.Residential, LossTypeData typeOfLossData = null)
+        public bool CreateEstimate(string profileCode, string code = null, ProjectType projectType = ProjectType.Standard, LossTypeData typeOfLossData = null)
         {
             // The profile must be switched first because code generation, validation and estimate
             // creation below all work against the current profile.
@@ -312,9 +309,9 @@ namespace Shared.Project
             // GenerateProjectGUIDIfNecessary.
             EstimateData.EstimateDoc.Info.ProjectGUID = Guid.NewGuid().ToString();
             EstimateData.EstimateDoc.Info.ProjType = projectType;
-            // Only the HOI project type maps to an HOI policy; every other type leaves the policy
-            // type Undefined.
-            EstimateData.EstimateDoc.Adm.CoverageLossInfo.PolicyType = projectType == ProjectType.HOI ? PolicyTypeEnum.HOI : PolicyTypeEnum.Undefined;
+            // A FEMA flood project gets a flood policy; every other type gets regular (residential)
+            // coverages.
+            EstimateData.EstimateDoc.Adm.CoverageLossInfo.PolicyType = projectType == ProjectType.FemaFlood ? CovLossInfoDoc.PolicyTypeEnum.Flood : CovLossInfoDoc.PolicyTypeEnum.Residential;
             // Defaults are filled after the fields above are set, so they can depend on project
             // type and metric setting.
             _xm8Operations.FillEstimateDefaults(EstimateData);
@@ -351,7 +348,6 @@ namespace Shared.Project
             
             return true;
         }
-#endif
 
         public void VerifySketchDocsAreInGrouping(bool isListView)
         {
@@ -706,8 +702,6 @@ namespace Shared.Project
 
         }
         
-#if false // Written against measurement lists the built EstimateDoc lacks (PropertyMeasurements, InteriorMeasurements,
-          // RoofMeasurementDoc.Measurements); only the Android app (275) calls it.
         public bool CopyIntoEstData(EstimateDoc updateData)
         {
             var ed = EstimateData;
@@ -718,11 +712,13 @@ namespace Shared.Project
             var rmDocs = updateData.RoofMeasurements;
             var ed_rmDocs = ed.EstimateDoc.RoofMeasurements;
 
+#if false // The built EstimateDoc (194) holds no property or interior measurement lists (035's lists are of the other XactDoc family).
             var pmDocs = updateData.PropertyMeasurements;
             var ed_pmDocs = ed.EstimateDoc.PropertyMeasurements;
 
             var imDocs = updateData.InteriorMeasurements;
             var ed_imDocs = ed.EstimateDoc.InteriorMeasurements;
+#endif
 
             // Using clause added for Add Structure.  Measurements in the update data
             // should be copied to the EstData regardless of whether it is a new estimate or not
@@ -744,6 +740,7 @@ namespace Shared.Project
                 ed.EstimateDoc.Contacts.Client.Addresses = updateData.Contacts.Client.Addresses;
             }
 
+#if false // No property measurement list in the built EstimateDoc (see above).
             // Copy the property measurements
             if (pmDocs.Count > 0)
             {
@@ -772,11 +769,13 @@ namespace Shared.Project
                 }
             }
 
+#endif
+
             // Copy the roof measurements
             if (rmDocs.Count > 0)
             {
                 var currRMDoc = rmDocs[0];
-                if (currRMDoc.Measurements != null && currRMDoc.Measurements.Length != 0)
+                if (currRMDoc.RoofMeasurements != null && currRMDoc.RoofMeasurements.Length != 0)
                 {
                     if (rmDocs.GetFirst(out var rmDoc))
                     {
@@ -788,7 +787,7 @@ namespace Shared.Project
                             newItem.IsProperty = false;
                             newItem.ID = ed_rmDocs.NextAvailID();
                             newItem.ProviderName = newItem.GetProviderName(true);
-                            newItem.DateImported = new XWDateTime(DateTime.Now, SaveFormat.TimeStamp); //XACT-9600 MET-265
+                            newItem.DateImported = new XWDateTime(DateTime.Now, SaveFormat.DateTime); //XACT-9600 MET-265 (the date and time of the import)
                             ed_rmDocs.Add(newItem);
                             hasAdded = true;
                         } while (rmDocs.GetNext(ref rmDoc));
@@ -796,6 +795,7 @@ namespace Shared.Project
                 }
             }
 
+#if false // No interior measurement list in the built EstimateDoc (see above).
             // Copy the interior measurements
             if (imDocs.Count > 0)
             {
@@ -819,6 +819,9 @@ namespace Shared.Project
                 }
             }
 
+#endif
+
+#if false // Adds a parallel property measurement entry and reads the update's property list: the built EstimateDoc has none.
             // If no measurements were successfully added, create a structure and
             // add the sketch wrapdoc as a roof.  This way, users updating in car will get their
             // roof in a structure, assuming the update data contains a wrapdoc
@@ -852,6 +855,7 @@ namespace Shared.Project
                 parallelPMDoc.ID = ed_pmDocs.NextAvailID();
                 ed_pmDocs.Add(parallelPMDoc);
             }
+#endif
 
             // Returns true only when at least one measurement was copied from the lists; the
             // sketch fallback alone reports false.
@@ -862,7 +866,6 @@ namespace Shared.Project
 
             return true;
         }
-#endif
 
         /// <summary>
         /// Models the items currently inside of this estimate
@@ -898,17 +901,14 @@ namespace Shared.Project
         public global::CustomForms.Shared.FormsListModel FormsList => new global::CustomForms.Shared.FormsListModel(EstimateData);
         public IAdminInfoModel AdminInfo => new AdminInfoModel(EstimateData, _xm8Operations);
         public ScopeTypeModel ScopeType => _scopeType ?? (_scopeType = new ScopeTypeModel(_xm8Operations));
-#if false // the coverage page (CoverageLossModel and its coverage models) stays out; only the Android app (275) reads it.
-        public CoverageLossModel Coverage => new CoverageLossModel(EstimateData, _xm8Operations);
-#endif
+        public CoverageLossModel Coverage => new CoverageLossModel(EstimateData, _xm8Operations, IsXactContentsInstance);
+        public LossInformationModel LossInfo => new LossInformationModel(EstimateData.EstimateDoc.Adm, EstimateData.Xm8State.Xm8Tables.ProfileData,
+            new LossSettings(EstimateData.EstimateDoc.Info, EstimateData.EstimateDoc.Adm.CoverageLossInfo, EstimateData.Xm8State),
+            EstimateData.Xm8State.Translator, _xm8Operations, EstimateData.EstimateDoc.Info.IsFemaFlood);
         public DatesModel Dates => new DatesModel(EstimateData.EstimateDoc.Info, EstimateData.EstimateDoc.Adm, new Xm8EstimateOperations(EstimateData.Xm8State));
-#if false // PersonnelModel stays out (the Android app's personnel page, written against contact members and classes no version holds); only the Android app (275) reads it.
         public PersonnelModel Personnel => new PersonnelModel(EstimateData, new Xm8EstimateOperations(EstimateData.Xm8State), _contactsDataSource);
-#endif
         public AddOnsModel Addons => new AddOnsModel(_xm8Operations, new Xm8EstDataOperations(EstimateData), _itemEntryOperations, EstimateData.EstimateDoc.Info.HasParent);
-#if false // ReportTextModel stays out (the Android app's report text page, written against the mobile company header and opening statement tables); only the Android app (275) reads it.
         public ReportTextModel ReportText => new ReportTextModel(EstimateData.EstimateDoc.Info.ProfileCode, EstimateData.EstimateDoc.Prm, new Xm8EstimateOperations(EstimateData.Xm8State));
-#endif
         public PricingModel Pricing
         {
             get

@@ -14,9 +14,10 @@ namespace Shared.Project
     public class TypeOfLossModel
     {
         private readonly IProfileData _profileData;
-        private readonly ITranslator _translator;
+        // The state's translator (Core.Interface.ITables'): nothing implements Jalterel.Core.Pricelist's ITranslator.
+        private readonly Core.Interface.ITables.Translator _translator;
 
-        public TypeOfLossModel(IProfileData profileData, ITranslator translator)
+        public TypeOfLossModel(IProfileData profileData, Core.Interface.ITables.Translator translator)
         {
             _profileData = profileData;
             _translator = translator;

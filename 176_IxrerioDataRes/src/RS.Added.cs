@@ -275,5 +275,15 @@ namespace Ixrerio.Data.Res
 		public static string VALBENIX_ITEMS_MASS_CHANGE([NotNull] object arg0) { return RC.GetStr("VALBENIX_ITEMS_MASS_CHANGE", arg0); }
 		[NotNull]
 		public static string COV_SHARED_DEPENDENCY_WARNING([NotNull] object arg0, [NotNull] object arg1) { return RC.GetStr("COV_SHARED_DEPENDENCY_WARNING", arg0, arg1); }
+
+		// Named by the Android app (275: the loss page's roof replacement choice "no roof damage"), which no
+		// version of RS held; looked up like the others.
+		[NotNull]
+		public static string NO_ROOF_DAMAGE { get { return RC.GetStr("NO_ROOF_DAMAGE"); } }
+
+		// Named by the Android app (275: the deductible calculator's title), which no version of RS held; looked up
+		// like the others.
+		[NotNull]
+		public static string DEDUCTIBLE_CALCULATOR { get { return RC.GetStr("DEDUCTIBLE_CALCULATOR"); } }
 	}
 }

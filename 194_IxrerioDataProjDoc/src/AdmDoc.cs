@@ -897,6 +897,23 @@ namespace Ixrerio.Data.ProjDoc
             set { Write(ATTR_ESTIMATION_CHANNEL, value); }
         }
 
+        // Named by 260's LossInformationModel (the loss page's policy index and loss date index, the fields
+        // 172's RequiredField PolicyIndex and LossDateIndex rules name), which no version of AdmDoc held.
+        private static readonly XMLTag ATTR_POLICY_INDEX = XMLTagStrings.GetTag("policyIndex");
+        private static readonly XMLTag ATTR_LOSS_DATE_INDEX = XMLTagStrings.GetTag("lossDateIndex");
+
+        public string PolicyIndex
+        {
+            get { return ReadString(ATTR_POLICY_INDEX); }
+            set { Write(ATTR_POLICY_INDEX, value); }
+        }
+
+        public string LossDateIndex
+        {
+            get { return ReadString(ATTR_LOSS_DATE_INDEX); }
+            set { Write(ATTR_LOSS_DATE_INDEX, value); }
+        }
+
         public void RemoveCollaboratedEstimates()
         {
             RemoveAttribute(ATTR_COLLABORATED_ESTIMATES);

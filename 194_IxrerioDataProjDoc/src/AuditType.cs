@@ -221,6 +221,8 @@ namespace Ixrerio.Data.ProjDoc
 		GROUP_ADD = 1083,
 		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
 		ProjectTotalsCalculated = 1084,
-		ReCalculate = 1085
+		ReCalculate = 1085,
+		// Named by 260 (Shared.Project's ApplyMacroModel: a macro whose sketch part could not run), which no version of the enum held; added at the end, no number moved.
+		MACRO_FAILED = 1086
 	}
 }

@@ -202,6 +202,16 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         /// <summary>
+        /// The type as the document stores it ("Kitchen", "Non_Room", ...; empty when unset), the room code the
+        /// suggested-items requests send.
+        /// </summary>
+        public string GroupingTypeStorageString
+        {
+            [SchemaMethod(ExcludeFromSchema = true)]
+            get { return ReadString(ATTR_TYPE); }
+        }
+
+        /// <summary>
         /// Gets or sets the data source of the <see cref="GroupingDoc">grouping</see>.
         /// </summary>
         public GroupingSource Source

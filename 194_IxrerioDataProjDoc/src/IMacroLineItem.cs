@@ -12,6 +12,7 @@ namespace Ixrerio.Data.ProjDoc
 		string Cat { get; }
 		string Sel { get; }
 		string CompCode { get; }
+		bool IsComponent { get; }
 		string Act { get; }
 		bool UseDefaultAct { get; }
 		string Calc { get; }

@@ -1110,6 +1110,34 @@ namespace Core.Interface.ITables
             SetOverrides();
         }
 
+        /// <summary>
+        /// The overrides 275's settings page keeps in a file and hands back at start-up: each value goes to the
+        /// override of the same name (null clears it); names no override has are skipped.
+        /// </summary>
+        public static void SetOverrides(System.Collections.Generic.Dictionary<Jalterel.Core.Project.AvailableEnum, bool?> overrides)
+        {
+            foreach (var pair in overrides)
+                OverrideField(pair.Key.ToString())?.SetValue(null, pair.Value);
+        }
+
+        /// <summary>The overrides in force under the settings page's names, as a copy it edits.</summary>
+        public static System.Collections.Generic.Dictionary<Jalterel.Core.Project.AvailableEnum, bool?> GetCopyOfOverrides()
+        {
+            var copy = new System.Collections.Generic.Dictionary<Jalterel.Core.Project.AvailableEnum, bool?>();
+            foreach (Jalterel.Core.Project.AvailableEnum value in Enum.GetValues(typeof(Jalterel.Core.Project.AvailableEnum)))
+            {
+                var field = OverrideField(value.ToString());
+                if (field != null && !copy.ContainsKey(value))
+                    copy.Add(value, (bool?)field.GetValue(null));
+            }
+            return copy;
+        }
+
+        private static System.Reflection.FieldInfo OverrideField(string name)
+        {
+            return typeof(AvailableOverrides).GetField("_" + name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        }
+
         #region Properties
 
         /// <summary>

@@ -13,8 +13,6 @@ using Ixrerio.Data.Forms;
 
 namespace Shared.Forms
 {
-#if false // Called only by the Android app (275); it lists the XML forms through XmlFormListHelper, which needs a
-          // general data provider the desktop estimate does not hold.
     /// <summary>
     /// This is a FormList that manages EstDoc forms and XML forms... combining them into the same list (as best it can).
     ///
@@ -231,5 +229,4 @@ namespace Shared.Forms
             AvailableForms.AddRange(all);
         }
     }
-#endif
 }

@@ -8,6 +8,10 @@ namespace Shared.Project
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Data.ProjDoc;
     using global::Xm8Operations;
+    // The coverage types and data the estimate's coverage documents and EstData hand (Ixrerio.Data's).
+    using CovBaseType = Ixrerio.Data.CovBaseType;
+    using CoverageData = Ixrerio.Data.CoverageData;
+    using Coverage = Ixrerio.Data.Coverage;
 
     public abstract class BaseCoverageModel
 	{
@@ -49,7 +53,7 @@ namespace Shared.Project
             get { return string.Format("{0}{1}", this.CoverageBase.IDPrefix, this.ID); }
 		}
         /// <summary>
-        /// For FEMA flood estimates, a detached garage shows a percentage of the Other Structures
+        /// For FEMA flood estimates, a detached garage shows a percentage of the Building
         /// limit. For example, a 10 percent limit on 50000 shows 5000. A read-only ICC coverage
         /// shows 0.
         /// </summary>
@@ -57,12 +61,12 @@ namespace Shared.Project
         {
             get
             {
-                if (this._estData.EstimateDoc.Info.IsFemaFlood())
+                if (this._estData.EstimateDoc.Info.IsFemaFlood)
                 {
                     switch ((CoverageId)this.CoverageBase.ID)
                     {
                         case CoverageId.DetachedGarage:
-                            return this._estData.GetPolicyLimit((int) CoverageId.OtherStructures) * this.CoverageBase.PolicyLimit / 100d;
+                            return this._estData.GetPolicyLimit((int) CoverageId.Building) * this.CoverageBase.PolicyLimit / 100d;
                         case CoverageId.ICC:
                             if (this.IsReadOnly)
                                 return 0;
@@ -86,7 +90,7 @@ namespace Shared.Project
 
 		public bool IsDeductibleCreditAvailable
 		{
-			get { return _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum._AVL_ENABLE_DEDUCT_CREDIT); }
+			get { return _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.DeductibleCredit); }
 		}
 
 		public int MaxLengthPolicyLimitAndDeductibleField
@@ -128,24 +132,16 @@ namespace Shared.Project
 		}
 
         /// <summary>
-        /// Coverage types after lossOfUseBase are listed except contentsAndSpecificBase. Types up
-        /// to and including it are left out for contents instances.
+        /// The coverage types a coverage can take: the structural ones are left out for contents
+        /// instances.
         /// </summary>
         public List<string> GetAvailableCoverageTypes()
         {
             List<string> coverageTypes = new List<string>();
-            foreach (CovBaseType covType in System.Enum.GetValues(typeof (CovBaseType)))
+            foreach (CovBaseType covType in new[] { CovBaseType.Structural, CovBaseType.OtherStructures, CovBaseType.Contents })
             {
-                if (covType > CovBaseType.lossOfUseBase)
-                {
-                    if (covType == CovBaseType.contentsAndSpecificBase)
-                        continue;
-                }
-                else
-                {
-                    if (this._isXactContentsInstance)
-                        continue;
-                }
+                if (covType != CovBaseType.Contents && this._isXactContentsInstance)
+                    continue;
                 coverageTypes.Add(Coverage.GetDescriptionFromType(covType));
             }
             return coverageTypes;

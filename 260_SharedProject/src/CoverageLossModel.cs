@@ -14,6 +14,10 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Xm8Operations;
 using Jalterel.Core.Project.Extensions.ProjDoc;
+// The estimate operations' IsAvailable takes Jalterel's; the coverage type is the coverage documents' (Ixrerio.Data's).
+using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
+using CovBaseType = Ixrerio.Data.CovBaseType;
+using JRS = Jalterel.Core.ResourceStrings.Data.RS;
 
 namespace Shared.Project
 {
@@ -42,10 +46,12 @@ namespace Shared.Project
                 // kept for the life of this model.
                 if (_floodDefaultsDoc == null)
                 {
-                    _estData.Xm8State.CoreTables.GlobalData.Get(
-                        Core.Interface.ITables.GlobalDataType.FloodCoverageDefaults, out byte[] docData);
                     _floodDefaultsDoc = new FloodCoverageDefaultsDoc();
-                    _floodDefaultsDoc.Load(docData, true);
+                    if (_estData.Xm8State.CoreTables.GlobalData.Get(
+                        Core.Interface.ITables.GlobalDataType.FloodCoverageDefaults, out Core.Sys.XactDoc docData) && docData != null)
+                    {
+                        _floodDefaultsDoc.CloneReferenceFrom(docData);
+                    }
                 }
                 return _floodDefaultsDoc;
             }
@@ -54,7 +60,7 @@ namespace Shared.Project
         #region Deductible Credit
 
         public bool IsDeductibleCreditAvailable =>
-                _xm8Operations.IsAvailable(AvailableEnum.ApplyDeductibleCreditDefault);
+                _xm8Operations.IsAvailable(AvailableEnum.DeductibleCredit);
 
         public bool IsDeductibleCreditBasedOnXmlAttributeAvailable
         {
@@ -62,17 +68,20 @@ namespace Shared.Project
             {
                 // This needs both the feature flag and the first coverage's attribute. With no
                 // coverages it is false.
-                return _xm8Operations.IsAvailable(AvailableEnum.ShowAvailableDeductibleCreditInUI) &&
+                return _xm8Operations.IsAvailable(AvailableEnum.DeductibleCreditBasedOnXmlAttribute) &&
                     Coverages?.FirstOrDefault()?.ShowAvailableDeductibleCreditInUI == true;
             }
         }
         public bool ShouldShowAvailableDeductibleCredit => IsDeductibleCreditBasedOnXmlAttributeAvailable;
         public double AvailableDeductibleCredit => Coverages?.FirstOrDefault()?.AvailableDeductibleCredit ?? 0;
-        public string DeductibleCreditLabel => DeductibleLabel.GetDeductibleCreditLabel(
-            _estData.GetGeneralDataProvider(),
-            IsDeductibleCreditBasedOnXmlAttributeAvailable);
+        // The labels Jalterel's DeductibleLabel chooses, asked through the estimate operations (EstData hands no
+        // general data provider).
+        public string DeductibleCreditLabel =>
+            IsDeductibleCreditBasedOnXmlAttributeAvailable ? JRS.DEDUCTIBLE_REDUCTION_AMOUNT :
+            _xm8Operations.IsAvailable(AvailableEnum.DeductibleCreditBasedOnXmlAttribute) ? JRS.APPLIED_DRA :
+            _xm8Operations.IsAvailable(AvailableEnum.DeductibleRewardDisplay) ? JRS.DEDUCTIBLE_REWARD : JRS.DEDUCTIBLE_CREDIT;
         public string DeductibleCreditAvailableLabel =>
-            DeductibleLabel.GetDeductibleCreditAvailableLabel(_estData.GetGeneralDataProvider());
+            _xm8Operations.IsAvailable(AvailableEnum.DeductibleCreditBasedOnXmlAttribute) ? JRS.AVAILABLE_DRA : JRS.AVAILABLE_DEDUCTIBLE_CREDIT;
 
         #endregion Deductible Credit
 
@@ -87,7 +96,7 @@ namespace Shared.Project
             _xm8Operations = xm8Operations;
             // Whether this is a FEMA flood estimate is read once here. UpdateCoverages uses it to
             // apply the flood editing rules and the name filter.
-            IsFema = _estData.EstimateDoc.Info.IsFemaFlood();
+            IsFema = _estData.EstimateDoc.Info.IsFemaFlood;
             IsXactContentsInstance = isXactContentsInstance;
         }
 
@@ -188,7 +197,7 @@ namespace Shared.Project
         {
             get
             {
-                return !IsReadOnly && _xm8Operations.IsAvailable(AvailableEnum.ApplyDeductibleAcrossCoveragesEditable);
+                return !IsReadOnly && _xm8Operations.IsAvailable(AvailableEnum.CanEditApplyDeductibleAcrossAllCoverages);
             }
         }
 
@@ -209,7 +218,7 @@ namespace Shared.Project
         {
             get
             {
-                return !IsReadOnly && _xm8Operations.IsAvailable(AvailableEnum.ApplyBuildingSingleLimitEditable);
+                return !IsReadOnly && _xm8Operations.IsAvailable(AvailableEnum.CanEditApplyLimits);
             }
         }
 
@@ -337,7 +346,7 @@ namespace Shared.Project
             }
             ClearCoverageLists();
 
-            var coverageModels = CreateCoverageModels(_estData.EstimateDoc.Adm.CoverageLossInfo.Coverages);
+            var coverageModels = CreateCoverageModels(_estData.EstimateDoc.Adm.CoverageLossInfo.Coverages.Items.Cast<CoverageDoc>());
             var combinedCoverageModels = CreateCombinedCoverageModels(_estData.EstimateDoc.Adm.CoverageLossInfo.CombinedCoverages);
             // Union drops duplicates by reference equality. The models are all new instances, so
             // in practice it only concatenates the two lists.
@@ -535,7 +544,7 @@ namespace Shared.Project
             var model = new CoverageModel(_estData, _xm8Operations, new CoverageDoc(), IsXactContentsInstance);
             if (IsXactContentsInstance)
             {
-                model.CoverageType = CovBaseType.Personal;
+                model.CoverageType = CovBaseType.Contents;
             }
             return model;
         }

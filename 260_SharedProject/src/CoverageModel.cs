@@ -13,6 +13,13 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Xm8Operations;
 using AuditType = Ixrerio.Data.ProjDoc.AuditType;
+// The coverage types and data the coverage documents and EstData hand (Ixrerio.Data's), the summary links of
+// EstData's QuickLookup, and the activity helper that knows removes.
+using CovBaseType = Ixrerio.Data.CovBaseType;
+using CoverageData = Ixrerio.Data.CoverageData;
+using QLLinItem = Ixrerio.Busi.EstimateData.QLLinItem;
+using Activity = Jalterel.Core.Calculations.Activity;
+using DeprecType = Core.Data.Estimation.DeprecType;
 
 namespace Shared.Project
 {
@@ -47,9 +54,9 @@ namespace Shared.Project
 		{
 			_coverageDoc = coverageDoc;
 			_lastAuditFactor = coverageDoc.Factor;
-			_isFactorItems = _estData.Xm8State.IsAvailable(AvailableEnum.XAvCalcHalfTaxForTaxRate);
-			_isFactorOnlyReplaceItems = _estData.Xm8State.IsAvailable(AvailableEnum.XAvCalcHalfTaxOfTaxRate);
-			_isFactorAllExceptRemoveItems = _estData.Xm8State.IsAvailable(AvailableEnum.XAvDeployAdjusterMobileApp);
+			_isFactorItems = _xm8Operations.IsAvailable(AvailableEnum.FactorItems);
+			_isFactorOnlyReplaceItems = _xm8Operations.IsAvailable(AvailableEnum.FactorOnlyReplaceItems);
+			_isFactorAllExceptRemoveItems = _xm8Operations.IsAvailable(AvailableEnum.FactorAllExceptRemoveItems);
 			// Coverages of an estimate that has a parent are opened read-only.
 			IsReadOnly = _estData.EstimateDoc.Info.HasParent;
 		}
@@ -109,12 +116,12 @@ namespace Shared.Project
 
 		public bool CoverageFactorIsAvailable
 		{
-			get { return _estData.Xm8State.IsAvailable(AvailableEnum.UNtax); }
+			get { return _xm8Operations.IsAvailable(AvailableEnum.CoverageFactor); }
 		}
 
 		public bool ApplyFactorIsAvailable
 		{
-			get { return _estData.Xm8State.IsAvailable(AvailableEnum.XAvisContentsInstance); }
+			get { return _xm8Operations.IsAvailable(AvailableEnum.ApplyFactor); }
 		}
 
 		public bool ApplyFactor
@@ -246,7 +253,7 @@ namespace Shared.Project
 			}
 
 			// Always appended last as the entry for creating a new coverage.
-			result.Add(new CoverageData(RS.MOBILE_NEW_COVERAGE, CovBaseType.SharedLimits));
+			result.Add(new CoverageData(RS.MOBILE_NEW_COVERAGE, CovBaseType.PlaceHolder));
 
 			return result.Select(x => Translator.CoverageDescToDisplay(x.Name)).ToList();
 		}
@@ -310,23 +317,23 @@ namespace Shared.Project
 
 					if (sumItemDoc.ApplyFactor)
 					{
-						// For each flagged item, every linked line item gets whole-dollar
-						// depreciation of zero, in both its summary reference and its link.
-						int numItemLinLinks = _estData.GetSumNumLinLinks(sumItemDoc.ID);
+						// For each flagged item, every linked line item gets a depreciation amount
+						// of zero, in both its summary reference and its link.
+						int numItemLinLinks = _estData.QuickLookup.GetSumNumLinLinks(sumItemDoc.ID);
 						for (int i = 0; i < numItemLinLinks; i++)
 						{
-							QLLinItem linItemBase = _estData.GetSumNthLinLink(sumItemDoc.ID, i);
+							QLLinItem linItemBase = _estData.QuickLookup.GetSumNthLinLink(sumItemDoc.ID, i);
 							ItemDoc itemDoc = null;
 							ItemSummaryRefDoc summaryRefDoc = null;
 							// Line items that cannot be loaded, or have no summary reference, are
 							// skipped.
-							if (_estData.EstimateDoc.Get(linItemBase.LinID, ref itemDoc))
+							if (_estData.EstimateDoc.Get(linItemBase.LinID, out itemDoc))
 							{
-								if (itemDoc.GetSummaryRef(ref summaryRefDoc))
+								if (itemDoc.GetSummaryRef(out summaryRefDoc))
 								{
-									summaryRefDoc.DepreciationType = DeprecType.WholeDollar;
+									summaryRefDoc.DepreciationType = DeprecType.Amount;
 									summaryRefDoc.Depreciation = 0D;
-									linItemBase.DeprecType = DeprecType.WholeDollar;
+									linItemBase.DeprecType = DeprecType.Amount;
 									linItemBase.Deprec = 0D;
 								}
 							}
@@ -412,7 +419,7 @@ namespace Shared.Project
 			{
 				if (WriteToAuditTrail)
 				{
-					_estData.ProjectAuditTrailFromTo(AuditType.YAutotaxState, _lastAuditFactor.ToString(), factor.ToString(), _coverageDoc.Name, "", "", "");
+					_estData.ProjectAuditTrailFromTo(AuditType.CovFactor, _lastAuditFactor.ToString(), factor.ToString(), _coverageDoc.Name, "", "", "");
 					_lastAuditFactor = factor;
 				}
 
@@ -420,7 +427,7 @@ namespace Shared.Project
 
 				if (_isFactorItems)
 				{
-					// The XAvCalcHalfTaxForTaxRate mode takes precedence and always uses the
+					// The FactorItems mode takes precedence and always uses the
 					// default path, whatever the other two flags say.
 					SetAllItemFactorsForCoverageToNull(false, false);
 				}
@@ -434,7 +441,7 @@ namespace Shared.Project
 			}
 			else if (WriteToAuditTrail)
 			{
-				_estData.ProjectAuditTrailFromTo(AuditType.YAutotaxState, _lastAuditFactor.ToString(), factor.ToString(), _coverageDoc.Name, "", "", "");
+				_estData.ProjectAuditTrailFromTo(AuditType.CovFactor, _lastAuditFactor.ToString(), factor.ToString(), _coverageDoc.Name, "", "", "");
 				_lastAuditFactor = factor;
 			}
 			return false;

@@ -40,7 +40,7 @@ namespace Shared.Project
         private readonly string OtherUntranslated = RC.GetCultureStr("OTHER", "en-US");
         public AdmDoc Adm { get; }
 
-        public bool IsContractorType => _xm8Operations != null && _xm8Operations.IsAvailable(AvailableEnum.PricerIsContractor);
+        public bool IsContractorType => _xm8Operations != null && _xm8Operations.IsAvailable(AvailableEnum.Contractor);
 
         public LossInformationModel(AdmDoc adm, IProfileData profileData, ILossSettings lossSettings,
             Translator translator, IXm8EstimateOperations xm8Operations, bool isFemaFlood)
@@ -142,7 +142,7 @@ namespace Shared.Project
         /// Unlike IsContractorType, this does not check _xm8Operations for null and throws if none
         /// was supplied.
         /// </summary>
-        public bool ShouldShowAdjusterFileNumber => _xm8Operations.IsAvailable(AvailableEnum.HasAdjusterFileNumber);
+        public bool ShouldShowAdjusterFileNumber => _xm8Operations.IsAvailable(AvailableEnum.AdjFileNumVisible);
 
         public bool IsClaimReadOnly => _lossSettings.IsClaimReadOnly;
 
@@ -190,7 +190,9 @@ namespace Shared.Project
         /// </summary>
         private static string UnformattedProjectNamesClaimNumberMask => new string('c', 30);
 
+#if false // No caller; Core.Data's MaskType holds no AllUpperCase or EndorsementString (mask kinds of another version).
         public MaskType ClaimNumberMaskType => MaskType.AllUpperCase;
+#endif
 
         public string AdjusterFileNumber
         {
@@ -225,6 +227,7 @@ namespace Shared.Project
 
         private static string UnformattedProjectNamesPolicyNumberMask => new string('c', 20);
 
+#if false // No caller; Core.Data's MaskType holds no AllUpperCase or EndorsementString (mask kinds of another version).
         public MaskType PolicyNumberMaskType
         {
             get
@@ -237,11 +240,12 @@ namespace Shared.Project
                 return MaskType.EndorsementString;
             }
         }
+#endif
         
         public PolicyTypeEnum PolicyType
         {
-            get { return Adm.CoverageLossInfo.PolicyType; }
-            set { Adm.CoverageLossInfo.PolicyType = value; }
+            get { return (PolicyTypeEnum)Adm.CoverageLossInfo.PolicyType; }
+            set { Adm.CoverageLossInfo.PolicyType = (CovLossInfoDoc.PolicyTypeEnum)value; }
         }
 
         /// <summary>
@@ -362,7 +366,9 @@ namespace Shared.Project
 
         private static string UnformattedProjectNamesCatCodeMask => new string('T', 15);
 
+#if false // No caller; Core.Data's MaskType holds no AllUpperCase or EndorsementString (mask kinds of another version).
         public MaskType CatCodeMaskType => MaskType.AllUpperCase;
+#endif
 
         public string FileNumber
         {
@@ -372,7 +378,9 @@ namespace Shared.Project
 
         public string FileNumberMask => new string('c', 36);
 
+#if false // No caller; Core.Data's MaskType holds no AllUpperCase or EndorsementString (mask kinds of another version).
         public MaskType FileNumberMaskType => MaskType.AllUpperCase;
+#endif
 
         public double Deductible
         {
@@ -396,12 +404,8 @@ namespace Shared.Project
                 if (!string.IsNullOrEmpty(Adm.CoverageLossInfo.TOLCode) &&
                     !tolList.Any(tol => tol.Code == Adm.CoverageLossInfo.TOLCode))
                 {
-                    tolList.Add(new ProfileDataSelectionItem
-                    {
-                        Type = ProfileDataTypes.TypeOfLoss,
-                        Code = Adm.CoverageLossInfo.TOLCode,
-                        Desc = Adm.CoverageLossInfo.TOLDesc
-                    });
+                    tolList.Add(new ProfileDataSelectionItem(null, ProfileDataTypes.TypeOfLoss,
+                        Adm.CoverageLossInfo.TOLCode, Adm.CoverageLossInfo.TOLDesc));
                 }
                 return tolList;
             }
@@ -425,13 +429,8 @@ namespace Shared.Project
                 var tol = TypesOfLoss.FirstOrDefault(item => item.Code == selectedCode);
                 if (tol == null)
                 {
-                    return new ProfileDataSelectionItem
-                    {
-                        Profile = string.Empty,
-                        Type = ProfileDataTypes.TypeOfLoss,
-                        Code = Adm.CoverageLossInfo.TOLCode,
-                        Desc = Adm.CoverageLossInfo.TOLDesc
-                    };
+                    return new ProfileDataSelectionItem(string.Empty, ProfileDataTypes.TypeOfLoss,
+                        Adm.CoverageLossInfo.TOLCode, Adm.CoverageLossInfo.TOLDesc);
                 }
                 return tol;
             }
@@ -486,8 +485,8 @@ namespace Shared.Project
                 {
                     retVal.Add(new CauseOfLossDoc
                     {
-                        Desc = _translator?.TOLCodeFromDisplay(Adm.CoverageLossInfo.CauseOfLoss) ?? Adm.CoverageLossInfo.CauseOfLoss,
-                        OtherDesc = _translator?.TOLCodeToDisplay(Adm.CoverageLossInfo.CauseOfLoss) ?? Adm.CoverageLossInfo.CauseOfLoss
+                        Desc = _translator?.TOLCodeFromDisplay(Adm.CoverageLossInfo.CauseOfLoss, string.Empty) ?? Adm.CoverageLossInfo.CauseOfLoss,
+                        OtherDesc = _translator?.TOLCodeToDisplay(Adm.CoverageLossInfo.CauseOfLoss, string.Empty) ?? Adm.CoverageLossInfo.CauseOfLoss
                     });
                 }
                 // ToList returns a fresh copy, so callers can change the result without touching
@@ -509,7 +508,7 @@ namespace Shared.Project
                     var causeOfLossData = new CauseOfLossTypeData
                     {
                         Desc = causeOfLoss.Desc,
-                        DisplayDesc = _translator.TOLCodeToDisplay(causeOfLoss.Desc)
+                        DisplayDesc = _translator.TOLCodeToDisplay(causeOfLoss.Desc, string.Empty)
                     };
                     causeOfLossList.Add(causeOfLossData);
                 }
@@ -562,7 +561,7 @@ namespace Shared.Project
         {
             return causeOfLossDoc.Desc == Unspecified
                 ? string.Empty
-                : _translator.TOLCodeToDisplay(causeOfLossDoc.Desc);
+                : _translator.TOLCodeToDisplay(causeOfLossDoc.Desc, string.Empty);
         }
 
         /// <summary>
@@ -604,8 +603,8 @@ namespace Shared.Project
 
         public WaterLossCategory WaterLossCategory
         {
-            get => Adm.CoverageLossInfo.WaterLossCatType;
-            set => Adm.CoverageLossInfo.WaterLossCatType = value;
+            get => (WaterLossCategory)Adm.CoverageLossInfo.WaterLossCatType;
+            set => Adm.CoverageLossInfo.WaterLossCatType = (CovLossInfoDoc.WaterLossCategory)value;
         }
 
         #endregion Water Loss Category
@@ -626,8 +625,8 @@ namespace Shared.Project
 
         public WaterLossClass WaterLossClass
         {
-            get => Adm.CoverageLossInfo.WaterLossClassType;
-            set => Adm.CoverageLossInfo.WaterLossClassType = value;
+            get => (WaterLossClass)Adm.CoverageLossInfo.WaterLossClassType;
+            set => Adm.CoverageLossInfo.WaterLossClassType = (CovLossInfoDoc.WaterLossClass)value;
         }
 
         #endregion Water Loss Class
@@ -666,10 +665,10 @@ namespace Shared.Project
 
         public List<DenialEnum> LossTypeOptionTypes => new List<DenialEnum>
         {
-            DenialEnum.Covered_Loss,
-            DenialEnum.Partial_Denial,
+            DenialEnum.CoveredLoss,
+            DenialEnum.PartialDenial,
             DenialEnum.Denial,
-            DenialEnum.Non_Denial_Letter
+            DenialEnum.LetterNeeded
         };
 
         public DenialEnum LossType
@@ -688,7 +687,7 @@ namespace Shared.Project
         /// An explanation is only asked for when the outcome is a partial or full denial or a
         /// non-denial letter.
         /// </summary>
-        public bool ShowLossTypeExplanationField => Adm.Denial != DenialEnum.Unknown && Adm.Denial != DenialEnum.Covered_Loss;
+        public bool ShowLossTypeExplanationField => Adm.Denial != DenialEnum.Unknown && Adm.Denial != DenialEnum.CoveredLoss;
 
         /// <summary>
         /// Unlike LossTypeOptions, this list starts with Unknown, so its indices are shifted by
@@ -714,8 +713,8 @@ namespace Shared.Project
         {
             Jalterel.Core.Project.RoofReplacementType.Unknown,
             Jalterel.Core.Project.RoofReplacementType.None,
-            Jalterel.Core.Project.RoofReplacementType.Partial,
-            Jalterel.Core.Project.RoofReplacementType.Full
+            Jalterel.Core.Project.RoofReplacementType.PartialReplacement,
+            Jalterel.Core.Project.RoofReplacementType.TotalReplacement
         };
 
         public Jalterel.Core.Project.RoofReplacementType RoofReplacementType
@@ -727,14 +726,14 @@ namespace Shared.Project
         public List<Jalterel.Core.Project.RoofReplacementType> RoofDamageList => new List<Jalterel.Core.Project.RoofReplacementType>
         {
             Jalterel.Core.Project.RoofReplacementType.None,
-            Jalterel.Core.Project.RoofReplacementType.Partial,
-            Jalterel.Core.Project.RoofReplacementType.Full
+            Jalterel.Core.Project.RoofReplacementType.PartialReplacement,
+            Jalterel.Core.Project.RoofReplacementType.TotalReplacement
         };
 
         public Jalterel.Core.Project.RoofReplacementType RoofDamageType
         {
-            get => Adm.CoverageLossInfo.RoofDamageType;
-            set => Adm.CoverageLossInfo.RoofDamageType = value;
+            get => (Jalterel.Core.Project.RoofReplacementType)Adm.CoverageLossInfo.RoofDamageType;
+            set => Adm.CoverageLossInfo.RoofDamageType = (CovLossInfoDoc.RoofReplacementType)value;
         }
     }
 }

@@ -1,6 +1,8 @@
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Ixrerio.Data.ProjDoc;
+// The state's IsAvailable takes Core.Interface.ITables' AvailableEnum (not Jalterel's).
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Shared.Project
 {
@@ -45,7 +47,7 @@ namespace Shared.Project
                 // An assignment blocks editing of the claim number unless the ClaimTransferred
                 // flag is available. A read-only claim blocks it in every case.
                 if (IsClaimReadOnly ||
-                    (_projInfoDoc.IsAsgn() &&
+                    (_projInfoDoc.IsAsgn &&
                      !_xm8State.IsAvailable(AvailableEnum.ClaimTransferred)))
                     return false;
 
@@ -76,7 +78,7 @@ namespace Shared.Project
                 if (IsClaimReadOnly)
                     return false;
 
-                var isAssignment = _projInfoDoc.IsAsgn();
+                var isAssignment = _projInfoDoc.IsAsgn;
                 // The name holds the negated flag, so it is true when PolicyNoTransferred is not
                 // available.
                 var transferredAssignment = !_xm8State.IsAvailable(AvailableEnum.PolicyNoTransferred);
@@ -101,7 +103,7 @@ namespace Shared.Project
                 if (IsClaimReadOnly)
                     return false;
 
-                var isAssignment = _projInfoDoc.IsAsgn();
+                var isAssignment = _projInfoDoc.IsAsgn;
                 // These three names hold negated flags. Each one is true when its flag is not
                 // available.
                 var transferredAssignment = !_xm8State.IsAvailable(AvailableEnum.CatCodeTransferred);
@@ -124,7 +126,7 @@ namespace Shared.Project
                 if (IsClaimReadOnly)
                     return false;
 
-                var isAssignment = _projInfoDoc.IsAsgn();
+                var isAssignment = _projInfoDoc.IsAsgn;
                 // This uses the same CatCodeTransferred flag as the cat code. Unlike
                 // CatCodeModifiable, it does not check touch mode.
                 var transferredAssignment = !_xm8State.IsAvailable(AvailableEnum.CatCodeTransferred);
@@ -142,7 +144,7 @@ namespace Shared.Project
             // This check ignores IsClaimReadOnly, unlike the other Modifiable properties.
             get
             {
-                var isAssignment = _projInfoDoc.IsAsgn();
+                var isAssignment = _projInfoDoc.IsAsgn;
                 var isWindHailEstimate = !_xm8State.IsAvailable(AvailableEnum.HasWindHailMode);
 
                 // An assignment without wind/hail mode blocks editing. Otherwise editing needs the

@@ -60,13 +60,12 @@ namespace Shared.Project
 			return _xm8EstimateOperations.GetMaskForProfile(profileCode);
 		}
 
-#if false // TypeOfLossModel takes Jalterel.Core.Pricelist's ITranslator, which the state's translator is not; only the Android app (275) calls it.
+		// The built TypeOfLossModel (145's) takes the state's translator.
 		public List<LossTypeData> GetTypesOfLossForProfile(string profileCode)
 		{
 			var xm8Profile = _xm8State.GetXm8TablesForProfile(profileCode).ProfileData;
 			var model = new TypeOfLossModel(xm8Profile, _xm8State.Translator);
 			return model.TypeOfLossList;
 		}
-#endif
 	}
 }

@@ -116,11 +116,9 @@ namespace Shared.Project
             get
             {
                 var statements = _xm8Operations.GetModelStatements();
-                // Only available statements for this user and the current profile are listed,
-                // including ones not limited to empty projects.
-                ModelOpeningStatementFilter filter = new ModelOpeningStatementFilter(Xm8State.Instance,
-                Xm8State.UserRecord.Xid, available: true, ProfileCodeList: new List<string> { ProfileCode }, forEmptyProjectOnly: false);
-                return statements.GetSelectionItems(filter).Select(item => item.Name).ToList();
+                // The current profile's statements (the built table is keyed by profile and name).
+                return (statements.GetSelectionItems(new List<string> { ProfileCode }) ?? new List<ModelOpeningStatementSelectionItem>())
+                    .Select(item => item.Name).ToList();
             }
         }
 
@@ -128,7 +126,7 @@ namespace Shared.Project
         {
             get
             {
-                return Xm8State.IsAvailable(AvailableEnum.PRINT_CALC);
+                return Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.AllowCompanyHeaders);
             }
         }
 
@@ -136,7 +134,7 @@ namespace Shared.Project
         {
             get
             {
-                return Xm8State.IsAvailable(AvailableEnum.PRINT_OPENING);
+                return _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.ShowOpeningStatement);
             }
         }
 
@@ -144,7 +142,7 @@ namespace Shared.Project
         {
             get
             {
-                return Xm8State.IsAvailable(AvailableEnum.ESTMATIC_EST_STATEMENT);
+                return Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ClosingStatement);
             }
         }
 
@@ -161,25 +159,16 @@ namespace Shared.Project
                 return;
             }
 
-            CompanyHeaderFilter companyHeaderFilter = new CompanyHeaderFilter(Xm8State.Instance,
-                Xm8State.UserXid, available: true, profileCode: ProfileCode, forEmptyProjectOnly: false, code: code);
-            Ixrerio.Interface.ITables.CompanyHeaderDocData docData;
-            // The header is replaced only when a match is found and converts to a record;
-            // otherwise the previous header stays.
-            if (Xm8State.Xm8Tables.CompanyHeader.GetBestMatch(companyHeaderFilter, out docData) && docData != null)
+            // The header is replaced only when the profile has one of that code; otherwise the previous header stays.
+            CompanyHeaderDoc doc;
+            if (Xm8State.Xm8Tables.CompanyHeader.Get(ProfileCode, code, out doc) && doc != null)
             {
-                string errMsg;
-                Ixrerio.Interface.ITables.CompanyHeaderRecord record = new Ixrerio.Interface.ITables.CompanyHeaderRecord();
-                if (record.FromData(docData, out errMsg))
-                {
-                    _prmDoc.CompanyHeader = record.Doc;
-                }
+                _prmDoc.CompanyHeader = doc;
             }
         }
 
         /// <summary>
-        /// Despite the name this returns at once; the result arrives through
-        /// OnAddUpdateCompanyHeaderComplete, and nothing is raised when conversion to data fails.
+        /// The result arrives through OnAddUpdateCompanyHeaderComplete.
         /// </summary>
         public void AddUpdateCompanyHeaderAsync(CompanyHeaderData header)
         {
@@ -189,25 +178,13 @@ namespace Shared.Project
             doc.Info = header.Info;
             doc.Image = header.Image;
 
-            // Instance 0 is used for the key of the header being saved.
-            var record = new Ixrerio.Interface.ITables.CompanyHeaderRecord(new
-        Ixrerio.Interface.ITables.CompanyHeaderKey(0, Xm8State.UserXid, ProfileCode, doc.Code), doc);
-            string errMsg;
-            Ixrerio.Interface.ITables.CompanyHeaderDocData companyheaderData;
-            if (!record.ToData(out companyheaderData, out errMsg))
-            {
-                return;
-            }
-
             // A rename passes the old code in OrigCode, so the existing row is found by its old
-            // code and updated; without OrigCode the new code is used for the lookup.
+            // code and updated (the table's Update replaces it under the doc's new code); without
+            // OrigCode the new code is used for the lookup.
             string origCode = String.IsNullOrEmpty(header.OrigCode) ? doc.Code : header.OrigCode;
             var companyheader = Xm8State.Xm8Tables.CompanyHeader;
-            Ixrerio.Interface.ITables.CompanyHeaderKey key;
-            CompanyHeaderFilter companyheaderFilter = new CompanyHeaderFilter(Xm8State.Instance,
-                Xm8State.UserXid, available: true, profileCode: ProfileCode, forEmptyProjectOnly: false, code: origCode);
-            bool exists = companyheader.BestMatchExists(companyheaderFilter, out key);
-            companyheader.AddOrUpdateAsync(exists, key, companyheaderData, OnXm8AddEditCompanyHeaderComplete);
+            bool exists = companyheader.Exists(ProfileCode, origCode);
+            OnXm8AddEditCompanyHeaderComplete(exists ? companyheader.Update(ProfileCode, origCode, doc) : companyheader.Add(ProfileCode, doc));
         }
 
         protected void OnXm8AddEditCompanyHeaderComplete(bool success)
@@ -220,17 +197,11 @@ namespace Shared.Project
 
         public CompanyHeaderData GetCompanyHeaderFromCode(string code)
         {
-            CompanyHeaderFilter companyheaderFilter = new CompanyHeaderFilter(Xm8State.Instance,
-                Xm8State.UserXid, available: true, profileCode: ProfileCode, forEmptyProjectOnly: false, code: code);
-            Ixrerio.Interface.ITables.CompanyHeaderDocData docData;
-            if (Xm8State.Xm8Tables.CompanyHeader.GetBestMatch(companyheaderFilter, out docData))
+            CompanyHeaderDoc doc;
+            if (Xm8State.Xm8Tables.CompanyHeader.Get(ProfileCode, code, out doc) && doc != null)
             {
-                string errMsg;
-                Ixrerio.Interface.ITables.CompanyHeaderRecord record = new Ixrerio.Interface.ITables.CompanyHeaderRecord();
-                if (record.FromData(docData, out errMsg))
-                {
-                    return new CompanyHeaderData(record.Code, record.Name, record.Doc.Info, record.Doc.Image);
-                }
+                // The stored code is the original code of a later rename.
+                return new CompanyHeaderData(doc.Code, doc.Name, doc.Info, doc.Image, doc.Code);
             }
             return null;
         }
@@ -238,12 +209,10 @@ namespace Shared.Project
         public List<CompanyHeaderData> GetCompanyHeadersForListView()
         {
             List<CompanyHeaderData> companyheaders = new List<CompanyHeaderData>();
-            CompanyHeaderFilter companyheaderFilter = new CompanyHeaderFilter(Xm8State.Instance,
-                Xm8State.UserXid, available: true, profileCode: ProfileCode, forEmptyProjectOnly: false);
-            var keys = Xm8State.Xm8Tables.CompanyHeader.GetKeys(companyheaderFilter);
-            foreach (Ixrerio.Interface.ITables.CompanyHeaderKey key in keys) {
+            var items = Xm8State.Xm8Tables.CompanyHeader.GetSelectionItems(new List<string> { ProfileCode }, false);
+            foreach (Ixrerio.Interface.ITables.CompanyHeaderSelectionItem item in items ?? new List<Ixrerio.Interface.ITables.CompanyHeaderSelectionItem>()) {
                 CompanyHeaderData header = new CompanyHeaderData();
-                header.Code = key.Code;
+                header.Code = item.Code;
                 companyheaders.Add (header);
             }
 
@@ -253,35 +222,22 @@ namespace Shared.Project
         public void DeleteCompanyHeader(string code)
         {
             var companyheader = Xm8State.Xm8Tables.CompanyHeader;
-            Ixrerio.Interface.ITables.CompanyHeaderKey key;
-            CompanyHeaderFilter companyheaderFilter = new CompanyHeaderFilter(Xm8State.Instance,
-                Xm8State.UserXid, available: true, profileCode: ProfileCode, forEmptyProjectOnly: false, code: code);
-
-            if (!companyheader.BestMatchExists(companyheaderFilter, out key))
+            if (!companyheader.Exists(ProfileCode, code))
             {
                 return;
             }
 
-            // Deletion goes through a filter built from the matched key, so only that best match
-            // is removed.
-            companyheader.Delete(key.ToFilter() as Ixrerio.Interface.ITables.CompanyHeaderFilter);
+            companyheader.Delete(ProfileCode, code);
         }
 
         public string GetModelStatementText(string name)
         {
             var modelOpeningStatement = Xm8State.Xm8Tables.ModelOpeningStatement;
 
-            ModelOpeningStatementFilter filter = new ModelOpeningStatementFilter(Xm8State.Instance,
-                Xm8State.UserRecord.Xid, available: true, ProfileCode: ProfileCode, forEmptyProjectOnly: false, name: name);
-
-            Ixrerio.Interface.ITables.ModelOpeningStatementData data;
-            if (modelOpeningStatement.GetBestMatch(filter, out data))
+            Ixrerio.Interface.ITables.ModelOpeningStatementRecord record;
+            if (modelOpeningStatement.Get(ProfileCode, name, out record))
             {
-                string errMsg;
-                Ixrerio.Interface.ITables.ModelOpeningStatementRecord record = new Ixrerio.Interface.ITables.ModelOpeningStatementRecord();
-                // The conversion result is ignored; a record whose text stays null yields null.
-                record.FromData(data, out errMsg);
-
+                // A record whose text is null yields null.
                 if (record?.Text != null)
                 {
                     return RtfParser.PlainTextFromRtf(record.Text);
@@ -294,49 +250,30 @@ namespace Shared.Project
         {
             var modelOpeningStatement = Xm8State.Xm8Tables.ModelOpeningStatement;
 
-            ModelOpeningStatementFilter filter = new ModelOpeningStatementFilter(Xm8State.Instance,
-               Xm8State.UserXid, available: true, ProfileCode: ProfileCode, forEmptyProjectOnly: false, name: originalName);
+            // The lookup uses the original name, so a rename replaces the existing row under its
+            // old name (the built table is keyed by profile and name).
+            bool exists = modelOpeningStatement.Exists(ProfileCode, originalName);
 
-            Ixrerio.Interface.ITables.ModelOpeningStatementKey key;
-            // The lookup uses the original name, so a rename updates the existing row under its
-            // old key.
-            bool exists = modelOpeningStatement.BestMatchExists(filter, out key);
-
-            Ixrerio.Interface.ITables.ModelOpeningStatementKey newKey;
-            if (!exists)
+            var record = new Ixrerio.Interface.ITables.ModelOpeningStatementRecord(RtfParser.PlainTextFromRtf(text), System.DateTime.Now);
+            if (exists && originalName == name)
             {
-                // A new statement takes instance 0 and the current user's Xid; an existing one
-                // keeps its stored instance and Xid and only the name changes.
-                newKey = new Ixrerio.Interface.ITables.ModelOpeningStatementKey(0, this.Xm8State.UserRecord.Xid, ProfileCode, name);
-            }
-            else
-            {
-                newKey = new Ixrerio.Interface.ITables.ModelOpeningStatementKey(key.Instance, key.Xid, ProfileCode, name);
-            }
-
-            var record = new Ixrerio.Interface.ITables.ModelOpeningStatementRecord(newKey, RtfParser.PlainTextFromRtf(text), System.DateTime.Now);
-            string errMsg;
-            Ixrerio.Interface.ITables.ModelOpeningStatementData data;
-            if (!record.ToData(out data, out errMsg))
-            {
+                modelOpeningStatement.Update(ProfileCode, name, record);
                 return;
             }
-
-            // The old key is passed so the existing row is matched for update; it carries no value
-            // when exists is false.
-            modelOpeningStatement.AddOrUpdate(exists, key, data);
+            if (exists)
+            {
+                modelOpeningStatement.Delete(ProfileCode, originalName);
+            }
+            modelOpeningStatement.Add(ProfileCode, name, record);
         }
 
         public void DeleteModelStatement(string name)
         {
             Ixrerio.Interface.ITables.IModelOpeningStatement ModelOpeningStatement = Xm8State.Xm8Tables.ModelOpeningStatement;
 
-            ModelOpeningStatementFilter filter = new ModelOpeningStatementFilter(Xm8State.Instance,
-                 Xm8State.UserRecord.Xid, available: true, ProfileCode: ProfileCode, forEmptyProjectOnly: false, name: name);
-            Ixrerio.Interface.ITables.ModelOpeningStatementKey key;
-            if (ModelOpeningStatement.BestMatchExists(filter, out key))
+            if (ModelOpeningStatement.Exists(ProfileCode, name))
             {
-                ModelOpeningStatement.Delete(key.ToFilter() as Ixrerio.Interface.ITables.ModelOpeningStatementFilter);
+                ModelOpeningStatement.Delete(ProfileCode, name);
             }
         }
 
@@ -344,7 +281,7 @@ namespace Shared.Project
         {
             get
             {
-                return _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.CANMODIFY_COMMENTS);
+                return _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.ModifyModelOpeningStatementInEstimate);
             }
         }
 
@@ -354,7 +291,7 @@ namespace Shared.Project
             {
                 // Editing model statements needs both the general comments permission and the
                 // model statement permission.
-                return CanModifyStatements && _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.CANMODIFY_MODEL_OPEN_STMT);
+                return CanModifyStatements && _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.ModifyModelOpeningStatement);
             }
         }
 
@@ -362,7 +299,7 @@ namespace Shared.Project
         {
             get
             {
-                return _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.CANMODIFY_COMPANY_HEADER);
+                return _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.ModifyCompanyHeader);
             }
         }
 
@@ -370,7 +307,7 @@ namespace Shared.Project
         {
             get
             {
-                return _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.CANMODIFY_COMMENTS);
+                return _xm8Operations.IsAvailable(Jalterel.Core.Project.AvailableEnum.ModifyModelOpeningStatementInEstimate);
             }
         }
 

@@ -41,13 +41,13 @@ namespace Shared.Project
 
         public OverheadAndProfitModel OverheadAndProfitModel { get; private set; }
 
-#if false // LossInformationModel stays out (the Android app's loss information page, written against loss settings and doc members no version holds).
+#if false // Nothing sets or reads it: no constructor here fills the sections, and the Android app (275) asks ProjectModel for the loss model.
         public LossInformationModel LossInfoModel { get; private set; }
 #endif
 
         public ScopeTypeModel ScopeModel { get; private set; }
 
-#if false // PersonnelModel stays out (the Android app's personnel page, written against contact members and classes no version holds).
+#if false // Nothing sets it (no constructor fills the sections); the Android app reads ProjectModel.Personnel.
         public PersonnelModel PersonnelModel { get; private set; }
 #endif
 
@@ -56,8 +56,7 @@ namespace Shared.Project
         public AddOnsModel AddOnsModel { get; private set; }
 
 #if false
-        // Only the Android app (275) reads it and nothing sets it; Shared's ClaimStatusModel stays out of the built
-        // Shared (written against another ProjInfoDoc and EstData).
+        // Only the Android app (275) reads it and nothing sets it (no constructor fills the sections).
         public ClaimStatusModel ClaimStatusModel { get; private set; }
 #endif
 

@@ -46,7 +46,6 @@ namespace Shared.Project
             _controller = controller;
         }
 
-#if false // The dimensioning model stays out of the build (see Shared.Project.csproj).
         /// <summary>
         /// Each call creates a new AddGroupHelper, so dimensioning models do not share helper
         /// state; null grouping values are passed through as given.
@@ -56,15 +55,12 @@ namespace Shared.Project
             var addGroupHelper = new AddGroupHelper(_controller, _estData);
             return new SketchDimensioningModel(_sketchOps, addGroupHelper, groupingName, groupingTypeProperty);
         }
-#endif
 
-#if false // The properties model stays out of the build (see Shared.Project.csproj).
         public SketchPropertiesModel CreatbrimeRelPropertiesModel()
         {
             // The properties model needs only the sketch operations, not the estimate data or
             // controller.
             return new SketchPropertiesModel(_sketchOps);
         }
-#endif
     }
 }

@@ -53,7 +53,7 @@ namespace Shared
 			string databaseDir = preferences.DatabaseDir;
 			string settingsDir = System.IO.Path.Combine(databaseDir, COMMON_DB_FOLDER);
 			SysDirectory.CreateDirectoryIfNotExist(settingsDir, false);
-			Settings sharedSettings = new Settings(settingsDir);
+			Settings sharedSettings = new Settings(settingsDir, false);
 			// With no saved settings, SQLite defaults are used for the shared database.
 			if (!sharedSettings.LoadFromXml())
 			{
@@ -65,7 +65,7 @@ namespace Shared
 			sharedSettings.Server = settingsDir;
 
 			// create the TableManagers
-			SharedTableManagers sharedTables = new SharedTableManagers(new SharedTables(null));
+			SharedTableManagers sharedTables = new SharedTableManagers(new SharedTables());
 			if (!ConnectToDatabase(sharedSettings, sharedTables, out reason))
 			{
 				logger.Log(MessageLevel.Critical, MessageSensitivity.None, string.Format("Unable to connect to shared database: {0}", reason));
@@ -75,7 +75,7 @@ namespace Shared
 			// Connect to the ixrerio database
 			string xm8SettingsDir = System.IO.Path.Combine(databaseDir, IXRERIO_DB_FOLDER);
 			SysDirectory.CreateDirectoryIfNotExist(xm8SettingsDir, false);
-			Settings xm8Settings = new Settings(xm8SettingsDir);
+			Settings xm8Settings = new Settings(xm8SettingsDir, false);
 			if (!xm8Settings.LoadFromXml())
 			{
 				xm8Settings.Driver = DriverEnum.SQLite;

@@ -19,7 +19,7 @@ namespace Shared
 			Thumbnail = symbol.Thumbnail;
 		}
 
-		public string GetDisplayName(ITranslator translator)
+		public string GetDisplayName(Core.Interface.ITables.Translator translator)
 		{
 			return translator.SketchSymbolToDisplay(Name);
 		}

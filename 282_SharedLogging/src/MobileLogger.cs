@@ -78,6 +78,8 @@ namespace Shared.Logging
         // Named by 256 (Shared.Forms), which no version of the enum held; added at the end, no number moved.
         NonSensitive = Redact + 1,
         VeryLow,
+        // Named by 275 (EldeRex), which no version of the enum held; added at the end, no number moved.
+        NoSnapshot,
     }
 
     /// <summary>

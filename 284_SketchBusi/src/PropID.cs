@@ -997,6 +997,8 @@ namespace Sketch.Busi {
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         Line2D,
         // Named by 281 (Shared: the average plate height its PropertyUtils scales), which no version of the enum held; added at the end, no number moved.
-        AvgPlateHt
+        AvgPlateHt,
+        // Named by 275 (the Android app's sub-properties dialog: the room label edited as a number), which no version of the enum held; added at the end, no number moved.
+        ID_ROOM_LABEL
     }
 }

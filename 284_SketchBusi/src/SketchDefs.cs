@@ -291,6 +291,13 @@ public enum SKT_OP_ID
     // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
     SKT_OP_EXTEND_STDROOF_WALLS,
     VC_SELECT_PROCESS_DIMENSION,
+    // Named by 275 (the Android app's sketch screens), which no version of the enum held; added at the end, no number moved.
+    // No op of the built engine has these ids.
+    DELETE,
+    IREDGE,
+    REDGE,
+    CUSTOM_BASE,
+    PSEUDO_2POINTER,
 }  /* SKT_OP_ID */
 
 /// <summary>
@@ -690,5 +697,15 @@ public enum TypeID
     SEGMENT,
     SURFACE_GROUP,
     WINDOW_COPYFROM,
+    // Named by 275 (the Android app's sketch screens), which no version of the enum held; added at the end, no number moved.
+    // No object of the built engine is of these kinds, so the app's IsA tests on them are false.
+    Porch,
+    WALL_SURFACE_RESERVED,
+    CEILING_RIDGE_LINE,
+    OPENING,
+    UNKNOWN_OBJECT,
+    SUBMITTAL,
+    SUBMITTAL_HEADER,
+    SUBMITTAL_INTERIOR_METHOD,
 }  /* TypeID */
 }

@@ -837,7 +837,12 @@ namespace Sketch.UI.Logic {
 		SKETCH_RENAME,
 		// Named by 260 (Shared.Project's AddGroupHelper), which no version of the enum held; added at the end, no number moved.
 		/// <summary>The sketch's groups changed (a group was added).</summary>
-		SKETCH_CHANGED
+		SKETCH_CHANGED,
+		// Named by 275 (the Android app's sketch screens), which no version of the enum held; added at the end, no number moved.
+		// The app sends Touch and REBUILD_EDIT_BAR to its own listeners; the built controller sends none of them.
+		Touch,
+		REBUILD_EDIT_BAR,
+		UNTransaction
 	}
 
 	/// <summary>An enumeration of UI flags that can optionally be set when posting a notification to the UI.

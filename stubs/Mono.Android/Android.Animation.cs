@@ -103,6 +103,8 @@ namespace Android.Animation
     {
         public static ObjectAnimator OfFloat(Java.Lang.Object target, string propertyName, params float[] values) { var a = new ObjectAnimator(); a.SetFloatValues(values); return a; }
         public static ObjectAnimator OfInt(Java.Lang.Object target, string propertyName, params int[] values) { var a = new ObjectAnimator(); a.SetIntValues(values); return a; }
+        /// <summary>Animates colour values (as OfInt; the values are ARGB ints).</summary>
+        public static ObjectAnimator OfArgb(Java.Lang.Object target, string propertyName, params int[] values) => OfInt(target, propertyName, values);
         public new ObjectAnimator SetDuration(long duration) { Duration = duration; return this; }
     }
 
@@ -137,9 +139,11 @@ namespace Android.Views.Animations
     public class AccelerateInterpolator : Java.Lang.Object, IInterpolator { public AccelerateInterpolator() { } public AccelerateInterpolator(float factor) { } public float GetInterpolation(float input) => input * input; }
     public class DecelerateInterpolator : Java.Lang.Object, IInterpolator { public DecelerateInterpolator() { } public DecelerateInterpolator(float factor) { } public float GetInterpolation(float input) => 1 - (1 - input) * (1 - input); }
     public class AccelerateDecelerateInterpolator : Java.Lang.Object, IInterpolator { public float GetInterpolation(float input) => input; }
-    public class OvershootInterpolator : Java.Lang.Object, IInterpolator { public float GetInterpolation(float input) => input; }
+    public class OvershootInterpolator : Java.Lang.Object, IInterpolator { public OvershootInterpolator() { } public OvershootInterpolator(float tension) { } public float GetInterpolation(float input) => input; }
 
     public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
+
+    public enum ContentZorder { Normal = 0, Top = 1, Bottom = -1 }
 
     public abstract class Animation : Java.Lang.Object
     {
@@ -155,6 +159,7 @@ namespace Android.Views.Animations
         public int RepeatCount { get; set; }
         public RepeatMode RepeatMode { get; set; }
         public IInterpolator Interpolator { get; set; }
+        public virtual ContentZorder ZAdjustment { get; set; }
         public bool HasStarted { get; private set; }
         public bool HasEnded { get; private set; }
         public void SetAnimationListener(IAnimationListener listener) => this.listener = listener;

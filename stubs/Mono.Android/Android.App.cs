@@ -403,6 +403,13 @@ namespace Android.App
             if (!buttons.TryGetValue(whichButton, out var button)) buttons[whichButton] = button = new Android.Widget.Button(Context);
             return button;
         }
+        /// <summary>Sets a button (DialogButtonType value): its text, and the listener its click calls.</summary>
+        public void SetButton(int whichButton, string text, IDialogInterfaceOnClickListener listener)
+        {
+            var button = GetButton(whichButton);
+            button.Text = text;
+            if (listener != null) button.Click += (s, e) => listener.OnClick(this, whichButton);
+        }
         public class Builder : Java.Lang.Object
         {
             public Builder(Context context) { Context = context; }
@@ -479,6 +486,7 @@ namespace Android.App
     {
         protected IntentService() { }
         protected IntentService(string name) { }
+        protected IntentService(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         protected abstract void OnHandleIntent(Intent intent);
         public override IBinder OnBind(Intent intent) => null;
     }
@@ -496,6 +504,7 @@ namespace Android.App
         public const int ImportanceHigh = 4;
         public const int ImportanceLow = 2;
         public void Notify(int id, Notification notification) => Posted.Add(notification);
+        public static NotificationManager FromContext(Context context) => context.GetSystemService(Context.NotificationService) as NotificationManager ?? new NotificationManager();
         public void Cancel(int id) { }
         public void CancelAll() { }
         public void CreateNotificationChannel(NotificationChannel channel) { }

@@ -105,8 +105,14 @@ namespace Android.Content.Res
         public int[] GetIntArray(int id) => Value("integer-array", id).Elements("item").Select(i => int.Parse(i.Value, CultureInfo.InvariantCulture)).ToArray();
         public int GetInteger(int id) => int.Parse(Resolve(Value("integer", id).Value, "integer"), CultureInfo.InvariantCulture);
         public bool GetBoolean(int id) => bool.Parse(Resolve(Value("bool", id).Value, "bool"));
-        public Android.Graphics.Color GetColor(int id) => Android.Graphics.Color.ParseColor(Resolve(Value("color", id).Value, "color"));
+        public Android.Graphics.Color GetColor(int id) => Android.Graphics.Color.ParseColor(FrameworkColor(id) ?? Resolve(Value("color", id).Value, "color"));
+
+        /// <summary>The framework's own colours (android.R.color) that the app names: Android's values.</summary>
+        static string FrameworkColor(int id) =>
+            id == Android.Resource.Color.White ? "#ffffffff" : id == Android.Resource.Color.Black ? "#ff000000" :
+            id == Android.Resource.Color.Transparent ? "#00000000" : id == Android.Resource.Color.DarkerGray ? "#ffaaaaaa" : null;
         public Android.Graphics.Color GetColor(int id, Theme theme) => GetColor(id);
+        public ColorStateList GetColorStateList(int id, Theme theme) => ColorStateList.ValueOf(GetColor(id));
         public float GetDimension(int id)
         {
             var text = Resolve(Value("dimen", id).Value, "dimen");
@@ -125,7 +131,9 @@ namespace Android.Content.Res
         static string ActivityHost() => Android.App.ActivityHost.PackageName;
 
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
-        public Configuration Configuration { get; } = new Configuration();
+        public Configuration Configuration { get; private set; } = new Configuration();
+        /// <summary>Takes the given configuration as the resources' own (no resources are reloaded here).</summary>
+        public void UpdateConfiguration(Configuration config, Android.Util.DisplayMetrics metrics) => Configuration = config;
         public Theme NewTheme() => new Theme();
 
         public class NotFoundException : Exception
@@ -161,10 +169,11 @@ namespace Android.Content.Res
         public int GetDimensionPixelOffset(int index, int defValue) => defValue;
         public int GetLayoutDimension(int index, int defValue) => defValue;
         public int GetResourceId(int index, int defValue) => defValue;
-        public int GetColor(int index, int defValue) => defValue;
+        /// <summary>Xamarin's binding hands the colour back as a Color.</summary>
+        public Android.Graphics.Color GetColor(int index, int defValue) => new Android.Graphics.Color(defValue);
         public Android.Graphics.Drawables.Drawable GetDrawable(int index) => null;
         public ColorStateList GetColorStateList(int index) => null;
-        public int GetColor(int index, Android.Graphics.Color defValue) => defValue.ToArgb();
+        public Android.Graphics.Color GetColor(int index, Android.Graphics.Color defValue) => defValue;
         public void Recycle() { }
     }
 
@@ -191,6 +200,13 @@ namespace Android.Content.Res
 
     public class Configuration : Java.Lang.Object
     {
+        public Configuration() { }
+        /// <summary>A copy of the given configuration.</summary>
+        public Configuration(Configuration o)
+        {
+            Orientation = o.Orientation; ScreenLayout = o.ScreenLayout; UiMode = o.UiMode; Locale = o.Locale; ScreenWidthDp = o.ScreenWidthDp;
+            ScreenHeightDp = o.ScreenHeightDp; SmallestScreenWidthDp = o.SmallestScreenWidthDp; DensityDpi = o.DensityDpi; FontScale = o.FontScale;
+        }
         public Orientation Orientation { get; set; } = Orientation.Portrait;
         public ScreenLayout ScreenLayout { get; set; } = ScreenLayout.SizeNormal;
         public UiMode UiMode { get; set; } = UiMode.NightNo;

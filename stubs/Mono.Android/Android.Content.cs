@@ -222,6 +222,7 @@ namespace Android.Content
         public Intent PutExtra(string name, Java.IO.ISerializable value) { X.PutSerializable(name, value); return this; }
         public Intent PutExtra(string name, string[] value) { X.PutStringArray(name, value); return this; }
         public Intent PutExtra(string name, int[] value) { X.PutIntArray(name, value); return this; }
+        public Intent PutExtra(string name, byte[] value) { X.PutByteArray(name, value); return this; }
         public Intent PutExtra(string name, long[] value) { X.PutLongArray(name, value); return this; }
         public Intent PutExtra(string name, bool[] value) { X.PutBooleanArray(name, value); return this; }
         public Intent PutExtra(string name, Java.Lang.ICharSequence value) { X.PutCharSequence(name, value); return this; }
@@ -280,6 +281,16 @@ namespace Android.Content
         public IntentFilter(string action) { actions.Add(action); }
         public void AddAction(string action) => actions.Add(action);
         public void AddCategory(string category) { }
+        readonly List<string> schemes = new List<string>(), authorities = new List<string>();
+        readonly List<Android.OS.PatternMatcher> paths = new List<Android.OS.PatternMatcher>();
+        public void AddDataScheme(string scheme) => schemes.Add(scheme);
+        /// <summary>A null port matches any port.</summary>
+        public void AddDataAuthority(string host, string port) => authorities.Add(port == null ? host : host + ":" + port);
+        public void AddDataPath(string path, Android.OS.Pattern type) => paths.Add(new Android.OS.PatternMatcher(path, type));
+        public int CountDataSchemes() => schemes.Count;
+        public string GetDataScheme(int index) => schemes[index];
+        public int CountDataPaths() => paths.Count;
+        public Android.OS.PatternMatcher GetDataPath(int index) => paths[index];
         public bool HasAction(string action) => actions.Contains(action);
         public int CountActions() => actions.Count;
         public string GetAction(int index) => actions[index];
@@ -323,12 +334,23 @@ namespace Android.Content
         public virtual bool OnCreate() => true;
     }
 
+    /// <summary>A token for starting an activity later; here only its failure exception is used.</summary>
+    public sealed class IntentSender : Java.Lang.Object
+    {
+        public class SendIntentException : Java.Lang.Exception
+        {
+            public SendIntentException() { }
+            public SendIntentException(string message) : base(message) { }
+        }
+    }
+
     /// <summary>Opens the streams that content and file uris name; a content uri is read from the file its path names.</summary>
     public class ContentResolver : Java.Lang.Object
     {
         internal static readonly ContentResolver Instance = new ContentResolver();
         public System.IO.Stream OpenInputStream(Android.Net.Uri uri) => System.IO.File.OpenRead(uri.Path);
         public System.IO.Stream OpenOutputStream(Android.Net.Uri uri) => System.IO.File.Open(uri.Path, System.IO.FileMode.Create);
+        public Android.OS.ParcelFileDescriptor OpenFileDescriptor(Android.Net.Uri uri, string mode) => new Android.OS.ParcelFileDescriptor(uri.Path);
         public string GetType(Android.Net.Uri uri) => null;
         public void TakePersistableUriPermission(Android.Net.Uri uri, ActivityFlags modeFlags) { }
         public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => null;

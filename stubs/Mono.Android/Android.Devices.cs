@@ -116,6 +116,24 @@ namespace Android.Media
     {
         public static Android.Graphics.Bitmap CreateVideoThumbnail(string filePath, Android.Provider.ThumbnailKind kind) => null;
         public static Android.Graphics.Bitmap ExtractThumbnail(Android.Graphics.Bitmap source, int width, int height) => source == null ? null : Android.Graphics.Bitmap.CreateScaledBitmap(source, width, height, true);
+        public static Android.Graphics.Bitmap ExtractThumbnail(Android.Graphics.Bitmap source, int width, int height, ThumnailExtractOptions options)
+        {
+            var thumb = ExtractThumbnail(source, width, height);
+            if (options == ThumnailExtractOptions.RecycleInput && source != null && thumb != source) source.Recycle();
+            return thumb;
+        }
+    }
+
+    /// <summary>Xamarin's (misspelt) name of ThumbnailUtils' options.</summary>
+    [Flags] public enum ThumnailExtractOptions { None = 0, RecycleInput = 2 }
+
+    public enum RingtoneType { Ringtone = 1, Notification = 2, Alarm = 4, All = 7 }
+
+    public class RingtoneManager : Java.Lang.Object
+    {
+        /// <summary>The settings URI of the default sound of the type (as Android's).</summary>
+        public static Android.Net.Uri GetDefaultUri(RingtoneType type) => Android.Net.Uri.Parse("content://settings/system/"
+            + (type == RingtoneType.Notification ? "notification_sound" : type == RingtoneType.Alarm ? "alarm_alert" : "ringtone"));
     }
 
     public class MediaScannerConnection : Java.Lang.Object
@@ -127,6 +145,7 @@ namespace Android.Media
     public class MediaMetadataRetriever : Java.Lang.Object
     {
         public void SetDataSource(string path) { }
+        public void SetDataSource(Context context, Android.Net.Uri uri) { }
         public string ExtractMetadata(MetadataKey keyCode) => null;
         public Android.Graphics.Bitmap GetFrameAtTime(long timeUs) => null;
         public Android.Graphics.Bitmap FrameAtTime => GetFrameAtTime(-1);
@@ -194,9 +213,11 @@ namespace Android.Hardware
 
 namespace Android.Locations
 {
-    public class Location : Java.Lang.Object
+    public class Location : Java.Lang.Object, Android.OS.IParcelable
     {
         public Location(string provider) { Provider = provider; }
+        public int DescribeContents() => 0;
+        public void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags) { }
         public string Provider { get; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
@@ -341,6 +362,45 @@ namespace Android.Accounts
         public static AccountManager Get(Context context) => new AccountManager();
         public Account[] GetAccounts() => new Account[0];
         public Account[] GetAccountsByType(string type) => new Account[0];
+        /// <summary>No authenticator is here: the future's Result throws AuthenticatorException.</summary>
+        public IAccountManagerFuture GetAuthToken(Account account, string authTokenType, Android.OS.Bundle options, Android.App.Activity activity, IAccountManagerCallback callback, Android.OS.Handler handler) => new NoAuthenticatorFuture();
+        public IAccountManagerFuture GetAuthToken(Account account, string authTokenType, Android.OS.Bundle options, bool notifyAuthFailure, IAccountManagerCallback callback, Android.OS.Handler handler) => new NoAuthenticatorFuture();
+        public void InvalidateAuthToken(string accountType, string authToken) { }
+        sealed class NoAuthenticatorFuture : Java.Lang.Object, IAccountManagerFuture
+        {
+            public bool IsCancelled => false;
+            public bool IsDone => true;
+            public bool Cancel(bool mayInterruptIfRunning) => false;
+            public Java.Lang.Object Result => throw new AuthenticatorException("No authenticator for this account type.");
+        }
+    }
+
+    public interface IAccountManagerFuture : IJavaObject
+    {
+        bool IsCancelled { get; }
+        bool IsDone { get; }
+        bool Cancel(bool mayInterruptIfRunning);
+        Java.Lang.Object Result { get; }
+    }
+
+    public interface IAccountManagerCallback : IJavaObject { void Run(IAccountManagerFuture future); }
+
+    public class AccountsException : Java.Lang.Exception
+    {
+        public AccountsException() { }
+        public AccountsException(string message) : base(message) { }
+    }
+
+    public class AuthenticatorException : AccountsException
+    {
+        public AuthenticatorException() { }
+        public AuthenticatorException(string message) : base(message) { }
+    }
+
+    public class OperationCanceledException : AccountsException
+    {
+        public OperationCanceledException() { }
+        public OperationCanceledException(string message) : base(message) { }
     }
 }
 
@@ -386,9 +446,10 @@ namespace Android.Provider
                 public static readonly Android.Net.Uri ExternalContentUri = Android.Net.Uri.Parse("content://media/external/images/media");
                 public static Android.Graphics.Bitmap GetBitmap(ContentResolver cr, Android.Net.Uri url) => Android.Graphics.BitmapFactory.DecodeFile(url.Path);
                 public static string InsertImage(ContentResolver cr, string imagePath, string name, string description) => null;
+                public static Android.Database.ICursor Query(ContentResolver cr, Android.Net.Uri uri, string[] projection, string where, string orderBy) => cr.Query(uri, projection, where, null, orderBy);
                 public static class InterfaceConsts { public const string Id = "_id"; public const string Data = "_data"; public const string DateTaken = "datetaken"; }
             }
-            public static class ImageColumns { public const string DateTaken = "datetaken"; }
+            public static class ImageColumns { public const string DateTaken = "datetaken", Id = "_id", Data = "_data"; }
             public static class Thumbnails
             {
                 public const int MiniKind = 1, MicroKind = 3;

@@ -135,6 +135,7 @@ namespace Android.Graphics
         public float TextSize { get; set; } = 12;
         public PaintFlags Flags { get; set; }
         public bool AntiAlias { get; set; }
+        public bool UnderlineText { get; set; }
         public bool Dither { get; set; }
         public bool FilterBitmap { get; set; }
         public Typeface Typeface { get; set; }
@@ -283,6 +284,10 @@ namespace Android.Graphics
         public void DrawRect(RectF rect, Paint paint) { }
         public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
         public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }
+        public void DrawRoundRect(float left, float top, float right, float bottom, float rx, float ry, Paint paint) { }
+        public void DrawOval(float left, float top, float right, float bottom, Paint paint) { }
+        /// <summary>No clip is set here, so the bounds are the whole canvas; false when that is empty.</summary>
+        public bool GetClipBounds(Rect bounds) { bounds.Set(0, 0, Width, Height); return Width > 0 && Height > 0; }
         public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
         public void DrawOval(RectF oval, Paint paint) { }
         public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
@@ -305,14 +310,36 @@ namespace Android.Graphics
         public void Recycle() => IsRecycled = true;
         public bool Compress(CompressFormat format, int quality, Stream stream) => true;
         public int GetPixel(int x, int y) => 0;
+        /// <summary>The pixels (all 0 here: no pixels are behind the bitmap).</summary>
+        public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        {
+            for (int row = 0; row < height; row++) Array.Clear(pixels, offset + row * stride, width);
+        }
+        /// <summary>Bitmaps made by CreateBitmap are mutable; decoded ones are not.</summary>
+        public bool IsMutable { get; internal set; }
+        public Bitmap Copy(Config config, bool isMutable) => new Bitmap(Width, Height) { IsMutable = isMutable };
         public void EraseColor(Color c) { }
-        public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height);
+        public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height) { IsMutable = true };
         public static Bitmap CreateBitmap(Bitmap source) => new Bitmap(source.Width, source.Height);
         public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height) => new Bitmap(width, height);
         public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter) => new Bitmap(width, height);
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap(dstWidth, dstHeight);
         public sealed class Config : Java.Lang.Object { public static readonly Config Argb8888 = new Config(), Rgb565 = new Config(), Alpha8 = new Config(); }
         public sealed class CompressFormat : Java.Lang.Object { public static readonly CompressFormat Jpeg = new CompressFormat(), Png = new CompressFormat(), Webp = new CompressFormat(); }
+    }
+
+    /// <summary>Decodes images (API 28) through BitmapFactory: a content source is the file at the URI's path.</summary>
+    public sealed class ImageDecoder : Java.Lang.Object
+    {
+        public abstract class Source : Java.Lang.Object { internal abstract Bitmap Decode(); }
+        sealed class UriSource : Source
+        {
+            readonly Android.Net.Uri uri;
+            public UriSource(Android.Net.Uri uri) { this.uri = uri; }
+            internal override Bitmap Decode() => BitmapFactory.DecodeFile(uri.Path);
+        }
+        public static Source CreateSource(Android.Content.ContentResolver cr, Android.Net.Uri uri) => new UriSource(uri);
+        public static Bitmap DecodeBitmap(Source src) => src.Decode();
     }
 
     /// <summary>Decodes the size of a PNG, JPEG or GIF; no pixels are read.</summary>
@@ -456,6 +483,20 @@ namespace Android.Graphics.Drawables
     public class ShapeDrawable : Drawable
     {
         public Paint Paint { get; } = new Paint();
+    }
+
+    public class RotateDrawable : Drawable
+    {
+        public Drawable Drawable { get; set; }
+        public float FromDegrees { get; set; }
+        public float ToDegrees { get; set; } = 360;
+    }
+
+    public class InsetDrawable : Drawable
+    {
+        public InsetDrawable(Drawable drawable, int inset) : this(drawable, inset, inset, inset, inset) { }
+        public InsetDrawable(Drawable drawable, int insetLeft, int insetTop, int insetRight, int insetBottom) { Drawable = drawable; }
+        public Drawable Drawable { get; }
     }
 
     public class ScaleDrawable : Drawable

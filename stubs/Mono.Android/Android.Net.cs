@@ -127,7 +127,23 @@ namespace Android.Net
 
 namespace Android.Net.Wifi
 {
-    public class WifiManager : Java.Lang.Object { public bool IsWifiEnabled => true; }
+    public class WifiManager : Java.Lang.Object
+    {
+        public const string NetworkStateChangedAction = "android.net.wifi.STATE_CHANGE";
+        public bool IsWifiEnabled => true;
+        public WifiInfo ConnectionInfo { get; } = new WifiInfo();
+        /// <summary>Android's bucketing of a signal strength (-100 dBm and below is 0, -55 dBm and above the top level).</summary>
+        public static int CalculateSignalLevel(int rssi, int numLevels)
+        {
+            const int min = -100, max = -55;
+            if (rssi <= min) return 0;
+            if (rssi >= max) return numLevels - 1;
+            return (int)((float)(rssi - min) * (numLevels - 1) / (max - min));
+        }
+    }
+
+    /// <summary>The current Wi-Fi connection: a good signal (-50 dBm).</summary>
+    public class WifiInfo : Java.Lang.Object { public int Rssi { get; } = -50; }
 }
 
 namespace Android.Database

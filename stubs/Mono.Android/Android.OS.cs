@@ -25,6 +25,14 @@ namespace Android.OS
     }
 
     /// <summary>Values written in order and read back in the same order.</summary>
+    /// <summary>A descriptor of a file a content resolver opened; here the host file the uri's path names.</summary>
+    public class ParcelFileDescriptor : Java.Lang.Object, Java.IO.ICloseable
+    {
+        internal ParcelFileDescriptor(string path) { FileDescriptor = new Java.IO.FileDescriptor(path); }
+        public Java.IO.FileDescriptor FileDescriptor { get; }
+        public void Close() { }
+    }
+
     public sealed class Parcel : Java.Lang.Object
     {
         readonly List<object> values = new List<object>();
@@ -42,6 +50,7 @@ namespace Android.OS
         public void WriteByte(sbyte val) => values.Add(val);
         public void WriteBundle(Bundle val) => values.Add(val);
         public void WriteStringList(IList<string> val) => values.Add(val?.ToList());
+        public void WriteList(System.Collections.IList val) => values.Add(val);
         public void WriteIntArray(int[] val) => values.Add(val);
         public void WriteStringArray(string[] val) => values.Add(val);
         public void WriteParcelable(IParcelable p, ParcelableWriteFlags flags) => values.Add(p);
@@ -55,6 +64,8 @@ namespace Android.OS
         public Bundle ReadBundle() => Next<Bundle>();
         public Bundle ReadBundle(Java.Lang.ClassLoader loader) => Next<Bundle>();
         public int[] CreateIntArray() => Next<int[]>();
+        /// <summary>Reads an int array written by WriteIntArray into the given array (of the same length).</summary>
+        public void ReadIntArray(int[] val) { var a = Next<int[]>(); if (a != null) Array.Copy(a, val, Math.Min(a.Length, val.Length)); }
         public string[] CreateStringArray() => Next<string[]>();
         public IList<string> CreateStringArrayList() => Next<List<string>>();
         public void ReadStringList(IList<string> list) { foreach (var s in Next<List<string>>() ?? new List<string>()) list.Add(s); }
@@ -316,5 +327,20 @@ namespace Android.OS
                 public VmPolicy Build() => new VmPolicy();
             }
         }
+    }
+}
+
+namespace Android.OS
+{
+    /// <summary>The kinds of path pattern an IntentFilter's data path can be (Xamarin's enum of PatternMatcher's constants).</summary>
+    public enum Pattern { Literal = 0, Prefix = 1, SimpleGlob = 2, AdvancedGlob = 3 }
+
+    public class PatternMatcher : Java.Lang.Object
+    {
+        public const Pattern PatternLiteral = Pattern.Literal, PatternPrefix = Pattern.Prefix, PatternSimpleGlob = Pattern.SimpleGlob;
+        public PatternMatcher(string pattern, Pattern type) { Path = pattern; Type = type; }
+        public string Path { get; }
+        public Pattern Type { get; }
+        public bool Match(string str) => Type == Pattern.Prefix ? str != null && str.StartsWith(Path, StringComparison.Ordinal) : str == Path;
     }
 }

@@ -167,6 +167,21 @@ namespace Android.Runtime
         public static IntPtr ToLocalJniHandle(IList list) => IntPtr.Zero;
     }
 
+    /// <summary>A java.util.Set seen as a managed collection; here it is a plain managed set.</summary>
+    public class JavaSet : Java.Lang.Object, ICollection
+    {
+        protected readonly HashSet<object> items = new HashSet<object>();
+        public JavaSet() { }
+        public JavaSet(IEnumerable items) { foreach (var i in items) this.items.Add(i); }
+        public int Count => items.Count;
+        public bool IsSynchronized => false;
+        public object SyncRoot => items;
+        public void Add(object item) => items.Add(item);
+        public bool Contains(object item) => items.Contains(item);
+        public void CopyTo(Array array, int index) { foreach (var i in items) array.SetValue(i, index++); }
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
     public class JavaList<T> : JavaList, IList<T>
     {
         public JavaList() { }

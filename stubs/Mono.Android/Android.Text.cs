@@ -17,7 +17,7 @@ namespace Android.Text
         TextFlagCapCharacters = 4096, TextFlagCapWords = 8192, TextFlagCapSentences = 16384, TextFlagAutoCorrect = 32768,
         TextFlagAutoComplete = 65536, TextFlagMultiLine = 131072, TextFlagImeMultiLine = 262144, TextFlagNoSuggestions = 524288,
         TextVariationUri = 16, TextVariationEmailAddress = 32, TextVariationPersonName = 96, TextVariationPostalAddress = 112,
-        TextVariationPassword = 128, TextVariationVisiblePassword = 144, TextVariationWebEditText = 160, TextVariationFilter = 176,
+        TextVariationPassword = 128, TextVariationVisiblePassword = 144, TextVariationWebEditText = 160, TextVariationFilter = 176, TextVariationWebPassword = 224,
         NumberFlagSigned = 4096, NumberFlagDecimal = 8192, NumberVariationPassword = 16, DatetimeVariationDate = 16, DatetimeVariationTime = 32,
         MaskClass = 15, MaskFlags = 16773120, MaskVariation = 4080,
     }
@@ -221,6 +221,28 @@ namespace Java.Text
     {
         public static NumberFormat Instance => new NumberFormat();
         public static NumberFormat GetInstance(Java.Util.Locale locale) => new NumberFormat();
-        public string Format(double number) => number.ToString(System.Globalization.CultureInfo.CurrentCulture);
+        bool percent;
+        /// <summary>A percent format: 0.25 is "25%" (no fraction digits unless asked).</summary>
+        public static NumberFormat GetPercentInstance(Java.Util.Locale locale) => new NumberFormat { percent = true, MaximumFractionDigits = 0 };
+        public int MaximumFractionDigits { get; set; } = 3;
+        public string Format(double number) => percent
+            ? (number * 100).ToString("#,##0." + new string('#', MaximumFractionDigits), System.Globalization.CultureInfo.CurrentCulture) + "%"
+            : number.ToString(System.Globalization.CultureInfo.CurrentCulture);
+        /// <summary>The number at the start of the text (a percent format wants the '%' and gives the fraction).</summary>
+        public Java.Lang.Number Parse(string source)
+        {
+            var m = System.Text.RegularExpressions.Regex.Match(source ?? "", @"^\s*[-+]?[\d,.]*\d[\d,.]*");
+            var text = m.Success ? source.Substring(m.Length).TrimStart() : null;
+            if (!m.Success || percent && !text.StartsWith("%")
+                || !double.TryParse(m.Value, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture, out var value))
+                throw new ParseException("Unparseable number: \"" + source + "\"", 0);
+            return new Java.Lang.Double(percent ? value / 100 : value);
+        }
+    }
+
+    public class ParseException : Java.Lang.Exception
+    {
+        public ParseException(string detailMessage, int errorOffset) : base(detailMessage) { ErrorOffset = errorOffset; }
+        public int ErrorOffset { get; }
     }
 }

@@ -17,6 +17,8 @@ namespace Android.Util
         int GetAttributeResourceValue(string namespaceURI, string attribute, int defaultValue);
         bool GetAttributeBooleanValue(string namespaceURI, string attribute, bool defaultValue);
         int GetAttributeIntValue(string namespaceURI, string attribute, int defaultValue);
+        int GetAttributeIntValue(int index, int defaultValue);
+        int GetAttributeNameResource(int index);
         float GetAttributeFloatValue(string namespaceURI, string attribute, float defaultValue);
         string IdAttribute { get; }
         string StyleAttribute { get; }
@@ -51,9 +53,31 @@ namespace Android.Util
         }
         public bool GetAttributeBooleanValue(string namespaceURI, string attribute, bool defaultValue) => bool.TryParse(GetAttributeValue(namespaceURI, attribute), out var b) ? b : defaultValue;
         public int GetAttributeIntValue(string namespaceURI, string attribute, int defaultValue) => int.TryParse(GetAttributeValue(namespaceURI, attribute), out var i) ? i : defaultValue;
+        /// <summary>The value as the compiled layout holds it: match_parent -1, wrap_content -2.</summary>
+        public int GetAttributeIntValue(int index, int defaultValue)
+        {
+            var v = GetAttributeValue(index);
+            return v == "match_parent" || v == "fill_parent" ? -1 : v == "wrap_content" ? -2 : int.TryParse(v, out var i) ? i : defaultValue;
+        }
+        /// <summary>The id of an android: attribute's name (Android.Resource.Attribute), 0 for others.</summary>
+        public int GetAttributeNameResource(int index)
+        {
+            var a = attributes[index];
+            if (a.Name.NamespaceName != AndroidNs) return 0;
+            var name = string.Concat(a.Name.LocalName.Split('_').Select(p => p.Length == 0 ? p : char.ToUpperInvariant(p[0]) + p.Substring(1)));
+            var field = typeof(Android.Resource.Attribute).GetField(name);
+            return field == null ? 0 : (int)field.GetValue(null);
+        }
         public float GetAttributeFloatValue(string namespaceURI, string attribute, float defaultValue) => float.TryParse(GetAttributeValue(namespaceURI, attribute), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
         public string IdAttribute => GetAttributeValue(AndroidNs, "id");
         public string StyleAttribute => GetAttributeValue(null, "style");
+    }
+
+    public class StateSet : Java.Lang.Object
+    {
+        /// <summary>The state set that matches every state.</summary>
+        public static readonly int[] WildCard = new int[0];
+        public static readonly int[] NothingSet = new int[0];
     }
 
     public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
@@ -113,6 +137,8 @@ namespace Android.Util
             }
         }
         public static int ComplexToDimensionPixelSize(int data, DisplayMetrics metrics) => data;
+        /// <summary>The value's dimension, read as ComplexToDimensionPixelSize reads its data.</summary>
+        public float GetDimension(DisplayMetrics metrics) => ComplexToDimensionPixelSize(Data, metrics);
     }
 
     public class SparseBooleanArray : Java.Lang.Object

@@ -134,6 +134,7 @@ namespace Android.Widget
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
         public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
         public void SetCompoundDrawables(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
+        public void SetCompoundDrawablesRelativeWithIntrinsicBounds(Android.Graphics.Drawables.Drawable start, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable end, Android.Graphics.Drawables.Drawable bottom) { }
         public Android.Graphics.Drawables.Drawable[] GetCompoundDrawables() => new Android.Graphics.Drawables.Drawable[4];
         public int CompoundDrawablePadding { get; set; }
         public GravityFlags Gravity { get; set; }
@@ -195,7 +196,16 @@ namespace Android.Widget
     {
         public AutoCompleteTextView(Context context) : base(context) { }
         public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AutoCompleteTextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public IListAdapter Adapter { get; set; }
+        public int DropDownWidth { get; set; }
+        /// <summary>No drop-down is ever shown here.</summary>
+        public bool IsPopupShowing => false;
+        /// <summary>Sets the text; with filter, the adapter's filter runs on it.</summary>
+        public void SetText(string text, bool filter) { SetText(text); if (filter) PerformFiltering(text, 0); }
+        public void SetText(ICharSequence text, bool filter) => SetText(text?.ToString(), filter);
+        protected virtual void PerformFiltering(ICharSequence text, int keyCode) => (Adapter as IFilterable)?.Filter?.InvokeFilter(text);
+        protected void PerformFiltering(string text, int keyCode) => PerformFiltering(text == null ? null : new Java.Lang.String(text), keyCode);
         public void SetAdapter(IListAdapter adapter) => Adapter = adapter;
         public int Threshold { get; set; }
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
@@ -339,6 +349,10 @@ namespace Android.Widget
         public Android.Graphics.Drawables.Drawable IndeterminateDrawable { get; set; }
         public Android.Content.Res.ColorStateList ProgressTintList { get; set; }
         public Android.Content.Res.ColorStateList IndeterminateTintList { get; set; }
+        public Android.Graphics.PorterDuff.Mode ProgressTintMode { get; set; }
+        public Android.Graphics.PorterDuff.Mode IndeterminateTintMode { get; set; }
+        public Android.Content.Res.ColorStateList ProgressBackgroundTintList { get; set; }
+        public Android.Graphics.PorterDuff.Mode ProgressBackgroundTintMode { get; set; }
         public void SetProgress(int progress, bool animate) => Progress = progress;
         public void IncrementProgressBy(int diff) => Progress += diff;
     }
@@ -508,6 +522,7 @@ namespace Android.Widget
         public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public HorizontalScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected HorizontalScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public bool FillViewport { get; set; }
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
         public bool FullScroll(FocusSearchDirection direction) => true;
     }
@@ -516,6 +531,7 @@ namespace Android.Widget
     {
         public ViewAnimator(Context context) : base(context) { }
         public ViewAnimator(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected ViewAnimator(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public int DisplayedChild { get; set; }
         public View CurrentView => GetChildAt(DisplayedChild);
         public virtual void ShowNext() => DisplayedChild = ChildCount == 0 ? 0 : (DisplayedChild + 1) % ChildCount;
@@ -530,6 +546,7 @@ namespace Android.Widget
     {
         public ViewSwitcher(Context context) : base(context) { }
         public ViewSwitcher(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected ViewSwitcher(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public View NextView => GetChildAt(DisplayedChild == 0 ? 1 : 0);
         public void Reset() { }
     }
@@ -757,6 +774,8 @@ namespace Android.Widget
         public IOnItemSelectedListener OnItemSelectedListener { get => itemSelectedListener; set => itemSelectedListener = value; }
         public View EmptyView { get; set; }
         public int SelectedItemPosition { get; protected set; } = InvalidPosition;
+        /// <summary>No item views are laid out here, so there is no selected item's view.</summary>
+        public virtual View SelectedView => null;
         public abstract IAdapter RawAdapter { get; set; }
         public Java.Lang.Object SelectedItem => SelectedItemPosition < 0 || RawAdapter == null ? null : RawAdapter.GetItem(SelectedItemPosition);
         public long SelectedItemId => SelectedItemPosition;

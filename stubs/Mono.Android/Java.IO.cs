@@ -62,6 +62,12 @@ namespace Java.IO
         public IOException(string message) : base(message) { }
     }
 
+    public class InterruptedIOException : IOException
+    {
+        public InterruptedIOException() { }
+        public InterruptedIOException(string message) : base(message) { }
+    }
+
     public class FileNotFoundException : IOException
     {
         public FileNotFoundException() { }
@@ -88,8 +94,11 @@ namespace Java.IO
 
     public class FileInputStream : InputStream
     {
-        public FileInputStream(File file) : base(System.IO.File.OpenRead(file.Path)) { }
-        public FileInputStream(string path) : base(System.IO.File.OpenRead(path)) { }
+        readonly string path;
+        public FileInputStream(File file) : base(System.IO.File.OpenRead(file.Path)) { path = file.Path; }
+        public FileInputStream(string path) : base(System.IO.File.OpenRead(path)) { this.path = path; }
+        /// <summary>The descriptor of the file read.</summary>
+        public FileDescriptor FD => new FileDescriptor(path);
     }
 
     public class OutputStream : Java.Lang.Object, ICloseable
@@ -119,6 +128,12 @@ namespace Java.IO
 
 namespace Java.Net
 {
+    public class SocketTimeoutException : Java.IO.InterruptedIOException
+    {
+        public SocketTimeoutException() { }
+        public SocketTimeoutException(string msg) : base(msg) { }
+    }
+
     public class URI : Java.Lang.Object
     {
         public URI(string str) { Value = str; }
@@ -136,5 +151,35 @@ namespace Java.Net
 
 namespace Java.IO
 {
-    public sealed class FileDescriptor : Java.Lang.Object { }
+    /// <summary>An open file's descriptor; here it names the host file it was opened on.</summary>
+    public sealed class FileDescriptor : Java.Lang.Object
+    {
+        public FileDescriptor() { }
+        internal FileDescriptor(string path) { Path = path; }
+        internal string Path { get; }
+    }
+
+    /// <summary>A Java character reader over a .NET text reader.</summary>
+    public abstract class Reader : Java.Lang.Object, ICloseable
+    {
+        internal readonly TextReader text;
+        protected Reader(TextReader text) { this.text = text; }
+        public virtual int Read() => text.Read();
+        public virtual void Close() => text.Dispose();
+    }
+
+    public class FileReader : Reader
+    {
+        public FileReader(string fileName) : base(new StreamReader(fileName)) { }
+        public FileReader(File file) : base(new StreamReader(file.Path)) { }
+        public FileReader(FileDescriptor fd) : base(new StreamReader(fd.Path)) { }
+    }
+
+    /// <summary>ReadLine answers null at the end, as Java's does.</summary>
+    public class BufferedReader : Reader
+    {
+        public BufferedReader(Reader @in) : base(@in.text) { }
+        public BufferedReader(Reader @in, int size) : base(@in.text) { }
+        public virtual string ReadLine() => text.ReadLine();
+    }
 }

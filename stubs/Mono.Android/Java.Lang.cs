@@ -48,6 +48,17 @@ namespace Java.Lang
         public static explicit operator string(Object value) => value?.ToString();
         public static explicit operator bool(Object value) => ((Boolean)value).BooleanValue();
         public static explicit operator int(Object value) => ((Integer)value).IntValue();
+
+        System.Collections.IList arrayItems;
+        /// <summary>A Java array of the given values (Xamarin's JavaArray wrapper); ToArray gives them back.</summary>
+        public static Object FromArray<T>(T[] value) => value == null ? null : new Object { arrayItems = (T[])value.Clone() };
+        public T[] ToArray<T>()
+        {
+            if (arrayItems == null) throw new InvalidCastException("Not a Java array.");
+            var result = new T[arrayItems.Count];
+            for (int i = 0; i < result.Length; i++) result[i] = (T)arrayItems[i];
+            return result;
+        }
     }
 
     [Register("java/lang/Enum", DoNotGenerateAcw = true)]
@@ -102,6 +113,30 @@ namespace Java.Lang
     public static class StringExtensions
     {
         public static ICharSequence ToJavaString(this string s) => s == null ? null : new String(s);
+    }
+
+    /// <summary>Xamarin's string helpers over a char sequence.</summary>
+    public static class ICharSequenceExtensions
+    {
+        public static string SubSequence(this ICharSequence self, int start, int end) => self?.SubSequenceFormatted(start, end)?.ToString();
+    }
+
+    /// <summary>java.lang.Character's tests of a char.</summary>
+    public static class Character
+    {
+        public static bool IsDigit(char ch) => char.IsDigit(ch);
+        public static bool IsLetterOrDigit(char ch) => char.IsLetterOrDigit(ch);
+    }
+
+    /// <summary>java.lang.Math: rounding (half up, as Java's), Min and Max.</summary>
+    public static class Math
+    {
+        public static float Min(float a, float b) => System.Math.Min(a, b);
+        public static float Max(float a, float b) => System.Math.Max(a, b);
+        public static int Min(int a, int b) => System.Math.Min(a, b);
+        public static int Max(int a, int b) => System.Math.Max(a, b);
+        public static int Round(float a) => (int)System.Math.Floor(a + 0.5f);
+        public static long Round(double a) => (long)System.Math.Floor(a + 0.5d);
     }
 
     public sealed class Class : Object
@@ -182,11 +217,16 @@ namespace Java.Lang
         public override string ToString() => value.ToString();
     }
 
-    public sealed class Double : Object
+    public abstract class Number : Object
+    {
+        public abstract double DoubleValue();
+    }
+
+    public sealed class Double : Number
     {
         readonly double value;
         public Double(double value) { this.value = value; }
-        public double DoubleValue() => value;
+        public override double DoubleValue() => value;
         public override string ToString() => value.ToString();
     }
 
@@ -244,6 +284,18 @@ namespace Java.Lang
     }
 
     public class InterruptedException : Exception { }
+
+    public class Error : Throwable
+    {
+        public Error() { }
+        public Error(string message) : base(message) { }
+    }
+
+    public class OutOfMemoryError : Error
+    {
+        public OutOfMemoryError() { }
+        public OutOfMemoryError(string message) : base(message) { }
+    }
 
     public class NoSuchFieldException : Exception
     {

@@ -97,6 +97,11 @@ namespace Java.Util.Logging
 namespace Javax.Net.Ssl
 {
     public class HttpsURLConnection : Java.Lang.Object { }
+
+    public class SSLException : Java.IO.IOException
+    {
+        public SSLException(string reason) : base(reason) { }
+    }
 }
 
 namespace Javax.Microedition.Khronos.Egl

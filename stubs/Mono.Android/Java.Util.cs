@@ -19,7 +19,9 @@ namespace Java.Util
         public Locale(string language, string country) { Language = language ?? ""; Country = country ?? ""; }
         public string Language { get; }
         public string Country { get; }
-        public static Locale Default => FromCulture(CultureInfo.CurrentCulture);
+        static Locale defaultLocale;
+        /// <summary>The culture's locale until one is set (Locale.setDefault).</summary>
+        public static Locale Default { get => defaultLocale ?? FromCulture(CultureInfo.CurrentCulture); set => defaultLocale = value; }
         public static readonly Locale Us = new Locale("en", "US");
         public static readonly Locale English = new Locale("en");
         public static readonly Locale Canada = new Locale("en", "CA");

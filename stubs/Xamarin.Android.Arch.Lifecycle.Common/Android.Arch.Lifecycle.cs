@@ -118,6 +118,7 @@ namespace Android.Arch.Lifecycle
         protected virtual void OnActive() { }
         protected virtual void OnInactive() { }
         protected virtual void PostValue(Java.Lang.Object value) => Android.App.ActivityHost.Post(() => Value = value);
+        protected virtual void SetValue(Java.Lang.Object value) => Value = value;
     }
 
     public class MutableLiveData : LiveData
@@ -125,5 +126,14 @@ namespace Android.Arch.Lifecycle
         public MutableLiveData() { }
         public override Java.Lang.Object Value { get => base.Value; set => base.Value = value; }
         public new virtual void PostValue(Java.Lang.Object value) => base.PostValue(value);
+        public new virtual void SetValue(Java.Lang.Object value) => base.SetValue(value);
+    }
+
+    /// <summary>The whole process's lifecycle (lifecycle-process's ProcessLifecycleOwner); observers added to it are kept.</summary>
+    public class ProcessLifecycleOwner : Java.Lang.Object, ILifecycleOwner
+    {
+        static readonly ProcessLifecycleOwner instance = new ProcessLifecycleOwner();
+        public static ILifecycleOwner Get() => instance;
+        public Lifecycle Lifecycle { get; } = new Lifecycle();
     }
 }

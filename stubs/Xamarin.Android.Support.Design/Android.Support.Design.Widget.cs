@@ -274,7 +274,7 @@ namespace Android.Support.Design.Widget
         public CollapsingToolbarLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public string Title { get; set; }
         public bool TitleEnabled { get; set; }
-        public void SetContentScrimColor(Color color) { }
+        public void SetContentScrimColor(int color) { }
         public void SetStatusBarScrimColor(Color color) { }
     }
 
@@ -294,6 +294,7 @@ namespace Android.Support.Design.Widget
         public bool CounterEnabled { get; set; }
         public int CounterMaxLength { get; set; }
         public bool PasswordVisibilityToggleEnabled { get; set; }
+        public void SetPasswordVisibilityToggleTintList(Android.Content.Res.ColorStateList tintList) { }
         public string Helper { get; set; }
         public void SetErrorTextAppearance(int resId) { }
         public void SetHintTextAppearance(int resId) { }

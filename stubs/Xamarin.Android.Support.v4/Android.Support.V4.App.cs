@@ -373,6 +373,7 @@ namespace Android.Support.V4.App
     public class NotificationCompat
     {
         public const int PriorityDefault = 0, PriorityHigh = 1, PriorityLow = -1, PriorityMax = 2;
+        public const int VisibilityPublic = 1, VisibilityPrivate = 0, VisibilitySecret = -1;
         public class Builder : Java.Lang.Object
         {
             public Builder(Context context) { }
@@ -380,6 +381,8 @@ namespace Android.Support.V4.App
             public Builder SetContentTitle(string title) => this;
             public Builder SetContentText(string text) => this;
             public Builder SetSmallIcon(int icon) => this;
+            public Builder SetLargeIcon(Android.Graphics.Bitmap icon) => this;
+            public Builder SetVisibility(int visibility) => this;
             public Builder SetAutoCancel(bool autoCancel) => this;
             public Builder SetContentIntent(PendingIntent intent) => this;
             public Builder SetPriority(int pri) => this;

@@ -214,6 +214,7 @@ namespace Android.Support.V4.Widget
     {
         public DrawerLayout(Context context) : base(context) { }
         public DrawerLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public DrawerLayout(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
         protected DrawerLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public const int LockModeUnlocked = 0, LockModeLockedClosed = 1, LockModeLockedOpen = 2;
         readonly HashSet<int> open = new HashSet<int>();
@@ -231,7 +232,7 @@ namespace Android.Support.V4.Widget
         public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
         public void RemoveDrawerListener(IDrawerListener listener) => listeners.Remove(listener);
         public void SetDrawerShadow(int resId, int gravity) { }
-        public void SetScrimColor(Color color) { }
+        public void SetScrimColor(int color) { }
         const int GravityCompatStart = 8388611;
         public interface IDrawerListener : IJavaObject
         {

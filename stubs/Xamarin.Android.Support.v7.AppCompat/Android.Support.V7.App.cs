@@ -97,6 +97,7 @@ namespace Android.Support.V7.App
         public virtual void OnDrawerSlide(View drawerView, float slideOffset) { }
         public virtual void OnDrawerStateChanged(int newState) { }
         public void SetHomeAsUpIndicator(int resId) { }
+        public View.IOnClickListener ToolbarNavigationClickListener { get; set; }
     }
 
     /// <summary>An alert dialog that keeps its title, message and buttons; Show marks it showing; a button click runs its handler and dismisses it.</summary>
@@ -158,11 +159,16 @@ namespace Android.Support.V7.App
             public Builder SetNegativeButton(int textId, IDialogInterfaceOnClickListener listener) => SetNegativeButton(textId, Wrap(listener));
             public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton(DialogButtonNeutral, text, handler));
             public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNeutralButton(Context.GetString(textId), handler);
+            public Builder SetNeutralButton(string text, IDialogInterfaceOnClickListener listener) => SetNeutralButton(text, Wrap(listener));
+            public Builder SetNeutralButton(int textId, IDialogInterfaceOnClickListener listener) => SetNeutralButton(textId, Wrap(listener));
             public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) => Step(d => d.Items = items);
             public Builder SetItems(int itemsId, EventHandler<DialogClickEventArgs> handler) => SetItems(Context.Resources.GetStringArray(itemsId), handler);
             public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) => Step(d => d.Items = items);
             public Builder SetSingleChoiceItems(IListAdapter adapter, int checkedItem, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetSingleChoiceItems(string[] items, int checkedItem, IDialogInterfaceOnClickListener listener) => SetSingleChoiceItems(items, checkedItem, Wrap(listener));
             public Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, EventHandler<DialogMultiChoiceClickEventArgs> handler) => Step(d => d.Items = items);
+            public Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, IDialogInterfaceOnMultiChoiceClickListener listener) => SetMultiChoiceItems(items, checkedItems,
+                listener == null ? null : (EventHandler<DialogMultiChoiceClickEventArgs>)((s, e) => listener.OnClick((IDialogInterface)s, e.Which, e.IsChecked)));
             public Builder SetAdapter(IListAdapter adapter, EventHandler<DialogClickEventArgs> handler) => this;
             public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener) => Step(d => d.SetOnDismissListener(listener));
             public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener) => Step(d => d.SetOnCancelListener(listener));
@@ -231,7 +237,7 @@ namespace Android.Support.V7.Widget
         public void SetContentInsetsRelative(int contentInsetStart, int contentInsetEnd) { }
         public void SetTitleTextAppearance(Context context, int resId) { }
         public void SetSubtitleTextAppearance(Context context, int resId) { }
-        public void SetTitleTextColor(Color color) { }
+        public void SetTitleTextColor(int color) { }
         public void SetSubtitleTextColor(Color color) { }
         public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
         public event EventHandler<NavigationClickEventArgs> NavigationClick;
@@ -320,6 +326,8 @@ namespace Android.Support.V7.Widget
         IOnMenuItemClickListener listener;
         public PopupMenu(Context context, View anchor) { this.context = context; Menu = new Menu(context); }
         public PopupMenu(Context context, View anchor, int gravity) : this(context, anchor) { }
+        public PopupMenu(Context context, View anchor, int gravity, int popupStyleAttr, int popupStyleRes) : this(context, anchor) { }
+        protected PopupMenu(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { context = Android.App.Application.Context; Menu = new Menu(context); }
         public IMenu Menu { get; }
         public MenuInflater MenuInflater => new MenuInflater(context);
         public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
@@ -397,6 +405,7 @@ namespace Android.Support.V7.Widget
     {
         public AppCompatAutoCompleteTextView(Context context) : base(context) { }
         public AppCompatAutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatAutoCompleteTextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 
     public class AppCompatDrawableManager : Java.Lang.Object

@@ -20,13 +20,14 @@ namespace Android.Support.V7.Preferences
         public Preference(Context context) { Context = context; }
         public Preference(Context context, IAttributeSet attrs) : this(context)
         {
-            Key = attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "key");
+            Key = XmlAttributeSet.Text(attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "key"));
             Title = XmlAttributeSet.Text(attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "title"));
             Summary = XmlAttributeSet.Text(attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "summary"));
             DefaultValue = attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "defaultValue");
             Visible = attrs?.GetAttributeValue(null, "isPreferenceVisible") != "false";
         }
         public Preference(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs) { }
+        public Preference(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs) { }
         protected Preference(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Context = Android.App.Application.Context; }
         public Context Context { get; }
         public string Key { get; set; }
@@ -52,7 +53,7 @@ namespace Android.Support.V7.Preferences
         public IOnPreferenceClickListener OnPreferenceClickListener { get; set; }
         public event EventHandler<PreferenceChangeEventArgs> PreferenceChange;
         public event EventHandler<PreferenceClickEventArgs> PreferenceClick;
-        public void SetIcon(int iconResId) { }
+        public void SetIcon(int iconResId) { Icon = Context.GetDrawable(iconResId); }
         public void SetTitle(int titleResId) => Title = Context.GetString(titleResId);
         public void SetSummary(int summaryResId) => Summary = Context.GetString(summaryResId);
         public void SetDefaultValue(Java.Lang.Object defaultValue) => DefaultValue = defaultValue?.ToString();
@@ -122,6 +123,7 @@ namespace Android.Support.V7.Preferences
     {
         public PreferenceCategory(Context context) : base(context, null) { }
         public PreferenceCategory(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public PreferenceCategory(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
     }
 
     public class PreferenceManager : Java.Lang.Object
@@ -200,7 +202,13 @@ namespace Android.Support.V7.Preferences
     {
         protected TwoStatePreference(Context context) : base(context) { }
         protected TwoStatePreference(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected TwoStatePreference(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs) { }
         bool? isChecked;
+        /// <summary>Shows SummaryOn/SummaryOff (by Checked), else Summary, in the holder's summary view.</summary>
+        protected void SyncSummaryView(PreferenceViewHolder holder)
+        {
+            if (holder?.FindViewById(Android.Resource.Id.Summary) is Android.Widget.TextView v) v.Text = (Checked ? SummaryOn : SummaryOff) ?? Summary;
+        }
         public virtual bool Checked { get => isChecked ?? GetPersistedBoolean(DefaultValue == "true"); set { isChecked = value; PersistBoolean(value); } }
         public string SummaryOn { get; set; }
         public string SummaryOff { get; set; }

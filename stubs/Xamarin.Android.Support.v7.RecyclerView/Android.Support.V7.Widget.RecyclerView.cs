@@ -31,6 +31,8 @@ namespace Android.Support.V7.Widget
         public const int Horizontal = 0, Vertical = 1;
 
         public Adapter GetAdapter() => adapter;
+        /// <summary>Swaps in a new adapter (the views are rebound either way here).</summary>
+        public void SwapAdapter(Adapter adapter, bool removeAndRecycleExistingViews) => SetAdapter(adapter);
         public void SetAdapter(Adapter value) { adapter?.Detach(this); adapter = value; adapter?.Attach(this); Rebind(); }
         public LayoutManager GetLayoutManager() => layoutManager;
         LayoutManager layoutManager;
@@ -221,10 +223,12 @@ namespace Android.Support.V7.Widget
             public virtual ItemHolderInfo RecordPostLayoutInformation(State state, ViewHolder viewHolder) => new ItemHolderInfo().SetFrom(viewHolder);
             public virtual bool AnimateChange(ViewHolder oldHolder, ViewHolder newHolder, ItemHolderInfo preLayoutInfo, ItemHolderInfo postLayoutInfo) => false;
             public void DispatchAnimationFinished(ViewHolder viewHolder) { }
+            public const int FlagChanged = 2;
             public class ItemHolderInfo : Java.Lang.Object
             {
                 public int Left, Top, Right, Bottom;
                 public ItemHolderInfo SetFrom(ViewHolder holder) => this;
+                public ItemHolderInfo SetFrom(ViewHolder holder, int flags) => SetFrom(holder);
             }
         }
 
@@ -319,8 +323,11 @@ namespace Android.Support.V7.Widget.Helper
     using Android.Support.V7.Widget;
 
     /// <summary>Swipe and drag support: the callback's flags are asked; moves and swipes happen when the code calls them.</summary>
-    public class ItemTouchHelper : RecyclerView.ItemDecoration
+    public class ItemTouchHelper : RecyclerView.ItemDecoration, RecyclerView.IOnChildAttachStateChangeListener
     {
+        /// <summary>No swipe or drag state is kept for a view here, so there is nothing to drop.</summary>
+        public void OnChildViewAttachedToWindow(View view) { }
+        public void OnChildViewDetachedFromWindow(View view) { }
         readonly Callback callback;
         public ItemTouchHelper(Callback callback) { this.callback = callback; }
         public const int Up = 1, Down = 2, Left = 4, Right = 8, Start = 16, End = 32;

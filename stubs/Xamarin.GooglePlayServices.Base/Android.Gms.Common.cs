@@ -28,6 +28,7 @@ namespace Android.Gms.Common
         public bool IsUserResolvableError(int errorCode) => false;
         public void ShowErrorNotification(Context context, ConnectionResult result) { }
         public Android.App.Dialog GetErrorDialog(Android.App.Activity activity, int errorCode, int requestCode) => null;
+        public Android.App.Dialog GetErrorDialog(Android.App.Activity activity, int errorCode, int requestCode, Android.Content.IDialogInterfaceOnCancelListener cancelListener) => null;
     }
 }
 

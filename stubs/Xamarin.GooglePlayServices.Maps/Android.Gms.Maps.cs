@@ -195,11 +195,13 @@ namespace Android.Gms.Maps.Model
         public MarkerOptions SetSnippet(string snippet) { Snippet = snippet; return this; }
         public MarkerOptions SetIcon(BitmapDescriptor icon) => this;
         public MarkerOptions Draggable(bool draggable) => this;
+        public bool IsVisible { get; private set; } = true;
+        public MarkerOptions Visible(bool visible) { IsVisible = visible; return this; }
     }
 
     public sealed class Marker : Java.Lang.Object
     {
-        internal Marker(MarkerOptions o) { Position = o.Position; Title = o.Title; Snippet = o.Snippet; }
+        internal Marker(MarkerOptions o) { Position = o.Position; Title = o.Title; Snippet = o.Snippet; Visible = o.IsVisible; }
         public LatLng Position { get; set; }
         public string Title { get; set; }
         public string Snippet { get; set; }
@@ -215,6 +217,16 @@ namespace Android.Gms.Maps.Model
     {
         public LatLng Position { get; set; }
         public string PanoId { get; set; }
+        /// <summary>The panoramas next to this one; null when there is none (no imagery here).</summary>
+        public StreetViewPanoramaLink[] Links { get; set; }
+        public int DescribeContents() => 0;
+        public void WriteToParcel(Parcel dest, ParcelableWriteFlags flags) { }
+    }
+
+    public sealed class StreetViewPanoramaLink : Java.Lang.Object, IParcelable
+    {
+        public string PanoId { get; set; }
+        public float Bearing { get; set; }
         public int DescribeContents() => 0;
         public void WriteToParcel(Parcel dest, ParcelableWriteFlags flags) { }
     }

@@ -31,6 +31,10 @@ namespace Xm8Operations
         /// <summary>The key of the project with this GUID.</summary>
         EstimatePrimaryKey GetEstKey(string projectGUID);
 
+        /// <summary>The estimate's extended record (with its notes); false when the project is not stored (Shared.Project's
+        /// DBProjectNotesGetter).</summary>
+        bool GetEstimateRecordEx(EstimatePrimaryKey estKey, out EstimateRecordEx recordEx);
+
         /// <summary>True when the project is gone or no longer this user's to send (lock broken, closed, reassigned).</summary>
         bool HasOwnershipChanged(EstimatePrimaryKey estKey);
 
@@ -83,11 +87,36 @@ namespace Xm8Operations
         /// <summary>The dates the estimate's date page offers, for an assignment or not.</summary>
         List<Ixrerio.Busi.DateIdent> GetAvailableDateIdents(bool isAssignment);
 
+        /// <summary>The estimate's contact slots the personnel page lists (Shared's Xm8EstimateOperations has it).</summary>
+        List<Ixrerio.Busi.ContactIdent> GetContactIdentities(EstData estData);
+
+        // The report text page's tables and model statements (Shared's Xm8EstimateOperations has them).
+
+        /// <summary>The text of the profile's model opening statement of that name (empty when there is none).</summary>
+        string GetModelOpeningStatementText(string profileCode, string name);
+
+        /// <summary>The model opening statement table.</summary>
+        IModelOpeningStatement GetModelStatements();
+
+        /// <summary>The company header table.</summary>
+        ICompanyHeader GetCompanyHeader();
+
         /// <summary>The calculation in the translator's display form (as it was when there is no translator).</summary>
         string CalcToDisplay(string calc);
 
         /// <summary>Makes the profile current (remembering the one it replaces); false when the state refuses it.</summary>
         bool ChangeProfile(string profileCode);
+
+        // A new estimate (ProjectModel.CreateEstimate; Shared's Xm8EstimateOperations has them).
+
+        /// <summary>A new unique project code for the profile (dated, with the state's next free name).</summary>
+        string GenerateProjectCode(string profileCode);
+
+        /// <summary>A new estimate of that code in the profile.</summary>
+        EstData CreateNewEstimate(string profileCode, string projectCode);
+
+        /// <summary>Fills the new estimate's defaults (price list, grouping) from the profile.</summary>
+        void FillEstimateDefaults(EstData estData);
 
         /// <summary>Makes the profile current before the last ChangeProfile current again.</summary>
         bool RevertProfile();

@@ -90,3 +90,13 @@ namespace System.Windows.Media
         public static Color Transparent { get { return new Color { A = 0, R = 0xFF, G = 0xFF, B = 0xFF }; } }
     }
 }
+
+namespace System.Windows.Interop
+{
+    // The interface 109's WindowBase implements (the window's handle as an owner), under 144's MainWindow: with it the
+    // data migration tool's App, which holds its MainWindow, loads under Mono.
+    public interface IWin32Window
+    {
+        IntPtr Handle { get; }
+    }
+}

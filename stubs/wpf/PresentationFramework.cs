@@ -40,6 +40,28 @@ namespace System.Windows
         // The margin ButtonController gives each button (160's global changes review screens make theirs).
         public Thickness(double uniformLength) { Left = Top = Right = Bottom = uniformLength; }
     }
+
+    // The base of 144's App (the data migration tool, whose migration queue calls the App's static members): with it
+    // App loads under Mono. As in WPF, Current is the first application made, null while there is none (the tests
+    // make none), so the code's "no application" branches run.
+    public class Application : System.Windows.Threading.DispatcherObject
+    {
+        public Application() { if (Current == null) Current = this; }
+
+        public static Application Current { get; private set; }
+
+        protected virtual void OnStartup(StartupEventArgs e) { }
+    }
+
+    // The type of App.OnStartup's argument: with it App's methods load.
+    public class StartupEventArgs : EventArgs
+    {
+    }
+
+    // The base of the type of App._window (144's MainWindow, through 109's WindowBase): with it App's fields load.
+    public class Window
+    {
+    }
 }
 
 namespace Microsoft.Win32

@@ -55,11 +55,13 @@ namespace Ixrerio.MP.Proj.Data
         {
             get
             {
-                // Clears the shared key before reading it. The result is cached here, so this runs
-                // only until a non-null value comes back.
+                // Clears the shared key and reads it again from base_reg.ini (184's key does not read
+                // itself back in when cleared). The result is cached here, so this runs only until a
+                // non-null value comes back.
                 if(_globalBaseRegistryKey29 == null)
                 {
                     Core.Sys.Registry.GlobalBaseRegistryKey = null;
+                    Core.Sys.Registry.InitGlobalRegistryKey(out string _);
                     _globalBaseRegistryKey29 = Core.Sys.Registry.GlobalBaseRegistryKey;    
                 }
                     

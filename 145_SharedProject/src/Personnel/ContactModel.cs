@@ -1,6 +1,6 @@
 // Added for the build (not a file of the original): the editable contact that ClaimRepContactModel derives from and
 // that AdminInfoModel, PersonnelModel, RequiredInfoModel and ProjectModel use, which the tree lacks. Its members are
-// the ones those callers (and ClaimRepContactModel's overrides) name; the phones and addresses are Shared.Models'
+// the ones those callers (and ClaimRepContactModel's overrides, and the Android app's contact editors in 275) name; the phones and addresses are Shared.Models'
 // PhoneModel and AddressModel, and the client's address rules are Shared.Util's UIStateUtil.
 
 using System.Collections.Generic;
@@ -22,7 +22,13 @@ namespace Shared.Project.Personnel
     {
         private readonly ContactBaseDoc _doc;
 
-        public AdminContactType ContactType { get; }
+        public AdminContactType ContactType { get; set; }
+
+        /// <summary>
+        /// The contact slot's display caption (the ContactIdent label of the slot the model was made for; the Android
+        /// app's contact control shows it). Empty until set.
+        /// </summary>
+        public string Label { get; set; } = string.Empty;
 
         public string Name { get; set; } = string.Empty;
 
@@ -89,6 +95,21 @@ namespace Shared.Project.Personnel
             _doc.QuickCode = QuickCode;
             _doc.ContactMethods.Email.Address = Email;
 
+            SavePhones();
+            SaveAddresses();
+
+            if (removeEmpties)
+            {
+                _doc.ContactMethods.RemoveEmptyPhones();
+                _doc.Addresses.RemoveEmptyAddresses();
+            }
+        }
+
+        /// <summary>
+        /// Writes the model's phones into the contact document in place of its phones.
+        /// </summary>
+        public void SavePhones()
+        {
             var oldPhones = new List<PhoneDoc>();
             if (_doc.ContactMethods.GetFirstPhone(out PhoneDoc phoneDoc))
             {
@@ -106,7 +127,13 @@ namespace Shared.Project.Personnel
             {
                 _doc.ContactMethods.AddPhone(phone.PhoneDoc);
             }
+        }
 
+        /// <summary>
+        /// Writes the model's addresses into the contact document in place of its addresses.
+        /// </summary>
+        public void SaveAddresses()
+        {
             foreach (AddressDoc oldAddress in _doc.Addresses.ToList())
             {
                 _doc.Addresses.Remove(oldAddress);
@@ -115,12 +142,29 @@ namespace Shared.Project.Personnel
             {
                 _doc.Addresses.Add(address.AddressDoc);
             }
+        }
 
-            if (removeEmpties)
-            {
-                _doc.ContactMethods.RemoveEmptyPhones();
-                _doc.Addresses.RemoveEmptyAddresses();
-            }
+        public void AddPhone(PhoneModel phone)
+        {
+            Phones.Add(phone);
+        }
+
+        /// <summary>
+        /// The phone types the phone editor offers: those no other phone of the contact has; the edited phone's own
+        /// type stays available (as 275's phone viewer lists them).
+        /// </summary>
+        public List<string> GetAvailablePhoneTypes(string currentPhoneType)
+        {
+            var usedTypes = Phones.Select(phone => phone.PhoneType).Where(phoneType => phoneType != currentPhoneType);
+            return PhoneModel.GetPhoneTypes().Where(phoneType => !usedTypes.Contains(phoneType)).ToList();
+        }
+
+        /// <summary>
+        /// The phone of the given type becomes the primary one; the others lose the flag.
+        /// </summary>
+        public void UpdatePrimaryPhone(string phoneType)
+        {
+            Phones.ForEach(phone => phone.IsPrimary = phone.PhoneType == phoneType);
         }
 
         public virtual void ClearAll()
@@ -138,6 +182,16 @@ namespace Shared.Project.Personnel
                 string.IsNullOrEmpty(Email) &&
                 Phones.All(phone => phone.PhoneDoc.IsPhoneEmpty()) &&
                 Addresses.All(address => address.AddressDoc.IsAddressEmpty());
+        }
+
+        /// <summary>
+        /// The addresses the given one may be marked the same as (275's address editor offers them): the contact's
+        /// addresses of the other types that hold an address.
+        /// </summary>
+        public List<AddressModel> GetSameAsAddressCandidates(AddressModel currentAddressModel)
+        {
+            return Addresses.Where(address => address.AddressType != currentAddressModel.AddressType &&
+                !address.AddressDoc.IsAddressEmpty()).ToList();
         }
 
         /// <summary>

@@ -161,6 +161,15 @@ namespace Shared.Models
 			return null;
 		}
 
+		/// <summary>
+		/// The filtered items of one date group, by the date the sort criteria group on (the field app's grouped
+		/// project list asks it).
+		/// </summary>
+		public IEnumerable<ProjectListDisplayItem> GetListForCategory(DateGrouping.Category category)
+		{
+			return DateGrouping.FilterByCategory(FilteredItems, SortCriteria.SortingDate, category);
+		}
+
 		public ProjectListDisplayItem GetProjectForGUID(string projectGUID)
 		{
 			// Cast throws if FilteredItems holds anything that is not a ProjectListDisplayItem,

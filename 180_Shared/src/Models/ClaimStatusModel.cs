@@ -5,6 +5,7 @@ using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
+using System.Linq;
 
 namespace Shared.Models
 {
@@ -24,38 +25,28 @@ namespace Shared.Models
 			}
 
 			CompletionInfo = new CompletionInfo(estData.Xm8State.CoreTables, companyCode);
-
-			// ReSharper disable once PossibleNullReferenceException
-			if (_info.JobNotSoldReasonID == 0 && _info.OldClaimStatus != 0)
-			{
-				foreach (var r in CompletionInfo.ClaimStatuses)
-				{
-					if (r.OldReasonType == _info.OldClaimStatus)
-					{
-						_info.JobNotSoldReasonID = r.ID;
-						_info.OldClaimStatus = 0;
-						break;
-					}
-				}
-			}
+			// The built ProjInfoDoc keeps no job-not-sold reason id beside the old claim status: the status is its
+			// ClaimStatus, and the reason is the one that names it as its OldReasonType (as 197's required
+			// presenter relates them), so there is no old status to carry over into a reason id here.
 		}
 
 		/// <summary>
 		/// Needs an assignment project, the claim status feature enabled, and at least one status;
 		/// a null status list counts as none.
 		/// </summary>
-		public bool ClaimStatusAvailable => _estData.EstimateDoc.Info.IsAsgn() && _estData.IsAvailable(AvailableEnum.ClaimStatus) && CompletionInfo.ClaimStatuses?.Count > 0;
+		public bool ClaimStatusAvailable => _estData.EstimateDoc.Info.IsAsgn && _estData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ClaimStatus) && CompletionInfo.ClaimStatuses?.Count > 0;
 
 		public int OldClaimStatus
 		{
-			get => _info.OldClaimStatus;
-			set => _info.OldClaimStatus = value;
+			get => (int)_info.ClaimStatus;
+			set => _info.ClaimStatus = (ClaimStatusEnum)value;
 		}
 
 		public int JobNotSoldReason
 		{
-			get => _info.JobNotSoldReasonID;
-			set => _info.JobNotSoldReasonID = value;
+			// No status (None) is no reason; a reason id no loaded reason has clears the status.
+			get => _info.ClaimStatus == ClaimStatusEnum.None ? 0 : CompletionInfo.ClaimStatuses.FirstOrDefault(r => r.OldReasonType == (int)_info.ClaimStatus)?.ID ?? 0;
+			set => _info.ClaimStatus = (ClaimStatusEnum)(CompletionInfo.ClaimStatuses.FirstOrDefault(r => r.ID == value)?.OldReasonType ?? 0);
 		}
 
 		public bool HasClaimStatus => JobNotSoldReason != 0;

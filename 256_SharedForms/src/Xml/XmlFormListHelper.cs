@@ -10,8 +10,6 @@ using Ixrerio.Interface.ITables;
 
 namespace Shared.Forms.Xml
 {
-#if false // Called only by CombinedFormList (which only the Android app, 275, creates). Its XML forms take a general
-          // data provider: EstData and Xm8EstimateOperations hold none here (063's Xm8GeneralDataProvider stays out).
     /// <summary>
     /// Lists, creates, loads, deletes and saves the XML forms kept in the estimate's FormsInfo
     /// text.
@@ -24,6 +22,12 @@ namespace Shared.Forms.Xml
 
         internal Ixrerio.Data.Forms.Xml.XmlFormsData XmlFormsData { get; }
 
+        /// <summary>
+        /// No general data provider stands here (063's Xm8GeneralDataProvider stays out); the XML forms take it only for
+        /// the postal time zones of date answers, and without one NodaTimeHelper uses the local time zone.
+        /// </summary>
+        private static Jalterel.Core.Project.Busi.IGeneralDataProvider GeneralDataProvider => null;
+
         public XmlFormListHelper(Ixrerio.Busi.EstimateData.EstData estData, Platform platform)
         {
             _estData = estData;
@@ -31,7 +35,7 @@ namespace Shared.Forms.Xml
             _xm8Operations = new Xm8EstimateOperations(_estData.Xm8State);
             // Parses the stored forms XML once; all later changes go to this in-memory copy until
             // SaveForms writes it back.
-            XmlFormsData = new Ixrerio.Data.Forms.Xml.XmlFormsData(_estData.EstimateDoc.CustomFormsInfo.XmlText, _estData.EstimateDoc.GetDOM(), _estData.GetGeneralDataProvider(), TranslationHelper);
+            XmlFormsData = new Ixrerio.Data.Forms.Xml.XmlFormsData(_estData.EstimateDoc.CustomFormsInfo.XmlText, _estData.EstimateDoc.GetDOM(), GeneralDataProvider, TranslationHelper);
         }
 
         public IEnumerable<IAddedFormSelectionItem> GetAddedForms()
@@ -77,7 +81,7 @@ namespace Shared.Forms.Xml
                     return;
                 }
 
-                var form = XmlFormsData.AddForm(xml, _estData.EstimateDoc.GetDOM(), _xm8Operations.GetGeneralDataProvider(), TranslationHelper, xmlItem.TemplateId);
+                var form = XmlFormsData.AddForm(xml, _estData.EstimateDoc.GetDOM(), GeneralDataProvider, TranslationHelper, xmlItem.TemplateId);
                 if (form == null)
                 {
                     tcs.SetResult(null);
@@ -152,5 +156,4 @@ namespace Shared.Forms.Xml
             }
         }
     }
-#endif
 }

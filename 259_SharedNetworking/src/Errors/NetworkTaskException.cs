@@ -75,7 +75,10 @@ namespace Shared.Networking.Errors
 			RenewBadCredentials,
 
 			// Named by 144 (DataMigrationTool: the cloud refused a project upload, which is then archived), which no version of the enum held; added at the end, no number moved.
-			Archive
+			Archive,
+
+			// Named by 275 (the app's user-record sync), which no version of the enum held; added at the end, no number moved.
+			DeniedAccess
 		}
 
 		/// <summary>

@@ -120,7 +120,6 @@ namespace Shared.Project.ItemEntry
             return new RelatedItemsModel(_itemEntryOps, ItemsEntryNotifier);
         }
 
-#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public MacroListModel CreateMacroListModel()
         {
             return new MacroListModel(_itemEntryOps);
@@ -136,7 +135,6 @@ namespace Shared.Project.ItemEntry
             return new ApplyMacroModel(_itemEntryOps, _sketchOperations, ItemsEntryNotifier, ItemsEntryNotifier);
         }
 
-#endif
         public ItemNoteDownloadModel CreateItemNoteDownloadModel()
         {
             return new ItemNoteDownloadModel(_attachments, _itemEntryOps);
@@ -191,10 +189,9 @@ namespace Shared.Project.ItemEntry
             return new ItemAdvancedPropertiesModel(item, _itemEntryOps, _estimateOps);
         }
 
-#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public SuggestedItemsViewModel CreateSuggestedItemsViewModel()
         {
-            var suggestedItemsModel = new SuggestedItemsModel(_itemEntryOps, ItemsEntryNotifier, ItemsEntryNotifier, _suggestedItemsCache, _transferItemHelper);
+            var suggestedItemsModel = new SuggestedItemsModel(_itemEntryOps, ItemsEntryNotifier, ItemsEntryNotifier, _suggestedItemsCache, _transferItemHelper, false);
             return new SuggestedItemsViewModel(suggestedItemsModel, _sketchOperations, _estimateOps.Translator);
         }
 
@@ -204,12 +201,14 @@ namespace Shared.Project.ItemEntry
             return new SuggestedItemsViewModel(suggestedItemsModel, _sketchOperations, _estimateOps.Translator);
         }
 
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public ObjectRecognitionClassMapper CreateObjectRecognitionClassMapper(
             ObjectRecognitionClassMap classMap)
         {
             return new ObjectRecognitionClassMapper(capClassMap: classMap, itemEntryOperations: _itemEntryOps, transferItemHelper: _transferItemHelper);
         }
 
+#endif
         public XactContentsSearchModel CreateXactContentsSearchModel()
         {
             // Only one contents search may run at a time. Creating a new model cancels the token
@@ -220,7 +219,6 @@ namespace Shared.Project.ItemEntry
                 _xactContentsSearchCts.Token);
         }
 
-#endif
         public XactContentsFilterModel CreateXactContentsFilterModel()
         {
             return new XactContentsFilterModel(_itemEntryOps);
@@ -231,13 +229,11 @@ namespace Shared.Project.ItemEntry
             return new ChooseMacroListModel(_itemEntryOps);
         }
 
-#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public CreateEditMacroModel CreateCreateEditMacroModel()
         {
             return new CreateEditMacroModel(_itemEntryOps, _estimateOps);
         }
 
-#endif
         /// <summary>
         /// Returns a new helper rather than the shared one, so state in it is not seen by models
         /// this factory built.

@@ -5,9 +5,7 @@ using System.Threading;
 using Core.Busi;
 using Core.Data;
 using Core.Data.Search;
-using Core.Sys.PCL;
 using Shared.Logging;
-using Shared.Project.EstimatingContract;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
 using Ixrerio.Busi.Search;
@@ -27,9 +25,9 @@ namespace Shared.Project.ItemEntry
         /// </summary>
         public delegate void SearchCompletedDelegate(List<TransferItemDoc> transferItemDocs);
 
-        private readonly Xm8Operations.IXm8ItemEntryOperations _xm8ItemEntryOps;
-        private readonly Xm8Operations.IXm8EstimateOperations _xm8EstOps;
-        private readonly Xm8Operations.ISketchOperations _sketchOperations;
+        private readonly global::Xm8Operations.IXm8ItemEntryOperations _xm8ItemEntryOps;
+        private readonly global::Xm8Operations.IXm8EstimateOperations _xm8EstOps;
+        private readonly global::Xm8Operations.ISketchOperations _sketchOperations;
         private readonly CancellationToken _cancellationToken;
         private readonly object _handleSearchResultsLock;
         private SearchCompletedDelegate _searchCompleted;
@@ -42,7 +40,7 @@ namespace Shared.Project.ItemEntry
         /// <param name="estimateOps">The estimate ops.</param>
         /// <param name="cancellationToken">The cancellation token.</param>
         /// <param name="sketchOperations">The sketch ops.</param>
-        public XactContentsSearchModel(Xm8Operations.IXm8ItemEntryOperations xm8ItemEntryOps, Xm8Operations.IXm8EstimateOperations estimateOps, Xm8Operations.ISketchOperations sketchOperations, CancellationToken cancellationToken)
+        public XactContentsSearchModel(global::Xm8Operations.IXm8ItemEntryOperations xm8ItemEntryOps, global::Xm8Operations.IXm8EstimateOperations estimateOps, global::Xm8Operations.ISketchOperations sketchOperations, CancellationToken cancellationToken)
         {
             _xm8ItemEntryOps = xm8ItemEntryOps;
             _xm8EstOps = estimateOps;
@@ -56,7 +54,7 @@ namespace Shared.Project.ItemEntry
             InternetConnection.Current.HasPreferredConnection = true;
             // Both search engines are initialised with the estimate state before any search is
             // prepared, so contents and MIL searches see the current estimate.
-            Ixrerio.Busi.Search.SearchProcessor.Init(_xm8EstOps.Xm8State);
+            Ixrerio.Busi.Search.SearchProcessor.Init(_xm8EstOps.Xm8State.CoreTables);
             Core.Busi.XCMil.GlobalXCMILSearch.Initialize(_xm8EstOps.Xm8State);
         }
         
@@ -97,9 +95,9 @@ namespace Shared.Project.ItemEntry
             // set; a MIL group with no result set, or any other type, yields an empty list rather
             // than null.
             if (subGroup.SearchType == SearchType.XactContents)
-                results = subGroup.XactContentsCombinedResults;
+                results = subGroup.XactContentsCombinedResults?.Cast<ISearchResultItem>().ToList();
             else if (subGroup.SearchType == SearchType.MIL && (subGroup.MILResultsSet != null))
-                results = ((ICollectionDoc<ISearchResultItem>)subGroup.MILResultsSet).Items.ToList();
+                results = subGroup.MILResultsSet.Items.ToList();
             else 
                 results = new List<ISearchResultItem>();
 

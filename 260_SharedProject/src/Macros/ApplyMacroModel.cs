@@ -63,7 +63,7 @@ namespace Shared.Project.Macros
 
             // Count() enumerates the sequence, so a lazy items source is walked here and again
             // later.
-            if (macroDoc.IsEmptyMacro || items.Count() == 0)
+            if (!macroDoc.HasItems || items.Count() == 0)
             {
                 failedToAddItems = new int[0];
                 numberOfItemsAdded = 0;
@@ -100,15 +100,15 @@ namespace Shared.Project.Macros
         {
             ItemsLogger.AppliedMacro();
 
-            // The MACRO_ADDED audit entry is written before either step runs, so it appears even
+            // The Macro audit entry is written before either step runs, so it appears even
             // when both fail.
-            Xm8ItemEntryOps.ProjectAuditTrail(Jalterel.Core.Project.AuditType.MACRO_ADDED, string.Empty);
+            Xm8ItemEntryOps.ProjectAuditTrail(Ixrerio.Data.ProjDoc.AuditType.Macro, string.Empty);
             bool didSucceedRunningMacro = _sketchOperations.RunMacro(macroDoc, false);
             // Items are inserted whether or not the sketch step succeeded.
             numberOfItemsAdded = InsertMacroItems(items, out addedItemsAndNotes, out failedToAddItems);
             if (!didSucceedRunningMacro)
             {
-                Xm8ItemEntryOps.ProjectAuditTrail(Jalterel.Core.Project.AuditType.MACRO_FAILED, numberOfItemsAdded.ToString());
+                Xm8ItemEntryOps.ProjectAuditTrail(Ixrerio.Data.ProjDoc.AuditType.MACRO_FAILED, numberOfItemsAdded.ToString());
                 // Items are non-empty by this point, since the caller filters empty lists, so this
                 // branch is reached only when a caller skips that check.
                 if (items.Count() == 0)

@@ -10,6 +10,7 @@ using Shared.Project.Macros;
 using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project;
 using Shared.Res;
+using ItemAvailabilityType = Core.Data.Estimation.ItemAvailabilityType;
 
 namespace Shared.Project.Macros
 {
@@ -149,7 +150,7 @@ namespace Shared.Project.Macros
             {
                 // GetNextSibling advances lin in place, so the walk stops at the first sibling
                 // that is not attached or when no sibling remains.
-                while (lin.GetNextSibling(ref lin) && lin.Attached)
+                while (lin.GetNextSibling(out lin) && lin.Attached)
                 {
                     TransferItemDoc attachedNote = itemEntryOps.CreateTransferItemFromLinObj(lin);
                     if (attachedNote != null)
@@ -176,8 +177,8 @@ namespace Shared.Project.Macros
             // never reached from here.
             if (trItem != null && !trItem.IsFromMIL)
             {
-                // Only sketch items and notes become macro lines; every other type yields null.
-                if (trItem.Type == TransferItemType.SKETCH || trItem.Type == TransferItemType.Note)
+                // Only line items and notes become macro lines; every other type yields null.
+                if (trItem.Type == TransferItemType.Item || trItem.Type == TransferItemType.Note)
                 {
                     returnedMacroLineItem = new MacroLineItemDoc();
                     UpdateMacroLineItem(trItem, returnedMacroLineItem);
@@ -213,7 +214,7 @@ namespace Shared.Project.Macros
                 }
 
                 // Get an idea of how many items and notes the macro has
-                insertionCount = macroLineItems.Count(item => item.MacroType == MacroObjectType.MACRO_TRANSFER && !item.Attached);
+                insertionCount = macroLineItems.Count(item => item.MacroType == MacroObjectType.Item && !item.Attached);
             }
             else
             {
@@ -260,7 +261,7 @@ namespace Shared.Project.Macros
             }
             macroLineItemDoc.Bold = trItem.Bold;
             macroLineItemDoc.Underline = trItem.Underline;
-            macroLineItemDoc.Excluded = (trItem.Availability == ItemAvailabilityType.EXCLUDED);
+            macroLineItemDoc.Excluded = (trItem.Availability == ItemAvailabilityType.Excluded);
 
             if (trItem.IsFromMIL)
             {

@@ -4,6 +4,7 @@ using Jalterel.Core.Pricelist;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Xm8Operations;
+using LabelFilters = Core.Data.LabelFilters;
 
 namespace Shared.Project.Macros
 {
@@ -43,7 +44,7 @@ namespace Shared.Project.Macros
 
 			// All three label groups are searched so the code is found whatever its label; the
 			// first entry with the same name and owner wins.
-			return GetMacroSelectionItems(LabelFilters.Sys | LabelFilters.Com | LabelFilters.Cust).FirstOrDefault(x => x.Name == macroCode && x.Xid == xid);
+			return GetMacroSelectionItems(LabelFilters.All).FirstOrDefault(x => x.Name == macroCode && x.Xid == xid);
 		}
 
 		/// <summary>
@@ -101,7 +102,7 @@ namespace Shared.Project.Macros
 			{
 				return MacroStatus.Fail;
 			}
-			else if (macroDoc.IsEmptyMacro)
+			else if (!macroDoc.HasItems)
 			{
 				return MacroStatus.NoItemsFound;
 			}
@@ -147,7 +148,7 @@ namespace Shared.Project.Macros
 		public IEnumerable<MacroSelectionItem> GetInstanceMacros()
 		{
 			// Owner Xid 0 selects the non-user macros for the current instance.
-			return Xm8ItemEntryOps.GetLineItemsMacroSelectionItems(Xm8ItemEntryOps.InstanceId, 0, LabelFilters.Sys | LabelFilters.Com | LabelFilters.Cust);
+			return Xm8ItemEntryOps.GetLineItemsMacroSelectionItems(Xm8ItemEntryOps.InstanceId, 0, LabelFilters.All);
 		}
 
 		/// <summary>
@@ -157,7 +158,7 @@ namespace Shared.Project.Macros
 		public IEnumerable<MacroSelectionItem> GetUserMacros()
 		{
 			// User macros are read from their own instance and filtered by the current user's Xid.
-			return Xm8ItemEntryOps.GetLineItemsMacroSelectionItems(Xm8ItemEntryOps.UserMacroInstance, Xm8ItemEntryOps.Xid, LabelFilters.Sys | LabelFilters.Com | LabelFilters.Cust);
+			return Xm8ItemEntryOps.GetLineItemsMacroSelectionItems(Xm8ItemEntryOps.UserMacroInstance, Xm8ItemEntryOps.Xid, LabelFilters.All);
 		}
 
 		/// <summary>

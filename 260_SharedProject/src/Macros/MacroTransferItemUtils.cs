@@ -8,6 +8,7 @@ using Jalterel.Core.Project;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Xm8Operations;
+using ItemAvailabilityType = Core.Data.Estimation.ItemAvailabilityType;
 
 namespace Shared.Project.Macros
 {
@@ -47,7 +48,7 @@ namespace Shared.Project.Macros
 				return null;
 			}
 
-			if (macDoc.IsEmptyMacro)
+			if (!macDoc.HasItems)
 			{
 				return new List<TransferItemDoc>(); 
 			}
@@ -55,11 +56,13 @@ namespace Shared.Project.Macros
 			// Contents items are appended after the line items, so they are numbered by neither
 			// the RefItemID sequence nor attached to any preceding line.
 			IEnumerable<TransferItemDoc> transferItems = ConvertMacroLineItemsToTransferItems(macDoc.Objects.Items);
+#if false // This version's MacroDoc holds no separate contents items (MacroDoc.HasContentsItems, MacroObjectsDoc.ContentsItems).
 			if (macDoc.HasContentsItems)
 			{
 				IEnumerable<TransferItemDoc> contentItems = ProcessContentsItems(macDoc);
 				transferItems = transferItems.Concat(contentItems);
 			}
+#endif
 
 			return transferItems;
 		}
@@ -117,7 +120,7 @@ namespace Shared.Project.Macros
 
 			item.Bold = macroItem.Bold;
 			item.Underline = macroItem.Underline;
-			item.Availability = macroItem.Excluded ? ItemAvailabilityType.Excluded : ItemAvailabilityType.Included;
+			item.Availability = macroItem.Excluded ? ItemAvailabilityType.Excluded : ItemAvailabilityType.Standard;
 
 			if (macroItem.IsNote)
 			{
@@ -188,8 +191,10 @@ namespace Shared.Project.Macros
 				act = macItemDoc.Act;
 			}
 
-			var variationCount = Xm8ItemEntryOps.CountVariations(macItemDoc.Cat, macItemDoc.Sel, act, macItemDoc.MILItemID, (int)VariationTypes.VisibleOnly);
-			var defFound = Xm8ItemEntryOps.GetDefaultVariation(trItem, RS.BAD_INDEX, macItemDoc.Cat, macItemDoc.Sel, act, 0);
+			// Only whether a variation exists is read below, so counting stops at the first one; no group (-1) is
+			// given to the default variation lookup.
+			var variationCount = Xm8ItemEntryOps.CountVariations(macItemDoc.Cat, macItemDoc.Sel, act, macItemDoc.MILItemID, 1);
+			var defFound = Xm8ItemEntryOps.GetDefaultVariation(trItem, -1, macItemDoc.Cat, macItemDoc.Sel, act, 0);
 			CopyTransferItemFromMacItem(trItem, macItemDoc);
 
 			// The stored category and selector are kept so the user can see which item is missing.
@@ -215,13 +220,13 @@ namespace Shared.Project.Macros
 		{
 			trItem.Bold = macItemDoc.Bold;
 			trItem.Underline = macItemDoc.Underline;
-			trItem.Availability = macItemDoc.Excluded ? ItemAvailabilityType.Excluded : ItemAvailabilityType.Included;
+			trItem.Availability = macItemDoc.Excluded ? ItemAvailabilityType.Excluded : ItemAvailabilityType.Standard;
 			trItem.Calc = macItemDoc.Calc;
 			trItem.PaidIfIncurred = macItemDoc.PWI;
 			// Negative values mean the macro leaves these fields unset, so the transfer item keeps
 			// its own values.
 			if (macItemDoc.DeprecType >= 0)
-				trItem.DeprecType = (DeprecType)macItemDoc.DeprecType;
+				trItem.DeprecType = (Core.Data.Estimation.DeprecType)macItemDoc.DeprecType;
 			if (macItemDoc.Recov >= 0)
 				trItem.Recoverable = (macItemDoc.Recov == 1);
 			// Coverage is copied only when a name is present; the known coverage ID is reset so
@@ -267,6 +272,7 @@ namespace Shared.Project.Macros
 			trItem.PriceNote = macItemDoc.PriceNote;
 		}
 
+#if false // No caller: this version's MacroDoc holds no separate contents items (MacroObjectsDoc.ContentsItems).
 		/// <summary>
 		/// Deserializes the Macro's contents items.
 		/// </summary>
@@ -288,6 +294,7 @@ namespace Shared.Project.Macros
 
 			return items; 
 		}
+#endif
 
 		#endregion
 	}

@@ -38,7 +38,7 @@ namespace Shared.Project.Personnel
 
         public bool IsFemaFloodProject
         {
-            get { return ((ProjectDoc)EstimateData.EstimateDoc).Info.IsFemaFlood(); }
+            get { return ((ProjectDoc)EstimateData.EstimateDoc).Info.IsFemaFlood; }
         }
 
         public EstData EstimateData
@@ -63,7 +63,7 @@ namespace Shared.Project.Personnel
 
         public bool IsContractorType
         {
-            get { return _xm8Operations.IsAvailable(AvailableEnum.CONTRACTOR_TYPE); }
+            get { return _xm8Operations.IsAvailable(AvailableEnum.Contractor); }
         }
 
         public List<ContactIdent> ContactIdentities
@@ -91,23 +91,24 @@ namespace Shared.Project.Personnel
             ContactBaseDoc contactDoc = null;
             switch (contact.Type)
             {
-                case AdminContactType.CLAIM_REP:
+                case AdminContactType.ClaimRep:
                     return new ClaimRepContactModel(contacts.ClaimRep);
-                case AdminContactType.REFERENCE:
+                case AdminContactType.Reference:
                     contactDoc = contacts.Reference;
                     break;
-                case AdminContactType.AGENCY:
+                case AdminContactType.Agent:
                     contactDoc = contacts.Agency;
                     break;
-                case AdminContactType.CONTRACTOR:
+                case AdminContactType.Contractor:
                     contactDoc = contacts.Contractor;
                     break;
-                case AdminContactType.ESTIMATOR:
+                case AdminContactType.Estimator:
                     contactDoc = contacts.Estimator;
                     break;
-                case AdminContactType.CLAIMANT:
+                case AdminContactType.Claimant:
                     contactDoc = contacts.Claimant;
                     break;
+#if false // The built AdminContactType and ContactsDoc hold no key holder, claim handler, insurer, loss adjuster, broker/agent or contractor rep (ContactLayout never lists them).
                 case AdminContactType.KEY_HOLDER:
                     contactDoc = contacts.KeyHolder;
                     break;
@@ -126,6 +127,7 @@ namespace Shared.Project.Personnel
                 case AdminContactType.CONTRACTOR_REP:
                     contactDoc = contacts.ContractorRep;
                     break;
+#endif
                 default:
                     return null;
             }
@@ -141,14 +143,14 @@ namespace Shared.Project.Personnel
 
         /// <summary>
         /// Copies the contact into its counterpart, claim rep and estimator, only when that
-        /// counterpart is empty. The out value is NONE when the copy was made; otherwise it is the
-        /// counterpart type, which is also NONE for other contact types.
+        /// counterpart is empty. The out value is None when the copy was made; otherwise it is the
+        /// counterpart type, which is also None for other contact types.
         /// </summary>
         public bool FillOtherContactType(ContactModel originalContact, out AdminContactType adminContactType)
         {
             AdminContactType otherType = GetOtherType(originalContact.ContactType);
             bool didUpdate = UpdateOtherContactType(otherType, originalContact);
-            adminContactType = didUpdate ? AdminContactType.NONE : otherType;
+            adminContactType = didUpdate ? AdminContactType.None : otherType;
             return didUpdate;
         }
 
@@ -171,29 +173,26 @@ namespace Shared.Project.Personnel
 
         public void RemoveContact(AdminContactType type)
         {
-            // Only these seven types can be cleared; any other type is left unchanged.
+            // Only these six types can be cleared; any other type is left unchanged.
             switch (type)
             {
-                case AdminContactType.AGENCY:
-                    ((GalteTra)Contacts.Agency).Assign(new ContactDoc());
+                case AdminContactType.Agent:
+                    Contacts.Agency.Assign(new ContactDoc());
                     return;
-                case AdminContactType.CLAIMANT:
+                case AdminContactType.Claimant:
                     Contacts.Claimant.Assign(new ContactDoc());
                     return;
-                case AdminContactType.CLAIM_REP:
+                case AdminContactType.ClaimRep:
                     Contacts.ClaimRep.Assign(new ContactDoc());
                     return;
-                case AdminContactType.CONTRACTOR:
-                    ((GalteTra)Contacts.Contractor).Assign(new ContactDoc());
+                case AdminContactType.Contractor:
+                    Contacts.Contractor.Assign(new ContactDoc());
                     return;
-                case AdminContactType.ESTIMATOR:
+                case AdminContactType.Estimator:
                     Contacts.Estimator.Assign(new ContactDoc());
                     return;
-                case AdminContactType.REFERENCE:
-                    ((GalteTra)Contacts.Reference).Assign(new ContactDoc());
-                    return;
-                case AdminContactType.KEY_HOLDER:
-                    Contacts.KeyHolder.Assign(new ContactDoc());
+                case AdminContactType.Reference:
+                    Contacts.Reference.Assign(new ContactDoc());
                     return;
                 default:
                     return;
@@ -202,14 +201,14 @@ namespace Shared.Project.Personnel
 
         private AdminContactType GetOtherType(AdminContactType originalContactType)
         {
-            AdminContactType otherType = AdminContactType.NONE;
-            if (originalContactType == AdminContactType.CLAIM_REP)
+            AdminContactType otherType = AdminContactType.None;
+            if (originalContactType == AdminContactType.ClaimRep)
             {
-                otherType = AdminContactType.ESTIMATOR;
+                otherType = AdminContactType.Estimator;
             }
-            else if (originalContactType == AdminContactType.ESTIMATOR)
+            else if (originalContactType == AdminContactType.Estimator)
             {
-                otherType = AdminContactType.CLAIM_REP;
+                otherType = AdminContactType.ClaimRep;
             }
             return otherType;
         }
@@ -246,7 +245,7 @@ namespace Shared.Project.Personnel
             {
                 foreach (ContactIdent contactIdent in ContactIdentities)
                 {
-                    if (contactIdent.Type == AdminContactType.CLAIM_REP || contactIdent.Type == AdminContactType.ESTIMATOR)
+                    if (contactIdent.Type == AdminContactType.ClaimRep || contactIdent.Type == AdminContactType.Estimator)
                     {
                         primaryContacts.Add(contactIdent);
                     }

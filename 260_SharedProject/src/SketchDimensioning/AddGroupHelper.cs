@@ -30,6 +30,41 @@ namespace Shared.Project.SketchDimensioning
             NotifyController();
         }
 
+        /// <summary>
+        /// Adds the dimensioned room, stair or roof on the current level (the other version's form): its name is
+        /// made unique within the level's group, the grouping type is saved with the new room selected, and the
+        /// workspace is refreshed when the add succeeds.
+        /// </summary>
+        public Sketch.Sys.Result AddDimensionedGroup(Action<AutoAddPrimitive> getDefaultValues, Action saveGroupingType, out string groupName)
+        {
+            var curLevel = _workspaceController.GetCurrentLevel();
+            var autoaddprimitive = new AutoAddPrimitive(_workspaceController.GetDoc(), curLevel);
+            getDefaultValues(autoaddprimitive);
+
+            _estData.Get(curLevel.GrpID, out GroupingDoc parentGroup);
+            autoaddprimitive.DispName = GetUniqueGroupNameWithinParent(parentGroup, autoaddprimitive.DispName);
+            groupName = autoaddprimitive.DispName;
+
+            var result = autoaddprimitive.AddPrim();
+            var grpId = autoaddprimitive.AddedGrpID;
+            Room room = _workspaceController.GetCurrentLevel().GetRooms(true).FirstOrDefault(item => item.GrpID == grpId);
+            if (room != null)
+            {
+                _workspaceController.AddSelection(room);
+            }
+            saveGroupingType();
+            if (room != null)
+            {
+                _workspaceController.RemoveSelection(room);
+            }
+
+            if (result.Code == Sketch.Sys.ResultCodes.RC_OK)
+            {
+                NotifyController();
+            }
+            return result;
+        }
+
         public GroupingDoc AddNonDimensionedGroup(int parentGroupId, string groupName,
             Core.Data.Estimation.GroupingType groupingType = Core.Data.Estimation.GroupingType.Unknown)
         {

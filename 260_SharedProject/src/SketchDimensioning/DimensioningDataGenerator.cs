@@ -42,11 +42,11 @@ namespace Shared.Project.SketchDimensioning
             var currentPage = new DimensionPage();
             currentPage.DimensionImage = "box";
             currentPage.DimensionName = Res.RS.BOX;
-            currentPage.Shape = Busi.AutoAddShape.Box;
+            currentPage.Shape = Busi.AutoAddShape.Flat;
             var boxGroup = new DimensionGroup();
             boxGroup.AddValue(new DimensionValue() { Name = Length, VariableId = varA, Value = defRoomLength, IsLength = true, Type = Busi.AutoAddValue.Length });
             boxGroup.AddValue(new DimensionValue() { Name = Width, VariableId = varB, Value = defRoomWidth, IsLength = true, Type = Busi.AutoAddValue.Width });
-            boxGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varC, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.StrHeight });
+            boxGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varC, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.Height });
             currentPage.AddGroup(boxGroup);
             pages.Add(currentPage);
 
@@ -54,12 +54,12 @@ namespace Shared.Project.SketchDimensioning
             currentPage = new DimensionPage();
             currentPage.DimensionImage = "sloped";
             currentPage.DimensionName = Res.RS.SLOPED;
-            currentPage.Shape = Busi.AutoAddShape.TallWall;
+            currentPage.Shape = Busi.AutoAddShape.Sloped;
             var slopedGroup = new DimensionGroup();
             slopedGroup.AddValue(new DimensionValue() { Name = Length, VariableId = varA, Value = defRoomLength, IsLength = true, Type = Busi.AutoAddValue.Length });
             slopedGroup.AddValue(new DimensionValue() { Name = Width, VariableId = varB, Value = defRoomWidth, IsLength = true, Type = Busi.AutoAddValue.Width });
-            slopedGroup.AddValue(new DimensionValue() { Name = Res.RS.TALL_WALL_HEIGHT, VariableId = varC, Value = defs.DefaultRoomTallWall, IsLength = true, Type = Busi.AutoAddValue.TallWall });
-            slopedGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varD, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.StrHeight });
+            slopedGroup.AddValue(new DimensionValue() { Name = Res.RS.TALL_WALL_HEIGHT, VariableId = varC, Value = defs.DefaultRoomTallWall, IsLength = true, Type = Busi.AutoAddValue.TallWallHeight });
+            slopedGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varD, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.Height });
             currentPage.AddGroup(slopedGroup);
             pages.Add(currentPage);
 
@@ -67,16 +67,16 @@ namespace Shared.Project.SketchDimensioning
             currentPage = new DimensionPage();
             currentPage.DimensionImage = "peaked";
             currentPage.DimensionName = Res.RS.PEAKED;
-            currentPage.Shape = Busi.AutoAddShape.PeakedWall;
+            currentPage.Shape = Busi.AutoAddShape.Peaked;
             var peakedGroup = new DimensionGroup();
             peakedGroup.AddValue(new DimensionValue() { Name = Length, VariableId = varA, Value = defRoomLength, IsLength = true, Type = Busi.AutoAddValue.Length });
             peakedGroup.AddValue(new DimensionValue() { Name = Width, VariableId = varB, Value = defRoomWidth, IsLength = true, Type = Busi.AutoAddValue.Width });
             peakedGroup.AddValue(new DimensionValue() { Name = Res.RS.PEAK_HEIGHT, VariableId = varC, Value = defs.DefaultRoomPeakHeight, IsLength = true, Type = Busi.AutoAddValue.PeakHeight });
-            peakedGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varD, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.StrHeight });
-            peakedGroup.AddValue(new DimensionValue() { Name = Res.RS.TALL_WALL_HEIGHT, VariableId = varE, Value = defs.DefaultRoomTallWall, IsLength = true, Type = Busi.AutoAddValue.TallWall });
+            peakedGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varD, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.Height });
+            peakedGroup.AddValue(new DimensionValue() { Name = Res.RS.TALL_WALL_HEIGHT, VariableId = varE, Value = defs.DefaultRoomTallWall, IsLength = true, Type = Busi.AutoAddValue.TallWallHeight });
             // The peak starts centred on the length, so a default room length of 4000 gives a
             // distance to peak of 2000.
-            peakedGroup.AddValue(new DimensionValue() { Name = Res.RS.DISTANCE_TO_PEAK, VariableId = varF, Value = defRoomLength/2, IsLength = true, Type = Busi.AutoAddValue.DistToPeak });
+            peakedGroup.AddValue(new DimensionValue() { Name = Res.RS.DISTANCE_TO_PEAK, VariableId = varF, Value = defRoomLength/2, IsLength = true, Type = Busi.AutoAddValue.DistanceToPeak });
             currentPage.AddGroup(peakedGroup);
             pages.Add(currentPage);
 
@@ -89,10 +89,10 @@ namespace Shared.Project.SketchDimensioning
             var trayGroup = new DimensionGroup();
             trayGroup.AddValue(new DimensionValue() { Name = Length, VariableId = varA, Value = defRoomLength, IsLength = true, Type = Busi.AutoAddValue.Length });
             trayGroup.AddValue(new DimensionValue() { Name = Width, VariableId = varB, Value = defRoomWidth, IsLength = true, Type = Busi.AutoAddValue.Width });
-            trayGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varC, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.StrHeight });
+            trayGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varC, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.Height });
             trayGroup.AddValue(new DimensionValue() { Name = Res.RS.OPENING_HEIGHT, VariableId = varD, Value = defs.DefaultRoomOpeningHeight, IsLength = true, Type = Busi.AutoAddValue.OpeningHeight });
-            trayGroup.AddValue(new DimensionValue() { Name = Res.RS.DISTANCE_TO_OPENING, VariableId = varE, Value = defs.DefaultRoomDistToOpening, IsLength = true, Type = Busi.AutoAddValue.DistToOpening });
-            trayGroup.AddValue(new DimensionValue() { Name = Res.RS.DISTANCE_TO_RECESS, VariableId = varF, Value = defs.DefaultRoomDistToRecess, IsLength = true, Type = Busi.AutoAddValue.DistToRecess });
+            trayGroup.AddValue(new DimensionValue() { Name = Res.RS.DISTANCE_TO_OPENING, VariableId = varE, Value = defs.DefaultRoomDistToOpening, IsLength = true, Type = Busi.AutoAddValue.DistanceToOpening });
+            trayGroup.AddValue(new DimensionValue() { Name = Res.RS.DISTANCE_TO_RECESS, VariableId = varF, Value = defs.DefaultRoomDistToRecess, IsLength = true, Type = Busi.AutoAddValue.DistanceToRecess });
             currentPage.AddGroup(trayGroup);
             pages.Add(currentPage);
 
@@ -100,15 +100,15 @@ namespace Shared.Project.SketchDimensioning
             currentPage = new DimensionPage();
             currentPage.DimensionImage = "lshaped";
             currentPage.DimensionName = Res.RS.L_SHAPED;
-            currentPage.Shape = Busi.AutoAddShape.LShapeRA;
+            currentPage.Shape = Busi.AutoAddShape.LShaped;
             var LShapeGroup = new DimensionGroup();
             // These walls carry empty names, so the labels come only from the variable symbols on
             // the image.
-            LShapeGroup.AddValue(new DimensionValue() { Name = "", VariableId = varA, Value = defLShapeLength, IsLength = true, Type = Busi.AutoAddValue.LWall1 });
-            LShapeGroup.AddValue(new DimensionValue() { Name = "", VariableId = varB, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LWall2 });
-            LShapeGroup.AddValue(new DimensionValue() { Name = "", VariableId = varC, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LWall3 });
-            LShapeGroup.AddValue(new DimensionValue() { Name = "", VariableId = varD, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LWall4 });
-            LShapeGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varE, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.StrHeight });
+            LShapeGroup.AddValue(new DimensionValue() { Name = "", VariableId = varA, Value = defLShapeLength, IsLength = true, Type = Busi.AutoAddValue.LengthA });
+            LShapeGroup.AddValue(new DimensionValue() { Name = "", VariableId = varB, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LengthB });
+            LShapeGroup.AddValue(new DimensionValue() { Name = "", VariableId = varC, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LengthC });
+            LShapeGroup.AddValue(new DimensionValue() { Name = "", VariableId = varD, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LengthD });
+            LShapeGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varE, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.Height });
             currentPage.AddGroup(LShapeGroup);
             pages.Add(currentPage);
 
@@ -116,15 +116,15 @@ namespace Shared.Project.SketchDimensioning
             currentPage = new DimensionPage();
             currentPage.DimensionImage = "intersectingcubes";
             currentPage.DimensionName = Res.RS.INTERSECTING_CUBES;
-            currentPage.Shape = Busi.AutoAddShape.LShapeC;
+            currentPage.Shape = Busi.AutoAddShape.Angled;
             var intersectingGroup = new DimensionGroup();
             // Same wall types as the L shape but with length and width swapped on walls 1 and 2,
-            // so LWall1 starts short here and long there.
-            intersectingGroup.AddValue(new DimensionValue() { Name = Res.RS.OPPOSITE_LONGEST_WALL, VariableId = varA, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LWall1 });
-            intersectingGroup.AddValue(new DimensionValue() { Name = Res.RS.WIDEST_WALL, VariableId = varB, Value = defLShapeLength, IsLength = true, Type = Busi.AutoAddValue.LWall2 });
-            intersectingGroup.AddValue(new DimensionValue() { Name = Res.RS.LONGEST_WALL, VariableId = varC, Value = defLShapeLength, IsLength = true, Type = Busi.AutoAddValue.LWall3 });
-            intersectingGroup.AddValue(new DimensionValue() { Name = Res.RS.OPPOSITE_WIDEST_WALL, VariableId = varD, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LWall4 });
-            intersectingGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varE, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.StrHeight });
+            // so LengthA starts short here and long there.
+            intersectingGroup.AddValue(new DimensionValue() { Name = Res.RS.OPPOSITE_LONGEST_WALL, VariableId = varA, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LengthA });
+            intersectingGroup.AddValue(new DimensionValue() { Name = Res.RS.WIDEST_WALL, VariableId = varB, Value = defLShapeLength, IsLength = true, Type = Busi.AutoAddValue.LengthB });
+            intersectingGroup.AddValue(new DimensionValue() { Name = Res.RS.LONGEST_WALL, VariableId = varC, Value = defLShapeLength, IsLength = true, Type = Busi.AutoAddValue.LengthC });
+            intersectingGroup.AddValue(new DimensionValue() { Name = Res.RS.OPPOSITE_WIDEST_WALL, VariableId = varD, Value = defLshapeWidth, IsLength = true, Type = Busi.AutoAddValue.LengthD });
+            intersectingGroup.AddValue(new DimensionValue() { Name = Height, VariableId = varE, Value = defs.DefaultCeilingHeight, IsLength = true, Type = Busi.AutoAddValue.Height });
             currentPage.AddGroup(intersectingGroup);
             pages.Add(currentPage);
 
@@ -161,13 +161,13 @@ namespace Shared.Project.SketchDimensioning
             var currentPage = new DimensionPage();
             currentPage.DimensionImage = "gable";
             currentPage.DimensionName = Res.RS.GABLE;
-            currentPage.Shape = Busi.AutoAddShape.roofGable;
+            currentPage.Shape = Busi.AutoAddShape.Gable;
             var gableGroup = new DimensionGroup();
             gableGroup.AddValue(new DimensionValue() { Name = Length, VariableId = varA, Value = defs.DefaultRoomLength, IsLength = true, Type = Busi.AutoAddValue.Length });
             gableGroup.AddValue(new DimensionValue() { Name = Width, VariableId = varB, Value = defs.DefaultRoomWidth, IsLength = true, Type = Busi.AutoAddValue.Width });
             // Pitch is not a length, so it has no image symbol and IsLength is false; its value is
             // a slope, not a distance.
-            gableGroup.AddValue(new DimensionValue() { Name = Pitch, VariableId = "", Value = defs.DefaultRoofSlope, IsLength = false, Type = Busi.AutoAddValue.RoofSlope });
+            gableGroup.AddValue(new DimensionValue() { Name = Pitch, VariableId = "", Value = defs.DefaultRoofSlope, IsLength = false, Type = Busi.AutoAddValue.Slope });
             currentPage.AddGroup(gableGroup);
             pages.Add(currentPage);
 
@@ -175,11 +175,11 @@ namespace Shared.Project.SketchDimensioning
             currentPage = new DimensionPage();
             currentPage.DimensionImage = "hip";
             currentPage.DimensionName = Res.RS.HIP;
-            currentPage.Shape = Busi.AutoAddShape.roofHip;
+            currentPage.Shape = Busi.AutoAddShape.Hip;
             var HipGroup = new DimensionGroup();
             HipGroup.AddValue(new DimensionValue() { Name = Length, VariableId = varA, Value = defs.DefaultRoomLength, IsLength = true, Type = Busi.AutoAddValue.Length });
             HipGroup.AddValue(new DimensionValue() { Name = Width, VariableId = varB, Value = defs.DefaultRoomWidth, IsLength = true, Type = Busi.AutoAddValue.Width });
-            HipGroup.AddValue(new DimensionValue() { Name = Pitch, VariableId = "", Value = defs.DefaultRoofSlope, IsLength = false, Type = Busi.AutoAddValue.RoofSlope });
+            HipGroup.AddValue(new DimensionValue() { Name = Pitch, VariableId = "", Value = defs.DefaultRoofSlope, IsLength = false, Type = Busi.AutoAddValue.Slope });
             currentPage.AddGroup(HipGroup);
             pages.Add(currentPage);
 
@@ -230,8 +230,8 @@ namespace Shared.Project.SketchDimensioning
 
             // The lower and upper flights both default to 7 risers, giving 14 in total, the same
             // count the straight stair uses.
-            lowerGroup.AddValue(new DimensionValue() { Name = Sketch.Data.Res.RS.NO_OF_RISERS, Value = 7, IsLength = false, Type = Busi.AutoAddValue.NumberOfLowerRisers });
-            upperGroup.AddValue(new DimensionValue() { Name = Sketch.Data.Res.RS.NO_OF_RISERS, Value = 7, IsLength = false, Type = Busi.AutoAddValue.NumberOfUpperRisers });
+            lowerGroup.AddValue(new DimensionValue() { Name = Sketch.Data.Res.RS.NO_OF_RISERS, Value = 7, IsLength = false, Type = Busi.AutoAddValue.LowerRiserCount });
+            upperGroup.AddValue(new DimensionValue() { Name = Sketch.Data.Res.RS.NO_OF_RISERS, Value = 7, IsLength = false, Type = Busi.AutoAddValue.UpperRiserCount });
 
             landingGroup.AddValue(new DimensionValue() { Name = Length, Value = defs.DefaultStairWidth, IsLength = true, Type = Busi.AutoAddValue.LandingLength });
             landingGroup.AddValue(new DimensionValue() { Name = Width,  Value = defs.DefaultStairWidth, IsLength = true, Type = Busi.AutoAddValue.LandingWidth });
@@ -241,7 +241,7 @@ namespace Shared.Project.SketchDimensioning
             {
                 DimensionImage = "stairs_straight",
                 DimensionName = Sketch.Data.Res.RS.STAIRCASE_REGULAR,
-                Shape = Busi.AutoAddShape.StairsLowOnly,
+                Shape = Busi.AutoAddShape.Stair,
             };
             // The straight stair has its own general group, so its values stay apart from the
             // shared one the other pages use.
@@ -251,7 +251,7 @@ namespace Shared.Project.SketchDimensioning
             stairsGroup.AddValue(new DimensionValue() { Name = Sketch.Data.Res.RS.SKPROPDEF_TREAD_DEPTH,   Value = defs.DefaultTreadWidth,    IsLength = true, Type = Busi.AutoAddValue.TreadDepth });
             // A straight flight stores its riser count under the upper-riser type, since it has no
             // lower group.
-            stairsGroup.AddValue(new DimensionValue() { Name = Sketch.Data.Res.RS.NO_OF_RISERS, Value = 14, IsLength = false, Type = Busi.AutoAddValue.NumberOfUpperRisers });
+            stairsGroup.AddValue(new DimensionValue() { Name = Sketch.Data.Res.RS.NO_OF_RISERS, Value = 14, IsLength = false, Type = Busi.AutoAddValue.UpperRiserCount });
             stairsGroup.AddValue(new DimensionValue() { Name = Sketch.Data.Res.RS.SKPROPDEF_TREAD_OVERHANG, Value = defs.DefaultTreadOverhang, IsLength = true, Type = Busi.AutoAddValue.TreadOverhang });
 
             currentPage.AddGroup(stairsGroup);
@@ -262,7 +262,7 @@ namespace Shared.Project.SketchDimensioning
             {
                 DimensionImage = "stairs_landing",
                 DimensionName = Sketch.Data.Res.RS.STAIRCASE_REGULAR_WITH_LANDING,
-                Shape = Busi.AutoAddShape.StairsLanding,
+                Shape = Busi.AutoAddShape.StairWithLanding,
             };
 
             // This landing has only a length. The landingGroup built above is never added to any
@@ -282,7 +282,7 @@ namespace Shared.Project.SketchDimensioning
             {
                 DimensionImage = "stairs_l_shape",
                 DimensionName = Sketch.Data.Res.RS.STAIRCASE_L_SHAPED,
-                Shape = Busi.AutoAddShape.StairsLShape
+                Shape = Busi.AutoAddShape.LShapeStair
             };
             currentPage.AddGroup(generalGroup);
             currentPage.AddGroup(lowerGroup);
@@ -294,7 +294,7 @@ namespace Shared.Project.SketchDimensioning
             {
                 DimensionImage = "stairs_t_shape",
                 DimensionName = Sketch.Data.Res.RS.STAIRCASE_T_SHAPED,
-                Shape = Busi.AutoAddShape.StairsTShape,
+                Shape = Busi.AutoAddShape.TShapeStair,
             };
             currentPage.AddGroup(generalGroup);
             currentPage.AddGroup(lowerGroup);
@@ -307,7 +307,7 @@ namespace Shared.Project.SketchDimensioning
             {
                 DimensionImage = "stairs_u_shape",
                 DimensionName = Sketch.Data.Res.RS.STAIRCASE_U_SHAPED,
-                Shape = Busi.AutoAddShape.StairsUShape,
+                Shape = Busi.AutoAddShape.UShapeStair,
             };
             // The U landing spans both flights side by side, so its length is twice the stair
             // width. A stair width of 900 gives a landing length of 1800.

@@ -33,13 +33,13 @@ namespace Shared.Project.SketchDimensioning
         public Level CurrentLevel { get; set; }
 
         /// <summary>
-        /// Without a backing property the type reads as ADJUSTMENT and writes are dropped.
+        /// Without a backing property the type reads as Unknown and writes are dropped.
         /// </summary>
         public GroupingType GroupingType { 
             get 
             {
                 if (GroupingTypeProperty == null)
-                    return GroupingType.ADJUSTMENT;
+                    return GroupingType.Unknown;
 
                 return (GroupingType)GroupingTypeProperty.Value; 
             } 
@@ -69,23 +69,23 @@ namespace Shared.Project.SketchDimensioning
                 var firstShape = Pages[0].Shape;
                 switch(firstShape)
                 {
-                    case AutoAddShape.Box:
-                    case AutoAddShape.LShapeC:
-                    case AutoAddShape.LShapeRA:
-                    case AutoAddShape.PeakedWall:
-                    case AutoAddShape.TallWall:
+                    case AutoAddShape.Flat:
+                    case AutoAddShape.Angled:
+                    case AutoAddShape.LShaped:
+                    case AutoAddShape.Peaked:
+                    case AutoAddShape.Sloped:
                     case AutoAddShape.Tray:
                         return Type.Room;
 
-                    case AutoAddShape.StairsLanding:
-                    case AutoAddShape.StairsLShape:
-                    case AutoAddShape.StairsLowOnly:
-                    case AutoAddShape.StairsTShape:
-                    case AutoAddShape.StairsUShape:
+                    case AutoAddShape.StairWithLanding:
+                    case AutoAddShape.LShapeStair:
+                    case AutoAddShape.Stair:
+                    case AutoAddShape.TShapeStair:
+                    case AutoAddShape.UShapeStair:
                         return Type.Stairs;
 
-                    case AutoAddShape.roofGable:
-                    case AutoAddShape.roofHip:
+                    case AutoAddShape.Gable:
+                    case AutoAddShape.Hip:
                         return Type.Roof;
 
                     default:
@@ -150,7 +150,7 @@ namespace Shared.Project.SketchDimensioning
             var page = Pages[idx];
             foreach (var group in page.DimensionGroups)
             {
-                foreach (AutoAddValue type in Enum.GetValues(typeof(AutoAddValue)))
+                foreach (AutoAddValue type in System.Enum.GetValues(typeof(AutoAddValue)))
                 {
                     DimensionValue value;
                     if (group.DimensionValues.TryGetValue(type, out value))
@@ -176,7 +176,7 @@ namespace Shared.Project.SketchDimensioning
             {
                 foreach (var group in page.DimensionGroups)
                 {
-                    foreach (AutoAddValue type in Enum.GetValues(typeof(AutoAddValue)))
+                    foreach (AutoAddValue type in System.Enum.GetValues(typeof(AutoAddValue)))
                     {
                         DimensionValue value;
                         if (group.DimensionValues.TryGetValue(type, out value))
@@ -217,7 +217,7 @@ namespace Shared.Project.SketchDimensioning
 
         public void AddNonDimensionedGroup(int parentGroup, int index)
         {
-            var newGroup = _addGroupHelper.AddNonDimensionedGroup(parentGroup, GetDisplayName(index), GroupingType);
+            var newGroup = _addGroupHelper.AddNonDimensionedGroup(parentGroup, GetDisplayName(index), (Core.Data.Estimation.GroupingType)GroupingType);
             GroupingName = newGroup.Desc;
         }
 
@@ -253,7 +253,7 @@ namespace Shared.Project.SketchDimensioning
         {
             level = level ?? this.CurrentLevel;
             Namespace namespaces = new Namespace();
-            level.GetDimensionedNamesAndCodes(namespaces);
+            level.GetDimensionedNamesAndCodes(namespaces, namespaces);
             string adjustedName = name.ToString();
             namespaces.Uniquify(ref adjustedName);
             return adjustedName;
@@ -268,23 +268,23 @@ namespace Shared.Project.SketchDimensioning
         {
             switch (page.Shape)
             {
-                case AutoAddShape.Box:
-                case AutoAddShape.LShapeC:
-                case AutoAddShape.LShapeRA:
-                case AutoAddShape.PeakedWall:
-                case AutoAddShape.TallWall:
+                case AutoAddShape.Flat:
+                case AutoAddShape.Angled:
+                case AutoAddShape.LShaped:
+                case AutoAddShape.Peaked:
+                case AutoAddShape.Sloped:
                 case AutoAddShape.Tray:
                     // The default names end in 1 and are later made unique per level by
                     // GetAdjustedGroupNameForLevel.
                     return RS.ROOM + 1;
-                case AutoAddShape.StairsLanding:
-                case AutoAddShape.StairsLShape:
-                case AutoAddShape.StairsLowOnly:
-                case AutoAddShape.StairsTShape:
-                case AutoAddShape.StairsUShape:
+                case AutoAddShape.StairWithLanding:
+                case AutoAddShape.LShapeStair:
+                case AutoAddShape.Stair:
+                case AutoAddShape.TShapeStair:
+                case AutoAddShape.UShapeStair:
                     return RS.PROPGROUPID_STAIRCASE + 1;
-                case AutoAddShape.roofGable:
-                case AutoAddShape.roofHip:
+                case AutoAddShape.Gable:
+                case AutoAddShape.Hip:
                     return Res.RS.ROOF + 1;
                 default:
                     return RS.ROOM + 1;

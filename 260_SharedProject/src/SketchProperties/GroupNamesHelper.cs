@@ -28,7 +28,7 @@ namespace Shared.Project.SketchProperties
         {
             return
                 GetGroupCodesFromDatabase()
-                    .Select(value => value.Code)
+                    .Select(value => value.Description)
                     .ToList();
         }
 
@@ -50,10 +50,9 @@ namespace Shared.Project.SketchProperties
                 return new List<GroupCodeSelectionItem>();
             }
 
-            IPreferences preferences = FactoryManager.PreferenceFactory.Create();
-            // Selection items are filtered by the preferences' instance and Xid together with the
-            // validated profile code, so different users or profiles can get different lists.
-            var items = groupCodes.GetSelectionItems(new GroupCodeFilter(preferences.InstanceId, preferences.Xid, true, validProfileCode));
+            // Selection items of the validated profile, all grouping types (the table's form, as the desktop's
+            // group list asks them).
+            var items = groupCodes.GetSelectionItems(validProfileCode, null);
             if (items != null)
             {
                 if (!_sketchOps.IsTranslationActive)
@@ -72,14 +71,14 @@ namespace Shared.Project.SketchProperties
             var list = new List<GroupCodeSelectionItem>();
             foreach (GroupCodeSelectionItem selectItem in items)
             {
-                // Overwrites Code on the item itself, so the caller's items now hold display text
-                // instead of the stored code.
-                selectItem.Code = _translator.GrpDescToDisplay(selectItem.Code);
+                // Overwrites Description (the group code's name) on the item itself, so the caller's items now
+                // hold display text instead of the stored name.
+                selectItem.Description = _translator.GrpDescToDisplay(selectItem.Description);
                 list.Add(selectItem);
             }
 
             return list
-                .OrderBy(item => item.Code)
+                .OrderBy(item => item.Description)
                 .ToList();
         }
 

@@ -10,6 +10,7 @@ using Sketch.CoreEnumerations;
 using Sketch.Sys;
 using TinyMessenger;
 using Xm8Operations;
+using SysMath = Core.Sys.SysMath;
 
 namespace Shared.Project.SketchProperties
 {
@@ -40,14 +41,14 @@ namespace Shared.Project.SketchProperties
                 // are present, but the cast is not limited to roofs.
                 foreach (Base selectedObject in _selectedObjects)
                 {
-                    ((StdRoof2) selectedObject).MultiRoofTypeSelected |= selectedObject.IsA(TypeID.st2Roof2);
+                    ((StdRoof2) selectedObject).MultiRoofTypeSelected |= selectedObject.IsA(TypeID.StdRoof2);
                 }
             }
             else if (SelectedObjectsAvailable())
             {
                 foreach (Base selectedObject in _selectedObjects)
                 {
-                    if (selectedObject.IsA(TypeID.st2Roof2))
+                    if (selectedObject.IsA(TypeID.StdRoof2))
                     {
                         ((StdRoof2) selectedObject).MultiRoofTypeSelected = false;
                     }
@@ -66,9 +67,9 @@ namespace Shared.Project.SketchProperties
         }
 
         /// <summary>
-        /// True only if at least one roof is Irregular/Shed/Pyramid/Hip/Round and at least one
-        /// other is Cone/FreeForm. Other roof types and non-roof shapes are ignored. For example, a
-        /// Hip and a Cone give true, and two Hips give false.
+        /// True only if at least one roof is MultipleSlope/Shed/PYRAMID/Hip/Barrel and at least one
+        /// other is Turret/Custom. Other roof types and non-roof shapes are ignored. For example, a
+        /// Hip and a Turret give true, and two Hips give false.
         /// </summary>
         static bool IsMultipleRoofTypesSelected(Base[] selectedObjects)
         {
@@ -81,15 +82,15 @@ namespace Shared.Project.SketchProperties
             var flag2 = false;
             foreach (Base target in selectedObjects)
             {
-                if (target.IsA(TypeID.st2Roof2))
+                if (target.IsA(TypeID.StdRoof2))
                 {
                     switch (((Roof2) target).RoofType)
                     {
-                        case RoofType.Irregular:
+                        case RoofType.MultipleSlope:
                         case RoofType.Shed:
-                        case RoofType.Pyramid:
+                        case RoofType.PYRAMID:
                         case RoofType.Hip:
-                        case RoofType.Round:
+                        case RoofType.Barrel:
                             flag = true;
                             if (flag2)
                             {
@@ -97,8 +98,8 @@ namespace Shared.Project.SketchProperties
                             }
 
                             break;
-                        case RoofType.Cone:
-                        case RoofType.FreeForm:
+                        case RoofType.Turret:
+                        case RoofType.Custom:
                             flag2 = true;
                             if (flag)
                             {
@@ -138,7 +139,7 @@ namespace Shared.Project.SketchProperties
                 _sketchOps.FilterAndMergeProps(array, selected, anyLocked, allLocked, 0);
             _sketchOps.UpdatePropertyVisibility(properties2, selected, anyLocked);
 
-            IEnumerable<Property> source = properties2.Where(prop => prop.LockState != LockOptions.NO_LOCK);
+            IEnumerable<Property> source = properties2.Where(prop => prop.LockState != LockOptions.None);
             _lockMode = source.Count() > 0;
             _properties = properties2;
         }
@@ -148,10 +149,12 @@ namespace Shared.Project.SketchProperties
             return sectionTitle != null && !InvalidGroups.Contains(sectionTitle);
         }
 
+#if false // No caller; PROP_TYPE.Notes is a property type no version of the enum holds.
         public bool IsValidProperty(Property property)
         {
             return !string.IsNullOrEmpty(property.UIName) && property.Visible && property.PropType != PROP_TYPE.Notes;
         }
+#endif
 
         public bool IsMetric => _sketchOps.IsMetric;
 
@@ -173,9 +176,9 @@ namespace Shared.Project.SketchProperties
 
             var dependentPropertiesMap = GetDependentPropertiesMap(property);
             var dependentPropertiesValid = AreDependentPropertiesValid(property, dependentPropertiesMap);
-            // The state is marked PASSED before the outcome is known, so a rejected edit still
-            // leaves it PASSED.
-            property.State = PropState.PASSED;
+            // The state is marked OK before the outcome is known, so a rejected edit still
+            // leaves it OK.
+            property.State = PropState.OK;
             var errorDesc = property.ErrorMessage;
             var result = false;
             if (dependentPropertiesValid)
@@ -263,9 +266,9 @@ namespace Shared.Project.SketchProperties
                 if (keyValuePair.Value.Count != 0)
                 {
                     Result result = keyValuePair.Key.ArePropertyValuesValid(property, keyValuePair.Value);
-                    // DrawHasChildren counts as acceptable, so shapes with children can still be
-                    // edited.
-                    if (result.Code != ResultCodes.ret_OK && result.Code != ResultCodes.adrMsgs_DrawHasChildren)
+                    // RC_OK_CHANGED_OTHER_PROPS (accepted, other properties adjusted) counts as
+                    // acceptable, so the edit goes ahead with its dependents adjusted.
+                    if (result.Code != ResultCodes.RC_OK && result.Code != ResultCodes.RC_OK_CHANGED_OTHER_PROPS)
                     {
                         return false;
                     }
@@ -280,8 +283,8 @@ namespace Shared.Project.SketchProperties
         {
             errorMessage = null;
             // All shapes are updated even after an error. When several shapes fail, the message
-            // from the last one wins. An early return on DrawHasChildren stops the remaining
-            // shapes from being updated.
+            // from the last one wins. An early return on RC_OK_CHANGED_OTHER_PROPS stops the
+            // remaining shapes from being updated.
             foreach (var obj in _selectedObjects)
             {
                 var properties = dependentPropertiesMap[obj];
@@ -290,18 +293,18 @@ namespace Shared.Project.SketchProperties
 
                 switch (code)
                 {
-                    case ResultCodes.adrMsgs_InvalidNumber:
+                    case ResultCodes.RC_VALIDATION_FAILED:
                         errorMessage = Shared.Res.RS.SKETCH_PICKER_INVALID_MEASUREMENT;
                         break;
-                    case ResultCodes.adrMsgs_DrawHasChildren:
+                    case ResultCodes.RC_OK_CHANGED_OTHER_PROPS:
                         if (properties
-                                .Where(depProp => depProp.State == PropState.MODIFIED).ToList().Count > 0)
+                                .Where(depProp => depProp.State == PropState.AutoAdjust).ToList().Count > 0)
                         {
                             return true;
                         }
 
                         break;
-                    case ResultCodes.adrMsgs_ErrorCodeInvalid:
+                    case ResultCodes.RC_ERROR:
                         errorMessage = result.Desc;
                         break;
                 }
@@ -338,7 +341,7 @@ namespace Shared.Project.SketchProperties
 
         bool PropAndDependentPropsValid(Property prop)
         {
-            if (prop.State == PropState.NEEDS_REWRITE)
+            if (prop.State == PropState.Invalid)
             {
                 return false;
             }
@@ -349,7 +352,7 @@ namespace Shared.Project.SketchProperties
                 foreach (var property in GetDependentProperties(dependentProps))
                 {
                     if (t.IsValidProperty(property) &&
-                        property.State == PropState.NEEDS_REWRITE)
+                        property.State == PropState.Invalid)
                     {
                         return false;
                     }
@@ -406,9 +409,9 @@ namespace Shared.Project.SketchProperties
                 // This toggle runs once per selected shape, so with an even number of shapes the
                 // lock state ends where it started. The dependent properties built above are not
                 // used.
-                property.LockState = property.LockState == LockOptions.PROP_LOCK
-                    ? LockOptions.PROP_UNLOCK
-                    : LockOptions.PROP_LOCK;
+                property.LockState = property.LockState == LockOptions.Locked
+                    ? LockOptions.Unlocked
+                    : LockOptions.Locked;
                 EndEditLock(property);
             }
         }
@@ -419,10 +422,10 @@ namespace Shared.Project.SketchProperties
             property.MultipleValueEdited = false;
             foreach (var t in _selectedObjects)
             {
-                t.SetPropertyLocked(property.ID, property.LockState == LockOptions.PROP_LOCK);
+                t.SetPropertyLocked(property.ID, property.LockState == LockOptions.Locked);
             }
 
-            PropertyChanged(UpdateType.LOCKS);
+            PropertyChanged(UpdateType.Locks);
         }
 
         private void PropertyChanged(UpdateType updateFlags)

@@ -616,14 +616,16 @@ namespace EldeRex.AndroidShared
 			set
 			{
 				// Order matters: the value is persisted first, then pushed into the live network
-				// configuration, then S3 and the forms action service are re-initialised. After
-				// the setter returns, every client uses the new URL.
+				// configuration, then S3 is re-initialised. After the setter returns, every client
+				// uses the new URL.
 				Prefs.Edit().PutString(BaseUrlKey, value).Commit();
 				IoCContainer.Instance.Resolve<INetworkFactory>().Configuration.BaseUrl = value;
 				NetworkFactoryInitializer.InitializeS3(new CryptoFileSystem());
+#if false // 262's FormActionServiceCaller is out (its FormActionService is held by no part); InitializationService registers none.
 				var formActionServiceCaller = IoCContainer.Instance.Resolve<FormActionServiceCaller>();
 				string formsActionServiceBaseUrl = MobileLoginUtil.GetFormsActionServiceBaseUrl(value);
 				formActionServiceCaller.SetBaseUrl(formsActionServiceBaseUrl);
+#endif
 			}
 		}
 

@@ -477,10 +477,12 @@ namespace EldeRex.Contacts
                 UpdateContact(contactsDoc.Claimant, updatedModel, AdminContactType.Claimant);
             }
 
+#if false // The built ContactsDoc has no key holder slot (no version holds one; PersonnelModel keeps its key holder case out too).
             if (contactsDoc.KeyHolder.QuickCode == updatedModel.QuickCode)
             {
                 UpdateContact(contactsDoc.KeyHolder, updatedModel, AdminContactType.KeyHolder);
             }
+#endif
         }
 
         private void UpdateContact(ContactBaseDoc doc, ContactModel contactModel, AdminContactType type)
@@ -525,7 +527,8 @@ namespace EldeRex.Contacts
                 json.AdjusterTaxId = oldContact.AdjusterTaxId;
             }
 
-            ModelManager.CurrentProjectModel.ContactsDataSource.AddOrUpdate(quickCode, json, overwrite: true, force: true);
+            // 281's data source always replaces the entry; flush writes it now. It is not made the default contact.
+            ModelManager.CurrentProjectModel.ContactsDataSource.AddOrUpdate(quickCode, json, setDefault: false, flush: true);
         }
 
         private bool Save()
@@ -694,7 +697,7 @@ namespace EldeRex.Contacts
 
         private void ShowPhoneEditorDialog(int itemId, PhoneModel model)
         {
-            PhoneEditDialogData data = PhoneEditDialogData.Create(model, _data.GetAvailablePhoneTypes(model.PhoneType), DefaultPhoneType, sendSms: true);
+            PhoneEditDialogData data = PhoneEditDialogData.Create(model, _data.GetAvailablePhoneTypes(model.PhoneType), DefaultPhoneType, true);
             var dialog = PhoneEditDialog.Create(PhoneViewerCallerId, itemId, data);
             dialog.SetListener(this);
             _phoneEditDialogTag = dialog.UniqueStringId;
@@ -747,7 +750,7 @@ namespace EldeRex.Contacts
                 _data.UpdatePrimaryPhone(phoneType);
                 // The viewer is given a copy of the list, so the viewer and _data do not share the
                 // same list instance.
-                _phoneViewer.SetPhoneList(new List<PhoneModel>(_data.Phones), isPrimaryChanged: true);
+                _phoneViewer.SetPhoneList(new List<PhoneModel>(_data.Phones), true);
             }
         }
 

@@ -258,7 +258,7 @@ namespace EldeRex.Documents
             catch (Exception e)
             {
                 _logger.Log(MessageLevel.Error, MessageSensitivity.None, e.Message);
-                _logger.LogException(ExceptionLevel.Crash, e, new Dictionary<string, string> { { AnalyticsStrings.LoggingKey.Context, file.AbsolutePath } });
+                _logger.LogException(ExceptionLevel.Unhandled, e, new Dictionary<string, string> { { AnalyticsStrings.LoggingKey.Context, file.AbsolutePath } });
             }
         }
 
@@ -777,7 +777,7 @@ namespace EldeRex.Documents
                 catch (Exception e)
                 {
                     _logger.Log(MessageLevel.Error, MessageSensitivity.None, e.Message);
-                    _logger.LogException(ExceptionLevel.Crash, e);
+                    _logger.LogException(ExceptionLevel.Unhandled, e);
                     _availableDocuments.PostException(e);
                 }
 
@@ -800,7 +800,7 @@ namespace EldeRex.Documents
                 catch (Exception e)
                 {
                     _logger.Log(MessageLevel.Info, MessageSensitivity.None, e.Message);
-                    _logger.LogException(ExceptionLevel.Crash, e);
+                    _logger.LogException(ExceptionLevel.Unhandled, e);
                     _documentUploaded.PostException(e);
                 }
 

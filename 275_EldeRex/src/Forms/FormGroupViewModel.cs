@@ -173,7 +173,7 @@ namespace EldeRex.Forms
 
                 // on change add changed control ids here
                 var changedControlIds = changes
-                    .Where(change => change.Type == Shared.Forms.FormViewModel.ChangeType.Answer)
+                    .Where(change => change.Type == Shared.Forms.FormViewModel.ChangeType.ReloadControl)
                     .Select(change => change.ControlId).ToHashSet();
 
                 // Attachment states are keyed by FolderId, not ModelId, so their changes are
@@ -217,8 +217,8 @@ namespace EldeRex.Forms
             {
                 return false;
             }
-            // controle measurement doesn't have data change
-            else if (control.Type == Xm8ComponentType.Measurement && control is not IFormControlMeasurementModel)
+            // controle measurement doesn't have data change (measurement controls report Double here)
+            else if (control.Type == Xm8ComponentType.Double && control is not IFormControlMeasurementModel)
             {
                 return false;
             }

@@ -84,7 +84,8 @@ namespace EldeRex.Forms
             
             // Shows the information banner only while incompatible albums are hidden from the
             // list.
-            FindViewById(Resource.Id.FormPhotosInformationLayout).SetVisibility(photoAlbumBuilder.IsHidingIncompatibleFormAlbums);
+            // The built album builder (Shared.Project's, 145's copy) makes no form albums, so it hides none.
+            FindViewById(Resource.Id.FormPhotosInformationLayout).SetVisibility(false);
         }
 
         protected override void OnSaveInstanceState(Bundle outState)

@@ -470,7 +470,7 @@ namespace EldeRex.Items
         public virtual void FindRelatedItem(TransferItemDoc item)
         {
             ExitSelectionMode();
-            var section = item.GetCatDoc(ModelManager.TranslatorModel.Translator, ModelManager.TranslatorModel.IsPricelistNonEnglishBased).Code;
+            var section = item.Cat;
 
             _provider?.ProvideManager()?.FindRelatedItems(item.GetCode(), section);
         }

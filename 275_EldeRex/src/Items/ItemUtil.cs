@@ -48,49 +48,49 @@ namespace EldeRex.Items
         public const int SelectedIcon = 2131165462;
         private static readonly Dictionary<PLCategoryType, int> _plCategoryTypeColor = new Dictionary<PLCategoryType, int>()
         {
-            { PLCategoryType.A, 2131165416 },
-            { PLCategoryType.B, 2131165421 },
-            { PLCategoryType.D, 2131165440 },
-            { PLCategoryType.E, 2131165437 },
-            { PLCategoryType.G, 2131165450 },
-            { PLCategoryType.I, 2131165455 },
-            { PLCategoryType.K, 2131165470 },
-            { PLCategoryType.L, 2131165524 },
-            { PLCategoryType.M, 2131165473 },
-            { PLCategoryType.N, 2131165475 },
-            { PLCategoryType.O, 2131165477 },
-            { PLCategoryType.P, 2131165485 },
-            { PLCategoryType.R, 2131165484 },
-            { PLCategoryType.S, 2131165488 },
-            { PLCategoryType.T, 2131165432 },
-            { PLCategoryType.W, 2131165494 },
-            { PLCategoryType.Y, 2131165498 },
-            { PLCategoryType.Z, 2131165502 },
-            { PLCategoryType.AA, 2131165507 },
-            { PLCategoryType.AB, 2131165511 },
-            { PLCategoryType.AC, 2131165516 },
-            { PLCategoryType.AD, 2131165523 },
-            { PLCategoryType.AE, 2131165540 },
-            { PLCategoryType.AF, 2131165559 },
-            { PLCategoryType.AG, 2131165565 },
-            { PLCategoryType.AH, 2131165574 },
-            { PLCategoryType.AI, 2131165577 },
-            { PLCategoryType.AK, 2131165581 },
-            { PLCategoryType.AL, 2131165586 },
-            { PLCategoryType.AM, 2131165603 },
-            { PLCategoryType.AN, 2131165616 },
-            { PLCategoryType.AP, 2131165620 },
-            { PLCategoryType.E_COY, 2131165625 },
-            { PLCategoryType.PLA, 2131165627 },
-            { PLCategoryType.PLAUC, 2131165539 },
-            { PLCategoryType.CAT, 2131165472 }
+            { PLCategoryType.AmazonItem, 2131165416 },
+            { PLCategoryType.Appliances, 2131165421 },
+            { PLCategoryType.Concrete, 2131165440 },
+            { PLCategoryType.Cleaning, 2131165437 },
+            { PLCategoryType.ContentsHandling, 2131165450 },
+            { PLCategoryType.Demolition, 2131165455 },
+            { PLCategoryType.DoorsWindows, 2131165470 },
+            { PLCategoryType.MobileHome, 2131165524 },
+            { PLCategoryType.EbayItem, 2131165473 },
+            { PLCategoryType.ElectricalLighting, 2131165475 },
+            { PLCategoryType.Equipment, 2131165477 },
+            { PLCategoryType.ExteriorFinishes, 2131165485 },
+            { PLCategoryType.ExteriorAddons, 2131165484 },
+            { PLCategoryType.Fencing, 2131165488 },
+            { PLCategoryType.FinishCarpentry, 2131165432 },
+            { PLCategoryType.Fire, 2131165494 },
+            { PLCategoryType.FloorCovering, 2131165498 },
+            { PLCategoryType.Furniture, 2131165502 },
+            { PLCategoryType.Hardware, 2131165507 },
+            { PLCategoryType.HVAC, 2131165511 },
+            { PLCategoryType.Insulation, 2131165516 },
+            { PLCategoryType.Labor, 2131165523 },
+            { PLCategoryType.PaintWallpaper, 2131165540 },
+            { PLCategoryType.PermitsFees, 2131165559 },
+            { PLCategoryType.Plumbing, 2131165565 },
+            { PLCategoryType.PRM, 2131165574 },
+            { PLCategoryType.Remediation, 2131165577 },
+            { PLCategoryType.Roofing, 2131165581 },
+            { PLCategoryType.RoughCarpentry, 2131165586 },
+            { PLCategoryType.Specialty, 2131165603 },
+            { PLCategoryType.Steel, 2131165616 },
+            { PLCategoryType.Temporary, 2131165620 },
+            { PLCategoryType.TileMarble, 2131165625 },
+            { PLCategoryType.WallCeilingFinishes, 2131165627 },
+            { PLCategoryType.UserEnteredMISC, 2131165539 },
+            { PLCategoryType.EarthworkLandscape, 2131165472 }
         };
 
         private static readonly Dictionary<SearchType, int> _searchTypeToColorMap = new Dictionary<SearchType, int>
         {
             { SearchType.Amazon, 2131165416 },
-            { SearchType.WebSearch, 2131165473 },
-            { SearchType.CustomItems, 2131165450 }
+            { SearchType.Ebay, 2131165473 },
+            { SearchType.XactContentsItems, 2131165450 }
         };
 
         public enum SnackbarMessageType
@@ -102,40 +102,40 @@ namespace EldeRex.Items
         
         private static readonly Dictionary<PLCategoryType, int> _plCategoryTypeToDrawableResId = new Dictionary<Shared.Data.PLCategoryType, int>()
         {
-            { Shared.Data.PLCategoryType.B, 2131165297 },
-            { Shared.Data.PLCategoryType.G, 2131165302 },
-            { Shared.Data.PLCategoryType.D, 2131165300 },
-            { Shared.Data.PLCategoryType.E, 2131165301 },
-            { Shared.Data.PLCategoryType.K, 2131165304 },
-            { Shared.Data.PLCategoryType.I, 2131165303 },
-            { Shared.Data.PLCategoryType.L, 2131165319 },
-            { Shared.Data.PLCategoryType.N, 2131165307 },
-            { Shared.Data.PLCategoryType.O, 2131165308 },
-            { Shared.Data.PLCategoryType.P, 2131165309 },
-            { Shared.Data.PLCategoryType.R, 2131165310 },
-            { Shared.Data.PLCategoryType.S, 2131165311 },
-            { Shared.Data.PLCategoryType.T, 2131165298 },
-            { Shared.Data.PLCategoryType.W, 2131165312 },
-            { Shared.Data.PLCategoryType.Y, 2131165313 },
-            { Shared.Data.PLCategoryType.AA, 2131165315 },
-            { Shared.Data.PLCategoryType.AB, 2131165316 },
-            { Shared.Data.PLCategoryType.AC, 2131165317 },
-            { Shared.Data.PLCategoryType.AD, 2131165318 },
-            { Shared.Data.PLCategoryType.AE, 2131165321 },
-            { Shared.Data.PLCategoryType.AF, 2131165323 },
-            { Shared.Data.PLCategoryType.AG, 2131165324 },
-            { Shared.Data.PLCategoryType.AH, 2131165325 },
-            { Shared.Data.PLCategoryType.AI, 2131165320 },
-            { Shared.Data.PLCategoryType.AK, 2131165326 },
-            { Shared.Data.PLCategoryType.AL, 2131165327 },
-            { Shared.Data.PLCategoryType.AM, 2131165299 },
-            { Shared.Data.PLCategoryType.AN, 2131165328 },
-            { Shared.Data.PLCategoryType.AP, 2131165329 },
-            { Shared.Data.PLCategoryType.E_COY, 2131165330 },
-            { Shared.Data.PLCategoryType.PLA, 2131165333 },
-            { Shared.Data.PLCategoryType.PLAUC, 2131165320 },
-            { Shared.Data.PLCategoryType.CAT, 2131165305 },
-            { Shared.Data.PLCategoryType.Z, 2131165314 }
+            { Shared.Data.PLCategoryType.Appliances, 2131165297 },
+            { Shared.Data.PLCategoryType.ContentsHandling, 2131165302 },
+            { Shared.Data.PLCategoryType.Concrete, 2131165300 },
+            { Shared.Data.PLCategoryType.Cleaning, 2131165301 },
+            { Shared.Data.PLCategoryType.DoorsWindows, 2131165304 },
+            { Shared.Data.PLCategoryType.Demolition, 2131165303 },
+            { Shared.Data.PLCategoryType.MobileHome, 2131165319 },
+            { Shared.Data.PLCategoryType.ElectricalLighting, 2131165307 },
+            { Shared.Data.PLCategoryType.Equipment, 2131165308 },
+            { Shared.Data.PLCategoryType.ExteriorFinishes, 2131165309 },
+            { Shared.Data.PLCategoryType.ExteriorAddons, 2131165310 },
+            { Shared.Data.PLCategoryType.Fencing, 2131165311 },
+            { Shared.Data.PLCategoryType.FinishCarpentry, 2131165298 },
+            { Shared.Data.PLCategoryType.Fire, 2131165312 },
+            { Shared.Data.PLCategoryType.FloorCovering, 2131165313 },
+            { Shared.Data.PLCategoryType.Hardware, 2131165315 },
+            { Shared.Data.PLCategoryType.HVAC, 2131165316 },
+            { Shared.Data.PLCategoryType.Insulation, 2131165317 },
+            { Shared.Data.PLCategoryType.Labor, 2131165318 },
+            { Shared.Data.PLCategoryType.PaintWallpaper, 2131165321 },
+            { Shared.Data.PLCategoryType.PermitsFees, 2131165323 },
+            { Shared.Data.PLCategoryType.Plumbing, 2131165324 },
+            { Shared.Data.PLCategoryType.PRM, 2131165325 },
+            { Shared.Data.PLCategoryType.Remediation, 2131165320 },
+            { Shared.Data.PLCategoryType.Roofing, 2131165326 },
+            { Shared.Data.PLCategoryType.RoughCarpentry, 2131165327 },
+            { Shared.Data.PLCategoryType.Specialty, 2131165299 },
+            { Shared.Data.PLCategoryType.Steel, 2131165328 },
+            { Shared.Data.PLCategoryType.Temporary, 2131165329 },
+            { Shared.Data.PLCategoryType.TileMarble, 2131165330 },
+            { Shared.Data.PLCategoryType.WallCeilingFinishes, 2131165333 },
+            { Shared.Data.PLCategoryType.UserEnteredMISC, 2131165320 },
+            { Shared.Data.PLCategoryType.EarthworkLandscape, 2131165305 },
+            { Shared.Data.PLCategoryType.Furniture, 2131165314 }
         };
 
         public static ItemsData GetRefSearchData(Activity activity)
@@ -174,7 +174,7 @@ namespace EldeRex.Items
             // A null result from AddItemWithValidation means success; any other value is the
             // error. The ids of the reference items created by the add come back through
             // refItemIds.
-            var addSuccess = addItemModel.AddItemWithValidation(establishedItem, out var refItemIds, suppressProgress: true) == null;
+            var addSuccess = addItemModel.AddItemWithValidation(establishedItem, out var refItemIds) == null;
             if (addSuccess)
             {
                 addedItems.Add(establishedItem);
@@ -216,14 +216,14 @@ namespace EldeRex.Items
                 // Items are added one at a time, in input order, each awaited before the next
                 // starts. The out value is set inside the lambda and read only after the await, so
                 // it belongs to this item.
-                var err = await Task.Run(() => addItemModel.AddItemWithValidation(item, out addedRefItemIDs, suppressProgress: true));
+                var err = await Task.Run(() => addItemModel.AddItemWithValidation(item, out addedRefItemIDs));
                 if (err == null)
                 {
                     addedItems.Add(item);
                     // The ids from every successful add are kept together so one undo removes them
                     // all.
                     addedIds.AddRange(addedRefItemIDs);
-                    itemAddedLogger?.LogItemAdded(LineItemInputMethod.Selection, item, suppressProgress: false);
+                    itemAddedLogger?.LogItemAdded(LineItemInputMethod.Selection, item);
                 }
                 else
                 {
@@ -395,11 +395,11 @@ namespace EldeRex.Items
 
         public static int PriceListCategoryToIcon(PLCategoryType category)
         {
-            // Categories missing from the map fall back to the PLAUC entry, so this always returns
+            // Categories missing from the map fall back to the UserEnteredMISC entry, so this always returns
             // an id from the map.
             if (!_plCategoryTypeColor.TryGetValue(category, out var id))
             {
-                id = _plCategoryTypeColor[PLCategoryType.PLAUC];
+                id = _plCategoryTypeColor[PLCategoryType.UserEnteredMISC];
             }
             return id;
         }
@@ -408,8 +408,8 @@ namespace EldeRex.Items
         {
             if (!_searchTypeToColorMap.TryGetValue(searchType, out var id))
             {
-                // Search types missing from their own map borrow the G category entry.
-                id = _plCategoryTypeColor[PLCategoryType.G];
+                // Search types missing from their own map borrow the ContentsHandling entry.
+                id = _plCategoryTypeColor[PLCategoryType.ContentsHandling];
             }
 
             return id;
@@ -419,9 +419,9 @@ namespace EldeRex.Items
         {
             switch (searchType)
             {
-                case SearchType.CustomItems:
+                case SearchType.XactContentsItems:
                     return Ixrerio.Data.Res.RS.XACTCONTENTS;
-                case SearchType.WebSearch:
+                case SearchType.Ebay:
                     return Jalterel.Core.ResourceStrings.Data.RS.EBAY;
                 case SearchType.Amazon:
                     return Jalterel.Core.ResourceStrings.Data.RS.AMAZON;
@@ -459,7 +459,7 @@ namespace EldeRex.Items
                     {
                         // Only a NetworkTaskException is caught and turned into a null result. Any
                         // other exception from the download reaches the caller.
-                        await cache.Download(transferItemDoc.DefinitionGraphic);
+                        await cache.Download(transferItemDoc.DefinitionGraphic, Ixrerio.Interface.ITables.GraphicsInfo.TypeEnum.PriceListItem);
                     }
                     catch (NetworkTaskException e)
                     {
@@ -510,11 +510,11 @@ namespace EldeRex.Items
         private static PLCategoryType TransferItemToPriceListCategory(TransferItemDoc doc)
         {
             var plCatType = ItemColorInfo.GetMatchingType(doc);
-            // A zero value from GetMatchingType is taken as "no match" and falls back to PLAUC.
+            // A zero value from GetMatchingType is taken as "no match" and falls back to UserEnteredMISC.
             // Icon lookup then always has a known key.
             if (plCatType == 0)
             {
-                plCatType = PLCategoryType.PLAUC;
+                plCatType = PLCategoryType.UserEnteredMISC;
             }
 
             return plCatType;
@@ -549,15 +549,15 @@ namespace EldeRex.Items
         {
             // A fresh document is made for every call, so repeated loads never share an instance.
             var newItem = TransferItemDoc.Create();
-            newItem.LoadFromString(itemString);
+            newItem.LoadFromString(itemString, false);
 
             return newItem;
         }
 
         public static int GetDrawableResIdFromPLCategoryType(PLCategoryType plCategoryType)
         {
-            // An unmapped category falls back to 2131165320, the same id the map gives PLAUC and
-            // AI.
+            // An unmapped category falls back to 2131165320, the same id the map gives UserEnteredMISC and
+            // Remediation.
             return _plCategoryTypeToDrawableResId.TryGetValue(plCategoryType,
                 out int drawableResourceId)
                 ? drawableResourceId

@@ -54,7 +54,7 @@ namespace EldeRex.Login {
 
             _emailEditText = resultView.FindViewById<XactEditText>(Resource.Id.emailAddress);
             _emailEditText.OnClickTitle = OnClickEmailTitle;
-            _emailEditText.InputFilters = new IInputFilter[] { new InputFilters.NoWhiteSpaceInputFilter() };
+            _emailEditText.InputFilters = new IInputFilter[] { new AndroidShared.InputFilters.NoWhiteSpaceInputFilter() };
             _emailEditText.Title = Shared.Res.RS.MOBILE_EMAIL;
             _emailEditText.AddOnEditorActionListener(this);
             _emailEditText.LayoutParameters = layoutParams;
@@ -167,7 +167,7 @@ namespace EldeRex.Login {
             if (requestCode == LoginRequestCode) {
                 switch ((Result) resultCode) {
                     case Result.Ok:
-                        var loginResponseResult = await _loginViewModel.ProcessLoginResponseAsync(data.DataString);
+                        var loginResponseResult = await _loginViewModel.ProcessLoginResponseAsync(data.Data?.ToString());
                         if (loginResponseResult.Success) {
                             await PerformLoginAsync();
                         } else {
@@ -180,7 +180,7 @@ namespace EldeRex.Login {
                             SSOManagementActivity.CancelFromIncompatibleBrowserKey, false);
                         if (cancelFromIncompatibleBrowser) {
                             var dialog = XactMessageDialogFragment.CreateDismissing(
-                                null, Shared.Res.RS.INCOMPATIBLE_BROWSER_ERROR, Shared.Res.RS.OK, null, useDefaultPadding: true);
+                                null, Shared.Res.RS.INCOMPATIBLE_BROWSER_ERROR, Shared.Res.RS.OK, null);
                             dialog.Show(FragmentManager, IncompatibleBrowserDialogTag);
                         } else {
                             ShowErrorMessage(Shared.Res.RS.SERVER_COMMUNICATION_ERROR_UNKNOWN_ERROR);
@@ -244,7 +244,7 @@ namespace EldeRex.Login {
             }
 
             switch (instanceError.Status) {
-                case Ixrerio.Data.NetworkingModels.InstanceStatus.AccountExpired:
+                case Ixrerio.Data.NetworkingModels.InstanceStatus.LatchExpired:
                     HandleAccountExpired();
                     break;
                 case Ixrerio.Data.NetworkingModels.InstanceStatus.NoLicense:
@@ -382,7 +382,7 @@ namespace EldeRex.Login {
                     DismissProgress();
                 }
             } catch (Exception ex) {
-                Shared.IoC.IoCContainer.Instance.Resolve<Shared.Logging.IMobileLogger>()?.LogException(Shared.Logging.ExceptionLevel.Critical, ex);
+                Shared.IoC.IoCContainer.Instance.Resolve<Shared.Logging.IMobileLogger>()?.LogException(Shared.Logging.ExceptionLevel.Unexpected, ex);
                 DismissProgress();
             }
         }
@@ -434,8 +434,7 @@ namespace EldeRex.Login {
                 Shared.Res.RS.LOGIN,
                 Shared.Res.RS.AN_ISSUE_RELATED_TO_YOUR_COMPANYS_SECURITY_SETTINGS,
                 positiveButtonText: Shared.Res.RS.YES,
-                negativeButtonText: Shared.Res.RS.NO,
-                useDefaultPadding: true);
+                negativeButtonText: Shared.Res.RS.NO);
             dialog.OnPositiveButton = bundle => OnConfirmLoginSecurityBypass();
             DialogFragmentPresenter.ShowAllowingStateLoss(
                 FragmentManager,
@@ -470,9 +469,11 @@ namespace EldeRex.Login {
             }
 
             switch (state) {
+#if false // No version of LoginState holds the mobile server's CheckPassword step (015's IncorrectPassword is an error, reported below).
                 case Ixrerio.Data.NetworkingModels.LoginState.CheckPassword:
                     _emailEditText?.HideError();
                     break;
+#endif
                 case Ixrerio.Data.NetworkingModels.LoginState.SoftwareUpdateNeeded:
                     HandleSoftwareUpdateNeeded();
                     break;
@@ -494,8 +495,7 @@ namespace EldeRex.Login {
                     Shared.Res.RS.NEWER_VERSION,
                     Shared.Res.RS.NEWER_VERSION_MSG,
                     Shared.Res.RS.OK,
-                    "",
-                    useDefaultPadding: true);
+                    "");
                 dialog.OnPositiveButton = bundle => HandleUpdateConfirmed();
                 DialogFragmentPresenter.ShowAllowingStateLoss(FragmentManager, UpdateRequiredDialogTag, dialog);
             }
@@ -512,8 +512,7 @@ namespace EldeRex.Login {
                 Shared.Res.RS.ACCOUNT_EXPIRED,
                 Shared.Res.RS.IF_YOU_HAVE_RECENTLY_RENEWED_YOUR_LICENSE,
                 Shared.Res.RS.OK,
-                "",
-                useDefaultPadding: true);
+                "");
             DialogFragmentPresenter.ShowAllowingStateLoss(FragmentManager, MessageDialogTag, dialog);
             Shared.Logging.AnalyticsLogging.FeatureLogging.LoginLogger.AccountExpired();
         }
@@ -523,8 +522,7 @@ namespace EldeRex.Login {
                 Shared.Res.RS.MOBILE_LICENSE_REQUIRED,
                 Shared.Res.RS.MOBILE_LICENSE_TO_PROCEED,
                 Shared.Res.RS.LEARN_MORE,
-                Shared.Res.RS.CANCEL,
-                useDefaultPadding: true);
+                Shared.Res.RS.CANCEL);
             dialog.OnPositiveButton = bundle => ShowMobileLicenseExplanation();
             DialogFragmentPresenter.ShowAllowingStateLoss(FragmentManager, MessageDialogTag, dialog);
             Shared.Logging.AnalyticsLogging.FeatureLogging.LoginLogger.NoMobileLicense();
@@ -541,8 +539,7 @@ namespace EldeRex.Login {
                 Shared.Res.RS.INSTANCE_REQUIRED,
                 Shared.Res.RS.ONLINE_INSTANCE_REQUIRED,
                 Shared.Res.RS.LEARN_MORE,
-                Shared.Res.RS.CANCEL,
-                useDefaultPadding: true);
+                Shared.Res.RS.CANCEL);
             dialog.OnPositiveButton = bundle => ShowOnlineInstanceExplanation();
             DialogFragmentPresenter.ShowAllowingStateLoss(FragmentManager, OnlineInstanceRequiredDialogTag, dialog);
             Shared.Logging.AnalyticsLogging.FeatureLogging.LoginLogger.NoInstances();

@@ -229,7 +229,7 @@ namespace EldeRex.Login
             // shows the server message.
             switch (instanceError.Status)
             {
-                case InstanceStatus.EXPIRED:
+                case InstanceStatus.LatchExpired:
                     HandleAccountExpired();
                     break;
                 case InstanceStatus.NoLicense:

@@ -30,9 +30,9 @@ namespace EldeRex.Notifications
                 // every start is allowed.
                 NotificationManager notificationManager = context.GetSystemService(Context.NotificationService) as NotificationManager;
                 notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.ProgramUpdate));
-                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.Message));
-                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.ProjectMessage));
-                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.General));
+                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.User));
+                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.SmartObject));
+                notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.Fendanex));
                 notificationManager.CreateNotificationChannel(CreateChannel(NotificationType.WeatherAlert));
             }
         }
@@ -69,15 +69,16 @@ namespace EldeRex.Notifications
 
         /// <summary>
         /// Team management messages share the Messages channel, so that type gets no channel of its
-        /// own.
+        /// own. The types are the server's (015): project messages are SmartObject ones, user messages
+        /// the Messages, instance (team) messages the team management ones, company messages the general ones.
         /// </summary>
         private IDictionary<NotificationType, string> notificationTypeToChannelId = new Dictionary<NotificationType, string>()
         {
             { NotificationType.ProgramUpdate, NotificationChannelAppUpdates },
-            { NotificationType.ProjectMessage, NotificationChannelProjects },
-            { NotificationType.Message, NotificationChannelMessages },
-            { NotificationType.TeamManagementMessage, NotificationChannelMessages },
-            { NotificationType.General, NotificationChannelGeneral },
+            { NotificationType.SmartObject, NotificationChannelProjects },
+            { NotificationType.User, NotificationChannelMessages },
+            { NotificationType.Instance, NotificationChannelMessages },
+            { NotificationType.Fendanex, NotificationChannelGeneral },
             { NotificationType.WeatherAlert, NotificationChannelWeather }
         };
 

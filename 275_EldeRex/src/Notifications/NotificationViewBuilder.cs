@@ -85,9 +85,10 @@ namespace EldeRex.Notifications
                 // A row is marked as processing when a checkout for its key is already queued.
                 // This keeps the spinner on rows rebuilt mid-download.
                 _isProcessing = IsCheckingOutProject(estimateKey, queueManager);
-                // Closed or cancelled assignments never count as download assignments.
+                // Closed or cancelled assignments never count as download assignments. A project message has
+                // smart object type 0 (the claim: Core.Sys's Assignment).
                 _isDownloadAssignmentNotification =
-                    projectMessage.SmartObjectType == SmartObjectNotificationType.Project &&
+                    projectMessage.SmartObjectType == (int)Core.Sys.SmartObjectTypeEnum.Assignment &&
                     !projectMessage.IsClosedOrCanceledAssignmentMessage();
 
                 SetButtonText(estimateKey, projectMessage, xm8EstimateOperations);
@@ -127,7 +128,7 @@ namespace EldeRex.Notifications
                 _positiveText = RS.OPEN.ToUpper();
                 _negativeText = null;
             }
-            else if (projectMessage.SmartObjectType == SmartObjectNotificationType.Project && _unread)
+            else if (projectMessage.SmartObjectType == (int)Core.Sys.SmartObjectTypeEnum.Assignment && _unread)
             {
                 _positiveText = RS.ACCEPT.ToUpper();
                 _negativeText = RS.REJECT.ToUpper();

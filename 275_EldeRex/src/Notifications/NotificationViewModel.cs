@@ -374,7 +374,8 @@ namespace EldeRex.Notifications
                     // After checkout, if the project now exists locally, Accept and Reject become
                     // a single Open button. Otherwise the row keeps its old buttons with
                     // processing cleared.
-                    if (_xm8EstimateOperations.ProjectExists(estimateKeyPlus))
+                    // The built message (145's) carries the project GUID; the key is made from it.
+                    if (_xm8EstimateOperations.ProjectExists(_xm8EstimateOperations.GetEstKey(estimateKeyPlus)))
                     {
                         builder.SetPositiveText(RS.OPEN.ToUpper())
                                .SetNegativeText(null);

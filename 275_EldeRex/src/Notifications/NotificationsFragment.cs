@@ -371,7 +371,7 @@ namespace EldeRex.Notifications
             if (message == null || estimateKeyPlus == null)
                 return;
 
-            if (message?.GetSmartObjectType() == Core.Sys.SmartObjectTypeEnum.PROJECT)
+            if (message?.GetSmartObjectType() == Core.Sys.SmartObjectTypeEnum.Assignment)
             {
                 var rejectDlg = RejectProjectReasonDialog.Create(estimateKeyPlus.ProjectName, estimateKeyPlus);
                 rejectDlg.OnXactDialogButton += HandleDeleteAssignmentConfirmed;

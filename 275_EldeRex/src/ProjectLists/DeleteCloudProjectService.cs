@@ -186,7 +186,7 @@ namespace EldeRex.ProjectLists {
             // Whether a local copy already exists is passed along so the delete call knows the
             // project was checked out.
             var alreadyCheckedOut = xm8EstimateOps.ProjectExists(estKey);
-            var task = cpli.ConnectToDeleteProject(estKey, rejectionReason, alreadyCheckedOut);
+            var task = cpli.ConnectToDeleteProject(estKey.ProjectID, rejectionReason, alreadyCheckedOut);
 
             if (task.Result.Successful) {
                 resultIntent.PutExtra(DataSuccessKey, true);

@@ -268,7 +268,8 @@ namespace EldeRex.ProjectLists
 
 			// Check if we are refreshing with a list in progress
 			// if we are, add it as the last item:
-			if (model.DownloadInProgress)
+			// Only the cloud list's model (281's CloudProjectsListModel) downloads.
+			if ((model as CloudProjectsListModel)?.DownloadInProgress == true)
 			{
 				// Guarantees a single progress row, always last.
 				_masterList.RemoveAll(item => item is ProjectProgressListItem);

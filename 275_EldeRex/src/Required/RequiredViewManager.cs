@@ -1184,7 +1184,8 @@ namespace EldeRex.Required
             Shared.IoC.IoCContainer.Instance.Resolve<LockedProjects>().Remove(ModelManager.CurrentProjectModel.ProjectGUID);
 
             var queueItemBuilder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
-            queueItemBuilder.EstKey = estKey;
+            // The built queue (181's) keys items by the project GUID.
+            queueItemBuilder.ProjectGUID = estKey.ProjectID;
             // The save task is added before the completion task, and both use the same Wi-Fi
             // bypass setting.
             queueItemBuilder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, bypassWifiOnly);

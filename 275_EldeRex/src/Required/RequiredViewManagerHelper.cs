@@ -17,7 +17,9 @@ namespace EldeRex.Required
 {
     public class RequiredViewManagerHelper
     {
+#if false // Nothing here reads it; 145's ProjectModel.RequiredInfo stays under #if false (260's RequiredInfoModel has no constructor that fills its sections).
         private RequiredInfoModel _requiredInfoModel;
+#endif
         private InspectionModel _inspectionModel;
         private ClaimStatusModel _claimStatusModel;
         private EstData _estimateData;
@@ -28,9 +30,12 @@ namespace EldeRex.Required
         public RequiredViewManagerHelper(ProjectModel projectModel)
         {
             ProjectModel = projectModel;
+#if false // As the field: ProjectModel.RequiredInfo stays out.
             _requiredInfoModel = projectModel.RequiredInfo;
+#endif
             _inspectionModel = projectModel.Inspection;
-            _claimStatusModel = projectModel.RequiredInfo.ClaimStatusModel;
+            // Built here, as ProjectModel.RequiredInfo (whose section it is) stays out.
+            _claimStatusModel = new ClaimStatusModel(projectModel.EstimateData);
             _estimateData = projectModel.EstimateData;
         }
 
@@ -110,7 +115,7 @@ namespace EldeRex.Required
         public string GetRequiredFieldErrorMessage(RequiredFieldStatus requiredField)
         {
             var state = _estimateData.Xm8State;
-            var errorMessage = requiredField.DisplayString(state);
+            var errorMessage = RequiredFieldStatus.GetDesc(requiredField, state);
             // Falls back to the short description when the status has no display text for the
             // current state.
             if (string.IsNullOrEmpty(errorMessage))
@@ -126,7 +131,7 @@ namespace EldeRex.Required
             if (selectedStatus != null)
             {
                 var state = _estimateData.Xm8State;
-                string description = selectedStatus.DisplayString(state);
+                string description = RequiredFieldStatus.GetDesc(selectedStatus, state);
                 return !string.IsNullOrEmpty(description) ? description : RequiredFieldStatus.GetShortDesc(selectedStatus, state);
             }
             else

@@ -229,6 +229,7 @@ namespace EldeRex.Sketch
 
                      Canvas.Restore();
                   }
+#if false // The engine's polygons take the Polygon branch above; no version of PrimitiveType holds POLYGON_FILLED or POLYGON_OPEN.
                   else if (type == Primitive.PrimitiveType.POLYGON_FILLED)
                   {
                      Canvas.Save();
@@ -261,6 +262,7 @@ namespace EldeRex.Sketch
                   else if (type == Primitive.PrimitiveType.POLYGON_OPEN)
                   {
                   }
+#endif
                   else
                   {
                      // all the other types use the ops below
@@ -377,6 +379,7 @@ namespace EldeRex.Sketch
                   // place.
                   _path.Transform(_matrix, _path);
                }
+#if false // The engine's arcs take the Arc branch above; no version of PathItemType holds ArcLine.
                else if (pi.PathItemType == PathItemType.ArcLine)
                {
                   var w = (double)pi.Width;
@@ -386,6 +389,7 @@ namespace EldeRex.Sketch
                   var oval = new RectF((float) pi.X, (float) pi.Y, (float) (pi.X + w), (float) (pi.Y + h));
                   _path.AddArc(oval, startAngle, sweepAngle);
                }
+#endif
                else
                {
                   AddItemToPath(_path, pi, prim.Path.ProjectToScreen, prim.TypeID);
@@ -406,7 +410,7 @@ namespace EldeRex.Sketch
             for (int k = 0; k < figure.Count; ++k)
             {
                var pi = figure[k];
-               if (pi.PathItemType == PathItemType.ArcLine)
+               if (pi.PathItemType == PathItemType.Arc)
                {
                   var x = (float)pi.X;
                   var y = (float)pi.Y;
@@ -454,7 +458,7 @@ namespace EldeRex.Sketch
 
       private void AddItemToPath(Path path, PathItem pi, bool project, Primitive.PrimitiveType primType)
       {
-         if (pi.PathItemType == PathItemType.Line || pi.PathItemType == PathItemType.Lines || pi.PathItemType == PathItemType.LineClosed)
+         if (pi.PathItemType == PathItemType.Line || pi.PathItemType == PathItemType.Lines || pi.PathItemType == PathItemType.Polygon)
          {
             foreach (var pp in pi.Points)
             {
@@ -479,7 +483,7 @@ namespace EldeRex.Sketch
             }
          }
 
-         if (pi.PathItemType == PathItemType.LineClosed)
+         if (pi.PathItemType == PathItemType.Polygon)
          {
             path.Close();
          }

@@ -150,9 +150,8 @@ namespace EldeRex.Sketch
                 return _controller?.CurrentOpType == SKT_OP_ID.DELETE ||
                     _controller?.CurrentOpType == SKT_OP_ID.IREDGE ||
                     _controller?.CurrentOpType == SKT_OP_ID.REDGE ||
-                    _controller?.CurrentOpType == SKT_OP_ID.DOOR ||
-                    _controller?.CurrentOpType == SKT_OP_ID.WINDOW ||
-                    _controller?.CurrentOpType == SKT_OP_ID.ARC;
+                    _controller?.CurrentOpType == SKT_OP_ID.OP_PLACE_OPENING ||
+                    _controller?.CurrentOpType == SKT_OP_ID.SKT_OP_WALL_ARC;
             }
         }
 
@@ -342,10 +341,10 @@ namespace EldeRex.Sketch
             }
 
             // Flooring mode is turned on first. The flooring display flag is then cleared when the
-            // controller says so, and only in that case.
-            if (_controller.ShouldRemoveFlooring())
+            // document holds no flooring material group (CheckFlooring), and only in that case.
+            if (!_controller.CheckFlooring())
             {
-                _controller.GetView().SetDisplayFlag(ViewParams.VP_FLOORING, false);
+                _controller.GetView().SetDisplayFlag(DisplayFlags.DF_FLOORING_VIEW, false);
             }
         }
 
@@ -355,7 +354,7 @@ namespace EldeRex.Sketch
             {
                 _sketchCarpetTools.Visibility = ViewStates.Gone;
                 ModelManager.CurrentProjectModel.WorkspaceController.GetView()
-                    .SetDisplayFlag(ViewParams.VP_FLOORING, false);
+                    .SetDisplayFlag(DisplayFlags.DF_FLOORING_VIEW, false);
                 SketchRenderView.Invalidate();
             }
         }

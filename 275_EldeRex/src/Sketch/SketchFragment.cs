@@ -202,7 +202,7 @@ namespace EldeRex.Sketch
 			Selections selections = _controller.GetSelections();
 			_sketchEdit.ShowSurfaceSelection = ShowSurfaceSelectionMenu;
 			_sketchEdit.ShowGenerateRooms = ShowGenerateRooms;
-			_sketchEdit.ShowListViewToggle = model.EstimateData.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.SketchToListView);
+			_sketchEdit.ShowListViewToggle = model.EstimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.SketchToListView);
 			_sketchEdit.Initialize();
 			_sketchEdit.OnSetupView();
 
@@ -229,7 +229,7 @@ namespace EldeRex.Sketch
 			// Falls back to the 2D perspective when full screen and flooring is to be removed, or
 			// when no saved state exists. Otherwise the saved state, including the perspective
 			// check, is used.
-			if((IsFullScreen && _controller.ShouldRemoveFlooring()) || _uiState == null)
+			if((IsFullScreen && !_controller.CheckFlooring()) || _uiState == null)
 			{
 				_sketchViewProvider.ProvidePerspectiveModel().CurrentPerspective = Perspective.Perspective2d;
 			}

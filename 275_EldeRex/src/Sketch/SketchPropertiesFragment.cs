@@ -183,11 +183,12 @@ namespace EldeRex.Sketch
         }
 
         /// <summary>
-        /// General, Symbols and Labels never get a section on this screen.
+        /// General never gets a section on this screen (the Symbols and Labels groups of the other
+        /// version have no counterpart in PROP_GROUP_ID).
         /// </summary>
         private static bool IsValidPropertyCategory(PROP_GROUP_ID category)
         {
-            return category != PROP_GROUP_ID.General && category != PROP_GROUP_ID.Symbols && category != PROP_GROUP_ID.Labels;
+            return category != PROP_GROUP_ID.GENERAL;
         }
 
         private void ShowErrorDialog(string message)
@@ -253,7 +254,7 @@ namespace EldeRex.Sketch
                 variableView.Clickable = false;
                 sectionContent.AddView(variableView);
             }
-            else if (property.ID == PropID.GROUPCODE)
+            else if (property.ID == PropID.GroupCode)
             {
                 // Group codes are limited to 12 characters, forced to upper case, and filtered by
                 // GroupCodeInputFilter as they are typed.
@@ -264,7 +265,7 @@ namespace EldeRex.Sketch
                 _groupCodeView.HandleChange = OnPropertyEdit;
                 sectionContent.AddView(_groupCodeView);
             }
-            else if (property.ID == PropID.GROUP)
+            else if (property.ID == PropID.Name)
             {
                 var nameView = _loader.CreateEditTextWithButton(property, null, this, this);
                 nameView.ContentDescription = Resources.GetString(Resource.String.contentdescription_activity_sketchpropgroupname);
@@ -279,12 +280,14 @@ namespace EldeRex.Sketch
                 nameView.HandleChange = OnPropertyEdit;
                 sectionContent.AddView(nameView);
             }
+#if false // No version of PropID holds an on-site notes property.
             else if (property.ID == PropID.ONSITE_NOTES)
             {
                 var view = _loader.CreateTextView(property, false, this);
                 view.Clickable = true;
                 sectionContent.AddView(view);
             }
+#endif
             else
             {
                 var commentView = _loader.CreateEditText(property, null, this, InputTypes.ClassText);
@@ -422,10 +425,9 @@ namespace EldeRex.Sketch
                         {
                             switch (property.PropType)
                             {
-                                // Split/combine entries share the text path. CreateTextProperty
-                                // renders them as a clickable text view when they carry a sub
-                                // group.
-                                case PROP_TYPE.SPLIT_COMBINE:
+                                // The all-variables entry shares the text path. CreateTextProperty
+                                // renders it as a clickable text view.
+                                case PROP_TYPE.ALL_VARS:
                                     Activity.RunOnUiThread(() =>
                                     {
                                         CreateTextProperty(property, sectionContent);
@@ -456,7 +458,7 @@ namespace EldeRex.Sketch
                                     });
                                     break;
                                 case PROP_TYPE.TEXT:
-                                case PROP_TYPE.MULTILINE_TEXT:
+                                case PROP_TYPE.GROUP_NAME:
                                     Activity.RunOnUiThread(() =>
                                     {
                                         CreateTextProperty(property, sectionContent);
@@ -496,11 +498,13 @@ namespace EldeRex.Sketch
             {
                 // When the all-variables listing is shown, the PromptUser section is dropped.
                 // RemoveView with null does nothing if that section was never added.
+#if false // No version of PROP_GROUP_ID holds a PromptUser group.
                 if (_isAddAllVariables)
                 {
                     var promptUser = _root.FindViewWithTag(PROP_GROUP_ID.PromptUser.DisplayString());
                     _root.RemoveView(promptUser);
                 }
+#endif
             });
 
             Activity.RunOnUiThread(() =>
@@ -522,11 +526,11 @@ namespace EldeRex.Sketch
             {
                 string iconSuffix = (p.LockState == LockOptions.Locked ? "lock" : "unlock");
                 string iconPrefix;
-                if (p.State == PropState.RedLight)
+                if (p.State == PropState.Invalid)
                 {
                     iconPrefix = "red";
                 }
-                else if (p.State == PropState.GreenLight)
+                else if (p.State == PropState.AutoAdjust)
                 {
                     iconPrefix = "green";
                 }
@@ -626,7 +630,7 @@ namespace EldeRex.Sketch
         {
             PropID propId = (PropID)view.GetTag(XactControlUtilities.PropIDKey, null);
             Property property = _loader.GetProperty(propId);
-            if (property.PropType == PROP_TYPE.MEASURE || property.PropType == PROP_TYPE.MEASURE_W_OPT || property.PropType == PROP_TYPE.ALL_VARS)
+            if (property.PropType == PROP_TYPE.MEASURE || property.PropType == PROP_TYPE.MEASURE_W_OPT)
             {
                 MeasurementPickerDialogData data = new MeasurementPickerDialogData(property);
                 // The PropID is passed as the caller id so OnDone can find the property again.
@@ -635,7 +639,7 @@ namespace EldeRex.Sketch
                 _measurementPickerDialogTag = dialog.UniqueStringId;
                 EldeRex.AndroidShared.Utilities.DialogFragmentPresenter.Show(FragmentManager, _measurementPickerDialogTag, dialog);
             }
-            else if (property.PropType == PROP_TYPE.SPLIT_COMBINE)
+            else if (property.PropType == PROP_TYPE.ALL_VARS)
             {
                 // Switches the next load into all-variables mode. The flag is never cleared in
                 // this class, so later reloads keep it.
@@ -721,7 +725,7 @@ namespace EldeRex.Sketch
                 {
                     // An emptied group code is not saved. The field is reset to the stored code
                     // instead.
-                    if (string.IsNullOrEmpty(text) && propId == PropID.GROUPCODE)
+                    if (string.IsNullOrEmpty(text) && propId == PropID.GroupCode)
                     {
                         _groupCodeView.Text = property.Value.ToString();
                     }
@@ -767,7 +771,7 @@ namespace EldeRex.Sketch
                 OnPropertyEdit?.Invoke(property);
                 // Switching abbreviated variable names flips the loader flag and refreshes its
                 // data before the reload, so the new names are shown.
-                if (view.Prop.ID == PropID.SHOW_VAR_ABBREV)
+                if (view.Prop.ID == PropID.SHOW_ABBREVIATED_NAMES)
                 {
                     _loader.ShowAbbrevVariables = !_loader.ShowAbbrevVariables;
                     _loader.RefreshData(new List<Property>());
@@ -835,10 +839,12 @@ namespace EldeRex.Sketch
                         switch (roof.RoofType)
                         {
                             case RoofType.Manual:
+#if false // Roof types no version of RoofType holds.
                             case RoofType.FromLine:
                             case RoofType.FromCenterLine:
                             case RoofType.FromCenterPoint:
-                            case RoofType.MultiPitch:
+#endif
+                            case RoofType.MultipleSlope:
                                 mansardFound = true;
                                 if (hipGablFound)
                                 {

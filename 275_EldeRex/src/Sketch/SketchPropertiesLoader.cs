@@ -16,7 +16,6 @@ using Jalterel.SketchCam.Shared;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Utilities;
-using Constants = Sketch.CoreEnumerations.Constants;
 using SRes = Shared.Res.RS;
 using SRC = Shared.Res.RC;
 using SSUtils = Shared.Util;
@@ -50,7 +49,7 @@ namespace EldeRex.Sketch
             _isMetric = _controller.IsMetric;
             _properties = SketchPropertiesModel.Properties;
 
-            // This must run before GatherCategories so that the ADDL4 and ADDL5 entries from
+            // This must run before GatherCategories so that the TOTALS and OTHER_VARIABLES entries from
             // AddAllVariables are counted as categories.
             if (_isAddAllVariables) {
                 var allVars = AddAllVariables();
@@ -67,8 +66,8 @@ namespace EldeRex.Sketch
 
         /// <summary>
         /// Builds the list of categories in the order they first appear, with the variable groups
-        /// always placed at the end. If ADDL4 or ADDL5 appears anywhere, the result ends with ADDL4
-        /// then ADDL5 and has no MAINVARS. If neither appears but MAINVARS does, MAINVARS comes
+        /// always placed at the end. If TOTALS or OTHER_VARIABLES appears anywhere, the result ends with TOTALS
+        /// then OTHER_VARIABLES and has no VARIABLES. If neither appears but VARIABLES does, VARIABLES comes
         /// last. A null properties argument gives an empty list.
         /// </summary>
         private static List<PROP_GROUP_ID> GatherCategories(Properties properties)
@@ -85,14 +84,14 @@ namespace EldeRex.Sketch
                 foreach (Property prop in properties) {
                     var category = prop.Category;
                     if (!categories.Contains(category)) {
-                        if (prop.Category == (PROP_GROUP_ID)Constants.UCid_PROP_GROUP_MAINVARS) {
+                        if (prop.Category == PROP_GROUP_ID.VARIABLES) {
                             needToInsertMainGroup = true;
-                        } else if (prop.Category == (PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL4 || 
-                            prop.Category == (PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL5) {
+                        } else if (prop.Category == PROP_GROUP_ID.TOTALS || 
+                            prop.Category == PROP_GROUP_ID.OTHER_VARIABLES) {
                             needToInsertAdditionalVariables = true;
-                            // Clearing this flag keeps MAINVARS from being added at the end of the
+                            // Clearing this flag keeps VARIABLES from being added at the end of the
                             // list. Even if it were added, the block below removes it whenever
-                            // ADDL4 or ADDL5 shows up.
+                            // TOTALS or OTHER_VARIABLES shows up.
                             needToInsertMainGroup = false; // Prefer the ordering Variables then Additional Variables.
                         } else {
                             categories.Add(category);
@@ -102,14 +101,14 @@ namespace EldeRex.Sketch
             }
 
             if (needToInsertMainGroup) {
-                categories.Add((PROP_GROUP_ID)Constants.UCid_PROP_GROUP_MAINVARS);
+                categories.Add(PROP_GROUP_ID.VARIABLES);
             }
 
             if (needToInsertAdditionalVariables) {
-                if (categories.Contains((PROP_GROUP_ID)Constants.UCid_PROP_GROUP_MAINVARS)) 
-                    categories.Remove((PROP_GROUP_ID)Constants.UCid_PROP_GROUP_MAINVARS);
-                categories.Add((PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL4);
-                categories.Add((PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL5);
+                if (categories.Contains(PROP_GROUP_ID.VARIABLES)) 
+                    categories.Remove(PROP_GROUP_ID.VARIABLES);
+                categories.Add(PROP_GROUP_ID.TOTALS);
+                categories.Add(PROP_GROUP_ID.OTHER_VARIABLES);
             }
 
             return categories;
@@ -152,7 +151,7 @@ namespace EldeRex.Sketch
             // First pick the first main group identified in the selection items
             // or exclude the first subgroup object.
             Dimensioned dimensioned = selectedObjs.FirstOrDefault((obj) =>
-                obj.IsA(TypeID.MAIN_GROUP) && obj.IsA(TypeID.Group) && (obj as Group)?.IsSubGroup() == false) as Dimensioned;
+                obj.IsA(TypeID.Main) && obj.IsA(TypeID.Group) && (obj as Group)?.IsSubGroup() == false) as Dimensioned;
 
             // If there are no main groups pick the first group inside the selected
             // selection items.
@@ -180,7 +179,7 @@ namespace EldeRex.Sketch
             var isMainGroup = false;
             // A submittal header is never treated as a main group, even when it is one by type.
             if (!((Base)dimensioned).IsA(TypeID.SUBMITTAL_HEADER)) {
-                isMainGroup = !dimensioned.IsSubGroup() && ((Base)dimensioned).IsA(TypeID.MAIN_GROUP);
+                isMainGroup = !dimensioned.IsSubGroup() && ((Base)dimensioned).IsA(TypeID.Main);
             }
 
             props = isMainGroup || ((Base)dimensioned).IsA(TypeID.SUBMITTAL_INTERIOR_METHOD) ?
@@ -199,9 +198,9 @@ namespace EldeRex.Sketch
             var newProps = RefreshData(props);
 
             // The toggle for abbreviated names is added after filtering, so it always appears in
-            // ADDL5 whichever names are shown.
-            var showAbbrevVarVisible = new Property(PropID.VAR_EDITABLE, _isMetric) {
-                Category = (PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL5,
+            // OTHER_VARIABLES whichever names are shown.
+            var showAbbrevVarVisible = new Property(PropID.SHOW_ABBREVIATED_NAMES, _isMetric) {
+                Category = PROP_GROUP_ID.OTHER_VARIABLES,
                 UIName = RS.SHOW_ABBREVIATED_NAMES,
                 Value = ShowAbbrevVariables,
                 Mergable = false,
@@ -224,7 +223,7 @@ namespace EldeRex.Sketch
                 || ((Base)dimensioned).IsA(TypeID.SUBMITTAL_HEADER);
             int count = varInfo.Count;
             for (int i = 0; i < count; i++) {
-                var prop = new Property(PropID.VAR_READONLY, _isMetric);
+                var prop = new Property(PropID.VARIABLE0, _isMetric);
                 // varDefs and varInfo are read at the same index i, so their entries must stay in
                 // the same order. A skipped variable still uses up its index.
                 VariableDef varDef = varDefs[i];
@@ -236,7 +235,7 @@ namespace EldeRex.Sketch
                     continue;
                 }
                 document.Host.TranslateCalcToDisplay(varName, out var label);
-                prop.Category = (PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL5;
+                prop.Category = PROP_GROUP_ID.OTHER_VARIABLES;
                 prop.UIName = label.ToUpper();
                 // Unitless variables are shown as whole numbers, with the fraction cut off, so 3.9
                 // shows as "3". Measured values keep two decimals, so 12.345 shows as "12.35".
@@ -285,7 +284,7 @@ namespace EldeRex.Sketch
                 }
 
                 document.Host.TranslateCalcToDisplay(varKey, out var label);
-                var prop = new Property(PropID.VAR_READONLY, _isMetric);
+                var prop = new Property(PropID.VARIABLE0, _isMetric);
                 VariableDef varDef = varDefs[i];
                 // In metric, every measured unit is replaced by SKT_DIM_SQUARE before the value is
                 // formatted. Only the unitless check below reads this unit, so the numeric value
@@ -293,7 +292,7 @@ namespace EldeRex.Sketch
                 if (_isMetric && varDef.unit != SKT_DIM_UNIT.SKT_DIM_COUNT) {
                     varDef.unit = SKT_DIM_UNIT.SKT_DIM_SQUARE;
                 }
-                prop.Category = (PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL4;
+                prop.Category = PROP_GROUP_ID.TOTALS;
                 prop.UIName = label.ToUpper();
                 prop.Value = varDef.unit == SKT_DIM_UNIT.SKT_DIM_COUNT
                     ? ((int)varInfo.GetValue(i)).ToString()
@@ -314,13 +313,13 @@ namespace EldeRex.Sketch
                     continue;
                 }
 
-                var prop = new Property(PropID.VAR_READONLY, _isMetric);
+                var prop = new Property(PropID.VARIABLE0, _isMetric);
                 VariableDef varDef = varDefs[i];
                 document.Host.TranslateCalcToDisplay(varKey, out var uiName);
                 if (_isMetric && varDef.unit != SKT_DIM_UNIT.SKT_DIM_COUNT) {
                     varDef.unit = SKT_DIM_UNIT.SKT_DIM_SQUARE;
                 }
-                prop.Category = (PROP_GROUP_ID)Constants.UCid_PROP_GROUP_ADDL5;
+                prop.Category = PROP_GROUP_ID.OTHER_VARIABLES;
                 prop.UIName = uiName.ToUpper();
                 prop.Value = varDef.unit == SKT_DIM_UNIT.SKT_DIM_COUNT
                     ? ((int)varInfo.GetValue(i)).ToString()
@@ -382,7 +381,7 @@ namespace EldeRex.Sketch
                     var spinnerItem = items[i];
                     var label = spinnerItem.DisplayString;
                     // The "Manual" entry of the wall-height spinner is never offered as a choice.
-                    var isManualItem = (int)prop.ID == Constants.UCid_VAR_WALL_HEIGHT_SPINNER && label == SRes.MANUAL;
+                    var isManualItem = prop.ID == PropID.RoofWallHeight && label == SRes.MANUAL;
                     // If two options share a label, the first one wins, because labels are the
                     // keys in spinnerValues.
                     if (!spinnerOptions.Contains(label) && !isManualItem && spinnerItem.Item != null) {

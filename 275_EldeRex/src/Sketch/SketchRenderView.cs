@@ -215,7 +215,7 @@ namespace EldeRex.Sketch
             _controller.GetView().SetDisplayFlag(536870912u, Prefs.RoofAnnotation);
             _controller.GetView().SetDisplayFlag(8388608u, Prefs.Footings);
             _controller.GetView().SetDisplayFlag(16777216u, Prefs.Framing);
-            _controller.GetView().SetDisplayFlag(128u, Prefs.ViewDetail == SketchInterface.ViewDetailOption.Brief);
+            _controller.GetView().SetDisplayFlag(128u, Prefs.ViewDetail == SketchInterface.ViewDetailOption.Outline);
             _controller.GetView().SetDisplayFlag(4096u, Prefs.ShowAnnotations);
         }
 
@@ -476,8 +476,8 @@ namespace EldeRex.Sketch
             SketchUILogic.UINotification uiNotification = args.Notification;
             switch (uiNotification)
             {
-                case (SketchUILogic.UINotification.Update):
-                    if (args.Flags == SketchUILogic.UIUpdateFlags.Recalc)
+                case (SketchUILogic.UINotification.FLAG_ONLY):
+                    if (args.Flags == SketchUILogic.UIUpdateFlags.TOOLBARS)
                         _sketchEditView?.UpdateToolbars();
                     break;
                 case (SketchUILogic.UINotification.INVALIDATE):
@@ -512,10 +512,12 @@ namespace EldeRex.Sketch
                         WallSurfacePickerDone();
                     }
                     break;
+#if false // No version of UINotification holds a tool-cancelled notification, so the workspace never sends one.
                 case (SketchUILogic.UINotification.ToolCanceledByWorkspace):
                     ToolCanceled?.Invoke();
                     break;
-                case (SketchUILogic.UINotification.RubberBandData):
+#endif
+                case (SketchUILogic.UINotification.EDIT_TWO_SURFACE_MEASUREMENT):
                     List<object> valuesList = (List<object>)args.Data;
                     if (valuesList.Count == 2)
                     {
@@ -531,10 +533,10 @@ namespace EldeRex.Sketch
                         ShowTwoMeasurementPopup((Double)valuesList[0], 0, false);
                     }
                     break;
-                case (SketchUILogic.UINotification.HideRubberBand):
+                case (SketchUILogic.UINotification.CONFIRM_TWO_SURFACE_MEASUREMENT):
                     HideTwoMeasurementPopup();
                     break;
-                case (SketchUILogic.UINotification.UpdateRubberBand):
+                case (SketchUILogic.UINotification.SEND_TWO_SURFACE_MEASUREMENT_VALUE):
                     List<object> valueList = (List<object>)args.Data;
                     if (valueList.Count == 2)
                     {
@@ -545,7 +547,7 @@ namespace EldeRex.Sketch
                         UpdateTwoMeasurementPopupSingleMeasurement((Double)valueList[0]);
                     }
                     break;
-                case (SketchUILogic.UINotification.ValbenixItems):
+                case (SketchUILogic.UINotification.NOTIFY_VALBENIX_ITEMS_ACTION_SELECTION_CHANGED):
                     try
                     {
                         _valbenixItemsScripter?.UpdateScripterSelectedObjs(_controller.GetSelectedObjs());
@@ -760,6 +762,7 @@ namespace EldeRex.Sketch
             bool result = true;
             switch (message)
             {
+#if false // SM_* message ids of another sketch engine version: no version of MESSAGE_ID holds them, so nothing sends them.
                 // A non-zero first data value only resets the current edit op; zero is forwarded
                 // to the controller. The data list must hold at least one item.
                 case MESSAGE_ID.SM_TOOLCHG:
@@ -773,9 +776,11 @@ namespace EldeRex.Sketch
                 case MESSAGE_ID.SM_CLEAR:
                     result = false;
                     break;
+#endif
                 case MESSAGE_ID.SKE_REDO:
                     result = false;
                     break;
+#if false // SM_* message ids of another sketch engine version: no version of MESSAGE_ID holds them, so nothing sends them.
                 case MESSAGE_ID.SM_READOLD:
                     result = false;
                     break;
@@ -931,7 +936,9 @@ namespace EldeRex.Sketch
                     break;
                 case MESSAGE_ID.SM_TEXTEDIT_OPEN:
                     break;
+#endif
                 default:
+#if false // SM_MERGE_OBJECTS: see above; no version of MESSAGE_ID holds it.
                     // A merge gets two extra arguments: 0, then the rotate direction,
                     // counterclockwise while shift is active. A null list is replaced first so the
                     // adds cannot fail.
@@ -942,6 +949,7 @@ namespace EldeRex.Sketch
                         data.Add(0);
                         data.Add(_touch.ShiftActivated ? RotateDir.CCW : RotateDir.CW);
                     }
+#endif
                     result = _controller.SendSketchMessage(message, data);
                     break;
             }
@@ -984,7 +992,9 @@ namespace EldeRex.Sketch
             UpdatbrimeRelView(_projModel.WorkspaceModel.GetWrapDoc(_controller.CurrentSketchDocIndex));
             // View flags are reinitialized after the document switch so they match the newly shown
             // document.
+#if false // 281's WorkspaceModel.InitializeViewFlags (under #if false there) sets another engine's view flags; the built Sketch.Busi holds none of them.
             _projModel.WorkspaceModel.InitializeViewFlags(_controller.CurrentSketchDocIndex);
+#endif
             if (sketchFragment != null)
             {
                 sketchFragment.UpdatbrimeRelTools();
@@ -1025,7 +1035,7 @@ namespace EldeRex.Sketch
                         if (LoadImportedRoofXML(xmlDocument, providerName))
                         {
                             _projModel.WorkspaceController.IHost.SaveHasSketchImportedMeasurementDoc(est.ID, est.Type);
-                            _projModel.WorkspaceController.IHost.AddAuditTrailItem(SketchAuditType.MeasImport); //add entry to log here...
+                            _projModel.WorkspaceController.IHost.AddAuditTrailItem(SketchAuditType.ThirdPartyRoof, providerName); //add entry to log here...
                         }
                     }
                 }

@@ -117,10 +117,9 @@ namespace EldeRex.Sketch
             var propId = (PropID)view.GetTag("PropID");
             var prop = _loader.GetProperty(propId);
 
-            if (prop.PropType == PROP_TYPE.PT_ANGLE ||
-                prop.PropType == PROP_TYPE.PT_LENGTH ||
-                prop.PropType == PROP_TYPE.PT_REAL ||
-                prop.PropType == PROP_TYPE.PT_MEASURE)
+            if (prop.PropType == PROP_TYPE.MEASURE_W_OPT ||
+                prop.PropType == PROP_TYPE.MEASURE ||
+                prop.PropType == PROP_TYPE.DECIMAL)
             {
                 var pickerData = new MeasurementPickerDialogData(prop, null, null);
                 // Metric slope values are held in degrees but shown as a slope, so they are
@@ -160,15 +159,15 @@ namespace EldeRex.Sketch
 
                 switch (prop.PropType)
                 {
-                    case PROP_TYPE.PT_BOOL:
+                    case PROP_TYPE.YESNO:
                         {
                             var view = _loader.CreateCheckBox(prop, this);
                             _container.AddView(view);
                             break;
                         }
 
-                    case PROP_TYPE.PT_ANGLE:
-                    case PROP_TYPE.PT_LENGTH:
+                    case PROP_TYPE.MEASURE_W_OPT:
+                    case PROP_TYPE.MEASURE:
                         {
                             if (prop.ValueType == typeof(MeasureWithOpt))
                             {

@@ -112,7 +112,7 @@ namespace EldeRex.UserSettings
 			_xactnet = SetupTextPreference(2131624382, RS.LBL_FIELD_XACTNET_ADDRESS, GetXactNetAddress());
 			_version = SetupTextPreference(2131624378, RS.LBL_VERSION, preferences.AppVersion);
 
-			_manageAccount = SetupTextPreferenceWithIcon(2131624362, Ixrerio.Data.Res.RS.MANAGE_ACCOUNT, null, 2131165553, 2131034136);
+			_manageAccount = SetupTextPreferenceWithIcon(2131624362, Ixrerio.Data.Res.RS.ACCOUNT, null, 2131165553, 2131034136);
 			_logout = SetupTextPreferenceWithIcon(2131624361, RS.LOGOUT, null, 2131165576, 2131034136);
 		}
 		

@@ -15,19 +15,17 @@ namespace Shared.Extensions
 			// Match the enum values back to the shared resource strings
 			switch ( id )
 			{
-				// GEOMETRY takes its label from the ARC resource, so changing that string also
-				// changes how this group is shown.
-				case PROP_GROUP_ID.GEOMETRY:				return RS.PROPGROUPID_ARC;
+				case PROP_GROUP_ID.ARC:				return RS.PROPGROUPID_ARC;
 				case PROP_GROUP_ID.BEAM_BLOCK:				return RS.PROPGROUPID_BEAM_BLOCK;
 				case PROP_GROUP_ID.BEHAVIOR:				return RS.PROPGROUPID_BEHAVIOR;
-				case PROP_GROUP_ID.CARPET_VINYL:			return RS.PROPGROUPID_CARPET_VINYL;
-				case PROP_GROUP_ID.CAVITY_WALL:				return RS.PROPGROUPID_CAVITY_WALL;
+				case PROP_GROUP_ID.CARPET_VINYL_PROPERTY:			return RS.PROPGROUPID_CARPET_VINYL;
+				case PROP_GROUP_ID.CAVITY:				return RS.PROPGROUPID_CAVITY_WALL;
 				case PROP_GROUP_ID.CEILING:					return RS.PROPGROUPID_CEILING;
 				case PROP_GROUP_ID.CONCRETE:				return RS.PROPGROUPID_CONCRETE;
-				case PROP_GROUP_ID.FLOOR_CONCRETE:			return RS.PROPGROUPID_FLOOR_CONCRETE;
-				case PROP_GROUP_ID.WALL_CONCRETE:			return RS.PROPGROUPID_WALL_CONCRETE;
+				case PROP_GROUP_ID.CONCRETE_FLOOR:			return RS.PROPGROUPID_FLOOR_CONCRETE;
+				case PROP_GROUP_ID.CONCRETE_WALL:			return RS.PROPGROUPID_WALL_CONCRETE;
 				case PROP_GROUP_ID.CONSTRUCTION:			return RS.PROPGROUPID_CONSTRUCTION;
-				case PROP_GROUP_ID.DEBUG:					return RS.PROPGROUPID_DEBUG;
+				case PROP_GROUP_ID.DEBUG_GRP:					return RS.PROPGROUPID_DEBUG;
 				case PROP_GROUP_ID.DIMENSIONS:				return RS.PROPGROUPID_DIMENSIONS;
 				case PROP_GROUP_ID.DISPLAY:					return RS.PROPGROUPID_DISPLAY;
 				case PROP_GROUP_ID.FENCE:					return RS.PROPGROUPID_FENCE;
@@ -41,8 +39,8 @@ namespace Shared.Extensions
 				case PROP_GROUP_ID.OTHER_VARIABLES:			return global::Sketch.Data.Res.RS.OTHER_VARIABLES;
 				case PROP_GROUP_ID.PARAPET:					return RS.PROPGROUPID_PARAPET;
 				case PROP_GROUP_ID.RAILING:					return RS.PROPGROUPID_RAILING;
-				case PROP_GROUP_ID.WALL_CMU:				return RS.PROPGROUPID_WALL_CMU;
-				case PROP_GROUP_ID.STAIR_CASE:				return RS.PROPGROUPID_STAIRCASE;
+				case PROP_GROUP_ID.SOLID_WALL:				return RS.PROPGROUPID_WALL_CMU;
+				case PROP_GROUP_ID.STAIRCASE:				return RS.PROPGROUPID_STAIRCASE;
 				// TOTALS uses the general TOTALS string rather than one with the PROPGROUPID_
 				// prefix.
 				case PROP_GROUP_ID.TOTALS:					return RS.TOTALS;

@@ -8,6 +8,8 @@ using Sketch.Utils;
 using Sketch.CoreEnumerations;
 using Jalterel.Core.Project;
 using Shared.Util;
+using RS = Shared.Res.RS;
+using RC = Sketch.Data.Res.RC;
 
 namespace Shared.Extensions
 {
@@ -22,7 +24,7 @@ namespace Shared.Extensions
     {
       if(!property.IsVariable)
       {
-        property.UIName = property.ID.DisplayString();
+        // UIName stays the engine's: its PropertyAttribute names the property from the same string key (PropIDExtensions' cases are another engine's PropID).
         var options = property.GetLocalizedOptions();
         // Options are replaced only when there are some, keeping their original order.
         if(options != null)
@@ -36,7 +38,7 @@ namespace Shared.Extensions
       }
       // The all-variables property always gets its button text as its value, whether variable or
       // not.
-      if(property.ID == PROP_ID.PROP_EV_ALL_VARS)
+      if(property.ID == PropID.ALL_VARS)
       {
         property.Value = RS.SKPROPDEF_ALL_VARS_BUTTON_TEXT;
       }
@@ -116,37 +118,37 @@ namespace Shared.Extensions
     /// </summary>
     public static Property SetDefaultGroupingTypeOptions (this Property property)
     {
-      property.AddOption(GroupingType.Bath_One_And_Half, GroupingType.Bath_One_And_Half.DisplayString());
-      property.AddOption(GroupingType.Bath_Half, GroupingType.Bath_Half.DisplayString());
-      property.AddOption(GroupingType.Bath_Three_Quarter , GroupingType.Bath_Three_Quarter.DisplayString());
-      property.AddOption(GroupingType.AttachedStructure, GroupingType.AttachedStructure.DisplayString());
-      property.AddOption(GroupingType.Bedroom, GroupingType.Bedroom.DisplayString());
+      property.AddOption(GroupingType.Bath_1_5, GroupingType.Bath_1_5.DisplayString());
+      property.AddOption(GroupingType.BathHalf, GroupingType.BathHalf.DisplayString());
+      property.AddOption(GroupingType.Bath3Q , GroupingType.Bath3Q.DisplayString());
+      property.AddOption(GroupingType.AttachedStruct, GroupingType.AttachedStruct.DisplayString());
+      property.AddOption(GroupingType.Bed, GroupingType.Bed.DisplayString());
       property.AddOption(GroupingType.Carport, GroupingType.Carport.DisplayString());
       property.AddOption(GroupingType.Deck, GroupingType.Deck.DisplayString());
       property.AddOption(GroupingType.Den, GroupingType.Den.DisplayString());
       property.AddOption(GroupingType.Dining, GroupingType.Dining.DisplayString());
       property.AddOption(GroupingType.Entry, GroupingType.Entry.DisplayString());
-      property.AddOption(GroupingType.Bath_Full, GroupingType.Bath_Full.DisplayString());
+      property.AddOption(GroupingType.BathFull, GroupingType.BathFull.DisplayString());
       property.AddOption(GroupingType.Garage, GroupingType.Garage.DisplayString());
-      property.AddOption(GroupingType.GreenHouse, GroupingType.GreenHouse.DisplayString());
+      property.AddOption(GroupingType.Greenhouse, GroupingType.Greenhouse.DisplayString());
       property.AddOption(GroupingType.Hall, GroupingType.Hall.DisplayString());
       property.AddOption(GroupingType.Kitchen, GroupingType.Kitchen.DisplayString());
       property.AddOption(GroupingType.Laundry, GroupingType.Laundry.DisplayString());
       property.AddOption(GroupingType.Library, GroupingType.Library.DisplayString());
-      property.AddOption(GroupingType.RoomSet, GroupingType.RoomSet.DisplayString());
+      property.AddOption(GroupingType.Living, GroupingType.Living.DisplayString());
       property.AddOption(GroupingType.Nook, GroupingType.Nook.DisplayString());
       property.AddOption(GroupingType.OutdoorKitchen, GroupingType.OutdoorKitchen.DisplayString());
       property.AddOption(GroupingType.Pantry, GroupingType.Pantry.DisplayString());
-      property.AddOption(GroupingType.Pool, GroupingType.Pool.DisplayString());
+      property.AddOption(GroupingType.PoolSpa, GroupingType.PoolSpa.DisplayString());
       property.AddOption(GroupingType.Porch, GroupingType.Porch.DisplayString());
       property.AddOption(GroupingType.ScreenedLanai, GroupingType.ScreenedLanai.DisplayString());
       property.AddOption(GroupingType.SportCourt, GroupingType.SportCourt.DisplayString());
       property.AddOption(GroupingType.Sunroom, GroupingType.Sunroom.DisplayString());
       
-      property.AddOption(GroupingType.Unfinished, GroupingType.Unfinished.DisplayString());
-      property.AddOption(GroupingType.Undefined , GroupingType.Undefined.DisplayString());
-      property.AddOption(GroupingType.Utility, GroupingType.Utility.DisplayString());
-      property.AddOption(GroupingType.WalkinCloset , GroupingType.WalkinCloset.DisplayString());
+      property.AddOption(GroupingType.UnfinishedRoom, GroupingType.UnfinishedRoom.DisplayString());
+      property.AddOption(GroupingType.Unknown , GroupingType.Unknown.DisplayString());
+      property.AddOption(GroupingType.Util, GroupingType.Util.DisplayString());
+      property.AddOption(GroupingType.WalkInCloset , GroupingType.WalkInCloset.DisplayString());
       return property;
     }
 

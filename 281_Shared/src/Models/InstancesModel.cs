@@ -130,19 +130,18 @@ namespace Shared.Models
             logger.Log(MessageLevel.Warning, MessageSensitivity.None, msg);
         }
 
-#if false // Called only by the Android app (275): written against the mobile server's instance statuses
-          // (Success, SuccessExpires, Warn/ErrorAccountExpired, ErrorMobileLicenseRequired), which the desktop's
-          // InstanceStatus (015: success and failure codes 100-104 and 500-506) does not hold.
         /// <summary>
-        /// Only Success and SuccessExpires count as valid. Warning statuses such as
-        /// WarnAccountExpired do not.
+        /// Only the success codes (015's 100 to 104) count as valid; 275's login asks it before saving the
+        /// chosen instance.
         /// </summary>
         public static bool IsInstanceStatusValid(InstanceStatus status)
         {
-            return status == InstanceStatus.SuccessExpires
-                   || status == InstanceStatus.Success;
+            return status >= InstanceStatus.SuccessCurrentPlatform && status <= InstanceStatus.SuccessAdmin;
         }
 
+#if false // Called only by the Android app (275): written against the mobile server's instance statuses
+          // (Success, SuccessExpires, Warn/ErrorAccountExpired, ErrorMobileLicenseRequired), which the desktop's
+          // InstanceStatus (015: success and failure codes 100-104 and 500-506) does not hold.
         /// <summary>
         /// Any status without a specific message falls back to the server's StatusMessage. The
         /// title method returns an empty string for those same statuses.

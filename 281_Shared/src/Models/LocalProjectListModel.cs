@@ -83,28 +83,23 @@ namespace Shared.Models
 
         #region Sync Queue Management
 
-#if false // Called only by the Android app (275): written against the mobile queue's items, keyed by EstimateKeyPlus
-          // (EstKey) with CheckOut/CheckIn/FireAndForget tasks; the desktop's queue (099's IEstimateQueueItem, 181)
-          // keys its items by project GUID and has none of those task types.
         /// <summary>
         /// Clean estimate queue checkin item in the case the 
         /// user opened the estimate. This will cause the
         /// merge algo to assign a new ownership to the estimate.
         /// </summary>
-        /// <param name="estKey"></param>
-        public async Task RemoveAnyExistingCheckInTaskWhenOpeningEstimate(EstimatePrimaryKey estKey)
+        /// <param name="projectGuid">The project's GUID, the key of the built queue's (099's) items.</param>
+        public async Task RemoveAnyExistingCheckInTaskWhenOpeningEstimate(string projectGuid)
         {
-            // Removes CheckOut, CheckIn and FireAndForget tasks queued for this estimate and keeps
-            // its other tasks queued.
+            // Removes the check-in tasks queued for this estimate (the queue's only check-in kind) and keeps its other
+            // tasks queued.
             var queueManager = IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
 
             var existingCheckInTask = queueManager
                 .QueuedItemsSnapshot
-                .Where(item => ((EstimateProjIDKey) item.EstKey).CompareEstKeys(estKey) == 0)
+                .Where(item => item.Identifier == projectGuid)
                 .SelectMany(item => item.Tasks)
-                .Any(task => task.Type == EstimateQueueTaskType.CheckOut ||
-                             task.Type == EstimateQueueTaskType.CheckIn ||
-                             task.Type == EstimateQueueTaskType.FireAndForget);
+                .Any(task => task.Type == EstimateQueueTaskType.CheckInQueueTask);
 
             // The queue is touched only if a matching task exists; this skips the remove and
             // re-enqueue round trip in the common case.
@@ -112,22 +107,19 @@ namespace Shared.Models
             {
                 // The item is taken out of the queue before its tasks are edited, then put back. A
                 // null result means it was dequeued in the meantime, and nothing is re-enqueued.
-                var item = await queueManager.Remove(estKey.ToQueueIdentifier());
+                var item = await queueManager.Remove(projectGuid);
 
                 if (item != null)
                 {
                     // Tasks is reassigned to a lazy filter over the old sequence, so the filtering
                     // is evaluated whenever Tasks is enumerated after the item is enqueued again.
                     item.Tasks = item.Tasks
-                        .Where(task => task.Type != EstimateQueueTaskType.CheckOut)
-                        .Where(task => task.Type != EstimateQueueTaskType.CheckIn)
-                        .Where(task => task.Type != EstimateQueueTaskType.FireAndForget);
+                        .Where(task => task.Type != EstimateQueueTaskType.CheckInQueueTask);
 
                     queueManager.Enqueue(item);                    
                 }
             }
         }
-#endif
         #endregion
 
         /// <summary>

@@ -97,10 +97,14 @@ namespace Shared.ProjectDuplicator
             estData.EstimateDoc.Info.ProjCode = newProjectCode;
             estData.EstimateDoc.Info.ProfileCode = newProfile;
             estData.EstimateDoc.Info.ProjectGUID = Guid.NewGuid().ToString();
+#if false // The built ProjInfoDoc holds no attribute naming the project a duplicate was made from (no version holds one).
             estData.EstimateDoc.Info.DuplicateOfProjectWithGUID = oldProjectGuid;
+#endif
             estData.EstimateDoc.ResetExternalLinks();
             estData.EstimateDoc.XNetInfo.ProfileCompanyCode = origCompCode;
+#if false // The built estimate holds no CCFD (customer copy) data to remove (no version of EstData or ProjInfoDoc holds it).
             estData.RemoveCCFD();
+#endif
             estData.EstimateDoc.UnsetArchiveForAllAttachments();
             EstData.AssignNewFormsIdsAndAlterAssociatedFilterIds(estData);
             var stateManager = new ProjectDuplicationStateManager();
@@ -146,8 +150,8 @@ namespace Shared.ProjectDuplicator
         {
 
             var queueTaskBuilder =IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
-            queueTaskBuilder.EstKey = new EstimateKeyPlus(GlobalXm8StateWrapper.Xm8State.Instance, newEstData.EstimateDoc.Info.ProfileCode, 
-                                                     newEstData.EstimateDoc.Info.ProjCode, newEstData.EstimateDoc.Info.ProjectGUID);
+            // The built queue (181's) keys its items by the project GUID.
+            queueTaskBuilder.ProjectGUID = newEstData.EstimateDoc.Info.ProjectGUID;
             var queueManager = IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
             // Attachment tasks still queued for the original project are carried over to the new
             // one.
@@ -159,7 +163,8 @@ namespace Shared.ProjectDuplicator
                 var appID = FactoryManager.PreferenceFactory.Create().ApplicationIdentifier;
                 foreach (var attachmentTask in tasks)
                 {
-                    if (attachmentTask.AttachmentType == AttachmentTypeEnum.Property || attachmentTask.AttachmentType == AttachmentTypeEnum.XLink)
+                    // The built queue's plain attachment uploads are the photos and voice notes.
+                    if (attachmentTask.AttachmentType == AttachmentTypeEnum.Image || attachmentTask.AttachmentType == AttachmentTypeEnum.Sound)
                     {
                         queueTaskBuilder.AddAttachmentTask(attachmentTask.AttachmentGUID, attachmentTask.AttachmentType, false);
                     }
@@ -183,7 +188,8 @@ namespace Shared.ProjectDuplicator
             // Saved before enqueueing, so the renamed video entries are persisted when the sync
             // runs.
             _xm8EstimateOperations.SaveEstimate(newEstData);
-            queueTaskBuilder.AddTask(EstimateQueueTaskType.XAMSync, false);
+            // The built queue uploads the new project with its save task.
+            queueTaskBuilder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, false);
             queueManager.Enqueue(queueTaskBuilder.Build());
         }
 

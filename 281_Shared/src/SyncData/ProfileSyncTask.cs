@@ -36,6 +36,8 @@ namespace Shared.SyncData
             // Named by 041, which no version of the enum held; added at the end, no number moved.
             NoProfileFound,
             SyncSkipped,
+            // Named by 275 (the app's user-record sync), which no version of the enum held; added at the end, no number moved.
+            AccessDenied,
         }
 
         /// <summary>

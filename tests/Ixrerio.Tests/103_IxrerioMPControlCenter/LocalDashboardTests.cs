@@ -76,9 +76,9 @@ namespace Ixrerio.Tests
             // As LocalProjectsMenu makes it, and as LocalProjectsView's grid then drives it: a page of 48 rows, sorted by the project column.
             var presenter = _presenter = new LocalProjectsPresenter(new LocalProjectsModel(state, null)) { PageSize = 48 };
             // Its last step posts the grid's layout update to WPF's application dispatcher (UpdateUi: Application.Current,
-            // which Mono lacks and the WPF stand-in leaves out); the rows are in the grid by then.
+            // null with no WPF application, as under the WPF stand-in); the rows are in the grid by then.
             Exception layout = Record.Exception(() => presenter.UpdateRows(0, EstimateOrderByEnum.ProjectName, true));
-            Assert.True(layout == null || (layout is TypeLoadException && layout.Message.Contains("System.Windows.Application") && layout.StackTrace.Contains("OnGetProjectsCompleted")), layout?.ToString());
+            Assert.True(layout == null || (layout is NullReferenceException && layout.StackTrace.Contains("OnGetProjectsCompleted")), layout?.ToString());
 
             // The grid shows each project under its insured's name, with its code, claim number and profile code.
             List<ProjectGridRow> rows = presenter.Projects.ToList();

@@ -36,6 +36,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
         public bool TagsEdited { get; set; }
         public string Div { get; set; }
         public string CompCode { get; set; }
+        public bool IsComponent { get; set; }
 
         public MacroLineItem()
         {

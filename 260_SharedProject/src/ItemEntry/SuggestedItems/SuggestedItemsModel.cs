@@ -11,7 +11,6 @@ using Shared.Logging;
 using Shared.Networking.Api;
 using Shared.Networking.Bridge;
 using Shared.Networking.Errors;
-using Shared.Project.EstimatingContract;
 using Shared.Util;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
@@ -36,7 +35,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
         
         // The call is expected to take a longer time if the database for the similarity search has to be opened.
         // Due to this, a longer timeout is set for the request.
-        private readonly INetworkErrorBridge<VelroFenNetApi> _bridge = NetworkApi.Resolve<VelroFenNetApi>(timeoutOverrideSeconds: RequestTimeoutOverride);
+        private readonly INetworkErrorBridge<VelroFenNetApi> _bridge = NetworkApi.Resolve<VelroFenNetApi>(requestTimeoutOverride: RequestTimeoutOverride);
         private readonly TransferItemHelper _transferItemHelper;
         private readonly IDisposable _selectedGroupsUnsubscriber;
         private readonly IAddedItemsManager _addedItemsManager;
@@ -81,7 +80,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
         /// A quick call to check if we have a cache entry that matches the current contents search filter, used to check if we should switch loader icons which don't apply for cached searches
         /// </summary>
         /// <returns>If we have a cached result that matches the filter</returns>
-        public bool HasCachedSuggestedItems(PLCategoryType categoryType = PLCategoryType.Invalid)
+        public bool HasCachedSuggestedItems(PLCategoryType categoryType = PLCategoryType.None)
         {
             // Building the request reads estimate data; any failure here means the real request
             // will also fail, so no loading indicator is needed.
@@ -323,7 +322,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
                     // repeated entries.
                     if (_transferItemHelper.IsMiscItem(catsel))
                     {
-                        transferItems.Add(_transferItemHelper.GetMiscTransferItemDoc());
+                        transferItems.Add(_transferItemHelper.GetMiscTransferItemDoc(string.Empty, false));
                     }
                     else
                     {
@@ -357,7 +356,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
 
         private SearchSuggestedItemsRequest.SearchItemTypeEnum GetItemSearchType()
         {
-            return IsContentsOnly ? SearchSuggestedItemsRequest.SearchItemTypeEnum.XC : SearchSuggestedItemsRequest.SearchItemTypeEnum.Restoration;
+            return IsContentsOnly ? SearchSuggestedItemsRequest.SearchItemTypeEnum.Contents : SearchSuggestedItemsRequest.SearchItemTypeEnum.Default;
         }
 
         private string GetSelectedTypeOfLoss()
@@ -409,7 +408,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
         internal string GetPropertyAddressState()
         {
             // We hard-coded ALL_UK for state for any customer in the UK
-            if (RegionUtil.AppRegion is ApplicationRegionEnum.UK)
+            if (RegionUtil.AppRegion is Core.Data.ApplicationRegionEnum.Europe)
             {
                 return AllUK;
             }

@@ -26,7 +26,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
     {
         private readonly SuggestedItemsModel _model;
         private readonly ISketchOperations _sketchOperations;
-        private readonly ITranslator _translator;
+        private readonly Core.Interface.ITables.Translator _translator;
         private readonly Shared.Interfaces.IPreferences _preferences;
 
 		public bool IsContractorType { get; }
@@ -45,7 +45,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
             }
         }
 
-        internal SuggestedItemsViewModel(SuggestedItemsModel model, ISketchOperations sketchOps, ITranslator translator)
+        internal SuggestedItemsViewModel(SuggestedItemsModel model, ISketchOperations sketchOps, Core.Interface.ITables.Translator translator)
         {
             _model = model;
             _sketchOperations = sketchOps;
@@ -53,7 +53,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
 			var xm8InitialEstimateOperations = new Xm8EstimateOperations(_model.Xm8ItemEntryOperations.EDPL.ED.Xm8State);
 			// Contractor estimates change the prompts from "type of loss" to "type of estimate" in
 			// the title and subtitle.
-			IsContractorType = xm8InitialEstimateOperations.IsAvailable(AvailableEnum.SketchContractorEstimate); 
+			IsContractorType = xm8InitialEstimateOperations.IsAvailable(AvailableEnum.Contractor); 
             _preferences = FactoryManager.PreferenceFactory.Create();
         }
 
@@ -109,14 +109,9 @@ namespace Shared.Project.ItemEntry.SuggestedItems
 
             if (_model.Xm8ItemEntryOperations.GetGroupingDoc(groups.ElementAt(0), out GroupingDoc grouping))
             {
-                // Only structure and room groupings report a room type as needed, even when a room
-                // type string is present.
-                switch (grouping?.Type)
-                {
-                    case GroupingType.Structure:
-                    case GroupingType.Room:
-                        return true;
-                }
+                // Only a room grouping reports a room type as needed, even when a room type string
+                // is present (the groupings here carry no structure/room kind: the sketch says).
+                return grouping != null && _sketchOperations.IsRoom(groups.ElementAt(0));
             }
 
             return false;
@@ -272,7 +267,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
             var sketchBase = _sketchOperations.GetSelectedObjs();
             var props = new Sketch.Busi.Properties();
             sketchBase.FirstOrDefault()?.GetProperties(props);
-            var roomTypeProp = props.FirstOrDefault(prop => prop.ID == Sketch.Busi.PropID.sktRoomType);
+            var roomTypeProp = props.FirstOrDefault(prop => prop.ID == Sketch.Busi.PropID.GroupType);
             var options = roomTypeProp?.GetOptions();
             return options?.Select(option => option.DisplayString)?.ToList() ?? new List<string>();
         }
@@ -282,7 +277,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
             if (HasOneRoomSelected() &&
                 _model.Xm8ItemEntryOperations.GetGroupingDoc(_model.SelectedGroups.First(), out GroupingDoc grouping))
             {
-                return grouping.Type.DisplayString();
+                return Core.Data.DescriptionRCCoreAttribute.GetDescription(grouping.Type);
             }
 
             return string.Empty;
@@ -293,13 +288,13 @@ namespace Shared.Project.ItemEntry.SuggestedItems
             var sketchBase = _sketchOperations.GetSelectedObjs();
             var props = new Sketch.Busi.Properties();
             sketchBase.FirstOrDefault()?.GetProperties(props);
-            var roomTypeProp = props.FirstOrDefault(prop => prop.ID == Sketch.Busi.PropID.sktRoomType);
+            var roomTypeProp = props.FirstOrDefault(prop => prop.ID == Sketch.Busi.PropID.GroupType);
             if (roomTypeProp != null)
             {
                 var options = roomTypeProp.GetOptions();
                 // A display string that matches no option sets the value to null.
                 roomTypeProp.Value = options.FirstOrDefault(option => option.DisplayString == roomType)?.Item;
-                var updateType = Sketch.Sys.UpdateType.None;
+                var updateType = Sketch.Sys.UpdateType.NONE;
                 var dependentProps = sketchBase.FirstOrDefault()?.GetDependentProps(roomTypeProp, props);
                 // The change is applied with its dependent properties, and the sketch is then
                 // refreshed using the update type that SetProperty returned.
@@ -318,7 +313,7 @@ namespace Shared.Project.ItemEntry.SuggestedItems
             return _model.SelectedRoomTypes;
         }
 
-        public bool HasCachedSuggestedItems(PLCategoryType categoryType = PLCategoryType.NONE)
+        public bool HasCachedSuggestedItems(PLCategoryType categoryType = PLCategoryType.None)
         {
             return _model.HasCachedSuggestedItems(categoryType);
         }

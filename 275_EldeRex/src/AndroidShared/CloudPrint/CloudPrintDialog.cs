@@ -182,7 +182,7 @@ namespace EldeRex.AndroidShared.CloudPrint
             // arrives while the view is torn down still reach OnReceive.
             _receiver = new XactBroadcastReceiver();
             _receiver.SetListener(this);
-            LocalBroadcastManager.GetInstance(Activity).RegisterReceiver(_receiver, new IntentFilter(Permission.PermissionResultAction));
+            LocalBroadcastManager.GetInstance(Activity).RegisterReceiver(_receiver, new IntentFilter(XactPermissionResults.PermissionResultAction));
 
             IPermissionHost permissionHost = context as IPermissionHost;
             if (permissionHost != null)
@@ -519,9 +519,9 @@ namespace EldeRex.AndroidShared.CloudPrint
 
         public void OnReceive(Context context, Intent intent)
         {
-            if (intent.Action == Permission.PermissionResultAction)
+            if (intent.Action == XactPermissionResults.PermissionResultAction)
             {
-                var results = (XactPermissionResults) intent.GetParcelableExtra(Permission.PermissionResult);
+                var results = (XactPermissionResults) intent.GetParcelableExtra(XactPermissionResults.PermissionResultsKey);
                 if (results.RequestCode == PermissionRequestCode)
                 {
                     // Only the contacts permission is requested with this code, so a matching

@@ -531,9 +531,9 @@ namespace EldeRex.AndroidShared.Controls
 
 		private void OnConfirmAddContact()
 		{
-			// Stores the typed-in contact under its current quick code, marked as custom and
-			// queued for saving.
-			ModelManager.CurrentProjectModel.ContactsDataSource.AddOrUpdate(_contactData.QuickCode, _contactData.CreateContactJSON(), saveCustom: true, saveToQueue: true);
+			// Stores the typed-in contact under its current quick code and writes the contacts
+			// file at once (the built data source's flush); it does not become the default contact.
+			ModelManager.CurrentProjectModel.ContactsDataSource.AddOrUpdate(_contactData.QuickCode, _contactData.CreateContactJSON(), setDefault: false, flush: true);
 		}
 		
         private string MakeDialogTag(string dialogTagPrefix)

@@ -190,7 +190,7 @@ namespace EldeRex.AndroidShared.Controls
 				// listener, even when the value is the same.
 				_value = value;
 				UnitConvert unitConvert = new UnitConvert(_isMetric);
-				var format = ConvertFormat.FormattedString;
+				var format = ConvertFormat.FtInch;
 
 				Text = _isMetric ?
 					unitConvert.MakeMetricString(value) :

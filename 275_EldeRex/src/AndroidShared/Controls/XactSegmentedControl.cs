@@ -104,7 +104,7 @@ namespace EldeRex.AndroidShared.Controls
 
 		private void Initialize(Context context, IAttributeSet attrs, int defStyle)
 		{
-			var inflater = context.GetSystemService(LayoutInflaterService) as LayoutInflater;
+			var inflater = context.GetSystemService(Context.LayoutInflaterService) as LayoutInflater;
 			var layout = inflater.Inflate(Resource.Layout.segmented_control, this, true);
 
 			var styledAttrs = context.ObtainStyledAttributes(attrs, Resource.Styleable.XactSegmentedControl);

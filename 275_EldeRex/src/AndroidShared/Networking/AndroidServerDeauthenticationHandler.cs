@@ -47,13 +47,13 @@ namespace EldeRex.AndroidShared.Networking
         {                
             var loginWizardModel = new LoginWizardModel(Preferences.Instance);
             var singleSignOnUtil = new EldeRex.Login.AndroidSingleSignOnUtil();
-            NetworkingResult refreshTokenResult = await singleSignOnUtil.RefreshTokenAsync(loginWizardModel.LoginModel);
+            Shared.Data.DataResult refreshTokenResult = await singleSignOnUtil.RefreshTokenAsync(loginWizardModel.LoginModel);
             if (refreshTokenResult.Success)
             {
                 LoginState state = (await loginWizardModel.SignInWithToken(true)).State;
-                // Success needs the token refresh, token sign-in finishing device registration,
-                // and instance registration; anything else reports false.
-                if (state == LoginState.FinishedAcceptingDeviceRegistration)
+                // Success needs the token refresh, a successful token sign-in (OK) and instance
+                // registration; anything else reports false.
+                if (state == LoginState.OK)
                 {
                     INetworkErrorBridge<IUserApi> userApi = NetworkApi.Resolve<IUserApi>();
                     try

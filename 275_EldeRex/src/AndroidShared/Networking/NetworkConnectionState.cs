@@ -50,7 +50,7 @@ namespace EldeRex.AndroidShared.Networking
         public event Action ConnectionReestablished;
         public event Action ConnectionLost;
         public event Action<int> SignalStrengthChanged;
-        public NetworkInterface PreferredConnection { get; set; } = NetworkInterface.Any;
+        public NetworkInterface PreferredConnection { get; set; } = NetworkInterface.WifiOrWWAN;
 
         /// <summary>
         /// Uses the application context, not an activity, because the singleton outlives every
@@ -200,7 +200,7 @@ namespace EldeRex.AndroidShared.Networking
                 {
                     case NetworkInterface.Wifi:
                         return info.Type == ConnectivityType.Wifi;
-                    case NetworkInterface.Any:
+                    case NetworkInterface.WifiOrWWAN:
                         // Any interface counts as soon as the active network is connected; values
                         // not listed here fall through to false.
                         return hasNetworkConnected;
@@ -213,7 +213,8 @@ namespace EldeRex.AndroidShared.Networking
         {
             // Only one receiver field is kept, so calling this twice without EndMonitoring
             // replaces the reference to the first registered receiver.
-            _networkStateChangeReceiver = new BroadcastReceiverDelegator(HandleNetworkStateChange, registerInstanceState: true);
+            // The system's connectivity broadcast is not the app's to remove (removeSticky: false).
+            _networkStateChangeReceiver = new BroadcastReceiverDelegator(HandleNetworkStateChange, removeSticky: false);
             _context.RegisterReceiver(_networkStateChangeReceiver, BroadcastUtil.CreateNetworkStateChangeFilter());
         }
 
@@ -295,7 +296,8 @@ namespace EldeRex.AndroidShared.Networking
             // Guard keeps a second receiver from being registered for the same broadcast.
             if (_wifiSignalStrengthReceiver == null)
             {
-                _wifiSignalStrengthReceiver = new BroadcastReceiverDelegator(OnWifiSignalStrengthChanged, registerInstanceState: true);
+                // The system's signal broadcast is not the app's to remove (removeSticky: false).
+                _wifiSignalStrengthReceiver = new BroadcastReceiverDelegator(OnWifiSignalStrengthChanged, removeSticky: false);
                 _context.RegisterReceiver(_wifiSignalStrengthReceiver, new IntentFilter("android.net.wifi.RSSI_CHANGED"));
             }
         }

@@ -369,7 +369,7 @@ namespace EldeRex.AndroidShared.Project
 
             // The project is removed from the locked set before the sync is queued, so the queued
             // tasks are not blocked by its own lock.
-            IoCContainer.Instance.Resolve<LockedProjects>().Remove((EstimatePrimaryKey)ModelManager.CurrentProjectModel.EstKey);
+            IoCContainer.Instance.Resolve<LockedProjects>().Remove(ModelManager.CurrentProjectModel.EstKey.ProjectID);
             IoCContainer.Instance.Resolve<IQueueManager<ICRUDQueueTask>>().StartQueueIfNeeded();
             EnqueueProjSyncProjSave(estData.ToKeyPlus(), bypassWifiOnly);
         }
@@ -495,7 +495,8 @@ namespace EldeRex.AndroidShared.Project
             var queue = IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
             var builder = IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
 
-            builder.EstKey = estKey;
+            // The built queue (181's) keys items by the project GUID.
+            builder.ProjectGUID = estKey.ProjectID;
             // Task order matters: the sync task is added before the save task, and both share the same Wi-Fi
             // bypass choice.
             builder.AddTask(EstimateQueueTaskType.SyncProjectQueueTask, bypassWifiOnly);

@@ -138,7 +138,7 @@ namespace EldeRex.AndroidShared.Project
 
             // Creation runs off the UI thread; everything after the await continues on the
             // caller's context.
-            bool passed = await Task.Run(() => projModel.CreateEstimate(args.ProfileCode, args.ProjectCode, (ProjectType)args.ProjectType, lossTypeData));
+            bool passed = await Task.Run(() => projModel.CreateEstimate(args.ProfileCode, args.ProjectCode, (Ixrerio.Data.ProjDoc.ProjectType)args.ProjectType, lossTypeData));
 
             if (!passed)
             {

@@ -44,7 +44,6 @@ using Shared.SyncQueue.Interfaces.Global;
 using Shared.SyncQueue.Interfaces.Shared.QueueProcessor;
 using Shared.SyncQueue.Migration.V1;
 using Shared.SyncQueue.Migration.V2;
-using Shared.SyncQueue.QueueProcessor;
 using Shared.Util;
 using Shared.Managers;
 using Shared.Xm8Operations;
@@ -126,7 +125,7 @@ namespace EldeRex.AndroidShared.Services
             // model for this key.
             ModelManager.RemoveCurrentProject();
             ProjectModel projModel = ModelManager.CurrentProjectModel;
-            await projModel.LoadEstimateAsync(estKey);
+            await projModel.LoadEstimateAsync(estKey.ProfileCode, estKey.ProjectName, estKey.ProjectID);
             projModel.InitContactsDataSource(Preferences.Instance);
             projModel.HasBeenOpened = true;
         }
@@ -142,7 +141,7 @@ namespace EldeRex.AndroidShared.Services
             var prefs = Preferences.Instance;
             InitCulture(prefs);
             Calculate.DisableValidationAssertions = true;
-            XactDocs.CreateAttachmentOptions.ApplicationId = prefs.ApplicationIdentifier;
+            Core.Sys.XactDocs.CreateAttachmentOptions.ApplicationId = prefs.ApplicationIdentifier;
             ApplicationUtil.SetApplicationEnvironment(Preferences.Instance.BaseUrl);
             // Directories are created before any database or cache is opened inside them.
             CreateDirectories(prefs);
@@ -150,7 +149,7 @@ namespace EldeRex.AndroidShared.Services
             // Installed before any network object is created, so that every HTTPS request goes
             // through the pin check.
             InitCertificatePinning();
-            InternetConnection.Current = new InternetConnectionModel(Preferences.Instance);
+            InternetConnection.SetInternetConnectionForTesting(new InternetConnectionModel(Preferences.Instance));
             FactoryManager.PreferenceFactory = new PreferenceFactory();
             FactoryManager.NetworkConnectionStateFactory = new NetworkConnectionStateFactory();
             RegisterMobileLogging();
@@ -186,9 +185,11 @@ namespace EldeRex.AndroidShared.Services
             );
             PriceListDownloadManager.RegisterSingletonWithIoC();
 
+#if false // 253's InspectionManagerFactory is not built (README) and nothing resolves IInspectionManagerFactory; 180's InspectionUtil builds the manager.
             IoCContainer.Instance.RegisterAsSingleton<RulesEngine.Interfaces.IInspectionManagerFactory, RulesEngine.Remote.Evaluation.InspectionManagerFactory>(
                 new RulesEngine.Remote.Evaluation.InspectionManagerFactory()
             );
+#endif
             
             DatabaseVacuum.VacuumItemSearch(prefs);
             
@@ -255,15 +256,16 @@ namespace EldeRex.AndroidShared.Services
             NetworkFactoryInitializer.Initialize(config);
             NetworkFactoryInitializer.InitializeS3(new CryptoFileSystem());
             IoCContainer.Instance.RegisterAsSingleton<INetworkState, NetworkConnectionState>(networkState);
+#if false // 262's FormActionServiceCaller is out (its FormActionService is held by no part), as is FormActionQueueTask, its reader.
             var estimateCaller = new FormActionServiceCaller(MobileLoginUtil.GetFormsActionServiceBaseUrl(prefs.BaseUrl));
             IoCContainer.Instance.RegisterAsSingleton<FormActionServiceCaller, FormActionServiceCaller>(estimateCaller);
+#endif
         }
 
         /// <summary>
         /// Must run after the database connect and after InitNetworkContainer, because it reads
         /// Xm8State and resolves INetworkState. The JSON files are the inputs to migrations into
-        /// queues.sqlite. The concurrency limiter and retry behavior are shared by all three
-        /// queues.
+        /// queues.sqlite.
         /// </summary>
         public void InitQueues()
         {

@@ -346,7 +346,12 @@ namespace EldeRex.AndroidShared.Utilities
             // otherwise returns null.
             if (imageBytes != null && imageBytes.Length > 0 && thumbBytes != null && thumbBytes.Length > 0)
             {
-                photoModel = photoAlbumModel.AddNewPhoto(imageBytes, thumbBytes, dateTaken.DateTime);
+                // The built album model (145's) adds an empty photo; its bytes, thumbnail and date are
+                // then set, and Save writes the files.
+                photoModel = photoAlbumModel.AddNewMedia();
+                photoModel.Bytes = imageBytes;
+                photoModel.ThumbnailBytes = thumbBytes;
+                photoModel.DateTaken = dateTaken;
                 photoModel.TakenBy = takenBy;
                 photoModel.Save(true);
             }

@@ -26,7 +26,7 @@ namespace EldeRex.AndroidShared.Utilities
         /// </summary>
         public ProjectDownloadyReadyState CheckProjectDownloadReadyState(EstimateKeyPlus estKey)
         {
-            if (_xm8EstimateOperations.ProjectExists(estKey))
+            if (_xm8EstimateOperations.ProjectExists(estKey.ProfileCode, estKey.ProjectName))
             {
 				return ProjectDownloadyReadyState.ProjectAlreadyDownloaded;
             }
@@ -62,14 +62,16 @@ namespace EldeRex.AndroidShared.Utilities
             var queueItemFactory = IoCContainer.Instance.Resolve<IGlobalQueueItemFactory>();
             var queueManager = IoCContainer.Instance.Resolve<IQueueManager<IGlobalQueueTask>>();
             // A null correction info queues a plain checkout. Otherwise a supplemental correction
-            // checkout is queued with false as its second argument.
-            var item = supplementCorrectionInfo == null ? queueItemFactory.CreateCheckoutEstimateQueueItem(estKey) : queueItemFactory.CreateSupplementalCorrectionCheckoutItem(estKey, false, supplementCorrectionInfo);
+            // checkout is queued with false as its retainProjectStatus argument. The built queue
+            // (181's) keys the checkout by the project GUID.
+            var item = supplementCorrectionInfo == null ? queueItemFactory.CreateCheckoutEstimateQueueItem(estKey.ProjectID, estKey.ProfileCode) : queueItemFactory.CreateSupplementalCorrectionCheckoutItem(estKey.ProjectID, estKey.ProfileCode, false, supplementCorrectionInfo);
             queueManager.Enqueue(item);
         }
 
         public static bool IsProjectDownloading(EstimatePrimaryKey estKey)
         {
-            return IoCContainer.Instance.Resolve<IQueueManager<IGlobalQueueTask>>().IsQueueItemProcessing(estKey.ToQueueIdentifier());
+            // The built queue manager (099's) names the item being processed (CurrentItem), keyed by the project GUID.
+            return IoCContainer.Instance.Resolve<IQueueManager<IGlobalQueueTask>>().CurrentItem?.Identifier == estKey.ProjectID;
         }
     }    
 

@@ -36,10 +36,10 @@ namespace EldeRex.AndroidShared.Utilities
             // project dropped before the shared CurrentProjectModel loads the new estimate.
             return await Task.Run(async() =>
             {
-                await ModelManager.LocalProjectListModel.RemoveAnyExistingCheckInTaskWhenOpeningEstimate(estKey);
+                await ModelManager.LocalProjectListModel.RemoveAnyExistingCheckInTaskWhenOpeningEstimate(estKey.ProjectID);
                 ModelManager.RemoveCurrentProject();
                 ProjectModel projModel = ModelManager.CurrentProjectModel;
-                return await projModel.LoadEstimateAsync(estKey) ? projModel : null;
+                return await projModel.LoadEstimateAsync(estKey.ProfileCode, estKey.ProjectName, estKey.ProjectID) ? projModel : null;
             });
         }
 
@@ -53,7 +53,7 @@ namespace EldeRex.AndroidShared.Utilities
             // The key is read from ModelManager.CurrentProjectModel, not projModel. Both are the
             // same object only when projModel came from GetProjectModelAsync.
             EstimateKeyPlus estKey = ModelManager.CurrentProjectModel.EstKey;
-            IoCContainer.Instance.Resolve<LockedProjects>().Add(estKey);
+            IoCContainer.Instance.Resolve<LockedProjects>().Add(estKey.ProjectID);
 
             // This is async void and not awaited: the activity opens without waiting for the price
             // list, and its exceptions are not seen by this caller.

@@ -22,7 +22,8 @@ namespace EldeRex.ClaimInfo.Addons
 
         public void SetupDepreciationDefaults()
         {
-            _addOnsModel.SetupDepreciationDefaults();
+            // The built AddOnsModel (145's) reads the depreciation options' enabled state from the availability flags
+            // when asked; it has no profile defaults to load first.
         }
 
         #region Populate Fields

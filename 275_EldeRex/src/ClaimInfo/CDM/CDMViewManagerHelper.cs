@@ -30,7 +30,7 @@ namespace EldeRex.ClaimInfo.CDM
             spinnerField.Visible = true;
             spinnerField.ReadOnly = false;
             spinnerField.Options = _options;
-            spinnerField.Val = GetValueForSpinner(_adm.GreaterThan30WorkingDays);
+            spinnerField.Val = GetValueForSpinner(_adm.GreaterThan30WorkingDaysAnswered ? _adm.GreaterThan30WorkingDays : (bool?)null);
             // With a deselected option always present, a null model value shows as no selection
             // instead of being forced to yes or no.
             spinnerField.SelectionState = SpinnerSelectionState.AlwaysHasDeselectedOption;
@@ -46,7 +46,7 @@ namespace EldeRex.ClaimInfo.CDM
             spinnerField.Visible = true;
             spinnerField.ReadOnly = false;
             spinnerField.Options = _options;
-            spinnerField.Val = GetValueForSpinner(_adm.GreaterThan500PersonDays); ;
+            spinnerField.Val = GetValueForSpinner(_adm.GreaterThan500PersonDaysAnswered ? _adm.GreaterThan500PersonDays : (bool?)null); ;
 
             spinnerField.SelectionState = SpinnerSelectionState.AlwaysHasDeselectedOption;
             spinnerField.DeselectedText = XactSpinner.NoSelectionString;
@@ -57,14 +57,20 @@ namespace EldeRex.ClaimInfo.CDM
         public void SaveWorkingDays(IState state)
         {
             SpinnerFieldState spinnerField = StateCastUtility.ToSpinnerFieldState(state);
-            _adm.GreaterThan30WorkingDays = GetValueForSaving(spinnerField.Val);
+            // The built AdmDoc keeps an answer as a bool (unanswered: no attribute, *Answered false); no answer
+            // leaves the stored one.
+            bool? value = GetValueForSaving(spinnerField.Val);
+            if (value.HasValue)
+                _adm.GreaterThan30WorkingDays = value.Value;
         }
 
 
         public void SavePersonDays(IState state)
         {
             SpinnerFieldState spinnerField = StateCastUtility.ToSpinnerFieldState(state);
-            _adm.GreaterThan500PersonDays = GetValueForSaving(spinnerField.Val);
+            bool? value = GetValueForSaving(spinnerField.Val);
+            if (value.HasValue)
+                _adm.GreaterThan500PersonDays = value.Value;
         }
 
         #region Mapping From Model to Screen

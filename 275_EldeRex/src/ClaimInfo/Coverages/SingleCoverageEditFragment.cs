@@ -38,7 +38,7 @@ namespace EldeRex.ClaimInfo.Coverages
         {
             base.LoadData();
             LoadCoverageName();
-            _type.SetSelection(Coverage.GetDescriptionFromType(_coverageModel.CoverageType));
+            _type.SetSelection(Ixrerio.Data.Coverage.GetDescriptionFromType(_coverageModel.CoverageType));
             _policyDeductible.CurrencyAmount = _coverageModel.PolicyDeductible;
             _deductibleCredit.CurrencyAmount = _coverageModel.DeductibleCredit;
             _sublimits.SetSublimits(_coverageModel.SubLimits);
@@ -90,7 +90,7 @@ namespace EldeRex.ClaimInfo.Coverages
         /// </summary>
         public override void SaveData()
         {
-            _coverageModel.CoverageType = Coverage.GetTypeFromDescription(_type.GetSelectedItem());
+            _coverageModel.CoverageType = Ixrerio.Data.Coverage.GetTypeFromDescription(_type.GetSelectedItem());
 
             if (_policyDeductible.Visibility == Android.Views.ViewStates.Visible)
                 _coverageModel.PolicyDeductible = _policyDeductible.CurrencyAmount;

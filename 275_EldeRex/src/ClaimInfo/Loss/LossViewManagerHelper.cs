@@ -13,6 +13,7 @@ using Ixrerio.Interface.ITables;
 using Ixdalor.Helpers;
 using Ixdalor.Helpers.States;
 using EldeRex.AndroidShared.Controls;
+using DenialEnum = Ixrerio.Data.ProjDoc.DenialEnum;
 
 namespace EldeRex.ClaimInfo.Loss
 {
@@ -36,10 +37,10 @@ namespace EldeRex.ClaimInfo.Loss
         // A mapping between roof type and roof replacement type.
         private Dictionary<RoofReplacementType, string> RoofReplacementTextMap { get; set; } = new Dictionary<RoofReplacementType, string>()
         {
-            { RoofReplacementType.NONE, RS.NONE },
-            { RoofReplacementType.NO_REPLACEMENT, Xm8RS.NO_ROOF_DAMAGE },
-            { RoofReplacementType.PARTIAL, Xm8RS.ROOF_PARTIAL_REPLACEMENT },
-            { RoofReplacementType.TOTAL, Xm8RS.ROOF_TOTAL_REPLACEMENT }
+            { RoofReplacementType.Unknown, RS.NONE },
+            { RoofReplacementType.None, Xm8RS.NO_ROOF_DAMAGE },
+            { RoofReplacementType.PartialReplacement, Xm8RS.ROOF_PARTIAL_REPLACEMENT },
+            { RoofReplacementType.TotalReplacement, Xm8RS.ROOF_TOTAL_REPLACEMENT }
         };
 
         // Another mapping between roof type and roof *damage* type. This one acts a little differently
@@ -47,10 +48,10 @@ namespace EldeRex.ClaimInfo.Loss
         // info, if any.
         private Dictionary<RoofReplacementType, string> RoofDamageTextMap { get; set; } = new Dictionary<RoofReplacementType, string>()
         {
-            { RoofReplacementType.NONE, RS.NONE },
-            { RoofReplacementType.NO_REPLACEMENT, RS.NONE },
-            { RoofReplacementType.PARTIAL, Xm8RS.ROOF_PARTIAL_REPLACEMENT },
-            { RoofReplacementType.TOTAL, Xm8RS.ROOF_TOTAL_REPLACEMENT }
+            { RoofReplacementType.Unknown, RS.NONE },
+            { RoofReplacementType.None, RS.NONE },
+            { RoofReplacementType.PartialReplacement, Xm8RS.ROOF_PARTIAL_REPLACEMENT },
+            { RoofReplacementType.TotalReplacement, Xm8RS.ROOF_TOTAL_REPLACEMENT }
         };
 
         public LossViewManagerHelper(ProjectModel projectModel, LossInformationModel lossInformationModel, Shared.Models.ScopeTypeModel scopeTypeModel)
@@ -97,7 +98,7 @@ namespace EldeRex.ClaimInfo.Loss
             if (_lossInformationModel.ShouldShowFormattedProjectNames)
             {
                 policyNumberState.AllCaps = true;
-                policyNumberState.Format = ProjectUtils.GetPolicyNumberMask(true);
+                policyNumberState.Format = _lossInformationModel.PolicyNumberMask;
             }
             else
             {
@@ -108,7 +109,7 @@ namespace EldeRex.ClaimInfo.Loss
         public void PopulateAdjusterFileNumber(IState state)
         {
             // The file number field is relabelled and read-only when the app region is Canada.
-            bool isCanadaProj = RegionUtil.AppRegion == Jalterel.Core.Project.ApplicationRegionEnum.CAN;
+            bool isCanadaProj = RegionUtil.AppRegion == Core.Data.ApplicationRegionEnum.CAN;
             var adjusterFileNumField = state.ToEditTextFieldState();
             adjusterFileNumField.Title = isCanadaProj ? RS.FILE_NUMBER : RS.ADJUSTER_FILE_NUMBER;
             adjusterFileNumField.Visible = _lossInformationModel.ShouldShowAdjusterFileNumber;
@@ -146,7 +147,7 @@ namespace EldeRex.ClaimInfo.Loss
 
             if (_lossInformationModel.ShouldShowFormattedProjectNames)
             {
-                catCodeState.Format = ProjectUtils.GetCatMask(true);
+                catCodeState.Format = _lossInformationModel.CatCodeMask;
             }
             else
             {
@@ -256,11 +257,11 @@ namespace EldeRex.ClaimInfo.Loss
         {
             var denialNotesState = state.ToEditTextFieldState();
             denialNotesState.Title = RS.NOTES;
-            // Notes are shown only for a real denial choice, never for Accepted or None.
+            // Notes are shown only for a real denial choice, never for CoveredLoss or Unknown.
             denialNotesState.Visible = _projectModel.ShouldShowCoverages
                    && _lossInformationModel.ShouldShowLossType
-                   && _lossInformationModel.LossType != DenialEnum.Accepted
-                   && _lossInformationModel.LossType != DenialEnum.None;
+                   && _lossInformationModel.LossType != DenialEnum.CoveredLoss
+                   && _lossInformationModel.LossType != DenialEnum.Unknown;
             denialNotesState.ReadOnly = false;
             denialNotesState.Val = _lossInformationModel.LossTypeExplanation;
             denialNotesState.InputType = (int)Android.Text.InputTypes.TextFlagMultiLine;
@@ -500,7 +501,7 @@ namespace EldeRex.ClaimInfo.Loss
                     // A value that matches no type of loss, such as the no-selection text, clears
                     // the choice with an empty item. A matched type whose Code is missing from
                     // TypesOfLoss leaves the previous choice in place.
-                    _lossInformationModel.SelectedTypeOfLoss = new ProfileDataSelectionItem();
+                    _lossInformationModel.SelectedTypeOfLoss = new ProfileDataSelectionItem(null, null, null, null);
                 }
             }
         }
@@ -651,7 +652,7 @@ namespace EldeRex.ClaimInfo.Loss
         {
             // Starts at the NONE name so a category with no matching option still yields a display
             // string rather than null.
-            WaterLossCategory wlcTypeCounter = WaterLossCategory.NONE;
+            WaterLossCategory wlcTypeCounter = WaterLossCategory.None;
             string result = wlcTypeCounter.ToString();
 
             // walk the option strings in order to find the one that matches the category.
@@ -676,10 +677,10 @@ namespace EldeRex.ClaimInfo.Loss
         /// </summary>
         private void OnWaterCategorySelected(string category)
         {
-            // Reverse of WaterLossCategoryToString: the first option maps to CLEAN and each later
-            // option to the next enum value, so option order must follow the enum order from CLEAN
+            // Reverse of WaterLossCategoryToString: the first option maps to One and each later
+            // option to the next enum value, so option order must follow the enum order from One
             // upward. A string that matches no option leaves the stored category unchanged.
-            WaterLossCategory wlcTypeCounter = WaterLossCategory.CLEAN;
+            WaterLossCategory wlcTypeCounter = WaterLossCategory.One;
             foreach (var wlc in _lossInformationModel.WaterLossCategoryOptions)
             {
                 if (wlc.Equals(category))
@@ -693,7 +694,7 @@ namespace EldeRex.ClaimInfo.Loss
 
         private string WaterLossClassToString(WaterLossClass wlcToFind)
         {
-            WaterLossClass wlcTypeCounter = WaterLossClass.NONE;
+            WaterLossClass wlcTypeCounter = WaterLossClass.None;
             string result = wlcTypeCounter.ToString();
 
             // walk the option strings in order to find the one that matches the class.
@@ -717,9 +718,9 @@ namespace EldeRex.ClaimInfo.Loss
         /// </summary>
         private void OnWaterClassSelected(string waterClass)
         {
-            // The first option maps to CLASS1 and each later one to the next enum value; an
+            // The first option maps to One and each later one to the next enum value; an
             // unmatched string leaves the stored class as it was.
-            WaterLossClass wlcTypeCounter = WaterLossClass.CLASS1;
+            WaterLossClass wlcTypeCounter = WaterLossClass.One;
             foreach (var wlc in _lossInformationModel.WaterLossClassOptions)
             {
                 if (wlc.Equals(waterClass))
@@ -737,26 +738,26 @@ namespace EldeRex.ClaimInfo.Loss
         /// </summary>
         private RoofReplacementType GetRoofReplacementType(string value)
         {
-            // Text that matches none of the known strings falls through as NONE.
-            var result = RoofReplacementType.NONE;
-            // RS.NONE reads as NONE only while the partial roof replacement field is shown;
-            // otherwise the same text means NO_REPLACEMENT. This mirrors RoofDamageTextMap, where
-            // both NONE and NO_REPLACEMENT display as RS.NONE.
+            // Text that matches none of the known strings falls through as Unknown.
+            var result = RoofReplacementType.Unknown;
+            // RS.NONE reads as Unknown only while the partial roof replacement field is shown;
+            // otherwise the same text means None. This mirrors RoofDamageTextMap, where
+            // both Unknown and None display as RS.NONE.
             if (value == RS.NONE && _lossInformationModel.ShouldShowPartialRoofReplacement)
             {
-                result = RoofReplacementType.NONE;
+                result = RoofReplacementType.Unknown;
             }
             else if (value == RS.NONE || value == Xm8RS.NO_ROOF_DAMAGE)
             {
-                result = RoofReplacementType.NO_REPLACEMENT;
+                result = RoofReplacementType.None;
             }
             else if (value == Xm8RS.ROOF_PARTIAL_REPLACEMENT)
             {
-                result = RoofReplacementType.PARTIAL;
+                result = RoofReplacementType.PartialReplacement;
             }
             else if (value == Xm8RS.ROOF_TOTAL_REPLACEMENT)
             {
-                result = RoofReplacementType.TOTAL;
+                result = RoofReplacementType.TotalReplacement;
             }
 
             return result;

@@ -9,6 +9,8 @@ using Jalterel.Core.Project;
 using Ixdalor.Helpers.States;
 using Ixrerio.Busi;
 using Ixrerio.Interface.ITables;
+// The program state's IsAvailable takes Core.Interface.ITables'.
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace EldeRex.ClaimInfo.Personnel
 {
@@ -63,7 +65,7 @@ namespace EldeRex.ClaimInfo.Personnel
 				_personnelModel.FillOtherContactType(contactModel);
 
 				// Make sure the label is not empty - this means we are going to skip unmapped types.
-				if (string.IsNullOrWhiteSpace(contactModel.Label))
+				if (string.IsNullOrWhiteSpace(ident.Label))
 				{
 					// An empty label leaves the type out of the dictionary, so PopulateContact
 					// later hides that field.
@@ -156,37 +158,39 @@ namespace EldeRex.ClaimInfo.Personnel
 		// data within the fields.
 		public void PopulateEstimator(IState state)
 		{
-			PopulateContact(state, AdminContactType.EST, Resource.Id.fieldEstimator);
+			PopulateContact(state, AdminContactType.Estimator, Resource.Id.fieldEstimator);
 		}
 
 		public void PopulateClaimRep(IState state)
 		{
-			PopulateContact(state, AdminContactType.ADJ, Resource.Id.fieldClaimRep);
+			PopulateContact(state, AdminContactType.ClaimRep, Resource.Id.fieldClaimRep);
 		}
 
 		public void PopulateReference(IState state)
 		{
-			PopulateContact(state, AdminContactType.REF, Resource.Id.fieldReference);
+			PopulateContact(state, AdminContactType.Reference, Resource.Id.fieldReference);
 		}
 
 		public void PopulateContractor(IState state)
 		{
-			PopulateContact(state, AdminContactType.CON, Resource.Id.fieldContractor);
+			PopulateContact(state, AdminContactType.Contractor, Resource.Id.fieldContractor);
 		}
 
 		public void PopulateAgency(IState state)
 		{
-			PopulateContact(state, AdminContactType.AGN, Resource.Id.fieldAgency);
+			PopulateContact(state, AdminContactType.Agent, Resource.Id.fieldAgency);
 		}
 
 		public void PopulateClaimant(IState state)
 		{
-			PopulateContact(state, AdminContactType.CLM, Resource.Id.fieldClaimant);
+			PopulateContact(state, AdminContactType.Claimant, Resource.Id.fieldClaimant);
 		}
 
 		public void PopulateKeyholder(IState state)
 		{
-			PopulateContact(state, AdminContactType.KEH, Resource.Id.fieldKeyholder);
+			// The built contacts hold no key holder (the contact layout never lists one): None is never listed,
+			// so the field stays hidden.
+			PopulateContact(state, AdminContactType.None, Resource.Id.fieldKeyholder);
 		}
 
 		public void PopulateMortgagees(IState state)
@@ -251,7 +255,7 @@ namespace EldeRex.ClaimInfo.Personnel
 			contactState.ReadOnly = contactModel == null;
 			if (contactModel != null)
 			{
-				contactState.Title = contactModel.Label;
+				contactState.Title = _personnelModel.ContactIdentities.FirstOrDefault(ident => ident.Type == type)?.Label;
 				contactState.ViewId = id;
 				contactState.Val = contactModel;
 				// Required is matched on the state's id against the profile's required ids, not on
@@ -265,13 +269,15 @@ namespace EldeRex.ClaimInfo.Personnel
 		// This dictionary is how we convert our states from strings to availability enumerations
 		private readonly Dictionary<string, AvailableEnum> _potentialAdditionalStates = new Dictionary<string, AvailableEnum>
 		{
-			{ "INSPECT_ADM_ESTIMATOR", AvailableEnum.AssemblyFilename },
-			{ "INSPECT_ADM_CLAIM_REP", AvailableEnum.PhoneCountryCode },
-			{ "INSPECT_ADM_REFERENCE", AvailableEnum.TransmitAdjni },
-			{ "INSPECT_ADM_CONTRACTOR", AvailableEnum.DocType },
-			{ "INSPECT_ADM_AGENCY", AvailableEnum.AESAgencyCompany },
-			{ "ClaimantField", AvailableEnum.CancellationFee },
+			{ "INSPECT_ADM_ESTIMATOR", AvailableEnum.ShowEstimator },
+			{ "INSPECT_ADM_CLAIM_REP", AvailableEnum.ShowClaimRep },
+			{ "INSPECT_ADM_REFERENCE", AvailableEnum.ShowReference },
+			{ "INSPECT_ADM_CONTRACTOR", AvailableEnum.ShowContractor },
+			{ "INSPECT_ADM_AGENCY", AvailableEnum.ShowAgent },
+			{ "ClaimantField", AvailableEnum.ShowClaimant },
+#if false // No version of the enum holds a key holder flag (and the built contacts hold no key holder).
 			{ "KeyholderField", AvailableEnum.ProjMasterInspectDataKeyholderContactID }
+#endif
 		};
 
 		#region Getter Data Variables

@@ -41,7 +41,10 @@ namespace EldeRex.ClaimInfo.Pricing
 		public enum DialogTagType
 		{
 			TTLPlError,
-			NoZipMatchError
+			NoZipMatchError,
+			// Named by PricingPresenterDialogTracker (the one-time "why pricing" dialog), which the enum did not hold;
+			// added at the end, no number moved.
+			WhyPricingDialogInProgress
 		}
 	}
 }

@@ -247,7 +247,8 @@ namespace EldeRex.ClaimInfo.Pricing
         {
             if (_context is BaseEditProjectActivity editProjectActivity)
             {
-                string selectedTag = new Xm8EstimateOperations(GlobalXm8StateWrapper.Xm8State).IsAvailable(AvailableEnum.PricingByDimensions)
+                // The pricing page when the drawer offers it (its Pricing flag, as NavDrawerLoader.ShowPricing asks).
+                string selectedTag = GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Pricing)
                     ? "PricingFragment" : "EldeRex.insuredinfo.RequiredInfoFragment";
                 editProjectActivity.SelectFragmentNavItem(selectedTag);
             }

@@ -371,14 +371,18 @@ namespace EldeRex.ClaimInfo.Pricing
 
     private (bool success, string errorTitle, string errorMessage) LoadPriceList(Project.PricingModel pricing, PriceListKeyObject plKeyObj)
     {
+      // The built PricingModel (145's) answers only whether the list loaded; a failure gets the general
+      // could-not-load texts.
+      bool loaded;
       if (_isCheckPoint)
       {
-        return pricing.LoadCheckPointPriceList(plKeyObj);
+        loaded = pricing.LoadCheckPointPriceList(plKeyObj);
       }
       else
       {
-        return pricing.LoadPriceList(plKeyObj);
+        loaded = pricing.LoadPriceList(plKeyObj);
       }
+      return loaded ? (true, null, null) : (false, Shared.Res.RS.ERROR_LOADING_PRICE_LIST, Shared.Res.RS.ERROR_UNABLE_TO_LOAD_PRICE_LIST);
     }
 
     private void OnPricelistLoaded(

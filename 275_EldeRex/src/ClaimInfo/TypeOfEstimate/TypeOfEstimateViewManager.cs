@@ -229,7 +229,7 @@ namespace EldeRex.ClaimInfo.TypeOfEstimate
                     }
                     else
                     {
-                        _lossInformationModel.SelectedTypeOfLoss = (new Ixrerio.Interface.ITables.ProfileDataSelectionItem());
+                        _lossInformationModel.SelectedTypeOfLoss = (new Ixrerio.Interface.ITables.ProfileDataSelectionItem(null, null, null, null));
                     }
                 }
             }

@@ -107,9 +107,9 @@ namespace EldeRex.Documents.ReportText
                 return;
             }
             // don't allow save if name is duplicated
-            bool createModelStmt = Xm8State.Xm8State.IsAvailable(AvailableEnum.availCreateModelStatement);
-            // Matches the rule used for company header codes: users without the create right get
-            // the indicator added to the name.
+            bool createModelStmt = Xm8State.Xm8State.IsAvailable(AvailableEnum.ModifyModelOpeningStatement);
+            // Matches the rule used for company header codes: users without the create right (the
+            // built right to modify model statements) get the indicator added to the name.
             string name = createModelStmt ? _name.Text : ReportTextModel.AddCustomItemIndicator(_name.Text);
             if (NameExists(name))
             {

@@ -111,7 +111,7 @@ namespace EldeRex.Documents.ReportText
 
             // Edit and delete are shown only with the create right, the same right that decides
             // the custom indicator in the edit dialog.
-            ViewStates canModify = GlobalXm8StateWrapper.Xm8State.IsAvailable(AvailableEnum.availCreateModelStatement) ?
+            ViewStates canModify = GlobalXm8StateWrapper.Xm8State.IsAvailable(AvailableEnum.ModifyModelOpeningStatement) ?
                 ViewStates.Visible : ViewStates.Gone;
             holder.EditBtn.Visibility = canModify;
             holder.DeleteBtn.Visibility = canModify;

@@ -115,7 +115,7 @@ namespace EldeRex.Items.Contents
             _recyclerView.SetAdapter(_itemsAdapter);
             // Swiping can only add an item here. Edit and delete are switched off because
             // catalogue matches are not yet part of the project.
-            var callback = new SwipeItemCallback(this, this, _itemsAdapter, canEdit: false, canAdd: true, canDelete: false);
+            var callback = new SwipeItemCallback(this, this, _itemsAdapter, isRightSwipeEnabled: false, isLeftSwipeEnabled: true);
             new ItemTouchHelper(callback).AttachToRecyclerView(_recyclerView);
 
             // A query restored from the bundle starts its search again as soon as data loads, so

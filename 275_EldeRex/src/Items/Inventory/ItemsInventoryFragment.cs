@@ -387,7 +387,7 @@ namespace EldeRex.Items.Inventory
                 _itemsEntryListModel.DeleteItems(_itemInventoryAdapter.GetSelectedItems(),
                     ModelManager.CurrentProjectModel.ItemModelFactory);
                 var controller = ModelManager.CurrentProjectModel.WorkspaceController;
-                if (controller != null && controller.ShouldRemoveFlooring())
+                if (controller != null && !controller.CheckFlooring())
                 {
                     LocalBroadcastManager.GetInstance(Activity).SendBroadcast(new Intent("RemoveFlooring"));
                 }

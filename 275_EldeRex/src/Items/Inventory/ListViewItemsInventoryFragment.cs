@@ -831,7 +831,7 @@ namespace EldeRex.Items.Inventory
                 // The current level is updated before the selection is stored, so the sketch level
                 // follows the selected group.
                 UpdateCurrentLevelForSelectedGroup(groupId);
-                _itemsEntryListModel.SetSelectedGroups(new[] { groupId }.ToList(), modifyLastSelectedGrp: true);
+                _itemsEntryListModel.SetSelectedGroups(new[] { groupId }.ToList());
             }
 
             _addMenuManager.NoGroupsSelected = _itemsEntryListModel.NothingIsSelected;
@@ -1109,7 +1109,7 @@ namespace EldeRex.Items.Inventory
                 SetIgnoreNextEmptyString();
                 // The item's group is selected and items are deselected before the base call,
                 // which then finds the item within that group.
-                _itemsEntryListModel.SetSelectedGroups(new List<int>() { item.RefGrpID }, modifyLastSelectedGrp: true);
+                _itemsEntryListModel.SetSelectedGroups(new List<int>() { item.RefGrpID });
                 DeselectAll();
 
                 base.FindRelatedItem(item);

@@ -457,7 +457,7 @@ namespace EldeRex.Items.ItemDetails
             Xm8EstimateOperations estimateOperations = new Xm8EstimateOperations(GlobalXm8StateWrapper.Xm8State);
             VarButtons filteredVars = new VarButtons();
 
-            var isIS = estimateOperations.IsAvailable(AvailableEnum.T_InsurancbrimeRel);
+            var isIS = estimateOperations.IsAvailable(AvailableEnum.LWOS);
 
             // The variable set depends on whether the estimate is metric and on whether the
             // InsurancbrimeRel feature is available.

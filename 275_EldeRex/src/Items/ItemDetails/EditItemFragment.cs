@@ -396,7 +396,7 @@ namespace EldeRex.Items.ItemDetails
         private void RemoveFlooringIfNecessary()
         {
             var workspaceController = ModelManager.CurrentProjectModel.WorkspaceController;
-            if (workspaceController != null && workspaceController.ShouldRemoveFlooring())
+            if (workspaceController != null && !workspaceController.CheckFlooring())
             {
                 LocalBroadcastManager.GetInstance(Activity).SendBroadcast(new Intent("RemoveFlooring"));
             }

@@ -159,7 +159,7 @@ namespace EldeRex.Items.ItemDetails
       base.OnStart();
       NavigationLogger.EnteredPage(NavigationPage.ItemOverview);
 
-      EditViewModel = ViewModelProviders.Of(Activity).Get(Java.Lang.Class.FromType(typeof(EditItemViewModel))) as EditItemViewModel;
+      EditViewModel = Android.Arch.Lifecycle.ViewModelProviders.Of(Activity).Get(Java.Lang.Class.FromType(typeof(EditItemViewModel))) as EditItemViewModel;
       EditViewModel.ItemModel.Observe(this, OnItemLoaded);
 
       // Single-item observers are registered only outside bulk mode; bulk mode hides the

@@ -150,7 +150,7 @@ namespace EldeRex.Items.ItemDetails
             _applyOverheadProfit.Title = RS.APPLY_O_AND_P;
            // Hidden only when every addon is zero and fixed overhead and profit is not available.
            // Either condition alone keeps the toggle visible.
-           _applyOverheadProfit.Visibility = ModelManager.CurrentProjectModel.EDPL.ED.AreAddonsAllZero() && !ModelManager.CurrentProjectModel.EDPL.ED.Xm8State.IsAvailable(AvailableEnum.Fixed_Apply_Profit_and_Overhead) ? ViewStates.Gone : ViewStates.Visible;
+           _applyOverheadProfit.Visibility = ModelManager.CurrentProjectModel.EDPL.ED.IsAddonsAllZero() && !new Shared.Xm8Operations.Xm8EstimateOperations(ModelManager.CurrentProjectModel.EDPL.ED.Xm8State).IsAvailable(AvailableEnum.PER_ITEM_OP) ? ViewStates.Gone : ViewStates.Visible;
 
         }
 
@@ -308,7 +308,7 @@ namespace EldeRex.Items.ItemDetails
         private void LoadCreditItemIntoView(ItemDetailModel singleItem)
         {
             _creditItem.SetListener(null);
-            if (ModelManager.CurrentProjectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.Depreciation_Primary))
+            if (ModelManager.CurrentProjectModel.EstimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Depreciation))
             {
                 _creditItem.Visibility = ViewStates.Visible;
                 _creditItem.YesSelected = singleItem.CreditItem;
@@ -330,7 +330,7 @@ namespace EldeRex.Items.ItemDetails
             _creditItem.SetListener(null);
             // In bulk mode an unavailable feature leaves the control untouched and hidden, unlike
             // the single-item path, which forces No.
-            if (ModelManager.CurrentProjectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.Depreciation_Primary))
+            if (ModelManager.CurrentProjectModel.EstimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Depreciation))
             {
                 _creditItem.Visibility = ViewStates.Visible;
                 if (!bulkItem.IsMultiValueSelected(ItemDetailField.CreditItem))

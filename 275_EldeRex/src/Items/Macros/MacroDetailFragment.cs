@@ -292,7 +292,7 @@ namespace EldeRex.Items.Macros
             await System.Threading.Tasks.Task.Run(() =>
             {
                 // Apply the given macro items to the estimate
-                _applyModel?.ApplyPartialMacro(_model.MacroDoc, transferItems, ref numberOfAddedItems, ref addedItemIds, ref failedToAddItems);
+                _applyModel?.ApplyPartialMacro(_model.MacroDoc, transferItems, out numberOfAddedItems, out addedItemIds, out failedToAddItems);
             });
             (Activity as IItemChangeListener)?.OnItemAdded(_applyModel.SelectedGroups);
             _itemsAdapter.NotifyDataSetChanged();
@@ -357,7 +357,7 @@ namespace EldeRex.Items.Macros
 
                 var successfullyAdded = await System.Threading.Tasks.Task.Run(() =>
                 {
-                    return createEditModel.AddItemsToExistingUserMacro(itemRemoveList.ToList(), macroCode, ref errMsg, ref itemsNotAdded);
+                    return createEditModel.AddItemsToExistingUserMacro(itemRemoveList.ToList(), macroCode, ref errMsg, out itemsNotAdded);
                 });
 
                 // The update is queued whether or not AddItemsToExistingUserMacro succeeded.

@@ -324,7 +324,7 @@ namespace EldeRex.Items.Macros
         {
             XactProgressDialogFragment progress = null;
             // Used only if the background work never sets the status.
-            MacroStatus status = MacroStatus.ItemsMissingCoverage;
+            MacroStatus status = MacroStatus.EWD2UpgradeItemsMissingCoverage;
             int[] addedItems = null;
             int itemCount = 0;
             List<int> groups = null;
@@ -345,9 +345,9 @@ namespace EldeRex.Items.Macros
                 int[] added = null;
 
                 var model = M.CurrentProjectModel.ItemModelFactory.CreateApplyMacroModel();
-                // Fills itemCount and addedItems through ref; the third array is not used
+                // Fills itemCount and addedItems through out; the third array is not used
                 // afterwards.
-                status = model.ApplyCompleteMacro(macroDoc, ref itemCount, ref addedItems, ref added);
+                status = model.ApplyCompleteMacro(macroDoc, out itemCount, out addedItems, out added);
                 groups = model.SelectedGroups;
             });
 
@@ -380,19 +380,19 @@ namespace EldeRex.Items.Macros
                     Task.Run(() => _model.SaveEstimate());
                     return;
 
-                case MacroStatus.SketchItemsReject:
+                case MacroStatus.CantAddSketchMacros:
                     message = RS.MSG_CANT_ADD_SKETCH_MACROS;
                     break;
 
-                case MacroStatus.NoItemsInMacro:
+                case MacroStatus.NoItemsAdded:
                     message = RS.MSG_NO_ITEMS_ADDED(macroCode);
                     break;
 
-                case MacroStatus.NoSketchItemsInMacro:
+                case MacroStatus.NoItemsAddedSketchMacro:
                     message = RS.MSG_NO_ITEMS_ADDED_SKETCH_MACRO(macroCode);
                     break;
 
-                case MacroStatus.ItemsMissingCoverage:
+                case MacroStatus.EWD2UpgradeItemsMissingCoverage:
                     message = RS.MSG_EWD2_UPGRADE_ITEMS_MISSING_COVERAGE;
                     break;
 

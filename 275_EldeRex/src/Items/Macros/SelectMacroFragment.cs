@@ -209,7 +209,8 @@ namespace EldeRex.Items.Macros
 				Ixrerio.Data.Res.RS.IXRERIO_MACRO_NAME,
 				string.Empty,
 				RS.OK,
-				RS.CANCEL);
+				RS.CANCEL,
+				true);
 
 			// The id is stored in the dialog's arguments so the button handler can confirm the
 			// event came from this dialog.
@@ -246,10 +247,10 @@ namespace EldeRex.Items.Macros
 				List<string> notes;
 				// The generated code identifies the new macro. The same code is queued for sync
 				// below.
-				int itemsAdded = createMacroModel.AddItemsToNewUserMacro(_selectedItems, uniqueMacroCode, out detail, out notes, userMacroDescription: inputName);
+				int itemsAdded = createMacroModel.AddItemsToNewUserMacro(_selectedItems, uniqueMacroCode, ref detail, out notes, macroDescription: inputName);
 
-				// A new macro is queued as Post. Adding to an existing macro uses Put.
-				HandleMacroAddResult(itemsAdded, inputName, uniqueMacroCode, CRUDQueueOperation.Post, detail);
+				// A new macro is queued as Create. Adding to an existing macro uses Update.
+				HandleMacroAddResult(itemsAdded, inputName, uniqueMacroCode, CRUDQueueOperation.Create, detail);
 
 				// The list is reloaded so the newly created macro appears.
 				LoadMacrosAsync();
@@ -364,9 +365,9 @@ namespace EldeRex.Items.Macros
 
 			string detail = string.Empty;
 			List<string> notes;
-			int itemsAdded = createMacroModel.AddItemsToExistingUserMacro(_selectedItems, macroCode, out detail, out notes);
+			int itemsAdded = createMacroModel.AddItemsToExistingUserMacro(_selectedItems, macroCode, ref detail, out notes);
 
-			HandleMacroAddResult(itemsAdded, macroDescription, macroCode, CRUDQueueOperation.Put, detail);
+			HandleMacroAddResult(itemsAdded, macroDescription, macroCode, CRUDQueueOperation.Update, detail);
 		}
 		#endregion
 	}

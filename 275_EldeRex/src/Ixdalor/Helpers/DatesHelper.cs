@@ -84,10 +84,11 @@ namespace Ixdalor.Helpers
             datesData.DateAssigned = GetDateDisplayDate(DateType.DateAssigned);
             datesData.DateEntered = GetDateDisplayDate(DateType.DateEntered);
             datesData.DateContacted = GetDateDisplayDate(DateType.DateContacted);
-            datesData.DateAppointment = GetDateDisplayDate(DateType.Appointment);
+            // No version of the date types holds an appointment date: None gives the hidden field.
+            datesData.DateAppointment = GetDateDisplayDate(DateType.None);
             datesData.DateProjectCompleted = GetDateDisplayDate(DateType.DateProjectCompleted);
             datesData.DateJobCompleted = GetDateDisplayDate(DateType.DateJobCompleted);
-            datesData.DateContentsCompleted = GetDateDisplayDate(DateType.ReceivedCQ);
+            datesData.DateContentsCompleted = GetDateDisplayDate(DateType.DateContentsCompleted);
             datesData.DateProjectedStart = GetDateDisplayDate(DateType.DateProjectedStart);
             datesData.DateProjectedComplete = GetDateDisplayDate(DateType.DateProjectedComplete);
             datesData.DateInspected = GetDateInspected();
@@ -164,7 +165,8 @@ namespace Ixdalor.Helpers
 
         public void SaveDateAppointment(XWDateTime date)
         {
-            SaveDate(DateType.Appointment, date);
+            // No appointment date type (see FetchDatesData); the model ignores None.
+            SaveDate(DateType.None, date);
         }
 
         public void SaveDateCompleted(XWDateTime date)
@@ -179,8 +181,7 @@ namespace Ixdalor.Helpers
 
         public void SaveDateContentsCompleted(XWDateTime date)
         {
-            // The contents-completed date is stored as the ReceivedCQ type.
-            SaveDate(DateType.ReceivedCQ, date);
+            SaveDate(DateType.DateContentsCompleted, date);
         }
 
         public void SaveDateProjectedComplete(XWDateTime date)

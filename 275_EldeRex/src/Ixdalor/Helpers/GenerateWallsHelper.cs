@@ -80,7 +80,7 @@ namespace Ixdalor.Helpers
 
         public string MakeString(double inValue)
         {
-            return _converter.MakeString(inValue, IsMetric ? ConvertFormat.CvtFtInM2 : ConvertFormat.CvtFeetAndFraction);
+            return _converter.MakeString(inValue, IsMetric ? ConvertFormat.Meters : ConvertFormat.FtInch);
         }
 
         public double GetJoistHeightInSKU(string joistHeight)

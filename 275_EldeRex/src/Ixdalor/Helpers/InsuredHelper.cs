@@ -88,13 +88,13 @@ namespace Ixdalor.Helpers
 		/// Non-assignments can always edit the name unless the claim is read-only; assignments also
 		/// need the case-name feature to be available.
 		/// </summary>
-		public bool CanEditName => (!_projectModel.IsAssignment || _projectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.UICaseInformationName)) && !IsClaimReadOnly;
+		public bool CanEditName => (!_projectModel.IsAssignment || _projectModel.EstimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.NameEnabledForAsgn)) && !IsClaimReadOnly;
 
-		public bool CanEditAddress => (!_projectModel.IsAssignment || _projectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.UIInformationInsuredLockedAddress)) && !IsClaimReadOnly;
+		public bool CanEditAddress => (!_projectModel.IsAssignment || _projectModel.EstimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.AddressEnabledForAsgn)) && !IsClaimReadOnly;
 
 		public bool IsLoggedOut => !_prefs.IsLoggedIn;
 
-		public bool IsEmailShown => _projectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.EmailSummary);
+		public bool IsEmailShown => _projectModel.AdminInfo.IsEmailShown;
 
 		/// <summary>
 		/// Mortgagees are shown only in the Jalterel One build and only when the mortgagee dialog
@@ -267,7 +267,7 @@ namespace Ixdalor.Helpers
 				return true;
 			}
 
-			return projectModel.EstimateData.Xm8State.IsAvailable(AvailableEnum.UIInformationInsuredLockedAddress);
+			return projectModel.EstimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.AddressEnabledForAsgn);
 		}
 
 		/// <summary>
@@ -284,7 +284,7 @@ namespace Ixdalor.Helpers
 			}
 
 			var estimateData = _projectModel.EstimateData;
-			var isNewRoofDiagramEnabled = estimateData.Xm8State.IsAvailable(AvailableEnum.NewRoofDiagram);
+			var isNewRoofDiagramEnabled = estimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.AllowRoofRequestNonAssignments);
 			var canRequestRoofDiagram = _projectModel.IsAssignment || isNewRoofDiagramEnabled;
 			if (!canRequestRoofDiagram)
 			{
@@ -300,7 +300,7 @@ namespace Ixdalor.Helpers
 				? estimateData.EstimateDoc.Contacts.ClaimRep
 				: estimateData.EstimateDoc.Contacts.Estimator;
 
-			var missingInfo = Ixrerio.Busi.EstimateData.EstData.GetMissingRoofMeasurementInfo(false, propertyAddress, roofDocUpdater, _projectModel.LossInfo.ClaimNumber, estimateData.Xm8State);
+			var missingInfo = Ixrerio.Busi.EstimateData.EstData.GetMissingRoofMeasurementInfo(false, propertyAddress, roofDocUpdater, estimateData.EstimateDoc.Adm.CoverageLossInfo.Claim, estimateData.Xm8State);
 			if (missingInfo.Any())
 			{
 				var formatString = errorHeaderBase + " {0}";

@@ -219,7 +219,7 @@ namespace EldeRex.Login.ViewModels
 
         public async Task SignInAndGetInstancesAsync()
         {
-            var result = _model == null ? new SignInResult(LoginState.UNKNOWN) : await _model.SignInWithToken();
+            var result = _model == null ? new SignInResult(LoginState.None) : await _model.SignInWithToken();
             await SignInAndGetInstancesFinishedAsync(result);
         }
 
@@ -252,6 +252,7 @@ namespace EldeRex.Login.ViewModels
             var response = _model.Instances[instancePosition];
             _model.InstancesModel.ChosenInstanceId = response.Id;
 
+#if false // 281's InstancesModel never raises OnInstanceTypeChanged: 015's InstanceResponse carries no instance type.
             // Switching instance type rewrites the base URL between the two services from the
             // saved one, after saving auth info so the preference is current.
             _model.InstancesModel.OnInstanceTypeChanged = instanceType =>
@@ -262,6 +263,7 @@ namespace EldeRex.Login.ViewModels
                     ? MobileLoginUtil.GetXactContentsBaseUrlFromXm8BaseUrl(Preferences.Instance.BaseUrl)
                     : MobileLoginUtil.GetXm8BaseUrlFromXactContentsBaseUrl(Preferences.Instance.BaseUrl);
             };
+#endif
             return response;
         }
         private void FinishInstanceSelectionAsync(InstanceResponse response)
@@ -330,7 +332,7 @@ namespace EldeRex.Login.ViewModels
 
             if (_model == null)
             {
-                _onGetInstancesFailure.PostValue(LoginState.UNKNOWN);
+                _onGetInstancesFailure.PostValue(LoginState.None);
                 return;
             }
 
@@ -345,7 +347,7 @@ namespace EldeRex.Login.ViewModels
             {
                 await LoginExistingUser(forceLocalLogin: true);
             }
-            else if (result.State == LoginState.USER_INFO_RETRIEVED)
+            else if (result.State == LoginState.LoggedIn)
             {
                 if (_model.Instances.Count == 0)
                 {
@@ -404,10 +406,12 @@ namespace EldeRex.Login.ViewModels
 
         private string GetInstanceTypeDisplayString(InstanceResponse instance)
         {
+#if false // 015's InstanceResponse carries no instance type, so no XactContents instance is told apart.
             if (instance.InstanceType == InstanceType.XactContentsService)
             {
                 return Ixrerio.Data.Res.RS.XACTCONTENTS;
             }
+#endif
 
             // Other instance types show no type label.
             return string.Empty;

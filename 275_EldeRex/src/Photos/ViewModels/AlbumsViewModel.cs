@@ -75,7 +75,8 @@ namespace EldeRex.Photos.ViewModels
         private readonly SingleLiveEvent<MoveToAlbumResult> _moveToAlbumCompleted = new SingleLiveEvent<MoveToAlbumResult>();
         public ILiveData<MoveToAlbumResult> MoveToAlbumCompleted => _moveToAlbumCompleted;
 
-        public bool IsHidingIncompatibleFormAlbums => _builder.IsHidingIncompatibleFormAlbums;
+        // The built album builder (Shared.Project's, 145's copy) makes no form albums, so it hides none.
+        public bool IsHidingIncompatibleFormAlbums => false;
 
         public bool HasCustomAlbums => _builder.CustomAlbumsSection.PhotoAlbums.Any();
 
@@ -251,10 +252,8 @@ namespace EldeRex.Photos.ViewModels
 
         private bool IsCompletedFormAlbum(string albumId)
         {
-            // Only form albums can be completed. Any other id, including a null or unknown id,
-            // counts as not completed.
-            return _builder.FormsSection.PhotoAlbums.FirstOrDefault(album => album.ID == albumId)?.IsCompletedFormAlbum
-                   ?? false;
+            // Only form albums can be completed, and the built album builder (145's copy) makes none.
+            return false;
         }
 
         private bool AnyPhotosLinkedToCompletedForm(string albumId, int[] photoIndexes)
@@ -322,7 +321,7 @@ namespace EldeRex.Photos.ViewModels
                     // A move is refused when either album is a completed form album, when either
                     // id does not resolve, or when source and destination are the same. Nothing is
                     // posted in that case, so no completion event fires either.
-                    bool moveToOrFromCompletedForm = srcAlbum?.IsCompletedFormAlbum == true || destAlbum?.IsCompletedFormAlbum == true;
+                    bool moveToOrFromCompletedForm = IsCompletedFormAlbum(srcAlbumId) || IsCompletedFormAlbum(destAlbumId);
                     bool requiredObjectsNull = srcAlbum == null || destAlbum == null;
 
                     if (srcAlbumId == destAlbumId || requiredObjectsNull || moveToOrFromCompletedForm)
@@ -418,7 +417,7 @@ namespace EldeRex.Photos.ViewModels
                         var importedBy = GlobalXm8StateWrapper.Xm8State.UserRecord.Name;
 
                         var durationInSeconds = MediaUtils.GetVideoDurationInSeconds(
-                            Application,
+                            Application as Context,
                             videoUri);
 
                         var thumbnailBytes = MediaUtils.GetJpegCompressedByteArrayFromBitmap(thumbnail);
@@ -427,8 +426,19 @@ namespace EldeRex.Photos.ViewModels
                         metaRetriver.SetDataSource(uri);
                         var thumbnailTimelineIndicatorBytes = MediaUtils.GetJpegCompressedByteArrayFromBitmap(metaRetriver.FrameAtTime);
 
-                        var videoModel = _builder.VideosAlbum.AddNewVideo(
-                                                uri, thumbnailBytes, thumbnailTimelineIndicatorBytes, durationInSeconds);
+                        // The built videos album (145's) adds an empty video record; its files are written into
+                        // the album's attachments folder and the upload is queued by Save (Bytes set).
+                        var videoModel = _builder.VideosAlbum.AddNewMedia() as IVideoModel;
+                        if (videoModel != null)
+                        {
+                            var fileSystem = _builder.VideosAlbum.FileSystem;
+                            videoModel.Bytes = File.ReadAllBytes(uri);
+                            fileSystem.File.WriteAllBytes(videoModel.Path, videoModel.Bytes);
+                            fileSystem.File.WriteAllBytes(videoModel.ThumbnailPath, thumbnailBytes);
+                            fileSystem.File.WriteAllBytes(videoModel.StillImagePath, thumbnailTimelineIndicatorBytes);
+                            videoModel.Duration = durationInSeconds;
+                            videoModel.Save();
+                        }
 
                         if (videoModel != null)
                         {
@@ -498,9 +508,9 @@ namespace EldeRex.Photos.ViewModels
                         photoModel.Bytes = newPhotoBytes;
                         // The annotation layer gets the same rotation and rect, so it stays lined
                         // up with the cropped photo.
-                        if (photoModel.AnnotationFileExistsLocally)
+                        if (photoModel.AnnotationFileExists)
                         {
-                            var newAnnotationBytes = MediaUtils.CropFromRect(rotation, rect, attachment.BytesFor(photoModel.AnnotationFileName), attachment.PathFor(photoModel.AnnotationFileName));
+                            var newAnnotationBytes = MediaUtils.CropFromRect(rotation, rect, attachment.BytesFor(photoModel.ExistingAnnotationFileName), attachment.PathFor(photoModel.ExistingAnnotationFileName));
                             photoModel.AnnotationBytes = newAnnotationBytes;
                         }
 
@@ -529,7 +539,7 @@ namespace EldeRex.Photos.ViewModels
             {
                 var projectGuid = ModelManager.CurrentProjectModel.EstKey.ProjectID;
                 var xssFileName = media.FileName;
-                var annotationXssFileName = (media as PhotoModel)?.AnnotationFileName;
+                var annotationXssFileName = (media as PhotoModel)?.ExistingAnnotationFileName;
                 GetImageAttachments(albumId, photoId, projectGuid, xssFileName, annotationXssFileName, _attachmentCache);
             }
         }
@@ -544,7 +554,7 @@ namespace EldeRex.Photos.ViewModels
             {
                 var projectGuid = ModelManager.CurrentProjectModel.EstKey.ProjectID;
                 var xssFileName = media.FileName;
-                var annotationXssFileName = (media as PhotoModel)?.AnnotationFileName;
+                var annotationXssFileName = (media as PhotoModel)?.ExistingAnnotationFileName;
                 GetImageAttachments(albumId, media.FileName, projectGuid, xssFileName, annotationXssFileName, _attachmentCache);
             }
         }
@@ -636,8 +646,10 @@ namespace EldeRex.Photos.ViewModels
         /// </summary>
         private bool HasFullImages(PhotoModel photo)
         {
-            return photo.FileExistsLocally &&
-                   (!photo.AnnotationFileShouldExistRemotely || photo.AnnotationFileExistsLocally);
+            // The built photo model (145's) keeps its files on the local disk; HasAnnotation tells that the image
+            // names an annotation file.
+            return photo.FileExists &&
+                   (!photo.HasAnnotation || photo.AnnotationFileExists);
         }
 
         public void SaveMediaDetailsToSelectedMedia(int[] selectedMediaIndexes,

@@ -239,6 +239,7 @@ namespace EldeRex.ProjectLists.CloudProjects
         {
             SetStatusText(RS.MOBILE_ACTION_DOWNLOAD_PENDING, profileName);
 
+#if false // The built queue (181's) keeps no per-item attempt statistics, so only the pending text shows.
             var estKey = ScopeInfoItem.ToKeyPlus();
             // Unlike the queued lookup, this search does not filter on task type, so any task
             // being processed for this project identifier supplies the attempt statistics.
@@ -261,6 +262,7 @@ namespace EldeRex.ProjectLists.CloudProjects
                     SetStatusText(RS.DOWNLOAD_ATTEMPT(attempts, MaxAttempts), profileName);
                 }
             }
+#endif
         }
 
         void UpdateQueuedItemText(string profileName) 
@@ -277,7 +279,8 @@ namespace EldeRex.ProjectLists.CloudProjects
 
             // A failed queued download replaces the pending text and shows the retry button. This
             // is the only place IsRetryShowing becomes true after UpdateDisplay clears it.
-            if (job != null && _queueManager.Statistics.GetItemStatistics(job).Failed) {
+            // The built queue keeps no failure statistics; an item it holds back is paused.
+            if (job != null && _queueManager.IsQueueItemPaused(job.Identifier)) {
                 SetStatusText(RS.DOWNLOAD_FAILED, profileName);
                 IsRetryShowing = true;
             }
@@ -296,10 +299,11 @@ namespace EldeRex.ProjectLists.CloudProjects
             // locked projects offer taking ownership instead of download
             if (ScopeInfoItem.IsLocked)
             {
-                // Take ownership is enabled only when the status is exactly Locked. An item that
+                // Take ownership is enabled only when the status is exactly Exported (the locked status of
+                // 281's IsLocked; a closed project locked by the setting cannot be taken over). An item that
                 // is locked for another reason shows the option disabled, and download stays
                 // disabled either way.
-                SetPopupMenuOptions(popup, RS.TAKE_OWNERSHIP, Resource.Drawable.iReconLogo, ScopeInfoItem.ProjectStatus == ProjectStatus.Locked);
+                SetPopupMenuOptions(popup, RS.TAKE_OWNERSHIP, Resource.Drawable.iReconLogo, ScopeInfoItem.ProjectStatus == ProjectStatus.Exported);
                 SetPopupMenuOptions(popup, RS.DOWNLOAD, Resource.Drawable.menu_download, false);
             }
             else

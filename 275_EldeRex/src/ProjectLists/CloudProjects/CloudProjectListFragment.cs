@@ -24,6 +24,7 @@ using Shared.Project.Checkout;
 using Shared.Util;
 using Shared.IoC;
 using Shared.SyncQueue.Interfaces.Global;
+using Shared.SyncQueue.Interfaces.Shared;
 using Shared.SyncQueue.Interfaces.Messages;
 using Shared.Messages;
 using Shared.Networking;
@@ -672,8 +673,8 @@ namespace EldeRex.ProjectLists.CloudProjects
         }
         private void HandleCheckoutCompleteMessage(CheckoutCompleteMessage message)
         {
-            EstimateKeyPlus estKey = message.Content;
-            ProjectListDisplayItem displayItem = _cloudProjectListModel.GetProject(estKey);
+            // The built message (145's) carries the project GUID.
+            ProjectListDisplayItem displayItem = _cloudProjectListModel.GetProjectForGUID(message.Content);
             // The checkout may belong to a project that is no longer in the list, for example
             // after a refresh or delete. In that case there is nothing to update.
             if (displayItem == null)
@@ -690,12 +691,13 @@ namespace EldeRex.ProjectLists.CloudProjects
             // This cast assumes every checkout error carries a ProjectException; any other content
             // throws here.
             var ex = (ProjectException)message.Content;
-            EstimateKeyPlus estKey = ex.EstKey;
-            ProjectListDisplayItem localProject = _cloudProjectListModel.GetProject(estKey);
+            // The built exception (145's) names the project by its GUID.
+            ProjectListDisplayItem localProject = _cloudProjectListModel.GetProjectForGUID(ex.ProjectGUID);
             if (localProject == null)
             {
                 return;
             }
+            EstimateKeyPlus estKey = localProject.ToKeyPlus();
 
             string messageContent = ex.Message;
             string projectCode = localProject.ProjectCode;
@@ -752,8 +754,9 @@ namespace EldeRex.ProjectLists.CloudProjects
 
         private void HandleCheckoutProgressMessage(CheckoutProgressMessage message)
         {
-            var estKey = message.EstKey;
-            var itemView = GetItemView(estKey);
+            // The built report (145's) names the project by its GUID.
+            var estKey = _cloudProjectListModel.GetProjectForGUID(message.Content.ProjectID)?.ToKey();
+            var itemView = estKey == null ? null : GetItemView(estKey);
             // The row is refreshed only while it has no progress showing yet; later progress
             // messages are ignored.
             if (itemView != null && !itemView.ProgressShowing)
@@ -767,7 +770,7 @@ namespace EldeRex.ProjectLists.CloudProjects
             // The row update is delayed by one second, presumably to let queue state settle before
             // status is re-read. The delayed posts are cleared in OnDestroy, so none run against a
             // destroyed fragment.
-            _queueItemMessageHandler.PostDelayed(() => { _projListAdapter.UpdateItemProgressAndStatus(message.Id); }, 1000);
+            _queueItemMessageHandler.PostDelayed(() => { _projListAdapter.UpdateItemProgressAndStatus(message.ProjectGuid); }, 1000);
         }
 
         private void HandleQueueItemErrorProcessing(ErrorProcessingQueueItemMessage<IGlobalQueueTask> message)
@@ -1044,7 +1047,7 @@ namespace EldeRex.ProjectLists.CloudProjects
 
                 EstimateKeyPlus estKey = projectListView.ScopeInfoItem.ToKeyPlus();
                 IQueueManager<IGlobalQueueTask> queueManager = IoCContainer.Instance.Resolve<IQueueManager<IGlobalQueueTask>>();
-                queueManager.RetryQueueItem(estKey.ToQueueIdentifier());
+                queueManager.UnpauseQueueItem(estKey.ToQueueIdentifier());
                 projectListView.SetStatusPending();
             }
         }

@@ -259,7 +259,7 @@ namespace EldeRex.ProjectLists.CreateProject
 		private void SetupProjectTypeControl(View parent, Bundle savedState)
 		{
 			_projectTypeControl = parent.FindViewById<XactSegmentedControl>(Resource.Id.Create_Estimate_Project_Type_Control);
-			_projectTypeControl.LabelText = XmRS.PROJECT_TYPE;
+			_projectTypeControl.LabelText = XmRS.NEW_PROJECT_LABEL_PROJECT_TYPE;
 			_projectTypeControl.LeftButtonText = RS.ESTIMATE;
 			_projectTypeControl.RightButtonText = XmRS.FEMA_FLOOD;
 			_projectTypeControl.Visibility = _model.ShouldShowProjectType ? ViewStates.Visible : ViewStates.Gone;

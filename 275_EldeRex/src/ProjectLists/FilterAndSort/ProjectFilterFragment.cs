@@ -138,7 +138,7 @@ namespace EldeRex.ProjectLists.FilterAndSort
 
         private void InitProjectTypeFilter()
         {
-            _projectType.Title = Ixrerio.Data.Res.RS.PROJECT_TYPE;
+            _projectType.Title = Ixrerio.Data.Res.RS.NEW_PROJECT_LABEL_PROJECT_TYPE;
             _projectType.OnPreferenceChangeListener = this;
 
             var projectTypes = new[]

@@ -163,16 +163,17 @@ namespace EldeRex.ProjectLists.LocalProjects
 
             var scope = ScopeInfoItem;
 
-            // Every queued item whose key matches this project adds its tasks. A MobileUpdate task
-            // anywhere among them takes precedence over the other update action.
+            // Every queued item whose key matches this project adds its tasks. A sync task anywhere
+            // among them takes precedence (update pending) over the other update action (upload pending).
+            // The built queue (181's) keys its items by the project GUID.
             var project = _queueManager.QueuedItemsSnapshot
-                .Where(item => ((EstimateProjIDKey) item.EstKey).CompareEstKeys(scope.ToKey()) == 0)
+                .Where(item => item.Identifier == scope.ProjectGUID)
                 .SelectMany(item => item.Tasks);
 
             if (project.Any())
             {
-                bool isMobileUpdate = project.Any(task => task.Type == EstimateQueueTaskType.MobileUpdate);
-                scope.EstimateItem.MobileUpdateAction = isMobileUpdate ? MobileUpdateAction.MobileUpdate : MobileUpdateAction.MobileUpdateObj;
+                bool isMobileUpdate = project.Any(task => task.Type == EstimateQueueTaskType.SyncProjectQueueTask);
+                scope.EstimateItem.MobileUpdateAction = isMobileUpdate ? MobileUpdateAction.Update : MobileUpdateAction.Upload;
             }
             else
                 scope.EstimateItem.MobileUpdateAction = MobileUpdateAction.None;
@@ -205,7 +206,7 @@ namespace EldeRex.ProjectLists.LocalProjects
         private void UpdateStatusText()
         {
             string profileName = new Xm8ProfileOperations(GlobalXm8StateWrapper.Xm8State).GetProfileName(ScopeInfoItem.ProfileCode);
-            IEnumerable<IEstimateQueueTask> tasks = _queueManager.ItemsProcessing.Where(x => ((EstimateProjIDKey) x.EstKey).CompareEstKeys(ScopeInfoItem.ToKey()) == 0).SelectMany(item => item.Tasks);
+            IEnumerable<IEstimateQueueTask> tasks = new[] { _queueManager.CurrentItem }.Where(x => x != null && x.Identifier == ScopeInfoItem.ProjectGUID).SelectMany(item => item.Tasks);
 
             // Progress wins over any failure state: a project that is still processing locally, or
             // that has a task the queue is handling right now, never shows the retry hint.
@@ -235,6 +236,7 @@ namespace EldeRex.ProjectLists.LocalProjects
         private void UpdateProcessingItemText(string profileName)
         {
             SetStatusText(RS.UPDATING_CLOUD_DATA, profileName);
+#if false // The built queue (181's) keeps no per-item attempt statistics, so only the plain updating text shows.
             IEstimateQueueItem currentInQueue = _queueManager.ItemsProcessing.FirstOrDefault(x => ((EstimateProjIDKey) x.EstKey).CompareEstKeys(ScopeInfoItem.ToKey()) == 0);
 
             if (currentInQueue != null)
@@ -251,6 +253,7 @@ namespace EldeRex.ProjectLists.LocalProjects
                     SetStatusText(RS.UPLOAD_ATTEMPT(currAttemptCount, MaxAttempts), profileName);
                 }
             }
+#endif
         }
 
         private void UpdateQueuedItemText(string profileName)
@@ -258,9 +261,10 @@ namespace EldeRex.ProjectLists.LocalProjects
             SetStatusText(ScopeInfoItem.ProjectStatusDescription, profileName);
 
             IEstimateQueueItem queuedItem = _queueManager.QueuedItemsSnapshot.FirstOrDefault(x =>
-                ((EstimateProjIDKey) x.EstKey).CompareEstKeys(ScopeInfoItem.ToKey()) == 0);
+                x.Identifier == ScopeInfoItem.ProjectGUID);
 
-            if (queuedItem != null && _queueManager.Statistics.GetItemStatistics(queuedItem).Failed)
+            // The built queue pauses an item whose processing failed (its PauseEstimate result).
+            if (queuedItem != null && _queueManager.IsQueueItemPaused(queuedItem.Identifier))
             {
                 SetStatusText(RS.UPLOAD_FAILED, profileName);
                 IsRetryShowing = true;

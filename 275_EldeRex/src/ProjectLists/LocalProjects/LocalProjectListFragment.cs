@@ -522,7 +522,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			var project = projectItem.ToKey();
 
 			var queueManager = Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
-			if (ProjectProperties.GetIsLocalProcessing (project) || queueManager.IsQueueItemProcessing (project.ProjectID))
+			if (ProjectProperties.GetIsLocalProcessing (project) || queueManager.CurrentItem?.Identifier == project.ProjectID)
 				return;
 
 			if (projectItem.CurrentUploadFailed) {
@@ -858,7 +858,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 					estData.EstimateDoc.Load( projectResponse.ProjectEstData, true );
 
 					var projectBuilder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
-					projectBuilder.EstKey = estData.ToKeyPlus();
+					projectBuilder.ProjectGUID = estData.ToKeyPlus().ProjectID;
 					projectBuilder.AddTask( EstimateQueueTaskType.SaveProjectQueueTask );
 					var projectQueueItem = projectBuilder.Build();
 
@@ -932,7 +932,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			if (attachmentGUIDsInQueue != null && attachmentGUIDsInQueue.Count > 0)
 			{
 				var projectBuilder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
-				projectBuilder.EstKey = estData.ToKeyPlus();
+				projectBuilder.ProjectGUID = estData.ToKeyPlus().ProjectID;
 				foreach (var task in queueItem.Tasks)
 				{
 					// Will not add a duplicate AttachmentSync queue task in the EstimateExportTask
@@ -998,7 +998,8 @@ namespace EldeRex.ProjectLists.LocalProjects
 					var changedImageIDToCRC = new Dictionary<string, long>();
 					var changedSketchIDs = new List<string>();
 					var changeAttachmentNames = new List<string>();
-					var sketchWrapper = new SketchXMLDocumentWrapper(xmlDoc);
+					// The built sketch engine imports a Sketch.Interface SketchXMLDocument; it is read from the same text.
+					var sketchWrapper = new global::Sketch.Interface.SketchXMLDocument(System.Text.Encoding.UTF8.GetBytes(fileString.ToString()));
 
 					if (!models.AppDoc.Import(sketchWrapper, false, out changedImageIDToCRC, out changedSketchIDs, out changeAttachmentNames))
 					{
@@ -1409,8 +1410,9 @@ namespace EldeRex.ProjectLists.LocalProjects
 			}
 
 			var builder = Shared.IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
-			builder.EstKey = estKey;
-			builder.AddTask(EstimateQueueTaskType.Upload, bypassWifiOnly);
+			// The built queue (181's) keys items by the project GUID and uploads a project with its save task.
+			builder.ProjectGUID = estKey.ProjectID;
+			builder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, bypassWifiOnly);
 
 			var item = builder.Build();
 
@@ -1435,7 +1437,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 		{
 			fragment.Dismiss();
 
-			_helpCenterViewModel.DownloadHelpFileAsync(Ixrerio.Data.NetworkingModels.HelpFileDocs.AccepetedOnMultipleAccounts);
+			_helpCenterViewModel.DownloadHelpFileAsync(Ixrerio.Data.NetworkingModels.HelpFileDocs.BreakStatus);
 		}
 
 		void ShowErrorMessage(string message)
@@ -1625,13 +1627,13 @@ namespace EldeRex.ProjectLists.LocalProjects
 				}
 			}
 
-			if (syncQueueItems.Any())
-				queueManager.Enqueue(syncQueueItems);
+			// The built queue manager takes one item at a time.
+			syncQueueItems.ForEach(queueManager.Enqueue);
 		}
 
 		static bool QueueContainsCompletionTaskForProject(EstimateProjectListDisplayItem item, IQueueManager<IEstimateQueueItem> queueManager)
 		{
-			return queueManager.QueuedItemsSnapshot.Where(queueItem => queueItem.EstKey.CompareEstKeys(item.ToKey()) == 0)
+			return queueManager.QueuedItemsSnapshot.Where(queueItem => queueItem.Identifier == item.ProjectGUID)
 					.SelectMany(queueItem => queueItem.Tasks).Any(task => task.Type == EstimateQueueTaskType.CompleteProjectQueueTask);
 		}
 
@@ -1641,9 +1643,9 @@ namespace EldeRex.ProjectLists.LocalProjects
 		/// </summary>
 		static IEstimateQueueItem BuildSaveAndSyncQueueItem(EstimateProjectListDisplayItem projectDisplayItem, IEstimateQueueTaskBuilder builder)
 		{
-			builder.EstKey = projectDisplayItem.ToKeyPlus();
+			builder.ProjectGUID = projectDisplayItem.ProjectGUID;
 			builder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask);
-			builder.AddTask(EstimateQueueTaskType.Monitor);
+			builder.AddTask(EstimateQueueTaskType.SyncProjectQueueTask);
 			return builder.Build();
 		}
 
@@ -1659,7 +1661,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 			if (projectItemView != null)
 			{
 				var queueManager = Shared.IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
-				queueManager.RetryQueueItem(projectItemView.ScopeInfoItem.ToKey().ToQueueIdentifier());
+				queueManager.UnpauseQueueItem(projectItemView.ScopeInfoItem.ToKey().ToQueueIdentifier());
 				projectItemView.SetStatusPending();
 			}
 		}

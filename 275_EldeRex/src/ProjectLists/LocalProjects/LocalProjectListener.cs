@@ -127,7 +127,7 @@ namespace EldeRex.ProjectLists.LocalProjects
         {
             HandleLocalSucceededProcessingEstimate(message);
 
-            SendProjectGuid(SucceededProcessingEstimate, message.EstKey);
+            SendProjectGuid(SucceededProcessingEstimate, KeyForGuid(message.ProjectGuid));
         }
 
         void OnQueueItemProcessed(SucceededProcessingQueueItemMessage<IEstimateQueueTask> message)
@@ -135,7 +135,7 @@ namespace EldeRex.ProjectLists.LocalProjects
             HandleQueueTaskProcessed(message);
 
             var intent = new Intent(QueueItemProcessed);
-            intent.SetEstimateKey(message.Content.EstKey);
+            intent.SetEstimateKey(KeyForGuid(message.ProjectGuid));
 
             // Receivers always find SuccessMessageKey set. It stays empty unless a sync task
             // finished for a project still in the local list, and then it uses the assignment or
@@ -143,7 +143,7 @@ namespace EldeRex.ProjectLists.LocalProjects
             var successMessage = string.Empty;
             if (message.Content.Type == EstimateQueueTaskType.SyncProjectQueueTask)
             {
-                var project = ModelManager.LocalProjectListModel.GetProject(message.Content.EstKey) as EstimateProjectListDisplayItem;
+                var project = ModelManager.LocalProjectListModel.GetProjectForGUID(message.ProjectGuid) as EstimateProjectListDisplayItem;
                 if (project != null)
                 {
                     successMessage = project.EstimateItem.Assignment
@@ -159,7 +159,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 
         void OnQueueItemStarted(QueueItemProcessingStarted<IEstimateQueueItem> message)
         {
-            SendProjectGuid(QueueItemStarted, message.Content.EstKey);
+            SendProjectGuid(QueueItemStarted, KeyForGuid(message.Id));
         }
 
         void OnErrorProcessingQueueItem(ErrorProcessingQueueItemMessage<IEstimateQueueTask> message)
@@ -185,7 +185,7 @@ namespace EldeRex.ProjectLists.LocalProjects
             HandleProjectUpdatedWithNewCode(message);
 
             var intent = new Intent(ProjUpdatedWithNewCode);
-            intent.SetEstimateKey(message.Content);
+            intent.SetEstimateKey(OriginalKey(message));
             intent.PutExtra(EstimateDataKey, message.NewEstimateData);
 
             LocalBroadcastManager.GetInstance(XactApplication.Instance).SendBroadcast(intent);
@@ -203,10 +203,21 @@ namespace EldeRex.ProjectLists.LocalProjects
             LocalBroadcastManager.GetInstance(XactApplication.Instance).SendBroadcast(intent);
         }
 
+        /// <summary>
+        /// The built queue's messages (181's) name the project by its GUID; the list row gives the full estimate key.
+        /// A project not in the list gets a key of its GUID alone (keys compare and name their flags by instance and
+        /// project ID).
+        /// </summary>
+        private static EstimateKeyPlus KeyForGuid(string projectGuid)
+        {
+            var project = ModelManager.LocalProjectListModel.GetProjectForGUID(projectGuid) as EstimateProjectListDisplayItem;
+            return project != null ? project.ToKeyPlus() : new EstimateKeyPlus(GlobalXm8StateWrapper.Xm8State.Instance, string.Empty, string.Empty, projectGuid);
+        }
+
         private static void FlattenEstimateInQueueProgressMessage(Intent intent, EstimateInQueueProgressMessage message)
         {
             intent.PutExtra(ProgressKey, message.Content);
-            intent.SetEstimateKey(message.EstKey);
+            intent.SetEstimateKey(KeyForGuid(message.ProjectGuid));
         }
 
         #endregion
@@ -239,7 +250,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 
         void HandleLocalSucceededProcessingEstimate(SucceededProcessingEstimateMessage message)
         {
-            var estKey = message.EstKey;
+            var estKey = KeyForGuid(message.ProjectGuid);
             ProjectProperties.SetIsLocalProcessing(estKey, false);
 
             // Loops because the same key may have been added to the upload set more than once;
@@ -253,12 +264,9 @@ namespace EldeRex.ProjectLists.LocalProjects
 
         void HandleQueueTaskProcessed(SucceededProcessingQueueItemMessage<IEstimateQueueTask> message)
         {
-            // Runs UpdateLastTimeSynced unless the type is both RejectEstimate and ReOpenEstimate
-            // at once, so every processed task type reaches it.
-            if (message.Content.Type != EstimateQueueTaskType.RejectEstimate || message.Content.Type != EstimateQueueTaskType.ReOpenEstimate)
-            {
-                UpdateLastTimeSynced(message.Content.EstKey);
-            }
+            // Every processed task type reaches UpdateLastTimeSynced (the built queue has no reject or
+            // re-open task).
+            UpdateLastTimeSynced(KeyForGuid(message.ProjectGuid));
         }
 
         bool HandleLocalErrorProcessingQueueItem(ErrorProcessingQueueItemMessage<IEstimateQueueTask> message)
@@ -266,7 +274,7 @@ namespace EldeRex.ProjectLists.LocalProjects
             // The project must be in the local list. The cast result is used without a null check,
             // so an unknown key or a different item type fails inside ToKeyPlus or on
             // estimate.ProfileCode.
-            var estimate = ModelManager.LocalProjectListModel.GetProject(message.Content.EstKey) as EstimateProjectListDisplayItem;
+            var estimate = ModelManager.LocalProjectListModel.GetProjectForGUID(message.Id) as EstimateProjectListDisplayItem;
             var estKey = estimate.ToKeyPlus();
 
             ProjectProperties.SetIsLocalProcessing(estKey, false);
@@ -306,7 +314,7 @@ namespace EldeRex.ProjectLists.LocalProjects
                     var syncQueueTaskException = exception as SyncQueueTaskException;
                     if (syncQueueTaskException != null && syncQueueTaskException.Error == SyncQueueTaskException.ErrorType.TooManyFailures)
                     {
-                        IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>().Remove(message.Content.EstKey.ToQueueIdentifier());
+                        IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>().Remove(message.Id);
                     }
 
                     ModelManager.LocalProjectListModel.RefreshList();
@@ -336,7 +344,7 @@ namespace EldeRex.ProjectLists.LocalProjects
         #region SendIntent
 
         /// <summary>
-        /// Broadcasts only for a network error or for a sync queue error other than GeneralError.
+        /// Broadcasts only for a network error or for a sync queue error.
         /// Any other exception, or none at all, sends nothing.
         /// </summary>
         private void SendErrorProcessingQueueIntent(ErrorProcessingQueueItemMessage<IEstimateQueueTask> message)
@@ -370,11 +378,9 @@ namespace EldeRex.ProjectLists.LocalProjects
             else if (exception is SyncQueueTaskException)
             {
 	            var syncException = exception as SyncQueueTaskException;
-	            if (syncException.Error != SyncQueueTaskException.ErrorType.GeneralError)
-	            {
-	                intent = new Intent(ProjectMessageError);
-	                intent.PutExtra(ErrorMessageKey, syncException.Message);
-				}
+	            // The built enum has no GeneralError (the one error the other version passed over).
+	            intent = new Intent(ProjectMessageError);
+	            intent.PutExtra(ErrorMessageKey, syncException.Message);
             }
 
             if (intent == null)
@@ -382,7 +388,7 @@ namespace EldeRex.ProjectLists.LocalProjects
                 return;
             }
 
-            intent.SetEstimateKey(message.Content.EstKey);
+            intent.SetEstimateKey(KeyForGuid(message.Id));
             LocalBroadcastManager.GetInstance(XactApplication.Instance).SendBroadcast(intent);
         }
 
@@ -437,7 +443,15 @@ namespace EldeRex.ProjectLists.LocalProjects
                 DeleteEstimateHandler = DeleteEstimate,
             };
 
-            saveAsHandler.UpdateNewProject(message.Content, message.NewEstimateData, message.InstanceId);
+            saveAsHandler.UpdateNewProject(OriginalKey(message), message.NewEstimateData, message.InstanceId);
+        }
+
+        /// <summary>
+        /// The built message (145's) names the project by its original code and profile.
+        /// </summary>
+        private static EstimateKeyPlus OriginalKey(ProjectUpdatedWithNewCodeMessage message)
+        {
+            return new EstimateKeyPlus(message.InstanceId ?? GlobalXm8StateWrapper.Xm8State.Instance, message.OriginalProfileCode, message.OriginalProjectCode, null);
         }
 
         /// <summary>

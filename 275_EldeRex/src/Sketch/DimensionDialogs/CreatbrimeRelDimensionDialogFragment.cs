@@ -56,7 +56,7 @@ namespace EldeRex.Sketch.DimensionDialogs
                 var controller = CurrentProjectModel.WorkspaceController;
                 // The grouping options for rooms come from a property whose default is
                 // GroupingType.Unknown, and new rooms start ungrouped.
-                var groupingTypeProperty = new Property(PropID.DefaultToNewConditionWhenAutoMoveCopy, GroupingType.Unknown, controller.IsMetric);
+                var groupingTypeProperty = new Property(PropID.GroupType, GroupingType.Unknown, controller.IsMetric);
                 _model.GroupingTypeProperty = groupingTypeProperty;
                 SetGroupingNamesFromProperty();
                 _model.GroupingType = GroupingType.Unknown;
@@ -139,19 +139,19 @@ namespace EldeRex.Sketch.DimensionDialogs
                 case AutoAddShape.Tray:
                     type = DimensionedRoomType.Tray;
                     break;
-                case AutoAddShape.Box:
+                case AutoAddShape.Flat:
                     type = DimensionedRoomType.Box;
                     break;
-                case AutoAddShape.IntersectingCubes:
+                case AutoAddShape.Angled:
                     type = DimensionedRoomType.IntersectingCubes;
                     break;
                 case AutoAddShape.LShaped:
                     type = DimensionedRoomType.LShaped;
                     break;
-                case AutoAddShape.Staircase:
+                case AutoAddShape.Stair:
                     type = DimensionedStairType.Staircase;
                     break;
-                case AutoAddShape.LShapedStaircase:
+                case AutoAddShape.LShapeStair:
                     type = DimensionedStairType.LShapedStaircase;
                     break;
                 case AutoAddShape.Gable:

@@ -68,7 +68,7 @@ namespace EldeRex.Sketch.DimensionDialogs
             if (type == DimensionDialogType.Room)
             {
                 // First throws if the sketch properties hold no grouping type entry.
-                var groupingTypeProperty = _loader.SketchPropertiesModel.Properties.First(prop => prop.ID == PropID.GROUPING_TYPE);
+                var groupingTypeProperty = _loader.SketchPropertiesModel.Properties.First(prop => prop.ID == PropID.GroupType);
 
                 _model.GroupingTypeProperty = groupingTypeProperty;
             }
@@ -106,7 +106,7 @@ namespace EldeRex.Sketch.DimensionDialogs
                     // Only keys the page already defines are copied; with metric units a slope
                     // value is converted from degrees before display.
                     if (group1.DimensionValues.ContainsKey(i.Key))
-                        group1.DimensionValues[i.Key].Value = IsMetric && i.Key == AutoAddValue.SLOPE ? SysCore.DegreesToSlope(i.Value) : i.Value;
+                        group1.DimensionValues[i.Key].Value = IsMetric && i.Key == AutoAddValue.Slope ? SysCore.DegreesToSlope(i.Value) : i.Value;
                 }
             }
         }

@@ -173,7 +173,7 @@ namespace EldeRex.Sketch.DimensionDialogs
         {
             // In metric projects roof slope is shown in whole degrees, e.g. a slope converted to
             // 26.6 displays as 27°.
-            if (isMetric && dimension.Type == AutoAddValue.RoofSlopeCode)
+            if (isMetric && dimension.Type == AutoAddValue.Slope)
                 return Math.Round(SysCore.SlopeToDegree(dimension.Value)) + "°";
 
             return property.PropType != PROP_TYPE.TEXT
@@ -212,17 +212,17 @@ namespace EldeRex.Sketch.DimensionDialogs
                     Property p;
                     switch (dimension.Type)
                     {
-                        case AutoAddValue.RoofSlopeCode:
-                            p = new Property(PropID.RoofPitch, IsMetric)
+                        case AutoAddValue.Slope:
+                            p = new Property(PropID.SlopeSingle, IsMetric)
                             {
                                 Value = dimension.Value,
                                 Max = defs.MaxRoofSlope,
                                 Min = defs.MinRoofSlope
                             };
                             break;
-                        case AutoAddValue.Pgm_Stair_Count:
-                        case AutoAddValue.Stair_Riser_Count:
-                            p = new Property(PropID.StairRiserCount, IsMetric)
+                        case AutoAddValue.LowerRiserCount:
+                        case AutoAddValue.UpperRiserCount:
+                            p = new Property(PropID.RISER_COUNT, IsMetric)
                             {
                                 Value = checked((int)dimension.Value),
                                 Max = defs.MaxRiserCount,
@@ -230,7 +230,7 @@ namespace EldeRex.Sketch.DimensionDialogs
                             };
                             break;
                         default:
-                            p = new Property(PropID.RefObjectHeight, IsMetric)
+                            p = new Property(PropID.Height, IsMetric)
                             {
                                 Value = dimension.Value,
                                 Max = defs.MaxRefObjHeight,
@@ -262,12 +262,14 @@ namespace EldeRex.Sketch.DimensionDialogs
                         ? dimension.Name
                         : $"{dimension.VariableId} {dimension.Name}";
 
+#if false // No version of AutoAddValue holds a program angle, so no page carries one.
                     // The first program angle keeps a control and an index but is hidden from the
                     // user.
                     if (dimension.Type == AutoAddValue.Pgm_Angle_1)
                     {
                         tv.SetVisibility(false);
                     }
+#endif
 
                     tv.Text = GetDimensionDisplayText(IsMetric, p, dimension);
                     groupContainer.AddView(tv);
@@ -478,11 +480,11 @@ namespace EldeRex.Sketch.DimensionDialogs
 
         protected bool IsStairs(AutoAddShape shape)
         {
-            return shape == AutoAddShape.STairs ||
-                   shape == AutoAddShape.SpiralStair ||
-                   shape == AutoAddShape.OpenRiser ||
-                   shape == AutoAddShape.U_ShapedStair ||
-                   shape == AutoAddShape.ExtraThreeUturnStair;
+            return shape == AutoAddShape.Stair ||
+                   shape == AutoAddShape.StairWithLanding ||
+                   shape == AutoAddShape.LShapeStair ||
+                   shape == AutoAddShape.TShapeStair ||
+                   shape == AutoAddShape.UShapeStair;
         }
 
         /// <summary>

@@ -255,7 +255,7 @@ namespace EldeRex.Sketch.GenerateWalls
         private void OnJoistHeightClickHandler(XactTextView view)
         {
             double joistHeight = _helper.GetJoistHeightInSKU(view.Text);
-            Property property = new Property(PropID.RoofMiscLength, joistHeight, _helper.IsMetric);
+            Property property = new Property(PropID.Height, joistHeight, _helper.IsMetric);
 
             // The joist range starts at 0 and is capped by the maximum ceiling height, with a step
             // of 127.

@@ -92,7 +92,7 @@ namespace EldeRex.Sketch.SelectionMenus
 
         private bool ShouldShowSketchSymbols()
         {
-            return ModelManager.CurrentProjectModel.EstimateData.IsAvailable(AvailableEnum.CSSKSYMBOLS);
+            return ModelManager.CurrentProjectModel.EstimateData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.SketchSymbolsList);
         }
 
         public void OnItemClicked(ISketchDropDownMenuData data)

@@ -232,13 +232,13 @@ namespace EldeRex.Sketch.SketchTools
                         {
                             // A generic opening that is not a wall opening shows a prompt to
                             // select a wall, yet it still enters opening-adjust mode.
-                            if (!sel.IsA(TID.WALL_OPENING))
+                            if (!sel.IsA(TID.WallOpening))
                             {
                                 Toast.MakeText(Context, RC.GetStr("SKETCH_SELECT_WALL_TO_ADJUST"), ToastLength.Long).Show();
                             }
                             workspaceController.SendSketchMessage(MID.sknMsgOPENING_ADJUST);
                         }
-                        else if (sel.IsA(TID.WALL_OPENING))
+                        else if (sel.IsA(TID.WallOpening))
                         {
                             // The undo point is recorded before measurement edit starts, so the
                             // later width change can be undone as one step.

@@ -184,10 +184,10 @@ namespace EldeRex.Sketch.SketchTools
 			option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_WALL), Resource.Drawable.sk_wall, RS.SKT_WALL, true, MESSAGE_ID.SKE_WALL);
 			wallCategory.AddToolToCategory(option);
 
-			option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_VERTEX), Resource.Drawable.sk_move_vertex, RS.VERTEX, false, MESSAGE_ID.EDIT_WALL_MOVE_CORNER);
+			option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_VERTEX), Resource.Drawable.sk_move_vertex, RS.VERTEX, false, MESSAGE_ID.MSG_VERTEX_OP);
 			wallCategory.AddToolToCategory(option);
 
-			option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_STANDARD_WALL), Resource.Drawable.wall_bubble_wiz_border, CoreRS.SKT_WOP_STANDARD, true, MESSAGE_ID.EDIT_ROOM_ADD_WALL_OPENING);
+			option = new Sketch2DTool(Resources.GetString(Resource.String.SK2DTOOL_ALT_STANDARD_WALL), Resource.Drawable.wall_bubble_wiz_border, CoreRS.SKT_WOP_STANDARD, true, MESSAGE_ID.MSG_MODE_ADD_WALL_OPENING);
 			wallCategory.AddToolToCategory(option);
 
 			wallCategory.CurrentTool = wallCategory.CategoryTools[wallCategory.CategoryTools.Count - 1];

@@ -45,7 +45,7 @@ namespace Ixdalor.Helpers.SketchHelpers
         {
             Levels.Add(levelData);
             _workspaceController.AddUndo();
-            _workspaceController.AddLevel(levelData.Name, levelData.Code, levelData.Elevation, addAbove, StructureType.AREA, out long levelID, false, -1);
+            _workspaceController.AddLevel(levelData.Name, levelData.Code, levelData.Elevation, addAbove, StructureType.None, out long levelID, false, -1);
             levelData.ID = levelID;
             IEnumerable<Level> levels = _workspaceModel.GetWrapDoc(_workspaceModel.AppDoc.CurrDocIndex).SktDoc.GetAllLevels();
             foreach (Level level in levels)
@@ -135,7 +135,7 @@ namespace Ixdalor.Helpers.SketchHelpers
                 string code = GenUniqueLevelCodeFromName(name, originalLevelPosition);
                 // Places the copy at the current level's floor elevation, passing the source ID so
                 // its contents are copied.
-                workspaceController.AddLevel(name, code, workspaceController.GetCurrentLevel().FloorElev, true, StructureType.AREA, out levelID, true, levelPropData.ID);
+                workspaceController.AddLevel(name, code, workspaceController.GetCurrentLevel().FloorElev, true, StructureType.None, out levelID, true, levelPropData.ID);
 
                 SelectLevel(levelPropData.ID);
             }
@@ -176,7 +176,7 @@ namespace Ixdalor.Helpers.SketchHelpers
             if (SelectedLevelID != id)
             {
                 _workspaceController.SetCurrentLevel(id);
-                _workspaceController.SendUINotification(UIUpdateFlags.UIUpdate_OptionsChange);
+                _workspaceController.SendUINotification(UINotification.UPDATE_LEVELS_TAB);
             }
             _workspaceController.SetDisplayAllLevels(false);
         }

@@ -59,7 +59,7 @@ namespace EldeRex.Sketch.SelectionMenus.Preferences
                 CreateDualOptionItem(SketchRS.SELECTIVE_VIEW_AREAS, MESSAGE_ID.SKE_SELECTIVE_VIEW_AREAS_SHOW, MESSAGE_ID.SKE_SELECTIVE_VIEW_AREAS_OUTLINE),
 
                 //on off
-                CreateOptionItem(SketchRS.BEARING_WALLS, MESSAGE_ID.SHOW_BEARING_WALLS_OVERLAY),
+                CreateOptionItem(SketchRS.BEARING_WALLS, MESSAGE_ID.MsgShowBearingWall),
                 CreateOptionItem(SketchRS.FOOTINGS, MESSAGE_ID.SKE_SHOW_FOOTINGS),
                 CreateOptionItem(SketchRS.VIEW_BTN_TEXT_FRAMING, MESSAGE_ID.SKE_SHOW_FRAMING),
 
@@ -179,9 +179,9 @@ namespace EldeRex.Sketch.SelectionMenus.Preferences
                     // The rounding is saved before the sketch is told, then measurements are reset
                     // and the UI is notified so displayed values use the new rounding.
                     _userPreferences.MsrRounding = option.Value;
-                    _controller.SendSketchMessage(MESSAGE_ID.SET_MEASUREMENT_ROUNDING, data);
+                    _controller.SendSketchMessage(MESSAGE_ID.SKE_MEASUREMENT_ROUNDING, data);
                     _controller.ResetMeasurements();
-                    _controller.SendUINotification(UINotification.MeasurementsUpdated);
+                    _controller.SendUINotification(UINotification.INVALIDATE);
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace Ixdalor.Helpers.States.Factories
                     return new SpinnerFieldState(id, RequiredField.ADM_TYPE_OF_EST);
 
                 case "DeductibleField":
-                    return new CurrencyFieldState(id, Shared.RequiredFields.Deductible);
+                    return new CurrencyFieldState(id);
 
                 case "FileNumberField":
                     return new EditTextFieldState(id, RequiredField.LOSS_INFO_ADJ_FILE_NO, StateType.EditText);
