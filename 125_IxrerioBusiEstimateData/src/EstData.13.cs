@@ -106,6 +106,8 @@ namespace Ixrerio.Busi.EstimateData
                                                      ProfileCode = Xm8State.ProfileCode,
                                                      UserPrefs = (Dictionary<string, object>)Xm8State.SketchOptions
                                                  };
+                // The host answers the sketch's state (IHost.StateVars) with the document's.
+                SketchHost.SketchState = sketchState;
                 _sketchDocument = sketchModule.CreateAppDocument(sketchState, SketchHost);
                 if (_sketchDocument == null)
                 {

@@ -24,6 +24,15 @@ namespace Ixrerio.Busi.EstimateData
             _estData = estData;
         }
 
+        /// <summary>
+        /// The state the estimate's sketch document is made with (EstData.LoadSketchDocument sets it), which this host
+        /// answers as IHost.StateVars (281's SketchOperations makes its temporary sketch objects on it).
+        /// </summary>
+        internal StateVariables SketchState
+        {
+            set { _stateVars = value; }
+        }
+
         // Named by Ixrerio.Busi's CollabUtils, which turns the sketch refresh off before each item it modifies;
         // no version of SketchClient held it, and nothing in the tree reads it.
         public bool RefreshSketch { get; set; } = true;

@@ -43,7 +43,16 @@ namespace Sketch.Interface
             // tried again on the next call.
             if (_docModule == null)
             {
-                Assembly appDll = Assembly.Load(DOC_DLL);
+                // Assembly.Load throws for a missing assembly (it never answers null), so the
+                // fallback below is reached through the catch.
+                Assembly appDll = null;
+                try
+                {
+                    appDll = Assembly.Load(DOC_DLL);
+                }
+                catch (FileNotFoundException)
+                {
+                }
                 if ((Object)appDll == null)
                 {
                     //Fall back to loading the app dll from the folder of this assembly

@@ -1,7 +1,10 @@
 // A plain stand-in of the Android API (Mono.Android's Android.App namespace) for running the app's own code under Mono.
 // Activities run their lifecycle calls plainly: ActivityHost (the host hook) creates the activity an Intent names,
 // gives it the Intent, and calls OnCreate, OnStart, OnResume; StartActivity records the Intent and hands it to the host;
-// Finish pauses, stops and destroys the activity and returns its result to the activity that started it for one.
+// Finish pauses, stops and destroys the activity and returns its result to the activity that started it for one; an
+// Intent with NewTask|ClearTask finishes the running activities before its own starts (Android clears the task). The
+// notification and connectivity services answer by default (NotificationManager records; ConnectivityManager: Wi-Fi).
+// The UI thread is the one that launches activities: RunOnUiThread from another thread posts to the UI queue.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -66,9 +69,14 @@ namespace Android.App
         const string RequestCodeExtra = "android.host.REQUEST_CODE";
         const string CallerExtra = "android.host.CALLER";
 
+        static System.Threading.Thread uiThread;
+        /// <summary>True on the UI thread: the thread that launches activities (or before any is launched).</summary>
+        public static bool IsUiThread => uiThread == null || uiThread == System.Threading.Thread.CurrentThread;
+
         /// <summary>Creates the activity the Intent names, gives it the Intent, and runs OnCreate, OnStart, OnPostCreate, OnResume.</summary>
         public static Activity Launch(Intent intent)
         {
+            uiThread = System.Threading.Thread.CurrentThread;
             var type = intent.Component?.Type ?? TypeResolver(intent.Component?.ClassName ?? "");
             if (type == null)
                 throw new InvalidOperationException("No activity class for " + intent);
@@ -80,6 +88,9 @@ namespace Android.App
                 if (caller >= 0 && caller < Running.Count)
                     resultTargets[activity] = new KeyValuePair<Activity, int>(Running[caller], intent.GetIntExtra(RequestCodeExtra, -1));
             }
+            if ((intent.Flags & (ActivityFlags.NewTask | ActivityFlags.ClearTask)) == (ActivityFlags.NewTask | ActivityFlags.ClearTask))
+                foreach (var running in Running.ToList())
+                    running.Finish();
             var top = Running.LastOrDefault(a => !a.IsFinishing);
             Running.Add(activity);
             top?.Pause();
@@ -142,6 +153,8 @@ namespace Android.App
                 case Context.LayoutInflaterService: return new LayoutInflater(context);
                 case Context.InputMethodService: return new Android.Views.InputMethods.InputMethodManager();
                 case Context.WindowService: return new WindowManager();
+                case Context.NotificationService: return new NotificationManager();
+                case Context.ConnectivityService: return new Android.Net.ConnectivityManager();
                 default: return null;
             }
         }
@@ -312,8 +325,9 @@ namespace Android.App
         public void FinishAffinity() { foreach (var a in ActivityHost.Running.ToList()) a.Finish(); }
         public void FinishAndRemoveTask() => Finish();
         public virtual void Recreate() { }
-        public void RunOnUiThread(Action action) => action();
-        public void RunOnUiThread(Java.Lang.IRunnable action) => action.Run();
+        /// <summary>As Android: runs the action now on the UI thread (the host's), else posts it to the UI queue.</summary>
+        public void RunOnUiThread(Action action) { if (ActivityHost.IsUiThread) action(); else ActivityHost.Post(action); }
+        public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
         public virtual void InvalidateOptionsMenu() { }
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }
         public void RequestPermissions(string[] permissions, int requestCode)

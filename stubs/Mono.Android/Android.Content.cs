@@ -1,6 +1,7 @@
 // A plain stand-in of the Android API (Mono.Android's Android.Content namespace) for running the app's own code under
 // Mono: a Context whose files live under the host's data folder (ActivityHost.DataDirectory), Intents that carry their
-// extras in a Bundle, SharedPreferences kept in memory per name, and StartActivity handed to the host hook.
+// extras in a Bundle, SharedPreferences kept, as Android keeps them, in DATA/shared_prefs/NAME.xml (Android's <map>
+// format: read at the first use of a name, written on each Commit/Apply), and StartActivity handed to the host hook.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -420,21 +421,68 @@ namespace Android.Content
         void OnSharedPreferenceChanged(ISharedPreferences sharedPreferences, string key);
     }
 
-    /// <summary>Shared preferences kept in memory, one store a name for the life of the process.</summary>
+    /// <summary>Shared preferences as Android keeps them: one store a name, in DATA/shared_prefs/NAME.xml
+    /// (ActivityHost.DataDirectory), read at its first use and written whole on each Commit/Apply.</summary>
     public sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
     {
         static readonly Dictionary<string, SharedPreferences> stores = new Dictionary<string, SharedPreferences>();
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
         readonly List<ISharedPreferencesOnSharedPreferenceChangeListener> listeners = new List<ISharedPreferencesOnSharedPreferenceChangeListener>();
+        readonly string file;
 
+        SharedPreferences(string file)
+        {
+            this.file = file;
+            if (!System.IO.File.Exists(file))
+                return;
+            foreach (var e in System.Xml.Linq.XDocument.Load(file).Root.Elements())
+            {
+                string key = (string)e.Attribute("name"), v = (string)e.Attribute("value");
+                switch (e.Name.LocalName)
+                {
+                    case "string": values[key] = e.Value; break;
+                    case "boolean": values[key] = bool.Parse(v); break;
+                    case "int": values[key] = int.Parse(v, System.Globalization.CultureInfo.InvariantCulture); break;
+                    case "long": values[key] = long.Parse(v, System.Globalization.CultureInfo.InvariantCulture); break;
+                    case "float": values[key] = float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); break;
+                    case "set": values[key] = e.Elements("string").Select(x => x.Value).ToList(); break;
+                }
+            }
+        }
+
+        /// <summary>The store of that name in the current data folder (a store a file: another data folder is
+        /// another install).</summary>
         public static SharedPreferences Get(string name)
         {
+            var file = System.IO.Path.Combine(ActivityHost.DataDirectory, "shared_prefs", (name ?? "") + ".xml");
             lock (stores)
             {
-                if (!stores.TryGetValue(name ?? "", out var s))
-                    stores[name ?? ""] = s = new SharedPreferences();
+                if (!stores.TryGetValue(file, out var s))
+                    stores[file] = s = new SharedPreferences(file);
                 return s;
             }
+        }
+
+        void Save()
+        {
+            var map = new System.Xml.Linq.XElement("map");
+            foreach (var kv in values)
+            {
+                var inv = System.Globalization.CultureInfo.InvariantCulture;
+                var name = new System.Xml.Linq.XAttribute("name", kv.Key);
+                switch (kv.Value)
+                {
+                    case string str: map.Add(new System.Xml.Linq.XElement("string", name, str)); break;
+                    case bool b: map.Add(new System.Xml.Linq.XElement("boolean", name, new System.Xml.Linq.XAttribute("value", b ? "true" : "false"))); break;
+                    case int i: map.Add(new System.Xml.Linq.XElement("int", name, new System.Xml.Linq.XAttribute("value", i.ToString(inv)))); break;
+                    case long l: map.Add(new System.Xml.Linq.XElement("long", name, new System.Xml.Linq.XAttribute("value", l.ToString(inv)))); break;
+                    case float f: map.Add(new System.Xml.Linq.XElement("float", name, new System.Xml.Linq.XAttribute("value", f.ToString("R", inv)))); break;
+                    case ICollection<string> set: map.Add(new System.Xml.Linq.XElement("set", name, set.Select(x => new System.Xml.Linq.XElement("string", x)))); break;
+                }
+            }
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+            using (var w = System.Xml.XmlWriter.Create(file, new System.Xml.XmlWriterSettings { Encoding = new System.Text.UTF8Encoding(false), Indent = true }))
+                new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", "yes"), map).Save(w);
         }
 
         public IDictionary<string, object> All { get { lock (values) return new Dictionary<string, object>(values); } }
@@ -475,6 +523,7 @@ namespace Android.Content
                     if (clear) owner.values.Clear();
                     foreach (var k in removed) { owner.values.Remove(k); keys.Add(k); }
                     foreach (var kv in changes) { owner.values[kv.Key] = kv.Value; keys.Add(kv.Key); }
+                    owner.Save();
                 }
                 foreach (var l in owner.listeners.ToList())
                     foreach (var k in keys)

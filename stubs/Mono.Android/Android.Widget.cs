@@ -1,6 +1,7 @@
 // A plain stand-in of the Android API (Mono.Android's Android.Widget namespace) for running the app's own code under
 // Mono: widgets keep the state the code (or their layout XML: text, hint, checked) sets; text changes run the text
-// watchers and filters; a checked change runs the listeners; adapters' views are made when the code asks for them.
+// watchers and filters; a checked change runs the listeners; adapters' views are made when the code asks for them; an
+// AdapterView's selection is reported to its listeners from the UI queue (Android reports it at the next layout).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -781,11 +782,15 @@ namespace Android.Widget
         public long SelectedItemId => SelectedItemPosition;
         public int Count => RawAdapter?.Count ?? 0;
         public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
+        /// <summary>Android reports the selection at the next layout: the listeners are called from the UI queue.</summary>
         public virtual void SetSelection(int position)
         {
             SelectedItemPosition = position;
-            itemSelectedListener?.OnItemSelected(this, null, position, position);
-            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, position, position));
+            Android.App.ActivityHost.Post(() =>
+            {
+                itemSelectedListener?.OnItemSelected(this, null, position, position);
+                ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, position, position));
+            });
         }
         public bool PerformItemClick(View view, int position, long id)
         {

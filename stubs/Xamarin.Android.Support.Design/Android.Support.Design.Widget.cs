@@ -124,7 +124,19 @@ namespace Android.Support.Design.Widget
         public const int LengthIndefinite = -2, LengthShort = -1, LengthLong = 0;
         readonly List<BaseCallback> callbacks = new List<BaseCallback>();
         Action<View> action;
-        Snackbar(View view, string text, int duration) { View = new FrameLayout(view.Context); Text = text; Duration = duration; }
+        readonly TextView textView;
+        /// <summary>Its view holds the message text and the action button under the design library's ids (snackbar_text,
+        /// snackbar_action), as the app's Resource class names them.</summary>
+        Snackbar(View view, string text, int duration)
+        {
+            var layout = new FrameLayout(view.Context);
+            textView = new TextView(view.Context) { Id = Android.Content.Res.Resources.IdOf("@id/snackbar_text"), Text = text };
+            layout.AddView(textView);
+            layout.AddView(new Button(view.Context) { Id = Android.Content.Res.Resources.IdOf("@id/snackbar_action") });
+            View = layout;
+            Text = text;
+            Duration = duration;
+        }
         public static Snackbar Make(View view, string text, int duration) => new Snackbar(view, text, duration);
         public static Snackbar Make(View view, int resId, int duration) => new Snackbar(view, view.Context.GetString(resId), duration);
         public static Snackbar Make(View view, Java.Lang.ICharSequence text, int duration) => new Snackbar(view, text?.ToString(), duration);
@@ -132,7 +144,7 @@ namespace Android.Support.Design.Widget
         public string Text { get; private set; }
         public int Duration { get; set; }
         public bool IsShown { get; private set; }
-        public Snackbar SetText(string message) { Text = message; return this; }
+        public Snackbar SetText(string message) { Text = message; textView.Text = message; return this; }
         public Snackbar SetAction(string text, Action<View> clickHandler) { action = clickHandler; return this; }
         public Snackbar SetAction(int resId, Action<View> clickHandler) { action = clickHandler; return this; }
         public Snackbar SetAction(string text, View.IOnClickListener listener) { action = v => listener.OnClick(v); return this; }

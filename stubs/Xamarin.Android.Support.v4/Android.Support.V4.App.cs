@@ -2,6 +2,7 @@
 // a FragmentManager transaction, on commit, attaches its fragments and runs their lifecycle calls (OnAttach, OnCreate,
 // OnCreateView into the container view found by id, OnViewCreated, OnActivityCreated, OnStart, OnResume), and removes
 // them in reverse (OnPause, OnStop, OnDestroyView, OnDestroy, OnDetach); the back stack undoes a transaction on pop.
+// JobIntentService.EnqueueWork runs the service's OnHandleWork from the host's UI queue.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -420,7 +421,19 @@ namespace Android.Support.V4.App
 
     public abstract class JobIntentService : Android.App.Service
     {
-        public static void EnqueueWork(Context context, Java.Lang.Class cls, int jobId, Intent work) => ActivityHost.StartService(context, work);
+        /// <summary>Records the work as a started service and, as the work queue's turn comes (the host's loop: the UI
+        /// queue), creates the service cls names and runs OnCreate, OnHandleWork(work), OnDestroy.</summary>
+        public static void EnqueueWork(Context context, Java.Lang.Class cls, int jobId, Intent work)
+        {
+            ActivityHost.StartService(context, work);
+            ActivityHost.Post(() =>
+            {
+                var service = (JobIntentService)Activator.CreateInstance(cls.Type, true);
+                service.OnCreate();
+                service.OnHandleWork(work);
+                service.OnDestroy();
+            });
+        }
         protected abstract void OnHandleWork(Intent intent);
         public override IBinder OnBind(Intent intent) => null;
     }

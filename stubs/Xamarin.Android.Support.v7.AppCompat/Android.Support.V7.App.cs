@@ -114,16 +114,21 @@ namespace Android.Support.V7.App
         public void SetMessage(string message) => Message = message;
         public void SetView(View view) => View = view;
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler);
+        readonly Dictionary<int, Button> buttonViews = new Dictionary<int, Button>();
+        /// <summary>The dialog's button of that DialogButtonType value: one per value, made on first ask, also for a
+        /// button no text was set for (Android keeps all three and hides the unused ones).</summary>
         public Button GetButton(int whichButton)
         {
-            if (!buttons.TryGetValue(whichButton, out var b)) return null;
-            var button = new Button(Context) { Text = b.Key };
-            button.Click += (s, e) => Click(whichButton);
+            if (!buttonViews.TryGetValue(whichButton, out var button))
+                buttonViews[whichButton] = button = new Button(Context) { Text = buttons.TryGetValue(whichButton, out var b) ? b.Key : null };
             return button;
         }
-        /// <summary>Clicks a button (DialogButtonType value): runs its handler and dismisses the dialog.</summary>
+        /// <summary>Clicks a button (DialogButtonType value): a Click handler the app put on the button runs instead of
+        /// the dialog's own (as on Android, where it replaces the button's listener); otherwise the button's handler
+        /// runs and the dialog is dismissed.</summary>
         public void Click(int whichButton)
         {
+            if (buttonViews.TryGetValue(whichButton, out var view) && (!view.Enabled || view.PerformClick())) return;
             if (buttons.TryGetValue(whichButton, out var b)) b.Value?.Invoke(this, new DialogClickEventArgs(whichButton));
             Dismiss();
         }

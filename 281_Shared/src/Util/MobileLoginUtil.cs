@@ -1,3 +1,6 @@
+// Added for the build (not a file of the original): the mobile login's server addresses that 275 (Preferences,
+// LoginFragment, AndroidSingleSignOnUtil) names and the tree lacks. Only the members those callers use; the
+// addresses are Core.Data's Urls defaults (the servers are not here).
 using System.Collections.Generic;
 using Core.Data;
 

@@ -16,8 +16,8 @@ namespace Ixrerio.Tests
         internal const double Foot = 1524.0; // sketch units a foot
 
         // A sketch with one level in its proposed structure (as Document.GetProposedStructure and
-        // GenerateDefView make them; the new-sketch template the program starts from is not in the
-        // tree) and a 12 x 10 foot flat room on it.
+        // GenerateDefView make them; the new-sketch template the program starts from holds none)
+        // and a 12 x 10 foot flat room on it.
         internal static WrapDocument NewSketchWithRoom(out Level level, out Room room)
         {
             var sv = new StateVariables();
