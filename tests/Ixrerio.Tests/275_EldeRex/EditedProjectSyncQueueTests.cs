@@ -43,6 +43,7 @@ namespace Ixrerio.Tests
         readonly Shared.Interfaces.IPreferenceFactory _savedPreferences = FactoryManager.PreferenceFactory;
         readonly Dictionary<Type, object> _savedSingles = new Dictionary<Type, object>(Registrations("_singleInstanceDictionary"));
         readonly Dictionary<Type, object> _savedMultis = new Dictionary<Type, object>(Registrations("_multiInstanceDictionary"));
+        readonly Shared.SyncQueue.QueueInitializer _savedQueueInitializer = Shared.SyncQueue.QueueInitializer.Instance;
         int? _savedInstanceId;
         string _guid;
 
@@ -149,6 +150,8 @@ namespace Ixrerio.Tests
             if (_savedInstanceId.HasValue)
                 Preferences.Instance.InstanceId = _savedInstanceId.Value;
             FactoryManager.PreferenceFactory = _savedPreferences;
+            // The queues' initializer is one for the process (InitQueues made it over this test's folder).
+            typeof(Shared.SyncQueue.QueueInitializer).GetProperty("Instance").SetValue(null, _savedQueueInitializer);
             GlobalXm8StateWrapper.Xm8State = _savedState;
             string reason;
             Core.Data.ApplicationData.SetApplicationInfo(_savedApplication, _savedComputerName, out reason);
