@@ -7,7 +7,7 @@ using Android.Runtime;
 
 namespace Android.Animation
 {
-    public interface ITimeInterpolator : IJavaObject { float GetInterpolation(float input); }
+    public interface ITimeInterpolator : IJavaObject { }
 
     public abstract class Animator : Java.Lang.Object
     {
@@ -15,14 +15,12 @@ namespace Android.Animation
         public event EventHandler AnimationStart;
         public event EventHandler AnimationEnd;
         public event EventHandler AnimationCancel;
-        public event EventHandler AnimationRepeat;
         public virtual long Duration { get; set; } = 300;
         public virtual long StartDelay { get; set; }
         public bool IsRunning { get; private set; }
         public bool IsStarted { get; private set; }
         public virtual Animator SetDuration(long duration) { Duration = duration; return this; }
         public virtual void SetInterpolator(ITimeInterpolator value) { }
-        public virtual void SetTarget(Java.Lang.Object target) { }
         public void AddListener(IAnimatorListener listener) => listeners.Add(listener);
         public void RemoveListener(IAnimatorListener listener) => listeners.Remove(listener);
         public void RemoveAllListeners() => listeners.Clear();
@@ -56,15 +54,6 @@ namespace Android.Animation
             void OnAnimationRepeat(Animator animation);
             void OnAnimationStart(Animator animation);
         }
-        public interface IAnimatorPauseListener : IJavaObject { void OnAnimationPause(Animator animation); void OnAnimationResume(Animator animation); }
-    }
-
-    public abstract class AnimatorListenerAdapter : Java.Lang.Object, Animator.IAnimatorListener
-    {
-        public virtual void OnAnimationCancel(Animator animation) { }
-        public virtual void OnAnimationEnd(Animator animation) { }
-        public virtual void OnAnimationRepeat(Animator animation) { }
-        public virtual void OnAnimationStart(Animator animation) { }
     }
 
     public class ValueAnimator : Animator
@@ -75,11 +64,9 @@ namespace Android.Animation
         public event EventHandler<AnimatorUpdateEventArgs> Update;
         public Java.Lang.Object AnimatedValue { get; private set; }
         public float AnimatedFraction { get; private set; }
-        public int RepeatCount { get; set; }
         public ValueAnimatorRepeatMode RepeatMode { get; set; }
         public static ValueAnimator OfFloat(params float[] values) => new ValueAnimator { floats = values };
         public static ValueAnimator OfInt(params int[] values) => new ValueAnimator { ints = values };
-        public static ValueAnimator OfObject(ITypeEvaluator evaluator, params Java.Lang.Object[] values) => new ValueAnimator();
         public void SetFloatValues(params float[] values) => floats = values;
         public void SetIntValues(params int[] values) => ints = values;
         public new ValueAnimator SetDuration(long duration) { Duration = duration; return this; }
@@ -112,7 +99,6 @@ namespace Android.Animation
     {
         readonly List<Animator> items = new List<Animator>();
         public void PlayTogether(params Animator[] items) => this.items.AddRange(items);
-        public void PlaySequentially(params Animator[] items) => this.items.AddRange(items);
         public Builder Play(Animator anim) { items.Add(anim); return new Builder(this); }
         public new AnimatorSet SetDuration(long duration) { Duration = duration; return this; }
         protected override void Run() { foreach (var a in items) a.Start(); }
@@ -125,23 +111,18 @@ namespace Android.Animation
             public Builder After(Animator anim) { set.items.Add(anim); return this; }
         }
     }
-
-    public interface ITypeEvaluator : IJavaObject { Java.Lang.Object Evaluate(float fraction, Java.Lang.Object startValue, Java.Lang.Object endValue); }
-    public class ArgbEvaluator : Java.Lang.Object, ITypeEvaluator { public Java.Lang.Object Evaluate(float fraction, Java.Lang.Object startValue, Java.Lang.Object endValue) => endValue; }
-    public class LayoutTransition : Java.Lang.Object { public void EnableTransitionType(LayoutTransitionType transitionType) { } }
-    public enum LayoutTransitionType { ChangeAppearing = 0, ChangeDisappearing = 1, Appearing = 2, Disappearing = 3, Changing = 4 }
+    public class LayoutTransition : Java.Lang.Object { }
 }
 
 namespace Android.Views.Animations
 {
     public interface IInterpolator : Android.Animation.ITimeInterpolator { }
-    public class LinearInterpolator : Java.Lang.Object, IInterpolator { public float GetInterpolation(float input) => input; }
-    public class AccelerateInterpolator : Java.Lang.Object, IInterpolator { public AccelerateInterpolator() { } public AccelerateInterpolator(float factor) { } public float GetInterpolation(float input) => input * input; }
-    public class DecelerateInterpolator : Java.Lang.Object, IInterpolator { public DecelerateInterpolator() { } public DecelerateInterpolator(float factor) { } public float GetInterpolation(float input) => 1 - (1 - input) * (1 - input); }
-    public class AccelerateDecelerateInterpolator : Java.Lang.Object, IInterpolator { public float GetInterpolation(float input) => input; }
-    public class OvershootInterpolator : Java.Lang.Object, IInterpolator { public OvershootInterpolator() { } public OvershootInterpolator(float tension) { } public float GetInterpolation(float input) => input; }
+    public class AccelerateInterpolator : Java.Lang.Object, IInterpolator { public AccelerateInterpolator() { } public AccelerateInterpolator(float factor) { } }
+    public class DecelerateInterpolator : Java.Lang.Object, IInterpolator { public DecelerateInterpolator() { } public DecelerateInterpolator(float factor) { } }
+    public class AccelerateDecelerateInterpolator : Java.Lang.Object, IInterpolator { }
+    public class OvershootInterpolator : Java.Lang.Object, IInterpolator { public OvershootInterpolator() { } public OvershootInterpolator(float tension) { } }
 
-    public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
+    public enum Dimension { Absolute = 0, RelativeToSelf = 1 }
 
     public enum ContentZorder { Normal = 0, Top = 1, Bottom = -1 }
 
@@ -149,14 +130,12 @@ namespace Android.Views.Animations
     {
         public event EventHandler<AnimationStartEventArgs> AnimationStart;
         public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-        public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
         IAnimationListener listener;
         public long Duration { get; set; }
         public long StartOffset { get; set; }
         public bool FillAfter { get; set; }
         public bool FillBefore { get; set; }
         public bool FillEnabled { get; set; }
-        public int RepeatCount { get; set; }
         public RepeatMode RepeatMode { get; set; }
         public IInterpolator Interpolator { get; set; }
         public virtual ContentZorder ZAdjustment { get; set; }
@@ -166,7 +145,6 @@ namespace Android.Views.Animations
         public void Reset() { HasStarted = HasEnded = false; }
         public void Cancel() => HasEnded = true;
         public void Start() => Run();
-        public void StartNow() => Run();
         /// <summary>Runs at once: start, then end.</summary>
         internal void Run()
         {
@@ -185,7 +163,6 @@ namespace Android.Views.Animations
         }
         public class AnimationStartEventArgs : EventArgs { public AnimationStartEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
         public class AnimationEndEventArgs : EventArgs { public AnimationEndEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
-        public class AnimationRepeatEventArgs : EventArgs { public AnimationRepeatEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
     }
 
     public enum RepeatMode { Restart = 1, Reverse = 2 }
@@ -201,29 +178,21 @@ namespace Android.Views.Animations
         public ScaleAnimation(float fromX, float toX, float fromY, float toY) { }
         public ScaleAnimation(float fromX, float toX, float fromY, float toY, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) { }
     }
-    public class RotateAnimation : Animation
-    {
-        public RotateAnimation(float fromDegrees, float toDegrees) { }
-        public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) { }
-    }
     public class AnimationSet : Animation
     {
         readonly List<Animation> animations = new List<Animation>();
         public AnimationSet(bool shareInterpolator) { }
-        public void AddAnimation(Animation a) => animations.Add(a);
     }
     public static class AnimationUtils
     {
         public static Animation LoadAnimation(Android.Content.Context context, int id) => new AlphaAnimation(1, 1);
-        public static IInterpolator LoadInterpolator(Android.Content.Context context, int id) => new LinearInterpolator();
-        public static long CurrentAnimationTimeMillis() => Android.OS.SystemClock.UptimeMillis();
     }
 }
 
 namespace Android.Views.InputMethods
 {
-    public enum ImeAction { ImeNull = 0, Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6, Previous = 7, ImeMaskAction = 255 }
-    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+    public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6 }
+    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1 }
     [Flags] public enum ShowFlags { Implicit = 1, Forced = 2 }
     [Flags] public enum ShowSoftInputFlags { None = 0, Implicit = 1, Forced = 2 }
 
@@ -235,15 +204,5 @@ namespace Android.Views.InputMethods
         public bool ShowSoftInput(View view, ShowSoftInputFlags flags) => true;
         public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
         public bool IsActive => false;
-        public bool IsAcceptingText => false;
-        public void RestartInput(View view) { }
     }
-
-    public class EditorInfo : Java.Lang.Object
-    {
-        public ImeAction ImeOptions;
-        public Android.Text.InputTypes InputType;
-    }
-
-    public interface IInputConnection : IJavaObject { }
 }

@@ -19,7 +19,7 @@ namespace Android.App
     /// <summary>The flags a view's SystemUiVisibility holds (the system UI flags are cast to it).</summary>
     [Flags] public enum StatusBarVisibility { Visible = 0, Hidden = 1 }
 
-    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+    public enum Result { Canceled = 0, Ok = -1 }
 
     /// <summary>
     /// The host's part: where the app's files live, the activities started (in order) and the running ones, the UI queue.
@@ -208,16 +208,9 @@ namespace Android.App
         public static Handler SynchronizationContext => new Handler();
         public override Context ApplicationContext => this;
         public virtual void OnCreate() { }
-        public virtual void OnTerminate() { }
         public virtual void OnLowMemory() { }
-        public virtual void OnTrimMemory(TrimMemory level) { }
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
-        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) { }
     }
-
-    public enum TrimMemory { Complete = 80, Moderate = 60, Background = 40, UiHidden = 20, RunningCritical = 15, RunningLow = 10, RunningModerate = 5 }
-
-    public interface IActivityLifecycleCallbacks : IJavaObject { }
 
     /// <summary>An activity whose lifecycle calls do the plain thing, driven by ActivityHost.</summary>
     [Register("android/app/Activity", DoNotGenerateAcw = true)]
@@ -249,11 +242,7 @@ namespace Android.App
         public string Title { get; set; }
         public virtual Java.Lang.ICharSequence TitleFormatted { get; set; }
         public View CurrentFocus => null;
-        public ComponentName CallingActivity => null;
         public ComponentName ComponentName => Intent?.Component;
-        public string LocalClassName => GetType().Name;
-        public int TaskId => 1;
-        public bool HasWindowFocus => IsResumed;
         public bool IsChangingConfigurations => false;
 
         internal void Create(Bundle state) { OnCreate(state); if (IsFinishing) return; OnStart(); OnPostCreate(state); }
@@ -287,17 +276,12 @@ namespace Android.App
         public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
         public virtual bool OnKeyUp(Keycode keyCode, KeyEvent e) => false;
         public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
-        public virtual bool DispatchKeyEvent(KeyEvent e) => false;
         public virtual void OnAttachedToWindow() { }
-        public virtual void OnWindowFocusChanged(bool hasFocus) { }
-        public virtual void OnUserInteraction() { }
         public virtual void OnLowMemory() { }
-        public virtual void OnTrimMemory(TrimMemory level) { }
 
         public virtual void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, null));
         public virtual void SetContentView(View view) { content = view; view.AttachTo(this); }
         public virtual void SetContentView(View view, ViewGroup.LayoutParams @params) { view.LayoutParameters = @params; SetContentView(view); }
-        public virtual void AddContentView(View view, ViewGroup.LayoutParams @params) => (content as ViewGroup)?.AddView(view, @params);
         public View ContentView => content;
         public virtual View FindViewById(int id) => content?.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
@@ -323,8 +307,6 @@ namespace Android.App
         }
 
         public void FinishAffinity() { foreach (var a in ActivityHost.Running.ToList()) a.Finish(); }
-        public void FinishAndRemoveTask() => Finish();
-        public virtual void Recreate() { }
         /// <summary>As Android: runs the action now on the UI thread (the host's), else posts it to the UI queue.</summary>
         public void RunOnUiThread(Action action) { if (ActivityHost.IsUiThread) action(); else ActivityHost.Post(action); }
         public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
@@ -334,8 +316,6 @@ namespace Android.App
             => OnRequestPermissionsResult(requestCode, permissions, permissions.Select(_ => Android.Content.PM.Permission.Granted).ToArray());
         public bool ShouldShowRequestPermissionRationale(string permission) => false;
         public void RegisterForContextMenu(View view) { }
-        public bool MoveTaskToBack(bool nonRoot) => true;
-        public void SetFinishOnTouchOutside(bool finish) { }
         public virtual void OnAttachFragment(Fragment fragment) { }
     }
 
@@ -380,7 +360,6 @@ namespace Android.App
         public bool IsShowing { get; private set; }
         public virtual Window Window { get; } = new Window();
         public LayoutInflater LayoutInflater => new LayoutInflater(Context);
-        public Activity OwnerActivity { get; set; }
         public event EventHandler DismissEvent;
         public event EventHandler CancelEvent;
         public void SetDismissMessage(Android.OS.Message msg) { }
@@ -486,14 +465,8 @@ namespace Android.App
         protected Service(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public Application Application => Application.Context as Application;
         public virtual void OnCreate() { }
-        public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
         public abstract IBinder OnBind(Intent intent);
-        public virtual bool OnUnbind(Intent intent) => false;
         public virtual void OnDestroy() { }
-        public void StopSelf() { }
-        public void StopSelf(int startId) { }
-        public void StartForeground(int id, Notification notification) { }
-        public void StopForeground(bool removeNotification) { }
     }
 
     public abstract class IntentService : Service
@@ -505,22 +478,15 @@ namespace Android.App
         public override IBinder OnBind(Intent intent) => null;
     }
 
-    public enum StartCommandResult { StickyCompatibility = 0, Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }
-    [Flags] public enum StartCommandFlags { Redelivery = 1, Retry = 2 }
-
     public class Notification : Java.Lang.Object { }
 
     /// <summary>Notifications are recorded, not shown.</summary>
     public class NotificationManager : Java.Lang.Object
     {
         public static readonly List<Notification> Posted = new List<Notification>();
-        public const int ImportanceDefault = 3;
-        public const int ImportanceHigh = 4;
-        public const int ImportanceLow = 2;
         public void Notify(int id, Notification notification) => Posted.Add(notification);
         public static NotificationManager FromContext(Context context) => context.GetSystemService(Context.NotificationService) as NotificationManager ?? new NotificationManager();
         public void Cancel(int id) { }
-        public void CancelAll() { }
         public void CreateNotificationChannel(NotificationChannel channel) { }
     }
 
@@ -543,14 +509,13 @@ namespace Android.App
         PendingIntent(Intent intent) { Intent = intent; }
         public Intent Intent { get; }
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
-        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
         public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
     }
 
     [Flags]
-    public enum PendingIntentFlags { OneShot = 0x40000000, NoCreate = 0x20000000, CancelCurrent = 0x10000000, UpdateCurrent = 0x8000000, Immutable = 0x4000000 }
+    public enum PendingIntentFlags { OneShot = 0x40000000, Immutable = 0x4000000 }
 
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2 }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class ActivityAttribute : Attribute
@@ -563,14 +528,8 @@ namespace Android.App
         public LaunchMode LaunchMode { get; set; }
         public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
         public Android.Views.SoftInput WindowSoftInputMode { get; set; }
-        public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
         public bool Exported { get; set; }
-        public bool NoHistory { get; set; }
-        public string ParentActivity { get; set; }
-        public Type ParentActivityType { get; set; }
         public string Permission { get; set; }
-        public string TaskAffinity { get; set; }
-        public bool ExcludeFromRecents { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
@@ -594,9 +553,6 @@ namespace Android.App
         public bool AllowBackup { get; set; }
         public bool LargeHeap { get; set; }
         public bool Debuggable { get; set; }
-        public bool HardwareAccelerated { get; set; }
-        public bool SupportsRtl { get; set; }
-        public string NetworkSecurityConfig { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -606,13 +562,6 @@ namespace Android.App
         public string[] Actions { get; }
         public string[] Categories { get; set; }
         public string DataScheme { get; set; }
-        public string DataHost { get; set; }
-        public string DataMimeType { get; set; }
-        public string DataPathPattern { get; set; }
-        public string DataPathPrefix { get; set; }
-        public string[] DataSchemes { get; set; }
-        public string[] DataMimeTypes { get; set; }
-        public string[] DataPathPatterns { get; set; }
         public string Label { get; set; }
         public string Icon { get; set; }
         public int Priority { get; set; }
@@ -625,25 +574,5 @@ namespace Android.App
         public string Name { get; }
         public string Value { get; set; }
         public string Resource { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class UsesPermissionAttribute : Attribute
-    {
-        public UsesPermissionAttribute(string name) { Name = name; }
-        public string Name { get; }
-    }
-
-    public class Instrumentation : Java.Lang.Object { }
-
-    public class ActivityManager : Java.Lang.Object
-    {
-        public class MemoryInfo : Java.Lang.Object
-        {
-            public long AvailMem;
-            public long TotalMem;
-            public bool LowMemory;
-        }
-        public void GetMemoryInfo(MemoryInfo outInfo) { }
     }
 }

@@ -86,14 +86,7 @@ namespace Android.Content.Res
 
         public virtual string GetString(int id) => Unescape(Resolve(Value("string", id).Value, "string"));
         public virtual string GetString(int id, params Java.Lang.Object[] formatArgs) => Java.Lang.String.Format(GetString(id), formatArgs);
-        public Java.Lang.ICharSequence GetTextFormatted(int id) => new Java.Lang.String(GetString(id));
         public string GetText(int id) => GetString(id);
-        public string GetQuantityString(int id, int quantity, params Java.Lang.Object[] formatArgs)
-        {
-            var e = Value("plurals", id);
-            var item = e.Elements("item").FirstOrDefault(i => (string)i.Attribute("quantity") == (quantity == 1 ? "one" : "other")) ?? e.Elements("item").Last();
-            return Java.Lang.String.Format(Unescape(item.Value), formatArgs);
-        }
         public string[] GetStringArray(int id)
         {
             var n = NameOf(id);
@@ -120,14 +113,9 @@ namespace Android.Content.Res
             return float.Parse(number, CultureInfo.InvariantCulture) * (text.EndsWith("dp") || text.EndsWith("dip") || text.EndsWith("sp") ? DisplayMetrics.Density : 1);
         }
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
-        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => new Android.Graphics.Drawables.ColorDrawable();
         public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) => GetDrawable(id);
-        public string GetResourceEntryName(int id) => NameOf(id)?.Value ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
-        public string GetResourceName(int id) => ActivityHost() + ":" + NameOf(id)?.Key + "/" + GetResourceEntryName(id);
         public int GetIdentifier(string name, string defType, string defPackage) => ids.TryGetValue(defType + "/" + name, out var id) ? id : 0;
-        public Stream OpenRawResource(int id) => File.OpenRead(FileOf(id));
-        public global::System.Xml.XmlReader GetXml(int id) => global::System.Xml.XmlReader.Create(FileOf(id));
         static string ActivityHost() => Android.App.ActivityHost.PackageName;
 
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
@@ -147,7 +135,6 @@ namespace Android.Content.Res
             public TypedArray ObtainStyledAttributes(int resid, int[] attrs) => new TypedArray();
             public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray();
             public bool ResolveAttribute(int resid, Android.Util.TypedValue outValue, bool resolveRefs) => false;
-            public void ApplyStyle(int resId, bool force) { }
         }
     }
 
@@ -155,8 +142,6 @@ namespace Android.Content.Res
     public class TypedArray : Java.Lang.Object
     {
         public int Length() => 0;
-        public int IndexCount => 0;
-        public int GetIndex(int at) => at;
         public bool HasValue(int index) => false;
         public string GetString(int index) => null;
         public Java.Lang.ICharSequence GetText(int index) => null;
@@ -166,8 +151,6 @@ namespace Android.Content.Res
         public float GetFloat(int index, float defValue) => defValue;
         public float GetDimension(int index, float defValue) => defValue;
         public int GetDimensionPixelSize(int index, int defValue) => defValue;
-        public int GetDimensionPixelOffset(int index, int defValue) => defValue;
-        public int GetLayoutDimension(int index, int defValue) => defValue;
         public int GetResourceId(int index, int defValue) => defValue;
         /// <summary>Xamarin's binding hands the colour back as a Color.</summary>
         public Android.Graphics.Color GetColor(int index, int defValue) => new Android.Graphics.Color(defValue);
@@ -196,7 +179,7 @@ namespace Android.Content.Res
 
     public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2, Square = 3 }
     [Flags] public enum ScreenLayout { SizeMask = 15, SizeUndefined = 0, SizeSmall = 1, SizeNormal = 2, SizeLarge = 3, SizeXlarge = 4, LongMask = 48, LongYes = 32 }
-    [Flags] public enum UiMode { TypeMask = 15, NightMask = 48, NightNo = 16, NightYes = 32 }
+    [Flags] public enum UiMode { NightNo = 16 }
 
     public class Configuration : Java.Lang.Object
     {
@@ -216,25 +199,20 @@ namespace Android.Content.Res
         public int SmallestScreenWidthDp { get; set; } = 411;
         public int DensityDpi { get; set; } = 420;
         public float FontScale { get; set; } = 1;
-        public bool IsLayoutSizeAtLeast(ScreenLayout size) => (ScreenLayout & ScreenLayout.SizeMask) >= size;
     }
 }
 
 namespace Android.Content.PM
 {
     public enum Permission { Denied = -1, Granted = 0 }
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, Locked = 14, FullSensor = 10 }
-    [Flags] public enum ConfigChanges { Orientation = 128, ScreenSize = 1024, KeyboardHidden = 32, Keyboard = 16, Locale = 4, ScreenLayout = 256, UiMode = 512, SmallestScreenSize = 2048 }
-    [Flags] public enum PackageInfoFlags { Activities = 1, MetaData = 128, Permissions = 4096, Signatures = 64, MatchDefaultOnly = 65536 }
+    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Sensor = 4, SensorLandscape = 6, SensorPortrait = 7, Locked = 14 }
+    [Flags] public enum PackageInfoFlags { Activities = 1, MetaData = 128, Permissions = 4096, MatchDefaultOnly = 65536 }
 
     /// <summary>The package manager: the app is the only package; nothing else is installed and no other activity resolves.</summary>
     public class PackageManager : Java.Lang.Object
     {
         internal static readonly PackageManager Instance = new PackageManager();
-        public const string FeatureCamera = "android.hardware.camera";
-        public const string FeatureCameraAny = "android.hardware.camera.any";
         public const string FeatureTelephony = "android.hardware.telephony";
-        public const string FeatureBluetoothLe = "android.hardware.bluetooth_le";
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
         {
             if (packageName != Android.App.ActivityHost.PackageName) throw new NameNotFoundException(packageName);
@@ -242,7 +220,6 @@ namespace Android.Content.PM
             return new PackageInfo { PackageName = packageName, VersionName = v.ToString(), VersionCode = v.Major };
         }
         public PackageInfo GetPackageInfo(string packageName, int flags) => GetPackageInfo(packageName, (PackageInfoFlags)flags);
-        public ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags) => new ApplicationInfo { PackageName = packageName, MetaData = new Android.OS.Bundle() };
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) => new List<ResolveInfo>();
         public bool HasSystemFeature(string name) => false;
         public Intent GetLaunchIntentForPackage(string packageName) => null;
@@ -257,9 +234,6 @@ namespace Android.Content.PM
         public string PackageName;
         public string VersionName;
         public int VersionCode;
-        public long LongVersionCode => VersionCode;
-        public long FirstInstallTime;
-        public long LastUpdateTime;
     }
 
     public class ApplicationInfo : Java.Lang.Object

@@ -11,7 +11,7 @@ using Android.Runtime;
 
 namespace Android.Content
 {
-    public enum FileCreationMode { Private = 0, WorldReadable = 1, WorldWriteable = 2, Append = 32768, MultiProcess = 4 }
+    public enum FileCreationMode { Private = 0, Append = 32768 }
 
     /// <summary>Which button of a dialog (Android's values).</summary>
     public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
@@ -19,9 +19,8 @@ namespace Android.Content
     [Flags]
     public enum ActivityFlags
     {
-        NewTask = 0x10000000, ClearTask = 0x8000, ClearTop = 0x4000000, SingleTop = 0x20000000, NoHistory = 0x40000000,
-        GrantReadUriPermission = 1, GrantWriteUriPermission = 2, ReorderToFront = 0x20000, NoAnimation = 0x10000,
-        ExcludeFromRecents = 0x800000, ForwardResult = 0x2000000, MultipleTask = 0x8000000,
+        NewTask = 0x10000000, ClearTask = 0x8000, ClearTop = 0x4000000, SingleTop = 0x20000000,
+        GrantReadUriPermission = 1, ReorderToFront = 0x20000, NoAnimation = 0x10000,
     }
 
     [Register("android/content/Context", DoNotGenerateAcw = true)]
@@ -36,16 +35,6 @@ namespace Android.Content
         public const string SensorService = "sensor";
         public const string NotificationService = "notification";
         public const string LocationService = "location";
-        public const string TelephonyService = "phone";
-        public const string ClipboardService = "clipboard";
-        public const string AudioService = "audio";
-        public const string AlarmService = "alarm";
-        public const string VibratorService = "vibrator";
-        public const string DownloadService = "download";
-        public const string KeyguardService = "keyguard";
-        public const string PowerService = "power";
-        public const string StorageService = "storage";
-        public const string ActivityService = "activity";
 
         protected Context() { }
         protected Context(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
@@ -61,14 +50,11 @@ namespace Android.Content
         public virtual Java.IO.File CacheDir => ActivityHost.Dir("cache");
         public virtual Java.IO.File ExternalCacheDir => ActivityHost.Dir("external-cache");
         public virtual Java.IO.File GetExternalFilesDir(string type) => ActivityHost.Dir(type == null ? "external-files" : "external-files/" + type);
-        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => ActivityHost.Dir("app_" + name);
-        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(ActivityHost.Dir("databases"), name);
         public virtual Android.Content.PM.ApplicationInfo ApplicationInfo => new Android.Content.PM.ApplicationInfo { DataDir = ActivityHost.DataDirectory };
 
         public virtual string GetString(int resId) => Resources.GetString(resId);
         public virtual string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
         public string GetText(int resId) => Resources.GetString(resId);
-        public Java.Lang.ICharSequence GetTextFormatted(int resId) => new Java.Lang.String(Resources.GetString(resId));
         public virtual Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
         public virtual Android.Graphics.Color GetColor(int id) => Resources.GetColor(id);
         public virtual Android.Content.Res.TypedArray ObtainStyledAttributes(int[] attrs) => new Android.Content.Res.TypedArray();
@@ -84,7 +70,6 @@ namespace Android.Content
         public virtual void StartActivity(Intent intent, Bundle options) => ActivityHost.StartActivity(this, intent, -1, options);
         public void StartActivity(Type type) => StartActivity(new Intent(this, type));
         public virtual ComponentName StartService(Intent service) { ActivityHost.StartService(this, service); return service.Component; }
-        public virtual bool StopService(Intent service) => true;
         public virtual bool BindService(Intent service, IServiceConnection conn, Bind flags) => false;
         public virtual void UnbindService(IServiceConnection conn) { }
         public virtual void SendBroadcast(Intent intent) => ActivityHost.SendBroadcast(this, intent);
@@ -93,16 +78,12 @@ namespace Android.Content
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { ActivityHost.RegisterReceiver(this, receiver, filter); return null; }
         public virtual void UnregisterReceiver(BroadcastReceiver receiver) => ActivityHost.UnregisterReceiver(receiver);
         public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
-        public virtual Android.Content.PM.Permission CheckCallingOrSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
         public virtual bool DeleteFile(string name) { var f = new Java.IO.File(FilesDir, name); return f.Delete(); }
-        public virtual System.IO.Stream OpenFileOutput(string name, FileCreationMode mode) => System.IO.File.Open(new Java.IO.File(FilesDir, name).AbsolutePath, mode == FileCreationMode.Append ? System.IO.FileMode.Append : System.IO.FileMode.Create);
-        public virtual System.IO.Stream OpenFileInput(string name) => System.IO.File.OpenRead(new Java.IO.File(FilesDir, name).AbsolutePath);
-        public virtual void GrantUriPermission(string toPackage, Android.Net.Uri uri, ActivityFlags modeFlags) { }
         public virtual Android.Views.Display Display => new Android.Views.Display();
     }
 
     [Flags]
-    public enum Bind { AutoCreate = 1, DebugUnbind = 2, NotForeground = 4, AboveClient = 8, AllowOomManagement = 16, WaivePriority = 32, Important = 64, AdjustWithActivity = 128 }
+    public enum Bind { }
 
     public interface IServiceConnection : IJavaObject
     {
@@ -116,7 +97,6 @@ namespace Android.Content
         public ContextWrapper(Context baseContext) { BaseContext = baseContext; }
         protected ContextWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public Context BaseContext { get; private set; }
-        protected virtual void AttachBaseContext(Context @base) { BaseContext = @base; }
     }
 
     public class ComponentName : Java.Lang.Object
@@ -127,7 +107,6 @@ namespace Android.Content
         public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
         public string PackageName { get; }
         public string ClassName { get; }
-        public string ShortClassName => ClassName;
         /// <summary>The managed class named, where the component was named by its type.</summary>
         public Type Type { get; }
         public string FlattenToString() => PackageName + "/" + ClassName;
@@ -138,34 +117,16 @@ namespace Android.Content
     public class Intent : Java.Lang.Object, IParcelable
     {
         public const string ActionView = "android.intent.action.VIEW";
-        public const string ActionSend = "android.intent.action.SEND";
-        public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
         public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionDial = "android.intent.action.DIAL";
         public const string ActionCall = "android.intent.action.CALL";
-        public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionEdit = "android.intent.action.EDIT";
-        public const string ActionPick = "android.intent.action.PICK";
-        public const string ActionGetContent = "android.intent.action.GET_CONTENT";
-        public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
-        public const string ActionInsert = "android.intent.action.INSERT";
         public const string ActionAirplaneModeChanged = "android.intent.action.AIRPLANE_MODE";
-        public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
-        public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
         public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
-        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
-        public const string CategoryOpenable = "android.intent.category.OPENABLE";
         public const string ExtraText = "android.intent.extra.TEXT";
-        public const string ExtraSubject = "android.intent.extra.SUBJECT";
-        public const string ExtraEmail = "android.intent.extra.EMAIL";
-        public const string ExtraCc = "android.intent.extra.CC";
-        public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraTitle = "android.intent.extra.TITLE";
-        public const string ExtraMimeTypes = "android.intent.extra.MIME_TYPES";
-        public const string ExtraAllowMultiple = "android.intent.extra.ALLOW_MULTIPLE";
-        public const string ExtraLocalOnly = "android.intent.extra.LOCAL_ONLY";
 
         readonly HashSet<string> categories = new HashSet<string>();
         Bundle extras;
@@ -202,15 +163,9 @@ namespace Android.Content
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent AddCategory(string category) { categories.Add(category); return this; }
         public Intent SetPackage(string packageName) { Package = packageName; return this; }
-        public Intent SetComponent(ComponentName component) { Component = component; return this; }
-        public Intent SetClass(Context packageContext, Type type) { Component = new ComponentName(packageContext, type); return this; }
-        public Intent SetClassName(Context packageContext, string className) { Component = new ComponentName(packageContext, className); return this; }
-        public Intent SetClassName(string packageName, string className) { Component = new ComponentName(packageName, className); return this; }
-        public bool HasCategory(string category) => categories.Contains(category);
         public bool HasExtra(string name) => extras != null && extras.ContainsKey(name);
         public Intent PutExtras(Bundle extras) { if (extras != null) X.PutAll(extras); return this; }
         public Intent PutExtras(Intent src) { if (src?.extras != null) X.PutAll(src.extras); return this; }
-        public Intent ReplaceExtras(Bundle extras) { this.extras = extras == null ? null : new Bundle(extras); return this; }
         public void RemoveExtra(string name) => extras?.Remove(name);
         public Intent PutExtra(string name, string value) { X.PutString(name, value); return this; }
         public Intent PutExtra(string name, bool value) { X.PutBoolean(name, value); return this; }
@@ -229,25 +184,14 @@ namespace Android.Content
         public Intent PutExtra(string name, Java.Lang.ICharSequence value) { X.PutCharSequence(name, value); return this; }
         public Intent PutExtra(string name, IParcelable[] value) { X.PutParcelableArray(name, value); return this; }
         public Intent PutStringArrayListExtra(string name, IList<string> value) { X.PutStringArrayList(name, value); return this; }
-        public Intent PutIntegerArrayListExtra(string name, IList<Java.Lang.Integer> value) { X.PutIntegerArrayList(name, value); return this; }
-        public Intent PutParcelableArrayListExtra(string name, IList<IParcelable> value) { X.PutParcelableArrayList(name, value); return this; }
         public string GetStringExtra(string name) => extras?.GetString(name);
         public bool GetBooleanExtra(string name, bool defaultValue) => extras == null ? defaultValue : extras.GetBoolean(name, defaultValue);
         public int GetIntExtra(string name, int defaultValue) => extras == null ? defaultValue : extras.GetInt(name, defaultValue);
-        public long GetLongExtra(string name, long defaultValue) => extras == null ? defaultValue : extras.GetLong(name, defaultValue);
-        public double GetDoubleExtra(string name, double defaultValue) => extras == null ? defaultValue : extras.GetDouble(name, defaultValue);
-        public float GetFloatExtra(string name, float defaultValue) => extras == null ? defaultValue : extras.GetFloat(name, defaultValue);
         public Bundle GetBundleExtra(string name) => extras?.GetBundle(name);
         public string[] GetStringArrayExtra(string name) => extras?.GetStringArray(name);
         public int[] GetIntArrayExtra(string name) => extras?.GetIntArray(name);
-        public long[] GetLongArrayExtra(string name) => extras?.GetLongArray(name);
         public IList<string> GetStringArrayListExtra(string name) => extras?.GetStringArrayList(name);
-        public IList<Java.Lang.Integer> GetIntegerArrayListExtra(string name) => extras?.GetIntegerArrayList(name);
         public Java.Lang.Object GetParcelableExtra(string name) => extras?.GetParcelable(name);
-        public IList<IParcelable> GetParcelableArrayListExtra(string name) => extras?.GetParcelableArrayList(name);
-        public Java.IO.ISerializable GetSerializableExtra(string name) => extras?.GetSerializable(name);
-        public Java.Lang.ICharSequence GetCharSequenceExtra(string name) => extras?.GetCharSequence(name);
-        public ComponentName ResolveActivity(Android.Content.PM.PackageManager pm) => Component;
 
         public static Intent CreateChooser(Intent target, string title) => new Intent(ActionChooser).PutExtra("android.intent.extra.INTENT", target).PutExtra(ExtraTitle, title);
         public static Intent CreateChooser(Intent target, Java.Lang.ICharSequence title) => CreateChooser(target, title?.ToString());
@@ -264,8 +208,6 @@ namespace Android.Content
         public int ItemCount => items.Count;
         public Item GetItemAt(int index) => items[index];
         public void AddItem(Item item) => items.Add(item);
-        public static ClipData NewPlainText(string label, string text) => new ClipData(label, new[] { "text/plain" }, new Item(text));
-        public static ClipData NewRawUri(string label, Android.Net.Uri uri) => new ClipData(label, null, new Item(uri));
         public class Item : Java.Lang.Object
         {
             public Item(string text) { Text = text; }
@@ -288,13 +230,8 @@ namespace Android.Content
         /// <summary>A null port matches any port.</summary>
         public void AddDataAuthority(string host, string port) => authorities.Add(port == null ? host : host + ":" + port);
         public void AddDataPath(string path, Android.OS.Pattern type) => paths.Add(new Android.OS.PatternMatcher(path, type));
-        public int CountDataSchemes() => schemes.Count;
-        public string GetDataScheme(int index) => schemes[index];
-        public int CountDataPaths() => paths.Count;
         public Android.OS.PatternMatcher GetDataPath(int index) => paths[index];
         public bool HasAction(string action) => actions.Contains(action);
-        public int CountActions() => actions.Count;
-        public string GetAction(int index) => actions[index];
         public int Priority { get; set; }
     }
 
@@ -304,7 +241,6 @@ namespace Android.Content
         protected BroadcastReceiver() { }
         protected BroadcastReceiver(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public abstract void OnReceive(Context context, Intent intent);
-        public bool IsInitialStickyBroadcast => false;
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
@@ -350,10 +286,8 @@ namespace Android.Content
     {
         internal static readonly ContentResolver Instance = new ContentResolver();
         public System.IO.Stream OpenInputStream(Android.Net.Uri uri) => System.IO.File.OpenRead(uri.Path);
-        public System.IO.Stream OpenOutputStream(Android.Net.Uri uri) => System.IO.File.Open(uri.Path, System.IO.FileMode.Create);
         public Android.OS.ParcelFileDescriptor OpenFileDescriptor(Android.Net.Uri uri, string mode) => new Android.OS.ParcelFileDescriptor(uri.Path);
         public string GetType(Android.Net.Uri uri) => null;
-        public void TakePersistableUriPermission(Android.Net.Uri uri, ActivityFlags modeFlags) { }
         public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => null;
         public int Delete(Android.Net.Uri url, string where, string[] selectionArgs) => 0;
         public Android.Net.Uri Insert(Android.Net.Uri url, ContentValues values) => null;
@@ -378,7 +312,7 @@ namespace Android.Content
     public interface IDialogInterfaceOnDismissListener : IJavaObject { void OnDismiss(IDialogInterface dialog); }
     public interface IDialogInterfaceOnCancelListener : IJavaObject { void OnCancel(IDialogInterface dialog); }
     public interface IDialogInterfaceOnShowListener : IJavaObject { void OnShow(IDialogInterface dialog); }
-    public interface IDialogInterfaceOnKeyListener : IJavaObject { bool OnKey(IDialogInterface dialog, Android.Views.Keycode keyCode, Android.Views.KeyEvent e); }
+    public interface IDialogInterfaceOnKeyListener : IJavaObject { }
     public interface IDialogInterfaceOnMultiChoiceClickListener : IJavaObject { void OnClick(IDialogInterface dialog, int which, bool isChecked); }
 
     public class DialogClickEventArgs : EventArgs
@@ -398,8 +332,6 @@ namespace Android.Content
         long GetLong(string key, long defValue);
         string GetString(string key, string defValue);
         ICollection<string> GetStringSet(string key, ICollection<string> defValues);
-        void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
-        void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
     }
 
     public interface ISharedPreferencesEditor : IJavaObject
@@ -495,8 +427,6 @@ namespace Android.Content
         public long GetLong(string key, long defValue) => Read(key, defValue);
         public string GetString(string key, string defValue) => Read(key, defValue);
         public ICollection<string> GetStringSet(string key, ICollection<string> defValues) => Read(key, defValues);
-        public void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Add(listener);
-        public void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Remove(listener);
 
         sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
         {

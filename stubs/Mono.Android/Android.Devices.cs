@@ -20,7 +20,6 @@ namespace Android.Media
         public bool IsPlaying { get; private set; }
         public int Duration { get; private set; }
         public int CurrentPosition { get; private set; }
-        public bool Looping { get; set; }
         public string DataSource { get; private set; }
         public event EventHandler Completion;
         public event EventHandler Prepared;
@@ -30,12 +29,7 @@ namespace Android.Media
         public void SetDataSource(string path) => DataSource = path;
         public void SetDataSource(Context context, Android.Net.Uri uri) => DataSource = uri?.ToString();
         public void SetDataSource(Java.IO.FileDescriptor fd) => DataSource = "fd";
-        public void SetAudioStreamType(Stream streamtype) { }
-        public void SetAudioAttributes(AudioAttributes attributes) { }
-        public void SetVolume(float leftVolume, float rightVolume) { }
-        public void SetDisplay(ISurfaceHolder sh) { }
         public void Prepare() { prepared?.OnPrepared(this); Prepared?.Invoke(this, EventArgs.Empty); }
-        public void PrepareAsync() => Android.App.ActivityHost.Post(Prepare);
         public void Start()
         {
             IsPlaying = true;
@@ -48,21 +42,20 @@ namespace Android.Media
         public void SeekTo(int msec) => CurrentPosition = msec;
         public void SetOnCompletionListener(IOnCompletionListener listener) => completion = listener;
         public void SetOnPreparedListener(IOnPreparedListener listener) => prepared = listener;
-        public void SetOnErrorListener(IOnErrorListener listener) => error = listener;
         public interface IOnCompletionListener : IJavaObject { void OnCompletion(MediaPlayer mp); }
         public interface IOnPreparedListener : IJavaObject { void OnPrepared(MediaPlayer mp); }
         public interface IOnErrorListener : IJavaObject { bool OnError(MediaPlayer mp, MediaError what, int extra); }
         public class ErrorEventArgs : EventArgs { public bool Handled { get; set; } public MediaError What { get; set; } public int Extra { get; set; } }
     }
 
-    public enum MediaError { Unknown = 1, ServerDied = 100, Io = -1004, Malformed = -1007, Unsupported = -1010, TimedOut = -110 }
-    public enum MediaRecorderInfo { Unknown = 1, MaxDurationReached = 800, MaxFilesizeReached = 801 }
-    public enum Stream { VoiceCall = 0, System = 1, Ring = 2, Music = 3, Alarm = 4, Notification = 5 }
-    public enum AudioSource { Default = 0, Mic = 1, Camcorder = 5, VoiceRecognition = 6 }
-    public enum OutputFormat { Default = 0, ThreeGpp = 1, Mpeg4 = 2, AmrNb = 3, AacAdts = 6 }
-    public enum AudioEncoder { Default = 0, AmrNb = 1, AmrWb = 2, Aac = 3, HeAac = 4 }
+    public enum MediaError { Unknown = 1 }
+    public enum MediaRecorderInfo { Unknown = 1, MaxDurationReached = 800 }
+    public enum Stream { System = 1, Alarm = 4, Notification = 5 }
+    public enum AudioSource { Default = 0, Mic = 1 }
+    public enum OutputFormat { Default = 0, ThreeGpp = 1, Mpeg4 = 2, AmrNb = 3 }
+    public enum AudioEncoder { Default = 0, AmrNb = 1 }
     public enum VideoSource { Default = 0, Camera = 1, Surface = 2 }
-    public enum VideoEncoder { Default = 0, H263 = 1, H264 = 2, Mpeg4Sp = 3 }
+    public enum VideoEncoder { Default = 0, H264 = 2 }
 
     /// <summary>A recorder with no microphone or camera: Start writes an empty output file, Stop ends it.</summary>
     public class MediaRecorder : Java.Lang.Object
@@ -79,8 +72,6 @@ namespace Android.Media
         public void SetVideoSize(int width, int height) { }
         public void SetVideoFrameRate(int rate) { }
         public void SetVideoEncodingBitRate(int bitRate) { }
-        public void SetAudioEncodingBitRate(int bitRate) { }
-        public void SetAudioSamplingRate(int samplingRate) { }
         public void SetOrientationHint(int degrees) { }
         public void SetPreviewDisplay(Surface sv) { }
         public void SetCamera(Android.Hardware.Camera c) { }
@@ -95,9 +86,6 @@ namespace Android.Media
         public int MaxAmplitude => 0;
         public interface IOnInfoListener : IJavaObject { void OnInfo(MediaRecorder mr, MediaRecorderInfo what, int extra); }
     }
-
-    public class AudioAttributes : Java.Lang.Object { }
-    public class AudioManager : Java.Lang.Object { public int GetStreamVolume(Stream streamType) => 0; }
 
     public class ExifInterface : Java.Lang.Object
     {
@@ -136,12 +124,6 @@ namespace Android.Media
             + (type == RingtoneType.Notification ? "notification_sound" : type == RingtoneType.Alarm ? "alarm_alert" : "ringtone"));
     }
 
-    public class MediaScannerConnection : Java.Lang.Object
-    {
-        public static void ScanFile(Context context, string[] paths, string[] mimeTypes, IOnScanCompletedListener callback) { }
-        public interface IOnScanCompletedListener : IJavaObject { void OnScanCompleted(string path, Android.Net.Uri uri); }
-    }
-
     public class MediaMetadataRetriever : Java.Lang.Object
     {
         public void SetDataSource(string path) { }
@@ -152,7 +134,7 @@ namespace Android.Media
         public void Release() { }
     }
 
-    public enum MetadataKey { Duration = 9, VideoWidth = 18, VideoHeight = 19, VideoRotation = 24 }
+    public enum MetadataKey { Duration = 9 }
 }
 
 namespace Android.Hardware
@@ -178,37 +160,23 @@ namespace Android.Hardware
         public class Parameters : Java.Lang.Object
         {
             public IList<Size> SupportedPreviewSizes => new List<Size>();
-            public IList<Size> SupportedPictureSizes => new List<Size>();
             public IList<Size> SupportedVideoSizes => new List<Size>();
-            public IList<string> SupportedFocusModes => new List<string>();
-            public string FocusMode { get; set; }
             public void SetPreviewSize(int width, int height) { }
-            public void SetPictureSize(int width, int height) { }
             public void SetRotation(int rotation) { }
         }
         public class Size : Java.Lang.Object { public int Width; public int Height; }
     }
 
     public enum CameraFacing { Back = 0, Front = 1 }
-    public enum SensorType { Accelerometer = 1, MagneticField = 2, Orientation = 3, Gyroscope = 4, RotationVector = 11, Gravity = 9 }
-    public enum SensorDelay { Fastest = 0, Game = 1, Ui = 2, Normal = 3 }
-    public enum SensorStatus { Unreliable = 0, AccuracyLow = 1, AccuracyMedium = 2, AccuracyHigh = 3 }
+    public enum SensorType { Accelerometer = 1, MagneticField = 2, Orientation = 3, Gyroscope = 4, Gravity = 9 }
 
     /// <summary>No sensors: GetDefaultSensor answers null and listeners never hear anything.</summary>
     public class SensorManager : Java.Lang.Object
     {
         public Sensor GetDefaultSensor(SensorType type) => null;
-        public bool RegisterListener(ISensorEventListener listener, Sensor sensor, SensorDelay rate) => false;
-        public void UnregisterListener(ISensorEventListener listener) { }
-        public void UnregisterListener(ISensorEventListener listener, Sensor sensor) { }
-        public static bool GetRotationMatrix(float[] r, float[] i, float[] gravity, float[] geomagnetic) => false;
-        public static float[] GetOrientation(float[] r, float[] values) => values;
-        public static void GetRotationMatrixFromVector(float[] r, float[] rotationVector) { }
     }
 
     public class Sensor : Java.Lang.Object { public SensorType Type { get; set; } }
-    public class SensorEvent : Java.Lang.Object { public Sensor Sensor; public IList<float> Values = new List<float>(); public long Timestamp; }
-    public interface ISensorEventListener : IJavaObject { void OnAccuracyChanged(Sensor sensor, SensorStatus accuracy); void OnSensorChanged(SensorEvent e); }
 }
 
 namespace Android.Locations
@@ -221,17 +189,7 @@ namespace Android.Locations
         public string Provider { get; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public double Altitude { get; set; }
-        public float Accuracy { get; set; }
         public long Time { get; set; }
-        public bool HasAccuracy => Accuracy > 0;
-        public float DistanceTo(Location dest)
-        {
-            const double R = 6371000;
-            double dLat = (dest.Latitude - Latitude) * Math.PI / 180, dLon = (dest.Longitude - Longitude) * Math.PI / 180;
-            double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) + Math.Cos(Latitude * Math.PI / 180) * Math.Cos(dest.Latitude * Math.PI / 180) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
-            return (float)(R * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a)));
-        }
     }
 
     /// <summary>No location provider is enabled and no fix is known.</summary>
@@ -239,45 +197,27 @@ namespace Android.Locations
     {
         public const string GpsProvider = "gps", NetworkProvider = "network", PassiveProvider = "passive";
         public bool IsProviderEnabled(string provider) => false;
-        public Location GetLastKnownLocation(string provider) => null;
-        public IList<string> GetProviders(bool enabledOnly) => new List<string>();
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) { }
-        public void RemoveUpdates(ILocationListener listener) { }
     }
 
-    public enum Availability { OutOfService = 0, TemporarilyUnavailable = 1, Available = 2 }
+    public enum Availability { Available = 2 }
     public interface ILocationListener : IJavaObject
     {
-        void OnLocationChanged(Location location);
-        void OnProviderDisabled(string provider);
-        void OnProviderEnabled(string provider);
-        void OnStatusChanged(string provider, Availability status, Android.OS.Bundle extras);
     }
 
     /// <summary>No geocoder service is present.</summary>
     public class Geocoder : Java.Lang.Object
     {
         public Geocoder(Context context) { }
-        public static bool IsPresent => false;
-        public IList<Address> GetFromLocation(double latitude, double longitude, int maxResults) => new List<Address>();
         public IList<Address> GetFromLocationName(string locationName, int maxResults) => new List<Address>();
-        public System.Threading.Tasks.Task<IList<Address>> GetFromLocationAsync(double latitude, double longitude, int maxResults) => System.Threading.Tasks.Task.FromResult<IList<Address>>(new List<Address>());
-        public System.Threading.Tasks.Task<IList<Address>> GetFromLocationNameAsync(string locationName, int maxResults) => System.Threading.Tasks.Task.FromResult<IList<Address>>(new List<Address>());
     }
 
     public class Address : Java.Lang.Object
     {
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public string Locality { get; set; }
-        public string AdminArea { get; set; }
         public string PostalCode { get; set; }
         public string CountryCode { get; set; }
-        public string CountryName { get; set; }
-        public string Thoroughfare { get; set; }
-        public string SubThoroughfare { get; set; }
-        public int MaxAddressLineIndex => -1;
-        public string GetAddressLine(int index) => null;
     }
 }
 
@@ -287,16 +227,14 @@ namespace Android.Telephony
     public class TelephonyManager : Java.Lang.Object
     {
         public static TelephonyManager FromContext(Context context) => new TelephonyManager();
-        public string NetworkOperatorName => "";
-        public string Line1Number => null;
         public PhoneType PhoneType => PhoneType.None;
         public SimState SimState => SimState.Absent;
         public void Listen(PhoneStateListener listener, PhoneStateListenerFlags events) { }
     }
 
-    public enum PhoneType { None = 0, Gsm = 1, Cdma = 2, Sip = 3 }
+    public enum PhoneType { None = 0 }
     public enum SimState { Unknown = 0, Absent = 1, Ready = 5 }
-    [Flags] public enum PhoneStateListenerFlags { None = 0, SignalStrengths = 256, CallState = 32, ServiceState = 1, DataConnectionState = 64 }
+    [Flags] public enum PhoneStateListenerFlags { None = 0, SignalStrengths = 256 }
 
     public class PhoneStateListener : Java.Lang.Object
     {
@@ -306,13 +244,10 @@ namespace Android.Telephony
     public class SignalStrength : Java.Lang.Object
     {
         public int Level => 0;
-        public int GsmSignalStrength => 99;
-        public bool IsGsm => false;
     }
 
     public static class PhoneNumberUtils
     {
-        public static string FormatNumber(string source, string defaultCountryIso) => source;
         public static string NormalizeNumber(string phoneNumber) => new string(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(phoneNumber ?? "", c => char.IsDigit(c) || c == '+')));
     }
 }
@@ -323,16 +258,10 @@ namespace Android.Speech
     public class SpeechRecognizer : Java.Lang.Object
     {
         public static bool IsRecognitionAvailable(Context context) => false;
-        public static SpeechRecognizer CreateSpeechRecognizer(Context context) => new SpeechRecognizer();
-        public void SetRecognitionListener(IRecognitionListener listener) { }
         public void StartListening(Intent recognizerIntent) { }
         public void StopListening() { }
         public void Cancel() { }
-        public void Destroy() { }
-        public const string ResultsRecognition = "results_recognition";
     }
-
-    public interface IRecognitionListener : IJavaObject { }
 
     public static class RecognizerIntent
     {
@@ -340,10 +269,6 @@ namespace Android.Speech
         public const string ExtraResults = "android.speech.extra.RESULTS";
         public const string ExtraPartialResults = "android.speech.extra.PARTIAL_RESULTS";
         public const string ExtraLanguage = "android.speech.extra.LANGUAGE";
-        public const string ExtraLanguageModel = "android.speech.extra.LANGUAGE_MODEL";
-        public const string LanguageModelFreeForm = "free_form";
-        public const string ExtraPrompt = "android.speech.extra.PROMPT";
-        public const string ExtraMaxResults = "android.speech.extra.MAX_RESULTS";
     }
 }
 
@@ -360,7 +285,6 @@ namespace Android.Accounts
     public class AccountManager : Java.Lang.Object
     {
         public static AccountManager Get(Context context) => new AccountManager();
-        public Account[] GetAccounts() => new Account[0];
         public Account[] GetAccountsByType(string type) => new Account[0];
         /// <summary>No authenticator is here: the future's Result throws AuthenticatorException.</summary>
         public IAccountManagerFuture GetAuthToken(Account account, string authTokenType, Android.OS.Bundle options, Android.App.Activity activity, IAccountManagerCallback callback, Android.OS.Handler handler) => new NoAuthenticatorFuture();
@@ -369,7 +293,6 @@ namespace Android.Accounts
         sealed class NoAuthenticatorFuture : Java.Lang.Object, IAccountManagerFuture
         {
             public bool IsCancelled => false;
-            public bool IsDone => true;
             public bool Cancel(bool mayInterruptIfRunning) => false;
             public Java.Lang.Object Result => throw new AuthenticatorException("No authenticator for this account type.");
         }
@@ -378,7 +301,6 @@ namespace Android.Accounts
     public interface IAccountManagerFuture : IJavaObject
     {
         bool IsCancelled { get; }
-        bool IsDone { get; }
         bool Cancel(bool mayInterruptIfRunning);
         Java.Lang.Object Result { get; }
     }
@@ -406,25 +328,17 @@ namespace Android.Accounts
 
 namespace Android.Provider
 {
-    public enum ThumbnailKind { MiniKind = 1, FullScreenKind = 2, MicroKind = 3 }
+    public enum ThumbnailKind { MicroKind = 3 }
 
     public static class Settings
     {
         public const string ActionApplicationDetailsSettings = "android.settings.APPLICATION_DETAILS_SETTINGS";
-        public const string ActionSettings = "android.settings.SETTINGS";
-        public const string ActionWifiSettings = "android.settings.WIFI_SETTINGS";
-        public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
         public static class Global
         {
             public const string AirplaneModeOn = "airplane_mode_on";
             public static int GetInt(ContentResolver cr, string name, int def) => def;
             public static int GetInt(ContentResolver cr, string name) => 0;
             public static string GetString(ContentResolver cr, string name) => null;
-        }
-        public static class Secure
-        {
-            public const string AndroidId = "android_id";
-            public static string GetString(ContentResolver resolver, string name) => name == AndroidId ? "0000000000000000" : null;
         }
         public static class System
         {
@@ -434,18 +348,12 @@ namespace Android.Provider
 
     public static class MediaStore
     {
-        public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
-        public const string ActionVideoCapture = "android.media.action.VIDEO_CAPTURE";
-        public const string ExtraOutput = "output";
-        public const string ExtraVideoQuality = "android.intent.extra.videoQuality";
-        public const string ExtraDurationLimit = "android.intent.extra.durationLimit";
         public static class Images
         {
             public static class Media
             {
                 public static readonly Android.Net.Uri ExternalContentUri = Android.Net.Uri.Parse("content://media/external/images/media");
                 public static Android.Graphics.Bitmap GetBitmap(ContentResolver cr, Android.Net.Uri url) => Android.Graphics.BitmapFactory.DecodeFile(url.Path);
-                public static string InsertImage(ContentResolver cr, string imagePath, string name, string description) => null;
                 public static Android.Database.ICursor Query(ContentResolver cr, Android.Net.Uri uri, string[] projection, string where, string orderBy) => cr.Query(uri, projection, where, null, orderBy);
                 public static class InterfaceConsts { public const string Id = "_id"; public const string Data = "_data"; public const string DateTaken = "datetaken"; }
             }
@@ -462,19 +370,5 @@ namespace Android.Provider
                 public static readonly Android.Net.Uri ExternalContentUri = Android.Net.Uri.Parse("content://media/external/video/media");
             }
         }
-        public static class MediaColumns
-        {
-            public const string Data = "_data", DisplayName = "_display_name", Size = "_size", MimeType = "mime_type";
-        }
-    }
-
-    public static class OpenableColumns
-    {
-        public const string DisplayName = "_display_name", Size = "_size";
-    }
-
-    public static class ContactsContract
-    {
-        public static class Contacts { public static readonly Android.Net.Uri ContentUri = Android.Net.Uri.Parse("content://com.android.contacts/contacts"); }
     }
 }

@@ -39,7 +39,6 @@ namespace Android.Graphics
         public static int GetRedComponent(int color) => (color >> 16) & 255;
         public static int GetGreenComponent(int color) => (color >> 8) & 255;
         public static int GetBlueComponent(int color) => color & 255;
-        public static int GetAlphaComponent(int color) => (color >> 24) & 255;
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color Black => new Color(unchecked((int)0xFF000000));
         public static Color Transparent => new Color(0);
@@ -48,8 +47,6 @@ namespace Android.Graphics
         public static Color Blue => new Color(unchecked((int)0xFF0000FF));
         public static Color Yellow => new Color(unchecked((int)0xFFFFFF00));
         public static Color Magenta => new Color(unchecked((int)0xFFFF00FF));
-        public static Color Cyan => new Color(unchecked((int)0xFF00FFFF));
-        public static Color Gray => new Color(unchecked((int)0xFF888888));
         public static Color LightGray => new Color(unchecked((int)0xFFCCCCCC));
         public static Color DarkGray => new Color(unchecked((int)0xFF444444));
         public static Color LightBlue => new Color(unchecked((int)0xFFADD8E6));
@@ -95,7 +92,6 @@ namespace Android.Graphics
         public bool Contains(int x, int y) => x >= Left && x < Right && y >= Top && y < Bottom;
         public bool Contains(Rect r) => Left < Right && Top < Bottom && Left <= r.Left && Top <= r.Top && Right >= r.Right && Bottom >= r.Bottom;
         public void Offset(int dx, int dy) { Left += dx; Right += dx; Top += dy; Bottom += dy; }
-        public void Inset(int dx, int dy) { Left += dx; Right -= dx; Top += dy; Bottom -= dy; }
         public void SetEmpty() => Set(0, 0, 0, 0);
         public bool Intersect(Rect r) { if (Left < r.Right && r.Left < Right && Top < r.Bottom && r.Top < Bottom) { Set(Math.Max(Left, r.Left), Math.Max(Top, r.Top), Math.Min(Right, r.Right), Math.Min(Bottom, r.Bottom)); return true; } return false; }
     }
@@ -116,13 +112,11 @@ namespace Android.Graphics
         public void Set(RectF r) => Set(r.Left, r.Top, r.Right, r.Bottom);
         public bool Contains(float x, float y) => x >= Left && x < Right && y >= Top && y < Bottom;
         public void Offset(float dx, float dy) { Left += dx; Right += dx; Top += dy; Bottom += dy; }
-        public void Inset(float dx, float dy) { Left += dx; Right -= dx; Top += dy; Bottom -= dy; }
-        public void Union(float x, float y) { Left = Math.Min(Left, x); Top = Math.Min(Top, y); Right = Math.Max(Right, x); Bottom = Math.Max(Bottom, y); }
     }
 
-    public enum Format { Unknown = 0, Rgba8888 = 1, Rgb565 = 4, Translucent = -3, Opaque = -1 }
+    public enum Format { Unknown = 0 }
 
-    [Flags] public enum PaintFlags { AntiAlias = 1, FilterBitmap = 2, Dither = 4, UnderlineText = 8, StrikeThruText = 16, FakeBoldText = 32 }
+    [Flags] public enum PaintFlags { AntiAlias = 1, FilterBitmap = 2, Dither = 4, UnderlineText = 8 }
 
     public class Paint : Java.Lang.Object
     {
@@ -154,14 +148,8 @@ namespace Android.Graphics
         public ColorFilter SetColorFilter(ColorFilter filter) { ColorFilter = filter; return filter; }
         /// <summary>Back to a new paint's settings.</summary>
         public void Reset() { var p = new Paint(); Color = p.Color; Alpha = p.Alpha; StrokeWidth = p.StrokeWidth; TextSize = p.TextSize; Flags = p.Flags; AntiAlias = Dither = FilterBitmap = LinearText = SubpixelText = false; Typeface = null; Shader = null; ColorFilter = null; Xfermode = null; PathEffect = null; TextAlign = Align.Left; StrokeCap = Cap.Butt; StrokeJoin = Join.Miter; style = Style.Fill; }
-        public Style GetStyle() => style;
         Style style = Style.Fill;
         public void SetStyle(Style style) => this.style = style;
-        public void SetStrokeCap(Cap cap) => StrokeCap = cap;
-        public void SetStrokeJoin(Join join) => StrokeJoin = join;
-        public void SetTextAlign(Align align) => TextAlign = align;
-        public void SetShadowLayer(float radius, float dx, float dy, Color shadowColor) { }
-        public void SetARGB(int a, int r, int g, int b) => Color = Color.Argb(a, r, g, b);
         public float MeasureText(string text) => (text?.Length ?? 0) * TextSize * 0.5f;
         public void GetTextBounds(string text, int start, int end, Rect bounds) => bounds.Set(0, (int)-TextSize, (int)MeasureText(text.Substring(start, end - start)), 0);
         public float Ascent() => -TextSize * 0.8f;
@@ -181,7 +169,6 @@ namespace Android.Graphics
     public class ColorFilter : Java.Lang.Object { }
     public class PorterDuffColorFilter : ColorFilter { public PorterDuffColorFilter(Color color, PorterDuff.Mode mode) { } }
     public class Xfermode : Java.Lang.Object { }
-    public class PorterDuffXfermode : Xfermode { public PorterDuffXfermode(PorterDuff.Mode mode) { } }
     public class PathEffect : Java.Lang.Object { }
     public class DashPathEffect : PathEffect { public DashPathEffect(float[] intervals, float phase) { } }
     public class CornerPathEffect : PathEffect { public CornerPathEffect(float radius) { } }
@@ -196,7 +183,6 @@ namespace Android.Graphics
         public TypefaceStyle Style { get; }
         public static readonly Typeface Default = new Typeface(TypefaceStyle.Normal);
         public static readonly Typeface DefaultBold = new Typeface(TypefaceStyle.Bold);
-        public static readonly Typeface SansSerif = new Typeface(TypefaceStyle.Normal);
         public static readonly Typeface Monospace = new Typeface(TypefaceStyle.Normal);
         public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface(style);
         public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(style);
@@ -212,12 +198,8 @@ namespace Android.Graphics
         public Path(Path src) { }
         public void MoveTo(float x, float y) { }
         public void LineTo(float x, float y) { }
-        public void QuadTo(float x1, float y1, float x2, float y2) { }
         public void CubicTo(float x1, float y1, float x2, float y2, float x3, float y3) { }
-        public void ArcTo(RectF oval, float startAngle, float sweepAngle) { }
-        public void AddRect(RectF rect, Direction dir) { }
         public void AddCircle(float x, float y, float radius, Direction dir) { }
-        public void AddRoundRect(RectF rect, float rx, float ry, Direction dir) { }
         public void AddOval(RectF oval, Direction dir) { }
         public void AddArc(RectF oval, float startAngle, float sweepAngle) { }
         public void Close() { }
@@ -225,7 +207,6 @@ namespace Android.Graphics
         public void Offset(float dx, float dy) { }
         public void Transform(Matrix matrix) { }
         public void Transform(Matrix matrix, Path dst) { }
-        public void ComputeBounds(RectF bounds, bool exact) { }
         public bool IsEmpty => true;
         public sealed class Direction : Java.Lang.Object { public static readonly Direction Cw = new Direction(), Ccw = new Direction(); }
     }
@@ -241,17 +222,10 @@ namespace Android.Graphics
         public bool PostTranslate(float dx, float dy) => true;
         public bool PostRotate(float degrees) => true;
         public bool PostRotate(float degrees, float px, float py) => true;
-        public bool PreScale(float sx, float sy) => true;
-        public bool PreTranslate(float dx, float dy) => true;
         public void SetScale(float sx, float sy) { }
-        public void SetTranslate(float dx, float dy) { }
         public void SetRotate(float degrees) { }
         public void SetRotate(float degrees, float px, float py) { }
-        public void MapPoints(float[] pts) { }
-        public bool MapRect(RectF rect) => true;
-        public bool Invert(Matrix inverse) => true;
         public void GetValues(float[] values) { for (int i = 0; i < values.Length && i < 9; i++) values[i] = i % 4 == 0 ? 1 : 0; }
-        public void SetValues(float[] values) { }
         public const int MscaleX = 0, MskewX = 1, MtransX = 2, MskewY = 3, MscaleY = 4, MtransY = 5;
     }
 
@@ -274,12 +248,10 @@ namespace Android.Graphics
         public bool ClipRect(Rect rect) => true;
         public bool ClipRect(RectF rect) => true;
         public bool ClipRect(float left, float top, float right, float bottom) => true;
-        public bool ClipPath(Path path) => true;
         public void DrawColor(Color color) { }
         public void DrawColor(Color color, PorterDuff.Mode mode) { }
         public void DrawPath(Path path, Paint paint) { }
         public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
-        public void DrawLines(float[] pts, Paint paint) { }
         public void DrawRect(Rect r, Paint paint) { }
         public void DrawRect(RectF rect, Paint paint) { }
         public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
@@ -290,7 +262,6 @@ namespace Android.Graphics
         public bool GetClipBounds(Rect bounds) { bounds.Set(0, 0, Width, Height); return Width > 0 && Height > 0; }
         public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
         public void DrawOval(RectF oval, Paint paint) { }
-        public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
         public void DrawText(string text, float x, float y, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) { }
@@ -305,7 +276,6 @@ namespace Android.Graphics
         internal Bitmap(int width, int height) { Width = width; Height = height; }
         public int Width { get; }
         public int Height { get; }
-        public int ByteCount => Width * Height * 4;
         public bool IsRecycled { get; private set; }
         public void Recycle() => IsRecycled = true;
         public bool Compress(CompressFormat format, int quality, Stream stream) => true;
@@ -318,7 +288,6 @@ namespace Android.Graphics
         /// <summary>Bitmaps made by CreateBitmap are mutable; decoded ones are not.</summary>
         public bool IsMutable { get; internal set; }
         public Bitmap Copy(Config config, bool isMutable) => new Bitmap(Width, Height) { IsMutable = isMutable };
-        public void EraseColor(Color c) { }
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height) { IsMutable = true };
         public static Bitmap CreateBitmap(Bitmap source) => new Bitmap(source.Width, source.Height);
         public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height) => new Bitmap(width, height);
@@ -351,9 +320,6 @@ namespace Android.Graphics
             public int InSampleSize = 1;
             public int OutWidth;
             public int OutHeight;
-            public string OutMimeType;
-            public Bitmap.Config InPreferredConfig;
-            public bool InMutable;
             public bool InScaled;
         }
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => DecodeByteArray(data, offset, length, null);
@@ -417,7 +383,6 @@ namespace Android.Graphics.Drawables
         public virtual void Draw(Canvas canvas) { }
         public virtual void SetColorFilter(ColorFilter colorFilter) { }
         public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
-        public void ClearColorFilter() { }
         public void SetTint(int tintColor) { }
         public void SetTintList(Android.Content.Res.ColorStateList tint) { }
         public Drawable Mutate() => this;
@@ -425,9 +390,6 @@ namespace Android.Graphics.Drawables
         public bool SetLevel(int level) { var changed = Level != level; Level = level; return changed; }
         public Drawable Current => this;
         public bool SetState(int[] stateSet) => false;
-        public void InvalidateSelf() { }
-        public ConstantState GetConstantState() => null;
-        public abstract class ConstantState : Java.Lang.Object { public abstract Drawable NewDrawable(); }
     }
 
     public class ColorDrawable : Drawable
@@ -452,18 +414,16 @@ namespace Android.Graphics.Drawables
         public enum Orientation { TopBottom, TrBl, RightLeft, BrTl, BottomTop, BlTr, LeftRight, TlBr }
         public void SetColor(Color argb) { }
         public void SetColor(int argb) { }
-        public void SetStroke(int width, Color color) { }
         public void SetCornerRadius(float radius) { }
         public void SetShape(ShapeType shape) { }
     }
 
-    public enum ShapeType { Rectangle = 0, Oval = 1, Line = 2, Ring = 3 }
+    public enum ShapeType { Rectangle = 0, Line = 2 }
 
     public class LayerDrawable : Drawable
     {
         readonly Drawable[] layers;
         public LayerDrawable(Drawable[] layers) { this.layers = layers; }
-        public int NumberOfLayers => layers.Length;
         public Drawable GetDrawable(int index) => layers[index];
         public Drawable FindDrawableByLayerId(int id) => null;
     }
@@ -471,13 +431,6 @@ namespace Android.Graphics.Drawables
     public class StateListDrawable : Drawable
     {
         public void AddState(int[] stateSet, Drawable drawable) { }
-    }
-
-    public class AnimationDrawable : Drawable
-    {
-        public void Start() { }
-        public void Stop() { }
-        public bool IsRunning => false;
     }
 
     public class ShapeDrawable : Drawable
@@ -488,8 +441,6 @@ namespace Android.Graphics.Drawables
     public class RotateDrawable : Drawable
     {
         public Drawable Drawable { get; set; }
-        public float FromDegrees { get; set; }
-        public float ToDegrees { get; set; } = 360;
     }
 
     public class InsetDrawable : Drawable
@@ -504,6 +455,4 @@ namespace Android.Graphics.Drawables
         public ScaleDrawable(Drawable drawable, Android.Views.GravityFlags gravity, float scaleWidth, float scaleHeight) { Drawable = drawable; }
         public Drawable Drawable { get; }
     }
-
-    public interface IAnimatable : Android.Runtime.IJavaObject { void Start(); void Stop(); bool IsRunning { get; } }
 }

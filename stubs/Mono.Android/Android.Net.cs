@@ -19,13 +19,8 @@ namespace Android.Net
         public abstract string Authority { get; }
         public abstract IList<string> PathSegments { get; }
         public string LastPathSegment => PathSegments.LastOrDefault();
-        public string EncodedPath => Path;
-        public string SchemeSpecificPart => ToString().Substring((Scheme?.Length ?? -1) + 1);
         public bool IsAbsolute => Scheme != null;
-        public bool IsRelative => Scheme == null;
         public abstract string GetQueryParameter(string key);
-        public ICollection<string> QueryParameterNames => (Query ?? "").Split('&').Where(p => p.Length > 0).Select(p => System.Uri.UnescapeDataString(p.Split('=')[0])).ToList();
-        public Builder BuildUpon() => new Builder(ToString());
         public int CompareTo(object obj) => string.CompareOrdinal(ToString(), obj?.ToString());
         public override bool Equals(object obj) => obj is Uri u && u.ToString() == ToString();
         public override int GetHashCode() => ToString().GetHashCode();
@@ -76,52 +71,37 @@ namespace Android.Net
             }
             public Builder Scheme(string s) { scheme = s; return this; }
             public Builder Authority(string a) { authority = a; return this; }
-            public Builder EncodedAuthority(string a) { authority = a; return this; }
             public Builder Path(string p) { path = p; return this; }
-            public Builder EncodedPath(string p) { path = p; return this; }
             public Builder AppendPath(string segment) { path = path.TrimEnd('/') + "/" + Encode(segment); return this; }
-            public Builder AppendEncodedPath(string segment) { path = path.TrimEnd('/') + "/" + segment; return this; }
-            public Builder AppendQueryParameter(string key, string value) { query = (string.IsNullOrEmpty(query) ? "" : query + "&") + Encode(key) + "=" + Encode(value); return this; }
-            public Builder ClearQuery() { query = null; return this; }
             public Builder Fragment(string f) { fragment = f; return this; }
             public Uri Build() => Parse((scheme != null ? scheme + "://" : "") + (authority ?? "") + path + (string.IsNullOrEmpty(query) ? "" : "?" + query) + (string.IsNullOrEmpty(fragment) ? "" : "#" + fragment));
             public override string ToString() => Build().ToString();
         }
     }
 
-    public enum ConnectivityType { Mobile = 0, Wifi = 1, Ethernet = 9, Bluetooth = 7, Vpn = 17 }
+    public enum ConnectivityType { Mobile = 0, Wifi = 1, Bluetooth = 7 }
 
     /// <summary>The network: the host's own, reported as a connected Wi-Fi network.</summary>
     public class ConnectivityManager : Java.Lang.Object
     {
         public const string ConnectivityAction = "android.net.conn.CONNECTIVITY_CHANGE";
         public NetworkInfo ActiveNetworkInfo => new NetworkInfo();
-        public NetworkInfo GetNetworkInfo(ConnectivityType networkType) => new NetworkInfo { Type = networkType };
         public Network ActiveNetwork => new Network();
         public NetworkCapabilities GetNetworkCapabilities(Network network) => new NetworkCapabilities();
-        public void RegisterNetworkCallback(NetworkRequest request, NetworkCallback networkCallback) { }
-        public void UnregisterNetworkCallback(NetworkCallback networkCallback) { }
-        public class NetworkCallback : Java.Lang.Object
-        {
-            public virtual void OnAvailable(Network network) { }
-            public virtual void OnLost(Network network) { }
-        }
     }
 
     public class NetworkInfo : Java.Lang.Object
     {
         public bool IsConnected => true;
-        public bool IsConnectedOrConnecting => true;
         public bool IsAvailable => true;
         public ConnectivityType Type { get; set; } = ConnectivityType.Wifi;
         public string TypeName => Type.ToString().ToUpperInvariant();
-        public NetworkInfo.State GetState() => State.Connected;
         public enum State { Connecting, Connected, Suspended, Disconnecting, Disconnected, Unknown }
     }
 
     public class Network : Java.Lang.Object { }
     public class NetworkRequest : Java.Lang.Object { public class Builder : Java.Lang.Object { public NetworkRequest Build() => new NetworkRequest(); } }
-    public enum TransportType { Cellular = 0, Wifi = 1, Bluetooth = 2, Ethernet = 3, Vpn = 4 }
+    public enum TransportType { Cellular = 0, Wifi = 1, Bluetooth = 2 }
     public class NetworkCapabilities : Java.Lang.Object { public bool HasTransport(TransportType transportType) => transportType == TransportType.Wifi; }
 }
 
@@ -130,7 +110,6 @@ namespace Android.Net.Wifi
     public class WifiManager : Java.Lang.Object
     {
         public const string NetworkStateChangedAction = "android.net.wifi.STATE_CHANGE";
-        public bool IsWifiEnabled => true;
         public WifiInfo ConnectionInfo { get; } = new WifiInfo();
         /// <summary>Android's bucketing of a signal strength (-100 dBm and below is 0, -55 dBm and above the top level).</summary>
         public static int CalculateSignalLevel(int rssi, int numLevels)
@@ -154,7 +133,6 @@ namespace Android.Database
         bool MoveToFirst();
         bool MoveToNext();
         int GetColumnIndex(string columnName);
-        int GetColumnIndexOrThrow(string columnName);
         string GetString(int columnIndex);
         int GetInt(int columnIndex);
         long GetLong(int columnIndex);

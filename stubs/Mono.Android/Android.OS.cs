@@ -37,40 +37,22 @@ namespace Android.OS
     {
         readonly List<object> values = new List<object>();
         int position;
-        public static Parcel Obtain() => new Parcel();
         public void Recycle() { }
-        public int DataPosition() => position;
-        public void SetDataPosition(int pos) => position = pos;
         T Next<T>() => position < values.Count && values[position] is T t ? (T)values[position++] : default(T);
         public void WriteString(string val) => values.Add(val);
         public void WriteInt(int val) => values.Add(val);
-        public void WriteLong(long val) => values.Add(val);
-        public void WriteFloat(float val) => values.Add(val);
         public void WriteDouble(double val) => values.Add(val);
         public void WriteByte(sbyte val) => values.Add(val);
         public void WriteBundle(Bundle val) => values.Add(val);
-        public void WriteStringList(IList<string> val) => values.Add(val?.ToList());
         public void WriteList(System.Collections.IList val) => values.Add(val);
         public void WriteIntArray(int[] val) => values.Add(val);
         public void WriteStringArray(string[] val) => values.Add(val);
-        public void WriteParcelable(IParcelable p, ParcelableWriteFlags flags) => values.Add(p);
-        public void WriteSerializable(Java.IO.ISerializable s) => values.Add(s);
         public string ReadString() => Next<string>();
         public int ReadInt() => Next<int>();
-        public long ReadLong() => Next<long>();
-        public float ReadFloat() => Next<float>();
         public double ReadDouble() => Next<double>();
         public sbyte ReadByte() => Next<sbyte>();
-        public Bundle ReadBundle() => Next<Bundle>();
-        public Bundle ReadBundle(Java.Lang.ClassLoader loader) => Next<Bundle>();
-        public int[] CreateIntArray() => Next<int[]>();
         /// <summary>Reads an int array written by WriteIntArray into the given array (of the same length).</summary>
         public void ReadIntArray(int[] val) { var a = Next<int[]>(); if (a != null) Array.Copy(a, val, Math.Min(a.Length, val.Length)); }
-        public string[] CreateStringArray() => Next<string[]>();
-        public IList<string> CreateStringArrayList() => Next<List<string>>();
-        public void ReadStringList(IList<string> list) { foreach (var s in Next<List<string>>() ?? new List<string>()) list.Add(s); }
-        public Java.Lang.Object ReadParcelable(Java.Lang.ClassLoader loader) => Next<Java.Lang.Object>();
-        public Java.IO.ISerializable ReadSerializable() => Next<Java.IO.ISerializable>();
     }
 
     public class BaseBundle : Java.Lang.Object
@@ -79,7 +61,6 @@ namespace Android.OS
         public BaseBundle() { }
         public int Size() => map.Count;
         public bool IsEmpty => map.Count == 0;
-        public ICollection<string> KeySet() => map.Keys.ToList();
         public bool ContainsKey(string key) => map.ContainsKey(key);
         public void Clear() => map.Clear();
         public void Remove(string key) => map.Remove(key);
@@ -108,7 +89,6 @@ namespace Android.OS
         public void PutIntArray(string key, int[] value) => map[key] = value;
         public void PutLongArray(string key, long[] value) => map[key] = value;
         public void PutBooleanArray(string key, bool[] value) => map[key] = value;
-        public void PutDoubleArray(string key, double[] value) => map[key] = value;
         public string GetString(string key) => Read<string>(key, null);
         public string GetString(string key, string defaultValue) => Read(key, defaultValue);
         public int GetInt(string key) => Read(key, 0);
@@ -121,9 +101,7 @@ namespace Android.OS
         public bool GetBoolean(string key, bool defaultValue) => Read(key, defaultValue);
         public string[] GetStringArray(string key) => Read<string[]>(key, null);
         public int[] GetIntArray(string key) => Read<int[]>(key, null);
-        public long[] GetLongArray(string key) => Read<long[]>(key, null);
         public bool[] GetBooleanArray(string key) => Read<bool[]>(key, null);
-        public double[] GetDoubleArray(string key) => Read<double[]>(key, null);
     }
 
     /// <summary>A plain key/value map (the values are kept as given, not flattened).</summary>
@@ -140,28 +118,16 @@ namespace Android.OS
         public void PutBundle(string key, Bundle value) => map[key] = value;
         public void PutParcelable(string key, IParcelable value) => map[key] = value;
         public void PutParcelableArray(string key, IParcelable[] value) => map[key] = value;
-        public void PutParcelableArrayList(string key, IList<IParcelable> value) => map[key] = value;
         public void PutSerializable(string key, Java.IO.ISerializable value) => map[key] = value;
         public void PutStringArrayList(string key, IList<string> value) => map[key] = value?.ToList();
-        public void PutIntegerArrayList(string key, IList<Java.Lang.Integer> value) => map[key] = value?.ToList();
         public void PutCharSequence(string key, Java.Lang.ICharSequence value) => map[key] = value;
-        public void PutChar(string key, char value) => map[key] = value;
-        public void PutShort(string key, short value) => map[key] = value;
-        public void PutByte(string key, sbyte value) => map[key] = value;
         public float GetFloat(string key) => Read(key, 0f);
         public float GetFloat(string key, float defaultValue) => Read(key, defaultValue);
         public byte[] GetByteArray(string key) => Read<byte[]>(key, null);
         public float[] GetFloatArray(string key) => Read<float[]>(key, null);
         public Bundle GetBundle(string key) => Read<Bundle>(key, null);
         public Java.Lang.Object GetParcelable(string key) => Read<IParcelable>(key, null) as Java.Lang.Object;
-        public IParcelable[] GetParcelableArray(string key) => Read<IParcelable[]>(key, null);
-        public IList<IParcelable> GetParcelableArrayList(string key) => Read<IList<IParcelable>>(key, null);
-        public Java.IO.ISerializable GetSerializable(string key) => Read<Java.IO.ISerializable>(key, null);
         public IList<string> GetStringArrayList(string key) => Read<List<string>>(key, null);
-        public IList<Java.Lang.Integer> GetIntegerArrayList(string key) => Read<List<Java.Lang.Integer>>(key, null);
-        public Java.Lang.ICharSequence GetCharSequence(string key) => Read<Java.Lang.ICharSequence>(key, null);
-        public string GetCharSequence(string key, string defaultValue) => Read<Java.Lang.ICharSequence>(key, null)?.ToString() ?? defaultValue;
-        public char GetChar(string key) => Read(key, '\0');
         public int DescribeContents() => 0;
         public void WriteToParcel(Parcel dest, ParcelableWriteFlags flags) => dest.WriteBundle(this);
     }
@@ -183,10 +149,8 @@ namespace Android.OS
     {
         static readonly Looper main = new Looper();
         public static Looper MainLooper => main;
-        public static Looper MyLooper() => main;
         public static void Prepare() { }
         public Java.Lang.Thread Thread => null;
-        public bool IsCurrentThread => true;
     }
 
     [Register("android/os/Handler", DoNotGenerateAcw = true)]
@@ -205,15 +169,11 @@ namespace Android.OS
         public void RemoveCallbacks(Java.Lang.IRunnable r) { }
         public void RemoveCallbacksAndMessages(Java.Lang.Object token) { }
         public bool HasMessages(int what) => false;
-        public bool SendEmptyMessage(int what) { HandleMessage(new Message { What = what }); return true; }
-        public virtual void HandleMessage(Message msg) { }
     }
 
     public sealed class Message : Java.Lang.Object
     {
         public int What { get; set; }
-        public int Arg1 { get; set; }
-        public int Arg2 { get; set; }
         public Java.Lang.Object Obj { get; set; }
     }
 
@@ -228,8 +188,8 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        Base = 1, Kitkat = 19, KitkatWatch = 20, Lollipop = 21, LollipopMr1 = 22, M = 23, N = 24, NMr1 = 25, O = 26, OMr1 = 27, P = 28, Q = 29, R = 30,
-        S = 31, Tiramisu = 33,
+        Base = 1, M = 23, N = 24, O = 26, P = 28, Q = 29, R = 30,
+        S = 31,
     }
 
     /// <summary>The device the app runs on: a stand-in device of the newest API level the app tests for.</summary>
@@ -252,22 +212,7 @@ namespace Android.OS
     public static class Environment
     {
         public static string DirectoryDownloads = "Download";
-        public static string DirectoryPictures = "Pictures";
-        public static string DirectoryDocuments = "Documents";
-        public static string DirectoryDcim = "DCIM";
-        public static string MediaMounted = "mounted";
-        public static string ExternalStorageState => MediaMounted;
-        public static Java.IO.File ExternalStorageDirectory => Android.App.ActivityHost.Dir("sdcard");
-        public static Java.IO.File GetExternalStoragePublicDirectory(string type) => Android.App.ActivityHost.Dir("sdcard/" + type);
         public static Java.IO.File DataDirectory => new Java.IO.File(Android.App.ActivityHost.DataDirectory);
-    }
-
-    public static class SystemClock
-    {
-        static readonly System.Diagnostics.Stopwatch uptime = System.Diagnostics.Stopwatch.StartNew();
-        public static long ElapsedRealtime() => uptime.ElapsedMilliseconds;
-        public static long UptimeMillis() => uptime.ElapsedMilliseconds;
-        public static void Sleep(long ms) => System.Threading.Thread.Sleep((int)ms);
     }
 
     /// <summary>Runs DoInBackground on a worker and OnPostExecute on the host's UI queue.</summary>
@@ -310,30 +255,12 @@ namespace Android.OS
         public AsyncTask<TParams, TProgress, TResult> Execute(params TParams[] @params) { Run(Array.ConvertAll(@params ?? new TParams[0], p => (object)p)); return this; }
         sealed class Result : Java.Lang.Object { public Result(TResult value) { Value = value; } public TResult Value { get; } }
     }
-
-    public class Vibrator : Java.Lang.Object
-    {
-        public bool HasVibrator => false;
-        public void Vibrate(long milliseconds) { }
-    }
-
-    public class StrictMode
-    {
-        public static void SetVmPolicy(VmPolicy policy) { }
-        public sealed class VmPolicy : Java.Lang.Object
-        {
-            public sealed class Builder : Java.Lang.Object
-            {
-                public VmPolicy Build() => new VmPolicy();
-            }
-        }
-    }
 }
 
 namespace Android.OS
 {
     /// <summary>The kinds of path pattern an IntentFilter's data path can be (Xamarin's enum of PatternMatcher's constants).</summary>
-    public enum Pattern { Literal = 0, Prefix = 1, SimpleGlob = 2, AdvancedGlob = 3 }
+    public enum Pattern { Literal = 0, Prefix = 1, SimpleGlob = 2 }
 
     public class PatternMatcher : Java.Lang.Object
     {

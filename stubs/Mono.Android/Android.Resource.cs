@@ -29,11 +29,9 @@ namespace Android
         public sealed class Layout
         {
             public const int SimpleListItem1 = 0x01090003, SimpleListItem2 = 0x01090004, SimpleSpinnerItem = 0x01090008, SimpleSpinnerDropDownItem = 0x01090009;
-            public const int SimpleListItemSingleChoice = 0x0109000f, SimpleListItemMultipleChoice = 0x01090010, SimpleDropDownItem1Line = 0x0109000a;
         }
         public sealed class Drawable
         {
-            public const int IcDialogAlert = 0x01080027, IcMenuDelete = 0x0108003c, IcMenuSearch = 0x01080046;
         }
         public sealed class String
         {
@@ -41,7 +39,6 @@ namespace Android
         }
         public sealed class Style
         {
-            public const int ThemeDialog = 0x01030011;
         }
     }
 }

@@ -18,22 +18,17 @@ namespace Android.Runtime
         public string Signature { get; set; }
         public string Connector { get; set; }
         public bool DoNotGenerateAcw { get; set; }
-        public int ApiSince { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.All)]
     public sealed class PreserveAttribute : Attribute
     {
-        public bool AllMembers { get; set; }
-        public bool Conditional { get; set; }
     }
 
     public enum JniHandleOwnership
     {
         DoNotTransfer = 0,
         TransferLocalRef = 1,
-        TransferGlobalRef = 2,
-        DoNotRegister = 0x10,
     }
 
     public interface IJavaObject : IDisposable
@@ -61,8 +56,6 @@ namespace Android.Runtime
     /// <summary>The JNI calls the bindings make; with no Java VM every handle is null and every call a no-op.</summary>
     public static unsafe class JNIEnv
     {
-        public static IntPtr FindClass(string classname) => IntPtr.Zero;
-        public static IntPtr FindClass(Type type) => IntPtr.Zero;
         public static IntPtr GetObjectClass(IntPtr jobject) => IntPtr.Zero;
         public static IntPtr NewGlobalRef(IntPtr jobject) => IntPtr.Zero;
         public static void DeleteGlobalRef(IntPtr jobject) { }
@@ -77,7 +70,6 @@ namespace Android.Runtime
 
         public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => IntPtr.Zero;
         public static IntPtr GetStaticMethodID(IntPtr kls, string name, string signature) => IntPtr.Zero;
-        public static IntPtr GetFieldID(IntPtr kls, string name, string signature) => IntPtr.Zero;
         public static IntPtr GetStaticFieldID(IntPtr kls, string name, string signature) => IntPtr.Zero;
 
         public static IntPtr StartCreateInstance(string jniClassName, string jniCtorSignature, params JValue[] constructorParameters) => IntPtr.Zero;
@@ -99,11 +91,6 @@ namespace Android.Runtime
         public static bool CallStaticBooleanMethod(IntPtr jclass, IntPtr jmethod) => false;
         public static bool CallStaticBooleanMethod(IntPtr jclass, IntPtr jmethod, params JValue[] parms) => false;
         public static bool CallStaticBooleanMethod(IntPtr jclass, IntPtr jmethod, JValue* parms) => false;
-        public static IntPtr CallStaticObjectMethod(IntPtr jclass, IntPtr jmethod) => IntPtr.Zero;
-        public static IntPtr CallStaticObjectMethod(IntPtr jclass, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
-        public static IntPtr CallStaticObjectMethod(IntPtr jclass, IntPtr jmethod, JValue* parms) => IntPtr.Zero;
-        public static int CallStaticIntMethod(IntPtr jclass, IntPtr jmethod, params JValue[] parms) => 0;
-        public static int CallStaticIntMethod(IntPtr jclass, IntPtr jmethod, JValue* parms) => 0;
 
         public static bool GetStaticBooleanField(IntPtr jclass, IntPtr jfieldID) => false;
         public static int GetStaticIntField(IntPtr jclass, IntPtr jfieldID) => 0;

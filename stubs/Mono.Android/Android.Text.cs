@@ -13,24 +13,17 @@ namespace Android.Text
     [Flags]
     public enum InputTypes
     {
-        Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4,
+        Null = 0, ClassText = 1, ClassNumber = 2,
         TextFlagCapCharacters = 4096, TextFlagCapWords = 8192, TextFlagCapSentences = 16384, TextFlagAutoCorrect = 32768,
-        TextFlagAutoComplete = 65536, TextFlagMultiLine = 131072, TextFlagImeMultiLine = 262144, TextFlagNoSuggestions = 524288,
-        TextVariationUri = 16, TextVariationEmailAddress = 32, TextVariationPersonName = 96, TextVariationPostalAddress = 112,
-        TextVariationPassword = 128, TextVariationVisiblePassword = 144, TextVariationWebEditText = 160, TextVariationFilter = 176, TextVariationWebPassword = 224,
-        NumberFlagSigned = 4096, NumberFlagDecimal = 8192, NumberVariationPassword = 16, DatetimeVariationDate = 16, DatetimeVariationTime = 32,
-        MaskClass = 15, MaskFlags = 16773120, MaskVariation = 4080,
+        TextFlagMultiLine = 131072, TextFlagImeMultiLine = 262144, TextFlagNoSuggestions = 524288,
+        TextVariationPassword = 128, TextVariationVisiblePassword = 144, TextVariationWebPassword = 224,
+        NumberFlagSigned = 4096, NumberFlagDecimal = 8192,
     }
 
-    [Flags] public enum SpanTypes { InclusiveInclusive = 18, InclusiveExclusive = 17, ExclusiveInclusive = 34, ExclusiveExclusive = 33, Paragraph = 51, Mark = 17, Point = 34 }
-
-    public enum TextDirection { }
+    [Flags] public enum SpanTypes { InclusiveInclusive = 18, InclusiveExclusive = 17, ExclusiveExclusive = 33, Paragraph = 51, Mark = 17, Point = 34 }
 
     public interface ISpanned : ICharSequence
     {
-        int GetSpanStart(Java.Lang.Object tag);
-        int GetSpanEnd(Java.Lang.Object tag);
-        Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class type);
     }
 
     public interface ISpannable : ISpanned
@@ -47,8 +40,6 @@ namespace Android.Text
         IEditable Replace(int st, int en, string text);
         IEditable Delete(int st, int en);
         void Clear();
-        void ClearSpans();
-        IInputFilter[] GetFilters();
         void SetFilters(IInputFilter[] filters);
     }
 
@@ -67,9 +58,6 @@ namespace Android.Text
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags) { RemoveSpan(what); spans.Add(new KeyValuePair<Java.Lang.Object, int[]>(what, new[] { start, end })); }
         public void RemoveSpan(Java.Lang.Object what) => spans.RemoveAll(s => s.Key == what);
-        public int GetSpanStart(Java.Lang.Object tag) => spans.FirstOrDefault(s => s.Key == tag).Value?[0] ?? -1;
-        public int GetSpanEnd(Java.Lang.Object tag) => spans.FirstOrDefault(s => s.Key == tag).Value?[1] ?? -1;
-        public Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class type) => spans.Where(s => s.Value[0] < end && s.Value[1] > start && (type == null || type.Type.IsInstanceOfType(s.Key))).Select(s => s.Key).ToArray();
         public override string ToString() => text.ToString();
     }
 
@@ -87,8 +75,6 @@ namespace Android.Text
         public IEditable Replace(int st, int en, string t) { text.Remove(st, en - st).Insert(st, t); return this; }
         public IEditable Delete(int st, int en) { text.Remove(st, en - st); return this; }
         public void Clear() { text.Clear(); spans.Clear(); }
-        public void ClearSpans() => spans.Clear();
-        public IInputFilter[] GetFilters() => filters;
         public void SetFilters(IInputFilter[] filters) => this.filters = filters ?? new IInputFilter[0];
     }
 
@@ -129,18 +115,16 @@ namespace Android.Text
         public static string Join(string delimiter, IEnumerable tokens) => string.Join(delimiter, tokens.Cast<object>());
         public static bool Equals(string a, string b) => a == b;
         public static string HtmlEncode(string s) => System.Net.WebUtility.HtmlEncode(s);
-        public static bool IsDigitsOnly(string str) => str.All(char.IsDigit);
         public enum TruncateAt { Start, Middle, End, Marquee }
     }
 
-    [Flags] public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
+    [Flags] public enum FromHtmlOptions { }
 
     /// <summary>HTML to text: the tags are dropped (line breaks kept), entities decoded.</summary>
     public static class Html
     {
         public static ISpanned FromHtml(string source) => new SpannableString(Plain(source));
         public static ISpanned FromHtml(string source, FromHtmlOptions flags) => FromHtml(source);
-        public static string ToHtml(ISpanned text) => System.Net.WebUtility.HtmlEncode(text?.ToString());
         static string Plain(string html)
         {
             if (html == null) return "";
@@ -154,14 +138,12 @@ namespace Android.Text
     {
         public TextPaint() { }
         public TextPaint(Android.Graphics.PaintFlags flags) : base(flags) { }
-        public int LinkColor;
     }
 
     public class Layout : Java.Lang.Object
     {
         public int LineCount => 1;
         public int GetEllipsisCount(int line) => 0;
-        public int GetLineEnd(int line) => 0;
         public int Height => 0;
         public enum Alignment { AlignNormal, AlignOpposite, AlignCenter }
     }
@@ -170,22 +152,13 @@ namespace Android.Text
 namespace Android.Text.Style
 {
     public abstract class CharacterStyle : Java.Lang.Object { }
-    public class ForegroundColorSpan : CharacterStyle { public ForegroundColorSpan(Android.Graphics.Color color) { ForegroundColor = color; } public int ForegroundColor { get; } }
-    public class BackgroundColorSpan : CharacterStyle { public BackgroundColorSpan(Android.Graphics.Color color) { } }
     public class StyleSpan : CharacterStyle { public StyleSpan(Android.Graphics.TypefaceStyle style) { Style = style; } public Android.Graphics.TypefaceStyle Style { get; } }
-    public class UnderlineSpan : CharacterStyle { }
-    public class StrikethroughSpan : CharacterStyle { }
-    public class RelativeSizeSpan : CharacterStyle { public RelativeSizeSpan(float proportion) { } }
-    public class AbsoluteSizeSpan : CharacterStyle { public AbsoluteSizeSpan(int size, bool dip) { } public AbsoluteSizeSpan(int size) { } }
-    public class ImageSpan : CharacterStyle { public ImageSpan(Android.Graphics.Drawables.Drawable d) { } public ImageSpan(Android.Content.Context context, int resourceId) { } public ImageSpan(Android.Graphics.Drawables.Drawable d, SpanAlign verticalAlignment) { } }
-    public enum SpanAlign { Bottom = 0, Baseline = 1 }
     public class URLSpan : ClickableSpan { public URLSpan(string url) { URL = url; } public string URL { get; } public override void OnClick(Android.Views.View widget) { } }
     public abstract class ClickableSpan : CharacterStyle
     {
         public abstract void OnClick(Android.Views.View widget);
         public virtual void UpdateDrawState(TextPaint ds) { }
     }
-    public class TypefaceSpan : CharacterStyle { public TypefaceSpan(string family) { } }
 }
 
 namespace Android.Text.Method
@@ -197,7 +170,6 @@ namespace Android.Text.Method
     public class HideReturnsTransformationMethod : Java.Lang.Object, ITransformationMethod { public static HideReturnsTransformationMethod Instance { get; } = new HideReturnsTransformationMethod(); }
     public class SingleLineTransformationMethod : Java.Lang.Object, ITransformationMethod { public static SingleLineTransformationMethod Instance { get; } = new SingleLineTransformationMethod(); }
     public class LinkMovementMethod : Java.Lang.Object, IMovementMethod { public static LinkMovementMethod Instance { get; } = new LinkMovementMethod(); }
-    public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod { }
     public class DigitsKeyListener : Java.Lang.Object, IKeyListener { public static DigitsKeyListener GetInstance(string accepted) => new DigitsKeyListener(); public static DigitsKeyListener GetInstance(bool sign, bool @decimal) => new DigitsKeyListener(); }
 }
 
@@ -205,12 +177,10 @@ namespace Android.Text.Format
 {
     public static class DateFormat
     {
-        public static bool Is24HourFormat(Android.Content.Context context) => false;
         public static Java.Text.DateFormat GetDateFormat(Android.Content.Context context) => new Java.Text.DateFormat();
     }
     public static class Formatter
     {
-        public static string FormatFileSize(Android.Content.Context context, long sizeBytes) => sizeBytes < 1024 ? sizeBytes + " B" : sizeBytes < 1048576 ? (sizeBytes / 1024.0).ToString("0.00") + " KB" : (sizeBytes / 1048576.0).ToString("0.00") + " MB";
     }
 }
 

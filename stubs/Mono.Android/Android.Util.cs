@@ -11,7 +11,6 @@ namespace Android.Util
     public interface IAttributeSet : IJavaObject
     {
         int AttributeCount { get; }
-        string GetAttributeName(int index);
         string GetAttributeValue(int index);
         string GetAttributeValue(string namespaceURI, string name);
         int GetAttributeResourceValue(string namespaceURI, string attribute, int defaultValue);
@@ -42,7 +41,6 @@ namespace Android.Util
         }
         XAttribute Find(string ns, string name) => attributes.FirstOrDefault(a => a.Name.LocalName == name && (ns == null || a.Name.NamespaceName == ns || a.Name.NamespaceName != AndroidNs && ns != AndroidNs));
         public int AttributeCount => attributes.Count;
-        public string GetAttributeName(int index) => attributes[index].Name.LocalName;
         public string GetAttributeValue(int index) => attributes[index].Value;
         public string GetAttributeValue(string namespaceURI, string name) => Find(namespaceURI, name)?.Value;
         public int GetAttributeResourceValue(string namespaceURI, string attribute, int defaultValue)
@@ -77,10 +75,7 @@ namespace Android.Util
     {
         /// <summary>The state set that matches every state.</summary>
         public static readonly int[] WildCard = new int[0];
-        public static readonly int[] NothingSet = new int[0];
     }
-
-    public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
 
     public static class Log
     {
@@ -90,7 +85,6 @@ namespace Android.Util
         public static int Info(string tag, string msg) => Write("I", tag, msg);
         public static int Warn(string tag, string msg) => Write("W", tag, msg);
         public static int Error(string tag, string msg) => Write("E", tag, msg);
-        public static int Wtf(string tag, string msg) => Write("F", tag, msg);
         public static int Verbose(string tag, string format, params object[] args) => 0;
         public static int Debug(string tag, string format, params object[] args) => 0;
         public static int Info(string tag, string format, params object[] args) => Info(tag, args.Length == 0 ? format : string.Format(format, args));
@@ -98,11 +92,9 @@ namespace Android.Util
         public static int Error(string tag, string format, params object[] args) => Error(tag, args.Length == 0 ? format : string.Format(format, args));
         public static int Error(string tag, Java.Lang.Throwable tr, string msg) => Error(tag, msg + ": " + tr);
         public static int Warn(string tag, Java.Lang.Throwable tr, string msg) => Warn(tag, msg + ": " + tr);
-        public static bool IsLoggable(string tag, LogPriority level) => level >= LogPriority.Info;
-        public static string GetStackTraceString(Java.Lang.Throwable tr) => tr?.ToString();
     }
 
-    public enum DisplayMetricsDensity { Low = 120, Medium = 160, Default = 160, Tv = 213, High = 240, Xhigh = 320, Xxhigh = 480, Xxxhigh = 640 }
+    public enum DisplayMetricsDensity { Low = 120, Medium = 160, Default = 160, Tv = 213, High = 240, Xhigh = 320 }
 
     /// <summary>A phone-sized screen of density 2.625 (420 dpi).</summary>
     public class DisplayMetrics : Java.Lang.Object
@@ -154,43 +146,16 @@ namespace Android.Util
         public bool ValueAt(int index) => map.Values.ElementAt(index);
     }
 
-    public class SparseArray : Java.Lang.Object
-    {
-        readonly SortedDictionary<int, Java.Lang.Object> map = new SortedDictionary<int, Java.Lang.Object>();
-        public Java.Lang.Object Get(int key) => map.TryGetValue(key, out var v) ? v : null;
-        public void Put(int key, Java.Lang.Object value) => map[key] = value;
-        public void Remove(int key) => map.Remove(key);
-        public int Size() => map.Count;
-    }
-
     public class Patterns
     {
         public static readonly Java.Util.Regex.Pattern EmailAddress = new Java.Util.Regex.Pattern(@"^[a-zA-Z0-9+._%\-]{1,256}@[a-zA-Z0-9][a-zA-Z0-9\-]{0,64}(\.[a-zA-Z0-9][a-zA-Z0-9\-]{0,25})+$");
-        public static readonly Java.Util.Regex.Pattern WebUrl = new Java.Util.Regex.Pattern(@"^((https?|ftp)://)?[^\s/$.?#].[^\s]*$");
         public static readonly Java.Util.Regex.Pattern Phone = new Java.Util.Regex.Pattern(@"^(\+[0-9]+[\- \.]*)?(\([0-9]+\)[\- \.]*)?([0-9][0-9\- \.]+[0-9])$");
     }
-
-    public class Base64
-    {
-        public static byte[] Decode(string str, Base64Flags flags) => Convert.FromBase64String(str);
-        public static string EncodeToString(byte[] input, Base64Flags flags) => Convert.ToBase64String(input);
-    }
-
-    [Flags] public enum Base64Flags { Default = 0, NoPadding = 1, NoWrap = 2, Crlf = 4, UrlSafe = 8 }
 
     public class Size : Java.Lang.Object
     {
         public Size(int width, int height) { Width = width; Height = height; }
         public int Width { get; }
         public int Height { get; }
-    }
-
-    public class LruCache : Java.Lang.Object
-    {
-        readonly Dictionary<Java.Lang.Object, Java.Lang.Object> map = new Dictionary<Java.Lang.Object, Java.Lang.Object>();
-        public LruCache(int maxSize) { }
-        public Java.Lang.Object Get(Java.Lang.Object key) => map.TryGetValue(key, out var v) ? v : null;
-        public Java.Lang.Object Put(Java.Lang.Object key, Java.Lang.Object value) { map[key] = value; return value; }
-        protected virtual int SizeOf(Java.Lang.Object key, Java.Lang.Object value) => 1;
     }
 }

@@ -18,8 +18,8 @@ namespace Android.Widget
 {
     public enum ToastLength { Short = 0, Long = 1 }
     public enum Orientation { Horizontal = 0, Vertical = 1 }
-    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2, MultipleModal = 3 }
-    public enum TextAlignment { Inherit = 0, Gravity = 1, TextStart = 2, TextEnd = 3, Center = 4, ViewStart = 5, ViewEnd = 6 }
+    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
+    public enum TextAlignment { Inherit = 0, Gravity = 1, Center = 4 }
 
     /// <summary>Toasts are recorded (Shown), not drawn.</summary>
     public class Toast : Java.Lang.Object
@@ -62,7 +62,6 @@ namespace Android.Widget
 
         public string Text { get => text.ToString(); set => SetText(value); }
         public ICharSequence TextFormatted { get => text; set => SetText(value?.ToString()); }
-        public IEditable EditableText => text;
         public virtual void SetText(string value, BufferType type) => SetText(value);
         public virtual void SetText(ICharSequence value, BufferType type) => SetText(value?.ToString());
         public void SetText(int resid) => SetText(Context.GetString(resid));
@@ -106,11 +105,9 @@ namespace Android.Widget
         public void SetHint(int resid) => Hint = Context.GetString(resid);
         public string Error { get; set; }
         public ICharSequence ErrorFormatted { get => Error == null ? null : new Java.Lang.String(Error); set => Error = value?.ToString(); }
-        public void SetError(string error, Android.Graphics.Drawables.Drawable icon) => Error = error;
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
         public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
         public void SetFilters(IInputFilter[] filters) => this.filters = filters ?? new IInputFilter[0];
-        public IInputFilter[] GetFilters() => filters;
         public Typeface Typeface { get; set; }
         public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
         public void SetTypeface(Typeface tf) => Typeface = tf;
@@ -123,15 +120,12 @@ namespace Android.Widget
         public void SetHintTextColor(Color color) { }
         public void SetTextAppearance(int resId) { }
         public void SetTextAppearance(Context context, int resId) { }
-        public void SetTextIsSelectable(bool selectable) { }
         public void SetSingleLine() { }
         public void SetSingleLine(bool singleLine) { }
         public void SetLines(int lines) { }
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
         public int MaxLines { get; set; } = int.MaxValue;
         public void SetMinLines(int minLines) { }
-        public void SetHorizontallyScrolling(bool whether) { }
-        public void SetAllCaps(bool allCaps) { }
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
         public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
         public void SetCompoundDrawables(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
@@ -141,16 +135,11 @@ namespace Android.Widget
         public GravityFlags Gravity { get; set; }
         public TextUtils.TruncateAt Ellipsize { get; set; }
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
-        public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
-        public Android.Text.Method.IKeyListener KeyListener { get; set; }
-        public bool LinksClickable { get; set; }
         public Layout Layout => new Layout();
         public int LineCount => Text.Split('\n').Length;
-        public int LineHeight => (int)TextSize;
         public TextPaint Paint { get; } = new TextPaint();
         public int SelectionStart { get; private set; }
         public int SelectionEnd { get; private set; }
-        public bool HasSelection => SelectionStart != SelectionEnd;
         public int Length() => text.Length();
         public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
         internal void Select(int start, int stop) { SelectionStart = start; SelectionEnd = stop; (this as EditText)?.SelectionChangedFromSelect(start, stop); }
@@ -219,12 +208,6 @@ namespace Android.Widget
         public void DismissDropDown() { }
     }
 
-    public class MultiAutoCompleteTextView : AutoCompleteTextView
-    {
-        public MultiAutoCompleteTextView(Context context) : base(context) { }
-        public MultiAutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
     public class Button : TextView
     {
         public Button(Context context) : base(context) { }
@@ -259,7 +242,6 @@ namespace Android.Widget
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
         public void SetOnCheckedChangeListener(IOnCheckedChangeListener l) => listener = l;
         public void SetButtonDrawable(int resId) { }
-        public Android.Content.Res.ColorStateList ButtonTintList { get; set; }
         public interface IOnCheckedChangeListener : IJavaObject { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
         public class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; } public bool IsChecked { get; } }
     }
@@ -308,18 +290,12 @@ namespace Android.Widget
         public void SetImageResource(int resId) { ImageResource = resId; Drawable = new Android.Graphics.Drawables.ColorDrawable(); }
         public virtual void SetImageDrawable(Android.Graphics.Drawables.Drawable drawable) => Drawable = drawable;
         public virtual void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new Android.Graphics.Drawables.BitmapDrawable(Resources, bm);
-        public void SetImageURI(Android.Net.Uri uri) => Drawable = new Android.Graphics.Drawables.ColorDrawable();
         public void SetColorFilter(Color color) { }
         public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
         public void SetColorFilter(ColorFilter cf) { }
-        public void ClearColorFilter() { }
-        public ScaleType GetScaleType() => scaleType;
         ScaleType scaleType = ScaleType.FitCenter;
         public void SetScaleType(ScaleType scaleType) => this.scaleType = scaleType;
         public Matrix ImageMatrix { get; set; } = new Matrix();
-        public bool AdjustViewBounds { get; set; }
-        public Android.Content.Res.ColorStateList ImageTintList { get; set; }
-        public void SetImageAlpha(int alpha) => ImageAlpha = alpha;
         public int ImageAlpha { get; set; } = 255;
         public sealed class ScaleType : Java.Lang.Object
         {
@@ -344,10 +320,8 @@ namespace Android.Widget
         public virtual int Progress { get; set; }
         public int Max { get; set; } = 100;
         public int Min { get; set; }
-        public int SecondaryProgress { get; set; }
         public bool Indeterminate { get; set; }
         public Android.Graphics.Drawables.Drawable ProgressDrawable { get; set; }
-        public Android.Graphics.Drawables.Drawable IndeterminateDrawable { get; set; }
         public Android.Content.Res.ColorStateList ProgressTintList { get; set; }
         public Android.Content.Res.ColorStateList IndeterminateTintList { get; set; }
         public Android.Graphics.PorterDuff.Mode ProgressTintMode { get; set; }
@@ -355,7 +329,6 @@ namespace Android.Widget
         public Android.Content.Res.ColorStateList ProgressBackgroundTintList { get; set; }
         public Android.Graphics.PorterDuff.Mode ProgressBackgroundTintMode { get; set; }
         public void SetProgress(int progress, bool animate) => Progress = progress;
-        public void IncrementProgressBy(int diff) => Progress += diff;
     }
 
     public abstract class AbsSeekBar : ProgressBar
@@ -385,8 +358,6 @@ namespace Android.Widget
             }
         }
         public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
-        public event EventHandler<StartTrackingTouchEventArgs> StartTrackingTouch;
-        public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
         public void SetOnSeekBarChangeListener(IOnSeekBarChangeListener l) => listener = l;
         public interface IOnSeekBarChangeListener : IJavaObject
         {
@@ -401,15 +372,6 @@ namespace Android.Widget
             public int Progress { get; }
             public bool FromUser { get; }
         }
-        public class StartTrackingTouchEventArgs : EventArgs { public SeekBar SeekBar { get; } }
-        public class StopTrackingTouchEventArgs : EventArgs { public SeekBar SeekBar { get; } }
-    }
-
-    public class RatingBar : AbsSeekBar
-    {
-        public RatingBar(Context context) : base(context) { }
-        public RatingBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public float Rating { get; set; }
     }
 
     public class LinearLayout : ViewGroup
@@ -422,9 +384,6 @@ namespace Android.Widget
         public Orientation Orientation { get; set; }
         public GravityFlags Gravity { get; set; }
         public void SetGravity(GravityFlags gravity) => Gravity = gravity;
-        public float WeightSum { get; set; }
-        public bool BaselineAligned { get; set; }
-        public Android.Graphics.Drawables.Drawable DividerDrawable { get; set; }
         public ShowDividers ShowDividers { get; set; }
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
@@ -439,7 +398,7 @@ namespace Android.Widget
         }
     }
 
-    [Flags] public enum ShowDividers { None = 0, Beginning = 1, Middle = 2, End = 4 }
+    [Flags] public enum ShowDividers { None = 0, Middle = 2, End = 4 }
 
     public class FrameLayout : ViewGroup
     {
@@ -448,8 +407,6 @@ namespace Android.Widget
         public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs) { }
         protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public bool MeasureAllChildren { get; set; }
-        public GravityFlags ForegroundGravity { get; set; }
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
         public new class LayoutParams : MarginLayoutParams
         {
@@ -461,7 +418,7 @@ namespace Android.Widget
         }
     }
 
-    public enum LayoutRules { LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignBaseline = 4, AlignLeft = 5, AlignTop = 6, AlignRight = 7, AlignBottom = 8, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15, StartOf = 16, EndOf = 17, AlignStart = 18, AlignEnd = 19, AlignParentStart = 20, AlignParentEnd = 21 }
+    public enum LayoutRules { LeftOf = 0, Above = 2, Below = 3, AlignRight = 7, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15, EndOf = 17, AlignParentStart = 20 }
 
     public class RelativeLayout : ViewGroup
     {
@@ -481,8 +438,6 @@ namespace Android.Widget
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
             public void AddRule(LayoutRules verb) => rules[(int)verb] = True;
             public void AddRule(LayoutRules verb, int subject) => rules[(int)verb] = subject;
-            public void RemoveRule(LayoutRules verb) => rules[(int)verb] = 0;
-            public int[] GetRules() => rules;
         }
     }
 
@@ -496,14 +451,6 @@ namespace Android.Widget
     {
         public TableRow(Context context) : base(context) { }
         public TableRow(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
-    public class GridLayout : ViewGroup
-    {
-        public GridLayout(Context context) : base(context) { }
-        public GridLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public int ColumnCount { get; set; }
-        public int RowCount { get; set; }
     }
 
     public class ScrollView : FrameLayout
@@ -537,8 +484,6 @@ namespace Android.Widget
         public View CurrentView => GetChildAt(DisplayedChild);
         public virtual void ShowNext() => DisplayedChild = ChildCount == 0 ? 0 : (DisplayedChild + 1) % ChildCount;
         public virtual void ShowPrevious() => DisplayedChild = ChildCount == 0 ? 0 : (DisplayedChild + ChildCount - 1) % ChildCount;
-        public Android.Views.Animations.Animation InAnimation { get; set; }
-        public Android.Views.Animations.Animation OutAnimation { get; set; }
         public void SetInAnimation(Context context, int resourceID) { }
         public void SetOutAnimation(Context context, int resourceID) { }
     }
@@ -548,14 +493,7 @@ namespace Android.Widget
         public ViewSwitcher(Context context) : base(context) { }
         public ViewSwitcher(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected ViewSwitcher(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public View NextView => GetChildAt(DisplayedChild == 0 ? 1 : 0);
         public void Reset() { }
-    }
-
-    public class ViewFlipper : ViewAnimator
-    {
-        public ViewFlipper(Context context) : base(context) { }
-        public ViewFlipper(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class Space : View
@@ -569,7 +507,6 @@ namespace Android.Widget
         public VideoView(Context context) : base(context) { }
         public VideoView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public void SetVideoPath(string path) { }
-        public void SetVideoURI(Android.Net.Uri uri) { }
         public void SetMediaController(MediaController controller) { }
         public void Start() { }
         public void Pause() { }
@@ -582,7 +519,6 @@ namespace Android.Widget
         public event EventHandler Completion;
         public void SetOnPreparedListener(Android.Media.MediaPlayer.IOnPreparedListener l) { }
         public void SetOnCompletionListener(Android.Media.MediaPlayer.IOnCompletionListener l) { }
-        public void SetOnErrorListener(Android.Media.MediaPlayer.IOnErrorListener l) { }
     }
 
     public class MediaController : FrameLayout
@@ -593,8 +529,6 @@ namespace Android.Widget
         public void Show() { }
         public void Show(int timeout) { }
         public virtual void Hide() { }
-        public void SetMediaPlayer(IMediaPlayerControl player) { }
-        public interface IMediaPlayerControl : IJavaObject { }
     }
 
     public class NumberPicker : LinearLayout
@@ -605,11 +539,9 @@ namespace Android.Widget
         public int MaxValue { get; set; }
         int value;
         public int Value { get => value; set { var old = this.value; this.value = value; if (old != value) ValueChanged?.Invoke(this, new ValueChangeEventArgs(old, value)); } }
-        public string[] GetDisplayedValues() => displayed;
         string[] displayed;
         public void SetDisplayedValues(string[] displayedValues) => displayed = displayedValues;
         public bool WrapSelectorWheel { get; set; }
-        public DescendantFocusability DescendantFocusability2 { get; set; }
         public event EventHandler<ValueChangeEventArgs> ValueChanged;
         public void SetFormatter(IFormatter formatter) { }
         public interface IFormatter : IJavaObject { string Format(int value); }
@@ -624,11 +556,9 @@ namespace Android.Widget
         public int Month { get; private set; } = DateTime.Today.Month - 1;
         public int DayOfMonth { get; private set; } = DateTime.Today.Day;
         public DateTime DateTime => new DateTime(Year, Month + 1, DayOfMonth);
-        public long MinDate { get; set; }
-        public long MaxDate { get; set; }
         public void UpdateDate(int year, int month, int dayOfMonth) { Year = year; Month = month; DayOfMonth = dayOfMonth; }
         public void Init(int year, int monthOfYear, int dayOfMonth, IOnDateChangedListener onDateChangedListener) => UpdateDate(year, monthOfYear, dayOfMonth);
-        public interface IOnDateChangedListener : IJavaObject { void OnDateChanged(DatePicker view, int year, int monthOfYear, int dayOfMonth); }
+        public interface IOnDateChangedListener : IJavaObject { }
     }
 
     public class TimePicker : FrameLayout
@@ -637,9 +567,6 @@ namespace Android.Widget
         public TimePicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public int Hour { get; set; }
         public int Minute { get; set; }
-        public Java.Lang.Integer CurrentHour { get => new Java.Lang.Integer(Hour); set => Hour = (int)value; }
-        public Java.Lang.Integer CurrentMinute { get => new Java.Lang.Integer(Minute); set => Minute = (int)value; }
-        public void SetIs24HourView(Java.Lang.Boolean is24HourView) { }
     }
 
     public interface IAdapter : IJavaObject
@@ -652,13 +579,10 @@ namespace Android.Widget
         int ViewTypeCount { get; }
         bool HasStableIds { get; }
         bool IsEmpty { get; }
-        void RegisterDataSetObserver(Android.Database.DataSetObserver observer);
-        void UnregisterDataSetObserver(Android.Database.DataSetObserver observer);
     }
 
     public interface IListAdapter : IAdapter
     {
-        bool AreAllItemsEnabled();
         bool IsEnabled(int position);
     }
 
@@ -683,12 +607,8 @@ namespace Android.Widget
         public virtual int ViewTypeCount => 1;
         public virtual bool HasStableIds => false;
         public virtual bool IsEmpty => Count == 0;
-        public virtual bool AreAllItemsEnabled() => true;
         public virtual bool IsEnabled(int position) => true;
         public virtual void NotifyDataSetChanged() { foreach (var o in observers.ToArray()) o.OnChanged(); }
-        public virtual void NotifyDataSetInvalidated() { foreach (var o in observers.ToArray()) o.OnInvalidated(); }
-        public virtual void RegisterDataSetObserver(Android.Database.DataSetObserver observer) => observers.Add(observer);
-        public virtual void UnregisterDataSetObserver(Android.Database.DataSetObserver observer) => observers.Remove(observer);
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -725,7 +645,6 @@ namespace Android.Widget
             tv.Text = items[position]?.ToString();
             return tv;
         }
-        public static ArrayAdapter CreateFromResource(Context context, int textArrayResId, int textViewResId) => new ArrayAdapter(context, textViewResId, context.Resources.GetStringArray(textArrayResId));
     }
 
     public class ArrayAdapter<T> : ArrayAdapter
@@ -764,12 +683,10 @@ namespace Android.Widget
         protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public const int InvalidPosition = -1;
         public event EventHandler<ItemClickEventArgs> ItemClick;
-        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
         public event EventHandler<NothingSelectedEventArgs> NothingSelected;
         IOnItemClickListener itemClickListener;
         IOnItemSelectedListener itemSelectedListener;
-        public void SetOnItemClickListener(IOnItemClickListener listener) => itemClickListener = listener;
         public void SetOnItemSelectedListener(IOnItemSelectedListener listener) => itemSelectedListener = listener;
         public IOnItemClickListener OnItemClickListener { get => itemClickListener; set => itemClickListener = value; }
         public IOnItemSelectedListener OnItemSelectedListener { get => itemSelectedListener; set => itemSelectedListener = value; }
@@ -779,7 +696,6 @@ namespace Android.Widget
         public virtual View SelectedView => null;
         public abstract IAdapter RawAdapter { get; set; }
         public Java.Lang.Object SelectedItem => SelectedItemPosition < 0 || RawAdapter == null ? null : RawAdapter.GetItem(SelectedItemPosition);
-        public long SelectedItemId => SelectedItemPosition;
         public int Count => RawAdapter?.Count ?? 0;
         public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
         /// <summary>Android reports the selection at the next layout: the listeners are called from the UI queue.</summary>
@@ -798,14 +714,9 @@ namespace Android.Widget
             ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id));
             return itemClickListener != null || ItemClick != null;
         }
-        public int FirstVisiblePosition => 0;
-        public int LastVisiblePosition => Count - 1;
-        public int GetPositionForView(View view) => InvalidPosition;
         public interface IOnItemClickListener : IJavaObject { void OnItemClick(AdapterView parent, View view, int position, long id); }
-        public interface IOnItemLongClickListener : IJavaObject { bool OnItemLongClick(AdapterView parent, View view, int position, long id); }
         public interface IOnItemSelectedListener : IJavaObject { void OnItemSelected(AdapterView parent, View view, int position, long id); void OnNothingSelected(AdapterView parent); }
         public class ItemClickEventArgs : EventArgs { public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; } public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; } }
-        public class ItemLongClickEventArgs : EventArgs { public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; } public bool Handled { get; set; } public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; } }
         public class ItemSelectedEventArgs : EventArgs { public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; } public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; } }
         public class NothingSelectedEventArgs : EventArgs { public NothingSelectedEventArgs(AdapterView parent) { Parent = parent; } public AdapterView Parent { get; } }
     }
@@ -830,25 +741,14 @@ namespace Android.Widget
         public override IListAdapter Adapter { get => adapter; set => adapter = value; }
         public ChoiceMode ChoiceMode { get; set; }
         readonly Android.Util.SparseBooleanArray checkedPositions = new Android.Util.SparseBooleanArray();
-        public Android.Util.SparseBooleanArray CheckedItemPositions => checkedPositions;
-        public int CheckedItemPosition { get { for (int i = 0; i < checkedPositions.Size(); i++) if (checkedPositions.ValueAt(i)) return checkedPositions.KeyAt(i); return InvalidPosition; } }
-        public int CheckedItemCount => Enumerable.Range(0, checkedPositions.Size()).Count(i => checkedPositions.ValueAt(i));
-        public void SetItemChecked(int position, bool value) { if (ChoiceMode == ChoiceMode.Single && value) checkedPositions.Clear(); checkedPositions.Put(position, value); }
-        public bool IsItemChecked(int position) => checkedPositions.Get(position);
-        public void ClearChoices() => checkedPositions.Clear();
-        public bool FastScrollEnabled { get; set; }
         public bool SmoothScrollbarEnabled { get; set; }
         public Android.Graphics.Drawables.Drawable Selector { get; set; }
         public void SmoothScrollToPosition(int position) { }
         public event EventHandler<ScrollEventArgs> Scroll;
-        public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
-        public void SetOnScrollListener(IOnScrollListener l) { }
-        public interface IOnScrollListener : IJavaObject { void OnScroll(AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount); void OnScrollStateChanged(AbsListView view, ScrollState scrollState); }
         public class ScrollEventArgs : EventArgs { }
-        public class ScrollStateChangedEventArgs : EventArgs { }
     }
 
-    public enum ScrollState { Idle = 0, TouchScroll = 1, Fling = 2 }
+    public enum ScrollState { }
 
     public class ListView : AbsListView
     {
@@ -857,14 +757,6 @@ namespace Android.Widget
         public ListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected ListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public Android.Graphics.Drawables.Drawable Divider { get; set; }
-        public int DividerHeight { get; set; }
-        public int HeaderViewsCount { get; private set; }
-        public int FooterViewsCount { get; private set; }
-        public void AddHeaderView(View v) => HeaderViewsCount++;
-        public void AddFooterView(View v) => FooterViewsCount++;
-        public bool RemoveFooterView(View v) { FooterViewsCount--; return true; }
-        public bool RemoveHeaderView(View v) { HeaderViewsCount--; return true; }
-        public bool ItemsCanFocus { get; set; }
     }
 
     public class GridView : AbsListView
@@ -873,8 +765,6 @@ namespace Android.Widget
         public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public GridView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public int NumColumns { get; set; }
-        public void SetNumColumns(int numColumns) => NumColumns = numColumns;
     }
 
     public abstract class AbsSpinner : AdapterView<ISpinnerAdapter>
@@ -936,15 +826,10 @@ namespace Android.Widget
         public View ContentView { get; set; }
         public bool IsShowing { get; private set; }
         public bool Focusable { get; set; }
-        public bool OutsideTouchable { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
         public float Elevation { get; set; }
-        public int AnimationStyle { get; set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background) { }
-        public void ShowAsDropDown(View anchor) => IsShowing = true;
-        public void ShowAsDropDown(View anchor, int xoff, int yoff) => IsShowing = true;
-        public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => IsShowing = true;
         public void Dismiss() { IsShowing = false; DismissEvent?.Invoke(this, EventArgs.Empty); }
         public void Update() { }
         public event EventHandler DismissEvent;
@@ -1004,39 +889,6 @@ namespace Android.Widget
         public interface IOnCheckedChangeListener : IJavaObject { void OnCheckedChanged(RadioGroup group, int checkedId); }
         public class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(int checkedId) { CheckedId = checkedId; } public int CheckedId { get; } }
     }
-
-    public class Chronometer : TextView
-    {
-        public Chronometer(Context context) : base(context) { }
-        public Chronometer(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public long Base { get; set; }
-        public void Start() { }
-        public void Stop() { }
-    }
-
-    public class OverScroller : Java.Lang.Object
-    {
-        public OverScroller(Context context) { }
-        public bool ComputeScrollOffset() => false;
-        public int CurrX => 0;
-        public int CurrY => 0;
-        public void ForceFinished(bool finished) { }
-        public bool IsFinished => true;
-        public void Fling(int startX, int startY, int velocityX, int velocityY, int minX, int maxX, int minY, int maxY) { }
-    }
-
-    public class Scroller : OverScroller { public Scroller(Context context) : base(context) { } }
-
-    public class EdgeEffect : Java.Lang.Object { public EdgeEffect(Context context) { } }
-
-    public class CalendarView : FrameLayout
-    {
-        public CalendarView(Context context) : base(context) { }
-        public CalendarView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public long Date { get; set; }
-    }
-
-    public class WebViewStub { }
 }
 
 namespace Android.Database
@@ -1044,6 +896,5 @@ namespace Android.Database
     public abstract class DataSetObserver : Java.Lang.Object
     {
         public virtual void OnChanged() { }
-        public virtual void OnInvalidated() { }
     }
 }

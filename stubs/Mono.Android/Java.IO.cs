@@ -13,17 +13,13 @@ namespace Java.IO
     public class File : Java.Lang.Object, ISerializable
     {
         public static readonly string Separator = System.IO.Path.DirectorySeparatorChar.ToString();
-        public static readonly char SeparatorChar = System.IO.Path.DirectorySeparatorChar;
         public File(string pathname) { Path = pathname; }
         public File(string parent, string child) { Path = System.IO.Path.Combine(parent ?? "", child); }
         public File(File parent, string child) : this(parent?.Path, child) { }
         public string Path { get; }
         public string AbsolutePath => System.IO.Path.GetFullPath(Path);
-        public string CanonicalPath => AbsolutePath;
-        public File AbsoluteFile => new File(AbsolutePath);
         public string Name => System.IO.Path.GetFileName(Path.TrimEnd(System.IO.Path.DirectorySeparatorChar));
         public string Parent => System.IO.Path.GetDirectoryName(AbsolutePath);
-        public File ParentFile => Parent == null ? null : new File(Parent);
         public bool Exists() => System.IO.File.Exists(Path) || Directory.Exists(Path);
         public bool IsDirectory => Directory.Exists(Path);
         public bool IsFile => System.IO.File.Exists(Path);
@@ -31,9 +27,6 @@ namespace Java.IO
         public bool CanWrite() => Exists();
         public long Length() => IsFile ? new FileInfo(Path).Length : 0;
         public long LastModified() => Exists() ? new DateTimeOffset(System.IO.File.GetLastWriteTimeUtc(Path)).ToUnixTimeMilliseconds() : 0;
-        public long FreeSpace => long.MaxValue / 2;
-        public long UsableSpace => long.MaxValue / 2;
-        public bool Mkdir() { if (Exists()) return false; Directory.CreateDirectory(Path); return true; }
         public bool Mkdirs() { if (Exists()) return false; Directory.CreateDirectory(Path); return true; }
         public bool CreateNewFile() { if (Exists()) return false; System.IO.File.Create(Path).Dispose(); return true; }
         public bool Delete()
@@ -42,10 +35,7 @@ namespace Java.IO
             if (Directory.Exists(Path) && !Directory.EnumerateFileSystemEntries(Path).Any()) { Directory.Delete(Path); return true; }
             return false;
         }
-        public bool RenameTo(File dest) { try { if (IsDirectory) Directory.Move(Path, dest.Path); else System.IO.File.Move(Path, dest.Path); return true; } catch (IOException) { return false; } }
-        public File[] ListFiles() => IsDirectory ? Directory.GetFileSystemEntries(Path).Select(p => new File(p)).ToArray() : null;
         public string[] List() => IsDirectory ? Directory.GetFileSystemEntries(Path).Select(System.IO.Path.GetFileName).ToArray() : null;
-        public Java.Net.URI ToURI() => new Java.Net.URI("file://" + AbsolutePath);
         public override string ToString() => Path;
         public static File CreateTempFile(string prefix, string suffix) => CreateTempFile(prefix, suffix, null);
         public static File CreateTempFile(string prefix, string suffix, File directory)
@@ -116,13 +106,6 @@ namespace Java.IO
     {
         public BufferedOutputStream(Stream @out) : base(@out) { }
         public BufferedOutputStream(Stream @out, int size) : base(@out) { }
-    }
-
-    public class FileOutputStream : OutputStream
-    {
-        public FileOutputStream(File file) : base(System.IO.File.Create(file.Path)) { }
-        public FileOutputStream(string path) : base(System.IO.File.Create(path)) { }
-        public FileOutputStream(File file, bool append) : base(new FileStream(file.Path, append ? FileMode.Append : FileMode.Create)) { }
     }
 }
 

@@ -71,38 +71,23 @@ namespace Java.Interop
             public void FinishCreateInstance(string constructorSignature, IJavaPeerable self, JniArgumentValue* parameters) { }
             public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
             public void InvokeAbstractVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
-            public void InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
             public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default(JniObjectReference);
             public JniObjectReference InvokeAbstractObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default(JniObjectReference);
-            public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default(JniObjectReference);
             public bool InvokeVirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
             public bool InvokeAbstractBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
-            public bool InvokeNonvirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
             public int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
             public int InvokeAbstractInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-            public int InvokeNonvirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
             public long InvokeVirtualInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
             public short InvokeVirtualInt16Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-            public sbyte InvokeVirtualSByteMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-            public char InvokeVirtualCharMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => '\0';
             public float InvokeVirtualSingleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-            public float InvokeAbstractSingleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
             public double InvokeVirtualDoubleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-            public double InvokeAbstractDoubleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
         }
 
         public unsafe sealed class JniStaticMethods
         {
-            public void InvokeVoidMethod(string encodedMember, JniArgumentValue* parameters) { }
             public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* parameters) => default(JniObjectReference);
             public bool InvokeBooleanMethod(string encodedMember, JniArgumentValue* parameters) => false;
-            public int InvokeInt32Method(string encodedMember, JniArgumentValue* parameters) => 0;
             public short InvokeInt16Method(string encodedMember, JniArgumentValue* parameters) => 0;
-            public sbyte InvokeSByteMethod(string encodedMember, JniArgumentValue* parameters) => 0;
-            public char InvokeCharMethod(string encodedMember, JniArgumentValue* parameters) => '\0';
-            public long InvokeInt64Method(string encodedMember, JniArgumentValue* parameters) => 0;
-            public float InvokeSingleMethod(string encodedMember, JniArgumentValue* parameters) => 0;
-            public double InvokeDoubleMethod(string encodedMember, JniArgumentValue* parameters) => 0;
         }
 
         public sealed class JniInstanceFields
@@ -110,8 +95,6 @@ namespace Java.Interop
             public JniObjectReference GetObjectValue(string encodedMember, IJavaPeerable self) => default(JniObjectReference);
             public bool GetBooleanValue(string encodedMember, IJavaPeerable self) => false;
             public int GetInt32Value(string encodedMember, IJavaPeerable self) => 0;
-            public long GetInt64Value(string encodedMember, IJavaPeerable self) => 0;
-            public float GetSingleValue(string encodedMember, IJavaPeerable self) => 0;
             public double GetDoubleValue(string encodedMember, IJavaPeerable self) => 0;
             public void SetValue(string encodedMember, IJavaPeerable self, JniObjectReference value) { }
             public void SetValue(string encodedMember, IJavaPeerable self, bool value) { }
@@ -126,8 +109,6 @@ namespace Java.Interop
             public JniObjectReference GetObjectValue(string encodedMember) => default(JniObjectReference);
             public bool GetBooleanValue(string encodedMember) => false;
             public int GetInt32Value(string encodedMember) => 0;
-            public long GetInt64Value(string encodedMember) => 0;
-            public float GetSingleValue(string encodedMember) => 0;
             public double GetDoubleValue(string encodedMember) => 0;
             public void SetValue(string encodedMember, JniObjectReference value) { }
             public void SetValue(string encodedMember, bool value) { }

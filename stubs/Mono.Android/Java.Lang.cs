@@ -110,11 +110,6 @@ namespace Java.Lang
         }
     }
 
-    public static class StringExtensions
-    {
-        public static ICharSequence ToJavaString(this string s) => s == null ? null : new String(s);
-    }
-
     /// <summary>Xamarin's string helpers over a char sequence.</summary>
     public static class ICharSequenceExtensions
     {
@@ -144,13 +139,9 @@ namespace Java.Lang
         public Class(System.Type type) { Type = type; }
         public System.Type Type { get; }
         public string Name => Type.FullName;
-        public string SimpleName => Type.Name;
-        public string CanonicalName => Type.FullName;
         public ClassLoader ClassLoader => new ClassLoader();
         public static Class FromType(System.Type type) => new Class(type);
-        public static Class ForName(string className) => new Class(System.Type.GetType(className, true));
         public Java.Lang.Reflect.Field GetDeclaredField(string name) => new Java.Lang.Reflect.Field(Type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) ?? throw new NoSuchFieldException(name));
-        public bool IsInstance(Object obj) => Type.IsInstanceOfType(obj);
     }
 
     public class ClassLoader : Object { }
@@ -165,20 +156,13 @@ namespace Java.Lang
         public string Name { get; set; }
         public virtual void Run() => run?.Invoke();
         public void Start() { var t = new System.Threading.Thread(Run) { IsBackground = true }; t.Start(); }
-        public void Interrupt() { }
         public static Thread CurrentThread() => new Thread();
         public static void Sleep(long millis) => System.Threading.Thread.Sleep((int)millis);
-        public static IUncaughtExceptionHandler DefaultUncaughtExceptionHandler { get; set; }
-        public interface IUncaughtExceptionHandler : IJavaObject { void UncaughtException(Thread t, Throwable e); }
     }
 
     public static class JavaSystem
     {
-        public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-        public static long NanoTime() => System.Diagnostics.Stopwatch.GetTimestamp() * (1000000000L / System.Diagnostics.Stopwatch.Frequency);
         public static string GetProperty(string key) => null;
-        public static string LineSeparator() => "\n";
-        public static void Gc() => GC.Collect();
     }
 
     public sealed class Boolean : Object
@@ -213,7 +197,6 @@ namespace Java.Lang
     {
         readonly long value;
         public Long(long value) { this.value = value; }
-        public long LongValue() => value;
         public override string ToString() => value.ToString();
     }
 
@@ -238,10 +221,8 @@ namespace Java.Lang
         public Throwable(string message, System.Exception inner) : base(message, inner) { }
         public Throwable(IntPtr handle, JniHandleOwnership transfer) { Handle = handle; }
         public IntPtr Handle { get; }
-        public string LocalizedMessage => Message;
         public Throwable Cause => InnerException as Throwable;
         public void PrintStackTrace() => Console.Error.WriteLine(this);
-        public static Throwable FromException(System.Exception e) => e as Throwable ?? new Throwable(e.Message, e);
         public void Dispose() { }
     }
 
@@ -270,20 +251,6 @@ namespace Java.Lang
         public IllegalArgumentException() { }
         public IllegalArgumentException(string message) : base(message) { }
     }
-
-    public class NullPointerException : RuntimeException
-    {
-        public NullPointerException() { }
-        public NullPointerException(string message) : base(message) { }
-    }
-
-    public class SecurityException : RuntimeException
-    {
-        public SecurityException() { }
-        public SecurityException(string message) : base(message) { }
-    }
-
-    public class InterruptedException : Exception { }
 
     public class Error : Throwable
     {

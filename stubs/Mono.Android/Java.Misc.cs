@@ -1,7 +1,7 @@
 // A plain stand-in of the Android API (Mono.Android's Java.Lang.Reflect, Java.Lang.Annotation, Java.Nio.FileNio,
 // Java.Util.Zip, Java.Util.Logging, Javax.Net.Ssl, Javax.Microedition.Khronos, Android.Opengl, Android.App.Job
 // namespaces, and the binding attributes of Android.Runtime and Java.Interop) for running the app's own code under Mono:
-// only what the app names; OpenGL surfaces have no GL context here and never call their renderer.
+// only what the app names; OpenGL surfaces have no GL context here and draw nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,7 +70,6 @@ namespace Java.Lang.Reflect
         public Java.Lang.Object Get(Java.Lang.Object obj) => info.GetValue(obj) as Java.Lang.Object;
         public bool GetBoolean(Java.Lang.Object obj) => (bool)info.GetValue(obj);
         public void Set(Java.Lang.Object obj, Java.Lang.Object value) => info.SetValue(obj, value);
-        public void SetBoolean(Java.Lang.Object obj, bool z) => info.SetValue(obj, z);
     }
 }
 
@@ -96,7 +95,6 @@ namespace Java.Util.Logging
 
 namespace Javax.Net.Ssl
 {
-    public class HttpsURLConnection : Java.Lang.Object { }
 
     public class SSLException : Java.IO.IOException
     {
@@ -107,7 +105,6 @@ namespace Javax.Net.Ssl
 namespace Javax.Microedition.Khronos.Egl
 {
     public interface EGLConfig : IJavaObject { }
-    public interface IEGL10 : IJavaObject { }
 }
 
 namespace Javax.Microedition.Khronos.Opengles
@@ -118,20 +115,11 @@ namespace Javax.Microedition.Khronos.Opengles
 
 namespace Android.Opengl
 {
-    /// <summary>A GL surface with no GL context: the renderer is kept and never called.</summary>
+    /// <summary>A GL surface with no GL context: it draws nothing.</summary>
     public class GLSurfaceView : Android.Views.SurfaceView
     {
         public GLSurfaceView(Context context) : base(context) { }
         public GLSurfaceView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public const int RendermodeWhenDirty = 0, RendermodeContinuously = 1;
-        public IRenderer Renderer { get; private set; }
-        public void SetRenderer(IRenderer renderer) => Renderer = renderer;
-        public void SetEGLContextClientVersion(int version) { }
-        public void SetEGLConfigChooser(int redSize, int greenSize, int blueSize, int alphaSize, int depthSize, int stencilSize) { }
-        public int RenderMode { get; set; }
-        public bool PreserveEGLContextOnPause { get; set; }
-        public void RequestRender() { }
-        public void QueueEvent(Action r) => Android.App.ActivityHost.Post(r);
         public virtual void OnPause() { }
         public virtual void OnResume() { }
         public interface IRenderer : IJavaObject
@@ -140,13 +128,6 @@ namespace Android.Opengl
             void OnSurfaceChanged(Javax.Microedition.Khronos.Opengles.IGL10 gl, int width, int height);
             void OnSurfaceCreated(Javax.Microedition.Khronos.Opengles.IGL10 gl, Javax.Microedition.Khronos.Egl.EGLConfig config);
         }
-    }
-
-    public static class GLES20
-    {
-        public static void GlClearColor(float red, float green, float blue, float alpha) { }
-        public static void GlClear(int mask) { }
-        public static void GlViewport(int x, int y, int width, int height) { }
     }
 
     public static class GLUtils
@@ -164,40 +145,7 @@ namespace Android.App.Job
         {
             readonly int id;
             public Builder(int jobId, ComponentName jobService) { id = jobId; }
-            public Builder SetRequiredNetworkType(NetworkType networkType) => this;
-            public Builder SetPeriodic(long intervalMillis) => this;
-            public Builder SetPersisted(bool isPersisted) => this;
-            public Builder SetMinimumLatency(long minLatencyMillis) => this;
-            public Builder SetOverrideDeadline(long maxExecutionDelayMillis) => this;
-            public Builder SetExtras(Android.OS.PersistableBundle extras) => this;
             public JobInfo Build() => new JobInfo { Id = id };
         }
-    }
-
-    public enum NetworkType { None = 0, Any = 1, Unmetered = 2, NotRoaming = 3 }
-
-    /// <summary>Jobs are recorded (Scheduled), not run.</summary>
-    public class JobScheduler : Java.Lang.Object
-    {
-        public static readonly List<JobInfo> Scheduled = new List<JobInfo>();
-        public const int ResultSuccess = 1, ResultFailure = 0;
-        public int Schedule(JobInfo job) { Scheduled.Add(job); return ResultSuccess; }
-        public void Cancel(int jobId) => Scheduled.RemoveAll(j => j.Id == jobId);
-        public void CancelAll() => Scheduled.Clear();
-        public IList<JobInfo> AllPendingJobs => Scheduled;
-    }
-
-    public class JobParameters : Java.Lang.Object
-    {
-        public int JobId { get; set; }
-        public Android.OS.PersistableBundle Extras { get; } = new Android.OS.PersistableBundle();
-    }
-
-    public abstract class JobService : Android.App.Service
-    {
-        public abstract bool OnStartJob(JobParameters @params);
-        public abstract bool OnStopJob(JobParameters @params);
-        public void JobFinished(JobParameters @params, bool wantsReschedule) { }
-        public override Android.OS.IBinder OnBind(Intent intent) => null;
     }
 }

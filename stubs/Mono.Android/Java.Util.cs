@@ -25,12 +25,7 @@ namespace Java.Util
         public static readonly Locale Us = new Locale("en", "US");
         public static readonly Locale English = new Locale("en");
         public static readonly Locale Canada = new Locale("en", "CA");
-        public static readonly Locale CanadaFrench = new Locale("fr", "CA");
-        public static Locale GetDefault() => Default;
         public string DisplayName => ToString();
-        public string DisplayLanguage => Language;
-        public string DisplayCountry => Country;
-        public string ToLanguageTag() => Country.Length == 0 ? Language : Language + "-" + Country;
         public override string ToString() => Country.Length == 0 ? Language : Language + "_" + Country;
         static Locale FromCulture(CultureInfo c)
         {
@@ -43,15 +38,8 @@ namespace Java.Util
     {
         readonly Guid value;
         UUID(Guid value) { this.value = value; }
-        public static UUID RandomUUID() => new UUID(Guid.NewGuid());
         public static UUID FromString(string name) => new UUID(Guid.Parse(name));
         public override string ToString() => value.ToString();
-    }
-
-    public abstract class TimerTask : Java.Lang.Object, Java.Lang.IRunnable
-    {
-        public abstract void Run();
-        public bool Cancel() => true;
     }
 }
 

@@ -16,13 +16,11 @@ namespace Android.Arch.Lifecycle
         readonly List<ILifecycleObserver> observers = new List<ILifecycleObserver>();
         public State CurrentState { get; set; } = State.Resumed;
         public void AddObserver(ILifecycleObserver observer) => observers.Add(observer);
-        public void RemoveObserver(ILifecycleObserver observer) => observers.Remove(observer);
         public sealed class State : Java.Lang.Object
         {
             readonly int order;
             State(int order) { this.order = order; }
             public static readonly State Destroyed = new State(0), Initialized = new State(1), Created = new State(2), Started = new State(3), Resumed = new State(4);
-            public bool IsAtLeast(State state) => order >= state.order;
         }
         /// <summary>The lifecycle events, as the attributes that mark an observer's handler of each.</summary>
         public sealed class Event : Java.Lang.Object
@@ -33,12 +31,8 @@ namespace Android.Arch.Lifecycle
             [AttributeUsage(AttributeTargets.Method)] public sealed class OnPauseAttribute : Attribute { }
             [AttributeUsage(AttributeTargets.Method)] public sealed class OnStopAttribute : Attribute { }
             [AttributeUsage(AttributeTargets.Method)] public sealed class OnDestroyAttribute : Attribute { }
-            [AttributeUsage(AttributeTargets.Method)] public sealed class OnAnyAttribute : Attribute { }
         }
     }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public sealed class OnLifecycleEventAttribute : Attribute { public OnLifecycleEventAttribute(string value) { } }
 
     public abstract class ViewModel : Java.Lang.Object
     {
@@ -52,7 +46,6 @@ namespace Android.Arch.Lifecycle
         readonly Android.App.Application application;
         public AndroidViewModel(Android.App.Application application) { this.application = application; }
         public Java.Lang.Object Application => application;
-        public T GetApplication<T>() where T : Android.App.Application => (T)application;
     }
 
     public class ViewModelStore : Java.Lang.Object
@@ -110,13 +103,8 @@ namespace Android.Arch.Lifecycle
         Java.Lang.Object value;
         public virtual Java.Lang.Object Value { get => value; set { this.value = value; foreach (var o in observers.ToArray()) o.OnChanged(value); } }
         public bool HasObservers => observers.Count > 0;
-        public bool HasActiveObservers => observers.Count > 0;
         public virtual void Observe(ILifecycleOwner owner, IObserver observer) { observers.Add(observer); if (value != null) observer.OnChanged(value); }
-        public virtual void ObserveForever(IObserver observer) { observers.Add(observer); if (value != null) observer.OnChanged(value); }
-        public virtual void RemoveObserver(IObserver observer) => observers.Remove(observer);
         public virtual void RemoveObservers(ILifecycleOwner owner) => observers.Clear();
-        protected virtual void OnActive() { }
-        protected virtual void OnInactive() { }
         protected virtual void PostValue(Java.Lang.Object value) => Android.App.ActivityHost.Post(() => Value = value);
         protected virtual void SetValue(Java.Lang.Object value) => Value = value;
     }

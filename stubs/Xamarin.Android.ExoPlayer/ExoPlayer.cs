@@ -25,7 +25,6 @@ namespace Com.Google.Android.Exoplayer2
         public bool IsReleased { get; private set; }
         public long CurrentPosition { get; private set; }
         public long Duration => 0;
-        public int PlaybackState => MediaSource == null ? 1 : 4;
         public float Volume { get; set; } = 1;
         public void Prepare(IMediaSource mediaSource) => MediaSource = mediaSource;
         public void Prepare(IMediaSource mediaSource, bool resetPosition, bool resetState) => MediaSource = mediaSource;

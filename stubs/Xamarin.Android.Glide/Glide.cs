@@ -22,8 +22,6 @@ namespace Com.Bumptech.Glide
         public static RequestManager With(Android.App.Activity activity) => new RequestManager(activity);
         public static RequestManager With(Android.Views.View view) => new RequestManager(view.Context);
         public static Glide Get(Context context) => new Glide();
-        public void ClearMemory() { }
-        public void ClearDiskCache() { }
     }
 
     public class RequestManager : Java.Lang.Object
@@ -36,8 +34,6 @@ namespace Com.Bumptech.Glide
         public RequestBuilder Load(Java.Lang.Integer resourceId) => new RequestBuilder(context, Android.Content.Res.Resources.FileOf((int)resourceId));
         public RequestBuilder Load(int resourceId) => new RequestBuilder(context, Android.Content.Res.Resources.FileOf(resourceId));
         public RequestBuilder Load(Java.Lang.Object model) => new RequestBuilder(context, model?.ToString());
-        public RequestBuilder AsBitmap() => new RequestBuilder(context, null);
-        public RequestBuilder AsDrawable() => new RequestBuilder(context, null);
         public void Clear(Android.Views.View view) { (view as ImageView)?.SetImageDrawable(null); }
         public void Clear(ITarget target) { }
     }
@@ -84,7 +80,6 @@ namespace Com.Bumptech.Glide
             public override void OnResourceReady(Java.Lang.Object resource, ITransition transition) => view.SetImageDrawable(resource as Drawable);
             public override void OnLoadFailed(Drawable errorDrawable) => view.SetImageDrawable(errorDrawable);
             public Android.Views.View View => view;
-            public Drawable CurrentDrawable => view.Drawable;
             public void SetDrawable(Drawable drawable) => view.SetImageDrawable(drawable);
         }
     }
@@ -117,7 +112,6 @@ namespace Com.Bumptech.Glide.Load.Engine
     public class GlideException : Java.Lang.Exception
     {
         public GlideException(string message) : base(message) { }
-        public void LogRootCauses(string tag) { }
         public System.Collections.Generic.IList<Java.Lang.Throwable> RootCauses { get; } = new System.Collections.Generic.List<Java.Lang.Throwable>();
     }
 }
@@ -163,11 +157,6 @@ namespace Com.Bumptech.Glide.Request
         public RequestOptions InvokeSignature(Com.Bumptech.Glide.Load.IKey signature) => this;
         public RequestOptions CenterCrop() => this;
         public RequestOptions FitCenter() => this;
-        public RequestOptions CircleCrop() => this;
-        public RequestOptions SkipMemoryCache(bool skip) => this;
-        public RequestOptions DontAnimate() => this;
-        public static RequestOptions CenterCropTransform() => new RequestOptions();
-        public static RequestOptions DiskCacheStrategyOf(DiskCacheStrategy strategy) => new RequestOptions().InvokeDiskCacheStrategy(strategy);
     }
 
     public interface IRequestListener : IJavaObject
@@ -183,18 +172,14 @@ namespace Com.Bumptech.Glide.Request.Target
 {
     public interface ITarget : IJavaObject
     {
-        void OnLoadStarted(Drawable placeholder);
         void OnLoadFailed(Drawable errorDrawable);
         void OnResourceReady(Java.Lang.Object resource, ITransition transition);
-        void OnLoadCleared(Drawable placeholder);
     }
 
     public abstract class BaseTarget : Java.Lang.Object, ITarget
     {
-        public virtual void OnLoadStarted(Drawable placeholder) { }
         public virtual void OnLoadFailed(Drawable errorDrawable) { }
         public abstract void OnResourceReady(Java.Lang.Object resource, ITransition transition);
-        public virtual void OnLoadCleared(Drawable placeholder) { }
     }
 
     public abstract class SimpleTarget : BaseTarget
@@ -202,8 +187,6 @@ namespace Com.Bumptech.Glide.Request.Target
         protected SimpleTarget() { }
         protected SimpleTarget(int width, int height) { }
     }
-
-    public abstract class CustomTarget : SimpleTarget { }
 
     public class DrawableImageViewTarget : BaseTarget
     {
@@ -221,7 +204,6 @@ namespace Com.Bumptech.Glide.Request.Transition
     public interface ITransitionViewAdapter : IJavaObject
     {
         Android.Views.View View { get; }
-        Drawable CurrentDrawable { get; }
         void SetDrawable(Drawable drawable);
     }
 

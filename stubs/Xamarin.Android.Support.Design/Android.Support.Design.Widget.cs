@@ -1,6 +1,6 @@
 // A plain stand-in of the Android Support Design library (Android.Support.Design.Widget) for running the app's own code
 // under Mono: tabs keep their order and selection (selecting runs the listeners), a bottom sheet keeps its state (setting
-// it runs the callback), a snackbar is recorded (Shown) with its action, which the code or host may click.
+// it runs the callback), a snackbar is recorded (Shown) with its action (nothing here clicks it).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,29 +25,20 @@ namespace Android.Support.Design.Widget
         public TabLayout(Context context) : base(context) { }
         public TabLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected TabLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public const int ModeScrollable = 0, ModeFixed = 1, GravityFill = 0, GravityCenter = 1;
         public int TabCount => tabs.Count;
         public int SelectedTabPosition => selected?.Position ?? -1;
-        public int TabMode { get; set; }
-        public int TabGravity { get; set; }
         public Tab NewTab() => new Tab(this);
         public Tab GetTabAt(int index) => index >= 0 && index < tabs.Count ? tabs[index] : null;
         public void AddTab(Tab tab) => AddTab(tab, tabs.Count == 0);
         public void AddTab(Tab tab, bool setSelected) { tabs.Add(tab); if (setSelected) Select(tab); }
         public void AddTab(Tab tab, int position) { tabs.Insert(position, tab); if (tabs.Count == 1) Select(tab); }
         public void RemoveTab(Tab tab) { tabs.Remove(tab); if (selected == tab) selected = null; }
-        public void RemoveTabAt(int position) => RemoveTab(tabs[position]);
-        public void RemoveAllTabs() { tabs.Clear(); selected = null; }
         public void AddOnTabSelectedListener(IOnTabSelectedListener listener) => listeners.Add(listener);
-        public void RemoveOnTabSelectedListener(IOnTabSelectedListener listener) => listeners.Remove(listener);
-        public void ClearOnTabSelectedListeners() => listeners.Clear();
-        public void SetOnTabSelectedListener(IOnTabSelectedListener listener) { listeners.Clear(); if (listener != null) listeners.Add(listener); }
         public event EventHandler<TabSelectedEventArgs> TabSelected;
         public event EventHandler<TabUnselectedEventArgs> TabUnselected;
         public event EventHandler<TabReselectedEventArgs> TabReselected;
         public void SetTabTextColors(Color normalColor, Color selectedColor) { }
         public void SetSelectedTabIndicatorColor(Color color) { }
-        public void SetSelectedTabIndicatorHeight(int height) { }
         public void SetupWithViewPager(Android.Support.V4.View.ViewPager viewPager) { }
         public void SetupWithViewPager(Android.Support.V4.View.ViewPager viewPager, bool autoRefresh) { }
         internal void Select(Tab tab)
@@ -79,8 +70,6 @@ namespace Android.Support.Design.Widget
             public Tab SetText(Java.Lang.ICharSequence text) { Text = text?.ToString(); return this; }
             public Tab SetIcon(int resId) { Icon = new ColorDrawable(); return this; }
             public Tab SetIcon(Drawable icon) { Icon = icon; return this; }
-            public Tab SetCustomView(View view) { CustomView = view; return this; }
-            public Tab SetCustomView(int layoutResId) { CustomView = new LayoutInflater(parent.Context).Inflate(layoutResId, null); return this; }
             public Tab SetTag(Java.Lang.Object tag) { Tag = tag; return this; }
             public Tab SetContentDescription(string description) { ContentDescription = description; return this; }
             public void Select() => parent.Select(this);
@@ -106,10 +95,7 @@ namespace Android.Support.Design.Widget
         protected FloatingActionButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public void Show() => Visibility = ViewStates.Visible;
         public void Hide() => Visibility = ViewStates.Gone;
-        public bool UseCompatPadding { get; set; }
         public int Size { get; set; }
-        public float CompatElevation { get; set; }
-        public void SetRippleColor(Color color) { }
     }
 
     public abstract class BaseTransientBottomBar : Java.Lang.Object
@@ -117,7 +103,7 @@ namespace Android.Support.Design.Widget
         public const int LengthIndefinite = -2, LengthShort = -1, LengthLong = 0;
     }
 
-    /// <summary>A snackbar: Show records its text (Shown); its action runs when clicked (ClickAction).</summary>
+    /// <summary>A snackbar: Show records its text (Shown); the action it is given is kept (nothing here clicks it).</summary>
     public sealed class Snackbar : Java.Lang.Object
     {
         public static readonly List<string> Shown = new List<string>();
@@ -149,13 +135,10 @@ namespace Android.Support.Design.Widget
         public Snackbar SetAction(int resId, Action<View> clickHandler) { action = clickHandler; return this; }
         public Snackbar SetAction(string text, View.IOnClickListener listener) { action = v => listener.OnClick(v); return this; }
         public Snackbar SetAction(int resId, View.IOnClickListener listener) { action = v => listener.OnClick(v); return this; }
-        public Snackbar SetActionTextColor(Color color) => this;
         public Snackbar SetDuration(int duration) { Duration = duration; return this; }
         public Snackbar AddCallback(BaseCallback callback) { callbacks.Add(callback); return this; }
-        public Snackbar SetCallback(Callback callback) { callbacks.Clear(); if (callback != null) callbacks.Add(callback); return this; }
         public void Show() { IsShown = true; lock (Shown) Shown.Add(Text); foreach (var c in callbacks.ToArray()) c.OnShown(this); }
         public void Dismiss() { if (!IsShown) return; IsShown = false; foreach (var c in callbacks.ToArray()) c.OnDismissed(this, BaseCallback.DismissEventManual); }
-        public void ClickAction() { action?.Invoke(View); if (IsShown) { IsShown = false; foreach (var c in callbacks.ToArray()) c.OnDismissed(this, BaseCallback.DismissEventAction); } }
         public abstract class BaseCallback : Java.Lang.Object
         {
             public const int DismissEventSwipe = 0, DismissEventAction = 1, DismissEventTimeout = 2, DismissEventManual = 3, DismissEventConsecutive = 4;
@@ -184,21 +167,13 @@ namespace Android.Support.Design.Widget
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
             public Behavior Behavior { get; set; }
             public int Gravity { get; set; }
-            public int AnchorId { get; set; }
         }
         public abstract class Behavior : Java.Lang.Object
         {
             protected Behavior() { }
             protected Behavior(Context context, IAttributeSet attrs) { }
-            public virtual bool LayoutDependsOn(CoordinatorLayout parent, Java.Lang.Object child, View dependency) => false;
-            public virtual bool OnDependentViewChanged(CoordinatorLayout parent, Java.Lang.Object child, View dependency) => false;
-            public virtual bool OnLayoutChild(CoordinatorLayout parent, Java.Lang.Object child, int layoutDirection) => false;
             public virtual bool OnInterceptTouchEvent(CoordinatorLayout parent, Java.Lang.Object child, MotionEvent ev) => false;
             public virtual bool OnTouchEvent(CoordinatorLayout parent, Java.Lang.Object child, MotionEvent ev) => false;
-            public virtual bool OnStartNestedScroll(CoordinatorLayout coordinatorLayout, Java.Lang.Object child, View directTargetChild, View target, int axes, int type) => false;
-            public virtual void OnNestedPreScroll(CoordinatorLayout coordinatorLayout, Java.Lang.Object child, View target, int dx, int dy, int[] consumed, int type) { }
-            public virtual void OnStopNestedScroll(CoordinatorLayout coordinatorLayout, Java.Lang.Object child, View target, int type) { }
-            public virtual bool OnNestedPreFling(CoordinatorLayout coordinatorLayout, Java.Lang.Object child, View target, float velocityX, float velocityY) => false;
             public virtual IParcelable OnSaveInstanceState(CoordinatorLayout parent, Java.Lang.Object child) => null;
             public virtual void OnRestoreInstanceState(CoordinatorLayout parent, Java.Lang.Object child, IParcelable state) { }
         }
@@ -208,7 +183,6 @@ namespace Android.Support.Design.Widget
     public class BottomSheetBehavior : CoordinatorLayout.Behavior
     {
         public const int StateDragging = 1, StateSettling = 2, StateExpanded = 3, StateCollapsed = 4, StateHidden = 5, StateHalfExpanded = 6;
-        public const int PeekHeightAuto = -1;
         int state = StateCollapsed;
         BottomSheetCallback callback;
         View sheet;
@@ -232,9 +206,6 @@ namespace Android.Support.Design.Widget
             set { if (state == value) return; state = value; if (sheet != null) callback?.OnStateChanged(sheet, value); }
         }
         public int PeekHeight { get; set; }
-        public bool Hideable { get; set; }
-        public bool SkipCollapsed { get; set; }
-        public bool FitToContents { get; set; } = true;
         public void SetBottomSheetCallback(BottomSheetCallback callback) => this.callback = callback;
         public abstract class BottomSheetCallback : Java.Lang.Object
         {
@@ -273,11 +244,6 @@ namespace Android.Support.Design.Widget
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
             public int ScrollFlags { get; set; }
         }
-        public class ScrollingViewBehavior : CoordinatorLayout.Behavior
-        {
-            public ScrollingViewBehavior() { }
-            public ScrollingViewBehavior(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        }
     }
 
     public class CollapsingToolbarLayout : FrameLayout
@@ -285,9 +251,7 @@ namespace Android.Support.Design.Widget
         public CollapsingToolbarLayout(Context context) : base(context) { }
         public CollapsingToolbarLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public string Title { get; set; }
-        public bool TitleEnabled { get; set; }
         public void SetContentScrimColor(int color) { }
-        public void SetStatusBarScrimColor(Color color) { }
     }
 
     public class TextInputLayout : LinearLayout
@@ -301,14 +265,9 @@ namespace Android.Support.Design.Widget
         public string Error { get; set; }
         public Java.Lang.ICharSequence ErrorFormatted { get => Error == null ? null : new Java.Lang.String(Error); set => Error = value?.ToString(); }
         public bool ErrorEnabled { get; set; }
-        public bool HintEnabled { get; set; } = true;
-        public bool HintAnimationEnabled { get; set; } = true;
-        public bool CounterEnabled { get; set; }
-        public int CounterMaxLength { get; set; }
         public bool PasswordVisibilityToggleEnabled { get; set; }
         public void SetPasswordVisibilityToggleTintList(Android.Content.Res.ColorStateList tintList) { }
         public string Helper { get; set; }
-        public void SetErrorTextAppearance(int resId) { }
         public void SetHintTextAppearance(int resId) { }
     }
 
@@ -318,26 +277,5 @@ namespace Android.Support.Design.Widget
         public TextInputEditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public TextInputEditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected TextInputEditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-    }
-
-    public class NavigationView : FrameLayout
-    {
-        public NavigationView(Context context) : base(context) { Menu = new Menu(context); }
-        public NavigationView(Context context, IAttributeSet attrs) : base(context, attrs) { Menu = new Menu(context); }
-        public IMenu Menu { get; }
-        public View GetHeaderView(int index) => null;
-        public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
-        public void SetNavigationItemSelectedListener(IOnNavigationItemSelectedListener listener) { }
-        public void SetCheckedItem(int id) { }
-        public interface IOnNavigationItemSelectedListener : IJavaObject { bool OnNavigationItemSelected(IMenuItem menuItem); }
-        public class NavigationItemSelectedEventArgs : EventArgs { public NavigationItemSelectedEventArgs(bool handled, IMenuItem item) { Handled = handled; MenuItem = item; } public bool Handled { get; set; } public IMenuItem MenuItem { get; } }
-    }
-
-    public class BottomNavigationView : FrameLayout
-    {
-        public BottomNavigationView(Context context) : base(context) { Menu = new Menu(context); }
-        public BottomNavigationView(Context context, IAttributeSet attrs) : base(context, attrs) { Menu = new Menu(context); }
-        public IMenu Menu { get; }
-        public int SelectedItemId { get; set; }
     }
 }

@@ -31,18 +31,13 @@ namespace Android.Support.V4.App
         public FragmentManager FragmentManager { get; internal set; }
         public FragmentManager ChildFragmentManager => childManager ?? (childManager = new FragmentManager(Activity, this));
         public Fragment ParentFragment { get; internal set; }
-        public Fragment TargetFragment { get; private set; }
-        public int TargetRequestCode { get; private set; }
         public bool IsAdded { get; internal set; }
         public bool IsDetached { get; internal set; }
         public bool IsHidden { get; internal set; }
         public bool IsRemoving { get; internal set; }
         public bool IsResumed { get; internal set; }
         public bool IsVisible => IsAdded && !IsHidden && View != null;
-        public bool IsStateSaved => false;
-        public bool IsInLayout => false;
         public bool RetainInstance { get; set; }
-        public bool UserVisibleHint { get; set; } = true;
         public bool HasOptionsMenu { get; set; }
         public Android.Content.Res.Resources Resources => (Activity ?? (Context)Android.App.Application.Context).Resources;
         public LayoutInflater LayoutInflater => new LayoutInflater(Activity);
@@ -52,11 +47,6 @@ namespace Android.Support.V4.App
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
         public string GetText(int resId) => Resources.GetString(resId);
-        public Context RequireContext() => Context ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to a context.");
-        public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to an activity.");
-        public void SetHasOptionsMenu(bool hasMenu) => HasOptionsMenu = hasMenu;
-        public void SetTargetFragment(Fragment fragment, int requestCode) { TargetFragment = fragment; TargetRequestCode = requestCode; }
-        public void SetMenuVisibility(bool menuVisible) { }
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
         public void StartActivity(Intent intent, Bundle options) => Activity.StartActivity(intent, options);
         public void StartActivityForResult(Intent intent, int requestCode) => Activity.StartActivityForResult(intent, requestCode);
@@ -89,11 +79,7 @@ namespace Android.Support.V4.App
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
         public virtual void OnAttachFragment(Fragment childFragment) { }
         public virtual void OnLowMemory() { }
-        public virtual void OnCreateContextMenu(IContextMenu menu, View v, IContextMenuContextMenuInfo menuInfo) { }
-        public virtual bool OnContextItemSelected(IMenuItem item) => false;
         public virtual Android.Views.Animations.Animation OnCreateAnimation(int transit, bool enter, int nextAnim) => null;
-        public virtual void SetUserVisibleHint(bool isVisibleToUser) => UserVisibleHint = isVisibleToUser;
-        public virtual LayoutInflater OnGetLayoutInflater(Bundle savedInstanceState) => LayoutInflater;
 
         internal virtual void Attach(FragmentActivity activity, FragmentManager manager, Fragment parent)
         {
@@ -146,15 +132,11 @@ namespace Android.Support.V4.App
         public IList<Fragment> Fragments => fragments.ToList();
         public int BackStackEntryCount => backStack.Count;
         public bool IsDestroyed => activity?.IsDestroyed ?? false;
-        public bool IsStateSaved => false;
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
         public Fragment FindFragmentByTag(string tag) => tag == null ? null : fragments.LastOrDefault(f => f.Tag == tag);
         public Fragment FindFragmentById(int id) => fragments.LastOrDefault(f => f.Id == id);
         public bool ExecutePendingTransactions() => false;
         public event EventHandler BackStackChanged;
-        public void AddOnBackStackChangedListener(IOnBackStackChangedListener listener) => BackStackChanged += (s, e) => listener.OnBackStackChanged();
-        public void RemoveOnBackStackChangedListener(IOnBackStackChangedListener listener) { }
-        public IBackStackEntry GetBackStackEntryAt(int index) => backStack.Reverse().ElementAt(index);
         public void PopBackStack() => PopBackStackImmediate();
         public void PopBackStack(string name, int flags) => PopBackStackImmediate(name, flags);
         public void PopBackStack(int id, int flags) { if (backStack.Count > 0) PopBackStackImmediate(); }
@@ -179,8 +161,6 @@ namespace Android.Support.V4.App
             return true;
         }
         public const int PopBackStackInclusive = 1;
-        public Fragment.SavedState SaveFragmentInstanceState(Fragment f) => new Fragment.SavedState();
-        public void PutFragment(Bundle bundle, string key, Fragment fragment) { }
         public Fragment GetFragment(Bundle bundle, string key) => null;
 
         internal void Add(Fragment f, int containerId, string tag)
@@ -197,10 +177,7 @@ namespace Android.Support.V4.App
         internal void Pushed(FragmentTransaction t) { backStack.Push(t); BackStackChanged?.Invoke(this, EventArgs.Empty); }
         internal void StartAll() { foreach (var f in fragments.ToList()) if (!f.IsResumed) f.Start(); }
         internal void RemoveAll() { foreach (var f in fragments.ToList()) Remove(f); }
-
-        public interface IOnBackStackChangedListener : IJavaObject { void OnBackStackChanged(); }
         public interface IBackStackEntry : IJavaObject { string Name { get; } int Id { get; } }
-        public abstract class FragmentLifecycleCallbacks : Java.Lang.Object { }
     }
 
     /// <summary>Operations run in order on Commit; AddToBackStack keeps them to undo on PopBackStack.</summary>
@@ -248,16 +225,8 @@ namespace Android.Support.V4.App
         public FragmentTransaction Detach(Fragment fragment) { ops.Add(() => { fragment.IsDetached = true; }); return this; }
         public FragmentTransaction Attach(Fragment fragment) { ops.Add(() => { fragment.IsDetached = false; }); return this; }
         public FragmentTransaction AddToBackStack(string name) { addToBackStack = true; Name = name; return this; }
-        public FragmentTransaction DisallowAddToBackStack() { addToBackStack = false; return this; }
         public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
         public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
-        public FragmentTransaction SetTransition(int transit) => this;
-        public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
-        public FragmentTransaction SetPrimaryNavigationFragment(Fragment fragment) => this;
-        public FragmentTransaction AddSharedElement(View sharedElement, string name) => this;
-        public const int TransitFragmentFade = 4099;
-        public const int TransitFragmentOpen = 4097;
-        public const int TransitFragmentClose = 8194;
         public int Commit()
         {
             if (committed) throw new Java.Lang.IllegalStateException("commit already called");
@@ -267,7 +236,6 @@ namespace Android.Support.V4.App
             return addToBackStack ? manager.BackStackEntryCount - 1 : -1;
         }
         public int CommitAllowingStateLoss() => Commit();
-        public void CommitNow() => Commit();
         public void CommitNowAllowingStateLoss() => Commit();
         internal void Undo() { foreach (var u in undo.ToList()) u(); undo.Clear(); }
     }
@@ -284,7 +252,6 @@ namespace Android.Support.V4.App
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity, Theme);
         public virtual void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
         public virtual int Show(FragmentTransaction transaction, string tag) => transaction.Add(this, tag).Commit();
-        public void ShowNow(FragmentManager manager, string tag) => Show(manager, tag);
         public virtual void Dismiss() { if (IsAdded) { Dialog?.Dismiss(); FragmentManager.BeginTransaction().Remove(this).Commit(); } }
         public virtual void DismissAllowingStateLoss() => Dismiss();
         public void SetStyle(int style, int theme) => Theme = theme;
@@ -301,12 +268,6 @@ namespace Android.Support.V4.App
         }
     }
 
-    public abstract class ListFragment : Fragment
-    {
-        public Android.Widget.IListAdapter ListAdapter { get; set; }
-        public Android.Widget.ListView ListView { get; } = new Android.Widget.ListView(Android.App.Application.Context);
-    }
-
     /// <summary>An activity that hosts support fragments.</summary>
     public class FragmentActivity : Android.App.Activity, Android.Arch.Lifecycle.ILifecycleOwner, Android.Arch.Lifecycle.IViewModelStoreOwner
     {
@@ -318,8 +279,6 @@ namespace Android.Support.V4.App
         public Android.Arch.Lifecycle.Lifecycle Lifecycle { get; } = new Android.Arch.Lifecycle.Lifecycle();
         public Android.Arch.Lifecycle.ViewModelStore ViewModelStore { get; } = new Android.Arch.Lifecycle.ViewModelStore();
         public virtual void OnAttachFragment(Fragment fragment) { }
-        public void SupportInvalidateOptionsMenu() => InvalidateOptionsMenu();
-        public virtual void SupportFinishAfterTransition() => Finish();
         public virtual Java.Lang.Object OnRetainCustomNonConfigurationInstance() => null;
         public Java.Lang.Object LastCustomNonConfigurationInstance => null;
         public override void OnBackPressed()
@@ -329,7 +288,6 @@ namespace Android.Support.V4.App
         protected override void OnStart() { base.OnStart(); supportFragmentManager?.StartAll(); }
         protected override void OnPostResume() { base.OnPostResume(); supportFragmentManager?.StartAll(); }
         protected override void OnDestroy() { supportFragmentManager?.RemoveAll(); base.OnDestroy(); }
-        public void StartActivityFromFragment(Fragment fragment, Intent intent, int requestCode) => StartActivityForResult(intent, requestCode);
     }
 
     public static class ActivityCompat
@@ -339,7 +297,6 @@ namespace Android.Support.V4.App
         public static void FinishAffinity(Android.App.Activity activity) => activity.FinishAffinity();
         public static void StartActivityForResult(Android.App.Activity activity, Intent intent, int requestCode, Bundle options) => activity.StartActivityForResult(intent, requestCode, options);
         public static void InvalidateOptionsMenu(Android.App.Activity activity) => activity.InvalidateOptionsMenu();
-        public static void FinishAfterTransition(Android.App.Activity activity) => activity.Finish();
         public interface IOnRequestPermissionsResultCallback : IJavaObject { void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults); }
     }
 
@@ -362,7 +319,6 @@ namespace Android.Support.V4.App
         }
         public Android.Support.V4.Content.Loader RestartLoader(int id, Bundle args, ILoaderCallbacks callback) { DestroyLoader(id); return InitLoader(id, args, callback); }
         public void DestroyLoader(int id) { if (loaders.TryGetValue(id, out var l)) { l.Reset(); loaders.Remove(id); } }
-        public Android.Support.V4.Content.Loader GetLoader(int id) => loaders.TryGetValue(id, out var l) ? l : null;
         public interface ILoaderCallbacks : IJavaObject
         {
             Android.Support.V4.Content.Loader OnCreateLoader(int id, Bundle args);
@@ -373,7 +329,6 @@ namespace Android.Support.V4.App
 
     public class NotificationCompat
     {
-        public const int PriorityDefault = 0, PriorityHigh = 1, PriorityLow = -1, PriorityMax = 2;
         public const int VisibilityPublic = 1, VisibilityPrivate = 0, VisibilitySecret = -1;
         public class Builder : Java.Lang.Object
         {
@@ -388,15 +343,12 @@ namespace Android.Support.V4.App
             public Builder SetContentIntent(PendingIntent intent) => this;
             public Builder SetPriority(int pri) => this;
             public Builder SetStyle(Style style) => this;
-            public Builder SetChannelId(string channelId) => this;
             public Builder SetSound(Android.Net.Uri sound) => this;
             public Builder SetColor(int argb) => this;
             public Builder SetProgress(int max, int progress, bool indeterminate) => this;
-            public Builder SetOngoing(bool ongoing) => this;
             public Notification Build() => new Notification();
         }
         public abstract class Style : Java.Lang.Object { }
-        public class BigTextStyle : Style { public BigTextStyle BigText(string cs) => this; }
     }
 
     public class NotificationManagerCompat : Java.Lang.Object
@@ -404,7 +356,6 @@ namespace Android.Support.V4.App
         public static NotificationManagerCompat From(Context context) => new NotificationManagerCompat();
         public void Notify(int id, Notification notification) => NotificationManager.Posted.Add(notification);
         public void Cancel(int id) { }
-        public bool AreNotificationsEnabled() => true;
     }
 
     public abstract class FragmentPagerAdapter : Android.Support.V4.View.PagerAdapter

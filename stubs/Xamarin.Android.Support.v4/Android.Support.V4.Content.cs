@@ -22,9 +22,6 @@ namespace Android.Support.V4.Content
         public static Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
         public static Android.Content.Res.ColorStateList GetColorStateList(Context context, int id) => Android.Content.Res.ColorStateList.ValueOf(GetColor(context, id));
         public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
-        public static Java.IO.File[] GetExternalFilesDirs(Context context, string type) => new[] { context.GetExternalFilesDir(type) };
-        public static void StartForegroundService(Context context, Intent intent) => context.StartService(intent);
-        public static bool StartActivities(Context context, Intent[] intents) { foreach (var i in intents) context.StartActivity(i); return true; }
     }
 
     /// <summary>Shares files as content uris; here the uri names the file's own path.</summary>
@@ -49,7 +46,6 @@ namespace Android.Support.V4.Content
             foreach (var r in to) r.OnReceive(Android.App.Application.Context, intent);
             return to.Count > 0;
         }
-        public void SendBroadcastSync(Intent intent) => SendBroadcast(intent);
     }
 
     public class Loader : Java.Lang.Object
@@ -60,15 +56,11 @@ namespace Android.Support.V4.Content
         public int Id { get; internal set; }
         public bool IsStarted { get; private set; }
         public bool IsReset { get; private set; }
-        public bool IsAbandoned { get; private set; }
         internal Action<Java.Lang.Object> Deliver;
         public void StartLoading() { IsStarted = true; IsReset = false; OnStartLoading(); }
-        public void StopLoading() { IsStarted = false; OnStopLoading(); }
         public void Reset() { OnReset(); IsReset = true; IsStarted = false; }
         public void ForceLoad() => OnForceLoad();
         public bool CancelLoad() => false;
-        public void Abandon() => IsAbandoned = true;
-        public void OnContentChanged() { if (IsStarted) ForceLoad(); }
         public bool TakeContentChanged() => false;
         public virtual void DeliverResult(Java.Lang.Object data) { if (IsStarted) Deliver?.Invoke(data); }
         protected virtual void OnStartLoading() { }
@@ -117,32 +109,11 @@ namespace Android.Support.V4.View
     public static class ViewCompat
     {
         public static void SetNestedScrollingEnabled(Android.Views.View view, bool enabled) => view.NestedScrollingEnabled = enabled;
-        public static void SetElevation(Android.Views.View view, float elevation) => view.Elevation = elevation;
-        public static float GetElevation(Android.Views.View view) => view.Elevation;
-        public static void SetBackgroundTintList(Android.Views.View view, Android.Content.Res.ColorStateList tintList) => view.BackgroundTintList = tintList;
         public static bool IsAttachedToWindow(Android.Views.View view) => view.IsAttachedToWindow;
         public static bool IsLaidOut(Android.Views.View view) => true;
         public static int GenerateViewId() => Android.Views.View.GenerateViewId();
-        public static void SetAccessibilityDelegate(Android.Views.View v, AccessibilityDelegateCompat @delegate) { }
         public static Android.Views.ViewPropertyAnimator Animate(Android.Views.View view) => view.Animate();
         public static void PostOnAnimation(Android.Views.View view, Action action) => view.Post(action);
-        public static int GetLayoutDirection(Android.Views.View view) => (int)view.LayoutDirection;
-    }
-
-    public class AccessibilityDelegateCompat : Java.Lang.Object { }
-
-    public static class GravityCompat
-    {
-        public const int Start = 8388611;
-        public const int End = 8388613;
-    }
-
-    public static class MenuItemCompat
-    {
-        public static Android.Views.View GetActionView(IMenuItem item) => item.ActionView;
-        public static IMenuItem SetActionView(IMenuItem item, Android.Views.View view) => item.SetActionView(view);
-        public static bool ExpandActionView(IMenuItem item) => item.ExpandActionView();
-        public static bool CollapseActionView(IMenuItem item) => item.CollapseActionView();
     }
 
     public class GestureDetectorCompat : Java.Lang.Object
@@ -156,13 +127,10 @@ namespace Android.Support.V4.View
     public abstract class PagerAdapter : Java.Lang.Object
     {
         public abstract int Count { get; }
-        public virtual bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object) => view == @object;
         public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position) => null;
-        public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) { }
         public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
         public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
         public virtual void NotifyDataSetChanged() { }
-        public virtual float GetPageWidth(int position) => 1;
         public const int PositionUnchanged = -1, PositionNone = -2;
     }
 
@@ -185,26 +153,14 @@ namespace Android.Support.V4.View
         public int OffscreenPageLimit { get; set; } = 1;
         public int PageMargin { get; set; }
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
-        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => listeners.Remove(listener);
-        public void ClearOnPageChangeListeners() => listeners.Clear();
         public event EventHandler<PageSelectedEventArgs> PageSelected;
-        public event EventHandler<PageScrolledEventArgs> PageScrolled;
-        public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
         public interface IOnPageChangeListener : IJavaObject
         {
             void OnPageScrollStateChanged(int state);
             void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
             void OnPageSelected(int position);
         }
-        public class SimpleOnPageChangeListener : Java.Lang.Object, IOnPageChangeListener
-        {
-            public virtual void OnPageScrollStateChanged(int state) { }
-            public virtual void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels) { }
-            public virtual void OnPageSelected(int position) { }
-        }
         public class PageSelectedEventArgs : EventArgs { public PageSelectedEventArgs(int position) { Position = position; } public int Position { get; } }
-        public class PageScrolledEventArgs : EventArgs { }
-        public class PageScrollStateChangedEventArgs : EventArgs { }
     }
 }
 
@@ -223,15 +179,12 @@ namespace Android.Support.V4.Widget
         public void OpenDrawer(Android.Views.View drawerView) => OpenDrawer(GravityCompatStart);
         public void CloseDrawer(int gravity) { if (open.Remove(gravity)) foreach (var l in listeners.ToArray()) l.OnDrawerClosed(this); }
         public void CloseDrawer(Android.Views.View drawerView) => CloseDrawer(GravityCompatStart);
-        public void CloseDrawers() { foreach (var g in open.ToList()) CloseDrawer(g); }
         public bool IsDrawerOpen(int drawerGravity) => open.Contains(drawerGravity);
         public bool IsDrawerOpen(Android.Views.View drawer) => open.Count > 0;
-        public bool IsDrawerVisible(int drawerGravity) => open.Contains(drawerGravity);
         public void SetDrawerLockMode(int lockMode) { }
         public void SetDrawerLockMode(int lockMode, int edgeGravity) { }
         public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
         public void RemoveDrawerListener(IDrawerListener listener) => listeners.Remove(listener);
-        public void SetDrawerShadow(int resId, int gravity) { }
         public void SetScrimColor(int color) { }
         const int GravityCompatStart = 8388611;
         public interface IDrawerListener : IJavaObject
@@ -259,30 +212,8 @@ namespace Android.Support.V4.Widget
         public event EventHandler Refresh;
         public void SetOnRefreshListener(IOnRefreshListener listener) => this.listener = listener;
         public void SetColorSchemeResources(params int[] colorResIds) { }
-        public void SetColorSchemeColors(params int[] colors) { }
-        public void SetProgressBackgroundColorSchemeResource(int colorRes) { }
-        /// <summary>Runs the refresh listeners, as a swipe would.</summary>
-        public void PerformRefresh() { Refreshing = true; listener?.OnRefresh(); Refresh?.Invoke(this, EventArgs.Empty); }
         public interface IOnRefreshListener : IJavaObject { void OnRefresh(); }
     }
-
-    public class NestedScrollView : Android.Widget.FrameLayout
-    {
-        public NestedScrollView(Context context) : base(context) { }
-        public NestedScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected NestedScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public bool FullScroll(FocusSearchDirection direction) => true;
-        public bool FillViewport { get; set; }
-    }
-
-    public static class TextViewCompat
-    {
-        public static void SetTextAppearance(Android.Widget.TextView textView, int resId) { }
-        public static void SetAutoSizeTextTypeWithDefaults(Android.Widget.TextView textView, int autoSizeTextType) { }
-    }
-
-    public class CursorAdapter { }
 }
 
 namespace Android.Support.V4.Provider
@@ -293,7 +224,6 @@ namespace Android.Support.V4.Provider
         readonly Java.IO.File file;
         DocumentFile(Java.IO.File file) { this.file = file; }
         public static DocumentFile FromFile(Java.IO.File file) => new DocumentFile(file);
-        public static DocumentFile FromSingleUri(Context context, Android.Net.Uri singleUri) => new DocumentFile(new Java.IO.File(singleUri.Path));
         public string Name => file.Name;
         public long Length() => file.Length();
         public bool Exists() => file.Exists();

@@ -28,9 +28,7 @@ namespace Android.Support.V7.App
         public IMenu OptionsMenu { get; private set; }
         public AppCompatDelegate Delegate { get; } = new AppCompatDelegate();
         public void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar) => supportActionBar = toolbar == null ? null : new ActionBar(toolbar);
-        public virtual bool OnSupportNavigateUp() { OnBackPressed(); return true; }
         public override void InvalidateOptionsMenu() { if (IsResumed) BuildOptionsMenu(); }
-        public void SupportRequestWindowFeature(int featureId) { }
         protected override void OnPostResume() { base.OnPostResume(); BuildOptionsMenu(); }
         void BuildOptionsMenu()
         {
@@ -41,18 +39,10 @@ namespace Android.Support.V7.App
             foreach (var f in SupportFragmentManager.Fragments.Where(f => f.HasOptionsMenu && f.IsVisible)) f.OnPrepareOptionsMenu(menu);
             OptionsMenu = menu;
         }
-        /// <summary>Selects an item of the options menu, as a tap on it would: the activity first, then its fragments.</summary>
-        public bool SelectOptionsItem(IMenuItem item)
-            => OnOptionsItemSelected(item) || SupportFragmentManager.Fragments.Any(f => f.HasOptionsMenu && f.OnOptionsItemSelected(item));
-        public ActionMode StartSupportActionMode(ActionMode.ICallback callback) => null;
     }
 
     public class AppCompatDelegate : Java.Lang.Object
     {
-        public const int ModeNightNo = 1, ModeNightYes = 2, ModeNightFollowSystem = -1;
-        public static int DefaultNightMode { get; set; } = ModeNightNo;
-        public static bool CompatVectorFromResourcesEnabled { get; set; }
-        public static void SetCompatVectorFromResourcesEnabled(bool enabled) => CompatVectorFromResourcesEnabled = enabled;
     }
 
     /// <summary>The action bar over the activity's Toolbar.</summary>
@@ -70,9 +60,7 @@ namespace Android.Support.V7.App
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => HomeAsUp = showHomeAsUp;
         public bool HomeAsUp { get; private set; }
         public void SetHomeButtonEnabled(bool enabled) { }
-        public void SetDisplayShowHomeEnabled(bool showHome) { }
         public void SetDisplayShowTitleEnabled(bool showTitle) { }
-        public void SetDisplayShowCustomEnabled(bool showCustom) { }
         public void SetHomeAsUpIndicator(int resId) { }
         public void SetHomeAsUpIndicator(Drawable indicator) { }
         public void SetBackgroundDrawable(Drawable d) { }
@@ -80,7 +68,6 @@ namespace Android.Support.V7.App
         public void SetLogo(int resId) { }
         public float Elevation { get; set; }
         public View CustomView { get; set; }
-        public Context ThemedContext => toolbar.Context;
         public int Height => 0;
     }
 
@@ -203,7 +190,6 @@ namespace Android.Support.V7.App
     {
         public AppCompatDialog(Context context) : base(context) { }
         public AppCompatDialog(Context context, int theme) : base(context) { }
-        public bool SupportRequestWindowFeature(int featureId) => true;
         public ActionBar SupportActionBar => null;
     }
 
@@ -228,37 +214,18 @@ namespace Android.Support.V7.Widget
         public string Title { get; set; }
         public Java.Lang.ICharSequence TitleFormatted { get => Title == null ? null : new Java.Lang.String(Title); set => Title = value?.ToString(); }
         public string Subtitle { get; set; }
-        public Java.Lang.ICharSequence SubtitleFormatted { get => Subtitle == null ? null : new Java.Lang.String(Subtitle); set => Subtitle = value?.ToString(); }
         public void SetTitle(int resId) => Title = Context.GetString(resId);
-        public void SetSubtitle(int resId) => Subtitle = Context.GetString(resId);
         public Drawable NavigationIcon { get; set; }
-        public void SetNavigationIcon(int resId) => NavigationIcon = new ColorDrawable();
         public string NavigationContentDescription { get; set; }
         public Drawable OverflowIcon { get; set; }
         public Drawable Logo { get; set; }
         public IMenu Menu { get; }
-        public int ContentInsetStart { get; set; }
-        public void SetContentInsetsAbsolute(int contentInsetLeft, int contentInsetRight) { }
-        public void SetContentInsetsRelative(int contentInsetStart, int contentInsetEnd) { }
         public void SetTitleTextAppearance(Context context, int resId) { }
-        public void SetSubtitleTextAppearance(Context context, int resId) { }
         public void SetTitleTextColor(int color) { }
-        public void SetSubtitleTextColor(Color color) { }
-        public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
         public event EventHandler<NavigationClickEventArgs> NavigationClick;
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
         public void SetNavigationOnClickListener(View.IOnClickListener listener) { if (listener != null) NavigationClick += (s, e) => listener.OnClick(this); }
         public void SetOnMenuItemClickListener(IOnMenuItemClickListener listener) => menuItemClickListener = listener;
-        /// <summary>Clicks the navigation button, as a tap would.</summary>
-        public void PerformNavigationClick() => NavigationClick?.Invoke(this, new NavigationClickEventArgs(this));
-        public bool PerformMenuItemClick(IMenuItem item)
-        {
-            MenuItemClick?.Invoke(this, new MenuItemClickEventArgs(true, item));
-            return (menuItemClickListener?.OnMenuItemClick(item) ?? false) || MenuItemClick != null;
-        }
-        public void DismissPopupMenus() { }
-        public bool ShowOverflowMenu() => false;
-        public bool HideOverflowMenu() => false;
         public interface IOnMenuItemClickListener : IJavaObject { bool OnMenuItemClick(IMenuItem item); }
         public class NavigationClickEventArgs : EventArgs { public NavigationClickEventArgs(View view) { View = view; } public View View { get; } }
         public class MenuItemClickEventArgs : EventArgs { public MenuItemClickEventArgs(bool handled, IMenuItem item) { Handled = handled; Item = item; } public bool Handled { get; set; } public IMenuItem Item { get; } }
@@ -279,9 +246,6 @@ namespace Android.Support.V7.Widget
         protected SwitchCompat(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public string TextOn { get; set; }
         public string TextOff { get; set; }
-        public bool ShowText { get; set; }
-        public Android.Content.Res.ColorStateList ThumbTintList { get; set; }
-        public Android.Content.Res.ColorStateList TrackTintList { get; set; }
     }
 
     /// <summary>The support search view: its query and listeners; SetQuery with submit runs the submit listener.</summary>
@@ -292,12 +256,9 @@ namespace Android.Support.V7.Widget
         public SearchView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected SearchView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public string Query { get; private set; } = "";
-        public Java.Lang.ICharSequence QueryFormatted => new Java.Lang.String(Query);
         public string QueryHint { get; set; }
-        public Java.Lang.ICharSequence QueryHintFormatted { get => QueryHint == null ? null : new Java.Lang.String(QueryHint); set => QueryHint = value?.ToString(); }
         public bool Iconified { get; set; } = true;
         public bool IconifiedByDefault { get; set; } = true;
-        public bool SubmitButtonEnabled { get; set; }
         public int MaxWidth { get; set; }
         public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
         public Android.Text.InputTypes InputType { get; set; }
@@ -311,14 +272,10 @@ namespace Android.Support.V7.Widget
         }
         public void SetQuery(Java.Lang.ICharSequence query, bool submit) => SetQuery(query?.ToString(), submit);
         public void SetOnQueryTextListener(IOnQueryTextListener listener) => queryListener = listener;
-        public void SetOnCloseListener(IOnCloseListener listener) { }
-        public void SetOnQueryTextFocusChangeListener(View.IOnFocusChangeListener listener) { }
-        public void SetOnSearchClickListener(View.IOnClickListener listener) { }
         public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
         public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
         public event EventHandler<CloseEventArgs> Close;
         public interface IOnQueryTextListener : IJavaObject { bool OnQueryTextChange(string newText); bool OnQueryTextSubmit(string query); }
-        public interface IOnCloseListener : IJavaObject { bool OnClose(); }
         public class QueryTextChangeEventArgs : EventArgs { public QueryTextChangeEventArgs(bool handled, string newText) { Handled = handled; NewText = newText; } public bool Handled { get; set; } public string NewText { get; } }
         public class QueryTextSubmitEventArgs : EventArgs { public QueryTextSubmitEventArgs(bool handled, string query) { Handled = handled; Query = query; } public bool Handled { get; set; } public string Query { get; } }
         public class CloseEventArgs : EventArgs { public bool Handled { get; set; } }
@@ -370,42 +327,6 @@ namespace Android.Support.V7.Widget
         protected AppCompatEditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
-    public class AppCompatButton : Button
-    {
-        public AppCompatButton(Context context) : base(context) { }
-        public AppCompatButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public AppCompatButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
-        protected AppCompatButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-    }
-
-    public class AppCompatImageView : ImageView
-    {
-        public AppCompatImageView(Context context) : base(context) { }
-        public AppCompatImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public AppCompatImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
-        protected AppCompatImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-    }
-
-    public class AppCompatImageButton : ImageButton
-    {
-        public AppCompatImageButton(Context context) : base(context) { }
-        public AppCompatImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public AppCompatImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
-        protected AppCompatImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-    }
-
-    public class AppCompatCheckBox : CheckBox
-    {
-        public AppCompatCheckBox(Context context) : base(context) { }
-        public AppCompatCheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
-    public class AppCompatSpinner : Spinner
-    {
-        public AppCompatSpinner(Context context) : base(context) { }
-        public AppCompatSpinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
     public class AppCompatAutoCompleteTextView : AutoCompleteTextView
     {
         public AppCompatAutoCompleteTextView(Context context) : base(context) { }
@@ -423,9 +344,7 @@ namespace Android.Support.V7.Widget
     {
         public CardView(Context context) : base(context) { }
         public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public float CardElevation { get; set; }
         public float Radius { get; set; }
-        public void SetCardBackgroundColor(Color color) { }
     }
 
     public class ListPopupWindow : Android.Widget.ListPopupWindow
@@ -439,8 +358,6 @@ namespace Android.Support.V7.View.Menu
     public class MenuBuilder : Android.Views.Menu
     {
         public MenuBuilder(Context context) : base(context) { }
-        public bool OptionalIconsVisible { get; set; }
-        public void SetOptionalIconsVisible(bool visible) => OptionalIconsVisible = visible;
     }
 
     public class MenuPopupHelper : Java.Lang.Object

@@ -34,7 +34,6 @@ namespace Android.Support.V7.Preferences
         public string Title { get; set; }
         public Java.Lang.ICharSequence TitleFormatted { get => Title == null ? null : new Java.Lang.String(Title); set => Title = value?.ToString(); }
         public virtual string Summary { get; set; }
-        public Java.Lang.ICharSequence SummaryFormatted { get => Summary == null ? null : new Java.Lang.String(Summary); set => Summary = value?.ToString(); }
         public bool Enabled { get; set; } = true;
         public bool Selectable { get; set; } = true;
         public bool Visible { get; set; } = true;
@@ -55,10 +54,7 @@ namespace Android.Support.V7.Preferences
         public event EventHandler<PreferenceClickEventArgs> PreferenceClick;
         public void SetIcon(int iconResId) { Icon = Context.GetDrawable(iconResId); }
         public void SetTitle(int titleResId) => Title = Context.GetString(titleResId);
-        public void SetSummary(int summaryResId) => Summary = Context.GetString(summaryResId);
         public void SetDefaultValue(Java.Lang.Object defaultValue) => DefaultValue = defaultValue?.ToString();
-        public void SetOnPreferenceChangeListener(IOnPreferenceChangeListener l) => OnPreferenceChangeListener = l;
-        public void SetOnPreferenceClickListener(IOnPreferenceClickListener l) => OnPreferenceClickListener = l;
         /// <summary>Asks the change listener (and handlers) whether a new value may be set.</summary>
         public bool CallChangeListener(Java.Lang.Object newValue)
         {
@@ -78,14 +74,10 @@ namespace Android.Support.V7.Preferences
         protected virtual void OnClick() { }
         public virtual void OnBindViewHolder(PreferenceViewHolder holder) { }
         public virtual void OnAttached() { }
-        public virtual void OnDependencyChanged(Preference dependency, bool disableDependent) { }
-        public void NotifyChanged() { }
         protected bool PersistString(string value) { if (Key == null) return false; SharedPreferences.Edit().PutString(Key, value).Apply(); return true; }
         protected bool PersistBoolean(bool value) { if (Key == null) return false; SharedPreferences.Edit().PutBoolean(Key, value).Apply(); return true; }
-        protected bool PersistInt(int value) { if (Key == null) return false; SharedPreferences.Edit().PutInt(Key, value).Apply(); return true; }
         protected string GetPersistedString(string defaultReturnValue) => Key == null ? defaultReturnValue : SharedPreferences.GetString(Key, defaultReturnValue);
         protected bool GetPersistedBoolean(bool defaultReturnValue) => Key == null ? defaultReturnValue : SharedPreferences.GetBoolean(Key, defaultReturnValue);
-        protected int GetPersistedInt(int defaultReturnValue) => Key == null ? defaultReturnValue : SharedPreferences.GetInt(Key, defaultReturnValue);
         public interface IOnPreferenceChangeListener : IJavaObject { bool OnPreferenceChange(Preference preference, Java.Lang.Object newValue); }
         public interface IOnPreferenceClickListener : IJavaObject { bool OnPreferenceClick(Preference preference); }
         public class PreferenceChangeEventArgs : EventArgs { public PreferenceChangeEventArgs(bool handled, Preference preference, Java.Lang.Object newValue) { HandledValue = handled; Preference = preference; NewValue = newValue; } public bool Handled { get => HandledValue; set => HandledValue = value; } internal bool HandledValue; public Preference Preference { get; } public Java.Lang.Object NewValue { get; } }
@@ -101,7 +93,6 @@ namespace Android.Support.V7.Preferences
         public bool AddPreference(Preference preference) { children.Add(preference); preference.PreferenceManager = PreferenceManager; preference.OnAttached(); return true; }
         public bool RemovePreference(Preference preference) => children.Remove(preference);
         public void RemoveAll() => children.Clear();
-        public bool OrderingAsAdded { get; set; } = true;
         public Preference FindPreference(string key)
         {
             foreach (var p in children)
@@ -131,9 +122,7 @@ namespace Android.Support.V7.Preferences
         readonly Context context;
         internal PreferenceManager(Context context) { this.context = context; }
         public static ISharedPreferences GetDefaultSharedPreferences(Context context) => context.GetSharedPreferences(Android.App.ActivityHost.PackageName + "_preferences", FileCreationMode.Private);
-        public static void SetDefaultValues(Context context, int resId, bool readAgain) { }
         public ISharedPreferences SharedPreferences => GetDefaultSharedPreferences(context);
-        public string SharedPreferencesName { get; set; }
         public PreferenceScreen PreferenceScreen { get; internal set; }
         public PreferenceScreen CreatePreferenceScreen(Context context) => new PreferenceScreen(context, null) { PreferenceManager = this };
         public Preference FindPreference(string key) => PreferenceScreen?.FindPreference(key);
@@ -175,19 +164,8 @@ namespace Android.Support.V7.Preferences
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
             => ListView = new Android.Support.V7.Widget.RecyclerView(Activity);
         public void AddPreferencesFromResource(int preferencesResId) => PreferenceScreen = PreferenceManager.Inflate(preferencesResId);
-        public void SetPreferencesFromResource(int preferencesResId, string key)
-        {
-            var screen = PreferenceManager.Inflate(preferencesResId);
-            PreferenceScreen = key == null ? screen : (screen.FindPreference(key) as PreferenceScreen ?? screen);
-        }
         public Preference FindPreference(string key) => PreferenceScreen?.FindPreference(key);
         public Preference FindPreference(Java.Lang.ICharSequence key) => FindPreference(key?.ToString());
-        public virtual void OnDisplayPreferenceDialog(Preference preference) { }
-        public virtual bool OnPreferenceTreeClick(Preference preference) => false;
-        public void SetDivider(Android.Graphics.Drawables.Drawable divider) { }
-        public void SetDividerHeight(int height) { }
-        public virtual Android.Support.V7.Widget.RecyclerView.Adapter OnCreateAdapter(PreferenceScreen preferenceScreen) => null;
-        public interface IOnPreferenceStartFragmentCallback : IJavaObject { bool OnPreferenceStartFragment(PreferenceFragmentCompat caller, Preference pref); }
     }
 
     public class PreferenceViewHolder : Android.Support.V7.Widget.RecyclerView.ViewHolder
@@ -227,8 +205,6 @@ namespace Android.Support.V7.Preferences
     {
         public SwitchPreferenceCompat(Context context) : base(context) { }
         public SwitchPreferenceCompat(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public string SwitchTextOn { get; set; }
-        public string SwitchTextOff { get; set; }
     }
 
     public abstract class DialogPreference : Preference
@@ -237,9 +213,6 @@ namespace Android.Support.V7.Preferences
         protected DialogPreference(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public string DialogTitle { get; set; }
         public string DialogMessage { get; set; }
-        public string PositiveButtonText { get; set; }
-        public string NegativeButtonText { get; set; }
-        public int DialogLayoutResource { get; set; }
     }
 
     public class EditTextPreference : DialogPreference
@@ -271,7 +244,6 @@ namespace Android.Support.V7.Preferences
         public string Value { get => value ?? GetPersistedString(DefaultValue); set { this.value = value; PersistString(value); } }
         public int FindIndexOfValue(string value) => Array.IndexOf(entryValues, value);
         public string Entry { get { int i = FindIndexOfValue(Value); return i >= 0 && i < entries.Length ? entries[i] : null; } }
-        public void SetValueIndex(int index) => Value = entryValues[index];
     }
 
     public class MultiSelectListPreference : DialogPreference
@@ -286,14 +258,5 @@ namespace Android.Support.V7.Preferences
         public void SetEntries(string[] entries) => this.entries = entries;
         public void SetEntryValues(string[] entryValues) => this.entryValues = entryValues;
         public int FindIndexOfValue(string value) => Array.IndexOf(entryValues, value);
-    }
-
-    public class SeekBarPreference : Preference
-    {
-        public SeekBarPreference(Context context) : base(context) { }
-        public SeekBarPreference(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public int Value { get; set; }
-        public int Max { get; set; } = 100;
-        public int Min { get; set; }
     }
 }

@@ -43,39 +43,20 @@ namespace Android.Support.V7.Widget
         public bool HasFixedSize { get; set; }
         /// <summary>The stand-in does not scroll: the offset is always 0.</summary>
         public int ComputeVerticalScrollOffset() => 0;
-        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
         public int ScrollState => ScrollStateIdle;
-        public bool IsComputingLayout => false;
         public bool IsAnimating => false;
         public void AddItemDecoration(ItemDecoration decor) => decorations.Add(decor);
         public void AddItemDecoration(ItemDecoration decor, int index) => decorations.Insert(index, decor);
-        public void RemoveItemDecoration(ItemDecoration decor) => decorations.Remove(decor);
-        public int ItemDecorationCount => decorations.Count;
-        public ItemDecoration GetItemDecorationAt(int index) => decorations[index];
         public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
-        public void RemoveOnScrollListener(OnScrollListener listener) => scrollListeners.Remove(listener);
         public void ClearOnScrollListeners() => scrollListeners.Clear();
         public void AddOnChildAttachStateChangeListener(IOnChildAttachStateChangeListener listener) { }
-        public void AddOnItemTouchListener(IOnItemTouchListener listener) { }
-        public void RemoveOnItemTouchListener(IOnItemTouchListener listener) { }
-        public event EventHandler<ScrollEventArgs> ScrollChange2;
         public void ScrollToPosition(int position) { }
         public void SmoothScrollToPosition(int position) { }
-        public void SmoothScrollBy(int dx, int dy) { }
-        public void StopScroll() { }
         public ViewHolder FindViewHolderForAdapterPosition(int position) => holders.FirstOrDefault(h => h.AdapterPosition == position);
         public ViewHolder FindViewHolderForLayoutPosition(int position) => FindViewHolderForAdapterPosition(position);
-        public ViewHolder FindViewHolderForItemId(long id) => holders.FirstOrDefault(h => h.ItemId == id);
-        public ViewHolder FindContainingViewHolder(View view) { while (view != null) { var h = GetChildViewHolder(view); if (h != null) return h; view = view.Parent as View; } return null; }
-        public View FindChildViewUnder(float x, float y) => null;
         public ViewHolder GetChildViewHolder(View child) => holders.FirstOrDefault(h => h.ItemView == child);
         public int GetChildAdapterPosition(View child) => GetChildViewHolder(child)?.AdapterPosition ?? NoPosition;
         public int GetChildLayoutPosition(View child) => GetChildAdapterPosition(child);
-        public long GetChildItemId(View child) => GetChildViewHolder(child)?.ItemId ?? NoId;
-        public void InvalidateItemDecorations() { }
-        public RecycledViewPool GetRecycledViewPool() => new RecycledViewPool();
-        public void SetRecycledViewPool(RecycledViewPool pool) { }
-        public void SetItemViewCacheSize(int size) { }
 
         /// <summary>Makes and binds one view holder an item of the adapter (recycling none).</summary>
         internal void Rebind()
@@ -108,20 +89,14 @@ namespace Android.Support.V7.Widget
             public virtual int GetItemViewType(int position) => 0;
             public virtual long GetItemId(int position) => NoId;
             public bool HasStableIds { get; private set; }
-            public void SetHasStableIds(bool hasStableIds) => HasStableIds = hasStableIds;
             public bool HasObservers => observers.Count > 0;
             public ViewHolder CreateViewHolder(ViewGroup parent, int viewType) { var h = OnCreateViewHolder(parent, viewType); h.ItemViewType = viewType; return h; }
-            public void BindViewHolder(ViewHolder holder, int position) => OnBindViewHolder(holder, position);
             public virtual void OnViewRecycled(ViewHolder holder) { }
             public virtual void OnViewAttachedToWindow(Java.Lang.Object holder) { }
-            public virtual void OnViewDetachedFromWindow(Java.Lang.Object holder) { }
-            public virtual bool OnFailedToRecycleView(Java.Lang.Object holder) => false;
             public virtual void OnAttachedToRecyclerView(RecyclerView recyclerView) { }
             public virtual void OnDetachedFromRecyclerView(RecyclerView recyclerView) { }
             internal void Attach(RecyclerView rv) { views.Add(rv); OnAttachedToRecyclerView(rv); }
             internal void Detach(RecyclerView rv) { views.Remove(rv); OnDetachedFromRecyclerView(rv); }
-            public void RegisterAdapterDataObserver(AdapterDataObserver observer) => observers.Add(observer);
-            public void UnregisterAdapterDataObserver(AdapterDataObserver observer) => observers.Remove(observer);
             void Changed(Action<AdapterDataObserver> notify) { foreach (var v in views.ToArray()) v.Rebind(); foreach (var o in observers.ToArray()) notify(o); }
             public void NotifyDataSetChanged() => Changed(o => o.OnChanged());
             public void NotifyItemChanged(int position) => Changed(o => o.OnItemRangeChanged(position, 1));
@@ -153,12 +128,9 @@ namespace Android.Support.V7.Widget
             public View ItemView { get; set; }
             public int AdapterPosition => position;
             public int LayoutPosition => position;
-            public int OldPosition => NoPosition;
             public int Position => position;
             public long ItemId { get; private set; } = NoId;
             public int ItemViewType { get; internal set; }
-            public bool IsRecyclable { get; set; } = true;
-            public void SetIsRecyclable(bool recyclable) => IsRecyclable = recyclable;
             internal void Bind(RecyclerView rv, int pos, long id) { owner = rv; position = pos; ItemId = id; }
         }
 
@@ -168,7 +140,6 @@ namespace Android.Support.V7.Widget
             public virtual int ChildCount => RecyclerView?.ChildCount ?? 0;
             public virtual int ItemCount => RecyclerView?.GetAdapter()?.ItemCount ?? 0;
             public View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
-            public virtual View FindViewByPosition(int position) => RecyclerView?.FindViewHolderForAdapterPosition(position)?.ItemView;
             public virtual void ScrollToPosition(int position) { }
             public virtual void SmoothScrollToPosition(RecyclerView recyclerView, State state, int position) { }
             public virtual bool CanScrollVertically() => false;
@@ -176,31 +147,23 @@ namespace Android.Support.V7.Widget
             public int GetPosition(View view) => RecyclerView?.GetChildAdapterPosition(view) ?? NoPosition;
             public int Height => RecyclerView?.Height ?? 0;
             public int Width => RecyclerView?.Width ?? 0;
-            public bool AutoMeasureEnabled { get; set; } = true;
             /// <summary>No item decorations are laid out by the stand-in: a child's own edges.</summary>
             public int GetDecoratedTop(View child) => child.Top;
             public int GetDecoratedBottom(View child) => child.Bottom;
-            public bool ItemPrefetchEnabled { get; set; } = true;
-            public virtual void OnLayoutChildren(Recycler recycler, State state) { }
             public virtual LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
-            public virtual bool SupportsPredictiveItemAnimations() => false;
         }
 
         public new class LayoutParams : ViewGroup.MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-            public int ViewAdapterPosition => NoPosition;
-            public int ViewLayoutPosition => NoPosition;
         }
 
-        public class Recycler : Java.Lang.Object { public View GetViewForPosition(int position) => null; }
+        public class Recycler : Java.Lang.Object { }
 
         public class State : Java.Lang.Object
         {
             public int ItemCount { get; internal set; }
-            public bool IsPreLayout => false;
-            public bool DidStructureChange() => false;
         }
 
         public abstract class ItemDecoration : Java.Lang.Object
@@ -212,15 +175,10 @@ namespace Android.Support.V7.Widget
 
         public abstract class ItemAnimator : Java.Lang.Object
         {
-            public long AddDuration { get; set; } = 120;
-            public long RemoveDuration { get; set; } = 120;
-            public long MoveDuration { get; set; } = 250;
-            public long ChangeDuration { get; set; } = 250;
             public virtual bool CanReuseUpdatedViewHolder(ViewHolder viewHolder) => true;
             public virtual bool CanReuseUpdatedViewHolder(ViewHolder viewHolder, IList<Java.Lang.Object> payloads) => true;
             public bool IsRunning => false;
             public virtual ItemHolderInfo RecordPreLayoutInformation(State state, ViewHolder viewHolder, int changeFlags, IList<Java.Lang.Object> payloads) => new ItemHolderInfo().SetFrom(viewHolder);
-            public virtual ItemHolderInfo RecordPostLayoutInformation(State state, ViewHolder viewHolder) => new ItemHolderInfo().SetFrom(viewHolder);
             public virtual bool AnimateChange(ViewHolder oldHolder, ViewHolder newHolder, ItemHolderInfo preLayoutInfo, ItemHolderInfo postLayoutInfo) => false;
             public void DispatchAnimationFinished(ViewHolder viewHolder) { }
             public const int FlagChanged = 2;
@@ -240,26 +198,17 @@ namespace Android.Support.V7.Widget
             public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
         }
 
-        public class RecycledViewPool : Java.Lang.Object { public void SetMaxRecycledViews(int viewType, int max) { } public void Clear() { } }
-
         public interface IOnChildAttachStateChangeListener : IJavaObject { void OnChildViewAttachedToWindow(View view); void OnChildViewDetachedFromWindow(View view); }
-        public interface IOnItemTouchListener : IJavaObject { bool OnInterceptTouchEvent(RecyclerView rv, MotionEvent e); void OnTouchEvent(RecyclerView rv, MotionEvent e); void OnRequestDisallowInterceptTouchEvent(bool disallowIntercept); }
         public class ScrollEventArgs : EventArgs { }
     }
 
     public abstract class SimpleItemAnimator : RecyclerView.ItemAnimator
     {
-        public bool SupportsChangeAnimations { get; set; } = true;
     }
 
     public class DefaultItemAnimator : SimpleItemAnimator
     {
-        public virtual bool AnimateAdd(RecyclerView.ViewHolder holder) => false;
-        public virtual bool AnimateRemove(RecyclerView.ViewHolder holder) => false;
-        public virtual bool AnimateMove(RecyclerView.ViewHolder holder, int fromX, int fromY, int toX, int toY) => false;
         public virtual bool AnimateChange(RecyclerView.ViewHolder oldHolder, RecyclerView.ViewHolder newHolder, int fromLeft, int fromTop, int toLeft, int toTop) => false;
-        public virtual void RunPendingAnimations() { }
-        public virtual void EndAnimation(RecyclerView.ViewHolder item) { }
         public virtual void EndAnimations() { }
     }
 
@@ -273,7 +222,6 @@ namespace Android.Support.V7.Widget
         public bool ReverseLayout { get; set; }
         public bool StackFromEnd { get; set; }
         public bool SmoothScrollbarEnabled { get; set; }
-        public int InitialPrefetchItemCount { get; set; }
         public override bool CanScrollVertically() => Orientation == Vertical;
         public override bool CanScrollHorizontally() => Orientation == Horizontal;
         public int FindFirstVisibleItemPosition() => ItemCount == 0 ? RecyclerView.NoPosition : 0;
@@ -294,7 +242,6 @@ namespace Android.Support.V7.Widget
         public abstract class SpanSizeLookup : Java.Lang.Object
         {
             public abstract int GetSpanSize(int position);
-            public virtual int GetSpanIndex(int position, int spanCount) => 0;
         }
     }
 
@@ -312,10 +259,7 @@ namespace Android.Support.V7.Widget
         public const int Horizontal = 0, Vertical = 1;
         public DividerItemDecoration(Context context, int orientation) { }
         public void SetDrawable(Android.Graphics.Drawables.Drawable drawable) { }
-        public void SetOrientation(int orientation) { }
     }
-
-    public class LinearSnapHelper : Java.Lang.Object { public void AttachToRecyclerView(RecyclerView recyclerView) { } }
 }
 
 namespace Android.Support.V7.Widget.Helper
@@ -332,33 +276,22 @@ namespace Android.Support.V7.Widget.Helper
         public ItemTouchHelper(Callback callback) { this.callback = callback; }
         public const int Up = 1, Down = 2, Left = 4, Right = 8, Start = 16, End = 32;
         public const int ActionStateIdle = 0, ActionStateSwipe = 1, ActionStateDrag = 2;
-        public const int AnimationTypeSwipeSuccess = 2, AnimationTypeSwipeCancel = 4, AnimationTypeDrag = 8;
         public void AttachToRecyclerView(RecyclerView recyclerView) { }
         public void StartDrag(RecyclerView.ViewHolder viewHolder) { }
-        public void StartSwipe(RecyclerView.ViewHolder viewHolder) { }
 
         public abstract class Callback : Java.Lang.Object
         {
-            public const int DefaultDragAnimationDuration = 200, DefaultSwipeAnimationDuration = 250;
             public abstract int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder);
             public abstract bool OnMove(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, RecyclerView.ViewHolder target);
             public abstract void OnSwiped(RecyclerView.ViewHolder viewHolder, int direction);
             public virtual bool IsLongPressDragEnabled => true;
             public virtual bool IsItemViewSwipeEnabled => true;
             public virtual void OnChildDraw(Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
-            public virtual void OnChildDrawOver(Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
             public virtual void OnSelectedChanged(RecyclerView.ViewHolder viewHolder, int actionState) { }
-            public virtual void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) { }
-            public virtual float GetSwipeThreshold(RecyclerView.ViewHolder viewHolder) => 0.5f;
             public virtual float GetSwipeEscapeVelocity(float defaultValue) => defaultValue;
-            public virtual float GetMoveThreshold(RecyclerView.ViewHolder viewHolder) => 0.5f;
-            public virtual bool CanDropOver(RecyclerView recyclerView, RecyclerView.ViewHolder current, RecyclerView.ViewHolder target) => true;
             public virtual void OnMoved(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, int fromPos, RecyclerView.ViewHolder target, int toPos, int x, int y) { }
-            public virtual int ConvertToAbsoluteDirection(int flags, int layoutDirection) => flags;
-            public virtual long GetAnimationDuration(RecyclerView recyclerView, int animationType, float animateDx, float animateDy) => DefaultSwipeAnimationDuration;
             public static int MakeMovementFlags(int dragFlags, int swipeFlags) => MakeFlag(ActionStateIdle, swipeFlags | dragFlags) | MakeFlag(ActionStateSwipe, swipeFlags) | MakeFlag(ActionStateDrag, dragFlags);
             public static int MakeFlag(int actionState, int directions) => directions << (actionState * 8);
-            public static ItemTouchUIUtil DefaultUIUtil => new ItemTouchUIUtil();
         }
 
         public abstract class SimpleCallback : Callback
@@ -369,14 +302,6 @@ namespace Android.Support.V7.Widget.Helper
             public virtual int GetDragDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => DefaultDragDirs;
             public virtual int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => DefaultSwipeDirs;
             public override int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => MakeMovementFlags(GetDragDirs(recyclerView, viewHolder), GetSwipeDirs(recyclerView, viewHolder));
-        }
-
-        public class ItemTouchUIUtil : Java.Lang.Object
-        {
-            public void OnDraw(Canvas c, RecyclerView recyclerView, Android.Views.View view, float dX, float dY, int actionState, bool isCurrentlyActive) { view.TranslationX = dX; view.TranslationY = dY; }
-            public void OnDrawOver(Canvas c, RecyclerView recyclerView, Android.Views.View view, float dX, float dY, int actionState, bool isCurrentlyActive) { }
-            public void ClearView(Android.Views.View view) { view.TranslationX = 0; view.TranslationY = 0; }
-            public void OnSelected(Android.Views.View view) { }
         }
     }
 }
@@ -439,8 +364,6 @@ namespace Android.Support.V7.Util
                     else updateCallback.OnRemoved(pos, 1);
                 }
             }
-            public int ConvertOldPositionToNew(int oldListPosition) { var s = steps.FirstOrDefault(t => t.Item1 == '=' && t.Item2 == oldListPosition); return s == null ? -1 : s.Item3; }
-            public int ConvertNewPositionToOld(int newListPosition) { var s = steps.FirstOrDefault(t => t.Item1 == '=' && t.Item3 == newListPosition); return s == null ? -1 : s.Item2; }
         }
 
         sealed class AdapterCallback : Java.Lang.Object, IListUpdateCallback

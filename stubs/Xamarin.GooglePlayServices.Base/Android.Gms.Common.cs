@@ -41,7 +41,6 @@ namespace Android.Gms.Common.Apis
     {
         readonly System.Collections.Generic.List<IOnConnectionFailedListener> failed = new System.Collections.Generic.List<IOnConnectionFailedListener>();
         public bool IsConnected => false;
-        public bool IsConnecting => false;
         public void Connect() { foreach (var l in failed) l.OnConnectionFailed(new Android.Gms.Common.ConnectionResult(Android.Gms.Common.ConnectionResult.ServiceMissing)); }
         public void Disconnect() { }
         public interface IConnectionCallbacks : IJavaObject { void OnConnected(Android.OS.Bundle connectionHint); void OnConnectionSuspended(int cause); }
@@ -52,7 +51,6 @@ namespace Android.Gms.Common.Apis
             public Builder(Context context) { }
             public Builder AddApi(Api api) => this;
             public Builder AddConnectionCallbacks(IConnectionCallbacks listener) => this;
-            public Builder AddOnConnectionFailedListener(IOnConnectionFailedListener listener) { client.failed.Add(listener); return this; }
             public GoogleApiClient Build() => client;
         }
     }

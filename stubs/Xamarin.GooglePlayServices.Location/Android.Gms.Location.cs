@@ -19,9 +19,7 @@ namespace Android.Gms.Location
 
     public class FusedLocationProviderClient : Java.Lang.Object
     {
-        public Task RequestLocationUpdatesAsync(LocationRequest request, LocationCallback callback, Looper looper) => Task.CompletedTask;
         public void RequestLocationUpdates(LocationRequest request, LocationCallback callback, Looper looper) { }
-        public Task RemoveLocationUpdatesAsync(LocationCallback callback) => Task.CompletedTask;
         public void RemoveLocationUpdates(LocationCallback callback) { }
         public void FlushLocations() { }
         public Task<Android.Locations.Location> GetLastLocationAsync() => Task.FromResult<Android.Locations.Location>(null);
@@ -38,13 +36,11 @@ namespace Android.Gms.Location
         public LocationRequest SetNumUpdates(int numUpdates) => this;
         public LocationRequest SetExpirationDuration(long millis) => this;
         public LocationRequest SetPriority(int priority) { Priority = priority; return this; }
-        public LocationRequest SetSmallestDisplacement(float meters) => this;
     }
 
     public class LocationCallback : Java.Lang.Object
     {
         public virtual void OnLocationResult(LocationResult result) { }
-        public virtual void OnLocationAvailability(LocationAvailability locationAvailability) { }
     }
 
     public class LocationResult : Java.Lang.Object
@@ -53,6 +49,4 @@ namespace Android.Gms.Location
         public IList<Android.Locations.Location> Locations { get; }
         public Android.Locations.Location LastLocation => Locations.LastOrDefault();
     }
-
-    public class LocationAvailability : Java.Lang.Object { public bool IsLocationAvailable => false; }
 }

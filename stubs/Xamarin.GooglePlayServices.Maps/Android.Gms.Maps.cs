@@ -30,22 +30,15 @@ namespace Android.Gms.Maps
         public void AnimateCamera(CameraUpdate update, ICancelableCallback callback) { MoveCamera(update); callback?.OnFinish(); }
         public void AnimateCamera(CameraUpdate update, int durationMs, ICancelableCallback callback) => AnimateCamera(update, callback);
         public event EventHandler<InfoWindowClickEventArgs> InfoWindowClick;
-        public event EventHandler<MarkerClickEventArgs> MarkerClick;
-        public event EventHandler<MapClickEventArgs> MapClick;
         public interface ICancelableCallback : IJavaObject { void OnCancel(); void OnFinish(); }
         public class InfoWindowClickEventArgs : EventArgs { public InfoWindowClickEventArgs(Marker marker) { Marker = marker; } public Marker Marker { get; } }
-        public class MarkerClickEventArgs : EventArgs { public MarkerClickEventArgs(bool handled, Marker marker) { Handled = handled; Marker = marker; } public bool Handled { get; set; } public Marker Marker { get; } }
-        public class MapClickEventArgs : EventArgs { public MapClickEventArgs(LatLng point) { Point = point; } public LatLng Point { get; } }
     }
 
     public sealed class UiSettings : Java.Lang.Object
     {
         public bool CompassEnabled { get; set; }
         public bool MyLocationButtonEnabled { get; set; }
-        public bool ZoomControlsEnabled { get; set; }
         public bool MapToolbarEnabled { get; set; }
-        public bool ScrollGesturesEnabled { get; set; }
-        public bool ZoomGesturesEnabled { get; set; }
     }
 
     public sealed class CameraUpdate : Java.Lang.Object
@@ -56,16 +49,9 @@ namespace Android.Gms.Maps
 
     public static class CameraUpdateFactory
     {
-        public static CameraUpdate NewLatLng(LatLng latLng) => new CameraUpdate(new CameraPosition(latLng, 0, 0, 0));
         public static CameraUpdate NewLatLngZoom(LatLng latLng, float zoom) => new CameraUpdate(new CameraPosition(latLng, zoom, 0, 0));
         public static CameraUpdate NewLatLngBounds(LatLngBounds bounds, int padding) => new CameraUpdate(new CameraPosition(bounds.Center, 0, 0, 0));
         public static CameraUpdate NewCameraPosition(CameraPosition cameraPosition) => new CameraUpdate(cameraPosition);
-        public static CameraUpdate ZoomTo(float zoom) => new CameraUpdate(null);
-    }
-
-    public static class MapsInitializer
-    {
-        public static int Initialize(Context context) => Android.Gms.Common.ConnectionResult.ServiceMissing;
     }
 
     /// <summary>A map fragment with no map: GetMapAsync never calls back.</summary>
@@ -117,7 +103,6 @@ namespace Android.Gms.Maps
         public void AnimateTo(StreetViewPanoramaCamera camera, long duration) => PanoramaCamera = camera;
         public void SetOnStreetViewPanoramaChangeListener(IOnStreetViewPanoramaChangeListener listener) { }
         public bool StreetNamesEnabled { get; set; }
-        public bool UserNavigationEnabled { get; set; }
         public interface IOnStreetViewPanoramaChangeListener : IJavaObject { void OnStreetViewPanoramaChange(StreetViewPanoramaLocation location); }
     }
 }
@@ -160,7 +145,6 @@ namespace Android.Gms.Maps.Model
         public float Bearing { get; }
         public int DescribeContents() => 0;
         public void WriteToParcel(Parcel dest, ParcelableWriteFlags flags) { }
-        public static Builder InvokeBuilder() => new Builder();
         public sealed class Builder : Java.Lang.Object
         {
             LatLng target = new LatLng(0, 0); float zoom, tilt, bearing;
@@ -181,8 +165,6 @@ namespace Android.Gms.Maps.Model
         public const float HueRed = 0, HueOrange = 30, HueYellow = 60, HueGreen = 120, HueCyan = 180, HueAzure = 210, HueBlue = 240, HueViolet = 270, HueMagenta = 300, HueRose = 330;
         public static BitmapDescriptor DefaultMarker() => new BitmapDescriptor();
         public static BitmapDescriptor DefaultMarker(float hue) => new BitmapDescriptor();
-        public static BitmapDescriptor FromResource(int resourceId) => new BitmapDescriptor();
-        public static BitmapDescriptor FromBitmap(Android.Graphics.Bitmap image) => new BitmapDescriptor();
     }
 
     public sealed class MarkerOptions : Java.Lang.Object
@@ -194,7 +176,6 @@ namespace Android.Gms.Maps.Model
         public MarkerOptions SetTitle(string title) { Title = title; return this; }
         public MarkerOptions SetSnippet(string snippet) { Snippet = snippet; return this; }
         public MarkerOptions SetIcon(BitmapDescriptor icon) => this;
-        public MarkerOptions Draggable(bool draggable) => this;
         public bool IsVisible { get; private set; } = true;
         public MarkerOptions Visible(bool visible) { IsVisible = visible; return this; }
     }
@@ -209,8 +190,6 @@ namespace Android.Gms.Maps.Model
         public string Id => GetHashCode().ToString();
         public bool Visible { get; set; } = true;
         public void Remove() { }
-        public void ShowInfoWindow() { }
-        public void HideInfoWindow() { }
     }
 
     public sealed class StreetViewPanoramaLocation : Java.Lang.Object, IParcelable
