@@ -114,10 +114,8 @@ namespace Ixrerio.Tests
                 IoCContainer.Instance.RegisterAsSingleton<IQueueManager<T>, IQueueManager<T>>(saved);
                 return;
             }
-            // The container has no unregister: drop the test's registration so later tests see none, as before.
-            var singles = (Dictionary<Type, object>)typeof(IoCContainer).GetField("_singleInstanceDictionary",
-                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(IoCContainer.Instance);
-            singles.Remove(typeof(IQueueManager<T>));
+            // Drop the test's registration so later tests see none, as before.
+            IoCContainer.Instance.RemoveRegisteredType<IQueueManager<T>>();
         }
 
         /// <summary>What the initialization service leaves when it succeeds: the connected state and the queues.</summary>
