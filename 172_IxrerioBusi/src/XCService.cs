@@ -119,12 +119,20 @@ namespace Ixrerio.Busi
         }
 
         /// <summary>
-        /// Abort clears _proxy, so reading Proxy afterwards creates a new channel.
+        /// Abort clears _proxy, so reading Proxy afterwards creates a new channel. A channel that
+        /// cannot be made is dropped, as in the calls below, and the client stays not connected.
         /// </summary>
         public void ReInitialize()
         {
             Abort();
-            _proxy = Proxy;
+            try
+            {
+                _proxy = Proxy;
+            }
+            catch (Exception)
+            {
+                _proxy = null;
+            }
         }
 
         /// <summary>

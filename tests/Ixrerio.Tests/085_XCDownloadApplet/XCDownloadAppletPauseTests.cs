@@ -65,5 +65,26 @@ namespace Ixrerio.Tests
             Assert.Equal("Warning", reports[1]);
             service.State = XCServiceOperationalState.Downloading; // lets the applet's pause monitor end
         }
+
+        [Fact]
+        public void PauseOnAServiceThatCannotBeReachedReportsItsFailure()
+        {
+            // The applet makes its own service command client; Mono cannot make its channel, which the client drops.
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+                "../../../../085_XCDownloadApplet/bin/Debug/XCDownloadApplet.exe"));
+            Type appletType = Assembly.LoadFrom(exe).GetType("XCDownloadApplet.AppletModel", true);
+            object applet = Activator.CreateInstance(appletType);
+
+            var reports = new List<string>();
+            var text = Expression.Parameter(typeof(string));
+            var kind = Expression.Parameter(appletType.GetNestedType("MessageType"));
+            Delegate callback = Expression.Lambda(appletType.GetNestedType("StatusReport"),
+                Expression.Call(Expression.Constant(reports), typeof(List<string>).GetMethod("Add"), Expression.Call(kind, "ToString", null)),
+                text, kind).Compile();
+
+            appletType.GetMethod("Pause").Invoke(applet, new object[] { 60, callback });
+            Assert.Equal(new[] { "Warning" }, reports);
+            Assert.Equal(XCServiceOperationalState.Unknown, appletType.GetMethod("GetServiceOperationalState").Invoke(applet, null));
+        }
     }
 }
