@@ -14,7 +14,7 @@ namespace Core.App.FirstTime
         private readonly bool _remote;
         private readonly bool _shared;
         // Made on use: the tree's key is a zeroed placeholder, which DES refuses as a weak key, so
-        // only saving a newly typed password fails (shown by the save); the form and the rest work.
+        // the form starts; saving a typed password throws outside the form's save try and ends the program.
         private static Encryption _encryptor => new Encryption(
             Convert.FromBase64String("AAAAAAAAAAA="),
             Convert.FromBase64String("AAAAAAAAAAA="));
