@@ -2124,13 +2124,11 @@ namespace Ixrerio.UI.Writer
 
 		private void _miAbout_Click(object sender, EventArgs e) 
 		{
-#if false // Core.UI.Extended's AboutDialog stays out there (028 leaves it out).
 			AboutPresenter presenter = new AboutPresenter(new AboutModel(_edpl.ED.Xm8State, GetXactNetAddress()));
 			AboutDialog dialog = new AboutDialog();
 			dialog.Initialize(presenter);
 			dialog.SetOwner(this);
 			dialog.ShowDialog();
-#endif
 		}
 
 		[NotNull]

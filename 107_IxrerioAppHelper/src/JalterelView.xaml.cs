@@ -307,9 +307,7 @@ namespace Ixrerio.App.Helper {
 #endif
       _presenter.ShowSignatureCapture += OpenDialog<SignatureCaptureDialogModel, SignatureCaptureDialogView, SignatureCaptureDialogPresenter>;
       _presenter.LaunchTemplateGalleryEvent += LaunchTemplateGallery;
-#if false // 036 leaves AboutDialog out (its XAML is in no part).
       _presenter.ShowAboutDialogEvent += OpenDialog<AboutModel, AboutDialog, AboutPresenter>;
-#endif
       _presenter.ShowInfoWithNoParentEvent += ShowInfoWithNoParent;
 
       _presenter.PriceListsDeleted += OnPriceListsDeleted;
@@ -394,9 +392,7 @@ namespace Ixrerio.App.Helper {
       _presenter.RunModifyLITagsEvent -= OpenDialog<TagSmartListModel, TagListView, TagSmartListPresenter>;
 #endif
       _presenter.LaunchTemplateGalleryEvent -= LaunchTemplateGallery;
-#if false // 036 leaves AboutDialog out (its XAML is in no part).
       _presenter.ShowAboutDialogEvent -= OpenDialog<AboutModel, AboutDialog, AboutPresenter>;
-#endif
       _presenter.ShowInfoWithNoParentEvent -= ShowInfoWithNoParent;
 
       _presenter.PriceListsDeleted -= OnPriceListsDeleted;

@@ -140,12 +140,10 @@ namespace Ixrerio.UI.EW
 
         public static void OpenAboutWindow(this EstimateWriterView ewv, AboutPresenter presenter)
             {
-#if false // 028 leaves AboutDialog out (its XAML is in no part).
             AboutDialog about = new AboutDialog();
             about.Initialize(presenter);
             about.SetOwnerControl(ewv);
             about.ShowDialog();
-#endif
             }
 
         public static void OnShowEmailVendorItems(this UI.EW.EstimateWriterView ewv, EmailVendorItemsDialogPresenter presenter)

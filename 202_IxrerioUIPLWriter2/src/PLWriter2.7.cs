@@ -1045,14 +1045,12 @@ namespace Ixrerio.UI.PLWriter2
 		/// <param name="e"></param>
 		private void _miAbout_Click( object sender, EventArgs e )
 			{
-#if false // Core.UI.Extended's AboutDialog stays out of 028 (its XAML is not in the tree).
 			var model = new AboutModel(Xm8State, GetXactNetAddress());
             var presenter = new AboutPresenter(model);
             var dialog = new AboutDialog();
             dialog.Initialize(presenter);
             dialog.SetOwner(this);
 			dialog.ShowDialog();
-#endif
 			}
 
 		#endregion Help menu events
