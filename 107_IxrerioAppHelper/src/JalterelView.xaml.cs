@@ -186,9 +186,7 @@ namespace Ixrerio.App.Helper {
         new TabStripMainTab {
           Text = RS.CONTROL_CENTER, Selected = true, Pages = new TabStripPageButton[] {
             new TabStripPageButton { Text = RS.DASHBOARD, State = TabStripButtonState.Selected, InitType = TabStripInitType.LazyDataContext, LazyInit = OnDashboardLoad },
-#if false // PreferencesView stays out (it holds 162's SetupWindowView, out there).
             new TabStripPageButton { Text = RS.PREFERENCES, InitType = TabStripInitType.LazyDataContext, LazyInit = OnPreferencesLoad, Leave = OnLeavePreferences, Refresh = OnPreferencesRefresh },
-#endif
 #if false // DocumentModulesView stays out (it holds 089's DocumentModulesControlView, out there).
             new TabStripPageButton { Text = RS.DOCUMENT_MODULES, InitType = TabStripInitType.LazyDataContext, LazyInit = OnDocumentModulesLoad },
 #endif
@@ -446,7 +444,6 @@ namespace Ixrerio.App.Helper {
       return dash;
     }
 
-#if false // PreferencesView stays out (it holds 162's SetupWindowView, out there); its page is not listed.
     private Control OnPreferencesLoad( TabStrip sender ) {
       Control pref = new PreferencesView();
       sender.LazyInitPage( pref, _presenter.ControlCenterPresenter.PreferencesPresenter );
@@ -455,7 +452,6 @@ namespace Ixrerio.App.Helper {
       _presenter.ControlCenterPresenter.CurrentSection = ControlCenterPresenter.ControlCenterSection.Preferences;
       return pref;
     }
-#endif
 
 #if false // DocumentModulesView stays out (it holds 089's DocumentModulesControlView, out there); its page is not listed.
     private Control OnDocumentModulesLoad( TabStrip sender ) {

@@ -15,9 +15,7 @@ using Ixrerio.MP.Global.Model;
 
 using Ixrerio.UI.Global;
 using Ixrerio.MP.Proj.Presenter;
-using Ixrerio.MP.Proj.Presenter.Batch;
 using Ixrerio.MP.Proj.Presenter.Preferences;
-using Ixrerio.MP.Proj.Presenter.Issue;
 using Ixrerio.UI.Proj;
 using Core.MP.Presenter.UI;
 using Ixrerio.MP.Proj.Presenter.Preferences.Valuation;
@@ -27,8 +25,7 @@ using Ixrerio.UI.Contact;
 using Sketch.UI.Settings;
 using Sketch.MP.Settings.Presenter;
 using Core.MP.Model.UI;
-using Core.MP.Model.MessageBoxModel;
-using Core.MP.Presenter.Issue;
+using static Core.MP.Model.MessageBoxModel;
 
 namespace Ixrerio.UI.Setup
 {
@@ -255,6 +252,7 @@ namespace Ixrerio.UI.Setup
 
         void ShowProjectDefaultsPage(ProjectDefaultsPresenter presenter)
         {
+#if false // 162 leaves ProjectDefaultsView out (it shows 002's TagPaneView, whose XAML is in no part).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 // Same order as the other pages. The view gets its presenter before it is given to
@@ -266,6 +264,7 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
                 
               }); 
+#endif
         }
       
         /// <summary>
@@ -285,6 +284,7 @@ namespace Ixrerio.UI.Setup
 
         void ShowStatementDefaultsPage(StatementsPresenter presenter)
         {
+#if false // 162 leaves StatementDefaultsView out (it opens 089's ModelStatementSLDialogView, out there).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new StatementDefaultsView();
@@ -293,6 +293,7 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
              }); 
+#endif
         }
         
         void ShowSketchSystemDefaultsPage(SketchSystemPresenter presenter)
@@ -381,6 +382,7 @@ namespace Ixrerio.UI.Setup
         
         void ShowReportsDefaultsPage(ReportsPresenter presenter)
         {
+#if false // 162 leaves ReportDefaultsView out (Core.UI.Extended's RtfEditorControl, issue 35).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new ReportDefaultsView();
@@ -389,10 +391,12 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
              }); 
+#endif
         }
 
         void ShowSystemUsersPage(Ixrerio.MP.Proj.Presenter.Preferences.System.SystemUsersPresenter presenter)
         {
+#if false // 162 leaves SystemUsersView out (it hosts 002's UserResourceSL, out there).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new SystemUsersView();
@@ -401,10 +405,12 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
              }); 
+#endif
         }
 
         void ShowSystemUserRolesPage(Ixrerio.MP.Proj.Presenter.Preferences.System.SystemUserRolesPresenter presenter)
         {
+#if false // 162 leaves SystemUserRolesView out (it hosts 002's UserRolesSL, out there).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new SystemUserRolesView();
@@ -413,6 +419,7 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
              }); 
+#endif
         }
 
         void ShowSystemSecurityGroupsPage(SystemSecurityGroupsPresenter presenter)
@@ -571,6 +578,7 @@ namespace Ixrerio.UI.Setup
 
         void ShowXactContentsDefaultsPage(XactContentsSystemOptionsPresenter presenter)
         {
+#if false // 162 leaves XactContentsOptionsView out (CountryCode members no version of Core.Sys holds).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new XactContentsOptionsView();
@@ -579,6 +587,7 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
             });
+#endif
         }
 
         /// <summary>

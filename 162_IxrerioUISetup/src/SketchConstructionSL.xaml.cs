@@ -52,7 +52,7 @@ namespace Ixrerio.UI.Setup
             List<string> regionsSelected = slSelections.Select(row => (string)row[0]).ToList();
 
             Ixrerio.Data.RegionSettingsContainerDoc rp = _presenter.RegionSettingsContainerDoc;
-            foreach(var defaults in rp)
+            foreach(Ixrerio.Data.RegionSettingsDoc defaults in rp)
             {
                 if (regionsSelected.Contains(defaults.Name) && defaults.IsDefaultRegion)
                 {
@@ -64,7 +64,7 @@ namespace Ixrerio.UI.Setup
 
         private void AddButtonClicked(object sender, System.EventArgs e)
         {
-            if (!_presenter.State.IsAvailable(Core.Interface.ITables.AvailableEnum.SketchSettings)) return;
+            if (!_presenter.State.IsAvailable(Core.Interface.ITables.AvailableEnum.RegionalSketchDefaults)) return;
 
             OpenRegionWindow(RegionalSettingsOpenMode.Add);
         }
@@ -78,7 +78,7 @@ namespace Ixrerio.UI.Setup
         {
             var rp = _presenter.RegionSettingsContainerDoc;
             var regions = new List<string>();
-            foreach (var defaults in rp)
+            foreach (Ixrerio.Data.RegionSettingsDoc defaults in rp)
             {
                 regions.Add(defaults.Name);
             }
@@ -89,7 +89,7 @@ namespace Ixrerio.UI.Setup
         private void DeleteButtonClicked(object sender, System.EventArgs e)
         {
             bool IsSystem = _presenter.IsSystem;
-            if (!_presenter.State.IsAvailable(Core.Interface.ITables.AvailableEnum.SketchSettings)) return;
+            if (!_presenter.State.IsAvailable(Core.Interface.ITables.AvailableEnum.RegionalSketchDefaults)) return;
 
             var slSelections = this._smartList.SelectedKeys;
             var regionsSelected = slSelections.Select(row => (string)row[0]).ToList();
@@ -98,7 +98,7 @@ namespace Ixrerio.UI.Setup
 
             var defaultToRemove = new List<Ixrerio.Data.RegionSettingsDoc>();
 
-            foreach(var defaults in rp)
+            foreach(Ixrerio.Data.RegionSettingsDoc defaults in rp)
             {
                 if (regionsSelected.Contains(defaults.Name) && !defaults.IsDefaultRegion)
                 {
@@ -133,6 +133,7 @@ namespace Ixrerio.UI.Setup
         private void OpenRegionWindow(string regionName, RegionalSettingsOpenMode openMode)
         {
             _lastRegionSelected = regionName;
+#if false // 162 leaves RegionalSettingsControlsView out (written against another version of RegionProperties).
             Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction.RegionalSettingsModel model = new Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction.RegionalSettingsModel(_presenter.State, false, _presenter.IsSystem, _presenter.RegionSettingsContainerDoc);
             model.RegionName = (openMode == RegionalSettingsOpenMode.Add) ? 
                 Ixrerio.Data.Res.RS.NEW_REGION : regionName;
@@ -142,8 +143,10 @@ namespace Ixrerio.UI.Setup
             view.RegionWindowClosed += RegionPropertiesWindowClosed;
             view.SetOwner(this);
             view.Show();
+#endif
         }
 
+#if false // RegionalSettingsControlsView (above).
         private void RegionPropertiesWindowClosed(object obj, System.EventArgs e)
         {
             _presenter.FillSL();
@@ -173,6 +176,7 @@ namespace Ixrerio.UI.Setup
                 }
             }
         }
+#endif
 
         /// <summary>
         /// InitializeComponent
