@@ -73,7 +73,6 @@ namespace Ixrerio.UI.ControlCenter
             {
                 // The dialog opens on the current selection or on now, limited to the picker's
                 // display range.
-#if false // CalendarDialog's XAML is in no part (the class stays out).
                 var presenter = new CalendarDialogPresenter(SelectedDate ?? DateTime.Now,
                     DisplayDateStart, DisplayDateEnd);
                 var dialog = new CalendarDialog {DataContext = presenter, Owner = ParentWindow};
@@ -81,7 +80,6 @@ namespace Ixrerio.UI.ControlCenter
                 {
                     SelectedDate = presenter.SelectedDate;
                 }
-#endif
                 // Marking the click handled keeps the built-in popup from opening over the dialog.
                 e.Handled = true;
             }

@@ -376,6 +376,21 @@ namespace Core.UI
         {
             MessageBoxNew.Info(this, message, null);
         }
+
+        /// <summary>
+        /// Shows a presenter's notice that offers an action (its ShowSnackbarWithActionEvent, e.g. undo a delete) for this
+        /// panel; with no snackbar strip the notice is a yes/no box, and Yes runs the action with its parameter.
+        /// </summary>
+        protected void ShowSnackbarWithAction(string message, string actionText, Core.Sys.Windows.RelayCommandBase actionCommand, object actionParameter)
+        {
+            MessageBoxNew.YesNoQuestion(this, message, (r, m) =>
+            {
+                if (r == Result.Yes && actionCommand != null && actionCommand.CanExecute(actionParameter))
+                {
+                    actionCommand.Execute(actionParameter);
+                }
+            });
+        }
         
         public void OpenDialog<DM, DV, DP>(DP presenter) where DM : IModel
             where DV : IWindowBase<DP, DM>, new()

@@ -500,11 +500,9 @@ namespace Ixrerio.UI.ControlCenter.Grids
 			// Initialize must be called before Loaded, or the banner is never wired up.
 			if (_progressBannerPresenter != null)
 			{
-#if false // ProgressBanner's XAML is in no part (the class stays out).
 				// Searches the whole visual tree and takes the first ProgressBanner found.
 				var banner = GetAllChildren(this).FirstOrDefault(item => item is ProgressBanner) as ProgressBanner;
 				banner?.Initialize(_progressBannerPresenter);
-#endif
 			}
 
 			OnGridLoaded();
