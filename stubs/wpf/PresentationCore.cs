@@ -15,6 +15,14 @@ namespace System.Windows
         Collapsed,
     }
 
+    // The type of Core.MP's SetupShellModel.OkCancelHelpFlowDirection (the setup shell that 041's preferences dialog
+    // model derives from): with it the Control Center's preferences presenter loads under Mono. WPF's values.
+    public enum FlowDirection
+    {
+        LeftToRight,
+        RightToLeft,
+    }
+
     // The type of 103's ProjectDragDrop._dataBeingDropped (the data dropped on the local projects grid): with it the
     // control center's local projects presenter loads under Mono.
     public sealed class DataObject

@@ -58,6 +58,16 @@ namespace System.Windows
     {
     }
 
+    // The type of Core.MP's SetupShellModel.OkCancelHelpButtonAlignment (the setup shell that 041's preferences dialog
+    // model derives from): with it the Control Center's preferences presenter loads under Mono. WPF's values.
+    public enum HorizontalAlignment
+    {
+        Left,
+        Center,
+        Right,
+        Stretch,
+    }
+
     // The base of the type of App._window (144's MainWindow, through 109's WindowBase): with it App's fields load.
     public class Window
     {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Core.Data;
 using Core.Interface.ITables;
@@ -261,6 +262,30 @@ namespace Ixrerio.Tests
 
             pick.SelectedItems = new List<object> { "a", "c" };
             Assert.Equal(new object[] { "b" }, pick.AvailableItems);
+        }
+
+        [Fact]
+        public void PickListMovesTheItemDoubleClickedInTheAvailableList()
+        {
+            // As PickListView drives it: its AllItems and SelectedItems properties hand the lists over, its list
+            // boxes report their selections, and a double click in a list moves the selection.
+            var presenter = new PickListPresenter();
+            var changed = new List<string>();
+            presenter.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            presenter.AllItems = new[] { "Admin", "Estimator", "Reviewer" };
+            presenter.SelectedItems = new List<object> { "Estimator" };
+            Assert.Equal(new object[] { "Estimator" }, presenter.LeftListItems.Cast<object>());
+            Assert.False(presenter.AddCommand.CanExecute(null));
+
+            // the selected items stand on the left, so the right list offers the rest
+            presenter.ListSelectionsChanged(new List<object>(), new List<object> { "Reviewer" });
+            changed.Clear();
+            presenter.ListDoubleClick(true);
+
+            Assert.Equal(new object[] { "Estimator", "Reviewer" }, presenter.SelectedItems.Cast<object>());
+            Assert.Equal(new object[] { "Admin" }, presenter.RightListItems.Cast<object>());
+            Assert.Contains("LeftListItems", changed);
+            Assert.Contains("RightListItems", changed);
         }
 
         // ---- calc box with its popup calculator ----
