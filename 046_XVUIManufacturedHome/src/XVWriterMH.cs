@@ -1018,11 +1018,13 @@ namespace XV.UI.ManufacturedHome
                 IReportTemplate repTemplate = Data.Xm8Tables.Core.ReportTemplate;
                 repTemplate.Profile = Data.ProfileCode;
 
-#if false // PrintForm (the report print dialog) is out in 093 (Compile Remove there).
+#if false // PrintForm (the report print dialog) is out in 093 (Compile Remove there); 093's WPF PrintFormView prints instead (074's XVWriter.ShowPrintForm).
                 PrintForm form = new PrintForm();
                 form.Initialize(Data.EstData, repTemplate);
                 form.ShowDialog(this);
                 form.Dispose();
+#else
+                ShowPrintForm(Data.EstData);
 #endif
             }
         }

@@ -1507,12 +1507,14 @@ namespace XV.UI
             Core.Interface.ITables.IReportTemplate reportNode = _pXVData.Xm8Tables.Core.ReportTemplate;
             reportNode.Profile = _pXVData.ProfileCode;
 
-#if false // PrintForm (the report print dialog) is in no part.
+#if false // PrintForm (the report print dialog) is in no part; 093's WPF PrintFormView prints instead (XVWriter.ShowPrintForm).
             using (PrintForm printForm = new PrintForm())
             {
                 printForm.Initialize(_pXVData.EstData, reportNode);
                 printForm.ShowDialog(_pXVWrit);
             }
+#else
+            _pXVWrit.ShowPrintForm(_pXVData.EstData);
 #endif
         }
 

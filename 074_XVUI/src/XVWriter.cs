@@ -2477,11 +2477,13 @@ namespace XV.UI
             GetXVData().WriteToEstData();
             IReportTemplate template = GetXVData().Xm8Tables.Core.ReportTemplate;
             template.Profile = estData.Info.ProfileCode;
-#if false // PrintForm (the report print dialog) is in no part.
+#if false // PrintForm (the report print dialog) is in no part; 093's WPF PrintFormView prints instead (ShowPrintForm).
             using (PrintForm print = new PrintForm()) {
               print.Initialize(GetXVData().EstData, template);
               print.ShowDialog(this);
             }
+#else
+            ShowPrintForm(GetXVData().EstData);
 #endif
           }
 
@@ -2499,6 +2501,21 @@ namespace XV.UI
           return true;
         }
       }
+    }
+
+    /// <summary>
+    /// The report print dialog over this writer: 093's WPF PrintFormView with 199's PrintFormPresenter (which gives a
+    /// valuation its valuation reports), as 136's estimate window opens it; the Windows Forms PrintForm that the
+    /// writers' print buttons named is in no part.
+    /// </summary>
+    public void ShowPrintForm(EstData estData)
+    {
+      var presenter = new Ixrerio.MP.Print.Presenter.PrintFormPresenter(new Ixrerio.MP.Print.Model.PrintFormModel(estData, false), 0, string.Empty);
+      var view = new PrintFormView();
+      view.SetOwner(this);
+      view.Initialize(presenter);
+      presenter.SetPrintButtonVisibility();
+      view.ShowDialog();
     }
 
     public void PutOkayToNavigateToSamePage(bool okay)

@@ -1434,12 +1434,14 @@ namespace XV.UI.AsBuilt
             _pXVData.WriteToEstData();
             IReportTemplate rt = _pXVData.Xm8Tables.Core.ReportTemplate;
             rt.Profile = _pXVData.ProfileCode;
-#if false // PrintForm (the report print dialog) is in no part.
+#if false // PrintForm (the report print dialog) is in no part; 093's WPF PrintFormView prints instead (074's XVWriter.ShowPrintForm).
             using (PrintForm printForm = new PrintForm())
             {
                 printForm.Initialize(_pXVData.EstData, rt);
                 printForm.ShowDialog(_pXVWrit);
             }
+#else
+            _pXVWrit.ShowPrintForm(_pXVData.EstData);
 #endif
         }
 

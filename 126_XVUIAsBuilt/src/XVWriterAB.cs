@@ -735,12 +735,14 @@ namespace XV.UI.AsBuilt
 			// The report is printed with this writer's profile.
 			newReportTemplate.Profile = ProfileCode;
 
-#if false // PrintForm (the report print dialog) is in no part.
+#if false // PrintForm (the report print dialog) is in no part; 093's WPF PrintFormView prints instead (074's XVWriter.ShowPrintForm).
 			using (PrintForm form = new PrintForm())
 			{
 				form.Initialize(Data.EstData, newReportTemplate);
 				form.ShowDialog(this);
 			}
+#else
+			ShowPrintForm(Data.EstData);
 #endif
 		}
 

@@ -110,13 +110,125 @@ namespace Ixrerio.UI.EW
         {
             DataContext = _presenter = presenter;
             InitializePresenterEvents();
+
+            // The estimate's dialog hub (142's EstimateDialogs) answered over this view, and the pages' own
+            // navigation requests.
+            _dialogs = new EstimateDialogsView(presenter.ProfileCode, presenter.ProjectCode, this);
+            EstimateChild.SubscribeRequest(presenter.ProfileCode, presenter.ProjectCode, OnRequestNavigate);
+            _statusBar.Initialize(presenter.StatusBarPresenter);
+
+            InitializeTabs();
+
+            presenter.Initialized();
+        }
+
+        /// <summary>
+        /// Fills the tab strip with the tabs NavigateToDestination and the presenter's View backstage name: the
+        /// Project backstage, Claim Info, Sketch (index 2, HandleKeyDown), Estimate Items, XactContents (149's tab,
+        /// when purchased) and Complete, each page made on first use by its LazyInit method. The pages go in the
+        /// order of the backstage's View groups; pages whose views other parts leave out are not added (their
+        /// LazyInit methods stand under #if false above).
+        /// </summary>
+        private void InitializeTabs()
+        {
+            const TabStripInitType lazy = TabStripInitType.LazyInitialize;
+
+            _claimInfoSubTabs = new List<WindowID> { WindowID.CovLoss, WindowID.Prm };
+            var tabs = new List<TabStripMainTab>
+            {
+                new TabStripMainTab { Text = RS.PROJECT, IsBackstage = true },
+                new TabStripMainTab
+                {
+                    Text = RS.CLAIM_INFO,
+                    GetDefaultSubTabIndex = GetDefaultClaimInfoSubTabIndex,
+                    SetDefaultSubTabIndex = SetDefaultClaimInfoSubTabIndex,
+                    Pages = new[]
+                    {
+                        new TabStripPageButton { Text = Shared.Res.RS.COVERAGE_LOSS, InitType = lazy, LazyInit = LazyInitCoverageLoss, Leave = LeaveCoverageLossTab, Refresh = EnterCoverageLossTab },
+                        new TabStripPageButton { Text = RS.PROJ_UI_NAVIGATOR_PARAM, InitType = lazy, LazyInit = LazyInitParams, Leave = OnLeaveParameterInfo, Refresh = OnRefreshParameterInfo },
+                    }
+                },
+            };
+
+            // Contents online has no sketch or line items (the presenter's View backstage offers neither).
+            if (!_presenter.IsXactContentsOnline)
+            {
+                tabs.Add(new TabStripMainTab
+                {
+                    Text = RS.SKETCH, InitType = lazy, LazyInit = LoadSketch, Leave = OnLeavbrimeRelTab, Refresh = OnRefreshSketchTab,
+                    OverrideQuickAccess = SketchQuickAccessRelay,
+                    ContextTabs = new[] { new TabStripContextTab { Text = RS.MENU_TOOLS, Command = new RelayCommand<string>(ResetSketchTabRelay), CommandParameter = RS.MENU_TOOLS } }
+                });
+
+                // The labor cost model decides between the base service charge and the labor minimums page, as in
+                // the presenter's View backstage.
+                _estItemsSubTabs = new List<SummaryMatrixStateDoc.ViewState> { SummaryMatrixStateDoc.ViewState.ITEM_VIEW, SummaryMatrixStateDoc.ViewState.COMPONENT_VIEW };
+                var itemPages = new List<TabStripPageButton>
+                {
+                    new TabStripPageButton { Text = RS.EWD2_GRID_LIST_ITEMS, InitType = lazy, LazyInit = LazyInitEstimateItems, Leave = OnLeaveEstimateItemsTab, Refresh = OnRefreshEstimateWriterTab },
+                    new TabStripPageButton { Text = RS.EWD2_GRID_LIST_COMP, InitType = lazy, LazyInit = LazyInitComponents, Refresh = OnRefreshComponents },
+                };
+                switch (_presenter.EstData.Prm.LaborCostModel)
+                {
+                    case Ixrerio.Data.LCMChoice.BSC:
+                        _estItemsSubTabs.Add(SummaryMatrixStateDoc.ViewState.BSC_VIEW);
+                        itemPages.Add(new TabStripPageButton { Text = RS.EWD2_GRID_LIST_BSC, InitType = lazy, LazyInit = LazyInitBSC, Refresh = RefreshBSC });
+                        break;
+                    case Ixrerio.Data.LCMChoice.LaborMinimums:
+                        _estItemsSubTabs.Add(SummaryMatrixStateDoc.ViewState.LABOR_MINIMUMS_VIEW);
+                        itemPages.Add(new TabStripPageButton { Text = RS.EWD2_GRID_LABOR_MINIMUMS, InitType = lazy, LazyInit = LazyInitLaborMinimums, Leave = LeaveLaborMinimums, Refresh = RefreshLaborMinimums });
+                        break;
+                }
+                _estItemsSubTabs.Add(SummaryMatrixStateDoc.ViewState.SUP_EVENT_VIEW);
+                itemPages.Add(new TabStripPageButton { Text = RS.EWD2_GRID_LIST_SUPP_EVENTS, InitType = lazy, LazyInit = LazyInitSupportingEvents, Leave = OnLeaveEstimateSupportingEventListView, Refresh = OnRefreshEstimateSupportingEventListView });
+                _estItemsSubTabs.Add(SummaryMatrixStateDoc.ViewState.LAB_SUM_VIEW);
+                itemPages.Add(new TabStripPageButton { Text = RS.EWD2_GRID_LIST_LAB_SUM, InitType = lazy, LazyInit = LazyInitLaborSummary, Refresh = RefreshLaborSummary });
+
+                // The go-to-item box (Ctrl+G focuses it) with the model its GetModel asks for.
+                _searchBox = new EstItemSearchBox();
+                _searchBox.GetModel += OnGetModel;
+                tabs.Add(new TabStripMainTab
+                {
+                    Text = RS.PROJ_UI_NAVIGATOR_EST_ITEMS,
+                    GetDefaultSubTabIndex = GetDefaultEstimateItemsSubTabIndex,
+                    SetDefaultSubTabIndex = SetDefaultEstimateItemsSubTabIndex,
+                    Pages = itemPages.ToArray(),
+                    CommandControls = new[] { new TabStripControl { UiComponent = _searchBox } }
+                });
+            }
+
+            if (_presenter.PurchasedXactContents)
+            {
+                tabs.Add(new Ixrerio.UI.EWD.XactContents.XactContentsTab(_presenter.ContentsViewModel));
+            }
+
+            var completeCommands = new List<TabStripControl>
+            {
+                (WorkOrderTabStripCommandButton = new TabStripCommandButton { Text = RS.EWD2_STATWIN_WORK_ORDER, Command = _presenter.WorkOrderCommand }),
+                (PaymentTrackerTabStripCommandButton = new TabStripCommandButton { Text = RS.EWD2_STATWIN_PMT_TRKR, Command = _presenter.PaymentTrackerCommand }),
+            };
+            if (_presenter.IsAvailable(AvailableEnum.BR121274_UnderwritingChecklist))
+            {
+                completeCommands.Add(new TabStripCommandButton { Text = RS.EWD2_STATWIN_UND_CHK, Command = _presenter.UnderwritingChecklistCommand });
+            }
+            tabs.Add(new TabStripMainTab { Text = RS.COMPLETE_NO_ELIPSIS, InitType = lazy, LazyInit = LoadComplete, CommandControls = completeCommands.ToArray() });
+
+            _tabs.TabChanged += _presenter.UpdateLinks;
+            _tabs.SelectedIndexChanged += _presenter.UpdateCurrentTab;
+            _tabs.Initialize(_panel, tabs.ToArray(), new TabStripLink[0], _presenter.SetupBackstage, GetDefaultQuickAccess);
+
+            // The tab the window had (ResetUI passes it), else the one saved with the estimate (a new estimate
+            // ignores it), else Claim Info; the backstage is not a starting tab.
+            int selectedTab = _presenter.CurrentTab >= 0 ? _presenter.CurrentTab
+                            : _presenter.ForceIgnoreSavedTab ? 1 : _presenter.EstimateUIDoc.SelectedTabIndx;
+            _tabs.SelectedIndex = selectedTab > 0 && selectedTab < tabs.Count ? selectedTab : 1;
         }
 
         /// <summary>
         /// Hooks the view's handlers (here and in EstimateWriterView.Presenters.cs) to 197's presenter events of
         /// their types and names, as 107's JalterelView does for its presenter. The window takes Exit, ResetViews,
-        /// ShowPrintForm, ChangeLanguage, SaveWindowInfo and EstimateCopiedFromProject, and Core.UI's WindowBase
-        /// the base presenter's questions, errors and save-as dialog.
+        /// ShowPrintForm, ChangeLanguage, SaveWindowInfo and EstimateCopiedFromProject; the base presenter's
+        /// questions, errors and save-as dialog come here too (the window is a UIWindowBase, not Core.UI's WindowBase).
         /// </summary>
         private void InitializePresenterEvents()
         {
@@ -166,6 +278,16 @@ namespace Ixrerio.UI.EW
             _presenter.ShowVendorInvoice += this.OpenVendorInvoice;
             _presenter.ShowResultDialog += this.OnShowRoofRequestResult;
             _presenter.ShowRoofRequestNote += this.OnShowRoofRequestNote;
+            // The base presenter's (Core.Sys Presenter's) questions, warnings, errors, notices and save-as dialog.
+            _presenter.Warning += SendWarning;
+            _presenter.YesNoQuestion += this.ShowYesNo;
+            _presenter.YesNoQuestionWithShowAgainText += this.ShowYesNoWithShowAgain;
+            _presenter.ShowErrorEvent += OnShowError;
+            _presenter.ShowInfoWithNoParentEvent += ShowInfoNoParent;
+            _presenter.ShowSaveAsDialogEvent += this.ShowSaveAsDialog;
+            // A ZIP code without a price list: the warning, then (when it is closed) the price-list choice.
+            _presenter.WarningWithWaitForComplete += SendWarning;
+            _presenter.ShowPLSelection += OnShowPLSelection;
             Messenger.Register<RequestPLMessage>(this, RequestPL);
             Messenger.Register<PriceListChangerMessage>(this, PriceListChangerMessageReceived);
             Messenger.Register<InternetConnectionMessage>(this, ReceiveInternetConnectionMessage);
@@ -188,6 +310,28 @@ namespace Ixrerio.UI.EW
                 _presenter.OnViewIsReady();
             }
 
+        }
+
+        /// <summary>
+        /// The window's clean-up (EstimateWriterWPF.CleanupExistingWriter): the estimate's dialog hub leaves this
+        /// view (a view made again for the same estimate, ResetUI's, would otherwise answer every question twice),
+        /// and the pages made so far are cleaned up.
+        /// </summary>
+        public override void CleanUpControl()
+        {
+            if (_dialogs != null)
+            {
+                _dialogs.CleanUp();
+                _dialogs = null;
+            }
+
+            if (CleanUpView != null)
+            {
+                CleanUpView();
+                CleanUpView = null;
+            }
+
+            base.CleanUpControl();
         }
 
         #endregion
@@ -890,6 +1034,14 @@ namespace Ixrerio.UI.EW
                                         });
         }
 
+        private void OnShowPLSelection(Ixrerio.MP.Proj.ViewModel.SelectPLViewModel viewModel)
+        {
+            SelectPLView view = new SelectPLView();
+            view.Initialize(viewModel);
+            view.SetOwnerControl(this);
+            view.ShowDialog();
+        }
+
         private void OnShowError(string error)
         {
             MessageBoxNew.SeriousError(this, error, (result, model) => { });
@@ -1055,6 +1207,8 @@ namespace Ixrerio.UI.EW
             // Change-status links are refreshed once the presenter is attached.
             AttachControlCleanUpEvent(view);
 
+            // The page's presenter shows or hides the tab's work-order and payment-tracker commands.
+            _presenter.ChangeStatusPresenter.UpdateCompleteTabCommands = OnUpdateCompleteTabCommands;
             sender.LazyInitPage(view, _presenter.ChangeStatusPresenter);
             _presenter.RefreshChangeStatusLinks();
 
@@ -1399,6 +1553,7 @@ namespace Ixrerio.UI.EW
                     _presenter.QuickBooksCommunicate();
                     break;
                 case EWDestination.Sketch:
+                case EWDestination.SketchGrid:
                     NavigateChild(RS.SKETCH, RS.MENU_TOOLS, ewDestination);
                     break;
 
@@ -1406,10 +1561,12 @@ namespace Ixrerio.UI.EW
 #if false // 078's EWDestination has one destination for the items list (EstItems, above).
                 case EWDestination.ListGrid:
 #endif
+                case EWDestination.Summary:
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LIST_ITEMS, ewDestination);
                     break;
 
                 case EWDestination.Components:
+                case EWDestination.MergeComponents:
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LIST_COMP, ewDestination);
                     break;
 
@@ -1418,6 +1575,7 @@ namespace Ixrerio.UI.EW
                     break;
 
                 case EWDestination.BaseServiceCharge:
+                case EWDestination.LaborCostsMaterials:
                     NavigateChild(RS.PROJ_UI_NAVIGATOR_EST_ITEMS, RS.EWD2_GRID_LIST_BSC, ewDestination);
                     break;
 
@@ -1467,6 +1625,7 @@ namespace Ixrerio.UI.EW
                     }
 
                 case EWDestination.Params:
+                case EWDestination.CompanyHeader:
                     NavigateChild(RS.CLAIM_INFO, RS.PROJ_UI_NAVIGATOR_PARAM, ewDestination);
                     break;
 
@@ -1483,10 +1642,13 @@ namespace Ixrerio.UI.EW
                     break;
 
                 case EWDestination.AssignmentReferral:
+                case EWDestination.NgageSchedule:
                     NavigateChild(RS.CLAIM_INFO, RS.ASSIGNMENT_REFERRAL, ewDestination);
                     break;
 
                 case EWDestination.XCActivityDiary:
+                case EWDestination.Activity:
+                case EWDestination.XactContentsActivityReport:
                     NavigateChild(RS.CLAIM_INFO, RS.ACTIVITY_DIARY, ewDestination);
                     break;
 
@@ -1495,6 +1657,11 @@ namespace Ixrerio.UI.EW
                 case EWDestination.CompleteEmail:
                 case EWDestination.CompleteFax:
                 case EWDestination.CompletePrint:
+                // The complete page (149's ChangeStatusView) runs these three as its own commands.
+                case EWDestination.PaymentTracker:
+                case EWDestination.UWChecklist:
+                case EWDestination.WorkOrder:
+                case EWDestination.ChangeStatus:
                     // Complete pages have no sub-page; the child view works out the complete
                     // action from the destination.
                     NavigateChild(RS.COMPLETE_NO_ELIPSIS, string.Empty, ewDestination);
@@ -1518,6 +1685,14 @@ namespace Ixrerio.UI.EW
                     throw new ArgumentOutOfRangeException("ewDestination", "Enumeration must be a valid value for EWDestination Enumerations");
 
                 case EWDestination.None:
+                // Opened from the docking command (041) or an XactNet transfer (089): no place in the estimate.
+                case EWDestination.Docking:
+                case EWDestination.Xactnet:
+                // Ctrl+E, Ctrl+O and Ctrl+L: no page of this window shows the change log, the comments for the
+                // insured or the property insight.
+                case EWDestination.EstimateChangeLog:
+                case EWDestination.CommentsForInsured:
+                case EWDestination.PropertyInsight:
                     // Do Nothing
                     break;
             }

@@ -15,6 +15,8 @@ using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.MP.EW.Presenter;
+using Ixrerio.MP.Print.Model;
+using Ixrerio.MP.Print.Presenter;
 using Ixrerio.MP.EWD.Model.XactContents.Messages;
 using Ixrerio.MP.Proj;
 using Ixrerio.Data.ProjDoc;
@@ -590,16 +592,30 @@ namespace Ixrerio.UI.EW
 
         private void OnPrint(EstData estData, IReportTemplate reportTemplate)
         {
-#if false // 093 leaves the Windows Forms PrintForm out (its panes derive from PrintFormChild, which no part declares).
             bool refreshDisplay;
+#if false // 093 leaves the Windows Forms PrintForm out (its panes derive from PrintFormChild, which no part declares); its WPF PrintFormView over 199's PrintFormPresenter opens instead (#else), as 136's DocumentsMenuCreator opens it.
             using (PrintForm printForm = new PrintForm())
             {
                 printForm.Initialize(estData, reportTemplate, true, false);       // we are not in the Xact version
+#else
+            // The presenter reads the profile's report templates itself (PrintFormModel.GetReportItemsForTabs).
+            var presenter = new PrintFormPresenter(new PrintFormModel(estData, false), 0, string.Empty);
+            var printForm = new PrintFormView();
+            {
+                printForm.SetOwner(this);
+                printForm.Initialize(presenter);
+                presenter.SetPrintButtonVisibility();
+#endif
                 printForm.RefreshXactnet += RefreshXactNet;
                 printForm.ShowDialog();
+#if false // (the Windows Forms PrintForm, above)
                 // Read while the dialog still exists, because the form is disposed when the using
                 // block ends.
                 refreshDisplay = printForm.LineItemsResequenced;
+#else
+                refreshDisplay = presenter.EstReportPresenter.LineItemsResequenced;
+                presenter.SaveAndRefresh();
+#endif
                 printForm.RefreshXactnet -= RefreshXactNet;
                 _writerPresenter.RefreshAttTemDocsInMergeLists();
                 // The two saves are chained so that print changes are saved only after the
@@ -630,8 +646,6 @@ namespace Ixrerio.UI.EW
                 }
                 EstimateMessenger.GetMessenger(WriterPresenter.EstData).Send(new XCRefreshMessage(true, null));
             }
-
-#endif
         }
 
         private static void RefreshXactNet(object sender, EventArgs eventArgs)

@@ -283,11 +283,16 @@ namespace Ixrerio.UI
 				IReportTemplate printTemplates = estData.Xm8State.CoreTables.ReportTemplate;
 				printTemplates.Profile = profileCode;
 
-#if false // 093's PrintForm (the older version's WinForms print window) is out of 093: its panes derive from PrintFormChild, which no part declares.
+#if false // 093's PrintForm (the older version's WinForms print window) is out of 093: its panes derive from PrintFormChild, which no part declares; its WPF PrintFormView over 199's PrintFormPresenter prints instead (#else).
 				// Print the estimate.
 				using (Ixrerio.UI.Print.PrintForm pf = new Ixrerio.UI.Print.PrintForm())
 				{
 					pf.Initialize(estData, printTemplates);
+#else
+				// Print the estimate (the presenter reads the profile's report templates itself).
+				var pf = OpenPrintFormView(estData);
+				{
+#endif
 
 					pf.RefreshXactnet += RefreshXactNet;
 					pf.ShowDialog();
@@ -307,7 +312,6 @@ namespace Ixrerio.UI
 					// alive.
 					pf.RefreshXactnet -= RefreshXactNet;
 				}
-#endif
 			}
 			else
 			{
@@ -319,18 +323,22 @@ namespace Ixrerio.UI
 				IReportTemplate printTemplates = estData.Xm8State.CoreTables.ReportTemplate;
 				printTemplates.Profile = profileCode;
 
-#if false // 093's PrintForm (the older version's WinForms print window) is out of 093: its panes derive from PrintFormChild, which no part declares.
+#if false // 093's PrintForm (the older version's WinForms print window) is out of 093: its panes derive from PrintFormChild, which no part declares; its WPF PrintFormView over 199's PrintFormPresenter prints instead (#else).
 				// Print the estimate.
 				using (Ixrerio.UI.Print.PrintForm pf = new Ixrerio.UI.Print.PrintForm())
 				{
 					pf.Initialize(estData, printTemplates);
+#else
+				// Print the valuation (199's presenter gives a valuation its valuation reports).
+				var pf = OpenPrintFormView(estData);
+				{
+#endif
 
 					pf.RefreshXactnet += RefreshXactNet;
 					pf.ShowDialog();
 
 					pf.RefreshXactnet -= RefreshXactNet;
 				}
-#endif
 			}
 
 			if (!readOnly)
@@ -339,6 +347,20 @@ namespace Ixrerio.UI
 			}
 
 			return true;
+		}
+
+		/// <summary>
+		/// 093's WPF print window over 199's presenter for the estimate, owned by the manager's parent, as 136's
+		/// estimate window opens it.
+		/// </summary>
+		private Ixrerio.UI.Print.PrintFormView OpenPrintFormView(EstData estData)
+		{
+			var presenter = new Ixrerio.MP.Print.Presenter.PrintFormPresenter(new Ixrerio.MP.Print.Model.PrintFormModel(estData, false), 0, string.Empty);
+			var view = new Ixrerio.UI.Print.PrintFormView();
+			view.SetOwner(Parent);
+			view.Initialize(presenter);
+			presenter.SetPrintButtonVisibility();
+			return view;
 		}
 
         /// <summary>

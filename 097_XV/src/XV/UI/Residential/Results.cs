@@ -1245,12 +1245,14 @@ using Ixrerio.UI.Print;
 			IReportTemplate pdl = _pXVData.EstData.Xm8Tables.Core.ReportTemplate;
 			pdl.Profile = _pXVData.ProfileCode;
 
-#if false // PrintForm (the report print dialog) is in no part.
+#if false // PrintForm (the report print dialog) is in no part; 093's WPF PrintFormView prints instead (074's XVWriter.ShowPrintForm).
 			using (PrintForm dlg = new PrintForm())
 			{
 				dlg.Initialize(_pXVData.EstData, pdl);
 				dlg.ShowDialog(_pXVWrit);
 			}
+#else
+			_pXVWrit.ShowPrintForm(_pXVData.EstData);
 #endif
 		}
 

@@ -590,12 +590,14 @@ namespace XV.UI.Residential
 			// The report template uses the estimate's profile.
 			template.Profile = Data.ProfileCode; 
 
-#if false // PrintForm (the report print dialog) is in no part.
+#if false // PrintForm (the report print dialog) is in no part; 093's WPF PrintFormView prints instead (074's XVWriter.ShowPrintForm).
             using (PrintForm print = new PrintForm())
 			{
 				print.Initialize(Data.EstData, template);
 				print.ShowDialog(this);
 			}
+#else
+			ShowPrintForm(Data.EstData);
 #endif
 		}
 		
