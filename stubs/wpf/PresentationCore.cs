@@ -38,6 +38,13 @@ namespace System.Windows
 
         public static FontWeight Bold { get { return new FontWeight(700); } }
     }
+    // The type of 209's ContactNameModel.SatImageLinkClicked (the admin info's contact name, which 197's estimate
+    // writer presenter makes before a save): with it the model loads under Mono.
+    public class RoutedEventArgs : EventArgs
+    {
+    }
+
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 }
 
 namespace System.Windows.Input
