@@ -60,6 +60,7 @@ namespace Ixrerio.Db.Tables
 			if( null != xm8Tables._sketchTemplate	) SetSketchTemplate(	xm8Tables );
 			if( null != xm8Tables._sketchTextures	) SetSketchTextures(	xm8Tables );
 			if( null != xm8Tables._userProfileData	) SetUserProfileData(	xm8Tables );
+			if( null != xm8Tables._customForm	) SetCustomForm(	xm8Tables );
 		}
 		#endregion
 		#region Private
@@ -93,6 +94,7 @@ namespace Ixrerio.Db.Tables
 		private void SetSketchTemplate( [NotNull] Xm8Tables xm8tm)	{ _sketchTemplate= new SketchTemplate(	xm8tm._sketchTemplate		){ Xm8Tables= this };	}
 		private void SetSketchTextures( [NotNull] Xm8Tables xm8tm)	{ _sketchTextures= new SketchTextures(	xm8tm._sketchTextures		){ Xm8Tables= this };	}
 		private void SetUserProfileData( [NotNull] Xm8Tables xm8tm)	{ _userProfileData= new UserProfileData(	xm8tm._userProfileData		){ Xm8Tables= this };	}
+		private void SetCustomForm( [NotNull] Xm8Tables xm8tm)		{ _customForm= new CustomForm(	xm8tm._customForm		){ Xm8Tables= this };	}
 		#endregion
 		
 		#region IXm8Tables implementation
@@ -157,6 +159,7 @@ namespace Ixrerio.Db.Tables
 				,SketchTextures
 				,SysSettings
 				,UserProfileData
+				,CustomFormTable
 			};
 
 			return arr;
@@ -194,6 +197,7 @@ namespace Ixrerio.Db.Tables
 				,Ixrerio.Db.Tables.SketchTextures.GetLayout()
 				,Ixrerio.Db.Tables.SysSettings.GetLayout()
 				,Ixrerio.Db.Tables.UserProfileData.GetLayout()
+				,Ixrerio.Db.Tables.CustomForm.GetLayout()
 			};
 
 			return arr;
@@ -244,9 +248,8 @@ namespace Ixrerio.Db.Tables
 
 			return o;
 		}
-		// IXm8Tables names the profile's custom form templates table; no version of this part
-		// holds a custom forms table, so there is none to hand out.
-		ICustomForms IXm8Tables.CustomForms												{ get { throw new NotSupportedException( "CustomForms" ); } }
+		// IXm8Tables names the profile's custom form templates table (CustomForm, written from its callers).
+		ICustomForms IXm8Tables.CustomForms												{ get { return CustomFormTable; } }
 		bool IXm8Tables.CopyInstance( int fromInstance, int toInstance )				{ return base.CopyInstance( fromInstance, toInstance ); }
 		#endregion
 		#region Miscellaneous
@@ -355,6 +358,7 @@ namespace Ixrerio.Db.Tables
 			if( !onlyOpenedTables || null != _sketchTextures ) AddTable( tableList, SketchTexturesTable,	subsetList );
 			if( !onlyOpenedTables || null != _sysSettings ) AddTable( tableList, SysSettingsTable,	subsetList );
 			if( !onlyOpenedTables || null != _userProfileData ) AddTable( tableList, UserProfileDataTable,	subsetList );
+			if( !onlyOpenedTables || null != _customForm ) AddTable( tableList, CustomFormTable,	subsetList );
 			
 			return tableList;
 		}
@@ -391,6 +395,7 @@ namespace Ixrerio.Db.Tables
 				,Ixrerio.Db.Tables.SketchTextures.GetLayout().TableName
 				,Ixrerio.Db.Tables.SysSettings.GetLayout().TableName
 				,Ixrerio.Db.Tables.UserProfileData.GetLayout().TableName
+				,Ixrerio.Db.Tables.CustomForm.GetLayout().TableName
 			};
 			
 			return list.ToArray();
@@ -718,6 +723,7 @@ namespace Ixrerio.Db.Tables
 		private SketchTemplate				_sketchTemplate;
 		private SketchTextures				_sketchTextures;
 		private UserProfileData				_userProfileData;
+		private CustomForm					_customForm;
 		
 		/// <summary>
 		/// Each table is created on first access and then kept, so reading any of these properties
@@ -757,6 +763,7 @@ namespace Ixrerio.Db.Tables
 		[ NotNull ] public SketchTemplate					SketchTemplateTable							{ get { if( null == _sketchTemplate ) _sketchTemplate= new SketchTemplate( _database, null, this ); return _sketchTemplate; } }
 		[ NotNull ] public SketchTextures					SketchTexturesTable							{ get { if( null == _sketchTextures ) _sketchTextures= new SketchTextures( _database, null, this ); return _sketchTextures; } }
 		[ NotNull ] public UserProfileData					UserProfileDataTable						{ get { if( null == _userProfileData ) _userProfileData= new UserProfileData( _database, null, this ); return _userProfileData; } }
+		[ NotNull ] public CustomForm						CustomFormTable								{ get { if( null == _customForm ) _customForm= new CustomForm( _database, null, this ); return _customForm; } }
 		//
 		// Interface return
 		//

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Core.Db.Database;
 using Core.Db.Tables;
 using Core.Interface.ITables;
@@ -109,6 +110,39 @@ namespace Ixrerio.Tests
             Assert.Equal(1234.5, read.GrandTotal);
             // The row is in the SQLite file under the instance.
             Assert.Equal("Hail damage, north slope", ReadScalar(file, "select description from estimates where instance = 3 and name = 'SMITH-ROOF'"));
+        }
+
+        /// <summary>
+        /// The custom form templates (IXm8Tables.CustomForms, as 142's forms view models and 117's AddFormsModel reach
+        /// them): each form's lists say which profiles and platforms it is for (or, excluding, not for). The form
+        /// documents are given as raw bytes (CustomFormRecord.SetXml compresses, which the Xceed licence check refuses).
+        /// </summary>
+        [Fact]
+        public void ACustomFormIsListedForTheProfilesAndPlatformsItIsFor()
+        {
+            string file;
+            IXm8Tables tables = NewDatabase(out file).Ixrerio;
+            ICustomForms forms = tables.CustomForms;
+
+            // A form for profile XM on the desktop only, and one for every profile but 00.
+            var roof = new CustomFormRecord { Name = "ROOF", Description = "Roof inspection", ProfilesExcludes = false, PlatformsExcludes = false, DocBytes = new byte[] { 1, 2, 3 } };
+            roof.Profiles.Add("XM");
+            roof.Platforms.Add(Jalterel.Core.Project.Platform.Desktop);
+            var water = new CustomFormRecord { Name = "WATER", Description = "Water mitigation" };
+            water.Profiles.Add("00");
+            Assert.True(forms.Add(roof));
+            Assert.True(forms.Add(water));
+
+            Assert.Equal(new[] { "ROOF", "WATER" }, forms.GetSelectionItems("XM", null, null, null, Jalterel.Core.Project.Platform.Desktop).Select(i => i.Name));
+            Assert.Equal(new[] { "WATER" }, forms.GetSelectionItems("XM", null, null, null, Jalterel.Core.Project.Platform.MobileAndroid).Select(i => i.Name));
+            Assert.Equal(0, forms.Count("00", null, null, null, Jalterel.Core.Project.Platform.Desktop, 1));
+
+            CustomFormRecord read;
+            Assert.True(forms.Get("ROOF", out read));
+            Assert.Equal("Roof inspection", read.Description);
+            Assert.Equal(new byte[] { 1, 2, 3 }, read.DocBytes);
+            Assert.True(read.Profiles.Contains("XM"));
+            Assert.False(forms.Get("FENCE", out read));
         }
 
         /// <summary>
