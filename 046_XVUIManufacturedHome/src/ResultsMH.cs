@@ -1905,12 +1905,14 @@ namespace XV.UI.ManufacturedHome
 
             reportTemplate.Profile = _pXVData.ProfileCode;
 
-#if false // PrintForm (the report print dialog) is out in 093 (Compile Remove there).
+#if false // PrintForm (the report print dialog) is out in 093 (Compile Remove there); 093's WPF PrintFormView prints instead (074's XVWriter.ShowPrintForm).
             using (Ixrerio.UI.Print.PrintForm form = new Ixrerio.UI.Print.PrintForm())
 			{
 				form.Initialize(_pXVData.EstData, reportTemplate) ;
                 form.ShowDialog(_pXVWrit);
 			}
+#else
+            _pXVWrit.ShowPrintForm(_pXVData.EstData);
 #endif
 		} // HandlePrintButtonClicked
 

@@ -976,12 +976,14 @@ namespace XV.UI.Commercial
                 IReportTemplate template = Data.Xm8Tables.Core.ReportTemplate;
                 template.Profile = Data.ProfileCode;
 
-#if false // PrintForm (the report print dialog) is out in 093 (Compile Remove there).
+#if false // PrintForm (the report print dialog) is out in 093 (Compile Remove there); 093's WPF PrintFormView prints instead (074's XVWriter.ShowPrintForm).
                 using( Ixrerio.UI.Print.PrintForm dl = new Ixrerio.UI.Print.PrintForm() )
                 {
                     dl.Initialize( Data.EstData, template );
                     dl.ShowDialog( this );
                 }
+#else
+                ShowPrintForm( Data.EstData );
 #endif
             }
         }
