@@ -1688,8 +1688,8 @@ namespace Ixrerio.UI.EW
                 // Opened from the docking command (041) or an XactNet transfer (089): no place in the estimate.
                 case EWDestination.Docking:
                 case EWDestination.Xactnet:
-                // Ctrl+E, Ctrl+O and Ctrl+L: no page of this window shows the change log, the comments for the
-                // insured or the property insight.
+                // Ctrl+E, Ctrl+O and Ctrl+L: no page of this window shows the change log or the comments for the
+                // insured, and the property insight's page (LazyInitPropertyInsight) is not in the strip yet.
                 case EWDestination.EstimateChangeLog:
                 case EWDestination.CommentsForInsured:
                 case EWDestination.PropertyInsight:
