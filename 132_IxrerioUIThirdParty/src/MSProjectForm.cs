@@ -221,14 +221,14 @@ namespace Ixrerio.UI.ThirdParty
 			// Runs as the ThreadStart given to the progress form. This method must always close
 			// that form, or ShowDialog in _okBtn_Click never returns.
 			MSProjectExport msExport = new MSProjectExport(_estData);
-			msExport.ExportProgressEvent += new Core.Data.ThirdPartyApps.ExportProgressEventHandler(msExport_ExportProgressEvent);
+			msExport.ExportProgressEvent += new ExportProgressEventHandler(msExport_ExportProgressEvent);
 			_exportResult = msExport.DoExport(_projDirStr, _crewSizeEdt.Value, _startDateEdt.Date.Date);
 			// A failure marks the task failed before the form closes; the detailed message comes
 			// later from DisplayExportResultMsg.
-			if (_exportResult != MSProjectExport.ExportResultEnum.Successful)
+			if (_exportResult != MSProjectExport.ExportResultEnum.Success)
 				_progForm.Invoke(new System.Windows.Forms.MethodInvoker(_progForm.SetTaskFailed));
 			// Unhook before closing, so no progress event reaches a form that is closing.
-			msExport.ExportProgressEvent -= new Core.Data.ThirdPartyApps.ExportProgressEventHandler(msExport_ExportProgressEvent);
+			msExport.ExportProgressEvent -= new ExportProgressEventHandler(msExport_ExportProgressEvent);
 			_progForm.Invoke(new System.Windows.Forms.MethodInvoker(_progForm.Close));
 		}
 
@@ -241,27 +241,27 @@ namespace Ixrerio.UI.ThirdParty
 					msg = RS.XM_UI_MS_PROJ_NOTHINGTOEXPORT;
 					MessageBoxOld.Warning(this, msg);
 					break;
-				case MSProjectExport.ExportResultEnum.InitApiFailed:
+				case MSProjectExport.ExportResultEnum.InitAPIFailed:
 					msg = RS.XM_UI_MS_PROJ_INITAPIFAILED;
 					MessageBoxOld.SeriousError(this, msg);
 					break;
-				case MSProjectExport.ExportResultEnum.CommErrorCreateMsProj:
-				case MSProjectExport.ExportResultEnum.CommErrorCreateTemplate:
-				case MSProjectExport.ExportResultEnum.CommErrorAddTasks:
-				case MSProjectExport.ExportResultEnum.CommErrorDefineCol:
+				case MSProjectExport.ExportResultEnum.AddProjectFailed:
+				case MSProjectExport.ExportResultEnum.GetPredecessorIDFailed:
+				case MSProjectExport.ExportResultEnum.AddTaskFailed:
+				case MSProjectExport.ExportResultEnum.MakeVisibleFailed:
 					msg = RS.XM_UI_MS_PROJ_COMMERR;
 					MessageBoxOld.SeriousError(this, msg);
 					break;
-				case MSProjectExport.ExportResultEnum.CloseProjFailed:
+				case MSProjectExport.ExportResultEnum.CloseProjectFailed:
 					msg = RS.XM_UI_MS_PROJ_CLOSEPROJFAILED;
 					MessageBoxOld.SeriousError(this, msg);
 					break;
-				case MSProjectExport.ExportResultEnum.SaveProjFailed:
+				case MSProjectExport.ExportResultEnum.SaveProjectFailed:
 					msg = RS.XM_UI_MS_PROJ_SAVEPROJFAILED;
 					MessageBoxOld.SeriousError(this, msg);
 					break;
-				case MSProjectExport.ExportResultEnum.CorruptedProjFile:
-				case MSProjectExport.ExportResultEnum.Successful:
+				case MSProjectExport.ExportResultEnum.ProjPathEmpty:
+				case MSProjectExport.ExportResultEnum.Success:
 					msg = RS.XM_UI_MS_PROJ_XFRPROJCOMPLETED;
 					MessageBoxOld.Info(this, msg);
 					break;

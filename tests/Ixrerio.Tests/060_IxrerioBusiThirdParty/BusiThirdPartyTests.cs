@@ -35,6 +35,27 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void MicrosoftProjectExportSendsThePhasesAndCannotStartProject()
+        {
+            // What the estimate writer's Microsoft Project dialog (132's MSProjectForm) runs behind its OK: an
+            // estimate with one phase of work; Project is not installed here (stubs/Interop.MSProject).
+            var ed = EstimateBuilder.Estimate("MSP", "KITCHEN");
+            EstimateBuilder.AddItem(ed, "KITCHEN", "DRY", "1/2", "Drywall", 100, 1.5);
+            Ixrerio.Data.ProjDoc.SumItemDoc sum;
+            Ixrerio.Data.ProjDoc.SumActivityDoc activity;
+            Assert.True(ed.SumItems.GetFirst(out sum));
+            Assert.True(sum.SumActivities.GetFirst(out activity));
+            ed.Xm8State.PhaseHash[activity.PhaseID] = new PhaseItem(activity.PhaseID, "Drywall", "");
+            // The progress the dialog shows: its last stage is the sending of the phases, one task each.
+            int lastStageMax = 0;
+            var export = new MSProjectExport(ed);
+            export.ExportProgressEvent += (steps, status, max) => lastStageMax = max;
+
+            Assert.Equal(MSProjectExport.ExportResultEnum.InitAPIFailed, export.DoExport(Path.GetTempPath(), 2, DateTime.Today));
+            Assert.Equal(1, lastStageMax);
+        }
+
+        [Fact]
         public void LoupeLoggerWritesTheLevelAsItsLoupeSeverity()
         {
             var written = new StringWriter();
