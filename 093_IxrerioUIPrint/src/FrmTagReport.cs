@@ -53,11 +53,7 @@ namespace Ixrerio.UI.Print
         private System.Windows.Forms.Label    _lblStartRow;
         private SpinnerBase                   _udStartRow;
         private System.Windows.Forms.Label    _lblTopMargin;
-#if false // The report-date field of the settings dialog is Core.UI.Extended's DropDownDateEditor, out of 028 (on a
-          // DropDownBaseEditor/Popup pair no part declares). Only AdmReport (out) shows this form as a dialog; the built
-          // callers print through Initialize/PrintReport/GetPDFFile, which take the date saved in TagReport.ReportDate.
         private Core.UI.Extended.DropDownDateEditor  _dtReportDate;
-#endif
         private System.Windows.Forms.Button   _btnOk;
         private SpinnerBase                   _udTopMargin;
         private System.Windows.Forms.Button   _cancelBtn;
@@ -87,9 +83,7 @@ namespace Ixrerio.UI.Print
                 _txtClientName.Text = estData.Client.Name;
                 _txtFileNumber.Text = estData.Adm.FileNumber;
                 // The date is left empty on a first visit, so the user enters it.
-#if false // _dtReportDate: see its declaration.
                 _dtReportDate.Text = ""; //Default Empty
-#endif
                 _udStartNumber.Value = 1;
                 _udEndNumber.Value = 30;
                 _udStartColumn.Value = 1;
@@ -103,9 +97,7 @@ namespace Ixrerio.UI.Print
                 _udStartNumber.Value = estData.TagReport.StartNumber;
                 _udEndNumber.Value   = estData.TagReport.EndNumber;
                 _udStartColumn.Value = estData.TagReport.StartColumn;
-#if false // _dtReportDate: see its declaration.
                 _dtReportDate.Date =  estData.TagReport.ReportDate;
-#endif
                 _udStartRow.Value    = estData.TagReport.StartRow;
                 _udTopMargin.Value   = estData.TagReport.TopMargin;
             }
@@ -134,9 +126,7 @@ namespace Ixrerio.UI.Print
             this._udEndNumber = new Core.UI.SpinnerBase();
             this._lblStartNumber = new System.Windows.Forms.Label();
             this._udStartNumber = new Core.UI.SpinnerBase();
-#if false // _dtReportDate: see its declaration.
             this._dtReportDate = new Core.UI.Extended.DropDownDateEditor();
-#endif
             this._lblDate = new System.Windows.Forms.Label();
             this._txtFileNumber = new System.Windows.Forms.TextBox();
             this._lblFileNumber = new System.Windows.Forms.Label();
@@ -159,9 +149,7 @@ namespace Ixrerio.UI.Print
             this._gb.Controls.Add(this._udEndNumber);
             this._gb.Controls.Add(this._lblStartNumber);
             this._gb.Controls.Add(this._udStartNumber);
-#if false // _dtReportDate: see its declaration.
             this._gb.Controls.Add(this._dtReportDate);
-#endif
             this._gb.Controls.Add(this._lblDate);
             this._gb.Controls.Add(this._txtFileNumber);
             this._gb.Controls.Add(this._lblFileNumber);
@@ -316,7 +304,6 @@ namespace Ixrerio.UI.Print
             this._udStartNumber.Size = new System.Drawing.Size(80, 20);
             this._udStartNumber.TabIndex = 7;
             this._udStartNumber.Value = 0;
-#if false // _dtReportDate: see its declaration.
             // 
             // _dtReportDate
             // 
@@ -330,7 +317,6 @@ namespace Ixrerio.UI.Print
             this._dtReportDate.Size = new System.Drawing.Size(96, 21);
             this._dtReportDate.TabIndex = 5;
             this._dtReportDate.TreatSpacesAsSpecial = true;
-#endif
             // 
             // _lblDate
             // 
@@ -402,14 +388,12 @@ namespace Ixrerio.UI.Print
         {
             // A report date later than the current date is rejected, and focus moves to the date
             // field.
-#if false // _dtReportDate: see its declaration.
             if (_dtReportDate.Date > new XWDateTime(true))
             {
                 MessageBoxOld.Warning(this, RS.PT_RECEIPT_FUTURE_DATE);
                 _dtReportDate.Focus();
                 return false;
             }
-#endif
 
             // Equal start and end numbers are allowed and produce a single tag.
             if (_udStartNumber.Value > _udEndNumber.Value)
@@ -428,9 +412,7 @@ namespace Ixrerio.UI.Print
             _estData.TagReport.StartColumn = Convert.ToInt32(_udStartColumn.Value);
             _estData.TagReport.StartRow = Convert.ToInt32(_udStartRow.Value);
             _estData.TagReport.TopMargin = Convert.ToDouble(_udTopMargin.Value);
-#if false // _dtReportDate: see its declaration.
             _estData.TagReport.ReportDate = _dtReportDate.Date;
-#endif
             // Marks the settings as saved, so the next Initialize and PrintReport use them instead
             // of the client defaults.
             _estData.TagReport.DocExists = true;
