@@ -47,14 +47,12 @@ namespace Shared.Project
         bool IsAssignment { get; }
 
 
-#if false // ProjectModel.CreateEstimate is under #if false (project and policy types no version of the enums holds); its only caller is the Android app (275), not built.
         /// <summary>
         /// Starts a new estimate under profileCode; code, projectType and typeOfLossData are
         /// optional and fall back to their defaults, and the result tells whether it worked.
         /// </summary>
         bool CreateEstimate(string profileCode, string code = null,
                 ProjectType projectType = default(ProjectType), LossTypeData typeOfLossData = null);
-#endif
 
         /// <summary>
         /// Loads by profile, project code and GUID; checkImages and generateMILCatCache are off
@@ -75,18 +73,12 @@ namespace Shared.Project
 
         IAdminInfoModel AdminInfo { get; }
         DatesModel Dates { get; }
-#if false // PersonnelModel stays out (the Android app's personnel page, written against contact members and classes no version holds); only the Android app (275, not built) reads it.
         PersonnelModel Personnel { get; }
-#endif
         LossInformationModel LossInfo { get; }
-#if false // the coverage page (CoverageLossModel and its coverage models) stays out; only the Android app (275, not built) reads it.
         CoverageLossModel Coverage { get; }
-#endif
         PricingModel Pricing { get; }
         AddOnsModel Addons { get; }
-#if false // ReportTextModel stays out (the Android app's report text page, written against the mobile company header and opening statement tables); only the Android app (275, not built) reads it.
         ReportTextModel ReportText { get; }
-#endif
         DocumentsModel Reports { get; }
         DocumentsModel DocumentAttachments { get; }
         /// <summary>
