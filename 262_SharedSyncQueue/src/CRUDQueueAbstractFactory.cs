@@ -25,9 +25,9 @@ namespace Shared.SyncQueue
         {
             switch (type)
             {
-#if false // no factory of the CRUD item families builds: their Shared table operations are left out (see Shared.SyncQueue.csproj)
                 case CRUDQueueTaskType.Macro:
                     return new MacroQueueItemFactory();
+#if false // the other CRUD item families do not build: their Shared table operations are left out (see Shared.SyncQueue.csproj)
                 case CRUDQueueTaskType.CompanyHeader:
                     return new CompanyHeaderQueueItemFactory();
                 case CRUDQueueTaskType.ModelStatement:

@@ -141,7 +141,7 @@ namespace Ixrerio.Tests
         }
 
         /// <summary>An interface answered by a handler: the method and its arguments (out values are set in them).</summary>
-        class Stand<T> : RealProxy
+        internal class Stand<T> : RealProxy
         {
             readonly Func<MethodInfo, object[], object> _handler;
 

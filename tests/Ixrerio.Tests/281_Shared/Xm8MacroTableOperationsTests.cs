@@ -16,7 +16,7 @@ namespace Ixrerio.Tests
         /// The program's state as the macro operations meet it: its tables hand out a Macro table that keeps the
         /// macros of the instance by code (as the desktop table does); everything else answers with defaults.
         /// </summary>
-        sealed class StateFake : RealProxy
+        internal sealed class StateFake : RealProxy
         {
             readonly Dictionary<string, MacroDoc> _macros;
 

@@ -9,8 +9,6 @@ using Ixrerio.Data.NetworkingModels;
 using Ixrerio.Interface.ITables;
 using Xm8Operations;
 using Shared.Networking.Errors;
-using Shared.Exceptions;
-using Res=Xm8Resources;
 
 namespace Shared.SyncQueue.CRUD.MacroItems
 {
@@ -46,7 +44,7 @@ namespace Shared.SyncQueue.CRUD.MacroItems
 
 			if(exc!=null)
 			{
-				if(exc.Error==NetworkTaskException.ErrorType.Duplicate)
+				if(exc.Error==NetworkTaskException.ErrorType.Conflict)
 				{
 					Rename();
 					return new BasicQueueTaskResponse(){Response=BasicQueueResponse.Success};
@@ -54,7 +52,7 @@ namespace Shared.SyncQueue.CRUD.MacroItems
 				else if(exc.Error==NetworkTaskException.ErrorType.NotFound)
 				{
 					DeleteMacro();
-					return new BasicQueueTaskResponse(){Response=BasicQueueResponse.BaseResponseElementNotFoundOnEmbraceSSI};
+					return new BasicQueueTaskResponse(){Response=BasicQueueResponse.Delete};
 				}
 			}
 		

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Shared.Exceptions;
 using Shared.Networking.Api;
 using Shared.Networking.Errors;
 using Shared.SyncQueue.Interfaces.CRUD;
@@ -31,7 +30,7 @@ namespace Shared.SyncQueue.CRUD.MacroItems
 		protected async  override Task<BasicQueueTaskResponse> InternalProcess ()
 		{
 			byte [] bytes = null;
-			_xm8MacroTableOps.GetUserMacroDoc(Identifier).Save(ref bytes);
+			_xm8MacroTableOps.GetUserMacroDoc(Identifier).Save(out bytes, false);
 			var result=  await NetworkApi.Resolve<IUserMacroApi>().Execute((IUserMacroApi api)=>{
 				return api.Create(bytes,InstanceId);
 			});
@@ -39,13 +38,13 @@ namespace Shared.SyncQueue.CRUD.MacroItems
 			if(result!=null)
 			{
 				// A non-unique name is raised as Duplicate, which triggers a local rename.
-				if((BaseResponseErrorCode)result.ErrorCode==BaseResponseErrorCode.UserMacroNameMustBeUnique)
-					throw new NetworkTaskException(NetworkTaskException.ErrorType.Duplicate, result.ErrorMessage);
+				if(result.ErrorCode==ErrorCode.DuplicateError)
+					throw new NetworkTaskException(NetworkTaskException.ErrorType.Conflict, result.ErrorMessage);
 				else if(!String.IsNullOrWhiteSpace (result.ErrorMessage))
-					throw new NetworkTaskException(NetworkTaskException.ErrorType.BaseResponseNotSuccess, result.ErrorMessage);
+					throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, result.ErrorMessage);
 				}
 	
-			return new BasicQueueTaskResponse(){Response=BasicQueueResponse.Success,DataFromResponse=null};
+			return new BasicQueueTaskResponse(){Response=BasicQueueResponse.Success};
 		}
 		#endregion
 	}

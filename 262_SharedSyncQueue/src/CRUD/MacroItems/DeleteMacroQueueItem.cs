@@ -48,10 +48,10 @@ namespace Shared.SyncQueue.CRUD.MacroItems
 			if(result!=null)
 			{
 				if(!String.IsNullOrWhiteSpace (result.ErrorMessage))
-					throw new NetworkTaskException(NetworkTaskException.ErrorType.BaseResponseNotSuccess, result.ErrorMessage);
+					throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, result.ErrorMessage);
 			}
 	
-			return new BasicQueueTaskResponse(){Response=BasicQueueResponse.Success,DataFromResponse=null};
+			return new BasicQueueTaskResponse(){Response=BasicQueueResponse.Success};
 		}
 		#endregion
 	}

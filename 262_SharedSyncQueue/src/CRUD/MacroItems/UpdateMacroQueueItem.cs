@@ -1,4 +1,3 @@
-using Core.Sys.GalteTras;
 using Shared.Networking.Api;
 using Shared.Networking.Errors;
 using Shared.SyncQueue.Interfaces.CRUD;
@@ -17,23 +16,23 @@ namespace Shared.SyncQueue.CRUD.MacroItems
     {
         public UpdateMacroQueueItem(string id, IXm8MacroTableOperations xm8MacroTableOps) : base(id, xm8MacroTableOps) { }
 
-        public override CRUDQueueOperation Op => CRUDQueueOperation.UPDATE;
+        public override CRUDQueueOperation Op => CRUDQueueOperation.Update;
 
         protected override async Task<BasicQueueTaskResponse> InternalProcess()
         {
             byte[] bytes = null;
-            ((GalteTra)_xm8MacroTableOps.GetUserMacroDoc(Identifier)).Save(ref bytes, false);
+            _xm8MacroTableOps.GetUserMacroDoc(Identifier).Save(out bytes, false);
             var response = await NetworkApi
                             .Resolve<IUserMacroApi>()
                             .Execute(api => api.Update(Identifier, bytes, InstanceId));
 
             // ITEM_NOT_FOUND is raised as its own error type so error handling can react to it
             // apart from other failures; any other message becomes a Misc error.
-            if (response?.ErrorCode == Exceptions.ErrorMessage.ITEM_NOT_FOUND)
-                throw new NetworkTaskException(NetworkTaskException.ErrorType.ItemNotFound, response.ErrorMessage);
+            if (response?.ErrorCode == Ixrerio.Data.NetworkingModels.ErrorCode.NotFound)
+                throw new NetworkTaskException(NetworkTaskException.ErrorType.NotFound, response.ErrorMessage);
 
             if (!string.IsNullOrWhiteSpace(response?.ErrorMessage))
-                throw new NetworkTaskException(NetworkTaskException.ErrorType.Misc, response.ErrorMessage);
+                throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, response.ErrorMessage);
 
             return new BasicQueueTaskResponse { Response = BasicQueueResponse.Success };
         }
