@@ -1717,9 +1717,7 @@ namespace XV.UI
 
     public void ShowCalculator()
     {
-#if false // Ixrerio.UI.Proj (100) leaves GenericCalculator out.
       GenericCalculator.Show(this, "");
-#endif
     }
 
     public void DisplayImagesForm()

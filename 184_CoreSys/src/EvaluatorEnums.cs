@@ -127,7 +127,11 @@ namespace Core.Sys
         // Named by 029 (Ixrerio.UI.Reporting: its print-only-if expression check), which no version of the enum held; added at the end, no number moved.
         BIND_BOOLEAN        = 0x0040,
         // Named by 195 (Ixrerio.UI.PLControls: the sales tax base's check), which no version of the enum held; added at the end, no number moved.
-        SendToken           = 0x0080
+        SendToken           = 0x0080,
+        // Named by 100 (Ixrerio.UI.Proj's GenericCalculator, the XV writer's calculator), which no version of the enum
+        // held; added at the end, no number moved. No evaluator reads them.
+        Formulas            = 0x0100,
+        IntegerMode         = 0x0200
         }
     #endregion Evaluator Enumerations
 }
