@@ -647,7 +647,7 @@ namespace Core.UI
 			this.SetDate(d);
 		}
 
-#if false // Needs Core.UI.Extended.Popup, a class of 028 (above this part) that the tree lacks; without it the
+#if false // Needs Core.UI.Extended.Popup, a class of 028 (above this part, and 028's has no ProcessResizing); without it the
 		// calendar leaves resizing to its popup.
 		/// <summary>
 		/// 
