@@ -12,14 +12,12 @@ namespace Ixrerio.Busi.PL
             return pricelist == null ? true : pricelist.IsNonEnglishBasedPL;
         }
 
-#if false // Out: PriceListKey is of 063's left-out IPriceList2 family (keys deriving from InstanceKey); nothing calls GetPLKey.
         public static PriceListKey GetPLKey (this PriceList pricelist, int instance)
         {
-            IPLDoc doc = pricelist?.PLDoc;
+            var doc = pricelist?.PLDoc;
             // Returns null for a missing list or document; otherwise the key is built from the
             // given instance and the list name and culture.
             return doc == null ? null : new PriceListKey (instance, doc.PLInfo.Name, doc.PLInfo.Culture);
         }
-#endif
     }
 }

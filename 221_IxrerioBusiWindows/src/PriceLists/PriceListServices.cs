@@ -11,7 +11,7 @@ namespace Ixrerio.Busi.Windows.PriceLists
 {
     public static class PriceListServices
     {
-#if false // Stores the price list through the IPriceList2 family (PriceListKey, PriceList.AddOrUpdate by key) that stays out of 063; nothing calls it.
+#if false // Stores the price list by key (PriceList.AddOrUpdate, of 063's IPriceList2, which no table implements; the built table is IPriceList) and loads it with a one-argument PLDoc.Load no version holds; nothing calls it.
         /// <summary>
         /// Returns true only when the service reports success and the returned bytes load and are
         /// stored; any exception from the call is swallowed and counts as failure.
@@ -81,7 +81,7 @@ namespace Ixrerio.Busi.Windows.PriceLists
             return "";
 
         }
-#if false // Reads the checkpoint price list through EstData.ChkPntPLKeyObj (the IPriceList2 family, out of 063); nothing calls it.
+#if false // Names a CompanyTypeEnum.EsRestoration that no version of the enum holds; nothing calls it.
         public static bool IsCheckpointPLMissing(EstData estData)
         {
             bool retVal = false;

@@ -201,14 +201,12 @@ namespace Shared.Project.ItemEntry
             return new SuggestedItemsViewModel(suggestedItemsModel, _sketchOperations, _estimateOps.Translator);
         }
 
-#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public ObjectRecognitionClassMapper CreateObjectRecognitionClassMapper(
             ObjectRecognitionClassMap classMap)
         {
-            return new ObjectRecognitionClassMapper(capClassMap: classMap, itemEntryOperations: _itemEntryOps, transferItemHelper: _transferItemHelper);
+            return new ObjectRecognitionClassMapper(classMap: classMap, itemEntryOperations: _itemEntryOps, transferItemHelper: _transferItemHelper);
         }
 
-#endif
         public XactContentsSearchModel CreateXactContentsSearchModel()
         {
             // Only one contents search may run at a time. Creating a new model cancels the token
