@@ -675,13 +675,11 @@ namespace Ixrerio.UI.EW
          // The project transfer form opens only after the project view form is accepted with OK.
          if (dr == DialogResult.OK)
          {
-#if false // 132 leaves MSProjectForm out (it holds 028's DropDownDateEditor, which 028 leaves out).
             using (MSProjectForm f = new MSProjectForm())
             {
                f.Initialize(estData);
                f.ShowDialog();
             }
-#endif
          }
       }
 

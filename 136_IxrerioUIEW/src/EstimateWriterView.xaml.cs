@@ -1515,13 +1515,11 @@ namespace Ixrerio.UI.EW
             //export the file, showing the confirm dialog only if DR1 is true
             if (dr == System.Windows.Forms.DialogResult.OK)
             {
-#if false // 132 leaves MSProjectForm out (it holds 028's DropDownDateEditor, which 028 leaves out).
                 using (MSProjectForm msDialog = new MSProjectForm())
                 {
                     msDialog.Initialize(estData);
                     msDialog.ShowDialog();
                 }
-#endif
             }
 
         }
