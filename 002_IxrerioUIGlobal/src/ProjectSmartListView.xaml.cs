@@ -154,14 +154,12 @@ namespace Ixrerio.UI.Global
 
         private static void ShowProjectSmartListFromMergeWizard(MergeWizardView ownerWindow, ProjectSmartListDialogPresenter presenter)
         {
-#if false // ProjectSmartListDialogView is not built: its XAML is in no part of the tree.
             var dialog = new ProjectSmartListDialogView
             {
                 Owner = ownerWindow
             };
             dialog.Initialize(presenter);
             dialog.ShowDialog();
-#endif
         }
 
         /// <summary>
@@ -375,12 +373,10 @@ namespace Ixrerio.UI.Global
 
         public void OnShowRoofRequestResult([NotNull]MultAdmDLImportLogPresenter presenter)
         {
-#if false // MultAdmDLImportLogView is not built: its XAML is in no part of the tree.
             var dialog = new MultAdmDLImportLogView();
             dialog.Initialize(presenter);
             dialog.SetOwnerControl(this);
             dialog.ShowDialog();
-#endif
         }
 
         /// <summary>
@@ -388,11 +384,9 @@ namespace Ixrerio.UI.Global
         /// </summary>
         void _presenter_ShowResultDialog(MultAdmDLImportLogPresenter logPresenter)
         {
-#if false // MultAdmDLImportLogView is not built: its XAML is in no part of the tree.
             var dialog = new MultAdmDLImportLogView();
             dialog.Initialize(logPresenter);
             dialog.ShowDialog();
-#endif
         }
 
         void DisplayProjectInfo(EstimateInfoDialogPresenter presenter)

@@ -63,7 +63,6 @@ namespace Ixrerio.UI.Global
 		/// </summary>
 		private void OpenPLInfo(PLInfoPresenter plPresenter)
 		{
-#if false // PLInfoView is not built: its XAML is in no part of the tree.
 			// Instantiate the view
 			PLInfoView plInfoView = new PLInfoView();
 
@@ -73,7 +72,6 @@ namespace Ixrerio.UI.Global
 
 			// Show the dialog
 			plInfoView.ShowDialog();
-#endif
 		}
 		#endregion
 

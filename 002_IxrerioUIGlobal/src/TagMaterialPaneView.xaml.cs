@@ -25,9 +25,7 @@ namespace Ixrerio.UI.Global
             // The picker delegates are plain fields rather than events, so Cleanup sets them back
             // to null instead of unsubscribing.
             _presenter.ShowContactSmartList = OpenDialogWithOpaqueParent<ContactSmartListView, ContactSmartListPresenter, ContactSmartListModel>;
-#if false // TagListView's XAML is in no part (002 leaves the class out); the tag picker is not opened.
             _presenter.ShowTagSmartList = OpenDialogWithOpaqueParent<TagListView, TagSmartListPresenter, TagSmartListModel>;
-#endif
             // The snackbar handler is an event subscription, so CleanUpControl must detach it with
             // -= or the presenter keeps this view reachable.
             _presenter.ShowSnackbarEvent += ShowSnackbar;

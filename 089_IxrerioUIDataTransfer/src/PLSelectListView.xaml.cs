@@ -40,12 +40,10 @@ namespace Ixrerio.UI.DataTransfer
         /// </summary>
         private void ShowPLInfo()
         {
-#if false // PLInfoView is not built: its XAML is in no part of the tree.
             var view = new PLInfoView();
             var presenter = (PLSelectListPresenter)DataContext;
             view.Initialize(presenter.PLInfoPresenter);
             view.ShowDialog();
-#endif
         }
 
         /// <summary>

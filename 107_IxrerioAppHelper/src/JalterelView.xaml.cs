@@ -285,9 +285,7 @@ namespace Ixrerio.App.Helper {
       _presenter.ManageUserLicenseEvent += OpenDialog<UserLicensesDialogModel, UserLicensesDialogView, UserLicensesDialogPresenter>;
       _presenter.AdminLoginEvent += OpenDialog<AdminLoginDialogModel, AdminLoginDialogView, AdminLoginDialogPresenter>;
       _presenter.ShowDebuggingFormEvent += ShowDebuggingForm;
-#if false // 002 leaves OfficeTemplateToolboxView out.
       _presenter.ShowOfficeTemplateEvent += OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
-#endif
 #if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent += OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
 #endif
@@ -302,9 +300,7 @@ namespace Ixrerio.App.Helper {
       _presenter.ShowErrorEvent += ShowError;
       _presenter.Warning += SendWarning;
 
-#if false // 002 leaves TagListView out (its XAML is in no part).
       _presenter.RunModifyLITagsEvent += OpenDialog<TagSmartListModel, TagListView, TagSmartListPresenter>;
-#endif
       _presenter.ShowSignatureCapture += OpenDialog<SignatureCaptureDialogModel, SignatureCaptureDialogView, SignatureCaptureDialogPresenter>;
       _presenter.LaunchTemplateGalleryEvent += LaunchTemplateGallery;
 #if false // 036 leaves AboutDialog out (its XAML is in no part).
@@ -373,9 +369,7 @@ namespace Ixrerio.App.Helper {
       _presenter.ShowDebuggingFormEvent -= ShowDebuggingForm;
       // This removes a recycle-bin handler on the project center presenter.
       _presenter.ProjectCenterPresenter.ShowRecycleBinEvent -= OpenDialog<RecycleBinSLModel, RecycleBinSLView, RecycleBinSLPresenter>;
-#if false // 002 leaves OfficeTemplateToolboxView out.
       _presenter.ShowOfficeTemplateEvent -= OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
-#endif
 #if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent -= OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
 #endif
@@ -390,9 +384,7 @@ namespace Ixrerio.App.Helper {
       _presenter.ShowErrorEvent -= ShowError;
       _presenter.Warning -= SendWarning;
 
-#if false // 002 leaves TagListView out (its XAML is in no part).
       _presenter.RunModifyLITagsEvent -= OpenDialog<TagSmartListModel, TagListView, TagSmartListPresenter>;
-#endif
       _presenter.LaunchTemplateGalleryEvent -= LaunchTemplateGallery;
 #if false // 036 leaves AboutDialog out (its XAML is in no part).
       _presenter.ShowAboutDialogEvent -= OpenDialog<AboutModel, AboutDialog, AboutPresenter>;

@@ -166,12 +166,10 @@ namespace Ixrerio.App.Helper
 
         private void ShowMultAdmDLView(MultAdmDLPresenter obj)
         {
-#if false // 002 leaves MultAdmDLView out.
             MultAdmDLView mdlView = new MultAdmDLView();
             mdlView.Initialize(obj);
             mdlView.SetOwnerControl(this);
             mdlView.ShowDialog();
-#endif
 
         }
 

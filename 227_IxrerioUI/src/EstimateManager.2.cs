@@ -140,7 +140,7 @@ namespace Ixrerio.UI
 
 						presenter.WindowClosedEvent += modifiedModel =>
 							{
-								if (modifiedModel.DialogResult != Result.Yes)
+								if (modifiedModel.DialogResult != Result.OK)
 								{
 									onComplete(false, "", "", estRec.ProjectType, ValuationType.Unknown);
 									return;
@@ -161,7 +161,6 @@ namespace Ixrerio.UI
 								});
 							};
 
-#if false // 002's NewProjectView is out of 002: its XAML is in no part.
 						// show new project dialog
 						var view = new Ixrerio.UI.Global.NewProjectView();
 						view.Initialize(presenter);
@@ -172,7 +171,6 @@ namespace Ixrerio.UI
 						CreateDuplicateProjectNameAsync(profile, estRec.Name, 1, name => presenter.Project = name);
 
 						view.ShowDialog();
-#endif
 					});
 		}
 

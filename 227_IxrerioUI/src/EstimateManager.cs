@@ -353,7 +353,6 @@ namespace Ixrerio.UI
 
                 newProjectPresenter.WindowClosedEvent += NewProjectWindowClosed;
                 
-#if false // 002's NewProjectView is out of 002: its XAML is in no part.
                 var newProjectView = new NewProjectView();
 
                 //If non Modal we want to set the Owner to the MyDesk Screen
@@ -363,7 +362,6 @@ namespace Ixrerio.UI
                 }
 
                 newProjectView.ShowDialog(newProjectPresenter);
-#endif
             }
             finally
             {

@@ -707,11 +707,9 @@ namespace Ixrerio.App.X
                 SysAction.RunAction(onComplete, selectedRows);
             };
 
-#if false // ProjectSmartListDialogView's XAML is in no part (002 leaves it out): the dialog is not shown.
             var smartListDialog = new ProjectSmartListDialogView();
             smartListDialog.SetOwner(_jalterelWindow);
             smartListDialog.ShowDialog(presenter);
-#endif
         }
 
         private static SmartListDoc SmartListModel_RestoreSLSettings(int smartListId)
