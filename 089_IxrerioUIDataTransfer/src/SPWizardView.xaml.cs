@@ -28,7 +28,7 @@ namespace Ixrerio.UI.DataTransfer
                 {
                         switch (control)
                         {
-                                case SPWizardModel.SPType.SPSelect:
+                                case SPWizardModel.SPType.Select:
                                         // A step whose presenter is still null is skipped, leaving
                                         // its view unbound until the event fires again with a
                                         // presenter set.
@@ -38,14 +38,14 @@ namespace Ixrerio.UI.DataTransfer
                                         }
                                         break;
 
-                                case SPWizardModel.SPType.SPStyle:
+                                case SPWizardModel.SPType.Style:
                                         if (_presenter.SPStylePresenter != null)
                                         {
                                                 _spStyleView.Initialize(_presenter.SPStylePresenter);
                                         }
                                         break;
 
-                                case SPWizardModel.SPType.SPWarning:
+                                case SPWizardModel.SPType.Warning:
                                         if (_presenter.SPWarningPresenter != null)
                                         {
                                                 _spWarningView.Initialize(_presenter.SPWarningPresenter);

@@ -373,12 +373,10 @@ namespace Ixrerio.UI.DataTransfer
         {
             InfoFormModel model = new InfoFormModel(title, text);
             InfoFormPresenter presenter = new InfoFormPresenter(model);
-#if false // InfoFormView is not built: its XAML is in no part of the tree.
             InfoFormView view = new InfoFormView();
             view.Initialize(presenter);
             view.SetOwner(IWin32Owner);
             view.ShowDialog();
-#endif
         }
 
         private bool SmartObjectManager_UpdateWaitFormListIsEmpty()

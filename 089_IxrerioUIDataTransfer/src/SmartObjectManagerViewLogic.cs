@@ -191,7 +191,6 @@ namespace Ixrerio.UI.DataTransfer
 
 		private void OnShowInfoForm( [NotNull] string title, [NotNull] string text )
 		{
-#if false // InfoFormView is not built: its XAML is in no part of the tree.
 			InfoFormView view = new InfoFormView();
 
 			var infoFormModel = new InfoFormModel( title, text );
@@ -201,7 +200,6 @@ namespace Ixrerio.UI.DataTransfer
 			if ( Owner != null )
 				view.SetOwner( Owner );
 			view.ShowDialog();
-#endif
 		}
 
 		/// <summary>

@@ -60,13 +60,11 @@ namespace Ixrerio.UI.DataTransfer
 
         void ShowInfoFormView(InfoFormPresenter IFPres)
         {
-#if false // InfoFormView is not built: its XAML is in no part of the tree.
             InfoFormView infoFormView = new InfoFormView();
             infoFormView.Initialize(IFPres);
             // Owner keeps the info form above this window and centred on it while modal.
             infoFormView.Owner = this;
             infoFormView.ShowDialog();
-#endif
         }
 
         bool ShowRTFMessage(string message, string question, CM.DefaultButton defaultButton, CM.MessageIcon icon, string appStr, bool noApprovedProfiles)

@@ -1000,7 +1000,6 @@ namespace Ixrerio.UI.DataTransfer
         private static void LaunchSPWizard( IWin32Window owner, [NotNull] IXm8State xm8State, out bool needToConnect )
         {
             needToConnect            = false;
-#if false // SPWizardView is not built: its XAML is in no part of the tree.
             Ixrerio.MP.DataTransfer.Model.SPWizardModel wizm      = new Ixrerio.MP.DataTransfer.Model.SPWizardModel( xm8State );
 			Ixrerio.MP.Proj.Presenter.DataTransfer.SPWizardPresenter wizp = new Ixrerio.MP.Proj.Presenter.DataTransfer.SPWizardPresenter( wizm );
 			SPWizardView wizv = new SPWizardView();
@@ -1014,6 +1013,7 @@ namespace Ixrerio.UI.DataTransfer
 			if( wizv.ShowDialog().GetValueOrDefault() )
 				return;
 	
+#if false // XactNetUtils.RequestServicePacks and ISharedInstanceData.GetVersionDataDoc are in no version: no service pack is requested.
             int     numDocs;
             string  reason;
             if( ! XactNetUtils.RequestServicePacks(xm8State, wizm.TargetVersion, out numDocs, out reason ) )
@@ -1039,7 +1039,6 @@ namespace Ixrerio.UI.DataTransfer
 
 		private static void	wizardv_Closing( object sender, CancelEventArgs e )
 		{
-#if false // SPWizardView is not built: its XAML is in no part of the tree.
 			SPWizardView  wv  = sender as SPWizardView;
 			// The handler unsubscribes itself so the static event hook does not keep the view
 			// alive or fire twice.
@@ -1047,7 +1046,6 @@ namespace Ixrerio.UI.DataTransfer
 			// A NaN Left means the window never got a position, so the previous _size is kept.
 			if( wv != null  &&  ( ! double.IsNaN(wv.Left) ) )
 				_size  = wv.GetWindowInfo().Rectangle;
-#endif
 		}
 		/// <summary>
 		/// Static, so the size is shared by every wizard opened in this process.

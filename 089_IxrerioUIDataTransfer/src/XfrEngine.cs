@@ -601,7 +601,7 @@ namespace Ixrerio.UI.DataTransfer
 		    return authenticated;
 		}
 
-		private bool XfrEngine_GeneratePriceListAuditRpt(PriceList pl, string fileName, IXm8State xm8State)
+		private bool XfrEngine_GeneratePriceListAuditRpt(Ixrerio.Busi.PL.PriceList pl, string fileName, IXm8State xm8State)
 		{
 			return PrintServices.DisplayPLAuditReport(pl, Core.Rpt.Data.PrintFormat.PDF, fileName, xm8State, _owner);
 		}

@@ -189,9 +189,7 @@ namespace Ixrerio.App.Helper {
 #if false // PreferencesView stays out (it holds 162's SetupWindowView, out there).
             new TabStripPageButton { Text = RS.PREFERENCES, InitType = TabStripInitType.LazyDataContext, LazyInit = OnPreferencesLoad, Leave = OnLeavePreferences, Refresh = OnPreferencesRefresh },
 #endif
-#if false // DocumentModulesView stays out (it holds 089's DocumentModulesControlView, out there).
             new TabStripPageButton { Text = RS.DOCUMENT_MODULES, InitType = TabStripInitType.LazyDataContext, LazyInit = OnDocumentModulesLoad },
-#endif
             new TabStripPageButton { Text = RS.CONTACT_MANAGER, PageType = typeof( ContactManagerPagedSl ), InitType = TabStripInitType.LazyDataContext, LazyInit = OnContactManagerLoad}
           },
           CommandControls = dataTransferButton,
@@ -453,7 +451,6 @@ namespace Ixrerio.App.Helper {
     }
 #endif
 
-#if false // DocumentModulesView stays out (it holds 089's DocumentModulesControlView, out there); its page is not listed.
     private Control OnDocumentModulesLoad( TabStrip sender ) {
       Control pageControl = new DocumentModulesView();
       // As with price lists, the data context arrives asynchronously and is bound when the
@@ -464,7 +461,6 @@ namespace Ixrerio.App.Helper {
         } );
       return pageControl;
     }
-#endif
 
     private Control OnContactManagerLoad( TabStrip sender ) {
       // NOTE: pagetype is defined in the main tabstrip implementation above.

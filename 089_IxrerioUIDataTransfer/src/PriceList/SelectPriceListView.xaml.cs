@@ -49,10 +49,12 @@ namespace Ixrerio.UI.DataTransfer.PriceList {
     /// closes.
     /// </summary>
     private void ShowRequestPriceList(MP.DataTransfer.ViewModel.Pricelist.RequestPriceListViewModel vm) {
+#if false // RequestPriceListView stays out: its view model is Core.Sys.Windows.MVVM's, Core.UI's WindowBaseVM takes Core.Sys.MVVM's.
       RequestPriceListView rpl = new RequestPriceListView(vm);
       rpl.SnackbarTargetWindow = ParentWindow;
       rpl.Owner = ParentWindow;
       rpl.ShowDialog();
+#endif
     }
 
     #endregion

@@ -48,9 +48,7 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             // Each subscription here has a matching unsubscribe in CleanUpControl; add new ones to
             // both places or the presenter keeps this view alive.
             _presenter.OpenPriceListSmartList += OpenPriceListSmartList;
-#if false // 002 leaves PriceListFilterSLView out: its XAML is in no part.
             _presenter.OpenPriceListFilterSmartList += OpenPriceListFilterSmartList;
-#endif
             _presenter.BeforeOpenPriceListSmartList += OnBeforeOpenPriceListSmartList;
             _presenter.YesNoQuestion += AskYesNoQuestion;
             // DataContext is set after the events are wired, so bindings never reach a presenter
@@ -58,7 +56,6 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             DataContext = _presenter;
         }
 
-#if false // 002 leaves PriceListFilterSLView out: its XAML is in no part.
         private void OpenPriceListFilterSmartList(PriceListFilterSLPresenter presenter)
         {
             var dialog = new PriceListFilterSLView();
@@ -66,7 +63,6 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             dialog.SetOwnerControl(this);
             dialog.ShowDialog();
         }
-#endif
 
         private void OpenPriceListSmartList(SelectPLViewModel viewModel)
         {
@@ -81,9 +77,7 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             if (_presenter != null)
             {
                 _presenter.OpenPriceListSmartList -= OpenPriceListSmartList;
-#if false // 002 leaves PriceListFilterSLView out: its XAML is in no part.
                 _presenter.OpenPriceListFilterSmartList -= OpenPriceListFilterSmartList;
-#endif
                 _presenter.BeforeOpenPriceListSmartList -= OnBeforeOpenPriceListSmartList;
                 _presenter.YesNoQuestion -= AskYesNoQuestion;
             }

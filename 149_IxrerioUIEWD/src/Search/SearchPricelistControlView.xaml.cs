@@ -27,11 +27,9 @@ namespace Ixrerio.UI.EWD.Search
         /// </summary>
         private void ShowPriceListFilterSL(MP.Global.Presenter.PriceListFilterSLPresenter presenter)
         {
-#if false // 002's PriceListFilterSLView stays out there: its XAML is in no part.
             var priceListFilterSLView = new PriceListFilterSLView();
             priceListFilterSLView.Initialize(presenter);
             priceListFilterSLView.ShowDialog();
-#endif
         }
 
         private void Search_Click(object sender, System.Windows.RoutedEventArgs e)

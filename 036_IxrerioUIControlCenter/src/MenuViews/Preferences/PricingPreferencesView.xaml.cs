@@ -107,9 +107,7 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences
 
         private void OpenPriceListFilterSl(PriceListFilterSLPresenter pres)
         {
-#if false // 002 leaves PriceListFilterSLView out (its XAML is in no part).
             OpenDialogWithOpaqueParent<PriceListFilterSLView, PriceListFilterSLPresenter, Ixrerio.MP.Global.Model.PriceListFilterSLModel>(pres);
-#endif
         }
 
         /// <summary>
@@ -118,24 +116,20 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences
         /// </summary>
         private void OpenPriceListSl(SelectPriceListViewModel viewModel)
         {
-#if false // 089 leaves PriceListSelectionWindow out (it hosts SelectPriceListView and TaxJurisdictionView, out there).
-            var priceListSelectionWin = new PriceListSelectionWindow();
+            var priceListSelectionWin = new Ixrerio.UI.DataTransfer.PriceList.PriceListSelectionWindow();
             priceListSelectionWin.Initialize(viewModel, null);
             priceListSelectionWin.SetOwner(this);
             // The parent window is dimmed while the modal dialog is open and restored when it
             // closes.
             ParentWindow.ApplyAndRemoveOpacity(priceListSelectionWin.ShowDialog);
-#endif
         }
 
         private void OpenTaxJurisdiction(TaxJurisdictionViewModel viewModel)
         {
-#if false // 089 leaves PriceListSelectionWindow out (above).
-            var priceListSelectionWin = new PriceListSelectionWindow();
+            var priceListSelectionWin = new Ixrerio.UI.DataTransfer.PriceList.PriceListSelectionWindow();
             priceListSelectionWin.Initialize(null, viewModel);
             priceListSelectionWin.SetOwner(this);
             ParentWindow.ApplyAndRemoveOpacity(priceListSelectionWin.ShowDialog);
-#endif
         }
     }
 }

@@ -130,7 +130,6 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences
 
         private void ShowStatementsSmartList(ModelStatementSLDialogPresenter presenter)
         {
-#if false // 089 leaves ModelStatementSLDialogView out (its XAML is in no part).
             var dialog = new ModelStatementSLDialogView();
             dialog.Initialize(presenter);
             dialog.Owner = ParentWindow;
@@ -139,7 +138,6 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences
             dialog.ClosedCommand = new RelayCommand(presenter.DialogClosed);
             
             ParentWindow.ApplyAndRemoveOpacity(dialog.ShowDialog);
-#endif
         }
 
         private void ShowTypeOfLossSmartList(TypeOfLossSLPresenter presenter)
