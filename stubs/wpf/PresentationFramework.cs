@@ -1,13 +1,28 @@
 // Stand-in for WPF's PresentationFramework, which Mono lacks: only the types that the fields of the presenters and
 // commands under test name (Core.Sys.RelayCommandBase.Control), so that those classes load under Mono (copied beside
-// the tests and xnetcommunicate.exe). Nothing here draws; the build compiles against the real reference assemblies.
+// the tests and xnetcommunicate.exe), and the templated control's data context, resources and template that 089's
+// configuration template selector works on. Nothing here draws; the build compiles against the real reference
+// assemblies.
 using System.Reflection;
 
 [assembly: AssemblyVersion("4.0.0.0")]
 
 namespace System.Windows.Controls
 {
-    public class Control
+    // Control also carries the template a templated control (Core.UI.WPF's TemplatedControl, which 089's configuration
+    // control extends) is given by its ControlTemplateSelector.
+    public class Control : FrameworkElement
+    {
+        public ControlTemplate Template { get; set; }
+    }
+
+    // The base of Core.UI.WPF's TemplatedControl.
+    public class ContentControl : Control
+    {
+    }
+
+    // What a ControlTemplateSelector answers and a control's resources hold; nothing is drawn.
+    public class ControlTemplate : FrameworkTemplate
     {
     }
 
@@ -60,6 +75,56 @@ namespace System.Windows
 
     // The base of the type of App._window (144's MainWindow, through 109's WindowBase): with it App's fields load.
     public class Window
+    {
+    }
+
+    // A templated control's data context and resources (Core.UI.WPF's TemplatedControl picks its template when its data
+    // context changes, looking the template up among its resources). DataContext does not flow from a parent here.
+    public class FrameworkElement : DependencyObject
+    {
+        public static readonly DependencyProperty DataContextProperty =
+            DependencyProperty.Register("DataContext", typeof(object), typeof(FrameworkElement), new PropertyMetadata(null));
+
+        private ResourceDictionary _resources;
+
+        public object DataContext
+        {
+            get { return GetValue(DataContextProperty); }
+            set
+            {
+                object old = DataContext;
+                SetValue(DataContextProperty, value);
+                if (!Equals(old, value) && DataContextChanged != null)
+                    DataContextChanged(this, new DependencyPropertyChangedEventArgs(DataContextProperty, old, value));
+            }
+        }
+
+        public event DependencyPropertyChangedEventHandler DataContextChanged;
+
+        public ResourceDictionary Resources
+        {
+            get { return _resources ?? (_resources = new ResourceDictionary()); }
+            set { _resources = value; }
+        }
+
+        public virtual void OnApplyTemplate() { }
+    }
+
+    // Keyed resources, as WPF's: a missing key answers null.
+    public class ResourceDictionary
+    {
+        private readonly Collections.Generic.Dictionary<object, object> _items = new Collections.Generic.Dictionary<object, object>();
+
+        public object this[object key]
+        {
+            get { object value; return _items.TryGetValue(key, out value) ? value : null; }
+            set { _items[key] = value; }
+        }
+
+        public void Add(object key, object value) { _items.Add(key, value); }
+    }
+
+    public abstract class FrameworkTemplate
     {
     }
 }
