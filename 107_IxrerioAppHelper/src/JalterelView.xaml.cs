@@ -187,9 +187,7 @@ namespace Ixrerio.App.Helper {
           Text = RS.CONTROL_CENTER, Selected = true, Pages = new TabStripPageButton[] {
             new TabStripPageButton { Text = RS.DASHBOARD, State = TabStripButtonState.Selected, InitType = TabStripInitType.LazyDataContext, LazyInit = OnDashboardLoad },
             new TabStripPageButton { Text = RS.PREFERENCES, InitType = TabStripInitType.LazyDataContext, LazyInit = OnPreferencesLoad, Leave = OnLeavePreferences, Refresh = OnPreferencesRefresh },
-#if false // DocumentModulesView stays out (it holds 089's DocumentModulesControlView, out there).
             new TabStripPageButton { Text = RS.DOCUMENT_MODULES, InitType = TabStripInitType.LazyDataContext, LazyInit = OnDocumentModulesLoad },
-#endif
             new TabStripPageButton { Text = RS.CONTACT_MANAGER, PageType = typeof( ContactManagerPagedSl ), InitType = TabStripInitType.LazyDataContext, LazyInit = OnContactManagerLoad}
           },
           CommandControls = dataTransferButton,
@@ -283,9 +281,7 @@ namespace Ixrerio.App.Helper {
       _presenter.ManageUserLicenseEvent += OpenDialog<UserLicensesDialogModel, UserLicensesDialogView, UserLicensesDialogPresenter>;
       _presenter.AdminLoginEvent += OpenDialog<AdminLoginDialogModel, AdminLoginDialogView, AdminLoginDialogPresenter>;
       _presenter.ShowDebuggingFormEvent += ShowDebuggingForm;
-#if false // 002 leaves OfficeTemplateToolboxView out.
       _presenter.ShowOfficeTemplateEvent += OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
-#endif
 #if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent += OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
 #endif
@@ -300,9 +296,7 @@ namespace Ixrerio.App.Helper {
       _presenter.ShowErrorEvent += ShowError;
       _presenter.Warning += SendWarning;
 
-#if false // 002 leaves TagListView out (its XAML is in no part).
       _presenter.RunModifyLITagsEvent += OpenDialog<TagSmartListModel, TagListView, TagSmartListPresenter>;
-#endif
       _presenter.ShowSignatureCapture += OpenDialog<SignatureCaptureDialogModel, SignatureCaptureDialogView, SignatureCaptureDialogPresenter>;
       _presenter.LaunchTemplateGalleryEvent += LaunchTemplateGallery;
       _presenter.ShowAboutDialogEvent += OpenDialog<AboutModel, AboutDialog, AboutPresenter>;
@@ -369,9 +363,7 @@ namespace Ixrerio.App.Helper {
       _presenter.ShowDebuggingFormEvent -= ShowDebuggingForm;
       // This removes a recycle-bin handler on the project center presenter.
       _presenter.ProjectCenterPresenter.ShowRecycleBinEvent -= OpenDialog<RecycleBinSLModel, RecycleBinSLView, RecycleBinSLPresenter>;
-#if false // 002 leaves OfficeTemplateToolboxView out.
       _presenter.ShowOfficeTemplateEvent -= OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
-#endif
 #if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent -= OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
 #endif
@@ -386,9 +378,7 @@ namespace Ixrerio.App.Helper {
       _presenter.ShowErrorEvent -= ShowError;
       _presenter.Warning -= SendWarning;
 
-#if false // 002 leaves TagListView out (its XAML is in no part).
       _presenter.RunModifyLITagsEvent -= OpenDialog<TagSmartListModel, TagListView, TagSmartListPresenter>;
-#endif
       _presenter.LaunchTemplateGalleryEvent -= LaunchTemplateGallery;
       _presenter.ShowAboutDialogEvent -= OpenDialog<AboutModel, AboutDialog, AboutPresenter>;
       _presenter.ShowInfoWithNoParentEvent -= ShowInfoWithNoParent;
@@ -453,7 +443,6 @@ namespace Ixrerio.App.Helper {
       return pref;
     }
 
-#if false // DocumentModulesView stays out (it holds 089's DocumentModulesControlView, out there); its page is not listed.
     private Control OnDocumentModulesLoad( TabStrip sender ) {
       Control pageControl = new DocumentModulesView();
       // As with price lists, the data context arrives asynchronously and is bound when the
@@ -464,7 +453,6 @@ namespace Ixrerio.App.Helper {
         } );
       return pageControl;
     }
-#endif
 
     private Control OnContactManagerLoad( TabStrip sender ) {
       // NOTE: pagetype is defined in the main tabstrip implementation above.
