@@ -430,10 +430,10 @@ namespace Core.UI.Extended
                 if (VersionData.CompareVersions(_data.StoredToActualVersion(answer.MoveToStoredVersion), _data.ActualToStoredVersions.GetGreatestVersion()) > 0)
                     web = false;
                 string url = CoreState.CoreTables.ProfileMethods.GetVersionDownloadURL(GetDisplayFromAllowedVersion(answer, answer.MoveToStoredVersion), web);
-                string schemeRetVal;
-                // On failure, the out value is shown to the user as the warning text.
-                if (!WebBrowser.ShowWebBrowser(url, true, true, new System.Drawing.Rectangle(), out schemeRetVal))
-                    MessageBox.Warning(null, schemeRetVal);
+                string schemeRetVal = null;
+                // On failure, the ref value is shown to the user as the warning text.
+                if (!WebBrowser.ShowWebBrowser(url, true, true, new System.Drawing.Rectangle(), ref schemeRetVal))
+                    MessageBox.Warning(null, schemeRetVal, null);
             }
         }
 

@@ -1147,7 +1147,6 @@ namespace Ixrerio.UI.DataTransfer
         {
             var result = DialogResult.None;
 
-#if false // ManageProfiles (028) is not built: it needs the Xceed grid, which no stand-in holds.
             using (var manageProfiles = new ManageProfiles())
             {
                 bool AnyChangesNeeded;
@@ -1169,9 +1168,6 @@ namespace Ixrerio.UI.DataTransfer
                 }
 
             }
-#else
-            result = DialogResult.Cancel;
-#endif
             if (result == DialogResult.OK)
             {
                 if (newVersion != null)

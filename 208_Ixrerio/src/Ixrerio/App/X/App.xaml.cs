@@ -646,9 +646,9 @@ namespace Ixrerio.App.X
             catch (OperationCanceledException)
             {
             }
-            // A cancelled operation still reaches this line, so the model's Retry result can
-            // reopen the window.
-            ccParams.Retry = model.DialogResult == Result.Retry;
+            // A cancelled operation still reaches this line, so the model's Reset result (a restart
+            // request) can reopen the window.
+            ccParams.Retry = model.DialogResult == Result.Reset;
         }
 
         private static void JalterelWindowClosing(object sender, System.ComponentModel.CancelEventArgs e)
