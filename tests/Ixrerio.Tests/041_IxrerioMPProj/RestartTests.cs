@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using Core.MP.Model;
+using Core.Sys;
+using Ixrerio.Busi.DataTransfer;
+using Ixrerio.Db.Tables;
+using Ixrerio.Interface.ITables;
+using Ixrerio.MP.Proj.Model.App;
+using Ixrerio.MP.Proj.Presenter.App;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// A restart of the Control Center (switch user, change language, reset windows, reset overrides and reopen) through
+    /// the window presenter as x.exe's App makes it over the logged-in state: the window's model is left with the result
+    /// App's ShowCC loop opens the window again on.
+    /// </summary>
+    public class RestartTests : IDisposable
+    {
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "RestartTests-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_dataPath))
+                Directory.Delete(_dataPath, true);
+        }
+
+        /// <summary>The program's AppDatabase as the window model uses it: the local state.</summary>
+        private class Database : IAppDatabase
+        {
+            public IXm8State Xm8State { get; set; }
+            public IXm8State RemoteXm8State => null;
+            public RemoteXm8StateHandler RemoteXm8StateFunction => null;
+            public bool RemoteServerIsPreviousVersion(IXm8State xm8State, DynamicProgressDelegates dynamicProgressDelegates) { return false; }
+            public IAppDatabase GetInstance => this;
+            public bool Connect(bool remote, string dataPath, bool allowWizard, bool usePooling, DynamicProgressDelegates dynamicProgressDelegates, out string reason) { reason = null; return true; }
+            public bool IsValid(bool remote, out string reason) { reason = null; return true; }
+        }
+
+        [Fact]
+        public void ARestartRequestLeavesTheResultAppsLoopReopensOn()
+        {
+            var state = ProductDatabase.State(_dataPath, "restart");
+            string reason;
+            Assert.True(state.ChangeUser("JSMITH", out reason), reason);
+            var database = new Database { Xm8State = state };
+            var model = new JalterelWindowModel(database, null);
+            var presenter = new JalterelWindowPresenter(model, new XfrDelegates());
+
+            presenter.JalterelControlPresenter.RestartJalterel();
+
+            // App.ShowControlCenter: ccParams.Retry = model.DialogResult == Result.Reset.
+            Assert.Equal(Result.Reset, model.DialogResult);
+        }
+    }
+}
