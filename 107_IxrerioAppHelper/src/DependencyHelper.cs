@@ -150,9 +150,7 @@ namespace Ixrerio.App.Helper
 
         private static void RegisterApplicationId()
         {
-#if false // CreateAttachmentOptions stands only in 006's GarraLix (out there) and 248 (no project); Core.Sys's XactDoc takes no attachment options.
-            CreateAttachmentOptions.ApplicationId = DeviceSettings.Instance.ApplicationIdentifier;
-#endif
+            Core.Sys.XactDocs.CreateAttachmentOptions.ApplicationId = DeviceSettings.Instance.ApplicationIdentifier;
         }
 
         private static void RegisterJalterelReportsService()

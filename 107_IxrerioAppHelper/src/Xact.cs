@@ -755,6 +755,13 @@ namespace Ixrerio.App.Helper
                 return false;
             }
 
+            // The connected state is the one the shared models read, with their preferences and message hub (as the data
+            // migration tool and the installer set them up), and the services are registered before anything resolves them.
+            Shared.Data.GlobalXm8StateWrapper.Xm8State = database.Xm8State;
+            Shared.Managers.FactoryManager.PreferenceFactory = new Ixrerio.MP.Global.Model.PreferenceFactory();
+            Shared.Util.TinyMessengerUtil.RegisterTinyMessengerIfNeeded();
+            DependencyHelper.RegisterAllTheThings(database);
+
             // Without a splash screen, recognised command-line options are forwarded to a running
             // instance instead of starting a new one.
             if (!showSplash && ProcessCommandLine())
