@@ -12,7 +12,6 @@ using Core.Data.Res;
 using Xceed.Editors;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
-using Xceed.Utils.Collections;
 using Ixrerio.Interface.ITables;
 
 #endregion using

@@ -7,7 +7,6 @@ using Xceed.Grid;
 using Core.Data;
 using Core.Sys;
 using Core.UI;
-using Core.Xml;
 
 using Ixrerio.Busi;
 using Ixrerio.Interface.ITables;
@@ -15,9 +14,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.UI.Low;
 using Xceed.Grid.Editors;
-using Xceed.Utils.Data;
 using Xceed.Editors;
-using Xceed.Utils.Collections;
 using Xceed.Grid.Collections;
 
 namespace Ixrerio.UI.Global

@@ -23,6 +23,9 @@ namespace Xceed.Grid
 
     public enum GridScrollBars { None }
 
+    /// <summary>Windows message numbers (the key-down messages the grids' ProcessCmdKey compares with).</summary>
+    public enum Msg { WM_KEYDOWN = 0x100, WM_SYSKEYDOWN = 0x104 }
+
     /// <summary>A column: its field, type, title, place, width and sort.</summary>
     public class Column
     {

@@ -2641,14 +2641,12 @@ namespace XV.UI.Residential
 		#region Default Room Sizes dialog
 		private void _lnkDefaultRoomSizes_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-#if false // DefaultRoomSizes stays out: its grid is Ixrerio.UI.Global's XWGrid (Xceed.Grid, which no stand-in has; 002 leaves it out).
 			using (DefaultRoomSizes dialog = new DefaultRoomSizes())
 			{
 				dialog.Initialize(_pXVData.GetDefaultRoomSizeData());
 
 				dialog.ShowDialog(this);
 			}
-#endif
 		}
 		#endregion
 	}

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Xceed.Editors;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
-using Xceed.Utils.Collections;
 using System.ComponentModel;
-using Xceed.SmartClipboard.Collections;
 
 using System.Drawing;
 using System.Windows.Forms;
