@@ -272,9 +272,7 @@ namespace Ixrerio.App.Helper {
 
 
     private void InitializePresenterEvents() {
-#if false // 162 leaves AddProfileDlgView out.
       _presenter.AddProfileEvent += OpenDialog<AddProfileDlgModel, AddProfileDlgView, AddProfileDlgPresenter>;
-#endif
       _presenter.CleanUpEvent += DoCleanUp;
       _presenter.SchedulerEvent += OnSchedule;
       _presenter.ServerSchedulerEvent += OnServerSchedule;
@@ -356,9 +354,7 @@ namespace Ixrerio.App.Helper {
     /// to presenter events after cleanup.
     /// </summary>
     private void DoCleanUp() {
-#if false // 162 leaves AddProfileDlgView out.
       _presenter.AddProfileEvent -= OpenDialog<AddProfileDlgModel, AddProfileDlgView, AddProfileDlgPresenter>;
-#endif
       _presenter.SchedulerEvent -= OnSchedule;
       _presenter.ServerSchedulerEvent -= OnServerSchedule;
       _presenter.ShowReportEditorEvent -= ShowReportEditor;

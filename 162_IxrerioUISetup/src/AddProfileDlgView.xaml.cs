@@ -6,7 +6,6 @@ using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.Data;
 using Core.Data;
 using Core.Data.Res;
-using Ixrerio.Data.Proj;
 using Ixrerio.Data.PLDoc;
 
 namespace Ixrerio.UI.Setup {
