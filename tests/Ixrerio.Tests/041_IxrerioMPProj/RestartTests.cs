@@ -47,11 +47,40 @@ namespace Ixrerio.Tests
             var database = new Database { Xm8State = state };
             var model = new JalterelWindowModel(database, null);
             var presenter = new JalterelWindowPresenter(model, new XfrDelegates());
+            try
+            {
+                presenter.JalterelControlPresenter.RestartJalterel();
 
-            presenter.JalterelControlPresenter.RestartJalterel();
+                // App.ShowControlCenter: ccParams.Retry = model.DialogResult == Result.Reset.
+                Assert.Equal(Result.Reset, model.DialogResult);
+            }
+            finally
+            {
+                Unhook(presenter);
+            }
+        }
 
-            // App.ShowControlCenter: ccParams.Retry = model.DialogResult == Result.Reset.
-            Assert.Equal(Result.Reset, model.DialogResult);
+        /// <summary>
+        /// What the window's close (DialogClosed) takes off the application-wide message hub, so no later test reaches
+        /// this window's presenters; its cleanup also reaches WPF members the stand-in lacks, so the handlers are taken
+        /// off here.
+        /// </summary>
+        private static void Unhook(JalterelWindowPresenter presenter)
+        {
+            var message = Ixrerio.Busi.JalterelMessage.Instance();
+            foreach (var hook in new[]
+            {
+                Tuple.Create((object)presenter, "SetTitleTextEvent", "UpdateTitle"),
+                Tuple.Create((object)presenter, "ShutDownEvent", "ShutDown"),
+                Tuple.Create((object)presenter.JalterelControlPresenter, "RefreshPriceListEvent", "RefreshPriceList"),
+                Tuple.Create((object)presenter.JalterelControlPresenter, "RefreshContactManagerListEvent", "RefreshContactManagerList"),
+                Tuple.Create((object)presenter.JalterelControlPresenter, "RefreshXactNetEvent", "RefreshXactNet"),
+                Tuple.Create((object)presenter.JalterelControlPresenter, "RefreshCurrentSmartObjectBoxEvent", "RefreshCurrentSmartObjectBox"),
+            })
+            {
+                var hub = message.GetType().GetEvent(hook.Item2);
+                hub.RemoveEventHandler(message, Delegate.CreateDelegate(hub.EventHandlerType, hook.Item1, hook.Item3));
+            }
         }
     }
 }
