@@ -149,11 +149,16 @@ namespace Microsoft.Win32
         public string FileName { get; set; }
         public string Filter { get; set; }
         public string Title { get; set; }
+        public string InitialDirectory { get; set; }
+        public string DefaultExt { get; set; }
+        public int FilterIndex { get; set; }
+        public bool AddExtension { get; set; }
         public event System.ComponentModel.CancelEventHandler FileOk { add { } remove { } }
     }
 
     public sealed class SaveFileDialog : FileDialog
     {
+        public bool OverwritePrompt { get; set; }
     }
 
     public sealed class OpenFileDialog : FileDialog

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Linq;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data;
 using Ixrerio.MP.DataTransfer.Model;
+using Ixrerio.MP.DataTransfer.Presenter;
 using Xunit;
 using RS = Ixrerio.Data.Res.RS;
 using XfrStatus = Ixrerio.Busi.DataTransfer.XfrStatus;
@@ -15,10 +18,7 @@ namespace Ixrerio.Tests
     /// The results window after a data transfer (089's XfrResultsView): the transfer's tracker hands the groups it ran
     /// (XfrData, one a data type, their items as the engine leaves them) to 089's TrackerUIHelper.ShowXfrResults, which
     /// makes XfrResultsModel and XfrResultsPresenter over the user's profiles before the view's OnInitialize selects
-    /// the first entry of the list. The model makes the grid's rows under five column names that are Ixrerio.Data.Res
-    /// strings; the tree ships that part's strings.resx empty (resources are not invented, see the README), so the five
-    /// columns cannot be told apart and the first row is refused: in this tree the results of a transfer stop there,
-    /// before the window opens.
+    /// the first entry of the list, whose rows the grid then shows.
     /// </summary>
     public class XfrResultsTests : IDisposable
     {
@@ -31,7 +31,7 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
-        public void TheResultsOfASendStopWhereTheGridsColumnsWouldTakeTheirNamesFromTheMissingStrings()
+        public void TheResultsOfAFailedSendListTheProjectAsFailed()
         {
             Xm8State state = ProductDatabase.State(_dataPath, "xfrresults");
             // A send of a project that failed, as the engine leaves it.
@@ -40,11 +40,16 @@ namespace Ixrerio.Tests
             sent.Items[0].Status = XfrStatus.Fail;
             Assert.True(sent.AnyFailed);
 
-            // The column names the rows are written under are all the empty string here.
-            Assert.All(new[] { RS.GLOBAL_PROFILE, RS.CODE_COLUMN, RS.DATA_XFR_SL_RENAMED, RS.DATA_XFR_FILE_SL_STATUS, RS.DATA_XFR_SL_DETAIL }, Assert.Empty);
+            // As TrackerUIHelper.ShowXfrResults makes the window's presenter, and the view's OnInitialize selects the
+            // first entry of its list.
+            var presenter = new XfrResultsPresenter(new XfrResultsModel(state.CoreTables.ProfileMethods, "Send", new List<XfrData> { sent }));
+            var entry = Assert.Single(presenter.ListBoxItems);
+            Assert.True(entry.Failures);
+            presenter.SelectedIndexChanged(entry);
 
-            // As TrackerUIHelper.ShowXfrResults makes the window's model: its first row is refused.
-            Assert.Throws<ArgumentException>(() => new XfrResultsModel(state.CoreTables.ProfileMethods, "Send", new List<XfrData> { sent }));
+            var row = Assert.Single(presenter.DataGridItems.Rows.Cast<DataRow>());
+            Assert.Equal("SMITH-ROOF", row[RS.CODE_COLUMN]);
+            Assert.Equal(XfrData.GetStatusDisplayText(XfrStatus.Fail), row[RS.DATA_XFR_FILE_SL_STATUS]);
         }
     }
 }
