@@ -7,13 +7,9 @@ using Core.MP.Model.UI.Extended;
 using Core.MP.Presenter.UI.Extended;
 using Core.Rpt.Data;
 using Core.Sys;
-using Core.Sys.Attributes;
 using Core.Sys.Drawing;
 using Core.Sys.Extensions;
-using Core.Sys.PlatformDrawing;
-using Core.Sys.Xpress;
 using Core.UI.Converters.TypeConverters;
-using Core.UI.Reporting.DataProvider.Support;
 using NetSpell.SpellChecker;
 using System;
 using System.Collections;
@@ -41,7 +37,6 @@ using Telerik.Windows.Documents.Proofing;
 using Telerik.Windows.Documents.RichTextBoxCommands;
 using Telerik.Windows.Documents.Selection;
 using Telerik.Windows.Documents.UI.Extensibility;
-using Core.UI.Controls.Classes;
 using Cultures = Core.Sys.Cultures;
 using ContextMenu = Telerik.Windows.Controls.RichTextBoxUI.ContextMenu;
 using ContextMenuEventArgs = Telerik.Windows.Controls.RichTextBoxUI.Menus.ContextMenuEventArgs;
@@ -799,7 +794,7 @@ namespace Core.UI.Extended
         {
             return new Image
             {
-                Source = RC.GetImageResource(resource).GetBitmapImageFromByteArray()
+                Source = XImage.GetBitmapImageFromByteArray(RC.GetImageResource(resource))
             };
         }
 
@@ -1222,18 +1217,22 @@ namespace Core.UI.Extended
 
         private void ShowAddEditNoteTemplate(AddEditNoteTemplatePresenter presenter)
         {
+#if false // AddEditNoteTemplateView's XAML is not in the tree (028 leaves it out).
             var view = new AddEditNoteTemplateView();
             view.Initialize(presenter);
             view.SetOwnerControl(this);
             view.ShowDialog();
+#endif
         }
 
         private void ShowNoteTemplateSL(NoteTemplateSmartListPresenter noteTemplateSmartListPresenter)
         {
+#if false // NoteTemplateSmartListView opens AddEditNoteTemplateView, whose XAML is not in the tree (028 leaves both out).
             var view = new NoteTemplateSmartListView();
             view.Initialize(noteTemplateSmartListPresenter);
             view.SetOwnerControl(this);
             view.ShowDialog();
+#endif
         }
 
         private void ShowXpertAliasList(XpertAliasListPresenter presenter)

@@ -4,8 +4,6 @@ using Core.MP.Model.UI.Extended;
 using Core.MP.Presenter;
 using Core.MP.Presenter.UI.Extended;
 using Core.Sys;
-using Core.Sys.Components;
-using Core.UI.Extended.Utils;
 
 namespace Core.UI.Extended {
 	/// <summary>

@@ -13,4 +13,9 @@ namespace Core.UI.Extended
         [CanBeNull]
         public string PlainText { get; set; }
     }
+
+    /// <summary>
+    /// Handles RtfEditorControl.TextChanged.
+    /// </summary>
+    public delegate void RtfTextChangedEventHandler(object sender, RtfTextChangedEventArgs e);
 }

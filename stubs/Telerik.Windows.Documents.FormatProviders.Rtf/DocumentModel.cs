@@ -1,7 +1,8 @@
 // More of the Telerik document stand-in, for Core.UI (109)'s Xm8RtfFormatProvider, Xm8RtfDataProvider and
 // Xm8TxtSingleLineFormatProvider: the document's paragraphs as Paragraph elements holding one plain Span
 // each, the RTF and plain-text providers' stream forms (Import reads the text, Export writes it back as
-// plain RTF or text), RtfException, and the RTF data provider that binds a provider to a text. Both providers
+// plain RTF or text) and RtfException (the RTF data provider that binds a provider to a rich text box stands beside
+// the box, in the Telerik.Windows.Controls stand-in). Both providers
 // are IDocumentFormatProviders (their byte forms go through the stream forms; Telerik declares the interface in
 // Telerik.Windows.Documents, whose stand-in forwards it here, for 149's quick-entry description column).
 using System;
@@ -42,10 +43,10 @@ namespace Telerik.Windows.Documents.Model
     }
 
     /// <summary>An element of a document.</summary>
-    public abstract class DocumentElement { }
+    public abstract partial class DocumentElement { }
 
     /// <summary>A paragraph: its inlines, its left indent and its alignment.</summary>
-    public class Paragraph : Block
+    public partial class Paragraph : Block
     {
         public List<Inline> Inlines { get; } = new List<Inline>();
         public double LeftIndent { get; set; }
@@ -56,7 +57,7 @@ namespace Telerik.Windows.Documents.Model
     public abstract class Inline : DocumentElement { }
 
     /// <summary>A run of text with its font settings.</summary>
-    public class Span : Inline
+    public partial class Span : Inline
     {
         public Span() { }
         public Span(string text) { Text = text ?? string.Empty; }
@@ -110,8 +111,8 @@ namespace Telerik.Windows.Documents.UI.TextDecorations.DecorationProviders
 
 namespace Telerik.Windows.Documents.Selection
 {
-    /// <summary>A selection in a document; the stand-in selects the whole text.</summary>
-    public class DocumentSelection
+    /// <summary>A selection in a document: the whole text, a range, or the selection of the box that shows it.</summary>
+    public partial class DocumentSelection
     {
         private readonly RadDocument _document;
         private bool _all;
@@ -120,7 +121,7 @@ namespace Telerik.Windows.Documents.Selection
 
         public void SelectAll() { _all = true; }
 
-        public string GetSelectedText() { return _all ? _document.GetText() : string.Empty; }
+        public string GetSelectedText() { return _all ? _document.GetText() : GetRangeText(); }
     }
 }
 
@@ -165,12 +166,6 @@ namespace Telerik.Windows.Documents.FormatProviders.Rtf
             output.Write(bytes, 0, bytes.Length);
         }
     }
-
-    /// <summary>Binds a format provider to a rich text box's text.</summary>
-    public class RtfDataProvider
-    {
-        public RtfFormatProvider FormatProvider { get; set; } = new RtfFormatProvider();
-    }
 }
 
 namespace Telerik.Windows.Documents.FormatProviders.Txt
@@ -179,7 +174,10 @@ namespace Telerik.Windows.Documents.FormatProviders.Txt
     public class TxtFormatProvider : Telerik.Windows.Documents.FormatProviders.IDocumentFormatProvider
     {
         public RadDocument Import(byte[] input) { return Import(new MemoryStream(input)); }
-        public byte[] Export(RadDocument document) { var output = new MemoryStream(); Export(document, output); return output.ToArray(); }
+        byte[] Telerik.Windows.Documents.FormatProviders.IDocumentFormatProvider.Export(RadDocument document) { var output = new MemoryStream(); Export(document, output); return output.ToArray(); }
+
+        /// <summary>The document's text, as the stream form writes it.</summary>
+        public string Export(RadDocument document) { var output = new MemoryStream(); Export(document, output); return Encoding.UTF8.GetString(output.ToArray()); }
 
         public virtual RadDocument Import(Stream input)
         {

@@ -17,7 +17,7 @@ namespace Telerik.Windows.Documents.Layout
     }
 
     /// <summary>Space around a section's content (149's comparison print sets a section's page margin).</summary>
-    public struct Padding
+    public partial struct Padding
     {
         public Padding(int left, int top, int right, int bottom) : this() { Left = left; Top = top; Right = right; Bottom = bottom; }
         public int Left { get; private set; }
@@ -54,12 +54,12 @@ namespace Telerik.Windows.Documents.Model
     public abstract class Block : DocumentElement { }
 
     /// <summary>A section of a document: its blocks, on pages of one orientation.</summary>
-    public class Section : DocumentElement
+    public partial class Section : DocumentElement
     {
         public List<Block> Blocks { get; } = new List<Block>();
 
         /// <summary>The section's child elements (Telerik's DocumentElement.Children; for a section, its blocks).</summary>
-        public List<Block> Children { get { return Blocks; } }
+        public new List<Block> Children { get { return Blocks; } }
 
         /// <summary>The space around the section's content on its pages (held; the PDF stand-in keeps its own margin).</summary>
         public Telerik.Windows.Documents.Layout.Padding PageMargin { get; set; }

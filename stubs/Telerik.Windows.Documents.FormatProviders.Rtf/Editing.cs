@@ -1,0 +1,242 @@
+// More of the Telerik document stand-in, for the rich text box's stand-in (RadRichTextBox in Telerik.Windows.Controls)
+// and Core.UI.Extended's RtfEditorControl (028): a document shown in a rich text box (a WPF RichTextBox) reads its
+// paragraphs from the box, and its caret position, selection and undo history are the box's; a fragment is a
+// document's or a selection's text, inserted at the caret; ClipboardEx gives the clipboard's text as a document; the
+// span colours and font, an element's parent and children, and the paragraph spacing and page margin the editor sets.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Documents;
+using System.Windows.Media;
+using Telerik.Windows.Documents.Model;
+using WpfRichTextBox = System.Windows.Controls.RichTextBox;
+
+namespace Telerik.Windows.Documents.Model
+{
+    public partial class RadDocument
+    {
+        private DocumentPosition _caretPosition;
+        private Telerik.Windows.Documents.Selection.DocumentSelection _selection;
+
+        /// <summary>The rich text box that shows the document (set by the box), or null.</summary>
+        internal WpfRichTextBox Box { get; set; }
+
+        /// <summary>The space after each paragraph, applied when the document is shown in a box.</summary>
+        public double ParagraphDefaultSpacingAfter { get; set; } = 12;
+
+        /// <summary>The page margin of the sections, applied as the shown document's page padding.</summary>
+        public Telerik.Windows.Documents.Layout.Padding SectionDefaultPageMargin { get; set; }
+
+        /// <summary>The caret: the box's caret once the document is shown.</summary>
+        public DocumentPosition CaretPosition { get { return _caretPosition ?? (_caretPosition = new DocumentPosition(this)); } }
+
+        /// <summary>The selection: the box's selection once the document is shown.</summary>
+        public Telerik.Windows.Documents.Selection.DocumentSelection Selection
+        {
+            get { return _selection ?? (_selection = new Telerik.Windows.Documents.Selection.DocumentSelection(this)); }
+        }
+
+        /// <summary>What can be undone and redone: the box's undo stack.</summary>
+        public DocumentHistory History { get { return new DocumentHistory(this); } }
+
+        private static IEnumerable<string> ReadParagraphs(WpfRichTextBox box)
+        {
+            foreach (System.Windows.Documents.Block block in box.Document.Blocks)
+                yield return new TextRange(block.ContentStart, block.ContentEnd).Text;
+        }
+    }
+
+    /// <summary>What can be undone and redone in a document.</summary>
+    public class DocumentHistory
+    {
+        private readonly RadDocument _document;
+
+        internal DocumentHistory(RadDocument document) { _document = document; }
+
+        public bool CanUndo { get { return _document.Box != null && _document.Box.CanUndo; } }
+        public bool CanRedo { get { return _document.Box != null && _document.Box.CanRedo; } }
+    }
+
+    public abstract partial class DocumentElement
+    {
+        /// <summary>The element that holds this one.</summary>
+        public DocumentElement Parent { get; set; }
+
+        /// <summary>The element's children (a section's blocks, a paragraph's inlines).</summary>
+        public IList Children { get { return GetChildren(); } }
+
+        internal virtual IList GetChildren() { return new DocumentElement[0]; }
+    }
+
+    public partial class Paragraph
+    {
+        /// <summary>The paragraph's inlines of the type.</summary>
+        public IEnumerable<T> EnumerateChildrenOfType<T>() where T : DocumentElement { return Inlines.OfType<T>(); }
+
+        internal override IList GetChildren() { return Inlines; }
+    }
+
+    public partial class Section
+    {
+        internal override IList GetChildren() { return Blocks; }
+    }
+
+    /// <summary>A piece of a document (a whole document or a selection's text) to insert at the caret.</summary>
+    public class DocumentFragment
+    {
+        /// <summary>The whole document: its paragraphs, each ended by a paragraph break.</summary>
+        public DocumentFragment(RadDocument document)
+        {
+            Text = string.Concat(document.Paragraphs.Select(p => p + Environment.NewLine));
+        }
+
+        /// <summary>The selected text.</summary>
+        public DocumentFragment(Telerik.Windows.Documents.Selection.DocumentSelection selection)
+        {
+            Text = selection.GetSelectedText();
+        }
+
+        /// <summary>The text the fragment inserts.</summary>
+        internal string Text { get; }
+
+        /// <summary>The fragment as a document of its paragraphs.</summary>
+        public RadDocument ToDocument()
+        {
+            return new RadDocument(Text.Split(new[] { Environment.NewLine, "\n" }, StringSplitOptions.None).ToList());
+        }
+    }
+
+    public partial class Span
+    {
+        public Color ForeColor { get; set; } = Colors.Black;
+        public Color HighlightColor { get; set; } = Colors.Transparent;
+        public FontFamily FontFamily { get; set; }
+    }
+}
+
+namespace Telerik.Windows.Documents
+{
+    /// <summary>A position in a document; a shown document's caret position is the box's caret.</summary>
+    public class DocumentPosition
+    {
+        private readonly RadDocument _document;
+        private int _offset;
+
+        internal DocumentPosition(RadDocument document) { _document = document; }
+
+        /// <summary>Where the position stands in the box's document.</summary>
+        internal TextPointer Pointer { get { return _document.Box != null ? _document.Box.CaretPosition : null; } }
+
+        /// <summary>Where the position stands in a document no box shows (characters from the start).</summary>
+        internal int Offset { get { return _offset; } }
+
+        public void MoveToPrevious() { Move(LogicalDirection.Backward); }
+
+        public void MoveToNext() { Move(LogicalDirection.Forward); }
+
+        public void MoveToFirstPositionInDocument()
+        {
+            if (_document.Box != null)
+                _document.Box.CaretPosition = _document.Box.Document.ContentStart.GetInsertionPosition(LogicalDirection.Forward);
+            else
+                _offset = 0;
+        }
+
+        public void MoveToLastPositionInDocument()
+        {
+            if (_document.Box != null)
+                _document.Box.CaretPosition = _document.Box.Document.ContentEnd.GetInsertionPosition(LogicalDirection.Backward);
+            else
+                _offset = _document.GetText().Length;
+        }
+
+        private void Move(LogicalDirection direction)
+        {
+            if (_document.Box != null)
+            {
+                TextPointer next = _document.Box.CaretPosition.GetNextInsertionPosition(direction);
+                if (next != null)
+                    _document.Box.CaretPosition = next;
+            }
+            else
+                _offset = Math.Max(0, Math.Min(_document.GetText().Length, _offset + (direction == LogicalDirection.Forward ? 1 : -1)));
+        }
+    }
+}
+
+namespace Telerik.Windows.Documents.Selection
+{
+    public partial class DocumentSelection
+    {
+        private TextPointer _anchor;
+        private int? _start;
+        private int? _end;
+
+        /// <summary>True when nothing is selected.</summary>
+        public bool IsEmpty
+        {
+            get { return Box != null ? Box.Selection.IsEmpty : string.IsNullOrEmpty(GetSelectedText()); }
+        }
+
+        /// <summary>Starts the selection at the position (nothing is selected yet).</summary>
+        public void SetSelectionStart(DocumentPosition position)
+        {
+            _all = false;
+            if (Box != null)
+            {
+                _anchor = position.Pointer;
+                Box.Selection.Select(_anchor, _anchor);
+            }
+            else
+                _start = _end = position.Offset;
+        }
+
+        /// <summary>Selects from the start set last to the position.</summary>
+        public void AddSelectionEnd(DocumentPosition position)
+        {
+            if (Box != null)
+                Box.Selection.Select(_anchor ?? Box.Selection.Start, position.Pointer);
+            else
+                _end = position.Offset;
+        }
+
+        private WpfRichTextBox Box { get { return _document.Box; } }
+
+        private string GetRangeText()
+        {
+            if (Box != null)
+                return Box.Selection.Text;
+            if (_start == null || _end == null)
+                return string.Empty;
+            string text = _document.GetText();
+            int from = Math.Min(_start.Value, _end.Value), to = Math.Max(_start.Value, _end.Value);
+            return text.Substring(from, to - from);
+        }
+    }
+}
+
+namespace Telerik.Windows.Documents.Base
+{
+    /// <summary>The clipboard as documents.</summary>
+    public static class ClipboardEx
+    {
+        /// <summary>The clipboard's text as a document fragment, or null when it holds no text.</summary>
+        public static DocumentFragment GetDocument()
+        {
+            if (!Clipboard.ContainsText())
+                return null;
+            return new DocumentFragment(new RadDocument(Clipboard.GetText().Split(new[] { "\r\n", "\n" }, StringSplitOptions.None).ToList()));
+        }
+    }
+}
+
+namespace Telerik.Windows.Documents.Layout
+{
+    public partial struct Padding
+    {
+        /// <summary>The same space on all four sides.</summary>
+        public Padding(int all) : this(all, all, all, all) { }
+    }
+}
