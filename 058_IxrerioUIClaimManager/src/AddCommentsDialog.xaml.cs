@@ -1,4 +1,3 @@
-using Ixrerio.MP.Asb;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 
@@ -57,7 +56,7 @@ namespace Ixrerio.UI.ClaimManager
             // it is.
             MessageBoxNew.YesNoQuestion( this, RS.OVERWRITE_DISCLAIMER, delegate( Core.MP.Model.Result result, Core.MP.Model.MessageBoxModel model )
             {
-                if( result == Core.MP.Model.Result.YES )
+                if( result == Core.MP.Model.Result.Yes )
                 {
                     _presenter.SetCommentsAsDefault();
                 }

@@ -127,7 +127,7 @@ namespace Ixrerio.UI.ClaimManager
             MessageBoxNew.YesNoQuestion(this, message, DefaultButton.Button2, (result, model) =>
             {
                 // RunAction is given onComplete together with the bool result.
-                SysAction.RunAction(onComplete, result == Result.Button2);
+                SysAction.RunAction(onComplete, result == Result.Button2Clicked);
             });
         } 
 

@@ -119,7 +119,7 @@ namespace Ixrerio.UI.ClaimManager
             // onComplete gets true only when the result is Button2, the default button.
             MessageBoxNew.YesNoQuestion(this, message, DefaultButton.Button2, (result, model) =>
             {
-                SysAction.RunAction(onComplete, result == Result.Button2);
+                SysAction.RunAction(onComplete, result == Result.Button2Clicked);
             });
         } 
         #endregion

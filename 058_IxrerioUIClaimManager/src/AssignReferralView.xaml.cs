@@ -15,12 +15,14 @@ using xm = Ixrerio.Data.ClaimDoc;
 
 namespace Ixrerio.UI.ClaimManager
 {
+#if false // Another version's wrapper (over an AssignmentReferral type no part holds); AssignmentReferralViewWrapper.cs builds.
 	/// <summary>
 	/// XAML cannot name a generic base class, so the view's XAML root uses this closed, non-generic
 	/// subclass to get ClaimManagerView with its presenter, model and document types.
 	/// </summary>
 	public class AssignmentReferralViewWrapper :
 		ClaimManagerView<AssignReferralPresenter, AssignReferralModel, AssignmentReferral> { }
+#endif
 
     public partial class AssignReferralView {
 
@@ -41,7 +43,7 @@ namespace Ixrerio.UI.ClaimManager
             // value, so a button is checked when ReceivedBy equals that value, and checking it
             // writes that value back.
             var converter = new EnumToBoolConverter<ReceivedByEnum>();
-            _rbPhone.SetBinding(ToggleButton.IsCheckedProperty, ConverterExtensions.CreateTwoWayBinding<ReceivedByEnum>(converter, "ReceivedBy", ReceivedByEnum.TelCall));
+            _rbPhone.SetBinding(ToggleButton.IsCheckedProperty, ConverterExtensions.CreateTwoWayBinding<ReceivedByEnum>(converter, "ReceivedBy", ReceivedByEnum.Phone));
             _rbEmail.SetBinding(ToggleButton.IsCheckedProperty, ConverterExtensions.CreateTwoWayBinding<ReceivedByEnum>(converter, "ReceivedBy", ReceivedByEnum.Email));
             _rbFax.SetBinding(ToggleButton.IsCheckedProperty, ConverterExtensions.CreateTwoWayBinding<ReceivedByEnum>(converter, "ReceivedBy", ReceivedByEnum.Fax));
         }

@@ -2,10 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using Core.UI;
 using Core.UI.WPF;
-using XmlDataModel;
 using Ixrerio.MP.ClaimManager.Model;
 using Ixrerio.MP.ClaimManager.Presenter;
-using Ixrerio.MP.ClaimManager.Services;
 
 namespace Ixrerio.UI.ClaimManager
 {

@@ -7,7 +7,6 @@ using Core.Sys;
 using Core.UI;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.Input;
 using System.Windows.Controls;
 using System;
 
