@@ -21,6 +21,16 @@ namespace System.Windows
     {
     }
 
+    // The type of Core.MP's SmartListColumn.TextAlignment (the columns the claim manager's activity diary lists): with
+    // it the smart-list models load under Mono. WPF's values.
+    public enum TextAlignment
+    {
+        Left,
+        Right,
+        Center,
+        Justify,
+    }
+
     // The type of Core.Sys's ContextMenuController._headerFontWeight (the menus the project list makes in its
     // constructor) and of the document model's spans, which the PDF stand-in reads: WPF's OpenType weights.
     public struct FontWeight
