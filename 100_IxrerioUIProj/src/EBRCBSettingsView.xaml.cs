@@ -83,6 +83,7 @@ namespace Ixrerio.UI.Proj
         /// </summary>
         private void OpenPCAForm(MultLangTextDoc mlDoc, string policyString, string code, bool modify, bool readOnly)
         {
+#if false // PCAForm is written against another version of RtfEditorForm and its EditFlags (Edit, Save, Exit); 100 leaves it out.
             using (var pcaForm = new PCAForm())
             {
                 if (mlDoc != null)
@@ -91,6 +92,7 @@ namespace Ixrerio.UI.Proj
                     pcaForm.ShowDialog(this);
                 }
             }
+#endif
         }
 
         /// <summary>
@@ -115,7 +117,7 @@ namespace Ixrerio.UI.Proj
                 string msg;
                 result = _presenter.Xm8State.Xm8Tables.SetPCAModifyCredentials(userName, password,out msg);
                 if (!result)
-                    MessageBoxOld.Warning(this,Core.Data.Res.RS.LOGIN_FAILURE+"\n\n"+msg);
+                    MessageBoxOld.Warning(this,Core.Data.Res.RS.LOGIN_FAILURE_STR+"\n\n"+msg);
             };
             GenericLoginForm_View dialog = new GenericLoginForm_View();
             dialog.SetOwner(this);

@@ -126,7 +126,7 @@ namespace Ixrerio.UI.Proj
             var validDrop = false;
             var data = DragDropPayloadManager.GetDataFromObject(e.Data, "DragData");
             var dataObject = e.Data as DataObject;
-            var medium = new OutlookDataObject(dataObject);
+            var medium = new Core.MP.Model.OutlookDataObject(dataObject);
             var files = new List<FileInfo>();
             var targetItem = e.OriginalSource as RadTreeViewItem ?? (e.OriginalSource as FrameworkElement).ParentOfType<RadTreeViewItem>();
 
@@ -507,13 +507,13 @@ namespace Ixrerio.UI.Proj
                 // trying to drag into a location where the name is already taken
                 if (position != DropPosition.Inside 
                     && (targetFolder.ParentFolder == null
-                    || !targetFolder.ParentFolder.FolderNameValid(draggedFolder.Name, draggedFolder, ref message)
+                    || !targetFolder.ParentFolder.FolderNameValid(draggedFolder.Name, draggedFolder, out message)
                     || !targetFolder.ParentFolder.CanDropFolders))
                 {
                     return false;
                 }
                 
-                if (!targetFolder.FolderNameValid(draggedFolder.Name, draggedFolder, ref message))
+                if (!targetFolder.FolderNameValid(draggedFolder.Name, draggedFolder, out message))
                 {
                     return false;
                 }

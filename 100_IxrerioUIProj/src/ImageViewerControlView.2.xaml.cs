@@ -18,11 +18,9 @@ using Core.UI.Extended;
 using Core.UI.WPF;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.DragDrop;
 using Telerik.Windows.DragDrop.Behaviors;
 using Ixrerio.Busi;
-using Core.UI.Collections;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Global;
 using Ixrerio.MP.Proj;
@@ -512,7 +510,7 @@ namespace Ixrerio.UI.Proj
 			// Mail attachments have no file path. They come as a file descriptor list plus one
 			// memory stream per file at the same index, and each one is written to a file in the
 			// temp folder before being added.
-			OutlookDataObject dataObject = new OutlookDataObject(e.Data);
+			Core.MP.Model.OutlookDataObject dataObject = new Core.MP.Model.OutlookDataObject(e.Data);
 			if (fileDropData != null && fileDropData.ContainsFileDropList())
 			{
 				List<string> args = fileDropData.GetFileDropList().Cast<string>().ToList();

@@ -98,6 +98,8 @@ namespace Telerik.Windows.DragDrop
         public static void AddDragInitializeHandler(DependencyObject element, EventHandler<DragInitializeEventArgs> handler, bool handledEventsToo) { ((UIElement)element).AddHandler(DragInitializeEvent, handler, handledEventsToo); }
         public static void RemoveDragInitializeHandler(DependencyObject element, EventHandler<DragInitializeEventArgs> handler) { ((UIElement)element).RemoveHandler(DragInitializeEvent, handler); }
         public static void AddDragDropCompletedHandler(DependencyObject element, EventHandler<DragDropCompletedEventArgs> handler) { ((UIElement)element).AddHandler(DragDropCompletedEvent, handler); }
+        /// <summary>With handledEventsToo (100's image viewer and folder tree), also for a completion already handled.</summary>
+        public static void AddDragDropCompletedHandler(DependencyObject element, EventHandler<DragDropCompletedEventArgs> handler, bool handledEventsToo) { ((UIElement)element).AddHandler(DragDropCompletedEvent, handler, handledEventsToo); }
         public static void RemoveDragDropCompletedHandler(DependencyObject element, EventHandler<DragDropCompletedEventArgs> handler) { ((UIElement)element).RemoveHandler(DragDropCompletedEvent, handler); }
 
         public static void AddDragOverHandler(DependencyObject element, DragEventHandler handler, bool handledEventsToo = false) { Add(element, System.Windows.DragDrop.DragOverEvent, handler, handledEventsToo); }

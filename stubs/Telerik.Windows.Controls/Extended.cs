@@ -233,8 +233,15 @@ namespace Telerik.Windows.Controls
         public static new Dock GetDock(UIElement element) { return DockPanel.GetDock(element); }
     }
 
+    /// <summary>The item container a tree has made ready.</summary>
+    public class RadTreeViewItemPreparedEventArgs : EventArgs
+    {
+        public RadTreeViewItemPreparedEventArgs(RadTreeViewItem preparedItem) { PreparedItem = preparedItem; }
+        public RadTreeViewItem PreparedItem { get; private set; }
+    }
+
     /// <summary>A TreeView that reports selection as a Selector does and finds items by their header path.</summary>
-    public class RadTreeView : TreeView
+    public class RadTreeView : System.Windows.Controls.TreeView
     {
         /// <summary>Settable, as Telerik's: setting an item (or its container) selects it (042's preference and flooring trees).</summary>
         public new object SelectedItem
@@ -272,6 +279,38 @@ namespace Telerik.Windows.Controls
 
         /// <summary>Whether items drag within the tree (100's folder tree turns it off and drags through DragDropManager).</summary>
         public bool IsDragDropEnabled { get; set; }
+
+        /// <summary>Raised as each item's container (a RadTreeViewItem, at any depth) is made ready (100's folder tree
+        /// hooks its drop handlers on it).</summary>
+        public event EventHandler<RadTreeViewItemPreparedEventArgs> ItemPrepared;
+        internal void RaiseItemPrepared(RadTreeViewItem item)
+        {
+            var handler = ItemPrepared;
+            if (handler != null) handler(this, new RadTreeViewItemPreparedEventArgs(item));
+        }
+
+        protected override DependencyObject GetContainerForItemOverride() { return new RadTreeViewItem(); }
+        protected override bool IsItemItsOwnContainerOverride(object item) { return item is RadTreeViewItem; }
+        protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
+        {
+            base.PrepareContainerForItemOverride(element, item);
+            var container = element as RadTreeViewItem;
+            if (container != null) RaiseItemPrepared(container);
+        }
+
+        /// <summary>The scroll viewer in the tree's template (100's folder tree scrolls it while dragging), or null.</summary>
+        public ScrollViewer ScrollViewer { get { return FindScrollViewer(this); } }
+
+        private static ScrollViewer FindScrollViewer(DependencyObject parent)
+        {
+            for (int i = 0; i < System.Windows.Media.VisualTreeHelper.GetChildrenCount(parent); i++)
+            {
+                var child = System.Windows.Media.VisualTreeHelper.GetChild(parent, i);
+                var found = child as ScrollViewer ?? FindScrollViewer(child);
+                if (found != null) return found;
+            }
+            return null;
+        }
 
         // For Ixrerio.UI.Global's (002) grouping tree and check-box trees: the option elements (check boxes) setting, the
         // selected items, PreviewSelectionChanged (handled cancels the selection), Selected/Unselected and ExpandAll.

@@ -14,10 +14,58 @@ namespace Core.MP.Model
     public class OutlookDataObject
     {
         private readonly ComTypes.IDataObject _comDataObject;
+        private readonly DataObject _data;
 
         public OutlookDataObject(DataObject data)
         {
             _comDataObject = data;
+            _data = data;
+        }
+
+        /// <summary>Any drop's data (100's image viewer and folder tree hand on their drag events' data).</summary>
+        public OutlookDataObject(IDataObject data)
+            : this(data as DataObject ?? new DataObject(data))
+        {
+        }
+
+        /// <summary>Whether the drop holds data of the format.</summary>
+        public bool GetDataPresent(string format)
+        {
+            return _data != null && _data.GetDataPresent(format);
+        }
+
+        /// <summary>
+        /// The drop's data of the format; for "FileGroupDescriptor" the attachments' names (read from the descriptor
+        /// list: a count, then one 332-byte descriptor per file with its ANSI name at offset 72), for "FileContents"
+        /// every attachment's bytes, in the names' order.
+        /// </summary>
+        public object GetData(string format)
+        {
+            if (format == "FileGroupDescriptor")
+            {
+                var stream = _data.GetData(format) as Stream;
+                if (stream == null)
+                    return new string[0];
+                var bytes = new byte[stream.Length];
+                stream.Read(bytes, 0, bytes.Length);
+                var names = new string[BitConverter.ToInt32(bytes, 0)];
+                for (int i = 0; i < names.Length; i++)
+                {
+                    int start = 4 + i * 332 + 72, end = start;
+                    while (end < start + 260 && bytes[end] != 0) end++;
+                    names[i] = System.Text.Encoding.Default.GetString(bytes, start, end - start);
+                }
+                return names;
+            }
+            if (format == "FileContents")
+            {
+                var names = (string[])GetData("FileGroupDescriptor");
+                var contents = new MemoryStream[names.Length];
+                for (int i = 0; i < names.Length; i++)
+                    contents[i] = GetData(format, i);
+                return contents;
+            }
+            return _data.GetData(format);
         }
 
         /// <summary>
