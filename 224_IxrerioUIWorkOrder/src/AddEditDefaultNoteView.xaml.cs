@@ -9,8 +9,6 @@ using Telerik.Windows.Controls;
 
 using Ixrerio.MP.WorkOrder.Model;
 using Ixrerio.MP.WorkOrder.Presenter;
-using Ixrerio.MP.WorkOrder.View;
-using Ixrerio.UI.Global.Resources;
 
 namespace Ixrerio.UI.WorkOrder
 {

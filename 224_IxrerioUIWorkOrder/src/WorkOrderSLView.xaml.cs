@@ -22,7 +22,7 @@ namespace Ixrerio.UI.WorkOrder
         public WorkOrderSLView()
         {
             InitializeComponent();
-            Title = RS.WO_UI_WOSL_WORKORDERS;
+            Title = Ixrerio.Data.Res.RS.WO_UI_WOSL_WORKORDERS;
             SizeToContent = SizeToContent.Manual;
         }
 
@@ -81,7 +81,7 @@ namespace Ixrerio.UI.WorkOrder
         {
             // Prints just the one template, in letter format, in the given culture, with the print
             // library's standard preview, printer and message handlers.
-            var options = new PrintLibOptions(new [] {pt}, _presenter.Xm8State)
+            var options = new PrintLibOptions(new [] {pt}, _presenter.Xm8State, culture)
                               {
                                   Culture = culture,
                                   WindowOwner = this,
@@ -92,7 +92,7 @@ namespace Ixrerio.UI.WorkOrder
                                   InfoHandler = PrintLibUI.InfoMessage
                               };
 
-            PrintLib.CreateSingleReportFile(options);
+            Ixrerio.Rpt.DataParse.PrintLib.CreateSingleReportFile(options);
         }
 
         private void OnShowWarningMessage(string message)

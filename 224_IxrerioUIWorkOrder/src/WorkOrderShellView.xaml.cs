@@ -127,7 +127,7 @@ namespace Ixrerio.UI.WorkOrder
         private void OnItemsListPage(ItemsListPresenter presenter)
         {
             // The items page turns auto-scroll off, unlike the other pages.
-            _shell.SetPageContent(GetItemsView(presenter), autoScroll: false);
+            _shell.SetPageContent(GetItemsView(presenter), useScrollViewer: false);
         }
 
         private void OnNotesPage(NotesPresenter presenter)
@@ -166,7 +166,7 @@ namespace Ixrerio.UI.WorkOrder
             WireShowPageEvents(presenter);
             _shell.Initialize(_presenter.SetupShellPresenter);
             DataContext = _presenter;
-            ((IModelView)_presenter).Initialized();
+            _presenter.Initialized();
         }
 
         #endregion
