@@ -315,6 +315,8 @@ namespace Core.Busi.VelmeRo
         ClearUploadOutboxDownloadSmartObjs = 5,
         // Named by 107 (Ixrerio.App.Helper: the latch and first-time licence connections), which no version of the enum held; added at the end, no number moved.
         Quick = 6,
+        // Named by 149 (Ixrerio.UI.EWD: the contents collaboration's connection), which no version of the enum held; added at the end, no number moved.
+        Normal = 7,
     }
 
     /// <summary>

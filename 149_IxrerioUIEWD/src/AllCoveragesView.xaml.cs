@@ -143,12 +143,10 @@ namespace Ixrerio.UI.EWD
 
     private void ShowRtfEditor([NotNull] RtfEditorDialogPresenter rtfPresenter)
     {
-#if false // 028 leaves RtfEditorDialogView out until its RtfEditorControl builds.
       var dialog = new RtfEditorDialogView();
       dialog.Initialize(rtfPresenter);
       dialog.SetOwnerControl(this);
       dialog.ShowDialog();
-#endif
     }
 
     private void EditNotes([NotNull] AdmNotePresenter notesPresenter)

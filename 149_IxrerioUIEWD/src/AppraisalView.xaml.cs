@@ -34,15 +34,15 @@ namespace Ixrerio.UI.EWD
             RequiredField def = (RequiredField) arg;
             switch (def)
             {
-                case RequiredField.ClaimValidity:
+                case RequiredField.APP_CLAIM_VALIDITY:
                     return _cbClaimValidity.Focus();
-                case RequiredField.InspectionType:
+                case RequiredField.APP_INSPECTION_TYPE:
                     return _cbInspectionType.Focus();
-                case RequiredField.MethodOfSettlement:
+                case RequiredField.APP_METHOD_OF_SETTLEMENT:
                     return _cbMethodOfSettlement.Focus();
                 case RequiredField.RokReference:
                     return _tbRokReference.Focus();
-                case RequiredField.AsbestosRequired:
+                case RequiredField.APP_TEST_FOR_ASBESTOS_REQUIRED:
                     return _cbAsbestosRequired.Focus();
             }
 

@@ -132,7 +132,7 @@ namespace Ixrerio.UI.EWD
 
             // The image name is passed through MakeFileNameLegal so it can serve as the default
             // file name in the dialog.
-            ShowSaveFileDialog(_presenter.CurrentNote.ImageName.MakeFileNameLegal(), stream =>
+            ShowSaveFileDialog(SysFile.MakeFileNameLegal(_presenter.CurrentNote.ImageName), stream =>
                                                                                          {
                                                                                              if (stream != null)
                                                                                              {
@@ -232,7 +232,7 @@ namespace Ixrerio.UI.EWD
                                                      // receives it and reports failures through errorMsg.
                                                      var fs = file.OpenRead();
                                                      var photo = new PhotoObject();
-                                                     photo.Initialize(fs, ref errorMsg);
+                                                     photo.Initialize(fs, out errorMsg);
                                                      photo.FileName = fileName;
                                                      photos.Add(photo);    
                                                      
@@ -406,7 +406,7 @@ namespace Ixrerio.UI.EWD
             CleanupMediaFile();
 
             // A new GUID name avoids clashing with a file the MediaElement may still hold open.
-            string file = System.IO.Path.Combine(Core.Data.Paths.GetTempPath(), Guid.NewGuid() + "." + extension);
+            string file = System.IO.Path.Combine(Core.Data.Paths.TempPath, Guid.NewGuid() + "." + extension);
 
             using (var fileStream = File.Create(file))
             {

@@ -189,7 +189,6 @@ namespace Ixrerio.UI.EWD
 
         private void ShowQualityReview(QualityReviewShellViewModel viewModel)
         {
-#if false // 072's QualityReviewShell stays out of 072 until 028's RtfEditorControl builds.
             var dialog = new QualityReviewShell();
             dialog.Initialize(viewModel);
 
@@ -199,12 +198,10 @@ namespace Ixrerio.UI.EWD
 
             dialog.SetOwner(_owner);
             dialog.ShowDialog();
-#endif
         }
 
         private void QualityReviewClosedHandler(object sender, System.EventArgs eventArgs)
         {
-#if false // 072's QualityReviewShell stays out of 072 until 028's RtfEditorControl builds.
             var qrShell = sender as QualityReviewShell;
 
             if (qrShell != null)
@@ -221,7 +218,6 @@ namespace Ixrerio.UI.EWD
                         _presenter.QualityReviewCompleted();
                 }
             }
-#endif
         }
 
 

@@ -171,13 +171,11 @@ namespace Ixrerio.UI.EWD
 		private void ShowQualityReview(MP.QualityReviewWizard.ViewModel.QualityReviewShellViewModel viewModel)
 
 		{
-#if false // 072's QualityReviewShell stays out of 072 until 028's RtfEditorControl builds.
             var qualityReviewShell = new QualityReviewWizard.QualityReviewShell();
             qualityReviewShell.Initialize(viewModel);
             qualityReviewShell.Closed += QualityReviewClosedHandler;
             qualityReviewShell.SetOwner(this);
             qualityReviewShell.ShowDialog();
-#endif
 		}
 
         /// <summary>
@@ -185,7 +183,6 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         private void QualityReviewClosedHandler(object sender, EventArgs eventArgs)
         {
-#if false // 072's QualityReviewShell stays out of 072 until 028's RtfEditorControl builds.
             var qualityReview = sender as QualityReviewWizard.QualityReviewShell;
             if (qualityReview != null)
             {
@@ -195,7 +192,6 @@ namespace Ixrerio.UI.EWD
                     _presenter.QualityReviewCompleted();
                 }
             }
-#endif
         }
 
 		/// <summary>

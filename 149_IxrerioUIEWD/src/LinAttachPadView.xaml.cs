@@ -68,7 +68,6 @@ namespace Ixrerio.UI.EWD
             // InitializeAttachmentView.
             this._pnlAttachmentControl.Children.Clear();
             
-#if false // The image, note and sound pads stay out until 028's RtfEditorControl builds (csproj).
             if (_presenter.ImagePadPresenter != null)
             {
                LinImagePadView lp = new LinImagePadView();
@@ -91,14 +90,12 @@ namespace Ixrerio.UI.EWD
               lp.Width = _pnlAttachmentControl.Width;
               _pnlAttachmentControl.Children.Add(lp);
             }
-#endif
         }
 
         public void SetInitialFocus()
         {
             // Each branch reads Children[0], so this relies on at most one sub-pad presenter being
             // non-null at a time.
-#if false // The image, note and sound pads stay out until 028's RtfEditorControl builds (csproj).
             if (_presenter.ImagePadPresenter != null)
             {
                 LinImagePadView l = _pnlAttachmentControl.Children[0] as LinImagePadView;
@@ -114,7 +111,6 @@ namespace Ixrerio.UI.EWD
                 LinSoundPadView l = _pnlAttachmentControl.Children[0] as LinSoundPadView;
               l.SetInitialFocus();
             }
-#endif
         }
 
         public void SetInitialFocusDelayed()

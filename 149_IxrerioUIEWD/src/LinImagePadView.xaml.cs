@@ -112,7 +112,7 @@ namespace Ixrerio.UI.EWD
 
 		private void ShowWarningMessage(string message)
 		{
-			Core.UI.MessageBox.Warning(Win32Window, message);
+			Core.UI.MessageBox.Warning(Win32Window, message, null);
 		}
 
 		private void ControlBase_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)

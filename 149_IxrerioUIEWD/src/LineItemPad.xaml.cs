@@ -106,9 +106,7 @@ namespace Ixrerio.UI.EWD
             presenter.OpenVariationSLView += OpenVariationSLView;
             presenter.OpenChooseItemFromRoomSLView += OpenChooseItemFromRoomSLView;
             presenter.OpenItemProperties += OpenItemProperties;
-#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
             presenter.OpenNotesEditor += OpenDialog<NotesEditorModel, NotesEditorView, NotesEditorPresenter>;
-#endif
 
             GotFocus += AllowFocusing;
             LostFocus += DisallowFocusing;
@@ -448,9 +446,7 @@ namespace Ixrerio.UI.EWD
                 presenter.OpenVariationSLView -= OpenVariationSLView;
                 presenter.OpenChooseItemFromRoomSLView -= OpenChooseItemFromRoomSLView;
                 presenter.OpenItemProperties -= OpenItemProperties;
-#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
                 presenter.OpenNotesEditor -= OpenDialog<NotesEditorModel, NotesEditorView, NotesEditorPresenter>;
-#endif
 
                 GotFocus -= AllowFocusing;
                 LostFocus -= DisallowFocusing;

@@ -85,7 +85,6 @@ namespace Ixrerio.UI.EWD {
                 switch (type)
                 {
                     case MacroOptionType.LineItems:
-#if false // MacroItemView is out (its XAML needs 028's RtfEditorControl, not built).
                         var itemsView = new MacroItemView();
                         itemsView.Initialize(_presenter.MacroItemPresenter);
                         _contentControl.Content = itemsView;
@@ -93,7 +92,6 @@ namespace Ixrerio.UI.EWD {
                          // Only the items page joins the cleanup event; the settings pages are
                          // dropped from the cache on close without a cleanup call.
                          CleanUpEvent += itemsView.CleanUpView;
-#endif
                         break;
                     case MacroOptionType.Electrical:
                         var electricalView    = new Sketch.UI.Settings.SketchElectricalOptsCtrl { ReadOnly = _presenter.IsReadOnly };

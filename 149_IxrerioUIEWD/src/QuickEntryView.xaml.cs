@@ -1851,14 +1851,12 @@ namespace Ixrerio.UI.EWD
 
             if (_notesEditPresenter == null) { return; }
 
-#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
             _notesEditPresenter.WindowClosedEvent += NotesEditFinished;
 
             var notesView = new NotesEditorView();
             notesView.Initialize(_notesEditPresenter);
             notesView.SetOwnerControl(this);
             notesView.ShowDialog();
-#endif
         }
 
         private void NotesEditFinished(NotesEditorModel model)

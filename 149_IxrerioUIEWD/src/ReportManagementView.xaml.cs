@@ -203,9 +203,7 @@ namespace Ixrerio.UI.EWD
                     switch ((presenter as ITypeProvider<ClaimManagerType>).Type)
                     {
                         case ClaimManagerType.ActivityDiary:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetActivityDiaryView(presenter as ActivityDiaryPresenter);
-#endif
                             break;
                         case ClaimManagerType.ClaimReports:
                             content = this.GetClaimReportsView(presenter as ClaimReportsPresenter);
@@ -223,9 +221,7 @@ namespace Ixrerio.UI.EWD
                             content = this.GetLossRecapView(presenter as LossRecapPresenter);
                             break;
                         case ClaimManagerType.PrintAppraisalClaimDocs:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetAgreedAppraisalView(presenter as AgreedAppraisalPresenter);
-#endif
                             break;
                     }
                 }
@@ -238,38 +234,26 @@ namespace Ixrerio.UI.EWD
                             content = this.GetAdditionalLivingExpensesView(presenter as AdditionalLivingExpensesPresenter);
                             break;
                         case AdminFlag.BillingSheet:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetBillingSheetView(presenter as BillingSheetPresenter);
-#endif
                             break;
                         case AdminFlag.FieldAdjusterGeneralLoss:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetGeneralLossReportView(presenter as GeneralLossReportPresenter);
-#endif
                             break;
                         case AdminFlag.ForwardToInsured:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetInsuredCorrespondenceView(presenter as InsuredCorrespondencePresenter);
-#endif
                             break;
                         case AdminFlag.Narrative:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetNarrativeReportView(presenter as NarrativeReportPresenter);
-#endif
                             break;
                         case AdminFlag.ProofOfLoss:
                             ProofOfLossPresenter proofOfLossPresenter = presenter as ProofOfLossPresenter;
                             // Runs before the view is fetched so the merge pane state is set by
                             // this presenter each time the page is shown.
                             proofOfLossPresenter.ResetMergeHidden();
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetProofOfLossView(proofOfLossPresenter);
-#endif
                             break;
                         case AdminFlag.Property:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetPropertyReportView(presenter as PropertyReportPresenter);
-#endif
                             break;
                     }
                 }
@@ -298,24 +282,16 @@ namespace Ixrerio.UI.EWD
                     switch ((presenter as ITypeProvider<GaltavexReportFlag>).Type)
                     {
                         case GaltavexReportFlag.ContactLetter:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetContactLetterView(presenter as ContactLetterPresenter);
-#endif
                             break;
                         case GaltavexReportFlag.AppraisalPlus:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetAppraisalPlusView(presenter as AppraisalPlusPresenter);
-#endif
                             break;
                         case GaltavexReportFlag.AppraisalRecap:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetAppraisalRecapView(presenter as AppraisalRecapPresenter);
-#endif
                             break;
                         case GaltavexReportFlag.PropertyAdjustingTransmittal:
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
                             content = this.GetPropertyAdjTransmittalView(presenter as PropertyAdjTransmittalPresenter);
-#endif
                             break;
                         case GaltavexReportFlag.ReinspectionPlus:
                             content = this.GetReinspectionPlusView(presenter as ReinspectionPlusPresenter);
@@ -372,12 +348,10 @@ namespace Ixrerio.UI.EWD
             }
         }
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private ActivityDiaryView GetActivityDiaryView(ActivityDiaryPresenter presenter)
         {
             return this.GetView<ActivityDiaryView, ActivityDiaryPresenter, ActivityDiaryModel>(presenter);
         }
-#endif
 
         private ClaimReportsView GetClaimReportsView(ClaimReportsPresenter presenter)
         {
@@ -409,47 +383,35 @@ namespace Ixrerio.UI.EWD
             return this.GetView<AdditionalLivingExpensesView, AdditionalLivingExpensesPresenter, AdditionalLivingExpensesModel>(presenter);
         }
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private AgreedAppraisalView GetAgreedAppraisalView(AgreedAppraisalPresenter agreedAppraisalPresenter)
         {
             return this.GetView<AgreedAppraisalView, AgreedAppraisalPresenter, AgreedAppraisalModel>(agreedAppraisalPresenter);
         }
-#endif
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private InsuredCorrespondenceView GetInsuredCorrespondenceView(InsuredCorrespondencePresenter insuredCorrespondencePresenter)
         {
             return this.GetView<InsuredCorrespondenceView, InsuredCorrespondencePresenter, InsuredCorrespondenceModel>(insuredCorrespondencePresenter);
         }
-#endif
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private NarrativeReportView GetNarrativeReportView(NarrativeReportPresenter narrativeReportPresenter)
         {
             return this.GetView<NarrativeReportView, NarrativeReportPresenter, NarrativeReportModel>(narrativeReportPresenter);
         }
-#endif
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private GeneralLossReportView GetGeneralLossReportView(GeneralLossReportPresenter generalLossReportPresenter)
         {
             return this.GetView<GeneralLossReportView, GeneralLossReportPresenter, GeneralLossReportModel>(generalLossReportPresenter);
         }
-#endif
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private ProofOfLossView GetProofOfLossView(ProofOfLossPresenter proofOfLossPresenter)
         {
             return this.GetView<ProofOfLossView, ProofOfLossPresenter, ProofOfLossModel>(proofOfLossPresenter);
         }
-#endif
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private PropertyReportView GetPropertyReportView(PropertyReportPresenter propertyReportPresenter)
         {
             return this.GetView<PropertyReportView, PropertyReportPresenter, PropertyReportModel>(propertyReportPresenter);
         }
-#endif
 
         private PreliminaryDamageAssessmentView GetPreliminaryDamageAssessmentView(PreliminaryDamageAssessmentPresenter presenter)
         {
@@ -466,12 +428,10 @@ namespace Ixrerio.UI.EWD
             return this.GetView<AdvancePaymentRequestView, AdvancePaymentRequestPresenter, AdvancePaymentRequestModel>(advancePaymentRequestPresenter);
         }
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private BillingSheetView GetBillingSheetView(BillingSheetPresenter billingSheetPresenter)
         {
             return this.GetView<BillingSheetView, BillingSheetPresenter, BillingSheetModel>(billingSheetPresenter);
         }
-#endif
 
         private BuildingWorksheetView GetBuildingWorksheetView(BuildingWorksheetPresenter buildingWorksheetPresenter)
         {
@@ -483,12 +443,10 @@ namespace Ixrerio.UI.EWD
             return this.GetView<ContentsWorksheetView, ContentsWorksheetPresenter, ContentsWorksheetModel>(presenter);
         }
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private ContactLetterView GetContactLetterView(ContactLetterPresenter presenter)
         {
             return this.GetView<ContactLetterView, ContactLetterPresenter, ContactLetterModel>(presenter);
         }
-#endif
 
         private CauseOfLossReportView GetCauseOfLossReportView(CauseOfLossReportPresenter causeOfLossReportPresenter)
         {
@@ -515,26 +473,20 @@ namespace Ixrerio.UI.EWD
             return this.GetView<MobileHomeWorksheetView, MobileHomeWorksheetPresenter, MobileHomeWorksheetModel>(mobileHomeWorksheetPresenter);
         }
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private AppraisalPlusView GetAppraisalPlusView(AppraisalPlusPresenter appraisalPlusPresenter)
         {
             return this.GetView<AppraisalPlusView, AppraisalPlusPresenter, AppraisalPlusModel>(appraisalPlusPresenter);
         }
-#endif
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private AppraisalRecapView GetAppraisalRecapView(AppraisalRecapPresenter appraisalRecapPresenter)
         {
             return this.GetView<AppraisalRecapView, AppraisalRecapPresenter, AppraisalRecapModel>(appraisalRecapPresenter);
         }
-#endif
 
-#if false // Ixrerio.UI.ClaimManager (058) leaves this view out (it edits text in 028's RtfEditorControl, or opens views that do).
         private PropertyAdjTransmittalView GetPropertyAdjTransmittalView(PropertyAdjTransmittalPresenter propertyAdjTransmittalPresenter)
         {
             return this.GetView<PropertyAdjTransmittalView, PropertyAdjTransmittalPresenter, PropertyAdjTransmittalModel>(propertyAdjTransmittalPresenter);
         }
-#endif
 
         private ReinspectionPlusView GetReinspectionPlusView(ReinspectionPlusPresenter reinspectionPlusPresenter)
         {

@@ -301,14 +301,12 @@ namespace Ixrerio.UI.EWD
         #region SingleImageViewer
         private void SingleImageViewer(int imageID)
         {
-#if false // ImageViewerControlView is out of 100 until 028's RtfEditorControl builds.
             ImageViewerControlPresenter pres = _presenter.GetImageViewerPresenterForSingleView(imageID);
             ImageViewerControlView view = new ImageViewerControlView();
             view.FormatForSingleView();
             view.SetOwnerControl(this);
             view.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             view.ShowDialog(pres);
-#endif
         }
         #endregion
 

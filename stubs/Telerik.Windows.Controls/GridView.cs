@@ -174,6 +174,9 @@ namespace Telerik.Windows.Controls
     /// <summary>A grid column: a plain FrameworkContentElement holding the column's settings.</summary>
     public class GridViewColumn : FrameworkContentElement, INotifyPropertyChanged
     {
+        /// <summary>The template of the cells' tooltips (149's collaboration grid); held: the stand-in grid shows none.</summary>
+        public DataTemplate ToolTipTemplate { get; set; }
+
         public static readonly DependencyProperty HeaderProperty =
             DependencyProperty.Register("Header", typeof(object), typeof(GridViewColumn));
         public static readonly DependencyProperty WidthProperty =
@@ -659,6 +662,9 @@ namespace Telerik.Windows.Controls.GridView
         public GridViewCellInfo CurrentCellInfo { get; set; }
 
         public Style RowStyle { get { return ItemContainerStyle; } set { ItemContainerStyle = value; } }
+
+        /// <summary>The style of every other row (149's macro items set it to the row style); held: the stand-in draws rows alike.</summary>
+        public Style AlternateRowStyle { get; set; }
 
         /// <summary>Holds the view's refreshes until the returned object is disposed.</summary>
         public IDisposable DeferRefresh() { return base.Items.DeferRefresh(); }

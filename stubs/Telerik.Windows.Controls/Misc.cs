@@ -1,7 +1,8 @@
 // Stand-ins for more of Telerik's WPF controls that Core.UI (109) names: the busy indicator, the progress bar,
 // the image editor's bitmap and JPEG provider (read and written through WPF's JPEG codec),
 // the localization manager, the docking control with its panes and tool windows, the animation manager, and (for
-// Ixrerio.UI.Low, 157) the ribbon backstage with its items, a separator and MathUtilities' range check; (for 149) a pie chart.
+// Ixrerio.UI.Low, 157) the ribbon backstage with its items, a separator and MathUtilities' range check; (for 149) a pie chart
+// and the image editor that rotates the image pad's picture.
 // Each is the nearest plain WPF control, with only the members that code sets or overrides.
 using System;
 using System.Collections.Generic;
@@ -420,4 +421,22 @@ namespace Telerik.Windows.Controls
     }
     /// <summary>A pie chart (149's claim dashboard): a plain Control; its series are not drawn.</summary>
     public class RadPieChart : Control { }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>The image editor (149's image pad rotates its picture through one): a plain Control holding the image;
+    /// Rotate turns it through WPF's TransformedBitmap.</summary>
+    public class RadImageEditor : Control
+    {
+        public Telerik.Windows.Media.Imaging.RadBitmap Image { get; set; }
+
+        /// <summary>Turns the image clockwise by the degrees (a multiple of 90).</summary>
+        public void Rotate(double degrees)
+        {
+            if (Image == null) return;
+            var rotated = new System.Windows.Media.Imaging.TransformedBitmap(Image.Bitmap, new System.Windows.Media.RotateTransform(degrees));
+            Image = new Telerik.Windows.Media.Imaging.RadBitmap(rotated);
+        }
+    }
 }

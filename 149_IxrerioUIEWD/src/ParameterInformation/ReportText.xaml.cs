@@ -60,11 +60,11 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             if (presenter != null)
             {
                 presenter.OpenCompanyHeaderSmartList -= OpenCompanyHeaderSmartList;
-#if false // The dialogs stay out: 100's EBRCBDocSLView and 028's RtfEditorDialogView wait on 028's RtfEditorControl, 089's ModelStatementSLDialogView has no XAML.
+#if false // 089's ModelStatementSLDialogView has no XAML (089 leaves it out).
                 presenter.ShowStatementSmartList -= ShowStatementSmartList;
+#endif
                 presenter.ShowRtfEditor -= ShowRtfEditor;
                 presenter.ShowEBRCBSmartList -= ShowEBRCBSL;
-#endif
                 presenter.ShowYesNo -= OnShowYesNo;
 
                 // Only the most recent company header dialog is tracked, so only its Closed
@@ -93,11 +93,11 @@ namespace Ixrerio.UI.EWD.ParameterInformation
         public void Initialize(ReportTextPresenter presenter)
         {
             presenter.OpenCompanyHeaderSmartList += OpenCompanyHeaderSmartList;
-#if false // The dialogs stay out: 100's EBRCBDocSLView and 028's RtfEditorDialogView wait on 028's RtfEditorControl, 089's ModelStatementSLDialogView has no XAML.
+#if false // 089's ModelStatementSLDialogView has no XAML (089 leaves it out).
             presenter.ShowStatementSmartList += ShowStatementSmartList;
+#endif
             presenter.ShowRtfEditor += ShowRtfEditor;
             presenter.ShowEBRCBSmartList += ShowEBRCBSL;
-#endif
             presenter.ShowYesNo += OnShowYesNo;
 
             DataContext = presenter;
@@ -122,7 +122,6 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             }
         }
 
-#if false // The dialogs stay out: 100's EBRCBDocSLView and 028's RtfEditorDialogView wait on 028's RtfEditorControl, 089's ModelStatementSLDialogView has no XAML.
         private void ShowEBRCBSL(EBRCBDocSLPresenter ebrcbDocSlPresenter)
         {
             EBRCBDocSLView _ebrcdVew = new EBRCBDocSLView();
@@ -139,6 +138,7 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             dialog.ShowDialog();
         }
 
+#if false // 089's ModelStatementSLDialogView has no XAML (089 leaves it out).
         private void ShowStatementSmartList(ModelStatementSLDialogPresenter statementSlPresenter)
         {
             var dialog = new ModelStatementSLDialogView();

@@ -107,12 +107,10 @@ namespace Ixrerio.UI.EWD.XactContents
 
 		private void ShowNotesDialog(NotesEditorPresenter presenter)
 		{
-#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
 			var notesEditorView = new NotesEditorView();
 			notesEditorView.Initialize(presenter);
 			notesEditorView.SetOwnerControl(this);
 			notesEditorView.ShowDialog();
-#endif
 		}
 
 		private void OpenItemDefGraphicForm(ItemDefGraphicFormPresenter presenter)

@@ -6,9 +6,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
+using Core.Busi.VelmeRo;
 using Core.Busi.XactNet;
 using Core.Data;
 using Core.Interface.ITables;
+using Core.MP.VelmeRo.Model;
 using Core.MP.XactNet.Model;
 using Core.Sys;
 using Core.Sys.MVVM;
@@ -156,13 +158,13 @@ namespace Ixrerio.UI.EWD.XactContents.Collaboration
           var connectParams = new ConnectParams(
             new ConnectionParams(
               new ProtocolParams(
-                LicenseStyleEnum.None,
-                RegisterStyleEnum.None,
+                LicenseStyleEnum.Skip,
+                RegisterStyleEnum.Skip,
                 InventoryStyleEnum.Skip,
                 UploadDownloadStyleEnum.Normal),
               OutboxFlagEnum.All,
               RequestForUsersEnum.All,
-              SmartObjectTypeEnum.None,
+              Core.Interface.ITables.SmartObjectTypeEnum.None,
               ""),
             ClientStyleEnum.Wpf,
             false,

@@ -78,9 +78,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
         private InventoryGridViewModel _viewModel;
         private bool _updatingSelectionProgramatically = false;
         private bool _isCurrentlyVisible;
-#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
         private NotesEditorView _notesView;
-#endif
 
         /// <summary>
         /// Registered with GridViewDataColumn as owner so it can be set on any grid column in XAML.
@@ -752,16 +750,13 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 
         private void ShowNotesDialog([NotNull] NotesEditorPresenter presenter)
         {
-#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
             _notesView = new NotesEditorView();
             _notesView.Closed += OnNotesClosedReturnFocusToNoteColumn;
             _notesView.Initialize(presenter);
             _notesView.SetOwnerControl(this);
             _notesView.ShowDialog();
-#endif
         }
 
-#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
         /// <summary>
         /// The handler removes itself so the dialog instance stored in _notesView is not kept
         /// referenced by its own Closed event.
@@ -773,7 +768,6 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             // Restore focus to the notes column (since Notes is the only place the popup window can be shown).
             _grid.Focus();
         }
-#endif
 
         private void ItemCount()
         {

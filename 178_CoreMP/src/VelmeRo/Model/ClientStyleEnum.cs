@@ -15,5 +15,7 @@ namespace Core.MP.VelmeRo.Model
 		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
 		CommandCenter,
 		// Named by 107 (Ixrerio.App.Helper: the latch and first-time licence connections), which no version of the enum held; added at the end, no number moved.
-		WrongPassword, SimpleLicenseWorkflow}
+		WrongPassword, SimpleLicenseWorkflow,
+		// Named by 149 (Ixrerio.UI.EWD: the contents collaboration's connection), which no version of the enum held; added at the end, no number moved.
+		Wpf}
 }
