@@ -288,13 +288,9 @@ namespace Ixrerio.App.Helper {
 #if false // 002 leaves OfficeTemplateToolboxView out.
       _presenter.ShowOfficeTemplateEvent += OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
 #endif
-#if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent += OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
-#endif
       _presenter.ShowActivityDaycardEvent += OpenDialog<EvvezoDayCardModel, EvvezoDayCardView, EvvezoDayCardPresenter>;
-#if false // 100 leaves EBRCBSettingsView out.
       _presenter.ShowEBRCBEvent += OpenDialog<EBRCBSettingsModel, EBRCBSettingsView, EBRCBSettingsPresenter>;
-#endif
 
 
       _presenter.YesNoQuestion += AskYesNoQuestion;
@@ -376,13 +372,9 @@ namespace Ixrerio.App.Helper {
 #if false // 002 leaves OfficeTemplateToolboxView out.
       _presenter.ShowOfficeTemplateEvent -= OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
 #endif
-#if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent -= OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
-#endif
       _presenter.ShowSignatureCapture -= OpenDialog<SignatureCaptureDialogModel, SignatureCaptureDialogView, SignatureCaptureDialogPresenter>;
-#if false // 100 leaves EBRCBSettingsView out.
       _presenter.ShowEBRCBEvent -= OpenDialog<EBRCBSettingsModel, EBRCBSettingsView, EBRCBSettingsPresenter>;
-#endif
       _presenter.CleanUpEvent -= DoCleanUp;
 
       _presenter.YesNoQuestion -= AskYesNoQuestion;

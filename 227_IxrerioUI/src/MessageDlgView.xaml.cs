@@ -70,7 +70,7 @@ namespace Ixrerio.UI {
 		#endregion
 
 		#region Rtf Editor control related behavior
-		void ShowMessageTemplateSLView( Ixrerio.MP.XactNet.Presenter.MessageTemplateSLPresenter presenter ) {
+		void ShowMessageTemplateSLView( MessageTemplateSLPresenter presenter ) {
 			if ( presenter == null ) { return; }
 
 			// The template body replaces the message text only when the picker closed with a
@@ -87,7 +87,7 @@ namespace Ixrerio.UI {
 			view.ShowDialog();
 		}
 
-		void ShowMessageTemplateDlgView( Ixrerio.MP.XactNet.Presenter.MessageTemplatePresenter presenter ) {
+		void ShowMessageTemplateDlgView( MessageTemplatePresenter presenter ) {
 			if ( presenter == null ) { return; }
 
 			MessageTemplateDlgView view = new MessageTemplateDlgView();

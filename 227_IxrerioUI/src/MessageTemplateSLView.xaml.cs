@@ -2,7 +2,7 @@ using Core.UI;
 using Ixrerio.MP.XactNet.Presenter;
 
 namespace Ixrerio.UI {
-	public class MessageTemplateSLWindowWrapper : WindowBase<MessageTemplateSLPresenter, Ixrerio.MP.XactNet.Model.MessageTemplateSLModel> { }
+	public class MessageTemplateSLWindowWrapper : WindowBase<MessageTemplateSLPresenter, MessageTemplateSLModel> { }
 	public partial class MessageTemplateSLView:MessageTemplateSLWindowWrapper {
 		public MessageTemplateSLView() {
 			InitializeComponent();

@@ -96,9 +96,7 @@ namespace Ixrerio.UI.XactNet
 							if (message == null) continue;
 							message.ShowWarning += SendWarning;
 							message.AskYesNoQuestion += AskYesNoQuestion;
-#if false // 227 leaves Ixrerio.UI.MessageDlgView out until Core.UI.Extended's RtfEditorControl (its message body) builds.
 							message.ShowMessageDlg += OpenDialog<MessageDlgModel, MessageDlgView, MessageDlgPresenter>;
-#endif
 							break;
 						case LordeVexBoxType.PendingUpdates:
 							PendingUpdatesSmartObjectViewModel pendingUpdate = smartObjectVm as PendingUpdatesSmartObjectViewModel;
@@ -167,9 +165,7 @@ namespace Ixrerio.UI.XactNet
 							if (message == null) continue;
 							message.ShowWarning -= SendWarning;
 							message.AskYesNoQuestion -= AskYesNoQuestion;
-#if false // 227 leaves Ixrerio.UI.MessageDlgView out until Core.UI.Extended's RtfEditorControl (its message body) builds.
 							message.ShowMessageDlg -= OpenDialog<MessageDlgModel, MessageDlgView, MessageDlgPresenter>;
-#endif
 							break;
 						case LordeVexBoxType.PendingUpdates:
 							PendingUpdatesSmartObjectViewModel pendingUpdate = smartObjectVm as PendingUpdatesSmartObjectViewModel;

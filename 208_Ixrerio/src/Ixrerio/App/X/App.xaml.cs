@@ -123,11 +123,11 @@ namespace Ixrerio.App.X
         {
             if (!ApplicationData.Silent)
             {
-#if false // Telerik's Windows8 palettes are not in the Telerik stand-in, and 028 leaves RtfEditorControl out.
+#if false // Telerik's Windows8 palettes are not in the Telerik stand-in.
                 Windows8Palette.Palette.Freeze();
                 Windows8TouchPalette.Palette.Freeze();
-                RtfEditorControl.SatisfyImports();
 #endif
+                RtfEditorControl.SatisfyImports();
             }
         }
 
