@@ -6,6 +6,7 @@
 // the next match in the box. Every command goes through OnCommandExecuting first (a keyboard paste too). Spell checking
 // is only a flag: the spell checker and its dialog are plain stand-ins.
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -18,7 +19,7 @@ using Telerik.Windows.Documents.RichTextBoxCommands;
 namespace Telerik.Windows.Controls
 {
     /// <summary>A WPF RichTextBox with Telerik's document, commands and dialogs.</summary>
-    public class RadRichTextBox : RichTextBox
+    public class RadRichTextBox : RichTextBox, IDocumentHost
     {
         public static readonly DependencyProperty IsSpellCheckingEnabledProperty =
             DependencyProperty.Register("IsSpellCheckingEnabled", typeof(bool), typeof(RadRichTextBox),
@@ -148,6 +149,32 @@ namespace Telerik.Windows.Controls
             try { command.Execute(null, this); }
             finally { _nativeCommand = false; }
         }
+
+        // The document's side of the box: its paragraphs, caret, selection and undo are the WPF box's.
+        IEnumerable<string> IDocumentHost.ReadParagraphs()
+        {
+            foreach (System.Windows.Documents.Block block in base.Document.Blocks)
+                yield return new TextRange(block.ContentStart, block.ContentEnd).Text;
+        }
+
+        void IDocumentHost.MoveCaret(int step)
+        {
+            TextPointer next = CaretPosition.GetNextInsertionPosition(step < 0 ? LogicalDirection.Backward : LogicalDirection.Forward);
+            if (next != null)
+                CaretPosition = next;
+        }
+
+        void IDocumentHost.MoveCaretToStart() { CaretPosition = base.Document.ContentStart.GetInsertionPosition(LogicalDirection.Forward); }
+
+        void IDocumentHost.MoveCaretToEnd() { CaretPosition = base.Document.ContentEnd.GetInsertionPosition(LogicalDirection.Backward); }
+
+        object IDocumentHost.MarkCaret() { return CaretPosition.GetPositionAtOffset(0, LogicalDirection.Forward); }
+
+        void IDocumentHost.SelectFrom(object mark) { Selection.Select((TextPointer)mark, CaretPosition); }
+
+        bool IDocumentHost.IsSelectionEmpty { get { return Selection.IsEmpty; } }
+
+        string IDocumentHost.SelectedText { get { return Selection.Text; } }
 
         /// <summary>A keyboard paste goes through the paste command, as Telerik's does.</summary>
         private void OnPreviewExecuted(object sender, ExecutedRoutedEventArgs e)

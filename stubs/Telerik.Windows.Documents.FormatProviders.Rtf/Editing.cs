@@ -1,17 +1,17 @@
 // More of the Telerik document stand-in, for the rich text box's stand-in (RadRichTextBox in Telerik.Windows.Controls)
-// and Core.UI.Extended's RtfEditorControl (028): a document shown in a rich text box (a WPF RichTextBox) reads its
-// paragraphs from the box, and its caret position, selection and undo history are the box's; a fragment is a
-// document's or a selection's text, inserted at the caret; ClipboardEx gives the clipboard's text as a document; the
-// span colours and font, an element's parent and children, and the paragraph spacing and page margin the editor sets.
+// and Core.UI.Extended's RtfEditorControl (028): a document shown in a rich text box reads its paragraphs from the box,
+// and its caret position, selection and undo history are the box's (the box is the document's IDocumentHost, so no
+// WPF control type stands in the document's fields and the document loads where WPF does not, as under Mono); a
+// fragment is a document's or a selection's text, inserted at the caret; ClipboardEx gives the clipboard's text as a
+// document; the span colours and font, an element's parent and children, and the paragraph spacing and page margin
+// the editor sets.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using System.Windows.Documents;
 using System.Windows.Media;
 using Telerik.Windows.Documents.Model;
-using WpfRichTextBox = System.Windows.Controls.RichTextBox;
 
 namespace Telerik.Windows.Documents.Model
 {
@@ -21,7 +21,7 @@ namespace Telerik.Windows.Documents.Model
         private Telerik.Windows.Documents.Selection.DocumentSelection _selection;
 
         /// <summary>The rich text box that shows the document (set by the box), or null.</summary>
-        internal WpfRichTextBox Box { get; set; }
+        internal IDocumentHost Box { get; set; }
 
         /// <summary>The space after each paragraph, applied when the document is shown in a box.</summary>
         public double ParagraphDefaultSpacingAfter { get; set; } = 12;
@@ -41,11 +41,38 @@ namespace Telerik.Windows.Documents.Model
         /// <summary>What can be undone and redone: the box's undo stack.</summary>
         public DocumentHistory History { get { return new DocumentHistory(this); } }
 
-        private static IEnumerable<string> ReadParagraphs(WpfRichTextBox box)
+        private static IEnumerable<string> ReadParagraphs(IDocumentHost box)
         {
-            foreach (System.Windows.Documents.Block block in box.Document.Blocks)
-                yield return new TextRange(block.ContentStart, block.ContentEnd).Text;
+            return box.ReadParagraphs();
         }
+    }
+
+    /// <summary>What a rich text box does for the document it shows.</summary>
+    internal interface IDocumentHost
+    {
+        /// <summary>The text of each paragraph of the box.</summary>
+        IEnumerable<string> ReadParagraphs();
+
+        /// <summary>Moves the caret one position forward (1) or back (-1).</summary>
+        void MoveCaret(int step);
+
+        void MoveCaretToStart();
+
+        void MoveCaretToEnd();
+
+        /// <summary>A mark of where the caret stands.</summary>
+        object MarkCaret();
+
+        /// <summary>Selects from the mark to the caret.</summary>
+        void SelectFrom(object mark);
+
+        bool IsSelectionEmpty { get; }
+
+        string SelectedText { get; }
+
+        bool CanUndo { get; }
+
+        bool CanRedo { get; }
     }
 
     /// <summary>What can be undone and redone in a document.</summary>
@@ -126,20 +153,17 @@ namespace Telerik.Windows.Documents
 
         internal DocumentPosition(RadDocument document) { _document = document; }
 
-        /// <summary>Where the position stands in the box's document.</summary>
-        internal TextPointer Pointer { get { return _document.Box != null ? _document.Box.CaretPosition : null; } }
-
         /// <summary>Where the position stands in a document no box shows (characters from the start).</summary>
         internal int Offset { get { return _offset; } }
 
-        public void MoveToPrevious() { Move(LogicalDirection.Backward); }
+        public void MoveToPrevious() { Move(-1); }
 
-        public void MoveToNext() { Move(LogicalDirection.Forward); }
+        public void MoveToNext() { Move(1); }
 
         public void MoveToFirstPositionInDocument()
         {
             if (_document.Box != null)
-                _document.Box.CaretPosition = _document.Box.Document.ContentStart.GetInsertionPosition(LogicalDirection.Forward);
+                _document.Box.MoveCaretToStart();
             else
                 _offset = 0;
         }
@@ -147,21 +171,17 @@ namespace Telerik.Windows.Documents
         public void MoveToLastPositionInDocument()
         {
             if (_document.Box != null)
-                _document.Box.CaretPosition = _document.Box.Document.ContentEnd.GetInsertionPosition(LogicalDirection.Backward);
+                _document.Box.MoveCaretToEnd();
             else
                 _offset = _document.GetText().Length;
         }
 
-        private void Move(LogicalDirection direction)
+        private void Move(int step)
         {
             if (_document.Box != null)
-            {
-                TextPointer next = _document.Box.CaretPosition.GetNextInsertionPosition(direction);
-                if (next != null)
-                    _document.Box.CaretPosition = next;
-            }
+                _document.Box.MoveCaret(step);
             else
-                _offset = Math.Max(0, Math.Min(_document.GetText().Length, _offset + (direction == LogicalDirection.Forward ? 1 : -1)));
+                _offset = Math.Max(0, Math.Min(_document.GetText().Length, _offset + step));
         }
     }
 }
@@ -170,14 +190,14 @@ namespace Telerik.Windows.Documents.Selection
 {
     public partial class DocumentSelection
     {
-        private TextPointer _anchor;
+        private object _anchor;
         private int? _start;
         private int? _end;
 
         /// <summary>True when nothing is selected.</summary>
         public bool IsEmpty
         {
-            get { return Box != null ? Box.Selection.IsEmpty : string.IsNullOrEmpty(GetSelectedText()); }
+            get { return Box != null ? Box.IsSelectionEmpty : string.IsNullOrEmpty(GetSelectedText()); }
         }
 
         /// <summary>Starts the selection at the position (nothing is selected yet).</summary>
@@ -186,28 +206,28 @@ namespace Telerik.Windows.Documents.Selection
             _all = false;
             if (Box != null)
             {
-                _anchor = position.Pointer;
-                Box.Selection.Select(_anchor, _anchor);
+                _anchor = Box.MarkCaret();
+                Box.SelectFrom(_anchor);
             }
             else
                 _start = _end = position.Offset;
         }
 
-        /// <summary>Selects from the start set last to the position.</summary>
+        /// <summary>Selects from the start set last to the position (a shown document's position is the caret).</summary>
         public void AddSelectionEnd(DocumentPosition position)
         {
             if (Box != null)
-                Box.Selection.Select(_anchor ?? Box.Selection.Start, position.Pointer);
+                Box.SelectFrom(_anchor ?? Box.MarkCaret());
             else
                 _end = position.Offset;
         }
 
-        private WpfRichTextBox Box { get { return _document.Box; } }
+        private IDocumentHost Box { get { return _document.Box; } }
 
         private string GetRangeText()
         {
             if (Box != null)
-                return Box.Selection.Text;
+                return Box.SelectedText;
             if (_start == null || _end == null)
                 return string.Empty;
             string text = _document.GetText();

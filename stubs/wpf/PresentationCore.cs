@@ -95,6 +95,12 @@ namespace System.Windows.Media
         public byte A, R, G, B;
     }
 
+    // The type of the document model's Span.FontFamily (the RTF stand-in's spans, which the RTF editor restyles on a
+    // paste): with it the spans load under Mono.
+    public class FontFamily
+    {
+    }
+
     public sealed class Colors
     {
         public static Color Transparent { get { return new Color { A = 0, R = 0xFF, G = 0xFF, B = 0xFF }; } }
