@@ -280,13 +280,9 @@ namespace Ixrerio.App.Helper {
       _presenter.AdminLoginEvent += OpenDialog<AdminLoginDialogModel, AdminLoginDialogView, AdminLoginDialogPresenter>;
       _presenter.ShowDebuggingFormEvent += ShowDebuggingForm;
       _presenter.ShowOfficeTemplateEvent += OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
-#if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent += OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
-#endif
       _presenter.ShowActivityDaycardEvent += OpenDialog<EvvezoDayCardModel, EvvezoDayCardView, EvvezoDayCardPresenter>;
-#if false // 100 leaves EBRCBSettingsView out.
       _presenter.ShowEBRCBEvent += OpenDialog<EBRCBSettingsModel, EBRCBSettingsView, EBRCBSettingsPresenter>;
-#endif
 
 
       _presenter.YesNoQuestion += AskYesNoQuestion;
@@ -360,13 +356,9 @@ namespace Ixrerio.App.Helper {
       // This removes a recycle-bin handler on the project center presenter.
       _presenter.ProjectCenterPresenter.ShowRecycleBinEvent -= OpenDialog<RecycleBinSLModel, RecycleBinSLView, RecycleBinSLPresenter>;
       _presenter.ShowOfficeTemplateEvent -= OpenDialog<OfficeTemplateToolboxModel, OfficeTemplateToolboxView, OfficeTemplateToolboxPresenter>;
-#if false // 227 leaves ActivityCalendarDialogView out (Core.UI.Extended's RtfEditorControl).
       _presenter.ShowActivityCalendarEvent -= OpenDialog<ActivityCalendarDialogModel, ActivityCalendarDialogView, ActivityCalendarDialogPresenter>;
-#endif
       _presenter.ShowSignatureCapture -= OpenDialog<SignatureCaptureDialogModel, SignatureCaptureDialogView, SignatureCaptureDialogPresenter>;
-#if false // 100 leaves EBRCBSettingsView out.
       _presenter.ShowEBRCBEvent -= OpenDialog<EBRCBSettingsModel, EBRCBSettingsView, EBRCBSettingsPresenter>;
-#endif
       _presenter.CleanUpEvent -= DoCleanUp;
 
       _presenter.YesNoQuestion -= AskYesNoQuestion;

@@ -29,6 +29,16 @@ namespace System.Windows
     {
     }
 
+    // The type of Core.MP's SmartListColumn.TextAlignment (the columns the claim manager's activity diary lists): with
+    // it the smart-list models load under Mono. WPF's values.
+    public enum TextAlignment
+    {
+        Left,
+        Right,
+        Center,
+        Justify,
+    }
+
     // The type of Core.Sys's ContextMenuController._headerFontWeight (the menus the project list makes in its
     // constructor) and of the document model's spans, which the PDF stand-in reads: WPF's OpenType weights.
     public struct FontWeight
@@ -98,6 +108,12 @@ namespace System.Windows.Media
     public struct Color
     {
         public byte A, R, G, B;
+    }
+
+    // The type of the document model's Span.FontFamily (the RTF stand-in's spans, which the RTF editor restyles on a
+    // paste): with it the spans load under Mono.
+    public class FontFamily
+    {
     }
 
     public sealed class Colors
