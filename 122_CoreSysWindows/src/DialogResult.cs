@@ -124,6 +124,8 @@ namespace Core.Sys.Windows
         Login_LoginView_MissingWritePermissions,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         NeedToAutoFillRequiredInfo,
+        // Named by 149's SketchValbenixItemsActionView, which no version of the enum held; added at the end.
+        Yes,
     }
 
     /// <summary>

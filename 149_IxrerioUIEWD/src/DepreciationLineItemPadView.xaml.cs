@@ -40,9 +40,7 @@ namespace Ixrerio.UI.EWD
 		{
 			// This pad is used with the DepreciationEditPresenter
 			// This presenter (which is populated by its child presenters) is tied to the xaml for this control
-#if false // AgeEditView stays out: its XAML is in no part.
 			_ageEditView.Initialize(presenter.AgeEditPresenter);
-#endif
 			_calcBoxViewAmount.Initialize(presenter.AmountCalcBoxPresenter);
 			_calcBoxViewPercent.Initialize(presenter.PercentCalcBoxPresenter);
 			DataContext = _presenter = presenter;
@@ -53,9 +51,7 @@ namespace Ixrerio.UI.EWD
 
             // custom callback for the age edit control
 
-#if false // AgeEditView stays out: its XAML is in no part.
             _ageEditView.FinishedEdit = this.CloseAgeEditDropDown;
-#endif
 
             // Selecting all text on focus means typing replaces the whole age instead of inserting
             // into it.
@@ -88,14 +84,11 @@ namespace Ixrerio.UI.EWD
                 _presenter.AgeEditPresenter.AgeChanged -= AgeChanged;
             }
             _deprAgeEditor.LostFocus -= AgeEditorLostFocus;
-#if false // AgeEditView stays out: its XAML is in no part.
             _ageEditView.FinishedEdit = null;
-#endif
             _tbAge.GotFocus -= OnAgeFocused;
             base.CleanUpControl();
         }
 
-#if false // AgeEditView stays out: its XAML is in no part.
 		private void OnDropDownOpened(object sender, RoutedEventArgs e)
 		{
 			// syncronize the values for age and the age editor to start
@@ -124,7 +117,6 @@ namespace Ixrerio.UI.EWD
 			_ageEditView.Focus();
 
 		}
-#endif
 
         private void OnAgeFocused(object sender, RoutedEventArgs e)
         {
@@ -159,12 +151,8 @@ namespace Ixrerio.UI.EWD
         {
             // The drop-down closes only when focus has left both the button and the age editor.
             // Moving focus into the editor therefore keeps it open.
-#if false // AgeEditView stays out: its XAML is in no part.
             bool bfocus = _deprAgeEditor.IsKeyboardFocusWithin ||
                                _ageEditView.IsKeyboardFocusWithin;
-#else
-            bool bfocus = _deprAgeEditor.IsKeyboardFocusWithin;
-#endif
             if (!bfocus)
             {
                 _deprAgeEditor.IsOpen = false;

@@ -518,11 +518,9 @@ namespace Ixrerio.UI.EWD
 
         private void ShowItemsInMinimum(object sender, RadRoutedEventArgs e)
         {
-#if false // ItemsInLaborMinSmartList's XAML is in no part.
             ItemsInLaborMinSmartList smartList = new ItemsInLaborMinSmartList();
             smartList.Initialize(_presenter.GetItemsInLaborMinViewModel(_laborMinimumsGrid.SelectedItems[0] as LaborMinimumsRow));
             smartList.ShowDialog();
-#endif
         }
 
         private void LaborMinimumsGrid_DataLoaded(object sender, EventArgs e)

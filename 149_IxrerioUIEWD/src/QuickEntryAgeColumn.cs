@@ -45,10 +45,8 @@ namespace Ixrerio.UI.EWD
             this._editTextBox = this.GetBasicEditTextBox(DisplayTextBindingPath, quickEntryModifyRow, @"^[0-9]*([.,]?[0-9]*)?$");
             this._editTextBox.Height = 23.0;
 
-#if false // AgeEditView stays out: its XAML is in no part.
             AgeEditView editView = new AgeEditView();
             editView.FinishedEdit = new Action(CloseAgeEditDropDown);
-#endif
 
             _ageEditPresenter = (AgeEditPresenter)_rowUnderEdit.GetPresenter(LinPresenters.Age);
             // Removing before adding keeps repeated edits from stacking handlers; a new delegate
@@ -56,16 +54,12 @@ namespace Ixrerio.UI.EWD
             _ageEditPresenter.AgeChanged -= new Action<double>(AgeChanged);
             _ageEditPresenter.AgeChanged += new Action<double>(AgeChanged);
 
-#if false // AgeEditView stays out: its XAML is in no part.
             editView.Initialize(_ageEditPresenter);
-#endif
 
             this._editButton = new RadDropDownButton()
             {
                 Content = _editTextBox,
-#if false // AgeEditView stays out: its XAML is in no part.
                 DropDownContent = editView,
-#endif
                 IsOpen = true,
                 KeepOpen = true
             };
@@ -117,14 +111,12 @@ namespace Ixrerio.UI.EWD
                     _ageEditPresenter.AgeChanged -= new Action<double>(AgeChanged);
                 }
 
-#if false // AgeEditView stays out: its XAML is in no part.
                 AgeEditView editView = _editButton != null ? _editButton.DropDownContent as AgeEditView : null;
                 if (editView != null)
                 {
                     // Clears the view's callback so it no longer refers to this column.
                     editView.FinishedEdit = null;
                 }
-#endif
 
                 if (_editButton != null)
                 {

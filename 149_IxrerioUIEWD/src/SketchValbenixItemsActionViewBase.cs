@@ -541,16 +541,12 @@ namespace Ixrerio.UI.EWD
             // box.
             agePresenter.AgeChanged += (newAge) => editTextBox.Text = (newAge > 0 ? newAge : 0).ToString(System.Globalization.CultureInfo.CurrentCulture);
 
-#if false // AgeEditView stays out: its XAML is in no part.
             AgeEditView ageEditView = new AgeEditView();
             ageEditView.Initialize(agePresenter);
-#endif
 
             ageDropdown.QuestionName = questionName;
             ageDropdown.Content = editTextBox;
-#if false // AgeEditView stays out: its XAML is in no part.
             ageDropdown.DropDownContent = ageEditView;
-#endif
 
             // Closing the picker sends whatever the text box holds, whether it was typed or
             // picked.

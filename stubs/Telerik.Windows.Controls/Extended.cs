@@ -236,15 +236,26 @@ namespace Telerik.Windows.Controls
     /// <summary>A TreeView that reports selection as a Selector does and finds items by their header path.</summary>
     public class RadTreeView : TreeView
     {
-        /// <summary>Settable, as Telerik's: setting an item (or its container) selects it (042's preference and flooring trees).</summary>
+        /// <summary>Settable, as Telerik's: setting an item (or its container) selects it (042's preference and flooring trees);
+        /// bindable both ways, the tree's own selection written back (149's reference search binds its topic).</summary>
+        public static readonly new DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object),
+            typeof(RadTreeView), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
+                (d, e) => ((RadTreeView)d).Select(e.NewValue)));
+
         public new object SelectedItem
         {
             get { return base.SelectedItem; }
             set
             {
-                var container = value as TreeViewItem ?? ItemContainerGenerator.ContainerFromItem(value) as TreeViewItem;
-                if (container != null) container.IsSelected = true;
+                SetValue(SelectedItemProperty, value);
+                Select(value);
             }
+        }
+
+        private void Select(object value)
+        {
+            var container = value as TreeViewItem ?? ItemContainerGenerator.ContainerFromItem(value) as TreeViewItem;
+            if (container != null) container.IsSelected = true;
         }
 
         public static readonly RoutedEvent SelectionChangedEvent =
@@ -369,6 +380,7 @@ namespace Telerik.Windows.Controls
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {
             base.OnSelectedItemChanged(e);
+            SetCurrentValue(SelectedItemProperty, e.NewValue);
             RaiseEvent(new SelectionChangedEventArgs(SelectionChangedEvent,
                 e.OldValue == null ? new object[0] : new[] { e.OldValue },
                 e.NewValue == null ? new object[0] : new[] { e.NewValue }));

@@ -51,9 +51,7 @@ namespace Ixrerio.UI.EWD.AdminInfoViews
             // Child controls get their sub-presenters before Initialized, so they are ready before
             // the presenter starts.
             _mortgageeCtrl.Initialize(_presenter.MortPresenter);
-#if false // LossPayeeCtrlView stays out: its XAML is in no part.
             _lossPayeeCtrl.Initialize(_presenter.LossPresenter);
-#endif
             _presenter.Initialized();
         }
 
@@ -88,9 +86,7 @@ namespace Ixrerio.UI.EWD.AdminInfoViews
             // Refresh runs with no null check, so calling it after CleanUpControl throws.
             _presenter.ReloadData();
             _mortgageeCtrl.Refresh();
-#if false // LossPayeeCtrlView stays out: its XAML is in no part.
             _lossPayeeCtrl.Refresh();
-#endif
         }
 
         #endregion Core.Sys.IRefresh

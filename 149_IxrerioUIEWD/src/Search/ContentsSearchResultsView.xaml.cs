@@ -180,14 +180,12 @@ namespace Ixrerio.UI.EWD.Search
         public void OnShowMatchingVendorItems(VendorItemSelectionViewModel presenter)
         {
             // Modal and owned by this control's window, like the item information dialog.
-#if false // VendorItemSelectionView stays out: its XAML is in no part.
             var window = new VendorItemSelectionView();
 
             window.Initialize(presenter);
             window.SetOwner(this);
 
             window.ShowDialog();
-#endif
         }
         #endregion OnShowMatchingVendorItems(VendorItemSelectionViewModel presenter)
 

@@ -42,13 +42,9 @@ namespace Ixrerio.UI.EWD.Search
             _searchBreadCrumb.Initialize(_viewModel.SearchBreadCrumbControlViewModel);
             _searchHomeControl.Initialize(_viewModel.SearchHomeControlViewModel);
             _searchPricelist.Initialize(_viewModel.SearchPriceListControlViewModel);
-#if false // SearchSRControlView stays out: its XAML is in no part.
             _searchSR.Initialize(_viewModel.SearchSRControlViewModel);
-#endif
             _searchContents.Initialize(_viewModel.ContentsSearchResultsViewModel);
-#if false // SearchVendorItemsView stays out: its XAML is in no part.
             _searchVendorItems.Initialize(_viewModel.VendorItemsViewModel);
-#endif
             // SearchContent lives on this view, not on the view model, so the content control
             // binds to this view instead of inheriting the pad's DataContext.
             _contentControl.DataContext = this;
@@ -165,11 +161,9 @@ namespace Ixrerio.UI.EWD.Search
                     content = GetSearchPriceListItemsView(type, viewModel as SearchPriceListItemsViewModel);
                     break;
 
-#if false // SearchReferenceListControlView stays out: its XAML is in no part.
                 case SearchPath.Reference:
                     content = GetSearchReferenceListControlView(type, viewModel as SearchReferenceListControlViewModel);
                     break;
-#endif
 
                 case SearchPath.MIL:
                 case SearchPath.Dept:
@@ -230,7 +224,6 @@ namespace Ixrerio.UI.EWD.Search
             return view;
         }
 
-#if false // SearchReferenceListControlView stays out: its XAML is in no part.
         private SearchReferenceListControlView GetSearchReferenceListControlView(SearchPath type, [NotNull] SearchReferenceListControlViewModel viewModel)
         {
             SearchReferenceListControlView view;
@@ -250,7 +243,6 @@ namespace Ixrerio.UI.EWD.Search
 
             return view;
         }
-#endif
 
         public event EventHandler RefSearchWindowClosing;
 

@@ -55,7 +55,7 @@ namespace Ixrerio.UI.EWD.Search
 
             // Restores the size saved by OnClosing under the same dialog id, so both calls must
             // use the same id and document.
-            this.RestoreWindowInfoFromDoc(DialogIDEnum.SearchReference, ((ICoreState)this._presenter.XM8State).DialogsDoc);
+            this.RestoreWindowInfoFromDoc(DialogIDEnum.ReferenceSearch, ((ICoreState)this._presenter.XM8State).DialogsDoc);
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace Ixrerio.UI.EWD.Search
         {
             // Unhooked first so that the size is saved only once per window.
             this.Closing -= OnClosing;
-            this.SaveWindowSizeToDoc(DialogIDEnum.SearchReference, ((ICoreState)this._presenter.XM8State).DialogsDoc);
+            this.SaveWindowSizeToDoc(DialogIDEnum.ReferenceSearch, ((ICoreState)this._presenter.XM8State).DialogsDoc);
 
             this._presenter.CompactModeChanged -= this.OnCompactModeChanged;
             this._presenter.OpenItemInfo -= this.OpenEstimateItemInfoDialog;

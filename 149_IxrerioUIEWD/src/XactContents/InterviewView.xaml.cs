@@ -91,16 +91,14 @@ namespace Ixrerio.UI.EWD.XactContents
             RegisterForMessages();
             // The child views are initialized only when these controls exist. Without that, none
             // of them get a view model.
-            if (Inventory != null && _searchItem != null && _vendorResults != null && _combinedResults != null)
+            if (Inventory != null && _searchItem != null && _vendorResults != null && _combinedResults != null && _generalQuoteResults != null)
             {
                 Inventory.Initialize(_viewModel.InventoryGridViewModel);
                 _searchItem.Initialize(_viewModel.SearchItemDescriptionViewModel);
                 _vendorResults.Initialize(_viewModel.VendorItemsResultsViewModel);
                 _combinedResults.Initialize(_viewModel.CombinedResultsViewModel);
-#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
                 _generalQuoteResults.Initialize(_viewModel);
                 _externalItemSource.Initialize(_viewModel.ExternalItemSourceViewModel);
-#endif
                 _refineSearch.Initialize(_viewModel.RefineSearchViewModel);
                 _viewModel.CompareItemsAction = CompareItemsAction;
             }
@@ -126,7 +124,6 @@ namespace Ixrerio.UI.EWD.XactContents
             {
                 _combinedResults.CleanUpControl();
             }
-#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
             if (_generalQuoteResults != null)
             {
                 _generalQuoteResults.CleanUpControl();
@@ -135,7 +132,6 @@ namespace Ixrerio.UI.EWD.XactContents
             {
                 _externalItemSource.CleanUpControl();
             }
-#endif
             if (_refineSearch != null)
             {
                 _refineSearch.CleanUpControl();
@@ -215,9 +211,7 @@ namespace Ixrerio.UI.EWD.XactContents
                 Inventory.IsCurrentlyVisible = _isCurrentlyVisible;
                 // The external source counts as visible only when this view is visible and the
                 // external pane is the active one.
-#if false // ExternalItemSourcePane stays out: its XAML is in no part.
                 _externalItemSource.IsCurrentlyVisible = _isCurrentlyVisible && ActivePane == SearchPane.ExternalItemsSource;
-#endif
             }
         }
         #endregion
@@ -340,9 +334,7 @@ namespace Ixrerio.UI.EWD.XactContents
                 _viewModel.ActivePane = _active;
                 _viewModel.SearchItemDescriptionViewModel.IsDescriptionVisible = _active == SearchPane.ExternalItemsSource;
                 _viewModel.RefineSearchViewModel.SelectedTab = _active;
-#if false // ExternalItemSourcePane stays out: its XAML is in no part.
                 _externalItemSource.IsCurrentlyVisible = _active == SearchPane.ExternalItemsSource;
-#endif
             }
         }
         private SearchPane _active;
@@ -663,12 +655,10 @@ namespace Ixrerio.UI.EWD.XactContents
             switch (message.PaneToScroll)
             {
                 case SearchPane.GeneralItems:
-#if false // GeneralQuoteItemsView stays out: its XAML is in no part.
                     if (_generalQuoteResults != null)
                     {
                         _generalQuoteResults.ScrollToTop();
                     }
-#endif
                     break;
                 case SearchPane.CombinedItems:
                     if (_combinedResults != null)

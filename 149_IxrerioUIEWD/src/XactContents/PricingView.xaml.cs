@@ -54,11 +54,7 @@ namespace Ixrerio.UI.EWD.XactContents
             // If any child control is missing, child initialization and the compare action are
             // skipped. The message registrations made above remain in place.
             if (_inventoryPane == null || _searchItemDescription == null || _vendorResults == null
-                || _combinedResults == null
-#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
-                || _generalQuoteResults == null || _externalItemSource == null
-#endif
-                )
+                || _combinedResults == null || _generalQuoteResults == null || _externalItemSource == null)
             {
                 return;
             }
@@ -66,10 +62,8 @@ namespace Ixrerio.UI.EWD.XactContents
             _searchItemDescription.Initialize(_viewModel.SearchItemDescriptionViewModel);
             _vendorResults.Initialize(_viewModel.VendorItemsResultsViewModel);
             _combinedResults.Initialize(_viewModel.CombinedResultsViewModel);
-#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
             _generalQuoteResults.Initialize(_viewModel);
             _externalItemSource.Initialize(_viewModel.ExternalItemSourceViewModel);
-#endif
             var refineVm = _viewModel.RefineSearchViewModel;
             _refineSearchPane.Initialize(refineVm);
             _viewModel.CompareItemsAction = CompareItemsAction;
@@ -87,12 +81,10 @@ namespace Ixrerio.UI.EWD.XactContents
                 _vendorResults.CleanUpControl();
             if (_combinedResults != null)
                 _combinedResults.CleanUpControl();
-#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
             if (_generalQuoteResults != null)
                 _generalQuoteResults.CleanUpControl();
             if (_externalItemSource != null)
                 _externalItemSource.CleanUpControl();
-#endif
             if (_refineSearchPane != null)
                 _refineSearchPane.CleanUpControl();
             if (_refineSearchPane != null)
@@ -159,9 +151,7 @@ namespace Ixrerio.UI.EWD.XactContents
                 _inventoryPane.IsCurrentlyVisible = value;
                 // The external source counts as visible only while this view is shown and its pane
                 // is the active one.
-#if false // ExternalItemSourcePane stays out: its XAML is in no part.
                 _externalItemSource.IsCurrentlyVisible = value && ActivePane == SearchPane.ExternalItemsSource;
-#endif
                 if (_viewModel == null)
                     return;
                 // Feedback events stay attached only while the view is shown. Hiding the view also
@@ -281,9 +271,7 @@ namespace Ixrerio.UI.EWD.XactContents
                 // refine pane tab follows the active pane.
                 _viewModel.SearchItemDescriptionViewModel.IsDescriptionVisible = _active == SearchPane.ExternalItemsSource;
                 _viewModel.RefineSearchViewModel.SelectedTab = _active;
-#if false // ExternalItemSourcePane stays out: its XAML is in no part.
                 _externalItemSource.IsCurrentlyVisible = _active == SearchPane.ExternalItemsSource;
-#endif
             }
         }
 
@@ -510,10 +498,8 @@ namespace Ixrerio.UI.EWD.XactContents
                         _combinedResults.ScrollToTop();
                     break;
                 case SearchPane.GeneralItems:
-#if false // GeneralQuoteItemsView stays out: its XAML is in no part.
                     if (_generalQuoteResults != null)
                         _generalQuoteResults.ScrollToTop();
-#endif
                     break;
                 case SearchPane.VendorItems:
                     if (_vendorResults != null)

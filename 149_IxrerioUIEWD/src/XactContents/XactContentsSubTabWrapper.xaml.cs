@@ -284,12 +284,10 @@ namespace Ixrerio.UI.EWD.XactContents
 
         private void PresentReferenceSearch([NotNull] SearchReferenceListControlViewModel searchReferenceListControlViewModel)
         {
-#if false // ReferenceSearchView stays out: its page is a SearchReferenceListControlView, whose XAML is in no part.
             var view = new ReferenceSearchView();
             view.Initialize(searchReferenceListControlViewModel);
             view.SetOwnerControl(this);
             view.ShowDialog();
-#endif
         }
 
         private void PresentJewelryReferral(JewelryReferralViewModel viewModel)

@@ -112,12 +112,10 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 _coverageColumn = _grid.Columns[CoverageColumnUniqueName] as InventoryGridColumn;
             }
 
-#if false // SearchColumn stays out: it shows ImageButtons, whose XAML is in no part.
             if (_searchColumn == null)
             {
                 _searchColumn = _grid.Columns[SearchColumnUniqueName] as SearchColumn;
             }
-#endif
 
             if (_catColumn == null)
             {
@@ -511,13 +509,11 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             var unsavedColumnCount = 0;
             foreach (Telerik.Windows.Controls.GridViewColumn gridViewColumn in _grid.Columns)
             {
-#if false // SearchColumn stays out: it shows ImageButtons, whose XAML is in no part.
                 if (gridViewColumn == _searchColumn)
                 {
                     unsavedColumnCount++;
                     continue;
                 }
-#endif
 
                 // need to save the new ones in order that the user added them
                 if (gridViewColumn.DisplayIndex == -1)
@@ -868,11 +864,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 var isTypingIllegalCharactersIntoUnitCost = editIsDetached && cell.Column.UniqueName == UnitCostColumnUniqueName;
                 // We cannot edit the depreciation if the item has a Unit Cost Applied By (Price Note)
                 var unitCostApplicationTypeIsPriceNote = row.HasPriceNote && cell.Column.UniqueName == DepreciationColumnUniqueName;
-#if false // SearchImageButton stays out: it is an ImageButton, whose XAML is in no part.
                 canEdit = !row.IsDetachedNote && !(cell.Content is SearchImageButton) && !isTypingIllegalCharactersIntoUnitCost && !unitCostApplicationTypeIsPriceNote;
-#else
-                canEdit = !row.IsDetachedNote && !isTypingIllegalCharactersIntoUnitCost && !unitCostApplicationTypeIsPriceNote;
-#endif
             }
 
             return canEdit;
@@ -1084,12 +1076,10 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 {
                     _viewModel.ShowLineItemAttachmentsCommand.Execute(null);
                 }
-#if false // SearchColumn stays out: it shows ImageButtons, whose XAML is in no part.
                 else if (_grid.CurrentColumn is SearchColumn && _viewModel.EnableSearch)
                 {
-                    _viewModel.SearchCommand.Execute();
+                    _viewModel.SearchCommand.Execute(null);
                 }
-#endif
             }
         }
 
@@ -1494,9 +1484,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
         {
             // A reset layout shows the search column only when search is enabled and always hides
             // the owner column.
-#if false // SearchColumn stays out: it shows ImageButtons, whose XAML is in no part.
             _grid.Columns[SearchColumnUniqueName].IsVisible = _viewModel.EnableSearch;
-#endif
             _grid.Columns[OwnerColumnUniqueName].IsVisible = false;
         }
 

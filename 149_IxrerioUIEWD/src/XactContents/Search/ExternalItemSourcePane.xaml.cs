@@ -87,7 +87,7 @@ namespace Ixrerio.UI.EWD.XactContents.Search {
         void SuppressScriptErrors() {
             // Reaches the WebBrowser's private ActiveX field by reflection. If the field is absent
             // or not yet created, script errors simply stay unsuppressed.
-            FieldInfo fiComWebBrowser = typeof( WebBrowser ).GetField( "_axIWebBrowser2",
+            FieldInfo fiComWebBrowser = typeof( System.Windows.Controls.WebBrowser ).GetField( "_axIWebBrowser2",
              BindingFlags.Instance | BindingFlags.NonPublic );
             if(fiComWebBrowser == null)
                 return;

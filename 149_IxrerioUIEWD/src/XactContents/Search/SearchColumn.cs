@@ -50,7 +50,7 @@ namespace Ixrerio.UI.EWD.XactContents.Search
                 {
                     Source = grid.DataContext,
                     Path = new PropertyPath("IsReadOnly"),
-                    Converter = new BoolInverterConverter()
+                    Converter = new InvertedBoolConverter()
                 };
                 button.SetBinding(Control.IsEnabledProperty, bind);
 

@@ -150,13 +150,15 @@ namespace Ixrerio.UI.EWD.XactContents.Search
             switch (status)
             {
                 
+#if false // 142's SEARCH_STATUS has no completed-without-results state (a finished search is SEARCH_COMPLETED).
                 // A finished search with no results shows the plain icon at zero width, so the
                 // cell looks empty rather than offering a search again.
                 case SEARCH_STATUS.COMPLETED_NORESULTS: //The search has been performed.
                     Source = Nothing;
                     _image.Width = 0;
                     break;
-                case SEARCH_STATUS.COMPLETED_RESULTS: //The search has been performed.
+#endif
+                case SEARCH_STATUS.SEARCH_COMPLETED: //The search has been performed.
                     Source = Completed;
                     _image.Width = 16;
                     RotateImage(false);
