@@ -181,12 +181,16 @@ namespace Core.UI
         }
 
         /// <summary>
-        /// Binds the window to its presenter: hooks every presenter event that OnClosed unhooks,
-        /// then lets the subclass set itself up in OnInitialize.
+        /// Binds the window to its presenter: the presenter is the window's DataContext unless the page set one (OnClosed
+        /// clears the bindings and DataContext "because the presenter can call close"; 149's SearchReferenceControlView
+        /// points its compact button at the window "not to the presenter"), every presenter event that OnClosed unhooks
+        /// is hooked, then the subclass sets itself up in OnInitialize.
         /// </summary>
         public void Initialize(P presenter)
         {
             _presenter = presenter;
+            if (DataContext == null)
+                DataContext = presenter;
             _presenter.EventShowHelp += RunShowHelp;
             _presenter.EventCloseWindow += Close;
 
