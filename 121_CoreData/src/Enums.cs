@@ -615,5 +615,20 @@ namespace Core.Data.Enums
 		// Named by 103 (Ixrerio.MP.ControlCenter: the project preview's editable fields), which no version of the enum held; added at the end, no number moved.
 		EditInsuredName,
 		EditClaimNumber,
+		// Named by 232's CoreStateBase (the field app's drawer sections, which the profile can hide), from 001's
+		// Feature, which holds them; added at the end, no number moved.
+		HideListView,
+		HideAdminInfo,
+		HideDates,
+		HidePersonnel,
+		HideNotes,
+		HidePricing,
+		HideLaborMinimums,
+		HideAddOns,
+		HideReportText,
+		HidePhotos,
+		HideReports,
+		HideForms,
+		HideAttachments,
 	}
 }

@@ -314,6 +314,8 @@ namespace Ixrerio.Busi
             {
                 return;
             }
+            if (shouldRun && ShouldGenerateRequiredFieldList)
+                AddRequiredFieldForProfile(ruleName, violationEditor);
             
             RequiredInputStatus fieldStatus = GetRequiredInputStatus(field);
             // OK means the field passed, so no violation is added.

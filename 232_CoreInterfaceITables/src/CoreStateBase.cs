@@ -2576,6 +2576,38 @@ namespace Core.Interface.ITables
 					return AvailableOverrides.Valuation360 ?? OnKeyCode((int)Keys.VALUATION360) && HasValuations && InstanceProduct != BuildProductEnum.Global && !IsRemodelerProduct &&
 							BuildType.Online != BuildOnlineEnum.NotOnline && HasPrivilege(PrivilegeEnum.SoldeFen);
 
+				// The field app's drawer sections (Photos and the members added for 275): shown unless the profile's
+				// feature that hides the section is on, as InternalNote is decided (001's Hide features stand in the
+				// order of Jalterel's Show flags of the same sections: ShowListView/HideListView, ShowAdminInfo/HideAdminInfo,
+				// ...). The other added members (ViewSketch, TypeOfEstimate, LostDate, the personnel contacts,
+				// FemaFloodDefAffil, SketchToListView) have no such feature: they fall to the default below.
+				case AvailableEnum.ItemPriceList:
+					return !HasFeature(Feature.HideListView);
+				case AvailableEnum.Insured:
+					return !HasFeature(Feature.HideAdminInfo);
+				case AvailableEnum.Dates:
+					return !HasFeature(Feature.HideDates);
+				case AvailableEnum.Personnel:
+					return !HasFeature(Feature.HidePersonnel);
+				case AvailableEnum.Notes:
+					return !HasFeature(Feature.HideNotes);
+				case AvailableEnum.Pricing:
+					return !HasFeature(Feature.HidePricing);
+				case AvailableEnum.LaborMinimums:
+					return !HasFeature(Feature.HideLaborMinimums);
+				case AvailableEnum.AddOns:
+					return !HasFeature(Feature.HideAddOns);
+				case AvailableEnum.ReportText:
+					return !HasFeature(Feature.HideReportText);
+				case AvailableEnum.Photos:
+					return !HasFeature(Feature.HidePhotos);
+				case AvailableEnum.Reports:
+					return !HasFeature(Feature.HideReports);
+				case AvailableEnum.Forms:
+					return !HasFeature(Feature.HideForms);
+				case AvailableEnum.Attachments:
+					return !HasFeature(Feature.HideAttachments);
+
 				// Unlisted values are unavailable.
 				default:
 					return false;

@@ -9,8 +9,13 @@
 //   --action ACTION and --data URI start StartupActivity with that Intent action/data (one the app declares it handles);
 //   --tap ID (the minimal tap option) touches, once the app has settled, the first view with that id (a name of the
 //   app's Resource.Id) in the newest running activity: its click runs, or, where it takes none, its nearest parent's
-//   that does (as Android's touch dispatch); then it follows on. Several --tap are done in order.
-//   usage: EldeRexHost APP_FOLDER DATA_FOLDER [--action ACTION] [--data URI] [--tap ID]...
+//   that does (as Android's touch dispatch); then it follows on. --tap-text TEXT touches the first view showing that text
+//   (a drawer's or list's row, a dialog's button) in the same way. --menu TITLE taps the item of that title in the popup
+//   menu shown, or, when none is, in the newest activity's options menu (the action bar); --home taps the action bar's
+//   home (drawer) button: the activity gets the home item (android.R.id.home). Several are done in order.
+// It prints each activity launched, the taps, the toasts shown and, after each step, the fragments the newest activity
+// holds (its pages and dialogs).
+//   usage: EldeRexHost APP_FOLDER DATA_FOLDER [--action ACTION] [--data URI] [--tap ID] [--tap-text TEXT] [--menu TITLE] [--home]...
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,18 +31,21 @@ namespace EldeRexHost
 
         static int Main(string[] args)
         {
-            if (args.Length < 2 || args.Length % 2 != 0)
+            const string usage = "usage: EldeRexHost APP_FOLDER DATA_FOLDER [--action ACTION] [--data URI] [--tap ID] [--tap-text TEXT] [--menu TITLE] [--home]...";
+            if (args.Length < 2)
             {
-                Console.Error.WriteLine("usage: EldeRexHost APP_FOLDER DATA_FOLDER [--action ACTION] [--data URI] [--tap ID]...");
+                Console.Error.WriteLine(usage);
                 return 2;
             }
             string action = null, data = null;
-            var taps = new List<string>();
+            var taps = new List<KeyValuePair<string, string>>();
             for (int i = 2; i < args.Length; i += 2)
             {
+                if (args[i] == "--home") { taps.Add(new KeyValuePair<string, string>(args[i], null)); i--; continue; }
+                if (i + 1 >= args.Length) { Console.Error.WriteLine(usage); return 2; }
                 if (args[i] == "--action") action = args[i + 1];
                 else if (args[i] == "--data") data = args[i + 1];
-                else if (args[i] == "--tap") taps.Add(args[i + 1]);
+                else if (args[i] == "--tap" || args[i] == "--tap-text" || args[i] == "--menu") taps.Add(new KeyValuePair<string, string>(args[i], args[i + 1]));
                 else { Console.Error.WriteLine("unknown option " + args[i]); return 2; }
             }
             ActivityHost.DataDirectory = Path.GetFullPath(args[1]);
@@ -56,12 +64,50 @@ namespace EldeRexHost
             if (data != null) start.SetData(Android.Net.Uri.Parse(data));
             Show(ActivityHost.Launch(start));
             Follow();
-            foreach (var tap in taps)
+            foreach (var step in taps)
             {
-                var field = resource.GetNestedType("Id")?.GetField(tap);
                 var top = ActivityHost.Running.LastOrDefault(a => !a.IsFinishing);
-                var view = field == null ? null : top?.FindViewById((int)field.GetValue(null));
-                Console.WriteLine("tap: " + tap + (view == null ? " (no such view in " + top?.GetType().Name + ")" : " in " + top.GetType().Name));
+                if (step.Key == "--home")
+                {
+                    Console.WriteLine("home: " + top?.GetType().Name);
+                    top?.OnMenuItemSelected(0, new Android.Views.MenuItem(top, 0, Android.Resource.Id.Home, 0, null));
+                    Follow();
+                    continue;
+                }
+                if (step.Key == "--menu")
+                {
+                    var menu = ActivityHost.Popup ?? top?.OptionsMenu;
+                    var item = menu == null ? null : Enumerable.Range(0, menu.Size()).Select(menu.GetItem).FirstOrDefault(i => i.TitleFormatted?.ToString() == step.Value);
+                    Console.WriteLine("menu: " + step.Value + (item == null ? " (no such item in " : " in ") + (ActivityHost.Popup != null ? "the popup menu" : top?.GetType().Name + "'s options menu") + (item == null ? ")" : ""));
+                    if (item == null) break;
+                    if (ActivityHost.Popup != null) ActivityHost.ClickPopupItem(item);
+                    else top.OnMenuItemSelected(0, item);
+                    Follow();
+                    continue;
+                }
+                Android.Views.View view;
+                if (step.Key == "--tap")
+                {
+                    var field = resource.GetNestedType("Id")?.GetField(step.Value);
+                    view = field == null ? null : top?.FindViewById((int)field.GetValue(null));
+                }
+                else
+                {
+                    // A button of the dialog shown (the alert dialog's own: its Click runs its handler), else a view.
+                    var button = ShownDialogs(top).SelectMany(d => Buttons(d).Where(b => b.Value == step.Value).Select(b => new { d, b.Key })).FirstOrDefault();
+                    if (button != null)
+                    {
+                        Console.WriteLine("tap: " + step.Value + " (a dialog's button) in " + top.GetType().Name);
+                        button.d.GetType().GetMethod("Click", new[] { typeof(int) }).Invoke(button.d, new object[] { button.Key });
+                        Follow();
+                        continue;
+                    }
+                    view = ShownDialogs(top).Select(d => d.GetType().GetProperty("View")?.GetValue(d) as Android.Views.View)
+                        .Concat(Dialogs(top)).Concat(new[] { top?.ContentView }).Select(root => WithText(root, step.Value)).FirstOrDefault(v => v != null);
+                }
+                Console.WriteLine("tap: " + step.Value + (view == null ? " (no such view in " + top?.GetType().Name + ")" : " in " + top.GetType().Name));
+                if (view == null && step.Key == "--tap-text")
+                    Console.WriteLine("texts shown: " + string.Join(" | ", Texts(top?.ContentView)));
                 if (view == null) break;
                 // As Android's touch dispatch: a view that takes no click leaves the touch to its parents.
                 while (!view.PerformClick() && view.Parent is Android.Views.View parent)
@@ -80,7 +126,8 @@ namespace EldeRexHost
             Console.WriteLine("activity: " + activity.GetType().FullName);
         }
 
-        // Runs the UI queue and launches the pending activities until nothing has come for 2 seconds.
+        // Runs the UI queue and launches the pending activities until nothing has come for 2 seconds; then prints the
+        // toasts shown meanwhile and the fragments of the newest activity.
         static void Follow()
         {
             for (var idle = DateTime.Now; launched < 30 && DateTime.Now - idle < TimeSpan.FromSeconds(2);)
@@ -89,6 +136,76 @@ namespace EldeRexHost
                 if (activity != null) { Show(activity); idle = DateTime.Now; }
                 else System.Threading.Thread.Sleep(100);
             }
+            lock (Android.Widget.Toast.Shown)
+            {
+                foreach (var text in Android.Widget.Toast.Shown) Console.WriteLine("toast: " + text);
+                Android.Widget.Toast.Shown.Clear();
+            }
+            var top = ActivityHost.Running.LastOrDefault(a => !a.IsFinishing);
+            // The support fragment manager is the app's (Android.Support.V4.App), read by its property name.
+            var fragments = top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
+                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
+            if (fragments != null)
+                Console.WriteLine("fragments: " + top.GetType().Name + ": " + string.Join(", ", fragments.Cast<object>().Select(f => f.GetType().Name)));
+            foreach (var dialog in ShownDialogs(top))
+                Console.WriteLine("dialog: " + string.Join(" | ", new[] { "Title", "Message" }.Select(p => dialog.GetType().GetProperty(p)?.GetValue(dialog) as string)
+                    .Concat(Texts(dialog.GetType().GetProperty("View")?.GetValue(dialog) as Android.Views.View))
+                    .Concat(Buttons(dialog).Select(b => "[" + b.Value + "]")).Where(t => !string.IsNullOrEmpty(t))));
+            foreach (var view in Dialogs(top))
+                Console.WriteLine("dialog: " + string.Join(" | ", Texts(view)));
+        }
+
+        // The dialogs the activity's dialog fragments show, newest first.
+        static IEnumerable<Dialog> ShownDialogs(Activity top)
+        {
+            var fragments = top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
+                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
+            return (fragments?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
+                .Select(f => f.GetType().GetProperty("Dialog")?.GetValue(f) as Dialog).Where(d => d != null && d.IsShowing);
+        }
+
+        // An alert dialog's buttons that have a text (positive, negative, neutral: Android's DialogButtonType values).
+        static IEnumerable<KeyValuePair<int, string>> Buttons(Dialog dialog)
+        {
+            var get = dialog.GetType().GetMethod("GetButton", new[] { typeof(int) });
+            if (get == null) yield break;
+            foreach (int which in new[] { -1, -2, -3 })
+                if (get.Invoke(dialog, new object[] { which }) is Android.Widget.TextView b && !string.IsNullOrEmpty(b.Text) && b.Visibility != Android.Views.ViewStates.Gone)
+                    yield return new KeyValuePair<int, string>(which, b.Text);
+        }
+
+        // The texts the view and its children show (not gone, not empty), depth first.
+        static IEnumerable<string> Texts(Android.Views.View root)
+        {
+            if (root == null || root.Visibility == Android.Views.ViewStates.Gone) yield break;
+            if (root is Android.Widget.TextView tv && !string.IsNullOrEmpty(tv.Text)) yield return tv.Text;
+            if (root is Android.Views.ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    foreach (var text in Texts(group.GetChildAt(i))) yield return text;
+        }
+
+        // The views of the dialogs the activity's dialog fragments show, newest first.
+        static IEnumerable<Android.Views.View> Dialogs(Activity top)
+        {
+            var fragments = top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
+                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
+            return (fragments?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
+                .Where(f => f.GetType().GetProperty("Dialog")?.GetValue(f) is Dialog d && d.IsShowing)
+                .Select(f => f.GetType().GetProperty("View")?.GetValue(f) as Android.Views.View).Where(v => v != null);
+        }
+
+        // The first view under root (depth first) that shows the text and is not gone.
+        static Android.Views.View WithText(Android.Views.View root, string text)
+        {
+            if (root == null || root.Visibility == Android.Views.ViewStates.Gone) return null;
+            if (root is Android.Widget.TextView tv && tv.Text == text) return root;
+            if (root is Android.Views.ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                {
+                    var found = WithText(group.GetChildAt(i), text);
+                    if (found != null) return found;
+                }
+            return null;
         }
     }
 }

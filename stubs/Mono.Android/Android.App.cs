@@ -4,7 +4,9 @@
 // Finish pauses, stops and destroys the activity and returns its result to the activity that started it for one; an
 // Intent with NewTask|ClearTask finishes the running activities before its own starts (Android clears the task). The
 // notification and connectivity services answer by default (NotificationManager records; ConnectivityManager: Wi-Fi).
-// The UI thread is the one that launches activities: RunOnUiThread from another thread posts to the UI queue.
+// The UI thread is the one that launches activities: RunOnUiThread from another thread posts to the UI queue, and so does
+// its SynchronizationContext (as Android's main looper's, so an await on the UI thread comes back to it). A popup menu
+// shown is the host's to tap (ActivityHost.Popup); the options menu is the one the action bar's activity builds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -50,6 +52,14 @@ namespace Android.App
         static readonly List<KeyValuePair<BroadcastReceiver, IntentFilter>> receivers = new List<KeyValuePair<BroadcastReceiver, IntentFilter>>();
         static readonly Dictionary<Activity, KeyValuePair<Activity, int>> resultTargets = new Dictionary<Activity, KeyValuePair<Activity, int>>();
 
+        /// <summary>The popup menu shown now (null when none is): a tap on one of its items goes to ClickPopupItem.</summary>
+        public static IMenu Popup { get; private set; }
+        static Func<IMenuItem, bool> popupClick;
+        public static void ShowPopup(IMenu menu, Func<IMenuItem, bool> click) { Popup = menu; popupClick = click; }
+        public static void DismissPopup(IMenu menu) { if (Popup == menu) { Popup = null; popupClick = null; } }
+        /// <summary>A tap on an item of the popup shown: the popup closes and its click runs, as on Android.</summary>
+        public static bool ClickPopupItem(IMenuItem item) { var click = popupClick; DismissPopup(Popup); return click?.Invoke(item) ?? false; }
+
         public static Java.IO.File Dir(string name)
         {
             var f = new Java.IO.File(Path.Combine(DataDirectory, name));
@@ -76,6 +86,8 @@ namespace Android.App
         /// <summary>Creates the activity the Intent names, gives it the Intent, and runs OnCreate, OnStart, OnPostCreate, OnResume.</summary>
         public static Activity Launch(Intent intent)
         {
+            if (uiThread == null)
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new UiSynchronizationContext());
             uiThread = System.Threading.Thread.CurrentThread;
             var type = intent.Component?.Type ?? TypeResolver(intent.Component?.ClassName ?? "");
             if (type == null)
@@ -181,6 +193,23 @@ namespace Android.App
             }
         }
 
+        /// <summary>The UI thread's synchronization context (Android's main looper's): what is posted to it runs on the UI
+        /// queue, so a continuation of the UI thread's awaits comes back to the UI thread.</summary>
+        sealed class UiSynchronizationContext : System.Threading.SynchronizationContext
+        {
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => ActivityHost.Post(() => d(state));
+            public override void Send(System.Threading.SendOrPostCallback d, object state)
+            {
+                if (IsUiThread) { d(state); return; }
+                using (var done = new System.Threading.ManualResetEventSlim())
+                {
+                    ActivityHost.Post(() => { try { d(state); } finally { done.Set(); } });
+                    done.Wait();
+                }
+            }
+            public override System.Threading.SynchronizationContext CreateCopy() => this;
+        }
+
         /// <summary>Runs the queued UI actions (and those they queue) until none is left.</summary>
         public static void RunQueued()
         {
@@ -270,6 +299,10 @@ namespace Android.App
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
         public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
+        /// <summary>An item of the options menu chosen: Android hands it to OnOptionsItemSelected.</summary>
+        public virtual bool OnMenuItemSelected(int featureId, IMenuItem item) => OnOptionsItemSelected(item);
+        /// <summary>The options menu the action bar shows (built by the action bar's activity), for the host's taps.</summary>
+        public IMenu OptionsMenu { get; protected set; }
         public virtual bool OnCreatePanelMenu(int featureId, IMenu menu) => OnCreateOptionsMenu(menu);
         public virtual bool OnPreparePanel(int featureId, View view, IMenu menu) => OnPrepareOptionsPanel(view, menu);
         protected virtual bool OnPrepareOptionsPanel(View view, IMenu menu) => OnPrepareOptionsMenu(menu);

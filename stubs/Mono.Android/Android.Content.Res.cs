@@ -1,7 +1,8 @@
 // A plain stand-in of the Android API (Mono.Android's Android.Content.Res and Android.Content.PM namespaces) for running
 // the app's own code under Mono. Resources answer from the app's Resources folder: the host names it and the app's
 // generated Resource class (Resources.Load), ids map back to names through that class, strings, colours, integers, bools
-// and string arrays are read from values/*.xml, layouts from layout/NAME.xml (LayoutInflater).
+// and string arrays are read from values/*.xml, layouts from layout/NAME.xml (LayoutInflater); a view's styled attributes
+// (TypedArray) are the app's own attributes its layout element sets (a drawable or resource reference).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -133,16 +134,25 @@ namespace Android.Content.Res
         {
             public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray();
             public TypedArray ObtainStyledAttributes(int resid, int[] attrs) => new TypedArray();
-            public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray();
+            public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(set, attrs);
             public bool ResolveAttribute(int resid, Android.Util.TypedValue outValue, bool resolveRefs) => false;
         }
     }
 
-    /// <summary>Styled attribute values; with no theme here every value is the caller's default.</summary>
+    /// <summary>Styled attribute values: the app's own attributes a layout element sets (app:NAME) are read from it
+    /// (a drawable or resource reference); with no theme here every other value is the caller's default.</summary>
     public class TypedArray : Java.Lang.Object
     {
-        public int Length() => 0;
-        public bool HasValue(int index) => false;
+        readonly string[] set;
+        public TypedArray() { set = new string[0]; }
+        internal TypedArray(Android.Util.IAttributeSet attributes, int[] attrs)
+        {
+            set = (attrs ?? new int[0]).Select(id => Resources.NameOf(id) is KeyValuePair<string, string> n && n.Key == "attribute"
+                ? attributes?.GetAttributeValue(Android.Util.XmlAttributeSet.ResAutoNs, n.Value) : null).ToArray();
+        }
+        string Value(int index) => index >= 0 && index < set.Length ? set[index] : null;
+        public int Length() => set.Length;
+        public bool HasValue(int index) => Value(index) != null;
         public string GetString(int index) => null;
         public Java.Lang.ICharSequence GetText(int index) => null;
         public bool GetBoolean(int index, bool defValue) => defValue;
@@ -151,10 +161,10 @@ namespace Android.Content.Res
         public float GetFloat(int index, float defValue) => defValue;
         public float GetDimension(int index, float defValue) => defValue;
         public int GetDimensionPixelSize(int index, int defValue) => defValue;
-        public int GetResourceId(int index, int defValue) => defValue;
+        public int GetResourceId(int index, int defValue) { int id = Resources.IdOf(Value(index)); return id == 0 ? defValue : id; }
         /// <summary>Xamarin's binding hands the colour back as a Color.</summary>
         public Android.Graphics.Color GetColor(int index, int defValue) => new Android.Graphics.Color(defValue);
-        public Android.Graphics.Drawables.Drawable GetDrawable(int index) => null;
+        public Android.Graphics.Drawables.Drawable GetDrawable(int index) { int id = Resources.IdOf(Value(index)); return id == 0 ? null : Android.App.Application.Context.Resources.GetDrawable(id); }
         public ColorStateList GetColorStateList(int index) => null;
         public Android.Graphics.Color GetColor(int index, Android.Graphics.Color defValue) => defValue;
         public void Recycle() { }

@@ -58,8 +58,8 @@ namespace Android.Content
         public virtual Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
         public virtual Android.Graphics.Color GetColor(int id) => Resources.GetColor(id);
         public virtual Android.Content.Res.TypedArray ObtainStyledAttributes(int[] attrs) => new Android.Content.Res.TypedArray();
-        public virtual Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) => new Android.Content.Res.TypedArray();
-        public virtual Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new Android.Content.Res.TypedArray();
+        public virtual Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) => new Android.Content.Res.TypedArray(set, attrs);
+        public virtual Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new Android.Content.Res.TypedArray(set, attrs);
         public virtual Android.Content.Res.TypedArray ObtainStyledAttributes(int resid, int[] attrs) => new Android.Content.Res.TypedArray();
 
         public virtual Java.Lang.Object GetSystemService(string name) => ActivityHost.GetSystemService(this, name);

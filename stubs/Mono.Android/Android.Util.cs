@@ -27,6 +27,7 @@ namespace Android.Util
     public class XmlAttributeSet : Java.Lang.Object, IAttributeSet
     {
         public const string AndroidNs = "http://schemas.android.com/apk/res/android";
+        public const string ResAutoNs = "http://schemas.android.com/apk/res-auto";
         readonly List<XAttribute> attributes;
         public XmlAttributeSet(XElement element) { attributes = element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToList(); }
         /// <summary>Text of an attribute: a @string reference is read from the app's strings.</summary>

@@ -798,8 +798,8 @@ namespace Android.Widget
         public IMenu Menu { get; }
         public MenuInflater MenuInflater => new MenuInflater(context);
         public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
-        public void Show() { }
-        public void Dismiss() => DismissEvent?.Invoke(this, new DismissEventArgs(this));
+        public void Show() => Android.App.ActivityHost.ShowPopup(Menu, PerformItemClick);
+        public void Dismiss() { Android.App.ActivityHost.DismissPopup(Menu); DismissEvent?.Invoke(this, new DismissEventArgs(this)); }
         public GravityFlags Gravity { get; set; }
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
         public event EventHandler<DismissEventArgs> DismissEvent;

@@ -67,7 +67,8 @@ namespace Java.Lang.Reflect
         public Field(global::System.Reflection.FieldInfo info) { this.info = info; }
         public string Name => info.Name;
         public bool Accessible { get; set; }
-        public Java.Lang.Object Get(Java.Lang.Object obj) => info.GetValue(obj) as Java.Lang.Object;
+        /// <summary>The value, a primitive boxed as Java boxes it (a float as Java.Lang.Float).</summary>
+        public Java.Lang.Object Get(Java.Lang.Object obj) { var v = info.GetValue(obj); return v is float f ? new Java.Lang.Float(f) : v as Java.Lang.Object; }
         public bool GetBoolean(Java.Lang.Object obj) => (bool)info.GetValue(obj);
         public void Set(Java.Lang.Object obj, Java.Lang.Object value) => info.SetValue(obj, value);
     }

@@ -1,7 +1,9 @@
 // A plain stand-in of the Android Support Library v4 (Android.Support.V4.App) for running the app's own code under Mono:
 // a FragmentManager transaction, on commit, attaches its fragments and runs their lifecycle calls (OnAttach, OnCreate,
 // OnCreateView into the container view found by id, OnViewCreated, OnActivityCreated, OnStart, OnResume), and removes
-// them in reverse (OnPause, OnStop, OnDestroyView, OnDestroy, OnDetach); the back stack undoes a transaction on pop.
+// them in reverse (OnPause, OnStop, OnDestroyView, OnDestroy, OnDetach); the back stack undoes a transaction on pop; an
+// exception of those calls goes to the UI loop (where Android runs transactions). A dialog fragment goes when its dialog
+// is dismissed; the fragment pager adapters add each page's fragment into the pager.
 // JobIntentService.EnqueueWork runs the service's OnHandleWork from the host's UI queue.
 using System;
 using System.Collections.Generic;
@@ -173,6 +175,15 @@ namespace Android.Support.V4.App
             f.CreateView(container);
             f.Start();
         }
+        /// <summary>Adds a page fragment into the container view given (a pager's page).</summary>
+        internal void AddInto(Fragment f, ViewGroup container, string tag)
+        {
+            f.Tag = tag; f.Id = container.Id;
+            fragments.Add(f);
+            f.Attach(activity, this, parent);
+            f.CreateView(container);
+            f.Start();
+        }
         internal void Remove(Fragment f) { if (fragments.Remove(f)) f.Remove(); }
         internal void Pushed(FragmentTransaction t) { backStack.Push(t); BackStackChanged?.Invoke(this, EventArgs.Empty); }
         internal void StartAll() { foreach (var f in fragments.ToList()) if (!f.IsResumed) f.Start(); }
@@ -231,7 +242,10 @@ namespace Android.Support.V4.App
         {
             if (committed) throw new Java.Lang.IllegalStateException("commit already called");
             committed = true;
-            foreach (var op in ops) op();
+            // Android runs a transaction from the UI loop, where an exception of a fragment's lifecycle call ends the app;
+            // here it runs at once, so such an exception is handed to the UI loop rather than to the committing code.
+            try { foreach (var op in ops) op(); }
+            catch (Exception e) { var thrown = System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e); ActivityHost.Post(thrown.Throw); return -1; }
             if (addToBackStack) manager.Pushed(this);
             return addToBackStack ? manager.BackStackEntryCount - 1 : -1;
         }
@@ -252,17 +266,20 @@ namespace Android.Support.V4.App
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity, Theme);
         public virtual void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
         public virtual int Show(FragmentTransaction transaction, string tag) => transaction.Add(this, tag).Commit();
-        public virtual void Dismiss() { if (IsAdded) { Dialog?.Dismiss(); FragmentManager.BeginTransaction().Remove(this).Commit(); } }
+        bool dismissed;
+        public virtual void Dismiss() { if (IsAdded && !dismissed) { dismissed = true; Dialog?.Dismiss(); FragmentManager.BeginTransaction().Remove(this).Commit(); } }
         public virtual void DismissAllowingStateLoss() => Dismiss();
         public void SetStyle(int style, int theme) => Theme = theme;
         public virtual void SetupDialog(Dialog dialog, int style) { }
         public const int StyleNormal = 0, StyleNoTitle = 1, StyleNoFrame = 2, StyleNoInput = 3;
         public virtual void OnCancel(IDialogInterface dialog) { }
-        public virtual void OnDismiss(IDialogInterface dialog) { }
+        /// <summary>The dialog closed (a button, Cancel or Dismiss): the fragment goes too, as on Android.</summary>
+        public virtual void OnDismiss(IDialogInterface dialog) => Dismiss();
         public void SetCancelable(bool cancelable) => Cancelable = cancelable;
         internal override void CreateView(ViewGroup container)
         {
-            if (ShowsDialog) { Dialog = OnCreateDialog(null); }
+            dismissed = false;
+            if (ShowsDialog) { Dialog = OnCreateDialog(null); Dialog?.SetOnDismissListener(this); }
             base.CreateView(null);
             if (Dialog != null) { if (View != null) Dialog.SetContentView(View); Dialog.SetCancelable(Cancelable); Dialog.Show(); }
         }
@@ -286,6 +303,9 @@ namespace Android.Support.V4.App
             if (!SupportFragmentManager.PopBackStackImmediate()) base.OnBackPressed();
         }
         protected override void OnStart() { base.OnStart(); supportFragmentManager?.StartAll(); }
+        /// <summary>The item goes to the activity, then to the fragments that have an options menu (as on Android).</summary>
+        public override bool OnMenuItemSelected(int featureId, IMenuItem item)
+            => base.OnMenuItemSelected(featureId, item) || SupportFragmentManager.Fragments.Any(f => f.HasOptionsMenu && f.IsVisible && f.OnOptionsItemSelected(item));
         protected override void OnPostResume() { base.OnPostResume(); supportFragmentManager?.StartAll(); }
         protected override void OnDestroy() { supportFragmentManager?.RemoveAll(); base.OnDestroy(); }
     }
@@ -358,16 +378,33 @@ namespace Android.Support.V4.App
         public void Cancel(int id) { }
     }
 
+    /// <summary>Each page a fragment, added to the pager (the container) under the pager's page tag and kept.</summary>
     public abstract class FragmentPagerAdapter : Android.Support.V4.View.PagerAdapter
     {
-        protected FragmentPagerAdapter(FragmentManager fm) { }
+        readonly FragmentManager fm;
+        protected FragmentPagerAdapter(FragmentManager fm) { this.fm = fm; }
         public abstract Fragment GetItem(int position);
+        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
+        {
+            string tag = "android:switcher:" + container.Id + ":" + position;
+            var fragment = fm.FindFragmentByTag(tag);
+            if (fragment == null) { fragment = GetItem(position); fm.AddInto(fragment, container, tag); }
+            return fragment;
+        }
     }
 
+    /// <summary>Each page a fragment, added to the pager (the container) and kept by position.</summary>
     public abstract class FragmentStatePagerAdapter : Android.Support.V4.View.PagerAdapter
     {
-        protected FragmentStatePagerAdapter(FragmentManager fm) { }
+        readonly FragmentManager fm;
+        readonly Dictionary<int, Fragment> pages = new Dictionary<int, Fragment>();
+        protected FragmentStatePagerAdapter(FragmentManager fm) { this.fm = fm; }
         public abstract Fragment GetItem(int position);
+        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
+        {
+            if (!pages.TryGetValue(position, out var fragment)) { pages[position] = fragment = GetItem(position); fm.AddInto(fragment, container, null); }
+            return fragment;
+        }
     }
 
     public abstract class JobIntentService : Android.App.Service

@@ -1,6 +1,8 @@
 // A plain stand-in of the Android Support Library v4 (Android.Support.V4.Content, .View, .Widget, .Graphics.Drawable) for
 // running the app's own code under Mono: compat calls forward to the platform stand-in; LocalBroadcastManager delivers
-// a sent Intent to the receivers registered for its action; a Loader runs its work when started and delivers the result.
+// a sent Intent to the receivers registered for its action; a Loader runs its work when started and delivers the result;
+// a ViewPager makes the pages around its current one through its adapter; a DrawerLayout tells its listeners of the
+// drawer view it opens and closes (its LayoutParams keep Android's private onScreen field, read by reflection).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -143,11 +145,20 @@ namespace Android.Support.V4.View
         readonly List<IOnPageChangeListener> listeners = new List<IOnPageChangeListener>();
         PagerAdapter adapter;
         int current;
-        public PagerAdapter Adapter { get => adapter; set { adapter = value; current = 0; } }
+        readonly HashSet<int> made = new HashSet<int>();
+        /// <summary>Setting the adapter makes its pages around the first one (as Android's ViewPager does on layout).</summary>
+        public PagerAdapter Adapter { get => adapter; set { adapter = value; current = 0; made.Clear(); Populate(); } }
         public int CurrentItem
         {
             get => current;
-            set { if (value == current) return; current = value; foreach (var l in listeners.ToArray()) l.OnPageSelected(value); PageSelected?.Invoke(this, new PageSelectedEventArgs(value)); }
+            set { if (value == current) return; current = value; Populate(); foreach (var l in listeners.ToArray()) l.OnPageSelected(value); PageSelected?.Invoke(this, new PageSelectedEventArgs(value)); }
+        }
+        // The pages within OffscreenPageLimit of the current one, each made once through the adapter.
+        void Populate()
+        {
+            if (adapter == null) return;
+            for (int i = Math.Max(0, current - OffscreenPageLimit); i <= current + OffscreenPageLimit && i < adapter.Count; i++)
+                if (made.Add(i)) adapter.InstantiateItem(this, i);
         }
         public void SetCurrentItem(int item, bool smoothScroll) => CurrentItem = item;
         public int OffscreenPageLimit { get; set; } = 1;
@@ -173,13 +184,25 @@ namespace Android.Support.V4.Widget
         public DrawerLayout(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
         protected DrawerLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public const int LockModeUnlocked = 0, LockModeLockedClosed = 1, LockModeLockedOpen = 2;
-        readonly HashSet<int> open = new HashSet<int>();
+        // The drawers open, each with the view its listeners are told of (the drawer view given, or this layout).
+        readonly Dictionary<int, Android.Views.View> open = new Dictionary<int, Android.Views.View>();
         readonly List<IDrawerListener> listeners = new List<IDrawerListener>();
-        public void OpenDrawer(int gravity) { if (open.Add(gravity)) foreach (var l in listeners.ToArray()) l.OnDrawerOpened(this); }
-        public void OpenDrawer(Android.Views.View drawerView) => OpenDrawer(GravityCompatStart);
-        public void CloseDrawer(int gravity) { if (open.Remove(gravity)) foreach (var l in listeners.ToArray()) l.OnDrawerClosed(this); }
-        public void CloseDrawer(Android.Views.View drawerView) => CloseDrawer(GravityCompatStart);
-        public bool IsDrawerOpen(int drawerGravity) => open.Contains(drawerGravity);
+        public void OpenDrawer(int gravity) => Open(gravity, this);
+        public void OpenDrawer(Android.Views.View drawerView) => Open(GravityCompatStart, drawerView);
+        void Open(int gravity, Android.Views.View drawerView)
+        {
+            if (open.ContainsKey(gravity)) return;
+            open[gravity] = drawerView;
+            foreach (var l in listeners.ToArray()) l.OnDrawerOpened(drawerView);
+        }
+        public void CloseDrawer(int gravity) { if (open.TryGetValue(gravity, out var drawerView)) Close(gravity, drawerView); }
+        public void CloseDrawer(Android.Views.View drawerView) { if (open.ContainsKey(GravityCompatStart)) Close(GravityCompatStart, drawerView); }
+        void Close(int gravity, Android.Views.View drawerView)
+        {
+            open.Remove(gravity);
+            foreach (var l in listeners.ToArray()) l.OnDrawerClosed(drawerView);
+        }
+        public bool IsDrawerOpen(int drawerGravity) => open.ContainsKey(drawerGravity);
         public bool IsDrawerOpen(Android.Views.View drawer) => open.Count > 0;
         public void SetDrawerLockMode(int lockMode) { }
         public void SetDrawerLockMode(int lockMode, int edgeGravity) { }
@@ -199,6 +222,8 @@ namespace Android.Support.V4.Widget
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(ViewGroup.LayoutParams p) : base(p) { }
             public int Gravity { get; set; }
+            /// <summary>How far the drawer is on screen (0 closed .. 1 open): Android's private field, read by reflection.</summary>
+            float onScreen;
         }
     }
 

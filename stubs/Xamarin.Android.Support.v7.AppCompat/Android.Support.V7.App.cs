@@ -1,7 +1,8 @@
 // A plain stand-in of the Android Support Library v7 AppCompat (Android.Support.V7.App, .Widget, .View.Menu) for running
 // the app's own code under Mono: AppCompatActivity's action bar is the Toolbar the activity sets (its title and state are
 // kept), its options menu is built when the activity is resumed and after InvalidateOptionsMenu; dialogs keep their
-// buttons, and the code (or the host) clicks them.
+// buttons, and the code (or the host) clicks them; a popup menu shown is the host's to tap (ActivityHost.Popup); the
+// drawer toggle opens and closes the drawer on the home button.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,7 +26,6 @@ namespace Android.Support.V7.App
         public AppCompatActivity() { }
         protected AppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public ActionBar SupportActionBar => supportActionBar;
-        public IMenu OptionsMenu { get; private set; }
         public AppCompatDelegate Delegate { get; } = new AppCompatDelegate();
         public void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar) => supportActionBar = toolbar == null ? null : new ActionBar(toolbar);
         public override void InvalidateOptionsMenu() { if (IsResumed) BuildOptionsMenu(); }
@@ -73,11 +73,19 @@ namespace Android.Support.V7.App
 
     public class ActionBarDrawerToggle : Java.Lang.Object, Android.Support.V4.Widget.DrawerLayout.IDrawerListener
     {
-        public ActionBarDrawerToggle(Android.App.Activity activity, Android.Support.V4.Widget.DrawerLayout drawerLayout, int openDrawerContentDescRes, int closeDrawerContentDescRes) { }
-        public ActionBarDrawerToggle(Android.App.Activity activity, Android.Support.V4.Widget.DrawerLayout drawerLayout, Android.Support.V7.Widget.Toolbar toolbar, int openDrawerContentDescRes, int closeDrawerContentDescRes) { }
+        readonly Android.Support.V4.Widget.DrawerLayout drawerLayout;
+        public ActionBarDrawerToggle(Android.App.Activity activity, Android.Support.V4.Widget.DrawerLayout drawerLayout, int openDrawerContentDescRes, int closeDrawerContentDescRes) { this.drawerLayout = drawerLayout; }
+        public ActionBarDrawerToggle(Android.App.Activity activity, Android.Support.V4.Widget.DrawerLayout drawerLayout, Android.Support.V7.Widget.Toolbar toolbar, int openDrawerContentDescRes, int closeDrawerContentDescRes) { this.drawerLayout = drawerLayout; }
         public bool DrawerIndicatorEnabled { get; set; } = true;
         public void SyncState() { }
-        public bool OnOptionsItemSelected(IMenuItem item) => false;
+        /// <summary>The home (drawer) button opens the start drawer, or closes it when it is open.</summary>
+        public bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item?.ItemId != Android.Resource.Id.Home || !DrawerIndicatorEnabled || drawerLayout == null) return false;
+            const int start = 8388611;
+            if (drawerLayout.IsDrawerOpen(start)) drawerLayout.CloseDrawer(start); else drawerLayout.OpenDrawer(start);
+            return true;
+        }
         public void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
         public virtual void OnDrawerClosed(View drawerView) { }
         public virtual void OnDrawerOpened(View drawerView) { }
@@ -286,16 +294,16 @@ namespace Android.Support.V7.Widget
     {
         readonly Context context;
         IOnMenuItemClickListener listener;
-        public PopupMenu(Context context, View anchor) { this.context = context; Menu = new Menu(context); }
+        public PopupMenu(Context context, View anchor) { this.context = context; Menu = new Android.Support.V7.View.Menu.MenuBuilder(context) { ItemAction = PerformItemClick }; }
         public PopupMenu(Context context, View anchor, int gravity) : this(context, anchor) { }
         public PopupMenu(Context context, View anchor, int gravity, int popupStyleAttr, int popupStyleRes) : this(context, anchor) { }
-        protected PopupMenu(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { context = Android.App.Application.Context; Menu = new Menu(context); }
+        protected PopupMenu(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { context = Android.App.Application.Context; Menu = new Android.Support.V7.View.Menu.MenuBuilder(context) { ItemAction = PerformItemClick }; }
         public IMenu Menu { get; }
         public MenuInflater MenuInflater => new MenuInflater(context);
         public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
         public int Gravity { get; set; }
-        public void Show() { }
-        public void Dismiss() => DismissEvent?.Invoke(this, new DismissEventArgs(this));
+        public void Show() => ActivityHost.ShowPopup(Menu, PerformItemClick);
+        public void Dismiss() { ActivityHost.DismissPopup(Menu); DismissEvent?.Invoke(this, new DismissEventArgs(this)); }
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
         public event EventHandler<DismissEventArgs> DismissEvent;
         public void SetOnMenuItemClickListener(IOnMenuItemClickListener listener) => this.listener = listener;
@@ -358,15 +366,19 @@ namespace Android.Support.V7.View.Menu
     public class MenuBuilder : Android.Views.Menu
     {
         public MenuBuilder(Context context) : base(context) { }
+        /// <summary>What a tap on an item does (a popup menu's item click).</summary>
+        internal Func<IMenuItem, bool> ItemAction;
     }
 
+    /// <summary>Shows a menu as a popup: the host sees it (ActivityHost.Popup) and taps its items.</summary>
     public class MenuPopupHelper : Java.Lang.Object
     {
-        public MenuPopupHelper(Context context, MenuBuilder menu, Android.Views.View anchorView) { }
-        public MenuPopupHelper(Context context, MenuBuilder menu) { }
+        readonly MenuBuilder menu;
+        public MenuPopupHelper(Context context, MenuBuilder menu, Android.Views.View anchorView) { this.menu = menu; }
+        public MenuPopupHelper(Context context, MenuBuilder menu) { this.menu = menu; }
         public void SetForceShowIcon(bool forceShowIcon) { }
-        public void Show() { }
-        public void Dismiss() { }
+        public void Show() => ActivityHost.ShowPopup(menu, item => menu?.ItemAction?.Invoke(item) ?? false);
+        public void Dismiss() => ActivityHost.DismissPopup(menu);
         public int Gravity { get; set; }
     }
 }

@@ -37,6 +37,7 @@ namespace Shared.Util
         {
             var inspection = new ProjMasterInspectDataNew();
             inspection.Init(edpl, false, UserRightsUtil.HasPurchasedXactContents);
+            inspection.ShouldGenerateRequiredFieldList = true;
             return new RulesEngine.Shared.Evaluation.InspectionManager(
                 new RulesEngine.Shared.AntiCorruption.LegacyInspector(new InspectionData(inspection, edpl.ED.Xm8State), true));
         }
@@ -44,8 +45,8 @@ namespace Shared.Util
         /// <summary>
         /// The estimate inspector as the legacy inspector takes it: its rules settings as a rules cache (the desktop's
         /// DocBasedInspectionRulesCache over the settings document, loaded for the state's product, company type and
-        /// profile as the inspector's own settings are). The desktop's inspector lists no required fields per profile
-        /// section, so that list stays empty.
+        /// profile as the inspector's own settings are); the required fields by section are the ones the inspector
+        /// lists while it inspects.
         /// </summary>
         sealed class InspectionData : IProjMasterInspectDataNew
         {
@@ -72,8 +73,8 @@ namespace Shared.Util
                 }
             }
 
-            public Dictionary<ProjMasterInspectDataNew.RequiredInfoSections, List<string>> RequiredFieldsForProfile { get; }
-                = new Dictionary<ProjMasterInspectDataNew.RequiredInfoSections, List<string>>();
+            public Dictionary<ProjMasterInspectDataNew.RequiredInfoSections, List<string>> RequiredFieldsForProfile
+                => _inspection.RequiredFieldsForProfile;
 
             public void InspectAsync(EDPL edpl, InspSettingsEnum inspLaunchMode, bool doLog, System.Action<List<Violation>> oncomplete)
                 => _inspection.InspectAsync(edpl, inspLaunchMode, doLog, oncomplete);
