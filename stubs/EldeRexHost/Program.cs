@@ -14,7 +14,7 @@
 //   menu shown, or, when none is, in the newest activity's options menu (the action bar); --home taps the action bar's
 //   home (drawer) button: the activity gets the home item (android.R.id.home). Several are done in order.
 // It prints each activity launched, the taps, the toasts shown and, after each step, the fragments the newest activity
-// holds (its pages and dialogs).
+// holds (its pages and dialogs), the dialogs' texts and buttons and the popup menu shown.
 //   usage: EldeRexHost APP_FOLDER DATA_FOLDER [--action ACTION] [--data URI] [--tap ID] [--tap-text TEXT] [--menu TITLE] [--home]...
 using System;
 using System.Collections.Generic;
@@ -147,6 +147,8 @@ namespace EldeRexHost
                 ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
             if (fragments != null)
                 Console.WriteLine("fragments: " + top.GetType().Name + ": " + string.Join(", ", fragments.Cast<object>().Select(f => f.GetType().Name)));
+            if (ActivityHost.Popup is Android.Views.IMenu popup)
+                Console.WriteLine("popup menu: " + string.Join(" | ", Enumerable.Range(0, popup.Size()).Select(i => popup.GetItem(i).TitleFormatted?.ToString())));
             foreach (var dialog in ShownDialogs(top))
                 Console.WriteLine("dialog: " + string.Join(" | ", new[] { "Title", "Message" }.Select(p => dialog.GetType().GetProperty(p)?.GetValue(dialog) as string)
                     .Concat(Texts(dialog.GetType().GetProperty("View")?.GetValue(dialog) as Android.Views.View))

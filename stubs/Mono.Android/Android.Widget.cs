@@ -698,12 +698,17 @@ namespace Android.Widget
         public Java.Lang.Object SelectedItem => SelectedItemPosition < 0 || RawAdapter == null ? null : RawAdapter.GetItem(SelectedItemPosition);
         public int Count => RawAdapter?.Count ?? 0;
         public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
-        /// <summary>Android reports the selection at the next layout: the listeners are called from the UI queue.</summary>
+        int reportedPosition = -1;
+        /// <summary>Android reports the selection at the next layout, when it differs from the one reported last: the
+        /// listeners are called from the UI queue.</summary>
         public virtual void SetSelection(int position)
         {
             SelectedItemPosition = position;
             Android.App.ActivityHost.Post(() =>
             {
+                position = SelectedItemPosition;
+                if (position == reportedPosition) return;
+                reportedPosition = position;
                 itemSelectedListener?.OnItemSelected(this, null, position, position);
                 ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, position, position));
             });

@@ -455,7 +455,8 @@ namespace Shared.Models
 			// yet.
 			TinyMessengerUtil.RegisterTinyMessengerIfNeeded();
 			var messageHub = IoCContainer.Instance.Resolve<ITinyMessengerHub>();
-			var messageToPublish = new ProjectErrorMessage(this, message, exception: exception);
+			// The message names the project by its key (its listeners look the project up by it).
+			var messageToPublish = new ProjectErrorMessage(this, message, (GetProjectForGUID(projectGuid) as IEstimateKeyPlus)?.ToKeyPlus(), exception);
 			// Published without awaiting; the delete result returns before subscribers run.
 			messageHub.PublishAsync(messageToPublish);
 		}
