@@ -1,6 +1,7 @@
 #!/bin/bash
 # The README's try of the field app (275) on the host example (stubs/EldeRexHost): data folders made for the try, the
-# host run on each (printed: the activities launched, the taps, what runs at the end). The server address is the app's
+# host run on each (printed: the activities launched, the taps and menu items, the toasts, the pages (fragments) and
+# dialogs shown, what runs at the end). The server address is the app's
 # own setting (shared preference baseurl, with IsCustomBaseUrl), pointed at this machine (SERVER; nothing answers
 # there, so the app's network calls fail as offline ones). Needs mono, csharp, sqlite3. Run from the repository root.
 T=${T:-/tmp/elderex-try}; export T; rm -rf $T; mkdir -p $T
@@ -8,7 +9,7 @@ SERVER=${SERVER:-http://localhost:1}
 B=$PWD/275_EldeRex/bin/Debug
 host() {    # DATA [OPTIONS]: the host run on DATA; its whole output is added to DATA.log
   echo "== EldeRexHost $*"; timeout 600 mono stubs/EldeRexHost/bin/Debug/EldeRexHost.exe $B "$@" > $T/run.log 2>&1
-  echo "(exit $?)"; cat $T/run.log >> $1.log; grep -E "^(activity|tap|running):" $T/run.log; }
+  echo "(exit $?)"; cat $T/run.log >> $1.log; grep -E "^(activity|tap|menu|home|toast|fragments|dialog|popup menu|running):" $T/run.log; }
 prefs() {   # DATA KEY-VALUE-XML...: the app's preferences file (Android's <map>, as SharedPreferences writes it)
   mkdir -p $1/shared_prefs; f=$1/shared_prefs/xm8prefs.xml; shift
   { echo "<?xml version='1.0' encoding='utf-8' standalone='yes' ?>"; echo "<map>"; printf '    %s\n' "$@"; echo "</map>"; } > $f
@@ -27,7 +28,8 @@ host $T/region
 # 3. a logged-in test user: the region's data folder after its start-up, the login's state as SignInModel and the
 #    wizard's sync pages store it (logged in, Fendanex ID and user code, instance 3, global data and profiles synced,
 #    tips seen), the user's profile XM and a local project TRY-1 made through the product's classes (project.csx)
-#    -> initialization, the project list (TRY-1 in it); a tap on its row (topSection) opens the project.
+#    -> initialization, the project list (TRY-1 in it); a tap on its row (topSection) would open the project: this user
+#    has no right to edit it (the app says so).
 cp -r $T/region $T/user
 prefs $T/user '<int name="ApplicationRegion" value="0" />' "<string name=\"baseurl\">$SERVER</string>" \
   '<boolean name="IsCustomBaseUrl" value="true" />' '<boolean name="isLoggedIn" value="true" />' \
@@ -43,3 +45,29 @@ host $T/user --tap topSection
 # 4. the same user's app started by another app with the select-estimate action StartupActivity declares
 #    -> initialization, then the vendor's project selection (its result goes back to the caller).
 host $T/user --action com.fendanex.jalterel.intent.action.SELECT_ESTIMATE
+# 5. the same user with the rights the app keeps in its own available-overrides file (rights.csx: to create, edit, delete
+#    and duplicate projects) and the profile XM synced (the set of synced profiles, as the profile sync stores it):
+#    a. the tap on TRY-1's row opens the project: its document was never stored (the compressed save stops at the Xceed
+#       licence check), so its load fails and the app says so;
+#    b. a new project from the list's + button (FAB) opens the estimate screen on its required page; the drawer (its
+#       home button, --home) leads to the photos, reports, insured, dates and pricing pages, the estimate's line items
+#       first ask for a price list (OK leads to the pricing page), the total leads to the grand total page;
+#    c. the row menu (expandButton) of that project: its information, delete (the server's delete is asked first),
+#       upload (the project's document is read first), duplicate (its dialog);
+#    d. the list's sort page (options menu SORT_AND_VIEW) with its two pages.
+cp -r $T/user $T/rights
+DATA=$T/rights RIGHTS="CreateEstimatesUser EditEstimatesUser EditEstimatesAll DeleteEstimatesUser CopyEstimatesUser" \
+  csharp -lib:$B -r:Shared.dll -r:Jalterel.Core.Project.dll -r:Newtonsoft.Json.dll 275_EldeRex/try/rights.csx
+sed -i 's#</map>#    <set name="SyncedProfileCodes"><string>XM</string></set>\n</map>#' $T/rights/shared_prefs/xm8prefs.xml
+host $T/rights --tap topSection
+host $T/rights --tap FAB --home --tap-text LBL_PHOTOS_TITLE --home --tap-text LBL_REPORTS_TITLE --home --tap-text MORE \
+  --tap-text INSURED --home --tap-text LBL_DATES_TITLE --home --tap-text LBL_PRICING_TITLE --home --tap-text ESTIMATE \
+  --tap-text OK --tap totalAmount_container
+host $T/rights --tap expandButton --menu MORE_INFO
+host $T/rights --tap expandButton --menu DELETE --tap-text YES --tap expandButton --menu UPLOAD --tap-text YES \
+  --tap expandButton --menu DUPLICATE
+host $T/rights --menu SORT_AND_VIEW
+# 6. a second region: a fresh install, EUROPE chosen on the region page and Next -> the region stored (1), the start-up
+#    initializes the region's product (Global) -> the login wizard.
+host $T/europe --tap-text EUROPE --tap btn_confirm
+echo "stored: $(grep -o '<int name="ApplicationRegion"[^>]*>' $T/europe/shared_prefs/xm8prefs.xml)"

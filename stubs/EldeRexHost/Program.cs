@@ -48,6 +48,8 @@ namespace EldeRexHost
                 else if (args[i] == "--tap" || args[i] == "--tap-text" || args[i] == "--menu") taps.Add(new KeyValuePair<string, string>(args[i], args[i + 1]));
                 else { Console.Error.WriteLine("unknown option " + args[i]); return 2; }
             }
+            // This thread is the app's UI thread: what the app posts to its context runs in the host's loop.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(ActivityHost.UiContext);
             ActivityHost.DataDirectory = Path.GetFullPath(args[1]);
             Directory.CreateDirectory(ActivityHost.DataDirectory);
             var folder = Path.GetFullPath(args[0]);

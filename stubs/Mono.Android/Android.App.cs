@@ -5,7 +5,8 @@
 // Intent with NewTask|ClearTask finishes the running activities before its own starts (Android clears the task). The
 // notification and connectivity services answer by default (NotificationManager records; ConnectivityManager: Wi-Fi).
 // The UI thread is the one that launches activities: RunOnUiThread from another thread posts to the UI queue, and so does
-// its SynchronizationContext (as Android's main looper's, so an await on the UI thread comes back to it). A popup menu
+// ActivityHost.UiContext, the SynchronizationContext the host gives its UI thread (as Android's main looper's, so an await
+// on the UI thread comes back to it). A popup menu
 // shown is the host's to tap (ActivityHost.Popup); the options menu is the one the action bar's activity builds.
 using System;
 using System.Collections.Generic;
@@ -86,8 +87,6 @@ namespace Android.App
         /// <summary>Creates the activity the Intent names, gives it the Intent, and runs OnCreate, OnStart, OnPostCreate, OnResume.</summary>
         public static Activity Launch(Intent intent)
         {
-            if (uiThread == null)
-                System.Threading.SynchronizationContext.SetSynchronizationContext(new UiSynchronizationContext());
             uiThread = System.Threading.Thread.CurrentThread;
             var type = intent.Component?.Type ?? TypeResolver(intent.Component?.ClassName ?? "");
             if (type == null)
@@ -193,8 +192,10 @@ namespace Android.App
             }
         }
 
-        /// <summary>The UI thread's synchronization context (Android's main looper's): what is posted to it runs on the UI
-        /// queue, so a continuation of the UI thread's awaits comes back to the UI thread.</summary>
+        /// <summary>The UI thread's synchronization context (Android's main looper's; the host sets it on its UI thread):
+        /// what is posted to it runs on the UI queue, so a continuation of the UI thread's awaits comes back to it.</summary>
+        public static readonly System.Threading.SynchronizationContext UiContext = new UiSynchronizationContext();
+
         sealed class UiSynchronizationContext : System.Threading.SynchronizationContext
         {
             public override void Post(System.Threading.SendOrPostCallback d, object state) => ActivityHost.Post(() => d(state));
