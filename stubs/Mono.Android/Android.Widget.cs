@@ -698,12 +698,17 @@ namespace Android.Widget
         public Java.Lang.Object SelectedItem => SelectedItemPosition < 0 || RawAdapter == null ? null : RawAdapter.GetItem(SelectedItemPosition);
         public int Count => RawAdapter?.Count ?? 0;
         public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
-        /// <summary>Android reports the selection at the next layout: the listeners are called from the UI queue.</summary>
+        int reportedPosition = -1;
+        /// <summary>Android reports the selection at the next layout, when it differs from the one reported last: the
+        /// listeners are called from the UI queue.</summary>
         public virtual void SetSelection(int position)
         {
             SelectedItemPosition = position;
             Android.App.ActivityHost.Post(() =>
             {
+                position = SelectedItemPosition;
+                if (position == reportedPosition) return;
+                reportedPosition = position;
                 itemSelectedListener?.OnItemSelected(this, null, position, position);
                 ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, position, position));
             });
@@ -798,8 +803,8 @@ namespace Android.Widget
         public IMenu Menu { get; }
         public MenuInflater MenuInflater => new MenuInflater(context);
         public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
-        public void Show() { }
-        public void Dismiss() => DismissEvent?.Invoke(this, new DismissEventArgs(this));
+        public void Show() => Android.App.ActivityHost.ShowPopup(Menu, PerformItemClick);
+        public void Dismiss() { Android.App.ActivityHost.DismissPopup(Menu); DismissEvent?.Invoke(this, new DismissEventArgs(this)); }
         public GravityFlags Gravity { get; set; }
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
         public event EventHandler<DismissEventArgs> DismissEvent;
