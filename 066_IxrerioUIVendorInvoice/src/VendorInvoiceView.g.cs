@@ -10,9 +10,6 @@
 //------------------------------------------------------------------------------
 
 using Core.UI;
-using Core.UI.ViewBase;
-using Core.UI.ViewItem;
-using Core.UI.Xaml;
 using Microsoft.Windows.Themes;
 using System;
 using System.Diagnostics;
@@ -235,10 +232,12 @@ namespace Ixrerio.UI.VendorInvoice {
         
         private void DisplayClaimSummarySheet(Ixrerio.MP.Proj.Presenter.VendorInvoice.ClaimSummarySheetPresenter claimSummarySheetPresenter) {
            
+#if false // 066 leaves ClaimSummarySheetView out until 028's RtfEditorControl builds (issue 35).
             ClaimSummarySheetView view = new ClaimSummarySheetView();
             view.SetOwner(this);
             view.Initialize(claimSummarySheetPresenter);
             view.ShowDialog();
+#endif
         }
         
         private void VendorInvoiceViewWrapper_Activated(object sender , EventArgs e) {
@@ -257,7 +256,7 @@ namespace Ixrerio.UI.VendorInvoice {
             Ixrerio.Rpt.ProjAB.ProjAB projAB = new Ixrerio.Rpt.ProjAB.ProjAB(estData, Ixrerio.Busi.ProjAccum.ProjAmountsIgnore.NotSet);
             projAB.SetCurrentVendorInvoiceID(savedInvoiceID);
 
-            Ixrerio.UI.PrintLib.PrintLibUI.GenerateReport(estData.Xm8State, "VENDOR_INVOICE", projAB, Core.Rpt.Data.PrintFormat.FACELESS_LETTER, this, "");
+            Ixrerio.UI.PrintLib.PrintLibUI.GenerateReport(estData.Xm8State, "VENDOR_INVOICE", projAB, Core.Rpt.Data.PrintFormat.FACELESS_LETTER, this, "", false, false, null);
 
         }
         

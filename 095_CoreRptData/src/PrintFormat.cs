@@ -44,5 +44,7 @@ namespace Core.Rpt.Data {
       Letter,
       // Named by 070 (Ixrerio.UI.PaymentTracker: the payment summary's print), which no version of the enum held; added at the end, no number moved.
       BOTH,
+      // Named by 066 (Ixrerio.UI.VendorInvoice: the invoice's print), which no version of the enum held; added at the end, no number moved.
+      FACELESS_LETTER,
    }
 }

@@ -77,5 +77,7 @@ namespace Ixrerio.Busi.ProjAccum
         // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
         // Like those above it sets no bit of its own: the int has too few free bits.
         Jalterel7Style = IgnoreNone,
+        // Named by 066 (Ixrerio.UI.VendorInvoice: the invoice's print, which ignores nothing), which no version of the enum held; added at the end, no number moved.
+        NotSet = IgnoreNone,
     }
 }
