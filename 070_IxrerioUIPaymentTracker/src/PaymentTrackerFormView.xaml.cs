@@ -833,12 +833,10 @@ namespace Ixrerio.UI.PaymentTracker
 
         void _presenter_ShowGroupingTool(GroupingToolViewModel viewModel)
         {
-#if false // GroupingToolDialog stays out: its XAML is not in the tree.
             if (viewModel != null)
             {
                 GroupingToolDialog.ShowDialog(viewModel, this);
             }
-#endif
         }
 
         /// <summary>
