@@ -81,6 +81,50 @@ namespace System.Windows.Media
         public uint Argb { get; private set; }
     }
 
+    // The frame clock that 160's RunAutoPresenter (the global changes' automatic run) follows its run by: it moves the
+    // progress bar and enables OK on Rendering. WPF raises Rendering once a frame; this stand-in, which draws no
+    // frames, raises it from a timer about sixty times a second while a handler is attached.
+    public static class CompositionTarget
+    {
+        private static readonly object _lock = new object();
+        private static EventHandler _rendering;
+        private static System.Threading.Timer _frames;
+
+        public static event EventHandler Rendering
+        {
+            add
+            {
+                lock (_lock)
+                {
+                    _rendering += value;
+                    if (_frames == null)
+                        _frames = new System.Threading.Timer(_ => OnFrame(), null, 16, 16);
+                }
+            }
+            remove
+            {
+                lock (_lock)
+                {
+                    _rendering -= value;
+                    if (_rendering == null && _frames != null)
+                    {
+                        _frames.Dispose();
+                        _frames = null;
+                    }
+                }
+            }
+        }
+
+        private static void OnFrame()
+        {
+            EventHandler handlers;
+            lock (_lock)
+                handlers = _rendering;
+            if (handlers != null)
+                handlers(null, EventArgs.Empty);
+        }
+    }
+
     public sealed class Brushes
     {
         public static SolidColorBrush Red { get { return new SolidColorBrush(0xFFFF0000); } }
