@@ -46,12 +46,10 @@ namespace Ixrerio.UI.VendorInvoice {
 		private void ShowVendorInvoice(VendorInvoicePresenter vendorInvoicePresenter) {
 			// Each request opens a new modal window owned by this control, which blocks until the
 			// user closes it.
-#if false // The invoice window's XAML page is not in the tree (066 leaves VendorInvoiceView out).
 			var viView = new VendorInvoiceView();
 			viView.SetOwner(this);
 			viView.Initialize(vendorInvoicePresenter);
 			viView.ShowDialog();
-#endif
 		}
 
 		public bool SetFocus(object arg) {

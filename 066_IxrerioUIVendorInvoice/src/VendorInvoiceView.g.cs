@@ -232,12 +232,10 @@ namespace Ixrerio.UI.VendorInvoice {
         
         private void DisplayClaimSummarySheet(Ixrerio.MP.Proj.Presenter.VendorInvoice.ClaimSummarySheetPresenter claimSummarySheetPresenter) {
            
-#if false // 066 leaves ClaimSummarySheetView out until 028's RtfEditorControl builds (issue 35).
             ClaimSummarySheetView view = new ClaimSummarySheetView();
             view.SetOwner(this);
             view.Initialize(claimSummarySheetPresenter);
             view.ShowDialog();
-#endif
         }
         
         private void VendorInvoiceViewWrapper_Activated(object sender , EventArgs e) {

@@ -1079,10 +1079,8 @@ namespace Ixrerio.UI.EWD
 
 		private void PresentGlobalChanges(Ixrerio.MP.GlobalChanges.Presenter.GlobalChangesPresenter presenter)
 		{
-#if false // 111's GlobalChangesView and GlobalChangesViewManager stay out of 111: its tags page (002's TagPaneView) has no XAML in any part.
 			var manager = new GlobalChangesViewManager(presenter, _presenter.GlobalChangesFinished, null);
 			manager.Launch(this);
-#endif
 		}
 
 

@@ -971,10 +971,8 @@ namespace Ixrerio.UI.EWD
 
         private void LaunchGlobalChanges(GlobalChangesPresenter presenter)
         {
-#if false // 111's GlobalChangesView/GlobalChangesViewManager stay out (their tags page lacks XAML).
-            var viewManager = new GlobalChangesViewManager(presenter);
+            var viewManager = new GlobalChangesViewManager(presenter, null);
             viewManager.Launch(this);
-#endif
         }
 
         /// <summary>

@@ -350,10 +350,8 @@ namespace Ixrerio.UI.EWD
         {
             // The item list refresh is passed in so the list updates after global changes are
             // applied.
-#if false // 111's GlobalChangesView/GlobalChangesViewManager stay out (their tags page lacks XAML).
             GlobalChangesViewManager viewManager = new GlobalChangesViewManager(globalEstChangePresenter, _presenter.RefreshItemList, null);
             viewManager.Launch(this);
-#endif
         }
         #endregion
 

@@ -306,10 +306,8 @@ namespace Ixrerio.UI.EWD.XactContents
             [CanBeNull] Action onChangesComplete,
             [CanBeNull] Action onWindowClosed)
         {
-#if false // 111's GlobalChangesViewManager stays out there: its window's tags page needs 002's TagPaneView, whose XAML is in no part.
             var manager = new GlobalChangesViewManager(presenter, onChangesComplete, onWindowClosed);
             manager.Launch(this);
-#endif
         }
 
         /// <summary>
