@@ -78,6 +78,7 @@ using Ixrerio.UI.QualityReviewWizard;
 using Ixrerio.UI.ThirdParty;
 using Ixrerio.UI.VendorInvoice;
 using Ixrerio.UI.WorkOrder;
+using Telerik.Windows.Documents.Proofing;
 using static System.Windows.Threading.DispatcherPriority;
 using System.Windows.Threading;
 using DialogResult = System.Windows.Forms.DialogResult;
@@ -398,13 +399,11 @@ namespace Ixrerio.UI.EW
       {
          // The spell checker resource may be missing; in that case the language is not switched,
          // but onComplete still runs.
-#if false // Telerik's spell checker (Telerik.Windows.Documents.Proofing) has no stand-in, and no resource of this window holds one.
          DocumentSpellChecker spellChecker = (DocumentSpellChecker)_writerWpf.Resources["SpellChecker"];
          if (spellChecker != null)
          {
             spellChecker.SpellCheckingCulture = cultureItem.CultureInfo;
          }
-#endif
 
          SysAction.RunAction(onComplete);
       }
@@ -518,7 +517,7 @@ namespace Ixrerio.UI.EW
       /// <param name="presenter">Either a Poo or Forensic presenter</param>
       public void OnOpenInspectionWriter([NotNull] InspectionWriterPresenter presenter)
       {
-#if false // 149 leaves InspectionWriterView out (its pages are ModifyItemCtrlViews: RtfEditorControl).
+#if false // 149 leaves InspectionWriterView out (written against another version's inspection pages).
          var inspectionView = new InspectionWriterView();
          inspectionView.SetOwner(_writerWpf);
          inspectionView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -555,12 +554,10 @@ namespace Ixrerio.UI.EW
 
       private void ShowReferralView()
       {
-#if false // 100 leaves ReferralAssignmentView out until 028's RtfEditorControl builds.
          var referralView = new ReferralAssignmentView();
          referralView.Initialize(_presenter.CreateReferralPresenter());
          referralView.SetOwnerControl(_writerWpf);
          referralView.Show();
-#endif
       }
 
       private static void OpenScenarioSl(ScenarioSLPresenter pres)

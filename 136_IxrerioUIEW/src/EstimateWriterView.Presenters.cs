@@ -65,12 +65,10 @@ namespace Ixrerio.UI.EW
 
         public static void OpenWorkOrderSmartList(this UI.EW.EstimateWriterView ewv, WorkOrderSLPresenter presenter)
             {
-#if false // 224 leaves WorkOrderSLView out (it opens the work-order shell, whose notes pages need 028's RtfEditorControl).
             WorkOrderSLView workOrderSLView = new WorkOrderSLView();
             workOrderSLView.Initialize(presenter);
             workOrderSLView.SetOwnerControl(ewv);
             workOrderSLView.ShowDialog();
-#endif
             }
 
         /// <summary>
@@ -94,12 +92,10 @@ namespace Ixrerio.UI.EW
 
         public static void OpenCopyFromProject(this UI.EW.EstimateWriterView ewv, CopyFromProjectPresenter presenter)
             {
-#if false // 100 leaves CopyFromProjectView out (it opens 002's ProjectSmartListDialogView, whose XAML is in no part).
             CopyFromProjectView view = new CopyFromProjectView();
             view.Initialize(presenter);
             view.SetOwnerControl(ewv);
             view.ShowDialog();
-#endif
             }
 
         public static void OnShowSaveSnapshot(this UI.EW.EstimateWriterView ewv, SaveSnapshotPresenter presenter)
@@ -122,12 +118,10 @@ namespace Ixrerio.UI.EW
 
         public static void OpenImageViewer(this UI.EW.EstimateWriterView ewv, ImageViewerControlPresenter presenter)
             {
-#if false // 100 leaves ImageViewerControlView out until 028's RtfEditorControl builds.
             ImageViewerControlView view = new Ixrerio.UI.Proj.ImageViewerControlView();
             view.Initialize(presenter);
             view.SetOwnerControl(ewv);
             view.ShowDialog();
-#endif
             }
 
         public static void OnShowEstimateSaveOptions(this UI.EW.EstimateWriterView ewv, EstimateSaveOptionsPresenter estimateSaveOptionsPresenter)
@@ -199,12 +193,10 @@ namespace Ixrerio.UI.EW
 
         public static void OnShowRoofRequestResult(this UI.EW.EstimateWriterView ewv, MultAdmDLImportLogPresenter presenter)
             {
-#if false // 002 leaves MultAdmDLImportLogView out (its XAML is in no part).
             Ixrerio.UI.Global.MultAdmDLImportLogView view = new Ixrerio.UI.Global.MultAdmDLImportLogView();
             view.Initialize(presenter);
             view.SetOwnerControl(ewv);
             view.ShowDialog();
-#endif
             }
 
         public static void OnShowRoofRequestNote(this UI.EW.EstimateWriterView ewv, RoofRequestNotePresenter presenter)
@@ -237,7 +229,6 @@ namespace Ixrerio.UI.EW
 
         public static void OpenVendorInvoice(this UI.EW.EstimateWriterView ewv, VendorInvoiceSLDialogPresenter presenter)
             {
-#if false // 066 leaves VendorInvoiceSLDialogView out until 028's RtfEditorControl builds.
             UI.VendorInvoice.VendorInvoiceSLDialogView view = new Ixrerio.UI.VendorInvoice.VendorInvoiceSLDialogView();
             view.Initialize(presenter);
             view.SetOwnerControl((UIElement)ewv);
@@ -246,7 +237,6 @@ namespace Ixrerio.UI.EW
             // Called directly after Show with null sender and arguments so the view's opening
             // logic runs right away.
             view.OnOpened(null, null);
-#endif
             }
 
         /// <summary>

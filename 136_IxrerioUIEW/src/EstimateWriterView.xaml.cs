@@ -21,6 +21,7 @@ using Core.UI.Extended;
 using Microsoft.Win32;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RibbonView;
+using Telerik.Windows.Documents.Proofing;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
@@ -127,13 +128,34 @@ namespace Ixrerio.UI.EW
         /// Project backstage, Claim Info, Sketch (index 2, HandleKeyDown), Estimate Items, XactContents (149's tab,
         /// when purchased) and Complete, each page made on first use by its LazyInit method. The pages go in the
         /// order of the backstage's View groups; pages whose views other parts leave out are not added (their
-        /// LazyInit methods stand under #if false above).
+        /// LazyInit methods stand under #if false below).
         /// </summary>
         private void InitializeTabs()
         {
             const TabStripInitType lazy = TabStripInitType.LazyInitialize;
 
-            _claimInfoSubTabs = new List<WindowID> { WindowID.CovLoss, WindowID.Prm };
+            // The claim pages the presenter's View backstage offers, under its conditions (licence, contents online).
+            _claimInfoSubTabs = new List<WindowID>();
+            var claimPages = new List<TabStripPageButton>();
+            if (_presenter.IsAvailable(AvailableEnum.UPDATE126550_InsuredInformationSenttoNgage))
+            {
+                _claimInfoSubTabs.Add(WindowID.AssnReferral);
+                claimPages.Add(new TabStripPageButton { Text = RS.ASSIGNMENT_REFERRAL, InitType = lazy, LazyInit = LazyInitAssignReferral });
+            }
+            _claimInfoSubTabs.Add(WindowID.CovLoss);
+            claimPages.Add(new TabStripPageButton { Text = Shared.Res.RS.COVERAGE_LOSS, InitType = lazy, LazyInit = LazyInitCoverageLoss, Leave = LeaveCoverageLossTab, Refresh = EnterCoverageLossTab });
+            _claimInfoSubTabs.Add(WindowID.Prm);
+            claimPages.Add(new TabStripPageButton { Text = RS.PROJ_UI_NAVIGATOR_PARAM, InitType = lazy, LazyInit = LazyInitParams, Leave = OnLeaveParameterInfo, Refresh = OnRefreshParameterInfo });
+            if (!_presenter.IsXactContentsOnline && _presenter.IsAvailable(AvailableEnum.CR154_LossRecap))
+            {
+                _claimInfoSubTabs.Add(WindowID.LossRecap);
+                claimPages.Add(new TabStripPageButton { Text = RS.LOSS_RECAP, InitType = lazy, LazyInit = LazyInitLossRecap, Leave = OnLeaveLossRecapTab, Refresh = OnRefreshLossRecapTab });
+            }
+            if (_presenter.IsXactContentsOnline || _presenter.IsAvailable(AvailableEnum.CR11_ActivityReport))
+            {
+                _claimInfoSubTabs.Add(WindowID.Activity);
+                claimPages.Add(new TabStripPageButton { Text = RS.ACTIVITY_DIARY, InitType = lazy, LazyInit = LazyInitActivityReport });
+            }
             var tabs = new List<TabStripMainTab>
             {
                 new TabStripMainTab { Text = RS.PROJECT, IsBackstage = true },
@@ -142,11 +164,7 @@ namespace Ixrerio.UI.EW
                     Text = RS.CLAIM_INFO,
                     GetDefaultSubTabIndex = GetDefaultClaimInfoSubTabIndex,
                     SetDefaultSubTabIndex = SetDefaultClaimInfoSubTabIndex,
-                    Pages = new[]
-                    {
-                        new TabStripPageButton { Text = Shared.Res.RS.COVERAGE_LOSS, InitType = lazy, LazyInit = LazyInitCoverageLoss, Leave = LeaveCoverageLossTab, Refresh = EnterCoverageLossTab },
-                        new TabStripPageButton { Text = RS.PROJ_UI_NAVIGATOR_PARAM, InitType = lazy, LazyInit = LazyInitParams, Leave = OnLeaveParameterInfo, Refresh = OnRefreshParameterInfo },
-                    }
+                    Pages = claimPages.ToArray()
                 },
             };
 
@@ -508,7 +526,7 @@ namespace Ixrerio.UI.EW
 
         #region Tab Creation
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
         /// <summary>
         /// Both previous-loss tabs reuse the PreviousLoss control. Only the view model differs:
         /// this one shows the Ixrerio data, the next one the ISO claim search.
@@ -526,7 +544,7 @@ namespace Ixrerio.UI.EW
         }
 #endif
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
         private Control LazyInitPreviousLossClaimSearch(TabStrip sender)
         {
             Control view = new PreviousLoss();
@@ -560,7 +578,7 @@ namespace Ixrerio.UI.EW
                        };
         }
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
         private Control LazyInitClaimInfo(TabStrip sender)
         {
             Control view = new AdminInfoView();
@@ -593,7 +611,7 @@ namespace Ixrerio.UI.EW
             return view;
         }
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
         private Control LazyInitPropertyInsight(TabStrip sender)
         {
             Control view = new PropertyInsightView();
@@ -604,7 +622,6 @@ namespace Ixrerio.UI.EW
         }
 #endif
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitLossRecap(TabStrip sender)
         {
             Control view = new LossRecapView();
@@ -613,9 +630,7 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
-#endif
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitAssignReferral(TabStrip sender)
         {
             Control view = new AssignReferralView();
@@ -624,9 +639,8 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
-#endif
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
+#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
         private Control LazyInitReportManagement(TabStrip sender)
         {
             var presenter = _presenter.ReportManagementPresenter;
@@ -680,7 +694,6 @@ namespace Ixrerio.UI.EW
             return view;
 
         }
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView/LossRecapView/AssignReferralView/ActivityDiaryView).
         private Control LazyInitActivityReport(TabStrip sender)
         {
             Control view = new ActivityDiaryView();
@@ -689,7 +702,6 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
-#endif
 
         /// <summary>
         /// Re-raised for outside listeners whenever the estimate items grid or the sketch view
@@ -819,13 +831,11 @@ namespace Ixrerio.UI.EW
         /// </summary>
         private void OnRefreshLossRecapTab(object sender, EventArgs e)
         {
-#if false // 058 leaves LossRecapView's window out (it opens 002's ProjectSmartListDialogView, whose XAML is in no part).
             LossRecapView lrpView = sender as LossRecapView;
             if (lrpView != null)
             {
                 lrpView.Refresh();
             }
-#endif
         }
 
         /// <summary>
@@ -896,7 +906,7 @@ namespace Ixrerio.UI.EW
         /// </summary>
         private void OnRefreshReportManagementTab(object sender, EventArgs e)
         {
-#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, out).
+#if false // 149 leaves ReportManagementView out (written against another version's document flags).
             ReportManagementView rmView = sender as ReportManagementView;
 
             if (rmView != null)
@@ -989,23 +999,19 @@ namespace Ixrerio.UI.EW
 
         private void OnShowCollaborationDialog(CollaborationViewModel collaborationViewModel)
         {
-#if false // 149 leaves CollaborationView out until 028's RtfEditorControl builds.
             var view = new CollaborationView();
             view.SetOwnerControl(this);
             view.ShowDialog(collaborationViewModel);
-#endif
         }
 
         private void OnChangeLanguage(CultureItem cultureItem)
         {
             // Update the spellcheck resource to point to the new spell check culture.
-#if false // Telerik's spell checker (Telerik.Windows.Documents.Proofing) has no stand-in, and no resource of this view holds one.
             DocumentSpellChecker dsc = (DocumentSpellChecker)Resources["SpellChecker"];
             if (dsc != null)
             {
                 dsc.SpellCheckingCulture = cultureItem.CultureInfo;
             }
-#endif
         }
 
         private void OnCollaborationProvideMissingClaimRepOrCompanyHeaderYesNoQuestion(Action<bool> onComplete)
@@ -1346,7 +1352,7 @@ namespace Ixrerio.UI.EW
         }
         public void OnOpenInspectionWriter([NotNull] InspectionWriterPresenter presenter)
         {
-#if false // 149 leaves InspectionWriterView out (its pages are ModifyItemCtrlViews: RtfEditorControl).
+#if false // 149 leaves InspectionWriterView out (written against another version's inspection pages).
             InspectionWriterView view = new InspectionWriterView();
             view.SetOwnerControl(this);
             // The Closed handler refreshes the pages and then releases the view and presenter. It
@@ -1356,7 +1362,7 @@ namespace Ixrerio.UI.EW
 #endif
         }
 
-#if false // 149 leaves InspectionWriterView out (its pages are ModifyItemCtrlViews: RtfEditorControl); only its opener (above, #if false) hooks this.
+#if false // 149 leaves InspectionWriterView out (written against another version's inspection pages); only its opener (above, #if false) hooks this.
         private void OnInspectionWriterClosed(object sender, EventArgs eventArgs)
         {
             InspectionWriterView view = sender as InspectionWriterView;
@@ -1388,12 +1394,10 @@ namespace Ixrerio.UI.EW
 
         private void ShowReferralView()
         {
-#if false // 100 leaves ReferralAssignmentView out until 028's RtfEditorControl builds.
             ReferralAssignmentView raView = new ReferralAssignmentView();
             raView.Initialize(_presenter.CreateReferralPresenter());
             raView.SetOwnerControl(this);
             raView.Show();
-#endif
         }
         private void UpdatbrimeRelViewWindows([NotNull] SketchPresenter presenter)
         {

@@ -42,12 +42,10 @@ namespace Ixrerio.UI.EW
 
 		public static void OpenWorkOrderSmartList(this EstimateWriterWPF ewv, WorkOrderSLPresenter presenter)
 		{
-#if false // 224 leaves WorkOrderSLView out (it opens the work-order shell, whose notes pages need 028's RtfEditorControl).
 			var view = new WorkOrderSLView();
 			view.Initialize(presenter);
 			view.SetOwnerControl(ewv);
 			view.ShowDialog();
-#endif
 		}
 
 		public static void OpenSaveAs(this EstimateWriterWPF ewv, SaveAsPresenter presenter)
@@ -173,12 +171,10 @@ namespace Ixrerio.UI.EW
 
 		public static void OpenVendorInvoice(this EstimateWriterWPF ewv, VendorInvoiceSLDialogPresenter presenter)
 		{
-#if false // 066 leaves VendorInvoiceSLDialogView out until 028's RtfEditorControl builds.
 			var view = new VendorInvoiceSLDialogView();
 			view.Initialize(presenter);
 			view.SetOwnerControl(ewv);
 			view.ShowDialog();
-#endif
 		}
 
 		public static void ShowSaveAsDialog(this EstimateWriterWPF ewv, SaveAsArgs args, Action<SaveAsArgs> oncomplete)

@@ -77,7 +77,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     return v;
                 }
 #endif
-#if false // 058's AssignReferralView stays out there.
+#if false // the side menu of another version: its pages are Ixrerio.UI.Low NotifyControls, 058's AssignReferralView a ControlBase tab page.
                 case "AssignmentReferralMenuItem":
                 {
                     AssignReferralView v = new AssignReferralView();
@@ -120,7 +120,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     return v;
                 }
 #endif
-#if false // 058's LossRecapView stays out there.
+#if false // the side menu of another version: its pages are Ixrerio.UI.Low NotifyControls, 058's LossRecapView a ControlBase tab page.
                 case "LossRecapMenuItem":
                 {
                     LossRecapView pageControl = new LossRecapView();
@@ -154,7 +154,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     return previousLoss;
                 }
 #endif
-#if false // 058's ActivityDiaryView stays out there.
+#if false // the side menu of another version: its pages are Ixrerio.UI.Low NotifyControls, 058's ActivityDiaryView a ControlBase tab page.
                 case "ActivityReportMenuItem":
                 {
                     ActivityDiaryView v = new ActivityDiaryView();

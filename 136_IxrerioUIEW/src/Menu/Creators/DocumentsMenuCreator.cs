@@ -26,7 +26,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
         private EstimateWriterPresenter _writerPresenter;
         private ControlBase _parent;
         private ReportsMenuItem _reportsMenuItem;
-#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, which 058 leaves out).
+#if false // 149 leaves ReportManagementView out (written against another version's document flags).
         private ReportManagementView _reportManagementView;
 #endif
         private CustomFormsView _customFormsView;
@@ -50,7 +50,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
         #region Public Methods
         internal void OnClosing()
         {
-#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, which 058 leaves out).
+#if false // 149 leaves ReportManagementView out (written against another version's document flags).
             _reportManagementView?.CleanUpControl();
 #endif
             _customFormsView?.CleanUpControl();
@@ -145,7 +145,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
         internal void OnRefreshReportManagementTab(object sender, EventArgs e)
         {
-#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, which 058 leaves out).
+#if false // 149 leaves ReportManagementView out (written against another version's document flags).
             if (sender is ReportManagementView report)
             {
                 var presenter = report.DataContext as ReportManagementPresenter;
@@ -176,7 +176,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
             }
             _parent = null;
             _reportsMenuItem = null;
-#if false // 149 leaves ReportManagementView out (its page docks 058's LossRecapView, which 058 leaves out).
+#if false // 149 leaves ReportManagementView out (written against another version's document flags).
             _reportManagementView = null;
 #endif
             _customFormsView = null;

@@ -115,23 +115,19 @@ namespace Ixrerio.UI.EW.Menu.Creators
             _toolsMenuCreator = new ToolsMenuCreator(sideBar, _writerPresenter,
                 (WorkOrderMenuItem menuItem) =>
                 {
-#if false // 224's WorkOrderSLView stays out there.
                     var view = new WorkOrderSLView();
                     view.SetOwner(parentWindow);
                     view.Initialize(menuItem.GetDataContext() as WorkOrderSLPresenter);
                     // ShowDialog blocks until the dialog closes, so the opacity change only lasts
                     // while the dialog is open.
                     UIWindowBase.ApplyAndRemoveOpacity(parentWindow, () => view.ShowDialog());
-#endif
                 },
                 (ReferralAssignmentMenuItem menuItem) =>
                 {
-#if false // 100's ReferralAssignmentView stays out there.
                     var view = new ReferralAssignmentView();
                     view.SetOwner(parentWindow);
                     view.Initialize(menuItem.GetDataContext() as ReferralAssignmentPresenter);
                     UIWindowBase.ApplyAndRemoveOpacity(parentWindow, () => view.ShowDialog());
-#endif
                 },
                 (GrandTotalAdjustmentMenuItem menuItem) =>
                 {
@@ -530,7 +526,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                 case "FormsMenuItem":
                     return _documentsMenuCreator.GetControl(menuItem);
 #endif
-#if false // 100's ImageViewerControlView stays out there (the photos page).
+#if false // the side menu of another version: its pages are Ixrerio.UI.Low NotifyControls, 100's ImageViewerControlView a window; 197's presenter holds no NonLazyCustomFormsViewModel.
                 case "PhotosMenuItem":
                     // Assigned on every request for this control, replacing any earlier Leave
                     // handler. On leaving the photos screen, other screens reload images;

@@ -95,7 +95,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
                     _ptLastVisited = DateTime.Now;
                     return _ptHeader;
 #endif
-#if false // 149's CollaborationView stays out there (RtfEditorControl).
+#if false // the side menu of another version: its pages are Ixrerio.UI.Low NotifyControls, 149's CollaborationView a window.
                 case "ContentsCollabMenuItem":
                     var headerCollab = GetNavHeader(menuItem, _writerPresenter, new CollaborationView());
                     _menuControls.Add(menuItem, headerCollab);
