@@ -260,9 +260,9 @@ namespace Ixrerio.MP.EW.Presenter
 
         private void CopyFromProjectWindowClosed([NotNull] CopyFromProjectModel model)
         {
-			// The follow-up action runs only when the dialog result is Yes. The handlers are
-			// detached either way.
-			if (model.DialogResult == Result.Yes)
+			// The follow-up action runs only when the copy was made (the copy presenter's OK). The
+			// handlers are detached either way.
+			if (model.DialogResult == Result.OK)
 				SysAction.RunAction(EstimateCopiedFromProject);
 
 			if (_copyFromProjectPresenter != null)

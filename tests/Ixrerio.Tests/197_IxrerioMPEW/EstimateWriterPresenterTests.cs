@@ -5,7 +5,10 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
+using Core.Busi;
 using Core.Data;
+using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
@@ -15,6 +18,10 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
+using Ixrerio.MP.Global.Model;
+using Ixrerio.MP.Global.Presenter;
+using Ixrerio.MP.Global.ViewModel;
+using Ixrerio.MP.Proj.Presenter.Project;
 using Ixrerio.MP.EW.Model;
 using Ixrerio.MP.EW.Presenter;
 using Xunit;
@@ -42,18 +49,30 @@ namespace Ixrerio.Tests
                 Directory.Delete(_dataPath, true);
         }
 
-        /// <summary>A project added to the database and its estimate window's presenter, as x.exe opens it.</summary>
-        private EstimateWriterPresenter NewPresenter(string name)
+        /// <summary>
+        /// A project added to the database and its estimate window's presenter, as x.exe opens it: in the system
+        /// profile 00, or in a profile installed as the program's install leaves it (test data, no licence key; see
+        /// ProjectListTests), whose projects the project lists show.
+        /// </summary>
+        private EstimateWriterPresenter NewPresenter(string name, string profile = "00")
         {
             string reason;
             // As x.exe starts: the locks the estimate's save takes are the program's.
             Assert.True(ApplicationData.SetApplicationInfo(ApplicationEnum.Jalterel, Environment.MachineName, out reason));
-            Xm8State state = ProductDatabase.State(_dataPath, "estimatewriter");
+            Xm8Tables tables = ProductDatabase.Create(_dataPath, "estimatewriter").Ixrerio;
+            tables.Instance = 3;
+            if (profile != "00")
+            {
+                Assert.True(tables.CoreTables.Profile.Add(new ProfileRecord { ID = 101, Application = ApplicationEnum.Normal, Code = profile, Name = "Profile " + profile, Folder = profile }));
+                Assert.True(tables.CoreTables.InstalledProfile.Add(new InstalledProfileRecord { ID = 101, ExpirationDate = new XWDateTime(true).AddDays(1) }));
+            }
+            tables.SetProfile(profile);
+            var state = new Xm8State(tables);
             // The recycle bin the save turns on keeps its folder under the local data folder.
             if (Paths.GetLocalDataPath() == null) Paths.LocalDataPath = _dataPath;
             bool existed;
-            Assert.True(state.Xm8Tables.Estimate.AddIfNotExist("00", name, state.UserCode, out existed));
-            var edpl = new EDPL(EstData.CreateNewEst("00", name, null, state), null);
+            Assert.True(state.Xm8Tables.Estimate.AddIfNotExist(profile, name, state.UserCode, out existed));
+            var edpl = new EDPL(EstData.CreateNewEst(profile, name, null, state), null);
             return _presenter = new EstimateWriterPresenter(new EstimateWriterModel(edpl, null, false), -1);
         }
 
@@ -129,6 +148,57 @@ namespace Ixrerio.Tests
             Assert.True(layoutSaved);
             Assert.IsType<LicenseException>(refused);
             Assert.False(done);
+        }
+
+        [Fact]
+        public void CopyFromProjectTakesTheProjectPickedInTheListAndStopsWhereItsDocumentIsRefused()
+        {
+            EstimateWriterPresenter presenter = NewPresenter("SMITH-3", "XM");
+            IXm8State state = presenter.EstData.Xm8State;
+            // The project to copy from. Its row is added; its document is stored compressed, which the Xceed
+            // licence check (in force, see the README) refuses, so the row holds none.
+            EstData source = EstData.CreateNewEst("XM", "JONES-1", null, state);
+            Assert.True(state.Xm8Tables.Estimate.Add(state, (ProjectDoc)source));
+            byte[] zipped;
+            Assert.IsType<LicenseException>(Record.Exception(() => ((ProjectDoc)source).SaveZip(out zipped)));
+
+            CopyFromProjectPresenter copy = null;
+            presenter.OpenCopyFromProject += p => copy = p;
+
+            // The Project backstage's Copy From Project, its sixth entry (after Save, Save As, Quick Copy, Print and
+            // Reprice; the texts of the tree's strings are empty).
+            var items = new ObservableCollection<TabStripBackstageItem>();
+            presenter.SetupBackstage(items, (sender, e) => { });
+            Assert.True(items[5].IsEnabled);
+            items[5].Command.Execute(null);
+            Assert.NotNull(copy);
+
+            // As 136's OpenCopyFromProject opens 100's CopyFromProjectView: warnings are its message boxes, and the
+            // project button opens 002's ProjectSmartListDialogView, whose window closes when its presenter asks and
+            // tells it so; there the user selects JONES-1 in the list and presses OK.
+            var warnings = new List<string>();
+            copy.Warning += (message, onClosed) => warnings.Add(message);
+            copy.ShowFormSmartList += list =>
+            {
+                list.EventCloseWindow += list.DialogClosed;
+                var model = (ProjectSmartListDialogModel)list.ProjectSmartListViewModel;
+                var handler = (ProjectSmartListDataHandler)model.DataHandler;
+                List<ProjectSLRow> rows = null;
+                EventHandler<GetPagedDataCompletedEventArgs> loaded = (sender, e) => rows = e.ReturnRows.Cast<ProjectSLRow>().ToList();
+                handler.GetPagedDataCompleted += loaded;
+                handler.GetPagedData();
+                handler.GetPagedDataCompleted -= loaded;
+                model.SelectedRows.Add(rows.Single(r => r.Name == "JONES-1"));
+                model.OKCommand.Execute(null);
+            };
+            copy.ProjectsSLButtonClick.Execute(null);
+
+            // The pick reaches the copy: JONES-1 is looked up and cannot be opened (no document), which the dialog
+            // reports; nothing is offered to copy.
+            Assert.True(SpinWait.SpinUntil(() => warnings.Count > 0, TimeSpan.FromSeconds(30)));
+            Assert.Equal(new[] { Ixrerio.Data.Res.RS.PROJ_COPY_UNABLE_TO_OPEN }, warnings);
+            Assert.Equal(string.Empty, copy.SelectedProject);
+            Assert.False(((Core.Sys.ButtonControllers.ButtonController)copy.ButtonList.ButtonList[0]).IsEnabled);
         }
     }
 }
