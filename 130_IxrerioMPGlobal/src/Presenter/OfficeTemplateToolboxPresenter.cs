@@ -194,7 +194,7 @@ namespace Ixrerio.MP.Global.Presenter
 		{
 			// Only a save result changes the selection; any other dialog result leaves the list
 			// and selection untouched.
-			if (model.DialogResult == Result.Yes)
+			if (model.DialogResult == Result.OK)
 			{
                 string displayName;
                 string profile;

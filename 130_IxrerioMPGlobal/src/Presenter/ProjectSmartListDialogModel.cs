@@ -159,7 +159,7 @@ namespace Ixrerio.MP.Global.Presenter {
         #region ICommand handlers
 
         private void DialogOnOK() {
-            CloseDialog(Result.Yes);
+            CloseDialog(Result.OK);
         }
 
         private void DialogOnCancel() {

@@ -724,8 +724,8 @@ namespace Ixrerio.MP.Proj.Presenter.Project
         void ProjectSmartListClosed([NotNull] ProjectSmartListDialogModel model)
         {
             // Only the first selected row is used; a cancel or empty selection leaves the current
-            // choice unchanged. The smart list dialog's OK answers Yes.
-            if((model.DialogResult == Result.Yes) && model.SelectedRows.Count>0)
+            // choice unchanged.
+            if((model.DialogResult == Result.OK) && model.SelectedRows.Count>0)
             {
                 ProjectSLRow project = (ProjectSLRow)model.SelectedRows[0];
                 _model.Data.SetProjectCode(project.Name, project.ProfileCode, (success, errorCode) =>
