@@ -17,7 +17,7 @@ namespace Core.UI.Extended
     {
     }
 
-    public partial class NoteTemplateSmartListView
+    public partial class NoteTemplateSmartListView : NoteTemplateSmartListViewWrapper
     {
         public NoteTemplateSmartListView()
         {

@@ -1217,22 +1217,18 @@ namespace Core.UI.Extended
 
         private void ShowAddEditNoteTemplate(AddEditNoteTemplatePresenter presenter)
         {
-#if false // AddEditNoteTemplateView's XAML is not in the tree (028 leaves it out).
             var view = new AddEditNoteTemplateView();
             view.Initialize(presenter);
             view.SetOwnerControl(this);
             view.ShowDialog();
-#endif
         }
 
         private void ShowNoteTemplateSL(NoteTemplateSmartListPresenter noteTemplateSmartListPresenter)
         {
-#if false // NoteTemplateSmartListView opens AddEditNoteTemplateView, whose XAML is not in the tree (028 leaves both out).
             var view = new NoteTemplateSmartListView();
             view.Initialize(noteTemplateSmartListPresenter);
             view.SetOwnerControl(this);
             view.ShowDialog();
-#endif
         }
 
         private void ShowXpertAliasList(XpertAliasListPresenter presenter)

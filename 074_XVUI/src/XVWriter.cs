@@ -2886,7 +2886,7 @@ namespace XV.UI
 
     public void DisplayImagesForm(System.Windows.Forms.IWin32Window parentWin, bool isReadOnly)
     {
-#if false // EstImagesForm stays out: its base, Ixrerio.UI.Global's ImageViewer, is out in 002 (TWAIN library).
+#if false // EstImagesForm stays out: its base, Ixrerio.UI.Global's ImageViewer, is out in 002 (another version's EditFlags and UsageCounts members).
       using (EstImagesForm imagesViewer = new EstImagesForm()) {
         imagesViewer.Initialize(_edpl.ED, true, 0, isReadOnly);
         imagesViewer.ShowDialog(parentWin);
