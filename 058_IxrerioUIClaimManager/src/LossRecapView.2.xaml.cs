@@ -157,7 +157,6 @@ namespace Ixrerio.UI.ClaimManager
 
     private void OnShowValuationSL(ProjectSmartListDialogPresenter presenter)
     {
-#if false // 002's ProjectSmartListDialogView has no XAML (002 leaves it out).
       var dialog = new ProjectSmartListDialogView() {Title = RS.SELECT_PROJECT_SINGLE};
       dialog.Initialize(presenter);
       dialog.MinWidth = 400;
@@ -165,7 +164,6 @@ namespace Ixrerio.UI.ClaimManager
       // Owning the dialog keeps it above this view while ShowDialog blocks.
       dialog.SetOwner(this);
       dialog.ShowDialog();      
-#endif
     }
 
     private bool OnGenerateValuationPdf(EstData estData, string report, string filename)

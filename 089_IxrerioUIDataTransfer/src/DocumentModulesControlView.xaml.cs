@@ -47,7 +47,6 @@ namespace Ixrerio.UI.DataTransfer
 
                 void OpenManageModelStatement(Ixrerio.MP.Proj.Presenter.ManageModelStatementPresenter manageModelStatementPresenter)
                 {
-#if false // 028's RtfEditorDialogView waits for issue 35 (Telerik's rich-text stand-in); the statement editor is not opened.
                         var rtfEditorDialogView = new RtfEditorDialogView();
                         // The cast assumes the manage presenter is an RtfEditorDialogPresenter;
                         // any other type throws InvalidCastException here.
@@ -56,7 +55,6 @@ namespace Ixrerio.UI.DataTransfer
                         rtfEditorDialogView.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                         // Modal, so the list waits until the editor closes.
                         rtfEditorDialogView.ShowDialog();
-#endif
                 }
 
                 void ModelStatementSLViewModelWarning(string arg1, Action arg2)

@@ -40,13 +40,11 @@ namespace Ixrerio.UI.DataTransfer
 
                 void OpenManageModelStatement(Ixrerio.MP.Proj.Presenter.ManageModelStatementPresenter presenter)
                 {
-#if false // 028's RtfEditorDialogView waits for issue 35 (Telerik's rich-text stand-in); the statement editor is not opened.
                         var rtfEditorDialogView = new RtfEditorDialogView();
                         rtfEditorDialogView.Initialize(presenter);
                         rtfEditorDialogView.SetOwnerControl(this);
                         rtfEditorDialogView.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                         rtfEditorDialogView.ShowDialog();
-#endif
                 }
 
                 protected override void OnClosedCleanUp()

@@ -96,7 +96,7 @@ namespace Ixrerio.UI.Proj
                     _projCatsDoc = projCatsDoc;
                     _plCatsDoc = plCatsDoc;
 
-                    if (_addonType == MP.Global.Enums.AddonTypeEnum.Margin)
+                    if (_addonType == MP.Global.Enums.AddonTypeEnum.MARGIN)
                     {
                         _addonColumn.Caption = Data.Res.RS.EWD2_ADDON_MARGIN;
                         Text = Data.Res.RS.EWD2_CAT_ADDON_MARGIN_TITLE;
@@ -324,14 +324,14 @@ namespace Ixrerio.UI.Proj
 
                     foreach (CatAddonRowData data in _displayData)
                     {
-                        if (_catAddonsDoc.Get(data.CatCode, ref tempDoc))
+                        if (_catAddonsDoc.Get(data.CatCode, out tempDoc))
                         {
                             // The standard choice zeroes the stored value and sets the matching
                             // UseDefault flag; Addon1/UseDefault1 belong to margin,
                             // Addon2/UseDefault2 to markup.
                             if (data.AddonValue == USE_STANDARD_ADDON_TEXT)
                             {
-                                if (_addonType == MP.Global.Enums.AddonTypeEnum.Margin)
+                                if (_addonType == MP.Global.Enums.AddonTypeEnum.MARGIN)
                                 {
                                     tempDoc.Addon1 = 0.0;
                                     tempDoc.UseDefault1 = true;
@@ -348,7 +348,7 @@ namespace Ixrerio.UI.Proj
                                 // stored as 0, not rejected; "12.5%" becomes 12.5.
                                 addonValue = double.TryParse(data.AddonValue.Replace(PERCENT_SYMBOL, string.Empty), out tempDouble) ? tempDouble : 0.0;
 
-                                if (_addonType == MP.Global.Enums.AddonTypeEnum.Margin)
+                                if (_addonType == MP.Global.Enums.AddonTypeEnum.MARGIN)
                                 {
                                     tempDoc.Addon1 = addonValue;
                                     tempDoc.UseDefault1 = false;
@@ -471,7 +471,7 @@ namespace Ixrerio.UI.Proj
 
                 foreach (CategoryAddonDoc addonDoc in addonsDoc)
                 {
-                    if (_addonType == MP.Global.Enums.AddonTypeEnum.Margin)
+                    if (_addonType == MP.Global.Enums.AddonTypeEnum.MARGIN)
                     {
                         // A stored value is shown with the culture's percent symbol appended, e.g.
                         // 15 becomes "15%", which ValueChanging and ModifiedDoc both strip again.
@@ -487,7 +487,7 @@ namespace Ixrerio.UI.Proj
 
             private void PromptAndGetPL()
             {
-                var presenter = new MP.Proj.ViewModel.SelectPLViewModel(Xm8State, MP.Proj.ViewModel.SelectPLFlags.EmptyEntryFirst | MP.Proj.ViewModel.SelectPLFlags.MustExist, null, PriceListProfileFilter);
+                var presenter = new MP.Proj.ViewModel.SelectPLViewModel(Xm8State, MP.Proj.ViewModel.SelectPLFlags.EmptyEntryFirst | MP.Proj.ViewModel.SelectPLFlags.MustExist, null, PriceListProfileFilter, Ixrerio.Interface.ITables.PLSelectionRestriction.None);
                 var selectPLView = new Global.SelectPLView();
 
                 selectPLView.SetOwner(this);
@@ -580,7 +580,7 @@ namespace Ixrerio.UI.Proj
                 decsepPos = afterReplace.IndexOf(PERCENT_DECSEP);
                 // Examples for margin: "99" and "99.9" pass; "100", "9.99" and "9.9.9" are
                 // cancelled.
-                allowedWholeDigits = (_addonType == MP.Global.Enums.AddonTypeEnum.Margin ?
+                allowedWholeDigits = (_addonType == MP.Global.Enums.AddonTypeEnum.MARGIN ?
                                         ALLOWED_WHOLE_DIGITS_MARGIN : ALLOWED_WHOLE_DIGITS_MARKUP);
 
                 //Is the value longer than the total digits allowed?

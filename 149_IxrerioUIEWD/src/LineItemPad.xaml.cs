@@ -60,10 +60,8 @@ namespace Ixrerio.UI.EWD
 
             // The link labels and the extra panel take part in Tab navigation, which Cycle keeps
             // inside the grid.
-#if false // LineItemPadExtra stays out: it holds 002's TagPaneView, whose XAML is in no part.
             _lineItemExtra.IsTabStop = true;
             _lineItemExtra.TabIndex = 16;
-#endif
         }
 
         private void InitializeFocusFields()
@@ -140,9 +138,7 @@ namespace Ixrerio.UI.EWD
             //
             // Initialize Extra View
             //
-#if false // LineItemPadExtra stays out: it holds 002's TagPaneView, whose XAML is in no part.
             _lineItemExtra.Initialize(presenter.LineItemPadExtraPresenter);
-#endif
 
             //
             // Turn off the busy indicator.
@@ -467,9 +463,7 @@ namespace Ixrerio.UI.EWD
 
 
             // Child views release their own presenter hooks before the base cleanup runs.
-#if false // LineItemPadExtra stays out: it holds 002's TagPaneView, whose XAML is in no part.
             _lineItemExtra.CleanUpControl();
-#endif
             _calcView.CleanUpControl();
 
             _categoryEditor.TextChangedCommand = null;

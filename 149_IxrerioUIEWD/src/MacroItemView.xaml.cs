@@ -86,10 +86,9 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         private void ShowTagDialog(Ixrerio.Interface.ITables.IXm8State xm8State, bool readOnly, Core.Data.TagCollection tagCollection)
         {
-#if false // TagPaneDialog holds 002's TagPaneView, whose XAML is in no part (149 leaves the dialog out).
             _tagCollection = tagCollection;
 
-            xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(Core.Interface.ITables.InstanceDataType.Tag, true, items =>
+            xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(Core.Interface.ITables.InstanceDataType.TagData, true, items =>
             {
                 // The pick list starts with the macro's current tags, then adds each stored tag
                 // that has a document. A null result leaves only the current tags.
@@ -120,7 +119,6 @@ namespace Ixrerio.UI.EWD
                 tagPaneDialogView.SetOwnerControl(this);
                 tagPaneDialogView.ShowDialog(_tagPaneDialogPresenter);
             });
-#endif
         }
 
         void TagDialogClosed(Ixrerio.MP.Proj.Model.Preferences.TagPaneModel model)

@@ -252,7 +252,6 @@ namespace Ixrerio.UI.Setup
 
         void ShowProjectDefaultsPage(ProjectDefaultsPresenter presenter)
         {
-#if false // 162 leaves ProjectDefaultsView out (it shows 002's TagPaneView, whose XAML is in no part).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 // Same order as the other pages. The view gets its presenter before it is given to
@@ -264,7 +263,6 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
                 
               }); 
-#endif
         }
       
         /// <summary>
@@ -284,7 +282,6 @@ namespace Ixrerio.UI.Setup
 
         void ShowStatementDefaultsPage(StatementsPresenter presenter)
         {
-#if false // 162 leaves StatementDefaultsView out (it opens 089's ModelStatementSLDialogView, out there).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new StatementDefaultsView();
@@ -293,7 +290,6 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
              }); 
-#endif
         }
         
         void ShowSketchSystemDefaultsPage(SketchSystemPresenter presenter)
@@ -382,7 +378,6 @@ namespace Ixrerio.UI.Setup
         
         void ShowReportsDefaultsPage(ReportsPresenter presenter)
         {
-#if false // 162 leaves ReportDefaultsView out (Core.UI.Extended's RtfEditorControl, issue 35).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new ReportDefaultsView();
@@ -391,12 +386,10 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
              }); 
-#endif
         }
 
         void ShowSystemUsersPage(Ixrerio.MP.Proj.Presenter.Preferences.System.SystemUsersPresenter presenter)
         {
-#if false // 162 leaves SystemUsersView out (it hosts 002's UserResourceSL, out there).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new SystemUsersView();
@@ -405,12 +398,10 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
              }); 
-#endif
         }
 
         void ShowSystemUserRolesPage(Ixrerio.MP.Proj.Presenter.Preferences.System.SystemUserRolesPresenter presenter)
         {
-#if false // 162 leaves SystemUserRolesView out (it hosts 002's UserRolesSL, out there).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new SystemUserRolesView();
@@ -419,7 +410,6 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
              }); 
-#endif
         }
 
         void ShowSystemSecurityGroupsPage(SystemSecurityGroupsPresenter presenter)

@@ -78,12 +78,10 @@ namespace Ixrerio.UI
         /// <param name="presenter">ProjectSmartListDialogPresenter to shown.</param>
         private void ShowProjectsSmartList(ProjectSmartListDialogPresenter presenter)
         {
-#if false // 002's ProjectSmartListDialogView has no XAML (002 leaves it out).
             var smartList = new ProjectSmartListDialogView();
             smartList.Initialize(presenter);
             smartList.SetOwner(this);
             smartList.ShowDialog();
-#endif
         }
 
         /// <summary>

@@ -43,6 +43,9 @@ namespace Ixrerio.MP.Proj.ViewModel
 		ValidChkPoint = 2048,
 		PriceLocked = 4096,
 		// Named by 227 (Ixrerio.UI: the estimate manager and its login and price-list windows), which no version of the enum held; added at the end, no number moved.
-		DisableFilter = 8192
+		DisableFilter = 8192,
+		// Named by 100 (Ixrerio.UI.Proj: the category add-ons form's price list), which no version of the enum held; added at the end, no number moved.
+		EmptyEntryFirst = 16384,
+		MustExist = 32768
 	}
 }

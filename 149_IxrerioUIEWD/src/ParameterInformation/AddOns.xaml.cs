@@ -47,9 +47,7 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             presenter.ShowAdvancePaymentSL                  += OpenDialog<AdvancePaymentSLModel, AdvancePaymentSLView, AdvancePaymentSLPresenter>;
             presenter.ShowLaborBurdens                      += OpenDialog<MP.EWD.Model.ParameterInfo.LaborBurdensModel, LaborBurdensView, MP.EWD.Presenter.ParameterInfo.LaborBurdensPresenter>;
             presenter.ShowCashSettleModel                   += OpenDialog<MP.EWD.Model.MideViaPercentsDlgModel, MideViaPercentsDlgView, MP.EWD.Presenter.MideViaPercentsDlgPresenter>;
-#if false // TagPaneDialog stays out (Ixrerio.UI.Global's TagPaneView, which it shows, has no XAML in the tree).
             presenter.OpenTagsDialog                        += OpenDialog<MP.Proj.Model.Preferences.TagPaneModel, TagPaneDialog, MP.EWD.Presenter.TagPaneDialogPresenter>;
-#endif
             presenter.OpenSalvageRetentionDialog            += OpenDialog<MP.EWD.Model.ParameterInfo.SalvageRetentionDefaultsModel, Ixrerio.UI.EWD.ParameterInformation.SalvageRetentionDefaults, MP.EWD.Presenter.ParameterInfo.SalvageRetentionDefaultsPresenter>;
             presenter.OpenLimitsForm                        += OpenDialog<LimitsFormModel, Ixrerio.UI.CovLoss.LimitsForm, Ixrerio.MP.CovLoss.Presenter.LimitsFormPresenter>;
             presenter.OpenPermitFeesDlgView                 += OpenDialog<Ixrerio.MP.Proj.Model.PermitFeesDlgModel, PermitFeesDlgView, MP.Proj.Presenter.PermitFeesDlgPresenter>;
@@ -87,9 +85,7 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             _presenter.ShowAdvancePaymentSL                 -= OpenDialog<AdvancePaymentSLModel, AdvancePaymentSLView, AdvancePaymentSLPresenter>;
             _presenter.ShowLaborBurdens                     -= OpenDialog<MP.EWD.Model.ParameterInfo.LaborBurdensModel, LaborBurdensView, MP.EWD.Presenter.ParameterInfo.LaborBurdensPresenter>;
             _presenter.ShowCashSettleModel                  -= OpenDialog<MP.EWD.Model.MideViaPercentsDlgModel, MideViaPercentsDlgView, MP.EWD.Presenter.MideViaPercentsDlgPresenter>;
-#if false // TagPaneDialog stays out (Ixrerio.UI.Global's TagPaneView, which it shows, has no XAML in the tree).
             _presenter.OpenTagsDialog                       -= OpenDialog<MP.Proj.Model.Preferences.TagPaneModel, TagPaneDialog, MP.EWD.Presenter.TagPaneDialogPresenter>;
-#endif
             _presenter.OpenSalvageRetentionDialog           -= OpenDialog<MP.EWD.Model.ParameterInfo.SalvageRetentionDefaultsModel, Ixrerio.UI.EWD.ParameterInformation.SalvageRetentionDefaults, MP.EWD.Presenter.ParameterInfo.SalvageRetentionDefaultsPresenter>;
             _presenter.OpenLimitsForm                       -= OpenDialog<LimitsFormModel, Ixrerio.UI.CovLoss.LimitsForm, Ixrerio.MP.CovLoss.Presenter.LimitsFormPresenter>;
             _presenter.OpenPermitFeesDlgView                -= OpenDialog<Ixrerio.MP.Proj.Model.PermitFeesDlgModel, PermitFeesDlgView, MP.Proj.Presenter.PermitFeesDlgPresenter>;

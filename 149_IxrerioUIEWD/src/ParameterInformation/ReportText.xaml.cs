@@ -60,9 +60,7 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             if (presenter != null)
             {
                 presenter.OpenCompanyHeaderSmartList -= OpenCompanyHeaderSmartList;
-#if false // 089's ModelStatementSLDialogView has no XAML (089 leaves it out).
                 presenter.ShowStatementSmartList -= ShowStatementSmartList;
-#endif
                 presenter.ShowRtfEditor -= ShowRtfEditor;
                 presenter.ShowEBRCBSmartList -= ShowEBRCBSL;
                 presenter.ShowYesNo -= OnShowYesNo;
@@ -93,9 +91,7 @@ namespace Ixrerio.UI.EWD.ParameterInformation
         public void Initialize(ReportTextPresenter presenter)
         {
             presenter.OpenCompanyHeaderSmartList += OpenCompanyHeaderSmartList;
-#if false // 089's ModelStatementSLDialogView has no XAML (089 leaves it out).
             presenter.ShowStatementSmartList += ShowStatementSmartList;
-#endif
             presenter.ShowRtfEditor += ShowRtfEditor;
             presenter.ShowEBRCBSmartList += ShowEBRCBSL;
             presenter.ShowYesNo += OnShowYesNo;
@@ -138,7 +134,6 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             dialog.ShowDialog();
         }
 
-#if false // 089's ModelStatementSLDialogView has no XAML (089 leaves it out).
         private void ShowStatementSmartList(ModelStatementSLDialogPresenter statementSlPresenter)
         {
             var dialog = new ModelStatementSLDialogView();
@@ -146,7 +141,6 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             dialog.SetOwner(this);
             dialog.ShowDialog();
         }
-#endif
         #endregion
 
         #region Properties

@@ -341,11 +341,9 @@ namespace Ixrerio.UI.EWD.XactContents
         /// </summary>
         private void PresentTagDialog(TagPaneDialogPresenter tagPaneDialogPresenter)
         {
-#if false // TagPaneDialog stays out: it holds 002's TagPaneView, whose XAML is in no part.
             var view = new TagPaneDialog();
             view.SetOwnerControl(this);
             view.ShowDialog(tagPaneDialogPresenter);
-#endif
         }
 
         #endregion Public Methods
