@@ -147,7 +147,7 @@ namespace Ixrerio.UI.EWD.XactContents
                         ContentsMacroRow row = clickedCell.ParentRow.DataContext as ContentsMacroRow;
                         if (row != null)
                         {
-#if false // MacroNotesEditorView stays out: its notes are edited in 028's RtfEditorControl.
+#if false // MacroNotesEditorView stays out: its view model is Core.Sys.Windows' MVVM, Core.UI's WindowBaseVM takes Core.Sys's.
                             MacroNotesEditorView macroNotesEditorView = new MacroNotesEditorView();
                             macroNotesEditorView.Initialize(_vm.GetMacroNotesEditorViewModel(row));
                             // ShowDialog is modal, so this handler does not return until the notes
