@@ -630,12 +630,10 @@ namespace Ixrerio.UI.EW
 
       private void OnShowMaxLimits(MaximumLimitsViewModel vm)
       {
-#if false // 149 leaves MaximumLimitsView out (its XAML is in no part).
          var view = new MaximumLimitsView();
          view.Initialize(vm);
          view.SetOwnerControl(_writerWpf);
          view.ShowDialog();
-#endif
       }
 
       private void OnShowGrandTotalAdjustments(GrandTotalAdjustmentViewModel vm)

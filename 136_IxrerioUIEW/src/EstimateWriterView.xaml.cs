@@ -137,6 +137,8 @@ namespace Ixrerio.UI.EW
             // The claim pages the presenter's View backstage offers, under its conditions (licence, contents online).
             _claimInfoSubTabs = new List<WindowID>();
             var claimPages = new List<TabStripPageButton>();
+            _claimInfoSubTabs.Add(WindowID.Adm);
+            claimPages.Add(new TabStripPageButton { Text = _presenter.IsAvailable(AvailableEnum.ClientInfoInsteadOfInsuredInfo) ? RS.CLIENT_INFO : RS.INSURED_INFO, InitType = lazy, LazyInit = LazyInitClaimInfo, Leave = OnAdminInfoLeave });
             if (_presenter.IsAvailable(AvailableEnum.UPDATE126550_InsuredInformationSenttoNgage))
             {
                 _claimInfoSubTabs.Add(WindowID.AssnReferral);
@@ -155,6 +157,17 @@ namespace Ixrerio.UI.EW
             {
                 _claimInfoSubTabs.Add(WindowID.Activity);
                 claimPages.Add(new TabStripPageButton { Text = RS.ACTIVITY_DIARY, InitType = lazy, LazyInit = LazyInitActivityReport });
+            }
+            // The previous-loss pages show only what the estimate holds (PreviousLoss takes its view model as its data context).
+            if (_presenter.HasPreviousLossIxrerio)
+            {
+                _claimInfoSubTabs.Add(WindowID.PrevLoss);
+                claimPages.Add(new TabStripPageButton { Text = RS.PREV_LOSS, InitType = TabStripInitType.LazyDataContext, LazyInit = LazyInitPreviousLoss });
+            }
+            if (_presenter.HasPreviousLossIso)
+            {
+                _claimInfoSubTabs.Add(WindowID.PrevLossISO);
+                claimPages.Add(new TabStripPageButton { Text = RS.PREV_LOSS_ISO_CLAIM_SEARCH, InitType = TabStripInitType.LazyDataContext, LazyInit = LazyInitPreviousLossClaimSearch });
             }
             var tabs = new List<TabStripMainTab>
             {
@@ -526,7 +539,6 @@ namespace Ixrerio.UI.EW
 
         #region Tab Creation
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
         /// <summary>
         /// Both previous-loss tabs reuse the PreviousLoss control. Only the view model differs:
         /// this one shows the Ixrerio data, the next one the ISO claim search.
@@ -542,9 +554,7 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
-#endif
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
         private Control LazyInitPreviousLossClaimSearch(TabStrip sender)
         {
             Control view = new PreviousLoss();
@@ -553,7 +563,6 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
-#endif
 
 
         /// <summary>
@@ -578,7 +587,6 @@ namespace Ixrerio.UI.EW
                        };
         }
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
         private Control LazyInitClaimInfo(TabStrip sender)
         {
             Control view = new AdminInfoView();
@@ -587,7 +595,6 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
-#endif
 
         private Control LazyInitCoverageLoss(TabStrip sender)
         {
@@ -1479,12 +1486,10 @@ namespace Ixrerio.UI.EW
 
         private void OnShowMaxLimits(MaximumLimitsViewModel vm)
         {
-#if false // 149 leaves MaximumLimitsView out (its XAML is in no part).
             MaximumLimitsView view = new MaximumLimitsView();
             view.Initialize(vm);
             view.SetOwnerControl(this);
             view.ShowDialog();
-#endif
         }
         private void ShowPrint(EstData estData, string reportName)
         {
