@@ -160,5 +160,53 @@ namespace Ixrerio.Tests
             Assert.True(state.Xm8Tables.Estimate.Exists("XM", "DELTA-7"));
             Assert.False(state.Xm8Tables.Estimate.Exists("00", "DELTA-7"));
         }
+
+        /// <summary>
+        /// The new-project dialog as 227's EstimateManager opens it to duplicate a project (DuplicateProjectContinuedAsync:
+        /// the presenter made with the source's code and profile), driven as 002's NewProjectView drives it: the project
+        /// text reaches the presenter through the view's GetFormattedText (its masked text), a warning is the view's message
+        /// box, and the window shut without an answer is the view's Window_Closed (Cancel when the presenter holds no
+        /// dialog result).
+        /// </summary>
+        [Fact]
+        public void TheDuplicateDialogRefusesTheSourcesNameAndAWindowShutWithoutAnswerIsACancel()
+        {
+            Xm8State state = NewState();
+            bool existed;
+            Assert.True(state.Xm8Tables.Estimate.AddIfNotExist("XM", "ALPHA-1", state.UserCode, out existed));
+
+            // As DuplicateProjectContinuedAsync makes the dialog for the source project ALPHA-1 of profile XM.
+            var model = new NewProjectModel(state, false, false, null);
+            var presenter = new NewProjectPresenter(model, "ALPHA-1", "XM");
+            Assert.True(SpinWait.SpinUntil(() => !presenter.IsBusy, TimeSpan.FromSeconds(30)));
+            // The dialog shows the source's name and, for a duplicate, no project-type choice.
+            Assert.Equal("ALPHA-1", presenter.Project);
+            Assert.Equal(System.Windows.Visibility.Collapsed, presenter.ProjectTypesVisibility);
+
+            // The view's hookups: its masked text, its message box, its window.
+            string typed = presenter.Project;
+            presenter.GetFormattedText += () => typed;
+            string warned = null;
+            presenter.Warning += (message, onClosed) => { warned = message; onClosed?.Invoke(); };
+            presenter.EventCloseWindow += presenter.DialogClosed;
+            NewProjectModel closed = null;
+            presenter.WindowClosedEvent += m => closed = m;
+
+            // OK with the source's own name: the name check refuses it and the dialog stays open.
+            presenter.SelectedProfile = presenter.Profiles.Single(p => p.ProfileCode == "XM");
+            presenter.CommandOk.Execute(null);
+            Assert.True(SpinWait.SpinUntil(() => warned != null && !presenter.IsBusy, TimeSpan.FromSeconds(30)));
+            Assert.Equal(Ixrerio.Data.Res.RS.IDS_ERR_PROJ_CODE_EXISTS("ALPHA-1"), warned);
+            Assert.Null(closed);
+            Assert.Null(presenter.DialogResult);
+
+            // The user shuts the window: the view's Window_Closed finds no dialog result and cancels, so the estimate
+            // manager's handler sees no OK and duplicates nothing.
+            if (presenter.DialogResult == null)
+                presenter.Cancel();
+            presenter.CleanUp();
+            Assert.NotNull(closed);
+            Assert.Equal(Core.MP.Model.Result.Cancel, closed.DialogResult);
+        }
     }
 }
