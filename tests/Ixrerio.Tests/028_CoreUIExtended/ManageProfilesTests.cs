@@ -3,12 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Core.Data;
-using Core.Db.Database;
-using Core.Db.Tables;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.UI.Extended;
-using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
 using Xceed.Grid;
 using Xunit;
@@ -34,14 +31,7 @@ namespace Ixrerio.Tests
         /// either.</summary>
         private Xm8State NewState()
         {
-            Xm8TableManagers managers = ProductDatabase.Create(_dataPath, "manageprofiles");
-            TableManager.ConnectFailureEnum failure;
-            string info = null;
-            Assert.True(managers.Connect(_dataPath, false, out failure, ref info, false, false), info);
-            Xm8Tables tables = managers.Ixrerio;
-            tables.Instance = 3;
-            tables.SetProfile("00");
-            var state = new Xm8State(tables);
+            Xm8State state = ProductDatabase.State(_dataPath, "manageprofiles");
             ISharedTables shared = state.CoreTables.Shared;
 
             string current = VersionData.CurrentVersionStoredValue;
