@@ -69,14 +69,14 @@ namespace Ixrerio.Tests
         /// for this version (the program writes the latter when the licence server grants the profile, which
         /// no server here does; this is test data, no licence key).
         /// </summary>
-        private static void InstallProfile(ICoreTables core, int id, string code)
+        internal static void InstallProfile(ICoreTables core, int id, string code)
         {
             Assert.True(core.Profile.Add(new ProfileRecord { ID = id, Application = ApplicationEnum.Normal, Code = code, Name = "Profile " + code, Folder = code }));
             Assert.True(core.InstalledProfile.Add(new InstalledProfileRecord { ID = id, ExpirationDate = new XWDateTime(true).AddDays(1) }));
         }
 
         /// <summary>One load of the list's pager as the list view model runs it, the rows it hands on.</summary>
-        private static List<ProjectSLRow> Load(ProjectSmartListDataHandler handler)
+        internal static List<ProjectSLRow> Load(ProjectSmartListDataHandler handler)
         {
             List<ProjectSLRow> rows = null;
             EventHandler<GetPagedDataCompletedEventArgs> completed = (s, e) => rows = e.ReturnRows.Cast<ProjectSLRow>().ToList();

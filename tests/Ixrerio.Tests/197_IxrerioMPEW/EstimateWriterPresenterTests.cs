@@ -62,10 +62,7 @@ namespace Ixrerio.Tests
             Xm8Tables tables = ProductDatabase.Create(_dataPath, "estimatewriter").Ixrerio;
             tables.Instance = 3;
             if (profile != "00")
-            {
-                Assert.True(tables.CoreTables.Profile.Add(new ProfileRecord { ID = 101, Application = ApplicationEnum.Normal, Code = profile, Name = "Profile " + profile, Folder = profile }));
-                Assert.True(tables.CoreTables.InstalledProfile.Add(new InstalledProfileRecord { ID = 101, ExpirationDate = new XWDateTime(true).AddDays(1) }));
-            }
+                ProjectListTests.InstallProfile(tables.CoreTables, 101, profile);
             tables.SetProfile(profile);
             var state = new Xm8State(tables);
             // The recycle bin the save turns on keeps its folder under the local data folder.
@@ -182,12 +179,7 @@ namespace Ixrerio.Tests
             {
                 list.EventCloseWindow += list.DialogClosed;
                 var model = (ProjectSmartListDialogModel)list.ProjectSmartListViewModel;
-                var handler = (ProjectSmartListDataHandler)model.DataHandler;
-                List<ProjectSLRow> rows = null;
-                EventHandler<GetPagedDataCompletedEventArgs> loaded = (sender, e) => rows = e.ReturnRows.Cast<ProjectSLRow>().ToList();
-                handler.GetPagedDataCompleted += loaded;
-                handler.GetPagedData();
-                handler.GetPagedDataCompleted -= loaded;
+                List<ProjectSLRow> rows = ProjectListTests.Load((ProjectSmartListDataHandler)model.DataHandler);
                 model.SelectedRows.Add(rows.Single(r => r.Name == "JONES-1"));
                 model.OKCommand.Execute(null);
             };
