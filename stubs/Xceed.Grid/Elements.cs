@@ -347,8 +347,6 @@ namespace Xceed.Grid
         private object _value;
         private CellEditorManager _editor;
         private bool _editorSet;
-        private Xceed.Grid.Viewers.CellViewerManager _viewer;
-        private bool _viewerSet;
         private HorizontalAlignment? _alignment;
         private CellEditorDisplayConditions? _displayConditions;
 
@@ -359,8 +357,6 @@ namespace Xceed.Grid
             _value = template._value;
             _editor = template._editor;
             _editorSet = template._editorSet;
-            _viewer = template._viewer;
-            _viewerSet = template._viewerSet;
             _alignment = template._alignment;
             _displayConditions = template._displayConditions;
             AllowDrop = template.AllowDrop;
@@ -398,12 +394,6 @@ namespace Xceed.Grid
             set { _editor = value; _editorSet = true; }
         }
 
-        public Xceed.Grid.Viewers.CellViewerManager CellViewerManager
-        {
-            get { return _viewerSet ? _viewer : ParentColumn?.CellViewerManager; }
-            set { _viewer = value; _viewerSet = true; Invalidate(); }
-        }
-
         /// <summary>When the editor shows without editing; the grid shows it only while the cell is edited.</summary>
         public CellEditorDisplayConditions CellEditorDisplayConditions
         {
@@ -428,10 +418,9 @@ namespace Xceed.Grid
             ParentRow?.BringIntoView();
         }
 
-        /// <summary>The text the cell shows: its viewer's, else its value's.</summary>
+        /// <summary>The text the cell shows: its value's.</summary>
         public string GetDisplayText()
         {
-            if (CellViewerManager != null) return CellViewerManager.GetText(Value, null, this);
             return Value == null ? string.Empty : Value.ToString();
         }
 
@@ -446,12 +435,6 @@ namespace Xceed.Grid
 
         protected internal override void PaintForeground(GridPaintEventArgs e)
         {
-            if (CellViewerManager != null)
-            {
-                bool handled = false;
-                CellViewerManager.PaintCellForegroundCore(this, e, ref handled);
-                if (handled) return;
-            }
             var image = Value as Image;
             if (image != null)
             {
