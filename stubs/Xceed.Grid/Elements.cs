@@ -9,26 +9,20 @@ using Xceed.Grid.Editors;
 
 namespace Xceed.Grid
 {
-    /// <summary>Anything the grid holds.</summary>
-    public abstract class GridElement
-    {
-        public object Tag { get; set; }
-
-        public abstract GridControl GridControl { get; }
-    }
-
-    /// <summary>An element with an area on the grid, its colours and font, and mouse and drag events.</summary>
-    public abstract class VisualGridElement : GridElement
+    /// <summary>A row or cell: its area on the grid, its colours and font, and mouse and drag events.</summary>
+    public abstract class VisualGridElement
     {
         private Color _backColor = Color.Empty;
         private Color _foreColor = Color.Empty;
-        private Font _font;
 
         /// <summary>Where the grid last laid the element out, in grid coordinates.</summary>
         internal Rectangle Bounds;
 
         public event MouseEventHandler MouseDown;
-        public event MouseEventHandler MouseUp;
+
+        public object Tag { get; set; }
+
+        public abstract GridControl GridControl { get; }
 
         public Color BackColor
         {
@@ -44,31 +38,13 @@ namespace Xceed.Grid
             set { _foreColor = value; Invalidate(); }
         }
 
-        public Font Font
-        {
-            get { return _font ?? (GridControl != null ? GridControl.Font : Control.DefaultFont); }
-            set { _font = value; Invalidate(); }
-        }
+        /// <summary>The grid's font.</summary>
+        public Font Font => GridControl != null ? GridControl.Font : Control.DefaultFont;
 
         public bool AllowDrop { get; set; }
 
-        /// <summary>Captures the mouse on the grid.</summary>
-        public bool Capture
-        {
-            get { return GridControl != null && GridControl.Capture; }
-            set { if (GridControl != null) GridControl.Capture = value; }
-        }
-
-        /// <summary>The element's area in grid coordinates.</summary>
-        public Rectangle DisplayRectangle => Bounds;
-
         /// <summary>The element's area in its own coordinates.</summary>
         public Rectangle ClientRectangle => new Rectangle(Point.Empty, Bounds.Size);
-
-        public Point ClientPointToGrid(Point point)
-        {
-            return new Point(point.X + Bounds.X, point.Y + Bounds.Y);
-        }
 
         public void Invalidate()
         {
@@ -80,10 +56,7 @@ namespace Xceed.Grid
             MouseDown?.Invoke(this, e);
         }
 
-        protected internal virtual void OnMouseUp(MouseEventArgs e)
-        {
-            MouseUp?.Invoke(this, e);
-        }
+        protected internal virtual void OnMouseUp(MouseEventArgs e) { }
 
         protected internal virtual void OnMouseMove(MouseEventArgs e) { }
 
@@ -160,8 +133,6 @@ namespace Xceed.Grid
         public bool CanBeSelected { get; set; }
 
         public bool ReadOnly { get; set; }
-
-        public bool IsCurrent => GridControl != null && GridControl.CurrentRow == this;
 
         public bool IsSelected
         {
@@ -348,7 +319,6 @@ namespace Xceed.Grid
         private CellEditorManager _editor;
         private bool _editorSet;
         private HorizontalAlignment? _alignment;
-        private CellEditorDisplayConditions? _displayConditions;
 
         protected Cell() { }
 
@@ -358,7 +328,7 @@ namespace Xceed.Grid
             _editor = template._editor;
             _editorSet = template._editorSet;
             _alignment = template._alignment;
-            _displayConditions = template._displayConditions;
+            CellEditorDisplayConditions = template.CellEditorDisplayConditions;
             AllowDrop = template.AllowDrop;
             Tag = template.Tag;
             ParentColumn = template.ParentColumn;
@@ -395,11 +365,7 @@ namespace Xceed.Grid
         }
 
         /// <summary>When the editor shows without editing; the grid shows it only while the cell is edited.</summary>
-        public CellEditorDisplayConditions CellEditorDisplayConditions
-        {
-            get { return _displayConditions ?? CellEditorDisplayConditions.None; }
-            set { _displayConditions = value; }
-        }
+        public CellEditorDisplayConditions CellEditorDisplayConditions { get; set; }
 
         public bool CanBeCurrent => ParentRow != null && ParentRow.CanBeCurrent && (ParentColumn == null || ParentColumn.Visible);
 
