@@ -14,18 +14,7 @@ namespace Xceed.Grid.Editors
     /// <summary>The value an edit ends with; a handler clears Valid to refuse it.</summary>
     public class ValidatingEditorEventArgs : EventArgs
     {
-        internal ValidatingEditorEventArgs(Cell cell, object value)
-        {
-            Cell = cell;
-            Value = value;
-            Valid = true;
-        }
-
-        public Cell Cell { get; }
-
-        public object Value { get; }
-
-        public bool Valid { get; set; }
+        public bool Valid { get; set; } = true;
     }
 
     public class CellEditorManager : IDisposable
@@ -59,24 +48,12 @@ namespace Xceed.Grid.Editors
                    || (key >= Keys.NumPad0 && key <= Keys.NumPad9) || key == Keys.F2;
         }
 
-        protected virtual void ActivateControlCore(Control control, Cell cell) { }
-
-        protected virtual void DeactivateControlCore(Control control, Cell cell) { }
-
         /// <summary>Gives the control the cell's font and colours.</summary>
         protected virtual void SetControlAppearanceCore(Control control, Cell cell)
         {
             control.Font = cell.Font;
             control.ForeColor = cell.ForeColor;
             control.BackColor = cell.GridControl != null ? cell.GridControl.BackColor : control.BackColor;
-        }
-
-        protected virtual void CalculateEditorBoundsCore(Control control, Cell cell, ref Rectangle bounds) { }
-
-        /// <summary>Whether the click that started the edit ends it at once (no).</summary>
-        protected virtual bool HandleActivationClick(Control control, Cell cell, Point mousePosition)
-        {
-            return false;
         }
 
         /// <summary>Puts the cell's value in the control's property (converted to its type where it can be).</summary>
@@ -122,25 +99,18 @@ namespace Xceed.Grid.Editors
         {
             var control = CreateControl();
             if (control == null) return null;
-            CalculateEditorBoundsCore(control, cell, ref bounds);
             control.Bounds = bounds;
             SetControlAppearanceCore(control, cell);
             SetControlValueCore(control, cell);
-            ActivateControlCore(control, cell);
             return control;
         }
 
         internal bool Validate(Control control, Cell cell, out object value)
         {
             value = GetControlValueCore(control, cell, cell.ParentColumn?.DataType);
-            var args = new ValidatingEditorEventArgs(cell, value);
+            var args = new ValidatingEditorEventArgs();
             Validating?.Invoke(this, args);
             return args.Valid;
-        }
-
-        internal void Deactivate(Control control, Cell cell)
-        {
-            DeactivateControlCore(control, cell);
         }
 
         public void Dispose()

@@ -313,14 +313,10 @@ namespace Xceed.Grid
             var control = cell.CellEditorControl;
             cell.CellEditorControl = null;
             var manager = cell.CellEditorManager;
-            if (manager != null && control != null)
+            if (manager != null && control != null && commit)
             {
-                if (commit)
-                {
-                    object value;
-                    if (manager.Validate(control, cell, out value)) cell.Value = value;
-                }
-                manager.Deactivate(control, cell);
+                object value;
+                if (manager.Validate(control, cell, out value)) cell.Value = value;
             }
             if (control != null)
             {
