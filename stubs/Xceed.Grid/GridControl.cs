@@ -501,9 +501,7 @@ namespace Xceed.Grid
                     if (at >= 0 && at < rows.Count)
                     {
                         var row = rows[at];
-                        var cellRow = row as CellRow;
-                        if (_currentCell != null && cellRow != null) CurrentCell = cellRow.Cells[_currentCell.ParentColumn.Index];
-                        else CurrentRow = row;
+                        CurrentRow = row;
                         if ((e.Modifiers & (Keys.Shift | Keys.Control)) == 0) _selectedRows.Clear();
                         _selectedRows.Add(row);
                         row.BringIntoView();
