@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xceed.Grid.Collections;
 
@@ -119,25 +120,18 @@ namespace Xceed.Grid
         /// <summary>The data rows as shown: sorted on the sorted columns (else on the columns with a sort direction).</summary>
         public ReadOnlyDataRowList GetSortedDataRows(bool recursive)
         {
-            var rows = new List<DataRow>();
-            foreach (DataRow row in _dataRows) rows.Add(row);
             var sortOn = _sortedColumns.Count > 0 ? new List<Column>(_sortedColumns.Items) : _columns.Items.FindAll(c => c.SortDirection != SortDirection.None);
             sortOn.RemoveAll(c => c.SortDirection == SortDirection.None || c.Index < 0);
-            if (sortOn.Count > 0)
+            // OrderBy is a stable sort: rows that compare equal keep the order they were added in.
+            var rows = _dataRows.Cast<DataRow>().OrderBy(row => row, Comparer<DataRow>.Create((a, b) =>
             {
-                // A stable sort: rows that compare equal keep the order they were added in.
-                var order = new Dictionary<DataRow, int>();
-                for (int i = 0; i < rows.Count; i++) order[rows[i]] = i;
-                rows.Sort((a, b) =>
+                foreach (var column in sortOn)
                 {
-                    foreach (var column in sortOn)
-                    {
-                        int result = Compare(a.Cells[column.Index].Value, b.Cells[column.Index].Value);
-                        if (result != 0) return column.SortDirection == SortDirection.Descending ? -result : result;
-                    }
-                    return order[a].CompareTo(order[b]);
-                });
-            }
+                    int result = Compare(a.Cells[column.Index].Value, b.Cells[column.Index].Value);
+                    if (result != 0) return column.SortDirection == SortDirection.Descending ? -result : result;
+                }
+                return 0;
+            })).ToList();
             return new ReadOnlyDataRowList(rows);
         }
 
@@ -341,13 +335,10 @@ namespace Xceed.Grid
             return rows;
         }
 
+        /// <summary>The visible columns by VisibleIndex (OrderBy is stable: ties keep the columns' order).</summary>
         private List<Column> VisibleColumns()
         {
-            var columns = _columns.Items.FindAll(c => c.Visible);
-            var order = new Dictionary<Column, int>();
-            for (int i = 0; i < _columns.Count; i++) order[_columns[i]] = i;
-            columns.Sort((a, b) => a.VisibleIndex != b.VisibleIndex ? a.VisibleIndex.CompareTo(b.VisibleIndex) : order[a].CompareTo(order[b]));
-            return columns;
+            return _columns.Items.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
         }
 
         /// <summary>Lays the rows out from the top (fixed header rows, then the scrolling rows from the first one shown) and
