@@ -40,7 +40,7 @@ namespace Xceed.Grid
             _dataRowTemplateStyles = new VisualGridElementStyleList(this);
             DataRowTemplate = new DataRow();
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint
-                     | ControlStyles.Selectable, true);
+                     | ControlStyles.Selectable | ControlStyles.ResizeRedraw, true);
             BackColor = SystemColors.Window;
             SelectionBackColor = SystemColors.Highlight;
             InactiveSelectionBackColor = SystemColors.InactiveCaption;
@@ -405,12 +405,6 @@ namespace Xceed.Grid
             }
             if (_currentCell != null && !_currentCell.Bounds.IsEmpty && !_currentCell.IsBeingEdited && Focused)
                 PaintFocusRectangle(_currentCell, e.Graphics, _currentCell.Bounds, BackColorOf(_currentCell), ForeColorOf(_currentCell), false);
-        }
-
-        protected override void OnResize(EventArgs e)
-        {
-            base.OnResize(e);
-            Invalidate();
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
