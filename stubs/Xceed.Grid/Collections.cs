@@ -98,8 +98,6 @@ namespace Xceed.Grid.Collections
             row.Grid = null;
         }
 
-        internal List<Row> Items => Rows;
-
         public IEnumerator GetEnumerator()
         {
             return Rows.GetEnumerator();

@@ -42,7 +42,6 @@ namespace Xceed.Grid
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint
                      | ControlStyles.Selectable | ControlStyles.ResizeRedraw, true);
             BackColor = SystemColors.Window;
-            SelectionBackColor = SystemColors.Highlight;
             InactiveSelectionBackColor = SystemColors.InactiveCaption;
             SelectionMode = SelectionMode.MultiExtended;
         }
@@ -73,8 +72,6 @@ namespace Xceed.Grid
         public GridScrollBars ScrollBars { get; set; }
 
         public SelectionMode SelectionMode { get; set; }
-
-        public Color SelectionBackColor { get; set; }
 
         public Color InactiveSelectionBackColor { get; set; }
 
@@ -236,7 +233,7 @@ namespace Xceed.Grid
         internal Color BackColorOf(VisualGridElement element)
         {
             var row = element as Row ?? (element as Cell)?.ParentRow;
-            if (row != null && row.IsSelected) return Focused || ContainsFocus ? SelectionBackColor : InactiveSelectionBackColor;
+            if (row != null && row.IsSelected) return Focused || ContainsFocus ? SystemColors.Highlight : InactiveSelectionBackColor;
             if (element.HasBackColor) return element.BackColor;
             if (row != null && row.HasBackColor) return row.BackColor;
             if (row is DataRow && _dataRowTemplateStyles.Count > 0)
