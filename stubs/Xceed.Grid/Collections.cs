@@ -71,7 +71,7 @@ namespace Xceed.Grid.Collections
     public class RowList : IEnumerable
     {
         protected readonly List<Row> Rows = new List<Row>();
-        private readonly GridControl _grid;
+        protected readonly GridControl _grid;
 
         internal RowList(GridControl grid)
         {
@@ -107,11 +107,8 @@ namespace Xceed.Grid.Collections
     /// <summary>The grid's data rows; AddNew makes one from the grid's data row template.</summary>
     public class DataRowList : RowList
     {
-        private readonly GridControl _grid;
-
         internal DataRowList(GridControl grid) : base(grid)
         {
-            _grid = grid;
         }
 
         public new DataRow this[int index] => (DataRow)Rows[index];
