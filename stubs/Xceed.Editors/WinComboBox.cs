@@ -184,7 +184,6 @@ namespace Xceed.Editors
     {
         private readonly ComboBoxItemList _items;
         private readonly GridControl _dropDownControl;
-        private readonly Dictionary<Xceed.Grid.DataRow, ComboBoxItem> _itemOfRow = new Dictionary<Xceed.Grid.DataRow, ComboBoxItem>();
         private int _selectedIndex = -1;
 
         public WinComboBox()
@@ -290,14 +289,13 @@ namespace Xceed.Editors
             var row = _dropDownControl.DataRows.AddNew();
             for (int i = 0; i < item.Values.Length; i++) row.Cells[i].Value = item.Values[i];
             row.ReadOnly = true;
-            _itemOfRow[row] = item;
+            row.Tag = item;
         }
 
         private void DropDownControl_MouseUp(object sender, MouseEventArgs e)
         {
-            var row = _dropDownControl.CurrentRow as Xceed.Grid.DataRow;
-            ComboBoxItem item;
-            if (row != null && _itemOfRow.TryGetValue(row, out item)) SelectedItem = item;
+            var item = _dropDownControl.CurrentRow?.Tag as ComboBoxItem;
+            if (item != null) SelectedItem = item;
             CloseDropDown();
         }
 
