@@ -71,7 +71,7 @@ namespace Xceed.Grid.Collections
     public class RowList : IEnumerable
     {
         protected readonly List<Row> Rows = new List<Row>();
-        private readonly GridControl _grid;
+        protected readonly GridControl _grid;
 
         internal RowList(GridControl grid)
         {
@@ -98,8 +98,6 @@ namespace Xceed.Grid.Collections
             row.Grid = null;
         }
 
-        internal List<Row> Items => Rows;
-
         public IEnumerator GetEnumerator()
         {
             return Rows.GetEnumerator();
@@ -109,11 +107,8 @@ namespace Xceed.Grid.Collections
     /// <summary>The grid's data rows; AddNew makes one from the grid's data row template.</summary>
     public class DataRowList : RowList
     {
-        private readonly GridControl _grid;
-
         internal DataRowList(GridControl grid) : base(grid)
         {
-            _grid = grid;
         }
 
         public new DataRow this[int index] => (DataRow)Rows[index];

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xceed.Grid.Collections;
 
@@ -39,9 +40,8 @@ namespace Xceed.Grid
             _dataRowTemplateStyles = new VisualGridElementStyleList(this);
             DataRowTemplate = new DataRow();
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint
-                     | ControlStyles.Selectable, true);
+                     | ControlStyles.Selectable | ControlStyles.ResizeRedraw, true);
             BackColor = SystemColors.Window;
-            SelectionBackColor = SystemColors.Highlight;
             InactiveSelectionBackColor = SystemColors.InactiveCaption;
             SelectionMode = SelectionMode.MultiExtended;
         }
@@ -72,8 +72,6 @@ namespace Xceed.Grid
         public GridScrollBars ScrollBars { get; set; }
 
         public SelectionMode SelectionMode { get; set; }
-
-        public Color SelectionBackColor { get; set; }
 
         public Color InactiveSelectionBackColor { get; set; }
 
@@ -119,25 +117,18 @@ namespace Xceed.Grid
         /// <summary>The data rows as shown: sorted on the sorted columns (else on the columns with a sort direction).</summary>
         public ReadOnlyDataRowList GetSortedDataRows(bool recursive)
         {
-            var rows = new List<DataRow>();
-            foreach (DataRow row in _dataRows) rows.Add(row);
             var sortOn = _sortedColumns.Count > 0 ? new List<Column>(_sortedColumns.Items) : _columns.Items.FindAll(c => c.SortDirection != SortDirection.None);
             sortOn.RemoveAll(c => c.SortDirection == SortDirection.None || c.Index < 0);
-            if (sortOn.Count > 0)
+            // OrderBy is a stable sort: rows that compare equal keep the order they were added in.
+            var rows = _dataRows.Cast<DataRow>().OrderBy(row => row, Comparer<DataRow>.Create((a, b) =>
             {
-                // A stable sort: rows that compare equal keep the order they were added in.
-                var order = new Dictionary<DataRow, int>();
-                for (int i = 0; i < rows.Count; i++) order[rows[i]] = i;
-                rows.Sort((a, b) =>
+                foreach (var column in sortOn)
                 {
-                    foreach (var column in sortOn)
-                    {
-                        int result = Compare(a.Cells[column.Index].Value, b.Cells[column.Index].Value);
-                        if (result != 0) return column.SortDirection == SortDirection.Descending ? -result : result;
-                    }
-                    return order[a].CompareTo(order[b]);
-                });
-            }
+                    int result = Compare(a.Cells[column.Index].Value, b.Cells[column.Index].Value);
+                    if (result != 0) return column.SortDirection == SortDirection.Descending ? -result : result;
+                }
+                return 0;
+            })).ToList();
             return new ReadOnlyDataRowList(rows);
         }
 
@@ -242,7 +233,7 @@ namespace Xceed.Grid
         internal Color BackColorOf(VisualGridElement element)
         {
             var row = element as Row ?? (element as Cell)?.ParentRow;
-            if (row != null && row.IsSelected) return Focused || ContainsFocus ? SelectionBackColor : InactiveSelectionBackColor;
+            if (row != null && row.IsSelected) return Focused || ContainsFocus ? SystemColors.Highlight : InactiveSelectionBackColor;
             if (element.HasBackColor) return element.BackColor;
             if (row != null && row.HasBackColor) return row.BackColor;
             if (row is DataRow && _dataRowTemplateStyles.Count > 0)
@@ -313,14 +304,10 @@ namespace Xceed.Grid
             var control = cell.CellEditorControl;
             cell.CellEditorControl = null;
             var manager = cell.CellEditorManager;
-            if (manager != null && control != null)
+            if (manager != null && control != null && commit)
             {
-                if (commit)
-                {
-                    object value;
-                    if (manager.Validate(control, cell, out value)) cell.Value = value;
-                }
-                manager.Deactivate(control, cell);
+                object value;
+                if (manager.Validate(control, cell, out value)) cell.Value = value;
             }
             if (control != null)
             {
@@ -345,13 +332,10 @@ namespace Xceed.Grid
             return rows;
         }
 
+        /// <summary>The visible columns by VisibleIndex (OrderBy is stable: ties keep the columns' order).</summary>
         private List<Column> VisibleColumns()
         {
-            var columns = _columns.Items.FindAll(c => c.Visible);
-            var order = new Dictionary<Column, int>();
-            for (int i = 0; i < _columns.Count; i++) order[_columns[i]] = i;
-            columns.Sort((a, b) => a.VisibleIndex != b.VisibleIndex ? a.VisibleIndex.CompareTo(b.VisibleIndex) : order[a].CompareTo(order[b]));
-            return columns;
+            return _columns.Items.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
         }
 
         /// <summary>Lays the rows out from the top (fixed header rows, then the scrolling rows from the first one shown) and
@@ -418,12 +402,6 @@ namespace Xceed.Grid
             }
             if (_currentCell != null && !_currentCell.Bounds.IsEmpty && !_currentCell.IsBeingEdited && Focused)
                 PaintFocusRectangle(_currentCell, e.Graphics, _currentCell.Bounds, BackColorOf(_currentCell), ForeColorOf(_currentCell), false);
-        }
-
-        protected override void OnResize(EventArgs e)
-        {
-            base.OnResize(e);
-            Invalidate();
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -505,9 +483,7 @@ namespace Xceed.Grid
                     if (at >= 0 && at < rows.Count)
                     {
                         var row = rows[at];
-                        var cellRow = row as CellRow;
-                        if (_currentCell != null && cellRow != null) CurrentCell = cellRow.Cells[_currentCell.ParentColumn.Index];
-                        else CurrentRow = row;
+                        CurrentRow = row;
                         if ((e.Modifiers & (Keys.Shift | Keys.Control)) == 0) _selectedRows.Clear();
                         _selectedRows.Add(row);
                         row.BringIntoView();
