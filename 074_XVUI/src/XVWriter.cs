@@ -2502,17 +2502,14 @@ namespace XV.UI
     }
 
     /// <summary>
-    /// The report print dialog over this writer: 093's WPF PrintFormView with 199's PrintFormPresenter (which gives a
-    /// valuation its valuation reports), as 136's estimate window opens it; the Windows Forms PrintForm that the
-    /// writers' print buttons named is in no part.
+    /// The report print dialog over this writer: 093's WPF PrintFormView over the estimate (PrintFormView.InitializeForEstimate);
+    /// the Windows Forms PrintForm that the writers' print buttons named is in no part.
     /// </summary>
     public void ShowPrintForm(EstData estData)
     {
-      var presenter = new Ixrerio.MP.Print.Presenter.PrintFormPresenter(new Ixrerio.MP.Print.Model.PrintFormModel(estData, false), 0, string.Empty);
       var view = new PrintFormView();
       view.SetOwner(this);
-      view.Initialize(presenter);
-      presenter.SetPrintButtonVisibility();
+      view.InitializeForEstimate(estData);
       view.ShowDialog();
     }
 

@@ -132,6 +132,20 @@ namespace Ixrerio.UI.Print
       _tabs.Items.Add(tab);
     }
 
+    /// <summary>
+    /// Sets the window up over 199's PrintFormPresenter for the estimate (its model reads the profile's report
+    /// templates itself and gives a valuation its valuation reports) and sets its print buttons: the print window the
+    /// writers (074's XVWriter.ShowPrintForm), the estimate manager (227) and the estimate window (136) open where the
+    /// Windows Forms PrintForm, which no part builds, stood. Returns the presenter.
+    /// </summary>
+    public PrintFormPresenter InitializeForEstimate(Ixrerio.Busi.EstimateData.EstData estData)
+    {
+      var presenter = new PrintFormPresenter(new Ixrerio.MP.Print.Model.PrintFormModel(estData, false), 0, string.Empty);
+      Initialize(presenter);
+      presenter.SetPrintButtonVisibility();
+      return presenter;
+    }
+
     #endregion
 
     #region Protected Methods

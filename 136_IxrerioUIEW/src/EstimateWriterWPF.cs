@@ -15,8 +15,6 @@ using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.MP.EW.Presenter;
-using Ixrerio.MP.Print.Model;
-using Ixrerio.MP.Print.Presenter;
 using Ixrerio.MP.EWD.Model.XactContents.Messages;
 using Ixrerio.MP.Proj;
 using Ixrerio.Data.ProjDoc;
@@ -599,12 +597,10 @@ namespace Ixrerio.UI.EW
                 printForm.Initialize(estData, reportTemplate, true, false);       // we are not in the Xact version
 #else
             // The presenter reads the profile's report templates itself (PrintFormModel.GetReportItemsForTabs).
-            var presenter = new PrintFormPresenter(new PrintFormModel(estData, false), 0, string.Empty);
             var printForm = new PrintFormView();
             {
                 printForm.SetOwner(this);
-                printForm.Initialize(presenter);
-                presenter.SetPrintButtonVisibility();
+                var presenter = printForm.InitializeForEstimate(estData);
 #endif
                 printForm.RefreshXactnet += RefreshXactNet;
                 printForm.ShowDialog();

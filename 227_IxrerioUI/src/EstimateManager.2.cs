@@ -348,16 +348,13 @@ namespace Ixrerio.UI
 		}
 
 		/// <summary>
-		/// 093's WPF print window over 199's presenter for the estimate, owned by the manager's parent, as 136's
-		/// estimate window opens it.
+		/// 093's WPF print window over the estimate (PrintFormView.InitializeForEstimate), owned by the manager's parent.
 		/// </summary>
 		private Ixrerio.UI.Print.PrintFormView OpenPrintFormView(EstData estData)
 		{
-			var presenter = new Ixrerio.MP.Print.Presenter.PrintFormPresenter(new Ixrerio.MP.Print.Model.PrintFormModel(estData, false), 0, string.Empty);
 			var view = new Ixrerio.UI.Print.PrintFormView();
 			view.SetOwner(Parent);
-			view.Initialize(presenter);
-			presenter.SetPrintButtonVisibility();
+			view.InitializeForEstimate(estData);
 			return view;
 		}
 
