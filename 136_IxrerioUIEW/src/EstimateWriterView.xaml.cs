@@ -134,40 +134,38 @@ namespace Ixrerio.UI.EW
         {
             const TabStripInitType lazy = TabStripInitType.LazyInitialize;
 
-            // The claim pages the presenter's View backstage offers, under its conditions (licence, contents online).
+            // The claim pages the presenter's View backstage offers, under its conditions (licence, contents online),
+            // each with the window it is saved as (GetDefaultClaimInfoSubTabIndex).
             _claimInfoSubTabs = new List<WindowID>();
             var claimPages = new List<TabStripPageButton>();
-            _claimInfoSubTabs.Add(WindowID.Adm);
-            claimPages.Add(new TabStripPageButton { Text = _presenter.IsAvailable(AvailableEnum.ClientInfoInsteadOfInsuredInfo) ? RS.CLIENT_INFO : RS.INSURED_INFO, InitType = lazy, LazyInit = LazyInitClaimInfo, Leave = OnAdminInfoLeave });
+            void AddClaimPage(WindowID window, TabStripPageButton page)
+            {
+                _claimInfoSubTabs.Add(window);
+                claimPages.Add(page);
+            }
+            AddClaimPage(WindowID.Adm, new TabStripPageButton { Text = _presenter.IsAvailable(AvailableEnum.ClientInfoInsteadOfInsuredInfo) ? RS.CLIENT_INFO : RS.INSURED_INFO, InitType = lazy, LazyInit = LazyInitClaimInfo, Leave = OnAdminInfoLeave });
             if (_presenter.IsAvailable(AvailableEnum.UPDATE126550_InsuredInformationSenttoNgage))
             {
-                _claimInfoSubTabs.Add(WindowID.AssnReferral);
-                claimPages.Add(new TabStripPageButton { Text = RS.ASSIGNMENT_REFERRAL, InitType = lazy, LazyInit = LazyInitAssignReferral });
+                AddClaimPage(WindowID.AssnReferral, new TabStripPageButton { Text = RS.ASSIGNMENT_REFERRAL, InitType = lazy, LazyInit = LazyInitAssignReferral });
             }
-            _claimInfoSubTabs.Add(WindowID.CovLoss);
-            claimPages.Add(new TabStripPageButton { Text = Shared.Res.RS.COVERAGE_LOSS, InitType = lazy, LazyInit = LazyInitCoverageLoss, Leave = LeaveCoverageLossTab, Refresh = EnterCoverageLossTab });
-            _claimInfoSubTabs.Add(WindowID.Prm);
-            claimPages.Add(new TabStripPageButton { Text = RS.PROJ_UI_NAVIGATOR_PARAM, InitType = lazy, LazyInit = LazyInitParams, Leave = OnLeaveParameterInfo, Refresh = OnRefreshParameterInfo });
+            AddClaimPage(WindowID.CovLoss, new TabStripPageButton { Text = Shared.Res.RS.COVERAGE_LOSS, InitType = lazy, LazyInit = LazyInitCoverageLoss, Leave = LeaveCoverageLossTab, Refresh = EnterCoverageLossTab });
+            AddClaimPage(WindowID.Prm, new TabStripPageButton { Text = RS.PROJ_UI_NAVIGATOR_PARAM, InitType = lazy, LazyInit = LazyInitParams, Leave = OnLeaveParameterInfo, Refresh = OnRefreshParameterInfo });
             if (!_presenter.IsXactContentsOnline && _presenter.IsAvailable(AvailableEnum.CR154_LossRecap))
             {
-                _claimInfoSubTabs.Add(WindowID.LossRecap);
-                claimPages.Add(new TabStripPageButton { Text = RS.LOSS_RECAP, InitType = lazy, LazyInit = LazyInitLossRecap, Leave = OnLeaveLossRecapTab, Refresh = OnRefreshLossRecapTab });
+                AddClaimPage(WindowID.LossRecap, new TabStripPageButton { Text = RS.LOSS_RECAP, InitType = lazy, LazyInit = LazyInitLossRecap, Leave = OnLeaveLossRecapTab, Refresh = OnRefreshLossRecapTab });
             }
             if (_presenter.IsXactContentsOnline || _presenter.IsAvailable(AvailableEnum.CR11_ActivityReport))
             {
-                _claimInfoSubTabs.Add(WindowID.Activity);
-                claimPages.Add(new TabStripPageButton { Text = RS.ACTIVITY_DIARY, InitType = lazy, LazyInit = LazyInitActivityReport });
+                AddClaimPage(WindowID.Activity, new TabStripPageButton { Text = RS.ACTIVITY_DIARY, InitType = lazy, LazyInit = LazyInitActivityReport });
             }
             // The previous-loss pages show only what the estimate holds (PreviousLoss takes its view model as its data context).
             if (_presenter.HasPreviousLossIxrerio)
             {
-                _claimInfoSubTabs.Add(WindowID.PrevLoss);
-                claimPages.Add(new TabStripPageButton { Text = RS.PREV_LOSS, InitType = TabStripInitType.LazyDataContext, LazyInit = LazyInitPreviousLoss });
+                AddClaimPage(WindowID.PrevLoss, new TabStripPageButton { Text = RS.PREV_LOSS, InitType = TabStripInitType.LazyDataContext, LazyInit = LazyInitPreviousLoss });
             }
             if (_presenter.HasPreviousLossIso)
             {
-                _claimInfoSubTabs.Add(WindowID.PrevLossISO);
-                claimPages.Add(new TabStripPageButton { Text = RS.PREV_LOSS_ISO_CLAIM_SEARCH, InitType = TabStripInitType.LazyDataContext, LazyInit = LazyInitPreviousLossClaimSearch });
+                AddClaimPage(WindowID.PrevLossISO, new TabStripPageButton { Text = RS.PREV_LOSS_ISO_CLAIM_SEARCH, InitType = TabStripInitType.LazyDataContext, LazyInit = LazyInitPreviousLossClaimSearch });
             }
             var tabs = new List<TabStripMainTab>
             {
@@ -191,29 +189,29 @@ namespace Ixrerio.UI.EW
                     ContextTabs = new[] { new TabStripContextTab { Text = RS.MENU_TOOLS, Command = new RelayCommand<string>(ResetSketchTabRelay), CommandParameter = RS.MENU_TOOLS } }
                 });
 
+                // Each page with the view it is saved as (GetDefaultEstimateItemsSubTabIndex).
+                _estItemsSubTabs = new List<SummaryMatrixStateDoc.ViewState>();
+                var itemPages = new List<TabStripPageButton>();
+                void AddItemsPage(SummaryMatrixStateDoc.ViewState view, TabStripPageButton page)
+                {
+                    _estItemsSubTabs.Add(view);
+                    itemPages.Add(page);
+                }
+                AddItemsPage(SummaryMatrixStateDoc.ViewState.ITEM_VIEW, new TabStripPageButton { Text = RS.EWD2_GRID_LIST_ITEMS, InitType = lazy, LazyInit = LazyInitEstimateItems, Leave = OnLeaveEstimateItemsTab, Refresh = OnRefreshEstimateWriterTab });
+                AddItemsPage(SummaryMatrixStateDoc.ViewState.COMPONENT_VIEW, new TabStripPageButton { Text = RS.EWD2_GRID_LIST_COMP, InitType = lazy, LazyInit = LazyInitComponents, Refresh = OnRefreshComponents });
                 // The labor cost model decides between the base service charge and the labor minimums page, as in
                 // the presenter's View backstage.
-                _estItemsSubTabs = new List<SummaryMatrixStateDoc.ViewState> { SummaryMatrixStateDoc.ViewState.ITEM_VIEW, SummaryMatrixStateDoc.ViewState.COMPONENT_VIEW };
-                var itemPages = new List<TabStripPageButton>
-                {
-                    new TabStripPageButton { Text = RS.EWD2_GRID_LIST_ITEMS, InitType = lazy, LazyInit = LazyInitEstimateItems, Leave = OnLeaveEstimateItemsTab, Refresh = OnRefreshEstimateWriterTab },
-                    new TabStripPageButton { Text = RS.EWD2_GRID_LIST_COMP, InitType = lazy, LazyInit = LazyInitComponents, Refresh = OnRefreshComponents },
-                };
                 switch (_presenter.EstData.Prm.LaborCostModel)
                 {
                     case Ixrerio.Data.LCMChoice.BSC:
-                        _estItemsSubTabs.Add(SummaryMatrixStateDoc.ViewState.BSC_VIEW);
-                        itemPages.Add(new TabStripPageButton { Text = RS.EWD2_GRID_LIST_BSC, InitType = lazy, LazyInit = LazyInitBSC, Refresh = RefreshBSC });
+                        AddItemsPage(SummaryMatrixStateDoc.ViewState.BSC_VIEW, new TabStripPageButton { Text = RS.EWD2_GRID_LIST_BSC, InitType = lazy, LazyInit = LazyInitBSC, Refresh = RefreshBSC });
                         break;
                     case Ixrerio.Data.LCMChoice.LaborMinimums:
-                        _estItemsSubTabs.Add(SummaryMatrixStateDoc.ViewState.LABOR_MINIMUMS_VIEW);
-                        itemPages.Add(new TabStripPageButton { Text = RS.EWD2_GRID_LABOR_MINIMUMS, InitType = lazy, LazyInit = LazyInitLaborMinimums, Leave = LeaveLaborMinimums, Refresh = RefreshLaborMinimums });
+                        AddItemsPage(SummaryMatrixStateDoc.ViewState.LABOR_MINIMUMS_VIEW, new TabStripPageButton { Text = RS.EWD2_GRID_LABOR_MINIMUMS, InitType = lazy, LazyInit = LazyInitLaborMinimums, Leave = LeaveLaborMinimums, Refresh = RefreshLaborMinimums });
                         break;
                 }
-                _estItemsSubTabs.Add(SummaryMatrixStateDoc.ViewState.SUP_EVENT_VIEW);
-                itemPages.Add(new TabStripPageButton { Text = RS.EWD2_GRID_LIST_SUPP_EVENTS, InitType = lazy, LazyInit = LazyInitSupportingEvents, Leave = OnLeaveEstimateSupportingEventListView, Refresh = OnRefreshEstimateSupportingEventListView });
-                _estItemsSubTabs.Add(SummaryMatrixStateDoc.ViewState.LAB_SUM_VIEW);
-                itemPages.Add(new TabStripPageButton { Text = RS.EWD2_GRID_LIST_LAB_SUM, InitType = lazy, LazyInit = LazyInitLaborSummary, Refresh = RefreshLaborSummary });
+                AddItemsPage(SummaryMatrixStateDoc.ViewState.SUP_EVENT_VIEW, new TabStripPageButton { Text = RS.EWD2_GRID_LIST_SUPP_EVENTS, InitType = lazy, LazyInit = LazyInitSupportingEvents, Leave = OnLeaveEstimateSupportingEventListView, Refresh = OnRefreshEstimateSupportingEventListView });
+                AddItemsPage(SummaryMatrixStateDoc.ViewState.LAB_SUM_VIEW, new TabStripPageButton { Text = RS.EWD2_GRID_LIST_LAB_SUM, InitType = lazy, LazyInit = LazyInitLaborSummary, Refresh = RefreshLaborSummary });
 
                 // The go-to-item box (Ctrl+G focuses it) with the model its GetModel asks for.
                 _searchBox = new EstItemSearchBox();
