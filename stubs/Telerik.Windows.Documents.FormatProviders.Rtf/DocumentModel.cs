@@ -111,7 +111,7 @@ namespace Telerik.Windows.Documents.UI.TextDecorations.DecorationProviders
 
 namespace Telerik.Windows.Documents.Selection
 {
-    /// <summary>A selection in a document: the whole text, a range, or the selection of the box that shows it.</summary>
+    /// <summary>A selection in a document: the whole text, or the selection of the box that shows it.</summary>
     public partial class DocumentSelection
     {
         private readonly RadDocument _document;

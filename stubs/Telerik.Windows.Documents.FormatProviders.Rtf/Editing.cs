@@ -145,44 +145,20 @@ namespace Telerik.Windows.Documents.Model
 
 namespace Telerik.Windows.Documents
 {
-    /// <summary>A position in a document; a shown document's caret position is the box's caret.</summary>
+    /// <summary>A position in a document: a shown document's caret position is the box's caret.</summary>
     public class DocumentPosition
     {
         private readonly RadDocument _document;
-        private int _offset;
 
         internal DocumentPosition(RadDocument document) { _document = document; }
 
-        /// <summary>Where the position stands in a document no box shows (characters from the start).</summary>
-        internal int Offset { get { return _offset; } }
+        public void MoveToPrevious() { _document.Box.MoveCaret(-1); }
 
-        public void MoveToPrevious() { Move(-1); }
+        public void MoveToNext() { _document.Box.MoveCaret(1); }
 
-        public void MoveToNext() { Move(1); }
+        public void MoveToFirstPositionInDocument() { _document.Box.MoveCaretToStart(); }
 
-        public void MoveToFirstPositionInDocument()
-        {
-            if (_document.Box != null)
-                _document.Box.MoveCaretToStart();
-            else
-                _offset = 0;
-        }
-
-        public void MoveToLastPositionInDocument()
-        {
-            if (_document.Box != null)
-                _document.Box.MoveCaretToEnd();
-            else
-                _offset = _document.GetText().Length;
-        }
-
-        private void Move(int step)
-        {
-            if (_document.Box != null)
-                _document.Box.MoveCaret(step);
-            else
-                _offset = Math.Max(0, Math.Min(_document.GetText().Length, _offset + step));
-        }
+        public void MoveToLastPositionInDocument() { _document.Box.MoveCaretToEnd(); }
     }
 }
 
@@ -191,49 +167,27 @@ namespace Telerik.Windows.Documents.Selection
     public partial class DocumentSelection
     {
         private object _anchor;
-        private int? _start;
-        private int? _end;
 
-        /// <summary>True when nothing is selected.</summary>
-        public bool IsEmpty
-        {
-            get { return Box != null ? Box.IsSelectionEmpty : string.IsNullOrEmpty(GetSelectedText()); }
-        }
+        /// <summary>True when nothing is selected in the box.</summary>
+        public bool IsEmpty { get { return Box.IsSelectionEmpty; } }
 
-        /// <summary>Starts the selection at the position (nothing is selected yet).</summary>
+        /// <summary>Starts the box's selection at its caret (nothing is selected yet).</summary>
         public void SetSelectionStart(DocumentPosition position)
         {
             _all = false;
-            if (Box != null)
-            {
-                _anchor = Box.MarkCaret();
-                Box.SelectFrom(_anchor);
-            }
-            else
-                _start = _end = position.Offset;
+            _anchor = Box.MarkCaret();
+            Box.SelectFrom(_anchor);
         }
 
         /// <summary>Selects from the start set last to the position (a shown document's position is the caret).</summary>
         public void AddSelectionEnd(DocumentPosition position)
         {
-            if (Box != null)
-                Box.SelectFrom(_anchor ?? Box.MarkCaret());
-            else
-                _end = position.Offset;
+            Box.SelectFrom(_anchor ?? Box.MarkCaret());
         }
 
         private IDocumentHost Box { get { return _document.Box; } }
 
-        private string GetRangeText()
-        {
-            if (Box != null)
-                return Box.SelectedText;
-            if (_start == null || _end == null)
-                return string.Empty;
-            string text = _document.GetText();
-            int from = Math.Min(_start.Value, _end.Value), to = Math.Max(_start.Value, _end.Value);
-            return text.Substring(from, to - from);
-        }
+        private string GetRangeText() { return Box != null ? Box.SelectedText : string.Empty; }
     }
 }
 
