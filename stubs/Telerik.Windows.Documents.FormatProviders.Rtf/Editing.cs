@@ -40,11 +40,6 @@ namespace Telerik.Windows.Documents.Model
 
         /// <summary>What can be undone and redone: the box's undo stack.</summary>
         public DocumentHistory History { get { return new DocumentHistory(this); } }
-
-        private static IEnumerable<string> ReadParagraphs(IDocumentHost box)
-        {
-            return box.ReadParagraphs();
-        }
     }
 
     /// <summary>What a rich text box does for the document it shows.</summary>

@@ -29,7 +29,7 @@ namespace Telerik.Windows.Documents.Model
                 if (Box != null)
                 {
                     _paragraphs.Clear();
-                    _paragraphs.AddRange(ReadParagraphs(Box));
+                    _paragraphs.AddRange(Box.ReadParagraphs());
                 }
                 return _paragraphs;
             }
