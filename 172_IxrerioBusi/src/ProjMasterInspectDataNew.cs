@@ -222,11 +222,11 @@ namespace Ixrerio.Busi
         public const string INSPECT_ADVANCE_TO_RESERVE = "INSPECT_ADVANCE_TO_RESERVE";
         public const string INSPECT_RESERVE_TO_ADVANCE = "INSPECT_RESERVE_TO_ADVANCE";
         // Field ids the Android app (275) names for the rules RequiredField holds at its end (PolicyIndex, LossDateIndex, ...),
-        // which no version held; each is its own name, as the ids above, but the tax jurisdiction's: its rule is named
-        // "Inspect_ValidTaxJurisdiction", as the app's pricing page and 254's required-field rules name it.
+        // which no version held; each is its own name, as the ids above, but the tax jurisdiction's: it is the rule
+        // Inspect_ValidTaxJurisdiction (above), as the app's pricing page and 254's required-field rules name it.
         public const string INSPECT_ADM_LOSS_DATE_INDEX = "INSPECT_ADM_LOSS_DATE_INDEX";
         public const string INSPECT_ADM_POLICY_INDEX = "INSPECT_ADM_POLICY_INDEX";
-        public const string INSPECT_CONTENTS_VALID_TAX_JURISDICTION = "Inspect_ValidTaxJurisdiction";
+        public const string INSPECT_CONTENTS_VALID_TAX_JURISDICTION = Inspect_ValidTaxJurisdiction;
         public const string INSPECT_EFFECTIVE_DATE = "INSPECT_EFFECTIVE_DATE";
         public const string INSPECT_EXPIRATION_DATE = "INSPECT_EXPIRATION_DATE";
         public const string INSPECT_INCEPTION_DATE = "INSPECT_INCEPTION_DATE";
