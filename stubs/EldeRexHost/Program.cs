@@ -144,9 +144,7 @@ namespace EldeRexHost
                 Android.Widget.Toast.Shown.Clear();
             }
             var top = ActivityHost.Running.LastOrDefault(a => !a.IsFinishing);
-            // The support fragment manager is the app's (Android.Support.V4.App), read by its property name.
-            var fragments = top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
-                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
+            var fragments = Fragments(top);
             if (fragments != null)
                 Console.WriteLine("fragments: " + top.GetType().Name + ": " + string.Join(", ", fragments.Cast<object>().Select(f => f.GetType().Name)));
             if (ActivityHost.Popup is Android.Views.IMenu popup)
@@ -159,12 +157,16 @@ namespace EldeRexHost
                 Console.WriteLine("dialog: " + string.Join(" | ", Texts(view)));
         }
 
+        // The fragments the activity holds: its support fragment manager's, the app's (Android.Support.V4.App), read by
+        // their property names; null for an activity that has none.
+        static System.Collections.IEnumerable Fragments(Activity top)
+            => top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
+                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
+
         // The dialogs the activity's dialog fragments show, newest first.
         static IEnumerable<Dialog> ShownDialogs(Activity top)
         {
-            var fragments = top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
-                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
-            return (fragments?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
+            return (Fragments(top)?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
                 .Select(f => f.GetType().GetProperty("Dialog")?.GetValue(f) as Dialog).Where(d => d != null && d.IsShowing);
         }
 
@@ -191,9 +193,7 @@ namespace EldeRexHost
         // The views of the dialogs the activity's dialog fragments show, newest first.
         static IEnumerable<Android.Views.View> Dialogs(Activity top)
         {
-            var fragments = top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
-                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
-            return (fragments?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
+            return (Fragments(top)?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
                 .Where(f => f.GetType().GetProperty("Dialog")?.GetValue(f) is Dialog d && d.IsShowing)
                 .Select(f => f.GetType().GetProperty("View")?.GetValue(f) as Android.Views.View).Where(v => v != null);
         }
