@@ -180,15 +180,19 @@ namespace EldeRexHost
                     yield return new KeyValuePair<int, string>(which, b.Text);
         }
 
-        // The texts the view and its children show (not gone, not empty), depth first.
-        static IEnumerable<string> Texts(Android.Views.View root)
+        // The text views among root and the views under it, depth first; a gone view and what it holds are skipped.
+        static IEnumerable<Android.Widget.TextView> TextViews(Android.Views.View root)
         {
             if (root == null || root.Visibility == Android.Views.ViewStates.Gone) yield break;
-            if (root is Android.Widget.TextView tv && !string.IsNullOrEmpty(tv.Text)) yield return tv.Text;
+            if (root is Android.Widget.TextView tv) yield return tv;
             if (root is Android.Views.ViewGroup group)
                 for (int i = 0; i < group.ChildCount; i++)
-                    foreach (var text in Texts(group.GetChildAt(i))) yield return text;
+                    foreach (var child in TextViews(group.GetChildAt(i))) yield return child;
         }
+
+        // The texts the view and its children show (not gone, not empty), depth first.
+        static IEnumerable<string> Texts(Android.Views.View root)
+            => TextViews(root).Select(tv => tv.Text).Where(text => !string.IsNullOrEmpty(text));
 
         // The views of the dialogs the activity's dialog fragments show, newest first.
         static IEnumerable<Android.Views.View> Dialogs(Activity top)
@@ -200,16 +204,6 @@ namespace EldeRexHost
 
         // The first view under root (depth first) that shows the text and is not gone.
         static Android.Views.View WithText(Android.Views.View root, string text)
-        {
-            if (root == null || root.Visibility == Android.Views.ViewStates.Gone) return null;
-            if (root is Android.Widget.TextView tv && tv.Text == text) return root;
-            if (root is Android.Views.ViewGroup group)
-                for (int i = 0; i < group.ChildCount; i++)
-                {
-                    var found = WithText(group.GetChildAt(i), text);
-                    if (found != null) return found;
-                }
-            return null;
-        }
+            => TextViews(root).FirstOrDefault(tv => tv.Text == text);
     }
 }
