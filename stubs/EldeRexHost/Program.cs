@@ -144,9 +144,7 @@ namespace EldeRexHost
                 Android.Widget.Toast.Shown.Clear();
             }
             var top = ActivityHost.Running.LastOrDefault(a => !a.IsFinishing);
-            // The support fragment manager is the app's (Android.Support.V4.App), read by its property name.
-            var fragments = top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
-                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
+            var fragments = Fragments(top);
             if (fragments != null)
                 Console.WriteLine("fragments: " + top.GetType().Name + ": " + string.Join(", ", fragments.Cast<object>().Select(f => f.GetType().Name)));
             if (ActivityHost.Popup is Android.Views.IMenu popup)
@@ -159,12 +157,16 @@ namespace EldeRexHost
                 Console.WriteLine("dialog: " + string.Join(" | ", Texts(view)));
         }
 
+        // The fragments the activity holds: its support fragment manager's, the app's (Android.Support.V4.App), read by
+        // their property names; null for an activity that has none.
+        static System.Collections.IEnumerable Fragments(Activity top)
+            => top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
+                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
+
         // The dialogs the activity's dialog fragments show, newest first.
         static IEnumerable<Dialog> ShownDialogs(Activity top)
         {
-            var fragments = top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
-                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
-            return (fragments?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
+            return (Fragments(top)?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
                 .Select(f => f.GetType().GetProperty("Dialog")?.GetValue(f) as Dialog).Where(d => d != null && d.IsShowing);
         }
 
@@ -178,38 +180,30 @@ namespace EldeRexHost
                     yield return new KeyValuePair<int, string>(which, b.Text);
         }
 
-        // The texts the view and its children show (not gone, not empty), depth first.
-        static IEnumerable<string> Texts(Android.Views.View root)
+        // The text views among root and the views under it, depth first; a gone view and what it holds are skipped.
+        static IEnumerable<Android.Widget.TextView> TextViews(Android.Views.View root)
         {
             if (root == null || root.Visibility == Android.Views.ViewStates.Gone) yield break;
-            if (root is Android.Widget.TextView tv && !string.IsNullOrEmpty(tv.Text)) yield return tv.Text;
+            if (root is Android.Widget.TextView tv) yield return tv;
             if (root is Android.Views.ViewGroup group)
                 for (int i = 0; i < group.ChildCount; i++)
-                    foreach (var text in Texts(group.GetChildAt(i))) yield return text;
+                    foreach (var child in TextViews(group.GetChildAt(i))) yield return child;
         }
+
+        // The texts the view and its children show (not gone, not empty), depth first.
+        static IEnumerable<string> Texts(Android.Views.View root)
+            => TextViews(root).Select(tv => tv.Text).Where(text => !string.IsNullOrEmpty(text));
 
         // The views of the dialogs the activity's dialog fragments show, newest first.
         static IEnumerable<Android.Views.View> Dialogs(Activity top)
         {
-            var fragments = top?.GetType().GetProperty("SupportFragmentManager")?.GetValue(top) is Java.Lang.Object manager
-                ? manager.GetType().GetProperty("Fragments").GetValue(manager) as System.Collections.IEnumerable : null;
-            return (fragments?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
+            return (Fragments(top)?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
                 .Where(f => f.GetType().GetProperty("Dialog")?.GetValue(f) is Dialog d && d.IsShowing)
                 .Select(f => f.GetType().GetProperty("View")?.GetValue(f) as Android.Views.View).Where(v => v != null);
         }
 
         // The first view under root (depth first) that shows the text and is not gone.
         static Android.Views.View WithText(Android.Views.View root, string text)
-        {
-            if (root == null || root.Visibility == Android.Views.ViewStates.Gone) return null;
-            if (root is Android.Widget.TextView tv && tv.Text == text) return root;
-            if (root is Android.Views.ViewGroup group)
-                for (int i = 0; i < group.ChildCount; i++)
-                {
-                    var found = WithText(group.GetChildAt(i), text);
-                    if (found != null) return found;
-                }
-            return null;
-        }
+            => TextViews(root).FirstOrDefault(tv => tv.Text == text);
     }
 }
