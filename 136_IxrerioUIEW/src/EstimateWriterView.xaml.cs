@@ -167,6 +167,12 @@ namespace Ixrerio.UI.EW
             {
                 AddClaimPage(WindowID.PrevLossISO, new TabStripPageButton { Text = RS.PREV_LOSS_ISO_CLAIM_SEARCH, InitType = TabStripInitType.LazyDataContext, LazyInit = LazyInitPreviousLossClaimSearch });
             }
+            // Report management (the claim manager's documents) where the Documents menu offers it.
+            if (!_presenter.IsXactContentsOnline
+                && (_presenter.IsAvailable(AvailableEnum.ReportManagement_ViewSendHistory) || _presenter.IsAvailable(AvailableEnum.ReportManagement_CreateReport) || _presenter.IsAvailable(AvailableEnum.ReportManagement_ViewAllTabs)))
+            {
+                AddClaimPage(WindowID.Clm, new TabStripPageButton { Text = RS.REPORT_MANAGEMENT, InitType = lazy, LazyInit = LazyInitReportManagement, Leave = OnLeaveReportManagement, Refresh = OnRefreshReportManagementTab });
+            }
             var tabs = new List<TabStripMainTab>
             {
                 new TabStripMainTab { Text = RS.PROJECT, IsBackstage = true },
@@ -538,8 +544,9 @@ namespace Ixrerio.UI.EW
         #region Tab Creation
 
         /// <summary>
-        /// Both previous-loss tabs reuse the PreviousLoss control. Only the view model differs:
-        /// this one shows the Ixrerio data, the next one the ISO claim search.
+        /// Both previous-loss tabs show the PreviousLoss control. Only the view model differs:
+        /// this one shows the Ixrerio data, the next one (a PreviousLossClaimSearch, so that the
+        /// strip keeps it apart) the ISO claim search.
         /// </summary>
         private Control LazyInitPreviousLoss(TabStrip sender)
         {
@@ -555,7 +562,7 @@ namespace Ixrerio.UI.EW
 
         private Control LazyInitPreviousLossClaimSearch(TabStrip sender)
         {
-            Control view = new PreviousLoss();
+            Control view = new PreviousLossClaimSearch();
             sender.LazyInitPage(view, _presenter.PreviousLossViewModelIso);
             AttachControlCleanUpEvent(view);
 
@@ -616,7 +623,7 @@ namespace Ixrerio.UI.EW
             return view;
         }
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
+#if false // Nothing calls it, and its view stays out (058: PropertyInsightView).
         private Control LazyInitPropertyInsight(TabStrip sender)
         {
             Control view = new PropertyInsightView();
@@ -645,7 +652,6 @@ namespace Ixrerio.UI.EW
             return view;
         }
 
-#if false // Nothing calls it, and its view stays out (149: PreviousLoss/AdminInfoView/ReportManagementView; 058: PropertyInsightView).
         private Control LazyInitReportManagement(TabStrip sender)
         {
             var presenter = _presenter.ReportManagementPresenter;
@@ -668,7 +674,6 @@ namespace Ixrerio.UI.EW
 
             return view;
         }
-#endif
 
         private Control LazyInitEstimateItems(TabStrip sender)
         {
@@ -911,7 +916,6 @@ namespace Ixrerio.UI.EW
         /// </summary>
         private void OnRefreshReportManagementTab(object sender, EventArgs e)
         {
-#if false // 149 leaves ReportManagementView out (written against another version's document flags).
             ReportManagementView rmView = sender as ReportManagementView;
 
             if (rmView != null)
@@ -932,7 +936,6 @@ namespace Ixrerio.UI.EW
                 // sub-presenter.
                 rmView.RefreshLossRecap();
             }
-#endif
         }
 
         /// <summary>
@@ -1471,8 +1474,8 @@ namespace Ixrerio.UI.EW
 
         private void SendFocusToGotoItem()
         {
-            // _searchBox must have been assigned before this is called.
-            _searchBox.Focus();
+            // Contents online has no go-to box.
+            _searchBox?.Focus();
         }
 
         private void ClearFocus()

@@ -10,4 +10,11 @@ namespace Ixrerio.UI.EWD
 			this.InitializeComponent();
 		}
 	}
+
+	/// <summary>
+	/// The ISO claim search page: the same page as a type of its own, since the tab strip keeps one page per type.
+	/// </summary>
+	public class PreviousLossClaimSearch : PreviousLoss
+	{
+	}
 }

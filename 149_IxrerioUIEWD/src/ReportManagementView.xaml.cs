@@ -53,7 +53,7 @@ namespace Ixrerio.UI.EWD
 
             this.Loaded += OnLoad;
 
-            this.UploadButton.Content = Core.Data.Res.RS.UPLOAD;
+            this.UploadButton.Content = Ixrerio.Data.Res.RS.UPLOAD;
 
             this._mergePane.IsHidden = true;
 
@@ -202,7 +202,7 @@ namespace Ixrerio.UI.EWD
                 {
                     switch ((presenter as ITypeProvider<ClaimManagerType>).Type)
                     {
-                        case ClaimManagerType.ActivityDiary:
+                        case ClaimManagerType.ActivityReport:
                             content = this.GetActivityDiaryView(presenter as ActivityDiaryPresenter);
                             break;
                         case ClaimManagerType.ClaimReports:
@@ -214,13 +214,13 @@ namespace Ixrerio.UI.EWD
                         case ClaimManagerType.GaltavexReports:
                             content = this.GetGaltavexReportsView(presenter as GaltavexReportsPresenter);
                             break;
-                        case ClaimManagerType.FloodFormsAdmin:
+                        case ClaimManagerType.FloodFormsAdministration:
                             content = this.GetFloodFormsAdminView(presenter as FloodFormsAdminPresenter);
                             break;
                         case ClaimManagerType.LossRecap:
                             content = this.GetLossRecapView(presenter as LossRecapPresenter);
                             break;
-                        case ClaimManagerType.PrintAppraisalClaimDocs:
+                        case ClaimManagerType.AgreedAppraisal:
                             content = this.GetAgreedAppraisalView(presenter as AgreedAppraisalPresenter);
                             break;
                     }
@@ -230,16 +230,16 @@ namespace Ixrerio.UI.EWD
                 {
                     switch ((presenter as ITypeProvider<AdminFlag>).Type)
                     {
-                        case AdminFlag.AdditionalLivingExpenses:
+                        case AdminFlag.ALE:
                             content = this.GetAdditionalLivingExpensesView(presenter as AdditionalLivingExpensesPresenter);
                             break;
-                        case AdminFlag.BillingSheet:
+                        case AdminFlag.Billing:
                             content = this.GetBillingSheetView(presenter as BillingSheetPresenter);
                             break;
-                        case AdminFlag.FieldAdjusterGeneralLoss:
+                        case AdminFlag.GeneralLoss:
                             content = this.GetGeneralLossReportView(presenter as GeneralLossReportPresenter);
                             break;
-                        case AdminFlag.ForwardToInsured:
+                        case AdminFlag.InsuredCorrespondence:
                             content = this.GetInsuredCorrespondenceView(presenter as InsuredCorrespondencePresenter);
                             break;
                         case AdminFlag.Narrative:
@@ -252,7 +252,7 @@ namespace Ixrerio.UI.EWD
                             proofOfLossPresenter.ResetMergeHidden();
                             content = this.GetProofOfLossView(proofOfLossPresenter);
                             break;
-                        case AdminFlag.Property:
+                        case AdminFlag.PropertyReport:
                             content = this.GetPropertyReportView(presenter as PropertyReportPresenter);
                             break;
                     }
@@ -261,6 +261,7 @@ namespace Ixrerio.UI.EWD
                 {
                     switch ((presenter as ITypeProvider<GaltavexFormFlag>).Type)
                     {
+#if false // another version's form flags (this version's GaltavexFormFlag holds none of them); every case is empty.
                         case GaltavexFormFlag.AdvancePaymentRequest:
                             break;
                         case GaltavexFormFlag.BuildingWorksheet:
@@ -275,6 +276,7 @@ namespace Ixrerio.UI.EWD
                             break;
                         case GaltavexFormFlag.MobileHomeWorksheet:
                             break;
+#endif
                     }
                 }
                 else if (presenter is ITypeProvider<GaltavexReportFlag>)
@@ -284,16 +286,16 @@ namespace Ixrerio.UI.EWD
                         case GaltavexReportFlag.ContactLetter:
                             content = this.GetContactLetterView(presenter as ContactLetterPresenter);
                             break;
-                        case GaltavexReportFlag.AppraisalPlus:
+                        case GaltavexReportFlag.Appraisal:
                             content = this.GetAppraisalPlusView(presenter as AppraisalPlusPresenter);
                             break;
                         case GaltavexReportFlag.AppraisalRecap:
                             content = this.GetAppraisalRecapView(presenter as AppraisalRecapPresenter);
                             break;
-                        case GaltavexReportFlag.PropertyAdjustingTransmittal:
+                        case GaltavexReportFlag.Transmittal:
                             content = this.GetPropertyAdjTransmittalView(presenter as PropertyAdjTransmittalPresenter);
                             break;
-                        case GaltavexReportFlag.ReinspectionPlus:
+                        case GaltavexReportFlag.Reinspection:
                             content = this.GetReinspectionPlusView(presenter as ReinspectionPlusPresenter);
                             break;
                     }
@@ -305,22 +307,22 @@ namespace Ixrerio.UI.EWD
                     this.ChangeMergeHidden(!presenter.IsProjFemaFlood());
                     switch ((presenter as ITypeProvider<FloodFlag>).Type)
                     {
-                        case FloodFlag.AdvPaymentRequest:
+                        case FloodFlag.AdvancePaymentRequest:
                             content = this.GetAdvancePaymentRequestView(presenter as AdvancePaymentRequestPresenter);
                             break;
-                        case FloodFlag.BuildingWorksheet:
+                        case FloodFlag.BuildingWks:
                             content = this.GetBuildingWorksheetView(presenter as BuildingWorksheetPresenter);
                             break;
-                        case FloodFlag.CauseOfLossReport:
+                        case FloodFlag.CauseOfLoss:
                             content = this.GetCauseOfLossReportView(presenter as CauseOfLossReportPresenter);
                             break;
-                        case FloodFlag.ContentsWorksheet:
+                        case FloodFlag.ContentsWks:
                             content = this.GetContentsWorksheetView(presenter as ContentsWorksheetPresenter);
                             break;
-                        case FloodFlag.FinalReport:
+                        case FloodFlag.FinalRpt:
                             content = this.GetFinalReportView(presenter as FinalReportPresenter);
                             break;
-                        case FloodFlag.PreliminaryDamageAssessment:
+                        case FloodFlag.PreliminaryDamageReport:
                             content = this.GetPreliminaryDamageAssessmentView(presenter as PreliminaryDamageAssessmentPresenter);
                             break;
                         case FloodFlag.ICCAdjusterReport:
@@ -329,10 +331,10 @@ namespace Ixrerio.UI.EWD
                         case FloodFlag.MobileHomeWorksheet:
                             content = this.GetMobileHomeWorksheetView(presenter as MobileHomeWorksheetPresenter);
                             break;
-                        case FloodFlag.NoticeOfLossReport:
+                        case FloodFlag.NoticeOfLoss:
                             content = this.GetNoticeOfLossReportView(presenter as NoticeOfLossPresenter);
                             break;
-                        case FloodFlag.PreliminaryReport:
+                        case FloodFlag.PreliminaryRpt:
                             content = this.GetPreliminaryReportView(presenter as PreliminaryReportPresenter);
                             break;
                     }

@@ -71,6 +71,9 @@ namespace Telerik.Windows.Controls
         /// <summary>Whether the pane may sit in the document host (Sketch.UI's (042) sketch panes are document panes).</summary>
         public virtual bool CanDockInDocumentHost { get { return false; } }
         public bool CanUserClose { get; set; } = true;
+        /// <summary>The height of the pane when it slides out unpinned (149's report management sizes its loss recap pane);
+        /// the stand-in does not unpin, so it is only held.</summary>
+        public double AutoHideHeight { get; set; }
 
         /// <summary>Moves the pane to the visual state that fits it (149's sketch panes call it on mouse enter); the
         /// stand-in's template has no states, so nothing changes.</summary>

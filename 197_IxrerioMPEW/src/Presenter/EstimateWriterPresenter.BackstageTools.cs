@@ -15,9 +15,11 @@ namespace Ixrerio.MP.EW.Presenter
         private void SetupBackStageTools([NotNull] ObservableCollection<TabStripBackstageItem> items)
         {
             TabStripBackstageItem tools = TabStripBackstageItem.NewGroup(RS.MENU_TOOLS, null);
+            TabStripBackstageItem toolsGroup = TabStripBackstageItem.NewGroup(RS.TOOLS, null);
+            tools.Children.Add(toolsGroup);
 
             _inspectionBackstageItem = new TabStripBackstageItem(null) { Text = RS.INSPECT, Command = new RelayCommand(OnInspect), IsEnabled = AllowChanges };
-            tools.Children.Add(_inspectionBackstageItem);
+            toolsGroup.Children.Add(_inspectionBackstageItem);
 
             _roofMeasurementBackstageItems = TabStripBackstageItem.NewGroup(RS.ROOF_MEASUREMENTS, null);
             _roofMeasurementBackstageItems.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_REQ_ROOF_MEASUREMENTS, Command = new RelayCommand(RoofRequest), IsEnabled = AllowChanges });
@@ -25,26 +27,26 @@ namespace Ixrerio.MP.EW.Presenter
             tools.Children.Add(_roofMeasurementBackstageItems);
 
             _saveSnapshotBackstageItem = new TabStripBackstageItem(null) { Text = RS.SAVE_SNAPSHOT, Command = new RelayCommand(OnSaveSnapshotOfEstimate), IsEnabled = AllowChanges };
-            tools.Children.Add(_saveSnapshotBackstageItem);
+            toolsGroup.Children.Add(_saveSnapshotBackstageItem);
 
             _makeScenarioPermBackstageItem = new TabStripBackstageItem(null) { Text = RS.EW2_MAKE_SCENARIO_PERMANENT, Command = new RelayCommand(OnMakeScenarioPermanent), IsEnabled = AllowChanges };
-            tools.Children.Add(_makeScenarioPermBackstageItem);
+            toolsGroup.Children.Add(_makeScenarioPermBackstageItem);
 
             _resequenceLineNumBackstageItem = new TabStripBackstageItem(null) { Text = RS.RESEQUENCE_LINE_NUMBERS, Command = new RelayCommand(OnResequenceLineNumbers), IsEnabled = AllowChanges };
-            tools.Children.Add(_resequenceLineNumBackstageItem);
+            toolsGroup.Children.Add(_resequenceLineNumBackstageItem);
 
             _lanneraSubmitBackstageItem = new TabStripBackstageItem(null) { Text = RS.LANNERA_SUBMIT_FORM, Command = new RelayCommand(OnLanneraSubmitClick), IsEnabled = AllowChanges };
-            tools.Children.Add(_lanneraSubmitBackstageItem);
+            toolsGroup.Children.Add(_lanneraSubmitBackstageItem);
 
             _resetPaymentsBackstageItem = new TabStripBackstageItem(null) { Text = RS.PT_MENU_RESET_PAYMENTS, Command = new RelayCommand(OnResetPayments) };
-            tools.Children.Add(_resetPaymentsBackstageItem);
+            toolsGroup.Children.Add(_resetPaymentsBackstageItem);
 
-            tools.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_ROOF_EVALUATION, Command = new RelayCommand(OnRoofEvaluation) });
-            tools.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_VENDOR_INVOICE, Command = new RelayCommand(OnVendorInvoice) });
-            tools.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_EMAIL_VENDOR_LINKS, Command = new RelayCommand(OnEmailVendorLinksClick) });
-            tools.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_XC_IMPORT_TEMPLATE, Command = new RelayCommand(OnXactContentsTemplate) });
-            tools.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_COST_COMPARISON_EXPORT_EXCEL, Command = new RelayCommand(OnTotalCostComparisonExport) });
-            tools.Children.Add(new TabStripBackstageItem(null) { Text = Shared.Res.RS.CONTENTS_PACKOUT, Command = new RelayCommand(OnExportPackOut) });
+            toolsGroup.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_ROOF_EVALUATION, Command = new RelayCommand(OnRoofEvaluation) });
+            toolsGroup.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_VENDOR_INVOICE, Command = new RelayCommand(OnVendorInvoice) });
+            toolsGroup.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_EMAIL_VENDOR_LINKS, Command = new RelayCommand(OnEmailVendorLinksClick) });
+            toolsGroup.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_XC_IMPORT_TEMPLATE, Command = new RelayCommand(OnXactContentsTemplate) });
+            toolsGroup.Children.Add(new TabStripBackstageItem(null) { Text = RS.EW2_COST_COMPARISON_EXPORT_EXCEL, Command = new RelayCommand(OnTotalCostComparisonExport) });
+            toolsGroup.Children.Add(new TabStripBackstageItem(null) { Text = Shared.Res.RS.CONTENTS_PACKOUT, Command = new RelayCommand(OnExportPackOut) });
 
             SetupThirdPartyBackstage(tools);
 

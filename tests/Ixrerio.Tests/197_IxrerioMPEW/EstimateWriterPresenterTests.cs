@@ -22,6 +22,7 @@ using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Global.ViewModel;
 using Ixrerio.MP.Proj.Presenter.Project;
+using Ixrerio.MP.Proj.Presenter.VendorInvoice;
 using Ixrerio.MP.EW.Model;
 using Ixrerio.MP.EW.Presenter;
 using Xunit;
@@ -113,6 +114,46 @@ namespace Ixrerio.Tests
             Assert.Contains(EWDestination.PaymentTracker, raised);
             HashSet<EWDestination> handled = DestinationsTheWindowHandles();
             Assert.All(raised, destination => Assert.Contains(destination, handled));
+        }
+
+        /// <summary>The method a backstage item's command runs.</summary>
+        private static string Handler(System.Windows.Input.ICommand command)
+        {
+            var handler = (Delegate)typeof(RelayCommand).GetField("_handler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(command);
+            return handler.Method.Name;
+        }
+
+        [Fact]
+        public void TheToolsEntriesAreLinksThatRunTheirHandlers()
+        {
+            EstimateWriterPresenter presenter = NewPresenter("SMITH-4");
+            var items = new ObservableCollection<TabStripBackstageItem>();
+            presenter.SetupBackstage(items, (sender, e) => { });
+
+            // As 157's TabStrip draws the backstage: a top-level entry's children are group headers (text only), and
+            // the children of those groups are the links, check boxes and separators that carry the commands.
+            List<TabStripBackstageItem> headers = items.SelectMany(entry => entry.Children).ToList();
+            Assert.All(headers, header => Assert.Null(header.Command));
+            ILookup<string, TabStripBackstageItem> links = headers.SelectMany(header => header.Children)
+                .Where(item => item.Type == TabStripBackstageItemType.Link && item.Command is RelayCommand)
+                .ToLookup(item => Handler(item.Command));
+            foreach (string tool in new[] { "OnInspect", "OnSaveSnapshotOfEstimate", "OnMakeScenarioPermanent", "OnResequenceLineNumbers",
+                "OnLanneraSubmitClick", "OnResetPayments", "OnRoofEvaluation", "OnVendorInvoice", "OnEmailVendorLinksClick",
+                "OnXactContentsTemplate", "OnTotalCostComparisonExport", "OnExportPackOut" })
+            {
+                Assert.True(links.Contains(tool), tool);
+            }
+
+            // Roof evaluation opens its dialog (066's DamageEvalAndDeprView in the window); vendor invoice first asks for
+            // the tax jurisdiction, which a new estimate lacks.
+            DamageEvalAndDeprPresenter roofEvaluation = null;
+            presenter.ShowDamageEvalAndDepr += p => roofEvaluation = p;
+            links["OnRoofEvaluation"].Single().Command.Execute(null);
+            Assert.NotNull(roofEvaluation);
+            var warnings = new List<string>();
+            presenter.Warning += (message, onClosed) => warnings.Add(message);
+            links["OnVendorInvoice"].Single().Command.Execute(null);
+            Assert.Equal(new[] { Ixrerio.Data.Res.RS.EW2_TAX_JURISDICTION_EMPTY }, warnings);
         }
 
         [Fact]
