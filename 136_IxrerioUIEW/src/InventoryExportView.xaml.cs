@@ -25,6 +25,8 @@ namespace Ixrerio.UI.EW
             this.DataContext = viewModel;
 
             _viewModel.ShowInfoWithNoParentEvent += ViewModelOnShowInfoWithNoParentEvent;
+            // Open, so that OK and Cancel (which set it false) close the window.
+            _viewModel.IsViewOpen = true;
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
+using Core.MP.Model;
 using Core.Sys;
 using Core.UI;
 using Telerik.Windows;

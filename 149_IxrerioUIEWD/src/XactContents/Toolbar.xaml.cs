@@ -29,7 +29,7 @@ namespace Ixrerio.UI.EWD.XactContents
 
         public void Initialize(Ixrerio.MP.EWD.ViewModel.XactContents.XactContentsViewModel viewModel)
         {
-            _viewModel = viewModel;
+            DataContext = _viewModel = viewModel;
             _groupingControl.Initialize(viewModel.GroupingControlPresenter);
         }
 
