@@ -22,9 +22,9 @@ using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Global.ViewModel;
 using Ixrerio.MP.Proj.Presenter.Project;
-using Ixrerio.MP.Proj.Presenter.VendorInvoice;
 using Ixrerio.MP.EW.Model;
 using Ixrerio.MP.EW.Presenter;
+using Ixrerio.MP.EW.ViewModel;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -144,12 +144,12 @@ namespace Ixrerio.Tests
                 Assert.True(links.Contains(tool), tool);
             }
 
-            // Roof evaluation opens its dialog (066's DamageEvalAndDeprView in the window); vendor invoice first asks for
-            // the tax jurisdiction, which a new estimate lacks.
-            DamageEvalAndDeprPresenter roofEvaluation = null;
-            presenter.ShowDamageEvalAndDepr += p => roofEvaluation = p;
-            links["OnRoofEvaluation"].Single().Command.Execute(null);
-            Assert.NotNull(roofEvaluation);
+            // Contents packout opens its export window (136's InventoryExportView); vendor invoice first asks for the tax
+            // jurisdiction, which a new estimate lacks.
+            InventoryExportViewModel packout = null;
+            presenter.OpenInventoryExportView += vm => packout = vm;
+            links["OnExportPackOut"].Single().Command.Execute(null);
+            Assert.Same(presenter.EDPL, packout.EDPL);
             var warnings = new List<string>();
             presenter.Warning += (message, onClosed) => warnings.Add(message);
             links["OnVendorInvoice"].Single().Command.Execute(null);
