@@ -43,8 +43,8 @@ namespace Deliverer
         }
 
         /// <summary>
-        /// True when the check image is shown; the window presumably opens with an image set, so
-        /// this starts true.
+        /// True when the check image is shown; the window opens with its image set
+        /// (notificationwindow.xaml), so this starts true.
         /// </summary>
         public bool RestartJalterel
         {
