@@ -46,6 +46,21 @@ namespace Core.UI.WPF
          IsTabStop = false;
       }
 
+      /// <summary>
+      /// The template (themes/generic.xaml) holds the text box and the two spin buttons.
+      /// </summary>
+      public override void OnApplyTemplate()
+      {
+         base.OnApplyTemplate();
+         _maskedTextBox = (XactMaskedTextBox)GetTemplateChild("_maskedTextBox");
+         _maskedTextBox.PreviewMouseLeftButtonDown += FocusOnMouseClick;
+         _maskedTextBox.GotFocus += OnGotFocus;
+         _maskedTextBox.LostFocus += OnLostFocus;
+         SetupMask();
+         PrepButton("_upBtn");
+         PrepButton("_downBtn");
+      }
+
       private void FocusOnMouseClick(object sender, MouseButtonEventArgs e)
       {
          // A triple click selects all text. Any other click on an unfocused box gives it focus,

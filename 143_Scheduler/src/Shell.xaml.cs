@@ -408,6 +408,10 @@ namespace Scheduler
             var src = HwndSource.FromHwnd(_windowHandle);
             if (src != null)
                 src.AddHook(WndProc);
+
+            // Started with /hidden (the Run key, SmallUpdate's restart): only the tray icon shows.
+            if (_presenter.StartInTray)
+                Hide();
         }
 
         private bool ValidateFields()
