@@ -17,11 +17,15 @@ using Gibraltar.Agent;
 using Newtonsoft.Json;
 using Shared.Data;
 using Shared.IoC;
+using Shared.Logging;
+using Shared.Networking.Bridge;
+using Shared.Networking.Config;
 using Shared.Util;
 using Ixrerio.App.Helper;
 using Ixrerio.Busi.ThirdParty;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
+using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Proj.Data;
 using CreateAttachmentOptions = Core.Sys.XactDocs.CreateAttachmentOptions;
 using MigFile = DataMigrationTool.Data.MigFile;
@@ -177,6 +181,19 @@ namespace DataMigrationTool
                 Xact.SetupDatabase();
                 Xact.InitializeNetworkFactory();
 #endif
+                // The network factory that MainModel and the queue resolve, registered as 191's InstallViewModel does.
+                var deviceSettings = DeviceSettings.Instance;
+                NetworkFactoryInitializer.Initialize(new HttpConfiguration
+                {
+                    BaseUrl = deviceSettings.BaseUrl,
+                    AuthCookie = deviceSettings.AuthCookie,
+                    Logger = new DesktopMobileLogger(),
+                    NetworkActivity = new NullNetworkActivity(),
+                    HttpClientTimeout = TimeSpan.FromSeconds(90),
+                    HttpRequestTimeout = TimeSpan.FromSeconds(90),
+                    ErrorMessageBuilder = new ErrorMessageBuilder(),
+                    GetIsForcedOffline = () => deviceSettings.IsForcedOffline
+                });
                 MainModel.Instance.UpdateCommonHeaders();
                 xm8State.SetUserAndProfile(UserCode, "", out string _);
 #if false // As above: 107's Xact holds no SetupInternetConnection.

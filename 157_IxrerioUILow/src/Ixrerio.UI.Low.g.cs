@@ -492,6 +492,8 @@ namespace Ixrerio.UI.Low {
             var presenter = menuItem.GetDataContext();
             switch (menuItem.InitType) {
                 case Ixrerio.MP.Low.Menu.MenuItemInitType.NewInit:
+                // DataMigrationTool's menu items (144 MigrationMenu) are made with this init type.
+                case Ixrerio.MP.Low.Menu.MenuItemInitType.FontAwesome:
                     this.SetDataContext(control, presenter);
                     break;
                 case Ixrerio.MP.Low.Menu.MenuItemInitType.NavHeaderNewInit:

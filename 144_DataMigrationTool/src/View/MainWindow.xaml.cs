@@ -12,7 +12,7 @@ namespace DataMigrationTool.View
     public partial class MainWindow
     {
         /// <summary>
-        /// The presenter is assigned here and replaces the one declared in XAML.
+        /// The presenter (App.RunTrickler's) is the window's and the side bar header's DataContext.
         /// </summary>
         public MainWindow(MainPresenter presenter)
         {

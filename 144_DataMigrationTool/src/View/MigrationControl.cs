@@ -14,6 +14,23 @@ namespace DataMigrationTool.View
     public abstract class MigrationControl : NotifyControl
     {
         private IMigrationPresenter _migPres;
+
+        /// <summary>
+        /// The page gets its presenter from the side bar (AddDataContextToControl): its grid's columns follow the
+        /// presenter's profiles, and the presenter makes its action items.
+        /// </summary>
+        protected MigrationControl()
+        {
+            DataContextChanged += (sender, args) =>
+            {
+                _migPres = DataContext as IMigrationPresenter;
+                if (_migPres == null)
+                    return;
+                _migPres.UpdateLayout = UpdateGridLayout;
+                InitializeColumns(_migPres.MultipleProfiles);
+                _migPres.Initialized();
+            };
+        }
         public override bool NavigateTo(NotifyControlData data, bool notify = true, bool focus = true)
         {
             return false;

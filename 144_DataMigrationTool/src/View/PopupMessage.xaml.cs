@@ -23,6 +23,9 @@ namespace DataMigrationTool.View
             _header.Initialize(loginHeaderPresenter, result => Close(), null, () => false);
             // The message body receives the window's Close, so its OK button closes this popup.
             _header.SelectedControl = new MigrationMessage(Close);
+#else
+            // Without the header, the message (with its archive-location and OK buttons) is the window's content.
+            _layoutRoot.Children.Add(new MigrationMessage(Close));
 #endif
         }
     }

@@ -12,6 +12,8 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Proj.Data;
+using Shared.IoC;
+using Shared.Networking.Bridge;
 using Xunit;
 using MigFile = DataMigrationTool.Data.MigFile;
 using MigrationApp = DataMigrationTool.App;
@@ -95,8 +97,12 @@ namespace Ixrerio.Tests
             Directory.CreateDirectory(MigFile.ConfigurationRemote);
             var parameters = new MigrationParameters { UserCode = "ADMIN", InstanceId = 3, InstanceName = "Office", Profiles = new List<string> { "XM" }, DeviceId = "device-1" };
             typeof(MigrationApp).GetField("_parameters", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, parameters);
+            // As App.OnStartup goes on: the network set-up registers the network factory, which MainModel's common headers
+            // (and the queue's uploads) resolve; none is registered before it.
+            IoCContainer.Instance.RemoveRegisteredType<INetworkFactory>();
+            typeof(MigrationApp).GetMethod("SetupNetworkStuff", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            Assert.Equal("device-1", IoCContainer.Instance.Resolve<INetworkFactory>().Configuration.CommonHeaders.DeviceId);
             IXm8State state29 = DbConnect.Xm8State29;
-            state29.SetInstance(parameters.InstanceId);
 
             // The user's project in progress in the 28 database, edited today: the tool sends it to the local database.
             IXm8State state28 = DbConnect.Xm8State28;
