@@ -1,0 +1,44 @@
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// The WPF programs' pages and pictures that their start and jobs load by name from their own assembly's WPF
+    /// resources (g.resources, where a pack URI or a relative StartupUri/Source looks; WPF does not run here).
+    /// </summary>
+    public class WpfProgramPagesTests
+    {
+        private static string[] WpfResources(Assembly assembly)
+        {
+            using (var reader = new ResourceReader(assembly.GetManifestResourceStream(assembly.GetName().Name + ".g.resources")))
+                return reader.Cast<DictionaryEntry>().Select(e => (string)e.Key).ToArray();
+        }
+
+        [Fact]
+        public void DeliverersRestartTickOpensTicked()
+        {
+            // notificationwindow.xaml's _realImage shows check.png (beside the page, src/): RestartJalterel (an image is shown) starts true, so
+            // x.exe is restarted after a small update unless the user clears the tick.
+            Assert.Contains("src/check.png", WpfResources(typeof(Deliverer.ExternalProcess).Assembly));
+        }
+
+        [Fact]
+        public void DatabaseMaintenanceFindsTheWindowItsStartupUriNames()
+        {
+            // App.xaml's StartupUri "MainWindow.xaml" resolves against the assembly's root.
+            Assert.Contains("mainwindow.baml", WpfResources(typeof(DatabaseMaintenance.SQLiteRepair).Assembly));
+        }
+
+        [Fact]
+        public void UpDownEditorsFindTheirTemplateInTheThemeDictionary()
+        {
+            // XactUpDownEditorViewBase's default style (ThemeInfo: SourceAssembly) stands in themes/generic.xaml of
+            // Core.UI.WPF; the scheduler's start-time editors (XactTimeUpDown) take their text box from it.
+            Assert.Contains("themes/generic.baml", WpfResources(Assembly.Load("Core.UI.WPF")));
+        }
+    }
+}
