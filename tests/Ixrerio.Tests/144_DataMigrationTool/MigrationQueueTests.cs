@@ -57,6 +57,8 @@ namespace Ixrerio.Tests
             string reason;
             ApplicationData.SetApplicationInfo(_previousApplication, _previousComputerName, out reason);
             Paths.DataPath = _previousDataPath;
+            // The network set-up made DeviceSettings' singleton over this test's database, which goes below.
+            typeof(Ixrerio.MP.Global.Model.DeviceSettings).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             File.Delete(_baseRegIni);
             if (!_copyFolderExisted && Directory.Exists("C:"))
                 Directory.Delete("C:", true);
