@@ -483,7 +483,7 @@ namespace Ixrerio.MP.EW.Presenter
     /// RequiredMenuItem; dropping _changeStatusPresenter makes the next use build a fresh one). It shares the
     /// status bar's inspector; the field-estimate flag is the one ChangeStatusPresenter's own links use. Its save,
     /// work order, payment tracker, underwriting, inspection, exit, access, status-changed and referral hooks go to
-    /// this presenter's members of those names.
+    /// this presenter's members of those names; its print link opens the print window as the backstage's Print does.
     /// </summary>
     [NotNull]
     public ChangeStatusPresenter ChangeStatusPresenter
@@ -505,6 +505,7 @@ namespace Ixrerio.MP.EW.Presenter
           _changeStatusPresenter.GetAccess = GetAccess;
           _changeStatusPresenter.EstimateStatusChanged = EstimateStatusChanged;
           _changeStatusPresenter.ShowReferral = ShowReferral;
+          _changeStatusPresenter.ShowPrintForm += OpenPrintWindow;
         }
         return _changeStatusPresenter;
       }
