@@ -39,6 +39,15 @@ namespace System.Windows
         Justify,
     }
 
+    // The type of Core.Sys's TreeNodeController._textWrap (the inspection writer's nodes, which the estimate writer's
+    // inspection builds): with it and Media's Stretch 142's InspectionWriterModel loads under Mono. WPF's values.
+    public enum TextWrapping
+    {
+        WrapWithOverflow,
+        NoWrap,
+        Wrap,
+    }
+
     // The type of Core.Sys's ContextMenuController._headerFontWeight (the menus the project list makes in its
     // constructor) and of the document model's spans, which the PDF stand-in reads: WPF's OpenType weights.
     public struct FontWeight
@@ -163,6 +172,15 @@ namespace System.Windows.Media
     public sealed class Colors
     {
         public static Color Transparent { get { return new Color { A = 0, R = 0xFF, G = 0xFF, B = 0xFF }; } }
+    }
+
+    // The type of Core.Sys's TreeNodeController.IconStretch (with TextWrapping above). WPF's values.
+    public enum Stretch
+    {
+        None,
+        Fill,
+        Uniform,
+        UniformToFill,
     }
 }
 

@@ -13,6 +13,7 @@ using Core.Sys;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Db.Tables;
+using Ixrerio.Interface.ITables;
 using Ixrerio.MP.EW.Model;
 using Ixrerio.MP.EW.Presenter;
 using Ixrerio.MP.EWD.Presenter;
@@ -97,9 +98,11 @@ namespace Ixrerio.Tests
         public void TheCompletePageLinksReachTheirActions()
         {
             EstimateWriterPresenter writer = NewPresenter("SMITH-COMPLETE");
-            // As 136's LoadComplete hands the page its presenter, which refreshes the links.
+            // As 136's LoadComplete hands the page its presenter (the links' refresh that follows goes through the WPF
+            // dispatcher's Invoke(Action), which Mono's WindowsBase lacks; it sets which links show, not what they run).
             ChangeStatusPresenter page = writer.ChangeStatusPresenter;
-            writer.RefreshChangeStatusLinks();
+            // The window's status bar, which 136's Initialize makes before any page.
+            Assert.NotNull(writer.StatusBarPresenter);
             Dictionary<string, ICommand> links = BoundCommands(Page("149_IxrerioUIEWD", "ChangeStatusView.xaml"), page);
             Assert.Equal(new[] { "ChangeClaimStatusCommand", "ChangeEstStatusCommand", "ChangePendingStatusCommand", "CreateXactInfoSiteCommand",
                 "LoadedCommand", "PaymentTrackerCommand", "PrintCommand", "QualityReviewCommand", "ReferralAssignmentCommand",
