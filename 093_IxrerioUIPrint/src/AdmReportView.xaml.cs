@@ -72,11 +72,9 @@ namespace Ixrerio.UI.Print
 			_presenter.PrintTagReport += PrintTagReport;
 			_presenter.SetupPrintSettingsWrapper += SetupPrintSettingsWrapper;
 			_presenter.CleanUpPrintSettingsWrapper += CleanUpPrintSettingsWrapper;
-#if false // The IParser handlers: see GetPrintLibOptions below.
 			_presenter.AttachProgressHandlers += PrintFormView.AttachProgressHandlers;
 			_presenter.DetachProgressHandlers += PrintFormView.DetachProgressHandlers;
 			_presenter.GetPrintLibOptions += GetPrintLibOptions;
-#endif
 			_presenter.GetFileNames += GetFileNames;
 			_presenter.ExportFiles += ExportFiles;
 			_presenter.RefreshXactnet += RefreshXN;
@@ -106,18 +104,10 @@ namespace Ixrerio.UI.Print
 			_printSettings = null;
 		}
 
-#if false // 199's AdmReportPresenter runs the admin reports on Jalterel.Core.Report's engine (IParser over an EstDataBase,
-          // IPrintLibOptions), which it leaves under #if false: its RunDataEngine makes no template, so these handlers would
-          // never be reached; 125's EstData is no EstDataBase and 050's PrintLib.RunPrintEngine takes 050's PrintLibOptions.
-		private IPrintLibOptions GetPrintLibOptions(PrintFormat format, bool getSig, IParser template, string uiCulture, string rptName, bool usePrintSet)
+		private PrintLibOptions GetPrintLibOptions(PrintFormat format, bool getSig, ParseTemplate template, string uiCulture, string rptName, bool usePrintSet)
 		{
-			IPrintLibOptions options = template.GetOptions(_presenter.EstData, uiCulture);
-			if (options == null)
-			{
-				// A template that gives no options yields null, and nothing else is set up.
-				return null;
-			}
-			Jalterel.Core.Report.Print.SignatureHandler signatureHandler = null;
+			PrintLibOptions options = new PrintLibOptions(new[] { template }, _presenter.EstData.Xm8State, uiCulture);
+			SignatureHandler signatureHandler = null;
 			if (getSig)
 			{
 				// The report name is kept for CaptureSignature, which looks up the template by
@@ -146,11 +136,10 @@ namespace Ixrerio.UI.Print
 			}
 		}
 
-		private bool RunDataEngine([NotNull] ReportTemplateRec rec, out IParser resultTemplate)
+		private bool RunDataEngine([NotNull] ReportDocExt rptDocExt, out ParseTemplate resultTemplate)
 		{
-			return _presenter.RunDataEngine(rec, out resultTemplate);
+			return _presenter.RunDataEngine(rptDocExt.ReportName, out resultTemplate);
 		}
-#endif
 
 		private string[] GetFileNames(string[] rpts, Dictionary<string, string> ht)
 		{
@@ -216,21 +205,20 @@ namespace Ixrerio.UI.Print
 				// The tag report always counts as exported, whatever PrintReport produced.
 				result = true;
 			}
-			else if (_presenter.RunDataEngine(reportName, out IParser resultTemplate))
+			else if (_presenter.RunDataEngine(reportName, out ParseTemplate resultTemplate))
 			{
 				result = RunPrintEngine(PrintFormat.PDF, printFile, resultTemplate, currentUICulture);
 			}
 			return result;
 		}
 
-		private bool RunPrintEngine(PrintFormat format, string printFileName, IParser resultTemplate, string currentUICulture)
+		private bool RunPrintEngine(PrintFormat format, string printFileName, ParseTemplate resultTemplate, string currentUICulture)
 		{
 			if (resultTemplate == null)
 			{
 				return false;
 			}
-#if false // Jalterel.Core.Report's IParser/IPrintLibOptions: see GetPrintLibOptions (the template is always null here).
-			IPrintLibOptions options = resultTemplate.GetOptions(_presenter.EstData, currentUICulture);
+			PrintLibOptions options = new PrintLibOptions(new[] { resultTemplate }, _presenter.EstData.Xm8State, currentUICulture);
 			options.Format = format;
 			options.WindowOwner = this;
 			options.ErrorHandler = PrintLibUI.ErrorMessage;
@@ -250,9 +238,6 @@ namespace Ixrerio.UI.Print
 				_prevPrintSettings = (options.PrintSettings as PrintSettingsWrapper);
 			}
 			return success;
-#else
-			return false;
-#endif
 		}
 
 		private void ExportFiles(string[] fileNames)
@@ -339,11 +324,9 @@ namespace Ixrerio.UI.Print
 				_presenter.PrintTagReport -= PrintTagReport;
 				_presenter.SetupPrintSettingsWrapper -= SetupPrintSettingsWrapper;
 				_presenter.CleanUpPrintSettingsWrapper -= CleanUpPrintSettingsWrapper;
-#if false // The IParser handlers: see GetPrintLibOptions.
 				_presenter.AttachProgressHandlers -= PrintFormView.AttachProgressHandlers;
 				_presenter.DetachProgressHandlers -= PrintFormView.DetachProgressHandlers;
 				_presenter.GetPrintLibOptions -= GetPrintLibOptions;
-#endif
 				_presenter.GetFileNames -= GetFileNames;
 				_presenter.ExportFiles -= ExportFiles;
 				_presenter.RefreshXactnet -= RefreshXN;

@@ -120,17 +120,17 @@ namespace Ixrerio.MP.Print.Presenter
         /// <summary>
         /// Occurs when print procedure should be attached to progress eventHandler
         /// </summary>
-        public event Action<IParser> AttachProgressHandlers;
+        public event Action<ParseTemplate> AttachProgressHandlers;
 
         /// <summary>
         /// Occurs when print procedure should be detached to progress eventHandler
         /// </summary>
-        public event Action<IParser> DetachProgressHandlers;
+        public event Action<ParseTemplate> DetachProgressHandlers;
 
         /// <summary>
         /// Occurs when the print library options should be obtained.
         /// </summary>
-        public event Func<PrintFormat, bool, IParser, string, string, bool, IPrintLibOptions> GetPrintLibOptions;
+        public event Func<PrintFormat, bool, ParseTemplate, string, string, bool, PrintLibOptions> GetPrintLibOptions;
 
         /// <summary>
         /// Occurs when GetFileNames should be obtained.
@@ -304,7 +304,7 @@ namespace Ixrerio.MP.Print.Presenter
                     if ( onLibOptions == null )
                         continue;
 
-                    IParser template;
+                    ParseTemplate template;
                     if (!RunDataEngine(report, out template))
                         continue;
 
@@ -313,7 +313,7 @@ namespace Ixrerio.MP.Print.Presenter
                         (format == PrintFormat.PDF)
                         && EstData.Xm8State.IsAvailable(AvailableEnum.PaymentInvoice);
 
-                    Jalterel.Core.Report.CorePrintLib.RunPrintEngine(Cultures.CurrentCultureInfo,
+                    PrintLib.RunPrintEngine(
                                 onLibOptions(
                                     format, 
                                     addPaymentInvoiceRec, 
@@ -425,7 +425,7 @@ namespace Ixrerio.MP.Print.Presenter
                 {
                     try
                     {
-                        IParser template;
+                        ParseTemplate template;
                         if (!RunDataEngine(reportName, out template))
                         {
                             tempTable.Unlock(reportName);
@@ -439,7 +439,7 @@ namespace Ixrerio.MP.Print.Presenter
                             return false;
                         }
 
-                        if (!Jalterel.Core.Report.CorePrintLib.RunPrintEngine(Cultures.CurrentCultureInfo,
+                        if (!PrintLib.RunPrintEngine(
                                     onLibOptions(
                                         PrintFormat.File, 
                                         false, 
@@ -560,7 +560,7 @@ namespace Ixrerio.MP.Print.Presenter
 
         #region Run Data Engine
 
-        public bool RunDataEngine(string report, out IParser template)
+        public bool RunDataEngine(string report, out ParseTemplate template)
         {
             template = null;
 
@@ -569,53 +569,15 @@ namespace Ixrerio.MP.Print.Presenter
             return GetReportTemplateRec(report, out rec) && RunDataEngine(rec, out template);
         }
 
-        public bool RunDataEngine(ReportTemplateRec rec, out IParser template)
+        public bool RunDataEngine(ReportTemplateRec rec, out ParseTemplate template)
         {
-            // The est manager merged type uses a different GetTemplate overload and flips the new
-            // claim doc and new doc flags: claim doc on, docs off.
-            bool isMergedEstClaimManager = rec.DocRec.Type == TemplateTypeEnum.MergedEstClaimManager;
             template = null;
 
-#if false // The admin reports run Jalterel.Core.Report's engine (IParserExt.GetTemplate over Jalterel.Core.Project's
-          // EstDataBase, report template record and XVAB factory); Ixrerio.Busi.EstimateData's EstData is none of these
-          // and Ixrerio.Rpt.DataParse's ParseTemplate is no IParser, so no admin report template is made here.
-            Func<IParser> getULoader = () =>
-                isMergedEstClaimManager
-                    ? IParserExt.GetTemplate(
-                        rec.DocRec, 
-                        Cultures.CurrentCultureInfo, 
-                        EstData, 
-                        null, 
-                        new FormsDataFactory(), 
-                        PdfPageSize.FromStaticApplicationRegion(), 
-                        isMergedEstClaimManager, 
-                        !isMergedEstClaimManager, 
-                        false,
-                        false
-                    )
-                    : IParserExt.GetTemplate(
-                        rec.DocRec,
-                        Cultures.CurrentCultureInfo,
-                        EstData,
-                        true,
-                        null,
-                        new FormsDataFactory(),
-                        XVABData.CreateXVAB,
-                        PdfPageSize.FromStaticApplicationRegion(),
-                        false,
-                        isMergedEstClaimManager, //if this rec is for est mgr, then create new claim doc, 
-                        !isMergedEstClaimManager, //if this rec is for EST MGR, create new mbrc docs,
-                        false,
-                        false
-                        );
-
-            return RunTemplateDataEngine(rec.Name, EstData, getULoader, out template) && template != null;
-#else
-            return false;
-#endif
+            // Made from the estimate data in the estimate's culture, as the estimate-report tab makes its templates.
+            return RunTemplateDataEngine(rec.Name, EstData, () => new ParseTemplate(EstData, new ReportDocExt(rec.DocRec.Doc), true, null), out template) && template != null;
         }
         
-        public bool RunTemplateDataEngine(string reportName, EstData estData, Func<IParser> getParser, out IParser template)
+        public bool RunTemplateDataEngine(string reportName, EstData estData, Func<ParseTemplate> getParser, out ParseTemplate template)
         {
             if (estData == null)
             {
