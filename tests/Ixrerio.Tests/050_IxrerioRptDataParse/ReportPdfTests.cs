@@ -47,7 +47,7 @@ namespace Ixrerio.Tests
         /// Xm8Tables and Translator, the tables' Core, the core tables'
         /// ReportTemplate and ReportDefinition).
         /// </summary>
-        sealed class With : RealProxy
+        internal sealed class With : RealProxy
         {
             readonly object _blank;
             readonly string _getter;
@@ -145,7 +145,7 @@ namespace Ixrerio.Tests
         }
 
         /// <summary>Appends a line of the quantity and unit (material) price to the room, as an import does.</summary>
-        static void Line(EstData est, int roomID, int coverageID, string cat, string desc, double qty, double unitPrice)
+        internal static void Line(EstData est, int roomID, int coverageID, string cat, string desc, double qty, double unitPrice)
         {
             var line = TransferItemDoc.Create();
             line.Cat = cat;

@@ -1,6 +1,10 @@
+using System;
 using Core.Data;
 using Core.Interface.ITables;
 using Ixrerio.Busi.EstimateData;
+using Ixrerio.Data;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Print.Model;
 using Ixrerio.MP.Print.Presenter;
 using Ixrerio.Rpt.DataParse;
@@ -21,8 +25,16 @@ namespace Ixrerio.Tests
         public void AnAdminReportsTemplateIsMadeFromTheEstimatesDataAndRun()
         {
             EstimateBuilder.UseLocalCachesAndNoSketches();
-            EstData est = EstimateBuilder.Estimate("ADM", "KITCHEN");
-            EstimateBuilder.AddItem(est, "KITCHEN", "DRY", "1", "Hang drywall", 100, 2.50);
+            // The program's state with the translator it always holds; an estimate with one coverage and a room of one
+            // line, as EstimateReportPdfTests makes it.
+            IXm8State blank = EstimateBuilder.State();
+            EstData est = EstData.CreateNewEst("XX", "SMITH", null,
+                EstimateReportPdfTests.With.Make(blank, "get_Translator", new Ixrerio.Interface.ITables.Translator(blank)));
+            est.Info.ProjectGUID = Guid.NewGuid().ToString();
+            int coverage = est.Adm.CoverageLossInfo.Coverages.AddCoverage(null, new CoverageDoc { Type = CovBaseType.Structural });
+            var room = new GroupingDoc { Code = "KITCHEN", Desc = "Kitchen", ID = est.NextAvailGrpID };
+            Assert.True(est.AddNewGroup(est.RootGroup, null, room));
+            EstimateReportPdfTests.Line(est, room.ID, coverage, "DRY", "Hang drywall", 100, 2.50);
 
             // The estimate's line item total, by the path the program's templates use for it.
             var doc = new ReportDoc();
@@ -40,7 +52,8 @@ namespace Ixrerio.Tests
             Assert.True(presenter.RunDataEngine(rec, out template));
 
             Assert.NotNull(template);
-            Assert.Contains("250", template.ResultDocExt.Doc.ToString());
+            string result = template.ResultDocExt.Doc.ToString();
+            Assert.True(result.Contains("250"), result);
         }
     }
 }
