@@ -67,6 +67,7 @@ namespace Ixrerio.UI.Global
                 _viewModel.Decrypt -= Decrypt;
                 _viewModel.AskMappingQuestion -= OnAskMappingQuestion;
                 _viewModel.ShowPropertyMapSaveForm -= OnShowPropertyMapSaveForm;
+                _viewModel.LaunchPasswordDialog = null;
             }
         }
 
@@ -100,6 +101,29 @@ namespace Ixrerio.UI.Global
             _viewModel.PrintMenuClick += PrintSLHandler;
             _viewModel.AskMappingQuestion += OnAskMappingQuestion;
             _viewModel.ShowPropertyMapSaveForm += OnShowPropertyMapSaveForm;
+            _viewModel.LaunchPasswordDialog = ShowPasswordDialog;
+        }
+
+        /// <summary>
+        /// Open in XA asks for the password when no fresh ticket is held; as the Control Center's
+        /// own dialog (JalterelView), off the UI thread the call is re-entered on the dispatcher.
+        /// </summary>
+        private void ShowPasswordDialog(Action<bool, string> onComplete)
+        {
+            if (Dispatcher.CheckAccess())
+            {
+                PasswordDialogView passwordDialog = new PasswordDialogView
+                {
+                    OnClose = onComplete
+                };
+                passwordDialog.SetOwnerControl(this);
+                passwordDialog.Show();
+            }
+            else
+            {
+                Action act = () => ShowPasswordDialog(onComplete);
+                Dispatcher.Invoke(act);
+            }
         }
 
         /// <summary>

@@ -162,6 +162,36 @@ namespace Ixrerio.Tests
         }
 
         /// <summary>
+        /// Open in XA from the project list with no fresh XactNet ticket asks for the password through the list view
+        /// model's LaunchPasswordDialog, which 002's ProjectSmartListView assigns its password dialog to when it
+        /// initializes; a cancelled dialog opens nothing.
+        /// </summary>
+        [Fact]
+        public void OpenInXAWithoutATicketAsksForThePasswordThroughTheListsDialog()
+        {
+            Xm8State state = NewState();
+            AddProject(state, "XM", "ALPHA-1", "C-1");
+            var list = new ProjectSmartListViewModel(state);
+            bool wasConnected = InternetConnection.Current.HasConnection;
+            try
+            {
+                InternetConnection.Current.HasConnection = true;
+                int asked = 0;
+                // As the view assigns it: the dialog is shown and hands the user's answer back.
+                list.LaunchPasswordDialog = onComplete => { asked++; onComplete(false, ""); };
+
+                Assert.Null(state.SeamlessLoginTicket);
+                list.OpenInXACommand.Execute(null);
+                Assert.Equal(1, asked);
+            }
+            finally
+            {
+                InternetConnection.Current.HasConnection = wasConnected;
+                list.CleanUp();
+            }
+        }
+
+        /// <summary>
         /// The new-project dialog as 227's EstimateManager opens it to duplicate a project (DuplicateProjectContinuedAsync:
         /// the presenter made with the source's code and profile), driven as 002's NewProjectView drives it: the project
         /// text reaches the presenter through the view's GetFormattedText (its masked text), a warning is the view's message
