@@ -568,7 +568,6 @@ namespace Ixrerio.UI.Setup
 
         void ShowXactContentsDefaultsPage(XactContentsSystemOptionsPresenter presenter)
         {
-#if false // 162 leaves XactContentsOptionsView out (CountryCode members no version of Core.Sys holds).
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
             {
                 var view = new XactContentsOptionsView();
@@ -577,7 +576,6 @@ namespace Ixrerio.UI.Setup
                 _setupShell.SetPageContent(view);
 
             });
-#endif
         }
 
         /// <summary>

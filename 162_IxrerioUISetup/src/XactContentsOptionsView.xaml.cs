@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Core.Sys;
+using Core.UI;
 using Ixrerio.MP.Proj;
 using Ixrerio.MP.Proj.Presenter.Preferences;
 using Ixrerio.MP.Proj.Model.Preferences;
@@ -34,7 +35,7 @@ namespace Ixrerio.UI.Setup
             presenter.Initialized();
             this.DataContext = _presenter;
             // Starts on the product's home country tab, or the next enabled tab after it.
-            _presenter.SelectedCountry = FindFirstEnabledCountryTab(_presenter.IsUSAProduct ? CountryType.USA : CountryType.UnitedKingdom);
+            _presenter.SelectedCountry = FindFirstEnabledCountryTab(_presenter.IsUSAProduct ? CountryType.USA : CountryType.UK);
         }
 
         private void ContentControl_Loaded(object sender, RoutedEventArgs e)
@@ -80,22 +81,22 @@ namespace Ixrerio.UI.Setup
         {
             // Each tab's Tag holds a country code string, so the tab selected now decides which
             // department list is changed.
-            CountryType tabType = CountryCode.GetFromCodeX((string)((RadTabItem)_countryTabs.SelectedItem).Tag);
+            CountryType tabType = CountryCode.GetFromCode((string)((RadTabItem)_countryTabs.SelectedItem).Tag);
             switch (tabType)
             {
                 case CountryType.USA:
                     _departmentsUSA.SetAllChecked(isChecked);
                     break;
-                case CountryType.Canada:
+                case CountryType.CANADA:
                     _departmentsCanada.SetAllChecked(isChecked);
                     break;
-                case CountryType.UnitedKingdom:
+                case CountryType.UK:
                     _departmentsUK.SetAllChecked(isChecked);
                     break;
-                case CountryType.Ireland:
+                case CountryType.IRELAND:
                     _departmentsIreland.SetAllChecked(isChecked);
                     break;
-                case CountryType.Netherlands:
+                case CountryType.NETHERLANDS:
                     _departmentsNetherlands.SetAllChecked(isChecked);
                     break;
             }
@@ -123,7 +124,7 @@ namespace Ixrerio.UI.Setup
                 if (tabItem != null)
                 {
                     // With no break, the last matching tab wins if two tabs share a code.
-                    if (country == CountryCode.GetFromCodeX((string)tabItem.Tag))
+                    if (country == CountryCode.GetFromCode((string)tabItem.Tag))
                     {
                         countryTabIndex = index;
                     }
@@ -137,7 +138,7 @@ namespace Ixrerio.UI.Setup
                     RadTabItem tabItem = _countryTabs.Items[index] as RadTabItem;
                     if (tabItem != null)
                     {
-                        country = CountryCode.GetFromCodeX((string)tabItem.Tag);
+                        country = CountryCode.GetFromCode((string)tabItem.Tag);
                         if (_presenter.IsCountryEnabled(country))
                             return index;
                     }
