@@ -164,21 +164,23 @@ namespace Ixrerio.Tests
         /// <summary>
         /// Open in XA from the project list with no fresh XactNet ticket asks for the password through the list view
         /// model's LaunchPasswordDialog, which 002's ProjectSmartListView assigns its password dialog to when it
-        /// initializes; a cancelled dialog opens nothing.
+        /// initializes (its answer goes on to the XactNet sign-in, whose message box is WPF's, which Mono lacks).
         /// </summary>
         [Fact]
         public void OpenInXAWithoutATicketAsksForThePasswordThroughTheListsDialog()
         {
             Xm8State state = NewState();
             AddProject(state, "XM", "ALPHA-1", "C-1");
+            // As 107's Xact.PostLogin stamps the user's login time.
+            state.UserRecord.UserDoc.LastLogin = new XWDateTime(true);
             var list = new ProjectSmartListViewModel(state);
             bool wasConnected = InternetConnection.Current.HasConnection;
             try
             {
                 InternetConnection.Current.HasConnection = true;
                 int asked = 0;
-                // As the view assigns it: the dialog is shown and hands the user's answer back.
-                list.LaunchPasswordDialog = onComplete => { asked++; onComplete(false, ""); };
+                // As the view assigns it: the dialog is shown.
+                list.LaunchPasswordDialog = onComplete => asked++;
 
                 Assert.Null(state.SeamlessLoginTicket);
                 list.OpenInXACommand.Execute(null);
