@@ -7,15 +7,19 @@
 // stand-in's ActivityHost.DataDirectory).
 // Where a user's tap is needed to go on, the host delivers what Android delivers and no more:
 //   --action ACTION and --data URI start StartupActivity with that Intent action/data (one the app declares it handles);
+//   a file given with --data comes as a sharing app gives it: the data, and its address as the shared text (EXTRA_TEXT);
 //   --tap ID (the minimal tap option) touches, once the app has settled, the first view with that id (a name of the
 //   app's Resource.Id) in the newest running activity: its click runs, or, where it takes none, its nearest parent's
 //   that does (as Android's touch dispatch); then it follows on. --tap-text TEXT touches the first view showing that text
 //   (a drawer's or list's row, a dialog's button) in the same way. --menu TITLE taps the item of that title in the popup
 //   menu shown, or, when none is, in the newest activity's options menu (the action bar); --home taps the action bar's
-//   home (drawer) button: the activity gets the home item (android.R.id.home). Several are done in order.
+//   home (drawer) button: the activity gets the home item (android.R.id.home); an item with an action view (a search
+//   box) then opens it, as the action bar does. --type TEXT types TEXT on the keyboard into the focused text field (of
+//   the activity, its dialogs or its options menu's action views) and presses the keyboard's action key (the field's
+//   ImeOptions). Several are done in order.
 // It prints each activity launched, the taps, the toasts shown and, after each step, the fragments the newest activity
 // holds (its pages and dialogs), the dialogs' texts and buttons and the popup menu shown.
-//   usage: EldeRexHost APP_FOLDER DATA_FOLDER [--action ACTION] [--data URI] [--tap ID] [--tap-text TEXT] [--menu TITLE] [--home]...
+//   usage: EldeRexHost APP_FOLDER DATA_FOLDER [--action ACTION] [--data URI] [--tap ID] [--tap-text TEXT] [--menu TITLE] [--type TEXT] [--home]...
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,7 +35,7 @@ namespace EldeRexHost
 
         static int Main(string[] args)
         {
-            const string usage = "usage: EldeRexHost APP_FOLDER DATA_FOLDER [--action ACTION] [--data URI] [--tap ID] [--tap-text TEXT] [--menu TITLE] [--home]...";
+            const string usage = "usage: EldeRexHost APP_FOLDER DATA_FOLDER [--action ACTION] [--data URI] [--tap ID] [--tap-text TEXT] [--menu TITLE] [--type TEXT] [--home]...";
             if (args.Length < 2)
             {
                 Console.Error.WriteLine(usage);
@@ -45,7 +49,7 @@ namespace EldeRexHost
                 if (i + 1 >= args.Length) { Console.Error.WriteLine(usage); return 2; }
                 if (args[i] == "--action") action = args[i + 1];
                 else if (args[i] == "--data") data = args[i + 1];
-                else if (args[i] == "--tap" || args[i] == "--tap-text" || args[i] == "--menu") taps.Add(new KeyValuePair<string, string>(args[i], args[i + 1]));
+                else if (args[i] == "--tap" || args[i] == "--tap-text" || args[i] == "--menu" || args[i] == "--type") taps.Add(new KeyValuePair<string, string>(args[i], args[i + 1]));
                 else { Console.Error.WriteLine("unknown option " + args[i]); return 2; }
             }
             // This thread is the app's UI thread: what the app posts to its context runs in the host's loop.
@@ -63,7 +67,7 @@ namespace EldeRexHost
 
             var start = new Android.Content.Intent(Application.Context, app.GetType("EldeRex.Startup.StartupActivity", true));
             if (action != null) start.SetAction(action);
-            if (data != null) start.SetData(Android.Net.Uri.Parse(data));
+            if (data != null) start.SetData(Android.Net.Uri.Parse(data)).PutExtra(Android.Content.Intent.ExtraText, data);
             Show(ActivityHost.Launch(start));
             Follow();
             foreach (var step in taps)
@@ -83,7 +87,19 @@ namespace EldeRexHost
                     Console.WriteLine("menu: " + step.Value + (item == null ? " (no such item in " : " in ") + (ActivityHost.Popup != null ? "the popup menu" : top?.GetType().Name + "'s options menu") + (item == null ? ")" : ""));
                     if (item == null) break;
                     if (ActivityHost.Popup != null) ActivityHost.ClickPopupItem(item);
-                    else top.OnMenuItemSelected(0, item);
+                    else { top.OnMenuItemSelected(0, item); if (item.ActionView != null) item.ExpandActionView(); }
+                    Follow();
+                    continue;
+                }
+                if (step.Key == "--type")
+                {
+                    var menu = top?.OptionsMenu;
+                    var roots = new[] { top?.ContentView }.Concat(Dialogs(top)).Concat(menu == null ? new Android.Views.View[0] : Enumerable.Range(0, menu.Size()).Select(i => menu.GetItem(i).ActionView));
+                    var field = roots.SelectMany(TextViews).FirstOrDefault(tv => tv is Android.Widget.EditText && tv.IsFocused);
+                    Console.WriteLine("type: " + step.Value + (field == null ? " (no focused text field in " + top?.GetType().Name + ")" : " in " + top.GetType().Name));
+                    if (field == null) break;
+                    field.Text = step.Value;
+                    field.OnEditorAction(field.ImeOptions);
                     Follow();
                     continue;
                 }

@@ -1,6 +1,6 @@
 // A plain stand-in of the Android API (Mono.Android's Android.App namespace) for running the app's own code under Mono.
 // Activities run their lifecycle calls plainly: ActivityHost (the host hook) creates the activity an Intent names,
-// gives it the Intent, and calls OnCreate, OnStart, OnResume; StartActivity records the Intent and hands it to the host;
+// gives it the Intent, and calls OnCreate, OnStart, OnResume (a stopped one comes back with OnRestart, OnStart); StartActivity records the Intent and hands it to the host;
 // Finish pauses, stops and destroys the activity and returns its result to the activity that started it for one; an
 // Intent with NewTask|ClearTask finishes the running activities before its own starts (Android clears the task). The
 // notification and connectivity services answer by default (NotificationManager records; ConnectivityManager: Wi-Fi).
@@ -276,9 +276,12 @@ namespace Android.App
         public bool IsChangingConfigurations => false;
 
         internal void Create(Bundle state) { OnCreate(state); if (IsFinishing) return; OnStart(); OnPostCreate(state); }
-        internal void Resume() { IsResumed = true; OnResume(); OnPostResume(); }
-        internal void Pause() { if (!IsResumed) return; IsResumed = false; OnPause(); OnStop(); }
-        internal void DeliverResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
+        bool stopped;
+        /// <summary>A stopped activity comes back as on Android: OnRestart, OnStart, then (a result, and) OnResume.</summary>
+        void Restart() { if (!stopped) return; stopped = false; OnRestart(); OnStart(); }
+        internal void Resume() { Restart(); IsResumed = true; OnResume(); OnPostResume(); }
+        internal void Pause() { if (!IsResumed) return; IsResumed = false; OnPause(); OnStop(); stopped = true; }
+        internal void DeliverResult(int requestCode, Result resultCode, Intent data) { Restart(); OnActivityResult(requestCode, resultCode, data); }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnPostCreate(Bundle savedInstanceState) { }

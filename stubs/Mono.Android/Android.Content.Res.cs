@@ -47,11 +47,14 @@ namespace Android.Content.Res
         /// <summary>The kind and name of a resource id ("layout", "StartUpLayout"); null when the id names none.</summary>
         public static KeyValuePair<string, string>? NameOf(int id) => names.TryGetValue(id, out var n) ? n : (KeyValuePair<string, string>?)null;
 
-        /// <summary>The id of "@+id/name", "@string/name" and the like; 0 when the Resource class has none.</summary>
+        /// <summary>The id of "@+id/name", "@string/name" and the like, and a framework id ("@android:id/list", Android.Resource.Id);
+        /// 0 when the Resource class has none.</summary>
         public static int IdOf(string reference)
         {
             if (string.IsNullOrEmpty(reference) || reference[0] != '@') return 0;
             var r = reference.TrimStart('@').Replace("+", "");
+            if (r.StartsWith("android:id/"))
+                return typeof(Android.Resource.Id).GetFields().FirstOrDefault(f => string.Equals(f.Name, r.Substring(11), StringComparison.OrdinalIgnoreCase))?.GetValue(null) as int? ?? 0;
             if (r.StartsWith("android:")) return 0;
             var slash = r.IndexOf('/');
             if (slash < 0) return 0;

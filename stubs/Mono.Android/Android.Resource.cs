@@ -1,6 +1,6 @@
 // A plain stand-in of the Android API (Mono.Android's Android.Resource: the framework's resource ids) for running the
-// app's own code under Mono: the ids are the framework's public numbers; the simple list layouts are built by the
-// LayoutInflater stand-in (Android.Views.LayoutInflater.Framework) as a TextView (two for SimpleListItem2).
+// app's own code under Mono: the ids are the framework's public numbers; ArrayAdapter's rows are TextViews, and the
+// LayoutInflater stand-in builds SimpleListItem2 (Android.Views.LayoutInflater.TwoLineListItem: text1 and text2).
 namespace Android
 {
     public sealed partial class Resource

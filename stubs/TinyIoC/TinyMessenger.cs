@@ -1,6 +1,7 @@
 // Stand-in for the TinyMessenger message hub of TinyIoC (a library no registry serves), for the parts that
 // use it: messages (ITinyMessage, TinyMessageBase), subscription tokens, and a hub that delivers each published
-// message to the subscribers of its type until their token is disposed.
+// message to the subscribers of its type until their token is disposed, ignoring a subscriber's exception as TinyMessenger
+// does (PublishAsync delivers on a pool thread, where an exception would end the program).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -169,8 +170,9 @@ namespace TinyMessenger
             List<Action<ITinyMessage>> deliveries;
             lock (_lock)
                 deliveries = _subscriptions.Select(s => s.Value).ToList();
+            // As TinyMessenger: a subscriber's exception is ignored, and the other subscribers still get the message.
             foreach (var deliver in deliveries)
-                deliver(message);
+                try { deliver(message); } catch (Exception) { }
         }
 
         public void PublishAsync<TMessage>(TMessage message) where TMessage : class, ITinyMessage

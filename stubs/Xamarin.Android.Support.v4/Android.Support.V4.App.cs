@@ -3,7 +3,8 @@
 // OnCreateView into the container view found by id, OnViewCreated, OnActivityCreated, OnStart, OnResume), and removes
 // them in reverse (OnPause, OnStop, OnDestroyView, OnDestroy, OnDetach); the back stack undoes a transaction on pop; an
 // exception of those calls goes to the UI loop (where Android runs transactions). A dialog fragment goes when its dialog
-// is dismissed; the fragment pager adapters add each page's fragment into the pager.
+// is dismissed; the fragment pager adapters add each page's fragment into the pager. A fragment with an options menu
+// added or removed has the activity's options menu built again (as Android invalidates it).
 // JobIntentService.EnqueueWork runs the service's OnHandleWork from the host's UI queue.
 using System;
 using System.Collections.Generic;
@@ -174,6 +175,7 @@ namespace Android.Support.V4.App
             var container = containerId == 0 ? null : (root?.FindViewById(containerId) ?? activity?.FindViewById(containerId)) as ViewGroup;
             f.CreateView(container);
             f.Start();
+            if (f.HasOptionsMenu) activity?.InvalidateOptionsMenu();
         }
         /// <summary>Adds a page fragment into the container view given (a pager's page).</summary>
         internal void AddInto(Fragment f, ViewGroup container, string tag)
@@ -184,7 +186,7 @@ namespace Android.Support.V4.App
             f.CreateView(container);
             f.Start();
         }
-        internal void Remove(Fragment f) { if (fragments.Remove(f)) f.Remove(); }
+        internal void Remove(Fragment f) { if (fragments.Remove(f)) { f.Remove(); if (f.HasOptionsMenu) activity?.InvalidateOptionsMenu(); } }
         internal void Pushed(FragmentTransaction t) { backStack.Push(t); BackStackChanged?.Invoke(this, EventArgs.Empty); }
         internal void StartAll() { foreach (var f in fragments.ToList()) if (!f.IsResumed) f.Start(); }
         internal void RemoveAll() { foreach (var f in fragments.ToList()) Remove(f); }

@@ -1,6 +1,7 @@
 // A plain stand-in of the Android Support preference library (Android.Support.V7.Preferences) for running the app's own
 // code under Mono: a preference screen is read from the app's preference XML (keys, titles, defaults); values are kept in
-// the default SharedPreferences; a change asks the change listener first, as Android does.
+// the default SharedPreferences; a change asks the change listener first, as Android does. The fragment's list draws a
+// row a visible preference (its layout, or a title and summary), again when one changes; a tap on a row clicks it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,12 +32,14 @@ namespace Android.Support.V7.Preferences
         protected Preference(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Context = Android.App.Application.Context; }
         public Context Context { get; }
         public string Key { get; set; }
-        public string Title { get; set; }
+        string title, summary;
+        bool visible = true;
+        public string Title { get => title; set { title = value; NotifyChanged(); } }
         public Java.Lang.ICharSequence TitleFormatted { get => Title == null ? null : new Java.Lang.String(Title); set => Title = value?.ToString(); }
-        public virtual string Summary { get; set; }
+        public virtual string Summary { get => summary; set { summary = value; NotifyChanged(); } }
         public bool Enabled { get; set; } = true;
         public bool Selectable { get; set; } = true;
-        public bool Visible { get; set; } = true;
+        public bool Visible { get => visible; set { visible = value; NotifyChanged(); } }
         public bool Persistent { get; set; } = true;
         public bool IconSpaceReserved { get; set; }
         public int Order { get; set; }
@@ -72,7 +75,14 @@ namespace Android.Support.V7.Preferences
             PreferenceClick?.Invoke(this, new PreferenceClickEventArgs(true, this));
         }
         protected virtual void OnClick() { }
-        public virtual void OnBindViewHolder(PreferenceViewHolder holder) { }
+        /// <summary>As Android: the row's title and summary views show the preference's.</summary>
+        public virtual void OnBindViewHolder(PreferenceViewHolder holder)
+        {
+            if (holder.FindViewById(Android.Resource.Id.Title) is Android.Widget.TextView t) t.Text = Title;
+            if (holder.FindViewById(Android.Resource.Id.Summary) is Android.Widget.TextView v) v.Text = Summary;
+        }
+        /// <summary>The list showing the preference draws it again.</summary>
+        protected void NotifyChanged() => PreferenceManager?.Changed?.Invoke();
         public virtual void OnAttached() { }
         protected bool PersistString(string value) { if (Key == null) return false; SharedPreferences.Edit().PutString(Key, value).Apply(); return true; }
         protected bool PersistBoolean(bool value) { if (Key == null) return false; SharedPreferences.Edit().PutBoolean(Key, value).Apply(); return true; }
@@ -90,9 +100,9 @@ namespace Android.Support.V7.Preferences
         public PreferenceGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public int PreferenceCount => children.Count;
         public Preference GetPreference(int index) => children[index];
-        public bool AddPreference(Preference preference) { children.Add(preference); preference.PreferenceManager = PreferenceManager; preference.OnAttached(); return true; }
-        public bool RemovePreference(Preference preference) => children.Remove(preference);
-        public void RemoveAll() => children.Clear();
+        public bool AddPreference(Preference preference) { children.Add(preference); preference.PreferenceManager = PreferenceManager; preference.OnAttached(); NotifyChanged(); return true; }
+        public bool RemovePreference(Preference preference) { bool removed = children.Remove(preference); NotifyChanged(); return removed; }
+        public void RemoveAll() { children.Clear(); NotifyChanged(); }
         public Preference FindPreference(string key)
         {
             foreach (var p in children)
@@ -124,6 +134,7 @@ namespace Android.Support.V7.Preferences
         public static ISharedPreferences GetDefaultSharedPreferences(Context context) => context.GetSharedPreferences(Android.App.ActivityHost.PackageName + "_preferences", FileCreationMode.Private);
         public ISharedPreferences SharedPreferences => GetDefaultSharedPreferences(context);
         public PreferenceScreen PreferenceScreen { get; internal set; }
+        internal Action Changed;
         public PreferenceScreen CreatePreferenceScreen(Context context) => new PreferenceScreen(context, null) { PreferenceManager = this };
         public Preference FindPreference(string key) => PreferenceScreen?.FindPreference(key);
 
@@ -152,7 +163,7 @@ namespace Android.Support.V7.Preferences
     public abstract class PreferenceFragmentCompat : Android.Support.V4.App.Fragment
     {
         public PreferenceManager PreferenceManager { get; private set; }
-        public PreferenceScreen PreferenceScreen { get => PreferenceManager?.PreferenceScreen; set { if (PreferenceManager != null) PreferenceManager.PreferenceScreen = value; } }
+        public PreferenceScreen PreferenceScreen { get => PreferenceManager?.PreferenceScreen; set { if (PreferenceManager != null) { PreferenceManager.PreferenceScreen = value; PreferenceManager.Changed?.Invoke(); } } }
         public Android.Support.V7.Widget.RecyclerView ListView { get; private set; }
         public abstract void OnCreatePreferences(Bundle savedInstanceState, string rootKey);
         public override void OnCreate(Bundle savedInstanceState)
@@ -162,7 +173,41 @@ namespace Android.Support.V7.Preferences
             OnCreatePreferences(savedInstanceState, Arguments?.GetString("android.support.v7.preference.PreferenceFragmentCompat.PREFERENCE_ROOT"));
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
-            => ListView = new Android.Support.V7.Widget.RecyclerView(Activity);
+        {
+            ListView = new Android.Support.V7.Widget.RecyclerView(Activity);
+            var rows = new Rows(this);
+            ListView.SetAdapter(rows);
+            PreferenceManager.Changed = rows.NotifyDataSetChanged;
+            return ListView;
+        }
+
+        /// <summary>The list's rows, as Android's PreferenceGroupAdapter: each visible preference, a group's after it.</summary>
+        sealed class Rows : Android.Support.V7.Widget.RecyclerView.Adapter
+        {
+            readonly PreferenceFragmentCompat fragment;
+            List<Preference> shown = new List<Preference>();
+            internal Rows(PreferenceFragmentCompat fragment) { this.fragment = fragment; }
+            static IEnumerable<Preference> Visible(PreferenceGroup group) => Enumerable.Range(0, group.PreferenceCount).Select(group.GetPreference)
+                .Where(p => p.Visible).SelectMany(p => new[] { p }.Concat(p is PreferenceGroup g ? Visible(g) : new Preference[0]));
+            public override int ItemCount => (shown = fragment.PreferenceScreen == null ? new List<Preference>() : Visible(fragment.PreferenceScreen).ToList()).Count;
+            public override int GetItemViewType(int position) => position;
+            /// <summary>The preference's layout, or (as Android's default) its title above its summary.</summary>
+            public override Android.Support.V7.Widget.RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+            {
+                var p = shown[viewType];
+                if (p.LayoutResource != 0) return new PreferenceViewHolder(LayoutInflater.From(parent.Context).Inflate(p.LayoutResource, parent, false));
+                var row = new Android.Widget.LinearLayout(parent.Context) { Orientation = Android.Widget.Orientation.Vertical };
+                row.AddView(new Android.Widget.TextView(parent.Context) { Id = Android.Resource.Id.Title });
+                row.AddView(new Android.Widget.TextView(parent.Context) { Id = Android.Resource.Id.Summary });
+                return new PreferenceViewHolder(row);
+            }
+            public override void OnBindViewHolder(Android.Support.V7.Widget.RecyclerView.ViewHolder holder, int position)
+            {
+                var p = shown[position];
+                p.OnBindViewHolder((PreferenceViewHolder)holder);
+                holder.ItemView.Click += (s, e) => p.PerformClick();
+            }
+        }
         public void AddPreferencesFromResource(int preferencesResId) => PreferenceScreen = PreferenceManager.Inflate(preferencesResId);
         public Preference FindPreference(string key) => PreferenceScreen?.FindPreference(key);
         public Preference FindPreference(Java.Lang.ICharSequence key) => FindPreference(key?.ToString());
@@ -187,7 +232,7 @@ namespace Android.Support.V7.Preferences
         {
             if (holder?.FindViewById(Android.Resource.Id.Summary) is Android.Widget.TextView v) v.Text = (Checked ? SummaryOn : SummaryOff) ?? Summary;
         }
-        public virtual bool Checked { get => isChecked ?? GetPersistedBoolean(DefaultValue == "true"); set { isChecked = value; PersistBoolean(value); } }
+        public virtual bool Checked { get => isChecked ?? GetPersistedBoolean(DefaultValue == "true"); set { isChecked = value; PersistBoolean(value); NotifyChanged(); } }
         public string SummaryOn { get; set; }
         public string SummaryOff { get; set; }
         public bool DisableDependentsState { get; set; }

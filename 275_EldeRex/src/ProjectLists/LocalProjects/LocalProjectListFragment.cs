@@ -74,7 +74,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 		BaseProjectListModel GetProjectListModel ();
 	}
 
-	public class LocalProjectListFragment : XactProjectLoaderFragment, IFilterRuleStorage,
+	public class LocalProjectListFragment : XactProjectLoaderFragment, EldeRex.ProjectLists.IFilterRuleStorage,
 	IActionBarTitle,
 	EldeRex.AndroidShared.Dialogs.IPayPerEstimateDialogListener, ILocalProjectServiceHandler,
 	IProjectInfoListener, IOnInitializeListener, View.IOnClickListener, View.IOnLongClickListener
