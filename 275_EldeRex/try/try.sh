@@ -9,7 +9,7 @@ SERVER=${SERVER:-http://localhost:1}
 B=$PWD/275_EldeRex/bin/Debug
 host() {    # DATA [OPTIONS]: the host run on DATA; its whole output is added to DATA.log
   echo "== EldeRexHost $*"; timeout 600 mono stubs/EldeRexHost/bin/Debug/EldeRexHost.exe $B "$@" > $T/run.log 2>&1
-  echo "(exit $?)"; cat $T/run.log >> $1.log; grep -E "^(activity|tap|menu|home|toast|fragments|dialog|popup menu|running):" $T/run.log; }
+  echo "(exit $?)"; cat $T/run.log >> $1.log; grep -E "^(activity|tap|menu|home|type|toast|fragments|dialog|popup menu|running):" $T/run.log; }
 prefs() {   # DATA KEY-VALUE-XML...: the app's preferences file (Android's <map>, as SharedPreferences writes it)
   mkdir -p $1/shared_prefs; f=$1/shared_prefs/xm8prefs.xml; shift
   { echo "<?xml version='1.0' encoding='utf-8' standalone='yes' ?>"; echo "<map>"; printf '    %s\n' "$@"; echo "</map>"; } > $f
@@ -50,23 +50,36 @@ host $T/user --action com.fendanex.jalterel.intent.action.SELECT_ESTIMATE
 #    a. the tap on TRY-1's row opens the project: its document was never stored (the compressed save stops at the Xceed
 #       licence check), so its load fails and the app says so;
 #    b. a new project from the list's + button (FAB) opens the estimate screen on its required page; the drawer (its
-#       home button, --home) leads to the photos, reports, insured, dates and pricing pages, the estimate's line items
-#       first ask for a price list (OK leads to the pricing page), the total leads to the grand total page;
+#       home button, --home) leads to the photos page (its new album page, left by its home button), the reports,
+#       insured, dates and pricing pages, the estimate's line items first ask for a price list (OK leads to the pricing
+#       page), the total leads to the grand total page, whose home button goes back to the project; the required page's
+#       Complete (its options menu) runs the required-field check; the report text page's ADD_EDIT_STMT opens the model
+#       statements' list, the insured page's +ADD_ADDRESS the address editor;
 #    c. the row menu (expandButton) of that project: its information, delete (the server's delete is asked first),
 #       upload (the project's document is read first), duplicate (its dialog);
-#    d. the list's sort page (options menu SORT_AND_VIEW) with its two pages.
+#    d. the list's sort page (options menu SORT_AND_VIEW) with its two pages, DESCENDING touched;
+#    e. the search (options menu HINT_SEARCH_PROJECTS) with a typed project name: it becomes a filter chip;
+#    f. a file shared with the app (as a sharing app gives it: --data with the shared text) -> the import page; into a
+#       new project (the project opens), into an existing one (the projects' list, TRY-1 touched).
 cp -r $T/user $T/rights
 DATA=$T/rights RIGHTS="CreateEstimatesUser EditEstimatesUser EditEstimatesAll DeleteEstimatesUser CopyEstimatesUser" \
   csharp -lib:$B -r:Shared.dll -r:Jalterel.Core.Project.dll -r:Newtonsoft.Json.dll 275_EldeRex/try/rights.csx
 sed -i 's#</map>#    <set name="SyncedProfileCodes"><string>XM</string></set>\n</map>#' $T/rights/shared_prefs/xm8prefs.xml
 host $T/rights --tap topSection
-host $T/rights --tap FAB --home --tap-text LBL_PHOTOS_TITLE --home --tap-text LBL_REPORTS_TITLE --home --tap-text MORE \
-  --tap-text INSURED --home --tap-text LBL_DATES_TITLE --home --tap-text LBL_PRICING_TITLE --home --tap-text ESTIMATE \
-  --tap-text OK --tap totalAmount_container
+host $T/rights --tap FAB --home --tap-text LBL_PHOTOS_TITLE --tap-text ADD_ALBUM --home --home --tap-text LBL_REPORTS_TITLE \
+  --home --tap-text MORE --tap-text INSURED --home --tap-text LBL_DATES_TITLE --home --tap-text LBL_PRICING_TITLE --home \
+  --tap-text ESTIMATE --tap-text OK --tap totalAmount_container --home
+host $T/rights --tap FAB --menu MOBILE_COMPLETE
+host $T/rights --tap FAB --home --tap-text MORE --tap-text LBL_REPORT_TEXT_TITLE --tap-text ADD_EDIT_STMT --tap-text DONE --home \
+  --tap-text INSURED --tap-text +ADD_ADDRESS
 host $T/rights --tap expandButton --menu MORE_INFO
 host $T/rights --tap expandButton --menu DELETE --tap-text YES --tap expandButton --menu UPLOAD --tap-text YES \
   --tap expandButton --menu DUPLICATE
-host $T/rights --menu SORT_AND_VIEW
+host $T/rights --menu SORT_AND_VIEW --tap-text DESCENDING
+host $T/rights --menu HINT_SEARCH_PROJECTS --type TRY-1; grep -o "Custom filter chip added.*" $T/run.log
+mkdir -p $T/shared; echo '<?xml version="1.0"?><ESTIMATE/>' > $T/shared/shared.xml
+host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_NEW_PROJECT --tap-text NEXT
+host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_EXISTING_PROJECT --tap-text NEXT --tap-text TRY-1
 # 6. a second region: a fresh install, EUROPE chosen on the region page and Next -> the region stored (1), the start-up
 #    initializes the region's product (Global) -> the login wizard.
 host $T/europe --tap-text EUROPE --tap btn_confirm

@@ -335,6 +335,8 @@ namespace Android.App
 
         public virtual void Finish()
         {
+            // As on Android, a finish asked from another thread is carried out on the UI thread, after what is posted there.
+            if (!ActivityHost.IsUiThread) { ActivityHost.Post(Finish); return; }
             if (IsFinishing) return;
             IsFinishing = true;
             Pause();
