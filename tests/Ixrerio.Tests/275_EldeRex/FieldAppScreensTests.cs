@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Views;
+using EldeRex.AndroidShared;
+using EldeRex.AndroidShared.Project;
+using Shared.Data;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// The field app's screens on the host stand-ins (issue 46): the estimate screen (275's EditProjectActivity) opened on
+    /// a new project the app makes, over a new product database, launched through ActivityHost as the host launches it;
+    /// pages are reached by touches on the texts they show, as on the host example.
+    /// </summary>
+    public class FieldAppScreensTests : IDisposable
+    {
+        readonly string _dataPath = Path.Combine(Path.GetTempPath(), "FieldAppScreensTests-" + Guid.NewGuid().ToString("N"));
+        readonly string _savedHostDir = ActivityHost.DataDirectory;
+        readonly Ixrerio.Interface.ITables.IXm8State _savedState = GlobalXm8StateWrapper.Xm8State;
+        readonly Core.Data.ApplicationEnum _savedApplication = Core.Data.ApplicationData.Application;
+        readonly string _savedComputerName = Core.Data.ApplicationData.ComputerName;
+        readonly Shared.Interfaces.IPreferenceFactory _savedPreferences = Shared.Managers.FactoryManager.PreferenceFactory;
+        readonly Func<string, string, object> _savedModules = Sketch.Interface.Hook.GetModuleExtension;
+        readonly List<Activity> _running = ActivityHost.Running.ToList();
+        readonly List<Intent> _started = ActivityHost.Started.ToList();
+        readonly List<Intent> _pending = ActivityHost.Pending.ToList();
+        readonly System.Threading.SynchronizationContext _savedContext = System.Threading.SynchronizationContext.Current;
+        // The application's context, as the host's XactApplication sets it (the list reads its screen size from it).
+        readonly System.Reflection.PropertyInfo _application = typeof(EldeRex.Resource).Assembly.GetType("EldeRex.AndroidShared.XactApplication").GetProperty("Instance");
+        readonly object _savedAppContext;
+
+        public FieldAppScreensTests()
+        {
+            // This thread is the app's UI thread, as the host's is.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(ActivityHost.UiContext);
+            _savedAppContext = _application.GetValue(null);
+            _application.SetValue(null, Application.Context);
+            string reason;
+            Core.Data.ApplicationData.SetApplicationInfo(Core.Data.ApplicationEnum.XactMobile, "IOS_DEVICE", out reason);
+            ActivityHost.DataDirectory = _dataPath;
+            GlobalXm8StateWrapper.Xm8State = ProductDatabase.State(_dataPath, "screens");
+            Shared.Managers.FactoryManager.PreferenceFactory = new PreferenceFactory();
+            Sketch.Interface.Hook.GetModuleExtension = null;
+            Android.Content.Res.Resources.Load(typeof(EldeRex.Resource), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources"));
+            ActivityHost.Running.Clear();
+            ActivityHost.Started.Clear();
+            ActivityHost.Pending.Clear();
+            ModelManager.RemoveCurrentProject();
+            Assert.True(ModelManager.CurrentProjectModel.CreateEstimate("00"));
+        }
+
+        public void Dispose()
+        {
+            foreach (var activity in ActivityHost.Running.ToList())
+                activity.Finish();
+            // The pages' saves on worker threads end before the state they use is put back.
+            Settle();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(_savedContext);
+            _application.SetValue(null, _savedAppContext);
+            ActivityHost.Running.Clear(); ActivityHost.Running.AddRange(_running);
+            ActivityHost.Started.Clear(); ActivityHost.Started.AddRange(_started);
+            ActivityHost.Pending.Clear(); foreach (var i in _pending) ActivityHost.Pending.Enqueue(i);
+            ModelManager.RemoveCurrentProject();
+            GlobalXm8StateWrapper.Xm8State = _savedState;
+            ActivityHost.DataDirectory = _savedHostDir;
+            Shared.Managers.FactoryManager.PreferenceFactory = _savedPreferences;
+            Sketch.Interface.Hook.GetModuleExtension = _savedModules;
+            string reason;
+            Core.Data.ApplicationData.SetApplicationInfo(_savedApplication, _savedComputerName, out reason);
+            try { Directory.Delete(_dataPath, true); } catch (IOException) { }
+        }
+
+        /// <summary>The estimate screen on the new project, settled (its first page: the required page).</summary>
+        static EditProjectActivity OpenProject()
+        {
+            var screen = (EditProjectActivity)ActivityHost.Launch(new Intent(Application.Context, typeof(EditProjectActivity)));
+            Settle();
+            return screen;
+        }
+
+        /// <summary>As the host: runs the UI queue and launches the activities started until nothing comes for a second.</summary>
+        static void Settle()
+        {
+            for (var idle = DateTime.Now; DateTime.Now - idle < TimeSpan.FromSeconds(1);)
+            {
+                if (ActivityHost.RunNext() != null) idle = DateTime.Now;
+                else System.Threading.Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>Touches the first view showing the text under root (or its nearest clickable parent), as the host does.</summary>
+        static void Tap(View root, string text)
+        {
+            var view = WithText(root, text);
+            Assert.True(view != null, text + " is not shown");
+            while (!view.PerformClick() && view.Parent is View parent)
+                view = parent;
+            Settle();
+        }
+
+        static View WithText(View root, string text)
+        {
+            if (root == null || root.Visibility == ViewStates.Gone) return null;
+            if (root is Android.Widget.TextView tv && tv.Text == text) return root;
+            if (root is ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                {
+                    var found = WithText(group.GetChildAt(i), text);
+                    if (found != null) return found;
+                }
+            return null;
+        }
+
+        /// <summary>A page of the screen, as its drawer's entry shows it (the entries here depend on rights the test user lacks).</summary>
+        static void Show(EditProjectActivity screen, string pageTag)
+        {
+            screen.NotifyFragmentChange(pageTag);
+            Settle();
+        }
+
+        static Activity Top => ActivityHost.Running.Last(a => !a.IsFinishing);
+
+        static Android.Support.V4.App.Fragment Page(EditProjectActivity screen)
+            => screen.SupportFragmentManager.FindFragmentById(EldeRex.Resource.Id.frame_layout_container);
+
+        [Fact]
+        public void TheRequiredPageIsShownInTheScreenWithItsCompleteItem()
+        {
+            var screen = OpenProject();
+
+            var page = Page(screen);
+            Assert.IsType<EldeRex.Required.RequiredInfoFragment>(page);
+            Assert.Same(screen.FindViewById(EldeRex.Resource.Id.frame_layout_container), page.View.Parent);
+            var complete = screen.OptionsMenu.FindItem(EldeRex.Resource.Id.menu_required_complete_and_send);
+            Assert.Equal(Shared.Res.RS.MOBILE_COMPLETE, complete.TitleFormatted.ToString());
+        }
+
+        [Fact]
+        public void APageWithItsOwnMenuItemsHasThemInTheOptionsMenu()
+        {
+            var screen = OpenProject();
+            Assert.Null(screen.OptionsMenu.FindItem(EldeRex.Resource.Id.menu_item_edit));
+
+            Show(screen, "EldeRex.insuredinfo.PhotosEntryFragment");
+
+            Assert.IsType<EldeRex.Photos.PhotosEntryFragment>(Page(screen));
+            Assert.NotNull(screen.OptionsMenu.FindItem(EldeRex.Resource.Id.menu_item_edit));
+        }
+
+        [Fact]
+        public void ComingBackFromTheNewAlbumAndTheGrandTotalLeavesTheProjectOpen()
+        {
+            var screen = OpenProject();
+            Show(screen, "EldeRex.insuredinfo.PhotosEntryFragment");
+
+            Tap(screen.ContentView, Shared.Res.RS.ADD_ALBUM);
+            Assert.IsType<EldeRex.Photos.PhotoNameActivity>(Top);
+            Top.OnMenuItemSelected(0, new MenuItem(Top, 0, Android.Resource.Id.Home, 0, null));
+            Settle();
+            Assert.Same(screen, Top);
+
+            screen.FindViewById(EldeRex.Resource.Id.totalAmount_container).PerformClick();
+            Settle();
+            Assert.IsType<EldeRex.GrandTotal.GrandTotalAdjustmentActivity>(Top);
+            Top.OnMenuItemSelected(0, new MenuItem(Top, 0, Android.Resource.Id.Home, 0, null));
+            Settle();
+
+            Assert.Same(screen, Top);
+            Assert.True(screen.IsResumed);
+            Assert.IsType<EldeRex.Photos.PhotosEntryFragment>(Page(screen));
+        }
+
+        [Fact]
+        public void TheReportTextsAddEditStatementOpensTheModelStatementsList()
+        {
+            var screen = OpenProject();
+            Show(screen, "EldeRex.insuredinfo.ReportTextFragment");
+
+            Tap(Page(screen).View, Shared.Res.RS.ADD_EDIT_STMT);
+
+            var list = screen.SupportFragmentManager.Fragments.OfType<EldeRex.Documents.ReportText.ModelStatementListFragment>().Single();
+            var dialog = Assert.IsType<Android.Support.V7.App.AlertDialog>(list.Dialog);
+            Assert.True(dialog.IsShowing);
+            Assert.IsType<Android.Widget.ListView>(dialog.View.FindViewById(Android.Resource.Id.List));
+            Assert.Equal(Shared.Res.RS.LBL_MODELSTATEMENT_LIST_EMPTY, dialog.View.FindViewById<Android.Widget.TextView>(Android.Resource.Id.Empty).Text);
+        }
+
+        [Fact]
+        public void TheInsuredPagesAddAddressOpensTheAddressEditor()
+        {
+            var screen = OpenProject();
+            Show(screen, "EldeRex.insuredinfo.InsuredFragment");
+
+            Tap(Page(screen).View, "+" + Shared.Res.RS.ADD_ADDRESS);
+
+            var editor = Assert.IsType<EldeRex.Contacts.AddressEditorActivity>(Top);
+            var page = editor.SupportFragmentManager.Fragments.OfType<EldeRex.Contacts.AddressEditorFragment>().Single();
+            Assert.NotNull(WithText(page.View.FindViewById(EldeRex.Resource.Id.Layout_CurrentLocation), Shared.Res.RS.USE_CURRENT_LOCATION.ToUpper()));
+        }
+
+        [Fact]
+        public void TheSortPagesEntriesAreShownAndTakeATouch()
+        {
+            var sort = (Android.Support.V4.App.FragmentActivity)ActivityHost.Launch(
+                new Intent(Application.Context, typeof(EldeRex.ProjectLists.FilterAndSort.ProjectSortActivity)));
+            Settle();
+            var page = sort.SupportFragmentManager.Fragments.OfType<EldeRex.ProjectLists.FilterAndSort.ProjectSortFragment>().Single();
+            var order = (Android.Support.V7.Preferences.PreferenceGroup)page.FindPreference("sort_order_group");
+            var descending = Enumerable.Range(0, order.PreferenceCount).Select(order.GetPreference)
+                .OfType<EldeRex.AndroidShared.Controls.RadioButtonPreference>().Single(p => p.Title == Shared.Res.RS.DESCENDING);
+            Assert.False(descending.Checked);
+
+            Tap(page.View, Shared.Res.RS.DESCENDING);
+
+            Assert.True(descending.Checked);
+        }
+
+        [Fact]
+        public void AQueueErrorForAProjectNotInTheListLeavesTheOtherSubscribersTheirMessage()
+        {
+            // The local list's listener (as the project list makes it) and another subscriber of the app's hub.
+            var listener = new EldeRex.ProjectLists.LocalProjects.LocalProjectListener();
+            var hub = Shared.IoC.IoCContainer.Instance.Resolve<TinyMessenger.ITinyMessengerHub>();
+            int delivered = 0;
+            var other = hub.Subscribe<Shared.SyncQueue.Interfaces.Messages.ErrorProcessingQueueItemMessage<Shared.SyncQueue.Interfaces.Estimate.IEstimateQueueTask>>(m => delivered++);
+            try
+            {
+                hub.Publish(new Shared.SyncQueue.Interfaces.Messages.ErrorProcessingQueueItemMessage<Shared.SyncQueue.Interfaces.Estimate.IEstimateQueueTask>(
+                    this, Guid.NewGuid().ToString(), null));
+
+                Assert.Equal(1, delivered);
+            }
+            finally
+            {
+                other.Dispose();
+                listener.Dispose();
+            }
+        }
+
+    }
+}
