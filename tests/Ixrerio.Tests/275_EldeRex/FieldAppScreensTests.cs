@@ -241,6 +241,5 @@ namespace Ixrerio.Tests
                 listener.Dispose();
             }
         }
-
     }
 }
