@@ -211,13 +211,17 @@ namespace Ixrerio.Tests
             Settle();
             var page = sort.SupportFragmentManager.Fragments.OfType<EldeRex.ProjectLists.FilterAndSort.ProjectSortFragment>().Single();
             var order = (Android.Support.V7.Preferences.PreferenceGroup)page.FindPreference("sort_order_group");
-            var descending = Enumerable.Range(0, order.PreferenceCount).Select(order.GetPreference)
-                .OfType<EldeRex.AndroidShared.Controls.RadioButtonPreference>().Single(p => p.Title == Shared.Res.RS.DESCENDING);
-            Assert.False(descending.Checked);
+            var orders = Enumerable.Range(0, order.PreferenceCount).Select(order.GetPreference).OfType<EldeRex.AndroidShared.Controls.RadioButtonPreference>().ToList();
+            // The order stored in the app's preferences is checked; the other one is touched, then the stored one again.
+            var stored = orders.Single(p => p.Checked);
+            var other = orders.Single(p => !p.Checked);
 
-            Tap(page.View, Shared.Res.RS.DESCENDING);
+            Tap(page.View, other.Title);
+            Assert.True(other.Checked);
+            Assert.False(stored.Checked);
 
-            Assert.True(descending.Checked);
+            Tap(page.View, stored.Title);
+            Assert.True(stored.Checked);
         }
 
         [Fact]
