@@ -82,6 +82,8 @@ namespace Ixrerio.Tests
             move.Start();
 
             Assert.True(closed.WaitOne(30000));
+            // With no dispatcher here the worker's last progress reports may land after its completion, each on a pool thread.
+            SpinWait.SpinUntil(() => progress.Value == 3, 5000);
             Assert.True(progress.ShouldBeClosed);
             Assert.False(move.ManualCancel);
             Assert.Equal(3, progress.Maximum);

@@ -58,7 +58,7 @@ namespace Ixrerio.Tests
             ApplicationData.SetApplicationInfo(_previousApplication, _previousComputerName, out reason);
             Paths.DataPath = _previousDataPath;
             // The network set-up made DeviceSettings' singleton over this test's database, which goes below.
-            typeof(Ixrerio.MP.Global.Model.DeviceSettings).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            DropDeviceSettings();
             File.Delete(_baseRegIni);
             if (!_copyFolderExisted && Directory.Exists("C:"))
                 Directory.Delete("C:", true);
@@ -89,6 +89,11 @@ namespace Ixrerio.Tests
             QueueAndProcess();
         }
 
+        private static void DropDeviceSettings()
+        {
+            typeof(Ixrerio.MP.Global.Model.DeviceSettings).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
         /// <summary>
         /// Apart from the installs: Mono runs MigFile's field initializers (the paths, from the installs) when it compiles a
         /// method that reads them.
@@ -102,6 +107,7 @@ namespace Ixrerio.Tests
             // As App.OnStartup goes on: the network set-up registers the network factory, which MainModel's common headers
             // (and the queue's uploads) resolve; none is registered before it.
             IoCContainer.Instance.RemoveRegisteredType<INetworkFactory>();
+            DropDeviceSettings();   // a fresh start has none; another test's may stand over its deleted database
             typeof(MigrationApp).GetMethod("SetupNetworkStuff", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             Assert.Equal("device-1", IoCContainer.Instance.Resolve<INetworkFactory>().Configuration.CommonHeaders.DeviceId);
             IXm8State state29 = DbConnect.Xm8State29;
