@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Core.Data;
+using Core.Db.Tables;
+using Ixrerio.Data;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.MP.Global.Model;
+using Ixrerio.MP.Global.Presenter;
+using Ixrerio.MP.Global.ViewModel;
+using Ixrerio.MP.Proj.Model.Preferences;
+using Ixrerio.MP.Proj.Model.UI;
+using Ixrerio.MP.Proj.Presenter.Preferences;
+using Ixrerio.Busi.DataTransfer.Services;
+using Ixrerio.Interface.ITables;
+using Ixrerio.MP.Proj.Presenter.Preferences.System;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// The resource tables ship each name the code asks of them with its own name as its text (Directory.Build.targets'
+    /// ShipStringNames), so the code that tells things apart by their text tells them apart.
+    /// </summary>
+    public class ResourceStringTests : IDisposable
+    {
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "ResourceStringTests-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_dataPath))
+                Directory.Delete(_dataPath, true);
+        }
+
+        [Fact]
+        public void ABuiltInProjectFilterFilters()
+        {
+            Xm8State state = ProductDatabase.State(_dataPath, "resourcestrings");
+            ProjectListTests.InstallProfile(state.CoreTables, 101, "XM");
+            bool existed;
+            Assert.True(state.Xm8Tables.Estimate.AddIfNotExist("XM", "ALPHA-1", state.UserCode, out existed));
+            var list = new ProjectSmartListViewModel(state);
+            try
+            {
+                var handler = (ProjectSmartListDataHandler)list.DataHandler;
+                Assert.Single(ProjectListTests.Load(handler));
+
+                // The filter box's "show none" (ProjectSmartListView hands the chosen code to ChooseProjectFilter).
+                list.ChooseProjectFilter(Ixrerio.Data.Res.RS.SHOW_NONE_TEXT);
+
+                Assert.Empty(ProjectListTests.Load(handler));
+            }
+            finally
+            {
+                list.CleanUp();
+            }
+        }
+
+        [Fact]
+        public void APreferencesPageOpensItsOwnPage()
+        {
+            Xm8State state = ProductDatabase.State(_dataPath, "resourcestrings");
+            if (Core.Data.Paths.GetLocalDataPath() == null) Core.Data.Paths.LocalDataPath = Path.Combine(_dataPath, "local");
+            var localPrefService = new LocalPreferenceService(state);
+            var presenter = new DesktopPreferenceDialogPresenter(new DesktopPreferenceDialogModel(false, localPrefService.LoadAllPreferences,
+                                                                 localPrefService.SavePrefDefaults, null, state, new JalterelUIDoc()));
+            SystemConfigurationDefaultsPresenter shown = null;
+            presenter.ShowSystemConfigDefaultsPage += p => shown = p;
+            presenter.ShowPromptAction += (prompt, onClosed) => { };
+            presenter.ShowProgressFormAction += model => { };
+            presenter.Initialized();
+            presenter.OnLoad();
+
+            // The setup shell's tree selects the configuration page (SetupShellView binds CurrentPage).
+            presenter.SetupShellPresenter.CurrentPage = presenter.RcConfiguration;
+
+            Assert.NotNull(shown);
+        }
+
+        [Fact]
+        public void ANewTagKeepsItsType()
+        {
+            Xm8State state = ProductDatabase.State(_dataPath, "resourcestrings");
+            var model = new TagSmartListModel(state, false);
+            var presenter = new TagSmartListPresenter(model);
+            var added = new ManualResetEventSlim();
+            model.ListData.CollectionChanged += (s, e) => added.Set();
+
+            // The tag list's add panel: a code, a type from its type list, OK.
+            presenter.AddEditCode = "DUE";
+            presenter.AddEditSelectedType = presenter.TagTypeList.Single(t => t == TagTypeText.GetTypeText(TagTypeEnum.Date));
+            presenter.AddEditOkPressed();
+
+            Assert.True(added.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal(TagTypeEnum.Date, model.ListData.Cast<TagSmartListRow>().Single(r => r.TagCode == "DUE").Tag.Type);
+        }
+    }
+}
