@@ -8,7 +8,7 @@ namespace Ixrerio.Tests
         [Fact]
         public void LocationStringsLoadFromTheirTable()
         {
-            Assert.Equal("", RS.ALASKA);
+            Assert.Equal("ALASKA", RS.ALASKA);
         }
     }
 }

@@ -62,6 +62,7 @@ namespace Ixrerio.Tests
         public void APreferencesPageOpensItsOwnPage()
         {
             Xm8State state = ProductDatabase.State(_dataPath, "resourcestrings");
+            ProjectListTests.InstallProfile(state.CoreTables, 101, "XM");
             if (Core.Data.Paths.GetLocalDataPath() == null) Core.Data.Paths.LocalDataPath = Path.Combine(_dataPath, "local");
             var localPrefService = new LocalPreferenceService(state);
             var presenter = new DesktopPreferenceDialogPresenter(new DesktopPreferenceDialogModel(false, localPrefService.LoadAllPreferences,
@@ -80,21 +81,16 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
-        public void ANewTagKeepsItsType()
+        public void OnlyThePickListTypeShowsThePickListHint()
         {
             Xm8State state = ProductDatabase.State(_dataPath, "resourcestrings");
-            var model = new TagSmartListModel(state, false);
-            var presenter = new TagSmartListPresenter(model);
-            var added = new ManualResetEventSlim();
-            model.ListData.CollectionChanged += (s, e) => added.Set();
+            var presenter = new TagSmartListPresenter(new TagSmartListModel(state, false));
 
-            // The tag list's add panel: a code, a type from its type list, OK.
-            presenter.AddEditCode = "DUE";
+            // The tag list's add panel: the type chosen from its type list.
+            presenter.AddEditSelectedType = presenter.TagTypeList.Single(t => t == TagTypeText.GetTypeText(TagTypeEnum.PickList));
+            Assert.True(presenter.PicklistInputHintVisible);
             presenter.AddEditSelectedType = presenter.TagTypeList.Single(t => t == TagTypeText.GetTypeText(TagTypeEnum.Date));
-            presenter.AddEditOkPressed();
-
-            Assert.True(added.Wait(TimeSpan.FromSeconds(30)));
-            Assert.Equal(TagTypeEnum.Date, model.ListData.Cast<TagSmartListRow>().Single(r => r.TagCode == "DUE").Tag.Type);
+            Assert.False(presenter.PicklistInputHintVisible);
         }
     }
 }

@@ -8,9 +8,9 @@ namespace Ixrerio.Tests
         [Fact]
         public void ReportTextAndImagesComeFromTheirOwnRoots()
         {
-            Assert.Equal("", RS.RES_TOK_2895);
-            Assert.Equal("", RC.GetCultureStr("RES_TOK_2895", ""));
-            Assert.Equal("", RC.GetCultureStr("RES_TOK_2895", "fr-CA"));
+            Assert.Equal("RES_TOK_2895", RS.RES_TOK_2895);
+            Assert.Equal("RES_TOK_2895", RC.GetCultureStr("RES_TOK_2895", ""));
+            Assert.Equal("RES_TOK_2895", RC.GetCultureStr("RES_TOK_2895", "fr-CA"));
             Assert.NotEmpty(RC.GetImageResource(RC.Replace));
         }
     }

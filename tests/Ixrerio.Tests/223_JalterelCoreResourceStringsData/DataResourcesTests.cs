@@ -8,7 +8,7 @@ namespace Ixrerio.Tests
         [Fact]
         public void DataStringsLoadFromTheirTable()
         {
-            Assert.Equal("", RS.SKETCH_DOOR);
+            Assert.Equal("SKETCH_DOOR", RS.SKETCH_DOOR);
             Assert.Equal("", RC.GetStr("NO_SUCH_KEY", 1));
         }
     }

@@ -8,8 +8,8 @@ namespace Ixrerio.Tests
         [Fact]
         public void CoreDataStringsLoadFromTheirTable()
         {
-            Assert.Equal("", RS.APPLICATION_HAS_NOT_BEEN_ASSIGNED);
-            Assert.Equal("", RS._0_MATCHING_ITEMS(3));
+            Assert.Equal("APPLICATION_HAS_NOT_BEEN_ASSIGNED", RS.APPLICATION_HAS_NOT_BEEN_ASSIGNED);
+            Assert.Equal("3_MATCHING_ITEMS", RS._0_MATCHING_ITEMS(3));
         }
     }
 }

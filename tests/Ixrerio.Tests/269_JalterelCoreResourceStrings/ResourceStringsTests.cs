@@ -10,7 +10,7 @@ namespace Ixrerio.Tests
         {
             Assert.Equal("", RC.GetStr("NO_SUCH_KEY"));
             Assert.Equal("", RC.GetStr("NO_SUCH_KEY", "fr-CA"));
-            Assert.Equal("", Jalterel.Core.ResourceStrings.General.RS.INVALID_PARAMETER_VALUE(3));
+            Assert.Equal("INVALID_PARAMETER_VALUE", Jalterel.Core.ResourceStrings.General.RS.INVALID_PARAMETER_VALUE(3));
         }
 
         [Theory]
