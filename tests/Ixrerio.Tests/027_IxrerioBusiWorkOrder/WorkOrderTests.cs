@@ -18,7 +18,7 @@ namespace Ixrerio.Tests
         /// <summary>
         /// The program's state (IXm8State) as the estimate and its work order meet it: every interface it hands
         /// out answers with defaults, no feature is available, lookups find no record (an asynchronous lookup
-        /// calls back with "not found"), lists come back empty.
+        /// calls back with "not found"), lists come back empty, its translator translates nothing (its default).
         /// </summary>
         sealed class StateFake : RealProxy
         {
@@ -45,6 +45,8 @@ namespace Ixrerio.Tests
                     result = Array.CreateInstance(ret.GetGenericArguments()[0], 0);
                 else if (ret.IsInterface)
                     result = new StateFake(ret).GetTransparentProxy();
+                else if (ret == typeof(Translator))
+                    result = new Translator(Make<Core.Interface.ITables.ICoreState>());
                 else if (ret.IsValueType && ret != typeof(void))
                     result = Activator.CreateInstance(ret);
                 else if (ret.IsClass && !ret.IsAbstract && ret.GetConstructor(Type.EmptyTypes) != null)

@@ -46,7 +46,7 @@ namespace Ixrerio.Tests
 
                     busi.CDKey = "ABCD1234EFGH5678IJKL";
                     Assert.False(busi.GetCDKeyVersions(out reason));
-                    Assert.Equal("RECEIVED_EXPECTING", reason);
+                    Assert.Equal("ERR_44201", reason);
                     Assert.Empty(busi.XactNetVersions);
                 }
             }
