@@ -1,7 +1,9 @@
 using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
+using System.Text;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -39,6 +41,23 @@ namespace Ixrerio.Tests
             // XactUpDownEditorViewBase's default style (ThemeInfo: SourceAssembly) stands in themes/generic.xaml of
             // Core.UI.WPF; the scheduler's start-time editors (XactTimeUpDown) take their text box from it.
             Assert.Contains("themes/generic.baml", WpfResources(Assembly.Load("Core.UI.WPF")));
+        }
+
+        [Fact]
+        public void PagedSmartListFindsItsPartsInTheThemeDictionary()
+        {
+            // The Control Center's lists (PagedSmartList, DefaultStyleKey) take their template from the same dictionary;
+            // OnApplyTemplate casts each of these parts by name and fails without one. BAML keeps the type and element
+            // names as text.
+            var assembly = Assembly.Load("Core.UI.WPF");
+            string baml;
+            using (var reader = new ResourceReader(assembly.GetManifestResourceStream(assembly.GetName().Name + ".g.resources")))
+            using (var text = new StreamReader((Stream)reader.Cast<DictionaryEntry>().Single(e => (string)e.Key == "themes/generic.baml").Value, Encoding.UTF8))
+                baml = text.ReadToEnd();
+            Assert.Contains("PagedSmartList", baml);
+            foreach (var part in new[] { "_gridView", "_dataPager", "_searchbarButtonList", "_buttonList", "_searchText",
+                "_busyIndicator", "_searchGrid", "_clearSearchButton", "_noneSelectionLink" })
+                Assert.Contains(part, baml);
         }
     }
 }
