@@ -115,7 +115,8 @@ namespace Android.OS
         public void PutFloat(string key, float value) => map[key] = value;
         public void PutByteArray(string key, byte[] value) => map[key] = value;
         public void PutFloatArray(string key, float[] value) => map[key] = value;
-        public void PutBundle(string key, Bundle value) => map[key] = value;
+        // Android's bundle takes a null key as any other (275's navigators save their first, unnamed page under it); here it holds nothing, as Read gives nothing for it.
+        public void PutBundle(string key, Bundle value) { if (key != null) map[key] = value; }
         public void PutParcelable(string key, IParcelable value) => map[key] = value;
         public void PutParcelableArray(string key, IParcelable[] value) => map[key] = value;
         public void PutSerializable(string key, Java.IO.ISerializable value) => map[key] = value;

@@ -233,6 +233,7 @@ namespace Android.Support.Design.Widget
         public void SetExpanded(bool expanded) { }
         public void SetExpanded(bool expanded, bool animate) { }
         public int TotalScrollRange => 0;
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
         public void AddOnOffsetChangedListener(IOnOffsetChangedListener listener) { }
         public void RemoveOnOffsetChangedListener(IOnOffsetChangedListener listener) { }
         public interface IOnOffsetChangedListener : IJavaObject { void OnOffsetChanged(AppBarLayout appBarLayout, int verticalOffset); }

@@ -169,8 +169,9 @@ namespace Android.Support.V4.App
         internal void Add(Fragment f, int containerId, string tag)
         {
             f.Tag = tag; f.Id = containerId;
-            fragments.Add(f);
+            // Attached before it is listed: one whose attach throws is not added (Commit reports the throw).
             f.Attach(activity, this, parent);
+            fragments.Add(f);
             var root = parent?.View ?? activity?.ContentView;
             var container = containerId == 0 ? null : (root?.FindViewById(containerId) ?? activity?.FindViewById(containerId)) as ViewGroup;
             f.CreateView(container);

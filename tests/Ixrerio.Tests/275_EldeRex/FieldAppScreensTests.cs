@@ -225,6 +225,24 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void TheSketchScreenHoldsItsEstimateViewAndItsSketchPageStopsAtTheDistoSdk()
+        {
+            // The app's logger, as its initialization registers one; the screen is started as the drawer's estimate entry
+            // starts it with the sketch chosen (BaseEditProjectActivity.NotifyViewChange).
+            Shared.IoC.IoCContainer.Instance.RegisterAsSingleton<Shared.Logging.IMobileLogger, Shared.Logging.NullMobileLogger>(new Shared.Logging.NullMobileLogger());
+            var start = new Intent(Application.Context, typeof(EldeRex.Sketch.SketchActivity));
+            start.PutExtra(BaseEditProjectActivity.SelectedEstimateViewKey, (int)EldeRex.Estimate.SelectedEstimateView.Sketch);
+            // Its sketch page (SketchFragment) attaches the Disto laser meter's manager, whose SDK (Java) is not here.
+            var stop = Record.Exception(() => ActivityHost.Launch(start));
+            var screen = ActivityHost.Running.OfType<EldeRex.Sketch.SketchActivity>().Single();
+
+            var estimateView = Assert.IsType<EldeRex.Estimate.Views.EstimateViewWithDrawer>(screen.FindViewById<ViewGroup>(EldeRex.Resource.Id.fragment_container).GetChildAt(0));
+            Assert.Same(estimateView.MasterToolbar, screen.FindViewById(EldeRex.Resource.Id.toolbar));
+            Assert.NotNull(estimateView.FindViewById(EldeRex.Resource.Id.fragment_workspace_holder));
+            Assert.Contains("DistoManager", Assert.IsType<NullReferenceException>(stop).StackTrace);
+        }
+
+        [Fact]
         public void AQueueErrorForAProjectNotInTheListLeavesTheOtherSubscribersTheirMessage()
         {
             // The local list's listener (as the project list makes it) and another subscriber of the app's hub.
