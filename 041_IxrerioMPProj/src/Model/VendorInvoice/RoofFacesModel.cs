@@ -153,7 +153,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
             var enableRemove = RoofFacePresenters.Count > 1;
             foreach (var roofFacePresenter in RoofFacePresenters)
             {
-                ((Core.Sys.Windows.RelayCommandBase)roofFacePresenter.RemoveCommand).IsEnabled = enableRemove;
+                ((Core.Sys.RelayCommandBase)roofFacePresenter.RemoveCommand).IsEnabled = enableRemove;
             }
         }
 

@@ -287,7 +287,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
             var enableRemove = ItemDepreciationListPresenters.Count > 1;
             foreach (var listPresenter in ItemDepreciationListPresenters)
             {
-                ((Core.Sys.Windows.RelayCommandBase)listPresenter.RemoveCommand).IsEnabled = enableRemove;
+                ((Core.Sys.RelayCommandBase)listPresenter.RemoveCommand).IsEnabled = enableRemove;
             }
         }
 
