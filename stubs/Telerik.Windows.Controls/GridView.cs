@@ -470,9 +470,21 @@ namespace Telerik.Windows.Controls
         public int NewPageIndex { get; private set; }
     }
 
-    /// <summary>A pager: a plain Control holding the page index, the page size and the item count.</summary>
-    public class RadDataPager : Control
+    /// <summary>A pager: a row of a previous and a next button that move the page index, holding the page size and the
+    /// item count.</summary>
+    public class RadDataPager : StackPanel
     {
+        public RadDataPager()
+        {
+            Orientation = Orientation.Horizontal;
+            var previous = new Button { Content = "<" };
+            previous.Click += (s, e) => { if (PageIndex > 0) PageIndex--; };
+            var next = new Button { Content = ">" };
+            next.Click += (s, e) => { if ((PageIndex + 1) * PageSize < ItemCount) PageIndex++; };
+            Children.Add(previous);
+            Children.Add(next);
+        }
+
         public static readonly DependencyProperty PageIndexProperty = DependencyProperty.Register("PageIndex", typeof(int), typeof(RadDataPager),
             new PropertyMetadata(0, (d, e) =>
             {
@@ -741,6 +753,14 @@ namespace Telerik.Windows.Controls.GridView
         {
             add { AddHandler(RowActivatedEvent, value); }
             remove { RemoveHandler(RowActivatedEvent, value); }
+        }
+
+        /// <summary>A double click on a row raises RowActivated, as Telerik's grid does.</summary>
+        protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            var row = ContainerFromElement((DependencyObject)e.OriginalSource);
+            if (row != null) RaiseEvent(new RowEventArgs(RowActivatedEvent, this, row as GridViewRowItem));
         }
 
         public GridViewColumnCollection Columns { get { return _columns; } }

@@ -58,6 +58,7 @@ namespace Telerik.Windows.Controls
     {
         public RadScheduleView()
         {
+            DisplayMemberPath = "Subject";
             CommandBindings.Add(new CommandBinding(RadScheduleViewCommands.CreateAppointmentWithDialog, (sender, e) =>
             {
                 var creating = new AppointmentCreatingEventArgs();
@@ -66,6 +67,11 @@ namespace Telerik.Windows.Controls
                     ShowDialog?.Invoke(this, new ShowDialogEventArgs());
             }));
         }
+
+        /// <summary>The appointments (the calendar binds its view model's): the list's items.</summary>
+        public static readonly System.Windows.DependencyProperty AppointmentsSourceProperty = System.Windows.DependencyProperty.Register("AppointmentsSource",
+            typeof(IEnumerable), typeof(RadScheduleView), new System.Windows.PropertyMetadata(null, (d, e) => ((RadScheduleView)d).ItemsSource = (IEnumerable)e.NewValue));
+        public IEnumerable AppointmentsSource { get { return (IEnumerable)GetValue(AppointmentsSourceProperty); } set { SetValue(AppointmentsSourceProperty, value); } }
 
         /// <summary>The day, week and month views the schedule offers (held: the stand-in lists the appointments).</summary>
         public ObservableCollection<ViewDefinitionBase> ViewDefinitions { get; } = new ObservableCollection<ViewDefinitionBase>();
