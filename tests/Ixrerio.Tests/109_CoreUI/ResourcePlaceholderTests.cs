@@ -1,8 +1,15 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 using Core.Sys.Drawing;
 using Core.UI;
+using Ixrerio.MP.VelmeRo.ViewModels;
+using Ixrerio.MP.XactNet.InterfaceModel;
+using Ixrerio.MP.XactNet.ViewModels;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -39,6 +46,31 @@ namespace Ixrerio.Tests
                 Assert.Contains("resources/xmxp.ico", keys);
                 Assert.Contains("resources/xr.ico", keys);
                 Assert.Contains("resources/xrxp.ico", keys);
+            }
+        }
+
+        // The dashboard's XactNet pane (110 XactNetCommunications) shows the boxes and folders that its view model builds,
+        // each with its ImagePath, a pack URI (/Assembly;component/path) that WPF looks for in that assembly's g.resources.
+        [Fact]
+        public void XactNetTreeImagesAreAmongTheirAssemblysResources()
+        {
+            string dataPath = Path.Combine(Path.GetTempPath(), "XactNetTree-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var viewModel = new XactNetCommunicationsViewModel(new XactNetCommunicationsInterfaceModel(ProductDatabase.State(dataPath, "xactnettree")));
+                var nodes = viewModel.TreeNodes.Cast<VelmeRoController>().ToList();
+                // The tree's template takes each box's SubCategories as its folders.
+                nodes.AddRange(nodes.SelectMany(n => (IEnumerable<VelmeRoController>)n.GetType().GetProperty("SubCategories").GetValue(n)).ToList());
+                foreach (string[] uri in nodes.Select(n => n.ImagePath.TrimStart('/').Split(new[] { ";component/" }, StringSplitOptions.None)))
+                {
+                    using (var reader = new ResourceReader(Assembly.Load(uri[0]).GetManifestResourceStream(uri[0] + ".g.resources")))
+                        Assert.Contains(uri[1].ToLowerInvariant(), reader.Cast<DictionaryEntry>().Select(e => (string)e.Key));
+                }
+            }
+            finally
+            {
+                if (Directory.Exists(dataPath))
+                    Directory.Delete(dataPath, true);
             }
         }
     }

@@ -8,7 +8,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels {
     /// is Path, which appends the count.
     /// </summary>
     public class VelmeRoController : INotifyPropertyChanged {
-        private const string RESOURCE_PATH = @"/Ixrerio.MP.VelmeRo;component/Resources/{0}";
+        private const string RESOURCE_PATH = @"/Ixrerio.MP.XactNet;component/Resources/{0}";
 
         protected int _count;
         private string _path;
