@@ -20,6 +20,14 @@ namespace Ixrerio.Tests
                 return reader.Cast<DictionaryEntry>().Select(e => (string)e.Key).ToArray();
         }
 
+        /// <summary>A compiled page of the assembly as text: BAML keeps the type, key and element names as text.</summary>
+        private static string Baml(Assembly assembly, string page)
+        {
+            using (var reader = new ResourceReader(assembly.GetManifestResourceStream(assembly.GetName().Name + ".g.resources")))
+            using (var text = new StreamReader((Stream)reader.Cast<DictionaryEntry>().Single(e => (string)e.Key == page).Value, Encoding.UTF8))
+                return text.ReadToEnd();
+        }
+
         [Fact]
         public void DeliverersRestartTickOpensTicked()
         {
@@ -49,14 +57,22 @@ namespace Ixrerio.Tests
             // The Control Center's lists (PagedSmartList, DefaultStyleKey) take their template from the same dictionary;
             // OnApplyTemplate casts each of these parts by name and fails without one. BAML keeps the type and element
             // names as text.
-            var assembly = Assembly.Load("Core.UI.WPF");
-            string baml;
-            using (var reader = new ResourceReader(assembly.GetManifestResourceStream(assembly.GetName().Name + ".g.resources")))
-            using (var text = new StreamReader((Stream)reader.Cast<DictionaryEntry>().Single(e => (string)e.Key == "themes/generic.baml").Value, Encoding.UTF8))
-                baml = text.ReadToEnd();
+            string baml = Baml(Assembly.Load("Core.UI.WPF"), "themes/generic.baml");
             Assert.Contains("PagedSmartList", baml);
             foreach (var part in new[] { "_gridView", "_dataPager", "_searchbarButtonList", "_buttonList", "_searchText",
                 "_busyIndicator", "_searchGrid", "_clearSearchButton", "_noneSelectionLink" })
+                Assert.Contains(part, baml);
+        }
+
+        [Fact]
+        public void DashboardXactNetPaneHoldsTheTemplatesAndPartsItsControlLooksUp()
+        {
+            // The Control Center dashboard's XactNet pane (110 XactNetCommunications): XactNetDataTemplateSelector takes the
+            // picked box's template from LordeVexTemplatedControl's resources by these keys; its OnApplyTemplate looks up
+            // the list (_smartList) and names the insured, branch and claim columns in it.
+            string baml = Baml(Assembly.Load("Ixrerio.UI.XactNet"), "src/xactnet/xactnetcommunications.baml");
+            foreach (var part in new[] { "InboxTemplate", "OutboxTemplate", "SentItemTemplate", "MessagesTemplate", "PendingUpdatesTemplate",
+                "_smartList", "_insuredColumn", "_branchNumber", "_claimNumber" })
                 Assert.Contains(part, baml);
         }
     }
