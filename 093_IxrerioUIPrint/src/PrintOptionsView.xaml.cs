@@ -71,6 +71,7 @@ namespace Ixrerio.UI.Print
     private void OnShowEditFilter(FilterDlgPresenter pres)
     {
       var view = new FilterDlgView();
+      pres.Initialized(); // makes the dialog's commands, before the window binds to them
       view.Initialize(pres);
       //always set up the Tagfilters props
       // do this because may have selected from filter combo

@@ -277,6 +277,10 @@ namespace Ixrerio.MP.Print.Presenter
             EstReportPresenter.UploadButton = UploadButton;
             EstReportPresenter.PrintOptionsPresenter.SnapshotCommand = new RelayCommand(() => { SaveSnapshot?.Invoke(); });
             EstReportPresenter.PrintOptionsPresenter.SnapshotAllowed = () => AllowSnapshot?.Invoke() ?? false;
+            EstReportPresenter.PrintOptionsPresenter.CCFDChanged += PrintOptionsPresenter_CCFDChanged;
+            // The tab's list is the profile's templates; its own filter keeps the estimate's reports.
+            Model.GetReportItemsForTabs(items => EstReportPresenter.Reports = new ObservableCollection<KeyValuePair<ReportTemplateSelectionItem, string>>(
+                items.Select(item => new KeyValuePair<ReportTemplateSelectionItem, string>(item, item.Desc))));
             return EstReportPresenter;
         }
 
