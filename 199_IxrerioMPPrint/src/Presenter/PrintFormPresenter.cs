@@ -292,6 +292,7 @@ namespace Ixrerio.MP.Print.Presenter
             result.ExportButton = ExportButton;
             result.PrintButton = PrintButton;
             result.UploadButton = UploadButton;
+            Model.GetReportItemsForTabs(items => result.Reports = new ObservableCollection<ReportTemplateSelectionItem>(items));
             return result;
         }
 

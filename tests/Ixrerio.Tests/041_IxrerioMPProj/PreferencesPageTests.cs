@@ -35,7 +35,7 @@ namespace Ixrerio.Tests
         {
             Xm8State state = ProductDatabase.State(_dataPath, "preferences");
             // The install's local data folder (its LocalData setting), where the recycle bin settings the dialog loads live.
-            if (Core.Data.Paths.GetLocalDataPath() == null) Core.Data.Paths.LocalDataPath = Path.Combine(_dataPath, "local");
+            if (Core.Data.Paths.GetLocalDataPath() == null) Core.Data.Paths.LocalDataPath = Path.Combine(Path.GetTempPath(), "Ixrerio.Tests-local");
             // As ControlCenterPresenter.PreferencesPresenter makes it (the window model's UI document of a first start).
             var localPrefService = new LocalPreferenceService(state);
             var model = new DesktopPreferenceDialogModel(false, localPrefService.LoadAllPreferences,

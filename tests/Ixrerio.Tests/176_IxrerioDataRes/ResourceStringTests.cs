@@ -63,7 +63,7 @@ namespace Ixrerio.Tests
         {
             Xm8State state = ProductDatabase.State(_dataPath, "resourcestrings");
             ProjectListTests.InstallProfile(state.CoreTables, 101, "XM");
-            if (Core.Data.Paths.GetLocalDataPath() == null) Core.Data.Paths.LocalDataPath = Path.Combine(_dataPath, "local");
+            if (Core.Data.Paths.GetLocalDataPath() == null) Core.Data.Paths.LocalDataPath = Path.Combine(Path.GetTempPath(), "Ixrerio.Tests-local");
             var localPrefService = new LocalPreferenceService(state);
             var presenter = new DesktopPreferenceDialogPresenter(new DesktopPreferenceDialogModel(false, localPrefService.LoadAllPreferences,
                                                                  localPrefService.SavePrefDefaults, null, state, new JalterelUIDoc()));

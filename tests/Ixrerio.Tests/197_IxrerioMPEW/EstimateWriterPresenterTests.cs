@@ -67,7 +67,7 @@ namespace Ixrerio.Tests
             tables.SetProfile(profile);
             var state = new Xm8State(tables);
             // The recycle bin the save turns on keeps its folder under the local data folder.
-            if (Paths.GetLocalDataPath() == null) Paths.LocalDataPath = _dataPath;
+            if (Paths.GetLocalDataPath() == null) Paths.LocalDataPath = Path.Combine(Path.GetTempPath(), "Ixrerio.Tests-local");
             bool existed;
             Assert.True(state.Xm8Tables.Estimate.AddIfNotExist(profile, name, state.UserCode, out existed));
             var edpl = new EDPL(EstData.CreateNewEst(profile, name, null, state), null);
