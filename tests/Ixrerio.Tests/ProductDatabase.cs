@@ -23,6 +23,8 @@ namespace Ixrerio.Tests
             string databaseFolder = Path.Combine(dataPath, "db");
             Directory.CreateDirectory(databaseFolder);
             Directory.CreateDirectory(Path.Combine(dataPath, "core"));
+            // The data path is set once a run, by the first test: its folder may be gone with that test.
+            Directory.CreateDirectory(Path.Combine(Core.Data.Paths.GetDataPath(), "core"));
             var saved = new Settings(dataPath, false)
             {
                 Driver = DriverEnum.SQLite, Server = databaseFolder, Database = database,
