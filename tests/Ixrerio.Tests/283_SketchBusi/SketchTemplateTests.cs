@@ -1,0 +1,36 @@
+using System.Linq;
+using Sketch.Busi;
+using Sketch.CoreInterface;
+using Sketch.Interface;
+using Sketch.UI.Logic;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    // Sketch.Data.Res's XML templates: a new sketch (AppDocument.CreateNewDoc's default.xml) opens in a workspace,
+    // and the templates DocLoader loads for the room and stair tools give their objects on a level of their own.
+    public class SketchTemplateTests
+    {
+        [Fact]
+        public void NewSketchOpensAndRoomAndStairTemplatesLoad()
+        {
+            var sv = new StateVariables();
+            var appDoc = (AppDocument)new WrapDocModule().CreateUnattachedAppDocument(sv);
+            var wrap = appDoc.GetWrapDoc(appDoc.CreateNewDoc());
+            // As Sketch.UI's Workspace.Open and its pad start the controller: its view takes the sketch's level.
+            var wc = new WorkspaceController(wrap, false, null);
+            wc.PreEngineInit(0);
+            wc.PostEngineInit();
+            var doc = wrap.SktDoc;
+            Assert.Equal(wc.GetCurrentLevel().ID, wc.GetView().LevelID);
+
+            var room = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOM, doc).GetAllRoomsNoSectors().Single();
+            Assert.Equal(4, room.GetWalls().Count());
+
+            // The regular stair, with landing, L, T, U and big U (the stair menu's indices 1-6).
+            var parts = Enumerable.Range(1, 6).Select(i => DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_STAIRS, doc, 0, i)
+                .GetAllLevels().Single().GetStaircases().Count()).ToArray();
+            Assert.Equal(new[] { 1, 3, 3, 4, 3, 3 }, parts);
+        }
+    }
+}
