@@ -31,6 +31,18 @@ namespace Ixrerio.Tests
             var parts = Enumerable.Range(1, 6).Select(i => DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_STAIRS, doc, 0, i)
                 .GetAllLevels().Single().GetStaircases().Count()).ToArray();
             Assert.Equal(new[] { 1, 3, 3, 4, 3, 3 }, parts);
+
+            Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_REF_POINT, doc).AllRecursive<RefPoint>());
+            Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_SNAP_LINE, doc).AllRecursive<SnapLine>());
+            Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_PHOTO, doc).AllRecursive<Photo>());
+        }
+
+        // An old sketch's item code is converted through item_convert.xml: the tree holds no conversions, so a code
+        // gives the empty definition (before, the missing resource threw).
+        [Fact]
+        public void ItemCodeConversionReadsItsTable()
+        {
+            Assert.Equal(string.Empty, ItemDefDepr.GetItemDefByCode("NO_SUCH_CODE").GetCode());
         }
     }
 }
