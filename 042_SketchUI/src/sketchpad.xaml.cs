@@ -62,9 +62,13 @@ namespace Sketch.UI
 			// A read-only workspace disables the whole pad, which blocks its input.
 			this.IsEnabled = !this._wc.ReadOnly;
 
+			// The controller makes its view and edit ops before the engine is picked from the view, and takes its
+			// level after.
+			this._wc.PreEngineInit(0);
 			// The first engine setup always uses the 3D slot, not the 3D-to-2D one. The public
 			// SetEngine overload picks between the two slots.
 			this.SetEngine(0, this._wc.IHost, ref this._engine2D, ref this._engine3D);
+			this._wc.PostEngineInit();
 		}
 		public void ReRender()
 		{

@@ -2,17 +2,19 @@ using System.Linq;
 using Sketch.Busi;
 using Sketch.CoreInterface;
 using Sketch.Interface;
+using Sketch.Sys;
 using Sketch.UI.Logic;
 using Xunit;
 
 namespace Ixrerio.Tests
 {
     // Sketch.Data.Res's XML templates: a new sketch (AppDocument.CreateNewDoc's default.xml) opens in a workspace,
-    // and the templates DocLoader loads for the room and stair tools give their objects on a level of their own.
+    // the room DocLoader loads for the room tool pastes onto its level with four walls, and the stair, reference point,
+    // snap line and photo templates give their objects.
     public class SketchTemplateTests
     {
         [Fact]
-        public void NewSketchOpensAndRoomAndStairTemplatesLoad()
+        public void NewSketchOpensRoomPastesAndTemplatesLoad()
         {
             var sv = new StateVariables();
             var appDoc = (AppDocument)new WrapDocModule().CreateUnattachedAppDocument(sv);
@@ -24,7 +26,11 @@ namespace Ixrerio.Tests
             var doc = wrap.SktDoc;
             Assert.Equal(wc.GetCurrentLevel().ID, wc.GetView().LevelID);
 
-            var room = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOM, doc).GetAllRoomsNoSectors().Single();
+            // The room as PasteOp pastes it where the user clicks (the op's mouse handling measures on screen through
+            // the pad's render engine, which is not here).
+            var paste = new Paste(doc) { PasteDoc = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOM, doc) };
+            Assert.False(paste.PasteFunc(doc, PointD.Origin, wc.GetView(), false, paste.GetPasteObjIDs(), null).IsError());
+            var room = wc.GetCurrentLevel().GetRooms(false).Single();
             Assert.Equal(4, room.GetWalls().Count());
 
             // The regular stair, with landing, L, T, U and big U (the stair menu's indices 1-6).
