@@ -10,7 +10,7 @@ namespace Ixrerio.Tests
 {
     // Sketch.Data.Res's XML templates: a new sketch (AppDocument.CreateNewDoc's default.xml) opens in a workspace,
     // the room DocLoader loads for the room tool pastes onto its level with four walls, and the stair, reference point,
-    // snap line and photo templates give their objects.
+    // snap line, photo and deck templates give their objects.
     public class SketchTemplateTests
     {
         [Fact]
@@ -37,6 +37,10 @@ namespace Ixrerio.Tests
             var parts = Enumerable.Range(1, 6).Select(i => DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_STAIRS, doc, 0, i)
                 .GetAllLevels().Single().GetStaircases().Count()).ToArray();
             Assert.Equal(new[] { 1, 3, 3, 4, 3, 3 }, parts);
+
+            // A template read after others keeps its links (its objects' ids are its own, not the manager's next ones).
+            Assert.Equal(4, DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOM, doc).GetAllRoomsNoSectors().Single().GetWalls().Count());
+            Assert.Equal(4, DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_DECK, doc).GetAllDecks().Single().GetRailingWalls().Count);
 
             Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_REF_POINT, doc).AllRecursive<RefPoint>());
             Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_SNAP_LINE, doc).AllRecursive<SnapLine>());
