@@ -1,0 +1,58 @@
+using System.Linq;
+using Sketch.Busi;
+using Sketch.CoreInterface;
+using Sketch.Interface;
+using Sketch.Sys;
+using Sketch.UI.Logic;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    // Sketch.Data.Res's XML templates: a new sketch (AppDocument.CreateNewDoc's default.xml) opens in a workspace,
+    // the room DocLoader loads for the room tool pastes onto its level with four walls, and the stair, reference point,
+    // snap line, photo and deck templates give their objects.
+    public class SketchTemplateTests
+    {
+        [Fact]
+        public void NewSketchOpensRoomPastesAndTemplatesLoad()
+        {
+            var sv = new StateVariables();
+            var appDoc = (AppDocument)new WrapDocModule().CreateUnattachedAppDocument(sv);
+            var wrap = appDoc.GetWrapDoc(appDoc.CreateNewDoc());
+            // As Sketch.UI's Workspace.Open and its pad start the controller: its view takes the sketch's level.
+            var wc = new WorkspaceController(wrap, false, null);
+            wc.PreEngineInit(0);
+            wc.PostEngineInit();
+            var doc = wrap.SktDoc;
+            Assert.Equal(wc.GetCurrentLevel().ID, wc.GetView().LevelID);
+
+            // The room as PasteOp pastes it where the user clicks (the op's mouse handling measures on screen through
+            // the pad's render engine, which is not here).
+            var paste = new Paste(doc) { PasteDoc = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOM, doc) };
+            Assert.False(paste.PasteFunc(doc, PointD.Origin, wc.GetView(), false, paste.GetPasteObjIDs(), null).IsError());
+            var room = wc.GetCurrentLevel().GetRooms(false).Single();
+            Assert.Equal(4, room.GetWalls().Count());
+
+            // The regular stair, with landing, L, T, U and big U (the stair menu's indices 1-6).
+            var parts = Enumerable.Range(1, 6).Select(i => DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_STAIRS, doc, 0, i)
+                .GetAllLevels().Single().GetStaircases().Count()).ToArray();
+            Assert.Equal(new[] { 1, 3, 3, 4, 3, 3 }, parts);
+
+            // A template read after others keeps its links (its objects' ids are its own, not the manager's next ones).
+            Assert.Equal(4, DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOM, doc).GetAllRoomsNoSectors().Single().GetWalls().Count());
+            Assert.Equal(4, DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_DECK, doc).GetAllDecks().Single().GetRailingWalls().Count);
+
+            Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_REF_POINT, doc).AllRecursive<RefPoint>());
+            Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_SNAP_LINE, doc).AllRecursive<SnapLine>());
+            Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_PHOTO, doc).AllRecursive<Photo>());
+        }
+
+        // An old sketch's item code is converted through item_convert.xml: the tree holds no conversions, so a code
+        // gives the empty definition (before, the missing resource threw).
+        [Fact]
+        public void ItemCodeConversionReadsItsTable()
+        {
+            Assert.Equal(string.Empty, ItemDefDepr.GetItemDefByCode("NO_SUCH_CODE").GetCode());
+        }
+    }
+}
