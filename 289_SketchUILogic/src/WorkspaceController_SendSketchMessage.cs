@@ -418,9 +418,11 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.FAKE_MOUSEMOVE);
                     break;
 
-                case MESSAGE_ID.MSG_ADD_RECTANGLE_ROOM:
+                case MESSAGE_ID.SKE_ROOM:
                 case MESSAGE_ID.MSG_ADD_POLY_ROOM:
-                case MESSAGE_ID.MSG_ADD_STAIR_FLIGHT:
+                case MESSAGE_ID.SKE_STAIRS:
+                case MESSAGE_ID.SKE_ROOF:
+                case MESSAGE_ID.SKE_DECK:
                 case MESSAGE_ID.MSG_PASTE_TO_TYPE_ROOF_WALL:
                 case MESSAGE_ID.MSG_ADD_RECTANGLE_WALL:
                 case MESSAGE_ID.MSG_ADD_CIRCLE_ROOM:
@@ -462,7 +464,7 @@ namespace Sketch.UI.Logic
                                 return false;
                             break;
 
-                        case MESSAGE_ID.MSG_ADD_STAIR_FLIGHT:
+                        case MESSAGE_ID.SKE_STAIRS:
                             // A stair flight with no data, or data[0] == 0, uses the interactive
                             // stair op instead of a paste. data[0] must be an int when present.
                             if ((int)(data != null ? data[0] : 0) == 0)
@@ -473,7 +475,7 @@ namespace Sketch.UI.Logic
                             }
                             break;
 
-                        case MESSAGE_ID.MSG_ADD_RECTANGLE_ROOM:
+                        case MESSAGE_ID.SKE_ROOM:
                             // A positive data[0] asks for the dimensioned-room dialog instead of
                             // freehand placement.
                             if (data != null && data.Count > 0 && (int)data[0] > 0)
