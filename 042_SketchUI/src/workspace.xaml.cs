@@ -133,8 +133,8 @@ namespace Sketch.UI {
 
         /// <summary>
         /// The controller's notifications to its UI. Handled here: redraws, the cursor, the pad's tip
-        /// and scope tool tips, timers, messages and tool-bar refreshes. The dialogs the controller
-        /// asks for (SHOW_*_DLG, SHOW_PROPS, SHOW_VIEW_PROPS, SHOW_TEXT_ED, ...) are not opened yet.
+        /// and scope tool tips, timers, messages and tool-bar refreshes; of the dialogs the controller
+        /// asks for, the view properties and the room dimensions.
         /// </summary>
         private void OnUINotify(object sender, WorkspaceUIEventArgs args)
         {
