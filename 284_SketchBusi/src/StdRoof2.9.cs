@@ -589,9 +589,10 @@ namespace  Sketch.Busi
                       SetHipProperties(false, prop, ref updateFlags, out result);
                   break;
             }
+          case Sketch.CoreEnumerations.RoofType.Gable:
           case Sketch.CoreEnumerations.RoofType.Standing:
             {
-                // A standing roof only goes through the single-ridge handler, and result is kept
+                // A gable or standing roof only goes through the single-ridge handler, and result is kept
                 // whether or not the property was taken.
                 if (SetSingleRidgeProperties(false, prop, dependentProps, ref updateFlags, out result))
                     break;

@@ -9,8 +9,8 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     // Sketch.Data.Res's XML templates: a new sketch (AppDocument.CreateNewDoc's default.xml) opens in a workspace,
-    // the room DocLoader loads for the room tool pastes onto its level with four walls, and the stair, reference point,
-    // snap line, photo and deck templates give their objects.
+    // the room DocLoader loads for the room tool pastes onto its level with four walls, and every other template
+    // DocLoader names gives its objects.
     public class SketchTemplateTests
     {
         [Fact]
@@ -45,6 +45,27 @@ namespace Ixrerio.Tests
             Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_REF_POINT, doc).AllRecursive<RefPoint>());
             Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_SNAP_LINE, doc).AllRecursive<SnapLine>());
             Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_PHOTO, doc).AllRecursive<Photo>());
+
+            // Every other template DocLoader names loads into the level its paste info names, holding its object: the
+            // sector, text/symbol and open room templates, the roof menu's indices 0-11 (the gable roof takes the type the
+            // index names; it threw in StdRoof2.SetProperty, which had no case for Gable), the roof wire frame groups, and
+            // the hexagon menu's bay, box and bow with and without roof.
+            var others = new[] { MESSAGE_ID.SKE_SECTOR, MESSAGE_ID.SKE_TEXT, MESSAGE_ID.SKE_ELLIPSE }.Select(m => (m, 0))
+                .Concat(Enumerable.Range(0, 12).Select(i => (MESSAGE_ID.SKE_ROOF, i)))
+                .Concat(Enumerable.Range(0, 3).Select(i => (MESSAGE_ID.CMD_ROOF_WIREFRAME_GROUP, i)))
+                .Concat(Enumerable.Range(1, 6).Select(i => (MESSAGE_ID.CMD_HEXAGON, i)));
+            foreach (var (msg, index) in others)
+            {
+                var loaded = DocLoader.LoadDefaultObject((uint)msg, doc, 0, index);
+                var level = loaded.GetByID<Level>(loaded.GetPasteInfo().ContainerID);
+                Assert.True(level.AllChildren().Any(), msg + " " + index);
+            }
+            // The text tool takes the text template's first label, the symbol and sector tools its (or rectsect's) first sector.
+            var text = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_TEXT, doc);
+            var textLevel = text.GetByID<Level>(text.GetPasteInfo().ContainerID);
+            Assert.NotNull(textLevel.GetFirstChildOfType<Lbl>());
+            Assert.NotNull(textLevel.GetFirstChildOfExactType<Sector>());
+            Assert.Single(DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOF, doc).GetAllLevels().Single().GetStdRoof2s());
         }
 
         // An old sketch's item code is converted through item_convert.xml: the tree holds no conversions, so a code
