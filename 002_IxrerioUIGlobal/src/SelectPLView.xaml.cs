@@ -33,6 +33,8 @@ namespace Ixrerio.UI.Global
 			_viewModel.ShowInfoWithNoParentEvent += OpenMessageBox;
 			_viewModel.Warning += viewModel_Warning;
 			_viewModel.OpenRequestPLDialog += OpenRequestWindow;
+			// Open, so that OK, Cancel and None (which set it false) close the window.
+			_viewModel.IsViewOpen = true;
 		}
 
 		private void viewModel_Warning(string message, System.Action onComplete)
