@@ -126,6 +126,7 @@ namespace Ixrerio.MP.Print.Presenter
         {
             bool isValuation = EstData.EstimateDoc.Info.ProjType == ProjectType.Valuation;
             var tabs = new ObservableCollection<IPrintPresenter> { GetEstReportPresenter(isValuation, selectedReport) };
+            ReportMacroPresenter reportMacroPresenter = null;
             if (!isValuation && EstData.Xm8State.IsAvailable(AvailableEnum.AdminReports))
             {
                 tabs.Add(GetAdmReportPresenter(true));
@@ -138,10 +139,19 @@ namespace Ixrerio.MP.Print.Presenter
                 }
                 if (!isValuation)
                 {
-                    tabs.Add(GetReportMacroPresenter());
+                    tabs.Add(reportMacroPresenter = GetReportMacroPresenter());
                 }
                 tabs.Add(GetUploadDocPresenter());
             }
+            // One load of the profile's templates lists the estimate-reports tab's (its own filter keeps the estimate's
+            // reports) and the report macros tab's reports.
+            Model.GetReportItemsForTabs(items =>
+            {
+                EstReportPresenter.Reports = new ObservableCollection<KeyValuePair<ReportTemplateSelectionItem, string>>(
+                    items.Select(item => new KeyValuePair<ReportTemplateSelectionItem, string>(item, item.Desc)));
+                if (reportMacroPresenter != null)
+                    reportMacroPresenter.Reports = new ObservableCollection<ReportTemplateSelectionItem>(items);
+            });
             TabPages = tabs;
         }
 
@@ -278,9 +288,6 @@ namespace Ixrerio.MP.Print.Presenter
             EstReportPresenter.PrintOptionsPresenter.SnapshotCommand = new RelayCommand(() => { SaveSnapshot?.Invoke(); });
             EstReportPresenter.PrintOptionsPresenter.SnapshotAllowed = () => AllowSnapshot?.Invoke() ?? false;
             EstReportPresenter.PrintOptionsPresenter.CCFDChanged += PrintOptionsPresenter_CCFDChanged;
-            // The tab's list is the profile's templates; its own filter keeps the estimate's reports.
-            Model.GetReportItemsForTabs(items => EstReportPresenter.Reports = new ObservableCollection<KeyValuePair<ReportTemplateSelectionItem, string>>(
-                items.Select(item => new KeyValuePair<ReportTemplateSelectionItem, string>(item, item.Desc))));
             return EstReportPresenter;
         }
 
@@ -292,7 +299,6 @@ namespace Ixrerio.MP.Print.Presenter
             result.ExportButton = ExportButton;
             result.PrintButton = PrintButton;
             result.UploadButton = UploadButton;
-            Model.GetReportItemsForTabs(items => result.Reports = new ObservableCollection<ReportTemplateSelectionItem>(items));
             return result;
         }
 
