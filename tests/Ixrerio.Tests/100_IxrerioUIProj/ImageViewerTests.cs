@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Input;
@@ -22,13 +20,13 @@ namespace Ixrerio.Tests
         [Fact]
         public void TheFolderTreeBindsThePresentersFoldersAndFolderCommands()
         {
-            XDocument tree = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "100_IxrerioUIProj", "src", "FolderTreeView.xaml"));
+            XDocument tree = EstimateWriterPagesTests.Page("100_IxrerioUIProj", "FolderTreeView.xaml");
             // The tree's rows, and each row's Add/Edit/Delete buttons (their commands are the tree's DataContext's).
             IEnumerable<XAttribute> bindings = tree.Descendants().Where(e => e.Name.LocalName == "RadTreeView").Select(e => e.Attribute("ItemsSource"))
                 .Concat(tree.Descendants().Where(e => e.Name.LocalName == "RadButton").Select(e => e.Attribute("Command")));
             foreach (XAttribute binding in bindings)
             {
-                string member = binding.Value.Substring("{Binding ".Length).Split(',', '}')[0].Replace("DataContext.", "").Trim();
+                string member = EstimateWriterPagesTests.BoundMember(binding).Replace("DataContext.", "");
                 PropertyInfo property = typeof(ImageViewerControlPresenter).GetProperty(member);
                 Assert.True(property != null, binding.Parent.Name.LocalName + "." + binding.Name + " binds " + binding.Value);
                 Assert.True(typeof(ICommand).IsAssignableFrom(property.PropertyType) || typeof(IEnumerable<Folder>).IsAssignableFrom(property.PropertyType), member);

@@ -60,13 +60,13 @@ namespace Ixrerio.Tests
             return _presenter = new EstimateWriterPresenter(new EstimateWriterModel(edpl, null, false), -1);
         }
 
-        private static XDocument Page(string part, string file)
+        internal static XDocument Page(string part, string file)
         {
             return XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", part, "src", file));
         }
 
         /// <summary>The member a "{Binding Member...}" attribute names.</summary>
-        private static string BoundMember(XAttribute attribute)
+        internal static string BoundMember(XAttribute attribute)
         {
             return attribute.Value.Substring("{Binding ".Length).Split(',', '}')[0].Trim();
         }

@@ -13,17 +13,22 @@ namespace Ixrerio.Tests
     // DocLoader names gives its objects.
     public class SketchTemplateTests
     {
+        /// <summary>A new sketch in its workspace, the controller started as Sketch.UI's Workspace.Open and its pad start it.</summary>
+        internal static WorkspaceController NewSketch()
+        {
+            var appDoc = (AppDocument)new WrapDocModule().CreateUnattachedAppDocument(new StateVariables());
+            var wc = new WorkspaceController(appDoc.GetWrapDoc(appDoc.CreateNewDoc()), false, null);
+            wc.PreEngineInit(0);
+            wc.PostEngineInit();
+            return wc;
+        }
+
         [Fact]
         public void NewSketchOpensRoomPastesAndTemplatesLoad()
         {
-            var sv = new StateVariables();
-            var appDoc = (AppDocument)new WrapDocModule().CreateUnattachedAppDocument(sv);
-            var wrap = appDoc.GetWrapDoc(appDoc.CreateNewDoc());
-            // As Sketch.UI's Workspace.Open and its pad start the controller: its view takes the sketch's level.
-            var wc = new WorkspaceController(wrap, false, null);
-            wc.PreEngineInit(0);
-            wc.PostEngineInit();
-            var doc = wrap.SktDoc;
+            // The controller's view takes the sketch's level.
+            var wc = NewSketch();
+            var doc = wc.SktDoc;
             Assert.Equal(wc.GetCurrentLevel().ID, wc.GetView().LevelID);
 
             // The room as PasteOp pastes it where the user clicks (the op's mouse handling measures on screen through

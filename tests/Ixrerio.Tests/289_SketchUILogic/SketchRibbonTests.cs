@@ -17,11 +17,7 @@ namespace Ixrerio.Tests
         [Fact]
         public void StructureButtonsStartTheirOps()
         {
-            var sv = new StateVariables();
-            var appDoc = (AppDocument)new WrapDocModule().CreateUnattachedAppDocument(sv);
-            var wc = new WorkspaceController(appDoc.GetWrapDoc(appDoc.CreateNewDoc()), false, null);
-            wc.PreEngineInit(0);
-            wc.PostEngineInit();
+            var wc = SketchTemplateTests.NewSketch();
             var asked = new List<WorkspaceUIEventArgs>();
             wc.UINotify += (s, e) => asked.Add(e);
 
