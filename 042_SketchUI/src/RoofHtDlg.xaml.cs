@@ -51,6 +51,7 @@ namespace Sketch.UI {
                 new Binding("RightHeight") { Source = this, Mode = BindingMode.TwoWay });
             _ridgeHtSpn.SetBinding(Core.UI.Extended.XactUnitUpDown.ValueProperty,
                 new Binding("MaxRidgeHeight") { Source = this, Mode = BindingMode.TwoWay });
+            Closed += Close_handle;
         }
 
         #region Skipping for being called inadvertently by dynamic value propagation.
@@ -122,7 +123,7 @@ namespace Sketch.UI {
             LoadData();
         }
 
-        void Close_handle(object sender, WindowClosedEventArgs args) {
+        void Close_handle(object sender, EventArgs args) {
             // Commits the adjustment when OK was pressed and discards it otherwise, including when
             // the window is closed without either button.
             _wc.CommitAdjustRoofHeight(oked, _objPath);

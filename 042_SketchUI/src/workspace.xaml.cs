@@ -134,7 +134,7 @@ namespace Sketch.UI {
         /// <summary>
         /// The controller's notifications to its UI. Handled here: redraws, the cursor, the pad's tip
         /// and scope tool tips, timers, messages and tool-bar refreshes; of the dialogs the controller
-        /// asks for, the view properties and the room dimensions.
+        /// asks for, the view properties, the room dimensions, the roof heights and the custom roof.
         /// </summary>
         private void OnUINotify(object sender, WorkspaceUIEventArgs args)
         {
@@ -206,6 +206,30 @@ namespace Sketch.UI {
                     {
                         var dlg = new DimensioningDlg();
                         dlg.Initialize(WC, WC.DocPrefs);
+                        dlg.Owner = Window.GetWindow(this);
+                        dlg.ShowDialog();
+                    }
+                    break;
+                // The roof dialogs work on the selected roof. The roof-height dialog takes the roof's id as its path (the
+                // controller finds the roof by the path's last id) and the heights AdjustRoofHeight hands back (the
+                // eaves, and the highest of them and the ridges).
+                case UINotification.SHOW_ROOF_HT_DLG:
+                    if (WC.GetLastSelectedObject() is StdRoof2 htRoof)
+                    {
+                        double left = htRoof.GetEaveHeight(Roof2.Side.A), right = htRoof.GetEaveHeight(Roof2.Side.B);
+                        var dlg = new RoofHtDlg();
+                        dlg.Initialize(WC, new IDs((long)htRoof.ID), left, right,
+                            Enumerable.Range(0, htRoof.RidgeCount).Select(htRoof.GetRidgeHeight).Concat(new[] { left, right }).Max());
+                        dlg.Owner = Window.GetWindow(this);
+                        dlg.ShowDialog();
+                    }
+                    break;
+                case UINotification.SHOW_CUSTOM_ROOF_DLG:
+                    if (WC.GetLastSelectedObject() is StdRoof2 customRoof)
+                    {
+                        var dlg = new CustomRoofDlg();
+                        dlg.Initialize(new CustomRoofDlgPresenter(new Sketch.MP.Model.CustomRoofDlgModel(customRoof)), customRoof,
+                            WC.IHost);
                         dlg.Owner = Window.GetWindow(this);
                         dlg.ShowDialog();
                     }

@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using Sketch.Busi;
 using Sketch.CoreInterface;
 using Sketch.Interface;
+using Sketch.MP.Model;
+using Sketch.MP.Presenter;
 using Sketch.Sys;
 using Sketch.UI.Logic;
 using Xunit;
@@ -36,6 +39,32 @@ namespace Ixrerio.Tests
             wc.CurrentEditOpKeyDown(new UIInfo(), MESSAGE_ID.MESSAGE_ID_F9);
             Assert.Contains(asked, e => e.Notification == UINotification.CHANGE_TOOLBAR_SELECT
                 && e.Flags == UIUpdateFlags.STAIR_TBAR && (int)e.Data == 2);
+        }
+
+        // The custom-roof request (the roof menu's Custom) with a roof selected asks for its dialog; Workspace.OnUINotify
+        // (WPF, not run here) opens CustomRoofDlg over a CustomRoofDlgPresenter of the controller's last selected roof.
+        // The roof is pasted as SketchTemplateTests pastes the room; the controller selects only with the pad's render
+        // engine set (the pad's is WPF's Rend2D; the GDI+ 2D engine stands in).
+        [Fact]
+        public void CustomRoofRequestReachesItsPresenterWithTheSelectedRoof()
+        {
+            var wc = SketchTemplateTests.NewSketch();
+            var doc = wc.SktDoc;
+            var paste = new Paste(doc) { PasteDoc = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOF, doc) };
+            Assert.False(paste.PasteFunc(doc, PointD.Origin, wc.GetView(), false, paste.GetPasteObjIDs(), null).IsError());
+            var roof = wc.GetCurrentLevel().GetStdRoof2s().Single();
+            roof.SetHipEndSlope(Roof2.Side.HipC, 6.0);
+            wc.Engine = new Sketch.Busi.Render2D.Rend2dWin();
+            wc.SelectObj(roof);
+            CustomRoofDlgPresenter presenter = null;
+            wc.UINotify += (s, e) =>
+            {
+                if (e.Notification == UINotification.SHOW_CUSTOM_ROOF_DLG && wc.GetLastSelectedObject() is StdRoof2 selected)
+                    presenter = new CustomRoofDlgPresenter(new CustomRoofDlgModel(selected));
+            };
+
+            Assert.True(wc.SendSketchMessage(MESSAGE_ID.SKE_CUSTOM_ROOF_DLG, null));
+            Assert.Equal(6.0, presenter.HipSlope1);
         }
     }
 }
