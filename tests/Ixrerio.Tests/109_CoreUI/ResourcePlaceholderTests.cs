@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Resources;
 using Core.Sys.Drawing;
 using Core.UI;
+using Ixrerio.MP.ProjCalcFormula;
 using Ixrerio.MP.VelmeRo.ViewModels;
 using Ixrerio.MP.XactNet.InterfaceModel;
 using Ixrerio.MP.XactNet.ViewModels;
@@ -33,9 +34,11 @@ namespace Ixrerio.Tests
         }
 
         // UIWindowBase's constructor sets the window icon from /Core.UI;component/Resources/xm.ico (xr.ico, and the xp
-        // forms); WPF finds a pack URI's path, lower-cased, among the assembly's Core.UI.g.resources.
+        // forms), and the formula screens' controllers (067) show the images their constants name from the same
+        // Resources folder (FormulaBusinessController.GetImageString); WPF finds a pack URI's path, lower-cased, among
+        // the assembly's Core.UI.g.resources.
         [Fact]
-        public void WindowIconsAreAmongCoreUIResources()
+        public void WindowIconsAndFormulaImagesAreAmongCoreUIResources()
         {
             var assembly = typeof(UIWindowBase).Assembly;
             using (var reader = new ResourceReader(assembly.GetManifestResourceStream("Core.UI.g.resources")))
@@ -46,6 +49,12 @@ namespace Ixrerio.Tests
                 Assert.Contains("resources/xmxp.ico", keys);
                 Assert.Contains("resources/xr.ico", keys);
                 Assert.Contains("resources/xrxp.ico", keys);
+                var images = typeof(FormulaBusinessController<>).Assembly.GetTypes()
+                    .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    .Where(f => f.IsLiteral).Select(f => f.GetRawConstantValue() as string)
+                    .Where(n => n != null && n.EndsWith(".png", StringComparison.OrdinalIgnoreCase)).ToList();
+                Assert.NotEmpty(images);
+                Assert.All(images, n => Assert.Contains("resources/" + n.ToLowerInvariant(), keys));
             }
         }
 
