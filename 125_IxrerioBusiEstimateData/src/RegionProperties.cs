@@ -62,10 +62,11 @@ namespace Ixrerio.Busi.EstimateData
         }
 
         /// <summary>
-        /// Stores one region (its doc saved compressed) into the stored profile (isSystem) or user region
-        /// settings and hands onComplete whether the settings were written. The region replaces, in place, the
-        /// stored one with the same Created time (kept through a rename; a region without one is matched on
-        /// Name), else it is added. Named by Ixrerio.MP.Proj's region properties page; it answers at once.
+        /// Stores the doc given (saved compressed) as the stored profile (isSystem) or user region settings and hands
+        /// onComplete whether the settings were written. A whole region settings container (the region lists' delete,
+        /// the region settings window) replaces the stored one; one region (Ixrerio.MP.Proj's region properties page)
+        /// replaces, in place, the stored one with the same Created time (kept through a rename; a region without one
+        /// is matched on Name), else it is added. It answers at once.
         /// </summary>
         public static void AddOrUpdateRegionSettingsAsync([NotNull] IXm8State xm8State, [NotNull] byte[] regionDoc, bool isSystem,
             [NotNull] System.Action<bool> onComplete)
@@ -76,7 +77,14 @@ namespace Ixrerio.Busi.EstimateData
                 onComplete(false);
                 return;
             }
-            RegionSettingsContainerDoc container = GetRegionSettingsContainerDoc(xm8State, isSystem);
+            RegionSettingsContainerDoc container = new RegionSettingsContainerDoc();
+            if (doc.DocTag == container.DocTag)
+            {
+                container.CloneReferenceFrom(doc);
+                onComplete(AddOrUpdateRegionSettings(xm8State, container, isSystem));
+                return;
+            }
+            container = GetRegionSettingsContainerDoc(xm8State, isSystem);
             RegionSettingsDoc match = Find(container,
                 stored => doc.Created != default(System.DateTime) ? stored.Created == doc.Created : stored.Name == doc.Name);
             if (match != null)
@@ -88,9 +96,31 @@ namespace Ixrerio.Busi.EstimateData
             {
                 container.Add(doc);
             }
-            onComplete(isSystem
+            onComplete(AddOrUpdateRegionSettings(xm8State, container, isSystem));
+        }
+
+        // Named by Ixrerio.UI.Setup's region settings window, like the asynchronous forms above; each reads or writes
+        // the stored profile (isSystem) or user settings.
+
+        /// <summary>The stored region of the given name (matched on Name); null when there is none.</summary>
+        public static RegionSettingsDoc GetRegionSettingsDoc([NotNull] IXm8State xm8State, [NotNull] string regionName, bool isSystem)
+        {
+            return Find(GetRegionSettingsContainerDoc(xm8State, isSystem), doc => doc.Name == regionName);
+        }
+
+        /// <summary>The sketch options of the stored region of the given name; null when there is none.</summary>
+        public static SketchOptionsDoc GetSketchOptionsDoc([NotNull] IXm8State xm8State, [NotNull] string regionName, bool isSystem)
+        {
+            RegionSettingsDoc doc = GetRegionSettingsDoc(xm8State, regionName, isSystem);
+            return doc == null ? null : doc.SketchOptionsDoc;
+        }
+
+        /// <summary>Stores the region settings as the profile's (isSystem) or the user's; true when they were written.</summary>
+        public static bool AddOrUpdateRegionSettings([NotNull] IXm8State xm8State, [NotNull] RegionSettingsContainerDoc container, bool isSystem)
+        {
+            return isSystem
                 ? xm8State.Xm8Tables.ProfileData.AddOrUpdate(null, ProfileDataTypes.RegionSettings, container)
-                : xm8State.Xm8Tables.UserProfileData.AddOrUpdate(null, xm8State.UserCode, UserProfileDataType.RegionSettings, container));
+                : xm8State.Xm8Tables.UserProfileData.AddOrUpdate(null, xm8State.UserCode, UserProfileDataType.RegionSettings, container);
         }
 
         /// <summary>Hands onComplete the default region, or a new default region made from the sketch options.</summary>
@@ -180,7 +210,7 @@ namespace Ixrerio.Busi.EstimateData
         }
 
         // Modelled on Ixrerio.Busi.DataTransfer's LocalPreferenceService.GetRegionSettingsContainerDoc.
-        private static RegionSettingsContainerDoc GetRegionSettingsContainerDoc([NotNull] IXm8State xm8State, bool isSystem)
+        public static RegionSettingsContainerDoc GetRegionSettingsContainerDoc([NotNull] IXm8State xm8State, bool isSystem)
         {
             XactDoc doc;
             RegionSettingsContainerDoc container = new RegionSettingsContainerDoc();
@@ -194,10 +224,7 @@ namespace Ixrerio.Busi.EstimateData
             else
             {
                 container.Add(CreateNewDefaultRegionSettings(xm8State, isSystem));
-                if (isSystem)
-                    xm8State.Xm8Tables.ProfileData.AddOrUpdate(null, ProfileDataTypes.RegionSettings, container);
-                else
-                    xm8State.Xm8Tables.UserProfileData.AddOrUpdate(null, xm8State.UserCode, UserProfileDataType.RegionSettings, container);
+                AddOrUpdateRegionSettings(xm8State, container, isSystem);
             }
             return container;
         }

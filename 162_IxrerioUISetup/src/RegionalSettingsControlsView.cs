@@ -279,7 +279,7 @@ namespace Ixrerio.UI.Setup
             byte[] wrap;
             // The container is serialized first and the bytes go to the store; a failed
             // serialization stops before anything is written.
-            if (!prefContainerDoc.Save(out wrap))
+            if (!XactDoc.Save(prefContainerDoc, out wrap))
             {
                 onComplete.RunAction(false, modified);
                 return;
@@ -310,7 +310,7 @@ namespace Ixrerio.UI.Setup
                 byte[] wrap;
                 // The container is serialized before the default region is added, so the bytes
                 // sent to the store do not include the new region.
-                if (regionSettingsDoc == null || !_rsPresenter.RegionSettingsContainerDoc.Save(out wrap))
+                if (regionSettingsDoc == null || !XactDoc.Save(_rsPresenter.RegionSettingsContainerDoc, out wrap))
                 {
                     onComplete.RunAction();
                     return;
@@ -334,7 +334,7 @@ namespace Ixrerio.UI.Setup
             // container serializes.
             _rsPresenter.RegionSettingsContainerDoc.Remove(_rsPresenter.RcNewRegion);
             byte[] wrap;
-            if (!_rsPresenter.RegionSettingsContainerDoc.Save(out wrap))
+            if (!XactDoc.Save(_rsPresenter.RegionSettingsContainerDoc, out wrap))
             {
                 onComplete.RunAction();
                 return;

@@ -133,7 +133,6 @@ namespace Ixrerio.UI.Setup
         private void OpenRegionWindow(string regionName, RegionalSettingsOpenMode openMode)
         {
             _lastRegionSelected = regionName;
-#if false // 162 leaves RegionalSettingsControlsView out (written against another version of RegionProperties).
             Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction.RegionalSettingsModel model = new Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction.RegionalSettingsModel(_presenter.State, false, _presenter.IsSystem, _presenter.RegionSettingsContainerDoc);
             model.RegionName = (openMode == RegionalSettingsOpenMode.Add) ? 
                 Ixrerio.Data.Res.RS.NEW_REGION : regionName;
@@ -143,10 +142,8 @@ namespace Ixrerio.UI.Setup
             view.RegionWindowClosed += RegionPropertiesWindowClosed;
             view.SetOwner(this);
             view.Show();
-#endif
         }
 
-#if false // RegionalSettingsControlsView (above).
         private void RegionPropertiesWindowClosed(object obj, System.EventArgs e)
         {
             _presenter.FillSL();
@@ -176,7 +173,6 @@ namespace Ixrerio.UI.Setup
                 }
             }
         }
-#endif
 
         /// <summary>
         /// InitializeComponent

@@ -66,15 +66,13 @@ namespace Ixrerio.UI.ControlCenter.MenuViews.Preferences.Sketch
         private void OpenRegionalWindow(Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction.RegionalSettingsPresenter presenter, Ixrerio.MP.Proj.Model.RegionalSettingsOpenMode mode)
         {
             // The window is dimmed while the modal regional settings dialog is open.
-#if false // 162 leaves RegionalSettingsControlsView out.
             UIWindowBase.ApplyAndRemoveOpacity(this, () =>
             {
                 var rsw = new RegionalSettingsControlsView();
-                rsw.Initialize(presenter, mode);
+                rsw.Initialize(presenter, (RegionalSettingsOpenMode)mode);
                 rsw.SetOwner(this);
                 rsw.ShowDialog();
             });
-#endif
         }
     }
 }
