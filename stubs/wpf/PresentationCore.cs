@@ -72,6 +72,12 @@ namespace System.Windows
     }
 
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
+
+    // The type of 227's PriceListManager.Parent (the window App hands the Control Center's price-list manager): with it
+    // the manager loads under Mono.
+    public class UIElement : Media.Visual
+    {
+    }
 }
 
 namespace System.Windows.Input

@@ -75,7 +75,7 @@ namespace Ixrerio.Tests
         /// The page's bindings to its DataContext: each names a public member of the presenter; the commands its links
         /// bind, by name.
         /// </summary>
-        private static Dictionary<string, ICommand> BoundCommands(XDocument page, object dataContext)
+        internal static Dictionary<string, ICommand> BoundCommands(XDocument page, object dataContext)
         {
             Type type = dataContext.GetType();
             var commands = new Dictionary<string, ICommand>();
