@@ -38,7 +38,6 @@ namespace DataMigrationTool.Model
         private readonly HashSet<string> _projectsBeingArchived = new HashSet<string>();
         public Action<string> ProjectRemoved;
         private string _clientId;
-        private List<string> _profiles;
         private Dictionary<string, List<FileInfo>> _projectsWithXssNotUploaded = new Dictionary<string, List<FileInfo>>();
         private string _signatureBase;
 
@@ -550,24 +549,6 @@ namespace DataMigrationTool.Model
             }
         }
 
-        private List<string> GetProfiles(IXm8State xm8State)
-        {
-            if (_profiles == null)
-            {
-                _profiles = new List<string>();
-                xm8State.CoreTables.Profile.GetRecs(Core.Data.ApplicationEnum.Core, false, out var profilesTable);
-                profilesTable.ForEach(item =>
-                {
-                    if (!_profiles.Contains(item.Code))
-                    {
-                        _profiles.Add(item.Code);
-                    }
-                });
-            }
-
-            return _profiles;
-        }
-
         private async Task<bool> UploadProject(MigrationRow currentMigrationRow, MigrationDestination destination)
         {
             bool returnResult = false;
@@ -590,25 +571,19 @@ namespace DataMigrationTool.Model
                         // upload from repeating the wait.
                         if (!currentMigrationRow.XssFinished && _projectsWithXssNotUploaded.ContainsKey(currentMigrationRow.Guid))
                         {
-#if false // Another version's EstData XSS upload: a static GetValidProfiles hook, InitXSSCache(ref bool, bool, bool) and WaitForXSSUploads(timeout) returning whether it finished; 125's EstData holds none of these (its InitXSSCache takes out dataUpdated, its WaitForXSSUploads a callback). The attachments are not sent first.
-                            bool suppressPriceList = false;
                             var estData = new EstData(Xm8State28);
                             if (estData.EstimateDoc.Load(bytes, true))
                             {
-                                // GetValidProfiles is a static hook, set only for this
-                                // initialisation and cleared afterwards; holding the DB lock keeps
-                                // other callers from seeing it set.
-                                EstData.GetValidProfiles = () => GetProfiles(Xm8State28);
-                                estData.InitXSSCache(ref suppressPriceList, true, true);
+                                estData.InitXSSCache(out _, true);
                             }
 
-                            if (!estData.WaitForXSSUploads(XssHelper.GetTimeout(currentMigrationRow)))
+                            // The callback runs on a pool thread once the cache's uploads are done.
+                            var uploaded = new ManualResetEventSlim();
+                            estData.WaitForXSSUploads(uploaded.Set);
+                            if (!uploaded.Wait(XssHelper.GetTimeout(currentMigrationRow)))
                             {
                                 XssHelper.ArchiveFailedXssAttachments(estData.EstimateDoc);
                             }
-
-                            EstData.GetValidProfiles = null;
-#endif
                             currentMigrationRow.XssFinished = true;
                         }
                     }

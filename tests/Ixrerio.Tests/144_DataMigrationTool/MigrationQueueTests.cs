@@ -1,16 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using Core.Data;
+using Core.Db.Database;
 using Core.Sys;
 using DataMigrationTool.Data;
 using DataMigrationTool.Model;
 using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.XssCache;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
+using Ixrerio.MP.ControlCenter.Data;
 using Ixrerio.MP.Proj.Data;
 using Shared.IoC;
 using Shared.Networking.Bridge;
@@ -28,7 +33,8 @@ namespace Ixrerio.Tests
     /// not copied across: only what the cloud hands back for it is written into the 29 database, and before the upload
     /// (signed with the 28 keycode, which the 28 database lacks) the queue reads the project's document from the 28
     /// database, which holds none here, its compressed save being refused by the licence check. The tool takes it for a
-    /// project not found; with the queue empty its loop ends, as the program's does, and the projects are marked done.
+    /// project not found; with the queue empty its loop ends, as the program's does, and the projects are marked done. A
+    /// project's attachments not uploaded are sent before it, and archived as failed when the upload does not finish.
     /// </summary>
     public class MigrationQueueTests : IDisposable
     {
@@ -67,7 +73,7 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
-        public void AProjectWhoseDocumentThe28DatabaseCannotGiveIsTakenAsNotFoundAndNothingReachesThe29Database()
+        public void AProjectsAttachmentsNotUploadedInTimeAreArchivedAndAProjectWhoseDocumentThe28DatabaseCannotGiveIsTakenAsNotFound()
         {
             // The installs: 28's data beside its Common folder, 29's data with its shared tables in its own database.
             string data28 = Path.Combine(_work, "28", "Data"), data29 = Path.Combine(_work, "29", "Data");
@@ -87,6 +93,17 @@ namespace Ixrerio.Tests
             string reason;
             ApplicationData.SetApplicationInfo(ApplicationEnum.DataMigrationTool, Environment.MachineName, out reason);
             QueueAndProcess();
+        }
+
+        /// <summary>A project of the user's in progress in the 28 database, edited today.</summary>
+        private static EstData ProjectInProgress(IXm8State state28, string name, string guid)
+        {
+            EstData project = EstData.CreateNewEst("XM", name, null, state28);
+            project.Info.ProjectGUID = guid;
+            project.Info.User = "ADMIN";
+            project.Info.Status = ProjectStatus.InProgress;
+            project.Info.DateTimeLastModified = new XWDateTime(true);
+            return project;
         }
 
         private static void DropDeviceSettings()
@@ -112,22 +129,53 @@ namespace Ixrerio.Tests
             Assert.Equal("device-1", IoCContainer.Instance.Resolve<INetworkFactory>().Configuration.CommonHeaders.DeviceId);
             IXm8State state29 = DbConnect.Xm8State29;
 
-            // The user's project in progress in the 28 database, edited today: the tool sends it to the local database.
             IXm8State state28 = DbConnect.Xm8State28;
+            // A project whose document the 28 database gives back (under the 28 data path, where its documents stand): a
+            // zip of its XACTDOC.XML, packed by .NET's zip writer, with a photo attached. The photo is not uploaded: the
+            // 28 XSS cache holds it beside its cache id, as XssHelper finds it, and the client cache holds it waiting for
+            // the storage server, which is not here.
+            string guid2 = Guid.NewGuid().ToString();
+            EstData project2 = ProjectInProgress(state28, "SMITH-2", guid2);
+            DbConnect.SetDataPathTo28();
+            Assert.True(state28.Xm8Tables.Estimate.Add(state28, project2.EstimateDoc));
+            byte[] xml;
+            project2.GetDOM().Write(out xml, false, true);
+            xml = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(xml).Replace("</XACTDOC>", "<ATTACHED_DOCS><ATTACHED_DOC filename=\"Roof.jpg\" extFile_doc=\"EXT1\"/></ATTACHED_DOCS><EXT_FILES><EXT_FILE id=\"EXT1\" xssFilename=\"photo.jpg\"/></EXT_FILES></XACTDOC>"));
+            var zip = new MemoryStream();
+            using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+            using (Stream entry = archive.CreateEntry("XACTDOC.XML").Open())
+                entry.Write(xml, 0, xml.Length);
+            var estimates = (Table)state28.Xm8Tables.Estimate;
+            Assert.Equal(1, estimates.Update(new[] { new ColumnValue(estimates.Layout.BlobColumns().Single(), zip.ToArray()) }, null));
+            Ixrerio.App.Helper.DbConnect28.SetDataPathTo29();
+            string xss28 = Path.Combine(Paths.DataXM8DataPath, "XssCache", "XM_Ixrerio", guid2.Substring(0, 8));
+            Directory.CreateDirectory(xss28);
+            File.WriteAllText(Path.Combine(xss28, "photo.jpg"), "jpeg bytes");
+            File.WriteAllText(Path.Combine(xss28, "photo.jpg.xml"), "<CacheID ProfileCode=\"XM\" Guid=\"" + guid2 + "\"/>");
+            XssCacheBase.BaseUrl = "http://127.0.0.1:9/";
+            XssClientCache.BasePath = Path.Combine(_work, "XssClientCache");
+            using (IXssCache cache = EstData.MakeXSSCache(state28, "XM", guid2))
+                Assert.True(cache.PutStream("photo.jpg", new MemoryStream(Encoding.ASCII.GetBytes("jpeg bytes"))));
+
+            // The user's project in progress in the 28 database, edited today: the tool sends it to the local database.
             string guid = Guid.NewGuid().ToString();
-            EstData project = EstData.CreateNewEst("XM", "SMITH-1", null, state28);
-            project.Info.ProjectGUID = guid;
-            project.Info.User = "ADMIN";
-            project.Info.Status = ProjectStatus.InProgress;
-            project.Info.DateTimeLastModified = new XWDateTime(true);
+            EstData project = ProjectInProgress(state28, "SMITH-1", guid);
             Assert.True(state28.Xm8Tables.Estimate.Add(state28, project.EstimateDoc));
 
             // As App.RunTrickler does: the 28 projects are queued, and the queue starts processing.
             MainModel.Instance.AutoAssignProjectsToInstance(parameters.Profiles);
-            Assert.Equal(new[] { Tuple.Create(guid, MigrationDestination.Migration) }, EstimateQueueModel.Instance.GetListOfItemsInEstimateQueue());
+            Assert.Equal(new[] { Tuple.Create(guid, MigrationDestination.Migration), Tuple.Create(guid2, MigrationDestination.Migration) }.OrderBy(t => t.Item1), EstimateQueueModel.Instance.GetListOfItemsInEstimateQueue().OrderBy(t => t.Item1));
 
-            // The pass takes the right to migrate and reads the project's document from the 28 database, which holds none
-            // (its compressed save was refused by the licence check, which stays in force), so the upload and its keycode
+            // SMITH-2's attachments are sent before it: the upload does not finish in XssHelper.GetTimeout's minute, so
+            // the photo is archived as failed, under the attached document's name, and the row is marked XssFinished.
+            // The project's own upload then waits for the 28 keycode; the user archives it from the queue page.
+            MigrationRow row2 = AllEstimateTableProjectsModel.Instance.GetMigrationRow(guid2);
+            Assert.True(SpinWait.SpinUntil(() => row2.XssFinished, 120000), "the attachments were not sent");
+            Assert.Equal("jpeg bytes", File.ReadAllText(Path.Combine(MigFile.ArchiveProjectAttachmentsFolderPath, "XM", "SMITH-2", "Roof.jpg")));
+            EstimateQueueModel.Instance.ArchiveProjectsImmediately(new[] { guid2 });
+
+            // SMITH-1's pass takes the right to migrate and reads the project's document from the 28 database, which holds
+            // none (its compressed save was refused by the licence check, which stays in force), so the upload and its keycode
             // are never reached: the tool takes the project for one not found. With the queue empty the loop ends, the
             // projects are marked done and, the user data backed up too, the 29 database gets the notification that the
             // migration has finished (the queue and the backup each post it on finding the other done: twice if they end
@@ -138,8 +186,7 @@ namespace Ixrerio.Tests
             Assert.Equal("", File.ReadAllText(MigFile.EstimateQueueFilePath));
             // The history records it as not loaded, and, as after every project done, it is deleted from the 28 database;
             // nothing reached the 29 one.
-            string done = File.ReadAllLines(MigFile.HistoryFilePath).Last();
-            Assert.StartsWith(guid + "|", done);
+            string done = File.ReadAllLines(MigFile.HistoryFilePath).Single(line => line.StartsWith(guid + "|"));
             Assert.EndsWith("|" + (int)MigrationDestination.EstimateNotFound, done);
             EstimateRecord rec;
             Assert.False(state28.Xm8Tables.Estimate.Get("XM", "SMITH-1", out rec));
