@@ -38,6 +38,7 @@ namespace DataMigrationTool.Model
         private readonly HashSet<string> _projectsBeingArchived = new HashSet<string>();
         public Action<string> ProjectRemoved;
         private string _clientId;
+        private List<string> _profiles;
         private Dictionary<string, List<FileInfo>> _projectsWithXssNotUploaded = new Dictionary<string, List<FileInfo>>();
         private string _signatureBase;
 
@@ -547,6 +548,24 @@ namespace DataMigrationTool.Model
                         break;
                 }
             }
+        }
+
+        private List<string> GetProfiles(IXm8State xm8State)
+        {
+            if (_profiles == null)
+            {
+                _profiles = new List<string>();
+                xm8State.CoreTables.Profile.GetRecs(Core.Data.ApplicationEnum.Core, false, out var profilesTable);
+                profilesTable.ForEach(item =>
+                {
+                    if (!_profiles.Contains(item.Code))
+                    {
+                        _profiles.Add(item.Code);
+                    }
+                });
+            }
+
+            return _profiles;
         }
 
         private async Task<bool> UploadProject(MigrationRow currentMigrationRow, MigrationDestination destination)
