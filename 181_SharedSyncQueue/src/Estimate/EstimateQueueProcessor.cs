@@ -97,6 +97,10 @@ namespace Shared.SyncQueue.Estimate
 				}
 			}
 
+			// The run has ended, a failed one too (as 262's processor says it): the field app's local list clears the
+			// project's upload mark on it.
+			_messenger.PublishAsync(new ProjectEndedMessage(this, new Ixrerio.Interface.ITables.EstimateKeyPlus(item.InstanceId, null, null, item.Identifier)));
+
 			// Success is announced only for an uninterrupted run; cancellation suppresses it even
 			// when every task succeeded.
 			if (result == ProcessItemResult.Continue && !token.IsCancellationRequested) 

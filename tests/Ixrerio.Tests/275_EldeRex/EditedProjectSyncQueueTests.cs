@@ -9,6 +9,7 @@ using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Project;
 using EldeRex.AndroidShared.Services;
 using Ixrerio.Data.ProjDoc;
+using Ixrerio.Interface.ITables;
 using Shared;
 using Shared.Data;
 using Shared.IoC;
@@ -85,12 +86,36 @@ namespace Ixrerio.Tests
             Assert.Single(stored, EstimateQueueTaskType.SaveProjectQueueTask);
         }
 
+        [Fact]
+        public void AFailedUploadEndsItsRunSoTheRowTakesItsUploadAgain()
+        {
+            ProjectModel project = OpenProject(online: true);
+            // The project closed, in the local list (its document is not stored: the upload's read of it fails, as on the host).
+            IoCContainer.Instance.Resolve<LockedProjects>().Remove(_guid);
+            Assert.True(new Xm8EstimateOperations(GlobalXm8StateWrapper.Xm8State).SaveEstimate(project.EstimateData));
+            ModelManager.LocalProjectListModel.RefreshList();
+            var key = ((Shared.Models.EstimateProjectListDisplayItem)ModelManager.LocalProjectListModel.GetProjectForGUID(_guid)).ToKeyPlus();
+            var ended = new System.Threading.ManualResetEventSlim();
+            using (new EldeRex.ProjectLists.LocalProjects.LocalProjectListener())
+            using (IoCContainer.Instance.Resolve<TinyMessenger.ITinyMessengerHub>().Subscribe<Shared.Messages.ProjectEndedMessage>(m => ended.Set()))
+            {
+                // The row's UPLOAD, as LocalProjectListFragment.PerformProjectUpload queues it.
+                var builder = IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
+                builder.ProjectGUID = _guid;
+                builder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, false);
+                IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>().Enqueue(builder.Build());
+
+                Assert.True(ended.Wait(TimeSpan.FromSeconds(30)));
+                Assert.False(ProjectsInProgress.IsInProgress(SelectedListTypeIndex.LocalList, key, ProjectsInProgress.ProjectActionTypeEnum.UploadEstimate));
+            }
+        }
+
         /// <summary>
         /// The start-up's steps the queue rests on (InitializationService.DoGlobalInit: messenger, logging, databases,
         /// network factory, queues), a logged-in user's instance, and a project open as the project list opens one
         /// (ProjectUtil.OpenProject locks it).
         /// </summary>
-        ProjectModel OpenProject()
+        ProjectModel OpenProject(bool online = false)
         {
             ActivityHost.DataDirectory = _dataPath;
             _savedInstanceId = Preferences.Instance.InstanceId;
@@ -102,7 +127,7 @@ namespace Ixrerio.Tests
             string reason;
             Assert.True(DatabaseInitializer.ConnectToDatabases(out reason), reason);
             NetworkFactoryInitializer.Initialize(new HttpConfiguration { BaseUrl = "https://localhost/", Logger = IoCContainer.Instance.Resolve<IMobileLogger>() });
-            IoCContainer.Instance.RegisterAsSingleton<INetworkState, OfflineNetwork>(new OfflineNetwork());
+            IoCContainer.Instance.RegisterAsSingleton<INetworkState, Network>(new Network { Online = online });
             new InitializationService().InitQueues();
 
             var estimate = new Xm8EstimateOperations(GlobalXm8StateWrapper.Xm8State).CreateNewEstimate("00", "HALL-1");
@@ -160,11 +185,12 @@ namespace Ixrerio.Tests
                 Directory.Delete(_dataPath, true);
         }
 
-        /// <summary>The device has no connection: the queue holds its tasks.</summary>
-        class OfflineNetwork : INetworkState
+        /// <summary>The device has no connection (the queue holds its tasks), or has one (to no server).</summary>
+        class Network : INetworkState
         {
-            public bool HasPreferredConnection { get { return false; } set { } }
-            public bool HasConnectionWithInterface(NetworkInterface networkInterface) => false;
+            public bool Online;
+            public bool HasPreferredConnection { get { return Online; } set { } }
+            public bool HasConnectionWithInterface(NetworkInterface networkInterface) => Online;
             public event Action ConnectionEstablished { add { } remove { } }
             public event Action ConnectionLost { add { } remove { } }
         }
