@@ -56,11 +56,13 @@ host $T/user --action com.fendanex.jalterel.intent.action.SELECT_ESTIMATE
 #       Complete (its options menu) runs the required-field check; the report text page's ADD_EDIT_STMT opens the model
 #       statements' list, the insured page's +ADD_ADDRESS the address editor;
 #    c. the row menu (expandButton) of that project: its information, delete (the server's delete is asked first),
-#       upload (the project's document is read first), duplicate (its dialog);
+#       upload (the project's document is read first; the failed upload ended, the row asks again), duplicate (its
+#       dialog; its name field touched, a typed empty name and Create, then a new name and Create);
 #    d. the list's sort page (options menu SORT_AND_VIEW) with its two pages, DESCENDING touched;
 #    e. the search (options menu HINT_SEARCH_PROJECTS) with a typed project name: it becomes a filter chip;
 #    f. a file shared with the app (as a sharing app gives it: --data with the shared text) -> the import page; into a
-#       new project (the project opens), into an existing one (the projects' list, TRY-1 touched).
+#       new project (the project opens), into an existing one (the projects' list, TRY-1 touched);
+#    g. the drawer's settings: the estimate view's list, the sketch chosen (stored in the app's preferences).
 cp -r $T/user $T/rights
 DATA=$T/rights RIGHTS="CreateEstimatesUser EditEstimatesUser EditEstimatesAll DeleteEstimatesUser CopyEstimatesUser" \
   csharp -lib:$B -r:Shared.dll -r:Jalterel.Core.Project.dll -r:Newtonsoft.Json.dll 275_EldeRex/try/rights.csx
@@ -74,12 +76,16 @@ host $T/rights --tap FAB --home --tap-text MORE --tap-text LBL_REPORT_TEXT_TITLE
   --tap-text INSURED --tap-text +ADD_ADDRESS
 host $T/rights --tap expandButton --menu MORE_INFO
 host $T/rights --tap expandButton --menu DELETE --tap-text YES --tap expandButton --menu UPLOAD --tap-text YES \
-  --tap expandButton --menu DUPLICATE
+  --tap expandButton --menu UPLOAD --tap-text NO --tap expandButton --menu DUPLICATE
+N=$(grep -o "^dialog: DUPLICATE_PROJECT | PROFILE | [^ |]*" $T/run.log | cut -d' ' -f6)   # the name the dialog shows
+host $T/rights --tap expandButton --menu DUPLICATE --tap-text $N --type "" --tap-text CREATE --type COPY-1 --tap-text CREATE
 host $T/rights --menu SORT_AND_VIEW --tap-text DESCENDING
 host $T/rights --menu HINT_SEARCH_PROJECTS --type TRY-1; grep -o "Custom filter chip added.*" $T/run.log
 mkdir -p $T/shared; echo '<?xml version="1.0"?><ESTIMATE/>' > $T/shared/shared.xml
 host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_NEW_PROJECT --tap-text NEXT
 host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_EXISTING_PROJECT --tap-text NEXT --tap-text TRY-1
+host $T/rights --home --tap-text LBL_SETTINGS --tap-text ESTIMATE_VIEW --tap-text SKETCH_VIEW
+echo "stored: $(grep -o '<boolean name="\(DefaultSketchViewSelectedKey\|IsListViewDefaultKey\)"[^>]*>' $T/rights/shared_prefs/xm8prefs.xml | tr '\n' ' ')"
 # 6. a second region: a fresh install, EUROPE chosen on the region page and Next -> the region stored (1), the start-up
 #    initializes the region's product (Global) -> the login wizard.
 host $T/europe --tap-text EUROPE --tap btn_confirm

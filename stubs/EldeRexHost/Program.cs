@@ -94,7 +94,7 @@ namespace EldeRexHost
                 if (step.Key == "--type")
                 {
                     var menu = top?.OptionsMenu;
-                    var roots = new[] { top?.ContentView }.Concat(Dialogs(top)).Concat(menu == null ? new Android.Views.View[0] : Enumerable.Range(0, menu.Size()).Select(i => menu.GetItem(i).ActionView));
+                    var roots = DialogViews(top).Concat(Dialogs(top)).Concat(new[] { top?.ContentView }).Concat(menu == null ? new Android.Views.View[0] : Enumerable.Range(0, menu.Size()).Select(i => menu.GetItem(i).ActionView));
                     var field = roots.SelectMany(TextViews).FirstOrDefault(tv => tv is Android.Widget.EditText && tv.IsFocused);
                     Console.WriteLine("type: " + step.Value + (field == null ? " (no focused text field in " + top?.GetType().Name + ")" : " in " + top.GetType().Name));
                     if (field == null) break;
@@ -120,8 +120,7 @@ namespace EldeRexHost
                         Follow();
                         continue;
                     }
-                    view = ShownDialogs(top).Select(d => d.GetType().GetProperty("View")?.GetValue(d) as Android.Views.View)
-                        .Concat(Dialogs(top)).Concat(new[] { top?.ContentView }).Select(root => WithText(root, step.Value)).FirstOrDefault(v => v != null);
+                    view = DialogViews(top).Concat(Dialogs(top)).Concat(new[] { top?.ContentView }).Select(root => WithText(root, step.Value)).FirstOrDefault(v => v != null);
                 }
                 Console.WriteLine("tap: " + step.Value + (view == null ? " (no such view in " + top?.GetType().Name + ")" : " in " + top.GetType().Name));
                 if (view == null && step.Key == "--tap-text")
@@ -185,6 +184,10 @@ namespace EldeRexHost
             return (Fragments(top)?.Cast<object>() ?? Enumerable.Empty<object>()).Reverse()
                 .Select(f => f.GetType().GetProperty("Dialog")?.GetValue(f) as Dialog).Where(d => d != null && d.IsShowing);
         }
+
+        // The views the dialogs shown hold (an alert dialog's View), newest first.
+        static IEnumerable<Android.Views.View> DialogViews(Activity top)
+            => ShownDialogs(top).Select(d => d.GetType().GetProperty("View")?.GetValue(d) as Android.Views.View);
 
         // An alert dialog's buttons that have a text (positive, negative, neutral: Android's DialogButtonType values).
         static IEnumerable<KeyValuePair<int, string>> Buttons(Dialog dialog)

@@ -2,7 +2,8 @@
 // Activities run their lifecycle calls plainly: ActivityHost (the host hook) creates the activity an Intent names,
 // gives it the Intent, and calls OnCreate, OnStart, OnResume (a stopped one comes back with OnRestart, OnStart); StartActivity records the Intent and hands it to the host;
 // Finish pauses, stops and destroys the activity and returns its result to the activity that started it for one; an
-// Intent with NewTask|ClearTask finishes the running activities before its own starts (Android clears the task). The
+// Intent with NewTask|ClearTask finishes the running activities before its own starts (Android clears the task); one with
+// ReorderToFront brings a running activity of its class to the front instead of a new one. The
 // notification and connectivity services answer by default (NotificationManager records; ConnectivityManager: Wi-Fi).
 // The UI thread is the one that launches activities: RunOnUiThread from another thread posts to the UI queue, and so does
 // ActivityHost.UiContext, the SynchronizationContext the host gives its UI thread (as Android's main looper's, so an await
@@ -91,6 +92,18 @@ namespace Android.App
             var type = intent.Component?.Type ?? TypeResolver(intent.Component?.ClassName ?? "");
             if (type == null)
                 throw new InvalidOperationException("No activity class for " + intent);
+            // ReorderToFront: a running activity of that class comes to the front and gets the Intent (OnNewIntent).
+            var reordered = (intent.Flags & ActivityFlags.ReorderToFront) != 0 ? Running.LastOrDefault(a => a.GetType() == type && !a.IsFinishing) : null;
+            if (reordered != null)
+            {
+                Running.Last(a => !a.IsFinishing).Pause();
+                Running.Remove(reordered);
+                Running.Add(reordered);
+                reordered.NewIntent(intent);
+                reordered.Resume();
+                RunQueued();
+                return reordered;
+            }
             var activity = (Activity)Activator.CreateInstance(type);
             activity.Intent = intent;
             if (intent.HasExtra(RequestCodeExtra))
@@ -282,6 +295,7 @@ namespace Android.App
         internal void Resume() { Restart(); IsResumed = true; OnResume(); OnPostResume(); }
         internal void Pause() { if (!IsResumed) return; IsResumed = false; OnPause(); OnStop(); stopped = true; }
         internal void DeliverResult(int requestCode, Result resultCode, Intent data) { Restart(); OnActivityResult(requestCode, resultCode, data); }
+        internal void NewIntent(Intent intent) => OnNewIntent(intent);
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnPostCreate(Bundle savedInstanceState) { }

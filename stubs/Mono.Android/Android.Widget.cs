@@ -171,9 +171,10 @@ namespace Android.Widget
 
     public class EditText : TextView
     {
-        public EditText(Context context) : base(context) { }
-        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        // As Android's, a text field is focusable, also in touch mode (a tap focuses it).
+        public EditText(Context context) : base(context) { Focusable = FocusableInTouchMode = true; }
+        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Focusable = FocusableInTouchMode = true; }
+        public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs) { }
         protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public void SetSelection(int index) => Select(index, index);
         public void SetSelection(int start, int stop) => Select(start, stop);

@@ -1,7 +1,8 @@
 // A plain stand-in of the Android Support preference library (Android.Support.V7.Preferences) for running the app's own
 // code under Mono: a preference screen is read from the app's preference XML (keys, titles, defaults); values are kept in
 // the default SharedPreferences; a change asks the change listener first, as Android does. The fragment's list draws a
-// row a visible preference (its layout, or a title and summary), again when one changes; a tap on a row clicks it.
+// row a visible preference (its layout, or a title and summary), again when one changes; a tap on a row clicks it (a list
+// preference's opens the dialog of its entries).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -289,6 +290,25 @@ namespace Android.Support.V7.Preferences
         public string Value { get => value ?? GetPersistedString(DefaultValue); set { this.value = value; PersistString(value); } }
         public int FindIndexOfValue(string value) => Array.IndexOf(entryValues, value);
         public string Entry { get { int i = FindIndexOfValue(Value); return i >= 0 && i < entries.Length ? entries[i] : null; } }
+        /// <summary>As Android's: a tap opens a dialog listing the entries under the title; the entry touched closes it and
+        /// becomes the value if the change listener agrees.</summary>
+        protected override void OnClick() => new EntriesDialog { Preference = this }.Show(((Android.Support.V4.App.FragmentActivity)Context).SupportFragmentManager, "android.support.v7.preference.PreferenceFragment.DIALOG");
+        sealed class EntriesDialog : Android.Support.V4.App.DialogFragment
+        {
+            internal ListPreference Preference;
+            public override Android.App.Dialog OnCreateDialog(Bundle savedInstanceState)
+            {
+                var list = new Android.Widget.LinearLayout(Activity) { Orientation = Android.Widget.Orientation.Vertical };
+                for (int i = 0; i < Preference.entries.Length; i++)
+                {
+                    var value = Preference.entryValues[i];
+                    var row = new Android.Widget.TextView(Activity) { Text = Preference.entries[i] };
+                    row.Click += (s, e) => { Dismiss(); if (Preference.CallChangeListener(value)) Preference.Value = value; };
+                    list.AddView(row);
+                }
+                return new Android.Support.V7.App.AlertDialog.Builder(Activity).SetTitle(Preference.DialogTitle ?? Preference.Title).SetView(list).Create();
+            }
+        }
     }
 
     public class MultiSelectListPreference : DialogPreference

@@ -33,6 +33,10 @@ namespace Ixrerio.Tests
         // The application's context, as the host's XactApplication sets it (the list reads its screen size from it).
         readonly System.Reflection.PropertyInfo _application = typeof(EldeRex.Resource).Assembly.GetType("EldeRex.AndroidShared.XactApplication").GetProperty("Instance");
         readonly object _savedAppContext;
+        // The app's preferences the tests set (Preferences.Instance is one for the process).
+        readonly string[] _savedSyncedProfiles = Preferences.Instance.SyncedProfileCodes;
+        readonly bool _savedHasDefaultView = Preferences.Instance.HasDefaultSketchViewPreference;
+        readonly bool _savedDefaultListView = Preferences.Instance.DefaultChosenSketchViewIsListView;
 
         public FieldAppScreensTests()
         {
@@ -66,6 +70,9 @@ namespace Ixrerio.Tests
             ActivityHost.Started.Clear(); ActivityHost.Started.AddRange(_started);
             ActivityHost.Pending.Clear(); foreach (var i in _pending) ActivityHost.Pending.Enqueue(i);
             ModelManager.RemoveCurrentProject();
+            Preferences.Instance.SyncedProfileCodes = _savedSyncedProfiles;
+            Preferences.Instance.HasDefaultSketchViewPreference = _savedHasDefaultView;
+            Preferences.Instance.DefaultChosenSketchViewIsListView = _savedDefaultListView;
             GlobalXm8StateWrapper.Xm8State = _savedState;
             ActivityHost.DataDirectory = _savedHostDir;
             Shared.Managers.FactoryManager.PreferenceFactory = _savedPreferences;
@@ -240,6 +247,66 @@ namespace Ixrerio.Tests
             Assert.Same(estimateView.MasterToolbar, screen.FindViewById(EldeRex.Resource.Id.toolbar));
             Assert.NotNull(estimateView.FindViewById(EldeRex.Resource.Id.fragment_workspace_holder));
             Assert.Contains("DistoManager", Assert.IsType<NullReferenceException>(stop).StackTrace);
+        }
+
+        [Fact]
+        public void TheDuplicateDialogChecksATypedEmptyNameAndCopiesUnderANewOne()
+        {
+            // A project of the user's profile (installed and synced, as the profile sync leaves it), in the local list.
+            ProjectListTests.InstallProfile(GlobalXm8StateWrapper.Xm8State.CoreTables, 101, "XM");
+            Preferences.Instance.SyncedProfileCodes = new[] { "XM" };
+            var operations = new Shared.Xm8Operations.Xm8EstimateOperations(GlobalXm8StateWrapper.Xm8State);
+            var estimate = operations.CreateNewEstimate("XM", "HALL-1");
+            estimate.EstimateDoc.Info.ProjectGUID = Guid.NewGuid().ToString();
+            Assert.True(operations.SaveEstimate(estimate));
+            var row = (Shared.Models.EstimateProjectListDisplayItem)ModelManager.LocalProjectListModel.ConvertListOfEstimateSelectionItems(
+                GlobalXm8StateWrapper.Xm8State.Xm8Tables.Estimate.GetSelectionItems("XM", "HALL-1")).Single();
+            var screen = (Android.Support.V4.App.FragmentActivity)ActivityHost.Launch(
+                new Intent(Application.Context, typeof(EldeRex.ProjectLists.FilterAndSort.ProjectSortActivity)));
+            string error = null;
+            EldeRex.AndroidShared.Extensions.ViewModelExtensions.GetViewModel<EldeRex.ProjectLists.ViewModels.DuplicateProjectViewModel>(screen).ErrorMessage.Observe(screen, e => error = e);
+            // As the row menu's DUPLICATE shows it (LocalProjectItemView.OnDuplicatePressed).
+            var duplicate = EldeRex.ProjectLists.DuplicateProjectFragment.Create(row, true);
+            duplicate.Show(screen.SupportFragmentManager, "EldeRex.ProjectLists.CreateProjectFragment");
+            Settle();
+            var dialog = (Android.Support.V7.App.AlertDialog)duplicate.Dialog;
+            var name = (Android.Support.Design.Widget.TextInputLayout)((ViewGroup)dialog.View.FindViewById(EldeRex.Resource.Id.projNameField)).GetChildAt(0);
+
+            // The name field, touched, takes the keyboard: the name is typed away and Create pressed.
+            Tap(dialog.View, "HALL-1");
+            Assert.True(name.EditText.IsFocused);
+            name.EditText.Text = "";
+            dialog.Click(Android.Support.V7.App.AlertDialog.DialogButtonPositive);
+            Settle();
+            Assert.True(dialog.IsShowing);
+            Assert.Equal(Shared.Res.RS.A_PROJECT_NAME_IS_REQUIRED, name.Error);
+
+            // A new name: the copy reads the project's stored document, which the store never took (the Xceed licence
+            // check refuses its compression), so the duplicator gives its one message.
+            name.EditText.Text = "HALL-2";
+            dialog.Click(Android.Support.V7.App.AlertDialog.DialogButtonPositive);
+            for (var start = DateTime.Now; error == null && DateTime.Now - start < TimeSpan.FromSeconds(30);) Settle();
+            Assert.False(dialog.IsShowing);
+            Assert.Equal(Shared.Res.RS.THE_ENTERED_NAME_ALREADY_EXISTS, error);
+        }
+
+        [Fact]
+        public void TheEstimateViewChosenFromItsListInSettingsIsStored()
+        {
+            // The settings page (the project list's drawer shows it in the list's screen) on a plain screen, no default view set.
+            var screen = (Android.Support.V4.App.FragmentActivity)ActivityHost.Launch(
+                new Intent(Application.Context, typeof(EldeRex.ProjectLists.FilterAndSort.ProjectSortActivity)));
+            Preferences.Instance.HasDefaultSketchViewPreference = Preferences.Instance.DefaultChosenSketchViewIsListView = false;
+            var settings = new EldeRex.UserSettings.SettingsFragment();
+            screen.SupportFragmentManager.BeginTransaction().Add(settings, "settings").Commit();
+            Settle();
+
+            Tap(settings.View, Shared.Res.RS.ESTIMATE_VIEW);
+            var list = (Android.Support.V7.App.AlertDialog)screen.SupportFragmentManager.Fragments.OfType<Android.Support.V4.App.DialogFragment>().Single().Dialog;
+            Tap(list.View, Shared.Res.RS.LIST_VIEW);
+
+            Assert.True(Preferences.Instance.HasDefaultSketchViewPreference);
+            Assert.True(Preferences.Instance.DefaultChosenSketchViewIsListView);
         }
 
         [Fact]
