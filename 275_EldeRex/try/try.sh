@@ -60,7 +60,8 @@ host $T/user --action com.fendanex.jalterel.intent.action.SELECT_ESTIMATE
 #    d. the list's sort page (options menu SORT_AND_VIEW) with its two pages, DESCENDING touched;
 #    e. the search (options menu HINT_SEARCH_PROJECTS) with a typed project name: it becomes a filter chip;
 #    f. a file shared with the app (as a sharing app gives it: --data with the shared text) -> the import page; into a
-#       new project (the project opens), into an existing one (the projects' list, TRY-1 touched).
+#       new project (the project opens), into an existing one (the projects' list, TRY-1 touched);
+#    g. the options menu's map item shows the map on its first tap.
 cp -r $T/user $T/rights
 DATA=$T/rights RIGHTS="CreateEstimatesUser EditEstimatesUser EditEstimatesAll DeleteEstimatesUser CopyEstimatesUser" \
   csharp -lib:$B -r:Shared.dll -r:Jalterel.Core.Project.dll -r:Newtonsoft.Json.dll 275_EldeRex/try/rights.csx
@@ -80,6 +81,7 @@ host $T/rights --menu HINT_SEARCH_PROJECTS --type TRY-1; grep -o "Custom filter 
 mkdir -p $T/shared; echo '<?xml version="1.0"?><ESTIMATE/>' > $T/shared/shared.xml
 host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_NEW_PROJECT --tap-text NEXT
 host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_EXISTING_PROJECT --tap-text NEXT --tap-text TRY-1
+host $T/rights --menu LBL_MAP
 # 6. a second region: a fresh install, EUROPE chosen on the region page and Next -> the region stored (1), the start-up
 #    initializes the region's product (Global) -> the login wizard.
 host $T/europe --tap-text EUROPE --tap btn_confirm

@@ -243,6 +243,21 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void TheProjectListsMapItemShowsTheMapOnItsFirstTap()
+        {
+            // The local list's page needs the queues the app's start-up sets up (InitializationService.InitQueues), not made
+            // here (it is not added, its throw is recorded); the screen and its options menu are.
+            Record.Exception(() => ActivityHost.Launch(new Intent(Application.Context, typeof(EldeRex.ProjectLists.ProjectListActivity))));
+            var list = ActivityHost.Running.OfType<EldeRex.ProjectLists.ProjectListActivity>().Single();
+
+            list.OnMenuItemSelected(0, list.OptionsMenu.FindItem(EldeRex.Resource.Id.menu_showMap));
+            Settle();
+
+            Assert.True(list.IsMapVisible);
+            Assert.Single(list.SupportFragmentManager.Fragments.OfType<EldeRex.Maps.MapWithProjectPinsFragment>());
+        }
+
+        [Fact]
         public void AQueueErrorForAProjectNotInTheListLeavesTheOtherSubscribersTheirMessage()
         {
             // The local list's listener (as the project list makes it) and another subscriber of the app's hub.
