@@ -61,7 +61,10 @@ host $T/user --action com.fendanex.jalterel.intent.action.SELECT_ESTIMATE
 #    e. the search (options menu HINT_SEARCH_PROJECTS) with a typed project name: it becomes a filter chip;
 #    f. a file shared with the app (as a sharing app gives it: --data with the shared text) -> the import page; into a
 #       new project (the project opens), into an existing one (the projects' list, TRY-1 touched);
-#    g. the options menu's map item shows the map on its first tap.
+#    g. the estimate view set to the sketch (as Settings stores it): a new project's estimate entry opens the sketch
+#       screen, whose page attaches the laser meter's manager (the Disto SDK's stand-in: no device found) and stops at
+#       its home symbols' flyout: there are no sketch symbols here (the host dies, exit 1: its first lines printed);
+#    h. the options menu's map item shows the map on its first tap.
 cp -r $T/user $T/rights
 DATA=$T/rights RIGHTS="CreateEstimatesUser EditEstimatesUser EditEstimatesAll DeleteEstimatesUser CopyEstimatesUser" \
   csharp -lib:$B -r:Shared.dll -r:Jalterel.Core.Project.dll -r:Newtonsoft.Json.dll 275_EldeRex/try/rights.csx
@@ -81,6 +84,9 @@ host $T/rights --menu HINT_SEARCH_PROJECTS --type TRY-1; grep -o "Custom filter 
 mkdir -p $T/shared; echo '<?xml version="1.0"?><ESTIMATE/>' > $T/shared/shared.xml
 host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_NEW_PROJECT --tap-text NEXT
 host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_EXISTING_PROJECT --tap-text NEXT --tap-text TRY-1
+cp -r $T/rights $T/sketch
+sed -i 's#</map>#    <boolean name="DefaultSketchViewSelectedKey" value="true" />\n    <boolean name="IsListViewDefaultKey" value="false" />\n</map>#' $T/sketch/shared_prefs/xm8prefs.xml
+host $T/sketch --tap FAB --home --tap-text ESTIMATE; grep -m1 -A2 "^Unhandled Exception" $T/run.log
 host $T/rights --menu LBL_MAP
 # 6. a second region: a fresh install, EUROPE chosen on the region page and Next -> the region stored (1), the start-up
 #    initializes the region's product (Global) -> the login wizard.

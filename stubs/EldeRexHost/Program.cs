@@ -1,5 +1,6 @@
 // The host example of the field app (issue 22): does what Android does when the app is started, and no more.
-// It loads the app (EldeRex.dll and its Resources folder, from the folder given), creates its application class
+// It loads the app (EldeRex.dll and its Resources folder, from the folder given) and the Java side of its libraries
+// where a stand-in plays it (Alrinor.Sdk.dll: the Disto SDK's), creates its application class
 // (EldeRex.AndroidShared.XactApplication) and runs its OnCreate, starts the launcher activity
 // (EldeRex.Startup.StartupActivity), then launches, one after the other, each activity that a running one starts,
 // printing its name, and runs what the UI queue holds (work, posted calls), until nothing is left for 2 seconds (or 30
@@ -60,6 +61,8 @@ namespace EldeRexHost
             var app = Assembly.LoadFrom(Path.Combine(folder, "EldeRex.dll"));
             var resource = app.GetType("EldeRex.Resource", true);
             Android.Content.Res.Resources.Load(resource, Path.Combine(folder, "Resources"));
+            // The Java side of the app's libraries, where a stand-in plays it: the Disto SDK's (stubs/Alrinor.Sdk).
+            Assembly.LoadFrom(Path.Combine(folder, "Alrinor.Sdk.dll")).GetType("Alrinor.Sdk.JavaSide", true).GetMethod("Load").Invoke(null, null);
 
             var application = (Application)Activator.CreateInstance(app.GetType("EldeRex.AndroidShared.XactApplication", true), true);
             Console.WriteLine("application: " + application.GetType().FullName);

@@ -102,7 +102,8 @@ namespace Android.Content.Res
         public int[] GetIntArray(int id) => Value("integer-array", id).Elements("item").Select(i => int.Parse(i.Value, CultureInfo.InvariantCulture)).ToArray();
         public int GetInteger(int id) => int.Parse(Resolve(Value("integer", id).Value, "integer"), CultureInfo.InvariantCulture);
         public bool GetBoolean(int id) => bool.Parse(Resolve(Value("bool", id).Value, "bool"));
-        public Android.Graphics.Color GetColor(int id) => Android.Graphics.Color.ParseColor(FrameworkColor(id) ?? Resolve(Value("color", id).Value, "color"));
+        // A colour is read from the resource's own kind: a color, or a drawable whose value is a colour.
+        public Android.Graphics.Color GetColor(int id) => Android.Graphics.Color.ParseColor(FrameworkColor(id) ?? Resolve(Value(NameOf(id)?.Key, id).Value, "color"));
 
         /// <summary>The framework's own colours (android.R.color) that the app names: Android's values.</summary>
         static string FrameworkColor(int id) =>

@@ -1,6 +1,7 @@
 // A plain stand-in of the Android API (Mono.Android's Android.Runtime namespace) for running the app's own code under
 // Mono. There is no Java VM: JNIEnv hands out null handles, reads answer with null/zero/false, writes and calls do nothing,
-// and strings and arrays are never Java-side, so a binding's Java object never exists.
+// and strings and arrays are never Java-side, so a binding's Java object never exists (but where a stand-in plays it:
+// Java.Interop.JavaStandIns).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,7 +71,8 @@ namespace Android.Runtime
 
         public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => IntPtr.Zero;
         public static IntPtr GetStaticMethodID(IntPtr kls, string name, string signature) => IntPtr.Zero;
-        public static IntPtr GetStaticFieldID(IntPtr kls, string name, string signature) => IntPtr.Zero;
+        // A static field that a stand-in plays (Java.Interop.JavaStandIns) has its value's reference as its ID.
+        public static IntPtr GetStaticFieldID(IntPtr kls, string name, string signature) => Java.Interop.JavaStandIns.Reference(name + "." + signature);
 
         public static IntPtr StartCreateInstance(string jniClassName, string jniCtorSignature, params JValue[] constructorParameters) => IntPtr.Zero;
         public static IntPtr StartCreateInstance(Type type, string jniCtorSignature, params JValue[] constructorParameters) => IntPtr.Zero;
@@ -94,7 +96,7 @@ namespace Android.Runtime
 
         public static bool GetStaticBooleanField(IntPtr jclass, IntPtr jfieldID) => false;
         public static int GetStaticIntField(IntPtr jclass, IntPtr jfieldID) => 0;
-        public static IntPtr GetStaticObjectField(IntPtr jclass, IntPtr jfieldID) => IntPtr.Zero;
+        public static IntPtr GetStaticObjectField(IntPtr jclass, IntPtr jfieldID) => jfieldID;
         public static void SetStaticField(IntPtr jclass, IntPtr jfieldID, bool val) { }
         public static void SetStaticField(IntPtr jclass, IntPtr jfieldID, int val) { }
         public static void SetStaticField(IntPtr jclass, IntPtr jfieldID, long val) { }

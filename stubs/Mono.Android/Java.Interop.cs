@@ -1,6 +1,7 @@
 // A plain stand-in of the Android API (Mono.Android's Java.Interop layer) for running the app's own code under Mono.
 // There is no Java VM here: peer member lookups and invocations answer with null references, zeros and false,
-// so a binding's Java object never exists and calls into it do nothing.
+// so a binding's Java object never exists and calls into it do nothing, but where a stand-in plays a library's Java side
+// (JavaStandIns).
 using System;
 using System.Collections.Generic;
 
@@ -85,7 +86,7 @@ namespace Java.Interop
 
         public unsafe sealed class JniStaticMethods
         {
-            public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* parameters) => default(JniObjectReference);
+            public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* parameters) => new JniObjectReference(JavaStandIns.Reference(encodedMember));
             public bool InvokeBooleanMethod(string encodedMember, JniArgumentValue* parameters) => false;
             public short InvokeInt16Method(string encodedMember, JniArgumentValue* parameters) => 0;
         }
@@ -116,6 +117,32 @@ namespace Java.Interop
             public void SetValue(string encodedMember, long value) { }
             public void SetValue(string encodedMember, float value) { }
             public void SetValue(string encodedMember, double value) { }
+        }
+    }
+
+    /// <summary>
+    /// The Java side of a bound library, where a stand-in plays it (stubs/): the objects its static methods and fields
+    /// answer, by JNI member and signature ("getInstance.(Landroid/content/Context;)Lch/alrinor/sdk/Devices/DeviceManager;",
+    /// "scanConfig.Lch/alrinor/sdk/Devices/ScanConfig;"). A Java reference to one is its place among them, plus one
+    /// (Java.Lang.Object.GetObject answers the object); other members still answer null.
+    /// </summary>
+    public static class JavaStandIns
+    {
+        static readonly List<KeyValuePair<string, IJavaPeerable>> statics = new List<KeyValuePair<string, IJavaPeerable>>();
+
+        public static void Add(string member, IJavaPeerable value)
+        {
+            lock (statics) statics.Add(new KeyValuePair<string, IJavaPeerable>(member, value));
+        }
+
+        internal static IntPtr Reference(string member)
+        {
+            lock (statics) return (IntPtr)(statics.FindIndex(s => s.Key == member) + 1);
+        }
+
+        internal static T Peer<T>(IntPtr reference) where T : class
+        {
+            lock (statics) return reference == IntPtr.Zero ? null : statics[(int)reference - 1].Value as T;
         }
     }
 

@@ -1,6 +1,6 @@
 // A plain stand-in of the Android API (Mono.Android's Java.Lang namespace) for running the app's own code under Mono.
 // Java.Lang.Object is a plain managed object here: with no Java VM its Handle stays null, and a Java reference handed
-// back by the (absent) VM is null, so GetObject answers null.
+// back by the (absent) VM is null, so GetObject answers null, but for an object a stand-in plays (Java.Interop.JavaStandIns).
 using System;
 using Android.Runtime;
 using Java.Interop;
@@ -23,7 +23,7 @@ namespace Java.Lang
 
         protected void SetHandle(IntPtr value, JniHandleOwnership transfer) { Handle = value; }
 
-        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => JavaStandIns.Peer<T>(handle);
         public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
 
         public T JavaCast<T>() where T : class, IJavaObject => this as T;

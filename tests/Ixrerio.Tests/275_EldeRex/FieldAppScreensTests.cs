@@ -225,21 +225,24 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
-        public void TheSketchScreenHoldsItsEstimateViewAndItsSketchPageStopsAtTheDistoSdk()
+        public void TheSketchScreenHoldsItsEstimateViewAndItsSketchPageAttachesThenStopsAtTheSketchSymbols()
         {
-            // The app's logger, as its initialization registers one; the screen is started as the drawer's estimate entry
-            // starts it with the sketch chosen (BaseEditProjectActivity.NotifyViewChange).
+            // The app's logger, as its initialization registers one, and the Disto SDK's Java side, as the host loads it; the
+            // screen is started as the drawer's estimate entry starts it with the sketch chosen (BaseEditProjectActivity.NotifyViewChange).
             Shared.IoC.IoCContainer.Instance.RegisterAsSingleton<Shared.Logging.IMobileLogger, Shared.Logging.NullMobileLogger>(new Shared.Logging.NullMobileLogger());
+            Alrinor.Sdk.JavaSide.Load();
             var start = new Intent(Application.Context, typeof(EldeRex.Sketch.SketchActivity));
             start.PutExtra(BaseEditProjectActivity.SelectedEstimateViewKey, (int)EldeRex.Estimate.SelectedEstimateView.Sketch);
-            // Its sketch page (SketchFragment) attaches the Disto laser meter's manager, whose SDK (Java) is not here.
+            // Its sketch page (SketchFragment) attaches the Disto laser meter's manager (no device found) and makes its view,
+            // which stops at the home symbols' flyout: there are no sketch symbols here.
             var stop = Record.Exception(() => ActivityHost.Launch(start));
             var screen = ActivityHost.Running.OfType<EldeRex.Sketch.SketchActivity>().Single();
 
             var estimateView = Assert.IsType<EldeRex.Estimate.Views.EstimateViewWithDrawer>(screen.FindViewById<ViewGroup>(EldeRex.Resource.Id.fragment_container).GetChildAt(0));
             Assert.Same(estimateView.MasterToolbar, screen.FindViewById(EldeRex.Resource.Id.toolbar));
             Assert.NotNull(estimateView.FindViewById(EldeRex.Resource.Id.fragment_workspace_holder));
-            Assert.Contains("DistoManager", Assert.IsType<NullReferenceException>(stop).StackTrace);
+            Assert.Contains("SketchFragment.OnCreateView", stop.ToString());
+            Assert.Contains("HomeSymbolsFlyout.GetCategoryButtons", stop.ToString());
         }
 
         [Fact]
