@@ -62,7 +62,11 @@ host $T/user --action com.fendanex.jalterel.intent.action.SELECT_ESTIMATE
 #    e. the search (options menu HINT_SEARCH_PROJECTS) with a typed project name: it becomes a filter chip;
 #    f. a file shared with the app (as a sharing app gives it: --data with the shared text) -> the import page; into a
 #       new project (the project opens), into an existing one (the projects' list, TRY-1 touched);
-#    g. the drawer's settings: the estimate view's list, the sketch chosen (stored in the app's preferences).
+#    g. the drawer's settings: the estimate view's list, the sketch chosen (stored in the app's preferences);
+#    h. the estimate view so chosen: a new project's estimate entry opens the sketch screen, whose page attaches the
+#       laser meter's manager (the Disto SDK's stand-in: no device found) and stops at its home symbols' flyout: there
+#       are no sketch symbols here (the host dies, exit 1: its first lines printed);
+#    i. the options menu's map item shows the map on its first tap.
 cp -r $T/user $T/rights
 DATA=$T/rights RIGHTS="CreateEstimatesUser EditEstimatesUser EditEstimatesAll DeleteEstimatesUser CopyEstimatesUser" \
   csharp -lib:$B -r:Shared.dll -r:Jalterel.Core.Project.dll -r:Newtonsoft.Json.dll 275_EldeRex/try/rights.csx
@@ -86,6 +90,8 @@ host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_NEW_PROJECT --
 host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_EXISTING_PROJECT --tap-text NEXT --tap-text TRY-1
 host $T/rights --home --tap-text LBL_SETTINGS --tap-text ESTIMATE_VIEW --tap-text SKETCH_VIEW
 echo "stored: $(grep -o '<boolean name="\(DefaultSketchViewSelectedKey\|IsListViewDefaultKey\)"[^>]*>' $T/rights/shared_prefs/xm8prefs.xml | tr '\n' ' ')"
+host $T/rights --tap FAB --home --tap-text ESTIMATE; grep -m1 -A2 "^Unhandled Exception" $T/run.log
+host $T/rights --menu LBL_MAP
 # 6. a second region: a fresh install, EUROPE chosen on the region page and Next -> the region stored (1), the start-up
 #    initializes the region's product (Global) -> the login wizard.
 host $T/europe --tap-text EUROPE --tap btn_confirm
