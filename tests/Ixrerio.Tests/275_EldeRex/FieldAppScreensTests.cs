@@ -48,6 +48,9 @@ namespace Ixrerio.Tests
             Core.Data.ApplicationData.SetApplicationInfo(Core.Data.ApplicationEnum.XactMobile, "IOS_DEVICE", out reason);
             ActivityHost.DataDirectory = _dataPath;
             GlobalXm8StateWrapper.Xm8State = ProductDatabase.State(_dataPath, "screens");
+            // The process's feature usage counts empty, as at the app's start (the desktop's tests count features): a
+            // profile change saves them, compressed, which the Xceed licence check refuses, so the change would fail.
+            Core.Data.UsageCounts.Current.Clear();
             Shared.Managers.FactoryManager.PreferenceFactory = new PreferenceFactory();
             Sketch.Interface.Hook.GetModuleExtension = null;
             Android.Content.Res.Resources.Load(typeof(EldeRex.Resource), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources"));
