@@ -3,6 +3,10 @@
 // SketchClientNoOp host (the host used when no estimate is attached) answering the sketch from the open estimate's
 // groupings and marks.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Core.Interface.IDatabase;
+using Core.Interface.ITables;
 using Core.Sys;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
@@ -58,6 +62,39 @@ namespace Ixrerio.Busi.EstimateData
         public Ixrerio.Interface.ITables.Translator GetFullFeaturedTranslator()
         {
             return _estData.Translator;
+        }
+
+        /// <summary>
+        /// The basic info of every sketch symbol of the estimate's state (its SketchSymbols table: the instance's symbols and
+        /// the base instance's it does not override); a symbol's categories ("parent|category") are its Description, which
+        /// the symbol lists group by.
+        /// </summary>
+        public override void GetSelectionItemsAsync(Action<Dictionary<int, SymObject>> onComplete)
+        {
+            _estData.Xm8State.CoreTables.SketchSymbols.GetSelectionItemsAsync(InstanceFilterStyleEnum.BaseInstanceWithOverride, items =>
+                onComplete(items?.ToDictionary(x => x.ID, x => new SymObject { Id = x.ID, Instance = x.Instance, Name = x.Name, Description = x.Categories })));
+        }
+
+        /// <summary>
+        /// The full symbol: its thumbnail and its drawing (the SVG stored as the symbol's bytes).
+        /// </summary>
+        public override void GetSymbolItemAsync(int instance, int id, Action<SymObject> onComplete)
+        {
+            var keys = new List<SketchSymbolKey> { new SketchSymbolKey(instance, id) };
+            var table = _estData.Xm8State.CoreTables.SketchSymbols;
+            byte[] svg = table.GetBytes(keys, false)?.FirstOrDefault()?.Bytes;
+            onComplete(new SymObject { Id = id, Instance = instance, Thumbnail = table.GetBytes(keys, true)?.FirstOrDefault()?.Bytes,
+                Xml = svg == null ? null : new SketchXMLDocument(svg).DocumentElement });
+        }
+
+        /// <summary>
+        /// The estimate's roof measurements (property ones as Property), which the sketch imports once each (275's
+        /// SketchRenderView.ImportRoofData).
+        /// </summary>
+        public override List<RoofNameAndId> GetMeasurementNames(bool includeDate)
+        {
+            return _estData.EstimateDoc.RoofMeasurements.Items.Select(m => new RoofNameAndId { ID = m.ID, DisplayName = m.ProviderName,
+                Type = m.IsProperty ? MeasurementType.Property : MeasurementType.Roof, DateImported = m.DateImported }).ToList();
         }
 
         /// <summary>

@@ -1,7 +1,8 @@
-// The README's try of the field app (275): the logged-in test user's profile and a local project in the data folder's
-// product database (DATA/files/databases, as the app's start-up made it), through the product's classes: the databases
-// connected as 281's DatabaseInitializer connects them; the profile as the profile sync leaves it (its profile row and
-// installed-profile row: test data, no licence key); the estimate created and saved by 281's Xm8EstimateOperations.
+// The README's try of the field app (275): the logged-in test user's profile, a sketch symbol and a local project in the
+// data folder's product database (DATA/files/databases, as the app's start-up made it), through the product's classes:
+// the databases connected as 281's DatabaseInitializer connects them; the profile as the profile sync leaves it (its
+// profile row and installed-profile row: test data, no licence key); the symbol as the server's sync stores it (the
+// SketchSymbols table); the estimate created and saved by 281's Xm8EstimateOperations.
 // Environment: DATA (data folder), PROFILE, INSTANCE (the login's instance id), PROJECT, T (scratch folder).
 using System.IO;
 using Core.Sys;
@@ -30,6 +31,9 @@ var core = managers.Ixrerio.CoreTables;
 Console.WriteLine("profile " + profile + " installed: " + (core.Profile.Add(new ProfileRecord { ID = 101, Application = ApplicationEnum.Normal, Code = profile, Name = "Profile " + profile, Folder = profile })
     && core.InstalledProfile.Add(new InstalledProfileRecord { ID = 101, ExpirationDate = new XWDateTime(true).AddDays(30) })));
 managers.Ixrerio.SetProfile(profile);
+// Its drawing an SVG; no category (see try.sh's step h).
+Console.WriteLine("sketch symbol stored: " + core.SketchSymbols.Add(new SketchSymbolRecord { Instance = managers.Ixrerio.Instance, ID = 1,
+    Name = "TRY-SYMBOL", Categories = "", Symbol = System.Text.Encoding.UTF8.GetBytes("<svg viewBox=\"0 0 10 10\"><rect width=\"10\" height=\"10\"/></svg>") }));
 var ops = new Shared.Xm8Operations.Xm8EstimateOperations(new Xm8State(managers.Ixrerio));
 var est = ops.CreateNewEstimate(profile, Environment.GetEnvironmentVariable("PROJECT"));
 est.EstimateDoc.Info.ProjectGUID = Guid.NewGuid().ToString();

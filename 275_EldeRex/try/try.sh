@@ -27,9 +27,9 @@ prefs $T/region '<int name="ApplicationRegion" value="0" />' '<boolean name="isL
 host $T/region
 # 3. a logged-in test user: the region's data folder after its start-up, the login's state as SignInModel and the
 #    wizard's sync pages store it (logged in, Fendanex ID and user code, instance 3, global data and profiles synced,
-#    tips seen), the user's profile XM and a local project TRY-1 made through the product's classes (project.csx)
-#    -> initialization, the project list (TRY-1 in it); a tap on its row (topSection) would open the project: this user
-#    has no right to edit it (the app says so).
+#    tips seen), the user's profile XM, a sketch symbol and a local project TRY-1 made through the product's classes
+#    (project.csx) -> initialization, the project list (TRY-1 in it); a tap on its row (topSection) would open the
+#    project: this user has no right to edit it (the app says so).
 cp -r $T/region $T/user
 prefs $T/user '<int name="ApplicationRegion" value="0" />' "<string name=\"baseurl\">$SERVER</string>" \
   '<boolean name="IsCustomBaseUrl" value="true" />' '<boolean name="isLoggedIn" value="true" />' \
@@ -39,7 +39,7 @@ prefs $T/user '<int name="ApplicationRegion" value="0" />' "<string name=\"baseu
   "<long name=\"lastConnectedTime\" value=\"$(date +%s)0000000\" />" '<int name="LastViewedTipsVersionCodeKey" value="4" />'
 DATA=$T/user PROFILE=XM INSTANCE=3 PROJECT=TRY-1 csharp -lib:$B -r:Core.Sys.dll -r:Core.Sys.PCL.dll -r:Core.Data.dll \
   -r:Core.Db.Database.dll -r:Core.Db.Tables.dll -r:Ixrerio.Db.Tables.dll -r:Ixrerio.Interface.ITables.dll \
-  -r:Core.Interface.ITables.dll -r:Shared.dll -r:Ixrerio.Busi.EstimateData.dll 275_EldeRex/try/project.csx 2>&1 | grep -E "^(databases|profile|project|its)"
+  -r:Core.Interface.ITables.dll -r:Shared.dll -r:Ixrerio.Busi.EstimateData.dll 275_EldeRex/try/project.csx 2>&1 | grep -E "^(databases|profile|sketch|project|its)"
 echo "local projects: $(sqlite3 $T/user/files/databases/Jalterel28/ixrerio_28.db3 "select profile || '/' || name || ' doc ' || ifnull(length(doc), 'none') from estimates")"
 host $T/user --tap topSection
 # 4. the same user's app started by another app with the select-estimate action StartupActivity declares
@@ -64,8 +64,8 @@ host $T/user --action com.fendanex.jalterel.intent.action.SELECT_ESTIMATE
 #       new project (the project opens), into an existing one (the projects' list, TRY-1 touched);
 #    g. the drawer's settings: the estimate view's list, the sketch chosen (stored in the app's preferences);
 #    h. the estimate view so chosen: a new project's estimate entry opens the sketch screen, whose page attaches the
-#       laser meter's manager (the Disto SDK's stand-in: no device found) and stops at its home symbols' flyout: there
-#       are no sketch symbols here (the host dies, exit 1: its first lines printed);
+#       laser meter's manager (the Disto SDK's stand-in: no device found) and shows, its symbols' flyouts holding the
+#       stored symbol (it has no category, as the flyouts' empty category code names ask);
 #    i. the options menu's map item shows the map on its first tap.
 cp -r $T/user $T/rights
 DATA=$T/rights RIGHTS="CreateEstimatesUser EditEstimatesUser EditEstimatesAll DeleteEstimatesUser CopyEstimatesUser" \
@@ -90,7 +90,7 @@ host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_NEW_PROJECT --
 host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_EXISTING_PROJECT --tap-text NEXT --tap-text TRY-1
 host $T/rights --home --tap-text LBL_SETTINGS --tap-text ESTIMATE_VIEW --tap-text SKETCH_VIEW
 echo "stored: $(grep -o '<boolean name="\(DefaultSketchViewSelectedKey\|IsListViewDefaultKey\)"[^>]*>' $T/rights/shared_prefs/xm8prefs.xml | tr '\n' ' ')"
-host $T/rights --tap FAB --home --tap-text ESTIMATE; grep -m1 -A2 "^Unhandled Exception" $T/run.log
+host $T/rights --tap FAB --home --tap-text ESTIMATE
 host $T/rights --menu LBL_MAP
 # 6. a second region: a fresh install, EUROPE chosen on the region page and Next -> the region stored (1), the start-up
 #    initializes the region's product (Global) -> the login wizard.

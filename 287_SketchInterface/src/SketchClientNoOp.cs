@@ -636,12 +636,12 @@ namespace Sketch.Interface
         {
         }
 
-        public void GetSelectionItemsAsync(System.Action<System.Collections.Generic.Dictionary<int, SymObject>> onComplete)
+        public virtual void GetSelectionItemsAsync(System.Action<System.Collections.Generic.Dictionary<int, SymObject>> onComplete)
         {
 
         }
 
-		public void GetSymbolItemAsync(int instance, int id, System.Action<SymObject> onComplete)
+		public virtual void GetSymbolItemAsync(int instance, int id, System.Action<SymObject> onComplete)
 		{ }
 
         public string GetUserID() { return string.Empty;  }

@@ -107,7 +107,7 @@ namespace Sketch.Interface
                 finalObj.Id = symId;
                 finalObj.Instance = 0;
             }
-            host.GetSymbolItemAsync(symId, finalObj.Instance,
+            host.GetSymbolItemAsync(finalObj.Instance, symId,
                  // complete
                 delegate (SymObject symAddon)
                 {

@@ -232,24 +232,39 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
-        public void TheSketchScreenHoldsItsEstimateViewAndItsSketchPageAttachesThenStopsAtTheSketchSymbols()
+        public void TheSketchScreenHoldsItsEstimateViewAndItsSketchPageShowsTheStoredSymbols()
         {
             // The app's logger, as its initialization registers one, and the Disto SDK's Java side, as the host loads it; the
             // screen is started as the drawer's estimate entry starts it with the sketch chosen (BaseEditProjectActivity.NotifyViewChange).
             Shared.IoC.IoCContainer.Instance.RegisterAsSingleton<Shared.Logging.IMobileLogger, Shared.Logging.NullMobileLogger>(new Shared.Logging.NullMobileLogger());
             Alrinor.Sdk.JavaSide.Load();
+            // A sketch symbol as the server's sync stores it, without a category: the home symbols' category code names
+            // are empty strings here, so each of their five categories holds the symbols stored without one. The symbol
+            // cache is the process's (other tests fill it): empty, as at the app's start.
+            var core = GlobalXm8StateWrapper.Xm8State.CoreTables;
+            Assert.True(core.SketchSymbols.Add(new Core.Interface.ITables.SketchSymbolRecord { Instance = core.Instance, ID = 1, Name = "SOFA",
+                Categories = "", Symbol = System.Text.Encoding.UTF8.GetBytes("<svg viewBox=\"0 0 10 10\"><rect width=\"10\" height=\"10\"/></svg>") }));
+            typeof(Sketch.Interface.SymbolCache).GetField("_allSyms", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            Sketch.Interface.SymbolCache.IsPopulated = false;
             var start = new Intent(Application.Context, typeof(EldeRex.Sketch.SketchActivity));
             start.PutExtra(BaseEditProjectActivity.SelectedEstimateViewKey, (int)EldeRex.Estimate.SelectedEstimateView.Sketch);
-            // Its sketch page (SketchFragment) attaches the Disto laser meter's manager (no device found) and makes its view,
-            // which stops at the home symbols' flyout: there are no sketch symbols here.
-            var stop = Record.Exception(() => ActivityHost.Launch(start));
+            ActivityHost.Launch(start);
+            Settle();
             var screen = ActivityHost.Running.OfType<EldeRex.Sketch.SketchActivity>().Single();
 
             var estimateView = Assert.IsType<EldeRex.Estimate.Views.EstimateViewWithDrawer>(screen.FindViewById<ViewGroup>(EldeRex.Resource.Id.fragment_container).GetChildAt(0));
             Assert.Same(estimateView.MasterToolbar, screen.FindViewById(EldeRex.Resource.Id.toolbar));
             Assert.NotNull(estimateView.FindViewById(EldeRex.Resource.Id.fragment_workspace_holder));
-            Assert.Contains("SketchFragment.OnCreateView", stop.ToString());
-            Assert.Contains("HomeSymbolsFlyout.GetCategoryButtons", stop.ToString());
+            // Its sketch page (SketchFragment) attached the Disto laser meter's manager (no device found) and shows; its home
+            // symbols' tool is the stored symbol: performed, its drawing is read from the table and it is put on the stylus
+            // (the sketch's paste, placed by the next touch on the sketch).
+            var page = Assert.Single(screen.SupportFragmentManager.Fragments.OfType<EldeRex.Sketch.SketchFragment>());
+            var symbols = page.View.FindViewById(EldeRex.Resource.Id.sketch_symbols_home).FindViewById<EldeRex.AndroidShared.Controls.Flyout.CategoryButton>(EldeRex.Resource.Id.ActiveToolButton);
+            Assert.Equal("1", symbols.CurrentTool.ToolContentDescription);
+            symbols.CurrentTool.PerformTool();
+            Settle();
+            Assert.NotNull(Sketch.Interface.SymbolCache.GetSymbolFromCache(1).Xml);
+            Assert.Equal(Sketch.Busi.SKT_OP_ID.OP_PASTE, ModelManager.CurrentProjectModel.WorkspaceController.CurrentOpType);
         }
 
         [Fact]
