@@ -169,13 +169,12 @@ namespace Android.Support.V4.App
         internal void Add(Fragment f, int containerId, string tag)
         {
             f.Tag = tag; f.Id = containerId;
-            // Attached before it is listed: one whose attach throws is not added (Commit reports the throw), nor one whose
-            // view cannot be made (it is not started).
+            // Attached before it is listed: one whose attach throws is not added (Commit reports the throw).
             f.Attach(activity, this, parent);
             fragments.Add(f);
             var root = parent?.View ?? activity?.ContentView;
             var container = containerId == 0 ? null : (root?.FindViewById(containerId) ?? activity?.FindViewById(containerId)) as ViewGroup;
-            try { f.CreateView(container); } catch { fragments.Remove(f); throw; }
+            f.CreateView(container);
             f.Start();
             if (f.HasOptionsMenu) activity?.InvalidateOptionsMenu();
         }
