@@ -817,11 +817,11 @@ namespace Sketch.Busi
 
             if ( _pRoof.RoofType == RoofType.Hip && hipEnd != -1 )
             {
-                Property height = new Property(PropID.WallHeight, _isMetric);
+                Property height = new Property(PropID.RoofWallHeight, _isMetric);
 
-                _pRoof.GetProperty(PropID.WallHeight, height);
+                _pRoof.GetProperty(PropID.RoofWallHeight, height);
 
-                double floorElevation = _pRoof.GetLevel().FloorElev + (double)height.Value;
+                double floorElevation = _pRoof.GetLevel().FloorElev + ((MeasureWithOpt)height.Value).Value;
                 double gableHeight = _pRoof.GetHipEndGableHeight(Roof2.Side.HipD);
 
                 double cutOffHeight = floorElevation - gableHeight;

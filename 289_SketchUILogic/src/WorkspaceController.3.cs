@@ -1082,8 +1082,8 @@ namespace Sketch.UI.Logic
 		/// <summary>
 		/// Written from Sketch.UI's (042) exterior-walls dialog (its "from surfaces" form), beside GenerateExteriorWalls:
 		/// the levels of levelData are generated over the outlines of the selected exterior surfaces
-		/// (GetPolysFromSelection; the names of surfaces without an outline go to badNames). GUESS: the levels are
-		/// stacked upward from the current level's floor, each a ceiling and a joist height above the one before.
+		/// (GetPolysFromSelection; the names of surfaces whose outline has fewer than three points go to badNames). The
+		/// levels are stacked upward from the current level's floor, each a ceiling and a joist height above the one before.
 		/// </summary>
 		public bool GenerateRoomFromExSurfs(List<LevelData> levelData, Namespace nsCodes, List<string> badNames)
 		{

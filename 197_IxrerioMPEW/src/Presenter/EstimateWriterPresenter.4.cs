@@ -605,8 +605,8 @@ namespace Ixrerio.MP.EW.Presenter
 
     private void RunInspectionFromLink()
     {
-      // FromLink (another version's launch mode) -> RunRealTime: the status bar shows this link only when real-time
-      // inspection is on (EstimateStatusBarModel.ShowInspectionLink), for the violations it found. GUESS.
+      // The status bar's inspection link, shown only while real-time inspection is on
+      // (EstimateStatusBarModel.ShowInspectionLink), runs the inspection in the real-time launch mode.
       ShowInspection(InspSettingsEnum.RunRealTime);
     }
 

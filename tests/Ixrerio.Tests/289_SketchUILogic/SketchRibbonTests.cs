@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Sketch.Busi;
+using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.MP.Model;
@@ -39,6 +40,22 @@ namespace Ixrerio.Tests
             wc.CurrentEditOpKeyDown(new UIInfo(), MESSAGE_ID.MESSAGE_ID_F9);
             Assert.Contains(asked, e => e.Notification == UINotification.CHANGE_TOOLBAR_SELECT
                 && e.Flags == UIUpdateFlags.STAIR_TBAR && (int)e.Data == 2);
+        }
+
+        // The Roof button's default click sends its checked first entry as ROOF_ORDER[0], the hip roof, and starts the paste
+        // op; the hip roof pastes as SketchTemplateTests pastes the room (its hip-end framing asked the roof for a wall
+        // height it does not answer and threw).
+        [Fact]
+        public void RoofButtonsHipRoofPastes()
+        {
+            var wc = SketchTemplateTests.NewSketch();
+            var doc = wc.SktDoc;
+            int hip = (int)EnumMethods.ROOF_ORDER[0];
+            Assert.True(wc.SendSketchMessage(MESSAGE_ID.SKE_ROOF, new List<object> { hip }));
+            Assert.Equal(SKT_OP_ID.OP_PASTE, wc.CurrentOpType);
+            var paste = new Paste(doc) { PasteDoc = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOF, doc, 0, hip) };
+            Assert.False(paste.PasteFunc(doc, PointD.Origin, wc.GetView(), false, paste.GetPasteObjIDs(), null).IsError());
+            Assert.Equal(RoofType.Hip, wc.GetCurrentLevel().GetStdRoof2s().Single().RoofType);
         }
 
         // The custom-roof request (the roof menu's Custom) with a roof selected asks for its dialog; Workspace.OnUINotify

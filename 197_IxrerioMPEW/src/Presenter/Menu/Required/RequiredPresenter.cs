@@ -44,10 +44,10 @@ namespace Ixrerio.MP.EW.Presenter.Menu.Required
 					EstData.EstimateDoc.Info.ProfileCode != "2T" &&
 					EstData.EstimateDoc.Info.ProfileCode != "CP";
 		public Action UpdateStatus { get; set; }
-		// ProjInfoDoc.JobNotSoldReasonID (another version's) -> this ProjInfoDoc's ClaimStatus, the claim status each
-		// reason names as its OldReasonType (as Shared's ClaimStatusModel relates them); it is set through the status
-		// changer's ClaimStatus, which 142's claim status dialog sets. GUESS: a reason with no old claim status (0)
-		// clears it.
+		// The estimate's claim status as a reason: the choice whose OldReasonType is that claim status (as Shared's
+		// ClaimStatusModel relates them). A choice is stored as the claim status its OldReasonType names (0 is None):
+		// through the status changer's ClaimStatus (which 142's claim status dialog sets), or on the estimate's info when
+		// there is no status changer.
 		public Reason ClaimStatus
 		{
 			// Returns null when no choice matches the stored claim status, including before the
