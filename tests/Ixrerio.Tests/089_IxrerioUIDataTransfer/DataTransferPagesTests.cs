@@ -1,15 +1,23 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Input;
+using System.Xml.Linq;
+using Core.Busi;
 using Core.Data;
 using Ixrerio.Busi.DataTransfer;
+using Ixrerio.Data;
+using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.DataTransfer.Model;
 using Ixrerio.MP.DataTransfer.Presenter;
 using Ixrerio.MP.DataTransfer.ViewModel;
+using Ixrerio.MP.DataTransfer.ViewModel.DataTransferConfigControllers;
 using Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers;
+using Ixrerio.UI.DataTransfer;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -36,6 +44,7 @@ namespace Ixrerio.Tests
             ProjectListTests.InstallProfile(state.CoreTables, 101, "XM");
             bool existed;
             Assert.True(state.Xm8Tables.Estimate.AddIfNotExist("XM", "SMITH-ROOF", state.UserCode, out existed));
+            Assert.True(((Xm8Tables)state.Xm8Tables).PriceListTable.AddIfNotExist("WAMO8X_DEC24", "", out existed));
             // As the transfer window's Select opens the selection window for a send to a folder (204's
             // ContinueSelectionAndRetrieval; its folder check before that asks kernel32 and a drive-letter path, which
             // this machine lacks).
@@ -56,9 +65,82 @@ namespace Ixrerio.Tests
             projects.DataHandler.GetPagedDataCompleted += (s, e) => row = e.ReturnRows.Single();
             projects.DataHandler.GetPagedData(projects.DataHandler.GetPagedQueryParams());
             selection.SelectedItem.SelectedRows = new[] { row };
+
+            // Then chooses the price lists in the data-type list: the window shows their controller in 089's
+            // PricelistSelectionView (DataTransferSelectView.SetWindowContent), whose list asks its bound DataHandler
+            // for a page and writes the row the user picks into its bound SelectedItems.
+            DataTransferGridControllerBase shown = null;
+            selection.SetWindowContent += controller => shown = controller;
+            selection.SelectedItem = selection.DataTypes.Single(c => c.DataType == XfrDataType.PL);
+            XElement list = EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "XfrSelectionViews/PricelistSelectionView.xaml")
+                .Descendants().Single(e => e.Name.LocalName == "PagedSmartList");
+            var priceLists = (IPagedSmartListDataHandler)shown.GetType().GetProperty(EstimateWriterPagesTests.BoundMember(list.Attribute("DataHandler"))).GetValue(shown);
+            IPagedSmartListRow priceList = null;
+            priceLists.GetPagedDataCompleted += (s, e) => priceList = e.ReturnRows.Single();
+            priceLists.GetPagedData(priceLists.GetPagedQueryParams());
+            shown.GetType().GetProperty(EstimateWriterPagesTests.BoundMember(list.Attribute("SelectedItems")))
+                .SetValue(shown, new ObservableCollection<IPagedSmartListRow> { priceList });
+
             buttons["NextCommand"].Execute(null);
-            Assert.Same(row, Assert.Single(picked.SelectedItems[selection.SelectedItem.DataType]));
+            Assert.Same(row, Assert.Single(picked.SelectedItems[XfrDataType.Project]));
+            Assert.Same(priceList, Assert.Single(picked.SelectedItems[XfrDataType.PL]));
             Assert.Equal(XfrAction.Send, picked.XfrAction);
+        }
+
+        /// <summary>
+        /// Each binding of the element names a public property of its data context (or, with Source={StaticResource
+        /// Strings}, of the configuration dictionary's ConfigurationResourceDictionaryStrings); one that writes back has
+        /// a public setter.
+        /// </summary>
+        private static void AssertBindsMembersOf(XElement element, Type dataContext)
+        {
+            foreach (XAttribute binding in element.DescendantsAndSelf().SelectMany(e => e.Attributes()).Where(a => a.Value.StartsWith("{Binding ")))
+            {
+                Type type = binding.Value.Contains("Source={StaticResource Strings}") ? typeof(ConfigurationResourceDictionaryStrings) : dataContext;
+                PropertyInfo member = type.GetProperty(EstimateWriterPagesTests.BoundMember(binding));
+                Assert.True(member != null, binding.Parent.Name.LocalName + "." + binding.Name + " binds " + binding.Value + " on " + type.Name);
+                if (binding.Value.Contains("TwoWay") || binding.Name.LocalName is "IsChecked" or "Directory" || binding.Parent.Name.LocalName == "TextBox" && binding.Name.LocalName == "Text")
+                    Assert.True(member.SetMethod != null && member.SetMethod.IsPublic, binding.Value + " writes back");
+            }
+        }
+
+        [Fact]
+        public void TheSelectionPagesResultsColumnsAndConfigurationTemplatesBindMembersOfTheirDataContexts()
+        {
+            // The selection pages with the controllers DataTransferSelectView.SetWindowContent gives them (the
+            // selection handlers make the paged ones PagedDataTransferGridControllers, the others NonPagedGridControllers;
+            // folder and system data one CachedSelectionView).
+            var pages = new Dictionary<string, Type[]>
+            {
+                { "PricelistSelectionView", new[] { typeof(PagedDataTransferGridController) } },
+                { "ContactSelectionView", new[] { typeof(PagedDataTransferGridController) } },
+                { "CompanySelectionView", new[] { typeof(PagedDataTransferGridController) } },
+                { "CachedSelectionView", new[] { typeof(FolderGridController), typeof(SystemGridController) } },
+            };
+            foreach (string page in new[] { "CompanyHeader", "Macro", "ModelStatement", "NoteTemplate", "PriceListFilter", "ProcessActivity", "ProjManResource",
+                                            "ProjManSchedule", "ProjManTemplate", "ReportTemplate", "SketchTemplate" })
+                pages.Add(page + "SelectionView", new[] { typeof(NonPagedGridController<>) });
+            foreach (KeyValuePair<string, Type[]> page in pages)
+            {
+                XElement root = EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "XfrSelectionViews/" + page.Key + ".xaml").Root;
+                Assert.True(root.Descendants().SelectMany(e => e.Attributes()).Count(a => a.Value.StartsWith("{Binding ")) == 2, page.Key);
+                foreach (Type dataContext in page.Value)
+                    AssertBindsMembersOf(root, dataContext);
+            }
+
+            // The results grid's rows are DataTransferResultsGroup.Results' rows.
+            AssertBindsMembersOf(EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "DataTransferResultsView.xaml").Descendants()
+                .Single(e => e.Name.LocalName == "RadGridView"), typeof(DataTransferResultsRow));
+
+            // The configuration templates with the controllers DataTransferConfigViewModel makes for them.
+            var templates = new Dictionary<string, Type>
+            {
+                { "FolderSendTemplate", typeof(FolderController) }, { "FolderReceiveTemplate", typeof(FolderController) },
+                { "FolderDeleteTemplate", typeof(FolderController) }, { "XactNetSendTemplate", typeof(XactNetController) },
+                { "OnlineSendTemplate", typeof(OnlineSendController) },
+            };
+            foreach (KeyValuePair<string, Type> template in templates)
+                AssertBindsMembersOf(ConfigurationTemplateTests.Template(template.Key), template.Value);
         }
 
         [Fact]
