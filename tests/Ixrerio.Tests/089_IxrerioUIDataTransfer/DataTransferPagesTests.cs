@@ -128,9 +128,10 @@ namespace Ixrerio.Tests
                     AssertBindsMembersOf(root, dataContext);
             }
 
-            // The results grid's rows are DataTransferResultsGroup.Results' rows.
-            AssertBindsMembersOf(EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "DataTransferResultsView.xaml").Descendants()
-                .Single(e => e.Name.LocalName == "RadGridView"), typeof(DataTransferResultsRow));
+            // The results list shows the view model's groups; the grid's rows are the chosen group's Results.
+            XDocument results = EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "DataTransferResultsView.xaml");
+            AssertBindsMembersOf(results.Descendants().Single(e => e.Name.LocalName == "RadListBox"), typeof(DataTransferResultsViewModel));
+            AssertBindsMembersOf(results.Descendants().Single(e => e.Name.LocalName == "RadGridView.Columns"), typeof(DataTransferResultsRow));
 
             // The configuration templates with the controllers DataTransferConfigViewModel makes for them.
             var templates = new Dictionary<string, Type>
