@@ -7,7 +7,13 @@ using System.Reflection.Metadata;
 using System.Reflection.PortableExecutable;
 using System.Xml.Linq;
 using Core.MP.Presenter.UI.Extended;
+using Ixrerio.MP.EWD.Model.XactContents;
+using Ixrerio.MP.EWD.ViewModel.XactContents;
+using Ixrerio.MP.ProjMan.Model;
 using Ixrerio.MP.ProjMan.Presenter;
+using Ixrerio.MP.Proj.Model.PaymentTracker;
+using Ixrerio.MP.Proj.Presenter.PaymentTracker;
+using Ixrerio.MP.Proj.ViewModel;
 using Ixrerio.MP.Proj.Presenter.App;
 using Ixrerio.MP.VelmeRo.Presenter;
 using Xunit;
@@ -45,7 +51,7 @@ namespace Ixrerio.Tests
             foreach (XElement control in page.Descendants().Where(e => e.Name.LocalName is "RadMenuItem" or "RadButton" or "RadioButton" && !e.HasElements && e.Attribute("IsSeparator") == null))
                 Assert.True(control.Attributes().Any(a => a.Name.LocalName is "Command" or "Click" or "Checked" or "IsChecked"), control.ToString());
             List<string> editorProperties = EditorProperties();
-            foreach (XAttribute binding in page.Descendants().SelectMany(e => e.Attributes()).Where(a => a.Value.StartsWith("{Binding ") && !a.Value.StartsWith("{Binding ElementName")))
+            foreach (XAttribute binding in page.Descendants().SelectMany(e => e.Attributes()).Where(a => a.Value.StartsWith("{Binding ") && !a.Value.StartsWith("{Binding ElementName") && a.Name.LocalName != "DataMemberBinding"))
             {
                 string name = EstimateWriterPagesTests.BoundMember(binding);
                 if (binding.Value.Contains("ElementName"))
@@ -58,6 +64,33 @@ namespace Ixrerio.Tests
                 if (binding.Value.Contains("TwoWay") || binding.Name.LocalName is "IsChecked" or "SelectedDate" || binding.Parent.Name.LocalName == "TextBox" && binding.Name.LocalName == "Text")
                     Assert.True(member.SetMethod != null && member.SetMethod.IsPublic, binding.Value + " writes back");
             }
+        }
+
+        /// <summary>
+        /// Grids that generate no columns show a column's cells through its DataMemberBinding: each names a property of
+        /// the grid's row type, the items of the list its ItemsSource binds on the page's DataContext (LaborSummaryListView's
+        /// code-behind hands its grid the LaborSummary list itself).
+        /// </summary>
+        [Theory]
+        [InlineData("227_IxrerioUI", "MessageDlg.xaml", typeof(MessageDlgPresenter), typeof(Ixrerio.MP.XactNet.Model.Attachment))]
+        [InlineData("047_IxrerioUIProjMan", "ScheduleListView.xaml", typeof(ScheduleListPresenter), typeof(ScheduleListRow))]
+        [InlineData("047_IxrerioUIProjMan", "ResourceListView.xaml", typeof(ResourceListPresenter), typeof(ScheduleListResourceRow))]
+        [InlineData("047_IxrerioUIProjMan", "CapabilitiesContainerView.xaml", typeof(CapabilitiesContainerPresenter), typeof(CapabilitiesTask))]
+        [InlineData("047_IxrerioUIProjMan", "MilestoneWarningsView.xaml", typeof(MilestoneWarningsPresenter), typeof(ScheduleListRow))]
+        [InlineData("070_IxrerioUIPaymentTracker", "AdvancePaymentView.xaml", typeof(AdvancePaymentPresenter), typeof(ApRow))]
+        [InlineData("100_IxrerioUIProj", "SalesTaxViewDlg.xaml", typeof(SalesTaxViewModel), typeof(SalesTaxItem))]
+        [InlineData("149_IxrerioUIEWD", "LaborSummaryListView.xaml", null, typeof(Ixrerio.Busi.EstimateData.LaborSummaryComponent))]
+        [InlineData("149_IxrerioUIEWD", "XactContents/InventoryGrid/InventoryGridView.xaml", typeof(InventoryGridViewModel), typeof(InventoryGridRow))]
+        [InlineData("149_IxrerioUIEWD", "XactContents/PricingInventoryPane.xaml", typeof(PricingInventoryViewModel), typeof(InventoryGridRow))]
+        public void EachGridColumnBindsAPropertyOfItsRows(string part, string file, Type dataContext, Type row)
+        {
+            XElement grid = EstimateWriterPagesTests.Page(part, file).Descendants().Single(e => e.Name.LocalName == "RadGridView");
+            if (dataContext != null)
+                Assert.True(typeof(IEnumerable<>).MakeGenericType(row).IsAssignableFrom(dataContext.GetProperty(EstimateWriterPagesTests.BoundMember(grid.Attribute("ItemsSource"))).PropertyType));
+            List<XAttribute> columns = grid.Descendants().Select(c => c.Attribute("DataMemberBinding")).Where(a => a != null).ToList();
+            Assert.NotEmpty(columns);
+            foreach (XAttribute column in columns)
+                Assert.True(row.GetProperty(EstimateWriterPagesTests.BoundMember(column)) != null, column.Parent.ToString());
         }
     }
 }
