@@ -187,7 +187,7 @@ namespace Sketch.UI
 
         /// <summary>
         /// The host's core state. 286's StateVariables (what IHost.StateVars and the document give) holds none, so it is
-        /// read from the host where it offers one (Core.Interface.ITables.IHasCoreState); null otherwise. GUESS.
+        /// read from the host where it offers one (Core.Interface.ITables.IHasCoreState); null otherwise.
         /// </summary>
         private Core.Interface.ITables.ICoreState HostCoreState
         {

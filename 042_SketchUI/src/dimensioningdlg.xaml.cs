@@ -617,8 +617,8 @@ namespace Sketch.UI {
             }
         }
 
-        // The name and shape boxes' focus handlers named in the XAML, written like the buttons' GotFocus: entering a
-        // box speaks its current value; leaving it needs nothing (GUESS).
+        // The name and shape boxes' focus handlers named in the XAML: entering a box speaks its current value, as the
+        // buttons' GotFocus do; leaving it does nothing.
         private void _cbRoomType_GotFocus( object sender, RoutedEventArgs e ) {
             if ( !_initializing && _speechEnabled && _speechInterface != null ) {
                 _speechInterface.Speak( _cbRoomType.MaskedText, SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechInterface.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak );

@@ -365,11 +365,13 @@ namespace Sketch.UI
 		/// <summary>
 		/// -> _updateBackground = true
 		/// -> _invalidate = true
+		/// and a paint on the next frame (ReRender), as SketchPadWin's Invalidate asks for one (so do the two below).
 		/// </summary>
 		public void ClearAndInvalidate()
 		{
 			this._invalidate = true;
 			this._updateBackground = true;
+			this.ReRender();
 		}
 		/// <summary>
 		/// -> _updateBackground = true
@@ -384,6 +386,7 @@ namespace Sketch.UI
 		public void InvalidateOnly()
 		{
 			this._invalidate = true;
+			this.ReRender();
 		}
 
 		/// <summary>
@@ -392,6 +395,7 @@ namespace Sketch.UI
 		public void InvalidateAndUpdate()
 		{
 			this._invalidate = true;
+			this.ReRender();
 		}
 		/// <summary>
 		/// -> _updateGrid = true

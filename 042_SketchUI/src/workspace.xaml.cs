@@ -119,6 +119,13 @@ namespace Sketch.UI {
             wksp.LayoutRoot.Children.Add(pad);
             pad.Initialize(wc);
             wksp._pad = pad;
+            // The pad's pointer goes to the controller's current op through the workspace, in the UIInfo the pad paints with.
+            pad.CurrentUIInfo = wksp._uiInfo;
+            pad.MouseDown += wksp.PadMouseDown;
+            pad.MouseUp += wksp.PadMouseUp;
+            pad.MouseMove += wksp.PadMouseMove;
+            pad.MouseEnter += wksp.PadMouseMove;
+            pad.MouseLeave += wksp.PadMouseMove;
             wksp.Width = width;
             wksp.Height = height;
             wksp.Index = index;
@@ -132,7 +139,7 @@ namespace Sketch.UI {
         }
 
         /// <summary>
-        /// The controller's notifications to its UI. Handled here: redraws, the cursor, the pad's tip
+        /// The controller's notifications to its UI. Handled here: redraws, the pointer replayed, the cursor, the pad's tip
         /// and scope tool tips, timers, messages and tool-bar refreshes; of the dialogs the controller
         /// asks for, the view properties, the room dimensions, the roof heights and the custom roof.
         /// </summary>
@@ -161,6 +168,10 @@ namespace Sketch.UI {
                     break;
                 case UINotification.FOCUS:
                     SetFocusToSketchPad();
+                    break;
+                // A new op (a template to paste) takes the pointer where it last was.
+                case UINotification.FAKE_MOUSEMOVE:
+                    WC.CurrentEditOpMouseMove(_uiInfo);
                     break;
                 case UINotification.SET_CURSOR:
                     _pad.SetCursor(System.Convert.ToInt32(args.Data), false);
@@ -232,9 +243,91 @@ namespace Sketch.UI {
                             WC.IHost);
                         dlg.Owner = Window.GetWindow(this);
                         dlg.ShowDialog();
+                        // The dialog sets the roof itself; the pad is redrawn after it closes, as after the roof-height
+                        // dialog (CommitAdjustRoofHeight).
+                        WC.SendUINotification(UINotification.INVALIDATE);
                     }
                     break;
             }
+        }
+
+        /// <summary>
+        /// The pad's pointer as SketchPadWin hands it on: the point in pad coordinates, unprojected into the view (snapped
+        /// to the grid where the document snaps), whether it lies inside the pad, and the buttons held.
+        /// </summary>
+        private UIInfo PadInfo(MouseEventArgs e)
+        {
+            var pos = e.GetPosition((SketchPad)_pad);
+            _uiInfo.PosWin = new PointD(pos.X, pos.Y, 0);
+            _uiInfo.PosWorldNoSnap = WC.Engine.UnProject(_uiInfo.PosWin);
+            _uiInfo.PosWorld = WC.Engine.UnProject(_uiInfo.PosWin, WC.DocPrefs.SnapGrid ? WC.DocPrefs.SnapGridSize : 0.0);
+            _uiInfo.MouseInsideClient = pos.X > 0 && pos.Y > 0 && pos.X < _pad.PadWidth && pos.Y < _pad.PadHeight;
+            _uiInfo.MouseButtons = (e.LeftButton == MouseButtonState.Pressed ? MButtonStates.LEFT : MButtonStates.NONE)
+                | (e.RightButton == MouseButtonState.Pressed ? MButtonStates.RIGHT : MButtonStates.NONE)
+                | (e.MiddleButton == MouseButtonState.Pressed ? MButtonStates.MIDDLE : MButtonStates.NONE);
+            return _uiInfo;
+        }
+
+        // A press tells Daddy (Workspace_MouseDown) and goes to the current op; the pad keeps the pointer until the
+        // release, as a Windows Forms control does.
+        private void PadMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            var info = PadInfo(e);
+            SendDaddyMessage(DaddyMessage.Workspace_MouseDown);
+            ((SketchPad)_pad).CaptureMouse();
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                info.MouseDownWasFired = true;
+                WC.CurrentEditOpLButtonDown(info);
+            }
+            else if (e.ChangedButton == MouseButton.Right)
+            {
+                WC.CurrentEditOpRButtonDown(info);
+            }
+        }
+
+        // A right release with the left button up opens the pad's context menu.
+        private void PadMouseUp(object sender, MouseButtonEventArgs e)
+        {
+            var info = PadInfo(e);
+            ((SketchPad)_pad).ReleaseMouseCapture();
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                // The op is told the button that was let go, as a Windows Forms release names it.
+                info.MouseButtons |= MButtonStates.LEFT;
+                WC.CurrentEditOpLButtonUp(info);
+                info.MouseDownWasFired = false;
+            }
+            else if (e.ChangedButton == MouseButton.Right && e.LeftButton == MouseButtonState.Released)
+            {
+                ShowPadContextMenu(info);
+            }
+        }
+
+        // Moves, and the pointer entering or leaving the pad (which the ops read from MouseInsideClient).
+        private void PadMouseMove(object sender, MouseEventArgs e)
+        {
+            WC.CurrentEditOpMouseMove(PadInfo(e));
+        }
+
+        /// <summary>
+        /// The pad's context menu, as SketchPadWin builds it (289's SketchMode has no Detail mode, in which that pad showed
+        /// none): none on a read-only sketch; else MenuDataNew's items for the object under the pointer (picked, and
+        /// selected, in 2D views only; a roof's annotation label gets none), each item sending its message
+        /// (ContextMenuItemClick).
+        /// </summary>
+        private void ShowPadContextMenu(UIInfo info)
+        {
+            if (WC.ReadOnly)
+                return;
+            Base item = WC.ViewIs3D ? null : WC.SelectObjForContextMenu(info);
+            if (item is Lbl && ((Lbl)item).IsRoofAnnotation)
+                return;
+            var menu = new RadContextMenu();
+            foreach (var menuItem in Daddy.GetMenuItem(new MenuDataNew().GetContextMenuItems(item), this))
+                menu.Items.Add(menuItem);
+            HookContextMenuEvents(menu.Items, true);
+            menu.IsOpen = true;
         }
 
         // One timer per id (see _timers); each tick hands the id to the current edit op.
@@ -321,7 +414,7 @@ namespace Sketch.UI {
         public void SelectAndZoomToGrp(List<uint> ids) { WC.SelectGroups(ids); WC.ZoomSeletion(); }
         public void ResetSelectedStructure() { _bottomToolBar.UpdateAfterViewChange(); }
         public void DeleteLevel() { WC.HandleLevelDelete(); }
-        public void StopAnimation() { foreach (var id in _timers.Keys.ToList()) StopTimer(id); } // GUESS: the animation steps come through the controller's timers
+        public void StopAnimation() { foreach (var id in _timers.Keys.ToList()) StopTimer(id); } // stops every timer the ops started (START_TIMER)
         public void RestartAnimation() { WC.StartAnimation(); }
         public void Deactivated() { ClosePopupWindow(true); }
         public void ClientModifiedSketch() { WC.SetClientRefresh(true); }
@@ -383,7 +476,7 @@ namespace Sketch.UI {
         }
         /// <summary>Re-adds this sketch with its levels and groups to the host's grouping (WrapDocument.SyncGroupingWithSketchObjects).</summary>
         public void AddDocWithChildrenToGrouping() { WC.WrapDoc.SyncGroupingWithSketchObjects(); }
-        /// <summary>Puts an imported sketch, new to the grouping, into it with its levels (WrapDocument.InsertSketchDocIntoGrouping: a unique name, always added). GUESS.</summary>
+        /// <summary>Puts an imported sketch that has no grouping element yet into the grouping under a unique name, whatever the host's ShouldAddToGrouping says, with its levels that have one under it (WrapDocument.InsertSketchDocIntoGrouping).</summary>
         public void AddImportedDocToGrouping() { WC.WrapDoc.InsertSketchDocIntoGrouping(); }
         public void PlayRecording(object info)
         {

@@ -33,7 +33,8 @@ namespace Sketch.UI.Logic
                 case TypeID.Staircase:
                     items = stairItems;
                     break;
-                case TypeID.Roof2:
+                // The roof surface: a StdRoof2, the one kind of Roof2 (which is abstract, so no object's type).
+                case TypeID.StdRoof2:
                     items = roofItems;
                     break;
                 case TypeID.Sector:

@@ -883,6 +883,33 @@ namespace Sketch.UI.Logic
                 _currEditOp.SetPointer(info);
         }
 
+        /// <summary>Written from Sketch.UI's (042) sketch pad: the right button goes to the current op (the custom shape
+        /// op finishes its vertices on it); an op that is done hands over as on a mouse move.</summary>
+        public void CurrentEditOpRButtonDown(UIInfo info)
+        {
+            if (_currEditOp == null)
+                return;
+            _currEditOp.AdjustUIInfo(info);
+            UiCore.EDIT_OP_RET ret = _currEditOp.RButtonDown(info);
+            if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_DONE))
+            {
+                if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_NEXTOP))
+                    ResetEditOp(_currEditOp.GetNextOp(), 0, false);
+                else ResetEditOp();
+            }
+        }
+
+        /// <summary>Written from Sketch.UI's (042) sketch pad, whose right click opens the context menu of the object under
+        /// the pointer: that object (GetSketchObject), selected alone unless it is selected already (so a menu item acts on
+        /// it, or on the selection it is part of); null over nothing.</summary>
+        public Base SelectObjForContextMenu(UIInfo info)
+        {
+            Base obj = GetSketchObject(info);
+            if (obj != null && !IsSelected((long)obj.ID))
+                SelectObj(obj);
+            return obj;
+        }
+
         public void ResetMeasurements()
         {
             if (_currSelOp != null)

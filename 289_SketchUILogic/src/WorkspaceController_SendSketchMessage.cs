@@ -40,6 +40,11 @@ namespace Sketch.UI.Logic
             var skDoc = GetDoc();
             switch (message)
             {
+                // The select tool (its button, and what the controller sends when an op is done): the view's default op.
+                case MESSAGE_ID.SKE_SELECT:
+                    ResetEditOp();
+                    break;
+
                 case MESSAGE_ID.SKE_HAND:
                     if (_pView.Type == View.ViewType.Plan) 
                     {
