@@ -53,6 +53,9 @@ namespace Ixrerio.Tests
         private readonly bool _registry28Existed = Core.Sys.Registry.DoesPathExist(RegistryRootEnum.LocalMachine, Registry28Key);
         // The folder that DbAccess28's copy of the values goes to under Mono (C:\ProgramData\... as a relative path).
         private readonly bool _copyFolderExisted = Directory.Exists("C:");
+        // Without MONO_IOMAP the copy is one file of that whole name in the working folder, read before the registry.
+        private const string Copy28 = @"C:\ProgramData\Fendanex\DataMigration\Configuration\Jalterel28RegistryValues.dat";
+        private readonly bool _copyExisted = File.Exists(Copy28);
 
         public void Dispose()
         {
@@ -66,6 +69,8 @@ namespace Ixrerio.Tests
             // The network set-up made DeviceSettings' singleton over this test's database, which goes below.
             DropDeviceSettings();
             File.Delete(_baseRegIni);
+            if (!_copyExisted && File.Exists(Copy28))
+                File.Delete(Copy28);
             if (!_copyFolderExisted && Directory.Exists("C:"))
                 Directory.Delete("C:", true);
             if (Directory.Exists(_work))
@@ -80,7 +85,9 @@ namespace Ixrerio.Tests
             ProductDatabase.Create(Path.Combine(_work, "28", "Common"), "migq28common");
             ProductDatabase.Create(data28, "migq28");
             ProductDatabase.Create(data29, "migq29");
-            Assert.True(Paths.SetCommonPath(data29, data29));
+            // The 29 data path's paths.xml names its Common Data folder by its full path: the relative form SetCommonPath
+            // writes, ..\Data, resolves under Mono only with MONO_IOMAP.
+            File.WriteAllText(Path.Combine(data29, "core", "paths.xml"), "<PATHS><PATH name=\"Common Data\" path=\"" + data29 + "\"/></PATHS>");
             File.WriteAllText(_baseRegIni, "[BASE_REGISTRY_SEC]\r\nBASE_REGISTRY_KEY=" + RegistryKey + "\r\n");
             Assert.True(Core.Sys.Registry.SetValue(RegistryRootEnum.LocalMachine, RegistryKey, "Location", data29));
             Assert.False(_registry28Existed, Registry28Key + " is in the registry already");
