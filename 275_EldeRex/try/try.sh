@@ -46,7 +46,9 @@ host $T/user --tap topSection
 #    -> initialization, then the vendor's project selection (its result goes back to the caller).
 host $T/user --action com.fendanex.jalterel.intent.action.SELECT_ESTIMATE
 # 5. the same user with the rights the app keeps in its own available-overrides file (rights.csx: to create, edit, delete
-#    and duplicate projects) and the profile XM synced (the set of synced profiles, as the profile sync stores it):
+#    and duplicate projects), the profile XM synced (the set of synced profiles, as the profile sync stores it) and the
+#    local list sorted by project name, as its sort page stores it (unsorted, its rows come in an order that changes from
+#    run to run, and the duplicate steps below take the first row's name):
 #    a. the tap on TRY-1's row opens the project: its document was never stored (the compressed save stops at the Xceed
 #       licence check), so its load fails and the app says so;
 #    b. a new project from the list's + button (FAB) opens the estimate screen on its required page; the drawer (its
@@ -65,12 +67,14 @@ host $T/user --action com.fendanex.jalterel.intent.action.SELECT_ESTIMATE
 #    g. the drawer's settings: the estimate view's list, the sketch chosen (stored in the app's preferences);
 #    h. the estimate view so chosen: a new project's estimate entry opens the sketch screen, whose page attaches the
 #       laser meter's manager (the Disto SDK's stand-in: no device found) and shows, its symbols' flyouts holding the
-#       stored symbol (it has no category, as the flyouts' empty category code names ask);
+#       stored symbol (it has no category, as the flyouts' empty category code names ask); its options menu's DISTO asks
+#       Android to turn Bluetooth on (the system's refusal comes back), SKETCHES lists the sketches and levels, LBL_OPTIONS
+#       the views and options;
 #    i. the options menu's map item shows the map on its first tap.
 cp -r $T/user $T/rights
 DATA=$T/rights RIGHTS="CreateEstimatesUser EditEstimatesUser EditEstimatesAll DeleteEstimatesUser CopyEstimatesUser" \
   csharp -lib:$B -r:Shared.dll -r:Jalterel.Core.Project.dll -r:Newtonsoft.Json.dll 275_EldeRex/try/rights.csx
-sed -i 's#</map>#    <set name="SyncedProfileCodes"><string>XM</string></set>\n</map>#' $T/rights/shared_prefs/xm8prefs.xml
+sed -i 's#</map>#    <set name="SyncedProfileCodes"><string>XM</string></set>\n    <string name="LocalProjectPropertyNameToSortOn">InsuredNameOrProjectCode</string>\n</map>#' $T/rights/shared_prefs/xm8prefs.xml
 host $T/rights --tap topSection
 host $T/rights --tap FAB --home --tap-text LBL_PHOTOS_TITLE --tap-text ADD_ALBUM --home --home --tap-text LBL_REPORTS_TITLE \
   --home --tap-text MORE --tap-text INSURED --home --tap-text LBL_DATES_TITLE --home --tap-text LBL_PRICING_TITLE --home \
@@ -90,7 +94,8 @@ host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_NEW_PROJECT --
 host $T/rights --data file://$T/shared/shared.xml --tap-text INTO_EXISTING_PROJECT --tap-text NEXT --tap-text TRY-1
 host $T/rights --home --tap-text LBL_SETTINGS --tap-text ESTIMATE_VIEW --tap-text SKETCH_VIEW
 echo "stored: $(grep -o '<boolean name="\(DefaultSketchViewSelectedKey\|IsListViewDefaultKey\)"[^>]*>' $T/rights/shared_prefs/xm8prefs.xml | tr '\n' ' ')"
-host $T/rights --tap FAB --home --tap-text ESTIMATE
+host $T/rights --tap FAB --home --tap-text ESTIMATE --menu DISTO --menu SKETCHES
+host $T/rights --tap FAB --home --tap-text ESTIMATE --menu LBL_OPTIONS
 host $T/rights --menu LBL_MAP
 # 6. a second region: a fresh install, EUROPE chosen on the region page and Next -> the region stored (1), the start-up
 #    initializes the region's product (Global) -> the login wizard.

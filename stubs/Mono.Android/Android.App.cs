@@ -3,7 +3,8 @@
 // gives it the Intent, and calls OnCreate, OnStart, OnResume (a stopped one comes back with OnRestart, OnStart); StartActivity records the Intent and hands it to the host;
 // Finish pauses, stops and destroys the activity and returns its result to the activity that started it for one; an
 // Intent with NewTask|ClearTask finishes the running activities before its own starts (Android clears the task); one with
-// ReorderToFront brings a running activity of its class to the front instead of a new one. The
+// ReorderToFront brings a running activity of its class to the front instead of a new one; one started for a result that
+// names no activity of the app (a request to the system) gets the system dialog's refusal, the result canceled. The
 // notification and connectivity services answer by default (NotificationManager records; ConnectivityManager: Wi-Fi).
 // The UI thread is the one that launches activities: RunOnUiThread from another thread posts to the UI queue, and so does
 // ActivityHost.UiContext, the SynchronizationContext the host gives its UI thread (as Android's main looper's, so an await
@@ -89,6 +90,17 @@ namespace Android.App
         public static Activity Launch(Intent intent)
         {
             uiThread = System.Threading.Thread.CurrentThread;
+            // A request for a result that no activity of the app handles (an action for the system, e.g. Bluetooth's enable
+            // request): the system's dialog is not here, so its refusal comes back as on Android: the result canceled.
+            if (intent.Component == null && intent.HasExtra(RequestCodeExtra))
+            {
+                var caller = Running[intent.GetIntExtra(CallerExtra, -1)];
+                caller.Pause();
+                caller.DeliverResult(intent.GetIntExtra(RequestCodeExtra, -1), Result.Canceled, null);
+                caller.Resume();
+                RunQueued();
+                return caller;
+            }
             var type = intent.Component?.Type ?? TypeResolver(intent.Component?.ClassName ?? "");
             if (type == null)
                 throw new InvalidOperationException("No activity class for " + intent);

@@ -1,7 +1,7 @@
 // Stand-in for the TinyMessenger message hub of TinyIoC (a library no registry serves), for the parts that
 // use it: messages (ITinyMessage, TinyMessageBase), subscription tokens, and a hub that delivers each published
 // message to the subscribers of its type until their token is disposed, ignoring a subscriber's exception as TinyMessenger
-// does (PublishAsync delivers on a pool thread, where an exception would end the program).
+// does (PublishAsync delivers on a pool thread, in the order published, where an exception would end the program).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -99,6 +99,7 @@ namespace TinyMessenger
     public sealed class TinyMessengerHub : ITinyMessengerHub
     {
         private readonly object _lock = new object();
+        private System.Threading.Tasks.Task _lastAsync = System.Threading.Tasks.Task.FromResult(0);
         private readonly List<KeyValuePair<TinyMessageSubscriptionToken, Action<ITinyMessage>>> _subscriptions =
             new List<KeyValuePair<TinyMessageSubscriptionToken, Action<ITinyMessage>>>();
 
@@ -179,7 +180,9 @@ namespace TinyMessenger
         {
             if (message == null)
                 throw new ArgumentNullException(nameof(message));
-            System.Threading.ThreadPool.QueueUserWorkItem(_ => Publish(message));
+            // On a pool thread, after the messages published before it (a run's ProjectStarted before its ProjectEnded).
+            lock (_lock)
+                _lastAsync = _lastAsync.ContinueWith(_ => Publish(message), System.Threading.Tasks.TaskScheduler.Default);
         }
     }
 }

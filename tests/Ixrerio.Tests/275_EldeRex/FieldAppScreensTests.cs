@@ -234,8 +234,8 @@ namespace Ixrerio.Tests
             Assert.True(stored.Checked);
         }
 
-        [Fact]
-        public void TheSketchScreenHoldsItsEstimateViewAndItsSketchPageShowsTheStoredSymbols()
+        /// <summary>The sketch screen on the new project, settled, its sketch page showing the stored symbol.</summary>
+        static EldeRex.Sketch.SketchActivity OpenSketch()
         {
             // The app's logger, as its initialization registers one, and the Disto SDK's Java side, as the host loads it; the
             // screen is started as the drawer's estimate entry starts it with the sketch chosen (BaseEditProjectActivity.NotifyViewChange).
@@ -253,7 +253,13 @@ namespace Ixrerio.Tests
             start.PutExtra(BaseEditProjectActivity.SelectedEstimateViewKey, (int)EldeRex.Estimate.SelectedEstimateView.Sketch);
             ActivityHost.Launch(start);
             Settle();
-            var screen = ActivityHost.Running.OfType<EldeRex.Sketch.SketchActivity>().Single();
+            return ActivityHost.Running.OfType<EldeRex.Sketch.SketchActivity>().Single();
+        }
+
+        [Fact]
+        public void TheSketchScreenHoldsItsEstimateViewAndItsSketchPageShowsTheStoredSymbols()
+        {
+            var screen = OpenSketch();
 
             var estimateView = Assert.IsType<EldeRex.Estimate.Views.EstimateViewWithDrawer>(screen.FindViewById<ViewGroup>(EldeRex.Resource.Id.fragment_container).GetChildAt(0));
             Assert.Same(estimateView.MasterToolbar, screen.FindViewById(EldeRex.Resource.Id.toolbar));
@@ -268,6 +274,52 @@ namespace Ixrerio.Tests
             Settle();
             Assert.NotNull(Sketch.Interface.SymbolCache.GetSymbolFromCache(1).Xml);
             Assert.Equal(Sketch.Busi.SKT_OP_ID.OP_PASTE, ModelManager.CurrentProjectModel.WorkspaceController.CurrentOpType);
+        }
+
+        /// <summary>The texts of the rows of the sketch page's menu that the item shows (its dropdown dialog's list), in order.</summary>
+        static List<string> MenuRows(EldeRex.Sketch.SketchActivity screen, int item, int list)
+        {
+            screen.OnMenuItemSelected(0, screen.OptionsMenu.FindItem(item));
+            Settle();
+            var dialog = screen.SupportFragmentManager.Fragments.OfType<EldeRex.Sketch.SelectionMenus.AnchorableDialog>().Single();
+            var rows = (ViewGroup)dialog.View.FindViewById(list);
+            dialog.Dismiss();
+            Settle();
+            return Enumerable.Range(0, rows.ChildCount).Select(i => Texts(rows.GetChildAt(i)).First()).ToList();
+        }
+
+        /// <summary>The texts of the text views among root and the views under it, depth first.</summary>
+        static IEnumerable<string> Texts(View root)
+            => root is Android.Widget.TextView tv ? new[] { tv.Text }
+                : root is ViewGroup group ? Enumerable.Range(0, group.ChildCount).SelectMany(i => Texts(group.GetChildAt(i))) : new string[0];
+
+        [Fact]
+        public void TheSketchPagesSketchesMenuListsItsSketchesAndLevelsAndItsOptionsMenuItsOptions()
+        {
+            var screen = OpenSketch();
+
+            // The new project's sketch and its level (the template's, unnamed), each under its header, with their add rows.
+            Assert.Equal(new[] { Shared.Res.RS.SKETCHES, "SKETCH1", Shared.Res.RS.NEW_SKETCH, Shared.Res.RS.FLOOR_LEVEL, "", Shared.Res.RS.NEW_LEVEL },
+                MenuRows(screen, EldeRex.Resource.Id.sketchAndLevelSelection, EldeRex.Resource.Id.recyclerView));
+            var options = MenuRows(screen, EldeRex.Resource.Id.sketchViewAndOptions, EldeRex.Resource.Id.list);
+            Assert.Equal(Shared.Res.RS.VIEWS, options[0]);
+            Assert.Contains(Shared.Res.RS.LBL_OPTIONS, options);
+            Assert.Contains(Sketch.Data.Res.RS.LABELS, options);
+        }
+
+        [Fact]
+        public void TheDistoItemsBluetoothRequestIsAnsweredAndTheSketchPageGoesOn()
+        {
+            var screen = OpenSketch();
+
+            // No Bluetooth here: the page asks Android to turn it on, and the system dialog's refusal comes back.
+            screen.OnMenuItemSelected(0, screen.OptionsMenu.FindItem(EldeRex.Resource.Id.distoButton));
+            Settle();
+
+            Assert.Equal(Android.Bluetooth.BluetoothAdapter.ActionRequestEnable, ActivityHost.Started.Last().Action);
+            Assert.Same(screen, Top);
+            Assert.True(screen.IsResumed);
+            Assert.True(Assert.Single(screen.SupportFragmentManager.Fragments.OfType<EldeRex.Sketch.SketchFragment>()).IsResumed);
         }
 
         [Fact]
