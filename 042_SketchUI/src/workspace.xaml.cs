@@ -126,6 +126,8 @@ namespace Sketch.UI {
             pad.MouseMove += wksp.PadMouseMove;
             pad.MouseEnter += wksp.PadMouseMove;
             pad.MouseLeave += wksp.PadMouseMove;
+            // The pad's size is the view's viewport (as the other sketch view gives its size on each measure), then the pad is redrawn.
+            pad.SizeChanged += (s, e) => { wc.SetViewPort(new Sketch.Sys.Rect(0, 0, e.NewSize.Width, e.NewSize.Height)); pad.ClearAndInvalidate(); };
             wksp.Width = width;
             wksp.Height = height;
             wksp.Index = index;
@@ -269,12 +271,13 @@ namespace Sketch.UI {
         }
 
         // A press tells Daddy (Workspace_MouseDown) and goes to the current op; the pad keeps the pointer until the
-        // release, as a Windows Forms control does.
+        // release, as a Windows Forms control does. A right press is the pad's own (not the pane's tab menu).
         private void PadMouseDown(object sender, MouseButtonEventArgs e)
         {
             var info = PadInfo(e);
             SendDaddyMessage(DaddyMessage.Workspace_MouseDown);
             ((SketchPad)_pad).CaptureMouse();
+            e.Handled = e.ChangedButton == MouseButton.Right;
             if (e.ChangedButton == MouseButton.Left)
             {
                 info.MouseDownWasFired = true;
@@ -286,11 +289,12 @@ namespace Sketch.UI {
             }
         }
 
-        // A right release with the left button up opens the pad's context menu.
+        // A right release with the left button up opens the pad's context menu; a right release is the pad's own.
         private void PadMouseUp(object sender, MouseButtonEventArgs e)
         {
             var info = PadInfo(e);
             ((SketchPad)_pad).ReleaseMouseCapture();
+            e.Handled = e.ChangedButton == MouseButton.Right;
             if (e.ChangedButton == MouseButton.Left)
             {
                 // The op is told the button that was let go, as a Windows Forms release names it.

@@ -61,6 +61,28 @@ namespace Ixrerio.Tests
             Assert.Same(room, wc.GetLastSelectedObject());
         }
 
+        // The pad's SizeChanged (Workspace.Open) gives its size to the view, and the redraw configures the engine from it:
+        // a room pasted at the middle of an 800 x 600 pad is drawn with its corners on the pad.
+        [Fact]
+        public void PadSizeGivenToTheViewDrawsARoomPastedAtItsMiddleOnThePad()
+        {
+            var wc = SketchTemplateTests.NewSketch();
+            wc.Engine = new Sketch.Busi.Render2D.Rend2dWin();
+            wc.SetViewPort(new Rect(0, 0, 800, 600));
+            wc.ConfigureEngine(wc.Engine);
+            Assert.True(wc.SendSketchMessage(MESSAGE_ID.SKE_ROOM, new List<object> { 0 }));
+            wc.CurrentEditOpMouseMove(At(wc, 400, 300, MButtonStates.NONE));
+            Click(wc, 400, 300);
+
+            wc.ConfigureEngine(wc.Engine);
+            foreach (var corner in wc.GetCurrentLevel().GetRooms(false).Single().InteriorPolygon)
+            {
+                var drawn = wc.Engine.Project(corner);
+                Assert.InRange(drawn.X, 0, 800);
+                Assert.InRange(drawn.Y, 0, 600);
+            }
+        }
+
         [Fact]
         public void RightClickOverARoofOffersItsItemsAndCustomRoofReachesItsPresenter()
         {
