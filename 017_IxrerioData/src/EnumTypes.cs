@@ -900,8 +900,6 @@ namespace Ixrerio.Data
 
 		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
 		[EnumMember]
-		ActivityImport,
-		[EnumMember]
 		Adjuster,
 		[EnumMember]
 		AdminCode,
@@ -942,8 +940,6 @@ namespace Ixrerio.Data
 		[EnumMember]
 		File,
 		[EnumMember]
-		Filter,
-		[EnumMember]
 		GroupCodeEventTable,
 		[EnumMember]
 		GroupCodeMap,
@@ -969,8 +965,6 @@ namespace Ixrerio.Data
 		MOS,
 		[EnumMember]
 		MarketingData,
-		[EnumMember]
-		ModelStatement,
 		[EnumMember]
 		Note,
 		[EnumMember]
@@ -1009,8 +1003,6 @@ namespace Ixrerio.Data
 		Resource,
 		[EnumMember]
 		RootData,
-		[EnumMember]
-		Schedule,
 		[EnumMember]
 		SecurityPolicy,
 		[EnumMember]

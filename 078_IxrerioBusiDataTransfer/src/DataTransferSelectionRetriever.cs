@@ -177,7 +177,7 @@ namespace Ixrerio.Busi.DataTransfer
 
                 case XfrDataGroupEnum.ProcessActivity:
                     {
-                        if (typeof(T) != typeof(ProcessAndActivitySlRow))
+                        if (typeof(T) != typeof(ActivityImportSLRow))
                         {
                             SysAction.RunAction<IEnumerable<T>>(onComplete, (IEnumerable<T>)null);
                             break;

@@ -289,7 +289,7 @@ namespace Ixrerio.Busi.DataTransfer
             PLFilterSLRow filter = value as PLFilterSLRow;
             if (filter != null)
             {
-                xfrItem = new XfrItem(XfrDataType.Filter, "", filter.Name, filter.Name);
+                xfrItem = new XfrItem(XfrDataType.PLFilter, "", filter.Name, filter.Name);
                 return true;
             }
 
@@ -298,7 +298,7 @@ namespace Ixrerio.Busi.DataTransfer
             {
                 // The code combines process and activity through
                 // XfrData.CombineProcessActivityCode.
-                xfrItem = new XfrItem(XfrDataType.ActivityImport, "", XfrData.CombineProcessActivityCode(act.Process, act.Activity), act.ActivityDescription);
+                xfrItem = new XfrItem(XfrDataType.ProcessActivity, "", XfrData.CombineProcessActivityCode(act.Process, act.Activity), act.ActivityDescription);
                 return true;
             }
 
@@ -331,14 +331,14 @@ namespace Ixrerio.Busi.DataTransfer
             if (schedule != null)
             {
                 // The project is carried in the description slot.
-                xfrItem = new XfrItem(XfrDataType.Schedule, "", schedule.Code, schedule.Project);
+                xfrItem = new XfrItem(XfrDataType.ProjMgmtSchedule, "", schedule.Code, schedule.Project);
                 return true;
             }
 
             ModelStatementRow model = value as ModelStatementRow;
             if (model != null)
             {
-                xfrItem = new XfrItem(XfrDataType.ModelStatement, model.ProfileCode, model.Name, model.Name);
+                xfrItem = new XfrItem(XfrDataType.ModelOpenStatement, model.ProfileCode, model.Name, model.Name);
                 return true;
             }
 

@@ -456,7 +456,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                                 MaximumSelectableRows = SelectionHandlerBase.MAX_SELECTABLE_ROWS
                             },
                             new NonPagedGridController<CompanyHeaderRow>(Xm8State,XfrDataType.CompanyHeader,dataRetriever, InstanceToRetrieveFrom),
-                            new NonPagedGridController<ModelStatementRow>(Xm8State,XfrDataType.ModelStatement,dataRetriever, InstanceToRetrieveFrom),
+                            new NonPagedGridController<ModelStatementRow>(Xm8State,XfrDataType.ModelOpenStatement,dataRetriever, InstanceToRetrieveFrom),
                             new NonPagedGridController<MacroSLRow>(Xm8State,XfrDataType.Macro,dataRetriever, InstanceToRetrieveFrom),
                             new NonPagedGridController<SketchTemplateSLRow>(Xm8State,XfrDataType.SketchTemplate,dataRetriever, InstanceToRetrieveFrom),
                             new NonPagedGridController<ReportTemplateSLRow>(Xm8State,XfrDataType.ReportTemplate,dataRetriever, InstanceToRetrieveFrom),
@@ -466,7 +466,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                             new PagedDataTransferGridController(Xm8State, new AgencyTransferDataHandler(dataRetriever,Xm8State, InstanceToRetrieveFrom)),
                             new PagedDataTransferGridController(Xm8State, new CompanyTransferDataHandler(dataRetriever,Xm8State, InstanceToRetrieveFrom)),
                             new NonPagedGridController<PLFilterSLRow>(Xm8State,XfrDataType.PLFilter,dataRetriever, InstanceToRetrieveFrom),
-                            new NonPagedGridController<ActivityImportSLRow>(Xm8State,XfrDataType.ActivityImport,dataRetriever, InstanceToRetrieveFrom),
+                            new NonPagedGridController<ActivityImportSLRow>(Xm8State,XfrDataType.ProcessActivity,dataRetriever, InstanceToRetrieveFrom),
                             new PagedDataTransferGridController(Xm8State, new ContractorTransferDataHandler(dataRetriever,Xm8State, InstanceToRetrieveFrom)),
                             new SystemGridController(Xm8State, XfrDataType.System, dataRetriever, InstanceToRetrieveFrom),
                             new NonPagedGridController<XfrNoteTemplateSLRow>(Xm8State, XfrDataType.NoteTemplate, dataRetriever, InstanceToRetrieveFrom),
@@ -478,7 +478,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                         {
                             gridController.Add(new NonPagedGridController<TemplateSLRow>(Xm8State, XfrDataType.ProjMgmtTemplate, dataRetriever, InstanceToRetrieveFrom));
                             gridController.Add(new NonPagedGridController<ResourcesSLRow>(Xm8State, XfrDataType.ProjMgmtResource, dataRetriever, InstanceToRetrieveFrom));
-                            gridController.Add(new NonPagedGridController<SchedulesSLRow>(Xm8State, XfrDataType.Schedule, dataRetriever, InstanceToRetrieveFrom));
+                            gridController.Add(new NonPagedGridController<SchedulesSLRow>(Xm8State, XfrDataType.ProjMgmtSchedule, dataRetriever, InstanceToRetrieveFrom));
                         }
 
                         return gridController;

@@ -90,7 +90,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 				            },
 
 				            new NonPagedGridController<CompanyHeaderRow>(Xm8State, XfrDataType.CompanyHeader, selectionRetriever, InstanceToRetrieveFrom),
-				            new NonPagedGridController<ModelStatementRow>(Xm8State, XfrDataType.ModelStatement, selectionRetriever, InstanceToRetrieveFrom),
+				            new NonPagedGridController<ModelStatementRow>(Xm8State, XfrDataType.ModelOpenStatement, selectionRetriever, InstanceToRetrieveFrom),
 				            new NonPagedGridController<MacroSLRow>(Xm8State, XfrDataType.Macro, selectionRetriever, InstanceToRetrieveFrom),
 				            new NonPagedGridController<SketchTemplateSLRow>(Xm8State, XfrDataType.SketchTemplate, selectionRetriever, InstanceToRetrieveFrom),
 				            new NonPagedGridController<ReportTemplateSLRow>(Xm8State, XfrDataType.ReportTemplate, selectionRetriever, InstanceToRetrieveFrom),
@@ -100,7 +100,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 				            new PagedDataTransferGridController(Xm8State, new AgencyTransferDataHandler(selectionRetriever, Xm8State, InstanceToRetrieveFrom)),
 				            new PagedDataTransferGridController(Xm8State, new CompanyTransferDataHandler(selectionRetriever, Xm8State, InstanceToRetrieveFrom)),
 				            new NonPagedGridController<PLFilterSLRow>(Xm8State, XfrDataType.PLFilter, selectionRetriever, InstanceToRetrieveFrom),
-				            new NonPagedGridController<ActivityImportSLRow>(Xm8State, XfrDataType.ActivityImport, selectionRetriever, InstanceToRetrieveFrom),
+				            new NonPagedGridController<ActivityImportSLRow>(Xm8State, XfrDataType.ProcessActivity, selectionRetriever, InstanceToRetrieveFrom),
 				            new PagedDataTransferGridController(Xm8State, new ContractorTransferDataHandler(selectionRetriever, Xm8State, InstanceToRetrieveFrom)),	
 				            new SystemGridController(Xm8State, XfrDataType.System, selectionRetriever, InstanceToRetrieveFrom),
 				            new NonPagedGridController<XfrNoteTemplateSLRow>(Xm8State, XfrDataType.NoteTemplate, selectionRetriever, InstanceToRetrieveFrom)

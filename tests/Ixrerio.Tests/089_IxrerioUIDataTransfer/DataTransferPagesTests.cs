@@ -4,12 +4,15 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
 using System.Windows.Input;
 using System.Xml.Linq;
 using Core.Busi;
 using Core.Data;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data;
+using Ixrerio.Data.SmartListRows;
 using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.DataTransfer.Model;
@@ -29,6 +32,7 @@ namespace Ixrerio.Tests
     /// </summary>
     public class DataTransferPagesTests : IDisposable
     {
+        private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
         private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "DataTransferPagesTests-" + Guid.NewGuid().ToString("N"));
 
         public void Dispose()
@@ -87,20 +91,84 @@ namespace Ixrerio.Tests
             Assert.Equal(XfrAction.Send, picked.XfrAction);
         }
 
+        [Fact]
+        public void TheSendWindowListsStoredModelStatementsProcessActivitiesAndSchedulesOnTheirPages()
+        {
+            Xm8State state = ProductDatabase.State(_dataPath, "datatransferlists");
+            ProjectListTests.InstallProfile(state.CoreTables, 101, "XM");
+            // Project Management's key as the licence server grants it: an installed profile of ID -2 (Keys.ProjectManagement).
+            ProjectListTests.InstallProfile(state.CoreTables, -2, "PM");
+            Assert.True(state.Xm8Tables.ModelOpeningStatement.Add("XM", "WATER LOSS", new ModelOpeningStatementRecord(null, DateTime.Now)));
+            Assert.True(state.Xm8Tables.ProcessActivity.Add(new ProcessActivityRecord { Process = "WTR", Activity = "EXTRACT", Description = "Extraction" }, true));
+            // A schedule as the task editor stores it, its document zipped as NoteTemplateTests zips one.
+            var schedule = new ScheduleDoc { Name = "SMITH-ROOF", StartDate = new Core.Sys.XWDateTime(true) };
+            byte[] xml;
+            Assert.True(schedule.Save(out xml, false));
+            var zip = new MemoryStream();
+            using (var archive = new System.IO.Compression.ZipArchive(zip, System.IO.Compression.ZipArchiveMode.Create, true))
+            using (Stream entry = archive.CreateEntry("XACTDOC.XML").Open())
+                entry.Write(xml, 0, xml.Length);
+            bool added = false;
+            state.CoreTables.InstanceData.AddAsync(Core.Interface.ITables.InstanceDataType.Schedule, schedule.Name, schedule.GetDelimitedString(), zip.ToArray(), ok => added = ok);
+            Assert.True(added);
+
+            var handler = new LocalTableSelectionHandler(state, XfrDestinationType.Folder, TransferSelectionEnum.None, int.MinValue);
+            handler.Target = _dataPath;
+            var selection = new DataTransferSelectViewModel(handler, XfrAction.Send, XfrDestinationType.Folder, false);
+            DataTransferGridControllerBase shown = null;
+            selection.SetWindowContent += controller => shown = controller;
+            // DataTransferSelectView.SetWindowContent's switch: the page it shows for each data type.
+            string source = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "089_IxrerioUIDataTransfer", "src", "DataTransferSelectView.xaml.cs"));
+            Dictionary<string, string> pages = System.Text.RegularExpressions.Regex.Matches(source, @"case XfrDataType\.(\w+):\s*_contentControl\.Content = \w+ \?\? \(\w+ = new (\w+) ")
+                .Cast<System.Text.RegularExpressions.Match>().ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+
+            var lists = new[] { (typeof(ModelStatementRow), "ModelStatementSelectionView", "WATER LOSS"),
+                                (typeof(ActivityImportSLRow), "ProcessActivitySelectionView", "WTR|EXTRACT"), (typeof(SchedulesSLRow), "ProjManScheduleSelectionView", "SMITH-ROOF") };
+            foreach ((Type row, string page, string code) in lists)
+            {
+                // The user chooses the list's entry; the window shows its page, whose grid lists the bound rows, which go to
+                // the transfer as items of their code (DataTransferConfigViewModel's XfrItem converter).
+                selection.SelectedItem = selection.DataTypes.Single(c => c.GetType() == typeof(NonPagedGridController<>).MakeGenericType(row));
+                Assert.Equal(page, pages[shown.DataType.ToString()]);
+                XElement grid = EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "XfrSelectionViews/" + page + ".xaml")
+                    .Descendants().Single(e => e.Name.LocalName == "SelectionGridView");
+                var rows = (System.Collections.IEnumerable)shown.GetType().GetProperty(EstimateWriterPagesTests.BoundMember(grid.Attribute("ItemsSource"))).GetValue(shown);
+                Assert.False(shown.IsBusy);
+                Assert.Equal(code, ((XfrItem)System.ComponentModel.TypeDescriptor.GetConverter(typeof(XfrItem)).ConvertFrom(Assert.Single(rows))).Code);
+            }
+        }
+
         /// <summary>
         /// Each binding of the element names a public property of its data context (or, with Source={StaticResource
-        /// Strings}, of the configuration dictionary's ConfigurationResourceDictionaryStrings); one that writes back has
-        /// a public setter.
+        /// Strings}, of the configuration dictionary's ConfigurationResourceDictionaryStrings; with ElementName=_window, of
+        /// the results window's code-behind, read from 089's metadata as its WPF base class does not load under Mono; a
+        /// column's DataMemberBinding, of its rows when given); one that writes back has a public setter, one of a command a
+        /// command. Each {x:Static res:RS.NAME} names a string of Ixrerio.Data.Res.
         /// </summary>
-        private static void AssertBindsMembersOf(XElement element, Type dataContext)
+        private static void AssertBindsMembersOf(XElement element, Type dataContext, Type rows = null)
         {
+            foreach (XAttribute text in element.DescendantsAndSelf().SelectMany(e => e.Attributes()).Where(a => a.Value.StartsWith("{x:Static res:RS.")))
+                Assert.True(typeof(Ixrerio.Data.Res.RS).GetProperty(text.Value.Substring("{x:Static res:RS.".Length).TrimEnd('}'), BindingFlags.Public | BindingFlags.Static) != null, text.Value);
             foreach (XAttribute binding in element.DescendantsAndSelf().SelectMany(e => e.Attributes()).Where(a => a.Value.StartsWith("{Binding ")))
             {
-                Type type = binding.Value.Contains("Source={StaticResource Strings}") ? typeof(ConfigurationResourceDictionaryStrings) : dataContext;
+                if (binding.Value.Contains("ElementName=_window"))
+                {
+                    using (var file = new PEReader(File.OpenRead(typeof(DataTransferResultsView).Assembly.Location)))
+                    {
+                        MetadataReader metadata = file.GetMetadataReader();
+                        TypeDefinition window = metadata.TypeDefinitions.Select(metadata.GetTypeDefinition).Single(t => metadata.GetString(t.Name) == nameof(DataTransferResultsView));
+                        Assert.Contains(EstimateWriterPagesTests.BoundMember(binding), window.GetProperties().Select(p => metadata.GetString(metadata.GetPropertyDefinition(p).Name)));
+                    }
+                    continue;
+                }
+                Type type = binding.Value.Contains("Source={StaticResource Strings}") ? typeof(ConfigurationResourceDictionaryStrings)
+                    : binding.Name.LocalName == "DataMemberBinding" ? rows ?? dataContext : dataContext;
                 PropertyInfo member = type.GetProperty(EstimateWriterPagesTests.BoundMember(binding));
                 Assert.True(member != null, binding.Parent.Name.LocalName + "." + binding.Name + " binds " + binding.Value + " on " + type.Name);
                 if (binding.Value.Contains("TwoWay") || binding.Name.LocalName is "IsChecked" or "Directory" || binding.Parent.Name.LocalName == "TextBox" && binding.Name.LocalName == "Text")
                     Assert.True(member.SetMethod != null && member.SetMethod.IsPublic, binding.Value + " writes back");
+                if (binding.Name.LocalName.EndsWith("Command"))
+                    Assert.True(typeof(ICommand).IsAssignableFrom(member.PropertyType), binding.Value + " is a command");
             }
         }
 
@@ -108,30 +176,52 @@ namespace Ixrerio.Tests
         public void TheSelectionPagesResultsColumnsAndConfigurationTemplatesBindMembersOfTheirDataContexts()
         {
             // The selection pages with the controllers DataTransferSelectView.SetWindowContent gives them (the
-            // selection handlers make the paged ones PagedDataTransferGridControllers, the others NonPagedGridControllers;
-            // folder and system data one CachedSelectionView).
-            var pages = new Dictionary<string, Type[]>
+            // selection handlers make the paged ones PagedDataTransferGridControllers, the projects' a ProjectGridController,
+            // the others NonPagedGridControllers; folder and system data one CachedSelectionView), and the rows their
+            // columns show (078's DataTransferSelectionRetriever makes them, the folder and system controllers CachedGridRows).
+            var pages = new Dictionary<string, (Type[] Controllers, Type Rows)>
             {
-                { "PricelistSelectionView", new[] { typeof(PagedDataTransferGridController) } },
-                { "ContactSelectionView", new[] { typeof(PagedDataTransferGridController) } },
-                { "CompanySelectionView", new[] { typeof(PagedDataTransferGridController) } },
-                { "CachedSelectionView", new[] { typeof(FolderGridController), typeof(SystemGridController) } },
+                { "ProjectsSelectionView", (new[] { typeof(ProjectGridController) }, typeof(ProjectPagedSLRow)) },
+                { "PricelistSelectionView", (new[] { typeof(PagedDataTransferGridController) }, typeof(PriceListPagedSlRow)) },
+                { "ContactSelectionView", (new[] { typeof(PagedDataTransferGridController) }, typeof(ContactPagedSlRow)) },
+                { "CompanySelectionView", (new[] { typeof(PagedDataTransferGridController) }, typeof(CompanyPagedSlRow)) },
+                { "CachedSelectionView", (new[] { typeof(FolderGridController), typeof(SystemGridController) }, typeof(CachedGridRow)) },
             };
-            foreach (string page in new[] { "CompanyHeader", "Macro", "ModelStatement", "NoteTemplate", "PriceListFilter", "ProcessActivity", "ProjManResource",
-                                            "ProjManSchedule", "ProjManTemplate", "ReportTemplate", "SketchTemplate" })
-                pages.Add(page + "SelectionView", new[] { typeof(NonPagedGridController<>) });
-            foreach (KeyValuePair<string, Type[]> page in pages)
+            var nonPaged = new Dictionary<string, Type>
+            {
+                { "CompanyHeader", typeof(CompanyHeaderRow) }, { "Macro", typeof(MacroSLRow) }, { "ModelStatement", typeof(ModelStatementRow) },
+                { "NoteTemplate", typeof(XfrNoteTemplateSLRow) }, { "PriceListFilter", typeof(PLFilterSLRow) }, { "ProcessActivity", typeof(ActivityImportSLRow) },
+                { "ProjManResource", typeof(ResourcesSLRow) }, { "ProjManSchedule", typeof(SchedulesSLRow) }, { "ProjManTemplate", typeof(TemplateSLRow) },
+                { "ReportTemplate", typeof(ReportTemplateSLRow) }, { "SketchTemplate", typeof(SketchTemplateSLRow) },
+            };
+            foreach (KeyValuePair<string, Type> page in nonPaged)
+                pages.Add(page.Key + "SelectionView", (new[] { typeof(NonPagedGridController<>).MakeGenericType(page.Value) }, page.Value));
+            foreach (KeyValuePair<string, (Type[] Controllers, Type Rows)> page in pages)
             {
                 XElement root = EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "XfrSelectionViews/" + page.Key + ".xaml").Root;
-                Assert.True(root.Descendants().SelectMany(e => e.Attributes()).Count(a => a.Value.StartsWith("{Binding ")) == 2, page.Key);
-                foreach (Type dataContext in page.Value)
-                    AssertBindsMembersOf(root, dataContext);
+                Assert.True(root.Descendants().SelectMany(e => e.Attributes()).Count(a => a.Value.StartsWith("{Binding ") && a.Name.LocalName != "DataMemberBinding") == 2, page.Key);
+                foreach (Type dataContext in page.Value.Controllers)
+                    AssertBindsMembersOf(root, dataContext, page.Value.Rows);
+                // Each column shows a property of the rows under a header (PLFilterSLRow holds no profile for the price-list
+                // filters' profile column to show).
+                foreach (XElement column in root.Descendants().Where(e => e.Name.LocalName == "GridViewDataColumn"))
+                    Assert.True(column.Attribute("DataMemberBinding") != null && column.Attribute("Header") != null
+                        || page.Value.Rows == typeof(PLFilterSLRow) && (string)column.Attribute(Xaml + "Name") == "_profileColumn", page.Key + ": " + column);
             }
 
-            // The results list shows the view model's groups; the grid's rows are the chosen group's Results.
+            // The results window's title is the view model's; the list shows its groups, the grid the chosen group's Results
+            // under headers; Save opens the save dialog (109's FileDialogBindings) with the view model's file name, folder
+            // and command.
             XDocument results = EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "DataTransferResultsView.xaml");
+            Assert.NotNull(typeof(DataTransferResultsViewModel).GetProperty(EstimateWriterPagesTests.BoundMember(results.Root.Attribute("Title"))));
             AssertBindsMembersOf(results.Descendants().Single(e => e.Name.LocalName == "RadListBox"), typeof(DataTransferResultsViewModel));
-            AssertBindsMembersOf(results.Descendants().Single(e => e.Name.LocalName == "RadGridView.Columns"), typeof(DataTransferResultsRow));
+            XElement columns = results.Descendants().Single(e => e.Name.LocalName == "RadGridView.Columns");
+            AssertBindsMembersOf(columns, typeof(DataTransferResultsRow));
+            Assert.All(columns.Elements(), column => Assert.NotNull(column.Attribute("Header")));
+            XElement save = results.Descendants().Single(e => (string)e.Attribute(Xaml + "Name") == "_saveButton");
+            Assert.Equal(new[] { "FileDialogBindings.FileName", "FileDialogBindings.InitialDirectory", "FileDialogBindings.SaveFileDialogCommand" },
+                save.Attributes().Where(a => a.Value.StartsWith("{Binding ")).Select(a => a.Name.LocalName).OrderBy(n => n, StringComparer.Ordinal));
+            AssertBindsMembersOf(save, typeof(DataTransferResultsViewModel));
 
             // The configuration templates with the controllers DataTransferConfigViewModel makes for them.
             var templates = new Dictionary<string, Type>
@@ -142,6 +232,30 @@ namespace Ixrerio.Tests
             };
             foreach (KeyValuePair<string, Type> template in templates)
                 AssertBindsMembersOf(ConfigurationTemplateTests.Template(template.Key), template.Value);
+        }
+
+        [Fact]
+        public void TheResultsWindowsSaveWritesTheLogToTheChosenFile()
+        {
+            Xm8State state = ProductDatabase.State(_dataPath, "transferresults");
+            // A send of a project to a folder that failed, as the engine leaves it; DataTransferConfigViewModel makes the
+            // results window's view model of the transfer's groups and its target.
+            var sent = new Ixrerio.Busi.DataTransfer.XfrData(XfrDataType.Project, state, state, null, new ConflictActions(), null) { Action = XfrAction.Send, Items = new XfrItems() };
+            sent.Items.Add(XfrDataType.Project, "00", "SMITH-ROOF", null);
+            sent.Items[0].Status = Ixrerio.Busi.DataTransfer.XfrStatus.Fail;
+            var results = new DataTransferResultsViewModel(new[] { sent }, _dataPath, state);
+
+            // The user presses Save and picks a file: FileDialogBindings hands the command the Save button binds the
+            // file's stream, which the log is written to.
+            XAttribute save = EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "DataTransferResultsView.xaml").Descendants()
+                .Single(e => (string)e.Attribute(Xaml + "Name") == "_saveButton").Attributes().Single(a => a.Name.LocalName == "FileDialogBindings.SaveFileDialogCommand");
+            var file = new MemoryStream();
+            ((ICommand)typeof(DataTransferResultsViewModel).GetProperty(EstimateWriterPagesTests.BoundMember(save)).GetValue(results)).Execute(file);
+            string log = System.Text.Encoding.UTF8.GetString(file.ToArray());
+            Assert.StartsWith("\"" + _dataPath + "\",", log);
+            DataTransferResultsGroup group = Assert.Single(results.TransferItems);
+            Assert.EndsWith(string.Format("\n\"{0}\",\"{1}\",\"SMITH-ROOF\",\"\",\"{2}\",\"\"", group.Name, Assert.Single(group.Results).Profile,
+                Ixrerio.Busi.DataTransfer.XfrData.GetStatusDisplayText(Ixrerio.Busi.DataTransfer.XfrStatus.Fail)), log);
         }
 
         [Fact]
