@@ -34,6 +34,8 @@ namespace Ixrerio.UI.ProjMan
             _presenter.ShowPercentComplete += InitializePercentCompleteContent;
             _presenter.ShowResourceList += InitializeResourcesContent;
             _presenter.ShowDateTimeEditor += OnShowDateTimeEditor;
+            // Makes the delay, work hours, percent complete and resource list presenters the tabs show and OK saves.
+            _presenter.Initialized();
         }
 
         /// <summary>

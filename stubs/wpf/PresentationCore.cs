@@ -178,6 +178,11 @@ namespace System.Windows.Media
     public sealed class Colors
     {
         public static Color Transparent { get { return new Color { A = 0, R = 0xFF, G = 0xFF, B = 0xFF }; } }
+
+        // The schedule list's resource text (005's ScheduleListPresenter: red for an unallowed conflict, else black).
+        public static Color Black { get { return new Color { A = 0xFF }; } }
+
+        public static Color Red { get { return new Color { A = 0xFF, R = 0xFF }; } }
     }
 
     // The type of Core.Sys's TreeNodeController.IconStretch (with TextWrapping above). WPF's values.

@@ -22,11 +22,12 @@ namespace Ixrerio.Tests
 {
     /// <summary>
     /// Control Center pages of jobs 1 (107's project preview, 227's message dialog), 14 and 37 (028's RtfEditorDialogView)
-    /// and 24 (047's Gantt chart summary), WPF, which does not run under Mono: each binding of the page is read from its
-    /// XAML and looked up on the DataContext its code-behind gives it (WindowBase's presenter, or the presenter Initialize
-    /// sets); the editor menus' bindings by ElementName name the commands of the page's RtfEditorControl, whose
-    /// properties are read from Core.UI.Extended's metadata (the control's WPF base class does not load under Mono). Each
-    /// menu item, button and radio button the user acts on runs something (a command, a handler or a bound tick).
+    /// and 24 (047's Gantt chart summary, schedule list, resource list and milestone warnings), WPF, which does not run
+    /// under Mono: each binding of the page (commands too) is read from its XAML and looked up on the DataContext its
+    /// code-behind gives it (WindowBase's presenter, or the presenter Initialize sets); the editor menus' bindings by
+    /// ElementName name the commands of the page's RtfEditorControl, whose properties are read from Core.UI.Extended's
+    /// metadata (the control's WPF base class does not load under Mono). Each menu item, button and radio button the user
+    /// acts on runs something (a command, a handler or a bound tick).
     /// </summary>
     public class ControlCenterPagesTests
     {
@@ -45,6 +46,9 @@ namespace Ixrerio.Tests
         [InlineData("227_IxrerioUI", "MessageDlg.xaml", typeof(MessageDlgPresenter))]
         [InlineData("028_CoreUIExtended", "RtfEditorDialogView.xaml", typeof(RtfEditorDialogPresenter))]
         [InlineData("047_IxrerioUIProjMan", "GanttChartSummaryView.xaml", typeof(GanttChartSummaryPresenter))]
+        [InlineData("047_IxrerioUIProjMan", "ScheduleListView.xaml", typeof(ScheduleListPresenter))]
+        [InlineData("047_IxrerioUIProjMan", "ResourceListView.xaml", typeof(ResourceListPresenter))]
+        [InlineData("047_IxrerioUIProjMan", "MilestoneWarningsView.xaml", typeof(MilestoneWarningsPresenter))]
         public void EachControlRunsSomethingAndEachBindingNamesAMemberOfThePagesDataContext(string part, string file, Type dataContext)
         {
             XDocument page = EstimateWriterPagesTests.Page(part, file);
