@@ -1,7 +1,8 @@
 // A plain stand-in of the Android Support Library's RecyclerView (Android.Support.V7.Widget, .Widget.Helper, .Util) for
 // running the app's own code under Mono: with no screen, the RecyclerView binds every item of its adapter (one view holder
 // an item, made by OnCreateViewHolder and filled by OnBindViewHolder) when the adapter is set or notifies a change, so the
-// item views exist as children; DiffUtil computes the differences by comparing old and new items (no moves).
+// item views exist as children; DiffUtil computes the differences by comparing old and new items (no moves), and which
+// rows changed while it calculates them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -316,7 +317,8 @@ namespace Android.Support.V7.Util
         void OnRemoved(int position, int count);
     }
 
-    /// <summary>Differences between an old and a new list: a longest common subsequence of same items; no moves detected.</summary>
+    /// <summary>Differences between an old and a new list: a longest common subsequence of same items, each marked changed ('~')
+    /// or not ('=') by its contents while calculated, as DiffUtil does; no moves detected.</summary>
     public class DiffUtil : Java.Lang.Object
     {
         public static DiffResult CalculateDiff(Callback cb) => CalculateDiff(cb, true);
@@ -332,7 +334,7 @@ namespace Android.Support.V7.Util
             int a = 0, b = 0;
             while (a < n || b < m)
             {
-                if (a < n && b < m && cb.AreItemsTheSame(a, b) && lcs[a, b] == lcs[a + 1, b + 1] + 1) { steps.Add(Tuple.Create('=', a, b)); a++; b++; }
+                if (a < n && b < m && cb.AreItemsTheSame(a, b) && lcs[a, b] == lcs[a + 1, b + 1] + 1) { steps.Add(Tuple.Create(cb.AreContentsTheSame(a, b) ? '=' : '~', a, b)); a++; b++; }
                 else if (b < m && (a == n || lcs[a, b + 1] >= lcs[a + 1, b])) { steps.Add(Tuple.Create('+', a, b)); b++; }
                 else { steps.Add(Tuple.Create('-', a, b)); a++; }
             }
@@ -359,7 +361,8 @@ namespace Android.Support.V7.Util
                 int pos = 0;
                 foreach (var s in steps)
                 {
-                    if (s.Item1 == '=') { if (!cb.AreContentsTheSame(s.Item2, s.Item3)) updateCallback.OnChanged(pos, 1, cb.GetChangePayload(s.Item2, s.Item3)); pos++; }
+                    if (s.Item1 == '=') pos++;
+                    else if (s.Item1 == '~') { updateCallback.OnChanged(pos, 1, cb.GetChangePayload(s.Item2, s.Item3)); pos++; }
                     else if (s.Item1 == '+') { updateCallback.OnInserted(pos, 1); pos++; }
                     else updateCallback.OnRemoved(pos, 1);
                 }

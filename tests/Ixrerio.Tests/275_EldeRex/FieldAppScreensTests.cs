@@ -308,6 +308,25 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void TheSketchesMenusNewSketchAddsASecondSketchThatTheMenuLists()
+        {
+            var screen = OpenSketch();
+            screen.OnMenuItemSelected(0, screen.OptionsMenu.FindItem(EldeRex.Resource.Id.sketchAndLevelSelection));
+            Settle();
+
+            var menu = screen.SupportFragmentManager.Fragments.OfType<EldeRex.Sketch.SelectionMenus.AnchorableDialog>().Single();
+
+            Tap(menu.View, Shared.Res.RS.NEW_SKETCH);
+
+            // The menu, still open, lists the new sketch after the first.
+            var docs = ModelManager.CurrentProjectModel.WorkspaceModel.SketchDocs;
+            Assert.Equal(2, docs.Count);
+            var rows = (ViewGroup)menu.View.FindViewById(EldeRex.Resource.Id.recyclerView);
+            Assert.Equal(new[] { Shared.Res.RS.SKETCHES, "SKETCH1", docs[1].Name, Shared.Res.RS.NEW_SKETCH },
+                Enumerable.Range(0, 4).Select(i => Texts(rows.GetChildAt(i)).First()));
+        }
+
+        [Fact]
         public void TheDistoItemsBluetoothRequestIsAnsweredAndTheSketchPageGoesOn()
         {
             var screen = OpenSketch();
@@ -320,6 +339,24 @@ namespace Ixrerio.Tests
             Assert.Same(screen, Top);
             Assert.True(screen.IsResumed);
             Assert.True(Assert.Single(screen.SupportFragmentManager.Fragments.OfType<EldeRex.Sketch.SketchFragment>()).IsResumed);
+        }
+
+        [Fact]
+        public void TheOptionsMenus3DViewSwitchesTheSketchTo3DAndBack()
+        {
+            var screen = OpenSketch();
+            var controller = ModelManager.CurrentProjectModel.WorkspaceController;
+
+            // The 3D engine's view is set before its GL view has a context: its GL calls do nothing, as on a device.
+            foreach (var view in new[] { Shared.Res.RS.SKETCH_VIEW_3D, Shared.Res.RS.SKETCH_VIEW_2D })
+            {
+                screen.OnMenuItemSelected(0, screen.OptionsMenu.FindItem(EldeRex.Resource.Id.sketchViewAndOptions));
+                Settle();
+                Tap(screen.SupportFragmentManager.Fragments.OfType<EldeRex.Sketch.SelectionMenus.AnchorableDialog>().Last().View, view);
+                Assert.Equal(view == Shared.Res.RS.SKETCH_VIEW_3D, controller.ViewIs3D);
+                Assert.Same(screen, Top);
+                Assert.True(screen.IsResumed);
+            }
         }
 
         [Fact]
