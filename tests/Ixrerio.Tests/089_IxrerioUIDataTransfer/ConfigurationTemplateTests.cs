@@ -24,7 +24,6 @@ namespace Ixrerio.Tests
     /// </summary>
     public class ConfigurationTemplateTests : IDisposable
     {
-        private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
         private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "ConfigurationTemplateTests-" + Guid.NewGuid().ToString("N"));
 
         public void Dispose()
@@ -37,7 +36,7 @@ namespace Ixrerio.Tests
         internal static XElement Template(string key)
         {
             return EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "ConfigurationResourceDictionary.xaml").Root.Elements()
-                .Single(e => (string)e.Attribute(Xaml + "Key") == key);
+                .Single(e => (string)e.Attribute(EstimateWriterPagesTests.Xaml + "Key") == key);
         }
 
         /// <summary>What the user sets in the template's control of the attribute writes back to the controller's member the attribute binds.</summary>

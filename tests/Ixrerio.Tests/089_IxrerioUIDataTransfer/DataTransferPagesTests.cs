@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Reflection.Metadata;
-using System.Reflection.PortableExecutable;
 using System.Windows.Input;
 using System.Xml.Linq;
 using Core.Busi;
@@ -32,7 +30,6 @@ namespace Ixrerio.Tests
     /// </summary>
     public class DataTransferPagesTests : IDisposable
     {
-        private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
         private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "DataTransferPagesTests-" + Guid.NewGuid().ToString("N"));
 
         public void Dispose()
@@ -100,17 +97,11 @@ namespace Ixrerio.Tests
             ProjectListTests.InstallProfile(state.CoreTables, -2, "PM");
             Assert.True(state.Xm8Tables.ModelOpeningStatement.Add("XM", "WATER LOSS", new ModelOpeningStatementRecord(null, DateTime.Now)));
             Assert.True(state.Xm8Tables.ProcessActivity.Add(new ProcessActivityRecord { Process = "WTR", Activity = "EXTRACT", Description = "Extraction" }, true));
-            // A schedule as the task editor stores it, its document zipped as NoteTemplateTests zips one.
+            // A schedule as the task editor stores it.
             var schedule = new ScheduleDoc { Name = "SMITH-ROOF", StartDate = new Core.Sys.XWDateTime(true) };
             byte[] xml;
             Assert.True(schedule.Save(out xml, false));
-            var zip = new MemoryStream();
-            using (var archive = new System.IO.Compression.ZipArchive(zip, System.IO.Compression.ZipArchiveMode.Create, true))
-            using (Stream entry = archive.CreateEntry("XACTDOC.XML").Open())
-                entry.Write(xml, 0, xml.Length);
-            bool added = false;
-            state.CoreTables.InstanceData.AddAsync(Core.Interface.ITables.InstanceDataType.Schedule, schedule.Name, schedule.GetDelimitedString(), zip.ToArray(), ok => added = ok);
-            Assert.True(added);
+            NoteTemplateTests.StoreZipped(state, Core.Interface.ITables.InstanceDataType.Schedule, schedule.Name, schedule.GetDelimitedString(), xml);
 
             var handler = new LocalTableSelectionHandler(state, XfrDestinationType.Folder, TransferSelectionEnum.None, int.MinValue);
             handler.Target = _dataPath;
@@ -153,12 +144,8 @@ namespace Ixrerio.Tests
             {
                 if (binding.Value.Contains("ElementName=_window"))
                 {
-                    using (var file = new PEReader(File.OpenRead(typeof(DataTransferResultsView).Assembly.Location)))
-                    {
-                        MetadataReader metadata = file.GetMetadataReader();
-                        TypeDefinition window = metadata.TypeDefinitions.Select(metadata.GetTypeDefinition).Single(t => metadata.GetString(t.Name) == nameof(DataTransferResultsView));
-                        Assert.Contains(EstimateWriterPagesTests.BoundMember(binding), window.GetProperties().Select(p => metadata.GetString(metadata.GetPropertyDefinition(p).Name)));
-                    }
+                    Assert.Contains(EstimateWriterPagesTests.BoundMember(binding),
+                        ControlCenterPagesTests.MetadataProperties(typeof(DataTransferResultsView).Assembly.Location, nameof(DataTransferResultsView)));
                     continue;
                 }
                 Type type = binding.Value.Contains("Source={StaticResource Strings}") ? typeof(ConfigurationResourceDictionaryStrings)
@@ -206,7 +193,7 @@ namespace Ixrerio.Tests
                 // filters' profile column to show).
                 foreach (XElement column in root.Descendants().Where(e => e.Name.LocalName == "GridViewDataColumn"))
                     Assert.True(column.Attribute("DataMemberBinding") != null && column.Attribute("Header") != null
-                        || page.Value.Rows == typeof(PLFilterSLRow) && (string)column.Attribute(Xaml + "Name") == "_profileColumn", page.Key + ": " + column);
+                        || page.Value.Rows == typeof(PLFilterSLRow) && (string)column.Attribute(EstimateWriterPagesTests.Xaml + "Name") == "_profileColumn", page.Key + ": " + column);
             }
 
             // The results window's title is the view model's; the list shows its groups, the grid the chosen group's Results
@@ -218,7 +205,7 @@ namespace Ixrerio.Tests
             XElement columns = results.Descendants().Single(e => e.Name.LocalName == "RadGridView.Columns");
             AssertBindsMembersOf(columns, typeof(DataTransferResultsRow));
             Assert.All(columns.Elements(), column => Assert.NotNull(column.Attribute("Header")));
-            XElement save = results.Descendants().Single(e => (string)e.Attribute(Xaml + "Name") == "_saveButton");
+            XElement save = results.Descendants().Single(e => (string)e.Attribute(EstimateWriterPagesTests.Xaml + "Name") == "_saveButton");
             Assert.Equal(new[] { "FileDialogBindings.FileName", "FileDialogBindings.InitialDirectory", "FileDialogBindings.SaveFileDialogCommand" },
                 save.Attributes().Where(a => a.Value.StartsWith("{Binding ")).Select(a => a.Name.LocalName).OrderBy(n => n, StringComparer.Ordinal));
             AssertBindsMembersOf(save, typeof(DataTransferResultsViewModel));
@@ -248,7 +235,7 @@ namespace Ixrerio.Tests
             // The user presses Save and picks a file: FileDialogBindings hands the command the Save button binds the
             // file's stream, which the log is written to.
             XAttribute save = EstimateWriterPagesTests.Page("089_IxrerioUIDataTransfer", "DataTransferResultsView.xaml").Descendants()
-                .Single(e => (string)e.Attribute(Xaml + "Name") == "_saveButton").Attributes().Single(a => a.Name.LocalName == "FileDialogBindings.SaveFileDialogCommand");
+                .Single(e => (string)e.Attribute(EstimateWriterPagesTests.Xaml + "Name") == "_saveButton").Attributes().Single(a => a.Name.LocalName == "FileDialogBindings.SaveFileDialogCommand");
             var file = new MemoryStream();
             ((ICommand)typeof(DataTransferResultsViewModel).GetProperty(EstimateWriterPagesTests.BoundMember(save)).GetValue(results)).Execute(file);
             string log = System.Text.Encoding.UTF8.GetString(file.ToArray());

@@ -31,13 +31,15 @@ namespace Ixrerio.Tests
     /// </summary>
     public class ControlCenterPagesTests
     {
-        private static List<string> EditorProperties()
+        /// <summary>The names of the properties of the assembly's type, read from its metadata (for types whose WPF base class
+        /// does not load under Mono).</summary>
+        internal static List<string> MetadataProperties(string assemblyFile, string typeName)
         {
-            using (var file = new PEReader(File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Core.UI.Extended.dll"))))
+            using (var file = new PEReader(File.OpenRead(assemblyFile)))
             {
                 MetadataReader metadata = file.GetMetadataReader();
-                TypeDefinition editor = metadata.TypeDefinitions.Select(metadata.GetTypeDefinition).Single(t => metadata.GetString(t.Name) == "RtfEditorControl");
-                return editor.GetProperties().Select(p => metadata.GetString(metadata.GetPropertyDefinition(p).Name)).ToList();
+                TypeDefinition type = metadata.TypeDefinitions.Select(metadata.GetTypeDefinition).Single(t => metadata.GetString(t.Name) == typeName);
+                return type.GetProperties().Select(p => metadata.GetString(metadata.GetPropertyDefinition(p).Name)).ToList();
             }
         }
 
@@ -54,7 +56,7 @@ namespace Ixrerio.Tests
             XDocument page = EstimateWriterPagesTests.Page(part, file);
             foreach (XElement control in page.Descendants().Where(e => e.Name.LocalName is "RadMenuItem" or "RadButton" or "RadioButton" && !e.HasElements && e.Attribute("IsSeparator") == null))
                 Assert.True(control.Attributes().Any(a => a.Name.LocalName is "Command" or "Click" or "Checked" or "IsChecked"), control.ToString());
-            List<string> editorProperties = EditorProperties();
+            List<string> editorProperties = MetadataProperties(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Core.UI.Extended.dll"), "RtfEditorControl");
             foreach (XAttribute binding in page.Descendants().SelectMany(e => e.Attributes()).Where(a => a.Value.StartsWith("{Binding ") && !a.Value.StartsWith("{Binding ElementName") && a.Name.LocalName != "DataMemberBinding"))
             {
                 string name = EstimateWriterPagesTests.BoundMember(binding);

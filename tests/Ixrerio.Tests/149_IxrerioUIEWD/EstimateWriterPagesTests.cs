@@ -31,7 +31,7 @@ namespace Ixrerio.Tests
     /// </summary>
     public class EstimateWriterPagesTests : IDisposable
     {
-        private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
+        internal static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
         private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "EstimateWriterPagesTests-" + Guid.NewGuid().ToString("N"));
         private readonly ApplicationEnum _previousApplication = ApplicationData.Application;
         private readonly string _previousComputerName = ApplicationData.ComputerName;

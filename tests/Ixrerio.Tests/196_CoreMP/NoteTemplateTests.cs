@@ -30,20 +30,26 @@ namespace Ixrerio.Tests
                 Directory.Delete(_dataPath, true);
         }
 
-        /// <summary>
-        /// A template as the product database stores it: the document zipped as XACTDOC.XML (packed here by .NET's zip
-        /// writer; the program's compressor stops at the Xceed licence check, which stays in force).
-        /// </summary>
+        /// <summary>A template as the product database stores it.</summary>
         private static void Store(Xm8State state, string code, string rtf, string text)
         {
             byte[] xml;
             Assert.True(new NoteTemplateDoc { Code = code, NoteRtf = rtf, Text = text }.Save(out xml, false));
+            StoreZipped(state, InstanceDataType.NoteTemplate, code, null, xml);
+        }
+
+        /// <summary>
+        /// An instance's document as the product database stores it: zipped as XACTDOC.XML (packed here by .NET's zip
+        /// writer; the program's compressor stops at the Xceed licence check, which stays in force).
+        /// </summary>
+        internal static void StoreZipped(Xm8State state, InstanceDataType type, string code, string delimited, byte[] xml)
+        {
             var zip = new MemoryStream();
             using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
             using (Stream entry = archive.CreateEntry("XACTDOC.XML").Open())
                 entry.Write(xml, 0, xml.Length);
             bool added = false;
-            state.CoreTables.InstanceData.AddAsync(InstanceDataType.NoteTemplate, code, null, zip.ToArray(), ok => added = ok);
+            state.CoreTables.InstanceData.AddAsync(type, code, delimited, zip.ToArray(), ok => added = ok);
             Assert.True(added);
         }
 
