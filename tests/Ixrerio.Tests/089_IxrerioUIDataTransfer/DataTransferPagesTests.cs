@@ -145,7 +145,7 @@ namespace Ixrerio.Tests
                 if (binding.Value.Contains("ElementName=_window"))
                 {
                     Assert.Contains(EstimateWriterPagesTests.BoundMember(binding),
-                        ControlCenterPagesTests.MetadataProperties(typeof(DataTransferResultsView).Assembly.Location, nameof(DataTransferResultsView)));
+                        ControlCenterPagesTests.MetadataProperties(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixrerio.UI.DataTransfer.dll"), nameof(DataTransferResultsView)));
                     continue;
                 }
                 Type type = binding.Value.Contains("Source={StaticResource Strings}") ? typeof(ConfigurationResourceDictionaryStrings)
