@@ -189,11 +189,11 @@ namespace Ixrerio.Tests
                 Assert.True(root.Descendants().SelectMany(e => e.Attributes()).Count(a => a.Value.StartsWith("{Binding ") && a.Name.LocalName != "DataMemberBinding") == 2, page.Key);
                 foreach (Type dataContext in page.Value.Controllers)
                     AssertBindsMembersOf(root, dataContext, page.Value.Rows);
-                // Each column shows a property of the rows under a header (PLFilterSLRow holds no profile for the price-list
-                // filters' profile column to show).
+                // Each column has a header (SelectionGridView's column menu reads each one) and shows a property of the rows
+                // (PLFilterSLRow holds no profile for the price-list filters' profile column to show).
                 foreach (XElement column in root.Descendants().Where(e => e.Name.LocalName == "GridViewDataColumn"))
-                    Assert.True(column.Attribute("DataMemberBinding") != null && column.Attribute("Header") != null
-                        || page.Value.Rows == typeof(PLFilterSLRow) && (string)column.Attribute(EstimateWriterPagesTests.Xaml + "Name") == "_profileColumn", page.Key + ": " + column);
+                    Assert.True(column.Attribute("Header") != null && (column.Attribute("DataMemberBinding") != null
+                        || page.Value.Rows == typeof(PLFilterSLRow) && (string)column.Attribute(EstimateWriterPagesTests.Xaml + "Name") == "_profileColumn"), page.Key + ": " + column);
             }
 
             // The results window's title is the view model's; the list shows its groups, the grid the chosen group's Results

@@ -67,9 +67,26 @@ namespace Ixrerio.Tests
                 }
                 PropertyInfo member = dataContext.GetProperty(name);
                 Assert.True(member != null, binding.Parent.Name.LocalName + "." + binding.Name + " binds " + binding.Value);
-                if (binding.Value.Contains("TwoWay") || binding.Name.LocalName is "IsChecked" or "SelectedDate" || binding.Parent.Name.LocalName == "TextBox" && binding.Name.LocalName == "Text")
+                if (binding.Value.Contains("TwoWay") || binding.Name.LocalName is "IsChecked" or "SelectedDate" or "IsDropDownOpen" || binding.Parent.Name.LocalName == "TextBox" && binding.Name.LocalName == "Text")
                     Assert.True(member.SetMethod != null && member.SetMethod.IsPublic, binding.Value + " writes back");
             }
+        }
+
+        [Fact]
+        public void TheScheduleListShowsTheValuesAndStatesItsPresenterSets()
+        {
+            // The schedule's percent complete and baseline date, the baseline labels' and the filters' visibility, a
+            // read-only schedule's disabled list and default phase, and the action list that closes once its action runs.
+            XDocument page = EstimateWriterPagesTests.Page("047_IxrerioUIProjMan", "ScheduleListView.xaml");
+            foreach ((string control, string property, string member) in new[]
+            {
+                ("_lblPercentCompleteValue", "Content", "PercentCompleteText"), ("_lblDateBaselineSet", "Content", "BaselineSetText"),
+                ("_lblDateBaselineSet", "Visibility", "BaselineVisibility"), ("_lblBaselineSet", "Visibility", "BaselineVisibility"),
+                ("stkControlsAndFilters", "Visibility", "ControlsFiltersVisibility"), ("_grdScheduleList", "IsEnabled", "FormContentEnabled"),
+                ("_cbDefaultPhase", "IsEnabled", "DefaultPhaseFormContentEnabled"), ("_cboAction", "IsDropDownOpen", "ActionDropDownOpen"),
+            })
+                Assert.Equal(member, EstimateWriterPagesTests.BoundMember(page.Descendants()
+                    .Single(e => (string)e.Attribute(EstimateWriterPagesTests.Xaml + "Name") == control).Attribute(property)));
         }
 
         /// <summary>
