@@ -329,7 +329,6 @@ namespace Android.Support.V7.Util
             for (int i = n - 1; i >= 0; i--)
                 for (int j = m - 1; j >= 0; j--)
                     lcs[i, j] = cb.AreItemsTheSame(i, j) ? lcs[i + 1, j + 1] + 1 : Math.Max(lcs[i + 1, j], lcs[i, j + 1]);
-            var ops = new List<Action<IListUpdateCallback, int[]>>();
             var steps = new List<Tuple<char, int, int>>();
             int a = 0, b = 0;
             while (a < n || b < m)
