@@ -45,7 +45,7 @@ namespace Core.Data
                     _lruList.Remove(node);
                     _cacheMap.Remove(key);
                 }
-                if (_cacheMap.Count >= _capacity)
+                while (_cacheMap.Count > 0 && _cacheMap.Count >= _capacity)
                 {
                     RemoveFirst();
                 }
@@ -62,14 +62,17 @@ namespace Core.Data
 
         public bool Remove([NotNull] TKey key)
         {
-            LinkedListNode<KeyValuePair<TKey, TValue>> last;
-            if (_cacheMap.TryGetValue(key, out last))
+            lock (_lock)
             {
-                _lruList.Remove(last);
-                _cacheMap.Remove(key);
-                return true;
+                LinkedListNode<KeyValuePair<TKey, TValue>> last;
+                if (_cacheMap.TryGetValue(key, out last))
+                {
+                    _lruList.Remove(last);
+                    _cacheMap.Remove(key);
+                    return true;
+                }
+                return false;
             }
-            return false;
         }
 
         /// <summary>
@@ -142,8 +145,11 @@ namespace Core.Data
 
         public void Clear()
         {
-            _cacheMap.Clear();
-            _lruList.Clear();
+            lock (_lock)
+            {
+                _cacheMap.Clear();
+                _lruList.Clear();
+            }
         }
 
         public bool Contains([NotNull] KeyValuePair<TKey, TValue> item) { return _lruList.Contains(item); }

@@ -18,7 +18,7 @@ namespace Core.Data
 		private readonly int _capacity;
 
 		/// <summary>
-		/// Guards Get, Add and TryGetValue. The other members read or change the map and list
+		/// Guards Get, Add, Remove, Clear and TryGetValue. The other members read the map and list
 		/// without taking this lock.
 		/// </summary>
 		private readonly object _lock = new object();
@@ -98,10 +98,11 @@ namespace Core.Data
 				}
 
 				// if we are at capacity, then remove the first
-				if (_cacheMap.Count >= _capacity)
+				if (_cacheMap.Count > 0 && _cacheMap.Count >= _capacity)
 				{
 					// This runs after any old copy of the key is removed, so at most one entry is
-					// evicted per Add.
+					// evicted per Add. An empty cache evicts nothing, so a capacity of zero or less
+					// holds a single item.
 					RemoveFirst();
 				}
 
@@ -133,16 +134,19 @@ namespace Core.Data
 		public bool Remove([NotNull] TKey key)
 		{
 			// Returns false for an absent key and leaves the cache unchanged.
-			LinkedListNode<KeyValuePair<TKey, TValue>> cachedItem;
+			lock (_lock)
+			{
+				LinkedListNode<KeyValuePair<TKey, TValue>> cachedItem;
 
-			// if not in the cache, return
-			if (!_cacheMap.TryGetValue(key, out cachedItem))
-				return false;
+				// if not in the cache, return
+				if (!_cacheMap.TryGetValue(key, out cachedItem))
+					return false;
 
-			// remove
-			_lruList.Remove(cachedItem);
-			_cacheMap.Remove(key);
-			return true;
+				// remove
+				_lruList.Remove(cachedItem);
+				_cacheMap.Remove(key);
+				return true;
+			}
 		}
 
 		/// <summary>
@@ -249,8 +253,11 @@ namespace Core.Data
 
 		public void Clear()
 		{
-			_cacheMap.Clear();
-			_lruList.Clear();
+			lock (_lock)
+			{
+				_cacheMap.Clear();
+				_lruList.Clear();
+			}
 		}
 
 		public bool Contains([NotNull] KeyValuePair<TKey, TValue> item)
