@@ -38,6 +38,7 @@ namespace Core.Data
         /// </summary>
         private static SysDictionary<string> _allowedCultures;
         private static BaseInstanceEnum _allowedCulturesInstance;
+        private static readonly object _allowedCulturesLock = new object();
 
         #endregion
 
@@ -45,6 +46,8 @@ namespace Core.Data
 
         public static bool IsBaseCultureAllowedInProduct([NotNull]string culture, BaseInstanceEnum baseInstance)
         {
+            lock (_allowedCulturesLock)
+            {
             // Rebuilds the set whenever a different instance is asked for. Calls that alternate
             // instances rebuild it every time.
             if (_allowedCultures == null || _allowedCulturesInstance != baseInstance)
@@ -83,6 +86,7 @@ namespace Core.Data
             // Entries are stored upper-cased, so the match ignores case. For example, "en-us"
             // matches "EN-US".
             return _allowedCultures.Contains(culture.ToUpper());
+            }
         }
 
         private static void AddAllToAllowedCultures(string[] cultures)

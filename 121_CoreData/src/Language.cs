@@ -39,6 +39,7 @@ namespace Core.Data
 		// class-level singletons
 		private static SysDictionary<string> _allowedCultures;
 		private static BaseInstanceEnum _allowedCulturesInstance;
+		private static readonly object _allowedCulturesLock = new object();
 		private static Dictionary<BaseInstanceEnum, Dictionary<string, CultureItem>> _productSpecificCultures;
 
 		#endregion
@@ -106,6 +107,8 @@ namespace Core.Data
 		internal static bool IsBaseCultureAllowedInProduct([NotNull] string culture,
 		                                                   BaseInstanceEnum baseInstance)
 		{
+			lock (_allowedCulturesLock)
+			{
 			// The cached set holds one base instance at a time; asking for a different instance
 			// rebuilds it from scratch, so alternating callers pay the rebuild each time.
 			if (_allowedCultures == null || _allowedCulturesInstance != baseInstance)
@@ -159,6 +162,7 @@ namespace Core.Data
 			}
 
 			return _allowedCultures.Contains(culture.ToUpper());
+			}
 		}
 
 		/// <summary>
