@@ -1583,6 +1583,8 @@ namespace Core.Data {
             _itemHierarchyPath = null;
             _dataXm8Path = null;
             _dataXm8DataPath = null;
+            _dataXm8PLIndexPath = null;
+            _dataXm8SmartObjectsPath = null;
             _dataXm8ProfilesPath = null;
             _dataXm8HelpPath = null;
             _dataXCentralPath = null;
