@@ -23,6 +23,7 @@ namespace Core.Data {
 			SketchGeneralSystemChanges = new SketchGeneralSystemChangeFlags();
 			SketchGeneralDocumentChanges = new SketchGeneralDocumentChangeFlags();
 			SketchGeneralViewChanges = new SketchGeneralViewChangeFlags();
+			SketchGeneralReportsChanges = new SketchGeneralReportsChangeFlags();
 			SketchPlaceDoorWindowDefaultsChanges = new SketchPlaceDoorWindowDefaultsChangeFlags();
 			SketchCustomStaircaseDefaultsChanges = new SketchCustomStaircaseDefaultsChangeFlags();
 			SketchFlooringDefaultsChanges = new SketchFlooringDefaultsChangeFlags();
