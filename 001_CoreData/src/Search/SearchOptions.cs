@@ -292,8 +292,7 @@ namespace Core.Data.Search
 
         /// <summary>
         /// Compares search string, category, feature filters in order, and profile code. Selector,
-        /// price range and country are ignored, while GetHashCode includes selector and prices, so
-        /// equal objects can hash differently.
+        /// price range and country are ignored, and GetHashCode uses only fields compared here.
         /// </summary>
         public bool Equals([NotNull] SearchOptions other)
         {
@@ -353,9 +352,7 @@ namespace Core.Data.Search
                 // multiply wrap instead of throwing.
                 int result = (this.SearchString != null ? this.SearchString.GetHashCode() : 0);
                 result = (result * 397) ^ (this.SearchCategory != null ? this.SearchCategory.GetHashCode() : 0);
-                result = (result * 397) ^ (this.SearchSelector != null ? this.SearchSelector.GetHashCode() : 0);
-                result = (result * 397) ^ this.BeginPriceRange.GetHashCode();
-                result = (result * 397) ^ this.EndPriceRange.GetHashCode();
+                result = (result * 397) ^ (this.ProfileCode != null ? this.ProfileCode.GetHashCode() : 0);
                 return result;
             }
         }

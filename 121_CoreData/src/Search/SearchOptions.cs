@@ -540,8 +540,8 @@ namespace Core.Data.Search
         }
 
         /// <summary>
-        /// The hash uses selector and price range, which Equals ignores, so two equal objects can
-        /// hash differently when those differ.
+        /// The hash uses only search string, category and profile code, which Equals compares, so
+        /// equal objects hash alike.
         /// </summary>
         public override int GetHashCode()
         {
@@ -549,9 +549,7 @@ namespace Core.Data.Search
             {
                 int hashCode = (SearchString != null ? SearchString.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (SearchCategory != null ? SearchCategory.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (SearchSelector != null ? SearchSelector.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (BeginPriceRange.GetHashCode());
-                hashCode = (hashCode * 397) ^ (EndPriceRange.GetHashCode());
+                hashCode = (hashCode * 397) ^ (ProfileCode != null ? ProfileCode.GetHashCode() : 0);
 
                 return hashCode;
             }
