@@ -227,9 +227,18 @@ namespace Core.Data.Search
 
             // The started flag is set before the handler is raised, so a nested completion during
             // the handler cannot start the combined search a second time.
-            if (CanStartCombinedRefined && _doCombinedAndRefined)
+            bool startCombinedRefined = false;
+            lock (_sync)
             {
-                _startedCombinedAndRefined = true;
+                if (CanStartCombinedRefined && _doCombinedAndRefined)
+                {
+                    _startedCombinedAndRefined = true;
+                    startCombinedRefined = true;
+                }
+            }
+
+            if (startCombinedRefined)
+            {
                 var handler = StartCombinedRefinedSearch;
                 if (handler != null)
                     handler(this);
@@ -243,6 +252,7 @@ namespace Core.Data.Search
         public void Reset()
         {
             _startedCombinedAndRefined = false;
+            _doCombinedAndRefined = false;
 
             // unhook events
             foreach (var group in _subGroupsList)

@@ -255,11 +255,19 @@ namespace Core.Data.Search
 					handler(ID, TotalSearchResultCount);
 				}
 			}
-			if (CanStartCombinedRefined && _doCombinedAndRefined)
+			bool startCombinedRefined = false;
+			lock (_sync)
 			{
-				// Set before raising the event so a completion arriving during the handler cannot
-				// start a second pass.
-				_startedCombinedAndRefined = true;
+				if (CanStartCombinedRefined && _doCombinedAndRefined)
+				{
+					// Set before raising the event so a completion arriving during the handler, or
+					// on another thread, cannot start a second pass.
+					_startedCombinedAndRefined = true;
+					startCombinedRefined = true;
+				}
+			}
+			if (startCombinedRefined)
+			{
 				var handler = StartCombinedRefinedSearch;
 				if (handler != null)
 				{
@@ -290,6 +298,7 @@ namespace Core.Data.Search
 		public void Reset()
 		{
 			_startedCombinedAndRefined = false;
+			_doCombinedAndRefined = false;
 			foreach (SearchResultsSetSubGroup subGroup in _subGroupsList)
 			{
 				if (subGroup.SearchType != SearchType.XactContentsCombined && subGroup.SearchType != SearchType.RefineResultsBy)
