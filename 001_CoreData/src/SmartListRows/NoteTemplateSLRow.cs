@@ -22,10 +22,9 @@ namespace Core.Data.SmartListRows
         [NotNull]
         private string _noteAsText;
         /// <summary>
-        /// Never assigned in the shown code, so ColumnKeys returns null unless something else sets
-        /// it.
+        /// The columns that identify a note template row.
         /// </summary>
-        private readonly string[] _keyColumns;
+        private readonly string[] _keyColumns = { "Code" };
 
         [DataMember, NotNull]
         public string Code
@@ -69,6 +68,14 @@ namespace Core.Data.SmartListRows
                     OnChange("NoteAsText");
                 }
             }
+        }
+
+        /// <summary>
+        /// Answers the Code key column; other names go to the base row.
+        /// </summary>
+        public override object GetColumnValue(string columnName)
+        {
+            return columnName == "Code" ? Code : base.GetColumnValue(columnName);
         }
 
         /// <summary>
