@@ -70,9 +70,11 @@ namespace Core.Data
 
         public override int GetHashCode()
         {
-            // This is the array's reference hash, so two instances that are equal by == usually
-            // hash differently.
-            return _features.GetHashCode();
+            // Combines only the flags that take part in equality, so instances equal by == hash alike.
+            var hash = 17;
+            foreach (var f in Features.FeatureFlags)
+                hash = unchecked(hash * 31 + (FeatureOn(f.Feature) ? 1 : 0));
+            return hash;
         }
 
 

@@ -130,12 +130,16 @@ namespace Core.Data
         }
 
         /// <summary>
-        /// Uses the array reference's hash, so two instances that compare equal can still return
-        /// different hash codes.
+        /// Combines only the flags that take part in equality, so instances equal by == hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return _features.GetHashCode();
+            int hash = 17;
+            foreach (FeatureFlag flag in Features.FeatureFlags)
+            {
+                hash = unchecked(hash * 31 + (FeatureOn(flag.Feature) ? 1 : 0));
+            }
+            return hash;
         }
     }
 }
