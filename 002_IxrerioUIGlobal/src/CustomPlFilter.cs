@@ -455,6 +455,10 @@ namespace Ixrerio.UI.Global
 			_nameEdit.Text = "";
 			ResetTree();
 			_sysPlFilterChk.Checked = false;
+			this.PhaseTree.Enabled	= true;
+			this._nameEdit.Enabled	= true;
+			this.SelectAll.Enabled	= !_viewMode;
+			this.DeselectAll.Enabled = !_viewMode;
 
 			// Put values in controls based on custom XML
 			if (_customPlFilterXML != null && _customPlFilterXML.Count > 0)
