@@ -210,7 +210,7 @@ namespace Ixrerio.UI.Global
 
             try
             {
-                using (FileStream fs = new FileStream(filename, FileMode.OpenOrCreate))
+                using (FileStream fs = new FileStream(filename, FileMode.Create))
                 {
                     fs.Write(iconImage.ImageBytes, 0, iconImage.ImageBytes.Length);
                 }
@@ -381,10 +381,14 @@ namespace Ixrerio.UI.Global
 
                 foreach (IconImage selected in selecteds)
                 {
+                    // Clearing Deleted also sets ChangeType to Delete, so it must come before the
+                    // rotate, which sets ChangeType to Rotate.
+                    selected.Deleted = false;
                     selected.RotateImage(rft);
                     // The item is re-added after rotating so that its thumbnail is rebuilt.
                     // Sorting can give it a new index, and each add selects only itself.
                     int index = AddIconImage(selected);
+                    _changedImages.Remove(selected);
                     selectedIndices.Add(index);
                 }
                 // Restores the whole selection, because each AddIconImage call left only the last
@@ -457,14 +461,15 @@ namespace Ixrerio.UI.Global
         /// </summary>
         public IList<IconImage> GetChangedImages()
         {
+            List<IconImage> changedImages = new List<IconImage>(_changedImages);
             foreach (ListViewItem item in _photoList.Items)
             {
                 IconImage iconImage = (IconImage)item.Tag;
                 // Items still in the list are added here by ChangeType, in addition to the deleted
                 // ones collected by RemoveSelected.
-                if (iconImage.ChangeType != ChangeType.None) _changedImages.Add(iconImage);
+                if (iconImage.ChangeType != ChangeType.None) changedImages.Add(iconImage);
             }
-            return _changedImages;
+            return changedImages;
         }
 
         #endregion // Edit Methods
