@@ -32,8 +32,8 @@ namespace Ixrerio.UI.Global {
 
 		public ImageAnnotationFormView() {
 			InitializeComponent();
-			MaxHeight = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
-			MaxWidth = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width;
+			MaxHeight = SystemParameters.WorkArea.Height;
+			MaxWidth = SystemParameters.WorkArea.Width;
 
 			_partiallyTransparentBrush = new SolidColorBrush(new Color { A = 128, R = 255, G = 255, B = 255 });
 			_partiallyTransparentBrush.Freeze();
@@ -138,11 +138,9 @@ namespace Ixrerio.UI.Global {
 			// The background image is removed for the render so only the marks end up in the
 			// bitmap, and it is put back afterwards.
 			_canvas.Background = null;
-			System.Windows.Media.Matrix m = PresentationSource.FromVisual(_canvas).CompositionTarget.TransformToDevice;
-			// Renders at the screen's device DPI (transform scale times 96) so the bitmap matches
-			// what is shown. The pixel size is still the canvas's logical size, so at 150% scaling
-			// a 400x300 canvas gives a 400x300 bitmap at 144 DPI.
-			RenderTargetBitmap rtb = new RenderTargetBitmap(Convert.ToInt32(_canvas.Width), Convert.ToInt32(_canvas.Height), m.M11 * 96, m.M22 * 96, PixelFormats.Default);
+			// Renders at 96 DPI whatever the screen scaling, so one bitmap pixel is one canvas unit:
+			// a 400x300 canvas gives a 400x300 bitmap that holds all of the marks.
+			RenderTargetBitmap rtb = new RenderTargetBitmap(Convert.ToInt32(_canvas.Width), Convert.ToInt32(_canvas.Height), 96, 96, PixelFormats.Default);
 			// Measure and arrange at the current size lay the canvas out at its own origin before
 			// rendering, so its offset inside the Viewbox does not shift the marks.
 			_canvas.Measure(_canvas.RenderSize);
