@@ -747,10 +747,11 @@ namespace Ixrerio.UI.Global
 
         private void DragBehaviorOnDragFinished(object sender, MouseEventArgs e)
         {
-            // The element that finished the drag is taken from OriginalSource. A text annotation
-            // in its Border form has a TextBlock inside, which has no annotation Tag, so a drag
-            // that starts on the text returns here.
-            var element = e.OriginalSource as FrameworkElement;
+            // The element that finished the drag is the one the behaviour is attached to, so a
+            // drag that starts on the TextBlock inside a text annotation's Border still finds the
+            // Border and its annotation Tag.
+            var attached = sender as IAttachedObject;
+            var element = attached != null ? attached.AssociatedObject as FrameworkElement : e.OriginalSource as FrameworkElement;
             if (element == null) return;
             var annotation = element.Tag as Annotation;
             var transform = element.RenderTransform as Transform;
