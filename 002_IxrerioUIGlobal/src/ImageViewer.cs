@@ -76,7 +76,7 @@ namespace Ixrerio.UI.Global {
          _xm8State = xm8State;
 
          if (_imageViewer != null) {
-            _imageViewer.HideEditOptions = true;
+            _imageViewer.HideEditOptions = hideEditingOptions;
 
             Init(true, 0, "", false, new XWDateTime(true), allowAerialDownload);
          }
@@ -261,7 +261,8 @@ namespace Ixrerio.UI.Global {
          // OK and Cancel already handled confirmation, so only other ways of closing, such as the
          // title bar or Alt+F4, prompt here.
          if ((_imageViewer.DoValidation) && (!_closeFromOK) && (!_closeFromCancel)) {
-            VerifyCancel();
+            if (!VerifyCancel())
+               e.Cancel = true;
          }
       }
 
@@ -351,7 +352,7 @@ namespace Ixrerio.UI.Global {
       /// cancelled session leaves the profile as it was.
       /// </summary>
       private void ImageViewer_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e) {
-         if (this.DialogResult == System.Windows.Forms.DialogResult.OK) {
+         if (this.DialogResult == System.Windows.Forms.DialogResult.OK && _xm8State != null) {
             WindowInfo windowInfo = GetWindowInfo();
             EstimateUIDoc estDoc = new EstimateUIDoc();
             XactDoc doc;
