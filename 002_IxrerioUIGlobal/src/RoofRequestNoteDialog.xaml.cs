@@ -34,7 +34,7 @@ namespace Ixrerio.UI.Global
 			}
 
 			// Contact editing is disabled when the presenter reports MultiProj.
-			_contact.IsEnabled = !_presenter.MultiProj;
+			_contact.IsEnabled = _presenter == null || !_presenter.MultiProj;
 		}
 
 		private void LinkLabelView_LinkClicked(object sender, RoutedEventArgs e)
