@@ -66,6 +66,17 @@ namespace Ixrerio.UI.Global.Shapes
 
         #region overridden methods
 
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+
+            //The arrowhead depends on the stroke thickness, so rebuild it on the next draw
+            if (e.Property == StrokeThicknessProperty)
+            {
+                _cachedGeometry = null;
+            }
+        }
+
         protected override Geometry DefiningGeometry
         {
             get
