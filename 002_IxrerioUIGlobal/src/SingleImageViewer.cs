@@ -472,7 +472,7 @@ namespace Ixrerio.UI.Global
             _miCut.Click += new EventHandler(this.menuItem_Click);
             _dateTaken.Enabled = !photoObject.IsAerial;
             _txtTakenBy.Enabled = !photoObject.IsAerial;
-            _imageTypeEdit.Enabled = !photoObject.IsAerial;
+            _imageTypeEdit.Enabled = !photoObject.IsAerial && !isXactInfo;
             LanguageReplacer.Replace(this);
         }
 
@@ -602,7 +602,7 @@ namespace Ixrerio.UI.Global
                     imgAnnotations = this._curPhotoObject.AnnotationBytes;
                 }
                 // The combined bitmap is handed to DisplayImage, which keeps only a scaled
-                // thumbnail of it; the bitmap itself is not disposed here.
+                // thumbnail of it; the bitmap itself is disposed once the thumbnail is made.
                 Bitmap pic = XImage.CombineImageWithAnnotation(imgBytes, imgAnnotations);
                 // The previous thumbnail is disposed before the new one replaces it, so toggling
                 // or re-annotating does not pile up GDI images.
@@ -612,6 +612,7 @@ namespace Ixrerio.UI.Global
                     this._imageView.Image = null;
                 }
                 this.DisplayImage(pic);
+                pic.Dispose();
             }
             catch
             {
