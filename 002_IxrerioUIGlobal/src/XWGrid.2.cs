@@ -492,15 +492,15 @@ namespace Ixrerio.UI.Global
                 {
                     var textRow = row as TextRow;
                     String text = textRow.Text;
-                    // Here a match must have an index greater than zero, so text matching at the
-                    // very start of a TextRow is not found. A match also does not end the search,
-                    // which goes on to later rows.
-                    if (text.ToLower().IndexOf(str) > 0)
+                    // A match at any index, including the very start of a TextRow, selects that
+                    // row and ends the search.
+                    if (text.ToLower().IndexOf(str) >= 0)
                     {
                         SelectedRows.Clear();
                         SelectedRows.Add(textRow);
                         CurrentRow = textRow;
                         CurrentRow.BringIntoView();
+                        return (true);
                     }
                 }
             }
@@ -743,9 +743,14 @@ namespace Ixrerio.UI.Global
 
             // Output column i + 1 maps to grid column cols[i], because Bold takes position 0.
             // Double values are written with two decimals in the current culture, for example
-            // 1234.5 becomes "1,234.50". A null cell value throws.
+            // 1234.5 becomes "1,234.50". A null cell value leaves its column empty.
             for (Int32 i = 0; i < cols.Count; i++)
             {
+                if (((CellRow)r).Cells[cols[i]].Value == null)
+                {
+                    continue;
+                }
+
                 if (Columns[cols[i]].DataType == typeof(Double))
                 {
                     row[i + 1] = ((Double)((CellRow)r).Cells[cols[i]].Value).ToString("n2");

@@ -516,7 +516,7 @@ namespace XV.UI.Residential
                 {
                     TextRow tr = r as TextRow;
                     string str1 = tr.Text;
-                    if (str1.ToLower().IndexOf(str) > 0)
+                    if (str1.ToLower().IndexOf(str) >= 0)
                     {
                         // clear old selection
                         this.SelectedRows.Clear();
@@ -525,6 +525,7 @@ namespace XV.UI.Residential
                         CurrentRow = tr;
 
                         CurrentRow.BringIntoView();
+                        return true;
                     }
                 }
             }
@@ -713,16 +714,20 @@ namespace XV.UI.Residential
             System.Data.DataRow newRow = dataTable.NewRow();
             for (int i = 0; i < cols.Count; i++)
             {
+                // A null cell value leaves its column empty.
+                if (r.Cells[cols[i]].Value == null)
+                {
+                    continue;
+                }
+
                 if (Columns[cols[i]].DataType == typeof(Double))
                 {
                     // Double values are written with two decimals and group separators in the
-                    // current culture, for example 1234.5 becomes "1,234.50". The cast throws on a
-                    // null value.
+                    // current culture, for example 1234.5 becomes "1,234.50".
                     newRow[i + 1] = ((Double)(r.Cells[cols[i]].Value)).ToString("n2");
                 }
                 else
                 {
-                    // ToString on a null cell value throws.
                     newRow[i + 1] = (r.Cells[cols[i]].Value).ToString();
                 }
             }
