@@ -197,6 +197,7 @@ namespace Ixrerio.UI.Global
             }
 
             // mouse-up - prevent group and ingredient row from being selected at the same time
+            if (row == null) return;
             SelectedRowList list = row.GridControl.SelectedRows;
             int count = list.Count;
             if (count > 1)
