@@ -22,7 +22,7 @@ namespace IComSurrogates
         /// </summary>
         static Assembly Resolve(object sender, ResolveEventArgs args)
         {
-            string pathname = Path.Combine(_basePath, args.Name);
+            string pathname = Path.Combine(_basePath, new AssemblyName(args.Name).Name + ".dll");
             pathname = Path.ChangeExtension(pathname,".dll");
             return Assembly.LoadFrom(pathname);
         }
@@ -38,6 +38,20 @@ namespace IComSurrogates
             if (string.IsNullOrEmpty(version))
             {
                 version = FindLatestVersion(out installHive);
+            }
+            else
+            {
+                foreach (RegistryKey hive in new RegistryKey[] { Registry.LocalMachine, Registry.CurrentUser })
+                {
+                    using (RegistryKey versionsKey = hive.OpenSubKey(@"Software\Fendanex\Versions"))
+                    {
+                        if (versionsKey != null && versionsKey.GetValue(version) != null)
+                        {
+                            installHive = hive;
+                            break;
+                        }
+                    }
+                }
             }
 
             if (string.IsNullOrEmpty(version)||installHive == null)
