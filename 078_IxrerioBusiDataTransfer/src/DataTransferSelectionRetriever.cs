@@ -795,10 +795,10 @@ namespace Ixrerio.Busi.DataTransfer
         /// <returns></returns>
         public static ResourcesSLRow ResourcesRowFromSchedulableResourceDoc([NotNull]SchedulableResourceDoc doc, [NotNull]IXm8State state)
         {
-            // Index 0 is read before the count is checked, so a resource with no capabilities
-            // fails here rather than falling into the empty display. More than one capability
-            // shows the shared "multiple" text instead of any single task.
-            var cap = doc.Capabilities[0];
+            // A resource with no capabilities is treated like a null first entry and shows an
+            // empty display. More than one capability shows the shared "multiple" text instead
+            // of any single task.
+            var cap = doc.Capabilities.Count > 0 ? doc.Capabilities[0] : null;
             string capabilityDisplay = string.Empty;
             if (doc.Capabilities.Count > 1)
             {

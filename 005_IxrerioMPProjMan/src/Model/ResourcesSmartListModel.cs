@@ -47,7 +47,7 @@ namespace Ixrerio.MP.ProjMan.Model
             var list = FillData(_xm8State, document);
 
             RefreshList(list);
-            if (keepSelection && row >= 0)
+            if (keepSelection && row >= 0 && row < ListData.Count)
             {
                 CurrentItem = ListData[row];
             }
@@ -70,9 +70,8 @@ namespace Ixrerio.MP.ProjMan.Model
             List<ResourcesSmartListRow> list = new List<ResourcesSmartListRow>();
             foreach (SchedulableResourceDoc doc in documents)
             {
-                // Capabilities is indexed before its count is checked, so every document here is
-                // expected to have at least one entry.
-                CapabilityDoc firstCapability = doc.Capabilities[0];
+                // An empty capabilities list is treated like a null first entry.
+                CapabilityDoc firstCapability = doc.Capabilities.Count > 0 ? doc.Capabilities[0] : null;
                 string  capability = String.Empty;
                 // Several capabilities show as the single RS.MULT text; one shows its translated
                 // task; a null first entry leaves the cell empty.

@@ -97,13 +97,13 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 					string taskName;
 					string taskDesc;
 
-					// More than one capability shows the multiple label; a resource with an empty
-					// capability list would throw when index 0 is read.
+					// More than one capability shows the multiple label; an empty capability list
+					// or a null first entry leaves the cell empty.
 					if (Resource.Capabilities.Count > 1)
 					{
 						taskDesc = RS.MULT;
 					}
-					else if (Resource.Capabilities[0] == null)
+					else if (Resource.Capabilities.Count == 0 || Resource.Capabilities[0] == null)
 					{
 						taskDesc = string.Empty;
 					}
