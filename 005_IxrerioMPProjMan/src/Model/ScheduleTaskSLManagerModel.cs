@@ -349,11 +349,14 @@ namespace Ixrerio.MP.ProjMan.Model
                 var phaseDoc = new SimpleItemsDoc();
                 Xm8State.Translator.SimpleItemsDescToDisplayAsync(Xm8State.CoreTables.InstanceData, InstanceDataType.SchedulePhases, phaseDoc, displayDoc =>
                 {
-                    // A null display document never calls InitializeImportPhases, so the phases
-                    // flag stays false and DataInitialized is never raised.
+                    // A null display document adds no phases but still counts as loaded.
                     if (displayDoc != null)
                     {
                         phaseDoc.CloneReferenceFrom(displayDoc);
+                        InitializeImportPhases(phaseDoc);
+                    }
+                    else
+                    {
                         InitializeImportPhases(phaseDoc);
                     }
                     
