@@ -160,6 +160,7 @@ namespace Ixrerio.MP.ProjMan.Model {
 			
 			// Populate the "ImportPhase" DataGrid: (the first one is "None", which has an empty doc)
 			ImportPhases.Clear();
+			ImportPhases.Add( Strings.NoneString );
 
 			// Erase old collections:
 			WorkWeekDays.Clear();
@@ -303,9 +304,9 @@ namespace Ixrerio.MP.ProjMan.Model {
 															String.Empty,
 															data,
 															( bool b ) => {
-																// The callback reports true whatever the store
+																// The callback reports what the store
 																// returned in b.
-																onComplete( true);
+																onComplete( b );
 																return;
 															} );
 			#endregion 
