@@ -90,7 +90,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
 
             ObservableCollection<Tag> temp = new ObservableCollection<Tag>();
             // The tag editor is built only when this callback runs, so until then TagValue and
-            // TagName return empty strings and the DataChanged getter must not be read.
+            // TagName return empty strings and the DataChanged getter reports only the local flag.
             Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, 
                                                              (ObservableCollection<InstanceDataSelectionItem> items) =>
             {
@@ -215,7 +215,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 // Tag editor changes count as well, because that presenter keeps its own changed
                 // flag.
                 return _dataChanged ||
-                       _tagEditorPresenter.DataChanged;
+                       (_tagEditorPresenter != null && _tagEditorPresenter.DataChanged);
             }
             set
             {
