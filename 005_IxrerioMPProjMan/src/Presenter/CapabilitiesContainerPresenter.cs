@@ -108,10 +108,10 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 if (!task.IsQualified)
                     continue;
 
-                // Display names are translated back to stored task codes before saving.
+                // TaskName already holds the stored task code.
                 var doc = new CapabilityDoc
                 {
-                    Task = Xm8State.Translator.SimpleItemDescFromDisplay(task.TaskName),
+                    Task = task.TaskName,
                     Adjustment = task.Adjustment,
                     MultipleJobDay = task.IsMultipleJobs
                 };
