@@ -164,9 +164,10 @@ namespace Ixrerio.MP.ProjMan.Presenter
 			try
 			{
 				_changingAllowAll = true;
-				AllowAllChecked = allChecked;
-				// The list is rebuilt after the assignment so that, with DoNotShow on, items just
-				// checked by "allow all" drop out of view.
+				_allowAllChecked = allChecked;
+				OnChange("AllowAllChecked");
+				// The list is rebuilt after the assignment so that, with DoNotShow on, items
+				// already allowed drop out of view.
 				RefreshList();
 			}
 			finally
@@ -193,8 +194,8 @@ namespace Ixrerio.MP.ProjMan.Presenter
 		}
 
 		/// <summary>
-		/// Unlike UpdateAllowAll, this looks only at visible items and sets the field directly, so
-		/// the setter does not re-check every item.
+		/// Unlike UpdateAllowAll, this looks only at visible items. Like it, it sets the field
+		/// directly, so the setter does not re-check every item.
 		/// </summary>
 		private void ConflictCheckBoxChangedAction()
 		{
