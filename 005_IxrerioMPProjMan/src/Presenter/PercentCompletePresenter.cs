@@ -28,14 +28,16 @@ namespace Ixrerio.MP.ProjMan.Presenter
             get { return _model.ScheduleListRow; }
         }
 
+        private bool? _originalManualPercentComplete;
+
         public int PercentComplete
         {
             get { return _model.PercentComplete; }
             set
             {
-                // The model always takes the new value. The task itself is written only when the
-                // value differs from the original. Going back to the original leaves the task at
-                // whatever it was last set to.
+                // The model always takes the new value. The task itself is written when the
+                // value differs from the original. Going back to the original restores the task's
+                // original value and manual flag.
                 _model.PercentComplete = value;
 
                 var task = _model.ScheduleListRow.ScheduleTask;
@@ -43,9 +45,19 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 // if the user is setting the value in the edit, update the ScheduleListRow ScheduleTask
                 if (_model.PercentComplete != _model.OriginalPercentComplete)
                 {
+                    if (_originalManualPercentComplete == null)
+                    {
+                        _originalManualPercentComplete = task.ManualPercentComplete;
+                    }
                     task.PercentComplete = value;
                     // This marks the percentage as entered by the user rather than derived.
                     task.ManualPercentComplete = true;
+                }
+                else if (_originalManualPercentComplete != null)
+                {
+                    task.PercentComplete = value;
+                    task.ManualPercentComplete = _originalManualPercentComplete.Value;
+                    _originalManualPercentComplete = null;
                 }
 
                 OnPercentChanged();
@@ -133,9 +145,8 @@ namespace Ixrerio.MP.ProjMan.Presenter
 
         public void CancelPercentComplete()
         {
-            // Only the model is reset. A value already copied to the task by the setter is left on
-            // the task.
-            _model.PercentComplete = _model.OriginalPercentComplete;
+            // The model and the task are both reset to the original value.
+            PercentComplete = _model.OriginalPercentComplete;
         }
 
         #endregion
