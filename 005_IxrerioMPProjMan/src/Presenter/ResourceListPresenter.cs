@@ -419,6 +419,7 @@ namespace Ixrerio.MP.ProjMan.Presenter {
             // _isReadOnly was just set to false, so this branch always runs. It only matters again
             // when the lock callback sets it to true.
             if(!_isReadOnly) {
+                isAsked = true;
                 // The lock is taken only to test whether another user holds the shared resources.
                 // It is released at once if obtained.
                 Xm8State.CoreTables.Locks.LockAsync("SCR",
@@ -434,11 +435,12 @@ namespace Ixrerio.MP.ProjMan.Presenter {
                     else {
                         // If we got the lock unlock it
                         Xm8State.CoreTables.Locks.UnlockAsync("SCR", "USE", delegate(bool b) {});
+                        CreateAddEditResourcesWindow(true);
                     }
                 });
             }
-            // isAsked is only set inside the lock callback. If that callback has not run by this
-            // point, the dialog opens editable even when the lock later turns out to be taken.
+            // The dialog is opened from the lock callback once the lock state is known, so this
+            // only runs when no lock check was started.
             if(!isAsked) {
                 CreateAddEditResourcesWindow(true);
             }
@@ -501,14 +503,20 @@ namespace Ixrerio.MP.ProjMan.Presenter {
                 Xm8State.CoreTables.Locks.LockAsync("SCR", "USE",
                     Core.Interface.ITables.LockTypeEnum.Temporary, null, delegate(bool lockObtained, string[] list){
                     // If the lock is not obtained, the in-memory Add or Update stays applied, but
-                    // nothing is stored and the list is not reloaded.
+                    // nothing is stored, the list is not reloaded and the user is warned.
                     if(lockObtained) {
                         Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, Core.Interface.ITables.InstanceDataType.SchedulableResources, string.Empty, string.Empty, data, delegate(bool success){
                             if(success) {
                                 LoadResources();
                             }
+                            else {
+                                SendWarning(Core.Data.Res.RS.COULD_NOT_SAVE_XML);
+                            }
                             Xm8State.CoreTables.Locks.UnlockAsync("SCR", "USE", delegate(bool b) {});
                         });
+                    }
+                    else {
+                        SendWarning(RS.SCHEDULE_RESOURCE_IN_USE_NO_VIEW);
                     }
                 });
             }
