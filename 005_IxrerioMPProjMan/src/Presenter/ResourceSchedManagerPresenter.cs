@@ -39,6 +39,8 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 // Only the first selected row opens, shown in a schedule editor built for this
                 // schedule.
                 var row = ((SelectedRowEventArg) e).Rows.FirstOrDefault() as ResourceSchedRow;
+                if (row == null)
+                    return;
                 var model = new ScheduleEditModel(_model.Xm8State, ScheduleMode.Schedule, true, row.Schedule);
                 var newSchedulePresenter = new ScheduleEditPresenter(model);
                 var handler = ShowScheduleEditView;
