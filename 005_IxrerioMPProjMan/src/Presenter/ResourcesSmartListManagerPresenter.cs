@@ -197,8 +197,8 @@ namespace Ixrerio.MP.ProjMan.Presenter
         private void CreateAddEditResourcesWindow(bool userResponse)
         {
             // userResponse is false when the user answers No to the in-use question. A direct call
-            // always passes true.
-            if (!userResponse)
+            // always passes true. Nothing opens when no row was selected.
+            if (!userResponse || _smartListRow == null)
                 return;
             
             int type;
@@ -228,6 +228,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             var query = false;
             if (!_isReadOnly)
             {
+                query = true;
                 // The lock is only a probe. If it is obtained it is released straight away, and
                 // the edit window opens without holding it. If it is refused, the entry is
                 // switched to read-only and the user is asked whether to open it anyway.
@@ -242,11 +243,12 @@ namespace Ixrerio.MP.ProjMan.Presenter
                     }
 
                     _model.Xm8State.CoreTables.Locks.UnlockAsync("SCR", "USE", b => { });
+                    CreateAddEditResourcesWindow(true);
                 });
             }
-            // The query flag is read straight after LockAsync returns. The window opens here only
-            // if the lock callback has not already set query. When the callback runs later, both
-            // this path and the question in the callback can open a window.
+            // The query flag is set whenever the lock probe runs, so the window opens here only in
+            // read-only mode. Otherwise the lock callback opens it, directly or through the
+            // question.
             if (!query)
                 CreateAddEditResourcesWindow(true);
         }
@@ -346,16 +348,21 @@ namespace Ixrerio.MP.ProjMan.Presenter
                     if (lockObtained)
                     {
                         // The lock is released in every completion of the store write, whether it
-                        // succeeded or failed. The list is redrawn only on success.
+                        // succeeded or failed. The list is redrawn only on success; a failure is
+                        // reported.
                         _model.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.SchedulableResources, string.Empty, string.Empty, bytes, success =>
                                                                                                                                                                         {
                                                                                                                                                                             if (success)
                                                                                                                                                                                 _resourcesSmartListModel.ShowRefreshData(ResourcesDocContainer, true);
+                                                                                                                                                                            else
+                                                                                                                                                                                SendWarning(Core.Data.Res.RS.COULD_NOT_SAVE_XML);
 
                                                                                                                                                                             // Release the lock obtained above
                                                                                                                                                                             _model.Xm8State.CoreTables.Locks.UnlockAsync("SCR", "USE", b =>{});
                                                                                                                                                                         });
                     }
+                    else
+                        SendWarning(RS.SCHEDULE_RESOURCE_IN_USE_NO_VIEW);
                 });
         }
         
