@@ -194,9 +194,9 @@ namespace Ixrerio.MP.ProjMan.Presenter
 
             IList<ScheduleTask> selectedScheduleTasks = _model.SelectedScheduleTasks;
 
-            // When the user list has any task, the first non-null one replaces the model's
-            // preselection, so SelectedScheduleTasks counts only when the user list is empty.
-            if (globalList.Count > 0)
+            // When the model has no preselection and the user list has any task, the first
+            // non-null one is selected.
+            if (globalList.Count > 0 && (selectedScheduleTasks == null || selectedScheduleTasks.Count == 0))
             {
                 selectedScheduleTasks = new List<ScheduleTask>();
                 selectedScheduleTasks.Add(globalList.FirstOrDefault(x => x != null));
