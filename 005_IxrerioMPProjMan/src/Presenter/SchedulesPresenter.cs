@@ -275,7 +275,10 @@ namespace Ixrerio.MP.ProjMan.Presenter
                         // With no working days a new schedule cannot be created, while an existing
                         // one is still shown but read-only.
                         if (_addNewSchedule)
+                        {
                             canBeScheduled = false;
+                            Xm8State.CoreTables.Locks.UnlockAsync("SCR", "USE", (unlocked) => { });
+                        }
                         else
                             _readOnly = true;
                     }
@@ -516,9 +519,9 @@ namespace Ixrerio.MP.ProjMan.Presenter
                     if (!XactDoc.Save(SchedulableResourceDocuments, out schedulableResourceBytes))
                     {
                         SendWarning(Core.Data.Res.RS.COULD_NOT_SAVE_XML);
-                        // A save failure stops the loop, leaving later rows unprocessed, and skips
-                        // onComplete, so the lock is not released here.
-                        return;
+                        // A save failure stops the loop, leaving later rows unprocessed; onComplete
+                        // still runs so the lock is released.
+                        break;
                     }
 
                     Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.SchedulableResources, string.Empty, string.Empty, schedulableResourceBytes,
