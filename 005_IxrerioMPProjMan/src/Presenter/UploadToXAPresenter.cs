@@ -130,7 +130,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                      // Counts every callback so IsBusy clears only after the last lookup returns.
                      totalCallsReturned++;
                    
-                     if (result.AssignmentName.Length > 0)
+                     if (result != null && !string.IsNullOrEmpty(result.AssignmentName))
                          if (!assignmentFound)
                          {
                              ChangeProfile(doc.Profile);
