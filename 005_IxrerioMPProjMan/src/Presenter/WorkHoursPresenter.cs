@@ -287,7 +287,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
 
                     // Written to the model field directly so TotalHoursTextChanged does not run
                     // again.
-                    _model.TotalHoursText = string.Format("{0:0.##}", TaskWorkHours);
+                    _model.TotalHoursText = string.Format(CultureInfo.InvariantCulture, "{0:0.##}", TaskWorkHours);
 
                     OnChange("TotalHoursText");
 
@@ -307,7 +307,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 if (!string.IsNullOrEmpty(TotalHoursText))
                 {
 
-                    if (double.TryParse(TotalHoursText, out result))
+                    if (double.TryParse(TotalHoursText, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
                     {
                         TaskWorkHours = result;
 
@@ -332,6 +332,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                     TaskTimeEditor = new XWDateTime(1001, 1, 1, 0, 0, 0, SaveFormat.DateTime);
                     UpdatingFields = false;
                 }
+                ValidateFields();
                 if (UpdateFinishTimes != null)
                     UpdateFinishTimes();
             }
