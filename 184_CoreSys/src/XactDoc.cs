@@ -1212,7 +1212,7 @@ namespace Core.Sys
         {
             List<Tuple<string, string>> extFileNamesAndIds = new List<Tuple<string, string>>();
             var extFile = new ExtFileDoc();
-            if (ExtFiles._extFilesDoc.GetFirst(extFile))
+            if (ExtFiles != null && ExtFiles._extFilesDoc.GetFirst(extFile))
             {
                 do
                 {
@@ -2274,7 +2274,7 @@ namespace Core.Sys
         }
 
         /// <summary>
-        /// This does not release attachment references, unlike RemoveChild and RemoveAllChildren.
+        /// Like RemoveChild and RemoveAllChildren, this releases attachment references.
         /// </summary>
         protected void RemoveChildrenCheckTag(XMLTag tag)
         {
@@ -2287,6 +2287,7 @@ namespace Core.Sys
                 next = child.NextSib;
                 if (child.Tag == tag)
                 {
+                    RemoveExternalReferences(this, child, null);
                     _ele.RemoveChild(child);
                 }
                 child = next;

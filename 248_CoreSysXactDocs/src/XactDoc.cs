@@ -1560,7 +1560,8 @@ namespace Core.Sys.XactDocs
         Element next = child.NextSib;
         if (child.Tag == tag)
         {
-          // Unlike RemoveChild, this drops elements without releasing their attachment references.
+          // Like RemoveChild, this releases the attachment references of the elements it drops.
+          RemoveExternalReferences(this, child);
           _ele.RemoveChild(child);
         }
         child = next;
@@ -2245,7 +2246,8 @@ namespace Core.Sys.XactDocs
       newExtFileDoc.ID = newId;
 
       // The entry is swapped by removing and re-adding a copy, because the ID is the entry's key
-      // in the table. The tag attribute itself keeps the old ID.
+      // in the table. The tag attribute takes the new ID.
+      Write(tag, newId);
       extFiles._extFilesDoc.Remove(element, null);
       extFiles._extFilesDoc.Add(newExtFileDoc, true);
     }

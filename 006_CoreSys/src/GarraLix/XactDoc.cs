@@ -395,7 +395,7 @@
         public void Add(TInterface item) => _xactdoc.AppendChild(EnsureXactDoc(item));
 
         /// <summary>
-        /// This removes children without releasing their attachment references.
+        /// This removes children and releases their attachment references.
         /// </summary>
         public void Clear() => _xactdoc.RemoveChildrenCheckTag(_childTag);
 
@@ -1494,7 +1494,9 @@
         }
 
         // With no file name there is nothing to write, so the purge done above counts as success.
-        return !hasFilename || newZipStorage.Save(fileName, attachToFile);
+        var saved = !hasFilename || newZipStorage.Save(fileName, attachToFile);
+        onComplete?.Invoke();
+        return saved;
       }
 
       private bool SaveCompressed(string fileName, XactDocExtFiles extFiles, XWDateTime stripAllBefore, bool attachToFile, bool makeXssFilesLocal=false, Func<ExtFileType, byte[]> missingFilePlaceholder = null, Func<string, byte[]> xssFileGetter =null, Action<List<string>> addFilesToDownload =null)
@@ -1582,6 +1584,10 @@
       public List<Tuple<string, string>> UnArchivedExtFileNamesAndIds()
       {
         var result = new List<Tuple<string, string>>();
+        if (ExtFiles == null)
+        {
+          return result;
+        }
         var extFileDoc = new ExtFileDoc();
         if (ExtFiles._extFilesDoc.GetFirst(extFileDoc))
         {
@@ -1955,7 +1961,7 @@
           SavePrereq(out extFilesDoc);
           // SavePrereq only creates extFilesDoc when ExtFiles exists. The finally block still runs
           // BackoutExtFiles so the temporary element is removed.
-          return new Document(extFilesDoc.GetDOM());
+          return new Document(_doc);
         }
         finally
         {
@@ -2736,8 +2742,9 @@
           nextChild = nextChild.NextSib;
           if (childDoc.Tag == tag)
           {
-            // Unlike RemoveChild, this does not release attachment references held by the removed
+            // Like RemoveChild, this releases attachment references held by the removed
             // children.
+            RemoveExternalReferences(this, childDoc);
             _ele.RemoveChild(childDoc);
           }
         }
@@ -3759,8 +3766,9 @@
         var newId = extFiles._extFilesDoc.GetNextAvailID(extFileID);
 
         // The entry is replaced by a copy with the new ID, not renamed in place. The tag attribute
-        // keeps the old ID value.
+        // is updated to the new ID value.
         var newExtFile = new ExtFileDoc(extFile) {ID = newId};
+        Write(tag, newId);
         extFiles._extFilesDoc.Remove(extFile, null);
         extFiles._extFilesDoc.Add(newExtFile);
       }
@@ -3882,8 +3890,8 @@
         // NOTE: The old style mle isn't being wrapped in a CDATA.
         // NOTE: Once we see it, we'll convert it to the new style mle
         var cDataBytes = cDataEle.RawByteArrayValue;
-        // Unlike the overload above, this one does not guard against a null raw value.
-        if (cDataBytes.Length >= 9 && cDataBytes[0] == 0xe9 && cDataBytes[1] == 0xeb)
+        // Like the overload above, this one guards against a null raw value.
+        if (cDataBytes != null && cDataBytes.Length >= 9 && cDataBytes[0] == 0xe9 && cDataBytes[1] == 0xeb)
         {
           var oldMleStr = cDataEle.GetOldStyleValue();
           oldMleStr = RtfConvert.MleAndHtmlToRtf(oldMleStr);
