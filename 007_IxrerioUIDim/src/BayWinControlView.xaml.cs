@@ -17,7 +17,7 @@ namespace Ixrerio.UI.Dim {
 
     /// <summary>
     /// A presenter of another type makes the cast throw; a null presenter leaves the view unwired
-    /// but still sets the default picture, which then fails on the null presenter.
+    /// and without the default picture.
     /// </summary>
     public void Initialize(BaseDimControlPresenter presenter) {
       DataContext = _presenter = (BayWinControlPresenter)presenter;
@@ -27,7 +27,8 @@ namespace Ixrerio.UI.Dim {
         _presenter.Initialized();
       }
       // An empty name falls to the default case, showing the overall bay window picture.
-      ImageFromControlName("");
+      if (_presenter != null)
+        ImageFromControlName("");
     }
 
     private void SetFocus() {

@@ -38,7 +38,8 @@ namespace Ixrerio.UI.Dim
 				_presenter.ShowMessage += ShowMessageHandler;
 			}
 			// An empty name matches no case, so this always picks the default picture.
-			ImageFromControlName("");
+			if (_presenter != null)
+				ImageFromControlName("");
 		}
 
 

@@ -34,7 +34,8 @@ namespace Ixrerio.UI.Dim
                 _presenter.ShowMessage += ShowMessageHandler;
 			}
 			// An empty name falls to the default case and shows the whole-circle picture.
-			ImageFromControlName("");
+			if (_presenter != null)
+				ImageFromControlName("");
 		}
 
 

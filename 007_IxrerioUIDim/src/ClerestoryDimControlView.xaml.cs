@@ -37,7 +37,8 @@ namespace Ixrerio.UI.Dim
             }
             // Runs after Initialized(). If the presenter moved focus there, that field's GotFocus
             // picture is replaced by the default one.
-            ImageFromControlName("");
+            if (_presenter != null)
+                ImageFromControlName("");
         }
 
         /// <summary>

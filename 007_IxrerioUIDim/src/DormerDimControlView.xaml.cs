@@ -34,7 +34,8 @@ namespace Ixrerio.UI.Dim
             }
             // Runs after Initialized(), so it overwrites any picture set by a focus change made
             // there.
-            ImageFromControlName("");
+            if (_presenter != null)
+                ImageFromControlName("");
         }
 
         /// <summary>

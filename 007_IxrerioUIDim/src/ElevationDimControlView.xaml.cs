@@ -41,7 +41,8 @@ namespace Ixrerio.UI.Dim
             if (_presenter != null)
                 _presenter.ShowMessage += ShowMessageHandler;
 
-            ImageFromControlName("");
+            if (_presenter != null)
+                ImageFromControlName("");
         }
 
         #endregion

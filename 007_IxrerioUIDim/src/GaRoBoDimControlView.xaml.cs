@@ -45,7 +45,8 @@ namespace Ixrerio.UI.Dim
                 _presenter.Initialized();
             }
 
-            ImageFromControlName("");
+            if (_presenter != null)
+                ImageFromControlName("");
         }
 
         #endregion

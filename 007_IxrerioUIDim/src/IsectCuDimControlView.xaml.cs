@@ -46,7 +46,8 @@ namespace Ixrerio.UI.Dim
                 _presenter.Initialized();
             }
 
-            ImageFromControlName("");
+            if (_presenter != null)
+                ImageFromControlName("");
         }
 
         #endregion

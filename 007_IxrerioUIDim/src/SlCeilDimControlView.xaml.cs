@@ -36,9 +36,9 @@ namespace Ixrerio.UI.Dim
             }
 
 
-            // Outside the null check, so a null presenter fails here; the empty name selects the
-            // default picture.
-            ImageFromControlName("");
+            // Only with a presenter; the empty name selects the default picture.
+            if (_presenter != null)
+                ImageFromControlName("");
         }
 
         void SetFocus()

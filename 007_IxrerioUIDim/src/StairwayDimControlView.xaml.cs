@@ -41,8 +41,6 @@ namespace Ixrerio.UI.Dim
             // leaves DataContext null and skips the subscriptions below.
             DataContext = _presenter = (StairwayDimControlPresenter)presenter;
 
-            // With no presenter the view still calls ImageFromControlName, which reads _presenter,
-            // so a null here fails on the next line outside this block.
             if (_presenter != null)
             {
                 _presenter.ShowMessage += ShowMessageHandler;
@@ -54,7 +52,8 @@ namespace Ixrerio.UI.Dim
             }
 
             // An empty name falls to the default case and shows the general stairs diagram.
-            ImageFromControlName("");
+            if (_presenter != null)
+                ImageFromControlName("");
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace Ixrerio.UI.Dim
         public void Initialize(BaseDimControlPresenter presenter)
         {
             // The cast throws for a presenter of another dim type. A null presenter skips the
-            // subscriptions, but ImageFromControlName then dereferences _presenter.
+            // subscriptions and the default picture.
             DataContext = _presenter = (TrapDimControlPresenter)presenter;
 
             if (_presenter != null)
@@ -49,7 +49,8 @@ namespace Ixrerio.UI.Dim
                 _presenter.Initialized();
             }
 
-            ImageFromControlName("");
+            if (_presenter != null)
+                ImageFromControlName("");
         }
 
         /// <summary>

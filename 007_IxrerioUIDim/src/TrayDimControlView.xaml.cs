@@ -59,9 +59,9 @@ namespace Ixrerio.UI.Dim {
             }
 
             // An empty name matches no case, so this shows the overview picture of the whole tray
-            // ceiling as the starting image. It runs outside the null check and calls _presenter
-            // directly.
-            ImageFromControlName("");//Skal være til stede på alle control views
+            // ceiling as the starting image. It is only set when a presenter is present.
+            if (_presenter != null)
+                ImageFromControlName("");//Skal være til stede på alle control views
             
         }
         private void SetFocusRecessedCeilingLength() {_recCeilLengthSpinner.Focus();

@@ -44,8 +44,9 @@ namespace Ixrerio.UI.Dim {
                 _presenter.Initialized();
             }
             // An empty name gives the default overview picture of the triangle as the starting
-            // image; it calls _presenter directly outside the null check.
-            ImageFromControlName("");//Skal være til stede på alle control views
+            // image; it is only set when a presenter is present.
+            if (_presenter != null)
+                ImageFromControlName("");//Skal være til stede på alle control views
 
  
            
