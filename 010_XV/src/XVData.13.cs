@@ -851,14 +851,15 @@ namespace XV
 		}
 		private bool TestConditional(String path, String cond, ABSymbolTree3Doc pInputData, /*ByRef*/ref double percent, /*ByRef*/ref String conditional, ref bool inLatestYear)
 		{
-			// The percentage starts at 100 so the AND product has a neutral start. A failed OR
-			// alternative can leave a partial product behind, and the next alternative keeps
-			// multiplying it, because it is not reset per alternative.
+			// The percentage starts at 100 so the AND product has a neutral start. Each OR
+			// alternative restarts the product at 100, so a failed alternative leaves no partial
+			// product behind.
 			percent = 100.0;
 			List<String> orPieces = GetOrPieces(cond);
 			for (int i = 0, nOrPieces = orPieces.Count; i < nOrPieces; i++)
 			{
 				bool okay = true;
+				percent = 100.0;
 				String orPiece = orPieces[i];
 				int pos;
 				int newPos = 0;
