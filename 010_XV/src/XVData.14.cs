@@ -30,9 +30,10 @@ namespace XV
             // below can read the first feature without testing it first.
             pAddFeaturesDoc.GetFirst(out pXVAddFeatureDoc);
 
+            double maxDeprecPercent = 0;
             if (acvIsComponentBased)
             {
-                GetMaximumDepreciationPercent();
+                maxDeprecPercent = GetMaximumDepreciationPercent();
             }
 
             int total = roomItemsInfoArray.Count;
@@ -72,8 +73,8 @@ namespace XV
                             pTrItemDoc.Deprec = DepreciationAmount;
                             // With component-based ACV, each item takes the valuation's
                             // depreciation type and amount. When the type is Age, the amount also
-                            // serves as the age. A zero maximum percent is written explicitly.
-                            pTrItemDoc.MaxDeprecPercent = 0;
+                            // serves as the age. The valuation's maximum percent is applied too.
+                            pTrItemDoc.MaxDeprecPercent = maxDeprecPercent;
                         }
                         int qty = pXVAddFeatureDoc.Count;
                         pTrItemDoc.Qty = qty;
