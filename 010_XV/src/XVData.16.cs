@@ -380,6 +380,7 @@ namespace XV
 					if (bTagFound == true)
 					{
 						structInputs.Add(structInput);
+						structInput = new AuxiliaryStructureInput();
 					}
 				}
 
@@ -458,6 +459,7 @@ namespace XV
 					if (bTagFound == true)
 					{
 						structQuestions.Add(structQuestion.Tag, structQuestion);
+						structQuestion = new AuxiliaryStructureQuestion();
 					}
 				}
 
@@ -651,7 +653,7 @@ namespace XV
 		{
 			bool archFeeApply = false;
 
-			foreach (AuxiliaryStructureInput input in AuxStructInputs)
+			foreach (AuxiliaryStructureInput input in AuxStructInputs ?? new AuxiliaryStructureInputs())
 			{
 				string tag = input.Tag;
 
@@ -676,7 +678,7 @@ namespace XV
 		{
 			bool permitsApply = false;
 
-			foreach (AuxiliaryStructureInput input in AuxStructInputs)
+			foreach (AuxiliaryStructureInput input in AuxStructInputs ?? new AuxiliaryStructureInputs())
 			{
 				string tag = input.Tag;
 
@@ -991,7 +993,7 @@ namespace XV
 		{
 			AuxiliaryStructureInputs inputStructs = AuxStructInputs;
 
-			if (inputStructs.Count == 0)
+			if (inputStructs == null || inputStructs.Count == 0)
 			{
 				return false;
 			}
