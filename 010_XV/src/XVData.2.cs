@@ -1195,13 +1195,13 @@ namespace XV
 				// if path does not exist, check the path exists
 				// with a /VERSION- tag appended
 				string cleanedPath;
-				// The caller passes the unmodified path, not cleanedPath, to the recursive lookup
-				// below, so only the child node found under the versioned path carries the version
-				// segment.
+				// The versioned path found here, with a trailing separator, is passed to the
+				// recursive lookup below, so it matches the child node found under it.
 				if (PathHasVersionConditional(dbItemHier, path, out cleanedPath,
 					out child)
 				)
 				{
+					path				= cleanedPath + "\\";
 					GetConditionalDataBlocks(path, child, dataBlocks,
 						pInputData, "", 100, true);
 				}
@@ -1296,9 +1296,9 @@ namespace XV
 				new ABPair(TAG_AMOUNT, (double)0);
 			pXpertVars.GetAnswer(qrySubSecFilter, qryRcvLossMatPair);
 
-			// This second, indexed query writes into the same pair as the filtered query above, so
-			// the value returned is whatever the later query left in the pair.
-			pXpertVars.GetIndexedAnswer(anyHipPair, 1, qryRcvLossMatPair);
+			// This second, indexed query writes into the cost breakdown pair, so the value
+			// returned is the one left by the group-filtered query above.
+			pXpertVars.GetIndexedAnswer(anyHipPair, 1, qryXDataPackTotalMap);
 			ABAnswer answer					= qryRcvLossMatPair.Answer;
 			double theAmount				= answer.GetDouble();
 			return theAmount;
