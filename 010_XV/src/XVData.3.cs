@@ -1082,9 +1082,8 @@ namespace XV
 			string right = part.Substring(pos + 1);
 			right = right.Trim();
 			right = right.ToUpper();
-			// An empty right-hand side, as in "A=", throws here because right[0] is read without a
-			// length check.
-			not = (right[0] == '!');
+			// An empty right-hand side, as in "A=", yields a single empty piece.
+			not = (right.Length > 0 && right[0] == '!');
 			if (not)
 			{
 				right = right.Substring(1);
