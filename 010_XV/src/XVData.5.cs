@@ -343,7 +343,7 @@ namespace XV
 
             if (acvIsComponentBased)
             {
-                subTotalsACV.SalesTax = subTotals.TotalEPD.GetTax();
+                subTotalsACV.SalesTax = subTotalsACV.TotalEPD.GetTax();
             }
             LogCalcResult("Sales Tax = {0:F2}", subTotals.SalesTax);
 
@@ -766,8 +766,8 @@ namespace XV
 
                     ExtractStructItems(PLItemsForCurrentAuxiliaryStructureTag, aHBlocksForCurrentAuxiliaryTag, calcInputData);
 
-                    // ok reflects only the last structure's quantity calculation.
-                    ok = CalculateQuantities(PLItemsForCurrentAuxiliaryStructureTag, evalHandler, ref pErrStr);
+                    // ok stays false once any structure's quantity calculation fails.
+                    ok = CalculateQuantities(PLItemsForCurrentAuxiliaryStructureTag, evalHandler, ref pErrStr) && ok;
 
                     CollapsePLItems(ref PLItemsForCurrentAuxiliaryStructureTag);
 
@@ -916,9 +916,12 @@ namespace XV
             if (projSettings.IncludeArchFees == true)
             {
                 CalculateArchitectFees(pl, auxiliaryStructureItemsInfoArray, subTotals, subTotalsACV, acvIsComponentBased, projSettings.IncludeOP);
-                // Without architect fees, the structure keeps whatever ArchitectFees value it
-                // already held.
+                // Without architect fees, the structure's ArchitectFees value is set to 0.
                 auxStructure.ArchitectFees = subTotals.ArchFees;
+            }
+            else
+            {
+                auxStructure.ArchitectFees = 0;
             }
             auxStructure.SalesTaxes = subTotals.SalesTax;
             auxStructure.OP = subTotals.OP;
