@@ -98,8 +98,8 @@ namespace XV
                 {
                     // The fee is depreciated by the share that ACV falls short of RCV, measured
                     // against ACV. For example, base prices RCV 1200 and ACV 1000 give 0.2, so a
-                    // 500 fee becomes 400 at ACV.
-                    double depreciationPercentage = (subTotals.TotalEPD.BasePrice - subTotalsACV.TotalEPD.BasePrice) / subTotalsACV.TotalEPD.BasePrice;
+                    // 500 fee becomes 400 at ACV. Equal base prices, as with no items, give 0.
+                    double depreciationPercentage = subTotals.TotalEPD.BasePrice == subTotalsACV.TotalEPD.BasePrice ? 0.0 : (subTotals.TotalEPD.BasePrice - subTotalsACV.TotalEPD.BasePrice) / subTotalsACV.TotalEPD.BasePrice;
 
                     double maximumDepreciationLimit = GetMaximumDepreciationPercent();
                     maximumDepreciationLimit /= 100.0;
@@ -278,7 +278,7 @@ namespace XV
                     }
                     else
                     {
-                        depreciationPercentage = (subTotals.TotalEPD.BasePrice - subTotalsACV.TotalEPD.BasePrice) / subTotalsACV.TotalEPD.BasePrice;
+                        depreciationPercentage = subTotals.TotalEPD.BasePrice == subTotalsACV.TotalEPD.BasePrice ? 0.0 : (subTotals.TotalEPD.BasePrice - subTotalsACV.TotalEPD.BasePrice) / subTotalsACV.TotalEPD.BasePrice;
                     }
 
                     double maximumDepreciationLimit = GetMaximumDepreciationPercent();

@@ -633,14 +633,16 @@ namespace XV
                     double depreciationPercent;
                     // With the percent method, DepreciationAmount is itself the depreciation
                     // percent. Otherwise the percent is derived from the RCV/ACV gap relative to
-                    // ACV, e.g. RCV 120,000 and ACV 100,000 give 0.20.
+                    // ACV, e.g. RCV 120,000 and ACV 100,000 give 0.20. Equal totals, as with no
+                    // items, give 0; an ACV of 0 under a positive RCV gives the capped maximum.
                     if (DepreciationType == (int) Core.Data.Estimation.DeprecType.Percent)
                     {
                         depreciationPercent = DepreciationAmount / 100.0;
                     }
                     else
                     {
-                        depreciationPercent = (subTotals.TotalEPD.BasePrice -
+                        depreciationPercent = subTotals.TotalEPD.BasePrice == subTotalsACV.TotalEPD.BasePrice ? 0.0 :
+                                              (subTotals.TotalEPD.BasePrice -
                                                subTotalsACV.TotalEPD.BasePrice) /
                                               subTotalsACV.TotalEPD.BasePrice;
                     }
