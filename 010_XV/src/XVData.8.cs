@@ -732,7 +732,7 @@ namespace XV{
             dimVars.SW = width * height;
             dimVars.WW = width;
             dimVars.NumberOfCars = 0;
-            if (pRoom.Type == GroupingType.WoodDeck || pRoom.Type == GroupingType.ExtraCarport)
+            if (pRoom.Type == GroupingType.Garage || pRoom.Type == GroupingType.ExtraCarport)
                 dimVars.NumberOfCars = xvDataNumCars[roomSize];
             dimVars.NumberOfStories = 0;
         }
