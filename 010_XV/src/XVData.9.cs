@@ -472,8 +472,8 @@ namespace XV
 		/// </summary>
 		protected bool TestAggregateRoomConditional	( string cond, ref double percentage, ABSymbolTree3Doc pInputData )	
 		{
-			// percentage is reset to 100 only once, not per OR group. A group that fails partway
-			// leaves its partial product in percentage, and that carries into the next group.
+			// percentage is reset to 100 here and again at the start of each OR group, so a group
+			// that fails partway leaves no partial product behind.
 			percentage						= 100		;
 
 			List<string> orPiece			= GetOrPieces(cond)	;
@@ -482,6 +482,7 @@ namespace XV
 			int numOrPieces					= orPiece.Count	;
 			for ( int orNum = 0 ; orNum < numOrPieces ; orNum ++ ) 
 			{
+				percentage			= 100							;
 				bool		found	= true							;
 				string		str		= orPiece[orNum]				;
 				int			ampPos	= 0								;
@@ -538,6 +539,7 @@ namespace XV
 			{
 				bool		found		= true						;
 				string		str			= orPiece[ orNum ] ;
+				percentage				= 100							;
 				// Look for AND
 				int			ampPos		= 0								;
 				double		ipercent	= 0								;
