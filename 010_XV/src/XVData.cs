@@ -484,19 +484,19 @@ namespace XV {
    public const int ROOM_AVERAGE_HEIGHT_FEET = 8;
    public const int ROOM_MAX_HEIGHT_FEET    = 35;
    /// <summary>
-   /// The metric limits here are not the same heights as the foot limits above. 0.6096 m is 2 ft,
-   /// not the 6 ft minimum, and 106.68 m is 350 ft, not 35 ft.
+   /// The metric limits here are the same heights as the foot limits above. 1.8288 m is the 6 ft
+   /// minimum, and 10.668 m is 35 ft.
    /// </summary>
-   public const double ROOM_MIN_HEIGHT_METERS = 0.6096;
-   public const double ROOM_MAX_HEIGHT_METERS = 106.68;
+   public const double ROOM_MIN_HEIGHT_METERS = 1.8288;
+   public const double ROOM_MAX_HEIGHT_METERS = 10.668;
       #endregion
       #region Square Footage
    public const int XV_MIN_SF = 400;
    /// <summary>
-   /// 371.612 is 400 multiplied by 0.92903, which is 400 square feet stated in
-   /// hundredths-of-a-square-metre-scaled terms. It is paired with XV_MIN_SF.
+   /// 37.1612 is 400 multiplied by 0.0929030, which is 400 square feet stated in
+   /// square metres. It is paired with XV_MIN_SF.
    /// </summary>
-   public const double XV_MIN_SCM = 371.612;
+   public const double XV_MIN_SCM = 37.1612;
     
    public const int XV_PERCENT_STEPBY = 5;
 
