@@ -3408,7 +3408,7 @@ namespace XV
 
 
             CalculatePrimaryStructure(secondaryOccupancies, plItems, secondaryOccupancy, pErrStr, startTime);
-            CalculatePrimaryFixtures(secondaryOccupancies, plItems, secondaryOccupancy, pErrStr, startTime);
+            bool fixturesCalculated = CalculatePrimaryFixtures(secondaryOccupancies, plItems, secondaryOccupancy, pErrStr, startTime);
             CalculatePrimarySubTotal(pl, plItems, secondaryOccupancy);
 
 
@@ -3420,7 +3420,11 @@ namespace XV
             BasementSF = saveBasementSF;
             ConcreteSlabSF = saveConcreteSlabSF;
 
-            CalculateAdditionalOccupancies(secondaryOccupancies, pl, plItems, pErrStr, startTime);
+            bool occupanciesCalculated = CalculateAdditionalOccupancies(secondaryOccupancies, pl, plItems, pErrStr, startTime);
+            if (!fixturesCalculated || !occupanciesCalculated)
+            {
+                return false;
+            }
 
             LogTimeResult("Time AFTER gathering and calculating structure price list items for All Additional Occupancies = {0}", startTime);
             return true;
@@ -5059,6 +5063,7 @@ namespace XV
             // Test every || clause until you get a TRUE
             for (int i = 0; i < n; ++i)
             {
+                percentage = 100;
                 bool trueValue = true;
                 part = basement[i];
                 start = 0;
@@ -5136,7 +5141,7 @@ namespace XV
         {
             // Set the index of the sections we are interested in
             int sectionIndex = GetQuestionSectionIndex(var);
-            if (sectionIndex != -1)
+            if (sectionIndex == -1)
             {
                 string unknownVariableMsg = string.Format("Unknown variable {0} in item hierarchy header in path {1}",
                     var, path);
@@ -5149,7 +5154,8 @@ namespace XV
             {
                 isPercentage = true;
             }
-            return false;
+            // A known section passes too, so the debug walk goes on to check the items it guards.
+            return true;
         }
 
         double CalculatePerimeterBase(double sf, double profile)
