@@ -3111,6 +3111,7 @@ namespace XV
             int size = orPieces.Count;
             for (int j = 0; j < size; j++)
             {
+                percentage = 100;
                 String orPiece = orPieces[j];
                 int amp;
                 int start = 0;
@@ -3317,6 +3318,7 @@ namespace XV
             int size = orPieces.Count;
             for (int j = 0; j < size; j++)
             {
+                percentage = 100;
                 String orPiece = orPieces[j];
                 int amp;
 
@@ -3524,8 +3526,8 @@ namespace XV
         }
 
         /// <summary>
-        /// A known section name is logged as unknown and counted as matching. For an unknown name
-        /// it returns false.
+        /// An unknown section name is logged as unknown and counted as matching. A known one also
+        /// returns true, so the debug walk goes on to check the items it guards.
         /// </summary>
         public bool TestRoomSectionVarForDebugWalkIH(XVRoomDoc pRoom,
             String var, String expr, ref bool isPercentage,
@@ -3534,7 +3536,7 @@ namespace XV
             List<string> unknownVariableArray)
         {
             int sectionIndex = GetQuestionSectionIndex(var);
-            if ((sectionIndex != -1))
+            if ((sectionIndex == -1))
             {
                 var str = String.Format("Unknown variable {0} in item hierarchy header in path {1}",
                     var, path);
@@ -3550,7 +3552,7 @@ namespace XV
                 isPercentage = true;
             }
 
-            return false;
+            return true;
         }
     }
 }

@@ -23,15 +23,12 @@ namespace XV
         public bool TestRoomSectionVarForDebugWalkIH(XVRoomDoc pRoom, string var, string expr, ref bool isPercentage, ref double percentage, ref bool trueValue,
                                                      string path, List<string> unknownVariableArray)
         {
-            // Returns true when the condition should be treated as met: an unknown variable is
-            // logged, recorded in unknownVariableArray and forced to a true value. Returns false
-            // when the variable was found; isPercentage is set only when the section index is not
-            // a count section.
+            // Always returns true, so the debug walk goes on to check the items the condition
+            // guards: an unknown variable is logged, recorded in unknownVariableArray and forced
+            // to a true value. For a known section, isPercentage is set only when the section is
+            // not a count section.
             int sectIndex = GetQuestionSectionIndex(var);
-            // The unknown-variable branch is taken when GetQuestionSectionIndex returns anything
-            // other than -1, so a resolved section index reaches the logging path and the
-            // percentage check below only runs with sectIndex equal to -1.
-            if (sectIndex != -1)
+            if (sectIndex == -1)
             {
                 // unknown var in the expression
                 string temp = String.Format("Unknown variable {0} in item hierarchy header in path {1}", var, path);
@@ -46,7 +43,7 @@ namespace XV
             {
                 isPercentage = true;
             }
-            return false;
+            return true;
         }
 
         /// <summary>
@@ -62,10 +59,11 @@ namespace XV
             List<string> orPieces = GetOrPieces(cond);
             int numOrPieces = orPieces.Count;
             // OR pieces are tried in order and the first one whose last AND piece passes ends the
-            // walk with true. The percentage is not reset between OR pieces, so the factors from
-            // earlier, failed pieces stay in the result.
+            // walk with true. The percentage is reset to 100 for each OR piece, so the factors
+            // from earlier, failed pieces do not stay in the result.
             for (int z = 0; z < numOrPieces; z++)
             {
+                percentage = 100;
                 string orPiece = orPieces[z];
                 int pos = 0;
                 int nextPos;
@@ -1416,15 +1414,19 @@ namespace XV
             return i;
         }
         /// <summary>
-        /// Records the description of a room type header. Only "BTH" succeeds, and it also copies
-        /// the description to the BAT, BTW, PTH and SPA slots. Every other type is still stored at
-        /// its index, but it triggers the unknown-type error box and returns false.
+        /// Records the description of a room type header. "BTH" also copies the description to
+        /// the BAT, BTW, PTH and SPA slots. A type not found in RoomTypeIHValues triggers the
+        /// unknown-type error box and returns false.
         /// </summary>
         private bool FillRoomTypeHeaderRec(string type, string desc, string path, string name)
         {
-            // The result of LookupTag is used as an array index without a check, so the tag must
-            // exist in RoomTypeIHValues.
+            // A tag that does not exist in RoomTypeIHValues gives -1 and is reported as unknown.
             int index = RoomTypeIHValues.LookupTag(type);
+            if (index == -1)
+            {
+                OnShowErrorBox(XVRS.UNKNOWN_ROOM_TYPE_0_USED_IN_ITEM_HIERARCHY_1SLASHSLASH2(type, path, name));
+                return false;
+            }
 
             _roomTypeInfo[index] = desc;
             if (string.Equals(type, "BTH"))
@@ -1436,8 +1438,7 @@ namespace XV
                 return true;
             }
 
-            OnShowErrorBox(XVRS.UNKNOWN_ROOM_TYPE_0_USED_IN_ITEM_HIERARCHY_1SLASHSLASH2(type, path, name));
-            return false;
+            return true;
         }
 
     }

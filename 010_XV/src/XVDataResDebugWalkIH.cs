@@ -1100,8 +1100,8 @@ namespace XV
 					}
 				}
 
-				// An expression that is neither a room variable nor a section tag fails the whole
-				// part.
+				// An expression that is not a room variable goes to the section test, which logs an
+				// unknown variable and lets the part pass either way.
 				if (!TestRoomSectionVarForDebugWalkIH(pRoom, var, expr, ref isPercentage, ref percentage, ref trueValue, path, unknownVariableArray))
 				{
 					return false;
