@@ -863,7 +863,7 @@ namespace XV
         {
             // YR_CALC(x..y)*param1      ; param1 = 0..1
             // YR_CALC(x..y)+param1      ; param1 = 0..100
-            if (var == "YR_CALC")
+            if (var.StartsWith("YR_CALC", StringComparison.Ordinal))
             {
                 bool multi = var[var.Length - 1] == '*';
 
