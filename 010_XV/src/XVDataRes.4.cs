@@ -589,7 +589,7 @@ namespace XV
 			// Architect fees are figured from the subtotals and so must follow CalculateSubTotals.
 			this.CalculateArchitectFees(pl, roomItemsInfoArray, estSubtotals, acvSubtotals, acvIsComponentBased);
 			this.LogTimeResult(string.Format("Time After calculating architect fees = "), overallTime);
-			this.CalculateTotal(estSubtotals, estSubtotals, acvIsComponentBased);
+			this.CalculateTotal(estSubtotals, acvSubtotals, acvIsComponentBased);
 
 			if(writeItems)
 			{
