@@ -236,6 +236,7 @@ namespace XV
 							ClearFoundationConstructionPercentages();
 							PutPercentFoundConstr("B", 100);
 							CommunicationInstance.Changed();
+							CommunicationInstance.FinalNeedsRefresh();
 						}
 					}
 					if(PercentBasementFinished != 0)
