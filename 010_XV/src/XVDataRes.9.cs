@@ -808,7 +808,7 @@ namespace XV
 				ABSymbolTree3Doc xpertVariable = ((ProjectDoc)EstData).Info.XpertVars;
 
 				int construction = (int)ResQuestSection.ExteriorWallType; //88
-				ClearQuestionSection(xpertVariable, (int)ResQuestSection.ExteriorWallFinish, xvDataQuestSectTags[construction]);
+				ClearQuestionSection(xpertVariable, construction, xvDataQuestSectTags[construction]);
 			}
 		}
 
