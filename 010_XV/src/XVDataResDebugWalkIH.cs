@@ -143,21 +143,21 @@ namespace XV
 				// IndexOf with a count limits the search to the first characters, so this is a
 				// prefix test. "QP=..." does not match here, because its first two characters are
 				// "QP".
-				if (pieceOr.IndexOf("Q=", 0, 2) != -1)
+				if (pieceOr.Length >= 2 && pieceOr.IndexOf("Q=", 0, 2) != -1)
 				{
 					foundQualityConditional = true;
 				}
-				if (pieceOr.IndexOf("QP=", 0, 3) != -1)
+				if (pieceOr.Length >= 3 && pieceOr.IndexOf("QP=", 0, 3) != -1)
 				{
 					foundQualityPointConditional = true;
 				}
 
-				if (pieceOr.IndexOf("RQ=", 0, 3) != -1)
+				if (pieceOr.Length >= 3 && pieceOr.IndexOf("RQ=", 0, 3) != -1)
 				{
 					foundRegionalQualityConditional = true;
 				}
 
-				if (pieceOr.IndexOf("RQP=", 0, 4) != -1)
+				if (pieceOr.Length >= 4 && pieceOr.IndexOf("RQP=", 0, 4) != -1)
 				{
 					foundRegionalQualityPointConditional = true;
 				}
@@ -1033,6 +1033,7 @@ namespace XV
 			for (int i = orPieces.Count, j=0; j<i; ++j)
 			{
 				string pieceOr = orPieces[j];
+				percentage = 100;
 
 				int iP;
 				int iS;
