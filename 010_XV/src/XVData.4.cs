@@ -437,13 +437,9 @@ namespace XV
 				}
 			}
 			else if (editedTags.Contains(tag)) {
-				// Only the first occurrence is removed, found by substring match. The doubled
-				// comma that removal leaves in the middle of the list is collapsed below, but a
-				// leading or trailing comma remains when the removed tag was first or last.
-				editedTags = editedTags.Remove(editedTags.IndexOf(tag), tag.Length);
-				// For example, removing "B" from "A,B,C" gives "A,,C", and this step turns it into
-				// "A,C".
-				editedTags = editedTags.Replace(COMMA + COMMA, COMMA);
+				// Removes entries equal to the tag together with their separators, so removing "B"
+				// from "A,B,C" gives "A,C".
+				editedTags = string.Join(COMMA, Array.FindAll(editedTags.Split(','), t => t != tag));
 			}
 
 			WriteString(((ProjectDoc)EstData).Info.XpertVars, GetStandardFilter(), tagEditedSectionTag, editedTags);

@@ -721,17 +721,9 @@ namespace XV
             {
                 if (sections.Contains(strTag))
                 {
-                    // Removes the first occurrence together with the comma that follows it. When
-                    // the tag is last, the comma before it stays, so "A,B" becomes "A,".
-                    int nPos = sections.IndexOf(strTag);
-                    int nTagLen = strTag.Length;
-                    int nSecLen = sections.Length;
-                    if ((nPos + nTagLen) < nSecLen)
-                    {
-                        sections = sections.Remove(nPos + nTagLen, 1); // Get the ',' after the tag
-                    }
-
-                    sections = sections.Remove(nPos, nTagLen); // Get the section tag
+                    // Removes entries equal to the tag together with their separators, so "A,B"
+                    // becomes "A".
+                    sections = string.Join(",", sections.Split(new char[] { ',' }).Where(s => s != strTag).ToArray());
                 }
             }
 
@@ -784,10 +776,8 @@ namespace XV
             {
                 if (tagsEdited.Contains(tag))
                 {
-                    // Removes only the first substring match, then joins the doubled comma. A
-                    // leading or trailing comma can remain when the removed tag was first or last.
-                    tagsEdited = tagsEdited.Remove(tagsEdited.IndexOf(tag), tag.Length);
-                    tagsEdited = tagsEdited.Replace(",,", ",");
+                    // Removes entries equal to the tag together with their separators.
+                    tagsEdited = string.Join(",", tagsEdited.Split(new char[] { ',' }).Where(t => t != tag).ToArray());
                 }
             }
 
