@@ -119,6 +119,7 @@ namespace XV
 					if (((docType > theType) && (docType != Core.Data.Estimation.GroupingType.Final)) ||
 						((docType == theType) && (string.Compare(docDesc, theDesc) > 0)))
 					{
+						pNewDoc.XVRooms = this;
 						_xvData.EstData.InsertGroup(pDoc, pNewDoc);
 						return;
 					}
