@@ -469,6 +469,8 @@ namespace Core.Rpt.Print
                     excelApplication = null;
                 }
             }
+            else
+                ++ExcelReferenceCount;
 
             return (excelApplication != null);
         }
@@ -502,6 +504,8 @@ namespace Core.Rpt.Print
                     wordApplication = null;
                 }
             }
+            else
+                ++WordReferenceCount;
 
             return (wordApplication != null);
         }
