@@ -471,7 +471,7 @@ namespace Core.Rpt.Print
                 _tokensAdded++;
                 SetCurrentPgTableContent(current);
             }
-            else if ((_pageHeight - _reservedSpaceTop - _reservedSpaceBottom) < t.Height)
+            else if (bt == null && (_pageHeight - _reservedSpaceTop - _reservedSpaceBottom) < t.Height)
             {
                 //suppress it bcuz it wont fit anywhere
                 current.Remove(t);
@@ -490,6 +490,7 @@ namespace Core.Rpt.Print
                         count++;
                     }
                     current.Remove(t);
+                    index--;
                     doContinue = true;
                 }
                 else
@@ -606,8 +607,8 @@ namespace Core.Rpt.Print
                 var tempTop = _currentPageUsage;
                 // Copies get absolute tops from tempTop, so no page offset may be applied to them.
                 _changePosition = 0;
-                // Each pass must raise _currentPageUsage through the pagified copy. The row top
-                // advances by the copy's height.
+                // A pass whose pagified copy does not raise _currentPageUsage ends the loop. The
+                // row top advances by the copy's height.
                 while (origSection.Height + _currentPageUsage < _tempPageHeight)
                 {
                     origSection.Parent = null;
@@ -621,7 +622,10 @@ namespace Core.Rpt.Print
                     s.IsFillPage = false;
                     s.LastIterativeSec = false;
 
+                    var usageBefore = _currentPageUsage;
                     pagifyMethod(ref current, ref s);
+                    if (_currentPageUsage <= usageBefore)
+                        break;
 
                     tempTop += s.Height;
                 }

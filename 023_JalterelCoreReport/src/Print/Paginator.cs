@@ -564,7 +564,7 @@ namespace Jalterel.Core.Report.Print
                 _changePosition = 0;
 
                 // Copies are added while another full template height still fits in the remaining
-                // body height.
+                // body height, and stop once a copy no longer raises the page usage.
                 while (origSection.Height + _currentPageUsage < _tempPageHeight)
                 {
                     origSection.Parent = null;
@@ -579,7 +579,10 @@ namespace Jalterel.Core.Report.Print
                     copiedSec.IsFillPage = false;
                     copiedSec.LastIterativeSec = false;
 
+                    float usageBefore = _currentPageUsage;
                     pagifyMethod(ref current, ref copiedSec);
+                    if (_currentPageUsage <= usageBefore)
+                        break;
 
                     startTop += copiedSec.Height;
                 }
