@@ -114,12 +114,16 @@ namespace Core.Sys.ScaledXML
         internal void SaveAttributes()
         {
             // Writes nothing unless something was changed since the last save; the ID attribute is
-            // written before the subclass Save.
+            // written, or removed when the ID is null, before the subclass Save.
             if (Changed)
             {
                 if (_eleID != null)
                 {
                     _ele.SetAttributeValue(Element.ATTR_ID, _eleID);
+                }
+                else
+                {
+                    _ele.RemoveAttribute(Element.ATTR_ID);
                 }
                 Save();
                 Changed = false;

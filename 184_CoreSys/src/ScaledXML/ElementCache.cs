@@ -102,6 +102,10 @@ namespace Core.Sys.ScaledXML
                 {
                     _ele.SetAttributeValue(Element.ATTR_ID, _eleID);
                 }
+                else
+                {
+                    _ele.RemoveAttribute(Element.ATTR_ID);
+                }
                 Save();
                 Changed = false;
             }
