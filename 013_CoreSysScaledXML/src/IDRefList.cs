@@ -60,7 +60,7 @@ namespace Core.Sys.ScaledXML
         public bool IsReadOnly { get { return false; } }
 
         /// <summary>
-        /// Order-insensitive check: equal counts and every item of this list found in the peer.
+        /// Order-insensitive check: every value occurs as often in the peer as in this list.
         /// With duplicates, [1,1] and [1,2] differ but [1,2] and [2,1] match.
         /// </summary>
         public bool Compare([NotNull] IDRefList peer)
@@ -73,7 +73,7 @@ namespace Core.Sys.ScaledXML
             }
             foreach (var val in list1)
             {
-                if (!list2.Contains(val))
+                if (list1.Count(x => x == val) != list2.Count(x => x == val))
                 {
                     return false;
                 }

@@ -54,8 +54,8 @@ namespace Core.Sys
 
 
         /// <summary>
-        /// Ignores order, e.g. [1,2] equals [2,1]. The lists must have equal counts and every id of
-        /// this list must appear in the peer.
+        /// Ignores order, e.g. [1,2] equals [2,1]. Every id must occur as often in the peer as in
+        /// this list, so [1,1] and [1,2] differ.
         /// </summary>
         public bool Compare ([NotNull] IDRefList peer)
         {
@@ -67,7 +67,7 @@ namespace Core.Sys
             }
             foreach (var idValue in a)
             {
-                if (!b.Contains(idValue))
+                if (a.Count(x => x == idValue) != b.Count(x => x == idValue))
                 {
                     return false;
                 }
