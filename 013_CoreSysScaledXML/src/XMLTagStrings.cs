@@ -29,9 +29,11 @@ namespace Core.Sys.ScaledXML
         {
             var tagName = Document.ByteArrayToString(tagBytes, 0, tagBytesLen);
             XMLTag tag;
-            // Fast path reads the dictionary without taking the lock; only unknown names go to
+            // Reads the dictionary under the same lock as AddUnknownTag; only unknown names go to
             // AddUnknownTag.
-            if (!_hashTagNames.TryGetValue(tagName, out tag))
+            bool found;
+            lock (_hashTagNames) found = _hashTagNames.TryGetValue(tagName, out tag);
+            if (!found)
             {
                 // See if the tag is really just some unknown tag.
                 return AddUnknownTag(tagName);

@@ -32,8 +32,10 @@ namespace GarroNia
 
 			// early exit if we've already added this
 			XMLTag retTag;
-			// The dictionary is read without the lock, while additions happen under it.
-			if ( !_hashTagNames.TryGetValue( key, out retTag ) ) {
+			// The dictionary is read under the same lock as the additions.
+			bool found;
+			lock ( _hashTagNames ) found = _hashTagNames.TryGetValue( key, out retTag );
+			if ( !found ) {
 
 				return AddUnknownTag( key );
 			}

@@ -30,7 +30,10 @@ namespace Core.Sys
         {
             string temp = Document.ByteArrayToString(tagBytes, 0, tagBytesLen);
             XMLTag result;
-            if (!_hashTagNames.TryGetValue(temp, out result))
+            // Read under the same lock as AddUnknownTag, so a lookup never overlaps a write.
+            bool found;
+            lock (_hashTagNames) found = _hashTagNames.TryGetValue(temp, out result);
+            if (!found)
             {
                 return AddUnknownTag(temp);
             }
