@@ -379,6 +379,10 @@ namespace Core.UI.WPF
         // Columns are looked up by UniqueName; a column saved at load but no longer present gives
         // null here.
         var column = AssociatedObject.Columns[proxy.UniqueName];
+        if ( column == null ) {
+          continue;
+        }
+
         column.IsVisible = proxy.IsVisible;
         column.DisplayIndex = proxy.DisplayOrder;
         column.Width = proxy.Width;
