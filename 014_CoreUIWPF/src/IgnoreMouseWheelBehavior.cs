@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interactivity;
+using System.Windows.Media;
 
 namespace Core.UI.WPF
 {
@@ -28,9 +29,12 @@ namespace Core.UI.WPF
       e.Handled = true;
       var ev = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
       ev.RoutedEvent = UIElement.MouseWheelEvent;
-      // A fresh bubbling MouseWheel raised from this element reaches the parents, so an outer
+      ev.Source = AssociatedObject;
+      // A fresh bubbling MouseWheel raised from this element's parent reaches the ancestors, so an outer
       // scroll viewer scrolls instead.
-      AssociatedObject.RaiseEvent(ev);
+      var parent = VisualTreeHelper.GetParent(AssociatedObject) as UIElement;
+      if (parent != null)
+        parent.RaiseEvent(ev);
     }
   }
 }
