@@ -102,7 +102,7 @@ namespace Core.UI.WPF
             {
                 //set button item template
                 Xm8ItemsControl buttonList = pagedSmartList._searchbarButtonList;
-                if ((e.NewValue != null))
+                if ((e.NewValue != null) && (buttonList != null))
                 {
                     buttonList.ItemTemplateSelector = new ButtonTemplateSelector();
                     buttonList.SetValue(Xm8ItemsControl.ItemsSourceProperty, e.NewValue);
@@ -125,7 +125,7 @@ namespace Core.UI.WPF
             {
                 //set button item template
                 Xm8ItemsControl menuButtonList = pagedSmartList._buttonList;
-                if ((e.NewValue != null))
+                if ((e.NewValue != null) && (menuButtonList != null))
                 {
                     menuButtonList.ItemTemplateSelector = new ButtonTemplateSelector();
                     menuButtonList.SetValue(Xm8ItemsControl.ItemsSourceProperty, e.NewValue);
@@ -688,16 +688,15 @@ namespace Core.UI.WPF
                             commands = base.ProvideCommandsForKey(Key.PageUp).ToList();
                             return true;
                         case Key.End:
-                            // Last page index by integer division. For example, 450 rows at 200
-                            // per page gives page 2. When the total is an exact multiple, for
-                            // example 400, this gives 2, one past the last full page.
-                            var lastPage = _pagedSmartList._dataPager.ItemCount/_pagedSmartList.MaxItemsPerPage;
+                            // Last page index from the last row's 0-based index. For example, 450
+                            // rows at 200 per page gives page 2. When the total is an exact
+                            // multiple, for example 400, this gives 1, the last full page.
+                            var lastPage = (_pagedSmartList._dataPager.ItemCount - 1)/_pagedSmartList.MaxItemsPerPage;
                             if ((max < totalCount) && (_pagedSmartList.CurrentPage != lastPage))
                             {
-                                // 0-based offset of the first row on the last page. For example,
-                                // page 2 at 200 per page gives 400. GetData treats it as 1-based
-                                // start 400.
-                                int firstRowLast = _pagedSmartList.MaxItemsPerPage * lastPage;
+                                // 1-based number of the first row on the last page. For example,
+                                // page 2 at 200 per page gives 401, as GetData expects.
+                                int firstRowLast = (_pagedSmartList.MaxItemsPerPage * lastPage) + 1;
                                 _pagedSmartList.PostGetDataSelection = SelectionEnum.Last;
                                 commands.Add(new RelayCommand(() => _pagedSmartList.GetData(firstRowLast)));
                                 return true;
@@ -1004,17 +1003,9 @@ namespace Core.UI.WPF
                         IsDragStartedByMyself = true;
                         args.AllowedEffects = DragDropEffects.All;
 
-                        List<string> stringPaths;
-                        if (DragAndDropDataFiles != null)
+                        List<string> stringPaths = DragAndDropDataFiles as List<string>;
+                        if (stringPaths != null)
                         {
-                            stringPaths = new List<string>();
-                            // This loop never ends if DragAndDropDataFiles is not a List<string>.
-                            do
-                            {
-                                stringPaths = DragAndDropDataFiles as List<string>;
-                            }
-                            while (stringPaths == null);
-
                             Cursor = cursor;
                             args.Data = new DataObject(DataFormats.FileDrop, stringPaths.ToArray(), true);
                         }
@@ -1248,9 +1239,17 @@ namespace Core.UI.WPF
 
             _searchbarButtonList = (Xm8ItemsControl)GetTemplateChild("_searchbarButtonList");
             _searchbarButtonList.SetValue(Xm8ItemsControl.ItemsSourceProperty, _searchbarButtons);
+            if (SearchbarButtonItemsSource != null)
+            {
+                OnSearchbarButtonItemsSourceChanged(this, new DependencyPropertyChangedEventArgs(SearchbarButtonItemsSourceProperty, null, SearchbarButtonItemsSource));
+            }
 
             _buttonList = (Xm8ItemsControl)GetTemplateChild("_buttonList");
             _buttonList.SetValue(Xm8ItemsControl.ItemsSourceProperty, _buttons);
+            if (ButtonItemsSource != null)
+            {
+                OnButtonItemsSourceChanged(this, new DependencyPropertyChangedEventArgs(ButtonItemsSourceProperty, null, ButtonItemsSource));
+            }
 
             // Must come after _buttonList gets its items, because the provider reads button keys
             // from those items when it is built.
@@ -1701,8 +1700,8 @@ namespace Core.UI.WPF
         }
 
         /// <summary>
-        /// True when ContextMenuItems is null, or when it is a generic list whose first type
-        /// argument is RadMenuItem. Those items carry their own XAML style.
+        /// True when ContextMenuItems is null, or when it implements IList&lt;RadMenuItem&gt;.
+        /// Those items carry their own XAML style.
         /// </summary>
         private bool IsMenuItem() 
         {
@@ -1711,8 +1710,8 @@ namespace Core.UI.WPF
                 return true;
             }
             var type = ContextMenuItems.GetType();
-            var val = type.GetInterfaces().Any(interfaceType => interfaceType != null && (interfaceType.IsGenericType && interfaceType.GetGenericTypeDefinition() == typeof(IList<>))) &&
-                type.GetGenericArguments()[0] == typeof(RadMenuItem);
+            var val = type.GetInterfaces().Any(interfaceType => interfaceType != null && (interfaceType.IsGenericType && interfaceType.GetGenericTypeDefinition() == typeof(IList<>)) &&
+                interfaceType.GetGenericArguments()[0] == typeof(RadMenuItem));
             return val;
         }
 
@@ -1839,7 +1838,7 @@ namespace Core.UI.WPF
                         {
                             _whenEnabledScrollToIndex = Int32.MinValue;
                         }
-                        _gridView.ScrollIndexIntoView(_whenEnabledScrollToIndex);
+                        _gridView.ScrollIndexIntoView(_gridView.Items.Count - 1);
                         break;
                 }
             }

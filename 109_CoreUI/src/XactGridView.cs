@@ -582,11 +582,9 @@ namespace Core.UI
                         // Both state flags are set before the data is built so that OnDragOver,
                         // fired on this same grid, skips capturing outside data.
                         args.AllowedEffects = DragDropEffects.All;
-                        if (DragAndDropDataFiles != null)
+                        var data = DragAndDropDataFiles as List<string>;
+                        if (data != null)
                         {
-                            var data = new List<string>();
-                            while ((data = DragAndDropDataFiles as List<string>) == null)
-                            { };
                             Cursor = cursor;
                             // When files are staged they are sent as FileDrop with automatic
                             // conversion enabled, so targets outside the application can accept
