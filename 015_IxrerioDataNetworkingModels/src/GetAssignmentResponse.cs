@@ -14,8 +14,8 @@ namespace Ixrerio.Data.NetworkingModels
 
         public override string ToString()
         {
-            // Throws if ExistingProjectIds is null; base.ToString gives only the type name.
-            return $"{base.ToString()} UpdatedMfn: {UpdatedMfn}  ExistingProjectIds: {string.Join(",", ExistingProjectIds.Select(item => item).ToArray())}";
+            // A null ExistingProjectIds is shown as empty; base.ToString gives only the type name.
+            return $"{base.ToString()} UpdatedMfn: {UpdatedMfn}  ExistingProjectIds: {string.Join(",", (ExistingProjectIds ?? new List<string>()).Select(item => item).ToArray())}";
         }
     }
 }
