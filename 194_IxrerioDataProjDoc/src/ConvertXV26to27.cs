@@ -277,7 +277,7 @@ namespace Ixrerio.Data.ProjDoc
       string currentEdits = editVar.GetAttributeValue(ConversionXvUtils.ATTR_VALUE);
       // An empty edited list is left empty rather than given its first entry; only an existing
       // non-empty list is extended.
-      if (string.IsNullOrEmpty(currentEdits) || currentEdits.Contains(section))
+      if (string.IsNullOrEmpty(currentEdits) || Array.Exists(currentEdits.Split(','), s => s.Trim() == section))
       {
         return;
       }
@@ -623,7 +623,7 @@ namespace Ixrerio.Data.ProjDoc
       }
 
       // ensure that any edited sections are updated
-      string destParentName = destParent.GetAttributeValue(ConversionXvUtils.ATTR_NAME);
+      string destParentName = destParent.GetAttributeValue(ConversionXvUtils.ATTR_VALUE);
       if (!string.IsNullOrEmpty(destParentName))
       {
         UpdateEditedSections(doc, destParentName);
@@ -1175,15 +1175,16 @@ namespace Ixrerio.Data.ProjDoc
         return;
       }
 
-      // Specialty windows are appended into an existing windows element only; if none exists they
-      // are dropped, and the IRG step below is skipped with them. ConvertNonSpecialtyWindows runs
-      // first in both conversion sequences, so that element is created earlier in the same pass
-      // whenever it wrote any windows.
-      windows = windows.GetFirstChildByTag(ConversionXvUtils.TAG_XV_WINDOWS);
-      if (windows == null)
+      // ConvertNonSpecialtyWindows runs first in both conversion sequences and creates the windows
+      // element only when it wrote any windows, so the element is created here when it is still
+      // missing.
+      ScaledXML.Element xvWindows = windows.GetFirstChildByTag(ConversionXvUtils.TAG_XV_WINDOWS);
+      if (xvWindows == null)
       {
-        return;
+        xvWindows = doc.CreateElement(ConversionXvUtils.TAG_XV_WINDOWS);
+        windows.AppendChild(xvWindows);
       }
+      windows = xvWindows;
 
       {
         XVWindowDoc win;

@@ -304,7 +304,7 @@ namespace Ixrerio.Data.XV.XVDocs
             if (!string.IsNullOrEmpty(editedSections))
             {
                 // If the arg 'section' is there so nothing to do.
-                if (!editedSections.Contains(section))
+                if (!Array.Exists(editedSections.Split(','), s => s.Trim() == section))
                 {
                     // For example, "EF" plus the section EDW becomes "EF, EDW", using a comma and
                     // a space as the separator.
@@ -650,7 +650,7 @@ namespace Ixrerio.Data.XV.XVDocs
 
         //
         // Move ExpertVars from sourceParent (XM_XVStringEF.xml) to destParent (XM_XVStringEDW.xml).
-        //  Sections are identified by section/parent nodeName field ("ATTR_NAME").
+        //  Sections are identified by the section/parent value field ("ATTR_VALUE").
         //  The arg 'destParentTag' is the tag of a section (aka XpertVar under
         //  StructSOLDEFEN), e.g., "EDW".
         //
@@ -704,7 +704,7 @@ namespace Ixrerio.Data.XV.XVDocs
                 }
             }
             // Update EDITED_SECTIONS.
-            string parentName = destParent.GetAttributeValue(ConversionXvUtils.ATTR_NAME);
+            string parentName = destParent.GetAttributeValue(ConversionXvUtils.ATTR_VALUE);
             if (!string.IsNullOrEmpty(parentName))
             {
                 // If the arg'section' is not there then add it.
@@ -1257,13 +1257,15 @@ namespace Ixrerio.Data.XV.XVDocs
             {
                 return;
             }
-            // The XVWindows element is only looked up here, not created. In both full conversions,
-            // ConvertNonSpecialtyWindows runs before ConvertExteriorFeatures.
-            bwiDocument = bwiDocument.GetFirstChildByTag(ConversionXvUtils.TAG_XV_WINDOWS);
-            if (bwiDocument == null)
+            // ConvertNonSpecialtyWindows runs first and appends XVWindows only when it converted a
+            // window, so the element is created here when it is still missing.
+            Element xvWindows = bwiDocument.GetFirstChildByTag(ConversionXvUtils.TAG_XV_WINDOWS);
+            if (xvWindows == null)
             {
-                return;
+                xvWindows = doc.CreateElement(ConversionXvUtils.TAG_XV_WINDOWS);
+                bwiDocument.AppendChild(xvWindows);
             }
+            bwiDocument = xvWindows;
             // Convert specialty window elements and append to bwiDocument
             XVWindowDoc window;
             if (specialtyWindowsDoc.GetFirst(out window))
