@@ -857,13 +857,14 @@ namespace Ixrerio.Data.XV.XVDocs
 
 		/// <summary>
 		/// Unlike the earlier steps, the valuation-specific conversion runs before the base
-		/// conversion here, and non-restoration projects return early so the base step is skipped
-		/// for them entirely.
+		/// conversion here, and non-restoration projects run only the base step before returning
+		/// early.
 		/// </summary>
 		public override void ConvertFromVersionThirteen()
 		{
 			if (Info.ProjType != ProjectType.Restoration)
 			{
+				base.ConvertFromVersionThirteen();
 				return;
 			}
 
