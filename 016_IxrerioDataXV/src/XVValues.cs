@@ -37,6 +37,7 @@ namespace Ixrerio.Data.XV {
 
         public XVValues([NotNull] string[] tags, int defaultIndex, int countCheck) {
             _tags = tags;
+            _uiNames = tags;
             _tagNames = new Dictionary<string, int>();
             DefaultIndex = defaultIndex;
             Count = _tags.Length;
