@@ -305,9 +305,16 @@ namespace Ixrerio.Data
 
         public override int GetHashCode()
         {
-            // Hash uses object identity, so equal rows can hash differently; hash-based
-            // collections will not match them.
-            return base.GetHashCode();
+            // Hash uses the fields CompareTo matches exactly; the name is left out because its
+            // comparison is culture-aware.
+            unchecked
+            {
+                int hash = _covID;
+                hash = (hash * 397) ^ (IsSubCoverage ? _subCovID : 0);
+                hash = (hash * 397) ^ _type.GetHashCode();
+                hash = (hash * 397) ^ IsAdditionalCoverage.GetHashCode();
+                return hash;
+            }
         }
     }
 
