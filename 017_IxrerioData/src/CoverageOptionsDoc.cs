@@ -77,7 +77,7 @@ namespace Ixrerio.Data
                 }
                 return _coverageCodeDescsDoc;
             }
-            set { CoverageCodeDescsDoc.Assign(value); }
+            set { CoverageCodeDescsDoc.Assign(value); _cultures.Clear(); }
         }
 
         public CoverageCauseOfLossDescsDoc CoverageCauseOfLossDescsDoc
@@ -90,7 +90,7 @@ namespace Ixrerio.Data
                 }
                 return _coverageCauseOfLossDescsDoc;
             }
-            set { CoverageCauseOfLossDescsDoc.Assign(value); }
+            set { CoverageCauseOfLossDescsDoc.Assign(value); _cultures.Clear(); }
         }
 
         public CoverageCommentCodeDescsDoc CoverageCommentCodeDescsDoc
@@ -103,7 +103,7 @@ namespace Ixrerio.Data
                 }
                 return _coverageCommentCodeDescsDoc;
             }
-            set { CoverageCommentCodeDescsDoc.Assign(value); }
+            set { CoverageCommentCodeDescsDoc.Assign(value); _cultures.Clear(); }
         }
 
         public CoverageReasonCodeDescsDoc CoverageReasonCodeDescsDoc
@@ -116,7 +116,7 @@ namespace Ixrerio.Data
                 }
                 return _coverageReasonCodeDescsDoc;
             }
-            set { CoverageReasonCodeDescsDoc.Assign(value); }
+            set { CoverageReasonCodeDescsDoc.Assign(value); _cultures.Clear(); }
         }
 
         /// <summary>
@@ -131,6 +131,7 @@ namespace Ixrerio.Data
             _coverageCauseOfLossDescsDoc = null;
             _coverageCommentCodeDescsDoc = null;
             _coverageReasonCodeDescsDoc = null;
+            _cultures.Clear();
         }
 
         #endregion
