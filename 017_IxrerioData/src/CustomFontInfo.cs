@@ -83,7 +83,7 @@ namespace Ixrerio.Data
             // the "M" or "V" tests.
             if (imageSource.StartsWith(RobotoLightPrefix))
             {
-                fontName = RobotoRegularFontName;
+                fontName = RobotoLightFontName;
             }
             else if (imageSource.StartsWith(MaterialsPrefix))
             {
@@ -99,11 +99,11 @@ namespace Ixrerio.Data
             }
             else if (imageSource.StartsWith(RobotoMediumPrefix))
             {
-                fontName = RobotoRegularFontName;
+                fontName = RobotoMediumFontName;
             }
             else if (imageSource.StartsWith(RobotoThinPrefix))
             {
-                fontName = RobotoRegularFontName;
+                fontName = RobotoThinFontName;
             }
             // Success depends only on whether a name was set, so any prefix left unmatched returns
             // false.
