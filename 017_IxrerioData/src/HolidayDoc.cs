@@ -242,9 +242,8 @@ namespace Ixrerio.Data
                     int currentOrdinal = 0;
 
                     int maxDays = DateTime.DaysInMonth(year, month);
-                    // The test is day < maxDays, so the month's final day is never reached. An nth
-                    // occurrence that falls on that day is not found.
-                    while (day < maxDays)
+                    // The test is day <= maxDays, so the month's final day is checked as well.
+                    while (day <= maxDays)
                     {
                         if (DayOfWeekMatches(currentDate.DayOfWeek))
                         {
