@@ -15,7 +15,7 @@ namespace Ixrerio.Data
         /// Return the tag name string. Use property instead of reading attribute so it is faster and more controlled
         public string TagName
         {
-            get { return ReadString(LanguageDescription.TAG_NAME); }
+            get { return "LANGUAGE_DESCRIPTION"; }
         }
 
         private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("LANGUAGE_DESCRIPTION");
