@@ -21,10 +21,10 @@ namespace Ixrerio.Data
         public bool AddedItem { get; set; }
 
         /// <summary>
-        /// Always the inverse of AddedItem. It has no setter, so it is derived and never stored on
+        /// Always the inverse of AddedItem. Its setter ignores the value, so it is derived and never stored on
         /// its own.
         /// </summary>
         [DataMember]
-        public bool ExistingItem { get { return !AddedItem; } }
+        public bool ExistingItem { get { return !AddedItem; } private set { } }
     }
 }
