@@ -93,7 +93,7 @@ namespace Ixrerio.Data
 		public bool ManualPercentComplete { get => ReadBool(ATTR_MANUAL_PERCENT_COMPLETE); set => Write(ATTR_MANUAL_PERCENT_COMPLETE, value); }
 		public XWDateTime BaseLineStart { get => ReadDateTime(ATTR_BASE_LINE_START); set => Write(ATTR_BASE_LINE_START, value); }
 		public XWDateTime BaseLineFinish { get => ReadDateTime(ATTR_BASE_LINE_FINISH); set => Write(ATTR_BASE_LINE_FINISH, value); }
-		public CustomWorkDaysDoc CustomWorkDays { get => _customWorkDays ?? (_customWorkDays = new CustomWorkDaysDoc(this)); set => _customWorkDays = value; }
+		public CustomWorkDaysDoc CustomWorkDays { get => _customWorkDays ?? (_customWorkDays = new CustomWorkDaysDoc(this)); set => CustomWorkDays.Assign(value); }
 
         public override string GetKey() => Name;
 
