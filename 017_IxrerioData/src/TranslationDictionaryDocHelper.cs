@@ -26,9 +26,9 @@ namespace Ixrerio.Data
 					foreach (XAttribute current2 in current.Attributes())
 					{
 						// Attributes named like "lang_xx" give "xx". Any name starting with "lang"
-						// that is shorter than five characters throws. Later elements overwrite
+						// that is shorter than five characters is skipped. Later elements overwrite
 						// earlier ones with the same original and language.
-						if (current2.Name.LocalName.StartsWith("lang"))
+						if (current2.Name.LocalName.StartsWith("lang") && current2.Name.LocalName.Length >= 5)
 						{
 							dictionary2[current2.Name.LocalName.Substring(5)] = current2.Value;
 						}
