@@ -200,9 +200,9 @@ namespace Ixrerio.Data
              Documentation = "The total for labor.",
              RequiresReview = true)]
             get { return ReadDoubleLocalized(ATTR_LAB_TOTAL); }
-            // Written without the significant flag, so unlike the hours total a zero labor total
-            // may be left out.
-            set { WriteLocalized(ATTR_LAB_TOTAL, value); }
+            // Marked significant, like the hours total, so a zero labor total
+            // is still written out.
+            set { WriteLocalizedEmptyIsSig(ATTR_LAB_TOTAL, value); }
         }
 
         public double TotalHours
