@@ -172,7 +172,16 @@ namespace Ixrerio.Data.CustomForms
 			// A single-segment path resolves to a direct child of the head element, and that
 			// segment is also returned as the property name.
 			if (elements.Length == 1)
+			{
 				currentElement = currentElement.FindChildElement(XMLTagStrings.GetTag(elements[0]), string.Empty);
+				// Only a plain tag name is created; "@", "?" and "!" segments name no element.
+				if (currentElement == null && createElementsIfNecessary && elements[0].IndexOfAny(new[] { '@', '?', '!' }) < 0)
+				{
+					var newHeadChild = doc.CreateElement(XMLTagStrings.GetTag(elements[0]));
+					doc.HeadElement.AppendChild(newHeadChild);
+					currentElement = newHeadChild;
+				}
+			}
 
 			for (var i = 0; i < elements.Length - 1; ++i)
 			{
@@ -204,10 +213,16 @@ namespace Ixrerio.Data.CustomForms
 				{
 					if (createElementsIfNecessary)
 					{
-						currentElement.AppendChild(doc.CreateElement(XMLTagStrings.GetTag(currentProperty)));
-						// The new element is found again by a recursive search, so the type filter
-						// still applies; an element that carries no type may not match it.
-						nextElement = currentElement.RecursiveFindElement(XMLTagStrings.GetTag(currentProperty), type);
+						var newElement = doc.CreateElement(XMLTagStrings.GetTag(currentProperty));
+						// It carries the type and the filter attribute, so the same path finds it
+						// on the next call.
+						if (!string.IsNullOrEmpty(type))
+							newElement.SetAttributeValue(ATTR_TYPE, type);
+						if (!string.IsNullOrEmpty(filterAttribute))
+							newElement.SetAttributeValue(XMLTagStrings.GetTag(filterAttribute), attributeValue);
+						currentElement.AppendChild(newElement);
+						// The new element is used directly rather than searched for again.
+						nextElement = newElement;
 					}
 					else
 						return null;
@@ -286,16 +301,21 @@ namespace Ixrerio.Data.CustomForms
 		{
 			var type = ParseTypeExpression(ref property);
 
-			var result = xmlElement.RecursiveFindElement(XMLTagStrings.GetTag(property), type);
+			var result = xmlElement.FindChildElement(XMLTagStrings.GetTag(property), type);
 
-			// The element is created only when no match exists anywhere below, so an existing
-			// nested match is overwritten, not duplicated.
+			// The element is created only when no direct child matches, so an existing
+			// match is overwritten, not duplicated.
 			if (result == null)
 			{
-				xmlElement.AppendChild(doc.CreateElement(XMLTagStrings.GetTag(property)));
-				result = xmlElement.RecursiveFindElement(XMLTagStrings.GetTag(property), type);
+				var newElement = doc.CreateElement(XMLTagStrings.GetTag(property));
+				if (!string.IsNullOrEmpty(type))
+					newElement.SetAttributeValue(ATTR_TYPE, type);
+				xmlElement.AppendChild(newElement);
+				result = newElement;
 			}
 			result.SetCDataValue(valueToSet);
 		}
+
+		private static readonly XMLTag ATTR_TYPE = XMLTagStrings.GetTag("type");
 	}
 }
