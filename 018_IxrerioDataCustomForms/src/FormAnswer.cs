@@ -182,7 +182,7 @@ namespace Ixrerio.Data.CustomForms
 				if (String.IsNullOrEmpty(_estDataPath))
 					return returnDate.ToLocalTime();
 
-				returnDate = returnDate.ToUniversalTime();
+				returnDate = returnDate.Kind == DateTimeKind.Unspecified ? DateTime.SpecifyKind(returnDate, DateTimeKind.Utc) : returnDate.ToUniversalTime();
 
 				var zipCode = GetEstDataValue("CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@postal");
 
