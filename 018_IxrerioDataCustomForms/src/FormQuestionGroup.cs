@@ -27,6 +27,8 @@ namespace Ixrerio.Data.CustomForms
             
             // start at the index of the last element since we will be adding everything back after that element.  Basically, appending the appended questions to the end of the list.
             var questionIndex = questions.Count;
+            // ids handed out to copies, which give way to a later plain question with the same id
+            var copyIds = new HashSet<int>();
             // there will be 2 XElements that are the same object in OwnerDocument if we don't put them in a list to be evaluated against.  
             foreach (var questionElement in questions)
             {
@@ -116,6 +118,7 @@ namespace Ixrerio.Data.CustomForms
                                         // value.
                                         question.QuestionText = attributePairs[0].Value; 
                                         Questions.Add(newId, question);
+                                        copyIds.Add(newId);
                                     }
 
                                     root = root.NextSib;
@@ -131,6 +134,22 @@ namespace Ixrerio.Data.CustomForms
                 {
                     // a regular question based on the current element
                     var question = new FormQuestion(questionElement, estimateDocument, coreState, translationHelper);
+                    // A copy holding this id moves to the next free id.
+                    if (copyIds.Remove(question.Id))
+                    {
+                        var copy = Questions[question.Id];
+                        Questions.Remove(question.Id);
+                        int movedId = questionIndex;
+                        while (movedId == question.Id || Questions.ContainsKey(movedId))
+                        {
+                            movedId++;
+                        }
+
+                        copy.Id = movedId;
+                        Questions.Add(movedId, copy);
+                        copyIds.Add(movedId);
+                    }
+
                     // Plain questions keep the id from their XML, and a duplicate id throws here.
                     Questions.Add(question.Id, question);
                 }
