@@ -40,8 +40,12 @@ namespace Ixrerio.Data.CustomForms.Json.Expressions
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
             var expressions = new List<IExpression>();
-            // The input must be a JSON array; a JSON null here is not turned into null.
+            // The input must be a JSON array or a JSON null; a JSON null is turned into null.
             foreach (JToken jToken in JArray.Load(reader))
             {
                 // A non-object element gives null here and fails in GetExpression.
