@@ -169,7 +169,7 @@ namespace Ixrerio.Data.CustomForms.Json.Expressions
                         return false;
                     }
                     // Elements are compared pairwise by position, so order matters.
-                    if (value.Values.Where((otherV, i) => !(otherV == this.Values[i])).Any())
+                    if (value.Values.Where((otherV, i) => !Equals(otherV, this.Values[i])).Any())
                     {
                         return false;
                     }
@@ -196,7 +196,7 @@ namespace Ixrerio.Data.CustomForms.Json.Expressions
                 ^ this.IntValue.GetHashCode()
                 ^ this.Option?.GetHashCode()
                 ?? 0 ^ this.StringValue?.GetHashCode()
-                ?? 0 ^ this.Values?.GetHashCode();
+                ?? 0 ^ this.Values?.Aggregate(0, (h, v) => unchecked(h * 31 + (v?.GetHashCode() ?? 0)));
             return hash ?? 0;
         }
     }
