@@ -84,9 +84,9 @@ namespace Ixrerio.Data.CustomForms.Json
                 return null;
             }
 
-            // The parsed string has no zone information, so ToUniversalTime treats it as server
-            // local time.
-            return result.ToUniversalTime();
+            // A string without zone information was stored as UTC or as a plain date, so it is
+            // marked as UTC without shifting it; one with a zone is converted to UTC.
+            return result.Kind == DateTimeKind.Unspecified ? DateTime.SpecifyKind(result, DateTimeKind.Utc) : result.ToUniversalTime();
         }
 
         private static double? GetValueFromEstimate_Double(Document estDataDoc, string estDataPath)
@@ -94,9 +94,9 @@ namespace Ixrerio.Data.CustomForms.Json
             var value = EstPathInterface.GetValueFromDoc(estDataDoc, estDataPath, QuestionType.Double, false);
 
             double result;
-            // This parse uses the thread culture, not the fixed storage culture.
+            // This parse uses the invariant culture the value is stored with.
             if (string.IsNullOrEmpty(value) ||
-                !double.TryParse(value, out result))
+                !double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
             {
                 return null;
             }
