@@ -154,7 +154,7 @@ namespace Ixrerio.Rpt.XVAB
             GroupingType curGrpType = grp.Type;
             if (GroupingRoutines.IsBathType(type) && GroupingRoutines.IsBathType(curGrpType))
                 count++;
-            if (GroupingRoutines.IsGarageType(type) && GroupingRoutines.IsGarageType(curGrpType))
+            else if (GroupingRoutines.IsGarageType(type) && GroupingRoutines.IsGarageType(curGrpType))
                 count++;
             else
                 if (type == curGrpType)
