@@ -84,7 +84,7 @@ namespace Jalterel.Core.Report
         /// </summary>
         public static int ColorToInt(Color color)
         {
-            return Convert.ToInt32(ColorToHex(color, false), 16);
+            return color.R | (color.G << 8) | (color.B << 16);
         }
 
         /// <summary>
