@@ -125,8 +125,9 @@ namespace Jalterel.Core.Report
         public static byte[] GeneratePaymentReport(ICurrentCultureInfo currentCultureInfo, EstDataBase estData, string reportName, string currentUICulture, IFormsDataFactory formsDataFactory, PageSize pageSize)
         {
             ParseTemplate resultTemplate;
-            // The payment report runs with no UI, accumulates, and clears print filters.
-            // printingFromPaymentTracker is true, so the filters are restored after the run.
+            // The payment report runs with no UI, accumulates, and keeps the current print
+            // filters, which the caller may have narrowed to the paid coverages.
+            // printingFromPaymentTracker is true.
             if (RunDataEngine(currentCultureInfo, estData, null, null, null, true, true, reportName, null, false, false, out resultTemplate, currentUICulture, null, formsDataFactory, null, pageSize, true))
             {
                 PrintLibOptions printLibOptions = new PrintLibOptions(currentUICulture);
@@ -289,14 +290,14 @@ namespace Jalterel.Core.Report
         {
             // retrieve report and answers
             IReportTemplateDocRec record = estData.GetGeneralDataProvider().GetReportTemplateDataProvider().GetReportTemplateDocRec(templateName);
-            // This always passes false for printingFromPaymentTracker, whatever the caller gave.
+            // This passes on printingFromPaymentTracker as the caller gave it.
             return RunDataEngine(currentCultureInfo, estData,
             progInit, progStep, progClose, 
             noUI, accumulate, record, orientation,
             useDefaultAbSettings, clearPrintFilters,
             out resultTemplate,
             currentUICulture, restrictedSelections, formsDataFactory,
-            createXVAB, pageSize, false);
+            createXVAB, pageSize, printingFromPaymentTracker);
         }
 
         public static bool RunDataEngine(
