@@ -73,7 +73,7 @@ namespace Jalterel.Core.Report
             this._printFileName = file;
 
             // bring in sketch data to PrintEngine (but don't try to render it)
-            _estData.LoadSketchDocumentIfExists();
+            _estData?.LoadSketchDocumentIfExists();
             _packaging = packaging;
         }
 
