@@ -141,8 +141,8 @@ namespace Ixrerio.Rpt.ProjAB {
 
             int boundsHeight = EdgeSpace + (_barCount * SpaceBetweenBars) + ScaleLineHeight + maxHeight + EdgeSpace;
             // The space left after margins, gaps, the scale line and the label row is shared
-            // equally among the bars. A zero bar count makes this division throw.
-            int singleBarHeight = (height - boundsHeight) / _barCount;
+            // equally among the bars; with no bars it is 0.
+            int singleBarHeight = (_barCount > 0) ? (height - boundsHeight) / _barCount : 0;
 
             int maxNameWidth = GetMaxNameWidth(graphics, font);
             int barStart = maxNameWidth + EdgeSpace;

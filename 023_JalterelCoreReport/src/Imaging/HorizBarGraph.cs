@@ -213,7 +213,7 @@ namespace Jalterel.Core.Report.Imaging
             int scaleHeight = EdgeSpace + (_barCount * SpaceBetweenBars) + ScaleLineHeight + stringHeight + EdgeSpace;
             
             // Determine the height of an bar.
-            int individualBarHeight = (height - scaleHeight) / _barCount;
+            int individualBarHeight = (_barCount > 0) ? (height - scaleHeight) / _barCount : 0;
 
             // Determine the starting point
             int maxNameWidth = GetMaxNameWidth(graphics, font) + EdgeSpace;
