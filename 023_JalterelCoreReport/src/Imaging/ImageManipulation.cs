@@ -39,6 +39,7 @@ namespace Jalterel.Core.Report.Imaging
                     bmp.Save(ms, codecs[1], eps);
                 }
             }
+            bmp.Dispose();
 
             // The stream is rewound so callers can read the JPEG data from the start.
             ms.Seek(0, SeekOrigin.Begin);
