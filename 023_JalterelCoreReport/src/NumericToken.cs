@@ -289,7 +289,7 @@ namespace Jalterel.Core.Report
         /// </summary>
         internal sealed class PercentageOfConverter : StringConverter
         {
-            private PercentageOfConverter()
+            public PercentageOfConverter()
             {
             }
 

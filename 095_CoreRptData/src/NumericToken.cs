@@ -429,7 +429,7 @@ namespace Core.Rpt.Data
 
         internal sealed class PercentageOfConverter : StringConverter
         {
-            private PercentageOfConverter()
+            public PercentageOfConverter()
             {
             }
 
