@@ -164,9 +164,16 @@ namespace Jalterel.Core.Report.PDFMapping
                 {
                     foreach (var attribute in dict.Values)
                     {
-                        // CompareTo on mixed types, for example int against string, can throw
-                        // instead of returning "0".
-                        if (comparableObject.CompareTo(attribute) != 0)
+                        // CompareTo on mixed types, for example int against string, throws; such
+                        // values count as unequal and give "0".
+                        try
+                        {
+                            if (comparableObject.CompareTo(attribute) != 0)
+                            {
+                                return "0";
+                            }
+                        }
+                        catch (ArgumentException)
                         {
                             return "0";
                         }
@@ -194,7 +201,15 @@ namespace Jalterel.Core.Report.PDFMapping
                 {
                     foreach (var attribute in dict.Values)
                     {
-                        if (comparableObject.CompareTo(attribute) != 0)
+                        // Mixed types throw in CompareTo and count as unequal, giving "1".
+                        try
+                        {
+                            if (comparableObject.CompareTo(attribute) != 0)
+                            {
+                                return "1";
+                            }
+                        }
+                        catch (ArgumentException)
                         {
                             return "1";
                         }
