@@ -103,7 +103,7 @@ namespace Jalterel.Core.Report.PDFMapping
             {
                 ProofOfLoss = projAb.ClaimAB.ContentsWksAB,
                 BuildingInsurance = projAb.ClaimAB.BuildingWksAB,
-                FileManager = EstData.Estimate.ClaimInfo,
+                FileManager = _escapedEstData.Estimate.ClaimInfo,
                 Homeowner = projAb.Client,
                 Claimant = projAb.Reference,
                 Agent = projAb.ClaimRep,
