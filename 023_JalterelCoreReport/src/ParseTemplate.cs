@@ -1546,7 +1546,7 @@ namespace Jalterel.Core.Report
 
                 case "(112,1435)(2513)":
                     {
-                        var tab = (ProjAB)AB;
+                        var tab = AB as ProjAB;
                         customSec = PTReport.PrintSolveLioPTWorksheet(
                             PayTrackInfo,
                             sec,
@@ -1557,8 +1557,8 @@ namespace Jalterel.Core.Report
                     }
                 case "(112,1435)(2566)":
                     {
-                        var tab = (ProjAB)AB;
-                        customSec = PTReport.PrintPTWorksheetItemsInLatestPayment(PayTrackInfo, sec,_estData.CurrentPaymentTrackerPayment,tab.PrintingFromPaymentTracker);
+                        var tab = AB as ProjAB;
+                        customSec = PTReport.PrintPTWorksheetItemsInLatestPayment(PayTrackInfo, sec,_estData.CurrentPaymentTrackerPayment,tab != null && tab.PrintingFromPaymentTracker);
                         break;
                     }
                 case "(112,1435)(2516)":
