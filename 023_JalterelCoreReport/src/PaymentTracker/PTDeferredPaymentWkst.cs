@@ -232,7 +232,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                         // Vertical rules are also added to the group section, but only for the
                         // first visible row; the FillSection setting is what carries them down the
                         // group.
-                        if (j == 0 && _showLines)
+                        if (!printGroupControl && _showLines)
                             headerSection.Add(lvert.Copy());
 
                         if (_showLines)
@@ -284,7 +284,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                             if (_showLines)
                                 itemSection.Add(lvert.Copy());
 
-                            if (j == 0 && _showLines)
+                            if (!printGroupControl && _showLines)
                                 headerSection.Add(lvert.Copy());
                             }
                         if (!item.IsNote)
@@ -311,15 +311,16 @@ namespace Jalterel.Core.Report.PaymentTracker
                             lvert.Left = n.Left + n.Width + .1f;
                             if (_showLines)
                                 itemSection.Add(lvert.Copy());
-                            if (j == 0 && _showLines)
+                            if (!printGroupControl && _showLines)
                                 headerSection.Add(lvert.Copy());
 
                             n.CurrencySymbol = true;
                             PTPrintWorksheetReport.AddNumericColumn(_row.GetColumn(RCT), n, "ReplacementCost", item.Amounts.ReceiptAllowedReplacement, itemSection);
+                            lvert.Left = n.Left + n.Width + .1f;
                             //Divider                       
                             if (_showLines)
                                 itemSection.Add(lvert.Copy());
-                            if (j == 0 && _showLines)
+                            if (!printGroupControl && _showLines)
                                 headerSection.Add(lvert.Copy());
 
                             if (_ptBenefitsWithinCoverage == false)
@@ -330,7 +331,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                                 lvert.Left = n.Left + n.Width + .1f;
                                 if (_showLines)
                                     itemSection.Add(lvert.Copy());
-                                if (j == 0 && _showLines)
+                                if (!printGroupControl && _showLines)
                                     headerSection.Add(lvert.Copy());
 
                                 // The current payment is drawn bold, and the font is set back to
@@ -343,20 +344,20 @@ namespace Jalterel.Core.Report.PaymentTracker
                                 lvert.Left = n.Left + n.Width + .1f;
                                 if (_showLines)
                                     itemSection.Add(lvert.Copy());
-                                if (j == 0 && _showLines)
+                                if (!printGroupControl && _showLines)
                                     headerSection.Add(lvert.Copy());
 
                                 PTPrintWorksheetReport.AddNumericColumn(_row.GetColumn(EST_REMAIN), n, "EstRemaining", item.Amounts.EstRemaining, itemSection);
                                 lvert.Left = n.Left + n.Width + .1f;
                                 if (_showLines)
                                     itemSection.Add(lvert.Copy());
-                                if (j == 0 && _showLines)
+                                if (!printGroupControl && _showLines)
                                     headerSection.Add(lvert.Copy());
                                 }
                             }
                        
                         headerSection.Add(itemSection);
-                        if (j == 0)
+                        if (!printGroupControl)
                             {
                             control.TypeOfControl = Jalterel.Core.Project.Report.ControlType.Begin;
                             headerSection.Add(control.Copy());

@@ -204,10 +204,10 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 					rowLine.Width = rowLine.LineHeight;
 					rowLine.Left = 0f;
 
-					// Vertical lines are added to the group section only for the first item; with
+					// Vertical lines are added to the group section only for the first printed item; with
 					// FillSection they run the full group height, which covers the later rows and
 					// the subtotal.
-					if(j == 0 && this._showLines)
+					if(!enforceGenPrinted && this._showLines)
 						groupSection.Add(rowLine.Copy());
                     if (this._showLines)
 						itemSection.Add(rowLine.Copy());
@@ -253,7 +253,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 						// from 0.1 to 3.17 and a divider at 3.27.
 						rowLine.Left = descText.Left + descText.Width + .1f;
 						if(this._showLines)itemSection.Add(rowLine.Copy());
-						if(j == 0 && this._showLines)groupSection.Add(rowLine.Copy());
+						if(!enforceGenPrinted && this._showLines)groupSection.Add(rowLine.Copy());
 					}
 
 					if(!item.IsNote)
@@ -277,19 +277,20 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 						
 						rowLine.Left = numText.Left + numText.Width + .1f;
 						if(this._showLines)itemSection.Add(rowLine.Copy());
-						if(j == 0 && this._showLines)groupSection.Add(rowLine.Copy());
+						if(!enforceGenPrinted && this._showLines)groupSection.Add(rowLine.Copy());
 					
 						numText.CurrencySymbol = true;
 						PTPrintWorksheetReport.AddNumericColumn(_row.GetColumn(this.RCT), numText, "ReplacementCost", item.Amounts.ReceiptAllowedReplacement, itemSection); 
+						rowLine.Left = numText.Left + numText.Width + .1f;
 						if(this._showLines)itemSection.Add(rowLine.Copy());
-						if(j == 0 && this._showLines)groupSection.Add(rowLine.Copy());
+						if(!enforceGenPrinted && this._showLines)groupSection.Add(rowLine.Copy());
 
                         if (!this._ptBenefitsWithinCoverage)
                         {
                             PTPrintWorksheetReport.AddNumericColumn(_row.GetColumn(this.PAID), numText, "Paid", item.Amounts.ReceiptPriorPayments, "-", itemSection);
                             rowLine.Left = numText.Left + numText.Width + .1f;
                             if (this._showLines) itemSection.Add(rowLine.Copy());
-                            if (j == 0 && this._showLines) groupSection.Add(rowLine.Copy());
+                            if (!enforceGenPrinted && this._showLines) groupSection.Add(rowLine.Copy());
 
                             // Only the current payment amount is bold; the font goes back to
                             // regular so the remaining-estimate column stays plain.
@@ -298,19 +299,19 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
                             numText.Font = FontCache.GetFont(numText.Font.Name, _fontSize, FontStyle.Regular);
                             rowLine.Left = numText.Left + numText.Width + .1f;
                             if (this._showLines) itemSection.Add(rowLine.Copy());
-                            if (j == 0 && this._showLines) groupSection.Add(rowLine.Copy());
+                            if (!enforceGenPrinted && this._showLines) groupSection.Add(rowLine.Copy());
 
                             PTPrintWorksheetReport.AddNumericColumn(_row.GetColumn(this.EST_REMAIN), numText, "EstRemaining", item.Amounts.EstRemaining, itemSection);
                             rowLine.Left = numText.Left + numText.Width + .1f;
                             if (this._showLines) itemSection.Add(rowLine.Copy());
-                            if (j == 0 && this._showLines) groupSection.Add(rowLine.Copy());
+                            if (!enforceGenPrinted && this._showLines) groupSection.Add(rowLine.Copy());
                         }
 					}
 
 					groupSection.Add(itemSection);
 					// The header and footer control is added once, after the first printed item,
 					// so the column header repeats once the group has content.
-					if(j == 0)
+					if(!enforceGenPrinted)
 					{
 						sectionGen.TypeOfControl = ControlType.EnforceHeaderFooter;
 						groupSection.Add(sectionGen.Copy());
