@@ -742,6 +742,7 @@ namespace Ixrerio.Rpt.DataParse
                 this.BEFORE_LEFT = 3.625f;
                 this.AFTER_LEFT = 5.625f;
                 this.CHANGE_LEFT = 7.625f ;
+                this.SEC_WIDTH = 10.5f;
             }
 
             // Proportionally rescale the positioning for new section width

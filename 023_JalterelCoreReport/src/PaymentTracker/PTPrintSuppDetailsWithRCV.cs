@@ -25,7 +25,7 @@ namespace Jalterel.Core.Report.PaymentTracker
         /// <summary>
         /// Reference width that the three column lefts are laid out against.
         /// SetPositioningVariables overwrites it with the requested width, so it only holds 10.5
-        /// until the first call.
+        /// until the first call, except when the Qty column resets it with the hard-coded lefts.
         /// </summary>
         private float SEC_WIDTH = 10.5f;
 
@@ -867,11 +867,13 @@ namespace Jalterel.Core.Report.PaymentTracker
                 BEFORE_LEFT = 3.625f;
                 AFTER_LEFT = 5.625f;
                 CHANGE_LEFT = 7.625f;
+                SEC_WIDTH = 10.5f;
             }
             #endregion
 
             // Scales positions from the current SEC_WIDTH. Because this method overwrites
-            // SEC_WIDTH and the lefts, each call starts from whatever the previous call left.
+            // SEC_WIDTH and the lefts, each call without the Qty column starts from whatever the
+            // previous call left.
             // Example: for 7.5, the ratio is 7.5 / 10.5 ≈ 0.714, so BEFORE_LEFT becomes about 3.04
             // and AFTER_LEFT about 4.66.
             float percentWidth = baseSecWidth / SEC_WIDTH;
