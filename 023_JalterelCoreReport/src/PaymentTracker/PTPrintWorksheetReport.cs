@@ -109,6 +109,7 @@ namespace Jalterel.Core.Report.PaymentTracker
         private readonly string CURR_PAYMENT = RS.PTD_CURR_PAY;
         private readonly string PEND_PAYMENT = RS.PTD_PENDING_PAY;
         private bool _forSolveLioPtwr;
+        private Dictionary<int, PTItemCurrentPaymentType> _currentPaymentItems;
 
         internal PTPrintWorksheetReport(PTReportWorksheetData doc, Section baseSection, bool isBraveBex, bool receiptARCIncludesAllACV, bool ptBenefitsWithinCoverage)
             : this(doc, baseSection, true, isBraveBex, receiptARCIncludesAllACV, ptBenefitsWithinCoverage)
@@ -307,6 +308,7 @@ namespace Jalterel.Core.Report.PaymentTracker
         private void GenerateSection(Dictionary<int, PTItemCurrentPaymentType> currentPaymentItems = null, List<int> onlyPrintTheseItems = null)
         {
             var printAll = onlyPrintTheseItems == null;
+            _currentPaymentItems = currentPaymentItems;
             if (!_totalsOnly)
             {
                 for (var i = 0; i < _doc.HeaderCount; i++)
@@ -516,9 +518,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                         };
 
                         // The title starts 0.2375 to the left of the description column and runs
-                        // to the right edge of the group. This Width expression reads
-                        // textToken.Left from the token assigned just above, not from this new
-                        // initializer.
+                        // to the right edge of the group.
                         textToken = new TextToken(_sec.OrientationData)
                         {
                             Top = 0.08f,
@@ -528,7 +528,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                             CurrentValue = GetSublimitHeaderText(coverage, sublimit, false),
                             Alignment = TextAlign.Right,
                             Left = _row.GetColumn(DESC).Left - 0.2375f,
-                            Width = groupSection.Width - textToken.Left
+                            Width = groupSection.Width - (_row.GetColumn(DESC).Left - 0.2375f)
                         };
 
                         sublimitSec.Add(textToken.Copy());
@@ -644,7 +644,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                 // one line per item
                 CreateActivityRow(header, item, j, groupSection, controlToken, 
-                    out lineToken, out textToken, out numericToken, out itemAdded, ref endedBlock, null);
+                    out lineToken, out textToken, out numericToken, out itemAdded, ref endedBlock, _currentPaymentItems);
             }
         }
 

@@ -790,7 +790,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 		                              		CurrentValue = GetSublimitHeaderText(coverage, sublimit, false),
 		                              		Alignment = TextAlign.Center,
 		                              		Left = _row.GetColumn(DESC).Left - 0.2375f,
-		                              		Width = groupSection.Width - textToken.Left
+		                              		Width = groupSection.Width - (_row.GetColumn(DESC).Left - 0.2375f)
 		                              	};
 		                textToken = subText;
 		                sublimitSection.Add(textToken.Copy());
