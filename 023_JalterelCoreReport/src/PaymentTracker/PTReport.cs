@@ -577,9 +577,9 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                     prevGrpID = groupID;
                 }
+            }
 
-                // This check sits inside the header loop, so the trailing handling runs once per
-                // header, not once after the loop.
+                // This check sits after the header loop, so the trailing handling runs once.
                 if (printUnattachedNotes)
                 {
                     if (_groupID == 0)
@@ -602,7 +602,6 @@ namespace Jalterel.Core.Report.PaymentTracker
                     if (_ptInfo.EstData.Estimate.Get(_groupID, out g) && g != null)
                         AddHeaderWithUnattachedNotes(workParams, g);
                 }
-            }
         }
 
         /// <summary>
@@ -1907,9 +1906,9 @@ namespace Jalterel.Core.Report.PaymentTracker
                 EstDataBase estData = ptInfo.EstData;
                 IProjectSetting setting = estData.Estimate.Setting;
                 ICoverageTypeSetting covTypeSetting = setting.CoverageTypes;
-                // This holds a reference to the same filter collection that is cleared below, not
-                // a copy; the CopyTo at the end copies that collection onto itself.
-                ICoveragePrintFilters filters = covTypeSetting.CoveragePrintFilters;
+                // This holds a copy of the filter items taken before the collection is cleared
+                // below; they are put back at the end.
+                List<ICoveragePrintFilter> filters = covTypeSetting.CoveragePrintFilters.Items.ToList();
                 bool hadCategoryFilter = setting.PrintCategories.CategorySelect;
                 bool hadCoverageFilter = covTypeSetting.CoverageSelect;
                 bool hadPrintFilters = setting.PrintFilters.FilterSelected;
@@ -1938,7 +1937,9 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                 setting.PrintCategories.CategorySelect = hadCategoryFilter;
                 covTypeSetting.CoverageSelect = hadCoverageFilter;
-                filters.CopyTo(covTypeSetting.CoveragePrintFilters);
+                covTypeSetting.CoveragePrintFilters.Items.Clear();
+                foreach (ICoveragePrintFilter savedFilter in filters)
+                    covTypeSetting.CoveragePrintFilters.Items.Add(savedFilter);
                 setting.PrintFilters.FilterSelected = hadPrintFilters;
             }
             else
