@@ -268,6 +268,9 @@ namespace Jalterel.Core.Report.PaymentTracker
                     union._estimatedRemaining = union._estimatedRemaining || cols._estimatedRemaining;
                     union._pendingPayment = union._pendingPayment || cols._pendingPayment;
                     union._currentPayment = union._currentPayment || cols._currentPayment;
+                    union._unitPrice = union._unitPrice || cols._unitPrice;
+                    union._extras = union._extras || cols._extras;
+                    union._combineDeprec = union._combineDeprec || cols._combineDeprec;
                     union._ageCondLife = union._ageCondLife || cols._ageCondLife;
                 }
             }
@@ -310,6 +313,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             _currentPayment = resetValue; 
             _combineDeprec = resetValue; 
             _ageCondLife = resetValue;
+            _unitPrice = resetValue;
         }
     }
 }

@@ -273,6 +273,9 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
                     total._estimatedRemaining = total._estimatedRemaining || sc._estimatedRemaining;
                     total._pendingPayment = total._pendingPayment || sc._pendingPayment;
                     total._currentPayment = total._currentPayment || sc._currentPayment;
+                    total._unitPrice = total._unitPrice || sc._unitPrice;
+                    total._extras = total._extras || sc._extras;
+                    total._combineDeprec = total._combineDeprec || sc._combineDeprec;
                 }
             }
             // This pass must come after the first loop has finished; copying inside the first loop
@@ -288,8 +291,8 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         }
 
         /// <summary>
-        /// Sets every flag except UnitPrice to the same value, including Supplement, Desc, Extras
-        /// and CombineDeprec.
+        /// Sets every flag to the same value, including Supplement, Desc, UnitPrice, Extras and
+        /// CombineDeprec.
         /// </summary>
         public void ResetAll(bool resetValue)
         {
@@ -314,6 +317,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
             _pendingPayment = resetValue;
             _currentPayment = resetValue;
             _combineDeprec = resetValue;
+            _unitPrice = resetValue;
         }
 
         #endregion
