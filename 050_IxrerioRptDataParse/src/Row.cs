@@ -54,10 +54,12 @@ namespace Ixrerio.Rpt.DataParse
             {
                 if (resizeSizeable)
                 {
-                    // Each resizable column gets the hidden column's width divided by the
-                    // resizable count, rounded to 4 places, e.g. 30 / 4 = 7.5. If no column is
-                    // resizable, the float division yields infinity or NaN.
-                    float share = (float)Core.Sys.SysMath.Round((double)(removed.Width / NumSizeable()), 4);
+                    // Each other resizable column gets the hidden column's width divided by the
+                    // count of those columns, rounded to 4 places, e.g. 30 / 4 = 7.5. With none,
+                    // the share is 0.
+                    removed.Sizable = false;
+                    int num = NumSizeable();
+                    float share = num > 0 ? (float)Core.Sys.SysMath.Round((double)(removed.Width / num), 4) : 0f;
                     added = share;
                     foreach (Column column in _columns)
                     {

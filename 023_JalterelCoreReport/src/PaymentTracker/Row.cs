@@ -50,7 +50,9 @@ namespace Jalterel.Core.Report.PaymentTracker
                 {
                     // The freed width is shared equally and rounded to 4 places. For example,
                     // width 30 over 3 sizeable columns adds 10 to each.
-                    float amount = (float)SysMath.Round(col.Width / NumSizeable(), 4);
+                    col.Sizable = false;
+                    int num = NumSizeable();
+                    float amount = num > 0 ? (float)SysMath.Round(col.Width / num, 4) : 0f;
                     retVal = amount;
                     foreach (Column c in _columns)
                     {
