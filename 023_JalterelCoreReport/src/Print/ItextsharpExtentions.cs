@@ -77,7 +77,7 @@ namespace Jalterel.Core.Report.Print
                     {
                         // Shrinks by 0.5 pt until the text fits both width and height; the new
                         // size is written only if shrinking was needed.
-                        while (dimension.Width < fontWidth || dimension.Height < GetTextHeight(textField))
+                        while (fontSize > 0.5f && (dimension.Width < fontWidth || dimension.Height < GetTextHeight(textField)))
                         {
                             fontSize = fontSize - 0.5f;
                             fontWidth = baseFont.GetWidthPoint(text, fontSize);
