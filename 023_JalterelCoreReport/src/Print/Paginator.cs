@@ -420,7 +420,7 @@ namespace Jalterel.Core.Report.Print
             }
 
             //token is way too big to fit a page
-            if (_pageHeight - _reservedSpaceTop - _reservedSpaceBottom < t.Height)
+            if (borderToken == null && _pageHeight - _reservedSpaceTop - _reservedSpaceBottom < t.Height)
             {
                 current.Remove(t);
                 //we need to adjust the index because we're still walking this list
@@ -429,9 +429,8 @@ namespace Jalterel.Core.Report.Print
                 return;
             }
 
-            // Not reached as written, since the drop test above uses the same height bound; border
-            // sub-tokens would otherwise be spliced in at this index and the border itself
-            // removed.
+            // An oversized border has its sub-tokens spliced in at this index and the border
+            // itself removed.
             if ((borderToken != null) && (t.Height > _pageHeight - _reservedSpaceBottom - _reservedSpaceTop))
             {
                 borderToken.FixSubTokens();
@@ -444,6 +443,8 @@ namespace Jalterel.Core.Report.Print
                 }
 
                 current.Remove(t);
+                //step back so the first spliced sub-token is walked next
+                index = index - 1;
 
                 doContinue = true;
                 return;
