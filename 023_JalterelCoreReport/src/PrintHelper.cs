@@ -763,11 +763,11 @@ namespace Jalterel.Core.Report {
 								// is carried in extra, and j-- processes it again as the next
 								// word. For example, a word 3 box-widths wide removes 2/3 of its
 								// characters in the first pass.
-								while (wsize > temp.Width) {
+								while (wsize > temp.Width && words[j].Length > 1) {
 									int interval = 1;
 									int maxWidths = (int) (wsize / temp.Width);
 									if (maxWidths > 1) {
-										interval = words[j].Length / maxWidths * (maxWidths - 1);
+										interval = Math.Max(1, words[j].Length / maxWidths * (maxWidths - 1));
 									}
 									extra = words[j].Substring(words[j].Length - interval, interval) + extra;
 									words[j] = words[j].Substring(0, words[j].Length - interval);
