@@ -69,9 +69,9 @@ namespace Jalterel.Core.Report
             // and "H !C" as an include list.
             bool logicalNot = (profileFilterStr[0] == '!');
             //given that we are using a string class,  we have to mess around with substrings
-            // The alternative would be to iterate an array of chars,  but that would look
-            // messier than simplicity of string.Contains()
-            bool found = profileFilterStr.Contains(profileCode);
+            // The filter string is split at commas and spaces into whole codes, each compared
+            // without its leading '!'
+            bool found = System.Array.Exists(profileFilterStr.Split(',', ' '), t => t.TrimStart('!') == profileCode);
 
             //The boolean truth table is not that complex.
             //If logicalNot is true: and found is fasle: include (return true)

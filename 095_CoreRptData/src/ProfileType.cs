@@ -15,8 +15,8 @@ namespace Core.Rpt.Data
 
 		/// <summary>
 		/// An empty code or empty filter includes everything. A filter starting with '!' is an
-		/// exclude list. Matching uses substring Contains, so a code that is part of a longer code
-		/// also matches.
+		/// exclude list. The filter is split at commas and spaces, and the code must equal one
+		/// whole entry, without its leading '!'.
 		/// </summary>
 		public static bool IsProfileIncluded(string profileCode, string profileFilterStr)
 		{
@@ -42,7 +42,7 @@ namespace Core.Rpt.Data
 			}
 
 			var excludeListFlag = profileFilterStr[0] == '!';
-			var contained = profileFilterStr.Contains(profileCode);
+			var contained = System.Array.Exists(profileFilterStr.Split(',', ' '), t => t.TrimStart('!') == profileCode);
 
 			if ((excludeListFlag && !contained) || (!excludeListFlag && contained))
 			{
