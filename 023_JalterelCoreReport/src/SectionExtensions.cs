@@ -1060,6 +1060,8 @@ namespace Jalterel.Core.Report
             t.ImageType = this.ImageType;
             t.PageIdx = this.PageIdx;
             t.ItemID = this.ItemID;
+            t.LevelID = this.LevelID;
+            t.RoofGroupID = this.RoofGroupID;
             t.StructID = this.StructID;
             t.SketchFlags = this.SketchFlags;
             t.SecondEstimate = this.SecondEstimate;
@@ -1084,6 +1086,8 @@ namespace Jalterel.Core.Report
             this.ImageType = relatedToken.ImageType;
             this.PageIdx = relatedToken.PageIdx;
             this.ItemID = relatedToken.ItemID;
+            this.LevelID = relatedToken.LevelID;
+            this.RoofGroupID = relatedToken.RoofGroupID;
             this.StructID = relatedToken.StructID;
             this.SketchFlags = relatedToken.SketchFlags;
             this.SecondEstimate = relatedToken.SecondEstimate;
