@@ -39,6 +39,7 @@ namespace Jalterel.Core.Report
                 case FIRST_PAGE_FOOTER:
                 case REPORT_FOOTER:
                 case SECTION_HEADER:
+                case SECTION_PAGE_HEADER:
                 case SECTION_PAGE_FOOTER:
                     // Image tokens and custom page footer images have
                     // sections called CONFIG w/in them.

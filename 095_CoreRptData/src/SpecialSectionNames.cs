@@ -24,8 +24,7 @@ namespace Core.Rpt.Data
         }
 
         /// <summary>
-        /// SECTION_PAGE_HEADER and LOOKUP are not in this list, so this method returns false for
-        /// them.
+        /// LOOKUP is not in this list, so this method returns false for it.
         /// </summary>
         public static bool IsSpecialSection(string s)
         {
@@ -36,6 +35,7 @@ namespace Core.Rpt.Data
                 case REPORT_HEADER:
                 case BODY:
                 case SECTION_HEADER:
+                case SECTION_PAGE_HEADER:
                 case FOOTER:
                 case FIRST_PAGE_FOOTER:
                 case REPORT_FOOTER:
