@@ -95,6 +95,8 @@ namespace Jalterel.Core.Report
 					{
 						if (this.Parent.DefaultFont != null && this.Parent.DefaultFont == _defaultFont)
 							this._font = null;
+						else
+							this._font = value;
 					}
 					else
 						this._font = null;

@@ -94,19 +94,20 @@ namespace Core.Rpt.Data
 
 			set
 			{
-				// The shared default font is never stored. It is cleared only when there is no
-				// parent or the parent's default is also the shared font. If the parent has its
-				// own default, or none, the stored value is left unchanged.
+				// The shared default font clears the stored font only when there is no parent or
+				// the parent's default is also the shared font. If the parent has its own
+				// default, or none, the shared default is stored.
 				if (value == _defaultFont)
 				{
 					if (Parent != null)
 					{
-						if (Parent.DefaultFont != null)
+						if (Parent.DefaultFont != null && Parent.DefaultFont == _defaultFont)
 						{
-							if (Parent.DefaultFont == _defaultFont)
-							{
-								_font = null;
-							}
+							_font = null;
+						}
+						else
+						{
+							_font = value;
 						}
 					}
 					else
