@@ -153,6 +153,8 @@ namespace Jalterel.Core.Report
 			t.Alignment = this.Alignment;
 			t.Formatted = this.Formatted;
 			t.PrintBarcode = this.PrintBarcode;
+			t.RotationAngle = this.RotationAngle;
+			t.HasFont = this.HasFont;
 		}
 	}
 }

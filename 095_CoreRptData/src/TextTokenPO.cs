@@ -88,9 +88,6 @@ namespace Core.Rpt.Data
                 SetFlag(TEXT_ALIGN2,val%2 > 0);
                 }
             }
-        /// <summary>
-        /// RotationAngle is not carried over by Copy below.
-        /// </summary>
         public int RotationAngle { get; set; }
         #region WrappingStyle
         public WrapStyle WrappingStyle
@@ -147,6 +144,7 @@ namespace Core.Rpt.Data
             t.Alignment = this.Alignment;
             t.Formatted = this.Formatted;
             t.PrintBarcode = this.PrintBarcode;
+            t.RotationAngle = this.RotationAngle;
             }
         }
     }
