@@ -250,6 +250,7 @@ namespace Ixrerio.Rpt.ProjAB
                     switch (QuestionID)
                     {
                         case ABID.QID_BidCompCategoryForAllWOsTotalQuery: // FALL THROUGH
+                        case ABID.QID_CompareWOItemTotal:
                         case ABID.QID_CompareWOItemTotalWithAddon:
                         case ABID.QID_CompareWOItemTotalWithoutAddon:
                         case ABID.QID_CompareWOItemTotalOnlyAddon1:
