@@ -39,11 +39,11 @@ namespace Ixrerio.Rpt.ProjAB
                 // in GetAdjustersReportValues.
                 if (applyTo == CovApplyTo.All ||
                     (applyTo == CovApplyTo.Claim &&
-                    SysMath.CompareDoubles(coverage.LossRecapData.RCVClaim, coverage.LossRecapData.ACVClaim) > 0))
+                    SysMath.CompareDoubles(coverage.LossRecapData.RCVClaim, coverage.LossRecapData.ACVClaim) >= 0))
                 {
-                    // Claim coverage with RCV above ACV uses replacement cost. For example, 80
-                    // percent of an RCV of 100000 gives 80000. When RCV equals ACV, neither branch
-                    // matches and the result is 0.0.
+                    // Claim coverage with RCV at or above ACV uses replacement cost. For example, 80
+                    // percent of an RCV of 100000 gives 80000. When RCV equals ACV, this branch
+                    // matches.
                     return (valueRequirement / 100) * rcv;
                 }
                 else if (applyTo == CovApplyTo.Loss ||

@@ -478,7 +478,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 				var answer = cov.GetApplyTo();
 				// For Both, the larger of the RCV and ACV claims picks the base. Example: percent
 				// 80 with RCV 10000 gives 80*0.01*10000 = 8000.
-				if (answer == CovApplyTo.RCV || (answer == CovApplyTo.BOTH && SysMath.CompareDoubles(cov.LossRecapData.RCVClaim, cov.LossRecapData.ACVClaim) > 0))
+				if (answer == CovApplyTo.RCV || (answer == CovApplyTo.BOTH && SysMath.CompareDoubles(cov.LossRecapData.RCVClaim, cov.LossRecapData.ACVClaim) >= 0))
 				{
 					// The base is the RCV total across all coverages, while the percent comes from
 					// the first coverage only.
@@ -490,7 +490,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 				}
 			}
 
-			//We cannot get to this place, unless the answer is Neither or Both with a value of 0.
+			//We cannot get to this place, unless there is no coverage or the answer is none of RCV, ACV and Both.
 			return 0;
 		}
 

@@ -37,10 +37,10 @@ namespace Jalterel.Core.Project.AnswerBase
             if (covDoc != null)
             {
                 CovApplyTo covApplyTo = projDoc.Adm.CoverageLossInfo.Coverages.GetApplyTo(covDoc);
-                // With BOTH, the larger of the rounded RCV and ACV claims picks the total; if they
-                // compare equal neither branch matches and the method returns 0.
+                // With BOTH, the larger of the rounded RCV and ACV claims picks the total; equal
+                // claims use the RCV total.
                 if (covApplyTo == CovApplyTo.RCV || ((covApplyTo == CovApplyTo.BOTH) && (SysMath.CompareDoubles(covDoc.LossRecapData.GetRounded_RCVClaim(),
-                    covDoc.LossRecapData.GetRounded_ACVClaim())) > 0))
+                    covDoc.LossRecapData.GetRounded_ACVClaim())) >= 0))
                 {
                     // CoInsurancePercent is a whole percent, so it is divided by 100 first, e.g.
                     // 80 and an RCV total of 250000 give 0.8 * 250000 = 200000.
@@ -53,8 +53,8 @@ namespace Jalterel.Core.Project.AnswerBase
                 }
             }
 
-            // Reached when there is no coverage, when the apply-to value is neither RCV, ACV nor
-            // BOTH, or when BOTH has equal claims.
+            // Reached when there is no coverage, or when the apply-to value is neither RCV, ACV
+            // nor BOTH.
             return 0;
         }
 
