@@ -532,10 +532,10 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
 
                         case ABID.AB_HOCC1_1_743: // Notes
-                            // The note index is taken from p's answer, but the type test is made
-                            // on filter's answer. An out-of-range index in doc.Notes is not
-                            // checked here. If filter's answer is not an int, the result is Error.
-                            if (filter.Answer.Answer is int)
+                            // The note index and its type test are both taken from p's answer.
+                            // An out-of-range index in doc.Notes is not
+                            // checked here. If p's answer is not an int, the result is Error.
+                            if (p.Answer.Answer is int)
                                 return GetValueFromGeneralLossNote(doc.Notes[p.Answer.GetInt()], p);
 
                             return ABStatus.Error;

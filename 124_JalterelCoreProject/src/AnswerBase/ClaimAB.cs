@@ -2305,10 +2305,9 @@ namespace Jalterel.Core.Project.AnswerBase
                     case ABID.ENCLOSURE:
                         _answer = Calculations.GetGeneralLossEnclosureString(doc.NewEnclosures);
                         return ABStatus.OK;
-                    // This checks the parent filter's answer type, while the index itself is read
-                    // from the child.
+                    // The note index and its type test are both taken from the child's answer.
                     case ABID.NOTE:
-                        if (filter.Answer.Answer is int)
+                        if (child.Answer.Answer is int)
                         {
                             return GetValueFromGeneralLossNote(doc.Notes.Items.ElementAtOrDefault(child.Answer.GetInt()), child);
                         }
@@ -2969,10 +2968,10 @@ namespace Jalterel.Core.Project.AnswerBase
             {
                 if ((ABID)child.Question.QuestionID == ABID.COVERAGE)
                 {
-                    // The coverage letter comes from this level's answer, not the child's.
-                    // Anything that is not a string is InvalidAnswerType, and an unknown letter is
-                    // InvalidAnswer.
-                    var coverage = filter.Answer.Answer as string;
+                    // The coverage letter comes from the child's answer, and the child is passed
+                    // down. Anything that is not a string is InvalidAnswerType, and an unknown
+                    // letter is InvalidAnswer.
+                    var coverage = child.Answer.Answer as string;
                     if (coverage == null)
                         return ABStatus.InvalidAnswerType;
 
