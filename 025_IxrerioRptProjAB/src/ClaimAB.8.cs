@@ -131,11 +131,11 @@ namespace Ixrerio.Rpt.ProjAB
 			switch ((ABID)filter1.Question.QuestionID)
 			{
 				case ABID.claim_CoverageSol:
-					// The coverage letter is read from the outer filter's answer, not from
-					// filter1, while filter1 is what gets passed down. A missing or non-string
+					// The coverage letter is read from filter1's answer, and filter1 is
+					// also what gets passed down. A missing or non-string
 					// answer gives NoAnswer. Any value other than the five listed gives
 					// InvalidAnswer, so matching is exact and case-sensitive ("a" is rejected).
-					string coverage = filter.Answer.Answer as string;
+					string coverage = filter1.Answer.Answer as string;
 					if (coverage == null)
 					{
 						return ABStatus.NoAnswer;
