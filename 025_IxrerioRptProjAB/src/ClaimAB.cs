@@ -362,9 +362,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 ReplacementCostRptDoc item = estData.ClaimInfo.ReplacementCostRpt;
                 switch ((ABID)_question.QuestionID) {
                     case ABID.RCAgentStreet: {
-                            // The street answer also carries the city, state and postal line,
-                            // separated by a space, so it prints as one address line.
-                            _answer = item.AgentStreet + " " + item.AgentCSZ;
+                            _answer = item.AgentStreet;
                             return ABStatus.OK;
                         }
 
