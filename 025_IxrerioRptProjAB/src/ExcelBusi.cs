@@ -158,7 +158,28 @@ namespace Ixrerio.Rpt.ProjAB
                 progCloseDel = null;
             }
 
-            Workbook openedBook = LoadWorkbook(excelApplication, fileName);
+            Workbook openedBook;
+            try
+            {
+                openedBook = LoadWorkbook(excelApplication, fileName);
+            }
+            catch
+            {
+                try
+                {
+                    excelApplication.Quit();
+                    Marshal.ReleaseComObject(excelApplication);
+                }
+                catch (Exception excep)
+                {
+                    Log.LogException(excep);
+                }
+                if (progCloseDel != null)
+                {
+                    progCloseDel("");
+                }
+                throw;
+            }
             double version;
             // The compatibility check exists from version 12 on; turning it off keeps a prompt
             // from blocking the hidden save.
@@ -269,16 +290,16 @@ namespace Ixrerio.Rpt.ProjAB
                                         if (oldValue != newValue)
                                         {
                                             arrayOfValues[d1, d2] = newValue;
+                                            ((Range)range.Cells[d1, d2]).Formula = newValue;
                                             madeChanges = true;
                                         }
                                     }
                                 }
                             }
-                            // The whole range is written back in one call only when some cell
-                            // changed, so sheets with no tokens are left as they were.
+                            // Only changed cells are written back, so untouched cells and sheets
+                            // with no tokens are left as they were.
                             if (madeChanges)
                             {
-                                range.Value2 = arrayOfValues;
                                 range.EntireColumn.AutoFit();
                             }
                         }

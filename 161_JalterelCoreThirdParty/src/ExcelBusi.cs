@@ -74,9 +74,27 @@ namespace Jalterel.Core.ThirdParty
                 progCloseDel = null;
             }
 
-            // This runs outside the try below, so a failure to open the workbook propagates and
-            // leaves the hidden Excel instance running.
-            Workbook wkbk = LoadWorkbook(app, fileName);
+            // A failure to open the workbook still propagates, after the hidden Excel instance is
+            // quit and released and the progress is closed.
+            Workbook wkbk;
+            try
+            {
+                wkbk = LoadWorkbook(app, fileName);
+            }
+            catch
+            {
+                try
+                {
+                    app.Quit();
+                    Marshal.ReleaseComObject(app);
+                }
+                catch (Exception e)
+                {
+                    generalDataProvider.LogException(e);
+                }
+                if (progCloseDel != null) progCloseDel("");
+                throw;
+            }
 
             //Excel 2007 and above require this property be set to false. Otherwise owner drawn buttons are sometimes grayed out instead of filled.
             if(double.TryParse(app.Version, out var version) && version >= 12)
@@ -173,6 +191,7 @@ namespace Jalterel.Core.ThirdParty
                                     if (!oldValue.Equals(newValue))
                                     {
                                         formatVals[row, col] = newValue;
+                                        ((Range)range.Cells[row, col]).Formula = newValue;
                                         changed = true;
                                     }
                                 }
@@ -180,9 +199,8 @@ namespace Jalterel.Core.ThirdParty
                         }
                         if (changed)
                         {
-                            // The whole array is written back in one call, and only when something
-                            // changed, to avoid many slow per-cell COM round trips.
-                            range.Value2 = formatVals;
+                            // Only changed cells are written back, so untouched cells keep their
+                            // values and formats.
                             range.EntireColumn.AutoFit();
                         }
                     }

@@ -27,6 +27,11 @@ namespace Microsoft.Office.Interop.Excel
 
         Range EntireColumn { get; }
 
+        /// <summary>
+        /// The range's cells; indexed as the range is.
+        /// </summary>
+        Range Cells { get; }
+
         object AutoFit();
 
         /// <summary>

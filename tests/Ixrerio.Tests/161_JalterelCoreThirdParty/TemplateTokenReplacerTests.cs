@@ -184,7 +184,8 @@ namespace Ixrerio.Tests
         {
             public readonly Dictionary<string, object> Props = new Dictionary<string, object>();
             public readonly List<string> Calls = new List<string>();
-            public ExcelObject(Type type) : base(type) { }
+            readonly Type _type;
+            public ExcelObject(Type type) : base(type) { _type = type; }
 
             public object Proxy => GetTransparentProxy();
 
@@ -194,7 +195,13 @@ namespace Ixrerio.Tests
                 var name = call.MethodName;
                 object result = null;
                 Calls.Add(name);
-                if (name == "get_Item")
+                if (name == "get_Item" && call.ArgCount == 2)
+                {
+                    var key = "Cell" + call.Args[0] + "," + call.Args[1];
+                    if (!Props.ContainsKey(key)) Props[key] = new ExcelObject(_type);
+                    result = ((ExcelObject)Props[key]).Proxy;
+                }
+                else if (name == "get_Item")
                     result = ((object[])Props["Items"])[(int)call.Args[0] - 1];
                 else if (name.StartsWith("get_"))
                     result = Props[name.Substring(4)];
@@ -219,6 +226,7 @@ namespace Ixrerio.Tests
                 range.Props["Value2"] = cells;
                 range.Props["Formula"] = cells;
                 range.Props["EntireColumn"] = column.Proxy;
+                range.Props["Cells"] = range.Proxy;
                 var sheet = new ExcelObject(excel.GetType("Microsoft.Office.Interop.Excel.Worksheet"));
                 sheet.Props["UsedRange"] = range.Proxy;
                 return sheet;
@@ -243,8 +251,9 @@ namespace Ixrerio.Tests
             replaceAll.Invoke(null, new object[] { values, workbook.Proxy, (Jalterel.Core.Report.PrintProgressHandler)(s => steps++) });
 
             Assert.Equal("Total: 9.50", oneRange.Props["Value2"]);
-            var written = (object[,])manyRange.Props["Value2"];
-            Assert.Equal(new object[] { "Ann [x] [IXRERIO_]", "UNKNOWN", "", 5.0 }, written.Cast<object>());
+            object Written(string cell) => manyRange.Props.TryGetValue(cell, out var c) ? ((ExcelObject)c).Props["Formula"] : null;
+            Assert.Equal(new object[] { "Ann [x] [IXRERIO_]", "UNKNOWN", "", null }, new[] { "Cell1,1", "Cell1,2", "Cell2,1", "Cell2,2" }.Select(Written));
+            Assert.DoesNotContain("set_Value2", manyRange.Calls);
             Assert.Equal(new[] { "AutoFit" }, oneColumn.Calls);
             Assert.Equal(new[] { "AutoFit" }, manyColumn.Calls);
             Assert.DoesNotContain("set_Value2", plainRange.Calls);
