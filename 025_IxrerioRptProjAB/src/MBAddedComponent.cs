@@ -115,7 +115,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return _compCode.GetHashCode();
 		}
 
 		public static bool op_Equality(object x, object y)
