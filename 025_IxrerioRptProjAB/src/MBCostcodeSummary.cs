@@ -199,7 +199,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return _id == null ? 0 : StringComparer.CurrentCulture.GetHashCode(_id);
 		}
 
 		public static bool op_Equality(object x, object y)
