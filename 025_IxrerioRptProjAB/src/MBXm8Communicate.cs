@@ -685,13 +685,14 @@ namespace Ixrerio.Rpt.ProjAB {
 				bool bscOP;
 				bool bscTaxable;
 				GetBSCSettings(bsc, out bscTaxable, out bscOP);
-				// This overwrites the profit and overhead parameters themselves. Once one BSC is
-				// not OP-able, every BSC after it in the list also gets zero profit and overhead.
+				// A BSC that is not OP-able gets zero profit and overhead for itself only.
+				var bscProfit = profit;
+				var bscOverhead = overhead;
 				if (!bscOP) {
-					profit = 0;
-					overhead = 0;
+					bscProfit = 0;
+					bscOverhead = 0;
 				}
-				BuildBPCompAmt(pAddCostCode, bsc, includeLaborMarkup, mbTaxes, bscQty, bscTaxable, profit, overhead, cumOP);
+				BuildBPCompAmt(pAddCostCode, bsc, includeLaborMarkup, mbTaxes, bscQty, bscTaxable, bscProfit, bscOverhead, cumOP);
 				bscArray.Add(pAddCostCode);
 			}
 			return bscArray;
@@ -1563,7 +1564,7 @@ namespace Ixrerio.Rpt.ProjAB {
 									var compQty	= newComp.GetQty();
 									compQty		+= totalCompQty;
 									newComp.SetQty(compQty);
-									newComp.GetQtyElement().Value = FormatMBAmount(compQty, 12, 4);
+									newComp.GetQtyElement().Value = FormatMBAmount(SysMath.IsNegative(EstData.GetComponentUnitPrice(compDoc)) ? -compQty : compQty, 12, 4);
 								} else {
 									var	qtyEle	= BuildTKFLine(compDoc, addToEle, itemOPapplies, "0", mbPhaseListDoc.MBObjectID, mastPhaseDoc.MBCostCodeID, totalCompQty, profit, overhead, itemTaxable);
 									newComp.SetQtyElement(qtyEle);
@@ -1744,14 +1745,16 @@ namespace Ixrerio.Rpt.ProjAB {
 				}
 
 				GetBSCSettings(bscComp, out var bscTaxable, out var bscOPAble);
-				// Same overwrite of the parameters as in BuildBPBscs. It also carries into the
-				// permits-and-fees line below, which is then built with zero profit and overhead.
+				// As in BuildBPBscs, a BSC that is not OP-able gets zero profit and overhead for
+				// itself only.
+				var bscProfit		= profit;
+				var bscOverhead		= overhead;
 				if (!bscOPAble) {
-					profit		= 0;
-					overhead	= 0;
+					bscProfit	= 0;
+					bscOverhead	= 0;
 				}
 
-				BuildTKFLine(bscComp, addToEle, bscOPAble, "0", "0", bscCostCode, bscQty, profit, overhead, bscTaxable);
+				BuildTKFLine(bscComp, addToEle, bscOPAble, "0", "0", bscCostCode, bscQty, bscProfit, bscOverhead, bscTaxable);
 			}
 			if (commentAdded) {
 				BuildTKFComment(addToEle, "0", "0", RS.TP_END_BSC);
