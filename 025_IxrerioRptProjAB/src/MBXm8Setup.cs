@@ -413,9 +413,8 @@ public bool GetCompanies( Document retCompaniesDoc )
 		{
 			// add MB fees and its related MB cost code
 			string eee								= mastPhasesXML;
-			// ASCIIEncoding turns every non-ASCII character into '?', so such text does not
-			// survive the round trip. The same applies in GetCompanyXML and SetCompanyXML.
-			ASCIIEncoding enc						= new ASCIIEncoding();
+			// UTF-8, as in GetCompanyXML and SetCompanyXML, so non-ASCII text survives the round trip.
+			UTF8Encoding enc						= new UTF8Encoding();
 			Byte[] data								= enc.GetBytes( eee );
 			MBMastPhasesDoc doc						= new MBMastPhasesDoc();
 			doc.Load( data, false );
@@ -512,14 +511,14 @@ public bool GetCompanies( Document retCompaniesDoc )
 			byte[] data;
 			// Saved after filling, so entries added above are part of the returned XML.
 			_pMBCompanyDoc.Save( out data, false );
-			ASCIIEncoding enc						= new ASCIIEncoding();
+			UTF8Encoding enc						= new UTF8Encoding();
 			string companyXML						= enc.GetString( data );
 			return companyXML;
 		}
 
 		public void SetCompanyXML( string companyXML )
 		{
-			ASCIIEncoding enc	= new ASCIIEncoding();
+			UTF8Encoding enc	= new UTF8Encoding();
 			byte[] data			= enc.GetBytes( companyXML );		
 
 			_pMBCompanyDoc.Load( data, false );
