@@ -37,7 +37,7 @@ namespace Ixrerio.Rpt.ProjAB
 						return ABStatus.NotHandled;
 					}
 					return GetValueFromMilItem(nextFilter);
-				case ABID.MILFeaturesFeaturesListID: return GetValueFromFeatures(nextFilter);
+				case ABID.MILFeaturesFeaturesListID: return nextFilter == null ? ABStatus.IncompleteFilter : GetValueFromFeatures(nextFilter);
 				default: return ABStatus.NotHandled;
 			}
 		}
