@@ -425,9 +425,9 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.SUMMARY_ITEM:
                     return GetNextValueFromSummaryItem(next, catCode, null);
                 case ABID.COV:
-                    // The coverage handler is given the coverage pair, so its child is the summary
-                    // item.
-                    return GetNextValueFromCatCoverage(next.Next, catCode);
+                    // The coverage handler is given the category pair, so its child is the coverage
+                    // pair.
+                    return GetNextValueFromCatCoverage(next, catCode);
                 case ABID.OP:
                 case ABID.NON_OP:
                 case ABID.BOTH:
@@ -883,14 +883,16 @@ namespace Ixrerio.Rpt.ProjAB
             }
         }
 
+        private int? _sumIDsConsiderDMOCovID;
+
         private ABStatus GetNextSumIDConsiderDMO(string catCode, int? covID)
         {
-            // The list is rebuilt only when the category changes. The covID is not part of the
-            // cache key, so a change of coverage alone reuses the old list.
-            if (catCode != _sumIDsConsiderDMOCat || _sumIDsConsiderDMOList == null)
+            // The list is rebuilt only when the category or the coverage changes.
+            if (catCode != _sumIDsConsiderDMOCat || covID != _sumIDsConsiderDMOCovID || _sumIDsConsiderDMOList == null)
             {
                 _sumIDsConsiderDMOList = GenerateSumActOrderList(catCode, covID);
                 _sumIDsConsiderDMOCat = catCode;
+                _sumIDsConsiderDMOCovID = covID;
             }
             // ItemNum indexes the cached list directly, so no LastAnswer is needed here.
             int next = _abEnum.ItemNum;

@@ -617,7 +617,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     case ABID.SUMMARY_ITEM:
                         return GetNextValueFromSummaryItem(next, catCode, null);
                     case ABID.COV:
-                        return GetNextValueFromCatCoverage(nextNext, catCode);
+                        return GetNextValueFromCatCoverage(next, catCode);
                     case ABID.OP:
                     case ABID.NON_OP:
                     case ABID.BOTH: {

@@ -21,15 +21,17 @@ namespace Jalterel.Core.Project.AnswerBase
     {
         #region Consider DMO
 
+        private int? _sumIDsConsiderDMOCovID;
+
         private ABStatus GetNextSumIDConsiderDMO(string catCode, int? covID)
         {
-            // The ordered list is rebuilt only when the category changes or no list exists yet;
-            // the coverage ID is not part of this check, so a different coverage with the same
-            // category reuses the old list.
-            if (catCode != _sumIDsConsiderDMOCat || _sumIDsConsiderDMOList == null)
+            // The ordered list is rebuilt only when the category or the coverage changes or no
+            // list exists yet.
+            if (catCode != _sumIDsConsiderDMOCat || covID != _sumIDsConsiderDMOCovID || _sumIDsConsiderDMOList == null)
             {
                 _sumIDsConsiderDMOList = GenerateSumActOrderList(catCode, covID);
                 _sumIDsConsiderDMOCat = catCode;
+                _sumIDsConsiderDMOCovID = covID;
             }
             // ItemNum indexes straight into the cached list, so the list must stay the same across
             // all steps of one enumeration.
@@ -377,8 +379,8 @@ namespace Jalterel.Core.Project.AnswerBase
         // Special GROUPING case 1.
         private ABStatus GetNextValueFromGroupingAreaTotals(ABPair filter, int grpID)
         {
-            // Area totals need a group already chosen by the filter.
-            if (grpID == 0)
+            // Area totals need a group, chosen by the filter or named by this pair.
+            if (grpID == 0 && filter == null)
             { return ABStatus.NotFound; }
 
             IGroupingDoc gdi;
@@ -518,6 +520,7 @@ namespace Jalterel.Core.Project.AnswerBase
                                 if (subroom != null && (subroom.IsRoom || j == 0))
                                 { break; }
                             }
+                            _abEnum.ItemNum = j;
                         }
                     }
                 }
@@ -541,9 +544,8 @@ namespace Jalterel.Core.Project.AnswerBase
                     { return ABStatus.NotFound; }
                 }
 
-                // The answer is the subroom index that was reached, which can be higher than
-                // ItemNum after skipping; the next step still starts from ItemNum, so skipped
-                // entries can be revisited.
+                // The answer is the subroom index that was reached; after skipping, ItemNum is
+                // moved to it, so the next step starts past it.
                 _answer = j;
                 return ABStatus.OK;
             }
