@@ -150,7 +150,7 @@ namespace Ixrerio.Rpt.ProjAB
 		/// </summary>
 		private ABStatus GetNextValueFromGroupingAreaTotals(ABPair filter, int grpID)
 		{
-			if (grpID == 0)
+			if (grpID == 0 && filter == null)
 				return ABStatus.Error;
 
 			if (filter != null)
@@ -286,6 +286,7 @@ namespace Ixrerio.Rpt.ProjAB
 							if (a != null && (a.IsRoom || i == 0))
 								break;
 						}
+						_abEnum.ItemNum = i;
 					}
 				}
 				// Otherwise, count the dims
