@@ -405,10 +405,9 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				case ABID.MATERIAL_CUTS:
 					int materialIdx = filter.Answer.GetInt();
-					// This check uses > rather than the >= used for pages. It lets the item number
-					// equal the cut count, so one more index than the count is answered; with 2
-					// cuts, indices 0 to 2 succeed.
-					if (_abEnum.ItemNum > _estData.SketchDocument.GetFlooringMaterialCutCount(docIdx, materialIdx))
+					// This check uses >=, matching the bound used for pages. The item number stays
+					// below the cut count, so with 2 cuts, indices 0 and 1 succeed.
+					if (_abEnum.ItemNum >= _estData.SketchDocument.GetFlooringMaterialCutCount(docIdx, materialIdx))
 					{
 						return ABStatus.Error;
 					}
@@ -709,6 +708,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			string ans = "" + nextsum.ID + SEPARATOR + nextRecon.PosOfSelf;
 			_answer = ans;
+			_abEnum.LastAnswer = ans;
 			return ABStatus.OK;
 		}
 		#endregion

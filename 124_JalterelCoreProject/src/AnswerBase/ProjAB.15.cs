@@ -757,9 +757,8 @@ namespace Jalterel.Core.Project.AnswerBase
             {
                 case ABID.MATERIAL_CUTS:
                     matNum = filter.Answer.GetInt();
-                    // Unlike the other counts this compares with the cut count itself, so ItemNum
-                    // may equal the count before NotFound is returned.
-                    if (_abEnum.ItemNum > _estData.Estimate.SketchDocument.GetFlooringMaterialCutCount(docIdx, matNum))
+                    // ItemNum stays below the cut count, so with 2 cuts, indices 0 and 1 succeed.
+                    if (_abEnum.ItemNum >= _estData.Estimate.SketchDocument.GetFlooringMaterialCutCount(docIdx, matNum))
                         return ABStatus.NotFound;
                     _answer = _abEnum.ItemNum;
                     return ABStatus.OK;
