@@ -349,8 +349,8 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = RS.SUBROOM_NUM_AND_DESC(subNum, name);
                     return ABStatus.OK;
                 case ABID.NUM_MW_REC:
-                    // This reads subroom without checking isVirtualSubroom0.
-                    _answer = subroom.MissingWalls.Count;
+                    // Virtual subroom 0 has no dim record, so it has no missing walls to count.
+                    _answer = isVirtualSubroom0 ? 0 : subroom.MissingWalls.Count;
                     return ABStatus.OK;
                 case ABID.SubroomLevel_Type:
                 case ABID.Subroom_Dimensions_String:

@@ -148,11 +148,9 @@ namespace Jalterel.Core.Project.AnswerBase
                         _answer = RS.SUBROOM_NUM_AND_DESC(subroomNum, str);
                         return ABStatus.OK;
                     }
-                // This case reads the subroom's properties directly, so it throws for a subroom 0
-                // that has no item. The shape and graphic cases are guarded by isGroup0 or are
-                // given the null subroom.
+                // A subroom 0 that has no item has no missing walls to count.
                 case ABID.NUM_MW_REC:
-                    _answer = subroom.MissingWalls.Items.Count;
+                    _answer = isGroup0 ? 0 : subroom.MissingWalls.Items.Count;
                     return ABStatus.OK;
                 case ABID.SHAPE:
                 case ABID.SR_DIM_STR:
