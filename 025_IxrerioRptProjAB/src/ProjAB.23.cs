@@ -650,6 +650,9 @@ namespace Ixrerio.Rpt.ProjAB
 
 			// The pair after next picks the branch, while next's own answer supplies the activity
 			// ID. Next must therefore have a following pair for this to be reached.
+			if (next.Next == null)
+				return ABStatus.NotHandled;
+
 			switch((ABID) next.Next.Question.QuestionID)
 			{
 			case ABID.RECEIPTS:

@@ -388,8 +388,8 @@ namespace Jalterel.Core.Project.AnswerBase
                 }
             }
             // Unlike the other levels, this switch looks two pairs ahead: next holds the activity
-            // ID and next.Next must be the RECEIPTS question. If next is the last pair, next.Next
-            // is null and this line throws.
+            // ID and next.Next must be the RECEIPTS question.
+            if (next.Next == null) { return ABStatus.NotHandled; }
             switch ((ABID)next.Next.Question.QuestionID)
             {
                 case ABID.RECEIPTS:
