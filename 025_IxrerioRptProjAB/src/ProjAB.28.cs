@@ -645,9 +645,11 @@ namespace Ixrerio.Rpt.ProjAB {
       if (next.Question.QuestionID != (int) ABID.CATEGORY)
         return ABStatus.NotHandled;
       
-      // This makes sure the cached add-on-by-category table exists before epdac is read from it.
+      // This builds the cached add-on-by-category table; it stays null when the root group has
+      // no accumulated amounts.
       CheckAddonsByCatEPD();
       var epdac = _cachedAddonsByCatEPD;
+      if (epdac == null) return ABStatus.NotFound;
 
       string category;
       int addonNum;

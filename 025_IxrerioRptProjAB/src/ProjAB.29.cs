@@ -495,6 +495,10 @@ namespace Ixrerio.Rpt.ProjAB
 			{
                 // CheckAddonsByCatEPD can leave the cache null when the root group is missing.
                 CheckAddonsByCatEPD();
+                if (_cachedAddonsByCatEPD == null)
+                {
+                    return ABStatus.NotFound;
+                }
 
                 int count = _cachedAddonsByCatEPD.AddonsCount;
                 // Each enumeration step returns the next addon index until the count is reached,

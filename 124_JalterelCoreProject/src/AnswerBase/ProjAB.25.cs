@@ -567,6 +567,8 @@ namespace Jalterel.Core.Project.AnswerBase
             // Must run before either lookup below, because both lookups read
             // _cachedAddonsByCatEPD.
             CheckAddonsByCatEPD();
+            if (_cachedAddonsByCatEPD == null)
+                return ABStatus.NotFound;
             string catID;
             int catNum;
             // A string answer is a category ID and is mapped to its index. Any other answer is

@@ -419,6 +419,8 @@ namespace Jalterel.Core.Project.AnswerBase
             if (filter.Next == null && QuestionID == ABID.CATEGORY)
             {
                 CheckAddonsByCatEPD();
+                if (_cachedAddonsByCatEPD == null)
+                    return ABStatus.NotFound;
 
                 // Enumerates addon category indexes 0 to AddonsCount-1; the first index past the
                 // end reports NotFound to end the enumeration.
