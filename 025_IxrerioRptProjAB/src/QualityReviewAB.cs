@@ -538,8 +538,8 @@ namespace Ixrerio.Rpt.ProjAB
 					break;
 				case ABID.REASON:
 					// The reason ID is mapped to text through the reasons table, and that text is
-					// then run through the reason references again for the culture.
-					_answer = Rules.QrReasonRefs.GetReasonDesc(GetQRRulesReasonString(actInfo.Reason), _cultureCode);
+					// run through the reason references once for the culture.
+					_answer = GetQRRulesReasonString(actInfo.Reason);
 					break;
 				case ABID.QRRoomActionReplaceRepair:
 					_answer = (int) actInfo.ActionType;

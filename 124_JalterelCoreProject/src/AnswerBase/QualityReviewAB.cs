@@ -571,10 +571,10 @@ namespace Jalterel.Core.Project.AnswerBase
 					_answer = -itemAct.ACV;
 					return ABStatus.OK;
 				case ABID.REASON:
-					// The activity's numeric reason is first mapped to a rules reason string
-					// through Reasons, and that string is then translated. An ID missing from
-					// Reasons leads to a lookup on an empty string.
-					_answer = Rules.QrReasonRefs.GetReasonDesc(GetQRRulesReasonString(itemAct.Reason), _cultureCode);
+					// The activity's numeric reason is mapped through Reasons to its rules reason
+					// text, translated once for the culture. An ID missing from Reasons gives an
+					// empty string.
+					_answer = GetQRRulesReasonString(itemAct.Reason);
 					return ABStatus.OK;
 				case ABID.TYPE:
 					_answer = (int)itemAct.ActionType;
