@@ -148,8 +148,11 @@ namespace Ixrerio.Rpt.ProjAB
                 foreach (string filePath in writtenFiles)
                 {
                     TemplateTokenReplacer ttr = ttrf.GetTemplateReplacer(filePath);
-                    if (ttr != null)
-                        ttr.ReplaceTokens(filePath);
+                    if (ttr != null && !ttr.ReplaceTokens(filePath))
+                    {
+                        reason = ttr.ErrorMessage;
+                        return null;
+                    }
                 }
 
                 XactZip zipper = new XactZip();
@@ -195,8 +198,8 @@ namespace Ixrerio.Rpt.ProjAB
                     _globalProfileData.GetListAsync(gpdKeys, (gpdResult, gpdByteArrays) =>
                     {
                         // Goes on if at least one of the two lists was fetched, and writes only
-                        // the lists that succeeded. The callback gets an empty string only when
-                        // both fetches fail.
+                        // the lists that succeeded. The callback gets an empty string when both
+                        // fetches fail or when a later step fails.
                         if (pdResult || gpdResult)
                         {
                             // Unlike ReplaceCollection, this uses one fixed folder name. Any
@@ -213,22 +216,30 @@ namespace Ixrerio.Rpt.ProjAB
                             List<string> writtenFiles = new List<string>();
 
                             string reason;
-                            // This runs inside the fetch callback, so the exception is raised on
-                            // whatever thread raises that callback, and templateInfoPrepared is
-                            // never called for this failure.
+                            // This runs inside the fetch callback, so a failure is reported to
+                            // templateInfoPrepared as an empty string instead of being thrown.
                             if (pdResult && !WriteDocs(pdByteArrays, folderPath, writtenFiles, out reason))
-                                throw new Exception(reason);
+                            {
+                                SysAction.RunAction(templateInfoPrepared, string.Empty);
+                                return;
+                            }
 
                             if (gpdResult && !WriteDocs(gpdByteArrays, folderPath, writtenFiles, out reason))
-                                throw new Exception(reason);
+                            {
+                                SysAction.RunAction(templateInfoPrepared, string.Empty);
+                                return;
+                            }
 
                             TemplateTokenReplacerFactory ttrf = new TemplateTokenReplacerFactory(_estData);
 
                             foreach (string filePath in writtenFiles)
                             {
                                 TemplateTokenReplacer ttr = ttrf.GetTemplateReplacer(filePath);
-                                if (ttr != null)
-                                    ttr.ReplaceTokens(filePath);
+                                if (ttr != null && !ttr.ReplaceTokens(filePath))
+                                {
+                                    SysAction.RunAction(templateInfoPrepared, string.Empty);
+                                    return;
+                                }
                             }
 
                             SysAction.RunAction(templateInfoPrepared, folderPath);

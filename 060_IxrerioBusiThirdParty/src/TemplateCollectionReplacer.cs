@@ -177,9 +177,10 @@ namespace Ixrerio.Busi.ThirdParty
                 {
                     // Files with no matching replacer are zipped unchanged.
                     var tokenReplacer = templateReplacerFactory.GetTemplateReplacer(writtenDoc);
-                    if (tokenReplacer != null)
+                    if (tokenReplacer != null && !tokenReplacer.ReplaceTokens(generalDataProvider, writtenDoc))
                     {
-                        tokenReplacer.ReplaceTokens(generalDataProvider, writtenDoc);
+                        reason = tokenReplacer.ErrorMessage;
+                        return null;
                     }
                 }
 
@@ -233,8 +234,8 @@ namespace Ixrerio.Busi.ThirdParty
         }
 
 		/// <summary>
-		/// Always calls templateInfoPrepared once on success: with the folder path when either list
-		/// loaded, else with an empty string. The caller owns the returned folder and must delete
+		/// Always calls templateInfoPrepared once: with the folder path when either list loaded and
+		/// every document was written and filled, else with an empty string. The caller owns the returned folder and must delete
 		/// it.
 		/// </summary>
 		public void PrepareTokenizedTemplateInfoAsync([NotNull]List<ProfileDataKey> pdKeys, [NotNull]List<GlobalProfileDataKey> gpdKeys, Action<string> templateInfoPrepared)
@@ -264,16 +265,18 @@ namespace Ixrerio.Busi.ThirdParty
 							var writtenDocs = new List<String>();
 							string reason;
 
-							// A throw inside this callback skips templateInfoPrepared, so the
-							// caller is not notified and the folder is left in place.
+							// A failure inside this callback is reported to templateInfoPrepared
+							// as an empty string instead of being thrown.
 							if(pdResult && !WriteDocs(pdByteArrays, tempDir, writtenDocs, out reason))
 							{
-								throw new Exception(reason);
+								templateInfoPrepared(string.Empty);
+								return;
 							}
 
 							if( gpdResult && !WriteDocs(gpdByteArrays, tempDir, writtenDocs, out reason))
 							{
-								throw new Exception(reason);
+								templateInfoPrepared(string.Empty);
+								return;
 							}
 
                             var templateReplacerFactory = new TemplateTokenReplacerFactory(Cultures.CurrentCultureInfo, this._estData, this._formsDataFactory);
@@ -282,9 +285,10 @@ namespace Ixrerio.Busi.ThirdParty
                             {
                                 var tokenReplacer = templateReplacerFactory.GetTemplateReplacer(writtenDoc);
 
-                                if (tokenReplacer != null)
+                                if (tokenReplacer != null && !tokenReplacer.ReplaceTokens(generalDataProvider, writtenDoc))
                                 {
-                                    tokenReplacer.ReplaceTokens(generalDataProvider, writtenDoc);
+                                    templateInfoPrepared(string.Empty);
+                                    return;
                                 }
                             }
 
