@@ -132,11 +132,13 @@ namespace Ixrerio.Rpt.ProjAB {
 
             Log.WriteLog("Word Opening File {0}", fileName);
             // OPEN IN WORD (Technically, could be RTF. Still Word opening it).
-            Document wordDoc = wordApp.Documents.Open(ref tmplObject, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing,
-                ref missing, ref missing, ref missing, ref trueObject, ref missing,ref missing,ref missing,ref missing);
+            Document wordDoc = null;
 
-            Log.WriteLog("Replacing Tokens In Word Doc {0}", fileName);
             try {
+                wordDoc = wordApp.Documents.Open(ref tmplObject, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing,
+                    ref missing, ref missing, ref missing, ref trueObject, ref missing,ref missing,ref missing,ref missing);
+
+                Log.WriteLog("Replacing Tokens In Word Doc {0}", fileName);
                 ReplaceAllTokens(tokenReplacements, wordDoc, progInitDel, progStepDel);
 
                 // Save and close when done (Making sure all exceptions caught so document closed).
@@ -158,8 +160,10 @@ namespace Ixrerio.Rpt.ProjAB {
                 // logged without replacing the error from the replacement step.
                 try {
                     Log.WriteLog("Closing Word");
-                    ((DocumentClass)wordDoc).Close(ref doNotSaveChanges, ref missing, ref missing);
-                    Marshal.ReleaseComObject(wordDoc);
+                    if(wordDoc != null) {
+                        ((DocumentClass)wordDoc).Close(ref doNotSaveChanges, ref missing, ref missing);
+                        Marshal.ReleaseComObject(wordDoc);
+                    }
 
                     ((ApplicationClass)wordApp).Quit(ref doNotSaveChanges, ref missing, ref missing);
                     Marshal.ReleaseComObject(wordApp);

@@ -113,12 +113,13 @@ namespace Jalterel.Core.ThirdParty
             object noVal = Type.Missing;
             object yesVal = true;
             generalDataProvider.WriteLog("Word Opening File {0}", fileName);
-            // The twelfth positional argument is Visible, set to true. Every other option keeps
-            // Word's default.
-            Document wordDoc = wordApp.Documents.Open(ref f, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref yesVal, ref noVal, ref noVal, ref noVal, ref noVal);
-            generalDataProvider.WriteLog("Replacing Tokens In Word Doc {0}", fileName);
+            Document wordDoc = null;
             try
             {
+                // The twelfth positional argument is Visible, set to true. Every other option keeps
+                // Word's default.
+                wordDoc = wordApp.Documents.Open(ref f, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref noVal, ref yesVal, ref noVal, ref noVal, ref noVal, ref noVal);
+                generalDataProvider.WriteLog("Replacing Tokens In Word Doc {0}", fileName);
                 ReplaceAllTokens(tokenReplacements, wordDoc, progInitDel, progStepDel);
                 generalDataProvider.WriteLog("Saving Word Doc {0}", fileName);
                 wordDoc.Save();
@@ -145,11 +146,14 @@ namespace Jalterel.Core.ThirdParty
                 try
                 {
                     generalDataProvider.WriteLog("Closing Word");
-                    wordDoc.Close(ref saveOptions, ref noVal, ref noVal);
                     // The document is released before Word quits, and Word is released last. A
                     // failure here is only logged, so cleanup can never hide the outcome of the
-                    // replacement.
-                    Marshal.ReleaseComObject(wordDoc);
+                    // replacement. A document that failed to open is skipped.
+                    if (wordDoc != null)
+                    {
+                        wordDoc.Close(ref saveOptions, ref noVal, ref noVal);
+                        Marshal.ReleaseComObject(wordDoc);
+                    }
                     wordApp.Quit(ref saveOptions, ref noVal, ref noVal);
                     Marshal.ReleaseComObject(wordApp);
                 }
