@@ -1773,6 +1773,11 @@ namespace Xss.Busi
                             break;
                         }
                     }
+
+                    if (downloaded < fileLength)
+                    {
+                        return new SuccessErrorTuplet(false, "Unable to download the entire file");
+                    }
                 }
                 catch (Exception ex)
                 {
