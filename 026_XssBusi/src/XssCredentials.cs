@@ -37,12 +37,11 @@ namespace Xss.Busi
         }
 
         /// <summary>
-        /// The output includes the key itself, so the result exposes the secret wherever it is
-        /// logged.
+        /// The output includes the key id only and leaves out the key itself.
         /// </summary>
         public override string ToString()
         {
-            return string.Format("KeyId={0},Base64Key={1}", KeyId, Base64Key);
+            return string.Format("KeyId={0}", KeyId);
         }
     }   
 }

@@ -21,12 +21,11 @@ namespace Xss.Busi
         public string Base64Key { get; set; }
 
         /// <summary>
-        /// The result includes the raw Base64Key, so any log or message built from it carries the
-        /// key itself.
+        /// The result includes the key id only and leaves out the Base64Key.
         /// </summary>
         public override string ToString()
         {
-            return string.Format("KeyId={0},Base64Key={1}", KeyId, Base64Key);
+            return string.Format("KeyId={0}", KeyId);
         }
     }
 

@@ -34,14 +34,11 @@ namespace Xss.Ralrolia
 		/// <returns>String representation</returns>
 		public override string ToString() 
 		{
-			// The returned text contains the key material as well as the key ID, so anything that
-			// logs or displays this object exposes the Base64Key value in full. The output is a
-			// single comma-joined line with no quoting or escaping. A null KeyId or Base64Key
-			// formats as an empty string rather than throwing, so an empty credentials object
-			// gives "KeyId=,Base64Key=". Values that themselves contain commas or equals signs
-			// cannot be split back apart reliably, so this string is for display only and is not a
-			// parseable serialization of the credentials.
-			return string.Format("KeyId={0},Base64Key={1}", KeyId, Base64Key);
+			// The returned text contains the key ID only and leaves out the Base64Key. A null
+			// KeyId formats as an empty string rather than throwing, so an empty credentials
+			// object gives "KeyId=". This string is for display only and is not a parseable
+			// serialization of the credentials.
+			return string.Format("KeyId={0}", KeyId);
 		}
 	}
 }
