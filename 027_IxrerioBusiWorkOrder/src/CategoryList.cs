@@ -47,6 +47,11 @@ namespace Ixrerio.Busi.WorkOrder
 			}
 
 			int prevIdx = GetCategoryIdx(prevCat);
+			// Step past every entry sharing prevCat so the walk always advances.
+			while (prevIdx >= 0 && prevIdx + 1 < count && _categories[prevIdx + 1].Cat == prevCat)
+			{
+				prevIdx++;
+			}
 			// An unknown prevCat gives index -1 and ends the walk with null rather than
 			// restarting.
 			if (prevIdx + 1 < count && prevIdx >= 0)

@@ -50,6 +50,11 @@ namespace Jalterel.Core.Project.Accumulation.WorkOrder
 				return null;
 			}
 			int catIndex = GetCategoryIdx(prevCat);
+			// Step past every entry sharing prevCat so the walk always advances.
+			while (catIndex >= 0 && catIndex + 1 < catCount && _categories[catIndex + 1].Cat == prevCat)
+			{
+				catIndex++;
+			}
 			if (catIndex + 1 < catCount && catIndex >= 0)
 			{
 				return _categories[catIndex + 1];
