@@ -400,16 +400,19 @@ namespace Ixrerio.Busi.WorkOrder
 				double[] ratios = new double[catCount];
 				// per est price basis
 				double addonItemAmt;
-				// Each category's share is figured against all item totals; if those are 0, the
-				// divisions give NaN.
+				// Each category's share is figured against all item totals; if those are 0, every
+				// share is 0.
 				addonItemAmt = nonAddonTotal + addonTotal;
 				for (int j = 0; j < catCount; j++)
 				{
 					WorkOrderCategoryInfo cat = (WorkOrderCategoryInfo)catList[j];
-					ratios[j] = (cat.Total / addonItemAmt) * 100.0;
+					ratios[j] = addonItemAmt != 0 ? (cat.Total / addonItemAmt) * 100.0 : 0.0;
 				}
 				// Shares are rounded to 2 places and adjusted so they add up to exactly 100.
-				Core.Sys.SysMath.ProportionallyAdjustTotal(ratios, 100.0, 2, false);
+				if (addonItemAmt != 0)
+				{
+					Core.Sys.SysMath.ProportionallyAdjustTotal(ratios, 100.0, 2, false);
+				}
 				for (int j = 0; j < catCount; j++)
 				{
 					WorkOrderCategoryInfo cat = (WorkOrderCategoryInfo)catList[j];
@@ -726,6 +729,10 @@ namespace Ixrerio.Busi.WorkOrder
 		}
 		public GroupingInfo GetGroup(int grpID)
 		{
+			if (_grouping == null)
+			{
+				AccumGroupSummary();
+			}
 			int idx = GetGrpIdx(grpID);
 			return idx < _grouping.Count && idx >= 0 ? _grouping[idx] : null;
 		}

@@ -322,14 +322,16 @@ namespace Jalterel.Core.Project.Accumulation.WorkOrder
 				for (int ix = 0; ix < ct; ix++)
 				{							
 					WorkOrderCategoryInfo catInfo = (WorkOrderCategoryInfo)catList[ ix ];
-					// If both totals are zero this divides by zero and yields NaN or infinity
-					// percentages.
-					catPercents[ix] = catInfo.Total / totAll * 100.0;
+					// If both totals are zero every share is 0.
+					catPercents[ix] = totAll != 0 ? catInfo.Total / totAll * 100.0 : 0.0;
 				}
 
 				// Rounds the shares to 2 decimals and adjusts them so they still sum to exactly
-				// 100.
-				SysMath.ProportionallyAdjustTotal( catPercents, 100.00, 2, false );
+				// 100, unless both totals are zero.
+				if (totAll != 0)
+				{
+					SysMath.ProportionallyAdjustTotal( catPercents, 100.00, 2, false );
+				}
 				for (int ix = 0; ix < ct; ix++)
 				{
 					((WorkOrderCategoryInfo)catList[ ix ]).Percent = catPercents[ ix ];
@@ -657,6 +659,10 @@ namespace Jalterel.Core.Project.Accumulation.WorkOrder
 		//==================================================
 		public GroupingInfo GetGroup( int grpID )
 		{
+			if (_grouping == null)
+			{
+				AccumGroupSummary();
+			}
 			int idx = GetGrpIdx( grpID );
 			if (idx < _grouping.Count && idx >= 0)
 			{
