@@ -1539,7 +1539,7 @@ namespace Ixrerio.Busi.WorkOrder
             List<ItemDoc> cantMatchIDItems = new List<ItemDoc>();
 
             GroupMarks marks;
-            if (WorkOrderDoc.WorkOrderInfo.EstAttributes.AllGrouping)
+            if (WorkOrderDoc.WorkOrderInfo.EstAttributes.AllGrouping || (WorkOrderDoc.WorkOrderInfo.EstAttributes.MarkedGrouping.Length == 0))
             {
                 // Pass one matches on item ID. Items not found go on to pass two, which matches by
                 // cat/sel/act/desc in the same room. Pass three drops the description check. Only

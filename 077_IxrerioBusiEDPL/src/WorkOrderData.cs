@@ -1234,7 +1234,7 @@ namespace Ixrerio.Busi.EDPL {
             UpdatePricesResultCounts failCounts = new UpdatePricesResultCounts();
             List<IItemDoc> cantMatchIDItems = new List<IItemDoc>();
 
-            if (WorkOrderDoc.WorkOrderInfo.EstAttributes.AllGrouping) {
+            if (WorkOrderDoc.WorkOrderInfo.EstAttributes.AllGrouping || WorkOrderDoc.WorkOrderInfo.EstAttributes.MarkedGrouping.Length == 0) {
                 AcceptLinPrices(WorkOrderDoc.RootGroup, null, cantMatchIDItems, usedItemIDs, failCounts);
             }
             else {
