@@ -978,6 +978,7 @@ namespace Core.UI.Extended
                 {
                     _calcEdit.Visible = false;
                     _textEdit.Visible = true;
+                    _textEdit.Enabled = true;
                     return;
                 }
 
