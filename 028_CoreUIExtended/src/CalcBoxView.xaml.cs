@@ -312,6 +312,7 @@ namespace Core.UI.Extended
             if (_numberBox != null)
             {
                 _numberBox.IsValidChanged -= NumberBoxOnIsValidChanged;
+                _panel.Children.Remove(_numberBox);
             }
 
             _numberBox = numberBoxType;
@@ -320,9 +321,9 @@ namespace Core.UI.Extended
             // PresenterSet would have given it.
             if (Presenter != null) //If number box is set after presenter, need to do interface stuff as well
             {
+                SetupFormat();
                 AddNumBox();
                 CreateUIBindings();
-                SetupFormat();
             }
         }
 
