@@ -131,11 +131,21 @@ namespace Core.UI.Extended
 
                         byte r, g, b;
 
-                        // A field value above 255 throws OverflowException inside the hook. The
-                        // translated flag is not checked.
-                        r = checked((byte)User32.GetDlgItemInt(hwnd, 706, translated, false));
-                        g = checked((byte)User32.GetDlgItemInt(hwnd, 707, translated, false));
-                        b = checked((byte)User32.GetDlgItemInt(hwnd, 708, translated, false));
+                        // A field that is not a number or is above 255 leaves the dialog open
+                        // without taking a color.
+                        long rv = User32.GetDlgItemInt(hwnd, 706, translated, false);
+                        bool valid = translated[0];
+                        long gv = User32.GetDlgItemInt(hwnd, 707, translated, false);
+                        valid = valid && translated[0];
+                        long bv = User32.GetDlgItemInt(hwnd, 708, translated, false);
+                        valid = valid && translated[0];
+
+                        if (!valid || rv > 255 || gv > 255 || bv > 255)
+                            break;
+
+                        r = (byte)rv;
+                        g = (byte)gv;
+                        b = (byte)bv;
 
                         Color = System.Drawing.Color.FromArgb(r, g, b);
 
