@@ -117,10 +117,12 @@ namespace Sketch.UI.Controls
             switch (m.Msg)
             {
                 case 131:
-                    NCCALCSIZE_PARAMS ncCalc = (NCCALCSIZE_PARAMS)Marshal.PtrToStructure(m.LParam, typeof(NCCALCSIZE_PARAMS));
+                    // Both forms of the message start with the proposed window rectangle, so only
+                    // that rectangle is read and written back.
+                    RECT ncCalc = (RECT)Marshal.PtrToStructure(m.LParam, typeof(RECT));
                     // Moves the client area's left edge 25 pixels right, leaving room for the
                     // thumbnail strip drawn in DrawTexture.
-                    ncCalc.rgrc0.left += 25;
+                    ncCalc.left += 25;
                     Marshal.StructureToPtr(ncCalc, m.LParam, false);
                     break;
                 case 132:

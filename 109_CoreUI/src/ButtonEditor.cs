@@ -313,14 +313,16 @@ namespace Core.UI
 				case (int)WindowsMessages.NCCALCSIZE:
 					if (!_hideButton)
 					{
-						NCCALCSIZE_PARAMS ncparams =
-							(NCCALCSIZE_PARAMS)Marshal.PtrToStructure(m.LParam,
-							typeof(NCCALCSIZE_PARAMS));
+						// Both forms of the message start with the proposed window rectangle, so
+						// only that rectangle is read and written back.
+						RECT ncparams =
+							(RECT)Marshal.PtrToStructure(m.LParam,
+							typeof(RECT));
 						// Runs after base.WndProc has computed the client rectangle, then moves
 						// its right edge left by the button width. The button therefore sits in
 						// the non-client area, and client-space coordinates of the button begin at
 						// ClientRectangle.Width.
-						ncparams.rgrc0.right = checked(ncparams.rgrc0.right - ButtonSize.Width);
+						ncparams.right = checked(ncparams.right - ButtonSize.Width);
 						Marshal.StructureToPtr(ncparams, m.LParam, false);
 					}
 					break;

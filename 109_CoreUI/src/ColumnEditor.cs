@@ -1316,11 +1316,13 @@ namespace Core.UI
                {
                   // With visual styles, the client area is inset by one 3D border on each side.
                   // The non-client frame drawn in WM_NCPAINT then has room.
-                  var csParams = (NCCALCSIZE_PARAMS)Marshal.PtrToStructure(m.LParam, typeof(NCCALCSIZE_PARAMS));
-                  csParams.rgrc0.left = csParams.rgrc0.left + SystemInformation.Border3DSize.Width;
-                  csParams.rgrc0.top = csParams.rgrc0.top + SystemInformation.Border3DSize.Height;
-                  csParams.rgrc0.right = csParams.rgrc0.right - SystemInformation.Border3DSize.Width;
-                  csParams.rgrc0.bottom = csParams.rgrc0.bottom - SystemInformation.Border3DSize.Height;
+                  // Both forms of the message start with the proposed window rectangle, so only
+                  // that rectangle is read and written back.
+                  var csParams = (RECT)Marshal.PtrToStructure(m.LParam, typeof(RECT));
+                  csParams.left = csParams.left + SystemInformation.Border3DSize.Width;
+                  csParams.top = csParams.top + SystemInformation.Border3DSize.Height;
+                  csParams.right = csParams.right - SystemInformation.Border3DSize.Width;
+                  csParams.bottom = csParams.bottom - SystemInformation.Border3DSize.Height;
                   Marshal.StructureToPtr(csParams, m.LParam, false);
                   return;
                }

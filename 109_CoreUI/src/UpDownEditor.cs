@@ -278,14 +278,16 @@ namespace Core.UI
 			{
 				case Win32Consts.WM_NCCALCSIZE:
 					base.WndProc(ref m);
-					Structures.NCCALCSIZE_PARAMS
-						csparam = (Structures.NCCALCSIZE_PARAMS)
+					// Both forms of the message start with the proposed window rectangle, so only
+					// that rectangle is read and written back.
+					Structures.RECT
+						csparam = (Structures.RECT)
 						Marshal.PtrToStructure(m.LParam,
-						typeof(Structures.NCCALCSIZE_PARAMS));
+						typeof(Structures.RECT));
 
 					// Must run after the default calculation. Pulls the client rectangle's right
 					// edge in by 15 px to leave room for the buttons.
-					csparam.rgrc0.right -= BUTTON_WIDTH - 1;
+					csparam.right -= BUTTON_WIDTH - 1;
 					Marshal.StructureToPtr(csparam, m.LParam, false);
 					return;
 
