@@ -392,7 +392,7 @@ namespace Core.UI.Extended
 			string separator = dtf.DateSeparator;
 			// Each part's first letter decides its slot, e.g. "d/M/yyyy" gives day 0, month 1,
 			// year 2.
-			string[] parts = dtf.ShortDatePattern.Split(separator.ToCharArray());
+			string[] parts = dtf.ShortDatePattern.Split(separator.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 			int len = parts.Length;
 			for (int i = 0; i < len; ++i)
 			{
