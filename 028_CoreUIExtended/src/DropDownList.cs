@@ -56,9 +56,8 @@ namespace Core.UI.Extended
 		{
 			//Populate parent popup's options (required for resizable popups)
 			var popUp = this.Parent as Core.UI.Extended.Popup;
-			// Lets the parent popup handle resize messages first; this assumes the control is
-			// always hosted in a Popup.
-			if (popUp.ProcessResizing(ref m))
+			// Lets the parent popup, when there is one, handle resize messages first.
+			if (popUp != null && popUp.ProcessResizing(ref m))
 				return;
 
 			base.WndProc(ref m);
