@@ -412,8 +412,9 @@ namespace Core.UI.Extended
             string text;
             bool isWarning;
             // The warning flag is received but not used here.
-            IsValid = Validate(Text, out text, out isWarning);
+            var isValid = Validate(Text, out text, out isWarning);
             ErrorText = text;
+            IsValid = isValid;
         }
     }
 }
