@@ -370,7 +370,7 @@ namespace Core.UI.Extended
 		{
 			for (TreeNode child = node.FirstNode; child != null; child = child.NextNode)
 			{
-				if (!_disabledNodes.ContainsKey(node.FullPath))
+				if (!_disabledNodes.ContainsKey(child.FullPath))
 				{
 					UpdateNodeState(child, newState);
 				}
