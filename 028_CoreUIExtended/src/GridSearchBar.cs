@@ -88,8 +88,8 @@ namespace Core.UI.Extended
         {
             foreach (FilterDescriptor descriptor in this._compositeFilterDesriptor.FilterDescriptors)
             {
-                // If conversion fails, the member type's default is used, e.g. 0 for a double
-                // column when "abc" is typed.
+                // If conversion fails, the member type's default is used; double and decimal
+                // columns get their minimum value instead, so "abc" does not match rows holding 0.
                 object value = DefaultValue(descriptor.MemberType);
                 try
                 {
@@ -97,7 +97,14 @@ namespace Core.UI.Extended
                 }
                 catch
                 {
-                    //ignore
+                    if (descriptor.MemberType == typeof(double))
+                    {
+                        value = Double.MinValue;
+                    }
+                    else if (descriptor.MemberType == typeof(decimal))
+                    {
+                        value = Decimal.MinValue;
+                    }
                 }
 
                 DateTime dt;
