@@ -156,6 +156,7 @@ namespace Core.UI.Extended
         /// </summary>
         private void DoOK()
         {
+            TakeChosenVersions();
             SysSortedList<string, KeyList> needsConfirm;
             DesiredProfileVersionsDoc desiredDoc = _data.GetDesiredProfilesDoc(out needsConfirm);
 
@@ -172,6 +173,31 @@ namespace Core.UI.Extended
             }
             else if (!_confirmOnly)
                 this.DialogResult = DialogResult.None;
+        }
+
+        /// <summary>
+        /// Copies the version picked in each row's move-to combo back to its answer, so the saved
+        /// document holds the user's choice. The cell holds display text, which is matched
+        /// against the answer's allowed versions.
+        /// </summary>
+        private void TakeChosenVersions()
+        {
+            foreach (DataRow row in _gridControl.DataRows)
+            {
+                ProfileAnswer answer = _data.ProfileAnswers[(int)row.Cells[_colID.Index].Value];
+                object chosen = row.Cells[_colMoveToVersion.Index].Value;
+                if (Equals(chosen, GetDisplayFromAllowedVersion(answer, answer.MoveToStoredVersion)))
+                    continue;
+                foreach (KeyValuePair<string, string> pair in answer.AllowedStoredVersions)
+                {
+                    if (Equals(chosen, pair.Value))
+                    {
+                        answer.MoveToStoredVersion = pair.Key;
+                        SetImageAndLink(row, answer);
+                        break;
+                    }
+                }
+            }
         }
 
         private void CreateGrid()
@@ -439,7 +465,7 @@ namespace Core.UI.Extended
 
         private static void _moveToVersionCombo_Validating(object sender, ValidatingEditorEventArgs e)
         {
-            e.Valid = false;
+            e.Valid = true;
         }
 
         private void _okBtn_Click(object sender, EventArgs e)
