@@ -310,9 +310,9 @@ namespace Core.UI.Extended
 		public MultiAddressControl()
 		{
 			InitializeComponent();
-            // Long labels get the narrower 100 column; short labels get 140 and the panels widen
+            // Short labels get the narrower 100 column; long labels get 140 and the panels widen
             // by 40 to match, so both layouts keep the same input width.
-            if (SingleAddressControl.UseLongAddressLabels())
+            if (!SingleAddressControl.UseLongAddressLabels())
             {
                 _labelWidth.Width = new GridLength(100);
             }

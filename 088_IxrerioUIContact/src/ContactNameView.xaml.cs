@@ -117,9 +117,9 @@ namespace Ixrerio.UI.Contact
         public ContactNameView()
         {
             InitializeComponent();
-            // Label column width depends on the address label style: 100 with long labels, 140
+            // Label column width depends on the address label style: 140 with long labels, 100
             // otherwise.
-            _labelWidth.Width = new GridLength(SingleAddressControl.UseLongAddressLabels() ? 100 : 140);        // make address labels fit
+            _labelWidth.Width = new GridLength(SingleAddressControl.UseLongAddressLabels() ? 140 : 100);        // make address labels fit
             _inputEmail.Tag = RequiredField.ADM_EMAIL;
         }
 
