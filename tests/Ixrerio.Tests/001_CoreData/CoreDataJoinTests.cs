@@ -89,6 +89,29 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void SearchOptionsThatDifferOnlyInSelectorFindEachOtherAsCacheKeys()
+        {
+            var cache = new System.Collections.Generic.Dictionary<Core.Data.Search.SearchOptions, int>();
+            cache.Add(new Core.Data.Search.SearchOptions("DRY", "1/2", "drywall"), 1);
+            var other = new Core.Data.Search.SearchOptions("DRY", "5/8", "drywall");
+            Assert.True(cache.ContainsKey(other));
+        }
+
+        [Fact]
+        public void ResetSetRefilledWithOrdinaryGroupsStartsNoCombinedSearch()
+        {
+            var set = new Core.Data.Search.SearchResultsSet("s1", "proj", null);
+            set.Add(new Core.Data.Search.SearchResultsSetSubGroup(Core.Data.SearchType.XactContentsCombined, "combined"));
+            set.Reset();
+            var amazon = new Core.Data.Search.SearchResultsSetSubGroup(Core.Data.SearchType.Amazon, "amazon");
+            set.Add(amazon);
+            int started = 0;
+            set.StartCombinedRefinedSearch += s => started++;
+            amazon.ResultsCompleted(new System.Collections.Generic.List<Core.Data.Search.UrlLink>());
+            Assert.Equal(0, started);
+        }
+
+        [Fact]
         public void ApplicationEnvironmentIsReadFromTheFirstTimeIniInTheGivenFolder()
         {
             var dir = Path.Combine(Path.GetTempPath(), "cd001-" + System.Guid.NewGuid().ToString("N"));

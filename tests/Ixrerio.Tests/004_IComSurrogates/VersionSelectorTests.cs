@@ -55,6 +55,18 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void AnOlderVersionAskedForByNameLoadsItsSurrogate()
+        {
+            Install("9.5", true);
+            Install("10.10", false);
+
+            object surrogate = VersionSelector.CreateObject("9.5", "IComSurrogates.VersionSelector", out string error);
+
+            Assert.Equal("", error);
+            Assert.NotNull(surrogate);
+        }
+
+        [Fact]
         public void NewestVersionWithoutItsSurrogateIsReported()
         {
             Install("10.10", false);

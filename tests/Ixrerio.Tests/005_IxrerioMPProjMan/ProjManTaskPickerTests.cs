@@ -88,6 +88,21 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void OpeningTheConflictDialogKeepsTheConflictsAlreadyAllowed()
+        {
+            var allowed = new ScheduleTask { ID = 1, Name = "Framing", AllowConflict = true };
+            var notAllowed = new ScheduleTask { ID = 2, Name = "Drywall" };
+            var dialog = new ConflictAllowPresenter(new ConflictAllowModel(null,
+                new List<ScheduleTask> { allowed, notAllowed }, new SchedulableResourcesDoc()));
+
+            dialog.Initialized();
+
+            Assert.True(allowed.AllowConflict);
+            Assert.False(notAllowed.AllowConflict);
+            Assert.False(dialog.AllowAllChecked);
+        }
+
+        [Fact]
         public void AddOnTheScheduleListAddsThePickedTaskAndItsEditorSavesTheResourcePicked()
         {
             Xm8State state = NewState();

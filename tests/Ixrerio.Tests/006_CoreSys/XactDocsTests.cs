@@ -31,6 +31,7 @@ namespace Ixrerio.Tests
 
             public string Caption { get { return ReadString(ATTR_CAPTION); } set { Write(ATTR_CAPTION, value); } }
             public byte[] Image { get { return ReadByteArray(ATTR_IMAGE); } set { Write(ATTR_IMAGE, value, "JPG", false); } }
+            public Jalterel.Core.Pricelist.IExtFileReference ImageFile => ExtFileReferenceProxy.CreateImageProxy(this, ATTR_IMAGE);
         }
 
         private static FakeParentDoc MakeParent(params string[] codes)
@@ -86,6 +87,18 @@ namespace Ixrerio.Tests
             Assert.True(read.Load(zip.ToArray(), true), read.LastErrorMsg);
             Assert.Equal("Front", read.Caption);
             Assert.Equal(new byte[] { 0xFF, 0xD8, 1, 2, 3 }, read.Image);
+        }
+
+        /// <summary>Giving an attachment another ID through its file reference moves the attribute with it.</summary>
+        [Fact]
+        public void NewLegacyIdKeepsTheAttachmentReachable()
+        {
+            var doc = new PhotoDoc { Caption = "Front", Image = new byte[] { 0xFF, 0xD8, 1, 2, 3 } };
+
+            doc.ImageFile.LegacyID = "EXT42";
+
+            Assert.Equal("EXT42", doc.ImageFile.LegacyID);
+            Assert.Equal(new byte[] { 0xFF, 0xD8, 1, 2, 3 }, doc.Image);
         }
 
         private static void AddEntry(ZipArchive archive, string name, byte[] data)

@@ -88,5 +88,17 @@ namespace Ixrerio.Tests
             Assert.Null(docs[1]);
             Assert.Equal(12.375, docs[2].HeadElement.GetDoubleAttribute(ATTR_AREA));
         }
+
+        [Fact]
+        public void IdListWithARepeatedIdDiffersFromOneWithTwoIds()
+        {
+            var twice = new IDRefList();
+            twice.Reset(new[] { 1, 1 });
+            var both = new IDRefList { 1, 2 };
+
+            Assert.False(twice.Compare(both));
+            Assert.False(both.Compare(twice));
+            Assert.True(both.Compare(new IDRefList { 2, 1 }));
+        }
     }
 }

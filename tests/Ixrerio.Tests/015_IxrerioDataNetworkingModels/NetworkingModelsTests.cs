@@ -55,5 +55,13 @@ namespace Ixrerio.Tests
             Assert.Equal(new DateTime(2024, 5, 1, 10, 30, 0), date.DateTime);
             Assert.Null(GetProjectsResponse.GetXWDateFromJSONDate(new JSONDate()));
         }
+
+        [Fact]
+        public void AssignmentResponseWithoutExistingProjectIdsPrintsAnEmptyList()
+        {
+            var response = new GetAssignmentResponse { UpdatedMfn = "M1" };
+
+            Assert.EndsWith("UpdatedMfn: M1  ExistingProjectIds: ", response.ToString());
+        }
     }
 }

@@ -40,6 +40,15 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void AFourthSaturdayOnTheLastDayOfFebruaryIsAHoliday()
+        {
+            var holiday = new HolidayDoc { IsMonthAndDay = false, Month = 2, DayType = DayType.Saturday, DayPosition = DayPosition.Fourth };
+
+            Assert.True(holiday.IsHoliday(new System.DateTime(2026, 2, 28)));
+            Assert.False(holiday.IsHoliday(new System.DateTime(2026, 2, 21)));
+        }
+
+        [Fact]
         public void FloodCategoryDefaultMatchesItsSelectorByPrefixOnlyWhenAskedTo()
         {
             var defaults = new FemaFloodCatDefaultsDoc();

@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using Core.Sys;
+using Core.Sys.ScaledXML;
 using Ixrerio.Data.CustomForms.Json;
+using Ixrerio.Data.CustomForms.Json.Enums;
 using Ixrerio.Data.CustomForms.Json.Expressions;
 using Jalterel.Core.Project.CustomForms.Json.Enums;
 using Newtonsoft.Json;
@@ -49,6 +52,20 @@ namespace Ixrerio.Tests
             Assert.Equal(1.1, ((LiteralExpression)expression.Right).Value.DoubleValue);
             Assert.False(answers["squares"].IsUnanswered());
             Assert.True(answers["kind"].IsUnanswered());
+        }
+
+        [Fact]
+        public void ATwoWayBoundTextIsWrittenIntoAMissingTypedContactAndReadBack()
+        {
+            var estDoc = new Document();
+            estDoc.HeadElement = estDoc.CreateElement(XMLTagStrings.GetTag("ESTIMATE"));
+            var control = new JsonFormControl { BindingToAnswer = new Binding { Token = "XW_Insured_name", Mode = FormBindingMode.TwoWay } };
+            var answer = new ResponseAnswer();
+
+            JsonAnswerUtils.SetAnswer_Text("Pat Doe", answer, control, null, estDoc);
+            answer.TextAnswer = null;
+
+            Assert.Equal("Pat Doe", JsonAnswerUtils.GetAnswer_Text(answer, control, null, estDoc));
         }
     }
 }

@@ -26,6 +26,25 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void TheSecondOfTwoFullBathsIsNamedNumberTwo()
+        {
+            var ed = EstimateBuilder.Estimate("XV");
+            Ixrerio.Data.ProjDoc.GroupingDoc bath = null;
+            foreach (string code in new[] { "BATH1", "BATH2" })
+            {
+                bath = new Ixrerio.Data.ProjDoc.GroupingDoc { Code = code, Desc = code, ID = ed.GetNextAvailGrpID(true), Type = Core.Data.Estimation.GroupingType.BathFull };
+                Assert.True(ed.AttachGroup(ed.RootGroup, bath));
+            }
+            var filter = new ABPair(112, (int)ABID.XV_RESIDENTIAL);
+            filter.Next = new ABPair((int)ABID.ResidentialSectionedTopLevel, (int)ABID.ROOMS);
+            filter.Next.Next = new ABPair((int)ABID.RoomGroupingNumber, bath.ID);
+            object answer;
+
+            Assert.Equal(ABStatus.OK, new XVAB(ed).GetValue(filter, new ABQuestion((int)ABID.RoomNameNumber), out answer));
+            Assert.EndsWith(" #2", (string)answer);
+        }
+
+        [Fact]
         public void APerEstimateQuestionWithoutTheArrayFilterIsAnError()
         {
             var infos = new XVRepriceInfoArray();

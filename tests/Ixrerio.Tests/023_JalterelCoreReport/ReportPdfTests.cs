@@ -152,6 +152,35 @@ namespace Ixrerio.Tests
             Assert.Equal(expected, template.Render());
         }
 
+        [Fact]
+        public void MappingCheckBoxHelperCountsANumberAndTextAsUnequal()
+        {
+            var template = new Template("$checkBoxIfEqual(v,w)$", '$', '$');
+            ConvertableEqualAdaptor.AddConvertableEqualAdaptor(template, new Xm8CurrentCultureInfo());
+            template.Add("v", 5);
+            template.Add("w", "5");
+            Assert.Equal("0", template.Render());
+        }
+
+        [Theory]
+        [InlineData("C", "CTX,CTV", false)]
+        [InlineData("CTX", "C,CTX", true)]
+        [InlineData("C", "!CTX,!R", true)]
+        [InlineData("R", "!CTX,!R", false)]
+        public void ProfileFilterMatchesWholeCodesOnly(string code, string filter, bool included)
+        {
+            Assert.Equal(included, ProfileType.IsProfileIncluded(code, filter));
+        }
+
+        [Fact]
+        public void CodedTextInABoxNarrowerThanOneCharacterStillWraps()
+        {
+            var token = new TextToken(new OrientationData()) { Left = 0, Top = 0, Width = 0.01f, Height = 1, UseCodes = true, CurrentValue = "ab" };
+            var run = System.Threading.Tasks.Task.Run(() => PrintHelper.GetCodedTokenWrapInfo(token, PrintFormat.PDF));
+            Assert.True(run.Wait(TimeSpan.FromSeconds(20)));
+            Assert.NotEmpty(run.Result);
+        }
+
         [Theory]
         [InlineData(DateFormat.DD, "05")]
         [InlineData(DateFormat.DD_MM_YY_SLASH_SEPERATED, "05/03/24")]

@@ -69,6 +69,23 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void BulkDownloadFailsWhenTheResponseEndsBeforeTheFileIsWhole()
+        {
+            // The length line promises 5 bytes, but the response ends after 3.
+            var body = Encoding.ASCII.GetBytes("5\r\nabc");
+            using (var server = new StorageServer(url => url == "time" ? Reply(Time) : url.StartsWith("files?") ? body : null))
+            {
+                var completed = new List<string>();
+                var request = new BulkDownloadRequest { Bucket = "bkt", Paths = { "1.txt" } };
+
+                var result = server.Client.BulkDownload(request, (bucket, path, length) => new MemoryStream(), (bucket, path) => completed.Add(path));
+
+                Assert.False(result.Success);
+                Assert.Empty(completed);
+            }
+        }
+
+        [Fact]
         public void LargeFilesAreUploadedInTheChunksTheServerAsksFor()
         {
             var data = Enumerable.Range(0, 2500000).Select(i => (byte)(i % 251)).ToArray();

@@ -126,5 +126,22 @@ namespace Ixrerio.Tests
                 Assert.Equal(sumItem.Cat == "DRY" ? 300.00 : 200.00, total, 2);
             }
         }
+
+        [Fact]
+        public void AWorkOrderOfUnpricedItemsGivesEachCategoryZeroPercentAndListsItsRoom()
+        {
+            Sketch.Interface.Hook.GetModuleExtension = (dll, type) => StateFake.Make<Sketch.Interface.IDocModule>();
+            EstData est = EstData.CreateNewEst("XX", "WO", null, StateFake.Make<IXm8State>());
+            var room = new GroupingDoc { Code = "KITCHEN", Desc = "Kitchen", ID = est.NextAvailGrpID };
+            Assert.True(est.AddNewGroup(est.RootGroup, null, room));
+            Line(est, room.ID, "DRY", "1/2", "SF", 100, 0, 0);
+            var woData = new WorkOrderData(est);
+            woData.ApplySelectedFilters();
+
+            var accum = new WorkOrderAccum(woData, false, woData.WorkOrderEDPL.ED);
+            Assert.Equal(0.0, ((WorkOrderCategoryInfo)accum.GetCategory("DRY")).Percent);
+            // A room is looked up before any walk of the groups.
+            Assert.Equal(room.ID, accum.GetGroup(room.ID).GrpID);
+        }
     }
 }
