@@ -887,8 +887,8 @@ namespace XV
             string cmnd;
             string value;
             bool inLatestYear;
-            // Each save adds the current PLItem, and a fresh instance carrying the block context
-            // takes its place.
+            // A single PLItem instance is reused for every item in the block, and each save adds
+            // a copy of it.
             PLItem item = new PLItem();
             if (pRoom != null)
             {
@@ -910,7 +910,6 @@ namespace XV
                     if (validItemFound)
                     {
                         ExtractItemsFromDataPendingAddForDebugWalkIH(plItems, item, dataBlock, percentFactor);
-                        item = CopyDebugWalkItemContext(item);
                     }
 
                     // Start new item
@@ -962,7 +961,6 @@ namespace XV
                     if (validItemFound)
                     {
                         ExtractItemsFromDataPendingAddForDebugWalkIH(plItems, item, dataBlock, percentFactor);
-                        item = CopyDebugWalkItemContext(item);
                         validItemFound = false;
                     }
 
@@ -1057,7 +1055,6 @@ namespace XV
                     if (validItemFound)
                     {
                         ExtractItemsFromDataPendingAddForDebugWalkIH(plItems, item, dataBlock, percentFactor);
-                        item = CopyDebugWalkItemContext(item);
                         validItemFound = false;
                     }
 
@@ -1095,24 +1092,8 @@ namespace XV
             {
                 item.Calc = "1";
             }
-            plItems.Add(item);
-        }
-        /// <summary>
-        /// Creates a new item that carries over the room, path, subtotal, grouping and codes of
-        /// the given item.
-        /// </summary>
-        private static PLItem CopyDebugWalkItemContext(PLItem source)
-        {
-            PLItem next = new PLItem();
-            next.RoomSize = source.RoomSize;
-            next.RoomID = source.RoomID;
-            next.Path = source.Path;
-            next.Subtotal = source.Subtotal;
-            next.Grouping = source.Grouping;
-            next.Cat = source.Cat;
-            next.Sel = source.Sel;
-            next.Act = source.Act;
-            return next;
+            // A copy, so later commands can keep changing the working item.
+            plItems.Add(new PLItem(item));
         }
         #endregion
 
