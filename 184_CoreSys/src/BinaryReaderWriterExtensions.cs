@@ -250,10 +250,8 @@ namespace Core.Sys
         return null;
 
       var length = reader.ReadInt32();
-      var buffer = new Byte[length];
-      // Read may return fewer bytes than requested; the return value is not checked here, so a
-      // short stream leaves the tail zeroed.
-      reader.Read(buffer, 0, length);
+      // ReadBytes keeps reading until length bytes have arrived or the stream ends.
+      var buffer = reader.ReadBytes(length);
 
       return SysConvert.ConvertDocFromByteArray<T>(buffer);
     }

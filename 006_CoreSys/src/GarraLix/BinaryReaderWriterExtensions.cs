@@ -274,9 +274,8 @@ namespace Core.Sys.GarraLix
             if (reader.ReadBoolean())
                 return null;
             var length = ReadLength(reader, 1);
-            var buf = new byte[length];
-            // Reads length bytes into the buffer before converting it back into a document.
-            reader.Read(buf, 0, length);
+            // ReadBytes keeps reading until length bytes have arrived or the stream ends.
+            var buf = reader.ReadBytes(length);
             return SysConvertXactDoc.ConvertDocFromByteArray<T>(buf);
         }
 
