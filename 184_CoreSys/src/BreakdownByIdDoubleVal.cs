@@ -333,11 +333,12 @@ namespace Core.Sys
 				return;
 
 			double[] amts = ToArray();
+			int[] ids = Enumerable.Range(0, count).Select(n => GetNthID(n)).ToArray();
 			SysMath.ProportionallyAdjustTotal(amts, total, decPlaces, decPlaces.HasValue);
 
 			for (int i = 0; i < count; ++i)
 			{
-				SetNthAmount(i, amts[i]);
+				Set(ids[i], amts[i]);
 			}
 		}
 	}
