@@ -196,8 +196,8 @@ namespace Core.Sys
         /// Any other option takes the next argument as its value, i.e. --option "argument"
         /// or -o "argument".  Surrounding quotes are removed from the value.
         /// 
-        /// Parsed values are returned under the long name of the option, with any
-        /// +/- suffix removed.
+        /// Parsed values are returned under the long name of the option (or the short
+        /// name if it has no long name), with any +/- suffix removed.
         /// 
         /// Param Options:
         /// 
@@ -308,8 +308,11 @@ namespace Core.Sys
 
                             found = true;
 
-                            if (op.LongName != null)
-                                results[op.LongName.TrimEnd('+', '-')] = op.Value;
+                            string key = (op.LongName ?? "").TrimEnd('+', '-');
+                            if (key.Length == 0)
+                                key = (op.ShortName ?? "").TrimEnd('+', '-');
+                            if (key.Length > 0)
+                                results[key] = op.Value;
 
                             break;
                         }
