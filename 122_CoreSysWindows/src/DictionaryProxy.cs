@@ -33,6 +33,7 @@ namespace Core.Sys.Windows
 		/// <summary> Gets the keys and values. </summary>
 		/// <value> The keys and values. </value>
 		[XmlElement]
+		[DataMember]
 		public Collection<KeyAndValue> KeysAndValues
 		{
 			get
@@ -48,6 +49,7 @@ namespace Core.Sys.Windows
 
 				return _list;
 			}
+			private set { _list = value; }
 		}
 
 		/// <summary> Returns a dictionary built from the keys and values. </summary>

@@ -25,6 +25,7 @@ namespace Core.Sys
         public IDictionary<K, V> Original { get; set; }
 
         [XmlElement]
+        [DataMember]
         public Collection<KeyAndValue> KeysAndValues
         {
             // With Original set, every read rebuilds the list, so edits to the returned collection
@@ -49,6 +50,10 @@ namespace Core.Sys
                 }
 
                 return _list;
+            }
+            private set
+            {
+                _list = value;
             }
         }
 
