@@ -7,7 +7,9 @@ namespace Core.Sys
 	{
 		public static bool IsSafeDirectory(this string path, string basePath)
 		{
-			if (!Path.GetFullPath(path).StartsWith(Path.GetFullPath(basePath)))
+			var fullPath = Path.GetFullPath(path);
+			var fullBase = Path.GetFullPath(basePath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+			if (fullPath != fullBase && !fullPath.StartsWith(fullBase + Path.DirectorySeparatorChar))
 			{
 				throw new ArgumentException("Filename included backtracking directory traversal.");
 			}
