@@ -56,6 +56,7 @@ namespace Core.Sys
 				{
 					// Assign keeps this document's own header and zip settings except the
 					// double-zip flag, and marks it changed.
+					this._hash = null;
 					this._headEle  = this.CopyElement(peer._headEle, true);
 					this._changed   = true;
 					this._doubleZip = peer._doubleZip;
