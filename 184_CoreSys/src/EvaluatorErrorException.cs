@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Resources;
+using System.Threading;
 
 namespace Core.Sys
 {
@@ -90,6 +92,10 @@ namespace Core.Sys
         public string GetCultureErrorString(string culture)
         {
             string retVal;
+            CultureInfo previousCulture = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
+            try
+            {
             switch (_error)
             {
                 case EvaluatorError.DivideBy0: retVal = SysRS.EVAL_DIVIDE_BY_0; break;
@@ -115,6 +121,11 @@ namespace Core.Sys
                 retVal += ": " + Info;
             }
             return retVal;
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = previousCulture;
+            }
         }
 
 		#endregion

@@ -118,13 +118,16 @@ namespace Jalterel.Core.Project.Busi
         }
 
         /// <summary>
-        /// The culture argument is not read here; the texts come from the same resource properties
-        /// as ErrorString, so the result matches ErrorString for every code.
+        /// The texts come from the same resource properties as ErrorString, read under the given
+        /// culture.
         /// </summary>
         public string GetCultureErrorString(string culture)
         {
             string result;
-
+            var previousCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(culture);
+            try
+            {
             switch (_error)
             {
                 case EvaluatorError.DivideBy0:
@@ -191,6 +194,11 @@ namespace Jalterel.Core.Project.Busi
                 result += ": " + Info;
 
             return result;
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentUICulture = previousCulture;
+            }
         }
     }
 }

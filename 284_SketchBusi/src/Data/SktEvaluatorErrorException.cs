@@ -110,6 +110,10 @@ namespace Sketch.Busi.Data{
 		public string GetCultureErrorString(string culture)
 		{
 			string errorString;
+			var previousCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+			System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(culture);
+			try
+			{
 			switch (_error)
 			{
 				case SktEvaluatorError.DivideBy0:
@@ -161,6 +165,11 @@ namespace Sketch.Busi.Data{
 			if (Info.Length > 0)
 				errorString += ": " + Info;
 			return errorString;
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentUICulture = previousCulture;
+			}
 		}
 	}
 }
