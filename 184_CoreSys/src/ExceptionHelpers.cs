@@ -14,9 +14,9 @@ namespace Core.Sys
 			int? win32ErrorCode = null;
 			
 			// Get the win32 error code from the IOException.
-			foreach (var prop in ex.GetType().GetProperties(BindingFlags.Instance | BindingFlags.NonPublic))
+			foreach (var prop in ex.GetType().GetProperties(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
 			{
-				// The property is found by a case-insensitive name match among non-public instance
+				// The property is found by a case-insensitive name match among public and non-public instance
 				// properties, and the last match wins.
 				if (prop.Name.ToLower() == "hresult")
 				{
