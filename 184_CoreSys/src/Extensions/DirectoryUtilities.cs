@@ -12,7 +12,12 @@ namespace Core.Sys.Extensions
         public static bool IsSafeDirectory(this string path, string basePath)
         {
             var absolutePath = Path.GetFullPath(path);
-            if (!absolutePath.StartsWith(Path.GetFullPath(basePath)))
+            var fullBasePath = Path.GetFullPath(basePath);
+            if (!fullBasePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                fullBasePath += Path.DirectorySeparatorChar;
+            }
+            if (!absolutePath.StartsWith(fullBasePath) && absolutePath != fullBasePath.TrimEnd(Path.DirectorySeparatorChar))
             {
                 throw new ArgumentException("Filename included backtracking directory traversal.");
             }
