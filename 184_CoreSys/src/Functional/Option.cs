@@ -7,6 +7,7 @@ namespace Core.Sys.Functional
 	public class Option<T>
 	{
 		private readonly T _value;
+		private readonly bool _hasValue;
 
 		public static Option<T> Some(T value)
 		{
@@ -25,19 +26,19 @@ namespace Core.Sys.Functional
 
 		public Option<TResult> Map<TResult>(Func<T, TResult> mapFunction)
 		{
-			if (_value == null) return Option<TResult>.None();
+			if (!_hasValue) return Option<TResult>.None();
 			return Option<TResult>.Some(mapFunction(_value));
 		}
 
 		public IEnumerable<T> AsIEnumerable()
 		{
-			if (_value != null) return new T[] { _value };
+			if (_hasValue) return new T[] { _value };
 			return Enumerable.Empty<T>();
 		}
 
 		public T IfNone(Func<T> getFallback)
 		{
-			if (_value == null) return getFallback();
+			if (!_hasValue) return getFallback();
 			return _value;
 		}
 
@@ -46,6 +47,7 @@ namespace Core.Sys.Functional
 		private Option(T value)
 		{
 			_value = value;
+			_hasValue = true;
 		}
 	}
 }
