@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.IO;
 using System.Security;
+using System.Text;
 using System.Windows;
 using System.Web;
 using System.Xml.Linq;
@@ -111,9 +112,9 @@ namespace Core.Sys
             // unchanged.
             if (option != ProxyServerOption.No && option == ProxyServerOption.YesAuthRequired && AuthenticateProxy != null)
             {
-                // The return value of TryEnter is ignored, so after the 60-second wait the block
-                // runs and Monitor.Exit is called even when the lock was never acquired.
-                Monitor.TryEnter(_monitorObject, 60000);
+                // After the 60-second wait the block runs even when the lock was not acquired,
+                // and Monitor.Exit is called only when it was.
+                var lockTaken = Monitor.TryEnter(_monitorObject, 60000);
                 try
                 {
                     // The user is prompted only once. The answer is cached for all instances until
@@ -136,7 +137,7 @@ namespace Core.Sys
                         args.Password = string.Empty;
                     }
                 }
-                finally { Monitor.Exit(_monitorObject); }
+                finally { if (lockTaken) Monitor.Exit(_monitorObject); }
             }
             WriteLog(string.Format("GetProxyCredentials() returning {0}", DumpCredentials(_proxyCredentials)));
             return _proxyCredentials;
@@ -348,6 +349,15 @@ namespace Core.Sys
                     // continues the download instead of starting it again.
                     httpWebRequest.AddRange(startOffset);
                     resp = (HttpWebResponse)httpWebRequest.GetResponse();
+                    if (startOffset > 0 && resp.StatusCode != HttpStatusCode.PartialContent)
+                    {
+                        // The server sent the whole file instead of the requested range, so the
+                        // file is written again from the start.
+                        fStream.Close();
+                        fStream = new FileStream(destFilePath, FileMode.Create, FileAccess.Write, FileShare.None);
+                        startOffset = 0;
+                        e.NextDownloadOffset = 0;
+                    }
                     // ContentLength counts only the bytes remaining from the range, not the whole
                     // file, so with an unknown length FileLength becomes the size of this part
                     // alone.
@@ -360,12 +370,12 @@ namespace Core.Sys
                         var bytesDownloaded = 0;
                         var totalDownloaded = 0;
                         var lastUIupdateTime = DateTime.Now;
-                        while (bytesDownloaded < e.BytesToDownload)
+                        while (e.BytesToDownload < 0 || bytesDownloaded < e.BytesToDownload)
                         {
                             var sz = rStream.Read(buffer, 0, buffer.Length);
-                            // A read of zero bytes does not leave the loop; the loop keeps going
-                            // until the advertised remaining byte count has been read.
-                            if (sz <= 0) continue;
+                            // A read of zero bytes means the stream has ended and leaves the loop;
+                            // an unknown length (-1) is read until then.
+                            if (sz <= 0) break;
                             result = HttpGetFileResult.OK;
                             bytesDownloaded += sz;
                             totalDownloaded += sz;
@@ -451,10 +461,12 @@ namespace Core.Sys
                         // On a timeout the request timeout doubles and the loop retries at once
                         // with no sleep, and retryDelay is not increased.
                         timeout = timeout*2;
+                        result = HttpGetFileResult.DownloadFailed;
                     }
                     else
                     {
                         _status = HttpStatusCode.InternalServerError;
+                        result = HttpGetFileResult.DownloadFailed;
                         if (SleepBetweenRetries(abortCheck, ref retryDelay))
                         {
                             result = HttpGetFileResult.Aborted;
@@ -553,9 +565,8 @@ namespace Core.Sys
             _status = HttpStatusCode.OK;
             var httpWebRequest = CreateWebRequest(url);
             httpWebRequest.Method = "POST";
-            // ContentLength counts characters, while StreamWriter writes UTF-8; the two match only
-            // when the content is ASCII.
-            httpWebRequest.ContentLength = postContent.Length;
+            // ContentLength counts the UTF-8 bytes that StreamWriter writes.
+            httpWebRequest.ContentLength = Encoding.UTF8.GetByteCount(postContent);
             httpWebRequest.ContentType = "application/x-www-form-urlencoded";
             SetAuthentication(httpWebRequest);
             try
@@ -614,7 +625,7 @@ namespace Core.Sys
             _postData = postContent;
             var httpWebRequest = CreateWebRequest(url);
             httpWebRequest.Method = "POST";
-            httpWebRequest.ContentLength = postContent.Length;
+            httpWebRequest.ContentLength = Encoding.UTF8.GetByteCount(postContent);
             httpWebRequest.ContentType = "application/x-www-form-urlencoded";
             SetAuthentication(httpWebRequest);
             try
@@ -641,7 +652,7 @@ namespace Core.Sys
             _status = HttpStatusCode.OK;
             var httpWebRequest = CreateWebRequest(url);
             httpWebRequest.Method = "POST";
-            httpWebRequest.ContentLength = postContent.Length;
+            httpWebRequest.ContentLength = Encoding.UTF8.GetByteCount(postContent);
             httpWebRequest.ContentType = "multipart/form-data; boundary=" + boundary;
             SetAuthentication(httpWebRequest);
             try
