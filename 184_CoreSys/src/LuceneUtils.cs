@@ -65,7 +65,7 @@ namespace Core.Sys
             // Long.MaxValue = 9223372036854775807. This is a Java variable type, not a C#. C# "long" is 64 bit integer 9,223,372,036,854,775,807
             // System indexing timestamps can overflow, so 10 digits are used, which should handle 43 years / 2^31 seconds since 1/1/1970
 
-            return ((int)number).ToString("0000000000");
+            return ((long)number).ToString("0000000000");
         }
 
         ///<summary>

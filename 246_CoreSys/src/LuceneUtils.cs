@@ -40,7 +40,7 @@ namespace Core.Sys
 		{
 			// Truncates toward zero and pads to ten digits, so 42.9 gives 0000000042 and negative
 			// values keep a minus sign.
-			return ((int)number).ToString("0000000000");
+			return ((long)number).ToString("0000000000");
 		}
 
 		[NotNull] 

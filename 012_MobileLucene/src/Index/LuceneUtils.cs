@@ -64,7 +64,7 @@ namespace Mobile.Lucene.Index {
         {
             // Truncates toward zero and zero-pads to 10 digits so numbers sort as strings, e.g.
             // 42.9 gives "0000000042".
-            return ((int)number).ToString("0000000000");
+            return ((long)number).ToString("0000000000");
         }
 
         /// <summary>
