@@ -58,12 +58,13 @@ namespace Core.Sys.MVVM
 
 		public virtual void DialogClosed()
 		{
-			if (WindowClosedEvent != null)
+			Action handlers = WindowClosedEvent;
+			if (handlers != null)
 			{
-				WindowClosedEvent();
+				handlers();
 				// Each closed handler runs once and is then unsubscribed, so a second close
 				// notifies no one.
-				foreach (Action a in WindowClosedEvent.GetInvocationList())
+				foreach (Action a in handlers.GetInvocationList())
 					this.WindowClosedEvent -= a;
 			}
 		}
