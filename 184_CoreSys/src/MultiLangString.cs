@@ -36,6 +36,10 @@ namespace Core.Sys
 		public void RemoveString(string cultureName)
 		{
 			RemoveString(ref _data, cultureName);
+			if (_data == null)
+			{
+				_data = "";
+			}
 		}
 
 		public void SetString(string cultureName, string text)
@@ -76,7 +80,7 @@ namespace Core.Sys
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return _data == null ? 0 : _data.GetHashCode();
 		}
 
 		/// <summary>

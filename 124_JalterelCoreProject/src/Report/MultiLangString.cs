@@ -17,6 +17,9 @@ namespace Jalterel.Core.Project.Report {
 
         public void RemoveString(string cultureName) {
             RemoveString(ref this._data, cultureName);
+            if (this._data == null) {
+                this._data = "";
+            }
         }
 
         public void SetString(string cultureName, string text) {
@@ -46,11 +49,7 @@ namespace Jalterel.Core.Project.Report {
             return peer._data == this._data;
         }
 
-        /// <summary>
-        /// Inherits reference hashing while Equals compares content, so equal instances can hash
-        /// differently; this matters for dictionary keys.
-        /// </summary>
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public override int GetHashCode() { return _data == null ? 0 : _data.GetHashCode(); }
 
         /// <summary>
         /// Example: "Hi|fr-FR,Salut" gives "Hi" for en-US or a null/empty culture, and "Salut" for
