@@ -43,6 +43,13 @@ namespace Core.Sys.Windows
 			ThreadSafeInvoke(() => base.OnCollectionChanged(e));
 		}
 
+		/// <summary> Unregisters every item before the collection is cleared. </summary>
+		protected override void ClearItems()
+		{
+			UnRegister(this);
+			base.ClearItems();
+		}
+
 		/// <summary> Registers the given items. </summary>
 		/// <param name="items"> The items. </param>
 		private void Register(IList items)

@@ -33,7 +33,7 @@ namespace Core.Sys
 			}
 			else if (e.Action == NotifyCollectionChangedAction.Remove)
 			{
-				// Reset is not handled. Items removed by Clear keep the handler attached.
+				// Reset is not handled here; ClearItems detaches the handler before a clear.
 				UnRegister(e.OldItems);
 			}
 			else if (e.Action == NotifyCollectionChangedAction.Replace)
@@ -44,6 +44,12 @@ namespace Core.Sys
 
 			// Raises the change on the dispatcher thread so bound WPF views update safely.
 			ThreadSafeInvoke(() => base.OnCollectionChanged(e));
+		}
+
+		protected override void ClearItems()
+		{
+			UnRegister(this);
+			base.ClearItems();
 		}
 
 		private void Register(IList items)
