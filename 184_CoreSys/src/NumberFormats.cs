@@ -67,7 +67,8 @@ namespace Core.Sys
         {
             // Removes the symbol, group separators and spaces so the text can be parsed; the
             // decimal separator and sign are kept, e.g. "$1,234.50" gives "1234.50" for en-US.
-            return val.Replace(numFmt.CurrencySymbol, "").Replace(numFmt.CurrencyGroupSeparator, "").Replace(" ", "");
+            string noSymbol = val.Replace(numFmt.CurrencySymbol, "");
+            return (numFmt.CurrencyGroupSeparator.Length > 0 ? noSymbol.Replace(numFmt.CurrencyGroupSeparator, "") : noSymbol).Replace(" ", "");
         }
 
         public static string UnformatPercent([NotNull]string val)
@@ -90,7 +91,7 @@ namespace Core.Sys
         public static string UnformatNumber([NotNull]string val, [NotNull]NumberFormatInfo numFmt)
         {
             // Only group separators and spaces go, e.g. "1,234,567.8" gives "1234567.8" for en-US.
-            return val.Replace(numFmt.NumberGroupSeparator, "").Replace(" ", "");
+            return (numFmt.NumberGroupSeparator.Length > 0 ? val.Replace(numFmt.NumberGroupSeparator, "") : val).Replace(" ", "");
         }
 
 	}

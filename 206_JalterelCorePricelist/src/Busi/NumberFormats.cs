@@ -45,9 +45,8 @@ namespace Jalterel.Core.Pricelist.Busi
             // Strips the currency symbol, the group separator and the StringUtil.Blank value but
             // keeps the decimal separator and sign, for example "$1,234.50" becomes "1234.50" in
             // en-US. A null val throws.
-            return val.
-                Replace(numFmt.CurrencySymbol, StringUtil.Empty).
-                Replace(numFmt.CurrencyGroupSeparator, StringUtil.Empty).
+            string noSymbol = val.Replace(numFmt.CurrencySymbol, StringUtil.Empty);
+            return (numFmt.CurrencyGroupSeparator.Length > 0 ? noSymbol.Replace(numFmt.CurrencyGroupSeparator, StringUtil.Empty) : noSymbol).
                 Replace(StringUtil.Blank, StringUtil.Empty);
         }
 
@@ -79,8 +78,7 @@ namespace Jalterel.Core.Pricelist.Busi
         /// </summary>
         public static string UnformatNumber(string val, NumberFormatInfo numFmt)
         {
-            return val.
-                Replace(numFmt.NumberGroupSeparator, StringUtil.Empty).
+            return (numFmt.NumberGroupSeparator.Length > 0 ? val.Replace(numFmt.NumberGroupSeparator, StringUtil.Empty) : val).
                 Replace(StringUtil.Blank, StringUtil.Empty);
         }
     }
