@@ -17,6 +17,8 @@ namespace Core.Sys.Windows
 			_toRecpts.Clear();
 			_ccRecpts.Clear();
 			_attachs.Clear();
+			_imgAttachs.Clear();
+			_cidAttachs.Clear();
 		}
 		#endregion
 
@@ -111,7 +113,7 @@ namespace Core.Sys.Windows
 											}
 											else
 											{
-												htmlContent = string.Format("<html><body><div class=WordSection1>{0}</div></body></html>", mainText);
+												htmlContent = string.Format("<html><body><div class=WordSection1>{0}</div></body></html>", mainText.Replace("\n", "<br>"));
 											}
 											mapiMsg.SetHTML(htmlContent);
 										}
@@ -184,6 +186,7 @@ namespace Core.Sys.Windows
 				var size = fs.Length;
 				int read;
 				var readsize = 0;
+				var utf8Decoder = Encoding.UTF8.GetDecoder();
 				do
 				{
 					// The remaining byte count is read in chunks of at most OneK. The loop stops
@@ -197,15 +200,11 @@ namespace Core.Sys.Windows
 						break;
 					}
 					buf[readsize] = 0; //nullterminator
-					// The whole buffer is decoded, including bytes left over from the previous
-					// chunk. The substring below trims a short final chunk, and the zero bytes are
-					// stripped after the loop.
-					var sub = Encoding.UTF8.GetString(buf);
-					if (readsize != OneK)
-					{
-						sub = sub.Substring(0, readsize);
-					}
-					signature += sub;
+					// Only the bytes of this chunk are decoded; the decoder keeps a character split
+					// at the chunk edge for the next chunk.
+					var chars = new char[utf8Decoder.GetCharCount(buf, 0, readsize)];
+					utf8Decoder.GetChars(buf, 0, readsize, chars, 0);
+					signature += new string(chars);
 				} while (readsize == OneK);
 
 				fs.Close();
@@ -368,9 +367,9 @@ namespace Core.Sys.Windows
 							return string.Empty;
 						}
 						value = value.Substring(0, foundPos);
-						// The registry value is a byte array. It is decoded as ASCII, and every
+						// The registry value is a byte array of two-byte characters. Every
 						// embedded '\0' is removed by splitting and rejoining the pieces.
-						var sname = Encoding.ASCII.GetString((byte[])o);
+						var sname = Encoding.Unicode.GetString((byte[])o);
 						var sarr = sname.Split('\0'); //remove null terminator
 						sname = "";
 
@@ -458,6 +457,16 @@ namespace Core.Sys.Windows
 							}
 							quote++;
 							break;
+						case '>':
+							if (quote == 0)
+							{
+								done = true;
+							}
+							else
+							{
+								value += str[j];
+							}
+							break;
 						default:
 							value += str[j];
 							break;
@@ -541,9 +550,10 @@ namespace Core.Sys.Windows
 					return processed;
 				}
 				// When the VML comment is not directly after the paragraph tag, the search steps
-				// back to the nearest preceding "<p class=MsoNormal>" and uses the text from there
-				// through the comment opener as the new begin marker.
-				pos = signature.Substring(0, pos2).LastIndexOf("<p class=MsoNormal>");
+				// back to the nearest preceding "<p class=MsoNormal" opening (which may carry more
+				// attributes) and uses the text from there through the comment opener as the new
+				// begin marker.
+				pos = signature.Substring(0, pos2).LastIndexOf("<p class=MsoNormal");
 				var str = signature.Substring(pos, pos2 - pos + "<!--[if gte vml".Length);
 				vmlStr = GetSubString(signature, str, "</p>", ref pos);
 			}

@@ -9,8 +9,8 @@ namespace Core.Sys
     /// <summary>
     /// Collects recipients and attachments, then opens a new Outlook draft through NetMAPI with the
     /// default signature merged into the body. Version, signature path and format are cached in
-    /// fields and reused by later calls. Reset clears the version, the signature path and the
-    /// recipient and attachment lists; _format, the image lists and _imgCnt keep their values.
+    /// fields and reused by later calls. Reset clears the version, the signature path, the
+    /// recipient and attachment lists and the image lists; _format and _imgCnt keep their values.
     /// </summary>
     public class Outlook
     {
@@ -88,6 +88,8 @@ namespace Core.Sys
             _toRecpts.Clear();
             _ccRecpts.Clear();
             _attachs.Clear();
+            _imgAttachs.Clear();
+            _cidAttachs.Clear();
         }
 
         /// <summary>
@@ -178,8 +180,7 @@ namespace Core.Sys
                                     {
                                         string fullText;
 
-                                        // MergeIntoSignature later turns every "\n" in this string
-                                        // into "<br>".
+                                        // Every "\n" in this string is later turned into "<br>".
                                         string htmlstr = "<p class=MsoNormal><span style='font-family:\"Arial\",\"sans-serif\"'>";
                                         // An empty txt adds only the empty paragraph and skips the
                                         // RTF conversion.
@@ -194,7 +195,7 @@ namespace Core.Sys
                                             fullText = MergeIntoSignature(signature, htmlstr);
                                         }
                                         else
-                                            fullText = string.Format("<html><body><div class=WordSection1>{0}</div></body></html>", htmlstr);
+                                            fullText = string.Format("<html><body><div class=WordSection1>{0}</div></body></html>", htmlstr.Replace("\n", "<br>"));
 
                                         mm.SetHTML(fullText);
                                     }
@@ -275,6 +276,7 @@ namespace Core.Sys
                 byte[] ansiPerNumber = new byte[OneK + 1];
                 int readedCount = 0;
                 int delta, readSize;
+                Decoder utf8Decoder = Encoding.UTF8.GetDecoder();
 
                 long fileSize = fs.Length;
                 do
@@ -289,9 +291,9 @@ namespace Core.Sys
 
                     ansiPerNumber[readSize] = 0; // end symbol
 
-                    string tmpSignature = Encoding.UTF8.GetString(ansiPerNumber);
-                    if (readSize != OneK)
-                        tmpSignature = tmpSignature.Substring(0, readSize);
+                    char[] decodedChars = new char[utf8Decoder.GetCharCount(ansiPerNumber, 0, readSize)];
+                    utf8Decoder.GetChars(ansiPerNumber, 0, readSize, decodedChars, 0);
+                    string tmpSignature = new string(decodedChars);
 
                     signature += tmpSignature;
                 } while (readSize == OneK);
@@ -466,10 +468,9 @@ namespace Core.Sys
 
                         fullPath = fullPath.Substring(0, pos);
 
-                        // The stored name is cast to a byte array. Zero bytes between characters
-                        // are dropped, so a name stored as two-byte characters keeps only its
-                        // one-byte letters.
-                        string sigName = System.Text.Encoding.ASCII.GetString((byte[])signatureName);
+                        // The stored name is cast to a byte array and read as two-byte characters.
+                        // Zero characters, such as the terminator, are dropped.
+                        string sigName = System.Text.Encoding.Unicode.GetString((byte[])signatureName);
                         String[] separate = sigName.Split(new Char[] { '\0' });
 
                         sigName = "";
@@ -530,8 +531,8 @@ namespace Core.Sys
         }
 
         /// <summary>
-        /// Returns the value after the first "name=", without quotes. The value stops at a space or
-        /// newline outside quotes, or at the second quote. Examples: "width=120 height=40" gives
+        /// Returns the value after the first "name=", without quotes. The value stops at a space,
+        /// newline or '&gt;' outside quotes, or at the second quote. Examples: "width=120 height=40" gives
         /// "120", and "alt=\"My logo\"" gives "My logo". The value must be followed by one of those
         /// stop characters before the end of str.
         /// </summary>
@@ -568,6 +569,13 @@ namespace Core.Sys
                             ++quotCnt;
                             if (quotCnt > 1)
                                 finish = true;
+                            break;
+
+                        case '>':
+                            if (quotCnt == 0)
+                                finish = true;
+                            else
+                                attr += str[strPos];
                             break;
 
                         default:
@@ -678,7 +686,7 @@ namespace Core.Sys
                 if (GetSubString(signature, "<!--[if gte vml", "</p>", ref beginPos).Length == 0)
                     return foundVml;
 
-                posIncSignature = signature.Substring(0, beginPos).LastIndexOf("<p class=MsoNormal>");
+                posIncSignature = signature.Substring(0, beginPos).LastIndexOf("<p class=MsoNormal");
                 string imgSignatureStr = signature.Substring(posIncSignature, (beginPos - posIncSignature) + "<!--[if gte vml".Length);
 
                 incSignatureStr = GetSubString(signature, imgSignatureStr, "</p>", ref posIncSignature);
