@@ -33,7 +33,7 @@ namespace Core.Sys
         {
             // Null or empty counts as acceptable. Otherwise the text must be relative and must not
             // climb upward with a dot-dot segment.
-            return pathInput.IsNullOrEmpty() || (!Path.IsPathRooted(pathInput) && !pathInput.Contains(@"..\") && !pathInput.Contains("../") && pathInput.IndexOfAny(Path.GetInvalidPathChars()) <= 0);
+            return pathInput.IsNullOrEmpty() || (!Path.IsPathRooted(pathInput) && !pathInput.Contains(@"..\") && !pathInput.Contains("../") && pathInput != ".." && !pathInput.EndsWith(@"\..", StringComparison.Ordinal) && !pathInput.EndsWith("/..", StringComparison.Ordinal) && pathInput.IndexOfAny(Path.GetInvalidPathChars()) <= 0);
         }
     }
 }

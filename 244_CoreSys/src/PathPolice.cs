@@ -29,6 +29,10 @@ namespace Core.Sys
             {
                 return false;
             }
+            if (pathInput == ".." || pathInput.EndsWith("\\..") || pathInput.EndsWith("/.."))
+            {
+                return false;
+            }
             if (pathInput.IndexOfAny(System.IO.Path.GetInvalidPathChars()) >= 0)
             {
                 return false;
