@@ -26,7 +26,7 @@ namespace Core.Sys.Windows {
 		/// </summary>
 		public static ModifierKeys GetCmdCtrlKey() {
 			// Mac maps to ModifierKeys.Windows; every other platform ID falls through to Control.
-			if (Environment.OSVersion.Platform == PlatformID.MacOSX) {
+			if (Environment.OSVersion.Platform == PlatformID.MacOSX || System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX)) {
 				return ModifierKeys.Windows; // Command key on Mac
 			}
 			return ModifierKeys.Control;

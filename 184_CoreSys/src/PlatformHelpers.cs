@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Input;
+using System.Runtime.InteropServices;
 
 namespace Core.Sys
 {
@@ -27,7 +28,7 @@ namespace Core.Sys
 		public static ModifierKeys GetCmdCtrlKey()
 		{
 			//VS-530819 OSx Control-C is not Copy text
-			return Environment.OSVersion.Platform == PlatformID.MacOSX ? ModifierKeys.Windows : ModifierKeys.Control;
+			return Environment.OSVersion.Platform == PlatformID.MacOSX || RuntimeInformation.IsOSPlatform(OSPlatform.OSX) ? ModifierKeys.Windows : ModifierKeys.Control;
 		}
 	}
 }
