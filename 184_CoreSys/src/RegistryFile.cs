@@ -173,6 +173,8 @@ namespace Core.Sys
 		public IRegistryKey CreateSubKey([NotNull] String subkey)
 		{
 			String reason;
+			// Drop the loaded copy so the file is reloaded and saving does not overwrite other keys' writes.
+			Close();
 			if (!Open(true, out reason))
 				throw new Exception(reason);
 
@@ -213,6 +215,8 @@ namespace Core.Sys
 		public void DeleteSubKeyTree([NotNull] String subkey)
 		{
 			String reason;
+			// Drop the loaded copy so the file is reloaded and saving does not overwrite other keys' writes.
+			Close();
 			if (!Open(true, out reason))
 				throw new Exception(reason);
 

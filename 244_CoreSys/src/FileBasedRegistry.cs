@@ -230,6 +230,8 @@ namespace Core.Sys
         [CanBeNull]
         public IRegistryKey CreateSubKey([NotNull] string subkey)
         {
+            // Drop the loaded copy so the file is reloaded and saving does not overwrite other keys' writes.
+            Close();
             if (!Open(true, out string reason))
             {
                 throw new Exception(reason);
