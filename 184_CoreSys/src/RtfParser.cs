@@ -99,9 +99,9 @@ namespace Core.Sys
                     // If we encounter empty rtf.  just display its contents.
                 catch(RtfEmptyDocumentException)
                 {
-                    // RTF that imports as an empty document is returned as its raw source wrapped
-                    // in a span.
-                    html = ("<span>" + rtf) + "</span>";
+                    // RTF that imports as an empty document is returned as its HTML-encoded raw
+                    // source wrapped in a span.
+                    html = ("<span>" + System.Net.WebUtility.HtmlEncode(rtf)) + "</span>";
                 }
             });
             // The worker must be STA before Start. Join blocks the caller until the conversion
@@ -569,7 +569,7 @@ namespace Core.Sys
                 case SpecialType.Unicode:
                     // The parameter is taken as a UTF-16 code unit. Unicode state is set afterward
                     // so the caller can skip a following '?'.
-                    if (!(ParseChar(Convert.ToChar(param))))
+                    if (!(ParseChar(Convert.ToChar(param < 0 ? param + 65536 : param))))
                         return false;
                     _ris = RtfInternalState.Unicode;
                     break;
