@@ -906,7 +906,7 @@ namespace Core.Sys.ScaledXML
 				return;
 			}
 
-			int currPos = _parent.GetChildPos(this);
+			int currPos = _parent.GetAnyTagChildPos(this);
 			while(currPos != trgPos)
 			{
 				if(currPos > trgPos)
@@ -928,10 +928,25 @@ namespace Core.Sys.ScaledXML
 					}
 				}
 
-				currPos = _parent.GetChildPos(this);
+				currPos = _parent.GetAnyTagChildPos(this);
 			}
 
 			_doc.SetChanged();
+		}
+
+		// Counts every sibling, as GetNthChild does.
+		private int GetAnyTagChildPos(Element ele)
+		{
+			int pos = 0;
+			for(Element child = _firstChild; child != null; child = child._nextSib, pos++)
+			{
+				if(child == ele)
+				{
+					return pos;
+				}
+			}
+
+			return -1;
 		}
 
 		/// <summary>
@@ -1645,6 +1660,7 @@ namespace Core.Sys.ScaledXML
 				}
 				else
 				{
+					srcCache._ele = this;
 					_eleCache = srcCache;
 					srcCache.ConnectElementID();
 				}

@@ -638,6 +638,7 @@ namespace Core.Sys.ScaledXML
 
             // Detaching first clears ele._parent, which AppendChild requires.
             DetachChild(ele);
+            _cachedChildPos = UNSET_POS_USHORT;
             newParent.AppendChild(ele);
         }
 
@@ -761,6 +762,7 @@ namespace Core.Sys.ScaledXML
             if (_nextSib == null)
                 _parent._lastChild = this;
 
+            _parent._cachedChildPos = UNSET_POS_USHORT;
             _doc.SetChanged();
         }
 
@@ -801,7 +803,7 @@ namespace Core.Sys.ScaledXML
             if (Parent == null || Parent.GetNthChild(trgPos) == this)
                 return;
 
-            int currpos = Parent.GetChildPos(this);
+            int currpos = Parent.GetAnyTagChildPos(this);
             // Each step moves one place and re-reads the position. The loop stops early when the
             // element reaches either end of the list.
             while (currpos != trgPos)
@@ -818,9 +820,21 @@ namespace Core.Sys.ScaledXML
                     if (Parent._lastChild == this)
                         break;
                 }
-                currpos = Parent.GetChildPos(this);
+                currpos = Parent.GetAnyTagChildPos(this);
             }
             _doc.SetChanged();
+        }
+
+        /*---------------------------------------------*/
+        private int GetAnyTagChildPos(Element ele)
+        {
+            int i = 0;
+            for (Element curr = _firstChild; curr != null; curr = curr._nextSib, i++)
+            {
+                if (curr == ele)
+                    return i;
+            }
+            return UNSET_POS;
         }
 
         /*---------------------------------------------*/
@@ -1464,6 +1478,7 @@ namespace Core.Sys.ScaledXML
                 }
                 else
                 {
+                    newCache._ele = this;
                     _eleCache = newCache;
                     newCache.ConnectElementID();
                 }
@@ -2631,7 +2646,7 @@ namespace Core.Sys.ScaledXML
             else
             {
                 // Decimals are written in en-US format so GetDecimalAttribute's first parse
-                // succeeds. The EmptyIsSig variant below uses the current culture instead.
+                // succeeds.
                 string valueString = Convert.ToString(val, EN_US_NUMBER_FORMAT);
                 SetAttributeValue(tag, valueString);
             }
@@ -2641,7 +2656,7 @@ namespace Core.Sys.ScaledXML
         /*---------------------------------------------*/
         public void WriteAttributeEmptyIsSig(XMLTag tag, decimal val)
         {
-            string valueString = Convert.ToString(val);
+            string valueString = Convert.ToString(val, EN_US_NUMBER_FORMAT);
             SetAttributeValue(tag, valueString);
         }
 
