@@ -1614,45 +1614,44 @@ namespace Core.Sys
 						int? scratch;
 						// Each pool value is reset to null first, so an attribute missing from the
 						// XML clears the setting instead of keeping the previous value. An empty
-						// attribute written for a null value also fails Convert.ToInt32, which
-						// throws.
+						// attribute written for a null value also leaves the setting null.
 						scratch = null;
-						if ( GetXmlValue( element0, _keyMinPoolSize, ref scratchText ) )
+						if ( GetXmlValue( element0, _keyMinPoolSize, ref scratchText ) && scratchText.Length != 0 )
 						{
 							scratch = Convert.ToInt32( scratchText );
 						}
 						computerSettings.MinPoolSize = scratch;
 
 						scratch = null;
-						if ( GetXmlValue( element0, _keyMaxPoolSize, ref scratchText ) )
+						if ( GetXmlValue( element0, _keyMaxPoolSize, ref scratchText ) && scratchText.Length != 0 )
 						{
 							scratch = Convert.ToInt32( scratchText );
 						}
 						computerSettings.MaxPoolSize = scratch;
 
 						scratch = null;
-						if ( GetXmlValue( element0, _keyConnectionLifetime, ref scratchText ) )
+						if ( GetXmlValue( element0, _keyConnectionLifetime, ref scratchText ) && scratchText.Length != 0 )
 						{
 							scratch = Convert.ToInt32( scratchText );
 						}
 						computerSettings.ConnectionLifetime = scratch;
 
 						scratch = null;
-						if ( GetXmlValue( element0, _keyConnectionTimeout, ref scratchText ) )
+						if ( GetXmlValue( element0, _keyConnectionTimeout, ref scratchText ) && scratchText.Length != 0 )
 						{
 							scratch = Convert.ToInt32( scratchText );
 						}
 						computerSettings.ConnectionTimeout = scratch;
 
 						scratch = null;
-						if ( GetXmlValue( element0, _keyIncrementPoolSize, ref scratchText ) )
+						if ( GetXmlValue( element0, _keyIncrementPoolSize, ref scratchText ) && scratchText.Length != 0 )
 						{
 							scratch = Convert.ToInt32( scratchText );
 						}
 						computerSettings.IncrementPoolSize = scratch;
 
 						scratch = null;
-						if ( GetXmlValue( element0, _keyDecrementPoolSize, ref scratchText ) )
+						if ( GetXmlValue( element0, _keyDecrementPoolSize, ref scratchText ) && scratchText.Length != 0 )
 						{
 							scratch = Convert.ToInt32( scratchText );
 						}
