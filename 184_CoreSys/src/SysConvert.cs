@@ -1802,7 +1802,7 @@ namespace Core.Sys {
                 var val = pi.GetValue(obj, null);
                 // Every public instance property is stored under its own name, and a later value
                 // overwrites an existing key in the dictionary.
-                dictionary[pi.Name] = val.ToString();
+                dictionary[pi.Name] = Convert.ToString(val);
             }
         }
 
@@ -1874,7 +1874,7 @@ namespace Core.Sys {
             // example "1.234,56" becomes "1234.56", while "1,234.56" and "1,234" are kept for US
             // parsing.
             if (System.Text.RegularExpressions.Regex.Matches(amtString, ",").Count == 1 &&
-                System.Text.RegularExpressions.Regex.Matches(amtString, @"\.").Count >= 0)
+                System.Text.RegularExpressions.Regex.Matches(amtString, @"\.").Count > 0)
             {
                 int indexOfComma = amtString.IndexOf(",");
                 int indexOfPeriod = amtString.IndexOf(".");
@@ -1934,8 +1934,14 @@ namespace Core.Sys {
                 && int.TryParse(formattedDateTime.Substring(10, 2), out min)
                 && int.TryParse(formattedDateTime.Substring(12, 2), out sec))
             {
-                value = new DateTime(year, month, day, hour, min, sec);
-                return true;
+                try
+                {
+                    value = new DateTime(year, month, day, hour, min, sec);
+                    return true;
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                }
             }
 
             // Zero ticks is DateTime.MinValue.
