@@ -96,7 +96,7 @@ namespace Core.Sys
             string result = null;
             // The "{0}" placeholder receives a counter, e.g. a GUID followed by 0, then by 1,
             // until no directory of that name exists.
-            var s = Path.Combine(parent, Guid.NewGuid().ToString("N"))+"{0}";
+            var s = Guid.NewGuid().ToString("N")+"{0}";
 			if (s != null)
 			{
 				int n = 0;
@@ -113,8 +113,8 @@ namespace Core.Sys
 		{
 			for (int i = 0; i < desc.Length; i++)
 			{
-				// Checks against the invalid path characters, not the invalid file name
-				// characters, so ':' or '*' are kept.
+				// Checks against the invalid file name characters, so ':' or '*' are removed
+				// too.
 				if (IsInvalidFilenameChar(desc[i]))
 				{
 					desc = desc.Remove(i, 1);
@@ -147,7 +147,7 @@ namespace Core.Sys
 
 		public static bool IsInvalidFilenameChar(char c)
 		{
-			foreach (char invalidChar in Path.GetInvalidPathChars())
+			foreach (char invalidChar in Path.GetInvalidFileNameChars())
 			{
 				if (c == invalidChar)
 				{
@@ -330,14 +330,15 @@ namespace Core.Sys
 			}
 
 			string name = Path.GetFileName(path);
+			string escaped = path.Replace("{", "{{").Replace("}", "}}");
 
 			if (Path.HasExtension(path))
 			{
 				// Places "({0})" just before the last occurrence of the extension, e.g. "a.txt"
 				// becomes "a({0}).txt".
-				return GetNextFilename(path.Insert(path.LastIndexOf(Path.GetExtension(path), StringComparison.Ordinal), FILE_INCREMENT_PATTERN), name);
+				return GetNextFilename(escaped.Insert(escaped.LastIndexOf(Path.GetExtension(escaped), StringComparison.Ordinal), FILE_INCREMENT_PATTERN), name);
 			}
-			return GetNextFilename(path + FILE_INCREMENT_PATTERN, name);
+			return GetNextFilename(escaped + FILE_INCREMENT_PATTERN, name);
 		}
 
 		private static string GetNextFilename(string pattern, string originalFileName)
@@ -485,13 +486,29 @@ namespace Core.Sys
 		{
 			try
 			{
+				string backup = null;
 				if (File.Exists(destFileName))
 				{
-					// The target is deleted before the move, so a failed move leaves the target
-					// gone while the source remains.
-					File.Delete(destFileName);
+					// The target is set aside before the move and put back if the move fails.
+					backup = GetTempFilename(Path.GetDirectoryName(Path.GetFullPath(destFileName)), Path.GetFileName(destFileName), null, true);
+					File.Move(destFileName, backup);
 				}
-				File.Move(sourceFileName, destFileName);
+				try
+				{
+					File.Move(sourceFileName, destFileName);
+				}
+				catch
+				{
+					if (backup != null)
+					{
+						File.Move(backup, destFileName);
+					}
+					throw;
+				}
+				if (backup != null)
+				{
+					SafeDeleteFile(backup);
+				}
 				return true;
 			}
 			catch
