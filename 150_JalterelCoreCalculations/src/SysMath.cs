@@ -897,9 +897,12 @@ namespace Jalterel.Core.Calculations
                                 double comp = (double)mins[i];
                                 if (SysMath.CompareDoubles(list[i], comp) < 0)
                                 {
-                                    // A pinned element's minimum is taken out of the total, so the
-                                    // remaining elements share what is left.
-                                    total = total - comp;
+                                    // A pinned element's minimum is taken out of the total unless
+                                    // ignoreMinTotal is set, so the remaining elements share what is left.
+                                    if (!ignoreMinTotal)
+                                    {
+                                        total = total - comp;
+                                    }
                                     outOfContention[i] = true;
                                     list[i] = comp;
                                     needToAdjustForMins = true;

@@ -677,10 +677,11 @@ namespace Core.Sys
 								if (CompareDoubles(list[x], min) < 0) // If item is below it's minimum retail cost..
 								{
 									// An item below its minimum is pinned at that minimum, its
-									// amount leaves the total, and the whole spread is redone over
+									// amount leaves the total unless ignoreMinTotal is set, and the whole spread is redone over
 									// the rest. Each pass pins at least one more item, so the loop
 									// ends within len passes.
-									total -= min;				// The total shouldn't include a chunk for bail out (but scrap should)
+									if (!ignoreMinTotal)
+										total -= min;				// The total shouldn't include a chunk for bail out (but scrap should)
 									outOfContention[x] = true;	// and all further calcs shouldn't affect it
 									list[x] = min;				// Smash data right away
 									doItAgain = true;			// and let's do this whole thing again
