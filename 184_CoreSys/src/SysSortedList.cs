@@ -271,8 +271,8 @@ namespace Core.Sys
                     higherPos = integerPos - 1;
                 }
             }
-            // We didn't find an exact match, so integerPos is the closest prior item
-            return integerPos;
+            // We didn't find an exact match, so higherPos is the closest prior item (or -1 if none)
+            return higherPos;
         }
 
         public bool ContainsKey(K k)

@@ -143,8 +143,7 @@ namespace Jalterel.Core.Collections
 		}
 
 		/// <summary>
-		/// Returns -1 only when empty. Otherwise returns the last probed index, which can be the
-		/// next key above k rather than the one below it.
+		/// Returns the index of k or of the closest key below it, or -1 when every key is above k.
 		/// </summary>
 		public int FindEqualOrClosestPrior(K k)
 		{
@@ -171,7 +170,7 @@ namespace Jalterel.Core.Collections
 				upper = mid - 1;
 			}
 
-			return mid;
+			return upper;
 		}
 
 		public bool ContainsKey(K k) { return IndexOfKey(k) >= 0; }
