@@ -53,24 +53,20 @@ namespace Jalterel.Core.Calculations
                         if (c != '*')
                         {
                             ++patIdx; // move on past the pattern char that follows '*'
-                            // The match after '*' is greedy-first with no backtracking: it stops
-                            // at the first text character equal to the next pattern character. So
-                            // "abcbd" against "*bd" fails.
+                            // Every text character equal to the next pattern character is tried
+                            // with the rest of the pattern, so "abcbd" against "*bd" matches.
                             while (true)
                             {
                                 if (txtIdx >= txtSiz)
                                 {
                                     return false;
                                 }
-                                if (c == '?')
+                                if (c == '?' || text[txtIdx] == c)
                                 {
-                                    txtIdx++;
-                                    break;
-                                }
-                                if (text[txtIdx] == c)
-                                {
-                                    txtIdx++;
-                                    break;
+                                    if (WildcardMatch(text.Substring(txtIdx + 1), pattern.Substring(patIdx)))
+                                    {
+                                        return true;
+                                    }
                                 }
                                 ++txtIdx;
                             }

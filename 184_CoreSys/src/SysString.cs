@@ -182,13 +182,13 @@ namespace Core.Sys
                 return false;
               else if (ch == '?')
               {
-                j++;
-                break;
+                if (WildcardMatch(text.Substring(j + 1), pattern.Substring(i)))
+                  return true;
               }
               else if (text[j] == ch)
               {
-                j++;
-                break;
+                if (WildcardMatch(text.Substring(j + 1), pattern.Substring(i)))
+                  return true;
               }
               j++; //advance j, try to match with i
             }

@@ -56,27 +56,19 @@ namespace Jalterel.Core.Calculations
                         // star.
                         if (t == '*') continue;//so we skip any directly followed by more (can't use a modified pattern.
                         ++i;
-                        // Consumes text up to and including the first match of the character after
-                        // '*'. There is no backtracking, so "*b" fails on "abab": it stops after
-                        // the first 'b' and the rest of the text is left over.
+                        // Every text char matching the char after '*' is tried with the rest of
+                        // the pattern, so "*b" matches "abab".
                         while (true)
                         {
                             if (j >= N)
                                 return false;
-                            if (t == '?')
+                            if (t == '?' || text[j] == t)
                             {
-                                j++;
-                                break;
+                                if (WildcardMatch(text.Substring(j + 1), pattern.Substring(i)))
+                                    return true;
                             }
-                            if (text[j] == t)
-                            {
-                                j++;
-                                break;
-                            }
-                            else
-                                j++;
+                            j++;
                         }
-                        break;
                     case '?':    //if one char, then that char must match
                         if (j >= N)
                             return false;

@@ -31,7 +31,7 @@ namespace Ixrerio.Tests
         [InlineData("abc", "a?c", true)]
         [InlineData("abc", "*c", true)]
         [InlineData("abc", "ab", false)]
-        [InlineData("abab", "*b", false)]
+        [InlineData("abab", "*b", true)]
         [InlineData("", "**", true)]
         public void WildcardMatchIsWholeText(string text, string pattern, bool expected)
         {
