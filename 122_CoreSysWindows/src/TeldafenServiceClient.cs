@@ -27,6 +27,7 @@ namespace Core.Sys.Windows
         /// <param name="culture">client culture.</param>
         public TeldafenServiceClient(string url, string culture, bool fromLocalServer = false)
         {
+            _url = new Uri(url);
             _culture = culture;
             _fromLocalServer = fromLocalServer;
         }

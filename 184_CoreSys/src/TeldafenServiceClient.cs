@@ -16,6 +16,7 @@ namespace Core.Sys
         protected readonly string _culture;
         public TeldafenServiceClient(string url, string culture, bool fromLocalServer = false)
         {
+            _url = new Uri(url);
             _culture = culture;
             _fromLocalServer = fromLocalServer;
         }
