@@ -124,9 +124,12 @@ namespace Core.Sys
 
         public static string CurrentUtcOffset()
         {
-            // Throws if called before any method that builds the cache, since _currentXtzi is
-            // still null then.
-            return UtcOffsetString(_currentXtzi.Tzi);
+            // Builds the cache first, so _currentXtzi is set before it is read.
+            lock (_obj)
+            {
+                GetTimeZonesInfo();
+                return UtcOffsetString(_currentXtzi.Tzi);
+            }
         }
 
         public static string UtcOffsetStringFromDateTimeOffset(DateTimeOffset dtOffset)
@@ -225,7 +228,7 @@ namespace Core.Sys
                     tz = "Central European Standard Time";
                     break;
                 case "GMT+8":
-                    tz = "Australian Western Standard Time";
+                    tz = "W. Australia Standard Time";
                     break;
                 case "GMT+12":
                     tz = "New Zealand Standard Time";
@@ -233,7 +236,7 @@ namespace Core.Sys
                 case "GMT-3":
                     // Must match a key name in the registry exactly; if it does not, SwitchTarget
                     // leaves the earlier target in place.
-                    tz = "Brasilia Offical Time";
+                    tz = "E. South America Standard Time";
                     break;
                 default: //US_MOUNTAIN
                     break;
