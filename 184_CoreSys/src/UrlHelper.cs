@@ -207,7 +207,7 @@ namespace Core.Sys
       for (int ii = idx; ii < url.Length; ii++)
       {
         char c = url[ii];
-        if (c == '/')
+        if (c == '/' || c == '?' || c == '#')
           break;
         if (c == ':')
         {
