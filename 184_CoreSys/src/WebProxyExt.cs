@@ -197,6 +197,7 @@ namespace Core.Sys
 			}
 			finally
 			{
+				_settingProxyFromUI = false;
 				System.Threading.Monitor.Exit(MonitorObject);
 			}
 
