@@ -154,7 +154,7 @@ namespace Core.Sys
             ValidationResultsEnum results;
             try
             {
-                Stream xmlStream = new FileStream(fileName, FileMode.Open);
+                Stream xmlStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 results = Validate(xmlStream, fileName);
             }
             catch (IOException ex)

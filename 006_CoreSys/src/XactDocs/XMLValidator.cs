@@ -204,7 +204,7 @@ namespace Core.Sys.XactDocs
             ValidationResultsEnum returnResult;
             try
             {
-                Stream xmlFile = new FileStream(fileName, FileMode.Open);
+                Stream xmlFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 returnResult = Validate(xmlFile, fileName);
             }
             catch (IOException e)
