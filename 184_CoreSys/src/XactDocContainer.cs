@@ -52,7 +52,7 @@ namespace Core.Sys
                 if (GetFirstChild(teenyWeeDoc))
                 {
                     do {
-                        int comparison = string.CompareOrdinal(teenyWeeDoc.GetKey(), key);
+                        int comparison = teenyWeeDoc.GetKey() == null ? 1 : string.CompareOrdinal(teenyWeeDoc.GetKey(), key);
                         // An equal key replaces the existing child: the new child is inserted
                         // before the old one first, then the old one is removed, so the position
                         // is kept.
@@ -61,7 +61,7 @@ namespace Core.Sys
                             RemoveChild(teenyWeeDoc, null);
                             return;
                     }
-                        // The first child with a greater key marks the insertion point. If no such
+                        // The first child with a greater key, or with no key, marks the insertion point. If no such
                         // child exists, the loop ends and the new child is appended.
                         if (comparison > 0) {
                             AddChildBefore(teenyWeeDoc, childDoc);

@@ -50,7 +50,7 @@ namespace Core.Sys.XactDocs
             {
                 do
                 {
-                    int cr = string.CompareOrdinal(tmpDoc.GetKey(), key);
+                    int cr = tmpDoc.GetKey() == null ? 1 : string.CompareOrdinal(tmpDoc.GetKey(), key);
                     if(cr == 0)
                     {
                         // Inserting before removing keeps the replaced child's position.

@@ -67,7 +67,7 @@ namespace Core.Sys.XactDocs
                 do
                 {
                     // Ordinal compare, so keys are case sensitive and are not sorted by culture.
-                    var compare = string.CompareOrdinal(iDoc.GetKey(), key);
+                    var compare = iDoc.GetKey() == null ? 1 : string.CompareOrdinal(iDoc.GetKey(), key);
 
                     // if found doc, replace it
                     if (compare == 0)
@@ -80,7 +80,7 @@ namespace Core.Sys.XactDocs
                     // if we get here, the doc wasn't found, so check ordering and insert it if needed.
                     if (compare > 0)
                     {
-                        // The first child with a greater key marks the slot, for example keys A, C
+                        // The first child with a greater key, or with no key, marks the slot, for example keys A, C
                         // with B added gives A, B, C.
                         AddChildBefore(iDoc, childDoc);
                         return;
