@@ -246,9 +246,11 @@ namespace Core.Sys
         /// </summary>
         public XactDocZip SaveCopy(string fileName)
         {
-            Save(fileName);
+            if (!Save(fileName))
+                return null;
             var newDoc = new XactDocZip(DoubleZip);
-            newDoc.Load(fileName);
+            if (!newDoc.Load(fileName))
+                return null;
             return newDoc;
         }
 

@@ -407,11 +407,12 @@ namespace Core.Sys.XactDocs
         /// <returns></returns>
         public XactDocZip SaveCopy(string fileName)
         {
-            // The return value of Save is ignored; if the write fails, Load on the new instance
-            // reports the failure through its own state.
-            this.Save(fileName);
+            // A failed save or reload gives null.
+            if (!this.Save(fileName))
+                return null;
             var newXactDocZip = new XactDocZip(DoubleZip);
-            newXactDocZip.Load(fileName);
+            if (!newXactDocZip.Load(fileName))
+                return null;
             return newXactDocZip;
         }
 
