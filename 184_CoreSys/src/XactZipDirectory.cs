@@ -113,7 +113,8 @@ namespace Core.Sys
             var items = ZipInfo.Items;
 
             int start;
-            items.FindSpot(key, out start);
+            if (!items.FindSpot(key, out start))
+                start = items.IndexOf(key);
 
             int iMatchingItems = 0;
             for (int i = start; i < items.Count; ++i)
@@ -137,6 +138,10 @@ namespace Core.Sys
                 // Keeps only the next path segment below the key. Under key "a\", both "a\b\" and
                 // "a\b\c\" map to "a\b". The done set stops the repeat.
                 int slash = item.IndexOf(Path.DirectorySeparatorChar, key.Length);
+                if (slash == -1)
+                {
+                    continue;
+                }
                 string directory = item.Substring(0, slash);
 
                 if (!done.Contains(directory))
@@ -164,7 +169,8 @@ namespace Core.Sys
             var items = ZipInfo.Items;
 
             int start;
-            items.FindSpot(key, out start);
+            if (!items.FindSpot(key, out start))
+                start = items.IndexOf(key);
 
             int iMatchingItems = 0;
             for (int i = start; i < items.Count; ++i)
@@ -180,8 +186,8 @@ namespace Core.Sys
 
                 iMatchingItems++;
 
-                // skip subdirectories
-                if (item.IndexOf(Path.DirectorySeparatorChar, key.Length) != -1)
+                // skip subdirectories and the directory's own entry
+                if (item.Length == key.Length || item.IndexOf(Path.DirectorySeparatorChar, key.Length) != -1)
                 {
                     continue;
                 }
@@ -207,7 +213,7 @@ namespace Core.Sys
 
             // escape any regex chars
             result = "^" + result.Replace("\\?", ".").Replace('_', '.').Replace("\\*", ".*") + "$";
-            result = Regex.Replace(result, @"(?<!\\)(\.){2,}", m => ".{" + m.Length + "}");
+            result = Regex.Replace(result, @"(?<!\\)(\.(?!\*)){2,}", m => ".{" + m.Length + "}");
 
             return result;
         }
@@ -223,7 +229,8 @@ namespace Core.Sys
             var items = ZipInfo.Items;
 
             int start;
-            items.FindSpot(key, out start);
+            if (!items.FindSpot(key, out start))
+                start = items.IndexOf(key);
 
             for (int i = start; i < items.Count; ++i)
             {

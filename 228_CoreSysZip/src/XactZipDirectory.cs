@@ -95,7 +95,8 @@ namespace Core.Sys.Zip
             int index;
             // Items under the key sort directly after it, so the loop starts there and stops at
             // the first name outside the prefix.
-            tree.FindSpot(key, out index);
+            if (!tree.FindSpot(key, out index))
+                index = tree.IndexOf(key);
 
             int found = 0;
             for (; index < tree.Count; index++)
@@ -113,6 +114,8 @@ namespace Core.Sys.Zip
                 // Nested entries such as "a\b\c\" under key "a\" reduce to their first level
                 // "a\b", and dirNames removes the duplicates this produces.
                 int separatorIndex = name.IndexOf(Path.DirectorySeparatorChar, key.Length);
+                if (separatorIndex == -1)
+                    continue;
                 string dirName = name.Substring(0, separatorIndex);
                 if (!dirNames.Contains(dirName))
                 {
@@ -137,7 +140,8 @@ namespace Core.Sys.Zip
 
             var tree = ZipInfo.Items;
             int index;
-            tree.FindSpot(key, out index);
+            if (!tree.FindSpot(key, out index))
+                index = tree.IndexOf(key);
 
             int found = 0;
             for (; index < tree.Count; index++)
@@ -150,7 +154,7 @@ namespace Core.Sys.Zip
 
                 // Only names with no further separator after the key are direct children; deeper
                 // entries still count towards found.
-                if (name.IndexOf(Path.DirectorySeparatorChar, key.Length) == -1)
+                if (name.Length > key.Length && name.IndexOf(Path.DirectorySeparatorChar, key.Length) == -1)
                     files.Add(new XactZipFile(name, ZipInfo));
             }
 
@@ -174,7 +178,7 @@ namespace Core.Sys.Zip
             // Runs of two or more unescaped dots become a counted quantifier; escaped literal dots
             // are left alone.
             pattern = Regex.Replace(pattern,
-                @"(?<!\\)(\.){2,}",
+                @"(?<!\\)(\.(?!\*)){2,}",
                 m => ".{" + m.Length + "}");
 
             return pattern;
@@ -195,7 +199,8 @@ namespace Core.Sys.Zip
 
             var tree = ZipInfo.Items;
             int index;
-            tree.FindSpot(key, out index);
+            if (!tree.FindSpot(key, out index))
+                index = tree.IndexOf(key);
 
             for (; index < tree.Count; index++)
             {

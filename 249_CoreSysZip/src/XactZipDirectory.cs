@@ -113,7 +113,8 @@ namespace Core.Sys.Zip
 			int i;
 			// Entries are kept sorted, so every name under this directory follows the key's spot
 			// in one contiguous run.
-			zipItems.FindSpot(key, out i);
+			if (!zipItems.FindSpot(key, out i))
+				i = zipItems.IndexOf(key);
 			int count = 0;
 			for (; i < zipItems.Count; i++)
 			{
@@ -132,6 +133,8 @@ namespace Core.Sys.Zip
 				// Everything up to the first separator after the key is the immediate child's
 				// path, so deeper entries such as "a\b\c\" fold into "a\b".
 				int nameEnd = name.IndexOf(Path.DirectorySeparatorChar, key.Length);
+				if (nameEnd == -1)
+					continue;   //The directory's own entry
 				string fullPath = name.Substring(0, nameEnd);
 				// Several deeper entries can share one immediate child, so each child path is
 				// added only once.
@@ -160,7 +163,8 @@ namespace Core.Sys.Zip
 			string key = Key;
 			SysTree<string> zipItems = ZipInfo.Items;
 			int i;
-			zipItems.FindSpot(key, out i);
+			if (!zipItems.FindSpot(key, out i))
+				i = zipItems.IndexOf(key);
 			int count = 0;
 			for (; i < zipItems.Count; i++)
 			{
@@ -173,7 +177,7 @@ namespace Core.Sys.Zip
 				count++;
 				// A name with no separator after the key is an immediate child; a trailing
 				// separator also excludes this directory's own entry and subfolders.
-				if (name.IndexOf(Path.DirectorySeparatorChar, key.Length) == -1)
+				if (name.Length > key.Length && name.IndexOf(Path.DirectorySeparatorChar, key.Length) == -1)
 					items.Add(new XactZipFile(name, ZipInfo));
 			}
 
@@ -199,7 +203,7 @@ namespace Core.Sys.Zip
 			pattern = "^" + pattern.Replace("\\?", ".").Replace('_', '.').Replace("\\*", ".*") + "$";
 			// After the replacements, any run of two or more unescaped dots becomes an exact
 			// count, e.g. "??" gives "..", then ".{2}".
-			pattern = Regex.Replace(pattern, @"(?<!\\)(\.){2,}", m => ".{" + m.Length + "}");  //Replace the matched . in the pattern with upto .{n} where n is length of match
+			pattern = Regex.Replace(pattern, @"(?<!\\)(\.(?!\*)){2,}", m => ".{" + m.Length + "}");  //Replace the matched . in the pattern with upto .{n} where n is length of match
 			return pattern;
 		}
 
@@ -217,7 +221,8 @@ namespace Core.Sys.Zip
 			string key = Key;
 			SysTree<string> zipItems = ZipInfo.Items;
 			int i;
-			zipItems.FindSpot(key, out i);
+			if (!zipItems.FindSpot(key, out i))
+				i = zipItems.IndexOf(key);
 			for (; i < zipItems.Count; i++)
 			{
 				string current = zipItems[i];
