@@ -92,8 +92,8 @@ namespace Core.Sys
             XAttribute attr = element.Attribute(attributeName);
             DateTime dateValue;
 
-            // Parses with the current culture, while writing uses the invariant culture.
-            if (attr != null && DateTime.TryParse(attr.Value, out dateValue))
+            // Parses with the invariant culture, matching the culture used for writing.
+            if (attr != null && DateTime.TryParse(attr.Value, CultureInfo.InvariantCulture, DateTimeStyles.None, out dateValue))
                 return dateValue;
             else
                 return null;
