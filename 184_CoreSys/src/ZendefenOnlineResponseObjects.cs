@@ -134,7 +134,7 @@ namespace Core.Sys
         public DateTime OrderedDate { get; set; }
 
         [XmlAttribute("ordered_date")]
-        public string OrderedDateString { get { return OrderedDate.ToString(); } }
+        public string OrderedDateString { get { return OrderedDate.ToString(); } set { DateTime parsed; if (DateTime.TryParse(value, out parsed)) OrderedDate = parsed; } }
 
         public DateTime RequestDate { get; set; }
 
