@@ -567,6 +567,10 @@ namespace Core.Sys
             {
                 return this.cardExpirationDate.ToString(EXP_DATE_FORMAT);
             }
+            set
+            {
+                this.cardExpirationDate = DateTime.ParseExact(value, EXP_DATE_FORMAT, null);
+            }
         }
 
 
@@ -653,6 +657,9 @@ namespace Core.Sys
 		public string CardExpDate {
 			get {
 				return this.card_exp_dateField.ToString (CreditCard.EXP_DATE_FORMAT);
+			}
+			set {
+				this.card_exp_dateField = DateTime.ParseExact (value, CreditCard.EXP_DATE_FORMAT, null);
 			}
 		}
 	}
