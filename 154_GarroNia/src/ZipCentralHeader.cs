@@ -297,10 +297,11 @@ namespace GarroNia
 			uint fileDate = XactZip.Get2ByteUIntFromArray(array, pos + 2);
 
 			int day = (int)(fileDate & 0x1f);
-			int month = (int)((fileDate >> 5) & 0xf);
+			int month = Math.Min(Math.Max((int)((fileDate >> 5) & 0xf), 1), 12);
 			// Years count from 1980, so a date field of 0x5021 decodes to year 40 + 1980 = 2020,
 			// month 1, day 1.
 			int year = (int)(fileDate >> 9) + 1980;
+			day = Math.Min(Math.Max(day, 1), DateTime.DaysInMonth(year, month));
 
 			// Seconds are stored halved, so only even seconds survive a round trip; a stored 30
 			// (0x1E) becomes 60, which the clamp below lowers to 59.
@@ -310,8 +311,8 @@ namespace GarroNia
 
 			if (seconds >= 60) seconds = 59;
 
-			// A zero day or month field, or an out-of-range hour or minute, makes this constructor
-			// throw ArgumentOutOfRangeException.
+			// An out-of-range hour or minute makes this constructor throw
+			// ArgumentOutOfRangeException; day and month are clamped above.
 			return new System.DateTime(
 				year,
 				month,

@@ -50,6 +50,7 @@ namespace Core.Sys {
             _added = peer._added;
             _compressedData = peer._compressedData;
             _isCompressed = peer._isCompressed;
+            _getCompressedData = peer._getCompressedData;
         }
         internal ZipCentralHeader(byte[] rawData) {
             _headerData = rawData;
@@ -177,8 +178,9 @@ namespace Core.Sys {
             uint tok2 = SysConvert.ArrayTo2ByteUInt(array, pos + 2);
 
             int day = (int)(tok2 & 0x1F);
-            int month = (int)((tok2 >> 5) & 0xF);
+            int month = Math.Min(Math.Max((int)((tok2 >> 5) & 0xF), 1), 12);
             int year = (int)((tok2 >> 9) & 0x7F) + 1980;
+            day = Math.Min(Math.Max(day, 1), DateTime.DaysInMonth(year, month));
 
             int sec = (int)((tok1 & 0x1F) << 1);
             int min = (int)((tok1 >> 5) & 0x3F);

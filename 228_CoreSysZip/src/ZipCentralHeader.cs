@@ -72,6 +72,7 @@ namespace Core.Sys.Zip
 
                   _compressedData = peer._compressedData;
                   _isCompressed = peer._isCompressed;
+                  _getCompressedData = peer._getCompressedData;
             }
 
             /// <summary>
@@ -332,8 +333,8 @@ namespace Core.Sys.Zip
 
             /// <summary>
             /// Reads a DOS time and date pair. Seconds are stored halved, so a field of 29 gives
-            /// 58, and a value of 30 or 31 is clamped to 59. Invalid day or month values make the
-            /// DateTime constructor throw.
+            /// 58, and a value of 30 or 31 is clamped to 59. Invalid day or month values are clamped
+            /// to the nearest valid one.
             /// </summary>
             public static DateTime GetDateTimeFromByteArray([NotNull] byte[] array, int pos)
             {
@@ -341,8 +342,9 @@ namespace Core.Sys.Zip
                   uint date = SysConvert.ArrayTo2ByteUInt(array, pos + 2);
 
                   int day = (int)(date & 0x1F);
-                  int month = (int)((date >> 5) & 0xF);
+                  int month = Math.Min(Math.Max((int)((date >> 5) & 0xF), 1), 12);
                   int year = (int)(date >> 9) + 1980; // 1980 is base date
+                  day = Math.Min(Math.Max(day, 1), DateTime.DaysInMonth(year, month));
 
                   int second = (int)((time & 0x1F) << 1);
                   int minute = (int)((time >> 5) & 0x3F);

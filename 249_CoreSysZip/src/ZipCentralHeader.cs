@@ -104,8 +104,7 @@ namespace Core.Sys.Zip
 		/// <param name="peer"></param>
 		public ZipCentralHeader([NotNull] ZipCentralHeader peer)
 		{
-			// The byte arrays are shared with the peer, not cloned, while the compression delegate
-			// is left unset in the copy.
+			// The byte arrays and the compression delegate are shared with the peer, not cloned.
 			_headerData = peer._headerData;
 			_compressedLength = peer._compressedLength;
 			_uncompressedLength = peer._uncompressedLength;
@@ -121,6 +120,7 @@ namespace Core.Sys.Zip
 			_added = peer._added;
 			_compressedData = peer._compressedData;
 			_isCompressed = peer._isCompressed;
+			_getCompressedData = peer._getCompressedData;
 		}
 
 		/// <summary>
@@ -347,8 +347,9 @@ namespace Core.Sys.Zip
 
 			// DOS date: bits 0-4 hold the day, 5-8 the month, and 9-15 the years since 1980.
 			int day = (int)ds & 0x1F;
-			int month = (int)ds >> 5 & 0xF;
+			int month = Math.Min(Math.Max((int)ds >> 5 & 0xF, 1), 12);
 			int year = ((int)ds >> 9) + 1980;
+			day = Math.Min(Math.Max(day, 1), DateTime.DaysInMonth(year, month));
 
 			// DOS time stores seconds halved, so values up to 62 can appear; these are capped at
 			// 59 to keep DateTime valid.
