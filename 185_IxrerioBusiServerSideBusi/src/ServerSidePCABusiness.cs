@@ -52,6 +52,10 @@ namespace Ixrerio.Busi.ServerSideBusi
         // Switching profile replaces the open tables, so modify access must be requested again for
         // the new profile; the error text is ignored here.
         _xm8State.ChangeProfile(profile, out errorMessage);
+        if (_xm8State.ProfileCode != profile)
+        {
+          return;
+        }
         _xm8State.Xm8Tables.SetPCAModifyIfAllowed();
       }
       
@@ -61,6 +65,10 @@ namespace Ixrerio.Busi.ServerSideBusi
       // The record is taken from PCAModify, while CreateOrUpdateDoc reads the existing text from
       // PCA.
       IPCA table = _xm8State.Xm8Tables.PCAModify;
+      if (table == null)
+      {
+        return;
+      }
       if (add)
       {
         table.Add(record);
