@@ -117,6 +117,10 @@ namespace Ixrerio.Busi.ServerSideBusi
       if (_xm8State.ProfileCode != profile)
       {
         _xm8State.ChangeProfile(profile, out errorMessage);
+        if (_xm8State.ProfileCode != profile)
+        {
+          return false;
+        }
         _xm8State.Xm8Tables.SetPCAModifyIfAllowed();
       }
 
