@@ -57,6 +57,7 @@ namespace Core.Db.Tables
 			// The copy starts with the peer's profile but the two can be changed independently
 			// afterwards, since strings are immutable.
 			_profile = peer._profile;
+			_allowEmptyProfile = peer._allowEmptyProfile;
 		}
         #endregion construction and assignment
 
