@@ -19,11 +19,11 @@ namespace Core.Db.Tables
                 #region construction and assignment
 		/// <summary> takes a layout since no corresponding dna table. </summary>
 		protected DalmeNixInstanceWithOverrideTable([NotNull] TableLayout layout, [CanBeNull] Database.Database database, [CanBeNull] string tableOwner, [CanBeNull] CoreTables coreTables)
-			: base(layout, database, tableOwner, coreTables, coreTables.BaseInstance, coreTables.Instance)
+			: base(layout, database, tableOwner, coreTables, coreTables?.BaseInstance ?? 0, coreTables?.Instance ?? 0)
 		{
 			// The base call reads coreTables.BaseInstance and coreTables.Instance before this line
-			// runs, so a null coreTables fails in the constructor chain despite the CanBeNull
-			// mark.
+			// runs; a null coreTables passes 0 for both, as the CanBeNull
+			// mark allows.
 			this._coreTables = coreTables;
 		}
 
