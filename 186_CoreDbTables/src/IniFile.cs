@@ -541,9 +541,8 @@ namespace Core.Db.Tables
 
         private bool Exists(string file, string section, string key)
         {
-            // Goes through the cache, so a row added since the last ResetCache may be reported as
-            // absent.
-            return Count(file, section, key, 1) > 0;
+            // Queries the table directly, so a row added since the last ResetCache is still found.
+            return Count(GetWhereConditions(file, section, key), 1) > 0;
         }
 
         private bool Update(string file, string section, string key, string value)
@@ -570,8 +569,7 @@ namespace Core.Db.Tables
         }
 
         /// <summary>
-        /// With exists null, the row is looked up first. A stale cache can make this choose Add,
-        /// and the unique index then rejects the insert.
+        /// With exists null, the row is looked up first in the table itself, bypassing the cache.
         /// </summary>
         public bool AddOrUpdate(bool? exists, string file, string section, string key, string value)
         {
