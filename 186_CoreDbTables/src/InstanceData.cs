@@ -580,7 +580,7 @@ namespace Core.Db.Tables
                 if (dataRow == null) continue;
                 string strKey = row.Key;
                 if (strKey == null) continue;
-                string[] parts = strKey.Split('|');
+                string[] parts = strKey.Split(new[] { '|' }, 3);
                 int instance;
                 if (!int.TryParse(parts[0], out instance)) continue;
                 string rowType = parts[1];
