@@ -365,6 +365,7 @@ namespace Core.Db.Tables
             {
                 // NOTE: this should probably never happen because there should
                 //       always be at least one row in LOCKS if the table is being locked.
+                return false;
             }
             // An updated own row or any conflicting owner ends the call here; a new row is
             // inserted only when neither was found.
@@ -612,9 +613,9 @@ namespace Core.Db.Tables
                         string processID = GetColumnAsString(colProcess, row);
                         string compName = GetColumnAsString(colCompName, row);
 
-                        // Rows from this process count only for this product, so the process never
-                        // sees its own locks as blocking; another product running in the same
-                        // process does.
+                        // Rows from this process count only for this product, so a lock this product
+                        // holds (an open project) is seen; another product's rows in the same
+                        // process are ignored, as Lock skips them.
                         if (processID == ProcessID && compName == ApplicationData.ComputerName)
                         {
                             int product = GetColumnAsInteger(colProduct, row);

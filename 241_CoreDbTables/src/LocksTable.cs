@@ -377,7 +377,7 @@ namespace Core.Db.Tables
                     }
                 }
             }
-            catch (XDbException) { }
+            catch (XDbException) { return false; }
 
             // If this process already holds the lock, or conflicting owners were found, the insert
             // is skipped. lockedBy then carries those owners.
