@@ -412,7 +412,7 @@ namespace Core.Db.Tables
 		{
 			var list = new InstalledIDList();
 
-			var installedArray = _coreTables.InstalledProfileTable.Get(null, -1);
+			var installedArray = _coreTables.InstalledProfileTable != null ? _coreTables.InstalledProfileTable.Get(null, -1) : null;
 			if (installedArray != null)
 			{
 				foreach (var installed in installedArray)

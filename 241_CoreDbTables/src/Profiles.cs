@@ -349,7 +349,7 @@ namespace Core.Db.Tables
 		private InstalledIDList GetInstalledVersions()
 		{
 			var installedList = new InstalledIDList();
-			var installedRecs = _coreTables.InstalledProfileTable.Get(null, -1);
+			var installedRecs = _coreTables.InstalledProfileTable != null ? _coreTables.InstalledProfileTable.Get(null, -1) : null;
 			if (installedRecs != null)
 			{
 				foreach(var installed in installedRecs)
