@@ -372,7 +372,7 @@ namespace Core.Db.Tables
 
 			// Computed outside the lock, so two threads may both compute the same answer; the
 			// later one overwrites the earlier with an equal value.
-			var allowed = GetRealAllowedInVersion(version, id);
+			var allowed = GetRealAllowedInVersion(version.ToLower(), id);
 			lock (_syncRoot)
 			{
 				if (!AllowedInVersionCache.TryGetValue(key, out var cache))
