@@ -260,9 +260,8 @@ namespace Core.Db.Tables
                 int[] columns = new []{ colName, colDesc };
 
                 DataRowCollection rows;
-                // No where conditions are passed here, so rows are not narrowed by the
-                // base-instance filter used elsewhere in this class.
-                if (!GetDataRows(columns, null, null, out rows))
+                // Rows are narrowed by the same base-instance filter used elsewhere in this class.
+                if (!GetDataRows(columns, GetFilterConditions(FilterLevel), null, out rows))
                 {
                     // On a failed load, null is returned and any earlier cached list is kept.
                     return null;
