@@ -544,9 +544,10 @@ namespace Core.Db.Tables
                 }
                 catch (XDbException exc)
                 {
-                    // A failed join leaves _templateDataSet as it was, either null or the previous
-                    // result. The method then returns null or stale data instead of throwing.
+                    // A failed join clears _templateDataSet, so the method returns null instead of
+                    // throwing, and the next call queries again.
                     string reason = exc.Message;
+                    _templateDataSet = null;
                 }
             }
 
@@ -910,7 +911,8 @@ namespace Core.Db.Tables
             filename = path + "\\" + name + ".xml";
             
             ds.WriteXml(filename, XmlWriteMode.IgnoreSchema);
-            new FileInfo(filename).LastWriteTime = fileStamp;
+            if (fileStamp != DateTime.MinValue)
+                new FileInfo(filename).LastWriteTime = fileStamp;
             schemaFilename = path + "\\" + GetName(NameStyleEnum.Filename) + "_" +
                 CoreTables.ReportTemplateDoc.GetName(NameStyleEnum.Filename) + "_schema.xml";
             // Every export in one folder rewrites the same schema file, and import looks for it

@@ -219,10 +219,9 @@ namespace Core.Db.Tables
                 }
 
                 // The key is stored only after the join succeeds; on an XDbException the earlier
-                // data set, if any, stays and is still returned below even though its key no
-                // longer matches.
+                // data set is cleared, so null is returned below and the next call joins again.
                 try { _templateDataSet = GetJoin(returnColumns, ReportTemplateDocTable, joined_ReportTemplate_Item, joined_ReportTemplateDoc_Item, orderBy, conditions, conditions_rpttemplatedoc, GetName(NameStyleEnum.CoreName)); _templateDataSetCacheKey = cacheKey; }
-                catch (XDbException jex) { string message1 = jex.Message; }
+                catch (XDbException jex) { string message1 = jex.Message; _templateDataSet = null; }
             }
 
             if (_templateDataSet != null)
@@ -238,8 +237,7 @@ namespace Core.Db.Tables
                 return result;
             }
 
-            // Null is returned only when no join has ever succeeded for this instance, not for an
-            // empty result.
+            // Null is returned only when the last join failed, not for an empty result.
             return null;
         }
 
