@@ -889,8 +889,9 @@ namespace Core.Db.Tables
 			if (OnComplete == null)
 				return;
 
-			// A null list from GetSelectionItems makes this constructor throw.
-			OnComplete(new ObservableCollection<GlobalDataSelectionItem>(GetSelectionItems(type)));
+			// A failed query reaches the callback as a null collection.
+			var items = GetSelectionItems(type);
+			OnComplete(items == null ? null : new ObservableCollection<GlobalDataSelectionItem>(items));
 		}
 
 		public void AddOrUpdateAsync(bool? exists, GlobalDataType type, [NotNull] string code, [CanBeNull] string desc,

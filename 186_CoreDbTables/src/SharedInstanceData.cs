@@ -355,8 +355,9 @@ namespace Core.Db.Tables
     public void GetSelectionItemsAsync(SharedInstanceDataType type, bool includeDocs, [NotNull] Action<ObservableCollection<SharedInstanceDataSelectionItem>> completionCallback)
     {
       // GetSelectionItems can return null, and the ObservableCollection constructor throws on
-      // null. A failed query surfaces as an exception here, not through the callback.
-      var itemCollection = new ObservableCollection<SharedInstanceDataSelectionItem>(GetSelectionItems(type, includeDocs));
+      // null. A failed query reaches the callback as a null collection.
+      var items = GetSelectionItems(type, includeDocs);
+      var itemCollection = items == null ? null : new ObservableCollection<SharedInstanceDataSelectionItem>(items);
       completionCallback(itemCollection);
     }
     public void AddAsync(SharedInstanceDataType type, string code, string desc, byte[] bytes, [CanBeNull] Action<bool> onComplete)
