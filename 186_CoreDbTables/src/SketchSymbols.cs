@@ -110,8 +110,8 @@ namespace Core.Db.Tables {
 				} else {
 					wc.And(new WhereCondition(colID, WhereCondition.CompareTypeEnum.InList, ids.ToArray()));
 				}
-				// Each per-instance clause is joined to the others with And, as the code stands.
-				wcs.And(wc);
+				// Each per-instance clause is joined to the others with Or.
+				wcs.Or(wc);
 			}
 			return wcs;
 		}
