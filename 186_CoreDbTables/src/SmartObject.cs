@@ -615,9 +615,9 @@ namespace Core.Db.Tables {
 
             SmartObjectRecord[] records;
             bool successful = GetRecs(user, boxes, types, out records);
-			// The records array is passed straight to the collection constructor, even when
-			// GetRecs failed.
-			SysAction.RunAction (onComplete, successful, new ObservableCollection<SmartObjectRecord> (records));
+			// When GetRecs failed, an empty collection is passed along with the failure
+			// result.
+			SysAction.RunAction (onComplete, successful, new ObservableCollection<SmartObjectRecord> (records ?? new SmartObjectRecord[0]));
         }
 
         /// <summary>
