@@ -223,7 +223,7 @@ namespace Core.Db.Tables
         {
             // This follows the same rule as GetWhereConditions: a concrete type switches to the
             // default filter level.
-            WhereConditions conditions = (type == UserDataType.Unknown) ? GetFilterConditions() : GetFilterConditions(FilterLevel);
+            WhereConditions conditions = (type != UserDataType.Unknown) ? GetFilterConditions() : GetFilterConditions(FilterLevel);
 
             if (user != null)
                 conditions.And(new WhereCondition(colUser, user));
