@@ -144,7 +144,9 @@ namespace Core.Db.Tables {
 			}
 			try {
 				// Names the thread so that this page can be picked out while debugging.
-				Thread.CurrentThread.Name = "ConvertInstancePasswords_" + param.Page;
+				if (Thread.CurrentThread.Name == null) {
+					Thread.CurrentThread.Name = "ConvertInstancePasswords_" + param.Page;
+				}
 				OrderBy[] orderBy = new OrderBy[] {
 					new OrderBy(colInstance, false),
 					new OrderBy(colCode, false),

@@ -941,7 +941,8 @@ namespace Core.Db.Tables
 			
 			try
 			{
-				Thread.CurrentThread.Name = "ConvertInstancePasswords_" + param.Page;
+				if (Thread.CurrentThread.Name == null)
+					Thread.CurrentThread.Name = "ConvertInstancePasswords_" + param.Page;
 
 				OrderBy[] orderBy =
 				{
