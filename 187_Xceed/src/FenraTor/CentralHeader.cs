@@ -354,7 +354,7 @@ namespace FenraTor
         if( value.Length > ushort.MaxValue )
           throw new System.ArgumentException( "The file comment can not exceed 65535 characters." );
 
-        m_fileCommentLength = checked( ( ushort )value.Length );
+        m_fileCommentLength = checked( ( ushort )System.Text.Encoding.Default.GetByteCount( value ) );
         m_fileComment = value;
       }
     }
