@@ -181,10 +181,11 @@ namespace FenraTor
         writer.Write( m_nbCentralHeaders );
         writer.Write( m_centralDirSize );
         writer.Write( m_centralDirOffset );
-        writer.Write( m_zipCommentLength );
+        byte[] zipComment = System.Text.Encoding.Default.GetBytes( m_zipComment );
+        writer.Write( checked( ( ushort )zipComment.Length ) );
 
-				if( m_zipCommentLength > 0 )
-					writer.Write( System.Text.Encoding.Default.GetBytes( m_zipComment ) );
+				if( zipComment.Length > 0 )
+					writer.Write( zipComment );
       }
       finally
       {
