@@ -31,6 +31,7 @@ namespace FenraTor.Sfx
     internal StringList( StringList template )
       : base( ( NotifyListBase )template )
     {
+      m_fixedSize = template.m_fixedSize;
     }
 
     public bool Contains( string value )
