@@ -70,7 +70,16 @@ namespace FenraTor
 
 		private void ReadHeader(Stream stream)
 		{
-			stream.Read(this.m_zcrypt.Header, 0, ZCrypt.HeaderLength);
+			int total = 0;
+			while (total < ZCrypt.HeaderLength)
+			{
+				int read = stream.Read(this.m_zcrypt.Header, total, ZCrypt.HeaderLength - total);
+				if (read <= 0)
+				{
+					break;
+				}
+				total += read;
+			}
 
 			this.InitializeKeys();
 			this.Decrypt(this.m_zcrypt.Header, 0, ZCrypt.HeaderLength);
