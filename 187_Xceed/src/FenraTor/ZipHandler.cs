@@ -351,8 +351,10 @@ namespace FenraTor
 			{
 				// Only the first modifier reloads from disk. Later ones must see the unsaved state
 				// built so far, not a fresh read.
-				if( ++m_modifyRefCount == 1 )
+				if( m_modifyRefCount == 0 )
 					Refresh( session );
+
+				m_modifyRefCount++;
 			}
 			catch
 			{
@@ -626,12 +628,11 @@ namespace FenraTor
 			if( zipFile == null )
 				throw new ArgumentNullException( "zipFile" );
 
-			// The table key is the file object the caller passed, taken before
-			// DeduceSplitNameFormat may replace zipFile with another part. Later lookups by that
-			// same object find this handler.
-			object key = zipFile;
-
 			SplitNameFormat deduced = ZipHandler.DeduceSplitNameFormat( ref zipFile );
+
+			// The table key is the file the handler opens, taken after DeduceSplitNameFormat
+			// may replace zipFile with another part, so lookups by LastZipFile find this handler.
+			object key = zipFile;
 
 			lock( mg_lock )
 			{
@@ -648,9 +649,18 @@ namespace FenraTor
 				{
 					ZipHandler handler = new ZipHandler( session, zipFile, deduced );
 					// The handler is added to the table before Refresh. If Refresh throws, the
-					// entry stays in the table with a count of 1.
+					// entry is removed and the handler disposed.
 					mg_zipHandlerTable.Add( key, new zipHandlerTableStruct( handler, 1 ) );
-					handler.Refresh( session );
+					try
+					{
+						handler.Refresh( session );
+					}
+					catch
+					{
+						mg_zipHandlerTable.Remove( key );
+						handler.Dispose();
+						throw;
+					}
 					return handler;
 				}
 			}
@@ -1129,7 +1139,8 @@ namespace FenraTor
 						if( needFind )
 						{
 							// Starts with the ".z02" part and replaces it with any matching part
-							// whose name, after the base name, parses as a higher number.
+							// whose name, after the base name and the two extension letters, parses as a
+							// higher number.
 							AbstractFile[] files = parentFolder.GetFiles( false, name + ext.Substring( 0, 2 ) + "*" );
 							int maxFileNumber = 2;
 							AbstractFile maxFile = file02;
@@ -1138,7 +1149,7 @@ namespace FenraTor
 							{
 								try
 								{
-									int fileNumber = int.Parse( f.Name.Substring( name.Length ) );
+									int fileNumber = int.Parse( f.Name.Substring( name.Length + 2 ) );
 
 									if( fileNumber > maxFileNumber )
 									{
@@ -1153,7 +1164,7 @@ namespace FenraTor
 							}
 
 							// zipFile is a ref parameter, so the caller now opens this part
-							// instead. The table key in GetZipHandler stays the original file.
+							// instead. The table key in GetZipHandler is this part as well.
 							zipFile = maxFile;
 						}
 
