@@ -909,7 +909,7 @@ namespace FenraTor
 
                 // Create a temporary file
                 if (m_tempFile == null)
-                    m_tempFile = m_zipHandler.TempFolder.CreateTempFile();
+                    m_tempFile = tempFile = m_zipHandler.TempFolder.CreateTempFile();
 
                 // We need to specifiy that the zip was modify, because we just set the OpenWrite flag
                 // (so the Dirty value didn't changed).
@@ -956,6 +956,7 @@ namespace FenraTor
             }
             catch (Exception ex)
             {
+                m_isOpenWrite = false;
                 if (nfStream != null)
                     nfStream.Close();
                 if (stream != null)
