@@ -194,9 +194,9 @@ namespace FenraTor
 
       int read = m_innerStream.Read( buffer, offset, count );
 
-      // An empty read on a multi-disk archive moves on to the next disk and repeats the read
-      // there.
-      if( read == 0 && m_handler.LastDiskNumber > 0 )
+      // An empty read on a multi-disk archive, before its last disk, moves on to the next disk
+      // and repeats the read there.
+      if( read == 0 && count > 0 && m_handler.LastDiskNumber > 0 && this.DiskNumber < m_handler.LastDiskNumber )
       {
         this.ChangeDisk( this.DiskNumber + 1, DiskRequiredReason.Reading );
 
