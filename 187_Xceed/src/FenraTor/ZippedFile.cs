@@ -144,6 +144,10 @@ namespace FenraTor
         throw new ArgumentException( "The file name contains invalid characters.", "fileName" );
       }
 
+      // Alternate separators are mapped to the primary one before the checks below, so the lookup
+      // matches stored names. On Windows, "docs/a.txt" becomes "docs\a.txt".
+      fileName = fileName.Replace( Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar );
+
       // A name ending in the separator denotes a folder and cannot be opened as a ZippedFile.
       if( fileName.EndsWith( Path.DirectorySeparatorChar.ToString() ) )
       {
@@ -162,9 +166,6 @@ namespace FenraTor
 
       m_zipHandler = ZipHandler.GetZipHandler( session, zipFile );
       
-      // Alternate separators are mapped to the primary one so the lookup matches stored names. On
-      // Windows, "\docs/a.txt" becomes "\docs\a.txt".
-      fileName = fileName.Replace( Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar );
       // An item handler is obtained even for a name not yet in the archive. Exists reports whether
       // the entry is really there, and DoCreate relies on this.
       m_itemHandler = m_zipHandler.GetItem( fileName );

@@ -41,12 +41,12 @@ namespace FenraTor
       if( folderName.IndexOfAny( InvalidChars ) != -1 )
         throw new ArgumentException( "The folder name contains invalid characters.", "folderName" );
 
+      // Convert all alternate directory seperator characters to the normal one.
+      folderName = folderName.Replace( System.IO.Path.AltDirectorySeparatorChar, System.IO.Path.DirectorySeparatorChar );
+
       // Make sure that the folder name starts with a directory seperator character.
       if( !folderName.StartsWith( System.IO.Path.DirectorySeparatorChar.ToString() ) )
         folderName = System.IO.Path.DirectorySeparatorChar.ToString() + folderName;
-
-      // Convert all alternate directory seperator characters to the normal one.
-      folderName = folderName.Replace( System.IO.Path.AltDirectorySeparatorChar, System.IO.Path.DirectorySeparatorChar );
 
       // Make sure that the folder name ends with a directory seperator character.
       if( !folderName.EndsWith( System.IO.Path.DirectorySeparatorChar.ToString() ) )
