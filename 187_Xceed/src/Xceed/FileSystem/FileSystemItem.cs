@@ -806,6 +806,7 @@ namespace Xceed.FileSystem
 						{
 							// We do not consider this an error if the item does not exist
 							// Anyway, we want to delete it.
+							retryFirstWrong = false;
 						}
 						catch( Exception except )
 						{
@@ -1071,6 +1072,7 @@ namespace Xceed.FileSystem
 							catch( ItemDoesNotExistException )
 							{
 								// We do not consider this an error if the item does not exist
+								retrySecondWrong = false;
 							}
 							catch( Exception except )
 							{
