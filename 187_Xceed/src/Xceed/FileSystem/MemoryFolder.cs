@@ -343,7 +343,12 @@ namespace Xceed.FileSystem
       if( path.StartsWith( System.IO.Path.DirectorySeparatorChar.ToString( ) ) )
         return false;
 
-      // Anything GetPathRoot recognises, such as "C:" or a "DRIVE:" prefix, counts as rooted.
+      // A "DRIVE:" prefix of any length, before any separator, names a memory drive.
+      int colonOffset = path.IndexOf( ':' );
+      if( colonOffset > 0 && path.IndexOf( System.IO.Path.DirectorySeparatorChar, 0, colonOffset ) == -1 )
+        return true;
+
+      // Anything else GetPathRoot recognises, such as "C:", counts as rooted.
       string root = System.IO.Path.GetPathRoot( path );
 
       if( root == null || root.Length == 0 )
@@ -675,10 +680,13 @@ namespace Xceed.FileSystem
       // on a collision.
       m_worldName = "RAM" + this.GetHashCode( );
 
-      if( m_worlds.Contains( m_worldName ) )
-        throw new FileSystemInternalException( "Failed to create a unique MemoryFolder root." );
+      lock( m_worlds )
+      {
+        if( m_worlds.Contains( m_worldName ) )
+          throw new FileSystemInternalException( "Failed to create a unique MemoryFolder root." );
 
-      m_worlds.Add( m_worldName, this );
+        m_worlds.Add( m_worldName, this );
+      }
       m_exists = true;
     }
 
@@ -727,21 +735,27 @@ namespace Xceed.FileSystem
     internal override void Flush()
     {
       base.Flush( );
-      m_worlds.Remove( m_worldName );
+      lock( m_worlds )
+      {
+        m_worlds.Remove( m_worldName );
+      }
     }
 
     public static MemoryRootHandler GetRoot( string worldName )
     {
-      // The registry is a static Hashtable with no locking around this lookup and add.
-      MemoryRootHandler root = (MemoryRootHandler)m_worlds[ worldName ];
-
-      if( root == null )
+      // The registry is a static Hashtable; the lookup and add are done under its lock.
+      lock( m_worlds )
       {
-        root = new MemoryRootHandler( worldName );
-        m_worlds.Add( worldName, root );
-      }
+        MemoryRootHandler root = (MemoryRootHandler)m_worlds[ worldName ];
 
-      return root;
+        if( root == null )
+        {
+          root = new MemoryRootHandler( worldName );
+          m_worlds.Add( worldName, root );
+        }
+
+        return root;
+      }
     }
 
     #region Data members
