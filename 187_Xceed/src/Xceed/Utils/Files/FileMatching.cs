@@ -46,9 +46,9 @@ namespace Xceed.Utils.Files
         return false;
       }
 
-      // Any pattern characters left once the name is used up fail the match.
+      // Once the name is used up, only '*' characters may remain in the pattern.
       if( posFileName < 0 )
-        return false;
+        return ( wildcards[ posWildcards ] == '*' ) && RecursiveMatchName( fileName, wildcards, posFileName, posWildcards - 1, true, caseSensitive );
 
       switch( wildcards[ posWildcards ] )
       {
