@@ -264,8 +264,18 @@ namespace Xceed.Utils.Streams
           {
             if (matchIndex > 0)
             {
-              index -= matchIndex;
-              matchIndex = 0;
+              if (index >= matchIndex)
+              {
+                index -= matchIndex;
+                matchIndex = 0;
+              }
+              else
+              {
+                // The matched bytes are no longer in the buffer, but they equal the start of the
+                // pattern, so the restart one byte further is done on the pattern itself.
+                matchIndex = StreamSearcher.ShiftMatch(value, matchIndex);
+                continue;
+              }
             }
           }//if (localBuffer[index] == value[matchIndex])
 
@@ -333,7 +343,7 @@ namespace Xceed.Utils.Streams
 
         while ((read = this.m_stream.Read(localBuffer, 0, ((fileLength < localBuffer.Length) ? (int)fileLength : localBuffer.Length))) > 0)
         {
-          bufferIndex = localBuffer.Length;
+          bufferIndex = read;
 
           while (bufferIndex > 0)
           {
@@ -396,6 +406,24 @@ namespace Xceed.Utils.Streams
         return true;
 
       return this.FindImpl(value);
+    }
+
+
+    private static int ShiftMatch(byte[] value, int matched)
+    {
+      for (int shift = 1; shift < matched; shift++)
+      {
+        int length = matched - shift;
+        int i = 0;
+
+        while ((i < length) && (value[shift + i] == value[i]))
+          i++;
+
+        if (i == length)
+          return length;
+      }
+
+      return 0;
     }
 
 
