@@ -25,7 +25,7 @@ namespace Xceed.Utils.Streams
       // before the start or past the end of the window.
       if (m_innerStream.Position < offset)
         m_innerStream.Position = offset;
-      else if (m_innerStream.Position > (offset + length))
+      else if ((length != -1) && (m_innerStream.Position > (offset + length)))
         m_innerStream.Position = (offset + length);
 
       this.CheckInnerStream();
