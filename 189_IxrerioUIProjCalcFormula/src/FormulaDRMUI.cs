@@ -914,7 +914,7 @@ namespace Ixrerio.UI.ProjCalcFormula
 
 			// The header length and header width must be both zero or both set. A "0\"" width with
 			// a nonzero length is rejected here, and the mirror case is rejected below.
-			if (_inputHeaderWidth.SelectedItem.Equals(LIST_ITEMS[0]))
+			if (LIST_ITEMS[0].Equals(_inputHeaderWidth.SelectedItem))
 			{
 				if (_inputHeaderLength.Value != 0)
 				{
@@ -945,7 +945,7 @@ namespace Ixrerio.UI.ProjCalcFormula
 			}
 			else
 			{
-				if (! _inputHeaderWidth.SelectedItem.Equals(LIST_ITEMS[0]))
+				if (! LIST_ITEMS[0].Equals(_inputHeaderWidth.SelectedItem))
 				{
 					BaseFormulaUI.ShowNoticeMessageBox(
 						RS.PROJCALCFORMULA_UI_DRM_MISSING_LENGTH_WIDTH);
