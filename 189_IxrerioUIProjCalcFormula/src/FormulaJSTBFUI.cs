@@ -358,11 +358,14 @@ namespace Ixrerio.UI.ProjCalcFormula
 				
 				//switch len to wid
 				String tmpStr = _inputWidth.Text;
-				// Swapping the two texts puts the larger value in Length and returns false, so the
-				// user sees the corrected values and has to confirm again before anything is
-				// saved.
+				// Swapping the two texts and their expressions puts the larger value in Length and
+				// returns false, so the user sees the corrected values and has to confirm again before
+				// anything is saved.
 				_inputWidth.Text = _inputLength.Text;
 				_inputLength.Text = tmpStr;
+				tmpStr = _inputWidth.Expression;
+				_inputWidth.Expression = _inputLength.Expression;
+				_inputLength.Expression = tmpStr;
 				
 				return false;
 			}

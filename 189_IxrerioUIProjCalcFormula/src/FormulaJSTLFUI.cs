@@ -318,8 +318,9 @@ namespace Ixrerio.UI.ProjCalcFormula
 			if( !ValidateDropDown(
 				_inputJoistCenter,
 				true ) ) return false;
-			// A width greater than the length is rejected; equal values pass. The two texts are
-			// then swapped so the larger value sits in Length, and the user must confirm again.
+			// A width greater than the length is rejected; equal values pass. The two texts
+			// and their expressions are then swapped so the larger value sits in Length, and the
+			// user must confirm again.
 			if( SysConvert.StringToFeet(
 				_inputWidth.Text ) > SysConvert.StringToFeet(
 					_inputLength.Text ) )
@@ -328,6 +329,9 @@ namespace Ixrerio.UI.ProjCalcFormula
 				string tempString      = _inputWidth.Text;
 				_inputWidth.Text       = _inputLength.Text;
 				_inputLength.Text      = tempString;
+				string tempExpression  = _inputWidth.Expression;
+				_inputWidth.Expression = _inputLength.Expression;
+				_inputLength.Expression = tempExpression;
 				return false;
 			}
 			return true;

@@ -447,13 +447,17 @@ namespace Ixrerio.UI.ProjCalcFormula {
 
          // lower roof: width has to be smaller than length
          if ( lowerWid > lowerLen ) {
-            // On a failed check the two offending texts are swapped and false is returned, so the
-            // dialog stays open with a corrected guess the user must confirm by pressing OK again.
+            // On a failed check the two offending texts, and their expressions, are swapped and
+            // false is returned, so the dialog stays open with a corrected guess the user must
+            // confirm by pressing OK again.
             // Example: lower width 40, lower length 30 becomes width 30, length 40.
             ShowNoticeMessageBox(RS.PROJCALCFORMULA_UI_MANS_DIM_ERROR);
             temp                    = _inputLowerRoofWidth.Text;
             _inputLowerRoofWidth.Text = _inputLowerRoofLength.Text;
             _inputLowerRoofLength.Text  = temp;
+            temp = _inputLowerRoofWidth.Expression;
+            _inputLowerRoofWidth.Expression = _inputLowerRoofLength.Expression;
+            _inputLowerRoofLength.Expression = temp;
             return false;   
 
          } else
@@ -463,6 +467,9 @@ namespace Ixrerio.UI.ProjCalcFormula {
                temp = _inputUpperRoofWidth.Text;
                _inputUpperRoofWidth.Text = _inputUpperRoofLength.Text;
                _inputUpperRoofLength.Text  = temp;
+               temp = _inputUpperRoofWidth.Expression;
+               _inputUpperRoofWidth.Expression = _inputUpperRoofLength.Expression;
+               _inputUpperRoofLength.Expression = temp;
                return false;
          } else
             // upper roof has to be smanller than lower roof
@@ -471,12 +478,18 @@ namespace Ixrerio.UI.ProjCalcFormula {
                temp = _inputUpperRoofLength.Text;
                _inputUpperRoofLength.Text = _inputLowerRoofLength.Text;
                _inputLowerRoofLength.Text  = temp;
+               temp = _inputUpperRoofLength.Expression;
+               _inputUpperRoofLength.Expression = _inputLowerRoofLength.Expression;
+               _inputLowerRoofLength.Expression = temp;
                return false;
          } else if ( upperWid > lowerWid ) {
             ShowNoticeMessageBox(RS.PROJCALCFORMULA_UI_MANS_WIDTH_ERROR);
             temp = _inputUpperRoofWidth.Text;
             _inputUpperRoofWidth.Text = _inputLowerRoofWidth.Text;
             _inputLowerRoofWidth.Text  = temp;
+            temp = _inputUpperRoofWidth.Expression;
+            _inputUpperRoofWidth.Expression = _inputLowerRoofWidth.Expression;
+            _inputLowerRoofWidth.Expression = temp;
             return false;
          }
 

@@ -168,14 +168,17 @@ namespace Ixrerio.UI.ProjCalcFormula
 			}		
 
 			// When width exceeds length, the two texts are swapped and false is returned. The user
-			// sees the corrected values and must confirm again. Expressions are not swapped, only
-			// the texts.
+			// sees the corrected values and must confirm again. Their expressions are swapped with
+			// them.
 			if( SysConvert.StringToFeet( _inputSlabWidth.Text ) > SysConvert.StringToFeet( _inputSlabLength.Text ) )
 			{
 				BaseFormulaUI.ShowNoticeMessageBox(RS.PROJCALCFORMULA_UI_MONO_DIM_ERROR);
 				string temp = _inputSlabWidth.Text;
 				_inputSlabWidth.Text = _inputSlabLength.Text;
 				_inputSlabLength.Text= temp;
+				temp = _inputSlabWidth.Expression;
+				_inputSlabWidth.Expression = _inputSlabLength.Expression;
+				_inputSlabLength.Expression = temp;
 				return false;
 			}
 			

@@ -283,12 +283,14 @@ namespace Ixrerio.UI.ProjCalcFormula
             if ( SysConvert.StringToFeet(_inputWidth.Text) > SysConvert.StringToFeet(_inputLength.Text) )
             {
                 ShowNoticeMessageBox(RS.PROJCALCFORMULA_UI_SL_DIM_ERROR);
-                // Only the Text values are swapped; each box keeps its own Expression, so
-                // LengthCalc and WidthCalc can then disagree with the numbers shown until they are
-                // re-entered.
+                // The expressions are swapped with the texts, so LengthCalc and WidthCalc still
+                // match the numbers shown.
                 string s = _inputWidth.Text;
                 _inputWidth.Text = _inputLength.Text;
                 _inputLength.Text = s;
+                s = _inputWidth.Expression;
+                _inputWidth.Expression = _inputLength.Expression;
+                _inputLength.Expression = s;
                 return false;
             }
             return true;
