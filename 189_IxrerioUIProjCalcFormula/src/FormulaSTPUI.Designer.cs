@@ -158,7 +158,7 @@ namespace Ixrerio.UI.ProjCalcFormula {
 			this._inputStepWidth.InchesOnly = false;
 			this._inputStepWidth.Location = new System.Drawing.Point(314, 40);
 			this._inputStepWidth.MaxLength = 10;
-			this._inputStepWidth.MaxValue = -178956970.66666666;
+			this._inputStepWidth.MaxValue = 50;
 			this._inputStepWidth.MinValue = 0;
 			this._inputStepWidth.Name = "_inputStepWidth";
 			this._inputStepWidth.ResolveToInchesIfTextIsAmbiguous = false;
@@ -246,7 +246,7 @@ namespace Ixrerio.UI.ProjCalcFormula {
 			this._inputRise.InchesOnly = false;
 			this._inputRise.Location = new System.Drawing.Point(133, 70);
 			this._inputRise.MaxLength = 10;
-			this._inputRise.MaxValue = -178956970.66666666;
+			this._inputRise.MaxValue = 0.66666666666666663;
 			this._inputRise.MinValue = 0;
 			this._inputRise.Name = "_inputRise";
 			this._inputRise.ResolveToInchesIfTextIsAmbiguous = false;

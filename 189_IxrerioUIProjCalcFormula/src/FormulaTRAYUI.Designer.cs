@@ -172,7 +172,7 @@ namespace Ixrerio.UI.ProjCalcFormula
             this._inputRecessedWidth.InchesOnly = false;
             this._inputRecessedWidth.Location = new System.Drawing.Point(193, 129);
             this._inputRecessedWidth.MaxLength = 10;
-            this._inputRecessedWidth.MaxValue = -178956970.66666666;
+            this._inputRecessedWidth.MaxValue = 100;
             this._inputRecessedWidth.MinValue = 0;
             this._inputRecessedWidth.Name = "_inputRecessedWidth";
             this._inputRecessedWidth.ResolveToInchesIfTextIsAmbiguous = false;
@@ -188,7 +188,7 @@ namespace Ixrerio.UI.ProjCalcFormula
             this._inputCeilingWidth.InchesOnly = false;
             this._inputCeilingWidth.Location = new System.Drawing.Point(193, 222);
             this._inputCeilingWidth.MaxLength = 10;
-            this._inputCeilingWidth.MaxValue = -178956970.66666666;
+            this._inputCeilingWidth.MaxValue = 100;
             this._inputCeilingWidth.MinValue = 0;
             this._inputCeilingWidth.Name = "_inputCeilingWidth";
             this._inputCeilingWidth.ResolveToInchesIfTextIsAmbiguous = false;

@@ -323,7 +323,7 @@ namespace Ixrerio.UI.ProjCalcFormula
 			this._inputRoofWidth.InchesOnly = false;
 			this._inputRoofWidth.Location = new Point(119, 42);
 			this._inputRoofWidth.MaxLength = 10;
-			this._inputRoofWidth.MaxValue = -178956970.66666666;
+			this._inputRoofWidth.MaxValue = 999;
 			this._inputRoofWidth.MinValue = 0;
 			this._inputRoofWidth.Name = "_inputRoofWidth";
 			this._inputRoofWidth.ResolveToInchesIfTextIsAmbiguous = false;
