@@ -115,8 +115,8 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 
 				// Set the list of its items
 				OriginalItemsTree = _selectedOriginalRoom.ItemsGroup;
-				// This assumes a current room is already selected. A null here throws.
-				CurrentItemsTree = _selectedCurrentRoom.ItemsGroup;
+				// No current items are shown until a current room is selected.
+				CurrentItemsTree = (_selectedCurrentRoom != null) ? _selectedCurrentRoom.ItemsGroup : null;
 
 				OnChange("SelectedOriginalRoom");
 				OnChange("SelectedCurrentRoom");
@@ -144,8 +144,8 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 
 				// Set the list of its items
 				CurrentItemsTree = _selectedCurrentRoom.ItemsGroup;
-				// This assumes an original room is already selected.
-				OriginalItemsTree = _selectedOriginalRoom.ItemsGroup;
+				// No original items are shown until an original room is selected.
+				OriginalItemsTree = (_selectedOriginalRoom != null) ? _selectedOriginalRoom.ItemsGroup : null;
 
 				OnChange("SelectedCurrentRoom");
 				OnChange("SelectedOriginalRoom");
@@ -231,7 +231,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             for (virtualizor.GetFirstChild(groupingDoc, out childDoc); childDoc != null; virtualizor.GetNextChild(groupingDoc, ref childDoc))
 			{
 				// The code is shown when the group has no description.
-				string desc = (childDoc.Desc.Length == 0) ? childDoc.Code : translator.GrpDescFromDisplay(childDoc.Desc);
+				string desc = (childDoc.Desc.Length == 0) ? childDoc.Code : translator.GrpDescToDisplay(childDoc.Desc);
 
 				RoomGroup roomGroup = new RoomGroup(childDoc.ID, desc, roomMappingOptions, notMappedOption, RoomMappingChanged);
 				FillItemGroups(virtualizor, childDoc.Items, roomGroup.ItemsGroup, notMappedOption);
