@@ -212,9 +212,10 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         {
             Core.Sys.SelectableHierarchyItem<FilterItem> filterPortion = _estFilter.GetPortionOfCurrentFilter(SelectedFilterType, _resetRootNodeSelection);
             _resetRootNodeSelection = false;
-            // The tree is built only while it is still empty, so later reloads keep the existing
-            // nodes and their selection and expansion state.
-            if (filterPortion != null && FilterViewModel.FilterDropDownItems.Count == 0) //UPDATE the filter list from the estimate filter
+            // The tree is built only while it is empty or holds another type, so later reloads of
+            // the same type keep the existing nodes and their selection and expansion state.
+            if (filterPortion != null && (FilterViewModel.FilterDropDownItems.Count == 0
+                || FilterViewModel.FilterDropDownItems.Any(item => item.Content.Type != filterPortion.Content.Type))) //UPDATE the filter list from the estimate filter
             {
                 FilterViewModel.ClearItems(); // clear items, old references to LIS remains and stacks.
                 FilterViewModel.AddItem(filterPortion);
