@@ -159,9 +159,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     }
                 }
 
-                // A null description differs from an empty stored note, so it is written again as
-                // an empty string.
-                if (card.DescriptionText != ((ProjectDoc)EstData).QrData.QuestionGroups.GetNotesByID(card.Id))
+                // A null description counts as an empty note, so only a real change is written;
+                // a null or empty note is stored as an empty string.
+                if ((card.DescriptionText ?? string.Empty) != (((ProjectDoc)EstData).QrData.QuestionGroups.GetNotesByID(card.Id) ?? string.Empty))
                 {
                     QrDataQuestionGroupDoc group = new QrDataQuestionGroupDoc
                                                        {
