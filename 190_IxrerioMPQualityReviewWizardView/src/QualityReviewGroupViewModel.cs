@@ -188,7 +188,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                 {
                     if (reasonId == (int)qrReason[0])
                     {
-                        return (string)qrReason[1];
+                        return _qrRulesDoc.QrReasonRefs.GetReasonDesc((string)qrReason[1], _culture);
                     }
                 }
             }
