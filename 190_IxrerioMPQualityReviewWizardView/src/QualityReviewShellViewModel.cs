@@ -400,9 +400,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                 case Tasks.Questions:
                     if (_reinspectionQuestionsViewModel != null)
                     {
-                        // Questions is assigned directly while the other pages OR into the flag,
-                        // so leaving Questions with no change resets an earlier true.
-                        _isEstDataChanged = _reinspectionQuestionsViewModel.IsDataChangedAndSave();
+                        // Questions ORs into the flag like the other pages, so leaving Questions
+                        // with no change keeps an earlier true.
+                        _isEstDataChanged = _reinspectionQuestionsViewModel.IsDataChangedAndSave() || _isEstDataChanged;
                     }
                     break;
                 case Tasks.CompareInfo:
