@@ -34,10 +34,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             }
             set
             {
-                // The change is taken only when both the key and the text differ from the current
-                // pair, so a new pair that shares either one with the current pair is dropped
-                // without a callback.
-                if (value.Key != _selectedMapping.Key &&
+                // The change is taken when either the key or the text differs from the current
+                // pair; only an identical pair is dropped without a callback.
+                if (value.Key != _selectedMapping.Key ||
                     value.Value != _selectedMapping.Value)
                 {
                     _selectedMapping = value;
