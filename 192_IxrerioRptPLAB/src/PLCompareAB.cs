@@ -634,7 +634,7 @@ namespace Ixrerio.Rpt.PLAB
 			switch( this.QuestionID )
 			{
 				case ABID.Name:
-					_answer = _translator.SptCodeToDisplay( "M", eseResult.Code );
+					_answer = _translator.SptCodeToDisplay( "E", eseResult.Code );
 					break;
 				
 				case ABID.SptRate:
