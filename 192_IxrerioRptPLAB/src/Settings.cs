@@ -45,11 +45,19 @@ namespace Ixrerio.Rpt.PLAB
 				return;
 			}
 
-			// Only categories, definitions, spacing and jurisdiction are copied; every other field
-			// keeps its current value. The categories list is copied into a new list, so later
-			// changes to the peer's list do not show here. A null peer category list makes the
-			// List constructor throw ArgumentNullException.
-			_categories = new List<String>(peer._categories);
+			// Every field is copied. The lists are copied into new lists, so later changes to the
+			// peer's lists do not show here. A null peer list is copied as null.
+			_categories = peer._categories == null ? null : new List<String>(peer._categories);
+			_excludeTaxes = peer._excludeTaxes;
+			_activities = peer._activities == null ? null : new List<String>(peer._activities);
+			_excludeOPItems = peer._excludeOPItems;
+			_excludeNonOPItems = peer._excludeNonOPItems;
+			_excludeTaxableItems = peer._excludeTaxableItems;
+			_excludeExemptItems = peer._excludeExemptItems;
+			_coverages = peer._coverages == null ? null : new List<CovBaseType>(peer._coverages);
+			_excludePosMktCond = peer._excludePosMktCond;
+			_excludeNegMktCond = peer._excludeNegMktCond;
+			_excludeZeroMktCond = peer._excludeZeroMktCond;
 			_noDefinitions = peer.NoDefinitions;
 			_doubleSpaced = peer.DoubleSpaced;
 			_jurisdiction = peer.Jurisdiction;
