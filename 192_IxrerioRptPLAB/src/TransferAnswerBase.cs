@@ -149,6 +149,8 @@ namespace Ixrerio.Rpt.PLAB
                         // constructor or a price list.
                         if (_pl == null)
                             _pl = GetPL(_estData.PLCode);
+                        if (_pl == null)
+                            return ABStatus.Error;
                         CustomGraphic customGraphic = _pl.PLDoc.PLInfo.CustomGraphics.GetCustomGraphic(customGraphicCode);
                         _answer = customGraphic.Image;
                         return ABStatus.OK;

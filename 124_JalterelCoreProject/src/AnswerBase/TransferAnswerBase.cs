@@ -155,6 +155,9 @@ namespace Jalterel.Core.Project.AnswerBase {
                         if (_pl == null) {
                             _pl = GetPL(new PLKey(_estData.Estimate.Prm.PriceList, _estData.Estimate.Prm.PriceListCulture));
                         }
+                        if (_pl == null) {
+                            return ABStatus.NotFound;
+                        }
 
                         var cg = _pl.PLDoc.PLInfo.CustomGraphics.GetCustomGraphic(custGraphic);
                         _answer = cg.Image;
