@@ -25,6 +25,14 @@ namespace Ixrerio.Data.ProjDoc
       {
       }
 
+      /// <summary>
+      /// Copy constructor; passes the peer to the base copy constructor.
+      /// </summary>
+      public AdvancePaymentRequestReportDoc( AdvancePaymentRequestReportDoc peer )
+         : base( peer )
+      {
+      }
+
       public AdvancePaymentRequestReportDoc( XactDoc parent )
          : base( parent, TAG_NAME )
       {
