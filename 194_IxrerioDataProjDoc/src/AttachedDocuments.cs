@@ -350,12 +350,16 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         /// <summary>
-        /// An unknown id still reaches Update with whatever Get left in doc.
+        /// An unknown id returns false without changing any document.
         /// </summary>
         public bool Update(int id, string filePath, out string reason)
         {
             AttachedDocument doc;
-            Get(id, out doc);
+            if (!Get(id, out doc))
+            {
+                reason = string.Empty;
+                return false;
+            }
             return Update(doc, filePath, out reason);
         }
 

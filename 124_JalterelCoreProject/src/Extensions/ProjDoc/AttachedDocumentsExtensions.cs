@@ -237,6 +237,11 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         public static bool Update(this IAttachedDocuments source, int id, string filePath, out string reason, Action<string, byte[]> addToXSS, byte[] byteArray, string extension, IAttachmentPathProvider attachmentPathProvider)
         {
             IAttachedDocument repDoc = source.GetById(id);
+            if (repDoc == null)
+            {
+                reason = string.Empty;
+                return false;
+            }
             return source.Update(repDoc, filePath, out reason, addToXSS, byteArray, extension, attachmentPathProvider);
         }
 
