@@ -53,6 +53,12 @@ namespace Ixrerio.Data.ProjDoc
         public void Assign(BurdenTaxDoc peer)
         {
             base.Assign( (XactDoc)peer );
+            // reset the cached rate sum
+            BurdenTaxesDoc parent = new BurdenTaxesDoc();
+            if( GetParent(parent) )
+            {
+                parent.ResetCachedRate();
+            }
             return ;
         }
         #endregion
