@@ -48,6 +48,7 @@ namespace Ixrerio.Data.ProjDoc
             // Clears the cached wall-openings wrapper, which the WallOpenings getter then creates
             // again on demand.
             _wallOpenings = null;
+            base.DestroySubElements();
         }
 
         public double Width
