@@ -86,6 +86,8 @@ namespace Ixrerio.Data.ProjDoc
 			[SchemaMethod(ExcludeFromSchema = true)]
 			get
 			{
+				if (OpensIntoExterior)
+					return string.Empty;
 				int roomIdx = OpensInto;
 
 				DimDoc dim = new DimDoc();
