@@ -102,9 +102,9 @@ namespace Ixrerio.Data.ProjDoc
 			this._tag = tag;
 		}
 		/// <summary>
-		/// The copy constructor does not set _tag, so EleTag returns null for copies made this way.
+		/// The copy constructor takes _tag from the peer, so copies keep the same element tag.
 		/// </summary>
-		public EBRCBValueDoc(EBRCBValueDoc peer) : base(peer) { }
+		public EBRCBValueDoc(EBRCBValueDoc peer) : base(peer) { this._tag = peer._tag; }
 		public EBRCBValueDoc(XactDoc parent, XMLTag tag) : base(parent, tag) 
 		{
 			this._tag = tag;
