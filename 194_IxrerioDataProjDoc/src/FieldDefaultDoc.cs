@@ -24,9 +24,8 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Created on first read, so this getter never returns null.
             get { return _contactDoc ?? (_contactDoc = new VendorContactDoc(this)); }
-            // The setter copies into the backing field without creating it first, so read
-            // ContactDocDefault before assigning to it.
-            set { _contactDoc.Assign(value); }
+            // The setter copies into the contact document, creating it first if needed.
+            set { ContactDocDefault.Assign(value); }
         }
 
         public string Path
