@@ -770,7 +770,8 @@ namespace Ixrerio.Data.ProjDoc
                 {
                     // Climbs to the top group so IDs are unique across the whole tree, not just
                     // this branch.
-                    while (parent.GetGroupParent(out parent)) {}
+                    GroupingDoc next;
+                    while (parent.GetGroupParent(out next)) { parent = next; }
                     doc = parent;
                 }
                 else
@@ -801,7 +802,8 @@ namespace Ixrerio.Data.ProjDoc
                 {
                     // Uses the same climb to the root as NextAvailID, so item IDs are unique
                     // across every group in the tree.
-                    while (parent.GetGroupParent(out parent)) {}
+                    GroupingDoc next;
+                    while (parent.GetGroupParent(out next)) { parent = next; }
                     doc = parent;
                 }
                 else
