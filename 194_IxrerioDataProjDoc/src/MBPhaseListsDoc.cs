@@ -84,6 +84,7 @@ namespace Ixrerio.Data.ProjDoc
 					// that stored entry and no duplicate is added.
 					if (!FindPhaseListDoc(list, "0-None(default phase)"))
 					{
+						list = new MBPhaseListDoc();
 						list.MBObjectID = "0";
 						list.MBDesc = "0-None(default phase)";
 
