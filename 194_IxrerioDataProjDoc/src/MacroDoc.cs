@@ -403,7 +403,7 @@ namespace Ixrerio.Data.ProjDoc {
 						} else {
 
 							li.Act = SketchItemConvertion.GetAct(macro.Act);
-							if (li.Calc.Length == 0) {
+							if (string.IsNullOrEmpty(macro.Calc)) {
 								// if we couldn't convert the calc property but it had characters in it before..
 								// attach what it used to look like.
 								li.Calc = SketchItemConvertion.GetCalc(macro.ObjType, macro.AttPoint);
