@@ -430,12 +430,12 @@ namespace Ixrerio.Data.ProjDoc
 
         public double GetRCBCurrentPayment([NotNull]CoverageIDList covIDList)
         {
-            return GetDataPiece(PTDataPiece.RCBDeferredPayment, covIDList);
+            return GetDataPiece(PTDataPiece.RCBCurrentPayment, covIDList);
         }
 
         public double GetRCBCurrentPayment([NotNull]CoverageIDList covIDList, [NotNull]SubLimitIDList subIDList, KeyList catList)
         {
-            return GetDataPiece(PTDataPiece.RCBDeferredPayment, covIDList, subIDList, catList);
+            return GetDataPiece(PTDataPiece.RCBCurrentPayment, covIDList, subIDList, catList);
         }
 
         /// <summary>

@@ -632,20 +632,20 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
     }
 
     /// <summary>
-    /// Get RCBCurrentPayment (the RCBDeferredPayment piece) for indicated coverageIDs
+    /// Get RCBCurrentPayment for indicated coverageIDs
     /// </summary>
     public static double GetRCBCurrentPayment(this IPTHeaderDoc doc, IPaymentTrackerDoc paymentTracker, CoverageIDList covIDList)
     {
       // Calls the overload with neither a sub-limit nor a category filter.
-      return doc.GetDataPiece(PTDataPiece.RCBDeferredPayment, paymentTracker, covIDList);
+      return doc.GetDataPiece(PTDataPiece.RCBCurrentPayment, paymentTracker, covIDList);
     }
 
     /// <summary>
-    /// Get RCBCurrentPayment (the RCBDeferredPayment piece) for indicated coverageIDs and categories
+    /// Get RCBCurrentPayment for indicated coverageIDs and categories
     /// </summary>
     public static double GetRCBCurrentPayment(this IPTHeaderDoc doc, IPaymentTrackerDoc paymentTracker, CoverageIDList covIDList, SubLimitIDList subIDList, IReadOnlySet<string> catList)
     {
-      return doc.GetDataPiece(PTDataPiece.RCBDeferredPayment, paymentTracker, covIDList, subIDList, catList);
+      return doc.GetDataPiece(PTDataPiece.RCBCurrentPayment, paymentTracker, covIDList, subIDList, catList);
     }
 
   }
