@@ -41,11 +41,13 @@ namespace Ixrerio.Data.ProjDoc
 
 
 		/// <summary>
-		/// Drops only the cached child wrappers so the lazy getters rebuild them from the current
-		/// XML on next access.
+		/// Drops the cached child wrappers and cached values so the lazy getters rebuild them from
+		/// the current XML on next access.
 		/// </summary>
 		protected override void DestroySubElements()
 		{
+			_checkNumber = null;
+			_note = null;
 			_paymentTrackerSnapShot = null;
 			_ptPaymentDists = null;
 			_ptPaymentRefs = null;
