@@ -234,7 +234,7 @@ namespace Ixrerio.Data.ProjDoc
 								if (subCovID == 0 || subCovID == -1 || subDoc.SubCoverageID == subCovID)
 								{
 									double subRC = subDoc.Deferred;
-									double distACVPart = subDoc.ACVAmount - (snapshot == null ? 0.0 : snapshot.GetTotalACVOfCreditItems(covID, subCovID, false));
+									double distACVPart = subDoc.ACVAmount - (snapshot == null ? 0.0 : snapshot.GetTotalACVOfCreditItems(covID, subDoc.SubCoverageID, false));
 									if (SysMath.CompareDoubles(distACVPart, 0.0) < 0)
 										subRC += distACVPart;
 

@@ -305,9 +305,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                             if (subCovID == 0 || subCovID == -1 || subDistDoc.SubCoverageID == subCovID)
                             {
                                 double defer = subDistDoc.Deferred;
-                                // The credit lookup uses the requested subCovID (0 or -1
-                                // included), not the sub-distribution's own ID.
-                                double tempDef = subDistDoc.GetACVAmount() - (snapshot == null ? 0.0 : snapshot.GetTotalACVOfCreditItems(covID, subCovID, false));
+                                double tempDef = subDistDoc.GetACVAmount() - (snapshot == null ? 0.0 : snapshot.GetTotalACVOfCreditItems(covID, subDistDoc.SubCoverageID, false));
                                 if (SysMath.CompareDoubles(tempDef, 0.0) < 0)
                                 {
                                     defer += tempDef;
