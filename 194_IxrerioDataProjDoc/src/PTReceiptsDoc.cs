@@ -294,8 +294,8 @@ namespace Ixrerio.Data.ProjDoc {
 			double taxAmount = SalesTaxDeprecated;
 			double receiptTotal = subTotal + taxAmount;
 			ReceiptTotal = receiptTotal;
-			// Nothing here guards a zero SubTotal before it is used as the divisor.
-			double taxRate = SysMath.Round((taxAmount / subTotal) * 100, 3);
+			// A zero SubTotal gives a rate of 0 rather than dividing by zero.
+			double taxRate = subTotal == 0 ? 0 : SysMath.Round((taxAmount / subTotal) * 100, 3);
 			SalesTaxRate = taxRate;
 		}
 		

@@ -23,8 +23,8 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
         /// <summary>
         /// Rebuilds ReceiptTotal as SubTotal plus the deprecated tax dollars and stores the tax as
-        /// a percent rounded to 3 places. Example: 200 and 15 give 215 and 7.5. A zero SubTotal is
-        /// not guarded.
+        /// a percent rounded to 3 places. Example: 200 and 15 give 215 and 7.5. A zero SubTotal
+        /// gives a rate of 0.
         /// </summary>
         public static void ConvertTaxDollarsToRate(this IPTReceiptDoc doc)
         {
@@ -34,7 +34,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             var receiptTotalTmp = subTotalTmp + taxTmp;
             doc.ReceiptTotal = receiptTotalTmp;
 
-            var taxRateTmp = SysMath.Round((taxTmp / subTotalTmp) * 100, 3);
+            var taxRateTmp = subTotalTmp == 0 ? 0 : SysMath.Round((taxTmp / subTotalTmp) * 100, 3);
             doc.SalesTaxRate = taxRateTmp;
         }
 

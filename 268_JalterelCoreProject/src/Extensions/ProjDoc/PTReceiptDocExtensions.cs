@@ -20,8 +20,8 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
         /// <summary>
         /// Overwrites ReceiptTotal with subtotal plus tax dollars, then stores the rate as a
-        /// percent to three decimals. Example: 7.50 on 100 gives 7.5. A zero subtotal makes the
-        /// rate division by zero.
+        /// percent to three decimals. Example: 7.50 on 100 gives 7.5. A zero subtotal gives a
+        /// rate of 0.
         /// </summary>
         public static void ConvertTaxDollarsToRate(this IPTReceiptDoc doc)
         {
@@ -29,7 +29,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             var salesTaxDollars = doc.SalesTaxDeprecated;
             var newTotal = subTotal + salesTaxDollars;
             doc.ReceiptTotal = newTotal;
-            var newRate = SysMath.Round((salesTaxDollars / subTotal) * 100, 3);
+            var newRate = subTotal == 0 ? 0 : SysMath.Round((salesTaxDollars / subTotal) * 100, 3);
             doc.SalesTaxRate = newRate;
         }
     }
