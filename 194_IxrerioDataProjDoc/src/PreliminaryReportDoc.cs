@@ -171,13 +171,13 @@ namespace Ixrerio.Data.ProjDoc
     }
 
     /// <summary>
-    /// Unlike the other dates, the getter goes through ReadDateTime and casts its result to string,
-    /// while the setter stores the string as given.
+    /// Like the other dates, the getter reads the stored string,
+    /// and the setter stores the string as given.
     /// </summary>
     public string PolicyExpireDate
     {
       [SchemaMethod(SchemaType = SchemaType.Element, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.required, RequiresReview = true)]
-      get { return (string)ReadDateTime(AttrPolicyexpiredate); }
+      get { return ReadString(AttrPolicyexpiredate); }
       set { WriteEmptyIsSig(AttrPolicyexpiredate, value); }
     }
 
