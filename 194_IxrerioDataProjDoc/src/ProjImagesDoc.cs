@@ -89,8 +89,9 @@ namespace Ixrerio.Data.ProjDoc
             }
             else
             {
-                // Here foundImage is the null left by the failed lookup; GetFirstChild is given it
-                // as the target to hold the first photo.
+                // The failed lookup left foundImage null, so a fresh wrapper is given to
+                // GetFirstChild as the target to hold the first photo.
+                foundImage = new ProjImageDoc();
                 if (insertBefore == true && base.GetFirstChild(foundImage))
                 {
                     base.AddChildBefore(foundImage, imageDoc);
