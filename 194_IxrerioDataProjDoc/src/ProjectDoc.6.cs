@@ -41,7 +41,7 @@ namespace Ixrerio.Data.ProjDoc
         {
             // The child is detached from the document tree before the field is cleared. A later
             // read of CollabProject then builds a fresh, empty instance.
-            RemoveChild(_collabProject);
+            RemoveChild(CollabProject);
             _collabProject = null;
         }
 
