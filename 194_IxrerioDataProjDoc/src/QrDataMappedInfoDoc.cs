@@ -133,8 +133,20 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public void Add( QrDataMappedRoomDoc mappedRoomDoc )
 		{
-			if( MappedRoomExists( mappedRoomDoc ) )
-				base.RemoveChild( mappedRoomDoc );
+			QrDataMappedRoomDoc doc;
+
+			if( MappedRoomExists( mappedRoomDoc ) && GetFirst( out doc ) )
+			{
+				do
+				{
+					if( doc.CurrentID == mappedRoomDoc.CurrentID && doc.OriginalID == mappedRoomDoc.OriginalID )
+					{
+						base.RemoveChild( doc );
+						break;
+					}
+				}
+				while( GetNext( ref doc ) );
+			}
 		
 			base.AppendChild( mappedRoomDoc );
 		}
