@@ -90,14 +90,29 @@ namespace Ixrerio.Data.ProjDoc
 
 
 		/// <summary>
-		/// An existing equal pair is replaced. The new document is removed and re-appended, so it
-		/// ends up last.
+		/// An existing equal pair is replaced. The stored match is removed and the new document is
+		/// appended, so it ends up last.
 		/// </summary>
 		public void Add( QrDataMappedItemDoc mappedItemDoc )
 		{
-			// RemoveChild gets the incoming document, not the stored match that was found.
+			// RemoveChild gets the stored match that was found, not the incoming document.
 			if( MappedItemExists( mappedItemDoc ) )
-				base.RemoveChild( mappedItemDoc );
+			{
+				QrDataMappedItemDoc doc;
+
+				if( GetFirst( out doc ) )
+				{
+					do
+					{
+						if( doc.CurrentID == mappedItemDoc.CurrentID && doc.OriginalID == mappedItemDoc.OriginalID )
+						{
+							base.RemoveChild( doc );
+							break;
+						}
+					}
+					while( GetNext( ref doc ) );
+				}
+			}
 
 			base.AppendChild( mappedItemDoc );
 		}
