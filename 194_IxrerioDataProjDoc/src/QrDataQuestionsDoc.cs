@@ -36,6 +36,14 @@ namespace Ixrerio.Data.ProjDoc
             QrDataQuestionDoc aDoc;
             int id = questionDoc.ID;
             int order = questionDoc.Order;
+            QrDataQuestionDoc oldDoc;
+            if (GetByID(id, out oldDoc))
+            {
+                // re-assign in the old position
+                AddChildBefore(oldDoc, questionDoc);
+                RemoveChild(oldDoc);
+                return;
+            }
             if (GetFirst(out aDoc))
             {
                 do
