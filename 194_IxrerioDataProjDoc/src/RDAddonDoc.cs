@@ -27,7 +27,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// Copy Constructor.
 		/// </summary>
 		/// <param name="peer">Original</param>
-		public RDAddonDoc( RDAddonDoc peer ) : base( peer ) { }
+		public RDAddonDoc( RDAddonDoc peer ) : base( peer ) { _tag = peer._tag; }
 
 		/// <summary>
 		/// Constructor unattached to a parent.

@@ -27,11 +27,12 @@ namespace Ixrerio.Data.ProjDoc
 
 
         /// <summary>
-        /// The copy constructor leaves _tag unset, so EleTag returns null for a copied instance.
+        /// The copy constructor takes _tag from the peer, so EleTag returns the same element name.
         /// </summary>
         public RDRecapAddonDoc(RDRecapAddonDoc peer)
             : base(peer)
         {
+            _tag = peer._tag;
         }
 
 
