@@ -38,11 +38,12 @@ namespace Ixrerio.Data.ProjDoc
 
 
         /// <summary>
-        /// The copy constructor does not set _tag, so EleTag returns null for a copied instance.
+        /// The copy constructor takes _tag from the peer, so EleTag returns the same element name.
         /// </summary>
         public RDRecapInfoDoc(RDRecapInfoDoc peer)
             : base(peer)
         {
+            this._tag = peer._tag;
         }
 
 
