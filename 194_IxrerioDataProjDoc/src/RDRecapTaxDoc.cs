@@ -104,12 +104,13 @@ namespace Ixrerio.Data.ProjDoc
 
 
         /// <summary>
-        /// The copy constructor does not set the readonly _tag, so EleTag returns null for a copied
+        /// The copy constructor sets the readonly _tag from the peer, so EleTag matches the original
         /// instance.
         /// </summary>
         public TaxAmountDoc(TaxAmountDoc peer)
             : base(peer)
         {
+            _tag = peer._tag;
         }
 
 
