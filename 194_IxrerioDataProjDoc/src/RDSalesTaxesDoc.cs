@@ -18,7 +18,7 @@ namespace Ixrerio.Data.ProjDoc
 	[ClassCertified( NoMonetaryCalculations = true )]
 	public class RDSalesTaxesDoc : XactDoc
 	{
-		public RDSalesTaxesDoc() : base( TAG_NAME ) { }
+		public RDSalesTaxesDoc() : base( TAG_NAME ) { _tag = TAG_NAME; }
 
 		/// <summary>
 		/// Constructor for direct from store construction.
@@ -30,12 +30,11 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		/// <summary>
-		/// The copy constructor leaves _tag unset, so EleTag on a copy returns null and does not
-		/// take the peer's tag.
+		/// The copy constructor takes the peer's tag.
 		/// </summary>
-		public RDSalesTaxesDoc( RDSalesTaxesDoc peer ) : base( peer ) { }
+		public RDSalesTaxesDoc( RDSalesTaxesDoc peer ) : base( peer ) { _tag = peer._tag; }
 
-		public RDSalesTaxesDoc( XactDoc parent ) : base( parent, TAG_NAME ) { }
+		public RDSalesTaxesDoc( XactDoc parent ) : base( parent, TAG_NAME ) { _tag = TAG_NAME; }
 
 		public RDSalesTaxesDoc( XactDoc parent, XMLTag tag ) : base( parent, tag )
 		{
@@ -43,8 +42,7 @@ namespace Ixrerio.Data.ProjDoc
 		}
 
 		/// <summary>
-		/// Reports the tag given at construction, so only the tag-taking constructors give a
-		/// non-null value here.
+		/// Reports the tag given at construction; SALES_TAXES for the constructors that take none.
 		/// </summary>
 		protected override XMLTag EleTag { get { return _tag; } }
 
