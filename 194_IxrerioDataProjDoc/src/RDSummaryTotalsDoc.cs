@@ -42,6 +42,7 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		protected override void DestroySubElements()
 		{
+			base.DestroySubElements();
 			_salesTaxes = null;
 			_overhead = null;
 			_profit = null;
