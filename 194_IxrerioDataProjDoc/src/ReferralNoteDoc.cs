@@ -66,9 +66,13 @@ namespace Ixrerio.Data.ProjDoc
           return base.ReadString(ATTR_NOTE);
         return n;
       }
-      // Writes only the element; any note attribute stays as it was, but the element wins on read
-      // once it is not empty.
-      set { base.WriteEditorText( TAG_NOTE, value ); }
+      // Writes the element and empties any note attribute, so the element alone holds the note.
+      set
+      {
+        base.WriteEditorText( TAG_NOTE, value );
+        if (!string.IsNullOrEmpty(base.ReadString(ATTR_NOTE)))
+          base.Write( ATTR_NOTE, string.Empty );
+      }
     }
 
     public bool ProjNoteAdded
