@@ -91,8 +91,8 @@ namespace Ixrerio.Data.ProjDoc
 				int curOwnershipNum = 0;
 				bool found = false;
 
-				// The user ID is never updated inside the loop, so every session is compared with
-				// the first session's user rather than with its neighbour.
+				// Holds the user ID of the previous session, so each session is compared with its
+				// neighbour.
 				string prevUserID = startDoc.UserID;
 
 				do
@@ -103,6 +103,7 @@ namespace Ixrerio.Data.ProjDoc
 					if (startDoc.UserID != prevUserID)
 					{
 						++curOwnershipNum;
+						prevUserID = startDoc.UserID;
 					}
 
 					// done if found

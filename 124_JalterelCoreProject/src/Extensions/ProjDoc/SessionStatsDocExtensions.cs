@@ -22,8 +22,8 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         }
 
         /// <summary>
-        /// Finds the session for ownership number ownershipNum, counting sessions whose user
-        /// differs from the first session's user. Returns false when the list is empty, when no
+        /// Finds the session for ownership number ownershipNum, counting each change of user
+        /// between neighbouring sessions. Returns false when the list is empty, when no
         /// match is found, or when the matching session has ended and is not the last one.
         /// </summary>
         public static bool GetNthOwner(this ISessionStatsDoc source, int ownershipNum, out ISessionDoc startDoc, out ISessionDoc endDoc)
@@ -45,11 +45,11 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                     startDoc = t;
                     counter++;
 
-                    // Counts each session by a user other than the first one, not each change of
-                    // owner, so the number keeps rising across alternating users.
+                    // Counts each change of owner; owner holds the previous session's user.
                     if (startDoc.UserID != owner)
                     {
                         ownerCount++;
+                        owner = startDoc.UserID;
                     }
 
                     if (ownershipNum == ownerCount)
