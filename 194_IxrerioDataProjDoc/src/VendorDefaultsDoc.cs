@@ -25,13 +25,12 @@ namespace Ixrerio.Data.ProjDoc
         {
             get
             {
-                // Created on first read. The setter assigns into the field without creating it, so
-                // it needs a prior read.
+                // Created on first read. The setter reads through this getter, so it creates it too.
                 return _fieldDefaultsDoc ?? (_fieldDefaultsDoc = new FieldDefaultsDoc(this));
             }
             set 
             { 
-                _fieldDefaultsDoc.Assign(value); 
+                FieldDefaultsDoc.Assign(value); 
             }
         }
 
