@@ -1848,8 +1848,8 @@ namespace Ixrerio.UI.PLControls
             string code = Xm8State.Translator.CmpCodeFromDisplay(_divCode, cmp.CmpCode);
 
             _lastRes = _isMatType 
-                ? _plDataMod.GetCmpMat(_ctxt._primary).SetDesc(Xm8State.Translator.CmpDescToDisplay(_divCode, code, _descEdit.Text))
-                : _plDataMod.GetCmpEqu(_ctxt._primary).SetDesc(Xm8State.Translator.CmpDescToDisplay(_divCode, code, _descEdit.Text));
+                ? _plDataMod.GetCmpMat(_ctxt._primary).SetDesc(Xm8State.Translator.CmpDescFromDisplay(_divCode, code, _descEdit.Text))
+                : _plDataMod.GetCmpEqu(_ctxt._primary).SetDesc(Xm8State.Translator.CmpDescFromDisplay(_divCode, code, _descEdit.Text));
 
             cmp.Description = _descEdit.Text;
             _cmpView.LayoutChanged();
