@@ -222,7 +222,11 @@ namespace Ixrerio.UI.PLControls {
             // built from it is in use.
             using( MemoryStream memoryStream = new MemoryStream( selectedIconImage.ImageBytes ) ) {
                 using( Image originalImage = Image.FromStream( memoryStream ) ) {
+                    Image previousImage = _graphicPictureBox.Image;
                     _graphicPictureBox.Image = new Bitmap( originalImage );
+                    if( previousImage != null ) {
+                        previousImage.Dispose();
+                    }
                 }
             }
 
