@@ -124,6 +124,7 @@ namespace Ixrerio.UI.PLControls
 
         public void SetReadOnly(bool readOnly)
         {
+            _readOnly = readOnly;
             _cbException.Enabled = !readOnly;
             SetStates();
         }
@@ -387,6 +388,7 @@ namespace Ixrerio.UI.PLControls
         {
             _tdDoc = tdDoc;
             FillFields();
+            SetStates();
         }
 
         public bool DisableChangedEvent

@@ -192,6 +192,7 @@ namespace Ixrerio.UI.PLControls
 
         public void SetReadOnly(bool readOnly)
         {
+            _readOnly = readOnly;
             _cbCategory.Enabled = !readOnly;
             SetStates();
         }
@@ -352,6 +353,7 @@ namespace Ixrerio.UI.PLControls
         {
             _exItemDoc = exItemDoc;
             FillFields();
+            SetStates();
         }
 
         public bool RemoveLinkVisible
