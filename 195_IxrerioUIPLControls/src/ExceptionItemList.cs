@@ -492,7 +492,7 @@ namespace Ixrerio.UI.PLControls
         _taxListTable.RefreshDataSource();
         _taxListView.LayoutChanged();
         PLCommon.SetSelNFocus(_taxListView,
-          _taxName.FieldName, idList.ToArray(), taxListDoc.Name);
+          _taxName.FieldName, idList.ToArray(), idList[idList.Count - 1]);
       }
 
       return ok;

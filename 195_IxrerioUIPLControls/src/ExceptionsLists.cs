@@ -564,8 +564,8 @@ namespace Ixrerio.UI.PLControls
 			for (int i = 0; i < selCount; i++)
 			{
 				ExceptionsDoc eDoc = _taxListView.GetRow(row_sel[i]) as ExceptionsDoc;
-				// A failed duplicate warns and goes on with the rest. taxList keeps the last
-				// successful copy, which gets the focus below.
+				// A failed duplicate warns and goes on with the rest. The last successful copy,
+				// the last name in dupedTaxLists, gets the focus below.
 				_lastRes = _plDataMod.DuplicateExceptions(eDoc.Name, out taxList);
 				if (_lastRes == null)
 				{
@@ -584,7 +584,7 @@ namespace Ixrerio.UI.PLControls
 			{
 				_taxListTable.RefreshDataSource();
 				_taxListView.LayoutChanged();
-				PLCommon.SetSelNFocus(_taxListView, _taxName.FieldName, dupedTaxLists.ToArray(), taxList.Name);
+				PLCommon.SetSelNFocus(_taxListView, _taxName.FieldName, dupedTaxLists.ToArray(), dupedTaxLists[dupedTaxLists.Count - 1]);
 			}
 			return dupinated;
 		}
