@@ -52,6 +52,8 @@ namespace Ixrerio.UI.PLControls
     {
       base.Initialize(xm8State);
       Init(plDataMod);
+      if (_definitionGraphic == null)
+        _definitionGraphic = _noGraphicDefinitionGraphic;
       Custom = customMode;
     }
 
@@ -67,6 +69,7 @@ namespace Ixrerio.UI.PLControls
       _plData = plDataMod;
       _readOnly = readOnly;
       _graphicCode.Enabled = !_readOnly;
+      _customGraphicComboBox.Enabled = !_readOnly;
       PopulateCustomGraphicChoicesList();
       PopulateXm8GraphicChoices();
     }
@@ -234,16 +237,15 @@ namespace Ixrerio.UI.PLControls
                 }
                 else if (string.IsNullOrEmpty(itemDoc.CustomDefinitionGraphic))
                   itemsNumber.Remove(partNumber);
-                // This header walk sits inside the per-item loop, so it repeats once for every
-                // remaining part number. It is not skipped when the item list is empty, so headers
-                // keep their old name in that case.
-                _plData.PL.PLDoc.ItemTree.Items.GetFirst(out HeaderDoc header);
-                while (header != null)
-                {
-                  if (header.CustomDefinitionGraphic == image.OldName)
-                    header.CustomDefinitionGraphic = image.Name;
-                  _plData.PL.PLDoc.ItemTree.Items.GetNext(ref header);
-                }
+              }
+              // This header walk runs once per renamed image, whether or not any part numbers
+              // remain in the item list.
+              _plData.PL.PLDoc.ItemTree.Items.GetFirst(out HeaderDoc header);
+              while (header != null)
+              {
+                if (header.CustomDefinitionGraphic == image.OldName)
+                  header.CustomDefinitionGraphic = image.Name;
+                _plData.PL.PLDoc.ItemTree.Items.GetNext(ref header);
               }
 
              
@@ -434,9 +436,10 @@ namespace Ixrerio.UI.PLControls
           byte[] graphicBytes = _plData.GetCustomGraphic(_definitionGraphic.GraphicName);
           using (MemoryStream sr = new MemoryStream(graphicBytes))
           {
-            // The stream is disposed while the image is still in use. Image.FromStream normally
-            // needs its stream kept open for the image's lifetime, so redraws or Clone may fail.
-            _graphicPictureBox.Image = Image.FromStream(sr);
+            // Image.FromStream needs its stream kept open for the image's lifetime, so a copy that
+            // does not depend on the stream is shown instead.
+            using (Image streamImage = Image.FromStream(sr))
+              _graphicPictureBox.Image = new Bitmap(streamImage);
           }
         }
         catch (Exception)
