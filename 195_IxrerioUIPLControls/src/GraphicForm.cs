@@ -211,9 +211,12 @@ namespace Ixrerio.UI.PLControls
 			set
 			{
 				// The previous bitmap is disposed even when the new value is null, and then it
-				// stays assigned to the picture box in that case.
+				// is removed from the picture box in that case.
 				if (_image.Image != null)
+				{
 					_image.Image.Dispose();
+					_image.Image = null;
+				}
 
 				if (value != null)
 				{
@@ -306,7 +309,8 @@ namespace Ixrerio.UI.PLControls
 						{
 							// An unreadable stream is ignored and the old image is kept. The
 							// stream is closed afterwards whether or not decoding succeeded.
-							Image = Image.FromStream(ms);
+							using (Image img = Image.FromStream(ms))
+								Image = new Bitmap(img);
 						}
 						catch (Exception)
 						{
