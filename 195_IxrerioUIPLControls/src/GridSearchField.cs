@@ -54,7 +54,9 @@ namespace Ixrerio.UI.PLControls
 				if (_edit != null && !_edit.IsDisposed)
                     _edit.Dispose();
 
-				// The grid view belongs to its grid, so only the reference is dropped here.
+				// The grid view belongs to its grid, so it is only unhooked and the reference dropped here.
+				if (_view != null)
+					_view.FocusedRowChanged -= new FocusedRowChangedEventHandler( _view_FocusedRowChanged );
 				_view = null; // don't dispose it
 			}
 			base.Dispose( disposing );
