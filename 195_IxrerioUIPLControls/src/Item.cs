@@ -585,7 +585,8 @@ namespace Ixrerio.UI.PLControls
 				{
 					var unit = hdrCtx.UnitDefault;
 					comboUnitVal.Code = PLConst.Def + Xm8State.Translator.UnitCodeToDisplay(unit);
-					comboUnitVal.Desc = _units[hdrCtx.UnitDefault].Desc;
+					if (_units.TryGetValue(hdrCtx.UnitDefault, out Unit units))
+						comboUnitVal.Desc = units.Desc;
 				}
 
 				var unitVal = hdrCtx.Unit;
@@ -759,14 +760,16 @@ namespace Ixrerio.UI.PLControls
 				else
 					_xm8GraphicRB.Checked = true;
 
-				// The sketch tab is put back for items. Tags are removed and re-added so they stay
-				// after the sketch tab.
-				if (!_itemTabs.Controls.Contains(_tabSketch))
+				// The sketch tab is put back for items when the sketch feature is available. Tags, if
+				// shown, are removed and re-added so they stay after the sketch tab.
+				if (!_itemTabs.Controls.Contains(_tabSketch) && Xm8State.IsAvailable(AvailableEnum.Sketch))
 				{
-					if(_tabTags != null)
+					var hadTags = _tabTags != null && _itemTabs.Controls.Contains(_tabTags);
+					if(hadTags)
 						_itemTabs.Controls.Remove(_tabTags); // Make sure the tags are still after the sketch tab.
 					_itemTabs.Controls.Add(_tabSketch);
-					_itemTabs.Controls.Add(_tabTags);
+					if(hadTags)
+						_itemTabs.Controls.Add(_tabTags);
 				}
 				LoadSketchProps(itmCtx.PLItemTags, itmCtx.SketchProperties);
 
@@ -1047,6 +1050,12 @@ namespace Ixrerio.UI.PLControls
 					_dsUnits.Add(unit);
 				}
 				_unit.Properties.LookUpData.DataSource = _dsUnits;
+			}
+			else
+			{
+				var defUnit = comboDefVal ?? new Unit("", "");
+				_units.Add("", defUnit);
+				_dsUnits.Add(defUnit);
 			}
 
 			if(_units.TryGetValue("", out var comboVal) && comboDefVal != null)
@@ -1623,17 +1632,18 @@ namespace Ixrerio.UI.PLControls
 				return;
 
 			// Choosing the standard graphic clears any custom graphic on the item.
+			Itm_Context ctx = _isHeading ? _plDataMod.GetHdr(_ctxt._current) : _plDataMod.GetItm(_ctxt._current);
 			_graphicBox.Custom = false;
 			if (_customGraphicRB.Checked)
 			{
 				_graphicBox.Custom = true;
-				_graphicBox.DefinitionGraphic = _plDataMod.GetItm(_ctxt._current).ItemDefinitionGraphic;
+				_graphicBox.DefinitionGraphic = ctx.ItemDefinitionGraphic;
 			}
 			else
 			{
-				_plDataMod.GetItm(_ctxt._current).SetCustomDefinitionGraphic(null);
+				ctx.SetCustomDefinitionGraphic(null);
 
-				var definitionGraphic = _plDataMod.GetItm(_ctxt._current).ItemDefinitionGraphic;
+				var definitionGraphic = ctx.ItemDefinitionGraphic;
 
 				// If the resulting default is still flagged Custom, the built-in default item
 				// graphic is shown instead.
