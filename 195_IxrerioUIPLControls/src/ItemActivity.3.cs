@@ -197,7 +197,11 @@ namespace Ixrerio.UI.PLControls
 
       // See Overhead field.
       if ( SysMath.CompareDoubles( dRetailLabor , wage + overhead ) < 0 )
-        overhead = 0.0;
+      {
+        overhead = dRetailLabor - wage;
+        if ( SysMath.IsNegative( overhead ) )
+          overhead = 0.0;
+      }
       else
         overhead = dRetailLabor - wage;
 
@@ -497,6 +501,7 @@ namespace Ixrerio.UI.PLControls
         // for the assembly record.
         if ( _updating  ||  !CurrCtxt()  ||  !PrimCtxt() ) return;
         PrepareUndo();
+        _plDataMod.UndoGroupBegin( false );
         Asm asm = ( Asm ) _asmView.GetRow( _asmView.FocusedRowHandle );
         asm.CmpCode = ( string ) _cmp.EditValue;
         AssemblyContents ac = AsmToAC( asm );
@@ -585,6 +590,7 @@ namespace Ixrerio.UI.PLControls
           asm.Unit = context.Unit;
         }
    
+        _plDataMod.UndoGroupEnd();
         // Writing the dependent fields would otherwise fire their handlers and record further
         // edits.
         _updating = true;
