@@ -114,9 +114,9 @@ namespace Ixrerio.UI.PLControls
 		}
 		private bool AddErr()
 		{
-			// The warning fires only when a result exists and its error number is 0; a null
-			// result, or a result with any other number, lets the add go on.
-			if (_lastRes != null && _lastRes._errorNumber == 0)
+			// Any result is a failure, Duplicate (error number 0) included; only a null result
+			// lets the add go on.
+			if (_lastRes != null)
 			{
 				MessageBoxOld.Warning(ParentForm, RS.PL_CONTROLS_CANT_ADD_ASSEMB(_lastRes._text));
 				return true;
