@@ -1043,7 +1043,7 @@ namespace Ixrerio.UI.PLControls
 
 			// Update the grid.
 			Data.ProjPLShared.LabMin row = (Data.ProjPLShared.LabMin)this._lbrView.GetRow(this._lbrView.FocusedRowHandle);
-			row.LbrMinCat = newCat;
+			row.LbrMinCat = this.Xm8State.Translator.CatCodeToDisplay(newCat);
 			this._lbrView.LayoutChanged();
 			this._lastCat = this._catEdit.Properties.LookUpData.KeyValue as string;
 		}
@@ -1839,8 +1839,8 @@ namespace Ixrerio.UI.PLControls
 				{
 					keys.Add(lastDup);
 					Core.Data.Item.ExtractCodePieces(lastDup, out cat, out sel);
-					cat = t.CatCodeToDisplay(cat);
 					sel = t.SelCodeToDisplay(cat, sel);
+					cat = t.CatCodeToDisplay(cat);
 					this._lbrList.Add(new Data.ProjPLShared.LabMin(cat, sel, row.Description, row.Amount, row.OP, row.Taxable, row.ID));
 					ret = true;
 				}
@@ -2002,9 +2002,13 @@ namespace Ixrerio.UI.PLControls
 			{
 				Data.ProjPLShared.SmCat smCat;
 				// The sorted list is keyed by internal code, while the stored SmCat holds the
-				// display form, so this fallback returns the display code.
+				// display form, so this fallback translates the display code when requested.
 				this._cats.GetByIndex(0, out smCat);
 				cat = smCat.CatCode;
+				if (translate)
+				{
+					cat = this.Xm8State.Translator.CatCodeFromDisplay(cat);
+				}
 				desc = "";
 			}
 			else
