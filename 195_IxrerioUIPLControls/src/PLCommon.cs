@@ -705,7 +705,7 @@ namespace Ixrerio.UI.PLControls
             // Sanity
             if (gridView == null ||
                 columns == null || columns.Length == 0 ||
-                gridView.SelectedRowsCount == 0)
+                gridView.RowCount == 0)
             {
                 return;
             }
