@@ -1396,7 +1396,7 @@ namespace Ixrerio.UI.PLControls
 				PLCommon.GetSelIdx(_taxList.Items, _useTaxableDefaults ? strans.ExceptionsName : strans.ItemList)));
 
 			// Show the new row in the grid
-			if (_taxView.RowCount > 0)
+			if (_taxesList.Count > 0)
 			{
 				_taxTable.DataSource = _taxesList;
 				_taxTable.RefreshDataSource();
