@@ -91,12 +91,14 @@ namespace Ixrerio.UI.PLControls
 		
 		public override bool WillClose()
 		{
-			// Each child is told about the close, but only the base result decides whether this
-			// screen closes.
+			// Each child is told about the close, and any child that refuses keeps this screen
+			// open.
+			bool close = true;
 			for (int i = 0; i < _ws.Controls.Count; i++)
-				((PLScreen)_ws.Controls[i]).WillClose();
+				if (!((PLScreen)_ws.Controls[i]).WillClose())
+					close = false;
 
-			return base.WillClose();
+			return base.WillClose() && close;
 		}
 
 		/// <summary> 
