@@ -101,11 +101,11 @@ namespace Core.MP.Model
         #region Callers
 
         /// <summary>
-        /// Reads SelectedFormula even when cancelled, so closing with no selection throws.
+        /// Passes a null formula when nothing has been selected.
         /// </summary>
         internal void FormulaListClosed(bool dialogResult)
         {
-            if (CalcFormulaListClosed != null) CalcFormulaListClosed(dialogResult, SelectedFormula);
+            if (CalcFormulaListClosed != null) CalcFormulaListClosed(dialogResult, _selectedFormulaListData != null ? SelectedFormula : null);
         }
 
         internal void OkButtonClicked()
