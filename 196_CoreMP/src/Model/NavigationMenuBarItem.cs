@@ -93,10 +93,15 @@ namespace Core.MP.Model
             // its selection.
             IsSelected = isSelected;
             // Items passed to the constructor are copied in before the CollectionChanged handler
-            // is attached, so their Parent is not set to this item.
+            // is attached, so their Parent is set to this item explicitly below.
             Items = items != null ? new ObservableCollection<INavigationMenuBarItem>(items) : new ObservableCollection<INavigationMenuBarItem>();
             // From here on, every item added to Items gets this item as its Parent.
             Items.CollectionChanged += Items_CollectionChanged;
+            foreach (INavigationMenuBarItem item in Items)
+            {
+                if (item != null)
+                    item.Parent = this;
+            }
         }
 
         #endregion
