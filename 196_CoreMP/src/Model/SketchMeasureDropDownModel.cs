@@ -66,13 +66,12 @@ namespace Core.MP.Model
             model.Default = ConvertToDouble(Default, true);
 
             // Default is clamped to the range after parsing; with Maximum 10 and Default 12 it
-            // becomes 10. A "<multiple>" default (-1) is raised to Minimum when Minimum is above
-            // -1.
-            if (model.Default > model.Maximum)
+            // becomes 10. A "<multiple>" default (-1) is kept as the marker and not clamped.
+            if (Default != "<multiple>" && model.Default > model.Maximum)
             {
                 model.Default = model.Maximum;
             }
-            if (model.Default < model.Minimum)
+            if (Default != "<multiple>" && model.Default < model.Minimum)
             {
                 model.Default = model.Minimum;
             }
