@@ -2630,7 +2630,7 @@ namespace Core.MP.Model
                         var viewDoc = doc == null ? null : doc.View;
                         var exitSavedState = false;
 
-                        if (viewDoc != null)
+                        if (viewDoc != null && viewDoc.Columns != null)
                         {
                             foreach (ColumnDoc columnDoc in viewDoc.Columns)
                             {
@@ -2761,11 +2761,11 @@ namespace Core.MP.Model
                 }
             }
 
-            if (ButtonList.Contains(CancelButton) && OkButton.IsEnabled)
+            if (ButtonList.Contains(CancelButton) && CancelButton.IsEnabled)
             {
                 OnCancel();
             }
-            else if (ButtonList.Contains(OkButton) && OpenButton.IsEnabled)
+            else if (ButtonList.Contains(OkButton) && OkButton.IsEnabled)
             {
                 OnOk();
             }
@@ -3098,12 +3098,12 @@ namespace Core.MP.Model
                 {
                     // Each run of nonzero characters is copied, and a '|' is appended where a zero
                     // follows. Runs "a.msg" and "b.txt" separated by zeros become "a.msg|b.txt|".
-                    for (int i = 1; i < length; i++)
+                    for (int i = 1; i < s.Length; i++)
                     {
                         if (s[i] != 0)
                         {
                             sb.Append(s[i]);
-                            if (s[i + 1] == 0)
+                            if (i + 1 == s.Length || s[i + 1] == 0)
                                 sb.Append('|'); //produce a drilimited string able to let array to split into smaller string array using delimiter
                         }
                     }
