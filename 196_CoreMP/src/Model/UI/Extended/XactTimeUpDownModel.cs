@@ -30,9 +30,9 @@ namespace Core.MP.Model.UI.Extended {
     #region Methods
 
     private void SetTimePositions() {
-      // Formatting ":" with the culture object gives a one-character separator string, and its
+      // The culture's time separator string is read, and its
       // characters are used to split the pattern.
-      var formatSplitter = string.Format(DateTimeFormat, "{0}", ":");
+      var formatSplitter = DateTimeFormat.TimeSeparator;
       // For example, "h:mm tt" splits into "h" and "mm tt", which gives HourPos 0, MinPos 1 and
       // MilitaryTime false.
       var formatParts = DateTimeFormat.ShortTimePattern.Split(formatSplitter.ToCharArray());
