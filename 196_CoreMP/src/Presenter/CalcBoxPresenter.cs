@@ -234,14 +234,14 @@ namespace Core.MP.Presenter
             {
                 string calcName = Text.Substring(0, Text.Length - 1);
                 
-                if (_model.Formulas.Any(formula => formula.Name == calcName))
+                if (_model.Formulas != null && _model.Formulas.Any(formula => formula.Name == calcName))
                 {
                     // The user picks between the formula view and the calculator; the method
                     // returns at once and the dialog answer drives what happens next.
                     AskYesNoQuestion(RS.SHOW_FORMULAS_INSTEAD_OF_CALCULATOR, yes =>
                     {
                         if (yes)
-                            ShowFormulaView();
+                            SysAction.RunAction(ShowFormulaView);
                         else 
                             OpenCalculator();
                         } );
