@@ -130,8 +130,8 @@ namespace Core.MP.Presenter.UI.Extended
 
 			if(string.IsNullOrEmpty(_model.DecimalSeparator) == false)
 			{
-				if(ContainsOnlyOne(text, _model.DecimalSeparator)
-					&& (string.IsNullOrEmpty(_model.Symbol) || ContainsOnlyOne(text, _model.Symbol)))
+				if(Regex.Matches(text, Regex.Escape(_model.DecimalSeparator)).Count < 2
+					&& (string.IsNullOrEmpty(_model.Symbol) || Regex.Matches(text, Regex.Escape(_model.Symbol)).Count < 2))
 				{
 					// With real-time constraints on, the text must also fit the decimal places and
 					// the Minimum to Maximum range.
