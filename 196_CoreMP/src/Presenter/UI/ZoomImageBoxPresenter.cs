@@ -346,6 +346,8 @@ namespace Core.MP.Presenter.UI
       {
         _currPos.Y = (clientRect.Height - currRect.Height) / 2;
       }
+      HorizontalOffset = -_currPos.X;
+      VerticalOffset = -_currPos.Y;
     }
 
     #endregion Public Methods
