@@ -712,7 +712,7 @@ namespace Core.MP.Presenter
             for( int i = 0; i < places; i++ )
             {
                 rightEnd--;
-                if( ( rightEnd < 0 ) || ( ( b[rightEnd] != '\0' ) && _model.TreatSpacesAsSpecial && ( b[rightEnd] != ' ' ) ) )
+                if( ( rightEnd < 0 ) || ( ( b[rightEnd] != '\0' ) && ( !_model.TreatSpacesAsSpecial || ( b[rightEnd] != ' ' ) ) ) )
                 {
                     return;
                 }
