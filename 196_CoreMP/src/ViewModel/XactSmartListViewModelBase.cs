@@ -81,6 +81,7 @@ namespace Core.MP.ViewModel
                         PagingModule = NullPagingModule.Instance;
                     }
                     _hasPaging = value;
+                    OnChange("PagingModule");
                 }
             }
         }
