@@ -169,7 +169,7 @@ namespace Ixrerio.UI.EW
             }
             // Report management (the claim manager's documents) where the Documents menu offers it.
             if (!_presenter.IsXactContentsOnline
-                && (_presenter.IsAvailable(AvailableEnum.ReportManagement_ViewSendHistory) || _presenter.IsAvailable(AvailableEnum.ReportManagement_CreateReport) || _presenter.IsAvailable(AvailableEnum.ReportManagement_ViewAllTabs)))
+                && (_presenter.IsAvailable(AvailableEnum.ReportManagement) || _presenter.IsAvailable(AvailableEnum.ReportManagement_ViewSendHistory) || _presenter.IsAvailable(AvailableEnum.ReportManagement_CreateReport) || _presenter.IsAvailable(AvailableEnum.ReportManagement_ViewAllTabs)))
             {
                 AddClaimPage(WindowID.Clm, new TabStripPageButton { Text = RS.REPORT_MANAGEMENT, InitType = lazy, LazyInit = LazyInitReportManagement, Leave = OnLeaveReportManagement, Refresh = OnRefreshReportManagementTab });
             }
