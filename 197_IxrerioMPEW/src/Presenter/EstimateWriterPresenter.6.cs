@@ -111,12 +111,12 @@ namespace Ixrerio.MP.EW.Presenter
                 // other in-memory edits.
                 EstData.SelectEstDataAsync(origEstData.Xm8State, origEstData.Info.ProfileCode, origEstData.Info.ProjCode, (result, activeEst, reason) =>
                 {
-                    // A failed selection still reports success with an empty reason, so the caller
-                    // goes on as if nothing needed saving, and the original snapshots stay
+                    // A failed selection reports failure with its reason to the caller, and the
+                    // original snapshots stay
                     // unreset.
                     if (!result)//error retrieving estimate
                     {
-                        SysAction.RunAction(onComplete, true, string.Empty);
+                        SysAction.RunAction(onComplete, false, reason);
                         return;
                     }
 
