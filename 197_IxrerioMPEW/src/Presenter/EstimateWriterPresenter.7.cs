@@ -375,7 +375,7 @@ namespace Ixrerio.MP.EW.Presenter
 			if (maximums.UseTotal == true)
 			{
 				// Check Grand Total
-				double lastGrandTotal = EstData.LastCalculatedGrandTotal;
+				double lastGrandTotal = projAmts.ReportTots.GrandTotal;
 
 				// A total maximum of zero or less turns the grand-total check off. The entry is
 				// recorded at 100 percent because the whole stored total is the limit.
