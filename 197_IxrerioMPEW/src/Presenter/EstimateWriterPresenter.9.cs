@@ -334,10 +334,10 @@ namespace Ixrerio.MP.EW.Presenter
 
                     // Create the menu items.
                     String o = ci.NativeName;
+                    // Display names are used as dictionary keys, so a culture whose neutral native
+                    // name is already taken keeps its specific native name instead.
+                    if( displayToCultureMap.ContainsKey( o ) ) o = pair.Value.CultureInfo.NativeName;
                     displayNames.Add( o );
-                    // Display names are used as dictionary keys, so two allowed cultures that
-                    // reduce to the same native name would make this Add throw; the allowed set
-                    // must not contain two cultures sharing a neutral parent in non-global builds.
                     displayToCultureMap.Add( o, pair.Value );
                 }
             }
