@@ -1917,7 +1917,7 @@ namespace Ixrerio.App.Backup
             // Connect to database
 
             if (success)
-                ConnectToDatabase(true, out reason);
+                success = ConnectToDatabase(true, out reason);
 
             // Restore database
 
