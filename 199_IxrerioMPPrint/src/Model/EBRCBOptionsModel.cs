@@ -102,8 +102,8 @@ namespace Ixrerio.MP.Print.Model
 
 			IsEBRCBAvailable = isEBRCBAvailable;
 
-			// All baselines start at zero, so any nonzero value the user leaves in place counts as
-			// changed when overrides are saved.
+			// All baselines start at zero and are set to the loaded values when Update reads them,
+			// so only values the user changes count as changed when overrides are saved.
 			_initialRecov = _initialRCV = _initialACV = _initialDepr = 0.0;
 
 			InitializeLabels();
@@ -199,6 +199,10 @@ namespace Ixrerio.MP.Print.Model
 					ACV = (double.TryParse(acvValue, out val)) ? val : 0;
 					Depr = (double.TryParse(deprValue, out val)) ? val : 0;
 					Recov = (double.TryParse(Rec, out val)) ? val : 0;
+					_initialRCV = RCV;
+					_initialACV = ACV;
+					_initialDepr = Depr;
+					_initialRecov = Recov;
 				}
 			}
 			else
@@ -211,7 +215,7 @@ namespace Ixrerio.MP.Print.Model
 		{
 			if (!IsEBRCBAvailable)
 				return;
-			// Only fields that differ from the zero baselines are written, leaving the others as
+			// Only fields that differ from the loaded baselines are written, leaving the others as
 			// they were in the document.
 			EBRCBValueDoc values = _estData.EstimateDoc.Prm.EBRCBValues.ManuallyOverridden;
 
