@@ -369,11 +369,11 @@ namespace Ixrerio.MP.Print.Model
 				UpButtonIsEnabled = false;
 				DownButtonIsEnabled = false;
 				ClearButtonIsEnabled = true;
-				// The index is set before the display list is rebuilt, so it refers to positions
-				// from before the added item was hidden.
-				AvailableSelectedIndex = (DisplayAvailableReports.Count == 0) ? -1 : next;
-
 				UpdateDisplayAvailableReports();
+
+				// The index is set after the display list is rebuilt, so it refers to positions
+				// from after the added item was hidden.
+				AvailableSelectedIndex = (DisplayAvailableReports.Count == 0) ? -1 : next;
 			}
 		}
 
@@ -853,10 +853,10 @@ namespace Ixrerio.MP.Print.Model
 
 		private void UpdateOrderButtons()
 		{
-			// Up is allowed from index 1. Down is allowed below the last index, and -1 counts as
-			// below it, so Down can be on with no row selected.
+			// Up is allowed from index 1. Down is allowed below the last index, but only when a
+			// row is selected.
 			UpButtonIsEnabled = SelectedSelectedIndex > 0;
-			DownButtonIsEnabled = SelectedSelectedIndex < SelectedReports.Count - 1;
+			DownButtonIsEnabled = SelectedSelectedIndex != -1 && SelectedSelectedIndex < SelectedReports.Count - 1;
 		}
 
 		/// <summary>
