@@ -54,6 +54,10 @@ namespace GarroNia
 			Monitor.TryEnter( _hashTagNames, MONITOR_TIMEOUT );
 
 			try {
+				// Looked up again under the lock, so two threads adding the same name get one tag.
+				XMLTag known;
+				if ( _hashTagNames.TryGetValue( tagName, out known ) )
+					return known;
 				// The capacity doubles when full, starting at 1024, and existing entries keep
 				// their indexes so earlier tag numbers stay valid.
 				if ( _tagCount >= _tagNameBytes.Length ) {

@@ -56,6 +56,10 @@ namespace Core.Sys
             System.Threading.Monitor.TryEnter(_hashTagNames, MONITOR_TIMEOUT);
             try
             {
+                // Looked up again under the lock, so two threads adding the same name get one tag.
+                XMLTag known;
+                if (_hashTagNames.TryGetValue(tagName, out known))
+                    return known;
                 if (_tagCount >= _tagNameBytes.Length)
                 {
                     byte[][] tempTagNameBytes = new byte[_tagNameBytes.Length * 2][];

@@ -31,9 +31,11 @@ namespace Core.Sys.ScaledXML
             var str = Document.ByteArrayToString( tagBytes, 0, tagBytesLen );
             XMLTag tag;
 
-            // This lookup runs outside the lock. Unknown names go to AddUnknownTag, which checks
-            // again under the lock.
-            return !_hashTagNames.TryGetValue( str, out tag )
+            // This lookup runs under the lock that AddUnknownTag takes. Unknown names go to
+            // AddUnknownTag, which checks again under the lock.
+            bool found;
+            lock( _hashTagNames ) found = _hashTagNames.TryGetValue( str, out tag );
+            return !found
                  ? AddUnknownTag( str )
                  : tag;
         }
