@@ -763,6 +763,7 @@ namespace Core.Sys
             bool doubleZip = DoubleZip;
             this._doc = new Document() { DoubleZip = doubleZip };
             this._docConstructedHere = true;
+            this._convertedTagsList = null;
             CustomData = CustomData1;
         }
 

@@ -550,6 +550,7 @@ namespace Core.Sys.XactDocs
       bool doubleZip = DoubleZip;
       _doc = new ScaledXML.Document();
       _docConstructedHere = true;
+      _convertedTagsList = null;
       _doc.DoubleZip = doubleZip;
 
       CustomData = custom;

@@ -1153,6 +1153,7 @@
         bool doubleZip = DoubleZip;
         _doc = new Ext.Document() { DoubleZip = doubleZip };
         _docConstructedHere = true;
+        _convertedTagsList = null;
         CustomData = cd;
       }
 
