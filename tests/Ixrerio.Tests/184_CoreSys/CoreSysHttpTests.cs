@@ -63,6 +63,14 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void PostSendsNonAsciiContentWhole()
+        {
+            var http = new HttpUtils();
+            Assert.True(http.Post(_baseUrl + "upload", "<Note>Gr\u00f6\u00dfe</Note>", out string response));
+            Assert.Equal("POST /upload <Note>Gr\u00f6\u00dfe</Note>", response);
+        }
+
+        [Fact]
         public void RefusedRequestReportsFalseAndTheStatus()
         {
             var http = new HttpUtils();

@@ -44,5 +44,12 @@ namespace Ixrerio.Tests
             RtfParser.IsAllTextBoldedAndUnderlined(@"{\rtf1\ansi \b\ul Title\ul0\b0  body\par}", out bold, out underlined);
             Assert.False(bold || underlined);
         }
+
+        [Fact]
+        public void UnicodeAbove7FFFWrittenNegativeIsDecoded()
+        {
+            // RTF writes U+D55C (54620) as \u-10916.
+            Assert.Contains("\uD55C", RtfParser.PlainTextFromRtf(@"{\rtf1\ansi \u-10916?\par}"));
+        }
     }
 }

@@ -57,5 +57,32 @@ namespace Ixrerio.Tests
             Assert.IsType<LicenseException>(refused is TypeInitializationException ? refused.InnerException : refused);
             Assert.Equal(0, target.Length);
         }
+
+        [Fact]
+        public void EntryWithAZeroDosDateIsRead()
+        {
+            byte[] note = Encoding.ASCII.GetBytes("note");
+            var zip = new XactZip();
+            zip.AddFile("PHOTO.JPG", note);
+            Assert.True(zip.SaveToByteArray(false, out byte[] bytes));
+            // Some zip writers leave the central header's date at zero (no day, no month).
+            int central = FindSignature(bytes, 0x02014b50);
+            bytes[central + 14] = 0;
+            bytes[central + 15] = 0;
+
+            var read = new XactZip();
+            Assert.True(read.Load(bytes, out string reason), reason);
+            Assert.Equal(note, read.ReadFile("PHOTO.JPG"));
+        }
+
+        private static int FindSignature(byte[] bytes, uint signature)
+        {
+            for (int i = 0; i + 4 <= bytes.Length; i++)
+            {
+                if (BitConverter.ToUInt32(bytes, i) == signature)
+                    return i;
+            }
+            return -1;
+        }
     }
 }

@@ -145,5 +145,22 @@ namespace Ixrerio.Tests
                 Assert.Equal(priority == 1, rec.IsCurrent);
             }
         }
+
+        [Fact]
+        public void SketchSymbolsOfTwoInstancesAreReadAndDeletedTogether()
+        {
+            string file;
+            SketchSymbols symbols = NewDatabase(out file).SketchSymbolsTable;
+            foreach (var key in new[] { new SketchSymbolKey(1, 5), new SketchSymbolKey(1, 7), new SketchSymbolKey(2, 3) })
+                Assert.True(symbols.Add(new SketchSymbolRecord { Instance = key.Instance, ID = key.ID, Name = "Symbol " + key.ID, Thumbnail = new byte[] { 1 } }));
+
+            var keys = new List<SketchSymbolKey> { new SketchSymbolKey(1, 5), new SketchSymbolKey(2, 3) };
+            Assert.Equal(2, symbols.GetBytes(keys, true).Count);
+            Assert.True(symbols.Delete(keys));
+            SketchSymbolRecord rec;
+            Assert.False(symbols.Get(new SketchSymbolKey(1, 5), out rec));
+            Assert.False(symbols.Get(new SketchSymbolKey(2, 3), out rec));
+            Assert.True(symbols.Get(new SketchSymbolKey(1, 7), out rec));
+        }
     }
 }

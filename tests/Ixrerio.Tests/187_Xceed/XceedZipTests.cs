@@ -238,5 +238,30 @@ namespace Ixrerio.Tests
             var checkedData = new ChecksumStream(decrypted, ChecksumType.CRC32, (int)(a.Crc32 ^ 1));
             Assert.Throws<IOException>(() => new StreamReader(checkedData).ReadToEnd());
         }
+
+        [Fact]
+        public void AWindowWithAnOpenEndReadsToTheEndOfItsStream()
+        {
+            var inner = new MemoryStream(Encoding.ASCII.GetBytes("0123456789"));
+            inner.Position = 4;
+
+            Assert.Equal("456789", new StreamReader(new WindowStream(inner), Encoding.ASCII).ReadToEnd());
+        }
+
+        private sealed class OneWayStream : MemoryStream
+        {
+            public OneWayStream(byte[] data) : base(data) { }
+            public override bool CanSeek => false;
+        }
+
+        [Fact]
+        public void AForwardSearchFindsAMatchThatBeganInAnEarlierRead()
+        {
+            // A stream that cannot seek is read one byte at a time.
+            var stream = new OneWayStream(Encoding.ASCII.GetBytes("xaaabz"));
+
+            Assert.True(new StreamSearcher(stream).Find(Encoding.ASCII.GetBytes("aab")));
+            Assert.Equal(5, stream.Position);
+        }
     }
 }

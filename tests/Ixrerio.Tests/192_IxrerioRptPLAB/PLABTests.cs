@@ -26,5 +26,18 @@ namespace Ixrerio.Tests
             Assert.Equal(ABStatus.NotHandled, ab.GetValue(filter, new ABQuestion((int)ABID.PLAB_Name), out answer));
             Assert.Null(answer);
         }
+
+        [Fact]
+        public void ACopiedSettingsKeepsTheFiltersOfItsSource()
+        {
+            var source = new PLABSettings { ExcludeTaxes = true, Activities = new List<string> { "R" }, ExcludeZeroMktCond = true };
+
+            var copy = new PLABSettings(source);
+
+            Assert.Null(copy.Categories);
+            Assert.True(copy.ExcludeTaxes);
+            Assert.Equal(new[] { "R" }, copy.Activities);
+            Assert.True(copy.ExcludeZeroMktCond);
+        }
     }
 }

@@ -91,5 +91,30 @@ namespace Ixrerio.Tests
             Assert.Equal(WorkersCompType.Percent, read.WorkersCompType);
             Assert.Equal(Jalterel.Core.Pricelist.WorkersCompType.Amount, materials.Items[1].WorkersCompType);
         }
+
+        [Fact]
+        public void NextAvailIDOfANestedGroupCountsEveryGroupOfAStandaloneTree()
+        {
+            var top = new GroupingDoc { ID = 1 };
+            var room = new GroupingDoc { ID = 2 };
+            top.AddBefore(null, room);
+            var closet = new GroupingDoc { ID = 3 };
+            room.AddBefore(null, closet);
+
+            Assert.Equal(4, closet.NextAvailID);
+        }
+
+        [Fact]
+        public void DefaultPhaseListIsAddedBesideAnExistingListWithoutChangingIt()
+        {
+            var lists = new MBPhaseListsDoc();
+            lists.Add(new MBPhaseListDoc { MBObjectID = "7", MBDesc = "7-Framing" });
+
+            Assert.Equal("0-None(default phase)", lists.DefaultPhaseList.MBDesc);
+            Assert.Equal(2, lists.GetCount());
+            var first = new MBPhaseListDoc();
+            Assert.True(lists.FindPhaseListDoc(first, "7-Framing"));
+            Assert.Equal("7", first.MBObjectID);
+        }
     }
 }

@@ -252,6 +252,22 @@ namespace Ixrerio.Tests
             Assert.True(selected);
         }
 
+        [Fact]
+        public void CalculatorKeepsItsExpressionWhenTheFormulaListIsClosedWithNothingPicked()
+        {
+            var formulas = new CalculatorData.Formulas { new CalculatorData.Formula("Area", "Floor area", "Length times width") };
+            var calculator = new CalculatorPresenter(new CalculatorModel { Formulas = formulas }) { Expression = "2+2" };
+            calculator.ShowFormulaList += list =>
+            {
+                list.CloseForm += ok => list.FormulaListClosed(ok);
+                list.OkButtonClicked();
+            };
+
+            calculator.FormulaButtonPressed();
+
+            Assert.Equal("2+2", calculator.Expression);
+        }
+
         // ---- pick list ----
 
         [Fact]
