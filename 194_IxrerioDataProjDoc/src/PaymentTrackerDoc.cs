@@ -2218,7 +2218,7 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         /// <summary>
-        /// Gets the sum of of the non-loss of use payments for the coverge ids given.  This sum is bound to be 0 at the least amt
+        /// Gets the sum of the payments, loss of use included, for the coverage ids given.  This sum is bound to be 0 at the least amt
         /// </summary>
         public double GetTotalIndemnityCosts([NotNull] ProjectDoc projDoc, [NotNull] CoverageIDList covIDList)
         {
