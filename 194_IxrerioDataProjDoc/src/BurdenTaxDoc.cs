@@ -53,13 +53,18 @@ namespace Ixrerio.Data.ProjDoc
         public void Assign(BurdenTaxDoc peer)
         {
             base.Assign( (XactDoc)peer );
-            // reset the cached rate sum
+            ResetParentCachedRate();
+            return ;
+        }
+
+        // reset the cached rate sum
+        private void ResetParentCachedRate()
+        {
             BurdenTaxesDoc parent = new BurdenTaxesDoc();
             if( GetParent(parent) )
             {
                 parent.ResetCachedRate();
             }
-            return ;
         }
         #endregion
 
@@ -99,12 +104,7 @@ namespace Ixrerio.Data.ProjDoc
             set
             {
                 Write( ATTR_RATE, value );
-                // reset the cached rate sum
-                BurdenTaxesDoc peer = new BurdenTaxesDoc();
-                if( GetParent(peer) )
-                {
-                    peer.ResetCachedRate();
-                }
+                ResetParentCachedRate();
             }
         }
         #endregion

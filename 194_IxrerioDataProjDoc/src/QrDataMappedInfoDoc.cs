@@ -135,7 +135,7 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			QrDataMappedRoomDoc doc;
 
-			if( MappedRoomExists( mappedRoomDoc ) && GetFirst( out doc ) )
+			if( GetFirst( out doc ) )
 			{
 				do
 				{

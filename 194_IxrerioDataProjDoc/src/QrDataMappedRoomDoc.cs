@@ -96,22 +96,19 @@ namespace Ixrerio.Data.ProjDoc
 		public void Add( QrDataMappedItemDoc mappedItemDoc )
 		{
 			// RemoveChild gets the stored match that was found, not the incoming document.
-			if( MappedItemExists( mappedItemDoc ) )
-			{
-				QrDataMappedItemDoc doc;
+			QrDataMappedItemDoc doc;
 
-				if( GetFirst( out doc ) )
+			if( GetFirst( out doc ) )
+			{
+				do
 				{
-					do
+					if( doc.CurrentID == mappedItemDoc.CurrentID && doc.OriginalID == mappedItemDoc.OriginalID )
 					{
-						if( doc.CurrentID == mappedItemDoc.CurrentID && doc.OriginalID == mappedItemDoc.OriginalID )
-						{
-							base.RemoveChild( doc );
-							break;
-						}
+						base.RemoveChild( doc );
+						break;
 					}
-					while( GetNext( ref doc ) );
 				}
+				while( GetNext( ref doc ) );
 			}
 
 			base.AppendChild( mappedItemDoc );

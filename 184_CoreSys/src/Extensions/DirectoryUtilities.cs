@@ -11,17 +11,7 @@ namespace Core.Sys.Extensions
         /// </summary>
         public static bool IsSafeDirectory(this string path, string basePath)
         {
-            var absolutePath = Path.GetFullPath(path);
-            var fullBasePath = Path.GetFullPath(basePath);
-            if (!fullBasePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
-            {
-                fullBasePath += Path.DirectorySeparatorChar;
-            }
-            if (!absolutePath.StartsWith(fullBasePath) && absolutePath != fullBasePath.TrimEnd(Path.DirectorySeparatorChar))
-            {
-                throw new ArgumentException("Filename included backtracking directory traversal.");
-            }
-            return true;
+            return Core.Sys.DirectoryUtilities.IsSafeDirectory(path, basePath);
         }
 
         /// <summary>
