@@ -191,30 +191,34 @@ namespace Ixrerio.UI.Print {
 				}
 			}
 			else if(this._rbZip.Checked) {
+				Action zipAndSend = () => {
+					String FileName = Path.Combine(Core.Data.Paths.TempPath, "Claim_Reports.zip");
+
+					Core.Sys.ZipFile	zip = new Core.Sys.ZipFile(FileName);
+					for(int i = 0; i < exportedFiles.Length; i++) {
+						if(File.Exists(exportedFiles[i])) {
+							zip.AddFile(exportedFiles[i]);
+						}
+					}
+					string sOutValue;
+					zip.Save(out sOutValue);
+					for(int i = 0; i < exportedFiles.Length; i++) {
+						SysFile.SafeDeleteFile(exportedFiles[i]);
+					}
+					exportedFiles = new string[1];
+					exportedFiles[0] = FileName;
+
+					SysAction.RunAction(onExportedFilesRetrieved, exportedFiles);
+				};
 				if(this._cbAttachCustom.Checked) {
+					// The zip is made from the template callback, so the caller gets one list, the zip.
 					AddCustomDocsToArray(exportedFiles, templates => {
 						exportedFiles = templates;
-						SysAction.RunAction(onExportedFilesRetrieved, exportedFiles);
+						zipAndSend();
 					});
+				} else {
+					zipAndSend();
 				}
-
-				String FileName = Path.Combine(Core.Data.Paths.TempPath, "Claim_Reports.zip");
-
-				Core.Sys.ZipFile	zip = new Core.Sys.ZipFile(FileName);
-				for(int i = 0; i < exportedFiles.Length; i++) {
-					if(File.Exists(exportedFiles[i])) {
-						zip.AddFile(exportedFiles[i]);
-					}
-				}
-				string sOutValue;
-				zip.Save(out sOutValue);
-				for(int i = 0; i < exportedFiles.Length; i++) {
-					SysFile.SafeDeleteFile(exportedFiles[i]);
-				}
-				exportedFiles = new string[1];
-				exportedFiles[0] = FileName;
-
-				SysAction.RunAction(onExportedFilesRetrieved, exportedFiles);
 			}
 			else {
 				if(this._cbAttachCustom.Checked) {

@@ -717,37 +717,42 @@ namespace Ixrerio.MP.Print.Presenter
             }
             else if (ZipReports)
             {
+                Action zipAndComplete = () =>
+                {
+                    // The zip and merged PDF use fixed names in the temp folder, so each run
+                    // overwrites the previous output.
+                    string zipFile = Path.Combine(Paths.TempPath, "Claim_Reports.zip");
+                    ZipFile zip = new ZipFile(zipFile);
+
+                    // Zip branch: when AttachTemplateDocs is on, the zip is built from the
+                    // template callback, so onComplete is invoked once with the zip file.
+                    foreach (var f in exportedFiles.Where(File.Exists))
+                        zip.AddFile(f);
+
+                    string errorMsg;
+                    zip.Save(out errorMsg);
+
+                    // The source files are deleted after zipping, even for files skipped because they
+                    // did not exist.
+                    foreach (var f in exportedFiles)
+                        SysFile.SafeDeleteFile(f);
+
+                    //let's calculate list of exported files after zipping
+                    exportedFiles = new[] { zipFile };
+                    SysAction.RunAction(onComplete, exportedFiles);
+                };
+
                 //Add the Temp/Word to the exported files list
                 if (AttachTemplateDocs)
                 {
                     AddCustomDocsToArray(exportedFiles, templates =>
                     {
                         exportedFiles = templates;
-                        SysAction.RunAction(onComplete, exportedFiles);
+                        zipAndComplete();
                     });
+                    return;
                 }
-                // The zip and merged PDF use fixed names in the temp folder, so each run
-                // overwrites the previous output.
-                string zipFile = Path.Combine(Paths.TempPath, "Claim_Reports.zip");
-                ZipFile zip = new ZipFile(zipFile);
-
-                // Zip branch: when AttachTemplateDocs is on, onComplete is also invoked from the
-                // template callback, and this branch still goes on to zip and invoke onComplete
-                // with the zip file, so the caller can receive results more than once.
-                foreach (var f in exportedFiles.Where(File.Exists))
-                    zip.AddFile(f);
-
-                string errorMsg;
-                zip.Save(out errorMsg);
-
-                // The source files are deleted after zipping, even for files skipped because they
-                // did not exist.
-                foreach (var f in exportedFiles)
-                    SysFile.SafeDeleteFile(f);
-
-                //let's calculate list of exported files after zipping
-                exportedFiles = new[] { zipFile };
-                SysAction.RunAction(onComplete, exportedFiles);
+                zipAndComplete();
                 return;
             }
             else
