@@ -135,9 +135,9 @@ namespace Ixrerio.MP.Print.Presenter
                     SelectedReport = _model.GetDefaultItem();
                 }
             });
-            // The flag is left false here as well, so after the first pass every later assignment
-            // to Reports skips filtering.
-            _isCallingApplyFilterAllowed = false;
+            // The flag is set back to true here, so every later assignment to Reports is
+            // filtered again.
+            _isCallingApplyFilterAllowed = true;
         }
 
         /// <summary>
@@ -559,7 +559,7 @@ namespace Ixrerio.MP.Print.Presenter
                 //If we have already generated the report so we can e-mail it, move the file to the correct destination
                 if (del(SelectedReport.Key.Name, PrintFormat.PDF, out customerCopyPDF))
                 {
-                    if (customerCopyPDF != null)
+                    if (customerCopyPDF != null && options != null)
                     {
                         options.PrintFile = customerCopyPDF;
                         switch (options.Format)
@@ -1031,7 +1031,7 @@ namespace Ixrerio.MP.Print.Presenter
             bool getSignature = format == PrintFormat.Preview && EstData.Xm8State.IsAvailable(AvailableEnum.SignatureCapture);
             PrintLibOptions options = GetOptions(PrintFormat.PDF, getSignature, custCopy, resultTemplate, uiCulture);
 
-            if (!PrintLib.RunPrintEngine(options, filename))
+            if (options == null || !PrintLib.RunPrintEngine(options, filename))
             {
                 return;
             }
