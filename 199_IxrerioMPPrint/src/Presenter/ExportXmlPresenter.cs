@@ -223,12 +223,13 @@ namespace Ixrerio.MP.Print.Presenter
             if (!foundDMO)
                 return;
 
-            // This row goes into the estimate's categories, not into Cats, so the list for this
-            // dialog does not show it until the categories are loaded again.
+            // This row goes into the estimate's categories and into Cats, so the list for this
+            // dialog shows it as well.
             var dmoRow = new CategoryDoc();
             dmoRow.Code = "DMO";
             dmoRow.Desc = RS.PRINT_UI_CD_GEN_DMO;
             cats.Add(dmoRow);
+            Cats.Add(new[] { dmoRow.Code, dmoRow.Desc });
             
         }
 
