@@ -237,7 +237,7 @@ namespace Ixrerio.MP.Print.Presenter
             var reportDocExt = _model.ReportDocExt;
 
             // A report with no document, or one that does not include sketches, sets this flag to
-            // false; the private Refresh receives it but does not use it.
+            // false; the private Refresh then shows the not-available message.
             bool reportCanIncludbrimeReles = reportDocExt != null && reportDocExt.Doc.IncludbrimeRel();
 
             Refresh(reportCanIncludbrimeReles, _model.CanPrint);
@@ -252,10 +252,19 @@ namespace Ixrerio.MP.Print.Presenter
             {
                 return;
             }
-            // Shows the option groups again in case a not-available message had hidden them.
-            IsDetailsGroupBoxVisible = true;
-            IsViewsGroupBoxVisible = true;
-            IsNotAvailableMessageVisible = false;
+            // The check boxes and views are still loaded while hidden, so printing reads the saved
+            // sketch options even when this tab was never shown.
+            if (!reportCanIncludbrimeReles || !canPrintSketches)
+            {
+                DisplayNotAvailableMessage(RS.PRINT_UI_NOT_AVAIL + (reportCanIncludbrimeReles ? RS.PRINT_UI_CHECK_SK_PR_SEL : RS.PRINT_UI_INCLUDE_SK_REPORT));
+            }
+            else
+            {
+                // Shows the option groups again in case a not-available message had hidden them.
+                IsDetailsGroupBoxVisible = true;
+                IsViewsGroupBoxVisible = true;
+                IsNotAvailableMessageVisible = false;
+            }
             UpdateCheckBoxes(estData);
             RefreshViewTree(estData);
         }
