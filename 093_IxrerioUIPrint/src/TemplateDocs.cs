@@ -407,12 +407,24 @@ namespace Ixrerio.UI.Print
 						TemplateItem template;
 						byte[] bytes;
 						GetReplacedTemplateBytes(selectedItem, xm8Tables, out template, out bytes);
+						if (bytes == null)
+						{
+							retVal = false;
+							reason = RS.TEMPLATE_DOC_LOST;
+							continue;
+						}
 
 						XactZip xactZip = new XactZip();
 						string error;
 						xactZip.Load(bytes, out error);
 						string fileName = "";
 						byte[] destFileBytes = xactZip.ReadFile(0, ref fileName);
+						if (destFileBytes == null)
+						{
+							retVal = false;
+							reason = RS.TEMPLATE_DOC_LOST;
+							continue;
+						}
 						// Once one upload fails, later templates are still filled and saved but no
 						// longer uploaded, since the && stops further calls; reason holds the last
 						// failure text.

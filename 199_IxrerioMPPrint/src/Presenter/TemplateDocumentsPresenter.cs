@@ -252,11 +252,23 @@ namespace Ixrerio.MP.Print.Presenter
             foreach (TemplateItem item in OfficeTemplates.SelectedTemplates)
             {
                 var fileBytes = GetTemplateBytes(item);
+                if (fileBytes == null)
+                {
+                    result = false;
+                    errorMessage = RS.TEMPLATE_DOC_LOST;
+                    continue;
+                }
                 var templateZip = new XactZip();
                 string errMsg;
                 templateZip.Load(fileBytes, out errMsg);
                 string zipErrMsg;
                 var contents = templateZip.ReadFile(0, out zipErrMsg);
+                if (contents == null)
+                {
+                    result = false;
+                    errorMessage = RS.TEMPLATE_DOC_LOST;
+                    continue;
+                }
                 // Once one upload fails the rest are skipped by short-circuit, but the loop still
                 // runs and saves; errorMessage holds the last failure.
                 result = result && EstData.UploadDocument(contents, item.Code, item.Code, null, true, null, "TR", "Template Report", out errorMessage);
