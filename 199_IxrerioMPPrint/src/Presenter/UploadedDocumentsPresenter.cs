@@ -166,12 +166,12 @@ namespace Ixrerio.MP.Print.Presenter
         {
             var arrayRows = rows as AttachmentDocumentRow[] ?? rows.ToArray();
             // Multiple selection is ignored; a single row is required.
-            if (arrayRows.Count() > 1)
+            if (arrayRows.Count() != 1)
             {
                 return;
             }
 
-            // An empty selection would fail on this index.
+            // Exactly one row is present at this index.
             var row = arrayRows[0];
             var id = row.ID;
 
