@@ -264,7 +264,7 @@ namespace Core.Data.ContentsMobile
                     int key, val;
                     // A pair whose parts do not both parse as int is dropped. A repeated key keeps
                     // the last value read.
-                    if (int.TryParse(parts[0], out key) && int.TryParse(parts[1], out val))
+                    if (parts.Length >= 2 && int.TryParse(parts[0], out key) && int.TryParse(parts[1], out val))
                         map[key] = val;
                 }
                 return map;
