@@ -16,6 +16,7 @@ namespace Core.Data.ContentsMobile
 
         public XDCDynamicTag([NotNull] XDCDynamicTag<T> peer) : base(peer)
         {
+            TAG_NAME = peer.TAG_NAME;
         }
         public XDCDynamicTag([NotNull] XactDoc parent, XMLTag tag) : base(parent, tag)
         {
