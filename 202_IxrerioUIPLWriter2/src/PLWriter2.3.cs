@@ -614,7 +614,7 @@ namespace Ixrerio.UI.PLWriter2
               object okl = path.ScreenState;
 
               // Item var path comes from pls have real path.
-              path = new PLPath( _plDataMod, path.RealItmNode.FullPath + doubleParams, path.ScrType );
+              path = new PLPath( _plDataMod, path.RealItmNode.FullRealPath + doubleParams, path.ScrType );
               path.ScreenState = okl;
 
               popOut = true;
