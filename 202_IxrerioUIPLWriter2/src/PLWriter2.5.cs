@@ -27,10 +27,12 @@ namespace Ixrerio.UI.PLWriter2 {
 		_plTree.BeginUpdate();
 		_plTree.Nodes.Clear();
 
-		// Leaves the tree cleared and still inside BeginUpdate when there is no price list or it
+		// Leaves the tree cleared when there is no price list or it
 		// has no name.
-		if (_plDataMod == null || _plDataMod.PL == null || string.IsNullOrEmpty(_plDataMod.PL.PLDoc.PLInfo.Name))
+		if (_plDataMod == null || _plDataMod.PL == null || string.IsNullOrEmpty(_plDataMod.PL.PLDoc.PLInfo.Name)) {
+			_plTree.EndUpdate();
 			return;
+		}
 
 		NodeInfo[] nodeInfos = this.GetNodeInfoArr();
 
@@ -432,7 +434,7 @@ namespace Ixrerio.UI.PLWriter2 {
 		if (node == null || (ScreenType)node.Tag != ScreenType.Item)
 			return;
 
-		_plDataMod.SetUndoListExtraData(new PLPath(_plDataMod, node.FullPath, ScreenType.Item));
+		_plDataMod.SetUndoListExtraData(new PLPath(_plDataMod, node.FullRealPath, ScreenType.Item));
 
 		string cat, sel, newCat, newSel;
 		// The node's display text is split here and turned back into stored codes, unlike other
