@@ -552,8 +552,6 @@ namespace Ixrerio.UI.PLWriter2
 							OpenError(_priceListFile, msg);
 							return;
 							}
-						_plDataMod = pl;
-						InitLaborEfficiency();
 						}
 
 					if( crcError == true )
