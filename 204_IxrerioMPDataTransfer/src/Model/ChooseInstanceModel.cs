@@ -35,7 +35,8 @@ namespace Ixrerio.MP.DataTransfer.Model
 
             string lastUsed = Xm8State.ProfileLastUsed.LastUsedInstance;
 
-            SelectedInstance = ListOfInstances.FirstOrDefault(s => s.Key.ToString() == lastUsed);
+            if (ListOfInstances.Any(s => s.Key.ToString() == lastUsed))
+                SelectedInstance = ListOfInstances.First(s => s.Key.ToString() == lastUsed);
         }
 
         public KeyValuePair<int, string> SelectedInstance { get; set; }
