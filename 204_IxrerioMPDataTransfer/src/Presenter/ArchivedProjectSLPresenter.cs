@@ -65,14 +65,17 @@ namespace Ixrerio.MP.DataTransfer.Presenter
             // Create the child presenters...
             SLPresenter = new SmartListPresenter(model, false);
 
-            // Assumes at least one stored selection key made up of profile then GUID. A key whose
+            // A stored selection key is made up of profile then GUID. A key whose
             // archived project no longer exists is dropped so it is not reselected.
-            object[] keys = ((List<object[]>)SLPresenter.SelectedKeys)[0];
-            string profile = keys[0].ToString();
-            string guid = keys[1].ToString();
-            if (!Xm8State.Xm8Tables.ArchivedEstimate.Exists(guid, profile))
+            if (((List<object[]>)SLPresenter.SelectedKeys).Count > 0)
             {
-                ((List<object[]>)SLPresenter.SelectedKeys).Clear();
+                object[] keys = ((List<object[]>)SLPresenter.SelectedKeys)[0];
+                string profile = keys[0].ToString();
+                string guid = keys[1].ToString();
+                if (!Xm8State.Xm8Tables.ArchivedEstimate.Exists(guid, profile))
+                {
+                    ((List<object[]>)SLPresenter.SelectedKeys).Clear();
+                }
             }
 
             // The server presenter is created before the list loads, because Web companies read
