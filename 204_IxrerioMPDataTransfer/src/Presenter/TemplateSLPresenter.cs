@@ -153,7 +153,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
     {
       List<SmartListRow> selectedRows = _model.GetSelectedRows != null ? _model.GetSelectedRows() : null;
       // View applies to exactly one template, so it is enabled only when a single row is selected.
-      _viewMenuItem.IsEnabled = selectedRows.Count == 1;
+      _viewMenuItem.IsEnabled = selectedRows != null && selectedRows.Count == 1;
     }
 
     /// <summary>
