@@ -109,20 +109,23 @@ namespace Ixrerio.MP.DataTransfer.Presenter
     }
     internal void TimerRefresh_Tick([CanBeNull] object sender, [CanBeNull] EventArgs e)
     {
-      // Stopped while checking so that ticks do not pile up; finally restarts it even after the
-      // window closes or an error occurs.
+      // Stopped while checking so that ticks do not pile up; finally restarts it unless the
+      // window is being closed, including after an error.
       TimerRefresh.Stop();
+      bool closing = false;
       try
       {
         if (ListIsEmpty())
         {
+          closing = true;
           DialogResult = true;
           CloseWindow();
         }
       }
       finally
       {
-        TimerRefresh.Start();
+        if (!closing && TimerRefresh != null)
+          TimerRefresh.Start();
       }
     }
   }
