@@ -407,7 +407,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
             EventRefresh.RunAction();
             // A ZIP-not-found failure keeps the dialog open and clears busy so the user can
             // correct the ZIP; every other outcome closes the dialog.
-            if (message.Equals(Core.Data.Res.RS.THE_ZIP_CODE_WAS_NOT_FOUND))
+            if (string.Equals(message, Core.Data.Res.RS.THE_ZIP_CODE_WAS_NOT_FOUND))
             {
                 IsBusy = false;
             }
@@ -764,7 +764,8 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                 // Assigning the same value returns early, so the state is not cleared.
                 if (_model.CountryText == value) return;
 
-                var isCountryValid = IsCountryValid();
+                PLCatalogCountryDoc countryDoc;
+                var isCountryValid = _model.PLCatalogDoc.Countries.Get(value, out countryDoc);
 
                 if (!isCountryValid)
                 {
