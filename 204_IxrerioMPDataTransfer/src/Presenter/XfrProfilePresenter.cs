@@ -184,9 +184,9 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                     // r√©cuperer le nom de profile
                     string profileName = ProfileUtils.GetProfileName(curProfile, Xm8State.CoreTables);
 
-                    // The current profile is only reselected when something is already selected,
-                    // so an empty selection stays empty and OK stays disabled.
-                    if (!String.IsNullOrEmpty(ProfileSelectedItem))
+                    // The current profile is only preselected when nothing is selected yet,
+                    // so an existing selection is kept.
+                    if (String.IsNullOrEmpty(ProfileSelectedItem))
                     {
                         if (profileName == CurProfileName)
                         {
