@@ -603,11 +603,11 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                             }
 
                             // An Online validation that succeeds but returns no instances ends
-                            // here without clearing the busy state when the button reads Send.
+                            // here, and the busy state is always cleared.
                             // HandleResult clears it only when forced or when the label differs.
                             if (_dictOfInstance == null || _dictOfInstance.Count == 0)
                             {
-                                HandleResult(false, error);
+                                HandleResult(true, error);
                                 return;
                             }
 
