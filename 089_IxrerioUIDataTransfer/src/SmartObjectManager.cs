@@ -182,6 +182,7 @@ namespace Ixrerio.UI.DataTransfer
                 if (_xfrDelegates != null)
                 {
                     _xfrDelegates.DynamicProgressDelegates.OnCloseDynamicProgress(_prog);
+                    _prog = null;
                 }
                 _iCreatedProg = false;
             }

@@ -307,6 +307,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             if (_xfrDelegates != null && _xfrDelegates.DynamicProgressDelegates != null)
             {
                 _xfrDelegates.DynamicProgressDelegates.OnCloseDynamicProgress(_prog);
+                _prog = null;
             }
             // Cleared so that a display supplied from outside, or one already closed, is never
             // closed here again.
