@@ -103,12 +103,16 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             if (idColl != null)
             {
                 var tosend = new List<XfrDownloadData>(idColl);
-                // A non-null but empty request list never calls onComplete, unlike the null case
-                // below.
+                // A non-null but empty request list calls onComplete with an empty list, like the
+                // null case below.
                 if (tosend.Count > 0)
                 {
                     DataTransferService.RecieveFromOnline(instanceToRetrieveFrom, _xm8State.UserRecord.Xid, tosend,
                         (items, path, log) => OnReceiveComplete(items ?? new Dictionary<XfrDataType, XfrItems>(), path, log, onComplete));
+                }
+                else
+                {
+                    onComplete(new List<XfrData>());
                 }
             }
             else
