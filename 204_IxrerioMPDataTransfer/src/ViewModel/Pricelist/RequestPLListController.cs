@@ -98,11 +98,17 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
             {
                 Task.Run(async () =>
                          {
-                             await LoadCurrentPriceListsAsync(state);
-                             await LoadCurrentProfileCodesAsync(state);
-                             // Released only after both loads; if either throws, the permit is
-                             // never released and readers block indefinitely.
-                             _initialized.Release();
+                             try
+                             {
+                                 await LoadCurrentPriceListsAsync(state);
+                                 await LoadCurrentProfileCodesAsync(state);
+                             }
+                             finally
+                             {
+                                 // Released after both loads, or when either throws, so readers
+                                 // never block indefinitely.
+                                 _initialized.Release();
+                             }
                          });
             }
 
