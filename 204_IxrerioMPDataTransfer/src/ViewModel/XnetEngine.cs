@@ -58,6 +58,9 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 // Files are staged in a temp folder named after the destination address. The
                 // folder is deleted afterwards only if this call created it.
                 xfrData.Path = System.IO.Path.Combine(Paths.TempPath, sendToXnetAddress);
+                // Every data group is listed before staging, so an IOException can report the
+                // groups it stopped.
+                xfrDataList.AddRange(XfrDataListByType(xfrData, sendItems));
                 bool deleteTempDirectoryAfter = false;
                 if (!Directory.Exists(xfrData.Path))
                 {
@@ -68,10 +71,8 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 XfrEngine xfrEngine = _transferManager.GetXfrEngine(
                     xfrData.SourceXm8State, xfrData.TargetXm8State, xfrData.ConflictActions);
 
-                foreach (XfrData xfr in XfrDataListByType(xfrData, sendItems))
+                foreach (XfrData xfr in xfrDataList)
                 {
-                    xfrDataList.Add(xfr);
-
                     xfrEngine.DoTransfer(xfr);
 
                     // Progress goes up once for each data group returned by XfrDataListByType,
@@ -84,8 +85,19 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                     Directory.Delete(xfrData.Path, true);
                 }
             }
-            catch (IOException)
+            catch (IOException e)
             {
+                // Items not yet sent when the error came are reported failed with its message.
+                foreach (XfrData xfr in xfrDataList)
+                {
+                    foreach (XfrItem item in xfr.AllItems)
+                    {
+                        if (item.Status == Ixrerio.Busi.DataTransfer.XfrStatus.Unknown)
+                        {
+                            item.Failed(e.Message);
+                        }
+                    }
+                }
             }
             finally
             {
@@ -93,8 +105,8 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 TrackerHelper.CloseTracker(null,
                     _xm8State.CoreTables.ProfileMethods, ApplicationData.Silent, 
                     true, RS.SEND);
-                // onComplete always runs, even after an IOException, and is given whatever data
-                // groups were reached before the failure.
+                // onComplete always runs, even after an IOException, and is given every data group,
+                // with the items the error stopped reported failed.
                 SysAction.RunAction(onComplete, xfrDataList);
             }
         }
