@@ -143,6 +143,10 @@ namespace Ixrerio.App.ECS
             catch (Exception e)
             {
                 // Only the message is logged, not the stack trace.
+                if (_errorLog == null)
+                {
+                    _errorLog = DEFAULT_LOG;
+                }
                 WriteError("UnhandledException\n" + e.Message, EcsExeError.UnhandledException);
             }
         }
