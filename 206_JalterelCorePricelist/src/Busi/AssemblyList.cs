@@ -202,17 +202,26 @@ namespace Jalterel.Core.Pricelist.Busi
 
 				default:
 					Dictionary<string, AssemblyInstance> peerDict = new Dictionary<string, AssemblyInstance>();
+					AssemblyInstance peerNull = null;
 					foreach ( AssemblyInstance pa in peerList)
 					{
+						if ( pa.contents.component == null )
+						{
+							peerNull = pa;
+							continue;
+						}
 						// Dictionary.Add throws if the peer has a repeated component code.
 						// AddAssembly never produces one.
 						peerDict.Add(pa.contents.component, pa);
 					}
 					foreach ( AssemblyInstance ta in thisList)
 					{
-						if ( ! peerDict.ContainsKey(ta.contents.component) )
+						AssemblyInstance pm = ta.contents.component == null ? peerNull : null;
+						if ( ta.contents.component != null && ! peerDict.TryGetValue(ta.contents.component, out pm) )
 							return false;
-						if ( ! ta.contents.IsEqual(peerDict[ta.contents.component].contents) )
+						if ( pm == null )
+							return false;
+						if ( ! ta.contents.IsEqual(pm.contents) )
 							return false;
 					}
 					break;
