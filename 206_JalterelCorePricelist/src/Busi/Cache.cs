@@ -1196,10 +1196,10 @@ namespace Jalterel.Core.Pricelist.Busi
             catch (Exception)
             {
                 // Undoes the change by running the same walk with the categories swapped. The item
-                // that failed was never moved, so the reverse walk skips it because its new key is
-                // not found. If the reverse walk also throws, that exception replaces the original
+                // that failed was never moved; the reverse walk stops at it with a duplicate error,
+                // as the clashing item holds its new key, and that exception replaces the original
                 // one.
-                this.ChangeHeaderCategory(hdr, newCat, oldCat);
+                this.ChangeHeaderCategory(hdr.Items, newCat, oldCat);
                 throw;
             }
         }
