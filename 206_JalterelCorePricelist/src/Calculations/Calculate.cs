@@ -875,8 +875,8 @@ namespace Jalterel.Core.Pricelist.Calculations
 
 		/// <summary>
 		/// This is the percent difference relative to the first price, returned as a whole number.
-		/// For 10 against 10.25 the difference is 2.5 percent, to which 0.5 is added before
-		/// rounding, giving 3.
+		/// For 10 against 10.25 the difference is 2.5 percent, and a half rounds away from zero,
+		/// giving 3.
 		/// </summary>
 		public static int ItemActUnitPricePercentDiff(double itemActUnitPrice1, double itemActUnitPrice2)
 		{
@@ -895,7 +895,7 @@ namespace Jalterel.Core.Pricelist.Calculations
 			}
 
 			// NOTE: Always round up when result is .5
-			return (int)(SysMath.Round((((tmpDiff / itemActUnitPrice1) * 100) + .5), 0));
+			return (int)(RoundAwayFromZero(((tmpDiff / itemActUnitPrice1) * 100), 0));
 		}
 
         public static double ItemActSubtotal(double lab, double mat, double eqp)
