@@ -85,12 +85,12 @@ namespace Jalterel.Core.Pricelist
       bool selfDateTimeWasRounded = false;
       bool dateTimeCompareDateTimeWasRounded = false;
 
-      if (selfTimeWithoutOffset.TimeOfDay == new TimeSpan(0, 12, 0, 0))
+      if (selfTimeWithoutOffset.TimeOfDay == new TimeSpan(0, 0, 0, 0))
       {
         self = self.Date;
         selfDateTimeWasRounded = true;
       }
-      if (dateTimeCompareTimeWithoutOffset.TimeOfDay == new TimeSpan(0, 12, 0, 0))
+      if (dateTimeCompareTimeWithoutOffset.TimeOfDay == new TimeSpan(0, 0, 0, 0))
       {
         dateToCompare = dateToCompare.Date;
         dateTimeCompareDateTimeWasRounded = true;
