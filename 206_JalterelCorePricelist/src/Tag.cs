@@ -175,7 +175,7 @@ namespace Jalterel.Core.Pricelist
             {
                 throw new InvalidTagFormatException(NumberInvalidFormat);
             }
-            TagStringValue = Convert.ToString(value);
+            TagStringValue = Convert.ToString(value, new CultureInfo("en-US"));
         }
 
         public void SetValue(float value)
@@ -184,7 +184,7 @@ namespace Jalterel.Core.Pricelist
             {
                 throw new InvalidTagFormatException(NumberInvalidFormat);
             }
-            TagStringValue = Convert.ToString(value);
+            TagStringValue = Convert.ToString(value, new CultureInfo("en-US"));
         }
 
         public void SetValue(DateTime value)
