@@ -241,12 +241,13 @@ namespace Ixrerio.App.X
                 if (!ApplicationData.SetApplicationInfo(ApplicationEnum.Jalterel, Environment.MachineName, out message))
                 {
                     MessageBoxNew.SeriousErrorNoParent(message);
-                    // Shutdown does not stop this thread, so DoRun still executes after a failed
+                    // Shutdown does not stop this thread, so return before DoRun after a failed
                     // SetApplicationInfo.
                     if (Current != null)
                     {
                         Current.Shutdown(-1);
                     }
+                    return;
                 }
                 DoRun();
             }
@@ -277,8 +278,8 @@ namespace Ixrerio.App.X
         /// </summary>
         private static void DoRun()
         {
-            // Shutdown(-1) after a failed Startup.CanRun only queues the shutdown, so execution
-            // continues through the rest of DoRun.
+            // Shutdown(-1) after a failed Startup.CanRun only queues the shutdown, so DoRun
+            // returns right after it.
             using (var qaStarter = new QaStarter())
             {
                 Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
@@ -290,6 +291,7 @@ namespace Ixrerio.App.X
                 {
                     MessageBoxNew.SeriousErrorNoParent(message);
                     Current.Shutdown(-1);
+                    return;
                 }
 
                 ApplicationData.IsTerminalServices = System.Windows.SystemParameters.IsRemoteSession;
