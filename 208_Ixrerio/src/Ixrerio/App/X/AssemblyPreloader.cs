@@ -213,10 +213,9 @@ namespace Ixrerio.App.X
             {
                 try
                 {
-                    // LoadFile loads by exact path; if the same file is later loaded by name
-                    // through normal probing, the runtime may treat it as a separate assembly in a
-                    // different load context.
-                    Assembly.LoadFile(Path.Combine(basePath, dllName));
+                    // Loading by the file's assembly name goes through normal probing, so a later
+                    // load by name returns this same assembly from the default load context.
+                    Assembly.Load(AssemblyName.GetAssemblyName(Path.Combine(basePath, dllName)));
                 }
                 catch (Exception) { }
             });
