@@ -68,7 +68,7 @@ namespace Ixrerio.MP.Contact.Model
 					return;
 
 				// Stored without any spaces, so " AB C " becomes "ABC".
-				_quickCodeText = value.Replace(" ", "").Trim();
+				_quickCodeText = (value ?? string.Empty).Replace(" ", "").Trim();
 			}
 		}
 
