@@ -380,8 +380,8 @@ namespace Ixrerio.MP.Contact.Model
 
 			PositionText = _contact.Position;
 			XactNetAddressText = _contact.XactNetAddress;
-			// Unlike SaveToDoc, this path does not check whether Notes is null.
-			QuickNotesText = _contact.Notes.Notes;
+			// As in SaveToDoc, Notes could be null when we are viewing the contact info.
+			QuickNotesText = _contact.Notes == null ? null : _contact.Notes.Notes;
 			// An empty property name signals that every property changed.
 			OnChange("");
 		}
