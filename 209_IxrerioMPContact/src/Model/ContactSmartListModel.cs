@@ -102,6 +102,9 @@ namespace Ixrerio.MP.Contact.Model
                         // search TypeList without a null check.
                         TypeList = typeListValue ?? new ObservableCollection<String>();
                         SetListData(GetTypeData());
+                        SelectionNotFound = null;
+                        InitKeys(selectedKey);
+                        SetSelectKeys();
                     });
         }
         
@@ -406,7 +409,7 @@ namespace Ixrerio.MP.Contact.Model
         private void TypeListRemove(string value)
         {
             if (TypeList != null)
-                foreach (object item in TypeList.Cast<object>().Where(item => ((string)item) == value))
+                foreach (object item in TypeList.Cast<object>().Where(item => (item is TypeListRow ? ((TypeListRow)item).TypeName : (item ?? "").ToString()) == value))
                 {
                     TypeList.Remove(item);
                     break;
