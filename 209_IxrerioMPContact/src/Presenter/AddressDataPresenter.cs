@@ -314,9 +314,11 @@ namespace Ixrerio.MP.Contact.Presenter
             get { return _model.GetCountyPostCollection()[selectedPostCodeIndex]; }
             set
             {
-                // Unlike SelectedCountry there is no null check; a null value matches nothing and
-                // yields an index one past the end.
-                selectedPostCodeIndex = GetCurrentIndex(_model.GetCountyPostCollection(), value);                    
+                // Unlike SelectedCountry there is no null check; a null or unmatched value resets
+                // the index to the first entry.
+                string[] postCodes = _model.GetCountyPostCollection();
+                int index = GetCurrentIndex(postCodes, value);
+                selectedPostCodeIndex = index < postCodes.Length ? index : 0;
                     OnChange("SelectedCountyPostCode");              
             }
         }
@@ -357,19 +359,19 @@ namespace Ixrerio.MP.Contact.Presenter
 
         public bool Street1Visible
         {
-            get { return !StreetVisible; }
+            get { return StreetVisible; }
         }
 
         public bool Street2Visible
         {
             // Non-US addresses always get a second street line; US addresses show it only when
             // ShowStreet2 is set.
-            get { return (!IsUS || ShowStreet2) && !StreetVisible; }
+            get { return (!IsUS || ShowStreet2) && StreetVisible; }
         }
 
         public bool Street3Visible
         {
-            get { return !IsUS && !StreetVisible; }
+            get { return !IsUS && StreetVisible; }
         }
 
         public bool PrimaryVisible
