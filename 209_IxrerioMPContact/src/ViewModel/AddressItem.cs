@@ -653,11 +653,27 @@ namespace Ixrerio.MP.Contact.ViewModel
                 if (_useCountyNotState && !string.IsNullOrEmpty(_address.County))
                 {
                     // A stored value that matches no entry leaves State null.
-                    State = StateItems.FirstOrDefault(stateItem => stateItem.Abbreviation == _address.County);
+                    StateInfo match = StateItems.FirstOrDefault(stateItem => stateItem.Abbreviation == _address.County);
+                    if (match != null)
+                    {
+                        State = match;
+                    }
+                    else
+                    {
+                        _curStateInfo = null;
+                    }
                 }
                 else if (!_useCountyNotState && !string.IsNullOrEmpty(_address.State))
                 {
-                    State = StateItems.FirstOrDefault(stateItem => stateItem.Abbreviation == _address.State);
+                    StateInfo match = StateItems.FirstOrDefault(stateItem => stateItem.Abbreviation == _address.State);
+                    if (match != null)
+                    {
+                        State = match;
+                    }
+                    else
+                    {
+                        _curStateInfo = null;
+                    }
                 }
 
                 // Val builds edit the formatted postal code; other builds edit the unformatted
@@ -666,8 +682,8 @@ namespace Ixrerio.MP.Contact.ViewModel
             }
             else
             {
-                State = null;
-                _tempPostCode = null;
+                _curStateInfo = null;
+                _tempPostCode = BuildType.Product == BuildProductEnum.Val ? _address.Postal : _address.PostalUnformatted;
             }
 
             // The blank placeholder entry is shown as no selection.
