@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Text;
@@ -197,15 +198,15 @@ namespace Ixrerio.MP.Contact.ViewModel
                                             {
                                                 // A value that fails to parse sets the field to 0,
                                                 // because TryParse always writes its out argument;
-                                                // the default culture is used, so a comma decimal
-                                                // separator can also fail.
-                                                double.TryParse(rdr.Value, out _lat);
+                                                // the invariant culture is used, so the decimal
+                                                // separator is always a dot.
+                                                double.TryParse(rdr.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out _lat);
                                             }
                                             break;
                                         case "Lng":
                                             if (!string.IsNullOrEmpty(rdr.Value))
                                             {
-                                                double.TryParse(rdr.Value, out _lon);
+                                                double.TryParse(rdr.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out _lon);
                                             }
                                             break;
 
