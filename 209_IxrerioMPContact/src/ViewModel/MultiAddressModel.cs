@@ -586,17 +586,19 @@ namespace Ixrerio.MP.Contact.ViewModel
         private void SetSelected([CanBeNull] string type)
         {
             // always primary first fall back to type. 
-            SelectedAddressItem = AddressItems.FirstOrDefault(address => address.AddressDoc.Primary);
+            var selected = AddressItems.FirstOrDefault(address => address.AddressDoc.Primary);
 
-            if ((SelectedAddressItem == null) && (!string.IsNullOrEmpty(type)))
+            if ((selected == null) && (!string.IsNullOrEmpty(type)))
             {
-                SelectedAddressItem = AddressItems.FirstOrDefault(address => address.AddressType == type);
+                selected = AddressItems.FirstOrDefault(address => address.AddressType == type);
             }
 
-            if (SelectedAddressItem == null)
+            if (selected == null)
             {
-                SelectedAddressItem = AddressItems.FirstOrDefault();
+                selected = AddressItems.FirstOrDefault();
             }
+
+            SelectedAddressItem = selected;
         }
 
         private void SetCountryIfNeeded([CanBeNull] AddressItemAsMultiAddressItem addressItem)
@@ -638,13 +640,22 @@ namespace Ixrerio.MP.Contact.ViewModel
         private void AttachEventsToAddress([NotNull] AddressItemAsMultiAddressItem item)
         {
             item.AddressChanged += OnAddressChanged;
-            item.UpdateViolationStatus += UpdateViolationStatus;
+            item.UpdateViolationStatus += OnItemUpdateViolationStatus;
+        }
+
+        private void OnItemUpdateViolationStatus()
+        {
+            var handler = UpdateViolationStatus;
+            if (handler != null)
+            {
+                handler();
+            }
         }
 
         private void DetachEventsFromAddress([NotNull] AddressItemAsMultiAddressItem item)
         {
             item.AddressChanged -= OnAddressChanged;
-            item.UpdateViolationStatus -= UpdateViolationStatus;
+            item.UpdateViolationStatus -= OnItemUpdateViolationStatus;
         }
 
         private void OnAddressChanged([CanBeNull] IAddressItem item)
