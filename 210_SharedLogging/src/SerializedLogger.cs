@@ -40,8 +40,8 @@ namespace Shared.Logging
         readonly string LogFileDirectory;
 
         //gets the path for the current log file by generating it from today's date
-        string CurrentLogFilePath => Combine(LogFileDirectory, DateTime.Now.Date.ToString(LogFileNameFormat));
-        public string CurrentLogFileWithNonPIIPath => Combine(LogFileDirectory, DateTime.Now.Date.ToString(LogFileNameNonPIIFormat));
+        string CurrentLogFilePath => Combine(LogFileDirectory, DateTime.Now.Date.ToString(LogFileNameFormat, CultureInfo.InvariantCulture));
+        public string CurrentLogFileWithNonPIIPath => Combine(LogFileDirectory, DateTime.Now.Date.ToString(LogFileNameNonPIIFormat, CultureInfo.InvariantCulture));
 
         public IEnumerable<string> AllLogFilePaths
         {

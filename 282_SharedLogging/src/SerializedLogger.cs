@@ -36,9 +36,9 @@ namespace Shared.Logging
         /// Recomputed on every write, so logging rolls to a new file at local midnight without a
         /// restart.
         /// </summary>
-        private string CurrentLogFilePath => Path.Combine(LogFileDirectory, DateTime.Now.Date.ToString(LogFileNameFormat));
+        private string CurrentLogFilePath => Path.Combine(LogFileDirectory, DateTime.Now.Date.ToString(LogFileNameFormat, CultureInfo.InvariantCulture));
 
-        public string CurrentLogFileWithNonPIIPath => Path.Combine(LogFileDirectory, DateTime.Now.Date.ToString(LogFileNameNonPIIFormat));
+        public string CurrentLogFileWithNonPIIPath => Path.Combine(LogFileDirectory, DateTime.Now.Date.ToString(LogFileNameNonPIIFormat, CultureInfo.InvariantCulture));
 
         public IEnumerable<string> AllLogFilePaths
         {
