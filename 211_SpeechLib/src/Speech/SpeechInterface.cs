@@ -305,7 +305,7 @@ namespace Speech
                 System.IntPtr hRule = new System.IntPtr();
                 // Looks up the rule by name and creates it if missing; flag 32 sets the rule's
                 // attributes on creation.
-                _grammar.GetRule(ruleName, 0, 32, 0, out hRule);
+                _grammar.GetRule(ruleName, 0, 32, 1, out hRule);
                 // Clears the old words first so repeated calls replace the word list rather than
                 // append to it.
                 _grammar.ClearRule(hRule);
