@@ -27,6 +27,7 @@ namespace Core.Sys.Drawing
         private PhotoMetaData(Stream stream)
         {
             Date = GetDateTakenFromStream(stream);
+            stream.Position = 0L;
             Orientation = GetOrientation(stream);
         }
 
