@@ -23,10 +23,10 @@ namespace Ixrerio.UI.DataGrid
 	public partial class XactDataGrid : UserControl, IDisposable
 	{
 		/// <summary>
-		/// Shared by every instance of the control. The first grid to load records the default
-		/// layout, and every grid's reset applies that same layout. Guarded by _layoutSync.
+		/// Held by each instance of the control. The first load of a grid records its default
+		/// layout, and that grid's reset applies it. Guarded by _layoutSync.
 		/// </summary>
-		private static List<ColumnProxy> _layout;
+		private List<ColumnProxy> _layout;
 		/// <summary>
 		/// Tag of the "reset columns" header menu item. The sort items carry SortingState tags
 		/// instead.
