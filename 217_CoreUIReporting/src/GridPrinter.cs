@@ -176,13 +176,18 @@ namespace Core.UI.Reporting
             // toward it.
             bool increasing = (GridPrinter.GetGridWidth(gridView, colWidths, true, true) > width);
             int mult = increasing ? 1 : -1;
-            // Ends when the target is reached, or when a full pass leaves every column at its
-            // floor. In the second case the grid can still miss the target, so callers measure
-            // again.
+            // Ends when the target is reached, when a full pass leaves every column at its
+            // floor, or when a pass no longer changes the grid width. In the latter cases the
+            // grid can still miss the target, so callers measure again.
+            float lastGridWidth = -1;
             while( GridPrinter.GetGridWidth(gridView, colWidths, true, true) * mult > width * mult )
             {
                 // stop once every column is held at its design width
                 bool done = true;
+                float gridWidth = GridPrinter.GetGridWidth(gridView, colWidths, true, true);
+                if( gridWidth == lastGridWidth )
+                    break;
+                lastGridWidth = gridWidth;
                 foreach( GridColumn col in gridView.Columns )
                 {
                     string fieldName = col.FieldName;

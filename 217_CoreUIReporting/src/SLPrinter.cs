@@ -141,10 +141,16 @@ namespace Core.UI.Reporting {
             bool stop = false;
 
 
-            // The loop ends when the target is reached, or when every eligible column was clamped
-            // to its minimum in one pass, since then nothing more can shrink.
+            // The loop ends when the target is reached, when every eligible column was clamped
+            // to its minimum in one pass, since then nothing more can shrink, or when a pass no
+            // longer changes the grid width.
+            float lastGridWidth = -1;
             while ((GetGridWidth(gridView, colWidths, true, true) * step > width * step) && !stop) {
                 stop = true;
+                float gridWidth = GetGridWidth(gridView, colWidths, true, true);
+                if (gridWidth == lastGridWidth)
+                    break;
+                lastGridWidth = gridWidth;
                 foreach (GridViewBoundColumnBase column in gridView.Columns) {
                     uniqueName = column.UniqueName;
                     if (colWidths.ContainsKey(uniqueName) && stubMaker.ContainsKey(uniqueName)) {
