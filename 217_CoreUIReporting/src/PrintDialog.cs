@@ -531,10 +531,10 @@ namespace Core.UI.Reporting {
 
       private void properties_Click(object sender,EventArgs e) {
          if (PrinterProperties.DocumentProperties(this,_workingPrintSettings.PrinterSettings.SystemPrinterSettings) == DialogResult.OK) {
-            // Copies and collation are reloaded from the original settings after the printer
+            // Copies and collation are reloaded from the working settings after the printer
             // properties dialog closes with OK.
-            _nudCopies.Value = _printSettings.Copies;
-            _cbCollate.Checked = _printSettings.Collate;
+            _nudCopies.Value = _workingPrintSettings.Copies;
+            _cbCollate.Checked = _workingPrintSettings.Collate;
             _paperSizeList.Invalidate();
             _previewBox.Invalidate();
          }
