@@ -529,7 +529,7 @@ namespace Ixrerio.Busi.ProjAccum
                 _nonPwiAmts.ExtendedAmount = amount;
             else
                 if (!SysMath.IsZero(amount))
-                    _nonPwiAmts = new ComponentInfoAmounts(1, 1, 1, 1, amount, !SysMath.IsNegative(amount));
+                    _nonPwiAmts = new ComponentInfoAmounts(1, 1, 1, 1, Math.Abs(amount), !SysMath.IsNegative(amount));
         }
 
         public void SetPwiExtendedAmount(double amount)
@@ -538,7 +538,7 @@ namespace Ixrerio.Busi.ProjAccum
                 _pwiAmts.ExtendedAmount = amount;
             else
                 if (!SysMath.IsZero(amount))
-                    _pwiAmts = new ComponentInfoAmounts(1, 1, 1, 1, amount, !SysMath.IsNegative(amount));
+                    _pwiAmts = new ComponentInfoAmounts(1, 1, 1, 1, Math.Abs(amount), !SysMath.IsNegative(amount));
         }
 
         /// <summary>
@@ -592,8 +592,8 @@ namespace Ixrerio.Busi.ProjAccum
 
             foreach (int covID in _covIDs)
             {
-                // Setting an explicit 0 still adds the coverage to the breakdown, so Count is
-                // nonzero afterwards. The fallback below runs only when _covIDs is empty.
+                // Setting 0 removes the coverage from the breakdown, so Count is 0 below when
+                // every coverage was skipped or got a zero share.
                 if ((skipAddlUpgrdCovs && settings.AdditionalUpgradeCovs.ContainsKey(covID)) ||
                     (skipMixedPWIAndNonPWI && !SysMath.IsZero(GetOldVerAdjustedQty(covID, false, true, false)) &&
                         ((ProjectDoc)settings.EstData).IsDefect27_4ResetRepriceFlagSet()))

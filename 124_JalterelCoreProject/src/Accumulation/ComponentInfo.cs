@@ -398,7 +398,7 @@ namespace Jalterel.Core.Project.Accumulation
 			}
 			else if (!SysMath.IsZero(amount))
 			{
-				_nonPwiAmts = new ComponentInfoAmounts(1, 1, 1, 1, amount, !SysMath.IsNegative(amount));
+				_nonPwiAmts = new ComponentInfoAmounts(1, 1, 1, 1, Math.Abs(amount), !SysMath.IsNegative(amount));
 			}
 		}
 
@@ -410,7 +410,7 @@ namespace Jalterel.Core.Project.Accumulation
 			}
 			else if (!SysMath.IsZero(amount))
 			{
-				_pwiAmts = new ComponentInfoAmounts(1, 1, 1, 1, amount, !SysMath.IsNegative(amount));
+				_pwiAmts = new ComponentInfoAmounts(1, 1, 1, 1, Math.Abs(amount), !SysMath.IsNegative(amount));
 			}
 		}
 
