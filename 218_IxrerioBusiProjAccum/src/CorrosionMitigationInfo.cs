@@ -230,7 +230,7 @@ namespace Ixrerio.Busi.ProjAccum {
 									replVal = SysMath.Round(removeVal + SysMath.Round(rplVal,2),2);
 								} else {
 									// rr/xhb/wc calc method
-									replVal = Calculate.ExtendedCost(trItem.CorrosionMititgationRemoveRC + trItem.CorrosionMititgationReplaceRC, qty, 2);
+									replVal = Calculate.ExtendedCost(trItemAux.CorrosionMititgationRemoveRC + trItemAux.CorrosionMititgationReplaceRC, qty, 2);
 								}
 								// Identical lines raise both the corrosion cost and the
 								// replacement value of the one row, so the code appears only once
