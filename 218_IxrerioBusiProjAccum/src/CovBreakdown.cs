@@ -308,9 +308,9 @@ namespace Ixrerio.Busi.ProjAccum {
 				if(_data.TryGetValue(covID, out covInfo)) {
 					covInfo.Add(peerCovInfo);
 				} else {
-					// This stores the peer's own CovInfo object rather than a copy, so later
-					// changes through either list affect both.
-					_data[covID] = peerCovInfo;
+					// This stores a copy of the peer's CovInfo, so later changes through either
+					// list stay separate.
+					_data[covID] = new CovInfo(peerCovInfo);
 				}
 			}
 		}
