@@ -482,6 +482,8 @@ namespace Ixrerio.Busi.ProjAccum
 				OandPTotal += item.OandP;
 			}
 
+			// Sales taxes are null when the activity was not found on the transfer item.
+			if ( item.SalesTaxes != null )
 			foreach ( int taxNum in item.SalesTaxes.Keys )
 			{
 				NormalAndDiscounted taxVal;
