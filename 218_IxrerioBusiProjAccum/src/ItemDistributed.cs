@@ -65,8 +65,8 @@ namespace Ixrerio.Busi.ProjAccum
             _addons += peer._addons;
             _taxOnBSCByCmpID.Add(peer._taxOnBSCByCmpID);
             _addonsOnBSCByCmpID.Add(peer._addonsOnBSCByCmpID);
-            // The peer's add-ons-on-BSC total is added here, not the peer's _pwiBSCFullAmount.
-            _pwiBSCFullAmount += peer._addonsOnBSCByCmpID.GetTotal();
+            // The peer's PWI BSC full amount is added here.
+            _pwiBSCFullAmount += peer._pwiBSCFullAmount;
             _recDep += peer._recDep;
             _nonRecDep += peer._nonRecDep;
             _salvageInsured += peer._salvageInsured;

@@ -87,9 +87,7 @@ namespace Jalterel.Core.Project.Accumulation
             _addons += peer._addons;
             _taxOnBSCByCmpID.Add(peer._taxOnBSCByCmpID);
             _addonsOnBSCByCmpID.Add(peer._addonsOnBSCByCmpID);
-            // The PWI full amount grows by the peer's addons on BSC, not by the peer's own
-            // _pwiBSCFullAmount.
-            _pwiBSCFullAmount += peer._addonsOnBSCByCmpID.GetTotal();
+            _pwiBSCFullAmount += peer._pwiBSCFullAmount;
             _recDep += peer._recDep;
             _nonRecDep += peer._nonRecDep;
             _salvageInsured += peer._salvageInsured;
