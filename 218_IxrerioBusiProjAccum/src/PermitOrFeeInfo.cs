@@ -33,11 +33,12 @@ namespace Ixrerio.Busi.ProjAccum
         }
 
         /// <summary>
-        /// Makes deep copies so the two instances don't share breakdowns. IsPriceListFee is not
-        /// copied, so a copy reports false.
+        /// Makes deep copies so the two instances don't share breakdowns. IsPriceListFee is
+        /// copied from the peer.
         /// </summary>
         public void Assign( [NotNull] PermitOrFeeInfo peer )
         {
+            IsPriceListFee = peer.IsPriceListFee;
             _amountBD = new ActivityBreakdown( peer._amountBD );
             _amountByCov = new BreakdownByIdDoubleVal( peer._amountByCov );
             _baseByCov = new BreakdownByIdDoubleVal( peer._baseByCov );

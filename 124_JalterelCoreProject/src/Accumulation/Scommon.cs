@@ -481,6 +481,7 @@ namespace Jalterel.Core.Project.Accumulation
 
         public void Assign(PermitOrFeeInfo peer)
         {
+            IsPriceListFee = peer.IsPriceListFee;
             _amountBD  = new ActivityBreakdown(peer._amountBD);
             _amountByCov = new Core.Collections.BreakdownByIdDoubleVal(peer._amountByCov);
             _baseByCov   = new Core.Collections.BreakdownByIdDoubleVal(peer._baseByCov);
