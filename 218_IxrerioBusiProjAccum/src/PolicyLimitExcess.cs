@@ -491,10 +491,13 @@ namespace Ixrerio.Busi.ProjAccum
                 SubLimitDoc sublimit;
                 if (cov.SubLimits.GetFirst(out sublimit))
                 {
-                    if (sublimit.SingleAmount > 0 || sublimit.AggregateAmount > 0)
+                    do
                     {
-                        return true;
-                    }
+                        if (sublimit.SingleAmount > 0 || sublimit.AggregateAmount > 0)
+                        {
+                            return true;
+                        }
+                    } while (cov.SubLimits.GetNext(ref sublimit));
                 }
             }
 

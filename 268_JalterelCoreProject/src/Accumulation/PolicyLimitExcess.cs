@@ -410,7 +410,7 @@ namespace Jalterel.Core.Project.Accumulation
         {
             if (cov.SubLimits.Items.Count > 0)
             {
-                ISubLimitDoc subLimit = cov.SubLimits.Items.FirstOrDefault();
+                ISubLimitDoc subLimit = cov.SubLimits.Items.FirstOrDefault(s => s.SingleAmount > 0 || s.AggregateAmount > 0);
                 if (subLimit != null)
                 {
                     if (subLimit.SingleAmount > 0 || subLimit.AggregateAmount > 0)
