@@ -1114,14 +1114,12 @@ namespace Ixrerio.Busi.ProjAccum
             if ((_settings.Ignore & ProjAmountsIgnore.IgnoreSummaryItemTotals) == 0)
             {
                 ItemSummaryRefDoc summaryRefDoc;
-                // A line with no summary reference returns here. It then skips components, room
-                // totals, distributed amounts, fees and everything below, not just the summary
-                // list.
-                if (!item.GetSummaryRef(out summaryRefDoc))
+                // A line with no summary reference only skips the summary list. Components, room
+                // totals, distributed amounts, fees and everything below still take it.
+                if (item.GetSummaryRef(out summaryRefDoc))
                 {
-                    return;
+                    SummaryItemList.Add(summaryRefDoc.SumRef, actBD, trItem.Qty);
                 }
-                SummaryItemList.Add(summaryRefDoc.SumRef, actBD, trItem.Qty);
             }
 
             /* Accumulate Components */

@@ -1346,15 +1346,12 @@ namespace Jalterel.Core.Project.Accumulation
          if (!_settings.Ignore.HasFlag(ProjAmountsIgnore.IgnoreSummaryItemTotals))
          {
             IItemSummaryRefDoc summaryRef;
-            // An item with no summary ref returns here and skips components, room amounts,
-            // distribution, fees and age groups; with IgnoreSummaryItemTotals set the check is
-            // skipped and those steps run.
-            if (!item.GetSummaryRef(out summaryRef))
+            // An item with no summary ref only skips the summary list; components, room amounts,
+            // distribution, fees and age groups below still take it.
+            if (item.GetSummaryRef(out summaryRef))
             {
-               return;
+               this.SummaryItemList.Add(summaryRef.SumRef, itemActBD, trItem.Qty);
             }
-
-            this.SummaryItemList.Add(summaryRef.SumRef, itemActBD, trItem.Qty);
          }
 
          // Items with a price note have no component amounts and stay out of ComponentList.

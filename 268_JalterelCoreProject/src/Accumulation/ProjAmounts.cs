@@ -936,12 +936,9 @@ namespace Jalterel.Core.Project.Accumulation {
             // add it to summaryitems list
             if ((_settings.Ignore & ProjAmountsIgnore.IgnoreSummaryItemTotals) == 0) {
                 IItemSummaryRefDoc refDoc;
-                if (!item.GetSummaryRef(out refDoc)) {
-                    // An item with no summary ref stops here, so it skips the component, room, fee
-                    // and age accumulators below.
-                    return;
+                if (item.GetSummaryRef(out refDoc)) {
+                    this.SummaryItemList.Add(refDoc.SumRef, actBD, trItem.Qty);
                 }
-                this.SummaryItemList.Add(refDoc.SumRef, actBD, trItem.Qty);
             }
 
             // Lines that have a price note are left out of the component list.
