@@ -313,11 +313,11 @@ namespace Ixrerio.Busi.ProjAccum
                 return new QRAccumTotals(0.00, 0.00, 0.00);
             }
 
-            string cat = trItem.Cat;
+            string cat = trItem.Cat ?? string.Empty;
             QRCategoryInfo catInfo;
 
-            // A null or empty category code never matches in Get, so it always falls through to
-            // Add on the sorted list.
+            // A null category code is kept under the empty code, so such items share one
+            // category.
             if (!Get(cat, out catInfo))
             {
                 catInfo = new QRCategoryInfo(cat, qrEstData);
@@ -329,7 +329,7 @@ namespace Ixrerio.Busi.ProjAccum
 
         public bool Get(string catCode, out QRCategoryInfo catInfo)
         {
-            if (!string.IsNullOrEmpty(catCode) && _catInfoList.TryGetValue(catCode, out catInfo))
+            if (catCode != null && _catInfoList.TryGetValue(catCode, out catInfo))
             {
                 return true;
             }

@@ -27,7 +27,7 @@ namespace Jalterel.Core.Project.Accumulation
 				return new QRAccumTotals(0.0d, 0.0d, 0.0d);
 			}
 
-			var catInfoCode = trContainerItem.Item.Cat;
+			var catInfoCode = trContainerItem.Item.Cat ?? string.Empty;
 
 			QRCategoryInfo catInfo;
 			if (!Get(catInfoCode, out catInfo))
@@ -40,11 +40,11 @@ namespace Jalterel.Core.Project.Accumulation
 		}
 
 		/// <summary>
-		/// A null or empty code never matches.
+		/// A null code never matches.
 		/// </summary>
 		public bool Get(string catCode, out QRCategoryInfo catInfo)
 		{
-			if (!string.IsNullOrEmpty(catCode) && _catInfoList.TryGetValue(catCode, out catInfo))
+			if (catCode != null && _catInfoList.TryGetValue(catCode, out catInfo))
 			{
 				return true;
 			}
