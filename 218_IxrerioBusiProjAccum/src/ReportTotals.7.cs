@@ -451,7 +451,7 @@ namespace Ixrerio.Busi.ProjAccum
         /// <summary> Get the salvage and Retention Residual   </summary>
         public double SRResidualTotal { get { return _srResidual.GetTotal(); } }
         /// <summary> Get the salvage and Retention Residual Adjusted PWI  </summary>
-        public double SRResidualPWIAdjTotal { get { return GetTotalAmountBasedOnApplyTo(_srResidualACVPWIAdj, _srResidualACVPWIAdj); } }
+        public double SRResidualPWIAdjTotal { get { return GetTotalAmountBasedOnApplyTo(_srResidualACVPWIAdj, _srResidualRCPWIAdj); } }
         /// <summary>Get the salvage and Retention Full Residual </summary>
         public double SRFullResidualTotal { get { return _srFullResidual.GetTotal(); } }
         /// <summary>Get the salvage and Retention Full Residual total minus PWI</summary>

@@ -392,7 +392,7 @@ namespace Jalterel.Core.Project.Accumulation
         {
             get
             {
-                return GetTotalAmountBasedOnApplyTo(_srResidualACVPWIAdj, _srResidualACVPWIAdj);
+                return GetTotalAmountBasedOnApplyTo(_srResidualACVPWIAdj, _srResidualRCPWIAdj);
             }
         }
 
