@@ -490,12 +490,12 @@ namespace Ixrerio.Busi.ProjAccum
 		/// <summary></summary>
 		public void ResetAll()
 		{
-			// The over-limit adjustments are not reset here, so manual ACV and RC over-limit
-			// amounts survive ResetAll.
 			_rcvWithPFAndAddonsNoPwiAdj.Reset();
 			_nonRecDeprecWithAddonsAdj.Reset();
 			_recDeprecWithAddonsAdj.Reset();
 			_deductAdj.Reset();
+			_overLimitsACVAdj.Reset();
+			_overLimitsRCAdj.Reset();
 			_rptTotalsWillSetOverLimits = false;
 			HasManualDedAdjustment = false;
 		}

@@ -42,7 +42,7 @@ namespace Jalterel.Core.Project.Accumulation
     public bool HasManualDedAdjustment { get; private set; }
 
     /// <summary>
-    /// The two over limits adjustments are not reset here, so they survive a call to ResetAll.
+    /// Clears every adjustment, the two over limits adjustments included.
     /// </summary>
     public void ResetAll()
     {
@@ -50,6 +50,8 @@ namespace Jalterel.Core.Project.Accumulation
       _nonRecDeprecWithAddonsAdj.Reset();
       _recDeprecWithAddonsAdj.Reset();
       _deductAdj.Reset();
+      _overLimitsACVAdj.Reset();
+      _overLimitsRCAdj.Reset();
       _rptTotalsWillSetOverLimits = false;
       HasManualDedAdjustment = false;
     }

@@ -42,8 +42,8 @@ namespace Jalterel.Core.Project.Accumulation
         public bool HasManualDedAdjustment { get; private set; }
 
         /// <summary>
-        /// Clears the adjustments for replacement cost, both depreciations and the deductible, and
-        /// clears both flags.
+        /// Clears the adjustments for replacement cost, both depreciations, the deductible and the
+        /// amounts over limits, and clears both flags.
         /// </summary>
         public void ResetAll()
         {
@@ -51,6 +51,8 @@ namespace Jalterel.Core.Project.Accumulation
             _nonRecDeprecWithAddonsAdj.Reset();
             _recDeprecWithAddonsAdj.Reset();
             _deductAdj.Reset();
+            _overLimitsACVAdj.Reset();
+            _overLimitsRCAdj.Reset();
             _rptTotalsWillSetOverLimits = false;
             HasManualDedAdjustment = false;
         }
