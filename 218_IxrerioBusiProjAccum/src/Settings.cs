@@ -76,6 +76,14 @@ namespace Ixrerio.Busi.ProjAccum
 
 		public Settings([NotNull] Settings peer)
 		{
+			_numCovs = peer._numCovs;
+			_numTaxes = peer._numTaxes;
+			_labEffType = peer._labEffType;
+			_minusAccumsWithCat = peer._minusAccumsWithCat;
+			_coverages = new CoveragePrintFilters();
+			TreatRecDeprLikeNonRecPwiLikeNonPwiAndDeductLikeZero = peer.TreatRecDeprLikeNonRecPwiLikeNonPwiAndDeductLikeZero;
+			ExcludeDepreciation = peer.ExcludeDepreciation;
+			Calculate28Su11Way = peer.Calculate28Su11Way;
 			Assign(peer);
 		}
 

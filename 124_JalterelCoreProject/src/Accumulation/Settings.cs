@@ -69,12 +69,21 @@ namespace Jalterel.Core.Project.Accumulation {
         }
 
         /// <summary>
-        /// The copy constructor goes through Assign. Fields that Assign does not copy keep their
-        /// declared defaults: coverages, activities, tag filters, the image filter,
-        /// CreateNewTransferContainer and the readonly counts.
+        /// The copy constructor takes the readonly counts and the flags read from the estimate,
+        /// then goes through Assign, and starts with empty coverage filters. Other fields that
+        /// Assign does not copy keep their declared defaults: activities, tag filters, the image
+        /// filter and CreateNewTransferContainer.
         /// </summary>
         public Settings(Settings peer) {
+            this._numCovs = peer._numCovs;
+            this._numTaxes = peer._numTaxes;
+            this._labEffType = peer._labEffType;
+            this._minusAccumsWithCat = peer._minusAccumsWithCat;
+            this.TreatRecDeprLikeNonRecPwiLikeNonPwiAndDeductLikeZero = peer.TreatRecDeprLikeNonRecPwiLikeNonPwiAndDeductLikeZero;
+            this.ExcludeDepreciation = peer.ExcludeDepreciation;
+            this.Calculate28Su11Way = peer.Calculate28Su11Way;
             this.Assign(peer);
+            this._coverages = this.EstData.CreateNewCoveragePrintFiltersDoc();
         }
 
         /// <summary>
