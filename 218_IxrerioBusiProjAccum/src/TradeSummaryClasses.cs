@@ -827,8 +827,8 @@ namespace Ixrerio.Busi.ProjAccum
         #region Constructors, From/To Functions --------------------
 
         /// <summary>
-        /// The count breakdowns are created only here. Every other path depends on them already
-        /// existing.
+        /// The count breakdowns are created here and in Assign. Every other path depends on them
+        /// already existing.
         /// </summary>
         public RoomInfo()
         {
@@ -855,10 +855,11 @@ namespace Ixrerio.Busi.ProjAccum
                 ReportedCostPerUnit = peer.ReportedCostPerUnit;
                 ReportedCostExtendedAmount = peer.ReportedCostExtendedAmount;
                 ReportedCostExtendedAmountDiff = peer.ReportedCostExtendedAmountDiff;
-                ItemCount = peer.ItemCount;
-                LineItemCount = peer.LineItemCount;
+                InstantiateBreakdownByIDItems();
+                ItemCount.Add(peer.ItemCount);
+                LineItemCount.Add(peer.LineItemCount);
                 _restoredMaterials = new RestoredMaterialList(peer._restoredMaterials);
-                NoteCount = peer.NoteCount;
+                NoteCount.Add(peer.NoteCount);
                 UnattachedNoteWithNoCoverageCount = peer.UnattachedNoteWithNoCoverageCount;
                 ContainsFactoredCovItems = peer.ContainsFactoredCovItems;
                 ContainsUnfactoredCovItems = peer.ContainsUnfactoredCovItems;

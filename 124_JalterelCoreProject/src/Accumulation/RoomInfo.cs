@@ -38,11 +38,11 @@ namespace Jalterel.Core.Project.Accumulation
 			    ReportedCostPerUnit	= peer.ReportedCostPerUnit;
 			    ReportedCostExtendedAmount		= peer.ReportedCostExtendedAmount;
 			    ReportedCostExtendedAmountDiff	= peer.ReportedCostExtendedAmountDiff;
-			    // The count breakdowns, CoveredActivities and coverage-ID lists are shared with
-			    // the peer, not copied, so changing one room changes the other.
-			    ItemCount					= peer.ItemCount;
-			    LineItemCount				= peer.LineItemCount;
-			    NoteCount					= peer.NoteCount;
+			    // The count breakdowns are copied. CoveredActivities and the coverage-ID lists are
+			    // shared with the peer, not copied, so changing one room changes the other.
+			    ItemCount					= new BreakdownByIdIntVal(peer.ItemCount);
+			    LineItemCount				= new BreakdownByIdIntVal(peer.LineItemCount);
+			    NoteCount					= new BreakdownByIdIntVal(peer.NoteCount);
 			    UnattachedNoteWithNoCoverageCount = peer.UnattachedNoteWithNoCoverageCount;
 			    ContainsFactoredCovItems	= peer.ContainsFactoredCovItems;
 			    ContainsUnfactoredCovItems  = peer.ContainsUnfactoredCovItems;

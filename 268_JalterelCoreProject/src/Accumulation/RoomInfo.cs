@@ -121,9 +121,9 @@ namespace Jalterel.Core.Project.Accumulation
         #endregion
 
         /// <summary>
-        /// Dimension, total and material collections are copied, but the count breakdowns, covered
-        /// activities and coverage ID lists are shared by reference with the peer, so later changes
-        /// to those show up in both.
+        /// Dimension, total and material collections and the count breakdowns are copied, but the
+        /// covered activities and coverage ID lists are shared by reference with the peer, so later
+        /// changes to those show up in both.
         /// </summary>
         public void Assign(RoomInfo peer)
         {
@@ -138,9 +138,9 @@ namespace Jalterel.Core.Project.Accumulation
             ReportedCostExtendedAmount = peer.ReportedCostExtendedAmount;
             ReportedCostExtendedAmountDiff = peer.ReportedCostExtendedAmountDiff;
 
-            ItemCount = peer.ItemCount;
-            LineItemCount = peer.LineItemCount;
-            NoteCount = peer.NoteCount;
+            ItemCount = new BreakdownByIdIntVal(peer.ItemCount);
+            LineItemCount = new BreakdownByIdIntVal(peer.LineItemCount);
+            NoteCount = new BreakdownByIdIntVal(peer.NoteCount);
 
             UnattachedNoteWithNoCoverageCount = peer.UnattachedNoteWithNoCoverageCount;
 
