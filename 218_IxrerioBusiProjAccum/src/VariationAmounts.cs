@@ -338,9 +338,13 @@ namespace Ixrerio.Busi.ProjAccum
         private void AccumulateProcess()
         {
             // Lists and totals are replaced on every run, so calling Accumulate twice does not
-            // double counts. The PriceList*Total properties are not reset here and keep growing
-            // across runs.
+            // double counts. The PriceList*Total properties and the BSC difference count are
+            // reset here as well.
             _items = new SysSortedList<VariationUsageItem>();
+            PriceListItemTotal = 0.0;
+            PriceListBSCTotal = 0.0;
+            PriceListLaborMinimumTotal = 0.0;
+            NumberOfBSCDifferences = 0;
             _bscItems = new SysSortedList<VariationBSCItem>();
             _labMins = new SysSortedList<string, VariationLaborMin>();
 

@@ -225,10 +225,13 @@ namespace Jalterel.Core.Project.Accumulation
 			// load notes item quick lookup
 			_quickLookup = new ItemQuickLookup(_estData.Estimate.RootGroup);
 
-			// Each run starts from empty lists and totals. The price-list item, base service
-			// charge and labor minimum totals and the difference count are not reset here, so they
-			// keep growing over repeated runs.
+			// Each run starts from empty lists and totals, the price-list item, base service
+			// charge and labor minimum totals and the difference count included.
 			_items = new SysSortedList<VariationUsageItem>();
+			PriceListItemTotal = 0.0;
+			PriceListBSCTotal = 0.0;
+			PriceListLaborMinimumTotal = 0.0;
+			NumberOfBSCDifferences = 0;
 			_bscItems = new SysSortedList<VariationBSCItem>();
 			_labMins = new SysSortedList<string, VariationLaborMin>();
 
