@@ -52,11 +52,15 @@ namespace Ixrerio.Busi.ProjAccum
         /// <summary>
         /// Reapplies the estimate's own reduction to the price-list base, floored at zero. For
         /// example base 100, adjusted 80 and price-list base 90 give 90 - 20 = 70. Returns 0 when
-        /// the item is not in the price list or the bases are equal.
+        /// the item is not in the price list; equal bases give the adjusted amount itself.
         /// </summary>
         public double GetPriceListAdjustedAmount() {
-            if(!ExistsInPriceList || SysMath.IsZero(BaseAmount - PriceListBaseAmount)) {
+            if(!ExistsInPriceList) {
                 return 0;
+            }
+
+            if(SysMath.IsZero(BaseAmount - PriceListBaseAmount)) {
+                return AdjustedAmount;
             }
 
             return SysMath.AtLeastZero(SysMath.Round(PriceListBaseAmount - (BaseAmount - AdjustedAmount), 2));

@@ -44,7 +44,7 @@ namespace Jalterel.Core.Project.Accumulation
 		/// <summary>
 		/// Keeps the estimate's adjustment (base minus adjusted) and applies it to the price-list
 		/// base, floored at zero. Example: base 100, adjusted 80, price-list base 90 gives 70.
-		/// Returns 0 when the item is not in the price list or the bases match.
+		/// Returns 0 when the item is not in the price list; matching bases give the adjusted amount.
 		/// </summary>
 		public double GetPriceListAdjustedAmount()
 		{
@@ -52,7 +52,7 @@ namespace Jalterel.Core.Project.Accumulation
 			{
 				return SysMath.AtLeastZero(SysMath.Round(PriceListBaseAmount - (BaseAmount - AdjustedAmount), 2));
 			}
-			return 0;
+			return ExistsInPriceList ? AdjustedAmount : 0;
 		}
 
 		public double GetVariationAmount()
