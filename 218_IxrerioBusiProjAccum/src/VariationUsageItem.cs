@@ -65,6 +65,8 @@ namespace Ixrerio.Busi.ProjAccum
             _plUnit = peer._plUnit;
             _plUnitPrice = peer._plUnitPrice;
             _plExtPrice = peer._plExtPrice;
+            UpgradedItemExtendedPrice = peer.UpgradedItemExtendedPrice;
+            PriceListUpgradedItemExtendedPrice = peer.PriceListUpgradedItemExtendedPrice;
             // Reads through the properties rather than the fields so a peer whose info was never
             // set still yields an empty breakdown instead of a null.
             _unitPriceInfo = new VariationUnitPriceInfo(peer.UnitPriceInfo);
@@ -269,9 +271,9 @@ namespace Ixrerio.Busi.ProjAccum
             if(result != 0) return result;
             result = _sameDescAsPL.CompareTo(other._sameDescAsPL);
             if(result != 0) return result;
-            // When this item was created by Xpert, the description is skipped, which can make the
-            // ordering differ depending on which side is compared.
-            result = _xpertCreated ? 0 : string.CompareOrdinal(_desc, other._desc);
+            // When either item was created by Xpert, the description is skipped, so the result is
+            // the same whichever side is compared.
+            result = (_xpertCreated || other._xpertCreated) ? 0 : string.CompareOrdinal(_desc, other._desc);
             if(result != 0) return result;
             result = string.CompareOrdinal(_unit, other._unit);
             if(result != 0) return result;

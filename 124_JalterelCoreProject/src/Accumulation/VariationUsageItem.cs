@@ -41,6 +41,8 @@ namespace Jalterel.Core.Project.Accumulation
 			_plUnit = peer._plUnit;
 			_plUnitPrice = peer._plUnitPrice;
 			_plExtPrice = peer._plExtPrice;
+			UpgradedItemExtendedPrice = peer.UpgradedItemExtendedPrice;
+			PriceListUpgradedItemExtendedPrice = peer.PriceListUpgradedItemExtendedPrice;
 			_unitPriceInfo = new VariationUnitPriceInfo(peer.UnitPriceInfo);
 			_plUnitPriceInfo = new VariationUnitPriceInfo(peer.PriceListUnitPriceInfo);
 			_notes = new SysSortedList<string>(peer.Notes);
@@ -256,7 +258,7 @@ namespace Jalterel.Core.Project.Accumulation
 
 		/// <summary>
 		/// Grouping key in this order: category, selector, activity, the two same-as-price-list
-		/// flags, description, unit and unit price. When this item is XpertCreated the description
+		/// flags, description, unit and unit price. When either item is XpertCreated the description
 		/// is skipped, so such lines group across differing descriptions. Quantity and extended
 		/// price are not part of the key.
 		/// </summary>
@@ -293,7 +295,7 @@ namespace Jalterel.Core.Project.Accumulation
 			{
 				return cmp;
 			}
-			cmp = _xpertCreated ? 0 : string.CompareOrdinal(_desc, that._desc);
+			cmp = (_xpertCreated || that._xpertCreated) ? 0 : string.CompareOrdinal(_desc, that._desc);
 			if (cmp != 0)
 			{
 				return cmp;
