@@ -83,9 +83,10 @@ namespace Ixrerio.Data.ProjCalcFormula
                 Roof3WidthCalc = (string)GetVar(TAG_ROOF3_WIDTH_CALC);
                 Roof3RafterLength = (double)GetMeasurementVar(TAG_ROOF3_RAFTER_LENGTH);
                 Bundle = (double)GetVar(TAG_BUNDLE);
-                // Waste is stored as a percentage from 0 to 30 and is read back with a direct
-                // cast, so older data saved without this tag fails to load.
-                Waste = (double)GetVar(TAG_WASTE);
+                // Waste is stored as a percentage from 0 to 30; older data saved without this
+                // tag falls back to the minimum.
+                object wasteObj = GetVar(TAG_WASTE);
+                Waste = wasteObj != null ? (double)wasteObj : MIN_WST;
             }
             else
             {
