@@ -143,9 +143,9 @@ namespace Ixrerio.Data.ProjCalcFormula
             // Roof 2 Variables
             double r10 = Math.Ceiling(_roof2RafterLength / 2) * 2;
             // Rafters along the part of the second ridge past the fascia, plus its extra rafters.
-            // Ceiling applies to the difference before dividing by spacing, unlike the main roof.
+            // Ceiling applies after dividing the difference by spacing, as on the main roof.
             // With a 30 ft ridge, 20 ft fascia, 2 ft centers and count 1: 10/2+1 = 6.
-            double r11 = Math.Ceiling(_roof2Length - _roof2FasciaLength) / _roof2RafterCenter + _count2;
+            double r11 = Math.Ceiling((_roof2Length - _roof2FasciaLength) / _roof2RafterCenter) + _count2;
             // Second-roof rafter total: fascia spaces plus one, doubled, added to r11. With 20 ft
             // fascia at 2 ft centers: ceil(11)*2+6 = 28.
             double r12 = Math.Ceiling(_roof2FasciaLength / _roof2RafterCenter + 1) * 2 + r11;
