@@ -146,7 +146,7 @@ namespace Ixrerio.Data.ProjCalcFormula
             if (_bundle == 0) { return 0.0; }
 
             //YIELD
-            double frontBackSlopeArea = 2.0 * (_lowerRoofLength * _rafterLength + _upperRoofWidth * _rafterLength);
+            double frontBackSlopeArea = 2.0 * (_lowerRoofLength * _rafterLength + _lowerRoofWidth * _rafterLength);
             // The flat top is the upper roof length times the upper roof width.
             double cupolaArea = _upperRoofLength * _upperRoofWidth;
 
