@@ -69,10 +69,10 @@ namespace Ixrerio.Busi.Windows {
 
 #if false // IXnetCommunication (078) has no ShowCachingProgressDialog in any version, and nothing calls this.
         /// <summary>
-        /// Uses the cached field, not the lazy property, so XnetCommunication must have been read
-        /// since the last Clean.
+        /// Uses the lazy property, so the service is fetched if it has not been read since the
+        /// last Clean.
         /// </summary>
-        public void ShowCachingProgressDialog(Action<Action<double>> callback, Action abortCallback) => _dataTransfer.ShowCachingProgressDialog(callback, abortCallback);
+        public void ShowCachingProgressDialog(Action<Action<double>> callback, Action abortCallback) => XnetCommunication.ShowCachingProgressDialog(callback, abortCallback);
 #endif
     }
 }
