@@ -33,7 +33,8 @@ namespace Ixrerio.Busi.Windows.Files
             var nextNumber = checked(biggestFileNumber + increment);
             var directory = Path.GetDirectoryName(path);
             var extension = Path.GetExtension(path);
-            var fileName = $"{Path.GetFileNameWithoutExtension(path)}({nextNumber}){extension}";
+            var baseName = Regex.Replace(Path.GetFileNameWithoutExtension(path), @"\(\d+\)$", "");
+            var fileName = $"{baseName}({nextNumber}){extension}";
             path = Path.Combine(directory, fileName);
 
             return path;
