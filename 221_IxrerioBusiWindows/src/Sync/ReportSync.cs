@@ -257,18 +257,17 @@ namespace Ixrerio.Busi.Windows.Sync
 			{
 				var localReportName = localReport.Key;
 				ReportTemplateData serverReport;
-				// Reached for each name at most once, because a dictionary's keys are unique. So
-				// only the base-instance delete set is ever filled from here, and the
-				// instance-specific set stays empty.
+				// Reached for each name at most once, because a dictionary's keys are unique. The
+				// name goes to the delete set of each instance whose local map holds it.
 				if (!RptSyncData.ServerReportsMap.TryGetValue(localReportName, out serverReport))
 				{
 					//delete it locally because it no longer exists on the server
-					//Always do the base instance first because it will be present in the instance specific one as well
-					if (!RptSyncData.BaseInstanceDeleteTemplates.Contains(localReportName))
+					//Add it for each instance that holds it locally
+					if (RptSyncData.BaseInstanceMap.ContainsKey(localReportName) && !RptSyncData.BaseInstanceDeleteTemplates.Contains(localReportName))
 					{
 						RptSyncData.BaseInstanceDeleteTemplates.Add(localReportName);
 					}
-					else if (!RptSyncData.InstanceSpecificDeleteTemplates.Contains(localReportName))
+					if (RptSyncData.InstanceSpecificMap.ContainsKey(localReportName) && !RptSyncData.InstanceSpecificDeleteTemplates.Contains(localReportName))
 					{
 						RptSyncData.InstanceSpecificDeleteTemplates.Add(localReportName);
 					}
