@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Project;
@@ -201,12 +202,14 @@ namespace Ixrerio.Busi.Windows
             excelData = null;
             versionData = null;
 
+            ApplicationClass excelApp = null;
+            Workbook excelWorkBook = null;
             try
             {
-                var excelApp = new ApplicationClass();
+                excelApp = new ApplicationClass();
 
                 // Opens read-only, without updating links.
-                var excelWorkBook = excelApp.Workbooks.Open(
+                excelWorkBook = excelApp.Workbooks.Open(
                     filePath, 0, true, 5, "", "", true, Microsoft.Office.Interop.Excel.XlPlatform.xlWindows,
                     "\t", false, false, 0, true, Type.Missing, Type.Missing);
 
@@ -238,6 +241,20 @@ namespace Ixrerio.Busi.Windows
             catch
             {
                 return ImportStatus.WrongFormat;
+            }
+            finally
+            {
+                if (excelWorkBook != null)
+                {
+                    excelWorkBook.Close(false);
+                    Marshal.ReleaseComObject(excelWorkBook);
+                }
+
+                if (excelApp != null)
+                {
+                    excelApp.Quit();
+                    Marshal.ReleaseComObject(excelApp);
+                }
             }
         }
 
