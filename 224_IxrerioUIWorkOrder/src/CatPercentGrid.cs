@@ -474,6 +474,8 @@ namespace Ixrerio.UI.WorkOrder
                 if (val.Trim().Length == 0)
                 {
                     e.Value = 0;
+                    if (row.Percent != 0)
+                        Changed = true;
                     return;
                 }
                 int i;
