@@ -318,7 +318,7 @@ namespace Ixrerio.UI.WorkOrder
       set 
       { 
         _disabledMarks = value;
-        SetDisableGroupsColors(_disabledMarks);
+        SetDisableGroupsColors(_disabledMarks ?? new GroupMarks());
       }
     }
 
