@@ -532,7 +532,7 @@ namespace Ixrerio.UI
 						return;
 					}
 
-					// Exceptions here are swallowed and fall through to report success.
+					// Exceptions here release the locks and report failure.
 					try
 					{
 						if (CanOpen(edpl, true, true, _xnetConnectResults, Parent))
@@ -560,6 +560,11 @@ namespace Ixrerio.UI
 					}
 					catch
 					{
+						Unlock(estData.Info.ProfileCode, estData.Info.ProjCode);
+						estData.Xm8Tables.PriceList.Unlock(estData.PLCode);
+
+						SysAction.RunAction(onComplete, false);
+						return;
 					}
 
 					SysAction.RunAction(onComplete, true);
