@@ -599,6 +599,7 @@ namespace Ixrerio.UI
                 }
                 else
                 {
+                    Unlock(profile, projCode);
                     return false;
                 }
             }
