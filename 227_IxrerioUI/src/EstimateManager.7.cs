@@ -74,6 +74,12 @@ namespace Ixrerio.UI
             {
 
                 XVWriter xvWriter = GetXVWriter(edpl, _xnetConnectResults);
+                if (xvWriter == null)
+                {
+                    _opening = false;
+                    xm8Tables1.Estimate.Unlock(profile, projCode);
+                    return;
+                }
 
                 bool open = edpl.ED.NewProject
                                 ? xvWriter.InitNew(edpl, this)
@@ -538,9 +544,14 @@ namespace Ixrerio.UI
                 SetCurrencyOnCultureFromEDPL(estWriterThread, edpl);
             }
 
+            if (edpl == null)
+            {
+                estWriterThread.Start(openWriterParameters);
+                return;
+            }
+
             // The thread starts only after user settings finish loading, because IsStd is not
-            // known until then. edpl is dereferenced here even when the null check above skipped
-            // the culture setup.
+            // known until then. Without an EDPL the thread is started at once above.
             edpl.ED.LoadUserSettingsAsync(done => 
             {
                 // IsStd is a property only known after the UserSettings has been loaded, even if it already downloaded 
