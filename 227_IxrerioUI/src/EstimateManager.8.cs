@@ -264,9 +264,9 @@ namespace Ixrerio.UI
             try
             {
                 var ping = new Ping();
-                // The 5 ms ping timeout is very short, so a slow but reachable host can still
-                // report failure. Any exception from Ping also counts as unreachable.
-                PingReply reply = ping.Send(hosts[0], 5);
+                // The ping uses the default timeout. Any exception from Ping also counts as
+                // unreachable.
+                PingReply reply = ping.Send(hosts[0]);
                 return reply != null && reply.Status == IPStatus.Success;
             }
             catch
