@@ -572,13 +572,13 @@ namespace Ixrerio.UI
 
                         // Note: the address shifting in the EstData is taken care of in MakeProjectWork by DeleteItem, so the estimate
                         // will be in agreement in EstData by the time of the projview_estimate writer close.
-                        if (estRec.ValuationCode.Length > 0 && TransactionalEstimateAdmin.DeleteEstimateWithTransaction(_xm8State, profile, projCode) == false)
+                        if (estRec.ValuationCode.Length > 0 && TransactionalEstimateAdmin.DeleteEstimateWithTransaction(_xm8State, profile, estRec.ValuationCode) == false)
                         {
                             MessageBoxNew.Warning(Parent, RS.EM_CANT_DELETE_VAL(estRec.ValuationCode, projCode));
                             Unlock(profile, estRec.ValuationCode);
                         }
 
-                        if (estRec.XactInfoCode.Length > 0 && TransactionalEstimateAdmin.DeleteEstimateWithTransaction(_xm8State, profile, projCode) == false)
+                        if (estRec.XactInfoCode.Length > 0 && TransactionalEstimateAdmin.DeleteEstimateWithTransaction(_xm8State, profile, estRec.XactInfoCode) == false)
                         {
                             MessageBoxNew.Warning(Parent, RS.EM_CANT_DELETE_XINFO(estRec.XactInfoCode, projCode));
                             Unlock(profile, estRec.XactInfoCode);
