@@ -45,6 +45,7 @@ namespace Ixrerio.UI
         protected override void OnClosed(EventArgs e)
         {
             UntieEvents();
+            base.OnClosed(e);
         }
 
         #endregion
