@@ -18,9 +18,12 @@ namespace Ixrerio.UI
             var doc = priceListItem?.Doc;
             edpl.CheckPointPL = new PriceList(doc);
 
-            // doc is dereferenced here, so a missing checkpoint record throws rather than being
+            // The stamp is only considered when a checkpoint record exists; a missing record is
             // skipped.
-            MaybeUpdateProjInfoStamp(priceListItem, doc.PLInfo.AssignmentStamp, edpl.ED);
+            if (doc != null)
+            {
+                MaybeUpdateProjInfoStamp(priceListItem, doc.PLInfo.AssignmentStamp, edpl.ED);
+            }
         }
 
         private static void MaybeUpdateProjInfoStamp(PriceList2SelectionItem plItem, string checkpointPLStamp, EstData estData)
