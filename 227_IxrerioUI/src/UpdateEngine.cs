@@ -38,6 +38,7 @@ namespace Ixrerio.UI
         public void ExecuteAsync(int instance, [NotNull] Action OnComplete)
         {
             _updatePath = null;
+            _diskNo = 1;
             var dlg = new UpdateDrivePresenter(new UpdateDriveModel());
             var view = new UpdateDriveDialog();
             view.Initialize(dlg);
