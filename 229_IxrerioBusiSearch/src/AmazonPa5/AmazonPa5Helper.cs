@@ -68,8 +68,8 @@ namespace Ixrerio.Busi.Search.AmazonPa5
 			{
 				ItemPage = pageNumber
 			};
-			// UrlEncode turns a space into '+', and that encoded form goes into the JSON body.
-			if (!string.IsNullOrEmpty(searchOptions.Brand)) offers.Brand = HttpUtility.UrlEncode(searchOptions.Brand);
+			// The brand goes into the JSON body as given, since JSON needs no URL encoding.
+			if (!string.IsNullOrEmpty(searchOptions.Brand)) offers.Brand = searchOptions.Brand;
 			if (searchOptions.HasPriceRangeFilter)
 			{
 				// Prices go out in cents, with the cast truncating: 12.5 becomes 1250. An end
