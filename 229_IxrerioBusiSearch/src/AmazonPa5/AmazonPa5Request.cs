@@ -251,6 +251,7 @@ namespace Ixrerio.Busi.Search.AmazonPa5
 			if (LowestPrice?.Currency != currencySymbol)
 				return true;
 			lowPrice = LowestPrice.Amount;
+			highPrice = offerSummary.HighestPrice?.Amount ?? 0D;
 			if (lowPrice <= 0 || lowPrice >= 1e7) return true;
 			// Check the price against the requested price range
 			if (!PriceInRangeOption(searchOptions, lowPrice)) return true;
