@@ -161,7 +161,7 @@ namespace Ixrerio.Busi.Search.AmazonPa5
 		private string BuildAuthorizationString(string strSignature)
 		{
 			return HMAC_ALGORITHM + " " + "Credential=" + _accessKey + '/' + CredentialScope
-				   + " " + "SignedHeaders=" + _strSignedHeader + " " + " Signature=" + strSignature;
+				   + ", " + "SignedHeaders=" + _strSignedHeader + ", " + "Signature=" + strSignature;
 		}
 
 		private string GetHashInHex(string data)
