@@ -215,7 +215,15 @@ namespace Ixrerio.Busi.Search
             _lastRequest = DateTime.UtcNow;
             SysAction.RunAction(BeforeSearch);
 
-            this._requestFactory.CreateNew(query, RequestCreated);
+            this._requestFactory.CreateNew(query, request =>
+            {
+                if (request == null)
+                {
+                    this.OnError(query, null);
+                }
+
+                RequestCreated(request);
+            });
         }
 
         public override bool CheckCache(string query)
