@@ -38,7 +38,7 @@ namespace Ixrerio.Busi.Search.NexTag
             switch (searchOptions.FilterType)
             {
                 case SearchOptions.SearchFilterType.BRAND:
-                    filter = String.Format("&mfr={0}", searchOptions.Brand);
+                    filter = String.Format("&mfr={0}", HttpUtility.UrlEncode(searchOptions.Brand));
                     break;
                 case SearchOptions.SearchFilterType.PRICE:
                     // Both price bounds are always sent; an end price of zero or less becomes
@@ -55,8 +55,8 @@ namespace Ixrerio.Busi.Search.NexTag
                     break;
             }
 
-            // "#" is removed before URL encoding; the rest of the term is encoded, but brand and
-            // price values in the filter are not.
+            // "#" is removed before URL encoding; the rest of the term is encoded, as is the brand
+            // value, but price values in the filter are not.
             searchTerm = searchTerm.Replace("#", String.Empty);
 
             return string.Format(URL_FORMAT, HttpUtility.UrlEncode(searchTerm), filter);
