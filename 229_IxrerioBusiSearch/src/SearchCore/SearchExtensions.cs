@@ -34,7 +34,7 @@ namespace Ixrerio.Busi.Search.SearchCore
 
             // Non-letters become spaces and text is lower-cased, so "Bad-Word!" matches tokens
             // "bad" and "word"; bad words are compared as stored.
-            value = Regex.Replace(value, @"[^a-zA-Z\s]", " ").ToLower();
+            value = Regex.Replace(value, @"[^a-zA-Z]", " ").ToLower();
             var valueTokens = value.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
             do
             {
