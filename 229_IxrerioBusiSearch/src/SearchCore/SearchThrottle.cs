@@ -21,9 +21,11 @@ namespace Ixrerio.Busi.Search.SearchCore
 
         public void WaitOne()
         {
-            // Waits at most 2 seconds and then continues even without a slot; the result is not
-            // checked.
-            _semaphore.WaitOne(_waitTimeout);
+            // Waits in 2 second steps until a slot is acquired, so each Release matches an
+            // acquired slot.
+            while (!_semaphore.WaitOne(_waitTimeout))
+            {
+            }
         }
 
         public void Release()
