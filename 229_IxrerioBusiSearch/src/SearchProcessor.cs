@@ -615,6 +615,7 @@ namespace Ixrerio.Busi.Search
 						{
 							writer.Write(postData);
 						}
+						request.GetResponse().Close();
 					}
 					catch(Exception exc)
 					{
