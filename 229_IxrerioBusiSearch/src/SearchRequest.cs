@@ -239,9 +239,9 @@ namespace Ixrerio.Busi.Search
             // An item is dropped only when all three are missing: zero price, no manufacturer and
             // no model.
             var itemsToRemove = items.Where(i => SysMath.DoubleEQ(i.Price, 0) &&
-                String.IsNullOrEmpty(i.Manufacturer) && String.IsNullOrEmpty(i.Model));
-            // The query runs lazily over the same collection it removes from; a mutating
-            // collection may throw here.
+                String.IsNullOrEmpty(i.Manufacturer) && String.IsNullOrEmpty(i.Model)).ToList();
+            // The matches are copied to a list first, so removing from the collection does not
+            // disturb the enumeration.
             foreach (SearchResultItem item in itemsToRemove)
             {
                 items.Remove(item);
