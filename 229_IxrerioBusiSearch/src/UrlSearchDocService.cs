@@ -142,6 +142,7 @@ namespace Ixrerio.Busi.Search
                          catch (Exception ex)
                          {
                              Log.WriteLog("Error retrieving Url format strings from Xm8Online: {0}", ex.Message);
+                             searchesDoc = null;
                              // There was a failure retrieving the URLs for searches so do nothing and return
                          }
                          finally
