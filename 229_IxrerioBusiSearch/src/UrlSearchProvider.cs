@@ -27,14 +27,17 @@ namespace Ixrerio.Busi.Search
         // Dictionary of URL searches available for use to user
         private Dictionary<string, OnlineSearchDoc> _urlSearches;
 
+        // Search country the cached URL searches were loaded for
+        private CountryType _urlSearchesCountry;
+
         private readonly IUrlSearchDocService _searchDocService;
 
         public UrlSearchProvider() 
         {
             _searchDocService = new UrlSearchDocService();
             
-            // Null here makes the first search load the list; it is then kept for the provider's
-            // lifetime.
+            // Null here makes the first search load the list; it is then kept until the search
+            // country changes.
             _urlSearches = null;
         }
         
@@ -54,12 +57,14 @@ namespace Ixrerio.Busi.Search
         protected override void DoSearch(SearchQuery query)
         {
             // An empty list is reloaded on every search until some searches are found.
-            if (_urlSearches == null || _urlSearches.Count == 0)
+            CountryType country = query.Xm8State.XCSearchOptions.XCMILSearchCountry;
+            if (_urlSearches == null || _urlSearches.Count == 0 || _urlSearchesCountry != country)
             {
                 // Only get the url searches that are available for the user's selected search country (incase the user has changed it)
                 GetAvailableUrlSearchesAlphabetically(query.Xm8State, _searchDocService, docs =>
                 {
                     _urlSearches = docs;
+                    _urlSearchesCountry = country;
                     ProcessResults(query);
                 });
                 return;
