@@ -521,9 +521,19 @@ namespace Ixrerio.Busi.Search
         GetItemHierarchyByIDAsync(currentHierarchyLevel, countryType, (MILHierarchyRec rec) =>
         {
           Cultures.CurrentInfo = parentThreadCulture;
-          // If the id is unknown, the first child of parent 0 is used as the root. That lookup
-          // only replaces rec if both callbacks run before the check below. If they complete
-          // later, the assignment is lost and the hierarchy stays empty.
+          // If the id is unknown, the first child of parent 0 is used as the root. The task
+          // completes only after that lookup has returned.
+          Action<MILHierarchyRec> useRec = r =>
+          {
+            Cultures.CurrentInfo = parentThreadCulture;
+            if (r != null)
+            {
+              currentHierarchyRecAdapter = new MILHierarchyRecAdapter(r, countryType);
+              stack.Push(currentHierarchyRecAdapter);
+              cur = currentHierarchyRecAdapter;
+            }
+            completer.CompleteTask();
+          };
           if (rec == null)
           {
             //rec will be null if the condition of search set is empty, so default to the first one
@@ -532,17 +542,16 @@ namespace Ixrerio.Busi.Search
               if ((topParent != null) && (topParent.Count > 0))
               {
                 currentHierarchyLevel = topParent.First().HierarchyID;
-                GetItemHierarchyByIDAsync(currentHierarchyLevel, countryType, topRec => rec = topRec);
+                GetItemHierarchyByIDAsync(currentHierarchyLevel, countryType, useRec);
+              }
+              else
+              {
+                useRec(null);
               }
             });
+            return;
           }
-          if (rec != null)
-          {
-            currentHierarchyRecAdapter = new MILHierarchyRecAdapter(rec, countryType);
-            stack.Push(currentHierarchyRecAdapter);
-            cur = currentHierarchyRecAdapter;
-          }
-          completer.CompleteTask();
+          useRec(rec);
         });
       })
         .While(() => cur != null && cur.HierarchyID != GetContentsGroupId(countryType),
