@@ -278,7 +278,9 @@ namespace Core.Data.SollaTro
         {
             // Clears the cache after removing, or ProjectInfo would go on returning the removed
             // child.
-            RemoveChild( _infoDoc, null );
+            if( HasProjectInfo ) {
+                RemoveChild( ProjectInfo, null );
+            }
             _infoDoc = null;
         }
 
