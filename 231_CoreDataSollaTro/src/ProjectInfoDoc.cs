@@ -614,9 +614,10 @@ namespace Core.Data.SollaTro {
 		/// Removes ProjectDoc from this document.
 		/// </summary>
 		public void RemoveProjectDoc() {
-			// Removes only the cached child; if ProjectDoc was never accessed, _projectDoc is
-			// null.
-			RemoveChild(_projectDoc);
+			// Removes the existing child, wrapping it first if ProjectDoc was never accessed.
+			if (HasProjectDoc) {
+				RemoveChild(ProjectDoc);
+			}
 			_projectDoc = null;
 		}
 		#endregion
