@@ -38,6 +38,7 @@ namespace Core.Data.SollaTro{
 		/// is present but empty.
 		/// </summary>
 		public void SetFile(string fileName, byte[] data) {
+			_zip = null;
 			Write(ATTR_FILE_NAME, fileName);
 			WriteAttachment(ATTR_DATA, data, SysFile.GetFileExtWithOutLeadingPeriod(fileName));
 			if (data == null) {
@@ -49,8 +50,8 @@ namespace Core.Data.SollaTro{
 		/// Returns the report file with the given name from the zipped data
 		/// </summary>
 		public byte[] GetReportByName(string fileName) {
-			// The loaded zip is cached and reloaded only when missing or empty. After SetFile
-			// replaces the data, a zip that is not empty is reused as it stands.
+			// The loaded zip is cached and reloaded only when missing or empty. SetFile and
+			// Assign clear the cached zip so the next call loads the new data.
 			if (_zip == null || _zip.IsEmpty) {
 				_zip = new XactZip();
 				string errCode;
@@ -62,6 +63,7 @@ namespace Core.Data.SollaTro{
 			return _zip.ReadFile(fileName);
 		}
 		public void Assign(ReportsDoc peer) {
+			_zip = null;
 			base.Assign(peer);
 		}
 		#region private 
