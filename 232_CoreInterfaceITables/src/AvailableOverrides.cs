@@ -1042,6 +1042,8 @@ namespace Core.Interface.ITables
                 // reaches that method's caller.
                 throw new Exception("Available Option override CRC has expired.");
             }
+
+            _noFlags = false;
         }
 
         /// <summary>
