@@ -327,6 +327,7 @@ namespace Core.Interface.ITables
                                         ++errors;
                                     }
                                     priorities = new List<BlobFileRecord> { rec };
+                                    break;
                                 }
                                 catch
                                 {
