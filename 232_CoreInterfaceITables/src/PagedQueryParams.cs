@@ -87,16 +87,19 @@ namespace Core.Interface.ITables
                 return OnCompareTo(other);
             }
 
-            // Otherwise the order depends on FirstRow or the search text, and the result is never
-            // 0. For example, FirstRow 0 and 10 give -1 whichever way they are compared, so this
-            // order need not be symmetric.
-            if (FirstRow < other.FirstRow ||
-                      compareString < 0)
+            // Otherwise the order depends on the search text, then the page size, then the sort
+            // direction, and the result is never 0.
+            if (compareString != 0)
             {
-                return -1;
+                return compareString < 0 ? -1 : 1;
             }
 
-            return 1;
+            if (MaxRows != other.MaxRows)
+            {
+                return MaxRows < other.MaxRows ? -1 : 1;
+            }
+
+            return Descending ? 1 : -1;
         }
     }
 }
