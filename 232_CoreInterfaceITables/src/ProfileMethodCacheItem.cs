@@ -8,9 +8,12 @@ namespace Core.Interface.ITables
 		/// <summary>
 		/// Never null after construction; null arguments become empty strings.
 		/// </summary>
+		[DataMember]
 		public string Code { get; set; }
+		[DataMember]
 		[Sys.NotNull]
 		public string Name { get; set; }
+		[DataMember]
 		public string Folder { get; set; }
 
 		public ProfileMethodCacheItem([Sys.CanBeNull] string code, [Sys.CanBeNull] string name, [Sys.CanBeNull] string folder)

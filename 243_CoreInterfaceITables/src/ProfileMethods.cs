@@ -17,11 +17,14 @@ namespace Core.Interface.ITables
 	[System.Runtime.Serialization.DataContract]
 	public class ProfileMethodCacheItem
 	{
+		[System.Runtime.Serialization.DataMember]
 		public string Code { get; set; }
 		
+		[System.Runtime.Serialization.DataMember]
 		[NotNull]
 		public string Name { get; set; }
 		
+		[System.Runtime.Serialization.DataMember]
 		public string Folder { get; set; }
 		
 		public ProfileMethodCacheItem([CanBeNull] string code, [CanBeNull] string name, [CanBeNull] string folder)
