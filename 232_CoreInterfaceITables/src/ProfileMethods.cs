@@ -73,9 +73,12 @@ namespace Core.Interface.ITables
 		{
 			// Merges into the static cache shared by all instances rather than replacing it, so
 			// identities missing from the data keep their entries.
-			foreach (KeyValuePair<string, ProfileMethodCacheLists> entry in data.Caches)
+			lock (_syncRoot)
 			{
-				_caches[entry.Key] = entry.Value;
+				foreach (KeyValuePair<string, ProfileMethodCacheLists> entry in data.Caches)
+				{
+					_caches[entry.Key] = entry.Value;
+				}
 			}
 
 			_allSuiteIDs = new Dictionary<int, Data.ApplicationEnum>();
@@ -700,8 +703,11 @@ namespace Core.Interface.ITables
 
 		public static void ClearCache()
 		{
-			// Clears without taking _syncRoot, unlike ResetCache.
-			_caches.Clear();
+			// Clears under _syncRoot, like ResetCache.
+			lock (_syncRoot)
+			{
+				_caches.Clear();
+			}
 		}
 
 		public static void ResetCache([Sys.NotNull] string identity)
@@ -829,19 +835,26 @@ namespace Core.Interface.ITables
 			_coreTables.GetInstalledProfileRecsAsync(Data.ApplicationEnum.None, false, false, false,
 					delegate(ObservableCollection<JoinedProfileRecord> records)
 					{
-						// Replaces the dictionaries before filling them, so readers can briefly
-						// see them empty.
-						InitializeCacheDictionaries(lists);
+						// Fills fresh dictionaries first and swaps them in under the lock, so
+						// readers never see them empty or half-filled.
+						ProfileMethodCacheLists fresh = new ProfileMethodCacheLists();
+						InitializeCacheDictionaries(fresh);
 
 						// get suites and select items
-						AddToCaches(lists, records);
+						AddToCaches(fresh, records);
 						_coreTables.Profile.GetSelectionItemsAsync(new[]
 						{
 							Data.ApplicationEnum.LordeVex,
 							Data.ApplicationEnum.Other
 						}, delegate(ObservableCollection<ProfilesSelectionItem> items)
 						{
-							AddToCaches(lists, items);
+							AddToCaches(fresh, items);
+							lock (lists)
+							{
+								lists.ByCode = fresh.ByCode;
+								lists.ByName = fresh.ByName;
+								lists.ByFolder = fresh.ByFolder;
+							}
 							onComplete();
 						});
 					});
