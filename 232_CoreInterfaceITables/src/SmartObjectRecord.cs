@@ -313,12 +313,13 @@ namespace Core.Interface.ITables
         { }
 
         /// <summary>
-        /// Copies only OrderBy; OrderByProperty is left at its default.
+        /// Copies OrderBy and OrderByProperty.
         /// </summary>
         public SmartObjectPagedQueryParams(SmartObjectPagedQueryParams toCopy)
             : base(toCopy)
         {
             OrderBy = toCopy.OrderBy;
+            OrderByProperty = toCopy.OrderByProperty;
         }
 
         #endregion
