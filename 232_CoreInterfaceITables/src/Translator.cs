@@ -952,8 +952,8 @@ namespace Core.Interface.ITables
 
 			result = PhaseDescToDisplay(phaseID, realDesc);
 			count = 0;
-			// Assumes the translated text has at least one non-digit character to stop this loop.
-			while (Char.IsDigit(result[count]))
+			// Stops at the end of the text if it has no non-digit character.
+			while (count < result.Length && Char.IsDigit(result[count]))
 				count++;
 
 			result = result.Substring(count).Trim();
@@ -2314,13 +2314,18 @@ namespace Core.Interface.ITables
 			}
 			else
 			{
-				// Translation is switched on before the tables arrive. Until the callback sets
-				// _ddht, a call to a translating method would find it null.
+				// Translation stays off until the callback sets _ddht from a successful load, so
+				// methods return their input while the tables are loading.
 				_ci = new CultureInfo(_culture);
-				_noTranslate = false;
+				_noTranslate = true;
 				FillDdHt(_culture, ddht =>
 				{
 					_ddht = ddht;
+					lock (_ddhtLockObject)
+					{
+						DataDisplayHashTables cached;
+						_noTranslate = !(_dataDisplayHashTablesCache.TryGetValue(culture, out cached) && cached == ddht);
+					}
 					if (SysLang.IsEnglishUS(_baseCulture))
 					{
 						SysAction.RunAction(onComplete);
@@ -2350,23 +2355,21 @@ namespace Core.Interface.ITables
 				DdhtFillingObject fillingObject;
 				if (_fillingTrackingMap.TryGetValue(culture, out fillingObject))
 				{
-					if (fillingObject.IsFilling)
+					lock (fillingObject)
 					{
-						fillingObject.CultureDdhtFilled += OnComplete;
-						return;
+						if (fillingObject.IsFilling)
+						{
+							fillingObject.CultureDdhtFilled += OnComplete;
+							return;
+						}
 					}
+				}
 
-					// The load already finished, so the callback runs now. Execution still
-					// continues into the cache lookup below, which passes the result on to any
-					// handlers added since.
-					SysAction.RunAction(OnComplete, fillingObject.FilledDDHT);
-				}
-				else
-				{
-					fillingObject = new DdhtFillingObject();
-					fillingObject.CultureDdhtFilled += OnComplete;
-					_fillingTrackingMap.Add(culture, fillingObject);
-				}
+				// A finished load is replaced, so the tables come from the cache lookup below or
+				// from a fresh load.
+				fillingObject = new DdhtFillingObject();
+				fillingObject.CultureDdhtFilled += OnComplete;
+				_fillingTrackingMap[culture] = fillingObject;
 			}
 
 			DataDisplayHashTables pulledDdht;
@@ -2508,10 +2511,14 @@ namespace Core.Interface.ITables
 				// Setting the result and clearing IsFilling first means later requests run at once
 				// instead of queuing. The handler list is taken and cleared before running, so
 				// each callback fires only once.
-				FilledDDHT = ddht;
-				IsFilling = false;
-				var tempEvent = _ddhtFilled;
-				_ddhtFilled = null;
+				Action<DataDisplayHashTables> tempEvent;
+				lock (this)
+				{
+					FilledDDHT = ddht;
+					IsFilling = false;
+					tempEvent = _ddhtFilled;
+					_ddhtFilled = null;
+				}
 				SysAction.RunAction(tempEvent, ddht);
 			}
 		}
