@@ -6,6 +6,7 @@ namespace Core.Interface.ITables
     /// <summary>
     /// User data entry: the selection item plus the serialized document bytes.
     /// </summary>
+    [DataContract]
     public class UserDataData : UserData2SelectionItem, ITableData
     {
         #region Constructors
