@@ -1212,7 +1212,7 @@ namespace Ixrerio.Rpt.DataReports{
             DimSubroomDoc subroom = grp.Dim[srNum];
             // Subroom 0 takes the room description through the virtualizor, while other subrooms
             // use their own name. The default room name becomes empty.
-            string subroomName = srNum == 0 ? _projAB.LaborMinimumVirtualizor.GetSubroom0Desc(grp.ID) : subroom.Name;
+            string subroomName = srNum == 0 ? _projAB.LaborMinimumVirtualizor.GetSubroom0Desc(grp.ID) : (subroom == null ? "" : subroom.Name);
 
 
 

@@ -731,7 +731,7 @@ namespace Ixrerio.Rpt.DataReports {
             DimSubroomDoc subroom = grp.Dim[srNum];
             // Subroom 0 takes its name from the virtualizor rather than the dimension entry. The
             // default room name is blanked out.
-            string subroomDescr = srNum == 0 ? _projAB.LaborMinimumVirtualizor.GetSubroom0Desc(grp.ID) : subroom.Name;
+            string subroomDescr = srNum == 0 ? _projAB.LaborMinimumVirtualizor.GetSubroom0Desc(grp.ID) : (subroom == null ? "" : subroom.Name);
             if (subroomDescr == DEFAULT_ROOM_NAME) { // default grouping name for first subroom
                 subroomDescr = "";
             }
