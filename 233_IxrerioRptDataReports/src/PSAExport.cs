@@ -51,6 +51,8 @@ namespace Ixrerio.Rpt.DataReports
                 // its callback and container.
                 e.Result = backgroundHelper;
 
+                try
+                {
                 if (!string.IsNullOrEmpty(backgroundHelper.CultureName))
                 {
                     // The caller's culture is reapplied on the worker thread so that resource
@@ -114,6 +116,12 @@ namespace Ixrerio.Rpt.DataReports
                 estData.ProjectAuditTrail(AuditType.ExportedToPsaRestorationContractor, RS.AUDIT_EXPORTED_TO_PSARC);
 
                 resultContainer.Result = PSAExportResult.Success;
+                }
+                catch (Exception ex)
+                {
+                    backgroundHelper.ResultContainer.Result = PSAExportResult.XMLGenerationFailed;
+                    backgroundHelper.ResultContainer.ErrorMessage = ex.Message;
+                }
             }
         }
 
