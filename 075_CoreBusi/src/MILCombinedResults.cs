@@ -26,8 +26,17 @@ namespace Core.Busi
             // not on the caller's.
             Task.Factory.StartNew(delegate
                 {
-                    List<int> indexes = GetCombinedSearchResults(searchOptions, itemList);
-                    List<SearchResultItem> results = GetItemsFromList(indexes, itemList);
+                    List<SearchResultItem> results;
+                    try
+                    {
+                        List<int> indexes = GetCombinedSearchResults(searchOptions, itemList);
+                        results = GetItemsFromList(indexes, itemList);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.LogException(ex);
+                        results = new List<SearchResultItem>();
+                    }
                     if (onComplete != null)
                         onComplete(results);
                 }

@@ -33,7 +33,16 @@ namespace Core.Busi
         {
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
-                var copies = GetItemsFromList(GetCombinedSearchResults(searchOptions, itemList), itemList);
+                List<ISearchResultItem> copies;
+                try
+                {
+                    copies = GetItemsFromList(GetCombinedSearchResults(searchOptions, itemList), itemList);
+                }
+                catch (Exception exception)
+                {
+                    Log.LogException(exception);
+                    copies = new List<ISearchResultItem>();
+                }
                 if (onComplete != null)
                 {
                     onComplete(copies);
