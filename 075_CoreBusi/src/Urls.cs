@@ -199,7 +199,7 @@ namespace Core.Busi
 
         private static string FixPrefix(string url, UrlPrefixEnum prefix)
         {
-            if (url != null)
+            if (!string.IsNullOrEmpty(url))
             {
                 switch (prefix)
                 {

@@ -119,9 +119,9 @@ namespace Core.Busi
 		/// <returns>The url now fixed with the correct prefix</returns>
 		private static string FixPrefix(string url, UrlPrefixEnum prefix)
 		{
-			// A null URL passes through unchanged, so a missing URL stays null rather than
-			// becoming a bare scheme.
-			if(url != null)
+			// A null or empty URL passes through unchanged, so a missing URL does not become a
+			// bare scheme.
+			if(!string.IsNullOrEmpty(url))
 			{
 				switch(prefix)
 				{
