@@ -703,7 +703,24 @@ namespace Core.Busi.XCMil
 				if (!_hierarchyLookup.IsCultureInitialized(preferredCulture))
 				{
 					if (action != null)
-						_queuedHierarchyLookups.Add(action);
+					{
+						// A drain for another culture queues this action again while its own
+						// download is still running.
+						Action queued = null;
+						queued = () =>
+						{
+							lock (_hierarchyLookup)
+							{
+								if (_hierarchyLookup.GetDownloadInProgress(preferredCulture))
+								{
+									_queuedHierarchyLookups.Add(queued);
+									return;
+								}
+							}
+							SysAction.RunAction(action);
+						};
+						_queuedHierarchyLookups.Add(queued);
+					}
 
 					// Only the first caller for a culture starts a download. Later callers just
 					// queue their action until that download completes.

@@ -153,7 +153,22 @@ namespace Core.Busi.XCMil
 				// drain the queue before this action is added.
 				if (!_hierarchyLookup.IsCultureInitialized(preferredCulture))
 				{
-					if (action != null) _queuedHierarchyLookups.Add(action);
+					// A drain for another culture re-queues this action while its own download is
+					// still running.
+					Action queued = null;
+					queued = () =>
+					{
+						lock (_hierarchyLookup)
+						{
+							if (_hierarchyLookup.GetDownloadInProgress(preferredCulture))
+							{
+								_queuedHierarchyLookups.Add(queued);
+								return;
+							}
+						}
+						action.RunAction();
+					};
+					if (action != null) _queuedHierarchyLookups.Add(queued);
 
 					// Only the first request per culture starts a download; later ones just wait
 					// in the queue.
