@@ -146,6 +146,7 @@ namespace Core.Busi
             catch (Exception e)
             {
                 Log.WriteLog(errorMsg, e.Message);
+                callback(allowNull ? null : new T());
             }
         }
 

@@ -216,6 +216,7 @@ namespace Core.Busi.XCMil
             catch (Exception e)
             {
                 Log.WriteLog(errorMsg, e.Message);
+                callback(onNull != null ? onNull() : null);
             }
         }
 

@@ -186,6 +186,7 @@ namespace Core.Busi.XCMil
 			catch (Exception ex)
 			{
 				Log.WriteLog(errorMsg, ex.Message);
+				callback(onNull != null ? onNull() : null);
 			}
 		}
 
