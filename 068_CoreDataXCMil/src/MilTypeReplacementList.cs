@@ -45,6 +45,7 @@ namespace Core.Data.XCMil
                 return;
 
             _typeReplacements = (SerializableDictionary<int, List<MilTypeReplacement>>) serializer.ReadObject(reader);
+            reader.ReadEndElement();
         }
 
         public void WriteXml(XmlWriter writer)

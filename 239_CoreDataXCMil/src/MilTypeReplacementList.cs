@@ -34,6 +34,7 @@ namespace Core.Data.XCMil
 
             // Replaces the whole dictionary. Nothing is merged with existing entries.
             this._typeReplacements = (SerializableDictionary<int, List<MilTypeReplacement>>)valueSerializer.ReadObject(reader); 
+            reader.ReadEndElement();
         }
 
         public void WriteXml(XmlWriter writer)
