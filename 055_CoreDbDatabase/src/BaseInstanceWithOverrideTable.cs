@@ -74,21 +74,25 @@ namespace Core.Db.Database
 		[NotNull]
 		override public WhereConditions GetFilterConditions(FilterLevelEnum filterLevel)
 		{
-			// The filterLevel argument is not used; GetWhereConditions reads the FilterLevel
-			// property and the current filter style instead.
-			return GetWhereConditions(_instanceFilterStyle);
+			return GetWhereConditions(_instanceFilterStyle, filterLevel);
 		}
 
 		/// <inheritdoc cref="BaseInstanceWithOverrideTable.GetFilterConditions"/>
 		[NotNull]
 		protected WhereConditions GetWhereConditions(InstanceFilterStyleEnum instanceFilterStyle)
 		{
-			// The filter level is passed to the base class without 'All', so only the instance handling here applies.
-			WhereConditions conditions = base.GetFilterConditions(FilterLevel & ~FilterLevelEnum.All);
+			return GetWhereConditions(instanceFilterStyle, FilterLevel);
+		}
 
-			// Checks the full FilterLevel, including All, even though the base class was given
-			// FilterLevel with All cleared.
-			if (FilterIncludesInstance(FilterLevel))
+		[NotNull]
+		private WhereConditions GetWhereConditions(InstanceFilterStyleEnum instanceFilterStyle, FilterLevelEnum filterLevel)
+		{
+			// The filter level is passed to the base class without 'All', so only the instance handling here applies.
+			WhereConditions conditions = base.GetFilterConditions(filterLevel & ~FilterLevelEnum.All);
+
+			// Checks the full filter level, including All, even though the base class was given
+			// it with All cleared.
+			if (FilterIncludesInstance(filterLevel))
 			{
 				switch (_instanceFilterStyle)
 				{

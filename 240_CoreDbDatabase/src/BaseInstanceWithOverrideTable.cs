@@ -35,16 +35,21 @@ namespace Core.Db.Database {
 
     [NotNull]
     public override WhereConditions GetFilterConditions(FilterLevelEnum filterLevel) {
-      return GetWhereConditions(InstanceFilterStyle);
+      return GetWhereConditions(InstanceFilterStyle, filterLevel);
     }
 
     [NotNull]
     protected WhereConditions GetWhereConditions(InstanceFilterStyleEnum instanceFilterStyle) {
+      return GetWhereConditions(instanceFilterStyle, FilterLevel);
+    }
+
+    [NotNull]
+    private WhereConditions GetWhereConditions(InstanceFilterStyleEnum instanceFilterStyle, FilterLevelEnum filterLevel) {
       // The instance bit is stripped so the base class does not add its own instance condition;
       // the instance filtering is done here instead.
-      var word = base.GetFilterConditions(FilterLevel & ~FilterLevelEnum.Instance);
+      var word = base.GetFilterConditions(filterLevel & ~FilterLevelEnum.Instance);
 
-      if (FilterIncludesInstance(FilterLevel)) {
+      if (FilterIncludesInstance(filterLevel)) {
         switch (instanceFilterStyle) {
           case InstanceFilterStyleEnum.BaseInstanceOnly: {
               var col = new WhereConditions(new WhereCondition(BaseInstanceColumn, BaseInstance));
