@@ -670,7 +670,14 @@ namespace Core.Db
                         }
                         else
                         {
-                            dataSet = DriverCopyAndModifyDataSet(driver, dataSet, tableName, columns);
+                            var copied = DriverCopyAndModifyDataSet(driver, dataSet, tableName, columns);
+                            var copiedTable = copied.Tables[tableName];
+                            if (copiedTable != null)
+                            {
+                                copied.Tables.Remove(copiedTable);
+                                dataSet.Tables.Remove(dataSet.Tables[tableName]);
+                                dataSet.Tables.Add(copiedTable);
+                            }
                         }
                     }
 
