@@ -578,14 +578,20 @@ namespace Core.Db
                 [NotNull]
                 DataSet dataSet)
             {
-                // Always fills through the SQLite reader path whatever the driver, so a command
-                // that does not wrap a SqliteCommand fails at the cast inside.
+                // SQL Server fills through a data adapter; every other driver uses the SQLite
+                // reader path, so a command that does not wrap a SqliteCommand fails at the cast inside.
                 LogInfo logInfo = LogBegin(selectCommand);
                 int ret = 0;
                 DbDataAdapter adapter = null;
                 try
                 {
-                    ret = FillDataSetOnDroid(ref dataSet, selectCommand);
+                    if (selectCommand.Driver == DriverEnum.SQLServer)
+                    {
+                        adapter = NewDataAdapter(selectCommand);
+                        ret = adapter.Fill(dataSet);
+                    }
+                    else
+                        ret = FillDataSetOnDroid(ref dataSet, selectCommand);
                 }
                 catch (Exception e)
                 {
@@ -594,7 +600,7 @@ namespace Core.Db
                 }
                 finally
                 {
-                    // adapter is never assigned, so this dispose never runs.
+                    // adapter is assigned only on the SQL Server path.
                     adapter?.Dispose();
                     SQLLogFile.LogEnd(logInfo, ret);
                 }
