@@ -335,9 +335,8 @@ namespace Core.Db.Database
 					if (!DropIndex(index))
 					{
 						errors += 1;
-						// The loop stops at the first failed index drop, and nothing is renamed.
-						// In that case the method still returns true with a null reason, and the
-						// finally block recreates the indexes already dropped.
+						// The loop stops at the first failed index drop, and nothing is renamed;
+						// the finally block recreates the indexes already dropped.
 						break;
 					}
 					deletedIndexes.Add(index);
@@ -379,6 +378,11 @@ namespace Core.Db.Database
 						CreateIndex(index);
 					}
 				}
+			}
+			if (!loaded)
+			{
+				reason = renamed ? "Could not create table " + tableName1 : RS.COULD_NOT_DROP_INDEX;
+				return false;
 			}
 
 			reason = null;

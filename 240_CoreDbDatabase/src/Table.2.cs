@@ -308,6 +308,11 @@ namespace Core.Db.Database
                     }
                 }
             }
+            if (!done)
+            {
+                reason = tempTableCreated ? "Could not create table " + fullName : RS.COULD_NOT_DROP_INDEX;
+                return false;
+            }
             reason = null;
             return true;
         }
