@@ -884,6 +884,11 @@ namespace Core.Db.Database
                                 }
                             }
                         }
+                        else
+                        {
+                            ok = false;
+                            break;
+                        }
                     }
                     else
                     {

@@ -278,6 +278,8 @@ namespace Core.Db.Database
         /// </summary>
         internal static bool IncrementIndex([NotNull]IList<object[]> values, [NotNull]IList<int> indexes)
         {
+            if (indexes.Count == 0)
+                return false;
             var idx = indexes.Count - 1;
             indexes[idx]++;
             for (var i = indexes.Count - 1; i >= 0; i--)
@@ -866,6 +868,11 @@ namespace Core.Db.Database
                         {
                             RemoveExistingKeys(existingKeys, primaryKeyColumnValues);
                         }
+                        else
+                        {
+                            ret = false;
+                            break;
+                        }
                     }
                     else
                     {
@@ -967,7 +974,7 @@ namespace Core.Db.Database
                 case DriverEnum.DB2:
                     return $"BLOB(x'{BitConverter.ToString(val)}')";
                 case DriverEnum.SQLServer:
-                    return $"0x{BitConverter.ToString(val)}";
+                    return $"0x{BitConverter.ToString(val).Replace("-", string.Empty)}";
                 case DriverEnum.Oracle:
                     if (val.Length == 0)
                     {
