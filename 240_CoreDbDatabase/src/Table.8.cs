@@ -582,9 +582,8 @@ namespace Core.Db.Database
 								}
 							}
 
-							// The key columns are read back in dictionary order, which is not
-							// guaranteed to follow the "pk" position.
-							columnNames = new List<string>(pkColumns.Values);
+							// The key columns are read back sorted by their "pk" position.
+							columnNames = pkColumns.OrderBy(p => p.Key).Select(p => p.Value).ToList();
 						}
 						else
 						{
@@ -1055,6 +1054,7 @@ namespace Core.Db.Database
 			// On Oracle, when a primary key column allows null, the old constraint is left as it
 			// is.
 			if (this.Driver == DriverEnum.Oracle &&
+				this.Layout.PrimaryIndex != null &&
 				this.Layout.PrimaryIndex.Columns.Any(c => c.AllowsNull(Driver)))
 			{
 				reason = null;
