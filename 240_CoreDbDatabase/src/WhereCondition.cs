@@ -190,15 +190,18 @@ namespace Core.Db.Database
                 {
                     return false;
                 }
-                // An array Value decides the result alone, so Column and the subquery fields are
-                // not compared. An int[] is not an object[], so it falls through to reference
+                // An array Value is compared item by item. An int[] is not an object[], so it
+                // falls through to reference
                 // Equals.
                 object[] a = Value as object[];
                 if (a != null)
                 {
-                    return AreArraysEqual(a, peer.Value as object[]);
+                    if (!AreArraysEqual(a, peer.Value as object[]))
+                    {
+                        return false;
+                    }
                 }
-                if (!Value.Equals(peer.Value))
+                else if (!Value.Equals(peer.Value))
                 {
                     return false;
                 }
