@@ -329,9 +329,9 @@ namespace Core.Db.Database
         return andedConditions;
       if (firstDifferentConditionIndecies.Count == firstAndedArray.Length)
         return this; //none of the comparison lists are identical, return this.
-      // The new InList uses the column of the first row at the differing position and collects
-      // each row's value there.
-      if (firstDifferentConditionIndecies.Count == 1)
+      // When every row has the same column at the differing position, the new InList uses that
+      // column and collects each row's value there.
+      if (firstDifferentConditionIndecies.Count == 1 && rows.TrueForAll(r => r[firstDifferentConditionIndecies[0]].Column.Equals(rows[0][firstDifferentConditionIndecies[0]].Column)))
       {
         //Convert ("a" && "x") || ("a" && "y")  ==> "ax or ay" into "a" && ("x" || "y")
         List<object> inList = new List<object>();

@@ -374,9 +374,9 @@ namespace Core.Db.Database
             {
                 if (column == null)
                     column = condition.Column;
-                if (!condition.Column.Equals(column))
+                if (condition.Type != WhereCondition.CompareTypeEnum.Equal || !condition.Column.Equals(column))
                     return false;
-                // Only the values are kept, so the compare type of each leaf is not checked here.
+                // Only '=' leaves are accepted, so keeping just the values is enough.
                 values.Add(condition.Value);
                 return true;
             }
@@ -427,12 +427,14 @@ namespace Core.Db.Database
                 return this;
 
             // Positions are compared by index, which assumes every row lists its conditions in the
-            // same column order and length as the first row.
+            // same column order as the first row; rows of another length are left as they are.
             var common = new WhereCondition[rows[0].Count];
             for (int i = 0; i < common.Length; i++)
                 common[i] = rows[0][i];
             foreach (List<WhereCondition> row in rows)
             {
+                if (row.Count != common.Length)
+                    return this;
                 for (int i = 0; i < common.Length; i++)
                 {
                     // A position stays common only if it is equal in every row; e.g. rows
@@ -459,7 +461,7 @@ namespace Core.Db.Database
             if (removed.Count == common.Length)
                 return this;
 
-            if (removed.Count == 1)
+            if (removed.Count == 1 && rows.TrueForAll(r => r[removed[0]].Column.Equals(rows[0][removed[0]].Column)))
             {
                 // Quite common. e.g. A1 = 0 or A1 = 1 or A1 = 2
                 List<object> values = new List<object>();
@@ -494,6 +496,8 @@ namespace Core.Db.Database
                 return true;
             if (obj is WhereConditions conditions && conditions.HasSubquery())
                 return true;
+            if (obj is List<object> list)
+                return list.Exists(o => HasSubquery(o));
             return false;
         }
 
