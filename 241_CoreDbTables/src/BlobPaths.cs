@@ -105,9 +105,9 @@ namespace Core.Db.Tables
         switch ( f.IDs.Count )
           {
           // An empty id list must match nothing. Comparing column 0 to a ModifiedColumn of itself
-          // is a condition that is always true only when the column's value equals itself.
+          // as not equal is a condition that is always false, since the column is never null.
           case 0:
-            where.And ( new WhereCondition ( 0, WhereCondition.CompareTypeEnum.Equal, new ModifiedColumn ( 0 ) ) );
+            where.And ( new WhereCondition ( 0, WhereCondition.CompareTypeEnum.NotEqual, new ModifiedColumn ( 0 ) ) );
             break;
 
           case 1:
