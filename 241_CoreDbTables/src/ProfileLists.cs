@@ -545,14 +545,14 @@ namespace Core.Db.Tables
 				);
 
 			// Codes null (-1) adds no code condition. An empty list (0) compares the code column
-			// with itself, which still limits rows. One code gives an equality test, and two or
+			// with null, which no row matches as the column is not nullable. One code gives an equality test, and two or
 			// more give an IN list.
 			switch (f.Codes?.Count ?? -1)
 			{
 				case -1:
 					break;
 				case 0:
-					where.And(new WhereCondition((int)DbColumn.Code, WhereCondition.CompareTypeEnum.Equal, new ModifiedColumn((int)DbColumn.Code)));
+					where.And(new WhereCondition((int)DbColumn.Code, (string)null));
 					break;
 				case 1:
 					where.And(new WhereCondition((int)DbColumn.Code, f.Codes[0]));
