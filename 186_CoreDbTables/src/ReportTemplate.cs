@@ -230,15 +230,18 @@ namespace Core.Db.Tables
         {
             // Wraps the value in commas before the LIKE so a whole item is matched, not a
             // substring of another item. For example "12" becomes "%,12,%", which matches
-            // ",12,34," but not ",123,". This relies on the stored list being comma-delimited on
-            // both ends.
+            // ",12,34," but not ",123,". A list written without a leading comma ("12,34,")
+            // holds its first item as "12," at the start, which "12,%" matches.
             string filterValue = $"%{SQLLikePhrase("," + value + ",")}%";
+            string firstItemValue = $"{SQLLikePhrase(value + ",")}%";
             
             WhereConditions filterOption_ExcludedListContainsItem = new WhereConditions();
             // The branch with the exclude flag false keeps rows whose include list contains the
             // item.
             filterOption_ExcludedListContainsItem.And(new WhereCondition(excludeColumn, false));
-            filterOption_ExcludedListContainsItem.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.Like, filterValue));
+            WhereConditions listContainsItem = new WhereConditions(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.Like, filterValue));
+            listContainsItem.Or(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.Like, firstItemValue));
+            filterOption_ExcludedListContainsItem.And(listContainsItem);
 
             WhereConditions filterOption_IncludedListDoesNotContainItem = new WhereConditions();
             // The branch with the exclude flag true keeps rows whose exclude list does not contain
@@ -247,6 +250,7 @@ namespace Core.Db.Tables
             filterOption_IncludedListDoesNotContainItem.And(new WhereCondition(excludeColumn, true));
             filterOption_IncludedListDoesNotContainItem.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.NotLike,
                 filterValue));
+            filterOption_IncludedListDoesNotContainItem.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.NotLike, firstItemValue));
             // The OR is built inside one group before it is ANDed into the caller's filter.
             // Attaching the OR straight onto the outer conditions would let it escape the other
             // conditions.

@@ -112,19 +112,26 @@ namespace Core.Db.Tables
         private void AddIncludesExcludesFilter([NotNull] string value, int excludeColumn, int filterItemsColumn, [NotNull] WhereConditions where)
         {
             // Both list columns are matched as ",value," inside "%...%", so a profiles value such
-            // as ",AB,CD," finds AB only as a whole item and never as part of ABC; stored lists
-            // need a leading and trailing comma for the first item to match.
+            // as ",AB,CD," finds AB only as a whole item and never as part of ABC; the first item
+            // of a list without a leading comma is matched as "value," at the start.
             string filterCriteria = "%" + SQLLikePhrase("," + value + ",") + "%";
+            string firstItemCriteria = SQLLikePhrase(value + ",") + "%";
 
             // Include list
             WhereConditions cnd1 = new WhereConditions();
             cnd1.And(new WhereCondition(excludeColumn, false));
-            cnd1.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.Match, filterCriteria));
+            WhereConditions anyItem = new WhereConditions();
+            anyItem.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.Match, filterCriteria));
+            WhereConditions firstItem = new WhereConditions();
+            firstItem.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.Match, firstItemCriteria));
+            anyItem.Or(firstItem);
+            cnd1.And(anyItem);
 
             // Exclude list
             WhereConditions cnd2 = new WhereConditions();
             cnd2.And(new WhereCondition(excludeColumn, true));
             cnd2.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.Nomatch, filterCriteria));
+            cnd2.And(new WhereCondition(filterItemsColumn, WhereCondition.CompareTypeEnum.Nomatch, firstItemCriteria));
 
             // A row passes when it is an include list that names the value, or an exclude list
             // that does not name it; the two groups are OR'ed and then AND'ed as one unit into the
