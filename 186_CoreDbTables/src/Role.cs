@@ -542,7 +542,11 @@ namespace Core.Db.Tables {
         foreach (DataRow row in rows) {
           if (row != null) {
             RoleRecord record = new RoleRecord();
-            FillRecordFromRow(record, row);
+            // A row whose document fails to decompress counts as a failure and is not written back.
+            if (!FillRecordFromRow(record, row)) {
+              cnt++;
+              continue;
+            }
             if (record.Application != ApplicationEnum.Unknown) {
               // This user has been modified, so update.
               Instance = GetColumnAsInteger(colInstance, row);

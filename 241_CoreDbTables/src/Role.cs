@@ -369,9 +369,13 @@ namespace Core.Db.Tables
 
                var record = new RoleRecord();
 
-               // The fill result is ignored, so a row whose document fails to decompress is
-               // written back with a null document.
-               FillRecordFromRow(record, row);
+               // A row whose document fails to decompress counts as a failure and is not
+               // written back.
+               if (!FillRecordFromRow(record, row))
+               {
+                  ++countBad;
+                  continue;
+               }
 
                // Rows with no application are not rewritten; Update's where clause would otherwise
                // drop the app filter and match every app.
