@@ -1391,8 +1391,11 @@ namespace Core.Db.Tables {
 			// Get a user record
 			UserRecord rec = new UserRecord();
 			// The record is rebuilt from the row's current values, so the doc and CRC are
-			// recomputed from the data about to be written.
-			FillRecordFromRow(rec, row);
+			// recomputed from the data about to be written. A row whose doc fails to decompress
+			// is left as it is.
+			if (!FillRecordFromRow(rec, row)) {
+				return result;
+			}
 
 			// Compress the doc.
 			UserDoc doc = rec.UserDoc;

@@ -600,7 +600,8 @@ namespace Core.Db.Tables
 				return result;
 
 			UserRecord userRec = new UserRecord();
-			FillRecordFromRow(userRec, row);
+			if (!FillRecordFromRow(userRec, row))
+				return result;
 
 			UserDoc doc = userRec.UserDoc;
 
@@ -1025,10 +1026,10 @@ namespace Core.Db.Tables
 		
 		private static void AddOperation(List<string> operations, UserSelectionItem item, string operation, string desc)
 		{
-			// {10} is the tab separator, giving nine tab-separated fields per report line. The
+			// {9} is the tab separator, giving nine tab-separated fields per report line. The
 			// first field is the running line number.
 			operations.Add(string.Format(
-				"{0}{10}{1}{10}{2}{10}{3}{10}{4}{10}{5}{10}{6}{10}{7}{10}{8}",
+				"{0}{9}{1}{9}{2}{9}{3}{9}{4}{9}{5}{9}{6}{9}{7}{9}{8}",
 				operations.Count.ToString(),
 				item.Instance.ToString(),
 				item.Code,
@@ -1369,7 +1370,7 @@ namespace Core.Db.Tables
 
 			List<string> operations = new List<string>();
 			operations.Add(string.Format(
-				"{0}{10}{1}{10}{2}{10}{3}{10}{4}{10}{5}{10}{6}{10}{7}{10}{8}",
+				"{0}{9}{1}{9}{2}{9}{3}{9}{4}{9}{5}{9}{6}{9}{7}{9}{8}",
 				"Order",
 				"Instance",
 				"User Code",
