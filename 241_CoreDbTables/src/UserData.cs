@@ -25,7 +25,7 @@ namespace Core.Db.Tables
         public override Int32 XidColumn      { get { return 7; } }
         /// <summary>
         /// True means a row carries either an instance or an xid. GetWhereConditions relies on this
-        /// to drop the user condition when filtering by xid 0.
+        /// to drop the user condition when filtering by a nonzero xid.
         /// </summary>
         public override Boolean XidXorInstance { get { return true; } }
 
@@ -460,8 +460,8 @@ namespace Core.Db.Tables
             WhereConditions where = new WhereConditions();
 
             // No user condition is added when the filter has no user code, or when filtering
-            // strictly by xid 0 on this xid-or-instance table.
-            WhereCondition userCond = f.UserCode == null || (!f.InstanceOrXid && XidXorInstance && f.Xid == 0) ? null : new WhereCondition(1, f.UserCode);
+            // strictly by a nonzero xid on this xid-or-instance table.
+            WhereCondition userCond = f.UserCode == null || (!f.InstanceOrXid && XidXorInstance && f.Xid != 0) ? null : new WhereCondition(1, f.UserCode);
             AddInstanceAndXidToWhere(f.Instance, f.Xid, f.InstanceOrXid, where, userCond);
 
             // A null code list (count -1) adds no code condition. An empty list compares code with
