@@ -321,8 +321,8 @@ namespace Core.Interface.IDatabase
 				T res = function(s);
 
 				// Results equal to unknown are counted and left out, so the array can be shorter
-				// than the input; res.Equals needs a non-null result.
-				if (res.Equals(unknown)) ++unknowns; else list.Add(res);
+				// than the input; a null result is compared like any other.
+				if (EqualityComparer<T>.Default.Equals(res, unknown)) ++unknowns; else list.Add(res);
 			}
 
 			types = list.ToArray();

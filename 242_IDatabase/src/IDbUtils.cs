@@ -498,9 +498,8 @@ public static string
       {
       T type = function(text);
       // Unrecognised values are dropped and counted, so the output can be shorter than the input
-      // and positions no longer line up. The type must not be null here, or calling Equals on it
-      // throws.
-      if (type.Equals(unknown))
+      // and positions no longer line up. A null type is compared with unknown like any other value.
+      if (EqualityComparer<T>.Default.Equals(type, unknown))
          {
          ++nUnknown;
          continue;
