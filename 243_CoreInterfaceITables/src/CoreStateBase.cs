@@ -1177,7 +1177,8 @@ namespace Core.Interface.ITables
 
             // True only when the loaded feature set lists this state's company type. An empty or
             // missing list gives false.
-            var companyTypes = FeatureMethods.TestableFeatures.CompanyTypes;
+            var testableFeatures = FeatureMethods.TestableFeatures;
+            var companyTypes = testableFeatures != (TestableFeatures) null ? testableFeatures.CompanyTypes : null;
             return companyTypes != null && companyTypes.Length > 0 &&
                    companyTypes.Any(companyType => companyType == (int) CompanyType);
         }
