@@ -404,13 +404,16 @@ namespace Core.Interface.ITables
         return new BaseInstanceCache(identity, baseInstance);
 
       var value = GetCacheKey(identity, baseInstance);
-      BaseInstanceCache cache;
-      if (_cacheList.TryGetValue(value, out cache))
-        return cache;
+      lock (_cacheList)
+      {
+        BaseInstanceCache cache;
+        if (_cacheList.TryGetValue(value, out cache))
+          return cache;
 
-      cache = new BaseInstanceCache(identity, baseInstance);
-      _cacheList.Add(value, cache);
-      return cache;
+        cache = new BaseInstanceCache(identity, baseInstance);
+        _cacheList.Add(value, cache);
+        return cache;
+      }
     } // Get
 
     /// <summary>

@@ -13,8 +13,8 @@ namespace Core.Interface.ITables
 		public static bool UseCache = true;
 
 		/// <summary>
-		/// Shared by all callers without a lock, so concurrent first calls for one key can race on
-		/// Add.
+		/// Shared by all callers; lookups and additions are made while holding a lock on this
+		/// dictionary.
 		/// </summary>
 		static readonly Dictionary<string, BaseInstanceCache> _cacheList = new Dictionary<string, BaseInstanceCache>();
 
@@ -32,13 +32,16 @@ namespace Core.Interface.ITables
 				return new BaseInstanceCache(identity, baseInstance);
 
 			var key = GetCacheKey(identity, baseInstance);
-			BaseInstanceCache cache;
-			if (_cacheList.TryGetValue(key, out cache))
-				return cache;
+			lock (_cacheList)
+			{
+				BaseInstanceCache cache;
+				if (_cacheList.TryGetValue(key, out cache))
+					return cache;
 
-			cache = new BaseInstanceCache(identity, baseInstance);
-			_cacheList.Add(key, cache);
-			return cache;
+				cache = new BaseInstanceCache(identity, baseInstance);
+				_cacheList.Add(key, cache);
+				return cache;
+			}
 		}
 	}
 }
