@@ -388,9 +388,9 @@ namespace Core.Interface.ITables
         {
 
             // Current is compared first, then Path, then the base ID. Current is false before
-            // true, and Path uses the given comparison. When comparing columns, only the ID is
-            // compared.
-            if (fields != FieldsToCompareEnum.Columns)
+            // true, and Path uses the given comparison. When comparing columns or key only, only
+            // the ID is compared.
+            if (fields != FieldsToCompareEnum.Columns && fields != FieldsToCompareEnum.FilterJustKey)
             {
                 BlobPathSelectionItem otherItem = other as BlobPathSelectionItem;
                 if (otherItem == null) return 1;
@@ -441,12 +441,13 @@ namespace Core.Interface.ITables
             {
                 // Items are visited in descending ID order, so when several stored paths are
                 // prefixes of the same full path, the one with the highest ID wins. The match is a
-                // plain case-insensitive prefix test with no separator check, so a stored path of
-                // "C:\Data" also matches "C:\Data2\x".
+                // case-insensitive prefix test that must end at a separator, so a stored path of
+                // "C:\Data" does not match "C:\Data2\x".
                 foreach (var selectionItem in this.OrderBy(i => 0 - i.ID)) // start from the end
                 {
                     var path = selectionItem.Path;
-                    if (string.IsNullOrEmpty(path) == false && fullPath.StartsWith(path, StringComparison.OrdinalIgnoreCase))
+                    if (string.IsNullOrEmpty(path) == false && fullPath.StartsWith(path, StringComparison.OrdinalIgnoreCase)
+                        && (fullPath.Length == path.Length || path[path.Length - 1] == System.IO.Path.DirectorySeparatorChar || fullPath[path.Length] == System.IO.Path.DirectorySeparatorChar))
                     {
                         id = selectionItem.ID;
                         // When the full path equals the stored path exactly, the relative part is
