@@ -647,12 +647,11 @@ namespace Core.Interface.ITables
     public class UserOrderBy
     {
         /// <summary>
-        /// The field is readonly and the class declares no constructor, so in code Column always
-        /// stays at its default, Code. Only a data contract serializer filling it through the
-        /// DataMember can give it another column.
+        /// Column defaults to Code unless a caller or a data contract serializer sets another
+        /// column.
         /// </summary>
         [DataMember]
-        public readonly UserColumnEnum Column;
+        public UserColumnEnum Column;
         [DataMember]
         public bool Descending;
     }
