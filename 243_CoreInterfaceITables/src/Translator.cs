@@ -239,12 +239,16 @@ namespace Core.Interface.ITables
             internal event Action<DataDisplayHashTables> CultureDdhtFilled;
             internal void OnCultureDdhtFilled(DataDisplayHashTables ddht)
             {
-                FilledDDHT = ddht;
-                IsFilling = false;
-                // Listeners are detached before they run, so each is invoked at most once even if
-                // this fires again.
-                var onCultureFilled = CultureDdhtFilled;
-                CultureDdhtFilled = null;
+                Action<DataDisplayHashTables> onCultureFilled;
+                lock (this)
+                {
+                    FilledDDHT = ddht;
+                    IsFilling = false;
+                    // Listeners are detached before they run, so each is invoked at most once even if
+                    // this fires again.
+                    onCultureFilled = CultureDdhtFilled;
+                    CultureDdhtFilled = null;
+                }
             
                 SysAction.RunAction(onCultureFilled, ddht);
             }
@@ -264,16 +268,19 @@ namespace Core.Interface.ITables
             {
                 if (_fillingTrackingMap.TryGetValue(culture, out DdhtFillingObject fillingObject))
                 {
-                    if (!fillingObject.IsFilling)
-                        return fillingObject.FilledDDHT;
+                    lock (fillingObject)
+                    {
+                        if (!fillingObject.IsFilling)
+                            return fillingObject.FilledDDHT;
 
-                    // Rare case, wait for the refill to be done
-                    sem = new System.Threading.AutoResetEvent(false);
-                    fillingObject.CultureDdhtFilled += (dataDisplayHashTables) =>
-                                                       {
-                                                           ddht = dataDisplayHashTables;
-                                                           sem.Set();
-                                                       };
+                        // Rare case, wait for the refill to be done
+                        sem = new System.Threading.AutoResetEvent(false);
+                        fillingObject.CultureDdhtFilled += (dataDisplayHashTables) =>
+                                                           {
+                                                               ddht = dataDisplayHashTables;
+                                                               sem.Set();
+                                                           };
+                    }
                 }
                 else
                 {
@@ -323,11 +330,14 @@ namespace Core.Interface.ITables
             {
                 if (_fillingTrackingMap.TryGetValue(culture, out DdhtFillingObject fillingObject))
                 {
-                    if (fillingObject.IsFilling)
+                    lock (fillingObject)
                     {
-                        // Rare case, wait for the refill to be done
-                        fillingObject.CultureDdhtFilled += OnComplete;
-                        return;
+                        if (fillingObject.IsFilling)
+                        {
+                            // Rare case, wait for the refill to be done
+                            fillingObject.CultureDdhtFilled += OnComplete;
+                            return;
+                        }
                     }
 
                     SysAction.RunAction(OnComplete, fillingObject.FilledDDHT);
@@ -411,13 +421,23 @@ namespace Core.Interface.ITables
         }
 
         /// <summary>
-        /// Clears the shared cache for every translator, then reloads the current culture; tracking
-        /// entries still hold their finished tables, so FillDdHt returns those without reading the
-        /// new cache.
+        /// Clears the shared cache for every translator and drops this translator's finished
+        /// tracking entries, then reloads the current culture.
         /// </summary>
         public void ResetCulture()
         {
             _dataDisplayHashTablesCache.Clear();
+            lock (_fillingTrackingLock)
+            {
+                var finishedCultures = new List<string>();
+                foreach (var entry in _fillingTrackingMap)
+                {
+                    if (!entry.Value.IsFilling)
+                        finishedCultures.Add(entry.Key);
+                }
+                foreach (string finishedCulture in finishedCultures)
+                    _fillingTrackingMap.Remove(finishedCulture);
+            }
             SetCulture(Cultures.Current);
         }
 
@@ -906,8 +926,7 @@ namespace Core.Interface.ITables
 
             string newDesc = realDesc;
 
-            // Coverages may be absent from a table, so both are checked before use; the reverse
-            // direction does not check the culture table.
+            // Coverages may be absent from a table, so both are checked before use.
             if (_ddhtInternational != null && _ddhtInternational.Coverages != null && IsCultureDerivedNonUS)
             {
                 newDesc = _ddhtInternational.Coverages.RealToDisplay(newDesc);
@@ -927,7 +946,8 @@ namespace Core.Interface.ITables
                 return dispDesc;
 
             string newDesc = dispDesc;
-            newDesc = _ddht.Coverages.DisplayToReal(newDesc);
+            if (_ddht.Coverages != null)
+                newDesc = _ddht.Coverages.DisplayToReal(newDesc);
 
             if (_ddhtInternational != null && IsCultureDerivedNonUS)
             {
