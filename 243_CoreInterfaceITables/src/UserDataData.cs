@@ -7,6 +7,7 @@ namespace Core.Interface.ITables
     /// <summary>
     /// A user-data row whose document is held as raw bytes, compared byte by byte for data checks.
     /// </summary>
+    [DataContract]
     public class UserDataData : UserData2SelectionItem,
         ITableData, ITableSelectionItem, ITableKey, IEquatable<ITableKey>
     {
