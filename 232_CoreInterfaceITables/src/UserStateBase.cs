@@ -104,6 +104,8 @@ namespace Core.Interface.ITables
     public void SetInstance(int instance)
     {
       CoreTables.Instance = instance;
+
+      SetCaches(UserCode);
     }
 
     public int BaseInstance => CoreTables.BaseInstance;

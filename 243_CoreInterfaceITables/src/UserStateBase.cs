@@ -138,6 +138,8 @@ namespace Core.Interface.ITables
         public void SetInstance(int instance)
         {
             CoreTables.Instance = instance;
+
+            SetCaches(UserCache.UserCode);
         }
 
         public int BaseInstance => CoreTables.BaseInstance;
