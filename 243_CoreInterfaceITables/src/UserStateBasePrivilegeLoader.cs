@@ -16,7 +16,7 @@ namespace Core.Interface.ITables
             var result = new TestablePrivileges<PrivilegeEnum>(new Privileges());
 
             // An unknown application gets an empty privilege set.
-            if (app == ApplicationEnum.Unknown)
+            if (app == ApplicationEnum.Unknown || userRecord == null)
             {
                 return result;
             }
@@ -121,7 +121,7 @@ namespace Core.Interface.ITables
                   string.Compare(roleCode, "CORPORATE", StringComparison.OrdinalIgnoreCase) == 0 ||
                   string.Compare(roleCode, "CORPORATE_2T", StringComparison.OrdinalIgnoreCase) == 0 ||
                   string.Compare(roleCode, "XC_ADMIN", StringComparison.OrdinalIgnoreCase) == 0 ||
-                  string.Compare(roleCode, "XC_ADMIN", StringComparison.OrdinalIgnoreCase) == 0))
+                  string.Compare(roleCode, "XC_ADMIN_2T", StringComparison.OrdinalIgnoreCase) == 0))
             {
                 DowngradePrivilege(PrivilegeEnum.SL_OVRMP_REMOVE_SKETCH, PrivilegeEnum.SL_OVRMP_SELECT_PALLET, doc);
             }
