@@ -848,9 +848,9 @@ namespace Core.Sys {
 
             if (decimals > 0)
             {
-                // This loop has no digit cap, so the scale index is clamped to the last table
-                // entry, 10^-16.
-                if (decimals > 15) d *= DOUBLE_SUB_POWERS_OF_TEN[16];
+                // This loop has no digit cap, so past the last table entry, 10^-16, the remaining
+                // powers of ten are applied too.
+                if (decimals > 15) d *= DOUBLE_SUB_POWERS_OF_TEN[16] * Math.Pow(10.0, 16 - decimals);
                 else d *= DOUBLE_SUB_POWERS_OF_TEN[decimals];
             }
 

@@ -1002,7 +1002,7 @@ namespace Core.Sys
 
         /// <summary>
         /// Same grammar as StringToDouble over len bytes from startPos, but with no exponent
-        /// support. All digits are accumulated, and the scale is capped at the 16th table entry.
+        /// support. All digits are accumulated, and the scale goes past the 16th table entry.
         /// </summary>
         public static bool ByteArrayToDouble([NotNull] byte[] str, int startPos, int len, out double result)
         {
@@ -1068,11 +1068,12 @@ namespace Core.Sys
 
             if (decimalDigits > 0)
             {
-                // More than 15 fraction digits are still multiplied into ret, but scaled only by
-                // entry 16, so longer fractions come out off by a power of ten.
+                // More than 15 fraction digits are still multiplied into ret; they are scaled by
+                // entry 16 and then by the remaining powers of ten.
                 if (decimalDigits > 15)
                 {
                     ret *= SysMath.DOUBLE_SUB_POWERS_OF_TEN[16];
+                    ret *= Math.Pow(10.0, 16 - decimalDigits);
                 }
                 else
                 {
