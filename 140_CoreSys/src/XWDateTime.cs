@@ -740,7 +740,7 @@ namespace Core.Sys
                 if (flag)
                 {
                     // For example, -05:00 gives 300 - 420 = -120 minutes; that is negative, so
-                    // Subtract moves the time forward by two hours.
+                    // the time moves back by two hours.
                     num6 = checked(num5 - 420);
                 }
                 else
@@ -757,7 +757,7 @@ namespace Core.Sys
                     }
                     else
                     {
-                        xWDateTime = xWDateTime.Subtract(value);
+                        xWDateTime = xWDateTime.Subtract(value.Duration());
                     }
                 }
                 else
