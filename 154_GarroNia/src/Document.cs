@@ -175,14 +175,19 @@ namespace GarroNia
       // character value
       _bufPos += 2;
 
-      // Only decimal "&#65;" forms are read; other bytes are skipped, and values over 65535 wrap
-      // when cast to char.
+      // Decimal "&#65;" and hexadecimal "&#x41;" forms are read; other bytes are skipped, and
+      // values over 65535 wrap when cast to char.
       int val = 0;
       byte j;
+      bool hex = ByteAt( _bufPos ) == 'x' || ByteAt( _bufPos ) == 'X';
+      if( hex ) _bufPos++;
       while( _bufPos < _bufLen && ( j = _buffer[_bufPos] ) != ';' ) {
        if( j >= '0' && j <= '9' ) {
-        val *= 10;
+        val *= hex ? 16 : 10;
         val += ( j - '0' );
+       }
+       else if( hex && ( j | 0x20 ) >= 'a' && ( j | 0x20 ) <= 'f' ) {
+        val = val * 16 + ( j | 0x20 ) - 'a' + 10;
        }
        _bufPos++;
       }

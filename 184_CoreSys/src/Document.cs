@@ -328,7 +328,7 @@ namespace Core.Sys
 					// set, and a large negative level otherwise, which keeps the output
 					// unindented.
 					this._indentLev = prettyPrint ? 1 : (WriteEditable ? 0 : -99999);
-					this._headEle.Write(stream);
+					if (this._headEle != null) this._headEle.Write(stream);
 
 					// Duplicates only throw when the CheckDupeAttr registry value is present;
 					// otherwise the write finishes quietly.
@@ -514,8 +514,8 @@ namespace Core.Sys
 
 			/// <summary>
 			/// Called with the position on '&amp;'; it leaves the position on the closing ';' so
-			/// the caller's increment moves past it. Numeric references are read as decimal only,
-			/// so "&amp;#65;" gives 'A'.
+			/// the caller's increment moves past it. Numeric references are read as decimal, or as
+			/// hexadecimal after an 'x', so "&amp;#65;" and "&amp;#x41;" give 'A'.
 			/// </summary>
 			internal char ExtractTranslatedChar()
 			{
@@ -525,12 +525,18 @@ namespace Core.Sys
 					this._bufPos += 2;
 					int ret = 0;
 					byte nb;
+					bool hex = this.ByteAt(0) == 'x' || this.ByteAt(0) == 'X';
+					if (hex) this._bufPos++;
 					while (this._bufPos < this._buffer.Length && (nb = this._buffer[this._bufPos]) != ';')
 					{
 						if (nb >= '0' && nb <= '9')
 						{
-							ret *= 10;
+							ret *= hex ? 16 : 10;
 							ret += nb - '0';
+						}
+						else if (hex && (nb | 0x20) >= 'a' && (nb | 0x20) <= 'f')
+						{
+							ret = ret * 16 + (nb | 0x20) - 'a' + 10;
 						}
 						this._bufPos++;
 					}

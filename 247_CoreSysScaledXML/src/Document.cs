@@ -264,7 +264,8 @@ namespace Core.Sys.ScaledXML
 					1 :
 					(WriteEditable ? 0 : -99999);
 
-				_headEle.Write(stream);
+				if (_headEle != null)
+					_headEle.Write(stream);
 
 				// Duplicate attributes only abort the save when the CheckDupeAttr registry value
 				// is set; otherwise the collected text is left for callers to read.
@@ -509,15 +510,28 @@ namespace Core.Sys.ScaledXML
 				_bufPos += 2;
 				int num = 0;
 				Byte ch;
-				// Non-digit characters inside a numeric reference are ignored, and "&#x41;" is
-				// read as decimal, giving 41. The value is cast to a char, so codes above 65535
+				bool hex = _bufPos < _buffer.Length && (_buffer[_bufPos] == 'x' || _buffer[_bufPos] == 'X');
+				if (hex)
+					_bufPos++;
+				// Non-digit characters inside a numeric reference are ignored, and a leading 'x'
+				// selects hexadecimal digits. The value is cast to a char, so codes above 65535
 				// wrap.
 				while (_bufPos < _buffer.Length && (ch = _buffer[_bufPos]) != ';')
 				{
 					if (ch >= '0' && ch <= '9')
 					{
-						num *= 10;
+						num *= hex ? 16 : 10;
 						num += (int)(ch - '0');
+					}
+					else if (hex && ch >= 'a' && ch <= 'f')
+					{
+						num *= 16;
+						num += (int)(ch - 'a' + 10);
+					}
+					else if (hex && ch >= 'A' && ch <= 'F')
+					{
+						num *= 16;
+						num += (int)(ch - 'A' + 10);
 					}
 					_bufPos++;
 				}
