@@ -101,6 +101,8 @@ namespace Core.Sys.ScaledXML
             {
                 if ( _eleID != null )
                     _ele.SetAttributeValue( Element.ATTR_ID, _eleID );
+                else
+                    _ele.RemoveAttribute( Element.ATTR_ID );
 
                 Save();
 
