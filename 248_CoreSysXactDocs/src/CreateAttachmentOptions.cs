@@ -42,7 +42,7 @@ namespace Core.Sys.XactDocs
         public string GetAttachmentPath()
         {
             ValidateArguments();
-            return FileName + FileNameSuffix;
+            return FileName + FileNameSuffix + (Extension.StartsWith(".", StringComparison.Ordinal) ? Extension : "." + Extension);
         }
 
         private void ValidateArguments()

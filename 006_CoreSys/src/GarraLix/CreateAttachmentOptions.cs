@@ -81,8 +81,9 @@ namespace Core.Sys.GarraLix
         /// </summary>
         public string GetAttachmentPath() {
             ValidateArguments();
-            // A null FileNameSuffix adds nothing, e.g. file name "abc" gives "abc".
-            return FileName + FileNameSuffix;
+            // A null FileNameSuffix adds nothing, e.g. file name "abc" with extension "JPG" gives
+            // "abc.JPG".
+            return FileName + FileNameSuffix + (Extension.StartsWith(".", StringComparison.Ordinal) ? Extension : "." + Extension);
         }
 
         private void ValidateArguments() {
