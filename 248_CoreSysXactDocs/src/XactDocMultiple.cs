@@ -223,7 +223,7 @@ namespace Core.Sys.XactDocs
             Action<XactDoc, XactDoc> addChildBefore, Action<XactDoc> appendChild, Func<T, T> transformOnGet,
             bool getFirstIfNoPrimary) :
             base(getNthChildCheckTag, removeChild, getFirstChildCheckTag, getNextChildCheckTag, addChildBefore,
-                appendChild, transformOnGet)
+                appendChild, transformOnGet ?? (t => t))
         {
             // When false, GetPrimary returns false if no doc is marked, instead of marking the
             // first one.

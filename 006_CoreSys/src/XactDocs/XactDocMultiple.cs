@@ -235,7 +235,7 @@ namespace Core.Sys.XactDocs
             Action<XactDoc> appendChild,
             Func<T, T> transformOnGet,
             bool getFirstIfNoPrimary) :
-            base(getNthChildCheckTag, removeChild, getFirstChildCheckTag, getNextChildCheckTag, addChildBefore, appendChild, transformOnGet)
+            base(getNthChildCheckTag, removeChild, getFirstChildCheckTag, getNextChildCheckTag, addChildBefore, appendChild, transformOnGet ?? (t => t))
         {
             _getFirstIfNoPrimary = getFirstIfNoPrimary;
         }
