@@ -764,6 +764,12 @@ namespace GarroNia
 						}
 					}
 
+					if (!haveTruncated)
+					{
+						fs.SetLength(_zipDirHeader.DataLength);
+						fs.Seek(0, SeekOrigin.End);
+					}
+
 					// Now write out the Central Headers
 					foreach (ZipCentralHeader ch in _centralHeaders)
 					{

@@ -485,6 +485,14 @@ namespace Core.Sys {
                             writeStream.Write(cmpData, 0, cmpData.Length);
                         }
                     }
+                    if (!truncated) {
+                        long dataEnd = 0;
+                        foreach (ZipCentralHeader ch in _centralHeaders) {
+                            dataEnd += ch.DataLength;
+                        }
+                        writeStream.SetLength(dataEnd);
+                        writeStream.Seek(0, SeekOrigin.End);
+                    }
                     ResetPositions();
 
                     foreach (ZipCentralHeader ch in _centralHeaders) {

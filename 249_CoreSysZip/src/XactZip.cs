@@ -488,6 +488,11 @@ namespace Core.Sys.Zip
                             fs.Write(bytes, 0, bytes.Length);
                         }
                     }
+                    if (!firstTouch)
+                    {
+                        fs.SetLength(_centralHeaders.Sum(h => (long)h.DataLength));
+                        fs.Seek(0, SeekOrigin.End);
+                    }
                     ResetPositions();
                     foreach (ZipCentralHeader ch in _centralHeaders)
                     {
