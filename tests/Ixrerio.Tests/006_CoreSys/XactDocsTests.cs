@@ -101,6 +101,22 @@ namespace Ixrerio.Tests
             Assert.Equal(new byte[] { 0xFF, 0xD8, 1, 2, 3 }, doc.Image);
         }
 
+        [Fact]
+        public void AttachmentPathEndsWithTheExtension()
+        {
+            string appId = Core.Sys.XactDocs.CreateAttachmentOptions.ApplicationId;
+            Core.Sys.XactDocs.CreateAttachmentOptions.ApplicationId = "XactDocsTests";
+            try
+            {
+                var options = new Core.Sys.XactDocs.CreateAttachmentOptions("project-guid") { FileName = "photo1", Extension = "JPG" };
+                Assert.Equal("photo1.JPG", options.GetAttachmentPath());
+            }
+            finally
+            {
+                Core.Sys.XactDocs.CreateAttachmentOptions.ApplicationId = appId;
+            }
+        }
+
         private static void AddEntry(ZipArchive archive, string name, byte[] data)
         {
             using (Stream entry = archive.CreateEntry(name).Open())

@@ -182,5 +182,52 @@ namespace Ixrerio.Tests
             Assert.False(string.IsNullOrEmpty(reason));
             Assert.Equal(1, tables.Contacts.Count(null, -1));
         }
+
+        /// <summary>A connected SQLite database with the contacts table created.</summary>
+        private Contacts NewContacts()
+        {
+            string databaseFolder = Path.Combine(_dataPath, "db");
+            Directory.CreateDirectory(databaseFolder);
+            SaveSqliteSettings(databaseFolder);
+            var settings = new Settings(_dataPath, false);
+            Assert.True(settings.LoadFromXml());
+            var tables = new ContactTables();
+            var collection = new TableManagerCollection(new TableManager[] { tables });
+            TableManager.ConnectFailureEnum failure;
+            string info = null;
+            collection.Connect(settings, out failure, ref info, null, false, false);
+            Assert.True(tables.Database.Create());
+            Assert.True(collection.CreateAllTables(new List<TableResult>(), new List<Table>(), null, true, true));
+            return tables.Contacts;
+        }
+
+        [Fact]
+        public void SimplifyingAnOrOfTwoRangesKeepsBothRanges()
+        {
+            Contacts contacts = NewContacts();
+            foreach (int id in new[] { 1, 2, 3 })
+                Assert.True(contacts.Insert(new[] { new ColumnValue(Contacts.Id, id), new ColumnValue(Contacts.Name, "Name " + id) }));
+
+            // id < 2 or id > 2: every contact but 2.
+            var where = new WhereConditions(new WhereCondition(Contacts.Id, WhereCondition.CompareTypeEnum.LessThan, 2));
+            where.Or(new WhereCondition(Contacts.Id, WhereCondition.CompareTypeEnum.GreaterThan, 2));
+            Assert.Equal(2, contacts.Count(where.Simplify(), -1));
+        }
+
+        [Fact]
+        public void OverwriteExportOfColumnsWithoutTheKeyWritesItsFiles()
+        {
+            Contacts contacts = NewContacts();
+            Assert.True(contacts.Insert(new[] { new ColumnValue(Contacts.Id, 1), new ColumnValue(Contacts.Name, "Ann Lee"), new ColumnValue(Contacts.City, "Provo") }));
+            string exportFolder = Path.Combine(_dataPath, "export");
+            Directory.CreateDirectory(exportFolder);
+
+            var files = new List<string>();
+            string reason;
+            var options = new ExportOptions(true, true, false, new[] { Contacts.Name, Contacts.City });
+            Assert.True(contacts.WriteToXml(exportFolder, ExportStyleEnum.Xml, null, options, files, out reason), reason);
+            Assert.True(File.Exists(Path.Combine(exportFolder, "contacts_keys.xml")));
+            Assert.True(File.Exists(Path.Combine(exportFolder, "contacts_data.xml")));
+        }
     }
 }

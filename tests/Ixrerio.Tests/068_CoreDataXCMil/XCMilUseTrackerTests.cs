@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml.Serialization;
 using Core.Data.XCMil;
 using Xunit;
 
@@ -47,6 +48,29 @@ namespace Ixrerio.Tests
             var culture = Assert.Single(read.Cultures);
             Assert.Equal("nl-BE", culture.CultureName);
             Assert.True(culture.DoSearch && culture.IsDefault && !culture.IsPreferred);
+        }
+
+        public class ReplacementsHolder
+        {
+            public MilTypeReplacementList Replacements { get; set; }
+            public string After { get; set; }
+        }
+
+        [Fact]
+        public void TypeReplacements_InsideALargerDocumentLeaveTheFollowingContentReadable()
+        {
+            var list = new MilTypeReplacementList();
+            list.Add(12, 34, 5);
+            var serializer = new XmlSerializer(typeof(ReplacementsHolder));
+            var text = new StringWriter();
+            serializer.Serialize(text, new ReplacementsHolder { Replacements = list, After = "kept" });
+
+            var read = (ReplacementsHolder)serializer.Deserialize(new StringReader(text.ToString()));
+
+            Assert.Equal("kept", read.After);
+            var replacement = Assert.Single(read.Replacements[12]);
+            Assert.Equal(34, replacement.ReplacementType);
+            Assert.Equal(5, MilTypeReplacementList.LoadFromString(list.SaveToString())[12][0].ReplacementWeight);
         }
     }
 }

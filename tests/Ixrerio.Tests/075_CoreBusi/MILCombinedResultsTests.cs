@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading;
 using Core.Busi;
 using Core.Data;
 using Core.Data.Search;
@@ -22,6 +23,27 @@ namespace Ixrerio.Tests
 
             Assert.Equal(3, order.Count);
             Assert.Equal(1, order[0]);
+        }
+
+        [Fact]
+        public void AsyncRankingAnswersEvenWhenAMilItemLacksItsMilInfoFlag()
+        {
+            var items = new List<SearchResultItem>
+            {
+                new SearchResultItem { Description = "Oak dining table", Source = SearchResultItem.SourceEnum.MIL },
+            };
+
+            List<SearchResultItem> result = null;
+            using (var done = new ManualResetEvent(false))
+            {
+                MILCombinedResults.GetCombinedSearchResultsAsync(new SearchOptions { SearchString = "oak" }, items, r =>
+                {
+                    result = r;
+                    done.Set();
+                });
+                Assert.True(done.WaitOne(30000));
+            }
+            Assert.Empty(result);
         }
     }
 }

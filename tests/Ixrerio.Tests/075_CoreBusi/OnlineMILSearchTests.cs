@@ -78,5 +78,36 @@ namespace Ixrerio.Tests
                 listener.Close();
             }
         }
+
+        [Fact]
+        public void OnlineSearchAnswersEmptyWhenTheConfiguredQueryHostIsNoValidAddress()
+        {
+            var doc = new EnvironmentConfigDoc();
+            Assert.True(doc.Load(Encoding.UTF8.GetBytes(
+                "<ENVIRONMENT_CONFIG><REGIONS><REGION id=\"NA\"><ENVIRONMENTS><ENVIRONMENT code=\"Production\" urlGroups=\"Main\"/></ENVIRONMENTS></REGION></REGIONS>" +
+                "<URL_GROUPS><URL_GROUP id=\"Main\"><LANGUAGES><LANGUAGE code=\"default\"><URLS><URL type=\"XCWebServices\" url=\"http://127.0.0.1:99999/\"/>" +
+                "</URLS></LANGUAGE></LANGUAGES></URL_GROUP></URL_GROUPS></ENVIRONMENT_CONFIG>"), false));
+            var proxyOption = HttpUtils.ProxyServerOptionAccessor;
+            bool wasConnected = InternetConnection.Current.HasConnection;
+            try
+            {
+                Assert.True(EnvironmentConfigReader.Initialize(doc, "NA", "Production"));
+                HttpUtils.ProxyServerOptionAccessor = () => ProxyServerOption.No;
+                InternetConnection.Current.HasConnection = true;
+
+                using (var manager = new MILSearchManager(new XCMilPaths(Path.GetTempPath(), CountryType.USA)))
+                {
+                    var search = Task.Run(() => manager.DoMILSearch(new SearchOptions("APPL", "fridge freezer")));
+                    Assert.True(search.Wait(30000));
+                    Assert.Empty(search.Result);
+                }
+            }
+            finally
+            {
+                InternetConnection.Current.HasConnection = wasConnected;
+                HttpUtils.ProxyServerOptionAccessor = proxyOption;
+                EnvironmentConfigReader.Initialize(new EnvironmentConfigDoc(), "", "");
+            }
+        }
     }
 }

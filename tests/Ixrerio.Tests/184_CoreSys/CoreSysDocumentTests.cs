@@ -51,6 +51,42 @@ namespace Ixrerio.Tests
             Assert.Equal("extFile_photo", XMLTagStrings.GetTagName(XMLTagStrings.GetExternalFileTag("photo")));
         }
 
+        [Fact]
+        public void AttributeWithSeventeenFractionDigitsIsReadAsDouble()
+        {
+            XMLTag qty = XMLTagStrings.GetTag("qty");
+            var doc = new Document();
+            Element head = doc.CreateElement(XMLTagStrings.GetTag("LINE"));
+            head.SetAttributeValue(qty, "0.12345678901234567");
+
+            Assert.Equal(0.12345678901234567, head.GetDoubleAttribute(qty), 15);
+        }
+
+        [Fact]
+        public void HexCharacterReferenceIsReadAsItsCharacter()
+        {
+            var doc = new Document();
+            Assert.True(doc.ReadFromBuffer(Encoding.UTF8.GetBytes("<LINE note=\"a&#x41;&#xa;b\"/>")));
+            Assert.Equal("aA\nb", doc.HeadElement.GetAttributeValue(XMLTagStrings.GetTag("note")));
+        }
+
+        [Fact]
+        public void NewDocumentIsWrittenAsEmptyText()
+        {
+            Assert.Equal("", new Document().ToString(false));
+        }
+
+        [Fact]
+        public void EditorTextAboveCode255IsReadBackAsWritten()
+        {
+            XMLTag note = XMLTagStrings.GetTag("note");
+            var doc = new Document();
+            Element head = doc.CreateElement(XMLTagStrings.GetTag("LINE"));
+            head.WriteEditorTextAttribute(note, "50\u20ac\tcaf\u00e9");
+
+            Assert.Equal("50\u20ac\tcaf\u00e9", head.GetEditorTextAttribute(note));
+        }
+
         [Theory]
         [InlineData("", true)]
         [InlineData("   ", false)]

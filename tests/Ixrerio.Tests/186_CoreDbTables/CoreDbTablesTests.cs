@@ -162,5 +162,29 @@ namespace Ixrerio.Tests
             Assert.False(symbols.Get(new SketchSymbolKey(2, 3), out rec));
             Assert.True(symbols.Get(new SketchSymbolKey(1, 7), out rec));
         }
+
+        [Fact]
+        public void ATemplateWhoseProfileListHasNoLeadingCommaIsShownForItsFirstProfile()
+        {
+            string file;
+            CoreTables core = NewDatabase(out file);
+            ReportTemplate templates = core.ReportTemplateTable;
+            var rec = new ReportTemplateRec { DocRec = new ReportTemplateDocRec() };
+            rec.Name = "Invoice";
+            rec.SetProfilesString(",AB,CD,");
+            string reason = null;
+            Assert.True(templates.UpdateOrAdd(rec, ref reason), reason);
+            // A list written by CreateProfilesString (an older layout's data) has no leading comma.
+            using (var connection = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + file))
+            {
+                connection.Open();
+                using (var command = new Mono.Data.Sqlite.SqliteCommand("update rpttmps set profiles = 'AB,CD,'", connection))
+                    Assert.Equal(1, command.ExecuteNonQuery());
+            }
+
+            List<ReportTemplateSelectionItem> items = templates.GetSelectionItems(null, "AB", null);
+            Assert.NotNull(items);
+            Assert.Equal(new[] { "Invoice" }, items.ConvertAll(i => i.Name));
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
@@ -64,6 +65,48 @@ namespace Ixrerio.Tests
             PrintFormPresenter presenter = PrintWindow(state);
 
             Assert.Equal(new[] { finalDraft, recap }, presenter.EstReportPresenter.Reports.Select(report => report.Key));
+        }
+
+        /// <summary>The program's state answering availability asked with a callback (nothing available), as the desktop state does.</summary>
+        sealed class AnswersAvailability : RealProxy
+        {
+            readonly IXm8State _state;
+
+            AnswersAvailability(IXm8State state) : base(typeof(IXm8State)) { _state = state; }
+
+            public static IXm8State Make(IXm8State state) => (IXm8State)new AnswersAvailability(state).GetTransparentProxy();
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                if (call.MethodName == "IsAvailableAsync")
+                {
+                    ((Action<bool>)call.Args[1])(false);
+                    return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+                }
+                if (call.MethodName == "ConstructICopy")
+                    return new ReturnMessage(GetTransparentProxy(), null, 0, call.LogicalCallContext, call);
+                return RemotingServices.GetRealProxy(_state).Invoke(msg);
+            }
+        }
+
+        [Fact]
+        public void AReportListSetAfterTheFirstOneIsFilteredToo()
+        {
+            var recap = new ReportTemplateSelectionItem { Name = "RECAP", Desc = "Recap", Type = TemplateTypeEnum.STANDARD };
+            var flood = new ReportTemplateSelectionItem { Name = "FEMA", Desc = "Flood", Type = TemplateTypeEnum.FEMA };
+            IXm8State state = AnswersAvailability.Make(With.Make(EstimateBuilder.State(), "get_CoreTables",
+                With.Make(EstimateBuilder.Blank.Make<ICoreTables>(), "get_ReportTemplate", Templates.Make(recap))));
+            PrintFormPresenter presenter = PrintWindow(state);
+
+            presenter.EstReportPresenter.Reports = new ObservableCollection<KeyValuePair<ReportTemplateSelectionItem, string>>
+            {
+                new KeyValuePair<ReportTemplateSelectionItem, string>(recap, recap.Desc),
+                new KeyValuePair<ReportTemplateSelectionItem, string>(flood, flood.Desc)
+            };
+
+            // A flood report is listed only for a flood estimate.
+            Assert.Equal(new[] { recap }, presenter.EstReportPresenter.Reports.Select(report => report.Key));
         }
 
         [Fact]

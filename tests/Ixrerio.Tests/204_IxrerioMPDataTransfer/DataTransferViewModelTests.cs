@@ -74,5 +74,27 @@ namespace Ixrerio.Tests
             Assert.Null(sent.Items[0].Doc);
             Assert.Empty(Directory.GetFiles(folder));
         }
+
+        [Fact]
+        public void ANetworkSendThatCannotStageItsFilesReportsTheItemsFailed()
+        {
+            Xm8Tables tables = NewDatabase().Ixrerio;
+            tables.Instance = 3;
+            tables.SetProfile("00");
+            var state = new Xm8State(tables);
+            // A file where the send's staging folder would go, so the folder cannot be made.
+            string staging = Path.Combine(_dataPath, "staging");
+            File.WriteAllText(staging, "");
+
+            var manager = new DataTransferManager(state);
+            List<XfrData> finished = null;
+            manager.DoTransfer(0, new[] { new XfrItem(XfrDataType.Project, "00", "SMITH-ROOF", null) },
+                XfrAction.Send, XfrDestinationType.Network, staging, null, results => finished = new List<XfrData>(results));
+
+            // The results handler still hears back, with the project reported failed.
+            Assert.NotNull(finished);
+            XfrData sent = Assert.Single(finished);
+            Assert.Equal(Ixrerio.Busi.DataTransfer.XfrStatus.Fail, sent.Items[0].Status);
+        }
     }
 }

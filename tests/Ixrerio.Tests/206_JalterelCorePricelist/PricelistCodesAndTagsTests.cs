@@ -43,6 +43,32 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void ANumberTagSetUnderACommaCultureReadsBackTheSameValue()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                var tag = new Tag { Name = "Height", Type = TagTypeEnum.Number };
+                tag.SetValue(1.5);
+                Assert.Equal(1.5, tag.GetValueNumber());
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        // Noon marks a date entered without a time, so only the dates are compared; midnight is a real time.
+        [Theory]
+        [InlineData(12, 0, 0)]
+        [InlineData(0, 0, -1)]
+        public void ADateEnteredWithoutATimeComparesByDateOnly(int hour, int minute, int expected)
+        {
+            Assert.Equal(expected, new DateTime(2020, 5, 3, hour, minute, 0).CompareToIgnoreTimeIfNotEntered(new DateTime(2020, 5, 3, 9, 30, 0)));
+        }
+
+        [Fact]
         public void PhaseItemRoundTripsThroughItsStringForm()
         {
             var phase = new PhaseItem(5, "Framing", "3,4,");

@@ -85,6 +85,7 @@ namespace Ixrerio.Tests
 
         [Theory]
         [InlineData(10.0, 10.25, 3)]
+        [InlineData(10.0, 10.22, 2)]
         [InlineData(10.0, 10.0, 0)]
         [InlineData(0.0, 5.0, int.MaxValue)]
         public void UnitPriceDifferenceIsAWholePercentOfTheFirstPrice(double price1, double price2, int expected)

@@ -177,5 +177,59 @@ namespace Ixrerio.Tests
             Assert.Equal(80, areaAcv, 9);    // one amount of 300, held to 80
             Assert.Equal(80, areaRc, 9);
         }
+
+        [Fact]
+        public void ResettingTheManualAdjustmentsAlsoDropsTheAmountsOverLimits()
+        {
+            EstData est = Estimate(SalesTaxDoc.TaxOPType.Neither, out int cov, out int room);
+            Line(est, room, cov, "1/2", "SF", 100, 1.00, 2.00);
+            ReportTotalManualAdjustments adjustments = Accumulate(est).ReportTots.ManualAdjustments;
+
+            adjustments.SetAmtOverLimitsACV(cov, 120.00);
+            adjustments.SetAmtOverLimitsRC(cov, 150.00);
+            adjustments.ResetAll();
+
+            // Back to the computed amounts: nothing is over a limit here.
+            Assert.Equal(0.00, adjustments.GetAmtOverLimitsACV(cov), 2);
+            Assert.Equal(0.00, adjustments.GetAmtOverLimitsRC(cov), 2);
+        }
+
+        [Fact]
+        public void ACopiedRoomCountsItsOwnItemsApartFromTheRoomItWasCopiedFrom()
+        {
+            var room = new RoomInfo();
+            room.IncreaseItemCount(1);
+            room.IncreaseNoteCount(1);
+
+            var copy = new RoomInfo(room);
+            copy.IncreaseItemCount(1);
+            copy.IncreaseNoteCount(1);
+
+            Assert.Equal(1, room.ItemCount.GetTotal());
+            Assert.Equal(1, room.NoteCount.GetTotal());
+            Assert.Equal(2, copy.ItemCount.GetTotal());
+            Assert.Equal(2, copy.NoteCount.GetTotal());
+        }
+
+        [Fact]
+        public void ALaborMinimumWithThePriceListsBaseAmountShowsNoVariation()
+        {
+            var laborMin = new VariationLaborMin { ExistsInPriceList = true, BaseAmount = 150, PriceListBaseAmount = 150, AdjustedAmount = 120 };
+
+            Assert.Equal(120.00, laborMin.GetPriceListAdjustedAmount(), 2);
+            Assert.Equal(0.00, laborMin.GetVariationAmount(), 2);
+        }
+
+        [Fact]
+        public void ANegativeAmountSetOnAnEmptyBucketStaysNegative()
+        {
+            // A PWI component at 10.00 a unit for 2 units; it has no non-PWI amounts yet.
+            var component = new ComponentInfo(1, "M", 2, 2, 2, 10.00, false, 1, false, true, true, false, false, false, false, null);
+
+            component.SetNonPwiExtendedAmount(-5.00);
+
+            Assert.Equal(-5.00, component.GetExtendedAmount(-1, true, false, false), 2);
+            Assert.Equal(20.00, component.GetExtendedAmount(-1, false, true, false), 2);
+        }
     }
 }

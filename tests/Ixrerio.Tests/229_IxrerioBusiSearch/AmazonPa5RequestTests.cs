@@ -34,5 +34,22 @@ namespace Ixrerio.Tests
             Assert.Equal(3, total);
             Assert.True(enough);
         }
+
+        [Fact]
+        public void AnOffersHighestPriceBecomesTheResultsPriceHigh()
+        {
+            var response = "{\"SearchResult\":{\"Items\":[{\"ItemInfo\":{\"Title\":{\"DisplayValue\":\"Cordless drill\"}}," +
+                           "\"Offers\":{\"Summaries\":[{\"Condition\":{\"Value\":\"New\"}," +
+                           "\"LowestPrice\":{\"Amount\":89.99,\"Currency\":\"USD\",\"DisplayAmount\":\"$89.99\"}," +
+                           "\"HighestPrice\":{\"Amount\":129.5,\"Currency\":\"USD\",\"DisplayAmount\":\"$129.50\"}}]}}]}}";
+            bool enough;
+            int total;
+
+            var results = new AmazonPa5Request().GetResultsFromResponse(response, 0, new SearchOptions { SearchString = "drill" }, out enough, out total);
+
+            var item = Assert.Single(results.Cast<SearchResultItem>());
+            Assert.Equal(89.99, item.Price);
+            Assert.Equal(129.5, item.PriceHigh);
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Core.Interface.ITables;
 using Core.Sys;
 using Xunit;
@@ -59,6 +61,29 @@ namespace Ixrerio.Tests
             foreach (var type in new[] { InstanceDataType.PropertyMeasurement, InstanceDataType.MsrProviderListLoss })
                 Assert.Equal(type, InstanceDataTypes.StringToEnum(InstanceDataTypes.EnumToString(type)));
             Assert.Equal(InstanceDataType.Unknown, InstanceDataTypes.StringToEnum("propertymeasurement"));
+        }
+
+        [Fact]
+        public void PhaseDescriptionOfDigitsOnlyStripsToEmpty()
+        {
+            var translator = new Translator((IGlobalData)null);
+            Assert.Equal("Demolition", translator.PhaseDescToDisplayStripID(12, "12 Demolition"));
+            Assert.Equal("", translator.PhaseDescToDisplayStripID(12, "12"));
+        }
+
+        [Fact]
+        public void ProfileMethodCacheKeepsItsItemsThroughItsDataContract()
+        {
+            var lists = new ProfileMethodCacheLists { ByCode = new Dictionary<string, ProfileMethodCacheItem> { { "ab", new ProfileMethodCacheItem("AB", "Alpha", "alpha") } } };
+            var serializer = new DataContractSerializer(typeof(ProfileMethodCacheLists));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, lists);
+            stream.Position = 0;
+
+            var item = ((ProfileMethodCacheLists)serializer.ReadObject(stream)).ByCode["ab"];
+            Assert.Equal("AB", item.Code);
+            Assert.Equal("Alpha", item.Name);
+            Assert.Equal("alpha", item.Folder);
         }
     }
 }

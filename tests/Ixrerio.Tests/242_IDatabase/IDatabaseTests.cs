@@ -67,6 +67,15 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void UnknownNullTypesAreDroppedAndReported()
+        {
+            bool all = IDbUtils.StringsToTypes(new[] { "a", "x" },
+                s => s == "a" ? "A" : null, null, out string[] types);
+            Assert.False(all);
+            Assert.Equal(new[] { "A" }, types);
+        }
+
+        [Fact]
         public void KeyOrdersByInstanceThenXidAndReadsBackItsText()
         {
             var key = new InstanceXidKey(1, 9);

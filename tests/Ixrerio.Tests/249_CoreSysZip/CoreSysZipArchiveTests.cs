@@ -87,6 +87,38 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void ZipSavedUnchangedOverItselfStaysReadable()
+        {
+            byte[] doc = Text("estimate line ");
+            var zip = new XactZip();
+            zip.AddFile("XACTDOC.XML", doc);
+            zip.AddFile("NOTE.TXT", Text("note "));
+            string dir = Path.Combine(Path.GetTempPath(), "zip249-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Directory.CreateDirectory(dir);
+                string file = Path.Combine(dir, "saved.zip");
+                Assert.True(zip.SaveToFile(file, true));
+                long length = new FileInfo(file).Length;
+
+                var loaded = new XactZip();
+                Assert.True(loaded.Load(file, out string reason), reason);
+                Assert.True(loaded.SaveToFile(file, false));
+
+                Assert.Equal(length, new FileInfo(file).Length);
+                var read = new XactZip();
+                Assert.True(read.Load(file, out reason), reason);
+                Assert.Equal(doc, read.ReadFile("XACTDOC.XML"));
+                Assert.Equal(Text("note "), read.ReadFile("NOTE.TXT"));
+            }
+            finally
+            {
+                if (Directory.Exists(dir))
+                    Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void UnzipRefusesAnEntryThatLeavesTheFolder()
         {
             var zip = new XactZip();

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using Shared.Logging;
 using Sketch.Interface;
 using Xunit;
@@ -74,6 +76,29 @@ namespace Ixrerio.Tests
             });
 
             Assert.Equal("Warning: room not closed" + Environment.NewLine, output);
+        }
+
+        [Fact]
+        public void TodaysLogSurvivesTheNextStartUnderAThaiBuddhistCalendar()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "serialized-log-" + Guid.NewGuid().ToString("N"));
+            CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                var thai = new CultureInfo("th-TH");
+                thai.DateTimeFormat.Calendar = new ThaiBuddhistCalendar();
+                Thread.CurrentThread.CurrentCulture = thai;
+                new SerializedLogger(dir).Log(MessageLevel.Info, MessageSensitivity.Anonymous, "first start");
+
+                new SerializedLogger(dir);
+
+                Assert.Equal(2, Directory.GetFiles(dir).Length);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
