@@ -2675,8 +2675,8 @@ namespace Core.Sys.ScaledXML
 
 
 		/// <summary>
-		/// Characters outside 32–126 are written as a backslash plus lowercase hex, padded to at
-		/// least two digits. A backslash itself is written as two backslashes. For example, a tab
+		/// Characters below 32 or from 127 to 255 are written as a backslash plus lowercase hex,
+		/// padded to two digits. A backslash itself is written as two backslashes. For example, a tab
 		/// becomes \09.
 		/// </summary>
 		private static void EncodeEditorText([NotNull] string oldStr, out string newStr)
@@ -2687,7 +2687,7 @@ namespace Core.Sys.ScaledXML
 			for(int i=0; i<len; i++)
 			{
 				char c = oldStr.Substring(i, 1)[0];
-				if((c < 32)||(c > 126))
+				if((c < 32)||((c > 126)&&(c < 256)))
 				{
 					newStr += "\\";
 					string hexString = Convert.ToString(Convert.ToInt32(c), 16);

@@ -3074,9 +3074,9 @@ namespace Core.Sys.ScaledXML
             for (int i = 0; i < nlen; i++)
             {
                 var ch = oldStr[i];
-                // Characters outside printable ASCII become a backslash plus lowercase hex padded
+                // Characters below 32 or from 127 to 255 become a backslash plus lowercase hex padded
                 // to two digits. A backslash itself is doubled. For example, a tab becomes \09.
-                if (ch < ' ' || ch > '~')
+                if (ch < ' ' || (ch > '~' && ch < 256))
                 {
                     newStr += "\\";
                     var hex = Convert.ToString(Convert.ToInt32(ch), 16);
