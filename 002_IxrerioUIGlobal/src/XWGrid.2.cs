@@ -746,18 +746,19 @@ namespace Ixrerio.UI.Global
             // 1234.5 becomes "1,234.50". A null cell value leaves its column empty.
             for (Int32 i = 0; i < cols.Count; i++)
             {
-                if (((CellRow)r).Cells[cols[i]].Value == null)
+                object value = ((CellRow)r).Cells[cols[i]].Value;
+                if (value == null)
                 {
                     continue;
                 }
 
                 if (Columns[cols[i]].DataType == typeof(Double))
                 {
-                    row[i + 1] = ((Double)((CellRow)r).Cells[cols[i]].Value).ToString("n2");
+                    row[i + 1] = ((Double)value).ToString("n2");
                 }
                 else
                 {
-                    row[i + 1] = ((CellRow)r).Cells[cols[i]].Value.ToString();
+                    row[i + 1] = value.ToString();
                 }
             }
 

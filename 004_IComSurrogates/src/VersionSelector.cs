@@ -23,7 +23,6 @@ namespace IComSurrogates
         static Assembly Resolve(object sender, ResolveEventArgs args)
         {
             string pathname = Path.Combine(_basePath, new AssemblyName(args.Name).Name + ".dll");
-            pathname = Path.ChangeExtension(pathname,".dll");
             return Assembly.LoadFrom(pathname);
         }
 

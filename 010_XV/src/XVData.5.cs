@@ -96,10 +96,9 @@ namespace XV
 
                 if (acvIsComponentBased)
                 {
-                    // The fee is depreciated by the share that ACV falls short of RCV, measured
-                    // against ACV. For example, base prices RCV 1200 and ACV 1000 give 0.2, so a
-                    // 500 fee becomes 400 at ACV. Equal base prices, as with no items, give 0.
-                    double depreciationPercentage = subTotals.TotalEPD.BasePrice == subTotalsACV.TotalEPD.BasePrice ? 0.0 : (subTotals.TotalEPD.BasePrice - subTotalsACV.TotalEPD.BasePrice) / subTotalsACV.TotalEPD.BasePrice;
+                    // The fee is depreciated by the share that ACV falls short of RCV, so a 500
+                    // fee at a share of 0.2 becomes 400 at ACV.
+                    double depreciationPercentage = GetBasePriceDepreciationShare(subTotals, subTotalsACV);
 
                     double maximumDepreciationLimit = GetMaximumDepreciationPercent();
                     maximumDepreciationLimit /= 100.0;
@@ -260,6 +259,16 @@ namespace XV
             LogCalcResult("Architect O&P = {0:F2}", ops);
         }
 
+        /// <summary>
+        /// The share that the ACV base price falls short of the RCV base price, measured against
+        /// ACV. For example, base prices RCV 1200 and ACV 1000 give 0.2. Equal base prices, as
+        /// with no items, give 0.
+        /// </summary>
+        private static double GetBasePriceDepreciationShare(Subtotals subTotals, Subtotals subTotalsACV)
+        {
+            return subTotals.TotalEPD.BasePrice == subTotalsACV.TotalEPD.BasePrice ? 0.0 : (subTotals.TotalEPD.BasePrice - subTotalsACV.TotalEPD.BasePrice) / subTotalsACV.TotalEPD.BasePrice;
+        }
+
         private void CalculateArchitectFeesByType(ref double archFees, ref double archFeesACV, ref Subtotals subTotals, ref Subtotals subTotalsACV, bool acvIsComponentBased, bool useFlatDollarAmount, double flatDollarAmount, bool usePercentageRate, double percentageRate, bool useSFRate, double sfRate)
         {
             if (useFlatDollarAmount)
@@ -278,7 +287,7 @@ namespace XV
                     }
                     else
                     {
-                        depreciationPercentage = subTotals.TotalEPD.BasePrice == subTotalsACV.TotalEPD.BasePrice ? 0.0 : (subTotals.TotalEPD.BasePrice - subTotalsACV.TotalEPD.BasePrice) / subTotalsACV.TotalEPD.BasePrice;
+                        depreciationPercentage = GetBasePriceDepreciationShare(subTotals, subTotalsACV);
                     }
 
                     double maximumDepreciationLimit = GetMaximumDepreciationPercent();

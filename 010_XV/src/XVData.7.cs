@@ -641,10 +641,7 @@ namespace XV
                     }
                     else
                     {
-                        depreciationPercent = subTotals.TotalEPD.BasePrice == subTotalsACV.TotalEPD.BasePrice ? 0.0 :
-                                              (subTotals.TotalEPD.BasePrice -
-                                               subTotalsACV.TotalEPD.BasePrice) /
-                                              subTotalsACV.TotalEPD.BasePrice;
+                        depreciationPercent = GetBasePriceDepreciationShare(subTotals, subTotalsACV);
                     }
 
                     // The percent is capped at the maximum depreciation, which is also stored as a

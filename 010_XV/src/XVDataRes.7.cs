@@ -1117,8 +1117,7 @@ namespace XV
 							if (dTmpVal != null)
 							{
 								double unroundedPiece = dTmpVal.Value * percentAsDec + fractionalPart[iPart];
-								double roundedAssignment = unroundedPiece;
-								roundedAssignment = SysMath.Round(unroundedPiece, 0);
+								double roundedAssignment = SysMath.Round(unroundedPiece, 0);
 								double fractPart = unroundedPiece - roundedAssignment;
 								// Rounds half up. For example, 2.5 becomes 3 and 2.4 becomes 2.
 								int tmpRounded = (int)Math.Floor(unroundedPiece + 0.5);

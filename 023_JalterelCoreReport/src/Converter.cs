@@ -84,7 +84,7 @@ namespace Jalterel.Core.Report
         /// </summary>
         public static int ColorToInt(Color color)
         {
-            return color.R | (color.G << 8) | (color.B << 16);
+            return ColorTranslator.ToWin32(color);
         }
 
         /// <summary>

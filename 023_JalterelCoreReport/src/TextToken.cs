@@ -89,18 +89,8 @@ namespace Jalterel.Core.Report
 				// Assigning the shared default clears the override only when no parent exists or
 				// the parent's default is that same font; otherwise a non-null parent default
 				// would win on read, so the value is kept.
-				if (value == _defaultFont)
-				{
-					if (this.Parent != null)
-					{
-						if (this.Parent.DefaultFont != null && this.Parent.DefaultFont == _defaultFont)
-							this._font = null;
-						else
-							this._font = value;
-					}
-					else
-						this._font = null;
-				}
+				if (value == _defaultFont && (this.Parent == null || this.Parent.DefaultFont == _defaultFont))
+					this._font = null;
 				else
 					this._font = value;
 			}

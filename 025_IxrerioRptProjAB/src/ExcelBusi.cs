@@ -268,8 +268,8 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     else
                     {
-                        // Formulas are read instead of values so that writing the array back keeps
-                        // formulas in untouched cells; plain text comes back as the text itself.
+                        // Formulas are read instead of values so that a changed cell keeps its
+                        // formula when written back; plain text comes back as the text itself.
                         object[,] arrayOfValues = range.Formula as object[,];
                         if (arrayOfValues != null)
                         {
@@ -289,7 +289,6 @@ namespace Ixrerio.Rpt.ProjAB
                                         newValue = ReplaceAllTokens(tokenReplacements, newValue);
                                         if (oldValue != newValue)
                                         {
-                                            arrayOfValues[d1, d2] = newValue;
                                             ((Range)range.Cells[d1, d2]).Formula = newValue;
                                             madeChanges = true;
                                         }

@@ -401,16 +401,16 @@ namespace Ixrerio.Busi.WorkOrder
 				// per est price basis
 				double addonItemAmt;
 				// Each category's share is figured against all item totals; if those are 0, every
-				// share is 0.
+				// share stays 0.
 				addonItemAmt = nonAddonTotal + addonTotal;
-				for (int j = 0; j < catCount; j++)
-				{
-					WorkOrderCategoryInfo cat = (WorkOrderCategoryInfo)catList[j];
-					ratios[j] = addonItemAmt != 0 ? (cat.Total / addonItemAmt) * 100.0 : 0.0;
-				}
-				// Shares are rounded to 2 places and adjusted so they add up to exactly 100.
 				if (addonItemAmt != 0)
 				{
+					for (int j = 0; j < catCount; j++)
+					{
+						WorkOrderCategoryInfo cat = (WorkOrderCategoryInfo)catList[j];
+						ratios[j] = (cat.Total / addonItemAmt) * 100.0;
+					}
+					// Shares are rounded to 2 places and adjusted so they add up to exactly 100.
 					Core.Sys.SysMath.ProportionallyAdjustTotal(ratios, 100.0, 2, false);
 				}
 				for (int j = 0; j < catCount; j++)

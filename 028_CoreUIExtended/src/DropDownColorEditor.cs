@@ -163,16 +163,12 @@ namespace Core.UI.Extended
             {
                 case User32.WM_NCCALCSIZE:
                     {
+                        // Both forms of the message start with the proposed window rectangle, so only
+                        // that rectangle is read and written back.
                         // Moving the client's left edge right by 25 reserves the strip for the
                         // swatch.
-                        if (m.WParam == IntPtr.Zero)
-                        {
-                            // Here the parameter is a plain rectangle whose left edge comes first.
-                            Marshal.WriteInt32(m.LParam, Marshal.ReadInt32(m.LParam) + NC_AREA_WIDTH);
-                            break;
-                        }
-                        NCCALCSIZE_PARAMS s = (NCCALCSIZE_PARAMS)Marshal.PtrToStructure(m.LParam, typeof(NCCALCSIZE_PARAMS));
-                        s.rgrc0.left += NC_AREA_WIDTH;
+                        RECT s = (RECT)Marshal.PtrToStructure(m.LParam, typeof(RECT));
+                        s.left += NC_AREA_WIDTH;
                         Marshal.StructureToPtr(s, m.LParam, false);
                         break;
                     }

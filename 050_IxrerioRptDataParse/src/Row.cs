@@ -52,12 +52,12 @@ namespace Ixrerio.Rpt.DataParse
 
             if (removed != null)
             {
+                removed.Sizable = false;
                 if (resizeSizeable)
                 {
                     // Each other resizable column gets the hidden column's width divided by the
                     // count of those columns, rounded to 4 places, e.g. 30 / 4 = 7.5. With none,
                     // the share is 0.
-                    removed.Sizable = false;
                     int num = NumSizeable();
                     float share = num > 0 ? (float)Core.Sys.SysMath.Round((double)(removed.Width / num), 4) : 0f;
                     added = share;
@@ -72,7 +72,6 @@ namespace Ixrerio.Rpt.DataParse
                 // Zeroing the width after sharing it out keeps the row total unchanged, so later
                 // columns close the gap when positions are recomputed.
                 removed.Width = 0f;
-                removed.Sizable = false;
             }
 
             // Widths changed, so every column's Left must be recomputed from its predecessor.

@@ -97,23 +97,9 @@ namespace Core.Rpt.Data
 				// The shared default font clears the stored font only when there is no parent or
 				// the parent's default is also the shared font. If the parent has its own
 				// default, or none, the shared default is stored.
-				if (value == _defaultFont)
+				if (value == _defaultFont && (Parent == null || Parent.DefaultFont == _defaultFont))
 				{
-					if (Parent != null)
-					{
-						if (Parent.DefaultFont != null && Parent.DefaultFont == _defaultFont)
-						{
-							_font = null;
-						}
-						else
-						{
-							_font = value;
-						}
-					}
-					else
-					{
-						_font = null;
-					}
+					_font = null;
 				}
 				else
 				{

@@ -751,14 +751,7 @@ namespace Core.Sys
                 TimeSpan value = new TimeSpan(0, num6, 0);
                 if (flag)
                 {
-                    if (num6 > 0)
-                    {
-                        xWDateTime = xWDateTime.Add(value);
-                    }
-                    else
-                    {
-                        xWDateTime = xWDateTime.Subtract(value.Duration());
-                    }
+                    xWDateTime = xWDateTime.Add(value);
                 }
                 else
                 {

@@ -83,16 +83,7 @@ namespace Jalterel.Core.ThirdParty
             }
             catch
             {
-                try
-                {
-                    app.Quit();
-                    Marshal.ReleaseComObject(app);
-                }
-                catch (Exception e)
-                {
-                    generalDataProvider.LogException(e);
-                }
-                if (progCloseDel != null) progCloseDel("");
+                CloseExcel(app, null, progCloseDel, generalDataProvider);
                 throw;
             }
 
@@ -127,25 +118,36 @@ namespace Jalterel.Core.ThirdParty
             }
             finally
             {
-                // The COM cleanup is wrapped in its own try so a failure while closing is logged
-                // and does not hide the result of the replacement.
-                try
-                {
-                    object missing = System.Reflection.Missing.Value;
-                    wkbk.Close(false, missing, missing);
-                    Marshal.ReleaseComObject(wkbk);
-                    app.Quit();
-                    Marshal.ReleaseComObject(app);
-                }
-                catch (Exception e)
-                {
-                    generalDataProvider.LogException(e);
-                }
-                if (progCloseDel != null) progCloseDel("");
+                CloseExcel(app, wkbk, progCloseDel, generalDataProvider);
             }
             // Success means both errors were reset to null by the completed save; either catch
             // block leaves them non-null.
             return ((logError == null) && (displayError == null));
+        }
+
+        /// <summary>
+        /// Closes and releases the workbook, when one was opened, then quits and releases Excel and
+        /// closes the progress. The COM cleanup is wrapped in its own try so a failure while
+        /// closing is logged and does not hide the result of the replacement.
+        /// </summary>
+        private static void CloseExcel(Microsoft.Office.Interop.Excel.Application app, Workbook wkbk, PrintProgressHandler progCloseDel, IGeneralDataProvider generalDataProvider)
+        {
+            try
+            {
+                if (wkbk != null)
+                {
+                    object missing = System.Reflection.Missing.Value;
+                    wkbk.Close(false, missing, missing);
+                    Marshal.ReleaseComObject(wkbk);
+                }
+                app.Quit();
+                Marshal.ReleaseComObject(app);
+            }
+            catch (Exception e)
+            {
+                generalDataProvider.LogException(e);
+            }
+            if (progCloseDel != null) progCloseDel("");
         }
 
         /// <summary>
@@ -190,7 +192,6 @@ namespace Jalterel.Core.ThirdParty
                                     string newValue = ReplaceAllTokens(tokenReplacements, oldValue);
                                     if (!oldValue.Equals(newValue))
                                     {
-                                        formatVals[row, col] = newValue;
                                         ((Range)range.Cells[row, col]).Formula = newValue;
                                         changed = true;
                                     }

@@ -91,36 +91,12 @@ namespace Core.Sys
         /// <returns></returns>
         public string GetCultureErrorString(string culture)
         {
-            string retVal;
             CultureInfo previousCulture = Thread.CurrentThread.CurrentUICulture;
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
             try
             {
-            switch (_error)
-            {
-                case EvaluatorError.DivideBy0: retVal = SysRS.EVAL_DIVIDE_BY_0; break;
-                case EvaluatorError.IllegalEndOperator: retVal = SysRS.EVAL_ILLEGAL_END_OPERATOR; break;
-                case EvaluatorError.IllegalNumber: retVal = SysRS.EVAL_ILLEGAL_NUMBER; break;
-                case EvaluatorError.IllegalOperator: retVal = SysRS.EVAL_ILLEGAL_OPERATOR; break;
-                case EvaluatorError.IllegalType: retVal = SysRS.EVAL_ILLEGAL_TYPE; break;
-                case EvaluatorError.ImpliedMultiplyNotAllowed: retVal = SysRS.EVAL_IMPLIED_MULTIPLY_NOT_ALLOWED; break;
-                case EvaluatorError.MissingLeftParen: retVal = SysRS.EVAL_MISSING_LEFT_PAREN; break;
-                case EvaluatorError.MissingOperator: retVal = SysRS.EVAL_MISSING_OPERATOR; break;
-                case EvaluatorError.MissingQuote: retVal = SysRS.EVAL_MISSING_QUOTE; break;
-                case EvaluatorError.MissingRightParen: retVal = SysRS.EVAL_MISSING_RIGHT_PAREN; break;
-                case EvaluatorError.NegativeSquareRoot: retVal = SysRS.EVAL_NEGATIVE_SQUARE_ROOT; break;
-                case EvaluatorError.UndefinedVar: retVal = SysRS.EVAL_UNDEFINED_VARIABLE; break;
-                case EvaluatorError.UnknownOperator: retVal = SysRS.EVAL_UNKNOWN_OPERATOR; break;
-                case EvaluatorError.WrongNumParams: retVal = SysRS.EVAL_WRONG_NUMBER_OF_PARAMETERS_IN_FUNCTION; break;
-                default:
-                    return "";
-            }
-
-            if (Info.Length > 0)
-            {
-                retVal += ": " + Info;
-            }
-            return retVal;
+                // ErrorString reads its resource texts under the current UI culture.
+                return ErrorString;
             }
             finally
             {

@@ -1293,6 +1293,20 @@ namespace Core.Sys
 			return false;
 		}
 
+		/// <summary>
+		/// A missing attribute, or an empty one written for a null value, gives null; other text
+		/// goes through Convert.ToInt32.
+		/// </summary>
+		private static int? GetXmlNullableInt( XmlElement element, string key )
+		{
+			string text = null;
+			if ( GetXmlValue( element, key, ref text ) && text.Length != 0 )
+			{
+				return Convert.ToInt32( text );
+			}
+			return null;
+		}
+
 		private static bool SetXmlValue( XmlElement element, string key, string val )
 		{
 			if ( element != null )
@@ -1611,51 +1625,14 @@ namespace Core.Sys
 							_computerSettingsCollection.Add( computerName, computerSettings );
 						}
 
-						int? scratch;
-						// Each pool value is reset to null first, so an attribute missing from the
-						// XML clears the setting instead of keeping the previous value. An empty
-						// attribute written for a null value also leaves the setting null.
-						scratch = null;
-						if ( GetXmlValue( element0, _keyMinPoolSize, ref scratchText ) && scratchText.Length != 0 )
-						{
-							scratch = Convert.ToInt32( scratchText );
-						}
-						computerSettings.MinPoolSize = scratch;
-
-						scratch = null;
-						if ( GetXmlValue( element0, _keyMaxPoolSize, ref scratchText ) && scratchText.Length != 0 )
-						{
-							scratch = Convert.ToInt32( scratchText );
-						}
-						computerSettings.MaxPoolSize = scratch;
-
-						scratch = null;
-						if ( GetXmlValue( element0, _keyConnectionLifetime, ref scratchText ) && scratchText.Length != 0 )
-						{
-							scratch = Convert.ToInt32( scratchText );
-						}
-						computerSettings.ConnectionLifetime = scratch;
-
-						scratch = null;
-						if ( GetXmlValue( element0, _keyConnectionTimeout, ref scratchText ) && scratchText.Length != 0 )
-						{
-							scratch = Convert.ToInt32( scratchText );
-						}
-						computerSettings.ConnectionTimeout = scratch;
-
-						scratch = null;
-						if ( GetXmlValue( element0, _keyIncrementPoolSize, ref scratchText ) && scratchText.Length != 0 )
-						{
-							scratch = Convert.ToInt32( scratchText );
-						}
-						computerSettings.IncrementPoolSize = scratch;
-
-						scratch = null;
-						if ( GetXmlValue( element0, _keyDecrementPoolSize, ref scratchText ) && scratchText.Length != 0 )
-						{
-							scratch = Convert.ToInt32( scratchText );
-						}
-						computerSettings.DecrementPoolSize = scratch;
+						// Each pool value is set even when its attribute is missing from the XML, so
+						// a missing attribute clears the setting instead of keeping the previous value.
+						computerSettings.MinPoolSize = GetXmlNullableInt( element0, _keyMinPoolSize );
+						computerSettings.MaxPoolSize = GetXmlNullableInt( element0, _keyMaxPoolSize );
+						computerSettings.ConnectionLifetime = GetXmlNullableInt( element0, _keyConnectionLifetime );
+						computerSettings.ConnectionTimeout = GetXmlNullableInt( element0, _keyConnectionTimeout );
+						computerSettings.IncrementPoolSize = GetXmlNullableInt( element0, _keyIncrementPoolSize );
+						computerSettings.DecrementPoolSize = GetXmlNullableInt( element0, _keyDecrementPoolSize );
 					}
 				}
 			}

@@ -513,8 +513,8 @@ namespace Core.Sys
         }
 
         /// <summary>
-        /// Public here, unlike in the key/value version. It returns false and leaves pos at its
-        /// last value when k is already present.
+        /// Public here, unlike in the key/value version. It returns false when k is already
+        /// present, with pos set to k's index.
         /// </summary>
         public bool FindSpot(K k, out int pos)
         {
@@ -530,6 +530,7 @@ namespace Core.Sys
                 if (compareVal == 0)
                 {
                     // Found it
+                    pos = testPos;
                     return false;
                 }
                 if (compareVal > 0)

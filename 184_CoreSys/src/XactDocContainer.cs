@@ -52,7 +52,8 @@ namespace Core.Sys
                 if (GetFirstChild(teenyWeeDoc))
                 {
                     do {
-                        int comparison = teenyWeeDoc.GetKey() == null ? 1 : string.CompareOrdinal(teenyWeeDoc.GetKey(), key);
+                        string teenyWeeKey = teenyWeeDoc.GetKey();
+                        int comparison = teenyWeeKey == null ? 1 : string.CompareOrdinal(teenyWeeKey, key);
                         // An equal key replaces the existing child: the new child is inserted
                         // before the old one first, then the old one is removed, so the position
                         // is kept.

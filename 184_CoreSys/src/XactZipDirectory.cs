@@ -113,8 +113,7 @@ namespace Core.Sys
             var items = ZipInfo.Items;
 
             int start;
-            if (!items.FindSpot(key, out start))
-                start = items.IndexOf(key);
+            items.FindSpot(key, out start);
 
             int iMatchingItems = 0;
             for (int i = start; i < items.Count; ++i)
@@ -169,8 +168,7 @@ namespace Core.Sys
             var items = ZipInfo.Items;
 
             int start;
-            if (!items.FindSpot(key, out start))
-                start = items.IndexOf(key);
+            items.FindSpot(key, out start);
 
             int iMatchingItems = 0;
             for (int i = start; i < items.Count; ++i)
@@ -229,8 +227,7 @@ namespace Core.Sys
             var items = ZipInfo.Items;
 
             int start;
-            if (!items.FindSpot(key, out start))
-                start = items.IndexOf(key);
+            items.FindSpot(key, out start);
 
             for (int i = start; i < items.Count; ++i)
             {

@@ -756,6 +756,19 @@ namespace Ixrerio.Data.ProjDoc
         }
 
         /// <summary>
+        /// Gets the top group of the tree containing this group; with no group parent, this group
+        /// is already the top of its tree.
+        /// </summary>
+        private GroupingDoc GetTopGroup()
+        {
+            GroupingDoc doc = this;
+            GroupingDoc parent;
+            while (doc.GetGroupParent(out parent))
+                doc = parent;
+            return doc;
+        }
+
+        /// <summary>
         /// Gets the next available group ID in the tree containing this <see cref="GroupingDoc">group</see>,
         /// that is, the highest group ID plus one.
         /// </summary>
@@ -764,21 +777,9 @@ namespace Ixrerio.Data.ProjDoc
             [SchemaMethod(ExcludeFromSchema = true)]
             get
             {
-                GroupingDoc parent;
-                GroupingDoc doc;
-                if (GetGroupParent(out parent))
-                {
-                    // Climbs to the top group so IDs are unique across the whole tree, not just
-                    // this branch.
-                    GroupingDoc next;
-                    while (parent.GetGroupParent(out next)) { parent = next; }
-                    doc = parent;
-                }
-                else
-                {
-                    // With no group parent, this group is already the top of its tree.
-                    doc = this;
-                }
+                // Climbs to the top group so IDs are unique across the whole tree, not just
+                // this branch.
+                GroupingDoc doc = GetTopGroup();
                 // Starting at 0 means a tree whose IDs are all 0 or negative gets 1 as the next
                 // ID.
                 int highest = 0;
@@ -796,20 +797,9 @@ namespace Ixrerio.Data.ProjDoc
             [SchemaMethod(ExcludeFromSchema = true)]
             get
             {
-                GroupingDoc parent;
-                GroupingDoc doc;
-                if (GetGroupParent(out parent))
-                {
-                    // Uses the same climb to the root as NextAvailID, so item IDs are unique
-                    // across every group in the tree.
-                    GroupingDoc next;
-                    while (parent.GetGroupParent(out next)) { parent = next; }
-                    doc = parent;
-                }
-                else
-                {
-                    doc = this;
-                }
+                // Uses the same climb to the root as NextAvailID, so item IDs are unique
+                // across every group in the tree.
+                GroupingDoc doc = GetTopGroup();
                 int highest = 0;
                 GetNextAvailItemID(doc, ref highest);
                 return highest + 1;

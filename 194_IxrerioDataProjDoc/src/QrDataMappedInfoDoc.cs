@@ -40,6 +40,12 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool MappedRoomExists( QrDataMappedRoomDoc mappedRoomDoc )
 		{
+			QrDataMappedRoomDoc found;
+			return FindMappedRoom( mappedRoomDoc, out found );
+		}
+
+		private bool FindMappedRoom( QrDataMappedRoomDoc mappedRoomDoc, out QrDataMappedRoomDoc found )
+		{
 			int currentId = mappedRoomDoc.CurrentID;
 			int originalId = mappedRoomDoc.OriginalID;
 			QrDataMappedRoomDoc doc;
@@ -49,11 +55,15 @@ namespace Ixrerio.Data.ProjDoc
 				do
 				{
 					if( doc.CurrentID == currentId && doc.OriginalID == originalId )
+					{
+						found = doc;
 						return true;
+					}
 				}
 				while( GetNext( ref doc ) );
 			}
 
+			found = null;
 			return false;
 		}
 		/// <summary>
@@ -133,20 +143,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public void Add( QrDataMappedRoomDoc mappedRoomDoc )
 		{
-			QrDataMappedRoomDoc doc;
-
-			if( GetFirst( out doc ) )
-			{
-				do
-				{
-					if( doc.CurrentID == mappedRoomDoc.CurrentID && doc.OriginalID == mappedRoomDoc.OriginalID )
-					{
-						base.RemoveChild( doc );
-						break;
-					}
-				}
-				while( GetNext( ref doc ) );
-			}
+			QrDataMappedRoomDoc found;
+			if( FindMappedRoom( mappedRoomDoc, out found ) )
+				base.RemoveChild( found );
 		
 			base.AppendChild( mappedRoomDoc );
 		}

@@ -70,6 +70,12 @@ namespace Ixrerio.Data.ProjDoc
 		/// </summary>
 		public bool MappedItemExists( QrDataMappedItemDoc mappedItemDoc )
 		{
+			QrDataMappedItemDoc found;
+			return FindMappedItem( mappedItemDoc, out found );
+		}
+
+		private bool FindMappedItem( QrDataMappedItemDoc mappedItemDoc, out QrDataMappedItemDoc found )
+		{
 			string currentId = mappedItemDoc.CurrentID;
 			string originalId = mappedItemDoc.OriginalID;
 
@@ -80,11 +86,15 @@ namespace Ixrerio.Data.ProjDoc
 				do
 				{
 					if( doc.CurrentID == currentId && doc.OriginalID == originalId )
+					{
+						found = doc;
 						return true;
+					}
 				}
 				while( GetNext( ref doc ) );
 			}
 
+			found = null;
 			return false;
 		}
 
@@ -96,20 +106,9 @@ namespace Ixrerio.Data.ProjDoc
 		public void Add( QrDataMappedItemDoc mappedItemDoc )
 		{
 			// RemoveChild gets the stored match that was found, not the incoming document.
-			QrDataMappedItemDoc doc;
-
-			if( GetFirst( out doc ) )
-			{
-				do
-				{
-					if( doc.CurrentID == mappedItemDoc.CurrentID && doc.OriginalID == mappedItemDoc.OriginalID )
-					{
-						base.RemoveChild( doc );
-						break;
-					}
-				}
-				while( GetNext( ref doc ) );
-			}
+			QrDataMappedItemDoc found;
+			if( FindMappedItem( mappedItemDoc, out found ) )
+				base.RemoveChild( found );
 
 			base.AppendChild( mappedItemDoc );
 		}

@@ -48,15 +48,7 @@ namespace Ixrerio.Data.ProjDoc
             {
                 do
                 {
-                    int aDocID = aDoc.ID;
                     int aDocOrder = aDoc.Order;
-                    if (aDocID == id)
-                    {
-                        // re-assign
-                        AddChildBefore(aDoc, questionDoc);
-                        RemoveChild(aDoc);
-                        return;
-                    }
                     // Strictly greater, so a new question with Order 2 goes after existing ones
                     // with Order 2 and before Order 3.
                     if (aDocOrder > order)

@@ -2002,23 +2002,20 @@ namespace Ixrerio.UI.PLControls
 			{
 				Data.ProjPLShared.SmCat smCat;
 				// The sorted list is keyed by internal code, while the stored SmCat holds the
-				// display form, so this fallback translates the display code when requested.
+				// display form, so this fallback also gives the display code, translated below
+				// when requested.
 				this._cats.GetByIndex(0, out smCat);
 				cat = smCat.CatCode;
-				if (translate)
-				{
-					cat = this.Xm8State.Translator.CatCodeFromDisplay(cat);
-				}
 				desc = "";
 			}
 			else
 			{
 				string key = this.Xm8State.Translator.CatCodeFromDisplay(cat);
 				desc = (this._cats.ContainsKey(key) ? this._cats[key].Description : string.Empty);
-				if (translate)
-				{
-					cat = this.Xm8State.Translator.CatCodeFromDisplay(cat);
-				}
+			}
+			if (translate)
+			{
+				cat = this.Xm8State.Translator.CatCodeFromDisplay(cat);
 			}
 			return cat;
 		}

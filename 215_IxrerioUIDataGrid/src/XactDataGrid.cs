@@ -361,7 +361,7 @@ namespace Ixrerio.UI.DataGrid
 			}
 		}
 
-		static object _layoutSync = new object();
+		readonly object _layoutSync = new object();
 
 		#endregion
 

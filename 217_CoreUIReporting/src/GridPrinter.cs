@@ -180,11 +180,11 @@ namespace Core.UI.Reporting
             // floor, or when a pass no longer changes the grid width. In the latter cases the
             // grid can still miss the target, so callers measure again.
             float lastGridWidth = -1;
-            while( GridPrinter.GetGridWidth(gridView, colWidths, true, true) * mult > width * mult )
+            float gridWidth;
+            while( (gridWidth = GridPrinter.GetGridWidth(gridView, colWidths, true, true)) * mult > width * mult )
             {
                 // stop once every column is held at its design width
                 bool done = true;
-                float gridWidth = GridPrinter.GetGridWidth(gridView, colWidths, true, true);
                 if( gridWidth == lastGridWidth )
                     break;
                 lastGridWidth = gridWidth;

@@ -145,9 +145,9 @@ namespace Core.UI.Reporting {
             // to its minimum in one pass, since then nothing more can shrink, or when a pass no
             // longer changes the grid width.
             float lastGridWidth = -1;
-            while ((GetGridWidth(gridView, colWidths, true, true) * step > width * step) && !stop) {
+            float gridWidth;
+            while (((gridWidth = GetGridWidth(gridView, colWidths, true, true)) * step > width * step) && !stop) {
                 stop = true;
-                float gridWidth = GetGridWidth(gridView, colWidths, true, true);
                 if (gridWidth == lastGridWidth)
                     break;
                 lastGridWidth = gridWidth;

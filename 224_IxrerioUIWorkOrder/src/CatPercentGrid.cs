@@ -474,16 +474,16 @@ namespace Ixrerio.UI.WorkOrder
                 if (val.Trim().Length == 0)
                 {
                     e.Value = 0;
-                    if (row.Percent != 0)
-                        Changed = true;
-                    return;
                 }
-                int i;
-                SysConvert.StringToInt(val, out i);
-                // A negative parse result is clamped to 0. Changed is only ever set to true here,
-                // never cleared, until the next Load or Save.
-                if (i < 0)
-                    e.Value = 0;
+                else
+                {
+                    int i;
+                    SysConvert.StringToInt(val, out i);
+                    // A negative parse result is clamped to 0. Changed is only ever set to true
+                    // here, never cleared, until the next Load or Save.
+                    if (i < 0)
+                        e.Value = 0;
+                }
 
                 // Record change
                 if (!Changed && Convert.ToDouble(e.Value) != row.Percent)

@@ -532,6 +532,16 @@ namespace Ixrerio.UI
 						return;
 					}
 
+					// An estimate also holds a price-list lock, so a refused or failed open
+					// releases both locks before reporting failure.
+					void ReleaseLocksAndFail()
+					{
+						Unlock(estData.Info.ProfileCode, estData.Info.ProjCode);
+						estData.Xm8Tables.PriceList.Unlock(estData.PLCode);
+
+						SysAction.RunAction(onComplete, false);
+					}
+
 					// Exceptions here release the locks and report failure.
 					try
 					{
@@ -549,21 +559,13 @@ namespace Ixrerio.UI
 						}
 						else
 						{
-							Unlock(estData.Info.ProfileCode, estData.Info.ProjCode);
-							// An estimate also holds a price-list lock that must be released when
-							// the open is refused.
-							estData.Xm8Tables.PriceList.Unlock(estData.PLCode);
-
-							SysAction.RunAction(onComplete, false);
+							ReleaseLocksAndFail();
 							return;
 						}
 					}
 					catch
 					{
-						Unlock(estData.Info.ProfileCode, estData.Info.ProjCode);
-						estData.Xm8Tables.PriceList.Unlock(estData.PLCode);
-
-						SysAction.RunAction(onComplete, false);
+						ReleaseLocksAndFail();
 						return;
 					}
 

@@ -530,25 +530,22 @@ namespace Ixrerio.UI
             // WPF and WinForms windows need a single-threaded apartment, so this must be set
             // before Start.
             estWriterThread.SetApartmentState(ApartmentState.STA);
-            if (edpl != null)
-            {
-                estWriterThread.Name = @"Fendanex Estimate Writer " + edpl.ED.Info.ProjCode;
-
-                EstData ed = edpl.ED;
-                IXm8State xm8State = ed.Xm8State;
-                string cultureCode = string.IsNullOrEmpty(xm8State.CultureCode) ? Cultures.Current : xm8State.CultureCode;
-                estWriterThread.CurrentCulture = new CultureInfo(cultureCode);
-                estWriterThread.CurrentUICulture = estWriterThread.CurrentCulture;
-                // Must run after CurrentCulture is set, because the symbol is written into that
-                // culture's NumberFormat.
-                SetCurrencyOnCultureFromEDPL(estWriterThread, edpl);
-            }
-
             if (edpl == null)
             {
                 estWriterThread.Start(openWriterParameters);
                 return;
             }
+
+            estWriterThread.Name = @"Fendanex Estimate Writer " + edpl.ED.Info.ProjCode;
+
+            EstData ed = edpl.ED;
+            IXm8State xm8State = ed.Xm8State;
+            string cultureCode = string.IsNullOrEmpty(xm8State.CultureCode) ? Cultures.Current : xm8State.CultureCode;
+            estWriterThread.CurrentCulture = new CultureInfo(cultureCode);
+            estWriterThread.CurrentUICulture = estWriterThread.CurrentCulture;
+            // Must run after CurrentCulture is set, because the symbol is written into that
+            // culture's NumberFormat.
+            SetCurrencyOnCultureFromEDPL(estWriterThread, edpl);
 
             // The thread starts only after user settings finish loading, because IsStd is not
             // known until then. Without an EDPL the thread is started at once above.

@@ -215,15 +215,7 @@ namespace Ixrerio.Busi.Search
             _lastRequest = DateTime.UtcNow;
             SysAction.RunAction(BeforeSearch);
 
-            this._requestFactory.CreateNew(query, request =>
-            {
-                if (request == null)
-                {
-                    this.OnError(query, null);
-                }
-
-                RequestCreated(request);
-            });
+            this._requestFactory.CreateNew(query, request => RequestCreated(query, request));
         }
 
         public override bool CheckCache(string query)
@@ -247,11 +239,13 @@ namespace Ixrerio.Busi.Search
             query.ResultsSubGroup.ResultsCompleted(results, item.TotalResults, true);
         }
 
-        private void RequestCreated([CanBeNull]ISearchRequest request)
+        private void RequestCreated([NotNull] SearchQuery query, [CanBeNull]ISearchRequest request)
         {
-            // With no request, AfterSearch still runs so BeforeSearch and AfterSearch stay paired.
+            // With no request, the query's sub-group is completed empty, and AfterSearch still runs
+            // so BeforeSearch and AfterSearch stay paired.
             if (request == null)
             {
+                this.OnError(query, null);
                 SysAction.RunAction(this.AfterSearch);
                 return;
             }

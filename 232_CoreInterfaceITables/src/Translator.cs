@@ -2344,9 +2344,9 @@ namespace Core.Interface.ITables
 		}
 
 		/// <summary>
-		/// Loads the tables for a culture once per instance. Later callers either queue on the
-		/// pending load or get the finished tables at once. Finished loads are shared across
-		/// instances through the static cache.
+		/// Later callers for a culture queue on its pending load. Once that load has finished, a
+		/// new call starts over: it takes the tables from the static cache shared across
+		/// instances, or loads them again when they are not cached.
 		/// </summary>
 		private void FillDdHt(string culture, Action<DataDisplayHashTables> OnComplete)
 		{
@@ -2461,8 +2461,8 @@ namespace Core.Interface.ITables
 		}
 
 		/// <summary>
-		/// Holds the callbacks waiting for one culture's load. When the load finishes it stores the
-		/// tables and runs each callback once.
+		/// Holds the callbacks waiting for one culture's load. When the load finishes it runs each
+		/// callback once.
 		/// </summary>
 		private class DdhtFillingObject
 		{
@@ -2472,7 +2472,6 @@ namespace Core.Interface.ITables
 			}
 
 			internal bool IsFilling { get; private set; }
-			internal DataDisplayHashTables FilledDDHT { get; private set; }
 
 			private Action<DataDisplayHashTables> _ddhtFilled;
 
@@ -2508,13 +2507,12 @@ namespace Core.Interface.ITables
 
 			internal void OnCultureDdhtFilled(DataDisplayHashTables ddht)
 			{
-				// Setting the result and clearing IsFilling first means later requests run at once
-				// instead of queuing. The handler list is taken and cleared before running, so
-				// each callback fires only once.
+				// Clearing IsFilling first means later requests replace this entry instead of
+				// queuing. The handler list is taken and cleared before running, so each callback
+				// fires only once.
 				Action<DataDisplayHashTables> tempEvent;
 				lock (this)
 				{
-					FilledDDHT = ddht;
 					IsFilling = false;
 					tempEvent = _ddhtFilled;
 					_ddhtFilled = null;

@@ -528,7 +528,7 @@ namespace Core.Sys
                 }
                 TimeSpan diffInMinsAsTS = new TimeSpan(0, diffInMins, 0);
                 if (moveAhead) {
-                    retval = diffInMins > 0 ? retval.Add(diffInMinsAsTS) : retval.Subtract(diffInMinsAsTS.Duration());
+                    retval = retval.Add(diffInMinsAsTS);
                 } else {
                     retval = retval.Subtract(diffInMinsAsTS);
                 }

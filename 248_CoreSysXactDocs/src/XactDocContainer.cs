@@ -50,7 +50,8 @@ namespace Core.Sys.XactDocs
             {
                 do
                 {
-                    int cr = tmpDoc.GetKey() == null ? 1 : string.CompareOrdinal(tmpDoc.GetKey(), key);
+                    string tmpKey = tmpDoc.GetKey();
+                    int cr = tmpKey == null ? 1 : string.CompareOrdinal(tmpKey, key);
                     if(cr == 0)
                     {
                         // Inserting before removing keeps the replaced child's position.

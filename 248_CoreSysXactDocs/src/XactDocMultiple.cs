@@ -213,7 +213,7 @@ namespace Core.Sys.XactDocs
             Func<XactDoc, bool> getFirstChildCheckTag, Func<XactDoc, XactDoc, bool> getNextChildCheckTag,
             Action<XactDoc, XactDoc> addChildBefore, Action<XactDoc> appendChild, Func<T, T> transformOnGet) :
             this(getNthChildCheckTag, removeChild, getFirstChildCheckTag, getNextChildCheckTag, addChildBefore,
-                appendChild, transformOnGet ?? (t => t), true)
+                appendChild, transformOnGet, true)
         {
         }
 

@@ -147,15 +147,11 @@ namespace Jalterel.Core.Collections
 		/// </summary>
 		public int FindEqualOrClosestPrior(K k)
 		{
-			int mid = -1;
-			if(_keyList.Count == 0)
-				return mid;
-
 			int lower = 0;
 			int upper = _keyList.Count - 1;
 			while(lower <= upper)
 			{
-				mid = (lower + upper) / 2;
+				int mid = (lower + upper) / 2;
 				K kmid = _keyList[mid];
 				int result = Compare(k, kmid);
 				if(result == 0)

@@ -353,12 +353,8 @@ namespace Ixrerio.MP.ProjMan.Model
                     if (displayDoc != null)
                     {
                         phaseDoc.CloneReferenceFrom(displayDoc);
-                        InitializeImportPhases(phaseDoc);
                     }
-                    else
-                    {
-                        InitializeImportPhases(phaseDoc);
-                    }
+                    InitializeImportPhases(phaseDoc);
                     
                     // PhaseDoc is set even when nothing was loaded, in which case it holds the
                     // empty document.

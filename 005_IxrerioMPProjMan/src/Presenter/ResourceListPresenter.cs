@@ -415,11 +415,9 @@ namespace Ixrerio.MP.ProjMan.Presenter {
             _dialogMode = Mode.Edit;
             _isReadOnly = false;
 
-            bool isAsked = false;
             // _isReadOnly was just set to false, so this branch always runs. It only matters again
             // when the lock callback sets it to true.
             if(!_isReadOnly) {
-                isAsked = true;
                 // The lock is taken only to test whether another user holds the shared resources.
                 // It is released at once if obtained.
                 Xm8State.CoreTables.Locks.LockAsync("SCR",
@@ -429,7 +427,6 @@ namespace Ixrerio.MP.ProjMan.Presenter {
                         // the user agrees. Closing a read-only dialog saves nothing, because
                         // ResourcesWindowClosedEvent checks ReadOnly.
                         _isReadOnly = true;
-                        isAsked = true;
                         AskYesNoQuestion(RS.SCHEDULE_RESOURCE_IN_USE, CreateAddEditResourcesWindow);
                     }
                     else {
@@ -438,11 +435,6 @@ namespace Ixrerio.MP.ProjMan.Presenter {
                         CreateAddEditResourcesWindow(true);
                     }
                 });
-            }
-            // The dialog is opened from the lock callback once the lock state is known, so this
-            // only runs when no lock check was started.
-            if(!isAsked) {
-                CreateAddEditResourcesWindow(true);
             }
         }
 

@@ -225,10 +225,8 @@ namespace Ixrerio.MP.ProjMan.Presenter
             _mode = Mode.Edit;
             
             // If we're not in read-only mode, make sure the schedulable resource is not in use by another function
-            var query = false;
             if (!_isReadOnly)
             {
-                query = true;
                 // The lock is only a probe. If it is obtained it is released straight away, and
                 // the edit window opens without holding it. If it is refused, the entry is
                 // switched to read-only and the user is asked whether to open it anyway.
@@ -237,7 +235,6 @@ namespace Ixrerio.MP.ProjMan.Presenter
                     if (!lockObtained)
                     {
                         _isReadOnly = true;
-                        query = true;
                         AskYesNoQuestion(RS.SCHEDULE_RESOURCE_IN_USE, CreateAddEditResourcesWindow);
                         return;
                     }
@@ -246,10 +243,9 @@ namespace Ixrerio.MP.ProjMan.Presenter
                     CreateAddEditResourcesWindow(true);
                 });
             }
-            // The query flag is set whenever the lock probe runs, so the window opens here only in
-            // read-only mode. Otherwise the lock callback opens it, directly or through the
-            // question.
-            if (!query)
+            // In read-only mode the window opens here. Otherwise the lock callback opens it,
+            // directly or through the question.
+            else
                 CreateAddEditResourcesWindow(true);
         }
 

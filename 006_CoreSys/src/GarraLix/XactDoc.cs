@@ -3834,42 +3834,8 @@
       [NotNull]
       protected string ReadEditorText (XMLTag tag)
       {
-        var cDataEle = FindXMLChildElement (_ele, tag);
-        if (cDataEle == null)
-        {
-          string oldVal;
-          if (ReadString(tag, out oldVal))
-          {
-            WriteEditorText(tag, oldVal);
-            Write(tag, "");
-            return oldVal;
-          }
-          else
-          {
-            return "";
-          }
-        }
-
-        // NOTE: The old style mle isn't being wrapped in a CDATA.
-        // NOTE: Once we see it, we'll convert it to the new style mle
-        var cDataBytes = cDataEle.RawByteArrayValue;
-        // The raw value is inspected for a two-byte marker and a minimum length to spot the old
-        // editor format. That value is converted and rewritten as CDATA, which upgrades the
-        // document when it is read.
-        if (cDataBytes != null && cDataBytes.Length >= 9 && cDataBytes[0] == 0xe9 && cDataBytes[1] == 0xeb)
-        {
-          var oldMleStr = cDataEle.GetOldStyleValue();
-          oldMleStr = RtfConvert.MleAndHtmlToRtf(oldMleStr);
-          WriteEditorText(tag, oldMleStr);
-        }
-
-        var retVal = cDataEle.Value;
-
-        if (retVal == null)
-        {
-          return "";
-        }
-
+        string retVal;
+        ReadEditorText(tag, out retVal);
         return retVal;
       }
 
@@ -3891,7 +3857,9 @@
         // NOTE: The old style mle isn't being wrapped in a CDATA.
         // NOTE: Once we see it, we'll convert it to the new style mle
         var cDataBytes = cDataEle.RawByteArrayValue;
-        // Like the overload above, this one guards against a null raw value.
+        // The raw value is inspected for a two-byte marker and a minimum length to spot the old
+        // editor format. That value is converted and rewritten as CDATA, which upgrades the
+        // document when it is read.
         if (cDataBytes != null && cDataBytes.Length >= 9 && cDataBytes[0] == 0xe9 && cDataBytes[1] == 0xeb)
         {
           var oldMleStr = cDataEle.GetOldStyleValue();

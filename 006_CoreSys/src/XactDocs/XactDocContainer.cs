@@ -67,7 +67,8 @@ namespace Core.Sys.XactDocs
                 do
                 {
                     // Ordinal compare, so keys are case sensitive and are not sorted by culture.
-                    var compare = iDoc.GetKey() == null ? 1 : string.CompareOrdinal(iDoc.GetKey(), key);
+                    var iKey = iDoc.GetKey();
+                    var compare = iKey == null ? 1 : string.CompareOrdinal(iKey, key);
 
                     // if found doc, replace it
                     if (compare == 0)

@@ -164,16 +164,7 @@ namespace Jalterel.Core.Report.PDFMapping
                 {
                     foreach (var attribute in dict.Values)
                     {
-                        // CompareTo on mixed types, for example int against string, throws; such
-                        // values count as unequal and give "0".
-                        try
-                        {
-                            if (comparableObject.CompareTo(attribute) != 0)
-                            {
-                                return "0";
-                            }
-                        }
-                        catch (ArgumentException)
+                        if (IsUnequal(comparableObject, attribute))
                         {
                             return "0";
                         }
@@ -201,15 +192,7 @@ namespace Jalterel.Core.Report.PDFMapping
                 {
                     foreach (var attribute in dict.Values)
                     {
-                        // Mixed types throw in CompareTo and count as unequal, giving "1".
-                        try
-                        {
-                            if (comparableObject.CompareTo(attribute) != 0)
-                            {
-                                return "1";
-                            }
-                        }
-                        catch (ArgumentException)
+                        if (IsUnequal(comparableObject, attribute))
                         {
                             return "1";
                         }
@@ -345,6 +328,22 @@ namespace Jalterel.Core.Report.PDFMapping
             }
 
             return base.GetProperty(interpreter, frame, o, property, propertyName);
+        }
+
+        /// <summary>
+        /// True when the two values compare as different. CompareTo on mixed types, for example
+        /// int against string, throws; such values count as unequal.
+        /// </summary>
+        private static bool IsUnequal(IComparable comparableObject, object attribute)
+        {
+            try
+            {
+                return comparableObject.CompareTo(attribute) != 0;
+            }
+            catch (ArgumentException)
+            {
+                return true;
+            }
         }
 
         /// <summary>

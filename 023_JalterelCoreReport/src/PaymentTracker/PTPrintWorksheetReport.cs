@@ -109,7 +109,6 @@ namespace Jalterel.Core.Report.PaymentTracker
         private readonly string CURR_PAYMENT = RS.PTD_CURR_PAY;
         private readonly string PEND_PAYMENT = RS.PTD_PENDING_PAY;
         private bool _forSolveLioPtwr;
-        private Dictionary<int, PTItemCurrentPaymentType> _currentPaymentItems;
 
         internal PTPrintWorksheetReport(PTReportWorksheetData doc, Section baseSection, bool isBraveBex, bool receiptARCIncludesAllACV, bool ptBenefitsWithinCoverage)
             : this(doc, baseSection, true, isBraveBex, receiptARCIncludesAllACV, ptBenefitsWithinCoverage)
@@ -308,7 +307,6 @@ namespace Jalterel.Core.Report.PaymentTracker
         private void GenerateSection(Dictionary<int, PTItemCurrentPaymentType> currentPaymentItems = null, List<int> onlyPrintTheseItems = null)
         {
             var printAll = onlyPrintTheseItems == null;
-            _currentPaymentItems = currentPaymentItems;
             if (!_totalsOnly)
             {
                 for (var i = 0; i < _doc.HeaderCount; i++)
@@ -391,7 +389,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                         else
                             CreateActivityRowsWithoutSublimitGroups(header, groupSection, controlToken, 
                                 out lineToken, out subtotalTextToken, out subtotalNumericToken, out itemAdded, out endedBlock,
-                                onlyPrintTheseItems);
+                                currentPaymentItems, onlyPrintTheseItems);
 
                         // lineToken is passed by ref because CreateSubtotals replaces it with its
                         // own vertical line.
@@ -625,7 +623,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
         private void CreateActivityRowsWithoutSublimitGroups(PTReportWorksheetHeaderData header, Section groupSection, ControlToken controlToken, 
             out LineToken lineToken, out TextToken textToken, out NumericToken numericToken, out bool itemAdded, out bool endedBlock, 
-            List<int> onlyPrintTheseItems = null)
+            Dictionary<int, PTItemCurrentPaymentType> currentPaymentItems = null, List<int> onlyPrintTheseItems = null)
         {
             itemAdded = endedBlock = false;
 
@@ -644,7 +642,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                 // one line per item
                 CreateActivityRow(header, item, j, groupSection, controlToken, 
-                    out lineToken, out textToken, out numericToken, out itemAdded, ref endedBlock, _currentPaymentItems);
+                    out lineToken, out textToken, out numericToken, out itemAdded, ref endedBlock, currentPaymentItems);
             }
         }
 

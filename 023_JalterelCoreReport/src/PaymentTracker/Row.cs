@@ -45,12 +45,15 @@ namespace Jalterel.Core.Report.PaymentTracker
 
             if (col != null)
             {
+                // Not sizeable, so the removed column takes no share of its own width and is not
+                // resized later.
+                col.Sizable = false;
+
                 // resize all sizeable columns now
                 if (resizeSizeable)
                 {
                     // The freed width is shared equally and rounded to 4 places. For example,
                     // width 30 over 3 sizeable columns adds 10 to each.
-                    col.Sizable = false;
                     int num = NumSizeable();
                     float amount = num > 0 ? (float)SysMath.Round(col.Width / num, 4) : 0f;
                     retVal = amount;
@@ -63,9 +66,6 @@ namespace Jalterel.Core.Report.PaymentTracker
 
                 // resize column
                 col.Width = 0;
-                // Width 0 and not sizeable keep the removed column from taking up space or being
-                // resized later.
-                col.Sizable = false;
             }
 
             SortObjects();

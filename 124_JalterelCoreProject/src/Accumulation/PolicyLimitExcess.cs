@@ -427,18 +427,7 @@ namespace Jalterel.Core.Project.Accumulation
         private static bool SublimitExists(ICoverageDoc cov)
         {
             // Any sublimit counts, but only when its single or aggregate amount is above zero.
-            if (cov.SubLimits.Items.Count > 0)
-            {
-                var subLimit = cov.SubLimits.Items.FirstOrDefault(s => s.SingleAmount > 0 || s.AggregateAmount > 0);
-                if (subLimit != null)
-                {
-                    if (subLimit.SingleAmount > 0 || subLimit.AggregateAmount > 0)
-                    {
-                        return true;
-                    }
-                }
-            }
-            return false;
+            return cov.SubLimits.Items.Any(s => s.SingleAmount > 0 || s.AggregateAmount > 0);
         }
     }
 }

@@ -118,82 +118,15 @@ namespace Jalterel.Core.Project.Busi
         }
 
         /// <summary>
-        /// The texts come from the same resource properties as ErrorString, read under the given
-        /// culture.
+        /// Returns ErrorString, read under the given culture.
         /// </summary>
         public string GetCultureErrorString(string culture)
         {
-            string result;
             var previousCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
             System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(culture);
             try
             {
-            switch (_error)
-            {
-                case EvaluatorError.DivideBy0:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_DIVIDE_BY_0;
-                    break;
-
-                case EvaluatorError.IllegalEndOperator:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_ILLEGAL_END_OPERATOR;
-                    break;
-
-                case EvaluatorError.IllegalNumber:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_ILLEGAL_NUMBER;
-                    break;
-
-                case EvaluatorError.IllegalOperator:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_ILLEGAL_OPERATOR;
-                    break;
-
-                case EvaluatorError.IllegalType:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_ILLEGAL_TYPE;
-                    break;
-
-                case EvaluatorError.ImpliedMultiplyNotAllowed:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_IMPLIED_MULTIPLY_NOT_ALLOWED;
-                    break;
-
-                case EvaluatorError.MissingLeftParen:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_MISSING_LEFT_PAREN;
-                    break;
-
-                case EvaluatorError.MissingOperator:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_MISSING_OPERATOR;
-                    break;
-
-                case EvaluatorError.MissingQuote:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_MISSING_QUOTE;
-                    break;
-
-                case EvaluatorError.MissingRightParen:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_MISSING_RIGHT_PAREN;
-                    break;
-
-                case EvaluatorError.NegativeSquareRoot:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_NEGATIVE_SQUARE_ROOT;
-                    break;
-
-                case EvaluatorError.UndefinedVar:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_UNDEFINED_VARIABLE;
-                    break;
-
-                case EvaluatorError.UnknownOperator:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_UNKNOWN_OPERATOR;
-                    break;
-
-                case EvaluatorError.WrongNumParams:
-                    result = Jalterel.Core.ResourceStrings.General.RS.EVAL_WRONG_NUMBER_OF_PARAMETERS_IN_FUNCTION;
-                    break;
-
-                default:
-                    return "";
-            }
-
-            if (Info.Length > 0)
-                result += ": " + Info;
-
-            return result;
+                return ErrorString;
             }
             finally
             {

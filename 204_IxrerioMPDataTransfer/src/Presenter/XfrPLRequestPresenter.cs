@@ -441,8 +441,13 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 
         private bool IsCountryValid()
         {
+            return IsCountryValid(CountryText);
+        }
+
+        private bool IsCountryValid(string countryCode)
+        {
             PLCatalogCountryDoc countryDoc;
-            return _model.PLCatalogDoc.Countries.Get(CountryText, out countryDoc);
+            return _model.PLCatalogDoc.Countries.Get(countryCode, out countryDoc);
         }
 
         private bool IsStateValid()
@@ -764,8 +769,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                 // Assigning the same value returns early, so the state is not cleared.
                 if (_model.CountryText == value) return;
 
-                PLCatalogCountryDoc countryDoc;
-                var isCountryValid = _model.PLCatalogDoc.Countries.Get(value, out countryDoc);
+                var isCountryValid = IsCountryValid(value);
 
                 if (!isCountryValid)
                 {

@@ -100,23 +100,16 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             // The type converter for XfrItem turns the chosen items into download requests; a
             // failed conversion yields null.
             var idColl = System.ComponentModel.TypeDescriptor.GetConverter(typeof(XfrItem)).ConvertTo(retrieveItems.ToArray(), typeof(XfrDownloadData[])) as XfrDownloadData[];
-            if (idColl != null)
+            if (idColl != null && idColl.Length > 0)
             {
                 var tosend = new List<XfrDownloadData>(idColl);
-                // A non-null but empty request list calls onComplete with an empty list, like the
-                // null case below.
-                if (tosend.Count > 0)
-                {
-                    DataTransferService.RecieveFromOnline(instanceToRetrieveFrom, _xm8State.UserRecord.Xid, tosend,
-                        (items, path, log) => OnReceiveComplete(items ?? new Dictionary<XfrDataType, XfrItems>(), path, log, onComplete));
-                }
-                else
-                {
-                    onComplete(new List<XfrData>());
-                }
+                DataTransferService.RecieveFromOnline(instanceToRetrieveFrom, _xm8State.UserRecord.Xid, tosend,
+                    (items, path, log) => OnReceiveComplete(items ?? new Dictionary<XfrDataType, XfrItems>(), path, log, onComplete));
             }
             else
             {
+                // A failed conversion and an empty request list both call onComplete with an empty
+                // list.
                 onComplete(new List<XfrData>());
             }
         }

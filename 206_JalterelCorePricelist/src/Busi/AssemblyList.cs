@@ -216,12 +216,12 @@ namespace Jalterel.Core.Pricelist.Busi
 					}
 					foreach ( AssemblyInstance ta in thisList)
 					{
-						AssemblyInstance pm = ta.contents.component == null ? peerNull : null;
-						if ( ta.contents.component != null && ! peerDict.TryGetValue(ta.contents.component, out pm) )
-							return false;
-						if ( pm == null )
-							return false;
-						if ( ! ta.contents.IsEqual(pm.contents) )
+						AssemblyInstance pm;
+						if ( ta.contents.component == null )
+							pm = peerNull;
+						else
+							peerDict.TryGetValue(ta.contents.component, out pm);
+						if ( pm == null || ! ta.contents.IsEqual(pm.contents) )
 							return false;
 					}
 					break;

@@ -650,10 +650,11 @@ namespace Ixrerio.MP.Contact.ViewModel
         {
             if (StateItems != null)
             {
-                if (_useCountyNotState && !string.IsNullOrEmpty(_address.County))
+                string abbreviation = _useCountyNotState ? _address.County : _address.State;
+                if (!string.IsNullOrEmpty(abbreviation))
                 {
                     // A stored value that matches no entry leaves State null.
-                    StateInfo match = StateItems.FirstOrDefault(stateItem => stateItem.Abbreviation == _address.County);
+                    StateInfo match = StateItems.FirstOrDefault(stateItem => stateItem.Abbreviation == abbreviation);
                     if (match != null)
                     {
                         State = match;
@@ -663,28 +664,15 @@ namespace Ixrerio.MP.Contact.ViewModel
                         _curStateInfo = null;
                     }
                 }
-                else if (!_useCountyNotState && !string.IsNullOrEmpty(_address.State))
-                {
-                    StateInfo match = StateItems.FirstOrDefault(stateItem => stateItem.Abbreviation == _address.State);
-                    if (match != null)
-                    {
-                        State = match;
-                    }
-                    else
-                    {
-                        _curStateInfo = null;
-                    }
-                }
-
-                // Val builds edit the formatted postal code; other builds edit the unformatted
-                // one.
-                _tempPostCode = BuildType.Product == BuildProductEnum.Val ? _address.Postal : _address.PostalUnformatted;
             }
             else
             {
                 _curStateInfo = null;
-                _tempPostCode = BuildType.Product == BuildProductEnum.Val ? _address.Postal : _address.PostalUnformatted;
             }
+
+            // Val builds edit the formatted postal code; other builds edit the unformatted
+            // one.
+            _tempPostCode = BuildType.Product == BuildProductEnum.Val ? _address.Postal : _address.PostalUnformatted;
 
             // The blank placeholder entry is shown as no selection.
             if (State != null && string.IsNullOrEmpty(State.Abbreviation))

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Core.Sys;
 
 namespace Ixrerio.Busi.Windows.Files
 {
@@ -33,18 +32,24 @@ namespace Ixrerio.Busi.Windows.Files
             var nextNumber = checked(biggestFileNumber + increment);
             var directory = Path.GetDirectoryName(path);
             var extension = Path.GetExtension(path);
-            var baseName = Regex.Replace(Path.GetFileNameWithoutExtension(path), @"\(\d+\)$", "");
-            var fileName = $"{baseName}({nextNumber}){extension}";
+            var fileName = $"{GetBaseName(path)}({nextNumber}){extension}";
             path = Path.Combine(directory, fileName);
 
             return path;
         }
 
+        /// <summary>
+        /// The file name without extension and without a trailing "(n)", so "a(2)" and "a" name
+        /// the same family of files.
+        /// </summary>
+        static string GetBaseName(string path)
+        {
+            return Regex.Replace(Path.GetFileNameWithoutExtension(path), @"\(\d+\)$", "");
+        }
+
         static int GetBiggestNumber(string path)
         {
-            // Strips a trailing "(n)" so "a(2)" and "a" search the same family of files.
-            var simpleName = Path.GetFileNameWithoutExtension(path)
-                .Map(name => Regex.Replace(name, @"\(\d+\)$", ""));
+            var simpleName = GetBaseName(path);
 
             const string pattern = @"(?<=\()\d+(?=\)$)";
 

@@ -105,7 +105,7 @@ namespace Ixrerio.Busi.Search.NexTag
 							item.ImageURL = response.ProductTitle.ImageURL ?? string.Empty;
 							item.Manufacturer = response.ProductTitle.ManufacturerName ?? string.Empty;
 							item.Price = tag.PriceAsDouble;
-							item.Vendor = tag.Seller != null && tag.Seller.Name != null ? tag.Seller.Name : string.Empty;
+							item.Vendor = tag.Seller?.Name ?? string.Empty;
 							// Items with no category fall back to the catalogue category code.
 							item.Category = String.IsNullOrEmpty(category) ? MiscStrings.MILCategoryCode : category;
 							results.Add(item);

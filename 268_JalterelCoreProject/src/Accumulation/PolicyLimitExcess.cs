@@ -408,18 +408,7 @@ namespace Jalterel.Core.Project.Accumulation
 
         private static bool SublimitExists(ICoverageDoc cov)
         {
-            if (cov.SubLimits.Items.Count > 0)
-            {
-                ISubLimitDoc subLimit = cov.SubLimits.Items.FirstOrDefault(s => s.SingleAmount > 0 || s.AggregateAmount > 0);
-                if (subLimit != null)
-                {
-                    if (subLimit.SingleAmount > 0 || subLimit.AggregateAmount > 0)
-                    {
-                        return true;
-                    }
-                }
-            }
-            return false;
+            return cov.SubLimits.Items.Any(s => s.SingleAmount > 0 || s.AggregateAmount > 0);
         }
     }
 }

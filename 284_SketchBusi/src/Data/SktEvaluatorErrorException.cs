@@ -104,67 +104,15 @@ namespace Sketch.Busi.Data{
 		}
 
 		/// <summary>
-		/// Uses the same code-to-resource mapping and Info suffix as ErrorString. Any new error
-		/// code must be added to both switches.
+		/// ErrorString read with the thread's UI culture set to the given culture for the duration.
 		/// </summary>
 		public string GetCultureErrorString(string culture)
 		{
-			string errorString;
 			var previousCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
 			System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(culture);
 			try
 			{
-			switch (_error)
-			{
-				case SktEvaluatorError.DivideBy0:
-					errorString = RS.EVAL_DIVIDE_BY_0;
-					break;
-				case SktEvaluatorError.IllegalEndOperator:
-					errorString = RS.EVAL_ILLEGAL_END_OPERATOR;
-					break;
-				case SktEvaluatorError.IllegalNumber:
-					errorString = RS.EVAL_ILLEGAL_NUMBER;
-					break;
-				case SktEvaluatorError.IllegalOperator:
-					errorString = RS.EVAL_ILLEGAL_OPERATOR;
-					break;
-				case SktEvaluatorError.IllegalType:
-					errorString = RS.EVAL_ILLEGAL_TYPE;
-					break;
-				case SktEvaluatorError.ImpliedMultiplyNotAllowed:
-					errorString = RS.EVAL_IMPLIED_MULTIPLY_NOT_ALLOWED;
-					break;
-				case SktEvaluatorError.MissingLeftParen:
-					errorString = RS.EVAL_MISSING_LEFT_PAREN;
-					break;
-				case SktEvaluatorError.MissingOperator:
-					errorString = RS.EVAL_MISSING_OPERATOR;
-					break;
-				case SktEvaluatorError.MissingQuote:
-					errorString = RS.EVAL_MISSING_QUOTE;
-					break;
-				case SktEvaluatorError.MissingRightParen:
-					errorString = RS.EVAL_MISSING_RIGHT_PAREN;
-					break;
-				case SktEvaluatorError.NegativeSquareRoot:
-					errorString = RS.EVAL_NEGATIVE_SQUARE_ROOT;
-					break;
-				case SktEvaluatorError.UndefinedVar:
-					errorString = RS.EVAL_UNDEFINED_VARIABLE;
-					break;
-				case SktEvaluatorError.UnknownOperator:
-					errorString = RS.EVAL_UNKNOWN_OPERATOR;
-					break;
-				case SktEvaluatorError.WrongNumParams:
-					errorString = RS.EVAL_WRONG_NUMBER_OF_PARAMETERS_IN_FUNCTION;
-					break;
-				// As in ErrorString, an unmapped code returns an empty string without Info.
-				default:
-					return "";
-			}	
-			if (Info.Length > 0)
-				errorString += ": " + Info;
-			return errorString;
+				return ErrorString;
 			}
 			finally
 			{

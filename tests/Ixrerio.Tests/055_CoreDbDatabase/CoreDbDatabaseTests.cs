@@ -161,26 +161,15 @@ namespace Ixrerio.Tests
         [Fact]
         public void InsertOfAnExistingKeyFailsAndSaysSo()
         {
-            string databaseFolder = Path.Combine(_dataPath, "db");
-            Directory.CreateDirectory(databaseFolder);
-            SaveSqliteSettings(databaseFolder);
-            var settings = new Settings(_dataPath, false);
-            Assert.True(settings.LoadFromXml());
-            var tables = new ContactTables();
-            var collection = new TableManagerCollection(new TableManager[] { tables });
-            TableManager.ConnectFailureEnum failure;
-            string info = null;
-            collection.Connect(settings, out failure, ref info, null, false, false);
-            Assert.True(tables.Database.Create());
-            Assert.True(collection.CreateAllTables(new List<TableResult>(), new List<Table>(), null, true, true));
+            Contacts contacts = NewContacts();
 
             var row = new[] { new ColumnValue(Contacts.Id, 7), new ColumnValue(Contacts.Name, "Cy Ray") };
-            Assert.True(tables.Contacts.Insert(row));
+            Assert.True(contacts.Insert(row));
             bool alreadyExists = false;
             string reason = null;
-            Assert.False(tables.Contacts.Insert(row, ref alreadyExists, ref reason));
+            Assert.False(contacts.Insert(row, ref alreadyExists, ref reason));
             Assert.False(string.IsNullOrEmpty(reason));
-            Assert.Equal(1, tables.Contacts.Count(null, -1));
+            Assert.Equal(1, contacts.Count(null, -1));
         }
 
         /// <summary>A connected SQLite database with the contacts table created.</summary>

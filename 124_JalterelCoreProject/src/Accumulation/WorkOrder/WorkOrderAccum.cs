@@ -319,17 +319,17 @@ namespace Jalterel.Core.Project.Accumulation.WorkOrder
 				int ct = catList.Count;
 				double[] catPercents = new double[ct];
 				double totAll = (nonAddonTotal + addonTotal);
-				for (int ix = 0; ix < ct; ix++)
-				{							
-					WorkOrderCategoryInfo catInfo = (WorkOrderCategoryInfo)catList[ ix ];
-					// If both totals are zero every share is 0.
-					catPercents[ix] = totAll != 0 ? catInfo.Total / totAll * 100.0 : 0.0;
-				}
-
-				// Rounds the shares to 2 decimals and adjusts them so they still sum to exactly
-				// 100, unless both totals are zero.
+				// If both totals are zero every share stays 0.
 				if (totAll != 0)
 				{
+					for (int ix = 0; ix < ct; ix++)
+					{							
+						WorkOrderCategoryInfo catInfo = (WorkOrderCategoryInfo)catList[ ix ];
+						catPercents[ix] = catInfo.Total / totAll * 100.0;
+					}
+
+					// Rounds the shares to 2 decimals and adjusts them so they still sum to exactly
+					// 100.
 					SysMath.ProportionallyAdjustTotal( catPercents, 100.00, 2, false );
 				}
 				for (int ix = 0; ix < ct; ix++)

@@ -29,7 +29,6 @@ namespace Ixrerio.MP.EW.Menu.Documents
 				// Any one of these permissions is enough to show report management.
 				if (Xm8State.IsAvailable(AvailableEnum.ReportManagement)
 				|| Xm8State.IsAvailable(AvailableEnum.ReportManagement_ViewSendHistory)
-				|| Xm8State.IsAvailable(AvailableEnum.ReportManagement_ViewSendHistory)
 				|| Xm8State.IsAvailable(AvailableEnum.ReportManagement_CreateReport)
 				|| Xm8State.IsAvailable(AvailableEnum.ReportManagement_ViewAllTabs))
 				{

@@ -670,11 +670,9 @@ namespace Core.Db
                         }
                         else
                         {
-                            var copied = DriverCopyAndModifyDataSet(driver, dataSet, tableName, columns);
-                            var copiedTable = copied.Tables[tableName];
+                            var copiedTable = DriverCopyAndModifyTable(driver, dataSet, tableName, columns);
                             if (copiedTable != null)
                             {
-                                copied.Tables.Remove(copiedTable);
                                 dataSet.Tables.Remove(dataSet.Tables[tableName]);
                                 dataSet.Tables.Add(copiedTable);
                             }
@@ -804,14 +802,16 @@ namespace Core.Db
                 }
             }
 
-            [NotNull]
-            private static DataSet DriverCopyAndModifyDataSet(DriverEnum driver, [NotNull] DataSet dataset, string tableName, [NotNull] IList<Column> columns)
+            /// <summary>
+            /// Returns a typed copy of the named table, or null when the data set has no such table.
+            /// </summary>
+            [CanBeNull]
+            private static DataTable DriverCopyAndModifyTable(DriverEnum driver, [NotNull] DataSet dataset, string tableName, [NotNull] IList<Column> columns)
             {
                 // Updates dataset to match the expected values. Historically this is "" instead of DBNull
                 var table = dataset.Tables[tableName];
-                var returned = new DataSet(dataset.DataSetName);
                 if (table == null)
-                    return returned;
+                    return null;
 
                 // Extra result columns beyond the declared ones are typed as int.
                 var columnCopy = new DataTable(table.TableName);
@@ -829,9 +829,6 @@ namespace Core.Db
                 SysDictionary<int> notNullBlobColumns;
 
                 DriverSpecialColumns(driver, columns, out stringColumns, out notNullStringColumns, out blobColumns, out notNullBlobColumns);
-
-                // Single table only
-                returned.Tables.Add(columnCopy);
 
                 foreach (DataRow row in table.Rows)
                 {
@@ -901,7 +898,7 @@ namespace Core.Db
                     }
                     columnCopy.Rows.Add(newRow);
                 }
-                return returned;
+                return columnCopy;
             }
 
             /// <summary>
