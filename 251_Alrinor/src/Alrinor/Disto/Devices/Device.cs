@@ -2541,8 +2541,14 @@ namespace Alrinor.Disto.Devices
 			}
 
 			Device device;
+			public global::Alrinor.Disto.Devices.Device Device {
+				get { return device; }
+			}
 
 			Device.ConnectionState connectionState;
+			public global::Alrinor.Disto.Devices.Device.ConnectionState ConnectionState {
+				get { return connectionState; }
+			}
 		}
 
 		/// <summary>
