@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
+using System.Text;
 namespace Shared.Caching
 {
     /// <summary>
@@ -108,8 +109,8 @@ namespace Shared.Caching
             var contents = new List<T>();
             using (var command = connection.CreateCommand())
             {
-                // Commands share a single command object; each query overwrites CommandText before
-                // it runs.
+                // Scalar queries share a single command object; each overwrites CommandText before
+                // it runs. Reader queries get their own command because their readers stay open.
                 foreach (var query in queries)
                 {
                     var cleanedQuery = DatabaseSafeString(query);
@@ -119,7 +120,9 @@ namespace Shared.Caching
                     if( isScalar){
                         values = (T)(object)command.ExecuteScalar();
                     }else{
-                        values = (T)Convert.ChangeType(command.ExecuteReader(), typeof(T));
+                        var readerCommand = connection.CreateCommand();
+                        readerCommand.CommandText = cleanedQuery;
+                        values = (T)Convert.ChangeType(readerCommand.ExecuteReader(), typeof(T));
                     }
                     contents.Add(values);
                 }
@@ -179,11 +182,30 @@ namespace Shared.Caching
             {
                 return string.Empty;
             }
-            // remove double spaces as there appears to be something wrong with it, by looking at the 
+            // remove double spaces outside string literals as there appears to be something wrong with it, by looking at the 
             // .text value of the query in a monodevelop unit test, then comparing it to the value being 
             // passed to commandText
-            text = text.Replace("  ", " ");
+            text = CollapseDoubleSpacesOutsideLiterals(text);
             return text;
+        }
+        private static string CollapseDoubleSpacesOutsideLiterals(string text)
+        {
+            var builder = new StringBuilder(text.Length);
+            var inLiteral = false;
+            for (var i = 0; i < text.Length; i++)
+            {
+                var c = text[i];
+                if (c == '\'')
+                {
+                    inLiteral = !inLiteral;
+                }
+                builder.Append(c);
+                if (!inLiteral && c == ' ' && i + 1 < text.Length && text[i + 1] == ' ')
+                {
+                    i++;
+                }
+            }
+            return builder.ToString();
         }
         protected abstract void InitializeDatabase(string directory);
         public abstract void CreateTables(SqliteConnection connection);

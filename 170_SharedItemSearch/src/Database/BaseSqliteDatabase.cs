@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using Mono.Data.Sqlite;
 
 namespace Shared.ItemSearch.Database
@@ -279,8 +280,10 @@ namespace Shared.ItemSearch.Database
                     else
                     {
                         // Each reader is left open and handed to the caller, who must dispose it;
-                        // all readers share one command.
-                        result = (T) Convert.ChangeType(command.ExecuteReader(), typeof(T));
+                        // each gets its own command, because its open reader blocks new text.
+                        SqliteCommand readerCommand = connection.CreateCommand();
+                        readerCommand.CommandText = executeQuery;
+                        result = (T) Convert.ChangeType(readerCommand.ExecuteReader(), typeof(T));
                     }
 
                     results.Add(result);
@@ -339,10 +342,30 @@ namespace Shared.ItemSearch.Database
                 return string.Empty;
             }
 
-            // This collapses one pair of spaces per pass, so four spaces become two, not one; it
-            // does not escape quotes or other characters.
-            text = text.Replace(@"  ", @" ");
+            // This collapses one pair of spaces per pass outside string literals, so four spaces
+            // become two, not one; it does not escape quotes or other characters.
+            text = CollapseDoubleSpacesOutsideLiterals(text);
             return text;
+        }
+
+        private static string CollapseDoubleSpacesOutsideLiterals(string text)
+        {
+            StringBuilder builder = new StringBuilder(text.Length);
+            bool inLiteral = false;
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '\'')
+                {
+                    inLiteral = !inLiteral;
+                }
+                builder.Append(c);
+                if (!inLiteral && c == ' ' && i + 1 < text.Length && text[i + 1] == ' ')
+                {
+                    i++;
+                }
+            }
+            return builder.ToString();
         }
     }
 }
