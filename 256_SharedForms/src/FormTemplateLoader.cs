@@ -90,7 +90,11 @@ namespace Shared.Forms
                     var cachedVersionIdsBeforeClean = _templatesDAO.GetAllVersionIds();
                     _templatesDAO.ClearDatabase();
 
-                    await profileCodes.ForEachAsync(profileCode => SyncFormTemplates(profileCode));
+                    var allSucceeded = true;
+                    await profileCodes.ForEachAsync(async profileCode =>
+                    {
+                        if (!await SyncFormTemplates(profileCode)) allSucceeded = false;
+                    });
 
                     var cachedVersionIdsAfterClean = _templatesDAO.GetAllVersionIds();
 
@@ -98,11 +102,15 @@ namespace Shared.Forms
                     // reference.
                     await cachedVersionIdsBeforeClean
                         .Except(cachedVersionIdsAfterClean)
-                        .ForEachAsync(versionId => DownloadFormTemplate(versionId));
+                        .ForEachAsync(async versionId =>
+                        {
+                            if (!await DownloadFormTemplate(versionId)) allSucceeded = false;
+                        });
 
-                    // The flag is set only after every step succeeds. An exception leaves it
-                    // unset, so the re-download is tried again next time.
-                    prefs.RedownloadedFormTemplatesCount = 1;
+                    // The flag is set only after every step succeeds. An exception or a failed
+                    // step leaves it unset, so the re-download is tried again next time.
+                    if (allSucceeded)
+                        prefs.RedownloadedFormTemplatesCount = 1;
                 }
                 catch (Exception ex)
                 {
