@@ -83,13 +83,13 @@ namespace Shared.Forms
 
         private Dictionary<string, List<IFormBaseControlModel>> GetUpdatedActiveControls()
         {
-            // Throws if no container is active, because ActiveGroupContainer is then null. Callers
-            // must ensure an active id first. A duplicate InstanceId would also make ToDictionary
-            // throw.
-            return ActiveGroupContainer.GroupInstances.ToDictionary(group => group.InstanceId,
+            // Returns an empty dictionary if no container is active or the active one is no longer
+            // showable. A duplicate InstanceId would make ToDictionary throw.
+            return ActiveGroupContainer?.GroupInstances.ToDictionary(group => group.InstanceId,
                                                                     group => group.Controls
                                                                                   .Where(control => control.ShowControl)
-                                                                                  .ToList());
+                                                                                  .ToList())
+                   ?? new Dictionary<string, List<IFormBaseControlModel>>();
         }
 
         public struct FormChange
@@ -202,9 +202,9 @@ namespace Shared.Forms
 
         private bool ChangeSetAlreadyIncludesControl(List<FormChange> changeSet, IFormBaseControlModel control)
         {
-            // Matches by ModelId. A control id shared across instances would therefore suppress
-            // the reload in another instance.
-            return changeSet.Any(change => change.ControlId == control.ModelId);
+            // Matches by control instance, so a control id shared across instances does not
+            // suppress the reload in another instance.
+            return changeSet.Any(change => ReferenceEquals(change.Control, control));
         }
 
         /// <summary>
