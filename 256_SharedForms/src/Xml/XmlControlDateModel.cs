@@ -49,11 +49,11 @@ namespace Shared.Forms.Xml
         }
 
         /// <summary>
-        /// isDateNull is never read, and the date is always stored as a value.
+        /// When isDateNull is true the answer is cleared; otherwise the date is stored as a value.
         /// </summary>
         public void SetAnswer_DateTime(DateTime dateTime, bool isDateNull)
         {
-            Answer = dateTime;
+            Answer = isDateNull ? (DateTime?)null : dateTime;
             Model.RefreshForm(_parentGroup.InstanceId, ModelId);
         }
     }
