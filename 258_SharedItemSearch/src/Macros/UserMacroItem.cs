@@ -79,10 +79,9 @@ namespace Shared.ItemSearch.Macros
 			Div = reader["div"] as string;
 			CompCode = reader["comp_code"] as string;
 			MacroType = reader.GetInt32(reader.GetOrdinal("macro_type"));
-			// PriceNote is filled from the integer macro_item_id column, not from the price_note
-			// column that the insert writes, so a saved price note does not come back through this
-			// constructor.
-			PriceNote = reader.GetInt32(reader.GetOrdinal("macro_item_id")).ToString();
+			// PriceNote is filled from the price_note column that the insert writes, so a saved
+			// price note comes back through this constructor.
+			PriceNote = reader["price_note"] as string;
 		}
 	}
 }
