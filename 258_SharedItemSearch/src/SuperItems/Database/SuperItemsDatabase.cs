@@ -618,9 +618,16 @@ namespace Shared.ItemSearch.SuperItems.Database
                         superItems.Add(currentSuperItem);
                     }
 
+                    var itemRowId = (string)reader["item__id"];
+
+                    if (currentSuperItem.Items.Any(existingItem => existingItem.Id == itemRowId))
+                    {
+                        continue;
+                    }
+
                     currentSuperItem.Items.Add(new SuperItemAttributes
                     {
-                        Id = (string)reader["item__id"],
+                        Id = itemRowId,
                         ItemId = (string)reader["item_price_list_item_id"],
                         Rank = (int)(long)reader["item_rank"]
                     });
