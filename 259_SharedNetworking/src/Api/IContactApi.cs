@@ -30,7 +30,7 @@ namespace Shared.Networking.Api
         /// existingRecordType and existingRecordCode identify the record as stored before the
         /// update.
         /// </summary>
-        [Post ("/api/contacts/{byInstance}/{existingRecordType}/{existingRecordCode}/{instanceId}")]
+        [Post ("/api/contacts/{byInstance}/{existingRecordType}/{existingRecordCode}/{?instanceId}")]
         Task<BaseResponse> Update (
             bool byInstance,
             ITM.ContactBaseTypeEnum existingRecordType,
