@@ -12,16 +12,16 @@ namespace Shared.Networking.Api
     public interface IECSApi
     {
         /// <summary>
-        /// Takes environmentName and projects as body arguments and instanceId under its alias.
+        /// Takes environmentName as a query argument, projects as the body argument and instanceId under its alias.
         /// </summary>
         [Put ("/api/ecssystem")]
-        Task<ECSResponse> CreateECSEstimate ([Body] string environmentName, [Body] ECSRequest projects, [AliasAs (NetworkConstants.Parameters.INSTANCEID)] int? instanceId);
+        Task<ECSResponse> CreateECSEstimate (string environmentName, [Body] ECSRequest projects, [AliasAs (NetworkConstants.Parameters.INSTANCEID)] int? instanceId);
 
         /// <summary>
         /// Returns ProjectResponse, not ECSResponse.
         /// </summary>
         [Post ("/api/ecssystem")]
-        Task<ProjectResponse> UpdateECSEstimate ([Body] string environmentName, [Body] string projectId, [AliasAs (NetworkConstants.Parameters.INSTANCEID)] int? instanceId);
+        Task<ProjectResponse> UpdateECSEstimate (string environmentName, [Body] string projectId, [AliasAs (NetworkConstants.Parameters.INSTANCEID)] int? instanceId);
 
         /// <summary>
         /// Returns a string-to-string map of environments.
