@@ -11,7 +11,7 @@ namespace Shared.Networking.Api
 	/// </summary>
 	public interface ISketchTemplateApi
 	{
-		[Patch("/SketchTemplates/Version/1.0")]
+		[Post("/SketchTemplates/Version/1.0")]
 		Task<BaseResponse> Create(SketchTemplateRequest sketchTemplateRequest, int? instanceId = null);
 
 		/// <summary>
