@@ -63,7 +63,12 @@ namespace Shared.Networking.Bridge
         /// The activity indicator is shown before the call and always hidden in the finally block,
         /// whether the call returns, throws or retries.
         /// </summary>
-        public async Task<ReturnType> Execute<ReturnType>(Func<TaskType, Task<ReturnType>> networkTask)
+        public Task<ReturnType> Execute<ReturnType>(Func<TaskType, Task<ReturnType>> networkTask)
+        {
+            return Execute(networkTask, true);
+        }
+
+        private async Task<ReturnType> Execute<ReturnType>(Func<TaskType, Task<ReturnType>> networkTask, bool handleDeauth)
         {
             try
             {
@@ -93,14 +98,14 @@ namespace Shared.Networking.Bridge
                     LogTimeoutAnalytic(errorType, e.StatusCode, e.Uri);
                     _config?.Logger.Log(MessageLevel.Error, MessageSensitivity.Internal, GetApiExceptionLogMessage(e, message));
                 }
-                else if (errorType == NetworkTaskException.ErrorType.NotAuthorized)
+                else if (handleDeauth && errorType == NetworkTaskException.ErrorType.NotAuthorized)
                 {
                     var m = new ServerDeauthenticationMessage(this);
                     if (await _config.ServerDeauthenticationHandler.HandleServerDeauthentication(_messenger, m))
                     {
-                        // The retry goes through this same method, so a handler that keeps
-                        // returning true while the server keeps answering 401 keeps retrying.
-                        return await Execute(networkTask);
+                        // The retry runs with handleDeauth false, so a second 401 is thrown
+                        // instead of retrying again.
+                        return await Execute(networkTask, false);
                     }
                 }
                 throw new NetworkTaskException(errorType, message)

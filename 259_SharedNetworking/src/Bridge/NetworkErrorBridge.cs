@@ -105,10 +105,9 @@ namespace Shared.Networking.Bridge
 					var message401 = new ServerDeauthenticationMessage(this);
 					if(_config != null && await _config.ServerDeauthenticationHandler.HandleServerDeauthentication(_messenger, message401))
 					{
-						// The retry goes through the default overload, so handleDeauth is true
-						// again and a second 401 can retry once more whenever the handler keeps
-						// returning true.
-						return await Execute(networkTask);
+						// The retry runs with handleDeauth false, so a second 401 is thrown
+						// instead of retrying again.
+						return await ExecuteInternal(networkTask, false);
 					}
 				}
 				throw new NetworkTaskException(errorType, message)
