@@ -352,10 +352,16 @@ namespace Shared.Networking.Config
                 return false;
             }
 
-            if (RootInTrustedRoots(chain))
+            if (sslPolicyErrors == SslPolicyErrors.None && RootInTrustedRoots(chain))
                 return true;
 
-            chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+            if ((sslPolicyErrors & ~SslPolicyErrors.RemoteCertificateChainErrors) != SslPolicyErrors.None)
+            {
+                CertificatePinningFailed = true;
+                return false;
+            }
+
+            chain.ChainPolicy.RevocationMode = X509RevocationMode.Online;
             chain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllowUnknownCertificateAuthority;
 
             foreach (var cert in RootCertificates)
