@@ -246,7 +246,7 @@ namespace Shared.Networking.S3
                     // file behind.
                     CreateParentDirectoryIfNeeded(filePath);
                     using (var contentStream = await response.Content.ReadAsStreamAsync().ConfigureAwait(false))
-                    using (var writeStream = _fileSystem.File.OpenWrite(filePath))
+                    using (var writeStream = _fileSystem.File.Open(filePath, FileMode.Create, FileAccess.Write))
                     {
                         await contentStream.CopyToAsync(writeStream).ConfigureAwait(false);
                     }
