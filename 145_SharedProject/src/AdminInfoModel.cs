@@ -63,9 +63,8 @@ namespace Shared.Project
             set
             {
                 this.EstimateData.EstimateDoc.Contacts.Client.Name = value;
-                // Uses the cached contact model without creating it, so ContactModel must have
-                // been read before setting Name or this throws.
-                this._contactModel.Name = value;
+                // Reading ContactModel creates the cached model if it has not been read yet.
+                this.ContactModel.Name = value;
             }
         }
 

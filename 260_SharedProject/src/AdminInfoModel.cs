@@ -57,9 +57,8 @@ namespace Shared.Project
 			set
 			{
 				EstimateData.EstimateDoc.Contacts.Client.Name = value;
-				// Assumes ContactModel has already been read; otherwise _contactModel is still
-				// null at this point.
-				_contactModel.Name = value;
+				// Reading ContactModel creates the cached model if it has not been read yet.
+				ContactModel.Name = value;
 			}
 		}
 		public string ProjectCode
