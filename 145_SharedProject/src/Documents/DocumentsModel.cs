@@ -180,12 +180,12 @@ namespace Shared.Project.Documents
         }
 
         /// <summary>
-        /// A document with a file path is removed from disk; one without a path can only be a
-        /// failed download, so it is dropped from the failed list instead.
+        /// A document with a file path that is not a failed download is removed from disk; any
+        /// other is dropped from the failed list instead.
         /// </summary>
         public void DeleteDocument(DocumentModel doc)
         {
-            if (!string.IsNullOrEmpty(doc.URI))
+            if (doc.State != DocumentModel.DocumentState.IsFailedDownload && !string.IsNullOrEmpty(doc.URI))
             {
                 FileSystem.File.Delete(doc.URI);
             }

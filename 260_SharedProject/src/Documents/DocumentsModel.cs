@@ -213,9 +213,9 @@ namespace Shared.Project.Documents
         /// <param name="doc">DocumentModel object to delete.</param>
         public void DeleteDocument(DocumentModel doc)
         {
-            // A document with a URI is deleted from disk. One without a URI is treated as a failed
-            // download and dropped from the manager's failed list.
-            if (!string.IsNullOrEmpty(doc.URI))
+            // A document with a URI that is not a failed download is deleted from disk. Any other
+            // is treated as a failed download and dropped from the manager's failed list.
+            if (doc.State != DocumentModel.DocumentState.IsFailedDownload && !string.IsNullOrEmpty(doc.URI))
             {
                 FileSystem.File.Delete(doc.URI);
             }
