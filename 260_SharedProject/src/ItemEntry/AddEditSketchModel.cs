@@ -178,13 +178,19 @@ namespace Shared.Project.ItemEntry
 			code = code.Replace(" ", "_");
 
 			// check if that code already exits, if it does then make the groupingCode unique
-			foreach (var doc in _model.SketchDocs)
+			bool clash = true;
+			while (clash)
 			{
-				if (doc.Code == code)
+				clash = false;
+				foreach (var doc in _model.SketchDocs)
 				{
-					// Each clash appends a "1", so "ROOM" becomes "ROOM1". A single pass does not
-					// recheck the documents already passed.
-					code += 1;
+					if (doc.Code == code)
+					{
+						// Each clash appends a "1", so "ROOM" becomes "ROOM1". Passes repeat until
+						// no document clashes.
+						code += 1;
+						clash = true;
+					}
 				}
 			}
 
