@@ -50,8 +50,7 @@ namespace Shared.Project.ItemEntry.Extensions
         }
 
         /// <summary>
-        /// JToken.ToString does not return null, so this only holds if an entry's string form is
-        /// null.
+        /// True when some available item has this attribute present with a null or empty value.
         /// </summary>
         public static bool NullIsValidValue(this SuperItemAttribute attribute, List<SuperItemAttributes> availableItems)
         {
@@ -61,7 +60,7 @@ namespace Shared.Project.ItemEntry.Extensions
                 {
                     JToken attributeValue;
                     return availableAttributes.LanguageValues.TryGetValue(attribute.Id, out attributeValue)
-                        && attributeValue.ToString() == null;
+                        && string.IsNullOrEmpty(attributeValue?.ToString());
                 });
         }
     }

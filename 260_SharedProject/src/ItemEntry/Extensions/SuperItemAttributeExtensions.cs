@@ -57,7 +57,7 @@ namespace Shared.Project.ItemEntry.Extensions
         {
             return availableItems.Select(item => item.Attributes)
                                  .Any(availableAttributes => availableAttributes.LanguageValues.TryGetValue(attribute.Id, out var currentAttribute) 
-                                                         && currentAttribute.ToString() == null);
+                                                         && string.IsNullOrEmpty(currentAttribute?.ToString()));
         }
     }
 }
