@@ -92,7 +92,7 @@ namespace Shared.Project.ItemEntry
         private void AddEmptySKUIfNeeded()
         {
             bool needEmptySku = true;
-            foreach (OptionData optionData in ItemOptionsList)
+            foreach (OptionData optionData in _itemOptions.Values)
             {
                 if (optionData.SKU)
                 {
