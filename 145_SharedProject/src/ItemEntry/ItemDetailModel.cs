@@ -208,10 +208,9 @@ namespace Shared.Project.ItemEntry
             set
             {
                 _transferItem.Qty = value;
-                // Setting the quantity replaces the calculation with the quantity formatted to one
-                // decimal in the UI culture. This also marks the calc as manually adjusted.
-                // Example: 12.34 becomes "12.3", so a precise quantity is rounded in Calc.
-                CalcDescription = string.Format(CultureInfo.CurrentUICulture, "{0:F1}", value);
+                // Setting the quantity replaces the calculation with the quantity formatted in the
+                // UI culture, without rounding. This also marks the calc as manually adjusted.
+                CalcDescription = string.Format(CultureInfo.CurrentUICulture, "{0:0.###############}", value);
             }
         }
 

@@ -302,7 +302,7 @@ namespace Shared.Project.ItemEntry
                 // Quantity is pushed through CalcDescription, which marks the calc as manually
                 // adjusted and re-evaluates it. The value is formatted in the UI culture because
                 // CalcDescription parses display text.
-                CalcDescription = string.Format(CultureInfo.CurrentUICulture, "{0:F1}", value);
+                CalcDescription = string.Format(CultureInfo.CurrentUICulture, "{0:0.###############}", value);
             }
         }
 
