@@ -375,6 +375,8 @@ namespace Shared.Project.ItemEntry
         /// </summary>
         public void SelectedGroupsUpdated(IEnumerable<int> newSelectedGroups)
         {
+            var nothingIsReallySelected = _nothingIsReallySelected;
+            _nothingIsReallySelected = false;
             // If Selected Groups are the same, do not send the message to update anything
             if (SelectedGroups == newSelectedGroups)
             {
@@ -382,7 +384,7 @@ namespace Shared.Project.ItemEntry
             }
 
             PastedItems.Clear();
-            SelectedGroups = _nothingIsReallySelected ? new List<int>() : newSelectedGroups.ToList();
+            SelectedGroups = nothingIsReallySelected ? new List<int>() : newSelectedGroups.ToList();
             var tinyMessengerHub = IoCContainer.Instance.Resolve<ITinyMessengerHub>();
             // publish a message to all viewmodels
             tinyMessengerHub?.Publish(new ItemsListSketchSelectionReloadFinished(this));

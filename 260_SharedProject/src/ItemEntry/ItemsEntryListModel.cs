@@ -345,12 +345,14 @@ namespace Shared.Project.ItemEntry
         public void SelectedGroupsUpdated(IEnumerable<int> newSelectedGroups)
         {
             var newSelectedGroupsList = newSelectedGroups.ToList();
+            var nothingIsReallySelected = _nothingIsReallySelected;
+            _nothingIsReallySelected = false;
             // Repeating the same selection does nothing, so pasted items are kept.
             if (SelectedGroups.SequenceEqual(newSelectedGroupsList)) { return; }
 
             // Pasted items belong to the old selection and are cleared whenever it changes.
             PastedItems.Clear();
-            SelectedGroups = _nothingIsReallySelected ? new List<int>() : newSelectedGroupsList;
+            SelectedGroups = nothingIsReallySelected ? new List<int>() : newSelectedGroupsList;
             IoCContainer.Instance.Resolve<ITinyMessengerHub>()?.Publish(new ItemsListSketchSelectionReloadFinished(this));
         }
 
