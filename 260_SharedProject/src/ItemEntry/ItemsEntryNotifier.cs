@@ -154,6 +154,7 @@ namespace Shared.Project.ItemEntry
             _selectedGroups.AddRange(selections ?? _sketchOperations.GetSelectedGroups());
 
             ReloadAddedItemsList();
+            NotifyAddedItemObservers();
             NotifySelectedGroupsObservers(SelectedGroups);
         }
 
