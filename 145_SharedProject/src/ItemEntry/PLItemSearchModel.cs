@@ -26,6 +26,8 @@ namespace Shared.Project.ItemEntry
         /// Upper limit on the number of documents asked for in one search.
         /// </summary>
         private const int MaxSearchDocs = 100;
+        private readonly object _transferItemDocsLock = new object();
+        private int _fillGeneration;
 
         private string _currentQuery;
         private IXm8ItemEntryOperations _xm8ItemEntryOps;
@@ -69,14 +71,18 @@ namespace Shared.Project.ItemEntry
             await PLSearchAsync(query, token, isContentsOnly);
 
             // Get the full transfer item from the results
-            TransferItemDocs.Clear();
-            IEnumerable<TransferItemDoc> basicSuperItemTransferItems = SuperItemResults.Select(searchResult =>
-                searchResult.DefaultItem == null ? searchResult.DefaultTransferItem : GetBasicTransferItem(searchResult.DefaultItem));
-
-            IEnumerable<TransferItemDoc> basicTransferItems = PLSearchResults.Select(GetBasicTransferItem);
-            foreach (TransferItemDoc transferItem in basicSuperItemTransferItems.Concat(basicTransferItems))
+            lock (_transferItemDocsLock)
             {
-                TransferItemDocs.Add(transferItem);
+                _fillGeneration++;
+                TransferItemDocs.Clear();
+                IEnumerable<TransferItemDoc> basicSuperItemTransferItems = SuperItemResults.Select(searchResult =>
+                    searchResult.DefaultItem == null ? searchResult.DefaultTransferItem : GetBasicTransferItem(searchResult.DefaultItem));
+
+                IEnumerable<TransferItemDoc> basicTransferItems = PLSearchResults.Select(GetBasicTransferItem);
+                foreach (TransferItemDoc transferItem in basicSuperItemTransferItems.Concat(basicTransferItems))
+                {
+                    TransferItemDocs.Add(transferItem);
+                }
             }
 
 
@@ -121,27 +127,35 @@ namespace Shared.Project.ItemEntry
         }
 
         /// <summary>
-        /// Replaces each basic item in place on a worker thread and reports its index. Clearing the
-        /// list during this loop can make the index invalid.
+        /// Replaces each basic item in place on a worker thread and reports its index. The loop
+        /// stops once a newer search has refilled the list.
         /// </summary>
         private void GetFullTransferItemsAsync(CancellationToken token)
         {
+            int generation = _fillGeneration;
             Task.Run(() =>
             {
                 for (var i = 0; i < TransferItemDocs.Count; i++)
                 {
-                    if (token.IsCancellationRequested)
+                    TransferItemDoc transferItem;
+                    lock (_transferItemDocsLock)
                     {
-                        return;
-                    }
+                        if (token.IsCancellationRequested || generation != _fillGeneration || i >= TransferItemDocs.Count)
+                        {
+                            return;
+                        }
 
-                    var transferItem = TransferItemDocs[i];
-                    PLTransferItemResult result = GetTransferItemDoc(transferItem.Cat, transferItem.Sel, transferItem.Act);
-                    if (token.IsCancellationRequested)
-                    {
-                        return;
+                        transferItem = TransferItemDocs[i];
                     }
-                    TransferItemDocs[i] = result.TransferItem;
+                    PLTransferItemResult result = GetTransferItemDoc(transferItem.Cat, transferItem.Sel, transferItem.Act);
+                    lock (_transferItemDocsLock)
+                    {
+                        if (token.IsCancellationRequested || generation != _fillGeneration)
+                        {
+                            return;
+                        }
+                        TransferItemDocs[i] = result.TransferItem;
+                    }
                     TransferItemUpdated?.Invoke(i);
                 }
             }, token);

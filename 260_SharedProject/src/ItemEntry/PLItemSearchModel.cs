@@ -21,6 +21,8 @@ namespace Shared.Project.ItemEntry
     public class PLItemSearchModel : IItemsListModel
     {
         private const int MaxSearchDocs = 100;
+        private readonly object _transferItemDocsLock = new object();
+        private int _fillGeneration;
         private readonly IXm8ItemEntryOperations _xm8ItemEntryOps;
         private readonly Interfaces.IPreferences _preferences;
         private readonly TransferItemHelper _transferItemHelper;
@@ -79,15 +81,19 @@ namespace Shared.Project.ItemEntry
             // Superseded slots are dropped before the basic docs go in; the list is then filled
             // with super item docs first, then plain hits, and the indices reported through
             // TransferItemUpdated refer to that order.
-            TransferItemDocs.Clear();
-            // A super item with no DefaultItem contributes its prebuilt DefaultTransferItem as is,
-            // so it is not turned into a basic doc from a PLItem.
-            var superItemsTentativeDocs = SuperItemResults.Select(searchResult => searchResult.DefaultItem == null ? searchResult.DefaultTransferItem : GetBasicTransferItem(searchResult.DefaultItem));
-            var allTentativeTransferItemDocs = PLSearchResults.Select(GetBasicTransferItem);
-
-            foreach (var transferItemDoc in superItemsTentativeDocs.Concat(allTentativeTransferItemDocs))
+            lock (_transferItemDocsLock)
             {
-                TransferItemDocs.Add(transferItemDoc);
+                _fillGeneration++;
+                TransferItemDocs.Clear();
+                // A super item with no DefaultItem contributes its prebuilt DefaultTransferItem as is,
+                // so it is not turned into a basic doc from a PLItem.
+                var superItemsTentativeDocs = SuperItemResults.Select(searchResult => searchResult.DefaultItem == null ? searchResult.DefaultTransferItem : GetBasicTransferItem(searchResult.DefaultItem));
+                var allTentativeTransferItemDocs = PLSearchResults.Select(GetBasicTransferItem);
+
+                foreach (var transferItemDoc in superItemsTentativeDocs.Concat(allTentativeTransferItemDocs))
+                {
+                    TransferItemDocs.Add(transferItemDoc);
+                }
             }
 
             // Not awaited: the search returns as soon as the basic docs are listed, and full docs
@@ -140,27 +146,35 @@ namespace Shared.Project.ItemEntry
         {
             // The loop replaces entries of a list the caller also reads; each replacement is
             // announced by index through TransferItemUpdated, which runs on the worker thread.
+            int generation = _fillGeneration;
             Task.Run(() =>
             {
                 // Count is read on every pass, so clearing the list for a newer search ends this
                 // loop early.
                 for (int i = 0; i < TransferItemDocs.Count; i++)
                 {
-                    if (token.IsCancellationRequested)
+                    TransferItemDoc transferItemOrigin;
+                    lock (_transferItemDocsLock)
                     {
-                        return;
-                    }
+                        if (token.IsCancellationRequested || generation != _fillGeneration || i >= TransferItemDocs.Count)
+                        {
+                            return;
+                        }
 
-                    var transferItemOrigin = TransferItemDocs[i];
+                        transferItemOrigin = TransferItemDocs[i];
+                    }
                     var transferItemResult = GetTransferItemDoc(transferItemOrigin.Cat, transferItemOrigin.Sel, transferItemOrigin.Act);
                     // Checked again after the lookup so a cancelled search never writes a stale
                     // doc over a newer search's list.
-                    if (token.IsCancellationRequested)
+                    lock (_transferItemDocsLock)
                     {
-                        return;
-                    }
+                        if (token.IsCancellationRequested || generation != _fillGeneration)
+                        {
+                            return;
+                        }
 
-                    TransferItemDocs[i] = transferItemResult.TransferItem;
+                        TransferItemDocs[i] = transferItemResult.TransferItem;
+                    }
                     TransferItemUpdated?.Invoke(i);
                 }
             }, token);
