@@ -21,7 +21,7 @@ namespace Shared.Project.ItemEntry
         private Interfaces.IPreferences _preferences;
 
         /// <summary>
-        /// Only ever added to, never cleared, so results from successive refreshes accumulate.
+        /// Cleared by ClearModel, so each refresh starts from an empty list.
         /// </summary>
         public List<TransferItemDoc> TransferItemDocs { get; } = new List<TransferItemDoc>();
 
@@ -50,6 +50,7 @@ namespace Shared.Project.ItemEntry
         public void ClearModel()
         {
             CurrentCatSel = null;
+            TransferItemDocs.Clear();
         }
 
         /// <summary>
@@ -60,7 +61,7 @@ namespace Shared.Project.ItemEntry
         /// <returns> true if this successfully updates the model </returns>
         public bool RefreshRelatedItems(string catSel)
         {
-            // Only resets CurrentCatSel; TransferItemDocs is left as it was.
+            // ClearModel also empties TransferItemDocs, so each refresh starts from an empty list.
             ClearModel();
             CurrentCatSel = catSel;
 

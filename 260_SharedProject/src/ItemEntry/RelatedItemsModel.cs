@@ -43,6 +43,7 @@ namespace Shared.Project.ItemEntry
         public void ClearModel()
         {
             CurrentCatSel = null;
+            TransferItemDocs.Clear();
         }
 
         /// <summary>
@@ -51,8 +52,8 @@ namespace Shared.Project.ItemEntry
         /// <param name="catSel">The catsel.</param>
         public bool RefreshRelatedItems(string catSel)
         {
-            // TransferItemDocs is not cleared here, so repeated refreshes append to the earlier
-            // results.
+            // ClearModel also empties TransferItemDocs, so each refresh starts from an empty
+            // list.
             ClearModel();
             CurrentCatSel = catSel;
 
