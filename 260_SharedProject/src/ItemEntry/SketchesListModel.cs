@@ -105,7 +105,7 @@ namespace Shared.Project.ItemEntry
                 var group = MoveGroup(fromViewIndex, toViewIndex);
                 // Non-sketch groups, and moves that leave the sketch order unchanged, need no
                 // reordering of the docs.
-                if (!IsGroupSketch(group) || toSketchDocIndex < 0 || toSketchDocIndex == fromSketchDocIndex)
+                if (!IsGroupSketch(group) || toSketchDocIndex == fromSketchDocIndex)
                 {
                     return;
                 }
