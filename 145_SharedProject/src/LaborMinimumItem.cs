@@ -274,12 +274,12 @@ namespace Shared.Project
             if (description.EndsWith(minimumText))
             {
                 // The "- 1" drops the separator before the suffix; a description that is exactly
-                // the suffix gives an index of -1 here and Substring throws.
-                truncatedDescription = description.Substring(0, description.LastIndexOf(minimumText) - 1);
+                // the suffix gives an empty result.
+                truncatedDescription = description.Substring(0, Math.Max(0, description.LastIndexOf(minimumText) - 1));
             }
             else if (description.EndsWith(minText))
             {
-                truncatedDescription = description.Substring(0, description.LastIndexOf(minText) - 1);
+                truncatedDescription = description.Substring(0, Math.Max(0, description.LastIndexOf(minText) - 1));
             }
             return truncatedDescription;
         }

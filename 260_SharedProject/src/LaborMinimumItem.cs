@@ -115,12 +115,12 @@ namespace Shared.Project
             if (description.EndsWith(laborMin))
             {
                 // The -1 drops the preceding separator. If the description is only the suffix,
-                // Substring receives -1 and throws.
-                desc = description.Substring(0, description.LastIndexOf(laborMin) - 1);
+                // the result is empty.
+                desc = description.Substring(0, System.Math.Max(0, description.LastIndexOf(laborMin) - 1));
             }
             else if (description.EndsWith(laborMinAbbrev))
             {
-                desc = description.Substring(0, description.LastIndexOf(laborMinAbbrev) - 1);
+                desc = description.Substring(0, System.Math.Max(0, description.LastIndexOf(laborMinAbbrev) - 1));
             }
 
             return desc;
