@@ -687,21 +687,32 @@ namespace Shared.Project
         private void DoLoadPriceList(object sender, DoWorkEventArgs e)
         {
             var plKeyObj = e.Argument as PriceListKeyObject;
-            var result = new PriceListModel(_edpl).LoadPriceList(plKeyObj);
-
-            lock (_priceListLoadingLock)
+            var result = false;
+            try
             {
-                LastPriceListLoadingResult = result;
-
-                if (_onPriceListLoaded != null)
+                result = new PriceListModel(_edpl).LoadPriceList(plKeyObj);
+            }
+            finally
+            {
+                lock (_priceListLoadingLock)
                 {
-                    _onPriceListLoaded.Invoke(plKeyObj, result);
-                }
+                    LastPriceListLoadingResult = result;
 
-                // Clearing the worker last is what lets LoadPriceListAsync accept the next
-                // request.
-                _priceListLoader.DoWork -= DoLoadPriceList;
-                _priceListLoader = null;
+                    try
+                    {
+                        if (_onPriceListLoaded != null)
+                        {
+                            _onPriceListLoaded.Invoke(plKeyObj, result);
+                        }
+                    }
+                    finally
+                    {
+                        // Clearing the worker last is what lets LoadPriceListAsync accept the next
+                        // request.
+                        _priceListLoader.DoWork -= DoLoadPriceList;
+                        _priceListLoader = null;
+                    }
+                }
             }
         }
 

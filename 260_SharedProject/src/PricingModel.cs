@@ -599,16 +599,28 @@ namespace Shared.Project
         private void DoLoadPriceList(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             var plKeyObj = e.Argument as PriceListKeyObject;
-            bool result = new PriceListModel(_edpl).LoadPriceList(plKeyObj);
-            lock (_priceListLoadingLock)
+            bool result = false;
+            try
             {
-                LastPriceListLoadingResult = result;
-                if (_onPriceListLoaded != null)
-                    _onPriceListLoaded(plKeyObj, result);
-
-                _priceListLoader.DoWork -= DoLoadPriceList;
-                // Clearing the worker lets the next LoadPriceListAsync call start.
-                _priceListLoader = null;
+                result = new PriceListModel(_edpl).LoadPriceList(plKeyObj);
+            }
+            finally
+            {
+                lock (_priceListLoadingLock)
+                {
+                    LastPriceListLoadingResult = result;
+                    try
+                    {
+                        if (_onPriceListLoaded != null)
+                            _onPriceListLoaded(plKeyObj, result);
+                    }
+                    finally
+                    {
+                        _priceListLoader.DoWork -= DoLoadPriceList;
+                        // Clearing the worker lets the next LoadPriceListAsync call start.
+                        _priceListLoader = null;
+                    }
+                }
             }
         }
 
