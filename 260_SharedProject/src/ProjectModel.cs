@@ -780,7 +780,7 @@ namespace Shared.Project
                 var newMeasurement = new RoofMeasurementDoc
                 {
                     ID = newRoof.NextAvailID(),
-                    ProviderName = updateData.PropertyMeasurements.FirstOrDefault().GetProviderName(true),
+                    ProviderName = updateData.PropertyMeasurements.FirstOrDefault()?.GetProviderName(true),
                     DateImported = new XWDateTime(DateTime.Now)
                 };
                 var document = updateData.GetDOM();
@@ -797,6 +797,7 @@ namespace Shared.Project
 
                 var prop = new PropertyMeasurementDoc(newMeasurement) { ID = newProperty.NextAvailID() };
                 newProperty.Add(prop);
+                returnVal = true;
             }
             #endregion
 
