@@ -49,11 +49,10 @@ namespace Shared.Project.SketchProperties
             GroupCodeFilter filter = new GroupCodeFilter(preferences.InstanceId, preferences.Xid, true, currentProfileCode);
             List<GroupCodeSelectionItem> items = groupCodes.GetSelectionItems(filter);
 
-            // A null result is passed through, so GetGroupNames fails with an exception in that
-            // case.
+            // A null result gives an empty list.
             if (items == null)
             {
-                return null;
+                return new List<GroupCodeSelectionItem>();
             }
 
             // Only translated names are re-sorted; otherwise the order from the table is kept.

@@ -21,8 +21,8 @@ namespace Shared.Project.SketchProperties
         }
 
         /// <summary>
-        /// Returns an empty list when the profile is not valid. Throws if the selection items come
-        /// back null, since that null reaches the Select call.
+        /// Returns an empty list when the profile is not valid or the selection items come
+        /// back null.
         /// </summary>
         public List<string> GetGroupNames()
         {
@@ -63,7 +63,7 @@ namespace Shared.Project.SketchProperties
                 // order the group code source returned.
                 return TranslatedGroupNames(items);
             }
-            return null;
+            return new List<GroupCodeSelectionItem>();
         }
 
         private List<GroupCodeSelectionItem> TranslatedGroupNames(IEnumerable<GroupCodeSelectionItem> items)
