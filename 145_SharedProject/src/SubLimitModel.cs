@@ -88,9 +88,9 @@ namespace Shared.Project
             var profileListType = _estData.GetSubLimitProfileListType(_coverageId);
             var sublimitList = _estData.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(profileListType);
            
-            // Existence is checked for the new name, not the old one, so a renamed sublimit whose
-            // new name is not yet listed gets added and its old entry stays.
-            sublimitList.ItemExistsAsync(Name, profileListType, exists =>
+            // The lookup is for the old name. When it exists the entry is updated from the old name
+            // to the new one, otherwise the new name is added.
+            sublimitList.ItemExistsAsync(oldName, profileListType, exists =>
             {
                 if (exists)
                 {

@@ -67,9 +67,9 @@ namespace Shared.Project
 
             var profileListType = _estData.GetSubLimitProfileListType(_coverageId);
             var sublimitList = _estData.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(profileListType);
-            // The lookup is for the new name. When it already exists the entry is updated from the
-            // old name to it, otherwise the new name is added.
-            sublimitList.ItemExistsAsync(Name, profileListType, exists =>
+            // The lookup is for the old name. When it exists the entry is updated from the old name
+            // to the new one, otherwise the new name is added.
+            sublimitList.ItemExistsAsync(oldName, profileListType, exists =>
             {
                 if (exists)
                 {
