@@ -25,6 +25,8 @@ namespace Shared.SyncQueue.CRUD.PriceListFilterItems
         {
             var api = NetworkApi.Resolve<IPriceListFilterApi>();
             PriceListFilterRequest request = GetPriceListFilterRequest(Identifier);
+            if (request == null)
+                throw new NetworkTaskException(NetworkTaskException.ErrorType.CRUDDELETED, "Price list filter no longer exists locally.");
 
             BaseResponse response = await api.Execute(action: api => api.Create(request, InstanceId));
 
