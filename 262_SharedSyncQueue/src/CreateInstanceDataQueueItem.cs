@@ -70,7 +70,7 @@ namespace Shared.SyncQueue
 
 			return new BasicQueueTaskResponse 
             { 
-                Response = BasicQueueResponse.Succeeded 
+                Response = BasicQueueResponse.Success 
             };
         }
         #endregion

@@ -50,7 +50,7 @@ namespace Shared.SyncQueue
 				throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, response.ErrorMessage);
 			}
 
-			return new BasicQueueTaskResponse { Response = BasicQueueResponse.Succeeded };
+			return new BasicQueueTaskResponse { Response = BasicQueueResponse.Success };
 		}
         #endregion
     }

@@ -63,7 +63,7 @@ namespace Shared.SyncQueue
 				}
 			}
 
-			return new BasicQueueTaskResponse { Response = BasicQueueResponse.Succeeded };
+			return new BasicQueueTaskResponse { Response = BasicQueueResponse.Success };
         }
         #endregion
     }
