@@ -151,7 +151,7 @@ namespace Shared.SyncQueue.Estimate
             return guids;
         }
 
-        private void EnqueueItemsFromDatabase(IXm8EstimateOperations estimateOps, List<string> guids, ISyncQueue<IEstimateQueueItem> queue)
+        private void EnqueueItemsFromDatabase(IXm8EstimateOperations estimateOps, List<string> guids, ISyncQueue<IEstimateQueueItem> queue, TaskOwner owner)
         {
             var builder = IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
             builder.Xm8Operations = estimateOps;
@@ -163,11 +163,14 @@ namespace Shared.SyncQueue.Estimate
             {
                 using (var command = _db.CreateCommand())
                 {
-                    // Rows are matched by ProjectGuid alone, not by owner, so a project queued
-                    // under several owners yields the tasks of all of them for each owner.
+                    // Rows are matched by ProjectGuid and owner, so a project queued under several
+                    // owners yields each owner only its own tasks.
                     command.CommandText = "SELECT ProjectGuid, Type, AttachmentGuid, AttachmentType, RetainProjectStatus, BypassWifiOnly FROM EstimateQueue " +
-                                            "WHERE ProjectGuid=@projectGuid";
+                                            "WHERE ProjectGuid=@projectGuid AND UserXid=@userXid AND InstanceId=@instanceId AND UserCode=@userCode";
                     command.Parameters.AddWithValue("@projectGuid", guid ?? string.Empty);
+                    command.Parameters.AddWithValue("@userXid", owner.UserXid);
+                    command.Parameters.AddWithValue("@instanceId", owner.InstanceId);
+                    command.Parameters.AddWithValue("@userCode", owner.UserCode ?? string.Empty);
 
                     using (var reader = command.ExecuteReader())
                     {
@@ -264,7 +267,7 @@ namespace Shared.SyncQueue.Estimate
                         {
                             var estimateOps = new Xm8EstimateOperations(estimateXm8State);
 
-                            EnqueueItemsFromDatabase(estimateOps, guids, queue);
+                            EnqueueItemsFromDatabase(estimateOps, guids, queue, owner);
                         }
                     }
                 }      

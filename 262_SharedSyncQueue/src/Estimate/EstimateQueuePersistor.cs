@@ -32,6 +32,7 @@ namespace Shared.SyncQueue.Estimate
 
         private string _filePath;
         private SqliteConnection _db;
+        private TaskOwner _loadingOwner;
 
         /// <summary>
         /// Opens the connection immediately, so the file must be reachable when the persistor is
@@ -182,8 +183,12 @@ namespace Shared.SyncQueue.Estimate
                         "SELECT ProjectGuid, Type, AttachmentGuid, AttachmentType, " +
                         "RetainProjectStatus, BypassWifiOnly, InstanceId, ProfileCode, ProjectCode, Payload " +
                         "FROM EstimateQueue " +
-                        "WHERE ProjectGuid=@ProjectGuid";
+                        "WHERE ProjectGuid=@ProjectGuid " +
+                        $"AND UserXid=\"{_loadingOwner.UserXid}\" " +
+                        $"AND InstanceId=\"{_loadingOwner.InstanceId}\" " +
+                        "AND UserCode=@UserCode";
                     command.Parameters.AddWithValue("ProjectGuid", guid ?? string.Empty);
+                    command.Parameters.AddWithValue("UserCode", _loadingOwner.UserCode ?? string.Empty);
                     using (var reader = command.ExecuteReader())
                     {
                         while (reader.Read())
@@ -306,6 +311,7 @@ namespace Shared.SyncQueue.Estimate
                         if (localState.ChangeUser(owner.UserCode, ref message))
                         {
                             var estimatesOps = new Xm8EstimateOperations(localState);
+                            _loadingOwner = owner;
                             EnqueueItemsFromDatabase(estimatesOps, estimateGUIDs, queue);
                         }
                     }
