@@ -175,8 +175,8 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
         /// <summary>
         /// Returns null when both names are empty or the photos folder is unknown. The path is
-        /// built from AlternateStorageId alone, so an action with only FullFilename still yields a
-        /// folder-based path.
+        /// built from AlternateStorageId, or from FullFilename when that id is empty, so an action
+        /// with only FullFilename still yields a folder-based path.
         /// </summary>
         private string GetImageFilePath(AddAttachmentAPIFormAction addAttachment)
         {
@@ -190,7 +190,8 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 return null;
             }
 
-            var absoluteFilename = Path.Combine(xssProjectFolder, addAttachment.AlternateStorageId);
+            var fileName = string.IsNullOrEmpty(addAttachment.AlternateStorageId) ? addAttachment.FullFilename : addAttachment.AlternateStorageId;
+            var absoluteFilename = Path.Combine(xssProjectFolder, fileName);
             return absoluteFilename;
         }
 
