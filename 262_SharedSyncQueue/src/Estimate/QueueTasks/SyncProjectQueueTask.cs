@@ -90,8 +90,10 @@ namespace Shared.SyncQueue.Estimate.QueueTasks {
 			// Load the estimate data from the database
 			string estimatePath;
 			// Loaded only for its current status, which the server receives with the sync request;
-			// the returned path is not used.
+			// the out value is the reason given when the load fails.
 			var estimateData = _xm8EstimateOperations.LoadEstDataFromTable(EstKey, out estimatePath);
+			if (estimateData == null)
+				throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.LocalError, estimatePath);
 			var projectStatus = estimateData.EstimateDoc.Info.Status.ToString();
 
 			// Perform network request
