@@ -143,8 +143,8 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         {
             var missingVideos = new List<IProjVideoDoc>();
 
-            // Runs up to 10 S3 checks at a time, and missingVideos is a plain List shared by those
-            // callbacks.
+            // Runs up to 10 S3 checks at a time; missingVideos is shared by those callbacks, so
+            // adds to it are locked.
             await estimateVideos.ForEachAsync(async doc =>
             {
                 var key = new S3AttachmentKey(doc.OriginalApplicationID, doc.OriginalProjectID, doc.S3FileName);
@@ -156,7 +156,10 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 }
                 else
                 {
-                    missingVideos.Add(doc);
+                    lock (missingVideos)
+                    {
+                        missingVideos.Add(doc);
+                    }
                 }
             }, 10);
 

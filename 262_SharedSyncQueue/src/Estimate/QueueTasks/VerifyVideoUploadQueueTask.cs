@@ -126,7 +126,10 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 }
                 else
                 {
-                    missingVideos.Add(doc);
+                    lock (missingVideos)
+                    {
+                        missingVideos.Add(doc);
+                    }
                 }
             }, 10);
 
