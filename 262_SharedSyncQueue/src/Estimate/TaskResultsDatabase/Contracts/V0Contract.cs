@@ -63,9 +63,8 @@ namespace Shared.SyncQueue.Estimate.TaskResultsDatabase.Contracts
 			command.Parameters.AddWithValue(Column.UserXid, userXid);
 			command.Parameters.AddWithValue(Column.ProjectGuid, projectGuid);
 			command.Parameters.AddWithValue(Column.Type, (int)type);
-			// Casting a null attachmentType to int throws InvalidOperationException, so this
-			// contract only works when an attachment type is supplied.
-			command.Parameters.AddWithValue(Column.AttachmentType, (int)attachmentType);
+			// A null attachmentType is stored as -1, the marker the results reader turns into null.
+			command.Parameters.AddWithValue(Column.AttachmentType, (int?)attachmentType ?? -1);
 			command.Parameters.AddWithValue(Column.AttachmentGuid, attachmentGuid);
 			command.Parameters.AddWithValue(Column.ExceptionMessage, exceptionMessage);
 			command.Parameters.AddWithValue(Column.ExceptionStackTrace, exceptionStackTrace);
