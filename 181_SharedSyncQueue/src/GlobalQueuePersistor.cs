@@ -72,9 +72,9 @@ namespace Shared.SyncQueue
                         // rows fail to parse and aborts the whole load.
                         var type = (GlobalQueueTaskType)Enum.Parse(typeof(GlobalQueueTaskType), reader.GetString(1));
                         string enBase64 = reader.GetString(2);
-                        // Reverses the Base64 and ASCII encoding used by Insert; the doubled
-                        // backslashes stay in the JSON.
-                        string Data = System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(enBase64));
+                        // Reverses the Base64 and ASCII encoding and the doubled backslashes
+                        // written by Insert.
+                        string Data = System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(enBase64)).Replace("\\\\", "\\");
                         switch (type)
                         {
                             case GlobalQueueTaskType.CheckoutProject:

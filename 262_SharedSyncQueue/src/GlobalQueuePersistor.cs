@@ -31,21 +31,19 @@ namespace Shared.SyncQueue
         }
 
         /// <summary>
-        /// Default JsonSerialization Settings allowing deserializing objects from interfaces/abstract classes
+        /// JsonSerialization Settings of this persistor's saving and loading, allowing deserializing objects from interfaces/abstract classes
         /// https://stackoverflow.com/questions/35704199/json-net-serialization-error-when-using-an-abstract-parent-class
         /// </summary>
         private static bool _defaultSerializationInitialized;
+        private static JsonSerializerSettings _jsonSettings;
         private static void InitializeDefaultJsonSaving()
         {
             if (_defaultSerializationInitialized) return;
 
-            JsonConvert.DefaultSettings = () =>
+            _jsonSettings = new JsonSerializerSettings
             {
-                return new JsonSerializerSettings
-                {
-                    ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
-                    TypeNameHandling = TypeNameHandling.All
-                };
+                ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
+                TypeNameHandling = TypeNameHandling.All
             };
 
             _defaultSerializationInitialized = true;
@@ -95,7 +93,7 @@ namespace Shared.SyncQueue
         private T TryDeserializeJsonObject<T>(string json) where T : class {
             try
             {
-                return JsonConvert.DeserializeObject<T>(json);
+                return JsonConvert.DeserializeObject<T>(json, _jsonSettings);
             }
             catch
             {
@@ -125,7 +123,7 @@ namespace Shared.SyncQueue
                             var type = (GlobalQueueTaskType)Enum.Parse(typeof(GlobalQueueTaskType), reader.GetString(1));
                             var encodedData = reader.GetString(2);
 
-                            var decodedData = Encoding.ASCII.GetString(Convert.FromBase64String(encodedData));
+                            var decodedData = Encoding.ASCII.GetString(Convert.FromBase64String(encodedData)).Replace("\\\\", "\\");
                             bool requeue = false;
 
                             switch (type)
@@ -326,7 +324,7 @@ namespace Shared.SyncQueue
             QueueLogger.InsertedToDatabase(item.Type.ToString());
 
         // Serialize object to JSON
-        string json = JsonConvert.SerializeObject(item).Replace("\\", "\\\\");
+        string json = JsonConvert.SerializeObject(item, _jsonSettings).Replace("\\", "\\\\");
 
         // Encode data
         var editData = Convert.ToBase64String(Encoding.ASCII.GetBytes(json));
