@@ -74,6 +74,8 @@ namespace Shared.SyncQueue.Migration
 
 				string backupTableName = "CRUDQueueDeleteMe";
 
+				using (var transaction = connection.BeginTransaction())
+				{
 				// Rename the table
 				using (var command = connection.CreateCommand())
 				{
@@ -105,10 +107,13 @@ namespace Shared.SyncQueue.Migration
 				// Remove temporary table
 				using (var command = connection.CreateCommand())
 				{
-					// Dropped only after the copy succeeds. If an earlier step throws, the backup
-					// table is left in place.
+					// Dropped only after the copy succeeds. If an earlier step throws, all steps
+					// are rolled back and the original table is left in place.
 					command.CommandText = "DROP TABLE IF EXISTS " + backupTableName + ";";
 					command.ExecuteNonQuery();
+				}
+
+				transaction.Commit();
 				}
 			}
 		}
