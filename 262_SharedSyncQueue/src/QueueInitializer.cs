@@ -268,12 +268,10 @@ namespace Shared.SyncQueue
 
 			var syncTableOperations = IoCContainer.Instance.Resolve<IXm8SyncTableOperations>();
 
-			// Unlike the other queues, the global saver and loader are single shared instances,
+			// Unlike the other queues, the global saver is a single shared instance,
 			// and the table is created up front.
 			var persistor = new GlobalQueuePersistor(_filePath);
 			persistor.CreateTableIfNotExist();
-
-			var loaderPersistor = new GlobalQueuePersistor(_filePath);
 
 			IoCContainer.Instance.RegisterAsSingleton<ISyncQueue<IGlobalQueueTask>, GlobalQueue>(queue);
 			IoCContainer.Instance.RegisterAsSingleton<IQueueManager<IGlobalQueueTask>, QueueManager<IGlobalQueueTask>>(queueManager);
@@ -281,7 +279,9 @@ namespace Shared.SyncQueue
 			// The third argument is passed as null.
 			IoCContainer.Instance.RegisterAsSingleton<IGlobalQueueItemFactory, GlobalQueueItemFactory> (new GlobalQueueItemFactory (_estOps, syncTableOperations, null));
 			IoCContainer.Instance.RegisterAsSingleton<IQueueSaver<IGlobalQueueTask>, GlobalQueuePersistor>(persistor);
-			IoCContainer.Instance.RegisterAsSingleton<IQueueLoader<IGlobalQueueTask>, GlobalQueuePersistor>(loaderPersistor);
+			IoCContainer.Instance.RegisterAsMultiInstance<IQueueLoader<IGlobalQueueTask>, GlobalQueuePersistor>(() => {
+				return new GlobalQueuePersistor(_filePath);
+			});
 
 			LoadGlobalQueue(queue, migrator);
 			queueManager.StartQueueIfNeeded();
