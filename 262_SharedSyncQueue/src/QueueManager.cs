@@ -64,7 +64,7 @@ namespace Shared.SyncQueue
 		{
 			// The processor is stopped before clearing, so a running pass does not work on items
 			// being removed.
-			await StopQueue();
+			await (StopQueue() ?? Task.CompletedTask);
 			_queue.ClearQueue ();
 			_processor.PausedGuids.Clear();
 		}
@@ -134,7 +134,7 @@ namespace Shared.SyncQueue
 
 		public bool IsQueueItemProcessing(string identifier)
 		{
-			return _processor.ItemsProcessing.Any(item => item.Identifier == identifier);
+			return _processor.ItemsProcessing?.Any(item => item.Identifier == identifier) == true;
 		}
 
 		public Task QueueTask { get; protected set; } = null;
@@ -169,7 +169,7 @@ namespace Shared.SyncQueue
             _tokenSource?.Cancel();
 			_tokenSource = new CancellationTokenSource ();
 			CancellationToken token = _tokenSource.Token;
-			QueueTask = Task.Run<bool>(() => _processor.ProcessQueue(token, _shouldProcessFailedItems)).ContinueWith(ProcessResult);
+			QueueTask = Task.Run<bool>(() => _processor.ProcessQueue(token, _shouldProcessFailedItems)).ContinueWith(ProcessResult).Unwrap();
 			return true;
 		}
 
@@ -190,9 +190,9 @@ namespace Shared.SyncQueue
         }
 
         /// <summary>
-        /// Async void: a throw from the handler here is not observed by any caller.
+        /// A throw from the handler here faults QueueTask.
         /// </summary>
-        async void ProcessResult(Task<bool> task)
+        async Task ProcessResult(Task<bool> task)
 		{
             _shouldProcessFailedItems = true;
 
