@@ -74,7 +74,9 @@ namespace Shared.SyncQueue.QueueProcessor
 				IQueueItemProcessingState<T> processedState;
 
 				if (WaitForAnyProcessingQueueItem(out processedState))
-					HandleQueueItemResult(processedState.QueueItem, processedState.AsyncTask.Result,
+					HandleQueueItemResult(processedState.QueueItem,
+						processedState.AsyncTask.IsFaulted ? ProcessItemResult.FailedRetry :
+						processedState.AsyncTask.IsCanceled ? ProcessItemResult.CancelProcessing : processedState.AsyncTask.Result,
 						(QueueProcessorItemStatistics) Statistics.GetItemStatistics(processedState.QueueItem));
 
 				T queueItem;
@@ -83,6 +85,8 @@ namespace Shared.SyncQueue.QueueProcessor
 					StartProcessingQueueItem(queueItem, Statistics.GetItemStatistics(queueItem));
 			}
 			while (_queue.ItemProcessingStates.Any());
+
+			_token = new CancellationToken(true);
 
 			// True only if this run added at least one success.
 			return Statistics.SuccessCount > beginSuccessCount;
