@@ -37,11 +37,11 @@ namespace Core.Sys
 				return 1;
 			}
 			// Reverses order to give highest first; equal differences with different indexes
-			// return -1 so distinct entries never compare as equal.
+			// are ordered by ascending index.
 			int result = info1.CompareTo(info2) * -1;
 			if (result == 0 && info1.Index != info2.Index)
 			{
-				result = -1;
+				result = info1.Index.CompareTo(info2.Index);
 			}
 			return result;
 		}

@@ -53,11 +53,10 @@ namespace Jalterel.Core.Calculations
             // Negating gives descending order; a null info2 yields -1, keeping info1 above it.
             int result = info1.CompareTo(info2) * -1; // in descending order
 
-            // Equal differences with distinct indexes return -1 instead of 0, so the result
-            // depends on argument order rather than forming a stable tie.
+            // Equal differences with distinct indexes are ordered by ascending index.
             if (result == 0 && info1.Index != info2.Index)
             {
-                result = -1;
+                result = info1.Index.CompareTo(info2.Index);
             }
             return result;
 
