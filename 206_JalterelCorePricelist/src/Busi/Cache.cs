@@ -75,9 +75,9 @@ namespace Jalterel.Core.Pricelist.Busi
                     {
                         try
                         {
-                            // The map is assigned before it is filled, so if a duplicate code
-                            // throws, the half-built map stays cached and later reads return it
-                            // without that exception.
+                            // The map is assigned before it is filled; if a duplicate code
+                            // throws, it is dropped again, so later reads rebuild it and throw
+                            // too.
                             this._labSptCodes = new Dictionary<string, int>();
                             foreach (ILaborSupportingEventDoc eventDoc in
                                 this._plDoc.SupportingEvents.LaborSupportingEvents.Items)
@@ -89,6 +89,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         {
                             // Every failure while filling, including a null code, is reported as a
                             // duplicate.
+                            this._labSptCodes = null;
                             throw new Exception("Duplicate labor supporting event found in BuildLabSptIDCache");
                         }
                     }
@@ -198,6 +199,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            this._matSptCodes = null;
                             throw new Exception("Duplicate material supporting event found in BuildMatSptIDCache");
                         }
                     }
@@ -298,6 +300,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            this._equSptCodes = null;
                             throw new Exception("Duplicate equipment supporting event found in BuildEquSptIDCache");
                         }
                     }
@@ -442,8 +445,8 @@ namespace Jalterel.Core.Pricelist.Busi
                     {
                         try
                         {
-                            // As with the supporting-event maps, a failure while filling leaves a
-                            // partly filled map cached.
+                            // As with the supporting-event maps, a failure while filling leaves
+                            // nothing cached.
                             this._labCmps = new Dictionary<string, ILaborComponentDoc>();
                             foreach (ILaborComponentDoc xdoc in
                                 this._plDoc.Components.LaborComponents.Items)
@@ -453,6 +456,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            this._labCmps = null;
                             throw new Exception("Duplicate labor component found in BuildLabCmpCodesCache");
                         }
                     }
@@ -479,6 +483,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            this._matCmps = null;
                             throw new Exception("Duplicate material component found in BuildMatCmpCodesCache");
                         }
                     }
@@ -505,6 +510,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            this._equCmps = null;
                             throw new Exception("Duplicate equipment component found in BuildEquCmpCodesCache");
                         }
                     }
@@ -533,6 +539,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            this._labCmpsByID = null;
                             throw new Exception("Duplicate labor component found in BuildLabCmpCodesCache");
                         }
                     }
@@ -559,6 +566,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            this._matCmpsByID = null;
                             throw new Exception("Duplicate material component found in BuildMatCmpCodesCache");
                         }
                     }
@@ -585,6 +593,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            this._equCmpsByID = null;
                             throw new Exception("Duplicate equipment component found in BuildEquCmpCodesCache");
                         }
                     }
@@ -1070,7 +1079,16 @@ namespace Jalterel.Core.Pricelist.Busi
                 if (this._itemCodes.Count == 0)
                 {
                     IItemsDoc plItems = this._plDoc.ItemTree.Items;
-                    BuildItemCodesCache(plItems);
+                    try
+                    {
+                        BuildItemCodesCache(plItems);
+                    }
+                    catch
+                    {
+                        this._itemCodes.Clear();
+                        this._sketchGroups.Clear();
+                        throw;
+                    }
                 }
             }
         }

@@ -341,7 +341,16 @@ namespace Jalterel.Core.Pricelist.Busi
                 if (_itemCodes.Count == 0)
                 {
                     var rootItems = _plDoc.ItemTree.Items;
-                    BuildItemCodesCache(rootItems);
+                    try
+                    {
+                        BuildItemCodesCache(rootItems);
+                    }
+                    catch
+                    {
+                        _itemCodes.Clear();
+                        _sketchGroups.Clear();
+                        throw;
+                    }
                 }
             }
         }
@@ -443,6 +452,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            _labCmps = null;
                             throw new Exception("Duplicate labor component found in BuildLabCmpCodesCache");
                         }
                     }
@@ -470,6 +480,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            _matCmps = null;
                             throw new Exception("Duplicate material component found in BuildMatCmpCodesCache");
                         }
                     }
@@ -497,6 +508,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            _equCmps = null;
                             throw new Exception("Duplicate equipment component found in BuildEquCmpCodesCache");
                         }
                     }
@@ -525,6 +537,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            _labCmpsByID = null;
                             throw new Exception("Duplicate labor component found in BuildLabCmpCodesCache");
                         }
                     }
@@ -552,6 +565,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            _matCmpsByID = null;
                             throw new Exception("Duplicate material component found in BuildMatCmpCodesCache");
                         }
                     }
@@ -579,6 +593,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            _equCmpsByID = null;
                             throw new Exception("Duplicate equipment component found in BuildEquCmpCodesCache");
                         }
                     }
@@ -589,8 +604,8 @@ namespace Jalterel.Core.Pricelist.Busi
         }
 
         /// <summary>
-        /// Maps supporting event code to ID; repeated codes fail the whole build and leave a partly
-        /// filled dictionary cached.
+        /// Maps supporting event code to ID; repeated codes fail the whole build and leave nothing
+        /// cached.
         /// </summary>
         public Dictionary<string, int> LabSptCodes
         {
@@ -610,6 +625,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            _labSptCodes = null;
                             throw new Exception("Duplicate labor supporting event found in BuildLabSptIDCache");
                         }
                     }
@@ -637,6 +653,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            _matSptCodes = null;
                             throw new Exception("Duplicate material supporting event found in BuildMatSptIDCache");
                         }
                     }
@@ -663,6 +680,7 @@ namespace Jalterel.Core.Pricelist.Busi
                         }
                         catch
                         {
+                            _equSptCodes = null;
                             throw new Exception("Duplicate equipment supporting event found in BuildEquSptIDCache");
                         }
                     }
