@@ -55,9 +55,8 @@ namespace Ixrerio.Data.ProjPLShared
 
     public override int GetHashCode()
       {
-      // The hash is per reference while equality is per Code, so equal infos can hash differently
-      // in hashed collections.
-      return base.GetHashCode();
+      // Hash follows the Code under the same culture rules that CompareTo uses.
+      return (Code == null) ? 0 : StringComparer.CurrentCulture.GetHashCode (Code);
       }
 
     public override string ToString()

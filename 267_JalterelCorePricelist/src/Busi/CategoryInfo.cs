@@ -47,9 +47,8 @@ namespace Jalterel.Core.Pricelist.Busi
 
         public override int GetHashCode()
         {
-            // Reference based hash, so two equal instances can hash differently in hashed
-            // collections.
-            return base.GetHashCode();
+            // Hash follows the Code under the same culture rules that CompareTo uses.
+            return (this.Code == null) ? 0 : StringComparer.CurrentCulture.GetHashCode(this.Code);
         }
 
         public override string ToString()
