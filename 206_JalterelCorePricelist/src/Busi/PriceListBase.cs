@@ -844,10 +844,10 @@ namespace Jalterel.Core.Pricelist.Busi
 			}
 			// List<T>.BinarySearch returns the bitwise complement of the insertion point when the
 			// key is absent, so ~ turns a miss into the index of the first code sorting after the
-			// padded category. This relies on the complete item list being sorted, and on no item
-			// code equalling the padded category exactly; an exact match would give a negative
-			// index.
-			return ~(full.BinarySearch(cat));
+			// padded category; an item code equalling the padded category gives its own index.
+			// This relies on the complete item list being sorted.
+			var idx = full.BinarySearch(cat);
+			return idx >= 0 ? idx : ~idx;
 		}
 
 		public int GetCategoryMktDistPercent(ICategoryDoc cat)
@@ -2618,22 +2618,23 @@ namespace Jalterel.Core.Pricelist.Busi
 		private void GetLaborComponentPrices(string code, out double baseAmt, out double markup,
 			out double burden)
 		{
-			// The dictionary lives on the cache so that resetting the cache also drops these
-			// derived prices.
-			if (_cache._labCmpPrices == null)
-			{
-				_cache._labCmpPrices = new Dictionary<string, Cache.LabCmpPricesInstance>();
-			}
-
+			Cache.LabCmpPricesInstance cmpPrices;
 			bool cmpPriceExists;
 			lock (_lockLabCmpPricesForAdd)
 			{
+				// The dictionary lives on the cache so that resetting the cache also drops these
+				// derived prices.
+				if (_cache._labCmpPrices == null)
+				{
+					_cache._labCmpPrices = new Dictionary<string, Cache.LabCmpPricesInstance>();
+				}
+
 				// Reads and writes of the shared price dictionary are locked, but the lookup and
 				// the later add are separate locks. Two threads may both miss and compute the same
 				// code; the indexer assignment makes the second write overwrite the first rather
 				// than throw.
 				cmpPriceExists =
-					_cache._labCmpPrices.ContainsKey(code);
+					_cache._labCmpPrices.TryGetValue(code, out cmpPrices);
 			}
 			if (!cmpPriceExists)
 			{
@@ -2650,7 +2651,7 @@ namespace Jalterel.Core.Pricelist.Busi
 				// was stored.
 				burden = GetLaborBurden(compDoc);
 
-				var cmpPrices = new Cache.LabCmpPricesInstance(baseAmt, markup, burden);
+				cmpPrices = new Cache.LabCmpPricesInstance(baseAmt, markup, burden);
 				lock (_lockLabCmpPricesForAdd)
 				{
 					_cache._labCmpPrices[code] = cmpPrices;
@@ -2658,8 +2659,6 @@ namespace Jalterel.Core.Pricelist.Busi
 			}
 			else
 			{
-				// This read happens outside the lock.
-				var cmpPrices = _cache._labCmpPrices[code];
 				baseAmt = cmpPrices.LabBase;
 				markup = cmpPrices.LabMarkup;
 				burden = cmpPrices.LabBrd;

@@ -176,15 +176,15 @@ namespace Jalterel.Core.Pricelist.Busi
         /// BinarySearch. For a missing key that gives the insertion point, which is the first entry
         /// sorting after cat. For example, with full = {"AAA", "ABC01", "ABC02"} and cat = "ABC",
         /// the search returns ~1, so this returns 1. If cat itself is an entry, BinarySearch
-        /// returns its index i and this returns ~i, which is negative, so the caller's bounds check
-        /// does not catch it.
+        /// returns its index i and this returns i, so the scan starts at that entry.
         /// </summary>
         static int GetCatIndex(List<string> full, string cat)
         {
             if (cat.Length < 3)
                 cat = cat.PadRight(3, ' ');
 
-            return ~full.BinarySearch(cat);
+            int idx = full.BinarySearch(cat);
+            return idx >= 0 ? idx : ~idx;
         }
 
         public IItemDoc GetItem(string cat, string sel)
@@ -739,19 +739,20 @@ namespace Jalterel.Core.Pricelist.Busi
 
         /// <summary>
         /// Memoizes base, markup and burden per labor component code on the shared cache.
-        /// Dictionary creation is not under the lock. The check and the add are separate lock
+        /// Dictionary creation is under the lock. The check and the add are separate lock
         /// sections, so two callers may both compute a code; the later write replaces the earlier
-        /// one with the same values. The read in the else branch is made outside the lock.
+        /// one with the same values. The cached value is read together with the check.
         /// </summary>
         void GetLaborComponentPrices(string code, out double baseAmt, out double markup, out double burden)
         {
-            if (_cache._labCmpPrices == null)
-                _cache._labCmpPrices = new Dictionary<string, Cache.LabCmpPricesInstance>();
-
+            Cache.LabCmpPricesInstance found;
             bool alreadyCached;
             lock (_lockLabCmpPricesForAdd)
             {
-                alreadyCached = _cache._labCmpPrices.ContainsKey(code);
+                if (_cache._labCmpPrices == null)
+                    _cache._labCmpPrices = new Dictionary<string, Cache.LabCmpPricesInstance>();
+
+                alreadyCached = _cache._labCmpPrices.TryGetValue(code, out found);
             }
 
             if (!alreadyCached)
@@ -771,7 +772,6 @@ namespace Jalterel.Core.Pricelist.Busi
             }
             else
             {
-                Cache.LabCmpPricesInstance found = _cache._labCmpPrices[code];
                 baseAmt = found.LabBase;
                 markup = found.LabMarkup;
                 burden = found.LabBrd;
