@@ -132,18 +132,18 @@ namespace Jalterel.Core.Project.Accumulation
       foreach (var child in itemActivities.Items)
       {
         var actCode = child.Act;
+        int actFactor = factor;
         if (isRestoreOptionsOneAvailable) 
         {
-          // A per-activity factor replaces the running factor and is not reset. Later activities
-          // with no factor of their own keep the last one set.
+          // A per-activity factor replaces the coverage factor for this activity only.
           int? defectFactor = item.GetFactorForActivity(actCode);
           if (defectFactor.HasValue)
           {
-            factor = defectFactor.Value;
+            actFactor = defectFactor.Value;
           }
         }
         var ai = this.Add(actCode);
-        var itemFillParams = new ItemFillParams(settings, trContainer, child, child.Act) { Factor = factor };
+        var itemFillParams = new ItemFillParams(settings, trContainer, child, child.Act) { Factor = actFactor };
         ai.FillFromTransferItem(itemFillParams);
       }
     }

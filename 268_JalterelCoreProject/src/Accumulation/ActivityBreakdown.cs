@@ -151,21 +151,21 @@ namespace Jalterel.Core.Project.Accumulation
 
             foreach (var trItemAct in trItemActs.Items)
             {
+                int actFactor = applyFactor;
                 if (needActFctChk)
                 {
-                    // A factor found for this activity replaces applyFactor and is carried over to
-                    // later activities that have none of their own.
+                    // A factor found for this activity replaces applyFactor for this activity only.
                     int? factorChk = trItem.GetFactorForActivity(trItemAct.Act);
                     if (factorChk.HasValue)
                     {
-                        applyFactor = factorChk.Value;
+                        actFactor = factorChk.Value;
                     }
                 }
 
                 ActivityInfo actInfo = Add(trItemAct.Act);
                 ItemFillParams itemFillParams = new ItemFillParams(settings, trContainer, trItemAct, trItemAct.Act)
                 {
-                    Factor = applyFactor,
+                    Factor = actFactor,
                 };
 
                 actInfo.FillFromTransferItem(itemFillParams);
