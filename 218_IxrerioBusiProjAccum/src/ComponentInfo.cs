@@ -395,6 +395,7 @@ namespace Ixrerio.Busi.ProjAccum
         public void Assign([NotNull] ComponentInfo peer)
         {
             CmpID = peer.CmpID;
+            Div = peer.Div;
 
             _bscAmt = peer._bscAmt;
 

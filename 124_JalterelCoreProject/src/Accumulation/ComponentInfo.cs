@@ -227,6 +227,7 @@ namespace Jalterel.Core.Project.Accumulation
 		public void Assign(ComponentInfo peer)
 		{
 			CmpID = peer.CmpID;
+			Div = peer.Div;
 			_bscAmt = peer._bscAmt;
 			_bscIsOP = peer._bscIsOP;
 			ApplyBsc = peer.ApplyBsc;

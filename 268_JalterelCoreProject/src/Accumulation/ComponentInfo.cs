@@ -314,6 +314,7 @@ namespace Jalterel.Core.Project.Accumulation
         public void Assign(ComponentInfo peer)
         {
             CmpID = peer.CmpID;
+            Div = peer.Div;
 
             _bscAmt = peer._bscAmt;
             _bscIsOP = peer._bscIsOP;
@@ -584,9 +585,8 @@ namespace Jalterel.Core.Project.Accumulation
                         && !SysMath.IsZero(GetOldVerAdjustedQty(covID, false, true, false))
                         && settings.EstData.Estimate.UseFixedCodeForDefect(DefectFlags.Defect27_4ResetReprice)))
                 {
-                    // An excluded coverage is still stored with a value of 0, which makes the
-                    // breakdown count non-zero. So the fallback below runs only when _covIDs is
-                    // empty.
+                    // Set with 0 removes the coverage from the breakdown, so the fallback below
+                    // runs when no coverage got a share.
                     bscAmtByCov.Set(covID, 0);
                     continue;
                 }
