@@ -421,8 +421,8 @@ namespace Ixrerio.Busi.ProjAccum
         #region Methods ---------------------
 
         /// <summary>
-        /// Ranks by overage. The RC overage breaks ties only when the deductible does not apply to
-        /// ACV. For ACV entries, equal overages stay equal here.
+        /// Ranks by overage. The RC overage breaks ties only when the deductible applies to ACV for
+        /// neither entry. Otherwise equal overages stay equal here.
         /// </summary>
         public int CompareTo(object obj)
         {
@@ -432,7 +432,7 @@ namespace Ixrerio.Busi.ProjAccum
             {
                 int comparedVal = _overage.CompareTo(other.Overage);
 
-                if ( !_isApplyToACV )
+                if ( !_isApplyToACV && !other.IsApplyToACV )
                 {
                     if ( comparedVal == 0 )
                     {

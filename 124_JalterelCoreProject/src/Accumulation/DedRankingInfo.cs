@@ -79,8 +79,8 @@ namespace Jalterel.Core.Project.Accumulation
         }
 
         /// <summary>
-        /// Equal overages are broken by the RC overage only when this instance does not apply to
-        /// ACV, so the order can depend on which side is compared first. A non-matching object
+        /// Equal overages are broken by the RC overage only when neither instance applies to ACV,
+        /// so the order does not depend on which side is compared first. A non-matching object
         /// sorts before this one.
         /// </summary>
         public int CompareTo(object obj)
@@ -88,7 +88,7 @@ namespace Jalterel.Core.Project.Accumulation
             if (obj is DedRankingInfo rInfo)
             {
                 int ret = _overage.CompareTo(rInfo.Overage);
-                if (!_isApplyToACV && ret == 0)
+                if (!_isApplyToACV && !rInfo.IsApplyToACV && ret == 0)
                 {
                     ret = _rcOverage.CompareTo(rInfo.RCOverage);
                 }

@@ -58,10 +58,9 @@ namespace Jalterel.Core.Project.Accumulation
             if (other != null)
             {
                 int result = _overage.CompareTo(other.Overage);
-                // Equal ACV overages fall back to the RC overage only when this entry does not
-                // apply to ACV; that flag is read from this side only, so the order can be
-                // asymmetric.
-                return (!_isApplyToACV && result == 0) ? _rcOverage.CompareTo(other.RCOverage) : result;
+                // Equal ACV overages fall back to the RC overage only when neither entry
+                // applies to ACV; the flag is read from both sides, so the order is symmetric.
+                return (!_isApplyToACV && !other.IsApplyToACV && result == 0) ? _rcOverage.CompareTo(other.RCOverage) : result;
             }
             // Anything that is not a DedRankingInfo, including null, ranks as lower than this one.
             return 1;
