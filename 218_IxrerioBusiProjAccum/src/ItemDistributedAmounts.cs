@@ -479,7 +479,8 @@ namespace Ixrerio.Busi.ProjAccum
                     for (int idxCmp = 0; idxCmp < numCmps; idxCmp++)
                     {
                         int cmpID = cmpIDs[idxCmp];
-                        double fullAmount = bscBase[idxItem] + bscTax[idxItem] + bscAddons[idxItem];
+                        // The item's whole share counts once toward the PWI full amount, not once per component.
+                        double fullAmount = idxCmp == 0 ? bscBase[idxItem] + bscTax[idxItem] + bscAddons[idxItem] : 0;
                         AddBscShare(itemDist, cmpID, cmpInfo.BscIsPwiOnly, bscBaseFromCmp[idxItem, idxCmp],
                             bscTaxFromCmp[idxItem, idxCmp], bscAddonFromCmp[idxItem, idxCmp], fullAmount);
                         if (sumItemDist != null)

@@ -480,7 +480,7 @@ namespace Jalterel.Core.Project.Accumulation
                             itemDist._bscAmountByCmpID.Add(cmpID, bscBaseFromCmp[idxItem, idxCmp]);
                             itemDist._taxOnBSCByCmpID.Add(cmpID, bscTaxFromCmp[idxItem, idxCmp]);
                             itemDist._addonsOnBSCByCmpID.Add(cmpID, bscAddonFromCmp[idxItem, idxCmp]);
-                            if (cmpInfo.BscIsPwiOnly)
+                            if (cmpInfo.BscIsPwiOnly && idxCmp == 0)
                             {
                                 itemDist._pwiBSCFullAmount += bscBase[idxItem] + bscTax[idxItem] + bscAddons[idxItem];
                             }
@@ -494,7 +494,7 @@ namespace Jalterel.Core.Project.Accumulation
                                 sumItemDist._bscAmountByCmpID.Add(cmpID, bscBaseFromCmp[idxItem, idxCmp]);
                                 sumItemDist._taxOnBSCByCmpID.Add(cmpID, bscTaxFromCmp[idxItem, idxCmp]);
                                 sumItemDist._addonsOnBSCByCmpID.Add(cmpID, bscAddonFromCmp[idxItem, idxCmp]);
-                                if (cmpInfo.BscIsPwiOnly)
+                                if (cmpInfo.BscIsPwiOnly && idxCmp == 0)
                                 {
                                     sumItemDist._pwiBSCFullAmount += bscBase[idxItem] + bscTax[idxItem] + bscAddons[idxItem];
                                 }
