@@ -267,7 +267,7 @@ namespace Ixrerio.Busi.ProjAccum
 
             // Reset deductibles and/or policy limits
             Dictionary<int, double> origDeductAmts = null;
-            Dictionary<int, double> origPolicyLimitAmts = null;
+            Dictionary<int, Tuple<double, int>> origPolicyLimitAmts = null;
 
             // Adjusting deductibles and limits writes straight into the CoverageDoc objects of the
             // estimate. The finally block puts the stored values back even if the second pass
@@ -334,7 +334,7 @@ namespace Ixrerio.Busi.ProjAccum
         }
 
         [CanBeNull]
-        private Dictionary<int, double> AdjustPolicyLimits(bool makeAdjustment)
+        private Dictionary<int, Tuple<double, int>> AdjustPolicyLimits(bool makeAdjustment)
         {
             // Store and zero any applicable policy limits to get raw total (not adjusted for any policy limits...)
             if (!makeAdjustment)
@@ -343,16 +343,17 @@ namespace Ixrerio.Busi.ProjAccum
             }
 
             double newValue;
-            Dictionary<int, double> origPolicyLimitAmts = new Dictionary<int, double>();
+            Dictionary<int, Tuple<double, int>> origPolicyLimitAmts = new Dictionary<int, Tuple<double, int>>();
             foreach (KeyValuePair<int, double> kvp in _limitReductions)
             {
                 CoverageDoc coverage;
                 if (EstData.Get(kvp.Key, out coverage))
                 {
-                    origPolicyLimitAmts.Add(kvp.Key, coverage.PolicyLimit);
+                    origPolicyLimitAmts.Add(kvp.Key, Tuple.Create(coverage.PolicyLimit, coverage.PolicyLimitPercentOfRefID));
                     // The reduction is taken from GetPolicyLimitAmount and not from the raw
-                    // PolicyLimit field. The stored original is the raw field, so the restore puts
-                    // back exactly what was there. The result is clamped at zero.
+                    // PolicyLimit field. The stored originals are the raw field and its percent-of
+                    // reference, so the restore puts back exactly what was there. The result is
+                    // clamped at zero.
                     newValue = SysMath.AtLeastZero(EstData.GetPolicyLimitAmount(coverage) - kvp.Value);
                     if (SysMath.IsZero(newValue))
                     {
@@ -360,23 +361,26 @@ namespace Ixrerio.Busi.ProjAccum
                         newValue = 0.0001;
                     }
                     coverage.PolicyLimit = newValue;
+                    // The reduced limit is a plain amount, not a percent of another coverage.
+                    coverage.PolicyLimitPercentOfRefID = 0;
                 }
             }
             return origPolicyLimitAmts;
         }
 
-        private void RestorePolicyLimits(bool adjustmentMade, [CanBeNull] Dictionary<int, double> origPolicyLimitAmts)
+        private void RestorePolicyLimits(bool adjustmentMade, [CanBeNull] Dictionary<int, Tuple<double, int>> origPolicyLimitAmts)
         {
             if (!adjustmentMade || origPolicyLimitAmts == null || origPolicyLimitAmts.Count == 0)
             {
                 return;
             }
-            foreach (KeyValuePair<int, double> kvp in origPolicyLimitAmts)
+            foreach (KeyValuePair<int, Tuple<double, int>> kvp in origPolicyLimitAmts)
             {
                 CoverageDoc coverage;
                 if (EstData.Get(kvp.Key, out coverage))
                 {
-                    coverage.PolicyLimit = kvp.Value;
+                    coverage.PolicyLimit = kvp.Value.Item1;
+                    coverage.PolicyLimitPercentOfRefID = kvp.Value.Item2;
                 }
             }
         }

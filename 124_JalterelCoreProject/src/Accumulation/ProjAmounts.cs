@@ -517,9 +517,9 @@ namespace Jalterel.Core.Project.Accumulation
                   this.AdjustPolicyLimitForPercentOf(coverageDoc, adjustedParentPolicyLimit, ref origPolicyLimitAmts);
                }
 
-               // The percent-of reference is kept here, while the dependent coverage above has it
-               // cleared to 0 so its capped amount is used as a plain value.
-               SetAdjustedPolicyLimit(coverageToAdjust, adjustedParentPolicyLimit, coverageToAdjust.PolicyLimitPercentOfRefID);
+               // The percent-of reference is cleared here too, because the reduced limit is a plain
+               // amount.
+               SetAdjustedPolicyLimit(coverageToAdjust, adjustedParentPolicyLimit, 0);
             }
 
          }

@@ -351,9 +351,9 @@ namespace Jalterel.Core.Project.Accumulation {
                     if (EstData.Estimate.Adm.CoverageLossInfo.Coverages.GetFirstCoverageWithPercentOfId(doc.ID, out ICoverageDoc childDoc)) {
                         AdjustPolicyLimitForPercentOf(childDoc, adjustedPolicyLimit, ref original);
                     }
-                    // The percent-of reference is written back unchanged, but the limit itself is
-                    // now an absolute amount.
-                    SetAdjustedPolicyLimit(doc, adjustedPolicyLimit, doc.PolicyLimitPercentOfRefID);
+                    // The percent-of reference is cleared, because the limit itself is now an
+                    // absolute amount.
+                    SetAdjustedPolicyLimit(doc, adjustedPolicyLimit, 0);
                 }
             }
             return original;
