@@ -104,7 +104,7 @@ namespace Ixrerio.Busi.ProjAccum
 
 					searchCriteria.piiType = PaidIfIncurredBreakdown.Type.No;
 					double nonRecDepAmountNoPWI = SysMath.Round(totals.CalculateSum(searchCriteria), 2);
-					double salesTaxAmountNoPWIWNonRecDeprAmount = SysMath.Round(salesTaxAmountNoPwiNoPf, 2) - nonRecDepAmountNoPWI;
+					double salesTaxAmountNoPWIWNonRecDeprAmount = SysMath.Round(salesTaxNoPwiAmount, 2) - nonRecDepAmountNoPWI;
 					_salesTaxNoPWIWNonRecDeprAmount.Set(coveragesId, currentTax, salesTaxAmountNoPWIWNonRecDeprAmount);
 
 					// Reset PWI type

@@ -210,10 +210,10 @@ namespace Jalterel.Core.Project.Accumulation
                     actBDCalcValues.piiType = PaidIfIncurredBreakdown.Type.No;
                     double totalWithNonRecDeprNoPwi =
                         SysMath.Round(totals.CalculateSum(actBDCalcValues), 2);
-                    // The no-PWI variant subtracts from the no-PWI, no-permits total, so permit
-                    // and fee tax never appears in this figure.
+                    // The no-PWI variant subtracts from the no-PWI total, which like the all-items
+                    // total above includes the permit and fee tax.
                     double taxWithNonRecDeprNoPwi =
-                        SysMath.Round(totalNoPwiNoPf, 2) - totalWithNonRecDeprNoPwi;
+                        SysMath.Round(totalNoPwi, 2) - totalWithNonRecDeprNoPwi;
                     _salesTaxNoPWIWNonRecDeprAmount.Set(covId, taxNum, taxWithNonRecDeprNoPwi);
 
                     // Value type goes back to replacement cost, so the supplied-material sums are

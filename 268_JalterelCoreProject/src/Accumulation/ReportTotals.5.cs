@@ -278,7 +278,7 @@ namespace Jalterel.Core.Project.Accumulation
 					// Sales Tax with Non Recovarable Depr NO PWI. (this includes percentage taxes)
 					bdCalcValues.piiType = PaidIfIncurredBreakdown.Type.No;
 					var salesTaxDeprAmountNoPWI = SysMath.Round(Totals.CalculateSum(bdCalcValues), 2);
-					double salesTaxAmountNPWIWNonRecDerp = SysMath.Round(salesTaxAmountNoPwiNoPf, 2) - salesTaxDeprAmountNoPWI;
+					double salesTaxAmountNPWIWNonRecDerp = SysMath.Round(totalNoPWI, 2) - salesTaxDeprAmountNoPWI;
 					_salesTaxNoPWIWNonRecDeprAmount.Set(covId, i, salesTaxAmountNPWIWNonRecDerp);
 
 					bdCalcValues.vType = ValueType.RCV;
