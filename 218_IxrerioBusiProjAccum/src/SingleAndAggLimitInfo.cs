@@ -90,11 +90,11 @@ namespace Ixrerio.Busi.ProjAccum
       }
       else
       {
-        // Once the single limit is below what is left of the aggregate, only the single limit caps
-        // the item. Example: aggregate 5000, 1000 used, single 2500 gives 4000 left, so a 3000
+        // Once the single limit is below what is left of the aggregate, or there is no aggregate
+        // limit (zero and not shared), only the single limit caps the item. Example: aggregate 5000, 1000 used, single 2500 gives 4000 left, so a 3000
         // item contributes 2500 with an overage of 500.
         double amtLeft = AggregateLimit - totalSoFar;
-        if (_single > 0 && (SysMath.CompareDoubles(_single, amtLeft) < 0))
+        if (_single > 0 && (SysMath.CompareDoubles(_single, amtLeft) < 0 || (SysMath.IsZero(AggregateLimit) && !IsShared)))
         {
           if (SysMath.CompareDoubles(itemAmt, _single) > 0)
           {

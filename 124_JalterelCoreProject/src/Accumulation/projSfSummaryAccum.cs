@@ -189,6 +189,9 @@ namespace Jalterel.Core.Project.Accumulation {
             this._acvSingleItemOverage = peer._acvSingleItemOverage;
             this._rcSingleItemOverage = peer._rcSingleItemOverage;
             this._itemCount = peer._itemCount;
+            this.IsShared = peer.IsShared;
+            this.CombinedCoverageID = peer.CombinedCoverageID;
+            this.ReductionOffSet = peer.ReductionOffSet;
 
             this.ACV = peer.ACV;
             this.RCV = peer.RCV;
@@ -285,11 +288,12 @@ namespace Jalterel.Core.Project.Accumulation {
             }
             var remainingLimit = this.AggregateLimit - totalSoFar;
 
-            // The single limit applies only when it is below the remaining aggregate. For example,
+            // The single limit applies when it is below the remaining aggregate, or when there is
+            // no aggregate limit (zero and not shared). For example,
             // with single 500, aggregate 2000 and 300 used, the remainder is 1700, so a 700 item
             // is capped at 500 and the overage is 200. When the remainder is 400, the aggregate
             // branch caps it at 400 instead.
-            if(_single > 0 && SysMath.CompareDoubles(_single, remainingLimit) < (0)) { // if there is a single limit..
+            if(_single > 0 && (SysMath.CompareDoubles(_single, remainingLimit) < (0) || (SysMath.IsZero(AggregateLimit) && !IsShared))) { // if there is a single limit..
                 if(SysMath.CompareDoubles(itemAmt, _single) > 0) { // if single limit exceeded
                     var overageAmt = itemAmt - _single;
                     overage += overageAmt;

@@ -54,6 +54,9 @@ namespace Jalterel.Core.Project.Accumulation
             _acvSingleItemOverage = peer._acvSingleItemOverage;
             _rcSingleItemOverage = peer._rcSingleItemOverage;
             _itemCount = peer._itemCount;
+            IsShared = peer.IsShared;
+            CombinedCoverageID = peer.CombinedCoverageID;
+            ReductionOffSet = peer.ReductionOffSet;
 
             ACV = peer.ACV;
             RCV = peer.RCV;
@@ -121,9 +124,10 @@ namespace Jalterel.Core.Project.Accumulation
 
             //Agg Limit is in effect
             double amtLeftInAggregate = AggregateLimit - totalSoFar;
-            // The single limit applies only while it is below what is left of the aggregate.
+            // The single limit applies while it is below what is left of the aggregate, or when
+            // there is no aggregate limit.
             // Example: single 500, 2000 left, item 700 gives 200 overage and 500 allowed.
-            if (_single > 0 && SysMath.CompareDoubles(_single, amtLeftInAggregate) < 0)
+            if (_single > 0 && (SysMath.CompareDoubles(_single, amtLeftInAggregate) < 0 || (SysMath.IsZero(AggregateLimit) && !IsShared)))
             {
                 //Single limit is in effect, but does not exceed the amt left in the Aggregate
                 if (SysMath.CompareDoubles(itemAmt, _single) > 0)
