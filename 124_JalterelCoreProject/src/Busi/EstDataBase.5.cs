@@ -414,12 +414,12 @@ namespace Jalterel.Core.Project.Busi
         /// </returns>
         public bool LIN_ItemConsideredWhenDuplicateChecking(IItemDoc item)
         {
-            // Accumulating items that are not permanently replaced are always included, regardless
-            // of the filter; the rest are included unless the active filter excludes them.
-            if (DoesAvailabiltyTypeAccumulate(item.Availability) && 
-                !IsItemPermanentlyReplacedByAnotherInScenario(item.ID))
+            // Only accumulating items that are not permanently replaced are included, and of
+            // those only the ones the active filter does not exclude.
+            if (!DoesAvailabiltyTypeAccumulate(item.Availability) || 
+                IsItemPermanentlyReplacedByAnotherInScenario(item.ID))
             {
-                return true;
+                return false;
             }
 
             if (Estimate.EstFilter.Active && item.FilterExcluded)

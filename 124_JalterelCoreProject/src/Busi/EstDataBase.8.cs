@@ -89,10 +89,9 @@ namespace Jalterel.Core.Project.Busi
                     // If at least one of the summary's line items is not excluded, return false.
                     IItemDoc item;
                     Estimate.Get(linLink.LinID, out item);
-                    // A line counts as excluded only if its availability is Excluded and the
-                    // estimate filter is active and the line itself is filter-excluded. Failing
-                    // any one of these keeps the summary.
-                    if (item.Availability != ItemAvailabilityType.Excluded || !Estimate.EstFilter.Active || !item.FilterExcluded)
+                    // A line counts as excluded if its availability is Excluded or the active
+                    // estimate filter excludes it. A line that is neither keeps the summary.
+                    if (item.Availability != ItemAvailabilityType.Excluded && (!Estimate.EstFilter.Active || !item.FilterExcluded))
                     {
                         return false;
                     }
@@ -1082,6 +1081,7 @@ namespace Jalterel.Core.Project.Busi
 
             try
             {
+                _handler.MissingSupplied = false;
                 double result = (double)Evaluator.Calculate(expr, _handler);
 
                 // Results above 9,999,999.99 are rejected, so quantities stay under ten million.

@@ -2021,11 +2021,10 @@ public bool LIN_DirectDel(int itemID, out int sumID, out double qty, bool fromMo
   }
 
   public bool LIN_ItemConsideredWhenDuplicateChecking(IItemDoc item) {
-      // Operator precedence evaluates this as (accumulates && not replaced) || (no active filter
-      // || not filter-excluded).
+      // The item counts when it accumulates, is not replaced, and no active filter excludes it.
       return (DoesAvailabiltyTypeAccumulate(item.Availability)
         && !IsItemPermanentlyReplacedByAnotherInScenario(item.ID)
-        || (!Estimate.EstFilter.Active ||
+        && (!Estimate.EstFilter.Active ||
         (!item.FilterExcluded)));
   }
 
@@ -3170,11 +3169,11 @@ public bool LIN_DirectDel(int itemID, out int sumID, out double qty, bool fromMo
         }      
         IItemDoc linLin;
         Estimate.Get(linItem.LinID, out linLin);        
-        // A non-accumulating line still counts as included unless it is Excluded and also excluded
+        // A non-accumulating line still counts as included unless it is Excluded or excluded
         // by an active filter.
-        if (linLin.Availability != ItemAvailabilityType.Excluded ||
-             !Estimate.EstFilter.Active ||
-             !linLin.FilterExcluded) {
+        if (linLin.Availability != ItemAvailabilityType.Excluded &&
+             (!Estimate.EstFilter.Active ||
+             !linLin.FilterExcluded)) {
           return false;
         }
       }
