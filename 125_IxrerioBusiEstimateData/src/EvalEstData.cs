@@ -56,6 +56,7 @@ namespace Ixrerio.Busi.EstimateData
 
             try
             {
+                _handler.MissingSupplied = false;
                 double result = (double)Evaluator.Calculate(expr, _handler);
 
                 // Results above 9,999,999.99 are rejected, since quantities and rates must stay

@@ -37,9 +37,6 @@ namespace Ixrerio.Busi.EstimateData
         public override bool EvalVar(string var, out object result)
         {
             result = 0.0;
-            // Reset on every lookup, so MissingSupplied reflects only the most recent variable the
-            // evaluator asked for.
-            _missingSupplied = false;
             object obj;
             if (_evalEstData._estData.GetVariableValueForGrp(_evalEstData._grpID, _evalEstData._itemID, var, out obj, false, _treatMissingVarAsOK))
             {
@@ -68,7 +65,8 @@ namespace Ixrerio.Busi.EstimateData
             return false;
         }
 
-        public bool MissingSupplied { get { return _missingSupplied; } }
+        // Set by any lookup that supplies a missing value; EvalEstData clears it before each calculation.
+        public bool MissingSupplied { get { return _missingSupplied; } internal set { _missingSupplied = value; } }
     }
 
 }

@@ -29,7 +29,6 @@ namespace Jalterel.Core.Project.Busi
 		{
 			// Result starts at zero so a failed lookup still leaves a number.
 			result = 0d;
-			_missingSupplied = false;
 
 			object value;
 			if (_evalEstData._estData.GetVariableValueForGrp(_evalEstData._grpID, _evalEstData._itemID, var, out value, false,
@@ -61,13 +60,18 @@ namespace Jalterel.Core.Project.Busi
 		}
 
 		/// <summary>
-		/// Reflects only the most recent EvalVar call, since each call resets it.
+		/// Set by any EvalVar call that supplies a missing value; EvalEstData clears it before each
+		/// calculation.
 		/// </summary>
 		public bool MissingSupplied
 		{
 			get
 			{
 				return _missingSupplied;
+			}
+			internal set
+			{
+				_missingSupplied = value;
 			}
 		}
 	}

@@ -60,6 +60,7 @@ namespace Jalterel.Core.Project.Busi
                 // Evaluator.Calculate returns object; the cast assumes it yields a double for
                 // these flags, and an evaluator error arrives as EvaluatorErrorException rather
                 // than a return value.
+                _handler.MissingSupplied = false;
                 Double result = (Double)Evaluator.Calculate(expr, _handler);
 
                 // IF RESULT > 9.99e6 RETURN AN ERROR
@@ -70,9 +71,8 @@ namespace Jalterel.Core.Project.Busi
                 }
                 else
                 {
-                    // Read only after a successful calculation. The handler clears the flag on
-                    // every variable lookup, so it reflects the last variable resolved, not every
-                    // one.
+                    // Read only after a successful calculation. The flag is cleared before each
+                    // calculation, so it reports whether any variable was supplied as missing.
                     missingSupplied = _handler.MissingSupplied;
                     retResult = result;
                     return true;
@@ -123,10 +123,6 @@ namespace Jalterel.Core.Project.Busi
         public override bool EvalVar(string var, out object result)
 		{
 			result = 0.0;
-			// Reset on each lookup, so a later variable found normally clears a flag set by an
-			// earlier missing one.
-			_missingSupplied = false;
-            
 			object value;
 
 			if (_evalEstData._estData.GetVariableValueForGrp(_evalEstData._grpID, _evalEstData._itemID, var, out value, false, _treatMissingVarAsOK, _evalEstData._estData.GetGeneralDataProvider(), _evalEstData._transferItemDoc))
@@ -166,6 +162,10 @@ namespace Jalterel.Core.Project.Busi
 			get
 			{
 				return _missingSupplied;
+			}
+			internal set
+			{
+				_missingSupplied = value;
 			}
 		}
 	}
