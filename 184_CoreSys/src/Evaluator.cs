@@ -1349,14 +1349,14 @@ namespace Core.Sys
               // This lookahead only inspects the character after the symbol. If the symbol ends
               // the input right after a binary operator, it can throw IllegalEndOperator early.
               SkipWhiteSpace(expression, ref t, prevType);
-              // A function name followed by a letter or digit is treated as the start of a longer
-              // identifier, so "SINGLE" becomes a variable rather than SIN. Any other following
-              // character must be "(". A function name at the very end of the input is accepted
-              // here and fails later as an illegal ending.
+              // A function name followed by a letter, digit, "_" or "." is treated as the start of a
+              // longer identifier, so "SINGLE" becomes a variable rather than SIN. Any other
+              // following character must be "(". A function name at the very end of the input is
+              // accepted here and fails later as an illegal ending.
               if (t < max && oper._type == TokenType.Func)
               {
                 char curChar = expression[t];
-                if (char.IsLetterOrDigit(curChar))
+                if (char.IsLetterOrDigit(curChar) || curChar == '_' || curChar == '.')
                   continue;
                 else if (curChar != '(')
                   throw new EvaluatorErrorException(EvaluatorError.MissingLeftParen);

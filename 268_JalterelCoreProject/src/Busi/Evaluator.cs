@@ -1619,13 +1619,13 @@ namespace Jalterel.Core.Project.Busi
                 int peekAheadFuncPts = curPos + symLen;
                 // The peek uses a copy of the position, so the actual cursor is not moved.
                 SkipWhiteSpace(expression, ref peekAheadFuncPts, prevType);
-                // A function name directly followed by a letter or digit is part of a longer name,
-                // so "INTERIOR" is not read as INT. Matching continues, and the text may end up
-                // read as a variable.
+                // A function name directly followed by a letter, digit, "_" or "." is part of a
+                // longer name, so "INTERIOR" is not read as INT. Matching continues, and the text
+                // may end up read as a variable.
                 if (peekAheadFuncPts < len && opr._type == TokenType.Func)
                 {
                   char ch = expression[peekAheadFuncPts];
-                  if (char.IsLetterOrDigit(ch))
+                  if (char.IsLetterOrDigit(ch) || (ch == '_') || (ch == '.'))
                   {
                     continue;
                   }
