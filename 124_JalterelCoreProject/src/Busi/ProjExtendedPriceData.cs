@@ -192,6 +192,7 @@ namespace Jalterel.Core.Project.Busi
         AllocateRecDeprecIfNeeded( retVal );
         CovExtendedAmounts.Subtract( retVal._recDeprec, right._recDeprec );
       }
+      ProtectMeFromNull( retVal );
       if( right._factoredRecDeprec != null )
       {
         CovExtendedAmounts.Subtract( retVal._factoredRecDeprec, right._factoredRecDeprec );

@@ -220,6 +220,7 @@ namespace Jalterel.Core.Project.Busi
                 CovExtendedAmounts.Subtract(retVal._recDeprec, right._recDeprec);
             }
 
+            ProtectMeFromNull(retVal);
             if (right._factoredRecDeprec != null)
             {
                 CovExtendedAmounts.Subtract(retVal._factoredRecDeprec, right._factoredRecDeprec);
