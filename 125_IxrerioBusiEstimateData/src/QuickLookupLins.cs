@@ -101,9 +101,9 @@ namespace Ixrerio.Busi.EstimateData
 		public void SetReplaces(int oldLinID, int linID, [CanBeNull] IDRefList replaces, ItemAvailabilityType availTypeOfOrigItem, bool throughInitialization)
 		{
 			IDRefList intoReplaces;
-			// When a line's ID changes, its entry moves to the new key in whichever map holds it,
-			// and the other map's lists are renamed to match. The replaced-by map is checked
-			// first, so a line in both has only that side renamed.
+			// When a line's ID changes, its entry moves to the new key in each map that holds it,
+			// and the other map's lists are renamed to match. A line in both maps has both sides
+			// renamed.
 			if (_replacedBy.TryGetValue(oldLinID, out intoReplaces))
 			{
 				_replacedBy.Remove(oldLinID);
@@ -117,7 +117,7 @@ namespace Ixrerio.Busi.EstimateData
 						otherItem.Value.Add(linID);
 					}
 			}
-			else if (_replaces.TryGetValue(oldLinID, out intoReplaces))
+			if (_replaces.TryGetValue(oldLinID, out intoReplaces))
 			{
 				_replaces.Remove(oldLinID);
 				_replaces.Add(linID, intoReplaces);

@@ -78,8 +78,8 @@ namespace Jalterel.Core.Project.Busi
 		{
 			ReadOnlySet<int> replaced;
 
-			// Only one branch runs: when the old ID is in _replacedBy, its entry in _replaces is
-			// not moved here and is left to the final SetReplaces call.
+			// Both branches may run: an item that is replaced and also replaces others has both of
+			// its entries moved to the new ID.
 			if (_replacedBy.TryGetValue(oldLinID, out replaced))
 			{
 				// Copy replaced by and ID
@@ -89,12 +89,12 @@ namespace Jalterel.Core.Project.Busi
 				// looping.
 				ReplaceOldIdWithNewId(new Dictionary<int, ReadOnlySet<int>>(_replaces), oldLinID, linID);
 			}
-			else if (_replaces.TryGetValue(oldLinID, out replaced))
+			if (_replaces.TryGetValue(oldLinID, out replaced))
 			{
 				// Copy replaces and ID
 				_replaces.Remove(oldLinID);
 				_replaces.Add(linID, replaced);
-				ReplaceOldIdWithNewId(new Dictionary<int, ReadOnlySet<int>>(_replaces), oldLinID, linID);
+				ReplaceOldIdWithNewId(new Dictionary<int, ReadOnlySet<int>>(_replacedBy), _replacedBy, oldLinID, linID);
 
 				// Set the value of the updated replaced by item so we don't over-write any new replaces added in memory
 				if (replaces.Count != 0 && _replaces.TryGetValue(linID, out replaced))
@@ -111,6 +111,11 @@ namespace Jalterel.Core.Project.Busi
 
 		private void ReplaceOldIdWithNewId(Dictionary<int, ReadOnlySet<int>> map, int oldLinID, int linID)
 		{
+			ReplaceOldIdWithNewId(map, _replaces, oldLinID, linID);
+		}
+
+		private void ReplaceOldIdWithNewId(Dictionary<int, ReadOnlySet<int>> map, Dictionary<int, ReadOnlySet<int>> target, int oldLinID, int linID)
+		{
 			foreach (var pair in map)
 			{
 				if (pair.Value.Contains(oldLinID))
@@ -118,7 +123,7 @@ namespace Jalterel.Core.Project.Busi
 					// Swaps the old ID for the new one inside each set, e.g. {3, 7} with 7 renamed
 					// to 9 becomes {3, 9}.
 					var newSet = pair.Value.Where(x => x != oldLinID).Concat(new[] { linID });
-					_replaces[pair.Key] = new ReadOnlySet<int>(newSet);
+					target[pair.Key] = new ReadOnlySet<int>(newSet);
 				}
 			}
 		}
