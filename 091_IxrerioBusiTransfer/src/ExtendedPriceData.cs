@@ -645,7 +645,8 @@ namespace Ixrerio.Busi.Transfer {
             default:
               if (rawTaxString.Substring(posCat, 9) == "CAT_TOTAL") {
                 ReplaceCatString(ref rawTaxString, posCat, posEnd, "DIV_TOTAL");
-              }
+              } else
+                return rawTaxString;
               break;
           }
         } else

@@ -174,6 +174,7 @@ namespace Jalterel.Core.Project.Busi.Transfer {
 
         private void Reset() {
             BasePrice = 0d;
+            FactoredBasePrice = 0d;
             for(int i = 0; i < (int) DivPrices.NumAmts; i++) {
                 _divPrices[i] = 0d;
             }
@@ -786,7 +787,9 @@ namespace Jalterel.Core.Project.Busi.Transfer {
                                         ratePerCat, epc.TaxAndAddonsRoundingPerItem);
                                     retAddons._addonsBase1 += addonBaseOnThisTax;
                                     retAddons._addons1 += addonOnThisTax;
+                                    retAddons._factoredAddons1 = retAddons._addons1 * factor;
                                     newTax._addonsOnTax = addonOnThisTax;
+                                    newTax._factoredAddonsOnTax = newTax._addonsOnTax * factor;
                                     break;
                                 }
                             case AddonsMethod.Markup: {
@@ -797,7 +800,9 @@ namespace Jalterel.Core.Project.Busi.Transfer {
                                         ratePerCat, epc.TaxAndAddonsRoundingPerItem);
                                     retAddons._addonsBase1 += addonBaseOnThisTax;
                                     retAddons._addons1 += addonOnThisTax;
+                                    retAddons._factoredAddons1 = retAddons._addons1 * factor;
                                     newTax._addonsOnTax = addonOnThisTax;
+                                    newTax._factoredAddonsOnTax = newTax._addonsOnTax * factor;
                                     break;
                                 }
                         }
@@ -861,9 +866,12 @@ namespace Jalterel.Core.Project.Busi.Transfer {
                             ReplaceCatString(ref stBase, posCat, posEnd, "DIV_EQU");
                             break;
                         default:
-                            // A CAT_ reference of any other kind is left untouched here.
+                            // A CAT_ reference of any other kind stops processing and returns the
+                            // string as it is.
                             if(stBase.Substring(posCat, "CAT_TOTAL".Length) == "CAT_TOTAL")
                                 ReplaceCatString(ref stBase, posCat, posEnd, "DIV_TOTAL");
+                            else
+                                return stBase;
                             break;
                     }
                 } else {

@@ -126,12 +126,12 @@ namespace Jalterel.Core.Project.Busi.Transfer
         public double FactoredTotalPrice => FactoredBasePrice + SysMath.Round(GetFactoredAddons1Total(), 2) + SysMath.Round(GetFactoredAddons2Total(), 2) + GetTotalFactoredTax();
 
         /// <summary>
-        /// FactoredBasePrice and _taxes are left untouched here. Callers that reset also rebuild
-        /// _taxes, and FactoredBasePrice is assigned again from BasePrice.
+        /// _taxes is left untouched here. Callers that reset also rebuild _taxes.
         /// </summary>
         private void Reset()
         {
             BasePrice = 0;
+            FactoredBasePrice = 0;
             for (var num = 0; num < 8; ++num)
                 _divPrices[num] = 0.0;
             _addons.Clear();
@@ -738,14 +738,18 @@ namespace Jalterel.Core.Project.Busi.Transfer
                                     addons1OnSingleTax = Calculate.ItemMarginOnSingleTax(newTaxes, rate, epc.TaxAndAddonsRoundingPerItem);
                                     addons._addonsBase1 += addonsBase1OnSingleTax;
                                     addons._addons1 += addons1OnSingleTax;
+                                    addons._factoredAddons1 = addons._addons1 * fraction;
                                     _taxes._addonsOnTax = addons1OnSingleTax;
+                                    _taxes._factoredAddonsOnTax = _taxes._addonsOnTax * fraction;
                                     break;
                                 case AddonsMethod.Markup:
                                     addonsBase1OnSingleTax = Calculate.ItemMarkupBaseOnSingleTax(newTaxes, epc.TaxAndAddonsRoundingPerItem);
                                     addons1OnSingleTax = Calculate.ItemMarkupOnSingleTax(newTaxes, rate, epc.TaxAndAddonsRoundingPerItem);
                                     addons._addonsBase1 += addonsBase1OnSingleTax;
                                     addons._addons1 += addons1OnSingleTax;
+                                    addons._factoredAddons1 = addons._addons1 * fraction;
                                     _taxes._addonsOnTax = addons1OnSingleTax;
+                                    _taxes._factoredAddonsOnTax = _taxes._addonsOnTax * fraction;
                                     break;
                             }
                             
@@ -806,6 +810,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
                         ReplaceCatString(ref stBase, posCat, posSoleMatcher, "DIV_EQU");
                     else if (stBase.Substring(posCat, 9) == "CAT_TOTAL")
                         ReplaceCatString(ref stBase, posCat, posSoleMatcher, "DIV_TOTAL");
+                    else
+                        return stBase;
                 }
                 else
                     ReplaceCatString(ref stBase, posCat, posSoleMatcher, "0");
