@@ -94,6 +94,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 _taxAmtOnAddons = left._taxAmtOnAddons + right._taxAmtOnAddons,
                 _factoredTaxAmtOnAddons = left._factoredTaxAmtOnAddons + right._factoredTaxAmtOnAddons,
                 _addonsOnTax = left._addonsOnTax + right._addonsOnTax,
+                _factoredAddonsOnTax = left._factoredAddonsOnTax + right._factoredAddonsOnTax,
                 _taxBaseBeforeAddonsMatCS = left._taxBaseBeforeAddonsMatCS + right._taxBaseBeforeAddonsMatCS,
                 _taxBaseBeforeAddonsMatNCS = left._taxBaseBeforeAddonsMatNCS + right._taxBaseBeforeAddonsMatNCS,
                 _taxAmtBeforeAddonsMatCS = left._taxAmtBeforeAddonsMatCS + right._taxAmtBeforeAddonsMatCS,
@@ -142,6 +143,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 _taxAmtOnAddons = left._taxAmtOnAddons * fraction,
                 _factoredTaxAmtOnAddons = left._factoredTaxAmtOnAddons * fraction,
                 _addonsOnTax = left._addonsOnTax * fraction,
+                _factoredAddonsOnTax = left._factoredAddonsOnTax * fraction,
 
                 _taxBaseBeforeAddonsMatCS = left._taxBaseBeforeAddonsMatCS * fraction,
                 _taxBaseBeforeAddonsMatNCS = left._taxBaseBeforeAddonsMatNCS * fraction,
