@@ -89,8 +89,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
         }
 
         /// <summary>
-        /// An entry whose distributions are all zero is rebuilt. Because AddIfNotExists finds the
-        /// existing entry, the rebuilt record is returned but not stored.
+        /// An entry whose distributions are all zero is rebuilt, and the rebuilt record replaces it
+        /// in the document.
         /// </summary>
         public static async Task<ITransferCategoryDoc> GetOrCreateCatDoc(this ITransferCategoriesDoc self, ITransferItemDoc item, IPriceListBaseAsync pl, ITranslator translator, bool isNonEnglishBased)
         {
@@ -98,7 +98,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             if (catDoc == null || catDoc.IsInvalid())
             {
                 catDoc = await self.CreateCatDoc(pl, item.Cat, translator, isNonEnglishBased);
-                self.AddIfNotExists(catDoc);
+                self.AddOrOverwriteByCode(catDoc);
             }
             return catDoc;
         }

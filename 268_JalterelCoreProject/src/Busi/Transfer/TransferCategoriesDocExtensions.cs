@@ -88,9 +88,9 @@ namespace Jalterel.Core.Project.Busi.Transfer
             if (catDoc == null || catDoc.IsInvalid())
             {
                 catDoc = await self.CreateCatDoc(pl, item.Cat, translator, isNonEnglishBased);
-                // If an invalid category with this code is already present, AddIfNotExists keeps
-                // that old item in the document, while the caller gets the rebuilt one.
-                self.AddIfNotExists(catDoc);
+                // If an invalid category with this code is already present, AddOrOverwriteByCode
+                // replaces that old item in the document with the rebuilt one.
+                self.AddOrOverwriteByCode(catDoc);
             }
 
             return catDoc;
