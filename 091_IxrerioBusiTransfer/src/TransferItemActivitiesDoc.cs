@@ -325,6 +325,8 @@ namespace Ixrerio.Busi.Transfer
                 default:
                     return ErrorStatus.ComponentNotFound;
             }
+            if (cmpID < 0)
+                return ErrorStatus.ComponentNotFound;
 
             TransferItemActivityDoc doc;
             if (Get("+", out doc))

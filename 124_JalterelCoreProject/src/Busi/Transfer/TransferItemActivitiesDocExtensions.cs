@@ -140,6 +140,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
         default:
           return ErrorStatus.ComponentNotFound;
       }
+      if (compID < 0)
+        return ErrorStatus.ComponentNotFound;
 
       // Create Activity
       var addAct = doc.GetByActivity("+");

@@ -123,6 +123,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 default:
                     return ErrorStatus.ComponentNotFound;
             }
+            if (cmpID < 0)
+                return ErrorStatus.ComponentNotFound;
             // Earlier assemblies of "+" are dropped, so "+" holds only this component.
             ITransferItemActivityDoc foundAct = doc.GetByActivity("+");
             if (foundAct != null)
