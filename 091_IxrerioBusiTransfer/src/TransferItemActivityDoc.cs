@@ -2184,19 +2184,27 @@ namespace Ixrerio.Busi.Transfer
 			{
 				bool homeowner = trItem.Homeowner;
 				double labTot = GetLabTotal(homeowner);
-				// Existing labor is moved into a single component whose price is all markup. For
-				// example, base 20 and markup 5 become a component marked up 25, with LabBase set
-				// to 0 and LabMarkup to 25.
+				// Existing contractor labor is moved into a single component whose price is all
+				// markup. For example, base 20, markup 5 and burden 2 become a component marked up
+				// 27, with LabBase and LabBurden set to 0 and LabMarkup to 27. Homeowner labor goes
+				// into the component's base and stays in LabBase.
 				if (SysMath.CompareDoubles(labTot, 0.0) != 0)
 				{
 					TransferLaborComponentDoc labComp = new TransferLaborComponentDoc();
 					labComp.IsHomeowner = homeowner;
 					labComp.Taxable = trItem.Taxable;
-					labComp.Markup = labTot;
+					if (homeowner)
+						labComp.Base = labTot;
+					else
+						labComp.Markup = labTot;
 					labComp.Unit = "HR";
 					AddComponent(trItem, labComp);
-					LabBase = 0.0;
-					LabMarkup = labTot;
+					if (!homeowner)
+					{
+						LabBase = 0.0;
+						LabMarkup = labTot;
+						LabBurden = 0.0;
+					}
 				}
 			}
 			if (!usesMat)

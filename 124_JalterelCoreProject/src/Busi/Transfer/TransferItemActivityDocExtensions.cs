@@ -294,15 +294,15 @@ namespace Jalterel.Core.Project.Busi.Transfer
                     return;
                 default:
                     // A zero price would divide by zero, so the current split is used only for a
-                    // non-zero price. Its market rate always uses MarketConditions, even for
-                    // homeowner.
+                    // non-zero price. Its market rate uses HomeownerAdjustment for homeowner and
+                    // MarketConditions otherwise.
                     if (baseOnCurrDist && SysMath.CompareDoubles(doc.GetAbsUnitPrice(isHomeowner, numUnitPriceDecPlaces), 0) != 0)
                     {
                         var price = doc.GetAbsUnitPrice(isHomeowner, numUnitPriceDecPlaces);
                         labRate = doc.GetLabTotal(isHomeowner) / price;
                         matRate = doc.GetMaterialTotal() / price;
                         equRate = doc.Equipment / price;
-                        mktRate = doc.MarketConditions / price;
+                        mktRate = (isHomeowner ? doc.HomeownerAdjustment : doc.MarketConditions) / price;
                         return;
                     }
                     break;
@@ -868,14 +868,23 @@ namespace Jalterel.Core.Project.Busi.Transfer
                     var lc = container.Components.LaborComponents.CreateItem();
                     lc.IsHomeowner = homeowner;
                     lc.Taxable = trItem.Taxable;
-                    lc.Markup = totalLab;
+                    if (homeowner)
+                        lc.BaseUnitPrice = totalLab;
+                    else
+                        lc.Markup = totalLab;
                     lc.Unit = projectDoc.EmbeddedPL.Units.GetHoursUnit();
                     doc.AddComponent(container, trItem, lc);
 
-                    // Labor is moved into the component's Markup with base zeroed, so the total is
-                    // unchanged whether or not the component is repriced later.
-                    doc.LabBase = 0;
-                    doc.LabMarkup = totalLab;
+                    // Contractor labor is moved into the component's Markup with base and burden
+                    // zeroed, and homeowner labor stays in the base that the component's base
+                    // price carries, so the total is unchanged whether or not the component is
+                    // repriced later.
+                    if (!homeowner)
+                    {
+                        doc.LabBase = 0;
+                        doc.LabMarkup = totalLab;
+                        doc.LabBurden = 0;
+                    }
                 }
             }
             //materials
@@ -913,9 +922,9 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 var totalEqu = doc.Equipment;
                 if (SysMath.CompareDoubles(totalEqu, 0) != 0)
                 {
-                    // The equipment amount is placed on a component made from the labor collection
-                    // with only a base price and no markup.
-                    var ec = container.Components.LaborComponents.CreateItem();
+                    // The equipment amount is placed on a component made from the equipment
+                    // collection with only a base price.
+                    var ec = container.Components.EquipmentComponents.CreateItem();
                     ec.BaseUnitPrice = totalEqu;
                     ec.Taxable = trItem.Taxable;
                     doc.AddComponent(container, trItem, ec);

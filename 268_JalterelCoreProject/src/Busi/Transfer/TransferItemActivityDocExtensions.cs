@@ -183,7 +183,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 labRate = doc.GetLabTotal(isHomeowner) / unitPrice;
                 matRate = doc.GetMaterialTotal() / unitPrice;
                 equRate = doc.Equipment / unitPrice;
-                mktRate = doc.MarketConditions / unitPrice;
+                mktRate = (isHomeowner ? doc.HomeownerAdjustment : doc.MarketConditions) / unitPrice;
             }
             else
             {
@@ -705,13 +705,21 @@ namespace Jalterel.Core.Project.Busi.Transfer
                     var labCmp = container.Components.LaborComponents.CreateItem();
                     labCmp.IsHomeowner = isHomeowner;
                     labCmp.Taxable = trItem.Taxable;
-                    labCmp.Markup = labAmt;
+                    if (isHomeowner)
+                        labCmp.BaseUnitPrice = labAmt;
+                    else
+                        labCmp.Markup = labAmt;
                     labCmp.Unit = projectDoc.EmbeddedPL.Units.GetHoursUnit();
                     doc.AddComponent(container, trItem, labCmp);
-                    // The whole labor total moves into markup, so the base no longer holds it once
-                    // the component carries it.
-                    doc.LabBase = 0;
-                    doc.LabMarkup = labAmt;
+                    // The whole contractor labor total moves into markup, so the base and burden
+                    // no longer hold it once the component carries it. Homeowner labor stays in
+                    // the base, which the component's base price carries.
+                    if (!isHomeowner)
+                    {
+                        doc.LabBase = 0;
+                        doc.LabMarkup = labAmt;
+                        doc.LabBurden = 0;
+                    }
                 }
             }
 
@@ -754,8 +762,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
                 if (SysMath.CompareDoubles(equTotal, 0) != 0)
                 {
-                    // Equipment is created from the labor component collection here.
-                    var equCmp = container.Components.LaborComponents.CreateItem();
+                    // Equipment is created from the equipment component collection here.
+                    var equCmp = container.Components.EquipmentComponents.CreateItem();
                     equCmp.BaseUnitPrice = equTotal;
                     equCmp.Taxable = trItem.Taxable;
                     doc.AddComponent(container, trItem, equCmp);
