@@ -266,7 +266,7 @@ namespace Ixrerio.Busi.Transfer
                     }
                 }
             }
-            if ((flags & ItemFlags.PriceDetails) > 0)
+            if ((flags & ItemFlags.PriceDetails) > 0 && myCmp != null)
             {
                 bool joMatch;
                 return myCmp.Match(peerCmp, flags, out joMatch);

@@ -64,6 +64,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 }
                 else if ((flags & ItemFlags.Assemblies) > 0 && cmp.Code != cmpPeer.Code)
                         return ItemFlags.Assemblies;
+
+                sCmp = cmp.GetDiv();
             }
 
             if ((flags & ItemFlags.Assemblies) > 0)
@@ -111,8 +113,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 }
             }
 
-            // cmp can be null here when both sides have no component.
-            if ((flags & ItemFlags.Components) > 0)
+            // cmp is null here when both sides have no component, which matches.
+            if ((flags & ItemFlags.Components) > 0 && cmp != null)
             {
                 bool exatcMatch;
                 return cmp.Match(cmpPeer, flags, out exatcMatch);

@@ -72,6 +72,8 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 if (flags.HasFlag(ItemFlags.PriceMatch) &&
                     component.Code != peerComponent.Code)
                     return ItemFlags.Assemblies;
+
+                code = component.GetDiv();
             }
 
             if (flags.HasFlag(ItemFlags.PriceMatch))
@@ -103,7 +105,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
 
             // Compared only when the Components flag is set; the totals-changed output is not
             // used.
-            if (flags.HasFlag(ItemFlags.Components))
+            if (flags.HasFlag(ItemFlags.Components) && component != null)
             {
                 bool totalsChanged;
                 return component.Match(peerComponent, flags, out totalsChanged);
