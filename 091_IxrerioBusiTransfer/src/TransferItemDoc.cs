@@ -4232,7 +4232,7 @@ namespace Ixrerio.Busi.Transfer
 			GetMILCatData(cat, itemInfo.DepartmentName); // miscCat has zero MatDist, all others have 100 MatDist			
 
             string itemModel = ", " + itemInfo.Model;
-			if (itemInfo.Model.ToLower().StartsWith("unavailable") || string.IsNullOrEmpty(itemInfo.Model))
+			if (string.IsNullOrEmpty(itemInfo.Model) || itemInfo.Model.ToLower().StartsWith("unavailable"))
 				 itemModel = string.Empty;
 
 		    // Item line

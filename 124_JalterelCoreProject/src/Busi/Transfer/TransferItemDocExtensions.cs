@@ -1316,7 +1316,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             // The model is appended to the description unless it is empty or starts with
             // "unavailable" in any case. Example: "Chair" with model "X1" becomes "Chair, X1".
             var modelCode = ", " + itemInfo.Model;
-            if (itemInfo.Model.ToLower().StartsWith("unavailable") || String.IsNullOrEmpty(itemInfo.Model))
+            if (String.IsNullOrEmpty(itemInfo.Model) || itemInfo.Model.ToLower().StartsWith("unavailable"))
             {
                 modelCode = string.Empty;
             }

@@ -906,7 +906,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             var modelName = ", " + itemInfo.Model;
             // A model that starts with "unavailable" (case-insensitive) or is empty adds no ",
             // model" suffix to the description.
-            if (itemInfo.Model.ToLower().StartsWith("unavailable") || String.IsNullOrEmpty(itemInfo.Model))
+            if (String.IsNullOrEmpty(itemInfo.Model) || itemInfo.Model.ToLower().StartsWith("unavailable"))
                 modelName = string.Empty;
 
             doc.Cat = category;
