@@ -22,11 +22,11 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 if (component is ITransferLaborComponentDoc lborComp)
                 {
-                    // Normal reads RSRFactorRate, which neither GetPropertiesFromProject nor the
-                    // labor GetFromPL ever sets, so it keeps whatever the record already held.
+                    // Normal reads the plain Rate, which both GetPropertiesFromProject and the
+                    // labor GetFromPL set.
                     switch (lborComp.LaborEfficiency)
                     {
-                        case Pricelist.LaborEfficienciesType.Normal: return doc.RSRFactorRate;
+                        case Pricelist.LaborEfficienciesType.Normal: return doc.Rate;
                         case Pricelist.LaborEfficienciesType.Rest: return doc.RSRBreakoutRate;
                         case Pricelist.LaborEfficienciesType.Total: return doc.NewConstructionRate;
                     }
