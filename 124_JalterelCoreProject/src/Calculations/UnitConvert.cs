@@ -571,9 +571,9 @@ namespace	Jalterel.Core.Project.Calculations
 			double	val = 0.0;
 			if (ParseMetricString(inStr, ref val))
 			{
-				// Parsed metric text is read as centimetres when the stored unit is centimetres,
-				// and as metres otherwise.
-				if (_convertunits == SketchDimensionUnit.Centimeters)
+				// Parsed metric text is read as centimetres when the format is centimetres, and
+				// as metres otherwise.
+				if (_format == ConvertFormat.Centimeters)
 				{
 					val = val * METERS_PER_CM;
 				}

@@ -359,7 +359,7 @@ namespace Jalterel.Core.Project.Calculations
 			if (ParseMetricString(inStr, ref outValue))
 			{
 				// Centimeter input is converted to meters first
-				if (_convertunits == SketchDimensionUnit.Centimeters)
+				if (_format == ConvertFormat.Centimeters)
 					outValue = outValue * 0.01;
 
 				// Now we're ready to round -- have to round metric before
