@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Linq;
 
 namespace Jalterel.Core.Project.Extensions
@@ -16,8 +17,8 @@ namespace Jalterel.Core.Project.Extensions
 			// Both sides are sorted by label so entries can be compared pairwise.
 			foreach (var stats in doc.Items.OrderBy(i => i.StatusLabel).Zip(peer.Items.OrderBy(i => i.StatusLabel), (x, y) => new { Doc = x, Peer = y }))
 			{
-				// The colour is compared with !=; for arrays that tests reference, not content.
-				if (stats.Doc.StatusLabel != stats.Peer.StatusLabel || stats.Doc.StatusColorBytes != stats.Peer.StatusColorBytes)
+				// The colour is compared by content, so distinct arrays with the same bytes match.
+				if (stats.Doc.StatusLabel != stats.Peer.StatusLabel || !StructuralComparisons.StructuralEqualityComparer.Equals(stats.Doc.StatusColorBytes, stats.Peer.StatusColorBytes))
 					return false;
 			}
 

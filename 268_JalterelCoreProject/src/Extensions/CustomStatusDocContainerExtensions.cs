@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -25,9 +26,9 @@ namespace Jalterel.Core.Project.Extensions
 			{
 				var item = doc2.Item1;
 				var item2 = doc2.Item2;
-				// StatusColorBytes is compared with !=, so for arrays only the same reference
-				// counts as equal.
-				if (item.StatusLabel != item2.StatusLabel || item.StatusColorBytes != item2.StatusColorBytes)
+				// StatusColorBytes is compared by content, so distinct arrays with the same bytes
+				// count as equal.
+				if (item.StatusLabel != item2.StatusLabel || !StructuralComparisons.StructuralEqualityComparer.Equals(item.StatusColorBytes, item2.StatusColorBytes))
 				{
 					return false;
 				}
