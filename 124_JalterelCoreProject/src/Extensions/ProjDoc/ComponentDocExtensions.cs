@@ -43,9 +43,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 		/// <returns>True if found, false otherwise.</returns>
 		public static bool HasPLFeeTag(this IComponentDoc doc, string tag)
 		{
-			// The null check is on Tags, yet the search runs over PLFeeTags, so the two lists are
-			// separate.
-			return doc.Tags != null && XStrings.StringListContainsString(doc.PLFeeTags, tag);
+			return doc.PLFeeTags != null && XStrings.StringListContainsString(doc.PLFeeTags, tag);
         }
 
         /// <summary>

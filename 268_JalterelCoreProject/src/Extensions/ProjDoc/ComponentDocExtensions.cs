@@ -17,7 +17,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         /// </returns>
         public static bool HasPLFeeTag(this IComponentDoc doc, string tag)
         {
-            return doc.Tags != null && XStrings.StringListContainsString(doc.PLFeeTags, tag);
+            return doc.PLFeeTags != null && XStrings.StringListContainsString(doc.PLFeeTags, tag);
         }
 
         /// <summary>Compare two component docs with an option to compare BSC.</summary>
