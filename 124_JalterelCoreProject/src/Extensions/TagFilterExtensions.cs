@@ -356,7 +356,7 @@ namespace Jalterel.Core.Project.Extensions
             try
             {
                 var num = Convert.ToDouble(criteria);
-                if (num != 0)
+                if (criteria != null)
                 {
                     return num;
                 }

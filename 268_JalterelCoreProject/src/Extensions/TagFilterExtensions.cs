@@ -115,7 +115,7 @@ namespace Jalterel.Core.Project.Extensions
             try
             {
                 double value = Convert.ToDouble(criteria);
-                if (value != 0)
+                if (criteria != null)
                 {
                     return value;
                 }
@@ -161,10 +161,10 @@ namespace Jalterel.Core.Project.Extensions
                     match = dateTime.CompareTo(criteriaOneDateTime) == 0;
                     break;
                 case ComparisonEnum.GreaterThanOrEqual:
-                    match = dateTime.CompareTo(criteriaOneDateTime) > 0;
+                    match = dateTime.CompareTo(criteriaOneDateTime) >= 0;
                     break;
                 case ComparisonEnum.LessThanOrEqual:
-                    match = dateTime.CompareTo(criteriaOneDateTime) < 0;
+                    match = dateTime.CompareTo(criteriaOneDateTime) <= 0;
                     break;
                 // Both bounds are inclusive. Criteria2 is parsed only when the first bound already
                 // matches, because && short-circuits.
