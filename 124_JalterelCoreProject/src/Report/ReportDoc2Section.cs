@@ -348,7 +348,7 @@ namespace Jalterel.Core.Project.Report
         /// attribute, so an unset value is not written.
         /// </summary>
         [XmlAttribute("ExternalPDF")]
-        [DefaultValue(false)]
+        [DefaultValue((string)null)]
         public string ExternalPdf { get; set; }
 
         [XmlIgnore]

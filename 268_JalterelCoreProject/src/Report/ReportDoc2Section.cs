@@ -354,7 +354,7 @@ namespace Jalterel.Core.Project.Report
         /// unlike the other text settings.
         /// </summary>
         [XmlAttribute("ExternalPDF")]
-        [System.ComponentModel.DefaultValue(false)]
+        [System.ComponentModel.DefaultValue((string)null)]
         public string ExternalPdf { get; set; }
 
         [XmlIgnore]
