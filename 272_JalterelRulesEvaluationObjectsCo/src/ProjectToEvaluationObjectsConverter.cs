@@ -564,9 +564,8 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
                 // to reading the number after the last '*', with no range check.
                 if (!TrySplitCalculationIntoBaseAndWaste(item.ItemSummaryRefDoc.Calc, out baseCalcString, out baseCalcWaste))
                 {
-                    // This fallback returns the raw multiplier (for example 1.15), not the percent
-                    // form used at the end of this method, so the two paths give values on
-                    // different scales.
+                    // This fallback converts the multiplier it finds (for example 1.15) to the same
+                    // percent form used at the end of this method.
                     return GetAlternatbrimeRelRoofWaste(item.ItemSummaryRefDoc.Calc);
                 }
             }
@@ -729,7 +728,7 @@ namespace Jalterel.Rules.EvaluationObjects.Conversions
 
             if (double.TryParse(calc.Substring(lastMultIdx).Replace("*", ""), out double waste))
             {
-                return waste;
+                return Math.Round(waste * 100 - 100);
             }
 
             return 0.0;
