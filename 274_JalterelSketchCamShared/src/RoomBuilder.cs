@@ -166,6 +166,8 @@ namespace Jalterel.SketchCam.Shared
             if (feetMarkIdx != -1 && inchMarkIdx == -1) //Just feet
             {
                 var feet = input.Split('\'');
+                if (feet.Length > 1 && feet[1].Trim().Length > 0)
+                    return ConvertInputToDecimal(feet);
                 return IsNum(feet[0]);
             }
 
