@@ -126,16 +126,14 @@ namespace Jalterel.SketchCam.Shared
 		private double _scale = 1.0;
 	    private double _currentScale = 1.0;
 		/// <summary>
-		/// Reading Scale multiplies the stored scale into a running product, so each read can
-		/// return a different value unless the scale is 1.
+		/// Reading Scale returns the stored scale, so every read gives the same value.
 		/// </summary>
 		public double Scale {
 			set {
 				_scale = value;
 			}
 			get {
-				_currentScale *= _scale;
-				return _currentScale;
+				return _scale;
 			}
 		}
 		
