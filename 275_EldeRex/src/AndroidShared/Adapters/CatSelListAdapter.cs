@@ -84,13 +84,14 @@ namespace EldeRex.AndroidShared.Adapters
 
             protected override void PublishResults(Java.Lang.ICharSequence constraint, FilterResults results)
             {
-                using (var values = results.Values) 
+                if (results.Values == null) _adapter._filteredCatSels = _adapter._catSels;
+                else using (var values = results.Values) 
                     _adapter._filteredCatSels = values.ToArray<Java.Lang.Object>()
                         .Select(r => r.ToNetObject<CatSel>()).ToList();
 
                 _adapter.NotifyDataSetChanged();
 
-                constraint.Dispose();
+                constraint?.Dispose();
                 results.Dispose();
             }
         }
