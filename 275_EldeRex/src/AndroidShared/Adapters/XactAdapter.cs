@@ -55,9 +55,11 @@ namespace EldeRex.AndroidShared.Adapters
         /// </summary>
         public void SetData(JavaList<T> data, bool notify = true)
         {
-            // The old list is emptied before the reference is swapped. A list passed to an earlier
-            // SetData, or returned by OnDataRefresh, is emptied for its other holders too.
-            _data.Clear();
+            // The old list, unless it is the new one, is emptied before the reference is swapped. A
+            // list passed to an earlier SetData, or returned by OnDataRefresh, is emptied for its
+            // other holders too.
+            if (!ReferenceEquals(_data, data))
+                _data.Clear();
             _data = data;
             if (notify)
             {
