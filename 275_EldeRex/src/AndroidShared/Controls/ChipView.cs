@@ -97,20 +97,22 @@ namespace EldeRex.AndroidShared.Controls
             base.OnMeasure(widthMeasureSpec, heightMeasureSpec);
 
             var lp = LayoutParameters;
-            lp.Width = LayoutParams.WrapContent;
-            // Forces the height to the close icon size on every measure, whatever layout params
-            // the parent gave.
-            lp.Height = _closeIconSize;
-            LayoutParameters = lp;
+            // Forces the chip to wrap its content, whatever layout params the parent gave; the
+            // params are only reassigned when they differ.
+            if (lp.Width != LayoutParams.WrapContent || lp.Height != LayoutParams.WrapContent)
+            {
+                lp.Width = LayoutParams.WrapContent;
+                lp.Height = LayoutParams.WrapContent;
+                LayoutParameters = lp;
+            }
         }
 
         protected override void OnSizeChanged(int w, int h, int oldw, int oldh)
         {
             base.OnSizeChanged(w, h, oldw, oldh);
 
-            // Rebuilds the background and adds new text and icon views on each size change; this
-            // re-adds children without removing the old ones.
-            BuildView();
+            // Rebuilds the background on each size change; the text and icon views are kept.
+            InitBackgroundColor();
         }
 
         public int GetSize()
