@@ -145,7 +145,7 @@ namespace EldeRex.AndroidShared.Controls.Flyout
             // every other state shows a separate, untinted copy.
             StateListDrawable backgroundDrawable = new StateListDrawable();
 
-            Drawable drawable = ContextCompat.GetDrawable(GetActivity(), Resource.Drawable.active_nav_button);
+            Drawable drawable = ContextCompat.GetDrawable(GetActivity(), Resource.Drawable.active_nav_button).Mutate();
             drawable.SetColorFilter(color, PorterDuff.Mode.SrcAtop);
             backgroundDrawable.AddState(new int[] { Android.Resource.Attribute.StatePressed }, drawable);
             backgroundDrawable.AddState(new int[] { Android.Resource.Attribute.StateSelected }, drawable);
