@@ -93,6 +93,7 @@ namespace EldeRex.AndroidShared.Controls
             set
             {
                 _text.Text = value;
+                _text.Visibility = ViewStates.Visible;
                 // Setting text hides the icon, though it still keeps its space.
                 _image.Visibility = ViewStates.Invisible;
             }
@@ -108,6 +109,7 @@ namespace EldeRex.AndroidShared.Controls
             {
                 _imageId = value;
                 _image.SetImageResource(value);
+                _image.Visibility = ViewStates.Visible;
                 // Setting an icon hides the text; whichever was set last is shown.
                 _text.Visibility = ViewStates.Invisible;
             }
