@@ -72,9 +72,9 @@ namespace EldeRex.AndroidShared.Controls
 			{
 				var typedArray = GetContext().ObtainStyledAttributes(attrs, Resource.Styleable.XactActionHeader);
 				contentDescription = typedArray.GetString(Resource.Styleable.XactActionHeader_contentDescription);
-				// GetInt is used for the icon and colour ids; -1 means not set.
-				var iconResourceId = typedArray.GetInt(Resource.Styleable.XactActionHeader_image, -1);
-				var headerBackgroundId = typedArray.GetInt(Resource.Styleable.XactActionHeader_headerBackground, -1);
+				// GetResourceId is used for the icon and colour ids; -1 means not set.
+				var iconResourceId = typedArray.GetResourceId(Resource.Styleable.XactActionHeader_image, -1);
+				var headerBackgroundId = typedArray.GetResourceId(Resource.Styleable.XactActionHeader_headerBackground, -1);
 				var showActionButton = typedArray.GetBoolean(Resource.Styleable.XactActionHeader_isActionButtonVisible, true);
 
 				typedArray.Recycle();
