@@ -566,9 +566,8 @@ namespace EldeRex.AndroidShared.Controls
 	            var phones = _contactData.Phones;
 	            if (phones.Any())
 	            {
-		            // Dials the first phone in the list, even though the number shown is the
-		            // primary phone.
-		            LaunchPhoneCallWithPermission(phones[0]);
+		            // Dials the primary phone, which is the number shown in the row.
+		            LaunchPhoneCallWithPermission(GetPrimaryPhone());
 	            }
 	            return;
             }
