@@ -71,7 +71,7 @@ namespace EldeRex.AndroidShared.Controls
         {
             // A leading minus sign is added only when negatives are allowed, and it goes before
             // the prefix.
-            return (m_negativeValue && d < 0 ? "-" : string.Empty) + Prefix + (UseThousandsSeperator ? FormatMoneyWithSeparator(d) : FormatMoney(d));
+            return (m_negativeValue && d < 0 ? "-" : string.Empty) + Prefix + (UseThousandsSeperator ? FormatMoneyWithSeparator(m_negativeValue ? Math.Abs(d) : d) : FormatMoney(m_negativeValue ? Math.Abs(d) : d));
         }
 
         private string FormatMoney(double d)
@@ -106,7 +106,7 @@ namespace EldeRex.AndroidShared.Controls
             int newlengAfterComma = decimals.Length;
             // The integer digit count splits the formatted string, e.g. 1234.5 gives "1234" and
             // ".50" when CurrencyMask yields two decimals.
-            int originalLenghtAfterComma = d == 0 ? 0 : (Length((int)d));
+            int originalLenghtAfterComma = d == 0 ? 0 : (d < 1 ? 1 : Length((int)d));
             string orignialDouble = decimals;
 
             // The split index is clamped to the string length so Substring cannot run past the
@@ -141,7 +141,8 @@ namespace EldeRex.AndroidShared.Controls
             orignial = orignial?.Replace(NumberGroupSeperator, "");
 
             orignial = orignial?.Replace(" ", "");
-            orignial = orignial?.Replace($"{Prefix}", "");
+            if (Prefix.Length > 0)
+                orignial = orignial?.Replace($"{Prefix}", "");
 
             return orignial;
         }
