@@ -17,6 +17,7 @@ namespace Android.Text
         TextFlagCapCharacters = 4096, TextFlagCapWords = 8192, TextFlagCapSentences = 16384, TextFlagAutoCorrect = 32768,
         TextFlagMultiLine = 131072, TextFlagImeMultiLine = 262144, TextFlagNoSuggestions = 524288,
         TextVariationPassword = 128, TextVariationVisiblePassword = 144, TextVariationWebPassword = 224,
+        MaskVariation = 4080,
         NumberFlagSigned = 4096, NumberFlagDecimal = 8192,
     }
 

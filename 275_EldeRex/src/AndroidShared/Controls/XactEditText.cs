@@ -163,8 +163,8 @@ namespace EldeRex.AndroidShared.Controls
                 Enabled = false,
                 AutoReset = false
             };
-            // Timer events run off the UI thread, so change listeners may be called from a worker
-            // thread when debounce is on.
+            // Timer events run off the UI thread, so the change listener call is posted back to the
+            // UI thread when debounce is on.
             _debounceTimer.Elapsed += OnDebounceEvent;
 
             EditText = _textInputLayout.EditText;
@@ -198,11 +198,11 @@ namespace EldeRex.AndroidShared.Controls
         }
 
         private static bool InputTypeIsPassword(InputTypes inputTypes) {
-            // Each variation is checked as a whole mask, since they share bits with other
-            // variations.
-            return (int) (inputTypes & InputTypes.TextVariationPassword) == (int) InputTypes.TextVariationPassword
-                || (int) (inputTypes & InputTypes.TextVariationVisiblePassword) == (int) InputTypes.TextVariationVisiblePassword
-                || (int) (inputTypes & InputTypes.TextVariationWebPassword) == (int) InputTypes.TextVariationWebPassword;
+            // The variation bits are compared as a whole, since variations share bits with each
+            // other.
+            return (int) (inputTypes & InputTypes.MaskVariation) == (int) InputTypes.TextVariationPassword
+                || (int) (inputTypes & InputTypes.MaskVariation) == (int) InputTypes.TextVariationVisiblePassword
+                || (int) (inputTypes & InputTypes.MaskVariation) == (int) InputTypes.TextVariationWebPassword;
         }
 
         public void SetFocusListener(VelroFenEditTextFocusListener listener)
@@ -299,7 +299,7 @@ namespace EldeRex.AndroidShared.Controls
 
         private void OnDebounceEvent(object sender, ElapsedEventArgs e)
         {
-            _changeListener?.OnChange(this);
+            Post(() => _changeListener?.OnChange(this));
         }
 
         public virtual void OnFocusChange(View v, bool hasFocus)
@@ -346,7 +346,7 @@ namespace EldeRex.AndroidShared.Controls
             // configured action.
             if (actionId == ImeAction.Unspecified)
             { // Hardware only... no software tied to this flag
-                if (e.KeyCode == Keycode.Enter && e.Action == KeyEventActions.Up)
+                if (e != null && e.KeyCode == Keycode.Enter && e.Action == KeyEventActions.Up)
                 {
                     actionId = EditText.ImeOptions;
                 }

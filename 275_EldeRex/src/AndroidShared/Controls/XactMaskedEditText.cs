@@ -433,9 +433,9 @@ namespace EldeRex.AndroidShared.Controls
 		/// <returns>True if it's one of password types</returns>
 		private static bool InputTypeIsPassword(InputTypes inputTypes)
 		{
-			return (inputTypes & TextVariationPassword) == TextVariationPassword ||
-				   (inputTypes & TextVariationVisiblePassword) == TextVariationVisiblePassword ||
-				   (inputTypes & TextVariationWebPassword) == TextVariationWebPassword;
+			return (inputTypes & MaskVariation) == TextVariationPassword ||
+				   (inputTypes & MaskVariation) == TextVariationVisiblePassword ||
+				   (inputTypes & MaskVariation) == TextVariationWebPassword;
 		}
 
 		private bool IsMaskUnused => string.IsNullOrEmpty(_mask);
