@@ -233,9 +233,9 @@ namespace EldeRex.AndroidShared.Controls
         **/
         public void OnFocusChange(View v, bool hasFocus)
         {
-            // Re-applies _text on every focus change, which moves the caret back to the start of
-            // the field.
-            Update();
+            // Refreshes the hint on every focus change, leaving the field text and caret as they
+            // are.
+            Update(false);
             if (hasFocus)
             {
                 // Gaining focus clears any shown error, so an error stays visible only until the
