@@ -126,11 +126,10 @@ namespace EldeRex.AndroidShared.Controls
         public bool OnTouch(View v, MotionEvent e)
         {
             // Hit zone is twice the drawable width from the EditText's right edge. Example: a
-            // right edge of 1000 and a width of 48 accept RawX of 904 or more. RawX is in screen
-            // coordinates while Right is relative to the parent, so this holds only when the
-            // parent starts at screen x 0.
+            // view width of 1000 and a drawable width of 48 accept X of 904 or more. X and Width
+            // are both relative to the EditText itself.
             if (IsCompoundButtonVisible &&
-                e.RawX >= EditText.Right - EditText.GetCompoundDrawables()[RightDrawableIndex].Bounds.Width()*2)
+                e.GetX() >= EditText.Width - EditText.GetCompoundDrawables()[RightDrawableIndex].Bounds.Width()*2)
             {
                 if (e.Action == MotionEventActions.Up)
                 {
