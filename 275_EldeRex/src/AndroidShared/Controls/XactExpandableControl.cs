@@ -97,7 +97,7 @@ namespace EldeRex.AndroidShared.Controls
 
             if (states)
             {
-                Expand();
+                Expand(false);
             }
         }
 
@@ -140,6 +140,8 @@ namespace EldeRex.AndroidShared.Controls
             {
                 // Invisible rather than Gone keeps the header height stable.
                 _closedText.Visibility = ViewStates.Invisible;
+                _container.LayoutParameters.Height = ViewGroup.LayoutParams.WrapContent;
+                _container.RequestLayout();
             }
 
             OnOpen?.Invoke();
