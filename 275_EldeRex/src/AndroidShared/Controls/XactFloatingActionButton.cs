@@ -52,9 +52,9 @@ namespace EldeRex.AndroidShared.Controls
             _fab = FindViewById<FloatingActionButton>(Resource.Id.xact_floating_action_button_fab);
 
             // Assign Attributes
-            var mutatedIcon = icon.Mutate();
+            var mutatedIcon = icon?.Mutate();
             // Mutated so the tint doesn't change the shared drawable for other views.
-            mutatedIcon.SetTint((int)tintColor);
+            mutatedIcon?.SetTint((int)tintColor);
             _fab.SetImageDrawable(mutatedIcon);
             _fab.BackgroundTintList = tintList;
 
