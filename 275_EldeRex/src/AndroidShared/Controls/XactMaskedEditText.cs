@@ -364,7 +364,7 @@ namespace EldeRex.AndroidShared.Controls
 		/// </summary>
 		private void BuildRegex(string mask)
 		{
-			char[] chars = mask.ToCharArray();
+			char[] chars = (mask ?? string.Empty).ToCharArray();
 			StringBuilder numbers = null;
 			bool literalChar = false;
 			int builtLength = 0;
@@ -385,8 +385,10 @@ namespace EldeRex.AndroidShared.Controls
 					if (literalChar)
 					{
 						_insertionCharMap.Add(builtLength, chars[i]);
+						_regexList.Add("[" + chars[i] + "]");
 						literalChar = false;
 						builtLength++;
+						continue;
 					}
 
 					if (numbers != null)
