@@ -128,13 +128,17 @@ namespace EldeRex.AndroidShared.Controls
 		{
 			if (SingleSelectDialog != null)
 			{
+				SingleSelectDialog.OnXactChoiceSelected -= OnOptionSelected;
 				SingleSelectDialog.OnXactChoiceSelected += OnOptionSelected;
 			}
 
 			if (MultiSelectDialog != null)
 			{
+				MultiSelectDialog.OnXactMultiChoiceSelected -= OnOptionSelected;
 				MultiSelectDialog.OnXactMultiChoiceSelected += OnOptionSelected;
+				MultiSelectDialog.OnPositiveButtonClicked -= UpdateTextFromSelections;
 				MultiSelectDialog.OnPositiveButtonClicked += UpdateTextFromSelections;
+				MultiSelectDialog.OnNegativeButtonClicked -= OnCancelClicked;
 				MultiSelectDialog.OnNegativeButtonClicked += OnCancelClicked;
 			}
 		}
