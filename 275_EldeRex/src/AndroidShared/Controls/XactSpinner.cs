@@ -233,8 +233,8 @@ namespace EldeRex.AndroidShared.Controls
                 return;
             }
 
-            // With a hint, public position 1 maps to the hint row rather than the deselect row.
-            if (HasHint && position == NoneItemIndex && _state != SpinnerSelectionState.AlwaysHasSelection)
+            // With a hint, public position 0 maps to the hint row rather than the deselect row.
+            if (HasHint && position + 1 == NoneItemIndex && _state != SpinnerSelectionState.AlwaysHasSelection)
             {
                 position = HintItemIndex;
             }
