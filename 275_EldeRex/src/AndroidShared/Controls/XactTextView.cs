@@ -203,6 +203,8 @@ namespace EldeRex.AndroidShared.Controls
                 {
                     _tvValue.Text = RS.NONE;
                     _tvTitle.Text = _title;
+                    _tvValue.SetTextColor(Enabled ? _defaultTextColor : new Color(ContextCompat.GetColor(Context, Resource.Color.text_disable)));
+                    _tvTitle.Visibility = string.IsNullOrEmpty(_title) ? ViewStates.Gone : ViewStates.Visible;
                 }
                 else
                 {
