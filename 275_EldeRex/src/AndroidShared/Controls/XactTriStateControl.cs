@@ -101,13 +101,19 @@ namespace EldeRex.AndroidShared.Controls
                     break;
 
                 case 1:
-                    // With enabled false this setter checks option two, not nothing: a false value
-                    // in either option setter selects the other option.
-                    Option1Selected = enabled;
+                    // With enabled false nothing is checked: a false value in either option setter
+                    // would select the other option.
+                    if (enabled)
+                    {
+                        Option1Selected = true;
+                    }
                     break;
 
                 case 2:
-                    Option2Selected = enabled;
+                    if (enabled)
+                    {
+                        Option2Selected = true;
+                    }
                     break;
             }
 
