@@ -34,7 +34,7 @@ namespace EldeRex.AndroidShared.Dialogs
             Dialog.RequestWindowFeature((int) WindowFeatures.NoTitle);
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
             // Not cancelable, by Back or by touching outside, so only the caller can close it.
-            Dialog.SetCancelable(false);
+            Cancelable = false;
             Dialog.SetCanceledOnTouchOutside(false);
             var rootView = inflater.Inflate(Resource.Layout.TransparentProgressbar, container, false);
 
