@@ -93,16 +93,18 @@ namespace EldeRex.AndroidShared.Extensions
         }
 
         /// <summary>
-        /// Returns the first ImageButton child, so the navigation button can be returned instead of
-        /// the collapse button.
+        /// Returns the first ImageButton child that is not showing the navigation icon.
         /// </summary>
         public static ImageButton GetCollapsibleButton(this Toolbar toolbar)
         {
+            var navigationIcon = toolbar.NavigationIcon;
+
             for (var i = 0; i < toolbar.ChildCount; i++)
             {
                 var child = toolbar.GetChildAt(i);
 
-                if (child is ImageButton childButton)
+                if (child is ImageButton childButton
+                    && (navigationIcon == null || !navigationIcon.Equals(childButton.Drawable)))
                 {
                     return childButton;
                 }
