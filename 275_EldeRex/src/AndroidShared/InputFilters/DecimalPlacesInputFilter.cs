@@ -37,7 +37,7 @@ namespace EldeRex.AndroidShared.InputFilters
             if (dotPos >= 0)
             {
                 // protects against many decimal points
-                if (source.Equals(".") || source.Equals(","))
+                if (source.ToString() == "." || source.ToString() == ",")
                 {
                     // dont allow another
                     return new String("");
