@@ -58,12 +58,13 @@ namespace EldeRex.AndroidShared.InputFilters
                 {
                     if (escaped)
                     {
-                        // An escaped mask type is recorded as an insertion character at this
-                        // position. The mask type's own regex is still added after it, so the
-                        // position advances twice.
+                        // An escaped mask type is a literal: it is recorded as an insertion
+                        // character with a regex matching only itself, and adds no mask slot.
                         _insertionCharMap.Add(overallIndex, maskChars[i]);
+                        _regexList.Add("[" + maskChars[i] + "]");
                         escaped = false;
                         overallIndex++;
+                        continue;
                     }
                     if (repeater != null)
                     {
@@ -129,7 +130,7 @@ namespace EldeRex.AndroidShared.InputFilters
 
                     targetIndex = AddInsertionChars(ref returnSequence, targetIndex);
 
-                    if (!Regex.IsMatch(source.CharAt(i).ToString(), _regexList[targetIndex]))
+                    if (targetIndex >= _regexList.Count || !Regex.IsMatch(source.CharAt(i).ToString(), _regexList[targetIndex]))
                     {
                         continue;
                     }
@@ -142,8 +143,7 @@ namespace EldeRex.AndroidShared.InputFilters
 
         /// <summary>
         /// Adds consecutive literal characters starting at overallIndex and returns the position
-        /// where typed input lands. Only the first literal's advance is returned, because the
-        /// recursive result is discarded.
+        /// where typed input lands, which is the position after the last consecutive literal.
         /// </summary>
         int AddInsertionChars(ref List<char> returnChars, int overallIndex)
         {
@@ -155,7 +155,7 @@ namespace EldeRex.AndroidShared.InputFilters
                 }
 
                 overallIndex++;
-                AddInsertionChars(ref returnChars, overallIndex);
+                overallIndex = AddInsertionChars(ref returnChars, overallIndex);
             }
             return overallIndex;
         }
