@@ -24,18 +24,19 @@ namespace EldeRex.AndroidShared.Networking
         /// </summary>
         public override Task<bool> HandleServerDeauthentication(ITinyMessengerHub messenger, ServerDeauthenticationMessage message)
         {
-            // Read outside the lock; when a refresh is already running, this task is the one
+            // Read inside the lock; when a refresh is already running, this task is the one
             // returned.
-            Task<bool> deauthTask = _deauthTaskCompletionSource?.Task;
+            Task<bool> deauthTask;
 
             lock (_deauthLock)
             {
+                deauthTask = _deauthTaskCompletionSource?.Task;
                 // A new refresh starts only when none exists or the last one has completed.
                 if (_deauthTaskCompletionSource?.Task == null || _deauthTaskCompletionSource.Task.IsCompleted)
                 {
                     _deauthTaskCompletionSource = new TaskCompletionSource<bool>();
                     deauthTask = _deauthTaskCompletionSource?.Task; // new task that gets completed for this scenario
-                    RefreshAuthenticationAsync().SafeContinueWith();
+                    RefreshAuthenticationSafelyAsync().SafeContinueWith();
                 }
             }
 
@@ -74,6 +75,19 @@ namespace EldeRex.AndroidShared.Networking
             }
 
             SetDeauthTaskResult(false);
+        }
+
+        private async Task RefreshAuthenticationSafelyAsync()
+        {
+            try
+            {
+                await RefreshAuthenticationAsync();
+            }
+            catch (Exception)
+            {
+                SetDeauthTaskResult(false);
+                throw;
+            }
         }
 
         private void SetDeauthTaskResult(bool deauthHandled)
