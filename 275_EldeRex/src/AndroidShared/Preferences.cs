@@ -720,7 +720,8 @@ namespace EldeRex.AndroidShared
 			{
 				// The value is kept as a Windows file time in UTC, the format produced by
 				// ToFileTimeUtc. This getter and the setter must stay in that format.
-				return DateTime.FromFileTimeUtc(Prefs.GetLong(LastSmartObjectTimeKey, -1));
+				long smartObjectTime = Prefs.GetLong(LastSmartObjectTimeKey, -1);
+				return smartObjectTime < 0 ? DateTime.MinValue : DateTime.FromFileTimeUtc(smartObjectTime);
 			}
 			set
 			{
