@@ -206,12 +206,12 @@ namespace EldeRex.AndroidShared.Project
                     var projectModel = ModelManager.CurrentProjectModel;
                     var importData = new EstimateDoc();
                     projectModel.CheckNewlyCreatedProject = isNewProject;
-                    // Loading and copying run off the UI thread; if Load fails the copy is skipped
-                    // but the photo import and save below still run.
+                    // Loading and copying run off the UI thread; if Load fails an error is raised
+                    // and the photo import and save below are skipped.
                     await Task.Run(() =>
                     {
                         if (!importData.Load(filepath, true))
-                            return;
+                            throw new InvalidDataException();
 
                         projectModel.CopyIntoEstData(importData);
                     });
