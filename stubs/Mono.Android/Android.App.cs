@@ -578,7 +578,7 @@ namespace Android.App
     }
 
     [Flags]
-    public enum PendingIntentFlags { OneShot = 0x40000000, Immutable = 0x4000000 }
+    public enum PendingIntentFlags { OneShot = 0x40000000, UpdateCurrent = 0x8000000, Immutable = 0x4000000 }
 
     public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2 }
 

@@ -32,9 +32,8 @@ namespace EldeRex.Notifications
                 return DateTime.UtcNow;
             }
 
-            // Treats the value as .NET ticks, not Unix milliseconds; a value in milliseconds would
-            // give a date near year 1.
-            return new DateTime(sentTime.Value);
+            // The value is in milliseconds since the Unix epoch, as Firebase gives it.
+            return DateTimeOffset.FromUnixTimeMilliseconds(sentTime.Value).UtcDateTime;
         }
 
         /// <summary>

@@ -44,9 +44,9 @@ namespace EldeRex.AndroidShared.Services.Firebase
         var intent = IntentWithExtras(message.Data);
         var channel = new NotificationChannelHelper().GetChannelId(data.Message.NotificationType);
         PostToNotificationTray(data, intent, channel);
-        // Passing raw milliseconds to DateTime treats them as ticks since year 1, so the broadcast
-        // time does not equal the send time.
-        BroadcastNotificationArrival(data.Id, new System.DateTime(message.SentTime));
+        // The epoch milliseconds are converted to a UTC DateTime, so the broadcast time equals the
+        // send time.
+        BroadcastNotificationArrival(data.Id, System.DateTimeOffset.FromUnixTimeMilliseconds(message.SentTime).UtcDateTime);
       }
     }
 
@@ -106,7 +106,7 @@ namespace EldeRex.AndroidShared.Services.Firebase
       // The fixed request code means each new PendingIntent and notification replaces the previous
       // one, so only the latest message stays in the tray.
       var pendingIntent = PendingIntent
-        .GetActivity(this, NotificationRequestCode, intent, PendingIntentFlags.OneShot);
+        .GetActivity(this, NotificationRequestCode, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
 
       var notificationSoundUri = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
       var notificationBuilder = new NotificationCompat.Builder(this, channelId);
