@@ -406,12 +406,17 @@ namespace EldeRex.AndroidShared.Services
                         try
                         {
                             var notificationRec = JsonConvert.DeserializeObject<NotificationRecord>(item);
+                            if (notificationRec == null)
+                            {
+                                Log.Info(nameof(AddNotificationsReceivedWhileClosed), "Unable to deserialize notification");
+                                continue;
+                            }
                             notificationModel.RemoteNotificationRecieved(notificationRec);
                             // The "O" round-trip format keeps the full date and time in the
                             // broadcast extra.
                             broadcastManager.SendBroadcast(GetNotificationIntent(notificationRec.ID, notificationRec.Created.DateTime, "O"));
                         }
-                        catch (JsonSerializationException)
+                        catch (JsonException)
                         {
                             Log.Info(nameof(AddNotificationsReceivedWhileClosed), "Unable to deserialize notification");
                         }
