@@ -49,8 +49,12 @@ namespace EldeRex.AndroidShared.Utilities
             var clickableSpan = new ActionClickableSpan(onClick);
 
             // Ordinal match, first occurrence only. If subString is absent, IndexOf gives -1 and
-            // SetSpan is handed a negative start.
+            // no span is added.
             var spanStart = fullText.ToString().IndexOf(subString, StringComparison.Ordinal);
+            if (spanStart < 0)
+            {
+                return;
+            }
             fullText.SetSpan(
                 clickableSpan,
                 spanStart,
