@@ -25,9 +25,9 @@ namespace EldeRex.AndroidShared.Utilities
         {
             lock (_lockObject)
             {
-                // Handlers run inside the lock, so a handler that subscribes or deregisters while
-                // running modifies the list during the enumeration.
-                foreach (var h in _handlers)
+                // Handlers run inside the lock over a copy of the list, so a handler that subscribes
+                // or deregisters while running does not disturb the enumeration.
+                foreach (var h in _handlers.ToArray())
                     h(e);
             }
         }
