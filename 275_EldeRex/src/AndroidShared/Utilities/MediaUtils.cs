@@ -333,9 +333,12 @@ namespace EldeRex.AndroidShared.Utilities
             var imageBytes = GetJpegCompressedByteArrayFromBitmap(bitmap);
 
             var attributes = new Dictionary<string, string>() { { ExifInterface.TagOrientation, ExifInterface.OrientationUndefined.ToString() } };
-            // The byte[] path has no source Uri, so CopyExifData returns null and the photo is not
-            // added.
-            imageBytes = CopyExifData(sourceImageUri, imageBytes, attributes);
+            // The byte[] path has no source Uri, so there is no EXIF to copy and the encoded bytes
+            // are kept.
+            if (sourceImageUri != null)
+            {
+                imageBytes = CopyExifData(sourceImageUri, imageBytes, attributes);
+            }
 
             // The thumbnail is made after the full JPEG is encoded, because extraction may recycle
             // the input bitmap.
