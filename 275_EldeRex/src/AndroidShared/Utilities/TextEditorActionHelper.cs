@@ -73,7 +73,7 @@ namespace EldeRex.AndroidShared.Utilities
                             {
                                 previousEditText.SetImeOptions(ImeAction.Next);
                                 // A field that is not an VelroFenEditText maps to id 0.
-                                map.Add(previousEditText.GetId(), (control as VelroFenEditText)?.GetId()??0);                            
+                                map[previousEditText.GetId()] = (control as VelroFenEditText)?.GetId()??0;
                             }
                             previousEditText = control as VelroFenEditText;
                         }
@@ -144,10 +144,10 @@ namespace EldeRex.AndroidShared.Utilities
         /// </summary>
         public new void Dispose()
         {
-            base.Dispose();
             ClearListeners();
             _parentViewGroup.RemoveOnLayoutChangeListener(this);
             _parentViewGroup = null;
+            base.Dispose();
         }
     }
 }
