@@ -57,8 +57,8 @@ namespace EldeRex.AndroidShared.ViewHolders
         }
 
         /// <summary>
-        /// Filters are set only when MaxNumeratorLength is positive; that value is passed to the
-        /// CurrencyInputFilter.
+        /// Filters are set only when MaxNumeratorLength is positive, otherwise they are cleared;
+        /// that value is passed to the CurrencyInputFilter.
         /// </summary>
         private void AddInputFilters()
         {
@@ -67,6 +67,10 @@ namespace EldeRex.AndroidShared.ViewHolders
                 _currency.InputFilters = new IInputFilter[]{ 
                     new CurrencyInputFilter(_fieldState.MaxNumeratorLength)
                 };
+            }
+            else
+            {
+                _currency.InputFilters = new IInputFilter[0];
             }
         }
 
