@@ -68,7 +68,7 @@ namespace EldeRex.AndroidShared.ViewHolders
 
         /// <summary>
         /// Filters are collected in order: length, caps, format, then decimal places. The array is
-        /// replaced only when at least one filter applies.
+        /// replaced on every bind and is empty when no filter applies.
         /// </summary>
         private void AddInputFilters()
         {
@@ -94,6 +94,10 @@ namespace EldeRex.AndroidShared.ViewHolders
             if (inputFilters.Count > 0)
             {
                 _editText.InputFilters = inputFilters.ToArray();
+            }
+            else
+            {
+                _editText.InputFilters = new IInputFilter[0];
             }
         }
 
