@@ -84,6 +84,10 @@ namespace EldeRex.AndroidShared.ViewHolders
                 }
                 _editText.InputFilters = filters;
             }
+            else
+            {
+                _editText.InputFilters = new IInputFilter[0];
+            }
         }
 
         /// <summary>
