@@ -87,10 +87,11 @@ namespace EldeRex.AndroidShared.ViewHolders
         {
             var numFilters = (_fieldState.MaxLength > 0 ? 1 : 0) +
                              (_fieldState.AllCaps ? 1 : 0);
-            // With no filters needed the existing InputFilters are left untouched, so filters from
-            // an earlier bind can remain on a recycled view.
+            // With no filters needed the existing InputFilters are cleared, so filters from
+            // an earlier bind do not remain on a recycled view.
             if (numFilters <= 0)
             {
+                _editText.InputFilters = new IInputFilter[0];
                 return;
             }
             IInputFilter[] inputFilters = new IInputFilter[numFilters];
