@@ -240,9 +240,8 @@ namespace EldeRex.ClaimInfo.Coverages
 			// Read-only coverages are never written back.
 			if ( CoverageModel.IsReadOnly ) return;
 
-            // The "new coverage" spinner entry means the name comes from the free-text field
-            // instead of the spinner.
-            CoverageModel.UntranslatedName = _name.GetSelectedItem() == Shared.Res.RS.MOBILE_NEW_COVERAGE ? _newNameEdit.Text : _name.GetSelectedItem();
+            // A visible free-text field means the name comes from it instead of the spinner.
+            CoverageModel.UntranslatedName = _newNameEdit.Visibility == ViewStates.Visible ? _newNameEdit.Text : _name.GetSelectedItem();
 			CoverageModel.Deductible = _deductible.CurrencyAmount;
 			CoverageModel.PolicyLimit = _policyLimit.CurrencyAmount;
 			CoverageModel.ReserveAmount = _reserveAmountRow.CurrencyAmount;
