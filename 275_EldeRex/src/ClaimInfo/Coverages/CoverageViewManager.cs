@@ -91,7 +91,7 @@ namespace EldeRex.ClaimInfo.Coverages
 
         public bool HandleActivityResult(int requestCode, int resultCode, Intent data)
         {
-            if (resultCode == DeductibleCalculatorRequestCode)
+            if (requestCode == DeductibleCalculatorRequestCode)
             {
                 OnDeductibleDialogClosed();
                 return true;
