@@ -85,7 +85,8 @@ namespace EldeRex.ClaimInfo.Coverages
             fab.SetVisibility(showActionButtons);
 
             _recycler = mainView.FindViewById<RecyclerView>(Resource.Id.recyclerView);
-            _recycler.SetOnClickListener(this);
+            if (showActionButtons)
+                _recycler.SetOnClickListener(this);
             // Posted so the list has been laid out before the button adjusts it to keep the last
             // row visible.
             _recycler.Post(() => fab.DontCoverBottomOfView(_recycler));
