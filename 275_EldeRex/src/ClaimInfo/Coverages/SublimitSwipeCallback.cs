@@ -40,7 +40,7 @@ namespace EldeRex.ClaimInfo.Coverages
         public override void OnChildDraw(Canvas cValue, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive)
         {
             if (viewHolder is SublimitAdapter.SublimitViewHolder sublimitViewHolder &&
-                actionState == ItemTouchHelper.ActionStateSwipe && dX < 0)
+                actionState == ItemTouchHelper.ActionStateSwipe && dX <= 0)
             {
                 sublimitViewHolder.NameTextView.TranslationX = dX;
                 sublimitViewHolder.Chevron.TranslationX = dX;
