@@ -126,8 +126,8 @@ namespace EldeRex.ClaimInfo.LaborMinimums
 			base.OnSaveInstanceState(outState);
 
 			// Reads the live query so text typed since the last change survives recreation;
-			// requires the options menu to have been created.
-			_searchQuery = _searchView.Query;
+			// without a search view the query already held is kept.
+			_searchQuery = _searchView != null ? _searchView.Query : _searchQuery;
 			outState.PutString(SearchQueryKey, _searchQuery);
 		}
 
