@@ -169,6 +169,8 @@ namespace EldeRex.ClaimInfo.Pricing
 
             var country = CountryModel.GetIsoCodeFromFullCountryName(CountryModel.GetFullCountryName(countryType));
             var newPriceListCode = await PriceListModel.PostalCodeToPriceListCodeAsync(postalCode, country, ModelManager.CurrentProjectModel.EstKey.ProfileCode);
+            if (_fragmentManager == null)
+                return;
 
 
             if (!string.IsNullOrEmpty(newPriceListCode) && currentPriceListCode != newPriceListCode)
