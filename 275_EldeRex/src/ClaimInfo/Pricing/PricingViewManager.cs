@@ -252,6 +252,8 @@ namespace EldeRex.ClaimInfo.Pricing
 			if (ctx != null && _pricingHelper.PricingModel.PLKeyObj.IsNullOrEmpty())
 			{
 				UiDisplayUtil.MakeCenteredToast(ctx, RS.LBL_NO_PRICE_LIST_SELECTED, ToastLength.Long).Show();
+				PopulateState(state);
+				UpdateState?.Invoke(state.Id);
 				return;
 			}
 
