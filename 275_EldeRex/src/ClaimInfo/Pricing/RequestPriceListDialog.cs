@@ -111,7 +111,7 @@ namespace EldeRex.ClaimInfo.Pricing
             _editPriceListCode = view.FindViewById<XactEditText>(Resource.Id.edit_RequestPriceList_Name);
             _editPriceListCode.Title = RS.LBL_PL_NAME;
             // Price list codes are typed in capitals.
-            _editPriceListCode.InputType = InputTypes.TextFlagCapCharacters;
+            _editPriceListCode.InputType = InputTypes.ClassText | InputTypes.TextFlagCapCharacters;
 
             // A kept selection from an earlier pass wins over the default; only a first open falls
             // back to the region default.
@@ -230,7 +230,7 @@ namespace EldeRex.ClaimInfo.Pricing
                 _selectedCountry = value;
                 // Countries with alphanumeric postal codes get a capitalised text keyboard; all
                 // others get a numeric one.
-                _editPostalCode.InputType = IsAlphaNumericPostalCodeCountry(value) ? InputTypes.TextFlagCapCharacters : InputTypes.ClassNumber;
+                _editPostalCode.InputType = IsAlphaNumericPostalCodeCountry(value) ? InputTypes.ClassText | InputTypes.TextFlagCapCharacters : InputTypes.ClassNumber;
             }
         }
 
