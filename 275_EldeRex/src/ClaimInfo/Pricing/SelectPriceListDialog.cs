@@ -221,6 +221,10 @@ namespace EldeRex.ClaimInfo.Pricing
                         ShowList();
                 });
             }
+            else
+            {
+                _loadingReferencedPriceLists = false;
+            }
         }
 
         private async void DeletePriceListAsync(PriceListKey plKey, Action onDeletePriceListStart, Action<bool> onDeletePriceListFinished)
