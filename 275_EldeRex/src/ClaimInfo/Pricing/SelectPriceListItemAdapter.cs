@@ -100,7 +100,7 @@ namespace EldeRex.ClaimInfo.Pricing
             comp = (Component)holder.TextPriceListCode.Tag;
             // The last row counts as the request entry only when one row carries the request
             // label; a single row is always a price list.
-            if (_items.Count == 1 || (_items.Count > 1 && !_items.Any(i=> i.PLKey.Name == RS.REQUEST_PRICE_LIST)))
+            if (_items.Count == 1 || (_items.Count > 1 && !_items.Any(i=> i.PLKey?.Name == RS.REQUEST_PRICE_LIST)))
             {
                 comp.Id = PriceListCode;
             }
