@@ -413,7 +413,7 @@ namespace EldeRex.Contacts
                 else
                 {
                     _spinnerState.Title = RS.LBL_ADDR_STATE;
-                    _edittextPostalCode.InputType = InputTypes.ClassNumber;
+                    _edittextPostalCode.InputType = InputTypes.ClassText;
                 }
             }
             else
@@ -425,7 +425,7 @@ namespace EldeRex.Contacts
                 else
                 {
                     _spinnerState.Title = RS.LBL_ADDR_PROVINCE;
-                    _edittextPostalCode.InputType = InputTypes.ClassNumber;
+                    _edittextPostalCode.InputType = InputTypes.ClassText;
                 }
             }
 
