@@ -638,7 +638,7 @@ namespace EldeRex.Contacts
         {
             if (view == _addressViewer && optionId == 2)
             {
-                IntentUtils.ShowMap(Activity, _data.Addresses.FirstOrDefault().ToString());
+                IntentUtils.ShowMap(Activity, ((AddressModel)entry.GetTag("Model")).ToString());
             }
             else if (view == _addressViewer && optionId == 3)
             {
