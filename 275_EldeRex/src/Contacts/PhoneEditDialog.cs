@@ -101,11 +101,15 @@ namespace EldeRex.Contacts
 			DismissOnPositiveButton = false;
 			DismissOnNegativeButton = false;
 
-			// State saved in this instance wins over the creation arguments, so user edits survive
-			// a view rebuild.
+			// State saved in this instance, or restored into a recreated instance, wins over the
+			// creation arguments, so user edits survive a view rebuild.
 			if (_savedData != null)
 			{
 				UpdateData(_savedData);
+			}
+			else if (savedInstanceState != null)
+			{
+				UpdateData(savedInstanceState);
 			}
 			else
 			{
