@@ -145,11 +145,12 @@ namespace EldeRex.Documents
                 dlg.OnPositiveButton = bundle => OnDownloadAdobeAcrobat();
             }
 
-            // A document left chosen means its download stopped on a login failure. Once the user
+            // A pending retry means the chosen document's download stopped on a login failure. Once the user
             // comes back from the login screen, the same download runs again. The field is cleared
             // afterwards so the retry happens only once.
-            if (_availableDocChosen != null)
+            if (_retryDocumentDownload && _availableDocChosen != null)
             {
+                _retryDocumentDownload = false;
                 AvailableDocumentSelected(_availableDocChosen);
                 _availableDocChosen = null;
             }
@@ -200,6 +201,7 @@ namespace EldeRex.Documents
         }
 
         private MoreArgs _moreArgs;
+        private DocumentModel _uploadDocument;
         private void MoreClicked(DocumentModel document, View view, int position)
         {
             var popupMenu = new PopupMenu(Context, view);
@@ -332,6 +334,7 @@ namespace EldeRex.Documents
         }
 
         private DocumentListElement _availableDocChosen;
+        private bool _retryDocumentDownload;
         /// <summary>
         /// Download new document
         /// </summary>
@@ -372,6 +375,7 @@ namespace EldeRex.Documents
                 if(message.DocumentException is NetworkTaskException te && te.Error == NetworkTaskException.ErrorType.NotAuthorized)
                 {
                     Preferences.Instance.IsLoggedIn = false;
+                    _retryDocumentDownload = true;
                     UiDisplayUtil.MakeCenteredToast(Activity, RS.LOGIN_REQUIRED, ToastLength.Long).Show();
                     StartActivity(new Intent(Activity, typeof(LoginWizardActivity)));
                 }
@@ -438,8 +442,8 @@ namespace EldeRex.Documents
                     _documentsViewModel.DownloadAvailableDocuments(DocumentModel);
                     break;
                 case WifiBypassHandler.UploadDocument:
-                    // The upload reads the document from _moreArgs at the moment this runs.
-                    _documentsViewModel.UploadDocument(DocumentModel, _moreArgs.Model);
+                    // The upload reads the document stored when upload was picked from the popup.
+                    _documentsViewModel.UploadDocument(DocumentModel, _uploadDocument);
                     break;
             }
         }
@@ -618,6 +622,7 @@ namespace EldeRex.Documents
             }
             else if (option == RS.UPLOAD_LBL)
             {
+                _uploadDocument = _moreArgs.Model;
                 CheckNetworkWifi(WifiBypassHandler.UploadDocument);
             }
             return true;
@@ -736,10 +741,17 @@ namespace EldeRex.Documents
         /// The hub subscription is released with the view model. Otherwise the hub would keep
         /// delivering messages to a disposed instance.
         /// </summary>
+        protected override void OnCleared()
+        {
+            base.OnCleared();
+            _documentFinishedToken?.Dispose();
+            _documentFinishedToken = null;
+        }
+
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
-            _documentFinishedToken.Dispose();
+            _documentFinishedToken?.Dispose();
             _documentFinishedToken = null;
         }
 
