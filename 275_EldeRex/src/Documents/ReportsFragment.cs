@@ -98,13 +98,18 @@ namespace EldeRex.Documents
 
             
             // The resequence prompt's positive action is a lambda that is not restored with the
-            // dialog, so it is set again on resume. It always runs the plain resequence, even if
-            // the dialog was the flood-sort prompt, because both share MessageDialogTag.
+            // dialog, so it is set again on resume. Both prompts share MessageDialogTag, so the
+            // action is chosen the same way the prompt was.
             var messageDialog = FragmentManager.FindFragmentByTag(MessageDialogTag) as AndroidShared.Dialogs.XactMessageDialogFragment;
             if (messageDialog != null)
             {
                 messageDialog.OnPositiveButton = (bundle) =>
                 {
+                    if (DocumentModel.IsFEMAFloodProject)
+                    {
+                        OnFemaResequenceItems();
+                        return;
+                    }
                     OnResequenceItems();
                 };
             }
