@@ -132,7 +132,11 @@ namespace EldeRex.Estimate.Managers
                 // The edit starts after the overview-details animation, whose duration comes from
                 // the view. It runs at once when there is no view or no duration.
                 int? duration = View?.EnterOverviewDetails(Navigator.OverviewId);
-                (View as View)?.PostDelayed(() => base.EditItem(itemStorage), duration??0);
+                var androidView = View as View;
+                if (androidView != null)
+                    androidView.PostDelayed(() => base.EditItem(itemStorage), duration??0);
+                else
+                    base.EditItem(itemStorage);
             }
             else
                 base.EditItem(itemStorage);
