@@ -473,6 +473,13 @@ namespace EldeRex.Estimate.Views
             _toolbar?.SetBackgroundColor(Color.Transparent);
             _itemPicture.Visibility = ViewStates.Visible;
             _itemIconFAB.Visibility = ViewStates.Visible;
+
+            var layoutParams = _collapsingToolbarLayout.LayoutParameters as AppBarLayout.LayoutParams;
+            layoutParams.ScrollFlags = AppBarLayout.LayoutParams.ScrollFlagScroll | AppBarLayout.LayoutParams.ScrollFlagExitUntilCollapsed | AppBarLayout.LayoutParams.ScrollFlagSnap;
+            _collapsingToolbarLayout.LayoutParameters = layoutParams;
+
+            _toolbarLayout.RemoveOnOffsetChangedListener(this);
+            _toolbarLayout.AddOnOffsetChangedListener(this);
         }
 
         private void HideDetailsToolbarImage()
@@ -488,8 +495,7 @@ namespace EldeRex.Estimate.Views
             _itemIconFAB.SetImageDrawable(null);
             _itemPicture.SetImageBitmap(null);
 
-            // Once removed, the offset listener is not added back by SetDetailsToolbarImage, so
-            // later calls lose the title toggling.
+            // The offset listener is added back when the picture is shown again.
             _toolbarLayout.RemoveOnOffsetChangedListener(this);
         }
 
