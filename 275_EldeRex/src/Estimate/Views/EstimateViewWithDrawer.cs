@@ -126,12 +126,12 @@ namespace EldeRex.Estimate.Views
 
             // Scroll, snap and exit-until-collapsed let the photo header collapse into the
             // toolbar. ExitItemOverviewFragment and HideDetailsToolbarImage reset these flags to
-            // 0, and nothing shown here sets them back.
+            // 0, and ShowDetailsToolbarImage sets them back.
             var layoutParams = (AppBarLayout.LayoutParams)_collapsingToolbarLayout.LayoutParameters;
             layoutParams.ScrollFlags = AppBarLayout.LayoutParams.ScrollFlagScroll | AppBarLayout.LayoutParams.ScrollFlagSnap | AppBarLayout.LayoutParams.ScrollFlagExitUntilCollapsed;
             _collapsingToolbarLayout.LayoutParameters = layoutParams;
-            // HideDetailsToolbarImage removes this listener, and it is registered only here, so
-            // after the first hide the title no longer swaps with the scroll offset.
+            // HideDetailsToolbarImage removes this listener, and ShowDetailsToolbarImage
+            // registers it again.
             _drawerAppBarContainer.AddOnOffsetChangedListener(this);
 
             _itemsDrawer = FindViewById(Resource.Id.estimate_view_with_drawer_items_appbar_container);
@@ -517,6 +517,10 @@ namespace EldeRex.Estimate.Views
             _itemsToolbar?.SetBackgroundColor(Color.Transparent);
             _itemPicture.Visibility = ViewStates.Visible;
             _itemIconFAB.Visibility = ViewStates.Visible;
+            var layoutParams = (AppBarLayout.LayoutParams)_collapsingToolbarLayout.LayoutParameters;
+            layoutParams.ScrollFlags = AppBarLayout.LayoutParams.ScrollFlagScroll | AppBarLayout.LayoutParams.ScrollFlagSnap | AppBarLayout.LayoutParams.ScrollFlagExitUntilCollapsed;
+            _collapsingToolbarLayout.LayoutParameters = layoutParams;
+            _drawerAppBarContainer.AddOnOffsetChangedListener(this);
         }
 
         private void HideDetailsToolbarImage() {
