@@ -114,7 +114,7 @@ namespace EldeRex.Feedback
 
         /// <summary>
         /// A permission-denied error logs the user out and sends them to login; other network
-        /// errors are swallowed and the screen may still close.
+        /// errors are shown to the user and the screen stays open.
         /// </summary>
         private async System.Threading.Tasks.Task SendFeedback()
         {
@@ -135,6 +135,12 @@ namespace EldeRex.Feedback
                     StartActivity(new Intent(Activity, typeof(Login.LoginWizardActivity)));
                     return;
                 }
+
+                if (Activity != null)
+                {
+                    UiDisplayUtil.MakeCenteredToast(Activity, RS.ERROR_NO_NETWORK, ToastLength.Short).Show();
+                }
+                return;
             }
             catch (Exception e)
             {
