@@ -160,11 +160,16 @@ namespace EldeRex.Forms
         /// </summary>
         private void RefreshFormAndSaveAfterAnswerChange(string instanceId, string controlId)
         {
-            // The sync and mapping run on a worker thread, so the results go out through PostValue
-            // rather than SetValue. RefreshStates posts the states before the changed ids are
+            // The sync and mapping are queued to the main thread, and the results go out through
+            // PostValue. RefreshStates posts the states before the changed ids are
             // posted, so observers get the new states first.
-            Task.Run(() =>
+            new Android.OS.Handler(Android.OS.Looper.MainLooper!).Post(() =>
             {
+                if (_formViewModel == null)
+                {
+                    return;
+                }
+
                 var changes = _formViewModel!.SyncXm8Form(instanceId, controlId);
 
                 var changedAttachementControls = changes.Where(change => change.Control is ControlAttachmentsModel);
@@ -229,7 +234,7 @@ namespace EldeRex.Forms
         private void RefreshStateImmediately(string id)
         {
             // SetValue delivers at once but must be called on the main thread, unlike the
-            // PostValue calls used from the worker thread.
+            // PostValue calls used for the other results.
             HashSet<string> set = new() { id };
             _changedStateIds.SetValue(set);
         }
