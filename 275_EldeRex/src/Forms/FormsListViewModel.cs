@@ -57,14 +57,23 @@ namespace EldeRex.Forms
         #region Methods
 
         /// <summary>
-        /// async void because the fragment calls it fire-and-forget; if the load throws, false is
-        /// never published and the progress dialog stays visible.
+        /// async void because the fragment calls it fire-and-forget; if the load throws, the error is
+        /// caught here and false is still published so the progress dialog is hidden.
         /// </summary>
         public async void LoadAvailableFormsIfNeeded()
         {
             _isLoadingAvailableForms.SetValue(true);
-            await FormsList.LoadAvailableFormsIfNeededAsync();
-            _isLoadingAvailableForms.SetValue(false);
+            try
+            {
+                await FormsList.LoadAvailableFormsIfNeededAsync();
+            }
+            catch (System.Exception)
+            {
+            }
+            finally
+            {
+                _isLoadingAvailableForms.SetValue(false);
+            }
         }
         public IFormModel LoadForm(IAddedFormSelectionItem item)
         {
