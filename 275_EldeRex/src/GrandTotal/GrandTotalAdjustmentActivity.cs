@@ -195,7 +195,7 @@ namespace EldeRex.GrandTotal
 
             // Only edited values are stored; when unchanged, the model is rebuilt from the
             // estimate data on recreation.
-            if (_grandTotalModel.IsChanged)
+            if (_grandTotalModel != null && _grandTotalModel.IsChanged)
             {
                 outState.PutString(ComparableEstimateKey, JsonConvert.SerializeObject(_grandTotalModel.GetComparableEstimates()));
                 outState.PutDouble(GrandTotalAmountKey, _grandTotalModel.AdjustedGrandTotal);
