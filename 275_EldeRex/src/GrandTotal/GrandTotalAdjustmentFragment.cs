@@ -191,9 +191,9 @@ namespace EldeRex.GrandTotal
 
         private void PercentAdjustedUpdated(double percentage)
         {
-            // A change within 1 percentage point is ignored, so from 10% typing 10.5% does nothing
-            // while 11.5% applies.
-            if (System.Math.Abs(percentage - _modelListener.GTAModel.PercentAdjusted) > 1.0)
+            // The field shows whole percents, so the rounded value it echoes back after the model
+            // sets it (at most half a point off) is ignored, while a newly typed percent applies.
+            if (System.Math.Abs(percentage - _modelListener.GTAModel.PercentAdjusted) > 0.5)
             {
                 _modelListener.GTAModel.SetAdjustedGrandTotalPercent(percentage);
                 _grandTotalChangedListener?.OnGrandTotalChanged();
