@@ -104,10 +104,10 @@ namespace EldeRex.Help.ViewModels
 
             var preferences = Preferences.Instance;
 
-            // A zero timestamp makes the server send the file whenever a local copy exists.
-            if (System.IO.File.Exists(pdfPath))
+            // A zero timestamp makes the server send the file whenever no local copy exists.
+            if (!System.IO.File.Exists(pdfPath))
             { 
-                // Force the fetch Http if the pdf is exists
+                // Force the fetch Http if the pdf does not exist
                 preferences.SetHelpFileTimestamp(type, preferences.CultureCode, 0);
             }
 
