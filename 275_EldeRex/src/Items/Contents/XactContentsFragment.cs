@@ -314,8 +314,7 @@ namespace EldeRex.Items.Contents
             Activity?.RunOnUiThread(() =>
             {
                 _progressBar.Visibility = ViewStates.Gone;
-                // An empty result list leaves the current section and empty view as they were.
-                // Only the progress bar is hidden.
+                // An empty result list removes the current section and shows the empty view.
                 if (items.Any())
                 {
                     _progressBar.Visibility = ViewStates.Gone;
@@ -330,6 +329,10 @@ namespace EldeRex.Items.Contents
                     {
                         _noResultsLayout.Visibility = ViewStates.Gone;
                     }
+                }
+                else
+                {
+                    ClearXactContents();
                 }
             });
         }
