@@ -104,8 +104,8 @@ namespace Core.Sys
         public List<IVirtualDirectory> GetDirectories()
         {
             // Items under the key are contiguous in sorted order, so the scan starts where the key
-            // sorts. It stops at the first directory item outside the prefix. Files are skipped
-            // before that test.
+            // sorts. It stops at the first item outside the prefix. Files count as matching items
+            // but are not listed.
             var result = new List<IVirtualDirectory>();
             var done = new SysDictionary<string>();
             string key = Key;
@@ -120,12 +120,6 @@ namespace Core.Sys
             {
                 string item = items[i];
 
-                // skip files
-                if (item[item.Length - 1] != Path.DirectorySeparatorChar)
-                {
-                    continue;
-                }
-
                 // If we didn't find the start directory, we're done.
                 if (!item.StartsWith(key))
                 {
@@ -133,6 +127,12 @@ namespace Core.Sys
                 }
 
                 iMatchingItems++;
+
+                // skip files
+                if (item[item.Length - 1] != Path.DirectorySeparatorChar)
+                {
+                    continue;
+                }
 
                 // Keeps only the next path segment below the key. Under key "a\", both "a\b\" and
                 // "a\b\c\" map to "a\b". The done set stops the repeat.
@@ -150,8 +150,7 @@ namespace Core.Sys
                 }
             }
 
-            // No directory item under the key was seen. A directory holding only files also ends
-            // up here.
+            // No item under the key was seen.
             if (iMatchingItems == 0)
             {
                 throw new DirectoryNotFoundException(SysRS.COULD_NOT_FIND_PART_OF_RELATIVE_PATH_IN_ZIP(key));

@@ -102,14 +102,14 @@ namespace Core.Sys.Zip
             for (; index < tree.Count; index++)
             {
                 string name = tree[index];
-                // Only folder entries ending in a separator are taken, so a folder that holds
-                // nothing but files is not listed here.
-                if (name[name.Length - 1] != Path.DirectorySeparatorChar)
-                    continue;
                 if (!name.StartsWith(key))
                     break;
 
                 found++;
+                // Only folder entries ending in a separator are taken; files still count
+                // towards found.
+                if (name[name.Length - 1] != Path.DirectorySeparatorChar)
+                    continue;
 
                 // Nested entries such as "a\b\c\" under key "a\" reduce to their first level
                 // "a\b", and dirNames removes the duplicates this produces.
@@ -124,8 +124,7 @@ namespace Core.Sys.Zip
                 }
             }
 
-            // The folder counts as missing when no folder entry under the key was found, even if
-            // files are stored under it.
+            // The folder counts as missing when no entry under the key was found.
             if (found == 0)
                 throw new DirectoryNotFoundException(RS.COULD_NOT_FIND_PART_OF_RELATIVE_PATH_IN_ZIP(key));
 

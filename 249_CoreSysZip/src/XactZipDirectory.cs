@@ -119,17 +119,16 @@ namespace Core.Sys.Zip
 			for (; i < zipItems.Count; i++)
 			{
 				string name = zipItems[i];
-				// Only names ending in a separator are directory entries; file entries inside the
-				// run are skipped without ending the scan.
-				if (name[name.Length - 1] != Path.DirectorySeparatorChar)
-					continue;   //Not a directory entry
-
-				// The first directory entry without the prefix ends the sorted run of this
+				// The first entry without the prefix ends the sorted run of this
 				// directory's children.
 				if (!name.StartsWith(key))
 					break;  //All the sub elements are done
 
 				count++;
+				// Only names ending in a separator are directory entries; file entries inside the
+				// run are skipped without ending the scan.
+				if (name[name.Length - 1] != Path.DirectorySeparatorChar)
+					continue;   //Not a directory entry
 				// Everything up to the first separator after the key is the immediate child's
 				// path, so deeper entries such as "a\b\c\" fold into "a\b".
 				int nameEnd = name.IndexOf(Path.DirectorySeparatorChar, key.Length);
