@@ -129,7 +129,7 @@ namespace Ixrerio.Tests
                 database.CreateTables(connection);
 
                 database.Add(connection, "INSERT INTO Notes VALUES ('roof', 'hail  damage')");
-                Assert.Equal("hail damage", database.BodyOf(connection, "roof"));
+                Assert.Equal("hail  damage", database.BodyOf(connection, "roof"));
 
                 Assert.ThrowsAny<SqliteException>(() => database.Add(connection,
                     "INSERT INTO Notes VALUES ('wall', 'dent')", "INSERT INTO Notes VALUES ('roof', 'again')"));

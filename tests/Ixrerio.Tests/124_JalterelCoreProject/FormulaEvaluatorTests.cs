@@ -57,5 +57,13 @@ namespace Ixrerio.Tests
             else
                 Assert.Equal(expected, Assert.IsType<EvaluatorErrorException>(error).Error);
         }
+
+        [Fact]
+        public void ANameThatBeginsWithAFunctionNameAndGoesOnWithAnUnderscoreOrDotIsReadAsAVariable()
+        {
+            var handler = new EvalHandlerVarChecker(EvaluatorFlags.NoFlags, new List<string> { "INT_WALL", "MAX.H" });
+
+            Assert.Null(Record.Exception(() => Evaluator.Calculate("INT_WALL + MAX.H", handler)));
+        }
     }
 }

@@ -25,6 +25,22 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void ASingleItemLimitWithNoAggregateLimitStillCapsEachItem()
+        {
+            var limit = new LimitInfo(500, 0);
+
+            double acv = limit.AddItem(700, 100, out double rc, false);
+            double small = limit.AddItem(300, 0, out double smallRc, false);
+
+            Assert.Equal(500, acv, 9);
+            Assert.Equal(500, rc, 9);
+            Assert.Equal(300, small, 9);
+            Assert.Equal(300, smallRc, 9);
+            Assert.Equal(200, limit.GetACVOverageAmount(false, null), 9);
+            Assert.Equal(300, limit.GetRCOverageAmount(false, null), 9);
+        }
+
+        [Fact]
         public void SublimitItemsPassTheSublimitThenTheMainLimit()
         {
             var limit = new LimitInfo(0, 1000);

@@ -53,5 +53,23 @@ namespace Ixrerio.Tests
         {
             Assert.Equal(windows, NodaTimeHelper.IanaToWindows(iana));
         }
+
+        [Fact]
+        public void StatusListsWithTheSameLabelsAndColoursMatch()
+        {
+            Core.Data.CustomStatusDocContainer MakeStatuses(byte blue)
+            {
+                var statuses = new Core.Data.CustomStatusDocContainer();
+                ICustomStatusDocContainer istatuses = statuses;
+                var status = istatuses.CreateItem();
+                status.StatusLabel = "Open";
+                status.StatusColorBytes = new byte[] { 0x10, 0x20, blue, 0xFF };
+                istatuses.Items.Add(status);
+                return statuses;
+            }
+
+            Assert.True(Jalterel.Core.Project.Extensions.CustomStatusDocContainerExtensions.Match(MakeStatuses(0x30), MakeStatuses(0x30)));
+            Assert.False(Jalterel.Core.Project.Extensions.CustomStatusDocContainerExtensions.Match(MakeStatuses(0x30), MakeStatuses(0x31)));
+        }
     }
 }

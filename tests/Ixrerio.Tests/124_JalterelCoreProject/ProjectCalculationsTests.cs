@@ -56,6 +56,17 @@ namespace Ixrerio.Tests
             Assert.False(convert.MakeMetricUnit("1.2.5", ref coordinates));
         }
 
+        [Fact]
+        public void MetricTextInCentimetreFormatIsReadAsCentimetres()
+        {
+            var convert = new UnitConvert(true) { Format = ConvertFormat.Centimeters };
+            double coordinates = 0;
+
+            Assert.True(convert.MakeMetricUnit("125", ref coordinates));
+            Assert.Equal(6250.0, coordinates, 6);
+            Assert.Equal("125.00 cm", convert.MakeMetricString(coordinates, ConvertFormat.Centimeters));
+        }
+
         [Theory]
         [InlineData(19.99, 3.33, 21.39, 3.57)]
         [InlineData(31.11, 2.71, 33.29, 2.89)]

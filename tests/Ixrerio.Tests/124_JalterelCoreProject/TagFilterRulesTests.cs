@@ -18,6 +18,8 @@ namespace Ixrerio.Tests
         [InlineData(TagTypeEnum.Number, ComparisonEnum.Between, false, "5", "10", "10", true)]
         [InlineData(TagTypeEnum.Currency, ComparisonEnum.GreaterThan, false, "5", null, "5", true)]
         [InlineData(TagTypeEnum.Number, ComparisonEnum.LessThan, false, "5", null, "6", false)]
+        [InlineData(TagTypeEnum.Number, ComparisonEnum.Equals, false, "0", null, "0", true)]
+        [InlineData(TagTypeEnum.Currency, ComparisonEnum.Between, false, "0", "10", "2.5", true)]
         [InlineData(TagTypeEnum.Date, ComparisonEnum.Equals, false, "2021-03-07", null, "2021-03-07T15:00:00", true)]
         [InlineData(TagTypeEnum.DateTime, ComparisonEnum.Equals, false, "2021-03-07T00:00:00", null, "2021-03-07T15:00:00", false)]
         [InlineData(TagTypeEnum.Date, ComparisonEnum.Between, false, "2021-03-01", "2021-03-07", "2021-03-07T23:00:00", true)]

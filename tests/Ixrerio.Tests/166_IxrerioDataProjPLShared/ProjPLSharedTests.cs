@@ -42,5 +42,17 @@ namespace Ixrerio.Tests
             Assert.Equal("EA", plain.GetDefaultUnit());
             Assert.Equal("HR", plain.GetHoursUnit());
         }
+
+        /// <summary>As the labor minimums: selectors are stored under one category's info and looked up with
+        /// another info built for the same code.</summary>
+        [Fact]
+        public void ACategoryInfoFindsTheEntryStoredUnderAnotherInfoWithTheSameCode()
+        {
+            var selectors = new Dictionary<CategoryInfo, string> { { new CategoryInfo { Code = "DRY", Desc = "Drywall" }, "1/2" } };
+            var sameCode = new CategoryInfo { Code = "DRY", DisplayCode = "DRY" };
+
+            Assert.True(selectors.ContainsKey(sameCode));
+            Assert.Single(new HashSet<CategoryInfo> { new CategoryInfo { Code = "PNT" }, new CategoryInfo { Code = "PNT" } });
+        }
     }
 }

@@ -23,5 +23,20 @@ namespace Ixrerio.Tests
             Assert.Equal(100, breakdown.GetAmountByID(2));
             Assert.Equal(100, breakdown.GetAmountByID(3));
         }
+
+        /// <summary>10.00 split into 30 equal shares: every share rounds by the same amount, and the ten cents
+        /// left over go one each to the first ten shares.</summary>
+        [Fact]
+        public void AnAmountSplitIntoManyEqualSharesGetsItsLeftoverCentsOnTheFirstShares()
+        {
+            var shares = new double[30];
+            for (int i = 0; i < shares.Length; i++)
+                shares[i] = 10.0 / 30;
+
+            SysMath.AdjustTotalDecisively(shares, 10, 2);
+
+            for (int i = 0; i < shares.Length; i++)
+                Assert.Equal(i < 10 ? 0.34 : 0.33, shares[i]);
+        }
     }
 }

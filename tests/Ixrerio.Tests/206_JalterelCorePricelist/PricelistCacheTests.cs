@@ -58,6 +58,32 @@ namespace Ixrerio.Tests
             Assert.Same(existing, found);
         }
 
+        /// <summary>A price list holding a repeated item code and a repeated labor component code: every read of
+        /// those caches reports the duplicate, not only the first, so no later lookup works on a half-built cache.</summary>
+        [Fact]
+        public void APriceListWithDuplicateCodesReportsThemOnEveryReadOfItsCaches()
+        {
+            var items = Doc<IItemsDoc>.Of(new Dictionary<string, object> { { "Items", new List<IItemDoc> { NewItem("DRY", "A"), NewItem("DRY", "A"), NewItem("DRY", "B") } }, { "Headers", new List<IHeaderDoc>() } });
+            var laborComponents = new List<ILaborComponentDoc> { LaborComponent("CARP"), LaborComponent("CARP"), LaborComponent("PNT") };
+            var plDoc = Doc<IPLDoc>.Of(new Dictionary<string, object>
+            {
+                { "ItemTree", Doc<IItemTreeDoc>.Of(new Dictionary<string, object> { { "Items", items } }) },
+                { "Components", Doc<IComponentsDoc>.Of(new Dictionary<string, object> { { "LaborComponents", Doc<ILaborComponentsDoc>.Of(new Dictionary<string, object> { { "Items", laborComponents } }) } }) }
+            });
+            var cache = new Cache(plDoc);
+            IItemDoc found;
+
+            Assert.Throws<DuplicateException>(() => cache.GetItemFromKey("DRY", "B", out found));
+            Assert.Throws<DuplicateException>(() => cache.GetItemFromKey("DRY", "B", out found));
+            Assert.ThrowsAny<System.Exception>(() => cache.LabCmps);
+            Assert.ThrowsAny<System.Exception>(() => cache.LabCmps);
+        }
+
+        private static ILaborComponentDoc LaborComponent(string code)
+        {
+            return Doc<ILaborComponentDoc>.Of(new Dictionary<string, object> { { "Code", code } });
+        }
+
         [Fact]
         public void AssemblyListsWithANullComponentCompare()
         {

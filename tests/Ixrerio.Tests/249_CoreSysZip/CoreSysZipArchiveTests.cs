@@ -150,6 +150,7 @@ namespace Ixrerio.Tests
             Assert.True(root.SubDirectory("sub").Exists());
             Assert.False(root.SubDirectory("none").Exists());
             Assert.Throws<DirectoryNotFoundException>(() => root.SubDirectory("none").GetFiles());
+            Assert.Empty(root.SubDirectory("sub").GetDirectories());
             using (var stream = root.SubFile("sub" + Sep + "c.txt").OpenRead())
                 Assert.Equal(Text("c").Length, stream.Length);
         }

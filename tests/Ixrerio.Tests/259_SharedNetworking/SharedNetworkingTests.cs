@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -11,6 +13,8 @@ using Shared.Networking.Bridge;
 using Shared.Networking.Config;
 using Shared.Networking.CustomDeserializers;
 using Shared.Networking.Errors;
+using Shared.Networking.Message;
+using Shared.Networking.S3;
 using TinyMessenger;
 using Xunit;
 
@@ -67,6 +71,113 @@ namespace Ixrerio.Tests
             var failure = await Assert.ThrowsAsync<NetworkTaskException>(() => bridge.Execute(api => api.GetConnectionInterval()));
 
             Assert.Equal(NetworkTaskException.ErrorType.LostInternet, failure.Error);
+        }
+
+        private static string FreeUrl()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+            free.Stop();
+            return url;
+        }
+
+        /// <summary>Signs in again successfully each time it is asked, at most five times.</summary>
+        private class SignsInAgain : IServerDeauthenticationHandler
+        {
+            public int Calls;
+            public Task<bool> HandleServerDeauthentication(ITinyMessengerHub messenger, ServerDeauthenticationMessage message) =>
+                Task.FromResult(++Calls <= 5);
+        }
+
+        [Fact]
+        public async Task AServerThatStillRefusesAfterANewSignInIsAskedOnceMoreOnly()
+        {
+            var url = FreeUrl();
+            var server = new HttpListener();
+            server.Prefixes.Add(url);
+            server.Start();
+            var requests = 0;
+            _ = Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
+                    requests++;
+                    context.Response.StatusCode = 401;
+                    context.Response.Close();
+                }
+            });
+            var handler = new SignsInAgain();
+            IoCContainer.Instance.RegisterAsSingleton<ITinyMessengerHub, TinyMessengerHub>(new TinyMessengerHub());
+            NetworkFactoryInitializer.Initialize(new HttpConfiguration
+            {
+                BaseUrl = url,
+                Logger = new NullMobileLogger(),
+                ErrorMessageBuilder = new ErrorMessageBuilder(),
+                ServerDeauthenticationHandler = handler
+            });
+
+            try
+            {
+                var failure = await Assert.ThrowsAsync<NetworkTaskException>(() => NetworkApi.Resolve<IConnectionApi>().Execute(api => api.GetConnectionInterval()));
+
+                Assert.Equal(NetworkTaskException.ErrorType.NotAuthorized, failure.Error);
+                Assert.Equal(1, handler.Calls);
+                Assert.Equal(2, requests);
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+
+        [Fact]
+        public async Task ADownloadOverALongerFileLeavesOnlyTheNewContent()
+        {
+            var url = FreeUrl();
+            var server = new HttpListener();
+            server.Prefixes.Add(url);
+            server.Start();
+            // The attachment service's place: the signed URL first, then the file it points at.
+            var serving = Task.Run(() =>
+            {
+                for (var i = 0; i < 2; i++)
+                {
+                    var context = server.GetContext();
+                    var body = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath.EndsWith("/photo.jpg")
+                        ? "new photo"
+                        : "{\"DownloadUrl\":\"" + url + "files/photo.jpg\",\"ErrorCode\":0}");
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            });
+            IoCContainer.Instance.RegisterAsSingleton<ITinyMessengerHub, TinyMessengerHub>(new TinyMessengerHub());
+            NetworkFactoryInitializer.Initialize(new HttpConfiguration
+            {
+                BaseUrl = url,
+                Logger = new NullMobileLogger(),
+                ErrorMessageBuilder = new ErrorMessageBuilder()
+            });
+            var folder = Path.Combine(Path.GetTempPath(), "S3ClientTests-" + Guid.NewGuid().ToString("N"));
+            var file = Path.Combine(folder, "photo.jpg");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(file, "an older and much longer photo");
+
+            try
+            {
+                await new S3Client(new System.IO.Abstractions.FileSystem()).DownloadFileAsync(new S3AttachmentKey("app", "P-1", "photo.jpg"), file);
+                await serving;
+
+                Assert.Equal("new photo", File.ReadAllText(file));
+            }
+            finally
+            {
+                server.Close();
+                Directory.Delete(folder, true);
+            }
         }
     }
 }

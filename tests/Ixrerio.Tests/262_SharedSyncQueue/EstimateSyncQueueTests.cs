@@ -19,6 +19,8 @@ using Shared.Networking.Config;
 using Shared.Project;
 using Shared.SyncQueue;
 using Shared.SyncQueue.Estimate;
+using Shared.SyncQueue.Global;
+using Shared.SyncQueue.Interfaces.Global;
 using Shared.SyncQueue.Interfaces.Estimate;
 using Shared.SyncQueue.Interfaces.Shared;
 using TinyMessenger;
@@ -73,6 +75,53 @@ namespace Ixrerio.Tests
             await ConnectAndDrain();
 
             Assert.Equal(new[] { "GUID-A" }, _syncedProjects);
+        }
+
+        /// <summary>The program starts again offline with a project left in the queue file, and the user signs
+        /// out (275's LoginViewModel clears the queues) before the queue has ever run.</summary>
+        [Fact]
+        public async Task AQueueLoadedAtStartIsClearedBeforeItHasEverRun()
+        {
+            SetUpQueue();
+            EnqueueSync("GUID-A");
+            await _manager.QueueTask;
+
+            SetUpQueue();
+            Assert.Equal(new[] { "GUID-A" }, _manager.QueuedItemsSnapshot.Select(item => item.Identifier));
+
+            await _manager.ClearQueue();
+
+            Assert.Empty(_manager.QueuedItemsSnapshot);
+        }
+
+        /// <summary>A supplement checkout is kept in the global queue file until it runs; its reason, with quotes and
+        /// a path, comes back from the file as written.</summary>
+        [Fact]
+        public void AQueuedSupplementCheckoutKeepsTheQuotesAndBackslashesOfItsReason()
+        {
+            const string reason = "Roof \"hail\" damage, see C:\\claims\\roof.jpg";
+            var rebuilt = new List<SupplementCorrectionInfo>();
+            IoCContainer.Instance.RegisterAsSingleton<IGlobalQueueItemFactory, IGlobalQueueItemFactory>(Stand<IGlobalQueueItemFactory>.Make((method, args) =>
+            {
+                rebuilt.Add((SupplementCorrectionInfo)args[3]);
+                return new SuppCorrCheckoutQueueItem { Identifier = (string)args[0], UserXid = 42, InstanceId = 3 };
+            }));
+            var queued = new SuppCorrCheckoutQueueItem
+            {
+                Identifier = "GUID-A", ProfileCode = "PROFILE", UserXid = 42, InstanceId = 3, UserCode = "ADJ",
+                SupplementCorrectionInfo = new SupplementCorrectionInfo { IsSupplement = true, Reason = reason }
+            };
+            var state = Stand<IXm8State>.Make((method, args) => method.Name == "get_UserXid" ? 42L : method.Name == "get_Instance" ? (object)3 : null);
+
+            using (var persistor = new GlobalQueuePersistor(_queueFile))
+            {
+                persistor.CreateTableIfNotExist();
+                persistor.Insert(queued);
+            }
+            using (var persistor = new GlobalQueuePersistor(_queueFile))
+                Assert.True(persistor.Load(new GlobalQueue(), state));
+
+            Assert.Equal(reason, rebuilt.Single().Reason);
         }
 
         void SetUpQueue()

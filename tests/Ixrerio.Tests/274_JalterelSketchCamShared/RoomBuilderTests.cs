@@ -28,5 +28,18 @@ namespace Ixrerio.Tests
             Assert.Equal(new PointD(0, 0), room[0]);
             Assert.Equal(80000000, room.Area(), 0);
         }
+
+        [Theory]
+        [InlineData("10'6", 10.5)]
+        [InlineData("10'6\"", 10.5)]
+        [InlineData("10'", 10.0)]
+        [InlineData("10 6", 10.5)]
+        public void TypedWallLengthKeepsItsInches(string typed, double expectedFeet)
+        {
+            var builder = new RoomBuilder(false);
+
+            Assert.True(builder.SetEnteredWalMagnitude(typed));
+            Assert.Equal(expectedFeet, builder.UserWallMagnitude, 9);
+        }
     }
 }

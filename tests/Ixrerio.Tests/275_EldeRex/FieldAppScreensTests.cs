@@ -455,5 +455,74 @@ namespace Ixrerio.Tests
                 listener.Dispose();
             }
         }
+
+        /// <summary>The help server: notes the timestamp each help file request sends and answers that nothing is newer.</summary>
+        class HelpServer : Shared.Networking.Bridge.INetworkFactory
+        {
+            public readonly List<long> Asked = new List<long>();
+
+            public Shared.Networking.Config.HttpConfiguration Configuration { get; set; }
+
+            public Shared.Networking.Bridge.INetworkErrorBridge<TaskType> Resolve<TaskType>(string baseUrl = null, int? requestTimeoutOverride = null)
+                => EstimateSyncQueueTests.Stand<Shared.Networking.Bridge.INetworkErrorBridge<TaskType>>.Make((method, args) =>
+                    ((Delegate)args[0]).DynamicInvoke(EstimateSyncQueueTests.Stand<TaskType>.Make((call, callArgs) =>
+                    {
+                        Asked.Add((long)callArgs[0]);
+                        return System.Threading.Tasks.Task.FromResult(new Ixrerio.Data.NetworkingModels.HelpFileResponse());
+                    })));
+        }
+
+        [Fact]
+        public void AHelpFileMissingHereIsAskedForWholeAndOneKeptHereOnlyWhenNewer()
+        {
+            // The help center's view model, as its screen makes it; the timestamp is the one an earlier download stored.
+            var server = new HelpServer();
+            var savedNetwork = Shared.IoC.IoCContainer.Instance.Resolve<Shared.Networking.Bridge.INetworkFactory>();
+            Shared.IoC.IoCContainer.Instance.RegisterAsSingleton<Shared.Networking.Bridge.INetworkFactory, HelpServer>(server);
+            var model = new EldeRex.Help.ViewModels.HelpCenterViewModel();
+            var type = Ixrerio.Data.NetworkingModels.HelpFileDocs.FullHelpDoc;
+            var prefs = Preferences.Instance;
+            var saved = prefs.GetHelpFileTimestamp(type, prefs.CultureCode);
+            try
+            {
+                // No local file: the server is asked from timestamp 0, so it sends the file.
+                prefs.SetHelpFileTimestamp(type, prefs.CultureCode, 1234);
+                model.DownloadHelpFileAsync(type);
+
+                // The local file is there: the server is asked from its timestamp, so it sends only a newer file.
+                var pdf = model.GetHelpFilePath(type);
+                Directory.CreateDirectory(Path.GetDirectoryName(pdf));
+                File.WriteAllText(pdf, "%PDF-1.4");
+                prefs.SetHelpFileTimestamp(type, prefs.CultureCode, 1234);
+                model.DownloadHelpFileAsync(type);
+
+                Assert.Equal(new long[] { 0, 1234 }, server.Asked);
+            }
+            finally
+            {
+                Settle();
+                prefs.SetHelpFileTimestamp(type, prefs.CultureCode, saved);
+                Shared.IoC.IoCContainer.Instance.RemoveRegisteredType<Shared.Networking.Bridge.INetworkFactory>();
+                if (savedNetwork != null)
+                    Shared.IoC.IoCContainer.Instance.RegisterAsSingleton<Shared.Networking.Bridge.INetworkFactory, Shared.Networking.Bridge.INetworkFactory>(savedNetwork);
+            }
+        }
+
+        [Fact]
+        public void AFailedLoadOfTheAvailableFormsTakesTheProgressAway()
+        {
+            // The forms page's view model over a list whose available forms fail to load, as on a network error; the
+            // page's progress shows while the flag is true.
+            var forms = EstimateSyncQueueTests.Stand<Shared.Forms.Interface.IFormList>.Make((method, args) =>
+                method.Name == nameof(Shared.Forms.Interface.IFormList.LoadAvailableFormsIfNeededAsync)
+                    ? System.Threading.Tasks.Task.Run(() => throw new System.Net.WebException("The remote server could not be reached."))
+                    : throw new NotSupportedException(method.Name));
+            var model = new EldeRex.Forms.FormsListViewModel(forms);
+
+            model.LoadAvailableFormsIfNeeded();
+            Settle();
+
+            Assert.False(((EldeRex.AndroidShared.LiveData.MutableLiveData<bool>)model.IsDownloadingAvailableTemplates).GetValue());
+        }
     }
 }
