@@ -25,8 +25,6 @@ namespace Shared.SyncQueue
 
         public GlobalQueuePersistor(string filePath)
         {
-            InitializeDefaultJsonSaving();
-
             _filePath = "Data Source=" + filePath + ";Pooling=True;";
         }
 
@@ -34,20 +32,11 @@ namespace Shared.SyncQueue
         /// JsonSerialization Settings of this persistor's saving and loading, allowing deserializing objects from interfaces/abstract classes
         /// https://stackoverflow.com/questions/35704199/json-net-serialization-error-when-using-an-abstract-parent-class
         /// </summary>
-        private static bool _defaultSerializationInitialized;
-        private static JsonSerializerSettings _jsonSettings;
-        private static void InitializeDefaultJsonSaving()
+        private static readonly JsonSerializerSettings _jsonSettings = new JsonSerializerSettings
         {
-            if (_defaultSerializationInitialized) return;
-
-            _jsonSettings = new JsonSerializerSettings
-            {
-                ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
-                TypeNameHandling = TypeNameHandling.All
-            };
-
-            _defaultSerializationInitialized = true;
-        }
+            ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
+            TypeNameHandling = TypeNameHandling.All
+        };
 
         public void CreateTableIfNotExist()
         {

@@ -124,7 +124,6 @@ namespace Jalterel.SketchCam.Shared
 	    private double _roll;
 
 		private double _scale = 1.0;
-	    private double _currentScale = 1.0;
 		/// <summary>
 		/// Reading Scale returns the stored scale, so every read gives the same value.
 		/// </summary>

@@ -93,15 +93,14 @@ namespace Jalterel.Core.Project.Busi
             {
                 _replacedBy.Remove(oldLinID);
                 _replacedBy.Add(linID, oldIDs);
-                // Iterates a copy because ReplaceOldIdWithNewId writes back into _replaces.
-                ReplaceOldIdWithNewId(new Dictionary<int, ReadOnlySet<int>>(_replaces), _replaces, oldLinID, linID);
+                ReplaceOldIdWithNewId(_replaces, oldLinID, linID);
             }
             // An item that is replaced and also replaces others has both of its entries moved.
             if (_replaces.TryGetValue(oldLinID, out oldIDs))
             {
                 _replaces.Remove(oldLinID);
                 _replaces.Add(linID, oldIDs);
-                ReplaceOldIdWithNewId(new Dictionary<int, ReadOnlySet<int>>(_replacedBy), _replacedBy, oldLinID, linID);
+                ReplaceOldIdWithNewId(_replacedBy, oldLinID, linID);
                 if (replaces.Count != 0 && _replaces.TryGetValue(linID, out oldIDs))
                 {
                     replaces = oldIDs;
@@ -110,14 +109,15 @@ namespace Jalterel.Core.Project.Busi
             SetReplaces(linID, replaces);
         }
 
-        private void ReplaceOldIdWithNewId(Dictionary<int, ReadOnlySet<int>> map, Dictionary<int, ReadOnlySet<int>> target, int oldLinID, int linID)
+        private void ReplaceOldIdWithNewId(Dictionary<int, ReadOnlySet<int>> map, int oldLinID, int linID)
         {
-            foreach (var replacePair in map)
+            // Iterates a copy because the renamed lists are written back into map.
+            foreach (var replacePair in new Dictionary<int, ReadOnlySet<int>>(map))
             {
                 if (replacePair.Value.Contains(oldLinID))
                 {
                     var newReplaceIDs = replacePair.Value.Where(x => x != oldLinID).Concat(new[] { linID });
-                    target[replacePair.Key] = new ReadOnlySet<int>(newReplaceIDs);
+                    map[replacePair.Key] = new ReadOnlySet<int>(newReplaceIDs);
                 }
             }
         }

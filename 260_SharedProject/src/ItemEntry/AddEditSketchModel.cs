@@ -178,20 +178,12 @@ namespace Shared.Project.ItemEntry
 			code = code.Replace(" ", "_");
 
 			// check if that code already exits, if it does then make the groupingCode unique
-			bool clash = true;
-			while (clash)
+			// SketchDocs builds a new list on every read, so it is read once.
+			var sketchDocs = _model.SketchDocs;
+			while (sketchDocs.Exists(doc => doc.Code == code))
 			{
-				clash = false;
-				foreach (var doc in _model.SketchDocs)
-				{
-					if (doc.Code == code)
-					{
-						// Each clash appends a "1", so "ROOM" becomes "ROOM1". Passes repeat until
-						// no document clashes.
-						code += 1;
-						clash = true;
-					}
-				}
+				// Each clash appends a "1", so "ROOM" becomes "ROOM1", until no document clashes.
+				code += 1;
 			}
 
 			return code;

@@ -153,8 +153,7 @@ namespace Shared.Project.ItemEntry
             // A null argument means the selection is read back from the sketch.
             _selectedGroups.AddRange(selections ?? _sketchOperations.GetSelectedGroups());
 
-            ReloadAddedItemsList();
-            NotifyAddedItemObservers();
+            UpdateAddedItems();
             NotifySelectedGroupsObservers(SelectedGroups);
         }
 

@@ -32,7 +32,6 @@ namespace Shared.SyncQueue.Estimate
 
         private string _filePath;
         private SqliteConnection _db;
-        private TaskOwner _loadingOwner;
 
         /// <summary>
         /// Opens the connection immediately, so the file must be reachable when the persistor is
@@ -169,7 +168,8 @@ namespace Shared.SyncQueue.Estimate
         /// </summary>
         private void EnqueueItemsFromDatabase(IXm8EstimateOperations estimateOps,
             List<string> guids,
-            ISyncQueue<IEstimateQueueItem> queue)
+            ISyncQueue<IEstimateQueueItem> queue,
+            TaskOwner owner)
         {
             // One builder is resolved for the whole call and reused across GUIDs; each GUID's rows
             // are added to it before its Build.
@@ -183,12 +183,12 @@ namespace Shared.SyncQueue.Estimate
                         "SELECT ProjectGuid, Type, AttachmentGuid, AttachmentType, " +
                         "RetainProjectStatus, BypassWifiOnly, InstanceId, ProfileCode, ProjectCode, Payload " +
                         "FROM EstimateQueue " +
-                        "WHERE ProjectGuid=@ProjectGuid " +
-                        $"AND UserXid=\"{_loadingOwner.UserXid}\" " +
-                        $"AND InstanceId=\"{_loadingOwner.InstanceId}\" " +
-                        "AND UserCode=@UserCode";
+                        "WHERE ProjectGuid=@ProjectGuid AND UserXid=@UserXid " +
+                        "AND InstanceId=@InstanceId AND UserCode=@UserCode";
                     command.Parameters.AddWithValue("ProjectGuid", guid ?? string.Empty);
-                    command.Parameters.AddWithValue("UserCode", _loadingOwner.UserCode ?? string.Empty);
+                    command.Parameters.AddWithValue("UserXid", owner.UserXid);
+                    command.Parameters.AddWithValue("InstanceId", owner.InstanceId);
+                    command.Parameters.AddWithValue("UserCode", owner.UserCode ?? string.Empty);
                     using (var reader = command.ExecuteReader())
                     {
                         while (reader.Read())
@@ -311,8 +311,7 @@ namespace Shared.SyncQueue.Estimate
                         if (localState.ChangeUser(owner.UserCode, ref message))
                         {
                             var estimatesOps = new Xm8EstimateOperations(localState);
-                            _loadingOwner = owner;
-                            EnqueueItemsFromDatabase(estimatesOps, estimateGUIDs, queue);
+                            EnqueueItemsFromDatabase(estimatesOps, estimateGUIDs, queue, owner);
                         }
                     }
                 }

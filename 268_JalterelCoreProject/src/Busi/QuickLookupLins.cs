@@ -85,16 +85,14 @@ namespace Jalterel.Core.Project.Busi
 				// Copy replaced by and ID
 				_replacedBy.Remove(oldLinID);
 				_replacedBy.Add(linID, replaced);
-				// Iterates over a copy because ReplaceOldIdWithNewId writes into _replaces while
-				// looping.
-				ReplaceOldIdWithNewId(new Dictionary<int, ReadOnlySet<int>>(_replaces), oldLinID, linID);
+				ReplaceOldIdWithNewId(_replaces, oldLinID, linID);
 			}
 			if (_replaces.TryGetValue(oldLinID, out replaced))
 			{
 				// Copy replaces and ID
 				_replaces.Remove(oldLinID);
 				_replaces.Add(linID, replaced);
-				ReplaceOldIdWithNewId(new Dictionary<int, ReadOnlySet<int>>(_replacedBy), _replacedBy, oldLinID, linID);
+				ReplaceOldIdWithNewId(_replacedBy, oldLinID, linID);
 
 				// Set the value of the updated replaced by item so we don't over-write any new replaces added in memory
 				if (replaces.Count != 0 && _replaces.TryGetValue(linID, out replaced))
@@ -111,19 +109,16 @@ namespace Jalterel.Core.Project.Busi
 
 		private void ReplaceOldIdWithNewId(Dictionary<int, ReadOnlySet<int>> map, int oldLinID, int linID)
 		{
-			ReplaceOldIdWithNewId(map, _replaces, oldLinID, linID);
-		}
-
-		private void ReplaceOldIdWithNewId(Dictionary<int, ReadOnlySet<int>> map, Dictionary<int, ReadOnlySet<int>> target, int oldLinID, int linID)
-		{
-			foreach (var pair in map)
+			// Iterates over a copy because the renamed sets are written back into map while
+			// looping.
+			foreach (var pair in new Dictionary<int, ReadOnlySet<int>>(map))
 			{
 				if (pair.Value.Contains(oldLinID))
 				{
 					// Swaps the old ID for the new one inside each set, e.g. {3, 7} with 7 renamed
 					// to 9 becomes {3, 9}.
 					var newSet = pair.Value.Where(x => x != oldLinID).Concat(new[] { linID });
-					target[pair.Key] = new ReadOnlySet<int>(newSet);
+					map[pair.Key] = new ReadOnlySet<int>(newSet);
 				}
 			}
 		}

@@ -17,7 +17,6 @@ using Ixdalor.Helpers.States;
 using Jalterel.Core.Project.Forms;
 using Jalterel.Core.Project;
 using EldeRex.AndroidShared.LiveData;
-using System.Threading.Tasks;
 using Ixrerio.Busi.EstimateData;
 using System.Runtime;
 using System.Runtime.CompilerServices;

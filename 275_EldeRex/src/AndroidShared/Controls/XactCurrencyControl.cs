@@ -71,7 +71,8 @@ namespace EldeRex.AndroidShared.Controls
         {
             // A leading minus sign is added only when negatives are allowed, and it goes before
             // the prefix.
-            return (m_negativeValue && d < 0 ? "-" : string.Empty) + Prefix + (UseThousandsSeperator ? FormatMoneyWithSeparator(m_negativeValue ? Math.Abs(d) : d) : FormatMoney(m_negativeValue ? Math.Abs(d) : d));
+            var amount = m_negativeValue ? Math.Abs(d) : d;
+            return (m_negativeValue && d < 0 ? "-" : string.Empty) + Prefix + (UseThousandsSeperator ? FormatMoneyWithSeparator(amount) : FormatMoney(amount));
         }
 
         private string FormatMoney(double d)

@@ -200,9 +200,10 @@ namespace EldeRex.AndroidShared.Controls
         private static bool InputTypeIsPassword(InputTypes inputTypes) {
             // The variation bits are compared as a whole, since variations share bits with each
             // other.
-            return (int) (inputTypes & InputTypes.MaskVariation) == (int) InputTypes.TextVariationPassword
-                || (int) (inputTypes & InputTypes.MaskVariation) == (int) InputTypes.TextVariationVisiblePassword
-                || (int) (inputTypes & InputTypes.MaskVariation) == (int) InputTypes.TextVariationWebPassword;
+            var variation = (int) (inputTypes & InputTypes.MaskVariation);
+            return variation == (int) InputTypes.TextVariationPassword
+                || variation == (int) InputTypes.TextVariationVisiblePassword
+                || variation == (int) InputTypes.TextVariationWebPassword;
         }
 
         public void SetFocusListener(VelroFenEditTextFocusListener listener)

@@ -435,9 +435,10 @@ namespace EldeRex.AndroidShared.Controls
 		/// <returns>True if it's one of password types</returns>
 		private static bool InputTypeIsPassword(InputTypes inputTypes)
 		{
-			return (inputTypes & MaskVariation) == TextVariationPassword ||
-				   (inputTypes & MaskVariation) == TextVariationVisiblePassword ||
-				   (inputTypes & MaskVariation) == TextVariationWebPassword;
+			var variation = inputTypes & MaskVariation;
+			return variation == TextVariationPassword ||
+				   variation == TextVariationVisiblePassword ||
+				   variation == TextVariationWebPassword;
 		}
 
 		private bool IsMaskUnused => string.IsNullOrEmpty(_mask);

@@ -197,30 +197,26 @@ namespace EldeRex.AndroidShared.Controls
 
         private void Update(bool setText = true)
         {
-            if (string.IsNullOrEmpty(_text))
+            if (string.IsNullOrEmpty(_text) && !ShowNoneWhenEmpty)
             {
-                if (ShowNoneWhenEmpty)
-                {
-                    _tvValue.Text = RS.NONE;
-                    _tvTitle.Text = _title;
-                    _tvValue.SetTextColor(Enabled ? _defaultTextColor : new Color(ContextCompat.GetColor(Context, Resource.Color.text_disable)));
-                    _tvTitle.Visibility = string.IsNullOrEmpty(_title) ? ViewStates.Gone : ViewStates.Visible;
-                }
-                else
-                {
-                    _tvValue.Text = _title;
-                    // The empty-state grey persists; the value colour is restored only when text
-                    // is set.
-                    Color color = new Color(ResourcesCompat.GetColor(Resources, Resource.Color.colorGreyMedium, null));
-                    _tvValue.SetTextColor(color);
-                    // Invisible rather than Gone, so the title's space is kept when the hint fills
-                    // the value slot.
-                    _tvTitle.Visibility = ViewStates.Invisible;
-                }
+                _tvValue.Text = _title;
+                // The empty-state grey persists; the value colour is restored only when text
+                // is set.
+                Color color = new Color(ResourcesCompat.GetColor(Resources, Resource.Color.colorGreyMedium, null));
+                _tvValue.SetTextColor(color);
+                // Invisible rather than Gone, so the title's space is kept when the hint fills
+                // the value slot.
+                _tvTitle.Visibility = ViewStates.Invisible;
             }
             else
             {
-                if (setText)
+                // An empty text with ShowNoneWhenEmpty shows "None" as the value, titled and
+                // coloured like any other value.
+                if (string.IsNullOrEmpty(_text))
+                {
+                    _tvValue.Text = RS.NONE;
+                }
+                else if (setText)
                 {
                     _tvValue.Text = _text;
                 }

@@ -32,7 +32,7 @@ namespace EldeRex.AndroidShared.Networking
             {
                 deauthTask = _deauthTaskCompletionSource?.Task;
                 // A new refresh starts only when none exists or the last one has completed.
-                if (_deauthTaskCompletionSource?.Task == null || _deauthTaskCompletionSource.Task.IsCompleted)
+                if (deauthTask == null || deauthTask.IsCompleted)
                 {
                     _deauthTaskCompletionSource = new TaskCompletionSource<bool>();
                     deauthTask = _deauthTaskCompletionSource?.Task; // new task that gets completed for this scenario
@@ -40,8 +40,7 @@ namespace EldeRex.AndroidShared.Networking
                 }
             }
 
-            // Falls back to false if a refresh cleared the source before it could be read.
-            return deauthTask ?? Task.FromResult(false);
+            return deauthTask;
         }
 
         private async Task RefreshAuthenticationAsync()

@@ -91,14 +91,7 @@ namespace EldeRex.AndroidShared.ViewHolders
             {
                 inputFilters.Add(new DecimalPlacesInputFilter(_fieldState.DecimalPlaces));
             }
-            if (inputFilters.Count > 0)
-            {
-                _editText.InputFilters = inputFilters.ToArray();
-            }
-            else
-            {
-                _editText.InputFilters = new IInputFilter[0];
-            }
+            _editText.InputFilters = inputFilters.ToArray();
         }
 
         private void SetInputType()

@@ -66,28 +66,21 @@ namespace EldeRex.AndroidShared.ViewHolders
         private void AddInputFilters()
         {
             // One array slot for each filter that applies. For example, MaxLength 50 with AllCaps
-            // on gives a size of 2.
+            // on gives a size of 2; with none the array is empty and earlier filters are cleared.
             var arraySize = ((_fieldState.MaxLength > 0 ? 1 : 0) + (_fieldState.AllCaps ? 1 : 0));
-            if(arraySize > 0)
+            var filters = new IInputFilter[arraySize];
+            int index = 0;
+            if (_fieldState.MaxLength > 0)
             {
-                var filters = new IInputFilter[arraySize];
-                int index = 0;
-                if (_fieldState.MaxLength > 0)
-                {
-                    filters[index++] = new InputFilterLengthFilter(_fieldState.MaxLength);
-                }
-                if (_fieldState.AllCaps)
-                {
-                    // This slot follows the length filter when one is present, or is slot 0
-                    // otherwise.
-                    filters[index] = new InputFilterAllCaps();
-                }
-                _editText.InputFilters = filters;
+                filters[index++] = new InputFilterLengthFilter(_fieldState.MaxLength);
             }
-            else
+            if (_fieldState.AllCaps)
             {
-                _editText.InputFilters = new IInputFilter[0];
+                // This slot follows the length filter when one is present, or is slot 0
+                // otherwise.
+                filters[index] = new InputFilterAllCaps();
             }
+            _editText.InputFilters = filters;
         }
 
         /// <summary>

@@ -87,13 +87,8 @@ namespace EldeRex.AndroidShared.ViewHolders
         {
             var numFilters = (_fieldState.MaxLength > 0 ? 1 : 0) +
                              (_fieldState.AllCaps ? 1 : 0);
-            // With no filters needed the existing InputFilters are cleared, so filters from
-            // an earlier bind do not remain on a recycled view.
-            if (numFilters <= 0)
-            {
-                _editText.InputFilters = new IInputFilter[0];
-                return;
-            }
+            // With no filters needed the array is empty and the existing InputFilters are cleared,
+            // so filters from an earlier bind do not remain on a recycled view.
             IInputFilter[] inputFilters = new IInputFilter[numFilters];
 
             var index = 0;

@@ -85,15 +85,14 @@ namespace EldeRex.ClaimInfo.Coverages
             fab.SetVisibility(showActionButtons);
 
             _recycler = mainView.FindViewById<RecyclerView>(Resource.Id.recyclerView);
-            if (showActionButtons)
-                _recycler.SetOnClickListener(this);
             // Posted so the list has been laid out before the button adjusts it to keep the last
             // row visible.
             _recycler.Post(() => fab.DontCoverBottomOfView(_recycler));
 
-            // Swipe-delete is attached only for editable coverages.
+            // The click listener and swipe-delete are attached only for editable coverages.
             if (showActionButtons)
             {
+                _recycler.SetOnClickListener(this);
                 var swipeCallback = new SublimitSwipeCallback
                 {
                     OnSwipe = OnSwipe
