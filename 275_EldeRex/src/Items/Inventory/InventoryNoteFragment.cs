@@ -78,7 +78,11 @@ namespace EldeRex.Items.Inventory
                     _editTextNote.Text = savedInstanceState.GetString(NoteKey);
                     _editExisting = savedInstanceState.GetBoolean(EditExistingKey);
                 }
-                if (!savedInstanceState.ContainsKey(PreviousNoteTextKey))
+                if (savedInstanceState.ContainsKey(PreviousNoteTextKey))
+                {
+                    _previousNoteText = savedInstanceState.GetString(PreviousNoteTextKey);
+                }
+                else
                 {
                     _previousNoteText = _editTextNote.Text;
                 }
