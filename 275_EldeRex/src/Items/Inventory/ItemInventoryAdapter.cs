@@ -371,9 +371,9 @@ namespace EldeRex.Items.Inventory
 
         public void ClearItems()
         {
-            var count = _sections.Count;
+            var count = ItemCount;
             _sections.Clear();
-            NotifyItemRangeRemoved(0, count);
+            NotifyItemRangeRemoved(_behavior.GetStartingSectionPosition(), count - ItemCount);
         }
 
         public bool HasItems()
