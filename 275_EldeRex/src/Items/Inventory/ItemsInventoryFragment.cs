@@ -613,29 +613,35 @@ namespace EldeRex.Items.Inventory
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread and reads the grouping model and the saved selection from
-        /// there. Cancellation is checked once per group.
+        /// Runs on a thread-pool thread over copies of the groups, the saved selection and the
+        /// expansion map taken on the calling thread. Cancellation is checked once per group.
         /// </summary>
         private Task<List<InventorySection>> GetInventorySectionsAsync(CancellationToken token)
         {
+            var groups = _itemsEntryGroupingModel.Groups.ToList();
+            var selectedRefIds = _savedSelectedRefIds?.ToList();
+            var expandedStates = _savedExpandedGroupsState == null
+                ? null
+                : new Dictionary<int, bool>(_savedExpandedGroupsState);
             return Task.Run(() =>
             {
                 var sections = new List<InventorySection>();
-                for (int i = 0; i < _itemsEntryGroupingModel.Groups.Count; i++)
+                for (int i = 0; i < groups.Count; i++)
                 {
-                    sections.Add(GetInventorySection(_itemsEntryGroupingModel.Groups[i], token));
+                    sections.Add(GetInventorySection(groups[i], token, selectedRefIds, expandedStates));
                 }
 
                 return sections;
             });
         }
 
-        private InventorySection GetInventorySection(ItemsGroup group, CancellationToken token)
+        private InventorySection GetInventorySection(ItemsGroup group, CancellationToken token,
+            List<int> selectedRefIds, Dictionary<int, bool> expandedStates)
         {
             token.ThrowIfCancellationRequested();
 
             var subGroupHeader = BuildInventorySubGroup(group);
-            var header = BuildInventoryGroupHeader(group);
+            var header = BuildInventoryGroupHeader(group, expandedStates);
             var subtotal = BuildInventorySubtotal(group);
             // Each item is cast to TransferItemDoc with as, so an item of another type is wrapped
             // as null.
@@ -645,7 +651,7 @@ namespace EldeRex.Items.Inventory
 
             // Children whose ref id was saved before the reload are marked selected again; with no
             // saved list nothing is selected.
-            inventoryChildren.ForEach(item => item.Selected = _savedSelectedRefIds?.Contains(item.TransferItem.RefItemID) ?? false);
+            inventoryChildren.ForEach(item => item.Selected = selectedRefIds?.Contains(item.TransferItem.RefItemID) ?? false);
             return new InventorySection(header, inventoryChildren.ToList(), subgroups, subGroupHeader, subtotal);
         }
 
@@ -665,10 +671,10 @@ namespace EldeRex.Items.Inventory
             return null;
         }
 
-        private InventoryGroupHeader BuildInventoryGroupHeader(ItemsGroup group)
+        private InventoryGroupHeader BuildInventoryGroupHeader(ItemsGroup group, Dictionary<int, bool> expandedStates)
         {
             var showFullGroupName = ShowFullGroupName();
-            var isGroupExpanded = GroupIsExpanded(_savedExpandedGroupsState, group.GroupId);
+            var isGroupExpanded = GroupIsExpanded(expandedStates, group.GroupId);
             var isLeaf = _itemsEntryGroupingModel.IsGroupLeaf(group);
 
             // Selection checkboxes depend on whether the adapter has a group selector.
