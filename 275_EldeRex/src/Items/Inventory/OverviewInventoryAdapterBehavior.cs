@@ -78,9 +78,14 @@ namespace EldeRex.Items.Inventory
 
         public override List<object> FlattenSection(InventorySection section)
         {
-            // The header is always added, even when HeaderCount is zero, so this list can hold one
-            // more row than GetCountForSection reports.
-            var items = new List<object> { section.Header };
+            // The header is added only when HeaderCount is non-zero, so this list holds the same
+            // rows that GetCountForSection reports.
+            var items = new List<object>();
+
+            if (section.HeaderCount > 0)
+            {
+                items.Add(section.Header);
+            }
 
             if (section.ItemCount > 0)
             {

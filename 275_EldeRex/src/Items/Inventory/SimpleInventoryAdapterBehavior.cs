@@ -82,7 +82,12 @@ namespace EldeRex.Items.Inventory
         public override List<object> FlattenSection(InventorySection section)
         {
             // The order here, header, subfolder, items, subtotal, must match GetItemViewType.
-            var items = new List<object> { section.Header };
+            var items = new List<object>();
+
+            if (section.HeaderCount > 0)
+            {
+                items.Add(section.Header);
+            }
 
             if (section.SubfolderCount > 0)
             {
