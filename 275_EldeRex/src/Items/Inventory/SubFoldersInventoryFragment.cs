@@ -108,11 +108,12 @@ namespace EldeRex.Items.Inventory
         public static string GetFragmentTagFromDepth(Type type, int depth)
         {
             // Takes the first public static field whose value ends with the depth digits. Depth 10
-            // would match "...Depth0" as well, and a depth with no matching field makes First
-            // throw.
+            // would match "...Depth0" as well, and a depth with no matching field gets a tag
+            // built from the type name and the depth.
             return type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public)
                         .Select(field => field.GetValue(null).ToString())
-                        .First(fieldValue => fieldValue.EndsWith(depth.ToString()));
+                        .FirstOrDefault(fieldValue => fieldValue.EndsWith(depth.ToString()))
+                   ?? type.Name + DepthIdentifier + depth.ToString();
         }
         #endregion
 
