@@ -26,6 +26,8 @@ namespace EldeRex.Items.ItemDetails
     public class CalculatorDialog : XactDialogFragment
     {
         private const string VARIABLE_CHOICE_DIALOG_TAG = "VariableChoiceDialog";
+        private const string CALC_VALUE_KEY = "CalculatorDialog.CalcValue";
+        private const string GROUP_IDS_KEY = "CalculatorDialog.GroupIDs";
         private EditText _calcValueEt;
         private Button _backBtn;
 
@@ -122,6 +124,13 @@ namespace EldeRex.Items.ItemDetails
             _variablesBtn = view.FindViewById<Button>(Resource.Id.variablesBtn);
 
             _variablesBtn.Text = RS.CALCULATOR_VARIABLES;
+
+            if (savedInstanceState != null)
+            {
+                _calcValue = savedInstanceState.GetString(CALC_VALUE_KEY) ?? _calcValue;
+                GroupIDs = savedInstanceState.GetIntArray(GROUP_IDS_KEY) ?? GroupIDs;
+            }
+            _calculatorUtil = _calculatorUtil ?? new CalculatorUtil();
 
             // Reads the groups once so the room, roof and level checks below all use the same
             // data.
@@ -404,12 +413,15 @@ namespace EldeRex.Items.ItemDetails
         }
 
         /// <summary>
-        /// Keeps the current formula, already in culture delimiters, in _calcValue so Initialize
-        /// can restore it through Init on this instance.
+        /// Keeps the current formula, already in culture delimiters, in _calcValue and in the
+        /// bundle, with the group IDs, so Initialize can restore it through Init.
         /// </summary>
         public override void OnSaveInstanceState(Bundle outState)
         {
             _calcValue = CalcText;
+            outState.PutString(CALC_VALUE_KEY, _calcValue);
+            outState.PutIntArray(GROUP_IDS_KEY, GroupIDs);
+            base.OnSaveInstanceState(outState);
         }
 
         private XactChoiceDialogFragment VariableChoiceDialog
