@@ -193,6 +193,10 @@ namespace EldeRex.Items.ItemDetails
         {
             base.OnStop();
             QuickSaveItem();
+            EditViewModel.ItemModel.RemoveObservers(this);
+            EditViewModel.OnItemAdded.RemoveObservers(this);
+            EditViewModel.OnItemDeleted.RemoveObservers(this);
+            EditViewModel.OnItemLoadError.RemoveObservers(this);
         }
 
         public void UpdateToolbar()
