@@ -112,7 +112,7 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
 
             if (savedInstanceState != null)
             {
-                _isRecording = savedInstanceState.GetBoolean(IsRecordingKey);
+                _isRecording = savedInstanceState.GetBoolean(IsRecordingKey) && _recorder != null;
                 _timeInMilliseconds = savedInstanceState.GetInt(CurrentTimeBundleKey);
             }
 
