@@ -207,7 +207,7 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
 
             // The attachment is marked as updated only when the title differs. An empty title is
             // stored as the "no title" text.
-            if (title != _noteDoc?.ItemSound?.Desc)
+            if (_noteDoc?.ItemSound != null && title != _noteDoc.ItemSound.Desc)
             {
                 _noteDoc.ItemSound.Desc = string.IsNullOrEmpty(title) ? Shared.Res.RS.NO_TITLE_ADDED : _editTextTitle.Text;
                 _item.ItemNotesModel.MarkAttachmentUpdated(_noteDoc);
@@ -262,7 +262,7 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
         private void UpdateProgress()
         {
             //max progress is 100
-            var progress = (int) ((_player.Duration > 0 ? _timePlayed / (double) _player.Duration : 0) * 100);
+            var progress = (int) ((_player?.Duration > 0 ? _timePlayed / (double) _player.Duration : 0) * 100);
             _playBackProgress.Progress = progress;
         }
 
@@ -364,7 +364,7 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
 
         public void OnProgressChanged(SeekBar seekBar, int progress, bool fromUser)
         {
-            if (fromUser)
+            if (fromUser && _player != null)
             {
                 //max progress is 100
                 var time = (progress / 100f) * _player.Duration;
