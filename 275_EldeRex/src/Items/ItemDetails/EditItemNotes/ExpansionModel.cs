@@ -105,15 +105,15 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
         // Drop the removed note and shift the expanded state of all the notes after it.
         public void OnRemoved(int position, int count)
         {
-            // Only the first removed position is deleted. Keys inside a range of more than one
-            // removed item are kept, unshifted.
+            // The first removed position is deleted here; keys inside a range of more than one
+            // removed item are skipped below.
             _expandedNotePosition.Delete(position);
 
             var shifted = new SparseBooleanArray();
             for (var i = 0; i < _expandedNotePosition.Size(); i++)
             {
                 var key = _expandedNotePosition.KeyAt(i);
-                if (!_expandedNotePosition.ValueAt(i))
+                if (!_expandedNotePosition.ValueAt(i) || (key >= position && key < position + count))
                 {
                     continue;
                 }
