@@ -248,8 +248,12 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
 
         public void DeleteItemClick(int position)
         {
-            // GetItemViewType indexes the list before the bounds check below, so an out-of-range
-            // position throws at this line.
+            // GetItemViewType indexes the list, so an out-of-range position, for example from a
+            // row being removed, is ignored before it is called.
+            if (position < 0 || position >= _notesList.Count)
+            {
+                return;
+            }
             var type = (ItemNoteType)GetItemViewType(position);
 
             if (type == ItemNoteType.TextNote)
