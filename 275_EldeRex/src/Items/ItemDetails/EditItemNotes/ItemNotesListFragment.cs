@@ -188,6 +188,7 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
 			// The swipe helper shares the same expansion model instance as the adapter.
 			var touchHelper = new ItemTouchHelper(new SwipeDeleteNoteCallback(_expansionModel, this));
 			touchHelper.AttachToRecyclerView(_recycler);
+			if (_noteAdapter != null) { _recycler.SetAdapter(_noteAdapter); }
 		}
 
 		private void OnNotesChanged(System.Collections.Generic.List<TransferItemDoc> noteDocs)
