@@ -186,9 +186,24 @@ namespace EldeRex.Items.ItemDetails
         {
             base.OnStop();
             NavigationLogger.LeftPage(NavigationPage.ItemsDetails);
-            // SimilarItemCount is never observed here. This removes any observers registered under
-            // this fragment as owner.
+            // SimilarItemCount is never observed here. This removes the observers registered in
+            // OnStart under this fragment as owner; OnStart registers them again.
             _detailsViewModel.SimilarItemCount.RemoveObservers(this);
+            _editViewModel.ItemModel.RemoveObservers(this);
+            _detailsViewModel.Categories.RemoveObservers(this);
+            _detailsViewModel.Selectors.RemoveObservers(this);
+            _detailsViewModel.AdvancedPropertiesModel.RemoveObservers(this);
+            _detailsViewModel.Price.RemoveObservers(this);
+            _detailsViewModel.RemovePrice.RemoveObservers(this);
+            _detailsViewModel.ReplacePrice.RemoveObservers(this);
+            _detailsViewModel.Sublimits.RemoveObservers(this);
+            _detailsViewModel.CalcData.RemoveObservers(this);
+            _detailsViewModel.CatData.RemoveObservers(this);
+            _detailsViewModel.SelData.RemoveObservers(this);
+            _detailsViewModel.ReplacementCostValue.RemoveObservers(this);
+            _detailsViewModel.ActualCashValue.RemoveObservers(this);
+            _detailsViewModel.Unit.RemoveObservers(this);
+            _pricingViewModel.LaborMinsData.RemoveObservers(this);
         }
 
         /// <summary>
