@@ -85,7 +85,7 @@ namespace EldeRex.Items.ItemDetails
     {
       // The tab tag is also the fragment tag used in ReplaceCurrentFragment, so the lookup finds
       // the fragment that tab shows.
-      return ChildFragmentManager.FindFragmentByTag(_tabLayout.GetTabAt(_selectedTabIndex).Tag.ToString());
+      return ChildFragmentManager.FindFragmentByTag(_tabLayout.GetTabAt(_tabLayout.SelectedTabPosition).Tag.ToString());
     }
     #endregion
 
