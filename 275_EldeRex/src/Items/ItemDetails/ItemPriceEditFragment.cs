@@ -139,9 +139,9 @@ namespace EldeRex.Items.ItemDetails
         public override void OnStop()
         {
             // Commits whichever field still has focus as if it lost focus, so an edit is not lost
-            // on leave. The unit price with tax field is not in this list. With nothing focused,
+            // on leave. The sales tax field is not in this list. With nothing focused,
             // control is null and no update matches.
-            var control = new[] { _labor, _material, _materialVendorPrice, _equipment, _adjustment, _totalPrice }.FirstOrDefault(x => x.HasFocus);
+            var control = new[] { _labor, _material, _materialVendorPrice, _equipment, _adjustment, _totalPrice, _unitPriceWithTax }.FirstOrDefault(x => x.HasFocus);
             OnFocusChange(control, false);
 
             _detailViewModel?.UpdatePricing();
