@@ -448,11 +448,10 @@ namespace EldeRex.Items.ItemDetails.ViewModels
             }
             else
             {
-                // On failure DeleteSuccess is still true, so observers must check ErrorMessage to
-                // tell failure apart.
+                // On failure DeleteSuccess is false, and ErrorMessage describes the failure.
                 _onItemDeleted.PostValue(new DeleteItemResult
                 {
-                    DeleteSuccess = true,
+                    DeleteSuccess = false,
                     ErrorMessage = RS.ERROR_UNABLE_TO_DELETE_ITEM(singleItem.CatSel)
                 });
             }
