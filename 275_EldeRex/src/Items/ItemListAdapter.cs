@@ -272,15 +272,17 @@ namespace EldeRex.Items
 
         /// <summary>
         /// pos is an absolute adapter index, not an offset within the section; any out-of-range
-        /// value falls back to the section's row count.
+        /// value falls back to the end of the section.
         /// </summary>
         public void InsertTransferItemIntoSection( int sectionId, TransferItemDoc item, int pos )
         {
             // This count includes the header row, whatever the local name suggests.
             int nonHeaderItemsInSection = GetTransferItemsAndHeaderCountForSection( sectionId );
-            if( ( pos < 0 ) || ( pos >= nonHeaderItemsInSection ) )
+            bool sectionExists;
+            int sectionStart = FindSectionStartIndex( sectionId, out sectionExists );
+            if( ( pos < sectionStart ) || ( pos >= sectionStart + nonHeaderItemsInSection ) )
             {
-                pos = nonHeaderItemsInSection;
+                pos = sectionStart + nonHeaderItemsInSection;
             }
 
             _items.Insert( pos, new TransferItemListItem( sectionId, item ) );
@@ -406,13 +408,8 @@ namespace EldeRex.Items
             // rows than transferItems may be added.
             var transferItemListItems = ReplaceItemsWithSuperItems( transferItems );
             var itemIndexes = new List<int>();
-            // Each internal add already calls NotifyItemInserted, so the range notification below
-            // reports the same rows again.
+            // Each internal add already calls NotifyItemInserted for its own row.
             transferItemListItems.ForEach( ti => itemIndexes.Add( AddTransferItemToSection_Internal( ti, sectionId ) ) );
-            if( itemIndexes.Count > 0 )
-            {
-                NotifyItemRangeInserted( itemIndexes[0], itemIndexes.Count );
-            }
         }
 
         public List<TransferItemListItem> ReplaceItemsWithSuperItems( List<TransferItemDoc> transferItems )
@@ -472,8 +469,11 @@ namespace EldeRex.Items
             {
                 //this method should be called after the header is added if there is one.
                 //if the section id can't be found then no header is found and this is a section with no header
-                indexToAdd += _items.Count;
+                bool sectionExists;
+                indexToAdd = FindSectionStartIndex( sectionId, out sectionExists );
             }
+
+            listItem.SectionId = sectionId;
 
             //check if item should be selected
             listItem.Selected = _itemSelectionListener?.IsItemSelected( listItem.TransferItem, indexToAdd ) ?? false;
