@@ -184,6 +184,7 @@ namespace EldeRex.Items {
             if(ShouldDisplayCatSel())
             {
                 ItemTitle.Visibility = ViewStates.Visible;
+                ItemDescription.Visibility = ViewStates.Visible;
                 ItemTitle.Text = itemCodeToDisplay;
                 ItemTitle.SetLines(1);
                 var largeFontSize = ItemTitle.Context.Resources.GetDimension(Resource.Dimension.list_item_title_font_size);
@@ -191,8 +192,7 @@ namespace EldeRex.Items {
             }
             else
             {
-                // Only hidden here and never made visible in this class, so its visibility on the
-                // CatSel path rests on the layout.
+                // Hidden here; the CatSel path makes it visible again.
                 ItemDescription.Visibility = ViewStates.Gone;
                 ItemTitle.Text = fullDescription;
                 ItemTitle.SetLines(MultiLine);
