@@ -444,6 +444,7 @@ namespace EldeRex.Items.Macros
             // this entry from the queue.
             EnqueueMacroItem(CRUDQueueOperation.Delete, _model.MacroCode);
 
+            var appContext = Activity.ApplicationContext;
             var snackBarUndoAction = new Action<Android.Views.View>((Android.Views.View view) =>
             {
                 var addSuccess = _macroListModel?.AddUserMacro(macroDoc, out var errMessage) ?? false;
@@ -456,7 +457,7 @@ namespace EldeRex.Items.Macros
 
                     // Other screens that listen for DeleteMacroUndo can refresh when the macro
                     // comes back.
-                    LocalBroadcastManager.GetInstance(Activity).SendBroadcast(undoBroadCast);
+                    LocalBroadcastManager.GetInstance(appContext).SendBroadcast(undoBroadCast);
                 }
             });
 
