@@ -331,12 +331,12 @@ namespace EldeRex.Items.Macros
 			}
 			catch (OperationCanceledException)
 			{
-				// noop
+				return;
 			}
 
 			// The await may finish after the fragment has been detached. Showing a dialog then
 			// would fail.
-			if (!IsAdded)
+			if (!IsAdded || token.IsCancellationRequested)
 			{
 				return;
 			}
