@@ -122,7 +122,11 @@ namespace EldeRex.Items.ReferenceSearch
 
                 // The image is decoded from app assets on each GetView; a null bitmap leaves the
                 // image empty.
-                var bitmap = BitmapFactory.DecodeStream(Context.Assets.Open(System.IO.Path.Combine(ReferenceSearchModel.RefSearchFolder, rsParentTopic.FullImage)));
+                Bitmap bitmap;
+                using (var stream = Context.Assets.Open(System.IO.Path.Combine(ReferenceSearchModel.RefSearchFolder, rsParentTopic.FullImage)))
+                {
+                    bitmap = BitmapFactory.DecodeStream(stream);
+                }
                 if (bitmap == null)
                 {
                     Console.WriteLine("No thumbnail for " + rsTopic.Code);
