@@ -80,7 +80,7 @@ namespace EldeRex.Items
 		/// </summary>
 		public override bool OnBackButton()
 		{
-			_relatedItemsModel.ClearModel();
+			_relatedItemsModel?.ClearModel();
 			return false;
 		}
 
