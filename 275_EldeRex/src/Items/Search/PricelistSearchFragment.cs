@@ -733,7 +733,7 @@ namespace EldeRex.Items.Search
             {
                 var categoryTiles = new List<CategoryTile>();
                 var result = await _suggestedItemsViewModel.GetSuggestedItemsAsync(_selectedCategory);
-                // If the load was cancelled, or Items came back null, the list is cleared. Only a
+                // If Items came back null on a load that was not cancelled, the list is cleared. Only a
                 // NetworkTaskException counts as a connection failure.
                 if (result.Items != null && !cancellationToken.IsCancellationRequested)
                 {
@@ -750,7 +750,7 @@ namespace EldeRex.Items.Search
                     itemsShown = InsertSuperItemsInline(header, result.Items, cancellationToken);
                     PopulateSuggestedItemsBottomSheet();
                 }
-                else
+                else if (!cancellationToken.IsCancellationRequested)
                 {
                     _itemsAdapter.Clear();
                     itemsShown = 0;
