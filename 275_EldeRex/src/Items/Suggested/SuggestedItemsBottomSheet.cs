@@ -102,6 +102,8 @@ namespace EldeRex.Items.Suggested
             }
             else
             {
+                SetEmpty(false);
+                _adapter.SetItems(results);
                 SetHasUnseenItems(false);
                 SetPriceListBottomPadding(NoPadding);
             }
