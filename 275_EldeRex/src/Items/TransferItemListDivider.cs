@@ -43,15 +43,15 @@ namespace EldeRex.Items
             var right = parent.Width - parent.PaddingRight;
 
             var childCount =  parent.ChildCount;
-            // The ViewInfo list is only rebuilt after GetItemOffsets clears it; until then its
-            // size is the child count from the first draw after that.
+            // The ViewInfo list is only rebuilt after GetItemOffsets clears it; until then it
+            // grows as needed to cover the current child count.
             if (_viewInfos == null)
             {
                 _viewInfos = new List<ViewInfo>();
-                for (int i = 0; i < childCount; i++)
-                {
-                    _viewInfos.Add(new ViewInfo());
-                }
+            }
+            for (int i = _viewInfos.Count; i < childCount; i++)
+            {
+                _viewInfos.Add(new ViewInfo());
             }
 
             for (int i = 0; i < childCount; i++)
