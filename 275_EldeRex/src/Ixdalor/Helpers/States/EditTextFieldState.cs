@@ -40,13 +40,13 @@ namespace Ixdalor.Helpers.States
 	public class MaskedStringFieldState : EditTextFieldState
 	{
 		public MaskedStringFieldState(string id, RequiredField requiredField = RequiredField.Required)
-			: base(id, requiredField, StateType.EditText)
+			: base(id, requiredField, StateType.MaskedString)
 		{
 		}
 
 		/// <summary>
-		/// Through the base type, StateType reads EditText, because that is what the constructor
-		/// passes; only this class type reports MaskedString.
+		/// Through the base type, StateType also reads MaskedString, because that is what the constructor
+		/// passes; this class type reports MaskedString as well.
 		/// </summary>
 		new public StateType StateType => StateType.MaskedString;
 		public bool TextCapWordsInputType { get; set; }
