@@ -95,6 +95,10 @@ namespace EldeRex.Login
             }
             catch (NetworkTaskException ex)
             {
+                if (!IsAdded)
+                {
+                    return;
+                }
                 ShowMessageDialog(RS.NETWORK_COMM_ERROR, ex.Message);
                 Dismiss();
             }
