@@ -458,6 +458,7 @@ namespace EldeRex.Login {
         }
 
         private void OnSignInAndGetInstancesFailed(Ixrerio.Data.NetworkingModels.LoginState state) {
+            DismissProgress();
             if (!NetworkConnectionState.Instance.IsNetworkConnectivityAvailable) {
                 ShowErrorMessage(Shared.Res.RS.ERROR_NO_NETWORK);
                 return;
