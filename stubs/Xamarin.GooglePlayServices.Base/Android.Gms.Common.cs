@@ -51,6 +51,7 @@ namespace Android.Gms.Common.Apis
             public Builder(Context context) { }
             public Builder AddApi(Api api) => this;
             public Builder AddConnectionCallbacks(IConnectionCallbacks listener) => this;
+            public Builder AddOnConnectionFailedListener(IOnConnectionFailedListener listener) { client.failed.Add(listener); return this; }
             public GoogleApiClient Build() => client;
         }
     }

@@ -102,7 +102,7 @@ namespace EldeRex.Maps
 		public override void OnCreate(Bundle savedInstanceState)
 		{
 			base.OnCreate(savedInstanceState);
-			_googleApiClient = new GoogleApiClient.Builder(Application.Context).AddApi(LocationServices.API).AddConnectionCallbacks(this).Build();
+			_googleApiClient = new GoogleApiClient.Builder(Application.Context).AddApi(LocationServices.API).AddConnectionCallbacks(this).AddOnConnectionFailedListener(this).Build();
 			_receiver = new XactBroadcastReceiver();
 			HasOptionsMenu = true;
 
@@ -238,6 +238,7 @@ namespace EldeRex.Maps
 			MapsLogger.MapLoaded();
 			_googleMap = googleMap;
 			_googleMap.MapType = Preferences.Instance.MapType;
+			_googleMap.InfoWindowClick -= OnInfoWindowClickedHandler;
 			_googleMap.InfoWindowClick += OnInfoWindowClickedHandler;
 			_googleMap.UiSettings.CompassEnabled = true;
 			_googleMap.SetIndoorEnabled(false);
@@ -314,6 +315,8 @@ namespace EldeRex.Maps
 			if (_googleMap != null && _permissionRequestFinished)
 			{
 				_pinData = null;
+				_googleMap.Clear();
+				_markers.Clear();
 				AddMarkers(pinData);
 				// The camera is fitted only on the first load after OnCreateLoader or a restart.
 				// Later deliveries of the same loader leave the user's camera alone.
@@ -375,7 +378,7 @@ namespace EldeRex.Maps
 				try
 				{
 					_resolvingError = true;
-					result.StartResolutionForResult(Activity, 0);
+					result.StartResolutionForResult(Activity, GoogleApiClientResolveErrorRequestCode);
 				}
 				catch (global::Android.Content.IntentSender.SendIntentException)
 				{
@@ -386,7 +389,7 @@ namespace EldeRex.Maps
 			{
 				// The error dialog gets this fragment as its cancel listener, so OnCancel retries
 				// the connection.
-				GoogleApiAvailability.Instance.GetErrorDialog(Activity, result.ErrorCode, 0, this);
+				GoogleApiAvailability.Instance.GetErrorDialog(Activity, result.ErrorCode, 0, this)?.Show();
 				_resolvingError = true;
 			}
 		}
