@@ -147,6 +147,12 @@ namespace EldeRex.Maps
 
 		public void SetLocation(LatLng location)
 		{
+			if (_latLng == null || !_latLng.Equals(location))
+			{
+				_streetViewLocation = null;
+				_streetViewCameraPosition = null;
+			}
+
 			_latLng = location;
 
 			// Each helper returns without doing anything until its async object is ready; the
