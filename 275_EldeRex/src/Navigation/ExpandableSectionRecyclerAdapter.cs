@@ -154,7 +154,7 @@ namespace EldeRex.Navigation
             var existingCount = ItemCount;
             Sections.AddRange(sections);
             GenerateItemFlatList();
-            NotifyItemRangeInserted(existingCount, ItemCount);
+            NotifyItemRangeInserted(existingCount, ItemCount - existingCount);
         }
 
         public void AddSection(Section<T> section)
@@ -162,7 +162,7 @@ namespace EldeRex.Navigation
             var startPos = ItemCount;
             Sections.Add(section);
             GenerateItemFlatList();
-            NotifyItemRangeInserted(startPos, section.SectionData.Count);
+            NotifyItemRangeInserted(startPos, ItemCount - startPos);
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace EldeRex.Navigation
             GenerateItemFlatList();
 
             var startPos = StartingPositionOfSectionInFlatMap(sectionPosition);
-            NotifyItemRangeInserted(startPos, ItemCount);
+            NotifyItemRangeInserted(startPos, section.Count);
         }
 
         public void RemoveSection(int section)
