@@ -35,7 +35,7 @@ namespace EldeRex.Navigation
                 }
 
                 // Values outside the list leave the old selection cleared with no new one set.
-                if (Data?.Count > value)
+                if (value >= 0 && Data?.Count > value)
                 {
                     Data[value].Selected = true;
                     NotifyItemChanged(value);
