@@ -91,7 +91,7 @@ namespace EldeRex.Notifications
         /// background tasks as well as on messenger and broadcast callbacks, and nothing here
         /// serialises them.
         /// </summary>
-        private List<INotificationView> _notificationsList;
+        private List<INotificationView> _notificationsList = new List<INotificationView>();
 
         #region Constructors
 
@@ -152,8 +152,8 @@ namespace EldeRex.Notifications
         {
             _notificationModel = notificationModel;
             _xm8EstimateOperations = xm8EstimateOperations;
-            // Builds the first list from the local store. _notificationsList stays null until that
-            // background task finishes, so handlers that fire earlier will dereference null.
+            // Builds the first list from the local store. _notificationsList stays empty until that
+            // background task finishes.
             RefreshNotificationsFromModel();
         }
 
@@ -282,12 +282,13 @@ namespace EldeRex.Notifications
 
         public void MarkNewNotificationsAsRead()
         {
+            var snapshot = _notificationsList.ToList();
             Task.Run(() =>
             {
                 // Download-assignment rows stay unread so their Accept and Reject buttons remain.
                 // The builder only shows those buttons on unread rows. Only the store is changed
                 // here, so the on-screen rows keep their unread state until the next refresh.
-                foreach (NotificationView notification in _notificationsList.OfType<NotificationView>().Where(v => v.Unread && !v.IsDownloadAssignmentNotification))
+                foreach (NotificationView notification in snapshot.OfType<NotificationView>().Where(v => v.Unread && !v.IsDownloadAssignmentNotification))
                 {
                     _notificationModel?.ChangeNotificationStatus(notification.ID, NotificationStatus.Read);
                 }
@@ -295,8 +296,8 @@ namespace EldeRex.Notifications
         }
 
         /// <summary>
-        /// The rebuilt list is not posted, so observers still show the old rows until some other
-        /// update posts.
+        /// The rebuilt list is not posted here: the fragment slides the rows out and reloads the
+        /// list from the model once its last row's animation ends.
         /// </summary>
         public void DismissAllNotifications()
         {
