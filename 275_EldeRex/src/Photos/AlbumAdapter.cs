@@ -327,6 +327,7 @@ namespace EldeRex.Photos
                 // attempting a load.
                 if (album.MediaCount < 1 || album.AlbumThumbnailPath == null)
                 {
+                    Glide.With(vh2.Thumbnail.Context).Clear(vh2.Thumbnail);
                     vh2.SetImage(Resource.Drawable.placeholder);
                 }
                 else
