@@ -169,9 +169,9 @@ namespace EldeRex.Photos.Annotations {
         float[] storePoints = new float[2];
         storePoints[0] = _points[pointIndex].X;
         storePoints[1] = _points[pointIndex].Y;
-        // Vertex keys are the bare index after the prefix, so the prefix must not end in a way
-        // that collides with the named keys.
-        bundle.PutFloatArray(uniqueKey + pointIndex.ToString(), storePoints);
+        // Vertex keys carry a "point" tag before the index, so they cannot collide with bare
+        // numeric keys of other annotations or with the named keys.
+        bundle.PutFloatArray(uniqueKey + "point" + pointIndex.ToString(), storePoints);
       }
       bundle.PutInt(uniqueKey + "color", _color.ToArgb());
       bundle.PutInt(uniqueKey + "toolsize", _toolSize);
@@ -193,7 +193,7 @@ namespace EldeRex.Photos.Annotations {
       int pointCount = bundle.GetInt(uniqueKey + "PointCount");
       List<PointF> tempPoints = new List<PointF>();
       for (int pointIndex = 0; pointIndex < pointCount; ++pointIndex) {
-        float[] storePoint = bundle.GetFloatArray(uniqueKey + pointIndex.ToString());
+        float[] storePoint = bundle.GetFloatArray(uniqueKey + "point" + pointIndex.ToString());
         tempPoints.Add(new PointF(storePoint[0], storePoint[1]));
       }
       // The path is rebuilt from the saved vertices. The saved angle is reapplied at draw time, so
