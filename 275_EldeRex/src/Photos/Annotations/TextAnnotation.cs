@@ -176,9 +176,12 @@ namespace EldeRex.Photos.Annotations {
           // create a new line
           if (prevSpace == 0) {
             // in case of single word that is wider than line
+            if (i == 0) {
+              i = 1;
+            }
             string line = text.Substring(0, i);
-            // A word with no break point is hard-split and hyphenated. If even one character is
-            // too wide, i stays 0 and this loops forever.
+            // A word with no break point is hard-split and hyphenated. A character wider than the
+            // line is placed on a line of its own.
             line += '-';
             lines.Add(line);
             text = text.Substring(i);
