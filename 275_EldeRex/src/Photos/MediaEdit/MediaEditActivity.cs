@@ -115,7 +115,7 @@ namespace EldeRex.Photos.MediaEdit
 
             if (_hasTwoPanes)
             {
-               if (Resources.Configuration.Orientation == Orientation.Portrait)
+               if (Resources.Configuration.Orientation == Orientation.Portrait && _bottomSheetBehavior != null)
                {
                   _bottomSheetBehavior.State = savedInstanceState.GetInt(DetailsDrawerStateTag);
                }
@@ -144,7 +144,7 @@ namespace EldeRex.Photos.MediaEdit
       protected override void OnDestroy()
       {
          base.OnDestroy();
-         _albumsViewModel.RemoveMediaDetailsFromObserved(_albumId, _mediaIndex);
+         _albumsViewModel?.RemoveMediaDetailsFromObserved(_albumId, _mediaIndex);
       }
 
       protected override void OnSaveInstanceState(Bundle outState)
