@@ -29,6 +29,7 @@ namespace EldeRex.Photos.MediaEdit
       private IMediaEditListener _listener;
       private string _albumId;
       private MediaEditPagerAdapter _pagerAdapter;
+      private bool _isDownloading;
 
       /// <summary>
       /// InstantiateItem returns the fragment already created for the position if present, so this
@@ -74,6 +75,7 @@ namespace EldeRex.Photos.MediaEdit
             this,
             (bool isDownloading) =>
             {
+               _isDownloading = isDownloading;
                SetToolbarEnabledState(!isDownloading);
             });
       }
@@ -92,7 +94,7 @@ namespace EldeRex.Photos.MediaEdit
 
          _bottomToolbar = view.FindViewById<MediaEditToolbar>(Resource.Id.tools_bottom);
          _bottomToolbar.SetListener(this);
-         SetToolbarEnabledState();
+         SetToolbarEnabledState(!_isDownloading);
          
          return view;
       }
@@ -244,7 +246,7 @@ namespace EldeRex.Photos.MediaEdit
          _activeMediaIndex = position;
 
          Activity?.InvalidateOptionsMenu();
-         SetToolbarEnabledState();
+         SetToolbarEnabledState(!_isDownloading);
       }
 
       #endregion
