@@ -296,13 +296,14 @@ namespace EldeRex.Photos.MediaList
             if (_bottomToolbar.Visibility == ViewStates.Gone)
             {
                 Animation showToolbarAnim = AnimationUtils.LoadAnimation(Context, Resource.Animation.translate_from_bottom);
-                // The toolbar becomes visible and the drawer opens only after the slide-in ends,
-                // so the drawer does not appear before the toolbar.
+                // The toolbar becomes visible as the slide-in starts and the drawer opens only after
+                // it ends, so the drawer does not appear before the toolbar.
                 showToolbarAnim.AnimationEnd += (s, e) =>
                 {
                     _bottomToolbar.Visibility = ViewStates.Visible;
                     _detailsDrawerHandler?.ShowMediaDetails();
                 };
+                _bottomToolbar.Visibility = ViewStates.Visible;
                 _bottomToolbar?.StartAnimation(showToolbarAnim);
             }
             else
