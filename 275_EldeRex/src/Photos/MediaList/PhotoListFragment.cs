@@ -171,6 +171,7 @@ namespace EldeRex.Photos.MediaList
 				bottomToolbar.Enabled = false;
 				return;
 			}
+			bottomToolbar.Enabled = true;
 
 			// Annotate and crop/rotate act on exactly one photo; delete and move accept any
 			// non-empty selection.
@@ -279,6 +280,7 @@ namespace EldeRex.Photos.MediaList
 			}
 
 			var movedImageGuids = result.MovedImageGuids;
+			RemoveImagesFromCurrentAlbum(movedImageGuids.ToArray());
 
 			// Undo moves the same photos back from the destination album to this one.
 			void undoMove(View obj) => _albumsViewModel.MoveToAlbum(destAlbumId, _albumId, movedImageGuids.ToArray());
