@@ -37,8 +37,8 @@ namespace EldeRex.Photos.Video
         private const string CookieKey = "key";
         private const string CookieValue = "value";
         /// <summary>
-        /// Compared ignoring case against the end of the whole URI string, so a playlist link with
-        /// a query string after the extension is treated as a progressive MP4.
+        /// Compared ignoring case against the end of the URI path, so a query string after the
+        /// extension does not hide a playlist link.
         /// </summary>
         private const string HlsExtension = ".m3u8";
 
@@ -164,7 +164,7 @@ namespace EldeRex.Photos.Video
         private IMediaSource CreateMediaSource(string mediaUriString, DefaultDataSourceFactory dataSourceFactory)
         {
             var mediaUri = Uri.Parse(mediaUriString);
-            if (mediaUriString.EndsWith(HlsExtension, System.StringComparison.InvariantCultureIgnoreCase))
+            if ((mediaUri.Path ?? mediaUriString).EndsWith(HlsExtension, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 return new HlsMediaSource.Factory(dataSourceFactory).CreateMediaSource(mediaUri);
             }
