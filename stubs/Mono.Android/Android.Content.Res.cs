@@ -219,7 +219,7 @@ namespace Android.Content.Res
 namespace Android.Content.PM
 {
     public enum Permission { Denied = -1, Granted = 0 }
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Sensor = 4, SensorLandscape = 6, SensorPortrait = 7, Locked = 14 }
+    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Sensor = 4, SensorLandscape = 6, SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9, Locked = 14 }
     [Flags] public enum PackageInfoFlags { Activities = 1, MetaData = 128, Permissions = 4096, MatchDefaultOnly = 65536 }
 
     /// <summary>The package manager: the app is the only package; nothing else is installed and no other activity resolves.</summary>

@@ -140,7 +140,7 @@ namespace EldeRex.Photos.Video
                 case global::Android.Content.Res.Orientation.Portrait:
                     if (rotation == SurfaceOrientation.Rotation180)
                     {
-                        requestOrientation = ScreenOrientation.SensorPortrait;
+                        requestOrientation = ScreenOrientation.ReversePortrait;
                     }
                     else
                     {
@@ -151,7 +151,7 @@ namespace EldeRex.Photos.Video
                 case global::Android.Content.Res.Orientation.Landscape:
                     if (rotation == SurfaceOrientation.Rotation270)
                     {
-                        requestOrientation = ScreenOrientation.SensorLandscape;
+                        requestOrientation = ScreenOrientation.ReverseLandscape;
                     }
                     else
                     {
