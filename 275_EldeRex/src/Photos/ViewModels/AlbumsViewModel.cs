@@ -511,7 +511,10 @@ namespace EldeRex.Photos.ViewModels
                         if (photoModel.AnnotationFileExists)
                         {
                             var newAnnotationBytes = MediaUtils.CropFromRect(rotation, rect, attachment.BytesFor(photoModel.ExistingAnnotationFileName), attachment.PathFor(photoModel.ExistingAnnotationFileName));
-                            photoModel.AnnotationBytes = newAnnotationBytes;
+                            if (newAnnotationBytes != null)
+                            {
+                                photoModel.AnnotationBytes = newAnnotationBytes;
+                            }
                         }
 
                         // The thumbnail is rebuilt from the cropped bytes at a 256 by 256 bound,
