@@ -151,9 +151,8 @@ namespace EldeRex.ProjectLists {
 
         protected void SetTopTextColor(int index, Color color) {
             int size = _topSection.ChildCount;
-            // The check compares the unshifted index with ChildCount but reads child index + 1. An
-            // index equal to ChildCount - 1 therefore reads one past the last child.
-            if (index < size) {
+            // The check compares the shifted index with ChildCount, since child index + 1 is read.
+            if (index + 1 < size) {
                 ((TextView)_topSection.GetChildAt(index + 1)).SetTextColor(color);
             }
         }
@@ -352,10 +351,15 @@ namespace EldeRex.ProjectLists {
         }
 
         /// <summary>
-        /// Sets visibility only. The height in the layout parameters stays at whatever the last
-        /// animation left.
+        /// Sets visibility, and when expanding also sets the height to WrapContent so the content
+        /// is shown at its natural size.
         /// </summary>
         void QuickExpand(bool expand) {
+            if (expand) {
+                ViewGroup.LayoutParams lp = _expansionGroup.LayoutParameters;
+                lp.Height = ViewGroup.LayoutParams.WrapContent;
+                _expansionGroup.LayoutParameters = lp;
+            }
             ViewStates state = expand ? ViewStates.Visible : ViewStates.Gone;
             _expansionGroup.Visibility = state;
         }
