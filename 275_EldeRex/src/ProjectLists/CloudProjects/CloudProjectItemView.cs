@@ -167,8 +167,8 @@ namespace EldeRex.ProjectLists.CloudProjects
 
         /// <summary>
         /// Matches a dialog to this row by the profile and project codes stored in its Arguments.
-        /// Only the break-lock dialog has these codes written by this class; a dialog without them
-        /// returns null from GetString and does not match.
+        /// The break-lock and completed-download dialogs have these codes written by this class; a
+        /// dialog without them returns null from GetString and does not match.
         /// </summary>
         private bool IsMatchingEstimate(Android.Support.V4.App.Fragment dlg)
         {
@@ -455,6 +455,8 @@ namespace EldeRex.ProjectLists.CloudProjects
                     {
                         DownloadSingleScope();
                     };
+                    confirmationCompleteDlg.Arguments.PutString(ProjectCodeKey, info.ProjectCode);
+                    confirmationCompleteDlg.Arguments.PutString(ProfileCodeKey, info.ProfileCode);
                     confirmationCompleteDlg.Show(fm, ConfirmDownloadDlgTag);
                 }
                 else
