@@ -633,6 +633,11 @@ namespace EldeRex.ProjectLists.CloudProjects
                 }
             }
 
+            if (!IsAdded)
+            {
+                return;
+            }
+
             if (string.IsNullOrEmpty(message))
             {
                 // After the lock is broken, the same download path runs, including the project
