@@ -348,6 +348,7 @@ namespace EldeRex.ProjectLists.CreateProject
 			else
 			{
 				_typeOfLossSpinner.Enabled = true;
+				_selectedTypeOfLoss = null;
 
 				_currentTypeOfLossList = _model.GetTypesOfLossForProfile(profileCode);
 				_typeOfLossSpinner.SetOptions(_currentTypeOfLossList
