@@ -125,8 +125,8 @@ namespace EldeRex.ProjectLists.FilterAndSort
             }
 
             /// <summary>
-            /// Returns the instance made in the constructor, letting the activity reach each tab
-            /// for back handling.
+            /// Returns the instance the pager is showing (or the one made in the constructor before
+            /// the pager has placed it), letting the activity reach each tab for back handling.
             /// </summary>
             public Fragment GetFragment(int position)
             {
@@ -138,6 +138,15 @@ namespace EldeRex.ProjectLists.FilterAndSort
             public override Fragment GetItem(int position)
             {
                 return _fragments[position];
+            }
+
+            public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
+            {
+                var item = base.InstantiateItem(container, position);
+                var fragment = item as Fragment;
+                if (fragment != null)
+                    _fragments[position] = fragment;
+                return item;
             }
 
             public override Java.Lang.ICharSequence GetPageTitleFormatted(int position)
