@@ -64,6 +64,7 @@ namespace EldeRex.ProjectLists.LocalProjects
 
         private IQueueManager<IEstimateQueueItem> _queueManager;
         private XactPermissionGranter _permissionGranter;
+        private bool _isCallPending;
 
         public LocalProjectItemView() : base((Context) null)
         {
@@ -348,6 +349,7 @@ namespace EldeRex.ProjectLists.LocalProjects
                 // No call is placed here. The call happens in HandlePhonePermission once the
                 // broadcast reports that this request code was granted. Without a permission host
                 // this does nothing.
+                _isCallPending = _permissionGranter != null;
                 _permissionGranter?.RequestPermission(Android.Manifest.Permission.CallPhone, PermissionRequestCode);
             }
         }
@@ -423,8 +425,8 @@ namespace EldeRex.ProjectLists.LocalProjects
 
         public void OnReceive(Context context, Intent intent)
         {
-            // Every attached row receives this broadcast. The request code and the current phone
-            // number decide whether the result applies to this row.
+            // Every attached row receives this broadcast. The request code, the row's pending call
+            // request and the current phone number decide whether the result applies to this row.
             if (intent.Action == "PermissionResultAction")
             {
                 var permissionResults = (XactPermissionResults) intent.GetParcelableExtra("PermissionResult");
@@ -435,8 +437,9 @@ namespace EldeRex.ProjectLists.LocalProjects
 
         private void HandlePhonePermission(XactPermissionResults permissionResults)
         {
-            if (permissionResults.RequestCode == PermissionRequestCode)
+            if (permissionResults.RequestCode == PermissionRequestCode && _isCallPending)
             {
+                _isCallPending = false;
                 foreach (XactPermissionResult result in permissionResults)
                 {
                     // The phone number is checked again because the bound item may have changed
