@@ -485,7 +485,9 @@ namespace EldeRex.ProjectLists.LocalProjects
 				if (NetworkConnectionState.Instance.WifiBypassNeeded())
 				{
 					// This prompt is answered through the stored _handler and _estKey, which are
-					// set by CheckNetworkWiFi. This path does not set them.
+					// set here before prompting.
+					_handler = WifiBypassHandler.ProjectUpload;
+					_estKey = estKey;
 					NetworkConnectionState.Instance.PromptForWifiBypass(FragmentManager, OnCheckBypassWifiHandler);
 				}
 				else
@@ -599,31 +601,31 @@ namespace EldeRex.ProjectLists.LocalProjects
 			{
 				_scopeDownloadReceiver = new BroadcastReceiverDelegator(HandleScopeDownloaded, true);
 				var builder = BroadcastUtil.CreateServiceUriBuilder("EldeRex.abstracts.XactService.ServiceCompletionUri");
-				Activity.RegisterReceiver(_scopeDownloadReceiver, BroadcastUtil.CreateServiceLiteralFilter(builder.Build()));
+				Activity.ApplicationContext.RegisterReceiver(_scopeDownloadReceiver, BroadcastUtil.CreateServiceLiteralFilter(builder.Build()));
 			}
 			if (_assignmentRejectionReceiver == null)
 			{
 				_assignmentRejectionReceiver = new BroadcastReceiverDelegator(this.OnAssignmentRejectionComplete, true);
-				Activity.RegisterReceiver(_assignmentRejectionReceiver, BroadcastUtil.CreateIntentFilter("SingleServerScopeService"));
+				Activity.ApplicationContext.RegisterReceiver(_assignmentRejectionReceiver, BroadcastUtil.CreateIntentFilter("SingleServerScopeService"));
             }
 
 			if(_authenticationErrorReceiver == null)
 			{
 				_authenticationErrorReceiver = new BroadcastReceiverDelegator(this.OnAuthenticationError, true);
-				Activity.RegisterReceiver(_authenticationErrorReceiver, new IntentFilter("com.fendanex.jalterelaction.AUTHENTICATION_ERROR"));
+				Activity.ApplicationContext.RegisterReceiver(_authenticationErrorReceiver, new IntentFilter("com.fendanex.jalterelaction.AUTHENTICATION_ERROR"));
 			}
 		}
 
 		void DeregisterBroadcastReceivers ()
 		{
 			if (_scopeDownloadReceiver != null)
-				BroadcastUtil.ClearReceiver(Activity, ref _scopeDownloadReceiver);
+				BroadcastUtil.ClearReceiver(Activity.ApplicationContext, ref _scopeDownloadReceiver);
 
 			if (_assignmentRejectionReceiver != null)
-				BroadcastUtil.ClearReceiver(Activity, ref _assignmentRejectionReceiver);
+				BroadcastUtil.ClearReceiver(Activity.ApplicationContext, ref _assignmentRejectionReceiver);
 
 			if (_authenticationErrorReceiver != null)
-				BroadcastUtil.ClearReceiver(Activity, ref _authenticationErrorReceiver);
+				BroadcastUtil.ClearReceiver(Activity.ApplicationContext, ref _authenticationErrorReceiver);
 		}
 
 		void UnregisterEvents ()
