@@ -369,7 +369,7 @@ namespace EldeRex.ProjectLists
                 // 500-high view moves up in 20-pixel steps until it fits, that is to 500. The loop
                 // stops once the remaining space is no larger than one step.
                 var height = screenHeight - anchorTop;
-                var step = height / 20;
+                var step = Math.Max(1, height / 20);
 
                 // try to show below the anchor, if not move it up until it fits
                 while (contentView.MeasuredHeight + anchorTop > screenHeight && height > step)
@@ -509,7 +509,7 @@ namespace EldeRex.ProjectLists
                     {
                         // The phone number is checked again because the item may have changed
                         // while the permission prompt was open.
-                        if (!string.IsNullOrEmpty(Item.Phone))
+                        if (!string.IsNullOrEmpty(Item.Phone) && ContextCompat.CheckSelfPermission(Context, Android.Manifest.Permission.CallPhone) == Android.Content.PM.Permission.Granted)
                         {
                             IntentUtils.PhoneCall(Context, Item.Phone);
                         }
