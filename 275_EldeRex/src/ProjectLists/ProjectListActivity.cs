@@ -469,10 +469,10 @@ namespace EldeRex.ProjectLists
 
 					// An exact case-insensitive match becomes a chip directly; otherwise a partial
 					// match fills the search box, and no match at all becomes a plain text filter.
-					var autoCompleteRule = _autocompleteSuggestions.Find(item => item.DisplayName.ToLower().Equals(searchText.ToLower()));
+					var autoCompleteRule = _autocompleteSuggestions?.Find(item => item.DisplayName.ToLower().Equals(searchText.ToLower()));
 					if (autoCompleteRule == null)
 					{
-						var project = _autocompleteSuggestions.Find(item => item.DisplayName.ToLower().Contains(searchText.ToLower()));
+						var project = _autocompleteSuggestions?.Find(item => item.DisplayName.ToLower().Contains(searchText.ToLower()));
 						if (project == null)
 							// nothing similar to choose from, so filter by the spoken text
 							AddChipAndUpdateList(new TextFilterRule(searchText));
@@ -1358,7 +1358,7 @@ namespace EldeRex.ProjectLists
 
 			// A typed or picked text that matches a suggestion becomes that typed rule, such as a
 			// profile or status, instead of a plain text search.
-			var selectedRule = _autocompleteSuggestions.Find(obj => obj.DisplayName.ToLower() == text.ToLower());
+			var selectedRule = _autocompleteSuggestions?.Find(obj => obj.DisplayName.ToLower() == text.ToLower());
 			if (selectedRule == null) // add a text rule to search the items in the list
 			{
 				selectedRule = new TextFilterRule(text);
