@@ -232,6 +232,7 @@ namespace EldeRex.ProjectLists.SupplementCorrection
             if ( !_onsiteInspectionSwitch.Visible )
             {
                 _onsiteInspectionSwitch.Checked = false;
+                _model.OnSiteInspection = false;
             }
 
             SetReasonsVisibilityAndSelection( _supplementReasonGroup, _model.SuppReasonsEnabled );
