@@ -109,21 +109,30 @@ namespace EldeRex.ProjectLists.ViewModels
                 // whole duplication.
                 _duplicationStarted.PostValue(true);
 
-                // Returns null for an unknown display name, which then throws on ProfileCode.
-                var newProfile = GetProfileFromProfileDisplayName(newProfileName);
-                var duplicateResult = await _projectDuplicator.DuplicateProject(_settings, newProjectName, newProfile.ProfileCode);
-
-                // A null EstKey means failure, and then ErrorMessage carries the reason.
-                if (duplicateResult.EstKey != null)
+                try
                 {
-                    this._duplicatedProjectData.PostValue(duplicateResult);
-                }
-                else
-                {
-                    this._errorMessage.PostValue(duplicateResult.ErrorMessage);
-                }
+                    // Returns null for an unknown display name, which then throws on ProfileCode.
+                    var newProfile = GetProfileFromProfileDisplayName(newProfileName);
+                    var duplicateResult = await _projectDuplicator.DuplicateProject(_settings, newProjectName, newProfile.ProfileCode);
 
-                _duplicationStarted.PostValue(false);
+                    // A null EstKey means failure, and then ErrorMessage carries the reason.
+                    if (duplicateResult.EstKey != null)
+                    {
+                        this._duplicatedProjectData.PostValue(duplicateResult);
+                    }
+                    else
+                    {
+                        this._errorMessage.PostValue(duplicateResult.ErrorMessage);
+                    }
+                }
+                catch (Exception)
+                {
+                    this._errorMessage.PostValue(Shared.Res.RS.ERROR_CONTACT_SUPPORT);
+                }
+                finally
+                {
+                    _duplicationStarted.PostValue(false);
+                }
             });
         }
 
