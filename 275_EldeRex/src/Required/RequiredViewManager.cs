@@ -859,7 +859,7 @@ namespace EldeRex.Required
                 // A required field with no state on this screen cannot show an inline error. It is
                 // collected and shown as a row in the violations section instead. Two field states
                 // sharing one RequiredField make SingleOrDefault throw.
-                var fieldState = _states.SingleOrDefault(state => (state as IFieldState)?.RequiredField == requiredField.Field) as IFieldState;
+                var fieldState = _states.SingleOrDefault(state => !(state is ViolationFieldState) && (state as IFieldState)?.RequiredField == requiredField.Field) as IFieldState;
                 if (fieldState != null)
                 {
                     string errorMessage = _helper.GetRequiredFieldErrorMessage(requiredField);
