@@ -45,6 +45,7 @@ namespace EldeRex.Sketch.DistoUtils
         private bool _isInitializing;
         private static DistoManager _instance;
         private DateTime _timeScanStarted;
+        private bool _devicesSwappedThisScan;
 
         /// <summary>
         /// Each new scan rebuilds _recentlyFoundDevices, which is swapped in as _availableDevices
@@ -67,8 +68,7 @@ namespace EldeRex.Sketch.DistoUtils
             {
                 // This returns a snapshot copy so callers can enumerate it while scan callbacks
                 // keep changing or swapping the dictionary.
-                var bonus = new Device[_availableDevices.Count];
-                _availableDevices.Values.CopyTo(bonus, 0);
+                var bonus = _availableDevices.Values.ToArray();
                 return bonus;
             }
         }
@@ -219,6 +219,7 @@ namespace EldeRex.Sketch.DistoUtils
                     _recentlyFoundDevices.TryAdd(device.DeviceID, device);
                 }
                 _timeScanStarted = DateTime.Now;
+                _devicesSwappedThisScan = false;
                 _deviceManager.FindAvailableDevices(_context);
 
                 // The loop reschedules itself every 10 seconds, and each pass begins a fresh
@@ -331,8 +332,9 @@ namespace EldeRex.Sketch.DistoUtils
             _availableDevices.TryAdd(device.DeviceID, device);
             // TimeSpan.Seconds is only the seconds part (0–59), not the total. For example, 65 s
             // after the scan started it gives 5, and 63 s gives 3.
-            if ((DateTime.Now - _timeScanStarted).Seconds >= 5)
+            if (!_devicesSwappedThisScan && (DateTime.Now - _timeScanStarted).Seconds >= 5)
             {
+                _devicesSwappedThisScan = true;
                 // After the swap, the working set is the same object as the public list. A new
                 // empty set then begins collecting.
                 _availableDevices = _recentlyFoundDevices;
