@@ -143,6 +143,11 @@ namespace EldeRex.Sketch.SelectionMenus
         {
             (Anchor.Parent as View)?.ViewTreeObserver?.RemoveOnGlobalLayoutListener(this);
 
+            if (Dialog == null)
+            {
+                return;
+            }
+
             AnchorDialog(Dialog, Anchor);
         }
     }
