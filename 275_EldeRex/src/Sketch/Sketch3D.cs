@@ -51,8 +51,8 @@ namespace EldeRex.Sketch
                var ren = (WkspController.Engine as RenderOpengl);
                var bgColor = new Color4(1f, 1f, 1f, 0f);
                // After a handled gesture the GL renderer is cleared to transparent white so the
-               // next frame redraws from nothing. This assumes the engine is a RenderOpengl.
-               ren.Clear(bgColor.ToArgb());
+               // next frame redraws from nothing. Other engines are not cleared here.
+               ren?.Clear(bgColor.ToArgb());
                return true;
             }
          }
