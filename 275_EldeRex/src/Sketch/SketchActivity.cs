@@ -309,6 +309,11 @@ namespace EldeRex.Sketch
         {
             base.LaunchFragmentFromDeath();
             FinishCreate(null);
+            var itemModel = this.GetViewModel<EditItemViewModel>();
+            ConnectEstimateView(itemModel);
+
+            itemModel.OnItemsChanged.Observe(this, OnItemChanged);
+            itemModel.OnItemChanged.Observe(this, (TransferItemDoc item) => OnItemChanged(item.RefItemID, item));
         }
 
         public override void OnBackPressed()
