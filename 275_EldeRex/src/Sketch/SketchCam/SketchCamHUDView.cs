@@ -191,10 +191,12 @@ namespace EldeRex.Sketch.SketchCam
 			if (touch.X < Width / 2)
 			{
 				_leftTouch = touch;
+				_rightTouch = null;
 			}
 			else
 			{
 				_rightTouch = touch;
+				_leftTouch = null;
 			}
 		}
 
