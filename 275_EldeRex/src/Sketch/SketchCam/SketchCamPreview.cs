@@ -2,6 +2,7 @@ using System;
 using Android.Content;
 using Android.Graphics;
 using Android.Hardware;
+using Camera = Android.Hardware.Camera;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
@@ -68,8 +69,8 @@ namespace EldeRex.Sketch.SketchCam
             }
 
             Camera.Parameters parameters = camera.GetParameters();
-            // This uses the size chosen by the last measure pass, so it fails if OnMeasure has not
-            // run yet.
+            // Pick a size this camera supports for the current view size.
+            _previewSize = GetOptimalPreviewSize(_supportedPreviewSizes, Width, Height);
             parameters.SetPreviewSize(_previewSize.Width, _previewSize.Height);
             RequestLayout();
 
@@ -108,7 +109,7 @@ namespace EldeRex.Sketch.SketchCam
 				}
 
                 // The surface always fills the whole view, whatever preview size was chosen.
-                child.Layout(l, t, r, b);
+                child.Layout(0, 0, width, height);
 			}
 		}
 
