@@ -194,7 +194,7 @@ namespace EldeRex.Sketch.SketchCam
 			ViewSize = new Point(width, height);
 			Rect rect = new Rect(0, 0, width, height);
 			if (RenderOpengl != null)
-				RenderOpengl.ViewPort(ref rect);
+				ViewPort = rect;
 		}
 
 		public void OnSurfaceCreated(IGL10 gl, EGLConfig config)
