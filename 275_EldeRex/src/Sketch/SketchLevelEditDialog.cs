@@ -143,6 +143,7 @@ namespace EldeRex.Sketch
             base.OnResume();
             // Subscribed on every resume and removed in OnSaveInstanceState, so a recreated or
             // resumed dialog never has the handler attached twice.
+            OnXactDialogButton -= OnSaveButtonClicked;
             OnXactDialogButton += OnSaveButtonClicked;
         }
 
