@@ -336,7 +336,7 @@ namespace EldeRex.Sketch
 
         private void ShowLoadPropertiesProgressDialog(string message)
         {
-            if (!IsAdded && LoadPropertiesDlg == null)
+            if (IsAdded && LoadPropertiesDlg == null)
             {
                 var dialog = XactProgressDialogFragment.Create(XactProgressDialogFragment.ProgressStyle.IndeterminateWheel,
                                                                message, 0, false);
