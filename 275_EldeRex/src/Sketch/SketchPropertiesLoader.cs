@@ -388,17 +388,15 @@ namespace EldeRex.Sketch
                         var val = spinnerItem.Item;
                         spinnerOptions.Add(label);
                         spinnerValues.Add(label, val);
-                        // Each matching test is guarded by the type of either rawData or val. The
-                        // long and bool casts of rawData throw if the option type and the value
-                        // type differ.
+                        // The long and bool tests check both types before unboxing rawData, so a
+                        // value of another type (or none) matches no option instead of throwing.
                         if (enumVal != null && enumVal.Equals(val)
                          || skddVal != null && skddVal.ItemCode == ((SKDDItem)val).ItemCode
-                         || val is long && (long)rawData == (long)val
-                         || val is bool && (bool)rawData == (bool)val
+                         || val is long && rawData is long && (long)rawData == (long)val
+                         || val is bool && rawData is bool && (bool)rawData == (bool)val
                          || rawData != null && rawData.Equals(val)) {
-                            // selectedIndex is an index into items, not into spinnerOptions. Once
-                            // an option has been skipped, the two can differ.
-                            selectedIndex = i;
+                            // selectedIndex is an index into spinnerOptions, not into items.
+                            selectedIndex = spinnerOptions.Count - 1;
                         }
                     }
                 }
