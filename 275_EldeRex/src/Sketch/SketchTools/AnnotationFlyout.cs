@@ -171,6 +171,7 @@ namespace EldeRex.Sketch.SketchTools
         {
             SendSketchMessage(message, new List<object> { new Android.Graphics.Color(Android.Support.V4.Content.ContextCompat.GetColor(Context, color)).ToArgb(), AnnoWidth });
             SetActiveCategoryColor(color);
+            _currentColorId = color;
             // The first action sends width 0 because AnnoWidth has not been set yet. Only after
             // that is it defaulted to 3.
             if (AnnoWidth == 0)
