@@ -75,8 +75,7 @@ namespace EldeRex.Sketch.SketchTools
                 this.Elevation = Resources.GetDimension(Resource.Dimension.general_elevation);
             }
 
-            // Every button that should react to taps must be listed here. The elevation button is
-            // left out, so its case in OnClick never receives a click from this class.
+            // Every button that should react to taps must be listed here.
             InitButton(Resource.Id.buttonProperties);
             InitButton(Resource.Id.buttonEditValue);
             InitButton(Resource.Id.buttonCopy);
@@ -89,6 +88,7 @@ namespace EldeRex.Sketch.SketchTools
             InitButton(Resource.Id.buttonAdjustOpening);
             InitButton(Resource.Id.buttonGenerateRooms);
             InitButton(Resource.Id.buttonDelete);
+            InitButton(Resource.Id.buttonElevationView);
 
             var elevationButton = FindViewById<XactLabeledImage>(Resource.Id.buttonElevationView);
             // When the feature flag is off, the elevation button is removed from the layout, so
@@ -160,14 +160,15 @@ namespace EldeRex.Sketch.SketchTools
         public void OnAnimationStart(Animation animation) { }
 
         /// <summary>
-        /// If the selection is empty on entry, the toolbar hides without running any action. The
-        /// selection is checked again at the end because actions such as delete can empty it.
+        /// If the selection is empty on entry, the toolbar hides without running any action other
+        /// than Paste. The selection is checked again at the end because actions such as delete
+        /// can empty it.
         /// </summary>
         public void OnClick(View v)
         {
             var controller = ModelManager.CurrentProjectModel.WorkspaceController;
             var sketchObjects = controller.GetSelectedObjs();
-            if (sketchObjects == null || !sketchObjects.Any())
+            if ((sketchObjects == null || !sketchObjects.Any()) && v.Id != Resource.Id.pasteButton)
             {
                 Hide();
                 return;
