@@ -89,8 +89,8 @@ namespace EldeRex.Sketch.SketchTools
 			var arrowsCategory = new CategoryButton(Context);
 
 			var arrowsId = Resources.GetString(Resource.String.SYMBOLS_CATEGORY_ARROWS);
-			// This tag is the button itself rather than a string id.
-			arrowsCategory.Tag = arrowsCategory;
+			// This tag is the localized name string.
+			arrowsCategory.Tag = arrowsId;
 			var arrowsData = categories.Find(category => category.CategoryName == arrowsId);
 			LoadSymbolCategory(arrowsCategory, Resource.Drawable.road_symbols_arrow_1, arrowsData, sketchCore, Resource.String.SYMBOLS_CATEGORY_ARROWS);
 			arrowsCategory.CurrentTool = arrowsCategory.CategoryTools[arrowsCategory.CategoryTools.Count - 1];
