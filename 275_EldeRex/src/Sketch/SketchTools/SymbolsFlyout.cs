@@ -78,8 +78,8 @@ namespace EldeRex.Sketch.SketchTools
 
       int symbolButtonsize = (int)Context.Resources.GetDimension(Resource.Dimension.sketchSymbolButtonSize);
       // The row count is half of how many buttons fit across the screen. For example, 1080px /
-      // 120px gives 9, and 9 / 2 gives 4 rows. A very narrow screen could give 0.
-      var layoutManager = new StaggeredGridLayoutManager((displayMetrics != null ? (displayMetrics.WidthPixels / symbolButtonsize) : 10)/2, StaggeredGridLayoutManager.Horizontal)
+      // 120px gives 9, and 9 / 2 gives 4 rows. At least one row is always used.
+      var layoutManager = new StaggeredGridLayoutManager(System.Math.Max(1, (displayMetrics.WidthPixels > 0 ? (displayMetrics.WidthPixels / symbolButtonsize) : 10)/2), StaggeredGridLayoutManager.Horizontal)
         {GapStrategy = StaggeredGridLayoutManager.GapHandlingMoveItemsBetweenSpans};
       _symbolsGrid.SetLayoutManager(layoutManager);
       _symbolAdapter = new SketchToolAdapter(this, NumLabelLines);
