@@ -86,6 +86,12 @@ namespace EldeRex.Sketch
         private bool IsDownActionHandled { get; set; }
 
         /// <summary>
+        /// Set when the Move handler sent this gesture's button-down; TouchEnded then sends its
+        /// button-up, so a tap the gesture detector confirms afterwards is not sent again.
+        /// </summary>
+        private bool _downSentOnMove;
+
+        /// <summary>
         /// Zoom and pan flags are static and shared by every instance. The scale listener sets them
         /// directly.
         /// </summary>
@@ -210,7 +216,7 @@ namespace EldeRex.Sketch
             }
             else
             {
-                if (_startPoint.Distance(singleMotionPoint) > MoveDistanceThreshold)
+                if (IsDownActionHandled || _startPoint.Distance(singleMotionPoint) > MoveDistanceThreshold)
                 {
                     if (_pointersDown == 1)
                     {
@@ -245,6 +251,10 @@ namespace EldeRex.Sketch
 
         public override bool OnSingleTapConfirmed(MotionEvent e)
         {
+            // The press was already sent on move and released in TouchEnded.
+            if (_downSentOnMove)
+                return true;
+
             var point = new PointD(e.GetX(), e.GetY());
             // The down event is replayed at the recorded start point, because a tap that stays
             // within the move threshold never sent one.
@@ -367,6 +377,7 @@ namespace EldeRex.Sketch
                 case MotionEventActions.Down:
                     _startPoint = point;
                     IsDownActionHandled = false;
+                    _downSentOnMove = false;
                     break;
 
                 case MotionEventActions.Up:
@@ -401,6 +412,7 @@ namespace EldeRex.Sketch
 						{
 							SetPointOnTapDown (_startPoint);
 							IsDownActionHandled = true;
+							_downSentOnMove = true;
 						}
 						// If Distance higher than threshold, then All TouchMove operations allowed
 						TouchMoved (motion, point);
