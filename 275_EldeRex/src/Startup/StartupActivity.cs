@@ -90,7 +90,8 @@ namespace EldeRex.Startup
 			}
 			else if (requestCode == SelectEstimateCode)
 			{
-				// Forwards the chosen estimate to the app that sent the select-estimate request.
+				// Forwards the chosen estimate to the app that sent the select-estimate request,
+				// always as Ok, as VendorProjectSelectionActivity answers even a cancelled selection.
 				SetResult(Result.Ok, data);
 				Finish();
 			}
@@ -164,6 +165,9 @@ namespace EldeRex.Startup
 				outStream.Close();
 			}
 			catch (Java.IO.IOException)
+			{
+			}
+			catch (System.IO.IOException)
 			{
 			}
 		}
