@@ -146,13 +146,15 @@ namespace EldeRex.UserSettings.LicenseRegistration
 			}
 			catch (AggregateException exception)
 			{
-				// Every inner exception is marked handled, so none rethrows and the result intent
-				// carries no success flag.
+				// Every inner exception is marked handled, so none rethrows; the result intent
+				// reports failure.
 				exception.Handle(HandleException);
+				SetResult(resultIntent, false);
 			}
 			catch (Exception exception)
 			{
 				HandleException(exception);
+				SetResult(resultIntent, false);
 			}
 		}
 
