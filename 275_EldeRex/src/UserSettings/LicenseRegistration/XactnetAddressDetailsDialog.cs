@@ -454,6 +454,9 @@ namespace EldeRex.UserSettings.LicenseRegistration
 
 		private void ProfileSyncFinishedHandler(SyncResult syncResult)
 		{
+			if (!_globalDataSyncRunning)
+				return;
+
 			_globalDataSyncRunning = false;
 
 			Activity.RunOnUiThread(() =>
