@@ -165,6 +165,8 @@ namespace EldeRex.UserSettings
 		/// </summary>
 		private async void BeginLogout()
 		{
+			var activity = Activity;
+			var fragmentManager = FragmentManager;
 			// Allows state loss, since the await may end after the fragment has saved its state.
 			DialogFragmentPresenter.ShowAllowingStateLoss(FragmentManager, ProgressDialogTag, new TransparentProgressDialog(), true);
 			var result =  await new AndroidSingleSignOnUtil().GetLogoutUrlAsync(null);
@@ -174,9 +176,15 @@ namespace EldeRex.UserSettings
 			{
 				StartActivityForResult(SSOManagementActivity.CreateStartingIntent(Context, result.Result), AuthorizationRequestCode);
 			}
-			else
+			else if (Context != null)
 			{
 				FinishLogout();
+			}
+			else
+			{
+				// Activity and FragmentManager are null after detach, so the ones taken before the await are used.
+				DialogFragmentPresenter.DismissAllowingStateLoss(fragmentManager, ProgressDialogTag);
+				(activity as ILogoutHandler)?.Logout();
 			}
 		}
 
