@@ -31,7 +31,7 @@ namespace Fendanex.Services.Xid.Models
         [XmlArrayItem("UserApp")]
         public List<XidUserApplication> UserApplications
         {
-            get { return _userApplications; }
+            get { return _userApplications ?? (_userApplications = new List<XidUserApplication>()); }
             // Copies the given list; a null value throws instead of clearing the list.
             set { _userApplications = new List<XidUserApplication>(value); }
         }
