@@ -585,8 +585,8 @@ namespace Ixrerio.Data.Forms
         }
 
         /// <summary>
-        /// The first attachment without ext file info is hit by break, so it and every attachment
-        /// after it are dropped from the response.
+        /// An attachment without ext file info is dropped from the response by continue, and the
+        /// loop carries on with the rest.
         /// </summary>
         static void UpgradeImageResponse(ControlResponseUnionDTO response, string formId, long xidCurrentUser, Dictionary<string, ExtFileInfo> extFileInfoByXssFileId)
         {
@@ -597,10 +597,10 @@ namespace Ixrerio.Data.Forms
             foreach (var a in response.AttachmentsValue)
             {
                 if (!extFileInfoByXssFileId.ContainsKey(a.ImageId)) // check earlier, we should have this value
-                    break;
+                    continue;
 
                 if (extFileInfoByXssFileId[a.ImageId] == null)
-                    break;
+                    continue;
 
                 var extFileInfo = extFileInfoByXssFileId[a.ImageId];
                 var attachmentResponse = JalterelUtils.GetFullAttachmentResponseDTO(new AddAttachmentFromXssRequest(extFileInfo.Filename, extFileInfo.Name, extFileInfo.XssId, a.ThumbnailId, extFileInfo.Description, formId), xidCurrentUser);
