@@ -61,7 +61,7 @@ namespace Ixrerio.Data.Forms
 			}
 
 			double value;
-			if (!Double.TryParse(response.StringValue, out value))
+			if (!Double.TryParse(response.StringValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
 			{
 				return new ExternalDataResponse { Result = ExternalDataResult.InvalidData };
 			}
