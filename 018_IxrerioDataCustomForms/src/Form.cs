@@ -9,7 +9,7 @@ using System.Xml.XPath;
 namespace Ixrerio.Data.CustomForms
 {
 	/// <summary>
-	/// Builds sections from SECTION child elements, numbered from 1 in document order, and wires
+	/// Builds sections from SECTION child elements, keyed by their "id" attribute, and wires
 	/// each answer's change events to whatever observes it.
 	/// </summary>
 	public partial class Form : XmlDataElement
@@ -20,7 +20,6 @@ namespace Ixrerio.Data.CustomForms
 		{
 			Sections = new Dictionary<int, FormSection>();
 
-			int sectionCounter = 1;
 			foreach (var sectionElement in _xElement.Elements("SECTION"))
 			{
 				var section = new FormSection(sectionElement, document, coreState, translationHelper);
@@ -33,7 +32,7 @@ namespace Ixrerio.Data.CustomForms
 					section.RemoveBindings = RemoveBindingsFromQuestionGroup;
 				}
 
-				Sections.Add(sectionCounter++, section);
+				Sections.Add(section.Id, section);
 			}
 
 			// subscribe to relevant events for synchronizing bindings
@@ -155,9 +154,7 @@ namespace Ixrerio.Data.CustomForms
 						var questionGroupId = element.Parent.Parent.GetAttributeValue<int>("id");
 						var sectionId = element.Parent.Parent.Parent.GetAttributeValue<int>("id");
 
-						// Section ids read from XML must match the Sections keys, which count
-						// sections from 1 in document order; if they differ, this throws
-						// KeyNotFoundException.
+						// Sections are keyed by their "id" attribute, the same id read here.
 						var boundAnswer = Sections[sectionId].QuestionGroups[questionGroupId].Questions[questionId].Answers[answerId];
 
 						connectionAction.RunAction(observer, boundAnswer);

@@ -11,7 +11,7 @@ using System.Xml.XPath;
 namespace Ixrerio.Data.Forms.Xml
 {
     /// <summary>
-    /// Root of a form: owns its sections keyed from 1 in document order and wires each bound
+    /// Root of a form: owns its sections keyed by their "id" attribute and wires each bound
     /// question or answer to the answers its binding paths select.
     /// </summary>
     public class XmlForm : XmlDataElement, IForm
@@ -22,12 +22,11 @@ namespace Ixrerio.Data.Forms.Xml
         public XmlForm(XElement element, Document document, IGeneralDataProvider generalDataProvider, Func<TranslateEnum, string, string> translationHelper = null)
             : base(element, document, translationHelper)
         {
-            // Section keys are positions starting at 1, not the sections' own ids;
+            // Section keys are the sections' own ids;
             // ChangeBindingConnection looks sections up by their "id" attribute, so the two must
             // agree.
             _sections = new Dictionary<int, IFormSection>();
 
-            var index = 1;
             foreach (var sectionEl in _xElement.Elements("SECTION"))
             {
                 var section = new XmlFormSection(sectionEl, document, generalDataProvider, translationHelper);
@@ -40,7 +39,7 @@ namespace Ixrerio.Data.Forms.Xml
                     section.RemoveBindings = RemoveBindingsFromQuestionGroup;
                 }
 
-                Sections.Add(index++, section);
+                Sections.Add(section.Id, section);
             }
 
             // Runs after every section is added, since binding lookups index into Sections and
