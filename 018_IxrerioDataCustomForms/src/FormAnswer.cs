@@ -186,11 +186,11 @@ namespace Ixrerio.Data.CustomForms
 
 				var zipCode = GetEstDataValue("CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@postal");
 
-				// Without a postal code there is no zone, so the text is parsed again with the
-				// current culture and returned without conversion.
+				// Without a postal code there is no zone, so the text is parsed again with en-US
+				// rules and returned without conversion.
 				if (String.IsNullOrEmpty(zipCode))
 				{
-					DateTime.TryParse(Answer, out returnDate);
+					DateTime.TryParse(Answer, DateCulture, DateTimeStyles.None, out returnDate);
 				}
 				else
 				{

@@ -183,14 +183,15 @@ namespace Ixrerio.Data.Forms.Xml
                 if (string.IsNullOrEmpty(_estDataPath)) { return parsedDateValue.ToLocalTime(); }
 
                 // A linked date is treated as a UTC instant and shown as wall time in the
-                // property's zone, found from its postal code and country.
-                var utcStoredTime = parsedDateValue.ToUniversalTime();
+                // property's zone, found from its postal code and country. Text without a zone
+                // marker is taken as UTC, as the setter writes it.
+                var utcStoredTime = parsedDateValue.Kind == DateTimeKind.Unspecified ? DateTime.SpecifyKind(parsedDateValue, DateTimeKind.Utc) : parsedDateValue.ToUniversalTime();
 
                 var postal = GetEstDataValue("CONTACTS.CONTACT?Client.ADDRESSES.ADDRESS?Property.@postal");
                 if (string.IsNullOrEmpty(postal))
                 {
                     // No postal, let's take what we are given and just spit that back
-                    DateTime.TryParse(Answer, out parsedDateValue);
+                    DateTime.TryParse(Answer, DateCulture, DateTimeStyles.None, out parsedDateValue);
                     return parsedDateValue;
                 }
 
@@ -242,7 +243,8 @@ namespace Ixrerio.Data.Forms.Xml
                 // AtLeniently resolves wall times that are skipped or repeated at daylight-saving
                 // changes instead of throwing.
                 var noda = timeZone.AtLeniently(teetarNodaTime);
-                var retDateTime = noda.ToDateTimeUnspecified();
+                // The property's wall time is stored as its UTC instant, which the getter reads back.
+                var retDateTime = noda.ToDateTimeUtc();
                 Answer = retDateTime.ToString(DateCulture);
             }
         }
@@ -331,8 +333,12 @@ namespace Ixrerio.Data.Forms.Xml
 
         public byte[] Signature
         {
-            // A missing signature attribute makes this throw rather than return null.
-            get { return Convert.FromBase64String(_xElement.GetAttributeValue("signature")); }
+            // A missing signature attribute gives null.
+            get
+            {
+                var signature = _xElement.GetAttributeValue("signature");
+                return string.IsNullOrEmpty(signature) ? null : Convert.FromBase64String(signature);
+            }
             set
             {
                 string signatureString = null;
