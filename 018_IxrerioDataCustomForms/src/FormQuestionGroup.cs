@@ -84,7 +84,7 @@ namespace Ixrerio.Data.CustomForms
                                 do
                                 {
                                     var attributePairs = root.GetAttributes(excludeTypes);
-                                    if (!(excludedTypes != null && attributePairs.Any(attributePair => excludedTypes.Contains(attributePair.Value))))
+                                    if (attributePairs.Any() && !(excludedTypes != null && attributePairs.Any(attributePair => excludedTypes.Contains(attributePair.Value))))
                                     {
                                         var newElement = new XElement(questionElement);
                                         // Each copy goes before the template element, which is

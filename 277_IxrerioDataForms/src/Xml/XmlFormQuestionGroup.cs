@@ -97,7 +97,7 @@ namespace Ixrerio.Data.Forms.Xml
                             do
                             {
                                 var allowedTypes = sibling.GetAttributes(estDataRestrictions);
-                                if (excludedTypes != null && allowedTypes.Any(attributePair => excludedTypes.Contains(attributePair.Value)))
+                                if (!allowedTypes.Any() || (excludedTypes != null && allowedTypes.Any(attributePair => excludedTypes.Contains(attributePair.Value))))
                                 {
                                     sibling = sibling.NextSib;
                                     continue;
