@@ -520,8 +520,13 @@ namespace Xss.Busi
             BulkDownloadAsync(request, createStreamAsync, fileDownloadComplete)
                 .ContinueWith(task =>
                 {
-                    // If the task faulted, reading Result throws inside the continuation and
-                    // onComplete is not called.
+                    // A faulted download, for example a length line that fails to parse, is reported
+                    // through onComplete as a failure.
+                    if (task.IsFaulted)
+                    {
+                        onComplete?.Invoke(false, task.Exception.GetBaseException().Message);
+                        return;
+                    }
                     var result = task.Result;
                     onComplete?.Invoke(result.Success, result.Error);
                 });
@@ -1380,6 +1385,7 @@ namespace Xss.Busi
             {
                 success = false;
                 error = $"{method} {url}: {ex.Message}";
+                (ex as WebException)?.Response?.Close();
                 responseStream = new MemoryStream();
             }
 
@@ -1651,6 +1657,7 @@ namespace Xss.Busi
             {
                 success = false;
                 error = $"{method} {url}: {ex.Message}";
+                (ex as WebException)?.Response?.Close();
                 responseStream = new MemoryStream();
             }
 

@@ -275,8 +275,13 @@ namespace Xss.Busi
 			};
 			BulkDownloadAsync(request, createStreamAsync, fileDownloadComplete).ContinueWith(task =>
 			{
-				// task.Result throws if the download task faulted, for example when a header fails
-				// to parse; onComplete is then not called.
+				// If the download task faulted, for example when a header fails to parse, a failure
+				// is reported through onComplete.
+				if (task.Exception != null)
+				{
+					onComplete.RunAction(false, task.Exception.GetBaseException().Message);
+					return;
+				}
 				var result = task.Result;
 				onComplete.RunAction(result.Success, result.Error);
 			});
@@ -746,6 +751,9 @@ namespace Xss.Busi
 			{
 				success = false;
 				error = (method + " " + url + ": " + e.Message);
+				var webException = e as WebException;
+				if (webException != null && webException.Response != null)
+					webException.Response.Close();
 				// An empty stream is returned on failure so callers never receive a null stream.
 				downloadStream = new MemoryStream();
 			}
@@ -887,13 +895,13 @@ namespace Xss.Busi
 				try
 				{
 					destinationStream = await createStream(bucket, filePath, fileLength);
-					// A null destination stream ends the whole download with a failure; the
-					// remaining file data is not read.
+					// A null destination stream skips the file; its data is read and discarded.
 					if (destinationStream == null)
-						return new SuccessErrorTuplet(false, "Destination stream is null");
+						destinationStream = Stream.Null;
 				}
 				catch (Exception e)
 				{
+					stream.Close();
 					return new SuccessErrorTuplet(false, e.Message);
 				}
 
@@ -914,12 +922,12 @@ namespace Xss.Busi
 					{
 						// remaining streams may not be closed - for this reason, it's really important that we
 						// close this stream before downloading the next file or stream is open indefinitely
-						if (fileDownloadComplete != null)
+						destinationStream.Close();
+						destinationStream.Dispose();
+						if (fileDownloadComplete != null && destinationStream != Stream.Null)
 						{ 
 							fileDownloadComplete(bucket, filePath);
 						}
-						destinationStream.Close();
-						destinationStream.Dispose();
 
 						break;
 					}
