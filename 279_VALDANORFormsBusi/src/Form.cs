@@ -404,6 +404,7 @@ namespace VALDANOR.Forms.Busi
         {
             this.EnsureCanCalcuateForm("Form", "Calculate");
 
+            _lastUpdateOfCalculation = null;
             _isCalculating = true;
 
             // Bound fields are set before the graph runs so calculations see bound values.
@@ -415,11 +416,12 @@ namespace VALDANOR.Forms.Busi
             watch.Stop();
             Trace.WriteLine(string.Format("FormsLang Graph Calculations took {0}ms", watch.ElapsedMilliseconds));
 
-            // Updates held back during calculation are sent once here. The last cached action is
-            // never cleared, so a later CalculateAll may send an earlier form state again.
+            // Updates held back during calculation are sent once here. The cached action is
+            // cleared afterwards, so a later CalculateAll does not send an earlier form state again.
             if (_lastUpdateOfCalculation != null)
             {
                 FormActionEvent?.Invoke(_lastUpdateOfCalculation);
+                _lastUpdateOfCalculation = null;
             }
 
             _isCalculating = false;
