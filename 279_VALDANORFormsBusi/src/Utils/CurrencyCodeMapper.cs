@@ -22,7 +22,7 @@ namespace VALDANOR.Forms.Busi.Utils
             SymbolsByCode = new Dictionary<string, string>();
 
             var regions = System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.SpecificCultures)
-                .Select(x => new System.Globalization.RegionInfo(x.LCID)).ToList();
+                .Select(x => new System.Globalization.RegionInfo(x.Name)).ToList();
 
             foreach (var region in regions)
             {
