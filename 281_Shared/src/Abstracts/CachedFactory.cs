@@ -221,7 +221,9 @@ namespace Shared.Abstracts
             // The update only applies if the value is still the one just read. The old value is
             // destroyed only after it has been replaced, so a concurrent change leaves both values
             // untouched and returns false.
-            TValue toBeDestroyed = _cache[key];
+            TValue toBeDestroyed;
+            if (!_cache.TryGetValue(key, out toBeDestroyed))
+                return false;
             if (_cache.TryUpdate(key, value, toBeDestroyed))
             {
                 Destroy(key, toBeDestroyed);
