@@ -176,7 +176,9 @@ namespace Shared.CSV
         private string SerializeSpecialChars(string raw)
         {
             return raw.Replace(Separator.ToString(), SeparatorReplacement.ToString())
-                      .Replace(Environment.NewLine, NewlineReplacement.ToString());
+                      .Replace(Environment.NewLine, NewlineReplacement.ToString())
+                      .Replace("\n", NewlineReplacement.ToString())
+                      .Replace("\r", NewlineReplacement.ToString());
         }
 
         private string DeserializeSpecialChars(string value)
@@ -261,7 +263,13 @@ namespace Shared.CSV
 
         private void SetValueToItemProperty(PropertyInfo p, T item, string value)
         {
-            if (p.PropertyType == typeof(DateTime))
+            if (!p.CanWrite)
+            {
+                return;
+            }
+
+            if (p.PropertyType == typeof(DateTime) ||
+                (p.PropertyType == typeof(DateTime?) && !string.IsNullOrEmpty(value)))
             {
                 p.SetValue(item, new DateTime(long.Parse(value)));
             }
