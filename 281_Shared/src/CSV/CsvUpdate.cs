@@ -52,12 +52,12 @@ namespace Shared.CSV
                 return;
             }
 
-            // A stale output file from an earlier run is removed before writing anew.
-            RemoveExistingOutputFile();
-
             // The lock is per instance, so it only serialises updates through the same object.
             lock (_updateLock)
             {
+                // A stale output file from an earlier run is removed before writing anew.
+                RemoveExistingOutputFile();
+
                 int lineProcessed = 0;
                 bool streamWritten = false;
                 try
@@ -86,12 +86,13 @@ namespace Shared.CSV
                 }
                 catch (Exception ex)
                 {
+                    lineProcessed = 0;
                     throw new Exception(string.Format("Update csv error: {0}", ex.Message));
                 }
                 finally
                 {
-                    // Runs even on error, so the input may be replaced or deleted whatever
-                    // happened.
+                    // Runs even on error; an error resets the count so the input is kept and
+                    // the partial output is discarded.
                     PostFileHandling(lineProcessed, streamWritten);
                 }
             }
