@@ -24,7 +24,7 @@ namespace Shared.CloudFramework
             if (!string.IsNullOrWhiteSpace (Authorization)) {
                 // The header is set on the shared client, so it persists for later requests; once
                 // set, it is not cleared by blanking the Authorization property.
-                _client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue (Authorization);
+                _client.DefaultRequestHeaders.Authorization = AuthenticationHeaderValue.Parse (Authorization);
             }
 
             return content;
