@@ -125,7 +125,15 @@ namespace Shared.CloudPrint
             var helper = new RequestHelper(authRequestUrl);
 
             // Read response and pick up the auth token.
-            var response = this.SubmitRequest(helper);
+            string response;
+            try
+            {
+                response = this.SubmitRequest(helper);
+            }
+            catch (WebException)
+            {
+                return false;
+            }
 
             // The login response is plain text lines of the form key=value; only the line whose
             // key is "Auth" supplies the token.
