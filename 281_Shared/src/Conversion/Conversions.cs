@@ -62,19 +62,25 @@ namespace Shared.Conversion
                 {
                     // convert and move the macro
                     var userMacroList = userMacroTable.GetAllMacros();
+                    var allSaved = true;
                     if (userMacroList.Any()) // if the list is empty don't do anything
                     {
                         listOfNewMacros = new List<string>(userMacroList.Count); // make the list
-                        // Macros that fail to save are dropped from the result but still lost when
-                        // the table is dropped below.
-                        listOfNewMacros.AddRange(userMacroList.                                                     // start with user macro list
+                        // Macros that fail to save are left out of the result, and the table is then
+                        // kept so they are not lost.
+                        var savedCodes = userMacroList.                                                                     // start with user macro list
                                                                 Select(macroListItem => userMacroTable.GetMacro(macroListItem.Code)). // get the user macro by its code
                                                                 Select(userMacro => SaveAsSyncedMacro(userMacro, generalTableOps)).   // save the user macros as synced macros
-                                                                Where(newMacroCode => newMacroCode != null));
+                                                                ToList();
+                        listOfNewMacros.AddRange(savedCodes.Where(newMacroCode => newMacroCode != null));
+                        allSaved = savedCodes.All(newMacroCode => newMacroCode != null);
                     }
 
                     // by dropping the table and its contents, we make sure that this conversion will only happen once per installation
-                    userMacroTable.DropMacroTables();
+                    if (allSaved)
+                    {
+                        userMacroTable.DropMacroTables();
+                    }
                 }
             }
 
