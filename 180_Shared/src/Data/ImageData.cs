@@ -33,7 +33,7 @@ namespace Shared.Data
         /// <summary>
         /// UnsetImageId marks an ID that has not been assigned.
         /// </summary>
-        public int ID { get; set; }
+        public int ID { get; set; } = UnsetImageId;
         public string Name { get; set; }
         public string Description { get; set; }
         public string TakenBy { get; set; }

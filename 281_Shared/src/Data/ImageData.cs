@@ -13,7 +13,7 @@ namespace Shared.Data
         public const int DefaultIndex = -1;
         public const string DefaultImageType = "XS_IMG";
 
-        public int ID { get; set; }
+        public int ID { get; set; } = UnsetImageId;
         public string Name { get; set; }
         public string Description { get; set; }
         public string TakenBy { get; set; }
