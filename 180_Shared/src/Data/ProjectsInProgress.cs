@@ -16,19 +16,22 @@ namespace Shared.Data
 		public enum ProjectActionTypeEnum { DownloadEstimateImages, UploadEstimate, Any, DownloadEstimateVideoThumbnails }
 
 		/// <summary>
-		/// Add does not take _sysObj, unlike Remove. The duplicate check and the insert can
-		/// therefore interleave with other calls.
+		/// Add takes _sysObj, as Remove does, so the duplicate check and the insert cannot
+		/// interleave with other calls.
 		/// </summary>
 		public static void Add(SelectedListTypeIndex listType, string profileCode, string projectCode, ProjectActionTypeEnum type = ProjectActionTypeEnum.UploadEstimate)
 		{
-			// Type Any as the action here matches an existing entry of any action, so a new Any
-			// entry is skipped if one exists.
-			if (_projs.Where(proj => proj.ArePropertiesEqualTo(listType, profileCode, projectCode, type)).FirstOrDefault() != null)
+			lock (_sysObj)
 			{
-				return; // don't add duplicates
-			}
+				// Type Any as the action here matches an existing entry of any action, so a new Any
+				// entry is skipped if one exists.
+				if (_projs.Where(proj => proj.ArePropertiesEqualTo(listType, profileCode, projectCode, type)).FirstOrDefault() != null)
+				{
+					return; // don't add duplicates
+				}
 
-		    _projs.Add(new ProjectInProgress(listType, profileCode, projectCode, type));
+				_projs.Add(new ProjectInProgress(listType, profileCode, projectCode, type));
+			}
 		}
 
 		public static void Remove(SelectedListTypeIndex listType, string profileCode, string projectCode, ProjectActionTypeEnum type = ProjectActionTypeEnum.UploadEstimate)
@@ -50,8 +53,11 @@ namespace Shared.Data
 		/// </summary>
 		public static bool IsInProgress(SelectedListTypeIndex listType, string profileCode, string projectCode, ProjectActionTypeEnum type = ProjectActionTypeEnum.UploadEstimate)
 		{
-		    return _projs.Any(
-		        proj => proj != null && proj.ArePropertiesEqualTo(listType, profileCode, projectCode, type));
+			lock (_sysObj)
+			{
+				return _projs.Any(
+					proj => proj != null && proj.ArePropertiesEqualTo(listType, profileCode, projectCode, type));
+			}
 		}
 		#endregion
 

@@ -54,17 +54,20 @@ namespace Shared.Data
 
         public static void Add(SelectedListTypeIndex listType, EstimatePrimaryKey estKey, ProjectActionTypeEnum type = ProjectActionTypeEnum.UploadEstimate)
         {
-            // This runs without taking _sysObj, while Remove does take it. A concurrent Add and
-            // Remove can therefore touch the list at the same time.
-            var inProgressItem = _projs.Where(proj => proj.ArePropertiesEqualTo(listType, estKey, type)).FirstOrDefault();
-            if (inProgressItem != null) 
+            // This runs under _sysObj, as Remove does, so Add and Remove never touch the list at
+            // the same time.
+            lock (_sysObj)
             {
-                return;
-            }
+                var inProgressItem = _projs.Where(proj => proj.ArePropertiesEqualTo(listType, estKey, type)).FirstOrDefault();
+                if (inProgressItem != null) 
+                {
+                    return;
+                }
 
-            // Duplicates are skipped above, so a second Add of the same triple is a no-op and a
-            // single Remove clears it.
-            _projs.Add(new ProjectInProgress(listType, estKey, type));
+                // Duplicates are skipped above, so a second Add of the same triple is a no-op and a
+                // single Remove clears it.
+                _projs.Add(new ProjectInProgress(listType, estKey, type));
+            }
         }
 
         public static void Remove(SelectedListTypeIndex listType, EstimatePrimaryKey estKey, ProjectActionTypeEnum type = ProjectActionTypeEnum.UploadEstimate)
@@ -81,13 +84,16 @@ namespace Shared.Data
 
         public static bool IsInProgress(SelectedListTypeIndex listType, EstimatePrimaryKey estKey, ProjectActionTypeEnum type = ProjectActionTypeEnum.UploadEstimate)
         {
-            // Iterates without the lock. A concurrent Add or Remove can make the enumerator throw
-            // InvalidOperationException.
-            foreach (var proj in _projs)
+            // Iterates under the lock, so a concurrent Add or Remove cannot change the list
+            // during enumeration.
+            lock (_sysObj)
             {
-                if (proj != null && proj.ArePropertiesEqualTo(listType, estKey, type))
+                foreach (var proj in _projs)
                 {
-                    return true;
+                    if (proj != null && proj.ArePropertiesEqualTo(listType, estKey, type))
+                    {
+                        return true;
+                    }
                 }
             }
             return false;
