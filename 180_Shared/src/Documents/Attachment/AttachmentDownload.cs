@@ -16,7 +16,12 @@ namespace Shared.Documents.Attachment
             var fileName = GetXssFileNameForAttachment(Document);
             var downloadResponse = await DownloadAttachment( fileName );
             if ( downloadResponse != null ) {
-                Document.FilePath = SaveDocumentToFileSystem(downloadResponse.AttachmentBytes, Document);
+                try {
+                    Document.FilePath = SaveDocumentToFileSystem(downloadResponse.AttachmentBytes, Document);
+                } catch ( Exception ) {
+                    DocumentFailedDownload( Document );
+                    return;
+                }
                 DocumentCompletedDownload( Document );
             } else {
                 // Also runs after a failure that DownloadAttachment already reported. The manager

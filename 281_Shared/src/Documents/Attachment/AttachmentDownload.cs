@@ -19,7 +19,15 @@ namespace Shared.Documents.Attachment
 			var attachment = await DownloadAttachment(xssFileName);
 			if (attachment != null)
 			{
-				Document.FilePath = SaveDocumentToFileSystem(attachment.AttachmentBytes, Document);
+				try
+				{
+					Document.FilePath = SaveDocumentToFileSystem(attachment.AttachmentBytes, Document);
+				}
+				catch (Exception)
+				{
+					DocumentFailedDownload(Document);
+					return;
+				}
 				DocumentCompletedDownload(Document);
 			}
 			else
