@@ -34,8 +34,8 @@ namespace Shared.Documents.Report
             var printID = await RequestPrintReport();
             if (string.IsNullOrEmpty(printID))
             {
-                // RequestPrintReport already reported the failure when it threw; an empty print id
-                // without an exception ends with no report.
+                // RequestPrintReport already reported the failure, whether it threw or returned an
+                // empty print id.
                 return;
             }
 
@@ -101,6 +101,10 @@ namespace Shared.Documents.Report
                 var printId = System.Linq.Enumerable.FirstOrDefault(reportResponse,
                     kvp => string.Equals(kvp.Key, Document.Element.Code, StringComparison.OrdinalIgnoreCase)).Value;
 
+                if (string.IsNullOrEmpty(printId))
+                {
+                    DocumentFailedDownload(Document);
+                }
                 return printId;
             }
 			catch(Exception e)
