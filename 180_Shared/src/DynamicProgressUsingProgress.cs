@@ -43,9 +43,9 @@ namespace Shared
         {
             set
             {
-                // Reports maximum divided by value, so a maximum of 100 and a value of 25 report
-                // 4. A value of 0 reports infinity.
-                _progress.Report(_maximum / value);
+                // Reports value divided by maximum, so a maximum of 100 and a value of 25 report
+                // 0.25.
+                _progress.Report(value / _maximum);
             }
         }
 

@@ -35,7 +35,7 @@ namespace Shared
         {
             set
             {
-                _progress.Report(_maximum / value);
+                _progress.Report(value / _maximum);
             }
         }
 
