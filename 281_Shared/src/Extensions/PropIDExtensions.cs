@@ -48,7 +48,7 @@ namespace Shared.Extensions
                 case PropID.INTERIOR_WALL_BASE_HEIGHT:
                     return RS.SKPROPDEF_BASE_HEIGHT_INTERIOR;
                 case PropID.EXTERIOR_WALL_BASE_HEIGHT:
-                    return RS.SKPROPDEF_BASE_HEIGHT_INTERIOR;
+                    return RS.SKPROPDEF_BASE_HEIGHT_EXTERIOR;
                 case PropID.WALL_CAV_BASE_HEIGHT:
                     return RS.SKPROPDEF_BASE_HEIGHT_INTERIOR;
                 case PropID.FOOTING_BASE_HEIGHT:
