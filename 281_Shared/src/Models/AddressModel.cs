@@ -443,6 +443,7 @@ namespace Shared.Models
 			}
 
 			CountryType = countryType;
+			_useCountyInsteadOfState = Country.CountryUsesCountiesNotStates(countryType);
 
 			// Visibility is recomputed from the new country.
 			IsStateVisible = MobileFeatureFlags.StateFieldIsVisible(_countryModel.Country);
@@ -475,7 +476,7 @@ namespace Shared.Models
 		}
 
 		/// <summary>
-		/// _useCountyInsteadOfState is fixed in Init and not recomputed by SetCountry.
+		/// _useCountyInsteadOfState is set in Init and recomputed by SetCountry.
 		/// </summary>
 		private void SetStateCountyInternal(string stateCounty)
 		{
@@ -678,8 +679,8 @@ namespace Shared.Models
 				}
 				case CountryType.Australia:
 					return string.Format(
-						"{0}\n{1}\n{2}{3}{4}", StreetDisplay,
-						City, AbbreviatedStateOrCounty, newline,
+						"{0}\n{1}\n{2} {3}{4}{5}", StreetDisplay,
+						City, AbbreviatedStateOrCounty, Postal, newline,
 						CountryModel.GetFullCountryName(CountryType));
 				case CountryType.SouthAfrica:
 					return string.Format(
