@@ -142,9 +142,10 @@ namespace Shared.Models
         }
 
         /// <summary>
-        /// Async void: an exception escaping here cannot be observed by a caller.
+        /// Runs each check to its end on this thread, so the thread stays alive until an exit is
+        /// requested.
         /// </summary>
-        private async void CheckInternetConnectionThread()
+        private void CheckInternetConnectionThread()
         {
             _workerThreadExit = false;
 
@@ -154,7 +155,7 @@ namespace Shared.Models
             var partInterval = TimeSpan.FromSeconds(0.25);
             do
             {
-                await CheckInternetConnection();
+                CheckInternetConnection().GetAwaiter().GetResult();
                 do
                 {
                     Thread.Sleep(partInterval);

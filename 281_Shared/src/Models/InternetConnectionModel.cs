@@ -208,7 +208,7 @@ namespace Shared.Models
         /// <summary>
         /// Polling thread implementation.
         /// </summary>
-        private async void CheckInternetConnectionThread()
+        private void CheckInternetConnectionThread()
         {
             // Reset here, so a StopChecking call made before the thread begins running is
             // overwritten and has no effect.
@@ -219,7 +219,7 @@ namespace Shared.Models
             do
             {
                 // Call async method on thread and see if there is a connection.
-                await CheckInternetConnection();
+                CheckInternetConnection().GetAwaiter().GetResult();
                 // Sleep for the remaining time and see if we need to do another poll.
                 do
                 {
