@@ -144,9 +144,9 @@ namespace Shared.Models
 
             foreach (var itemToAdd in itemsToAdd)
             {
-                // Inserts before the first item that ranks lower by CompareTo, and at the start
+                // Inserts before the first item that ranks lower by CompareTo, and at the end
                 // when none does.
-                int indexToInsert = 0;
+                int indexToInsert = ListItems.Count;
                 foreach (var item in ListItems)
                 {
                     if (item.CompareTo(itemToAdd) < 0)

@@ -149,8 +149,9 @@ namespace Shared.Models
 			foreach (var item in notContainedItems)
 			{
 				// Inserts before the first existing item that compares lower, which keeps the
-				// descending SortKey order; if none is lower, the item goes at index 0.
-				var firstAbove = 0;
+				// descending CompareTo order (ascending SortKey, as CompareTo is reversed); if none
+				// is lower, the item goes at the end.
+				var firstAbove = ListItems.Count;
 				foreach (var existingItem in ListItems)
 				{
 					if (existingItem.CompareTo(item) < 0)
