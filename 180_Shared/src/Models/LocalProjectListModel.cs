@@ -144,8 +144,6 @@ namespace Shared.Models
                         // local copy and list entry are removed.
                         if (task.Result == null)
                         {
-                            // Uses the index captured before the asynchronous call, so the list
-                            // must not shift in the meantime or a different entry is removed.
                             DeleteProjectFromDBAndList(projectToDelete.EstimateItem, index);
                         }
                     });
@@ -506,8 +504,8 @@ namespace Shared.Models
         }
 
         /// <summary>
-        /// The index must still point at the same item when this runs, because the removal is by
-        /// position.
+        /// The row is looked up again by its codes, because the index was captured before an
+        /// asynchronous delete and the list may have changed meanwhile.
         /// </summary>
         private bool DeleteProjectFromDBAndList(ProjectListItem item, int index)
         {
@@ -516,7 +514,11 @@ namespace Shared.Models
             {
                 lock (ListItems)
                 {
-                    ListItems.RemoveAt(index);
+                    var displayItem = ListItems.FirstOrDefault(listItem => listItem.AreProjectsEqual(item.ProjectCode, item.ProfileCode));
+                    if (displayItem != null)
+                    {
+                        ListItems.Remove(displayItem);
+                    }
                 }
             }
 

@@ -201,8 +201,7 @@ namespace Shared.Models
                     ConnectToDeleteProject(item, true).ContinueWith(task =>
                     {
                         // A null result from ConnectToDeleteProject is treated as success. Only
-                        // then are the row and the list entry removed, using the index captured
-                        // before the await.
+                        // then are the row and the list entry removed.
                         if (task.Result == null)
                         {
                             //Continuation runs on different threads. Need to pass pointers and local scope instead of class variables.
@@ -437,11 +436,15 @@ namespace Shared.Models
             var successfulDelete = DeleteFromDB(item);
             if (successfulDelete)
             {
-                // The index was captured before an asynchronous delete, so it can point at a
-                // different row if the list changed meanwhile.
+                // The row is looked up again by key, because the index was captured before an
+                // asynchronous delete and the list may have changed meanwhile.
                 lock (ListItems)
                 {
-                    ListItems.RemoveAt(index);
+                    var displayItem = ListItems.FirstOrDefault(listItem => listItem.AreProjectsEqual(item.ToKey()));
+                    if (displayItem != null)
+                    {
+                        ListItems.Remove(displayItem);
+                    }
                 }
             }
             return successfulDelete;
