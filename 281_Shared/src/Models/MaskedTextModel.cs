@@ -1197,7 +1197,7 @@ namespace Shared.Models
 
             // This compares against the slot after the caret, not after pos. The check looks only
             // one literal ahead of the current caret.
-            return !IsInputCharacterPos(pos) && _format[_selectionStart + 1].Equals(replacementText[pos]);
+            return !IsInputCharacterPos(_selectionStart + 1) && _format[_selectionStart + 1].Equals(replacementText[pos]);
         }
 
         private string TrimEndBlanksAfterSelection(string text)
