@@ -1033,7 +1033,7 @@ namespace Shared.Models
             });
 
             // Wait for it complete
-            return await completion.Task;
+            return await completion.Task.ConfigureAwait(false);
         }
 
         /// <summary>
