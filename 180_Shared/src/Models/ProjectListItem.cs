@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Core.Sys;
 using Jalterel.Core.Project;
 using Ixrerio.Data.Contact;
@@ -101,10 +102,9 @@ namespace Shared.Models
             Notes = project.Notes;
             PriceListCode = project.PriceListCode;
             PriceListCulture = project.PriceListCulture;
-            // Only the first address and phone are kept; an empty parsed list would throw on index
-            // 0.
-            PrimaryAddress = project.Addresses == null ? null : Ixrerio.Data.NetworkingModels.GetProjectsResponse.GetAddressesFromJSON(project.Addresses)[0];
-            PrimaryPhoneNumber = project.Phones == null ? null : Ixrerio.Data.NetworkingModels.GetProjectsResponse.GetPhonesFromJSON(project.Phones)[0];
+            // Only the first address and phone are kept; a null or empty parsed list gives null.
+            PrimaryAddress = project.Addresses == null ? null : Ixrerio.Data.NetworkingModels.GetProjectsResponse.GetAddressesFromJSON(project.Addresses).FirstOrDefault();
+            PrimaryPhoneNumber = project.Phones == null ? null : Ixrerio.Data.NetworkingModels.GetProjectsResponse.GetPhonesFromJSON(project.Phones).FirstOrDefault();
             ProfileCode = project.ProfileCode;
             ProfileName = project.ProfileName;
             ProgressLock = false;

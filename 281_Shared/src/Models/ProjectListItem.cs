@@ -1,3 +1,4 @@
+using System.Linq;
 using Core.Sys;
 using Shared.Interfaces;
 using Jalterel.Core.Project;
@@ -115,10 +116,10 @@ namespace Shared.Models
             Notes = project.Notes;
             PriceListCode = project.PriceListCode;
             PriceListCulture = project.PriceListCulture;
-            // Only the first parsed address and phone are kept; a null list gives null, while an
-            // empty parsed list would throw on index 0.
-            PrimaryAddress = project.Addresses == null ? null : Ixrerio.Data.NetworkingModels.GetProjectsResponse.GetAddressesFromJSON(project.Addresses)[0];
-            PrimaryPhoneNumber = project.Phones == null ? null : Ixrerio.Data.NetworkingModels.GetProjectsResponse.GetPhonesFromJSON(project.Phones)[0];
+            // Only the first parsed address and phone are kept; a null or empty parsed list gives
+            // null.
+            PrimaryAddress = project.Addresses == null ? null : Ixrerio.Data.NetworkingModels.GetProjectsResponse.GetAddressesFromJSON(project.Addresses).FirstOrDefault();
+            PrimaryPhoneNumber = project.Phones == null ? null : Ixrerio.Data.NetworkingModels.GetProjectsResponse.GetPhonesFromJSON(project.Phones).FirstOrDefault();
             ProfileCode = project.ProfileCode;
             ProfileName = project.ProfileName;
             ProgressLock = false;
