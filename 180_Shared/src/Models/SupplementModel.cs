@@ -221,9 +221,13 @@ namespace Shared.Models
                 if (success)
                 {
                     var response = await networkErrorBridge.Execute(api => { return api.SupplementCorrection(projectID, bytes); });
-                    // Any non-empty error message from the server counts as a failure, and a
-                    // failure only stops the follow-up handlers from running.
+                    // Any non-empty error message from the server counts as a failure; it stops
+                    // the follow-up handlers and is published as the project's error message.
                     success = string.IsNullOrEmpty(response.ErrorMessage);
+                    if (!success)
+                    {
+                        HandleProjectErrorMessage(projectID, response.ErrorMessage);
+                    }
                 }
                 this.SupplementSendCompleted(success);
             }

@@ -167,6 +167,8 @@ namespace Shared.Models
 					var responseBaseResponse = await api.Execute(projectApi => projectApi.SupplementCorrection(estKey.ProjectID, bytes));
 
 					SupplementSendCompleted(string.IsNullOrEmpty(responseBaseResponse.ErrorMessage));
+					if (!string.IsNullOrEmpty(responseBaseResponse.ErrorMessage))
+						HandleProjectErrorMessage(estKey, responseBaseResponse.ErrorMessage);
 					}
 				}
 				catch (NetworkTaskException e)
