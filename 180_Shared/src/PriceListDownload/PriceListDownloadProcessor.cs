@@ -12,7 +12,7 @@ namespace Shared.PriceListDownload
 {
     /// <summary>
     /// Runs work-item chains one per download key and tracks progress and cancellation per key. The
-    /// dictionary has no locking, so calls are expected from one context.
+    /// dictionary is read and changed under a lock, as the chains post progress from other threads.
     /// </summary>
     public class PriceListDownloadProcessor : IPriceListDownloadProcessor
     {
@@ -34,6 +34,7 @@ namespace Shared.PriceListDownload
         }
 
         private Dictionary<string, PriceListDownloadAtom> _priceListDownloadAtomDictionary = new Dictionary<string, PriceListDownloadAtom>();
+        private readonly object _priceListDownloadAtomLock = new object();
 
         public void Cancel(PriceListDownloadKey plDownloadKey)
         {
@@ -45,7 +46,12 @@ namespace Shared.PriceListDownload
             }
 
             PriceListDownloadAtom atom;
-            if (_priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+            bool found;
+            lock (_priceListDownloadAtomLock)
+            {
+                found = _priceListDownloadAtomDictionary.TryGetValue(key, out atom);
+            }
+            if (found)
             {
                 atom.Source.Cancel();
             }
@@ -56,9 +62,12 @@ namespace Shared.PriceListDownload
             string key = plDownloadKey?.ToKey();
 
             PriceListDownloadAtom atom;
-            if (!string.IsNullOrEmpty(key) && _priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+            lock (_priceListDownloadAtomLock)
             {
-                return atom.Progress;
+                if (!string.IsNullOrEmpty(key) && _priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+                {
+                    return atom.Progress;
+                }
             }
 
             return -1f;
@@ -69,10 +78,13 @@ namespace Shared.PriceListDownload
             string key = plDownloadKey?.ToKey();
 
             PriceListDownloadAtom atom;
-            if (!string.IsNullOrEmpty(key) && _priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+            lock (_priceListDownloadAtomLock)
             {
-                task = atom.DownloadTask;
-                return true;
+                if (!string.IsNullOrEmpty(key) && _priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+                {
+                    task = atom.DownloadTask;
+                    return true;
+                }
             }
 
             task = null;
@@ -90,22 +102,25 @@ namespace Shared.PriceListDownload
             }
 
             PriceListDownloadAtom atom;
-            bool workItemsAlreadyOngoing = _priceListDownloadAtomDictionary.TryGetValue(key, out atom);
-
-            // A second call with the same key awaits the existing task instead of starting new
-            // work.
-            if (!workItemsAlreadyOngoing)
+            lock (_priceListDownloadAtomLock)
             {
-                atom = new PriceListDownloadAtom();
+                bool workItemsAlreadyOngoing = _priceListDownloadAtomDictionary.TryGetValue(key, out atom);
 
-                _priceListDownloadAtomDictionary.Add(key, atom);
-
-                atom.DownloadTask = Task.Run(async () =>
+                // A second call with the same key awaits the existing task instead of starting new
+                // work.
+                if (!workItemsAlreadyOngoing)
                 {
-                    // PLKey is taken from the final data, because a postal-code lookup sets it
-                    // while the chain runs.
-                    return (await ProcessWorkItemsInternalAsync(workItems, downloadData, atom.Source.Token))?.PLKey;
-                }, atom.Source.Token);
+                    atom = new PriceListDownloadAtom();
+
+                    _priceListDownloadAtomDictionary.Add(key, atom);
+
+                    atom.DownloadTask = Task.Run(async () =>
+                    {
+                        // PLKey is taken from the final data, because a postal-code lookup sets it
+                        // while the chain runs.
+                        return (await ProcessWorkItemsInternalAsync(workItems, downloadData, atom.Source.Token))?.PLKey;
+                    }, atom.Source.Token);
+                }
             }
 
             try
@@ -117,7 +132,10 @@ namespace Shared.PriceListDownload
                 // The entry is removed once the task ends, on success, failure or cancellation, so
                 // progress reads -1 afterwards. The first awaiter to finish removes it for all of
                 // them.
-                _priceListDownloadAtomDictionary.Remove(key);
+                lock (_priceListDownloadAtomLock)
+                {
+                    _priceListDownloadAtomDictionary.Remove(key);
+                }
             }
         }
 
@@ -166,8 +184,13 @@ namespace Shared.PriceListDownload
             var plDownloadKey = downloadData?.Key;
             string key = plDownloadKey?.ToKey();
 
-            PriceListDownloadAtom atom;
-            if (!string.IsNullOrEmpty(key) && _priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+            PriceListDownloadAtom atom = null;
+            bool found;
+            lock (_priceListDownloadAtomLock)
+            {
+                found = !string.IsNullOrEmpty(key) && _priceListDownloadAtomDictionary.TryGetValue(key, out atom);
+            }
+            if (found)
             {
                 atom.Progress = progress;
 

@@ -29,6 +29,7 @@ namespace Shared.PriceListDownload
 		#region Private Members
 
 		Dictionary<string, PriceListDownloadAtom> _priceListDownloadAtomDictionary = new Dictionary<string, PriceListDownloadAtom>();
+		readonly object _priceListDownloadAtomLock = new object();
 
 		void PostProgress(float progress, PriceListDownloadData downloadData)
 		{
@@ -38,7 +39,10 @@ namespace Shared.PriceListDownload
 				return;
 
 			PriceListDownloadAtom atom;
-			if (_priceListDownloadAtomDictionary.TryGetValue(plDownloadKey, out atom))
+			bool found;
+			lock (_priceListDownloadAtomLock)
+				found = _priceListDownloadAtomDictionary.TryGetValue(plDownloadKey, out atom);
+			if (found)
 			{
 				atom.Progress = progress;
 				var pdm = new PriceListDownloadProgressMessage(this, progress, key);
@@ -58,7 +62,10 @@ namespace Shared.PriceListDownload
 				return;
 
 			PriceListDownloadAtom atom;
-			if (_priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+			bool found;
+			lock (_priceListDownloadAtomLock)
+				found = _priceListDownloadAtomDictionary.TryGetValue(key, out atom);
+			if (found)
 			{
 				atom.Source.Cancel();
 			}
@@ -68,7 +75,8 @@ namespace Shared.PriceListDownload
 		{
 			var key = plDownloadKey?.ToKey();
 			PriceListDownloadAtom atom;
-			return !string.IsNullOrEmpty(key) && _priceListDownloadAtomDictionary.TryGetValue(key, out atom) ? atom.Progress : -1f;
+			lock (_priceListDownloadAtomLock)
+				return !string.IsNullOrEmpty(key) && _priceListDownloadAtomDictionary.TryGetValue(key, out atom) ? atom.Progress : -1f;
 		}
 
 		public bool GetCurrentTask(PriceListDownloadKey plDownloadKey, out Task<PriceListKey> task)
@@ -77,7 +85,10 @@ namespace Shared.PriceListDownload
 			if (!string.IsNullOrEmpty(key))
 			{
 				PriceListDownloadAtom atom;
-				if (_priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+				bool found;
+				lock (_priceListDownloadAtomLock)
+					found = _priceListDownloadAtomDictionary.TryGetValue(key, out atom);
+				if (found)
 				{
 					task = atom.DownloadTask;
 					return true;
@@ -95,11 +106,14 @@ namespace Shared.PriceListDownload
 			if (string.IsNullOrEmpty(key))
 				return null;
 
-			if (!_priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+			lock (_priceListDownloadAtomLock)
 			{
-				atom = new PriceListDownloadAtom();
-				_priceListDownloadAtomDictionary.Add(key, atom);
-				atom.DownloadTask = Task.Run(async () => (await ProcessWorkItemsInternalAsync(workItems, downloadData, atom.Source.Token))?.PLKey, atom.Source.Token);
+				if (!_priceListDownloadAtomDictionary.TryGetValue(key, out atom))
+				{
+					atom = new PriceListDownloadAtom();
+					_priceListDownloadAtomDictionary.Add(key, atom);
+					atom.DownloadTask = Task.Run(async () => (await ProcessWorkItemsInternalAsync(workItems, downloadData, atom.Source.Token))?.PLKey, atom.Source.Token);
+				}
 			}
 
 			try
@@ -108,7 +122,8 @@ namespace Shared.PriceListDownload
 			}
 			finally
 			{
-				_priceListDownloadAtomDictionary.Remove(key);
+				lock (_priceListDownloadAtomLock)
+					_priceListDownloadAtomDictionary.Remove(key);
 			}
 		}
 
