@@ -107,7 +107,7 @@ namespace Shared
             ConvertSketchUnits(sku, out m, out dm, out cm, out remainder);
             // Millimetres are appended only when there is at least one, so 5550 units give "1.11
             // m".
-            string max = remainder < 1 ? "" : remainder.ToString();
+            string max = remainder < 1 ? "" : ((int)remainder).ToString();
             return string.Format("{0}.{1}{2}{3} m", m.ToString(), dm.ToString(), cm.ToString(), max);
         }
     }

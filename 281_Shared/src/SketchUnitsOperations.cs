@@ -135,7 +135,7 @@ namespace Shared {
 
             // A millimeter part below 1 is dropped, so 6150 shows as "1.23 m" and 6175 shows as
             // "1.235 m".
-            string subMillimeterStr = millimeters < 1 ? "" : millimeters.ToString();
+            string subMillimeterStr = millimeters < 1 ? "" : ((int)millimeters).ToString();
             return string.Format("{0}.{1}{2}{3} m", meters.ToString(), decimeters.ToString(), centimeters.ToString(), subMillimeterStr);
         }
     }
