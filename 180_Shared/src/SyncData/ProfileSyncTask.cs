@@ -118,7 +118,14 @@ namespace Shared.SyncData
 				var cloudObjs = await GetCloudSyncObjectsAsync(situations);
 
 				// If stopProcess called
-				if (_stopProcess) { return ProfileSyncResult.UnableToComplete; }
+				if (_stopProcess)
+				{
+					lock (_lock)
+					{
+						_stopProcess = false;
+					}
+					return ProfileSyncResult.UnableToComplete;
+				}
 
 				// If the cloud lists nothing for these situations, the sync counts as complete
 				// without reading local sync info.
@@ -341,6 +348,8 @@ namespace Shared.SyncData
 						state.Stop();
 
 						exception = exception ?? new Exception("Failed to import " + dataName);
+						_syncTable.Xm8State.ResetAll();
+						_syncTable.RevertProfile();
 						return;
 					}
 

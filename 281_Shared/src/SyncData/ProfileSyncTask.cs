@@ -104,6 +104,10 @@ namespace Shared.SyncData
                 var cloudObjs = await GetCloudSyncObjectsAsync(situations);
                 if (_stopProcess)
                 {
+                    lock (_lock)
+                    {
+                        _stopProcess = false;
+                    }
                     return ProfileSyncResult.UnableToComplete;
                 }
 
@@ -405,6 +409,8 @@ namespace Shared.SyncData
                         // next sync downloads the table again.
                         UpdateSyncedObjectWithCloudInfo(obj, cloudObjects, true);
                         _syncFile.UpdateLastModified(ProfileCode, obj, instance, isBaseInstance);
+                        _syncTable.Xm8State.ResetAll();
+                        _syncTable.RevertProfile();
                         return;
                     }
 
