@@ -43,10 +43,15 @@ namespace Shared.Util
                 }
             }, null);
             
-            synch.BeginMessageLoop();
-
-            // If the loop throws, this line is skipped and the caller's context is not restored.
-            SynchronizationContext.SetSynchronizationContext(oldContext);
+            try
+            {
+                synch.BeginMessageLoop();
+            }
+            finally
+            {
+                // The caller's context is restored even if the loop throws.
+                SynchronizationContext.SetSynchronizationContext(oldContext);
+            }
         }
 
         /// <summary>
@@ -81,8 +86,14 @@ namespace Shared.Util
                 }
             }, null);
             
-            synch.BeginMessageLoop();
-            SynchronizationContext.SetSynchronizationContext(oldContext);
+            try
+            {
+                synch.BeginMessageLoop();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(oldContext);
+            }
             
             return ret;
         }
