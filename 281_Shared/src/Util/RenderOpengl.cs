@@ -155,12 +155,12 @@ namespace Shared.Util {
 		}
 
 		/// <summary>
-		/// The half-height at the near plane is sin(field/2) times near, and the half-width is that
-		/// times aspect. For example, field 90, near 1 and aspect 1.5 give rad 0.707 and wd 1.06.
+		/// The half-height at the near plane is tan(field/2) times near, and the half-width is that
+		/// times aspect. For example, field 90, near 1 and aspect 1.5 give rad 1 and wd 1.5.
 		/// </summary>
 		public override void Perspective(double field, double aspect, double nearPl, double farPl) {
 			base.Perspective(field, aspect, nearPl, farPl);
-            float rad = ( float )Math.Sin( ( float )field * 0.5f * ( float )Math.PI * ( 1f / 180f ) ) * ( float )nearPl;
+            float rad = ( float )Math.Tan( ( float )field * 0.5f * ( float )Math.PI * ( 1f / 180f ) ) * ( float )nearPl;
             float wd  = ( float )aspect * rad;
 
             GL.MatrixMode( All.Projection );
