@@ -24,24 +24,38 @@ namespace Shared.Xm8Operations
 			var completionSource = new TaskCompletionSource<bool>();
 			var task = Task.Run(() =>
 			{
-				var priceListTable = xm8State.Xm8Tables.PriceList;
-				priceListTable.AddAsync(data, result =>
+				try
 				{
-					if (result)
+					var priceListTable = xm8State.Xm8Tables.PriceList;
+					priceListTable.AddAsync(data, result =>
 					{
-						completionSource.SetResult(true);
-					}
-					else
-					{
-						// When the add fails the list may already exist, so a matching record also
-						// counts as success.
-						priceListTable.CountAsync(data.ToFilter() as PriceListFilter, maxCount: 1, recCountCallback: count => completionSource.SetResult(count > 0));
-					}
-				});
+						if (result)
+						{
+							completionSource.SetResult(true);
+						}
+						else
+						{
+							// When the add fails the list may already exist, so a matching record also
+							// counts as success.
+							try
+							{
+								priceListTable.CountAsync(data.ToFilter() as PriceListFilter, maxCount: 1, recCountCallback: count => completionSource.SetResult(count > 0));
+							}
+							catch (Exception ex)
+							{
+								completionSource.TrySetException(ex);
+							}
+						}
+					});
+				}
+				catch (Exception ex)
+				{
+					completionSource.TrySetException(ex);
+				}
 			});
 
-			// The returned task completes from the add or count callback, not when Task.Run
-			// finishes.
+			// The returned task completes from the add or count callback, or faults when either
+			// call throws; not when Task.Run finishes.
 			return completionSource.Task;
 		}
 	}

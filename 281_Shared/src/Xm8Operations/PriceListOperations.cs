@@ -1,4 +1,5 @@
 using Ixrerio.Interface.ITables;
+using System;
 using System.Threading.Tasks;
 using Xm8Operations;
 
@@ -26,28 +27,43 @@ namespace Shared.Xm8Operations
 
             Task.Run(() =>
             {
-                var priceListTable = xm8State.Xm8Tables.PriceList;
-
-                // A failed add still counts as success if a matching price list already exists,
-                // which makes repeated adds idempotent.
-                priceListTable.AddAsync(data, (result) =>
+                try
                 {
-                    if (result)
+                    var priceListTable = xm8State.Xm8Tables.PriceList;
+
+                    // A failed add still counts as success if a matching price list already exists,
+                    // which makes repeated adds idempotent.
+                    priceListTable.AddAsync(data, (result) =>
                     {
-                        completionSource.SetResult(true);
-                    }
-                    else
-                    {
-                        priceListTable.CountAsync(data.ToFilter() as PriceListFilter, 1, (count) =>
+                        if (result)
                         {
-                            completionSource.SetResult(count > 0);
-                        });
-                    }
-                });
+                            completionSource.SetResult(true);
+                        }
+                        else
+                        {
+                            try
+                            {
+                                priceListTable.CountAsync(data.ToFilter() as PriceListFilter, 1, (count) =>
+                                {
+                                    completionSource.SetResult(count > 0);
+                                });
+                            }
+                            catch (Exception ex)
+                            {
+                                completionSource.TrySetException(ex);
+                            }
+                        }
+                    });
+                }
+                catch (Exception ex)
+                {
+                    completionSource.TrySetException(ex);
+                }
             });
 
-            // The task completes only when the add callback, or the follow-up count, sets the
-            // result; if no callback is ever made, the task never completes.
+            // The task completes when the add callback, or the follow-up count, sets the
+            // result, or when either call throws; if no callback is ever made and nothing is
+            // thrown, the task never completes.
             return completionSource.Task;
         }
     }
