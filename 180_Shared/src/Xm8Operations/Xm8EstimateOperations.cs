@@ -42,6 +42,7 @@ namespace Shared.Xm8Operations
         private const string EagleViewProviderCode = "EagleView";
         private Dictionary<string, int> _roofProvidersCount = new Dictionary<string, int>();
         private Dictionary<string, int> _piProvidersCount = new Dictionary<string, int>();
+        private readonly object _providersCountLock = new object();
         private static readonly object _updateLock = new object(); //Create a lock on the estimate in order to prevent the viewmodel from disappearing if the update fails and causes exceptions
 
         public Xm8EstimateOperations(IXm8State xm8State)
@@ -508,15 +509,18 @@ namespace Shared.Xm8Operations
 
             // Counts are cached per profile and kept separately for property and roof providers; a
             // cached count skips the profile switch.
-            if (forProperty && _piProvidersCount.ContainsKey(profileCode))
+            int cachedCount;
+            bool cached;
+            lock (_providersCountLock)
             {
-                onComplete(_piProvidersCount[profileCode] > 0);
-                return;
+                cached = forProperty
+                    ? _piProvidersCount.TryGetValue(profileCode, out cachedCount)
+                    : _roofProvidersCount.TryGetValue(profileCode, out cachedCount);
             }
 
-            if (!forProperty && _roofProvidersCount.ContainsKey(profileCode))
+            if (cached)
             {
-                onComplete(_roofProvidersCount[profileCode] > 0);
+                onComplete(cachedCount > 0);
                 return;
             }
 
@@ -537,15 +541,18 @@ namespace Shared.Xm8Operations
                     // EagleView is not counted as a provider, so a list holding only EagleView
                     // counts as none.
                     var providersCount = roofCodes.Where(provider => !provider.ProviderCode.Equals(EagleViewProviderCode, StringComparison.OrdinalIgnoreCase)).Count();
-                    if (forProperty)
+                    // Overlapping lookups for the same profile each store their count; the last
+                    // one stays.
+                    lock (_providersCountLock)
                     {
-                        // Add throws if two overlapping lookups for the same profile both finish
-                        // and store a count.
-                        _piProvidersCount.Add(profileCode, providersCount);
-                    }
-                    else
-                    {
-                        _roofProvidersCount.Add(profileCode, providersCount);
+                        if (forProperty)
+                        {
+                            _piProvidersCount[profileCode] = providersCount;
+                        }
+                        else
+                        {
+                            _roofProvidersCount[profileCode] = providersCount;
+                        }
                     }
 
                     onComplete(providersCount > 0);

@@ -34,6 +34,7 @@ namespace Shared.Xm8Operations
         private const string EagleViewProviderCode = "EagleView";
         private Dictionary<string, int> _roofProvidersCount = new Dictionary<string, int>();
         private Dictionary<string, int> _piProvidersCount = new Dictionary<string, int>();
+        private readonly object _providersCountLock = new object();
 
         public Xm8EstimateOperations(IXm8State xm8State)
         {
@@ -517,14 +518,17 @@ namespace Shared.Xm8Operations
             {
                 return; //Nothing to do
             }
-            if (forProperty && _piProvidersCount.ContainsKey(profileCode))
+            int cachedCount;
+            bool cached;
+            lock (_providersCountLock)
             {
-                onComplete.Invoke(_piProvidersCount[profileCode] > 0);
-                return;
+                cached = forProperty
+                    ? _piProvidersCount.TryGetValue(profileCode, out cachedCount)
+                    : _roofProvidersCount.TryGetValue(profileCode, out cachedCount);
             }
-            if (!forProperty && _roofProvidersCount.ContainsKey(profileCode))
+            if (cached)
             {
-                onComplete.Invoke(_roofProvidersCount[profileCode] > 0);
+                onComplete.Invoke(cachedCount > 0);
                 return;
             }
 
@@ -539,13 +543,16 @@ namespace Shared.Xm8Operations
                 stateCopy.GetRoofProviderCodesAsync(forProperty, (roofCodes, defaultProvider) =>
                 {
                     var count = roofCodes.Where(provider => !provider.ProviderCode.Equals(EagleViewProviderCode, System.StringComparison.OrdinalIgnoreCase)).Count();
-                    if (forProperty)
+                    lock (_providersCountLock)
                     {
-                        _piProvidersCount.Add(profileCode, count);
-                    }
-                    else
-                    {
-                        _roofProvidersCount.Add(profileCode, count);
+                        if (forProperty)
+                        {
+                            _piProvidersCount[profileCode] = count;
+                        }
+                        else
+                        {
+                            _roofProvidersCount[profileCode] = count;
+                        }
                     }
                     onComplete.Invoke(count > 0);
                 });
