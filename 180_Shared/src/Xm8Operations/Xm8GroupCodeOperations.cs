@@ -17,7 +17,7 @@ namespace Shared.Xm8Operations
         public int InstanceId { get; set; }
 
         /// <summary>
-        /// Lookups by key use instance 0, while deletes use InstanceId.
+        /// Lookups and deletes by key use instance 0, where the user's own codes are kept.
         /// </summary>
         public int UserInstanceId => 0;
 
@@ -83,9 +83,8 @@ namespace Shared.Xm8Operations
 
         public bool DeleteGroupCode(string name)
         {
-            // The key uses InstanceId, but GetGroupCodeDocData builds its key with UserInstanceId,
-            // which is always 0.
-            var groupCodeKeysToDelete = new List<GroupCodeKey> { new GroupCodeKey(InstanceId, Xid, ProfileCode, name) };
+            // The key uses UserInstanceId, as GetGroupCodeDocData's does.
+            var groupCodeKeysToDelete = new List<GroupCodeKey> { new GroupCodeKey(UserInstanceId, Xid, ProfileCode, name) };
             var success = false;
 
             // The result reflects the callback only if it runs before this method returns;

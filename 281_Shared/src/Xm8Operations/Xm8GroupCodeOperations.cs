@@ -69,7 +69,7 @@ namespace Shared.Xm8Operations
 
         public bool DeleteGroupCode(string name)
         {
-            var groupCodeKeysToDelete = new List<GroupCodeKey>() { new GroupCodeKey(InstanceId, Xid, ProfileCode, name) };
+            var groupCodeKeysToDelete = new List<GroupCodeKey>() { new GroupCodeKey(UserInstanceId, Xid, ProfileCode, name) };
             var success = false;
             _xm8State.Xm8Tables.GroupCode.DeleteListAsync(groupCodeKeysToDelete,
                     deletedKeys => success = deletedKeys.All(x => groupCodeKeysToDelete.Contains(x)));
