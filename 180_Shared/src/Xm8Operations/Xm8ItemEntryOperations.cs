@@ -682,8 +682,8 @@ namespace Shared.Xm8Operations
         }
         /// <summary>
         /// Blocks the calling thread until the asynchronous save calls back, holding the
-        /// process-wide save lock for the whole time. If UIExchange, ED or the EDPL is null, no
-        /// callback is ever set and Wait never returns. Calling this from the thread the callback
+        /// process-wide save lock for the whole time. If UIExchange, ED or the EDPL is null, there
+        /// is nothing to save and it returns at once. Calling this from the thread the callback
         /// needs would deadlock.
         /// </summary>
         public void SaveEstimate()
@@ -692,7 +692,13 @@ namespace Shared.Xm8Operations
             {
                 var eventWaitHandle = new System.Threading.Tasks.TaskCompletionSource<bool>();
 
-                _edpl?.ED?.UIExchange?.EDCommSaveEstimateAsync(() =>
+                var uiExchange = _edpl?.ED?.UIExchange;
+                if (uiExchange == null)
+                {
+                    return;
+                }
+
+                uiExchange.EDCommSaveEstimateAsync(() =>
                 {
                     eventWaitHandle.SetResult(true);
                 });

@@ -611,10 +611,13 @@ namespace Shared.Xm8Operations
 			lock (_saveLock)
 			{
 				// Blocks the caller until the save callback fires; the static lock means only one
-				// save runs at a time across all instances. If EDPL, ED or UIExchange is null the
-				// callback never runs and the wait never returns.
+				// save runs at a time across all instances. If EDPL, ED or UIExchange is null there
+				// is nothing to save and it returns at once.
 				var tcs = new System.Threading.Tasks.TaskCompletionSource<bool>();
-				EDPL?.ED?.UIExchange?.EDCommSaveEstimateAsync(() => tcs.SetResult(true));
+				var uiExchange = EDPL?.ED?.UIExchange;
+				if (uiExchange == null)
+					return;
+				uiExchange.EDCommSaveEstimateAsync(() => tcs.SetResult(true));
 				// Waits synchronously, so calling this on a thread the save callback itself needs
 				// will hang.
 				tcs.Task.Wait();
