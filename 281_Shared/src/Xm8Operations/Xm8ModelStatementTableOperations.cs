@@ -93,14 +93,17 @@ namespace Shared.Xm8Operations
 		}
 
 		/// <summary>
-		/// Any exception from Add is reported as false; Add's own return value is not checked.
+		/// Any exception from Add is reported as false, as is a false return value from Add.
 		/// </summary>
 		public bool AddUserModelStatement(ModelOpeningStatementData data)
 		{
 			// this create a new key along with the data
 			try
 			{
-				_xm8State.Xm8Tables.ModelOpeningStatement.Add(data);
+				if (!_xm8State.Xm8Tables.ModelOpeningStatement.Add(data))
+				{
+					return false;
+				}
 			}
 			catch
 			{
