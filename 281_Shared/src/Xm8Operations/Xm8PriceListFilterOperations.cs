@@ -113,7 +113,7 @@ namespace Shared.Xm8Operations
         public bool PriceListFilterExists(string name)
         {
             // check to see if name is taken
-            var filter = new PLFilterFilter(InstanceId, Xid, false, name);
+            var filter = new PLFilterFilter(UserInstanceId, Xid, false, name);
             return _xm8State.Xm8Tables.PriceListFilter.Count(filter, 1) > 0;
         }
 
