@@ -135,11 +135,14 @@ public class ASV2InteriorLineSnapGrid {
       uint tolerance = dp.view.PixelsPerInchX / 6u;
       double bestDistance = double.MaxValue;
       PointD? bestPoint = default(PointD?);
-      foreach (PointD point in this._lineFinder.Vertices.Keys) {
-         double vertexDistance = ASV2Utilities.ViewPortDistance(dp, point, clickPt);
-         if (vertexDistance <= (double)tolerance && vertexDistance < bestDistance) {
-            bestDistance = vertexDistance;
-            bestPoint = point;
+      // Without a line finder there are no vertices; the snap lines added to this grid still count.
+      if (this._lineFinder != null) {
+         foreach (PointD point in this._lineFinder.Vertices.Keys) {
+            double vertexDistance = ASV2Utilities.ViewPortDistance(dp, point, clickPt);
+            if (vertexDistance <= (double)tolerance && vertexDistance < bestDistance) {
+               bestDistance = vertexDistance;
+               bestPoint = point;
+            }
          }
       }
 
