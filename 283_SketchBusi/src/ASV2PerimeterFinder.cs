@@ -362,9 +362,9 @@ namespace Sketch.Busi
                     double length = y1 - y0;
                     if (length < 0)
                         length *= -1;
-                    // Lengths are made non-negative before they are added, so both accumulators
-                    // are sums of absolute lengths and are never negative.
-                    yDistAccum += length;
+                    // Lengths are made non-negative before they are added to the buckets. The
+                    // accumulators take the signed step, so their sign gives the side's direction.
+                    yDistAccum += y1 - y0;
                     if (verticalLines.ContainsKey(x0))
                     {
                         verticalLines[x0] += length;
@@ -379,7 +379,7 @@ namespace Sketch.Busi
                     double length = x1 - x0;
                     if (length < 0)
                         length *= -1;
-                    xDistAccum += length;
+                    xDistAccum += x1 - x0;
                     if (horizontalLines.ContainsKey(y0))
                     {
                         horizontalLines[y0] += length;
