@@ -203,6 +203,7 @@ namespace Sketch.Busi
                 if (line.IntersectsXY(intersectingLine, out ps, out check, out its) && (ps & 12u) == 0u)
                 {
                     intersectingLine = new LineSeg(intersectingLine.P0, its);
+                    pointsToAdd[1] = its;
                     break;
                 }
             }
@@ -270,8 +271,9 @@ namespace Sketch.Busi
             if (isP2OnPerimeter == null)
             {
                 PointD dir = PointD.NormalizedVectorXY(p2, p1);
-                // The same list is reused, so a direction removed for the first endpoint stays
-                // removed for the second.
+                // The list is rebuilt, so a direction removed for the first endpoint is available
+                // again for the second.
+                searchDirections = new List<PointD>() { new PointD(1, 0, 0), new PointD(0, 1, 0), new PointD(-1, 0, 0), new PointD(0, -1, 0) };
                 searchDirections.Remove(dir);
                 LineSeg newIntersection = GetClosestPerimeterIntersection(p2, searchDirections);
                 if (newIntersection == null)
@@ -404,9 +406,9 @@ namespace Sketch.Busi
                         Polygon polyToAdd = CutBoundingPolygon(pointsToAdd.ToArray(), newPoly);
                         perimeters.Add(polyToAdd.GetSides());
                     }
-                    // Index 1 may not match lines[1] here, because candidates can be skipped by
-                    // the continue above.
-                    if (lines.Count == 2 && lines[1].GetLengthXY() < lines[0].GetLengthXY())
+                    // Both candidates must have been kept before swapping, because candidates can
+                    // be skipped by the continue above.
+                    if (perimeters.Count == 2 && lines[1].GetLengthXY() < lines[0].GetLengthXY())
                     {
                         List<LineSeg> firstArea = perimeters[0];
                         perimeters[0] = perimeters[1];
