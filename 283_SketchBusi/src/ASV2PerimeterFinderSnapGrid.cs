@@ -59,7 +59,7 @@ namespace Sketch.Busi {
             }
             var testSegs = new LineSeg[8];
             for (var i = 0; i < 8; i++) {
-                testSegs[i] = new LineSeg(sourcePt, testPts[i], stretch);
+                testSegs[i] = new LineSeg(new LineSeg(sourcePt, -testPts[i], stretch).P1, testPts[i], 2 * stretch);
                 // Each direction segment gets a further extension by stretch.
                 testSegs[i] = testSegs[i].Extend(stretch, LineSeg.ExtendDirection.End1);
             }
@@ -182,8 +182,8 @@ namespace Sketch.Busi {
                     // The new line and this line overlap. Calculate the joined line.
                     var pt00 = snapLine.Seg.P0;
                     var pt01 = snapLine.Seg.P1;
-                    var pt10 = newSnapLine.P0;
-                    var pt11 = newSnapLine.P1;
+                    var pt10 = joinedLineSeg.Seg.P0;
+                    var pt11 = joinedLineSeg.Seg.P1;
                     var minX = Math.Min(Math.Min(pt00.X, pt01.X), Math.Min(pt10.X, pt11.X));
                     var maxX = Math.Max(Math.Max(pt00.X, pt01.X), Math.Max(pt10.X, pt11.X));
                     var minY = Math.Min(Math.Min(pt00.Y, pt01.Y), Math.Min(pt10.Y, pt11.Y));
