@@ -103,16 +103,16 @@ namespace Sketch.Busi
             // between them.
             bool[][] closed = InitializeClosed();
             byte r = 0, g = 0, b = 0, a = 0;
-            for (int i = 0; i < _width; i++)
+            for (int i = _rect.Left; i < _rect.Right; i++)
             {
-                for (int j = 0; j < _height; j++)
+                for (int j = _rect.Top; j < _rect.Bottom; j++)
                 {
                     if (closed[i][j])
                     {
                         continue;
                     }
-                    // The flood runs over the full-size _threshold, but writes coordinates into
-                    // _improvedThreshold, which is cropped to the rectangle.
+                    // The flood runs over the rectangle of the full-size _threshold, and writes
+                    // offset coordinates into _improvedThreshold, which is cropped to the rectangle.
                     _threshold.GetPixel(i, j, out r, out g, out b, out a);
                     if (IsBlack(r, g, b, a))
                     {
@@ -131,10 +131,13 @@ namespace Sketch.Busi
                     while (queue.Count > 0)
                     {
                         // Coordinates are queued as x, y pairs. Neighbours are queued without
-                        // bounds checks, so a white pixel on the image edge indexes outside
-                        // closed.
+                        // bounds checks and skipped here when outside the rectangle.
                         int x = queue.Dequeue();
                         int y = queue.Dequeue();
+                        if (x < _rect.Left || x >= _rect.Right || y < _rect.Top || y >= _rect.Bottom)
+                        {
+                            continue;
+                        }
                         if (closed[x][y])
                         {
                             continue;
@@ -172,7 +175,7 @@ namespace Sketch.Busi
                             // The arguments are passed in the order the bitmap setter takes them.
                             // IsBlack reads its parameters as a, r, g, b, so the channel order at
                             // the call sites decides what counts as black.
-                            _improvedThreshold.SetPixel(blackList[c], blackList[c + 1], 255, 0, 0, 0);
+                            _improvedThreshold.SetPixel(blackList[c] - _rect.Left, blackList[c + 1] - _rect.Top, 255, 0, 0, 0);
                         }
                     }
                 }
