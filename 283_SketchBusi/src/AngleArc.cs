@@ -288,6 +288,7 @@ public class AngleArc
         // and end 10 gives 20, while start 10 and end 350 gives -20.
         double aa = end - start;
         if (SktMathExt.GT(aa, 180)) aa -= 360.0;
+        else if (SktMathExt.LT(aa, -180)) aa += 360.0;
         // Math.Abs keeps the point count positive when the sweep is negative; the sign stays in
         // delta so the points still run from start to end.
         int arcPtsCnt = Math.Abs((int)Math.Ceiling(aa * ArcPointsPerDegree));

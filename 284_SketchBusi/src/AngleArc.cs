@@ -78,6 +78,8 @@ namespace Sketch.Busi
 			// clockwise.
 			if (diffAngle > 180)
 				diffAngle -= 360.0;
+			else if (diffAngle < -180)
+				diffAngle += 360.0;
 
 			// Abs keeps the count positive for a negative sweep; two more points give both ends,
 			// so 90 degrees yields 8 points.
