@@ -597,6 +597,9 @@ public class AppDocument : IDocument, IDocumentObject {
 				// copies it into each new doc.
 				xin.ReadField(SketchTag.ATTR_SKT_FN_AERIAL_SKETCH_COUNT, ref iVal);
 				AerialSketchCount = iVal;
+				iVal = 0;
+				xin.ReadField(SketchTag.ATTR_SKT_FN_AERIAL_IMAGES_COUNT, ref iVal);
+				AerialImagesCount = iVal;
 				if (multi) {
 					newDocs = ReadOldVersion(rootEle);
 				} else {
