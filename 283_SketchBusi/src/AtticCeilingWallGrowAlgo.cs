@@ -51,8 +51,8 @@ namespace Sketch.Busi
             PlaneEq mainSidePlnEq = pCeil.GetFacePlaneEq((uint)AtticCeiling.DropDownSides.MAIN);
             LineSeg[] ridgeLns = { nearRidgeLineExtended, farRidgeLineExtended };
             // Index j pairs each ridge with a face: the near ridge with the main face and the far
-            // ridge with the far face.
-            PlaneEq[] eqs = { mainSidePlnEq, farSidePlnEq };
+            // ridge with the near face.
+            PlaneEq[] eqs = { mainSidePlnEq, nearSidePlnEq };
 
             Polygons wallSurfs = pWall.GetSurfacePolys(side);
             foreach(Polygon poly in wallSurfs)
