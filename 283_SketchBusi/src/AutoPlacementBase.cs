@@ -499,11 +499,12 @@ namespace Sketch.Busi
                     }
 
                     if (wallSegment.arc == null)
-                        dist1 = endOfLastSeg.Distance2D(a);
+                        dist1 = curSeg.lineSeg.P0.Distance2D(a);
                     else
                     {
                         Arc arc = wallSegment.arc.Value;
-                        dist1 = wallSegment.arcReversed ? a.DistanceAlongArc2D(endOfLastSeg, arc.Center) : endOfLastSeg.DistanceAlongArc2D(a, arc.Center);
+                        PointD segStart = wallSegment.arcReversed ? curSeg.arc.Value.EndPt : curSeg.arc.Value.StartPt;
+                        dist1 = wallSegment.arcReversed ? a.DistanceAlongArc2D(segStart, arc.Center) : segStart.DistanceAlongArc2D(a, arc.Center);
                     }
 
                     bool addWallSeg = true;
