@@ -633,15 +633,15 @@ namespace Sketch.Busi
 					// start end touches seg1. For example, with 4 segments, seg1 at 0 and seg2 at
 					// 3 touch at seg2's end, so the result is false. The wrap cases need these
 					// special branches because plain index comparison gives the wrong order there.
-					adjToStart = seg2Idx + 1 == segsCount;
+					adjToStart = seg2Idx == 1;
 				}
 				else if(seg2Idx == 0)
 				{
-					adjToStart = seg1Idx == 1;
+					adjToStart = seg1Idx + 1 == segsCount;
 				}
 				else
 				{
-					adjToStart = seg2Idx < seg1Idx;
+					adjToStart = seg2Idx > seg1Idx;
 				}
 			}
 			return retVal;
