@@ -754,8 +754,8 @@ namespace Sketch.Busi {
 			if (tieInNeighbor0.Slope == ASV2Slope.N_S) {
 				doOut0 = new ASV2Edge(tiePointOther0, new PointD(xAdd, tieInPoint0.Y), tieInNeighbor0.LineType);
 				doOut2 = new ASV2Edge(new PointD(xAdd, tieInPoint0.Y), new PointD(xAdd, yAdd), tieInNeighbor0.LineType);
-				doOut1 = new ASV2Edge(tiePointOther1, new PointD(tieInPoint0.X, yAdd), tieInNeighbor1.LineType);
-				doOut3 = new ASV2Edge(new PointD(tieInPoint0.X, yAdd), new PointD(xAdd, yAdd), tieInNeighbor1.LineType);
+				doOut1 = new ASV2Edge(tiePointOther1, new PointD(tieInPoint1.X, yAdd), tieInNeighbor1.LineType);
+				doOut3 = new ASV2Edge(new PointD(tieInPoint1.X, yAdd), new PointD(xAdd, yAdd), tieInNeighbor1.LineType);
 			} else {
 				doOut0 = new ASV2Edge(tiePointOther0, new PointD(tieInPoint0.X, yAdd), tieInNeighbor0.LineType);
 				doOut2 = new ASV2Edge(new PointD(tieInPoint0.X, yAdd), new PointD(xAdd, yAdd), tieInNeighbor0.LineType);
@@ -1187,9 +1187,12 @@ namespace Sketch.Busi {
 				List<ASV2Edge> startEdges = new List<ASV2Edge>() { star, firstHalf };
 				// When the perpendicular ray lands on the end of another candidate tie-in edge,
 				// that edge is used up as this tie-in's other half and removed so it will not seed
-				// a second tie-in. Removing it inside the loop also shifts the indices of the
-				// candidates still to come.
-				if (secondHalfInd != -1) { tieInSecondHalves.RemoveAt(secondHalfInd); }
+				// a second tie-in. When the removed edge sits at or before the current index, the
+				// index is moved back so no later candidate is skipped.
+				if (secondHalfInd != -1) {
+					tieInSecondHalves.RemoveAt(secondHalfInd);
+					if (secondHalfInd <= ind) { ind--; }
+				}
 				AutoRoofTieIn opinion = CreateEdgeTieIn(startEdges, boundingEdges);
 				opinions.Add(opinion);
 			}
@@ -2010,10 +2013,9 @@ namespace Sketch.Busi {
 				// Valleys can denote empty space between polys, which matters at the topmost level
 				SortedDictionary<PointD, ASV2Vertex> vertices = InitializeVertices();
 				// At the top level, any vertex with at most one edge means a dangling line.
-				// Vertices is then emptied rather than nulled, so the null check after it never
-				// fires.
+				// Vertices is then emptied and the roof is dropped.
 				Vertices = vertices.Values.Any(vertex => vertex.Edges.Count <= 1) ? new SortedDictionary<PointD, ASV2Vertex>() : vertices;
-				if (Vertices == null) { return new List<AutoRoof>(); }
+				if (vertices.Values.Any(vertex => vertex.Edges.Count <= 1)) { return new List<AutoRoof>(); }
 			}
 			State = AutoRoofState.MergeChildren;
 			return new List<AutoRoof>() { this };
@@ -2078,7 +2080,7 @@ namespace Sketch.Busi {
 					// are not drawn twice.
 					if (matchInd == -1 && !shedMergeFirstEdges.Contains(eFin)) {
 						edges.Add(eFin);
-					} else if (Type == AutoRoofType.Bay) {
+					} else if (matchInd != -1 && Type == AutoRoofType.Bay) {
 						// Update bounding edges if they've changed to valley types
 						edges[matchInd].LineType = eFin.LineType;
 					}
@@ -2191,7 +2193,7 @@ namespace Sketch.Busi {
 				// Valleys can denote empty space between polys, which matters at the topmost level
 				SortedDictionary<PointD, ASV2Vertex> vertices = InitializeVertices();
 				Vertices = vertices.Values.Any(vertex => vertex.Edges.Count <= 1) ? new SortedDictionary<PointD, ASV2Vertex>() : vertices;
-				if (Vertices == null) { return new List<AutoRoof>(); }
+				if (vertices.Values.Any(vertex => vertex.Edges.Count <= 1)) { return new List<AutoRoof>(); }
 			}
 
 			State = AutoRoofState.Complete;
