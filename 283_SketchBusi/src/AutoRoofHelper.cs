@@ -250,7 +250,7 @@ namespace Sketch.Busi
             var b1 = poly1.GetBoundingCube();
 
             // True when the XY bounding box of poly0 lies inside that of poly1.
-            return BoundingCube.IsAInsideBXY(ref b1, ref b0);
+            return BoundingCube.IsAInsideBXY(ref b0, ref b1);
         }
 
         public static ASV2Edge ExtendEdge(this ASV2Edge edgeToExtend, List<ASV2Edge> boundingEdges)
