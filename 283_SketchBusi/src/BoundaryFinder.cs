@@ -145,14 +145,13 @@ namespace Sketch.Busi
 										int nX = neighbors[j];
 										int nY = neighbors[j + 1];
 										// The fill writes the new id into every in-bounds
-										// neighbour whose value differs from segId, whatever its
-										// label; it stops only at pixels already carrying segId
-										// and at the image edge.
+										// neighbour that still has the old label; it stops at
+										// pixels with any other value and at the image edge.
 										if ((nX >= 0) &&
 											(nX < width) &&
 											(nY >= 0) &&
 											(nY < height) &&
-											(segmentImage[nY][nX] != segId))
+											(segmentImage[nY][nX] == boundaryId))
 										{
 											segmentImage[nY][nX] = segId;
 											pixelCount++;
@@ -774,13 +773,13 @@ namespace Sketch.Busi
 		private static HashSet<int> GetNeighborSegments(int[][] image, int x, int y, int radius, int ignoreSegment)
 		{
 			var returnVal = new HashSet<int>();
-			// The window runs from -radius up to radius-1, so it is lopsided toward the top left;
-			// radius 2 covers offsets -2 to 1.
-			for (int i = -radius; i < radius; i++)
+			// The window runs from -radius up to radius, so it is centred on the pixel; radius 2
+			// covers offsets -2 to 2.
+			for (int i = -radius; i <= radius; i++)
 			{
 				if (y + i >= 0 && y + i < image.Length)
 				{
-					for (int j = -radius; j < radius; j++)
+					for (int j = -radius; j <= radius; j++)
 					{
 						if (x + j >= 0 && x + j < image[0].Length)
 						{
