@@ -221,8 +221,19 @@ namespace Sketch.Busi
 
         public SktIDs GetAttachedObjectIDs(SktIDs objIds)
         {
-            // The result starts empty, and each loop tests membership in it before adding.
+            // The result starts empty, and each loop adds the objects whose face belongs to a
+            // group of the selected faces.
             var ids = new SktIDs(new SktID[] {});
+            var groupIds = new SktIDs(new SktID[] {});
+            foreach (var faceId in objIds)
+            {
+                var selectedFace = _srcLevel.GetByID<RoofWireFace>(faceId);
+                var selectedGroup = selectedFace != null ? selectedFace.GetRoofWireFrameGroup() : null;
+                if (selectedGroup != null && !groupIds.Contains(selectedGroup.ID))
+                {
+                    groupIds.Add(selectedGroup.ID);
+                }
+            }
 
             foreach(var sector in _srcLevel.GetSectors())
             {
@@ -230,7 +241,7 @@ namespace Sketch.Busi
                 var wiereface = _srcLevel.GetByID<RoofWireFace>(id);
                 if (wiereface != null)
                 {
-                    if (ids.Contains(wiereface.GetRoofWireFrameGroup().ID))
+                    if (wiereface.GetRoofWireFrameGroup() != null && groupIds.Contains(wiereface.GetRoofWireFrameGroup().ID))
                     {
                         ids.Add(sector.ID);
                     }
@@ -243,7 +254,7 @@ namespace Sketch.Busi
                 var wiereface = _srcLevel.GetByID<RoofWireFace>(id);
                 if (wiereface != null)
                 {
-                    if (ids.Contains(wiereface.GetRoofWireFrameGroup().ID))
+                    if (wiereface.GetRoofWireFrameGroup() != null && groupIds.Contains(wiereface.GetRoofWireFrameGroup().ID))
                     {
                         ids.Add(shape.ID);
                     }
@@ -257,7 +268,7 @@ namespace Sketch.Busi
                     var wiereface = _srcLevel.GetByID<RoofWireFace>(refLine.AttachedToObjId);
                     if (wiereface != null)
                     {
-                        if (ids.Contains(wiereface.GetRoofWireFrameGroup().ID))
+                        if (wiereface.GetRoofWireFrameGroup() != null && groupIds.Contains(wiereface.GetRoofWireFrameGroup().ID))
                         {
                             ids.Add(refLine.ID);
                         }
