@@ -86,6 +86,24 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void BulkDownloadWithACallbackReportsALengthLineThatIsNotANumber()
+        {
+            var body = Encoding.ASCII.GetBytes("abc\r\n");
+            using (var server = new StorageServer(url => url == "time" ? Reply(Time) : url.StartsWith("files?") ? body : null))
+            {
+                var done = new ManualResetEventSlim();
+                bool? success = null;
+                var request = new BulkDownloadRequest { Bucket = "bkt", Paths = { "1.txt" } };
+
+                server.Client.BulkDownloadAsync(request, (bucket, path, length) => new MemoryStream(), null,
+                    (ok, error) => { success = ok; done.Set(); });
+
+                Assert.True(done.Wait(10000));
+                Assert.False(success);
+            }
+        }
+
+        [Fact]
         public void LargeFilesAreUploadedInTheChunksTheServerAsksFor()
         {
             var data = Enumerable.Range(0, 2500000).Select(i => (byte)(i % 251)).ToArray();

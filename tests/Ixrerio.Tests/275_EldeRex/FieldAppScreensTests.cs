@@ -360,6 +360,43 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void ASketchPropertysSpinnerShowsTheOptionOfItsValueAndTakesAPropertyWithNoValue()
+        {
+            var screen = OpenSketch();
+            var loader = new EldeRex.Sketch.SketchPropertiesLoader(screen);
+
+            // Two options share a label, so the spinner shows two rows: the value's option is the second row.
+            var prop = new Sketch.Busi.Property(Sketch.Busi.PropID.Height, 3L, false) { PropType = Sketch.CoreEnumerations.PROP_TYPE.OPTION };
+            prop.AddOption(1L, "A");
+            prop.AddOption(2L, "A");
+            prop.AddOption(3L, "B");
+            Assert.Equal("B", ((EldeRex.AndroidShared.Controls.XactSpinner)loader.CreateSpinner(prop)).GetSelectedItem());
+
+            // No value yet: no option is the value's, and the first shows.
+            prop.Value = null;
+            Assert.Equal("A", ((EldeRex.AndroidShared.Controls.XactSpinner)loader.CreateSpinner(prop)).GetSelectedItem());
+        }
+
+        [Fact]
+        public void AShortDragOnTheSketchPlacesTheSymbolOnTheStylus()
+        {
+            var screen = OpenSketch();
+            var page = Assert.Single(screen.SupportFragmentManager.Fragments.OfType<EldeRex.Sketch.SketchFragment>());
+            page.View.FindViewById(EldeRex.Resource.Id.sketch_symbols_home).FindViewById<EldeRex.AndroidShared.Controls.Flyout.CategoryButton>(EldeRex.Resource.Id.ActiveToolButton).CurrentTool.PerformTool();
+            Settle();
+            var controller = ModelManager.CurrentProjectModel.WorkspaceController;
+            Assert.Equal(Sketch.Busi.SKT_OP_ID.OP_PASTE, controller.CurrentOpType);
+
+            // A finger put down, moved 20 pixels (past the 12.7 that sends the press, under the 42 past which a release always ends it) and lifted.
+            var sketch = page.View.FindViewById<EldeRex.Sketch.SketchRenderView>(EldeRex.Resource.Id.SketchWorkSpaceRenderView);
+            foreach (var (action, x) in new[] { (MotionEventActions.Down, 100f), (MotionEventActions.Move, 120f), (MotionEventActions.Up, 120f) })
+                sketch.OnTouchEvent((MotionEvent)Activator.CreateInstance(typeof(MotionEvent), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new object[] { action, x, 100f }, null));
+            Settle();
+
+            Assert.NotEqual(Sketch.Busi.SKT_OP_ID.OP_PASTE, controller.CurrentOpType);
+        }
+
+        [Fact]
         public void TheProjectListsMapItemShowsTheMapOnItsFirstTap()
         {
             // The local list's page needs the queues the app's start-up sets up (InitializationService.InitQueues), not made

@@ -155,5 +155,58 @@ namespace Ixrerio.Tests
             Assert.Empty(added.AddedRefItemIds);
             Assert.Equal(0.00, GrandTotal(project.EstimateData), 2);
         }
+
+        [Fact]
+        public void ADeleteThatFailsIsReportedAsFailedSoTheEditorStaysOpen()
+        {
+            ProjectModel project = NewProject();
+            NewProjectWithKitchen(project);
+
+            // An item still being added has no line in the project, so deleting it fails.
+            var presenter = new EditItemViewModel();
+            presenter.LoadItemDetailModel(new List<TransferItemDoc> { EstimateLines.Drywall(0) }, true, false);
+            presenter.DeleteItem();
+            ActivityHost.RunQueued();
+            var deleted = ((EldeRex.AndroidShared.LiveData.MutableLiveData<IDeleteItemResult>)presenter.OnItemDeleted).GetValue();
+
+            Assert.False(deleted.DeleteSuccess);
+            Assert.NotNull(deleted.ErrorMessage);
+        }
+
+        [Fact]
+        public void TheOverviewListHasAsManyRowsAsItCountsWhenALevelIsCollapsed()
+        {
+            ProjectModel project = NewProject();
+            NewProjectWithKitchen(project);
+
+            // The overview's level and a room in it, as the inventory screen builds their sections; the level is
+            // collapsed, so the room's header row is hidden.
+            var level = new ItemsGroup(null, project.SketchOperations) { GroupId = 1, GroupName = "Level", IsRootOfWorkingTree = true };
+            var room = new ItemsGroup(null, project.SketchOperations) { GroupId = 2, GroupName = "Kitchen", Depth = 1 };
+            level.AddSubgroups(room);
+            var sections = new[] { level, room }.Select(group => new EldeRex.Items.Inventory.InventorySection(
+                new EldeRex.Items.Inventory.InventoryGroupHeader(group, true, false, false, false),
+                new List<EldeRex.Items.TransferItemListItem>(), group.SubGroups, null, null)).ToList();
+            var overview = new EldeRex.Items.Inventory.OverviewInventoryAdapterBehavior(null, null, sections, null);
+            overview.UpdateSectionParents();
+            sections[0].Header.Expanded = false;
+
+            Assert.Equal(1, overview.NumberOfElements);
+            Assert.Equal(overview.NumberOfElements, overview.Flatten().Count);
+        }
+
+        [Fact]
+        public void RemovingNotesDropsTheirExpandedStateAndMovesTheOnesAfterThem()
+        {
+            // The notes at rows 3 and 6 are expanded; rows 2 to 4 are removed, so the note at row 6 moves to row 3.
+            var expansion = new EldeRex.Items.ItemDetails.EditItemNotes.ExpansionModel();
+            expansion.SetExpanded(3);
+            expansion.SetExpanded(6);
+            expansion.OnRemoved(2, 3);
+
+            Assert.True(expansion.IsExpanded(3));
+            // The removed note at row 3 leaves no expanded state behind on row 0.
+            Assert.False(expansion.IsExpanded(0));
+        }
     }
 }

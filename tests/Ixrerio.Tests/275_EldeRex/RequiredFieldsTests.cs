@@ -77,5 +77,37 @@ namespace Ixrerio.Tests
             Assert.Empty(required[RequiredInfoSections.DatesOfLoss]);
             Assert.Empty(required[RequiredInfoSections.ClaimNumber]);
         }
+
+        [Fact]
+        public async Task AFieldMissingFromThePageStaysListedWhenTheProjectIsInspectedAgain()
+        {
+            string reason;
+            ApplicationData.SetApplicationInfo(ApplicationEnum.XactMobile, "IOS_DEVICE", out reason);
+            var state = ProductDatabase.State(_dataPath, "required");
+            GlobalXm8StateWrapper.Xm8State = state;
+            Shared.Managers.FactoryManager.PreferenceFactory = new PreferenceFactory();
+            var settings = new InspectionSettingsDoc();
+            settings.Add(Rule(INSPECT_ADM_EMAIL, 2007, true));
+            state.InspectionSettings = settings;
+            Sketch.Interface.Hook.GetModuleExtension = null;
+            ModelManager.RemoveCurrentProject();
+            ProjectModel project = ModelManager.CurrentProjectModel;
+            Assert.True(project.CreateEstimate("00"));
+            ((Ixrerio.Data.Contact.ContactBaseDoc)project.EstimateData.Client).ContactMethods.Email.Address = "no address";
+            // No page of the screen shows the insured's e-mail here, so the inspection lists it as a missing row.
+            var manager = new RequiredViewManager(new List<EldeRex.AndroidShared.ViewManagers.IStateViewManager>(), new RequiredViewManagerHelper(project));
+            var inspected = new System.Threading.SemaphoreSlim(0);
+            manager.InspectionCompleted = valid => inspected.Release();
+            manager.Init();
+            for (var start = DateTime.Now; manager.States == null && DateTime.Now - start < TimeSpan.FromSeconds(30);)
+                await Task.Delay(50);
+
+            foreach (var run in new[] { 1, 2 })
+            {
+                manager.InspectEstimate();
+                Assert.True(await inspected.WaitAsync(TimeSpan.FromSeconds(30)));
+                Assert.Contains(manager.States, row => row.Id == "Missing_" + RequiredField.ADM_EMAIL);
+            }
+        }
     }
 }

@@ -13,8 +13,8 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// The field app's shared controls, adapters and input filters (275's AndroidShared) on the host stand-ins, made from
-    /// code on the application's context, as the app's screens make them.
+    /// The field app's shared controls, adapters and input filters (275's AndroidShared, the drawer's adapter, the photo
+    /// annotations) on the host stand-ins, made from code on the application's context, as the app's screens make them.
     /// </summary>
     public class SharedControlsTests
     {
@@ -86,6 +86,58 @@ namespace Ixrerio.Tests
             // An unspecified action without a key event is taken and changes nothing.
             var editText = new XactEditText(Application.Context);
             Assert.True(editText.OnEditorAction(editText.EditText, ImeAction.Unspecified, null));
+        }
+
+        [Fact]
+        public void ASavedPageThatNoDrawerEntryHasLeavesNoEntrySelected()
+        {
+            // The project list selects the saved page's entry by its index, -1 for a page no entry has
+            // (ProjectListActivity.cs:296).
+            var adapter = new EldeRex.Navigation.ProjectListNavigationAdapter<EldeRex.Navigation.ProjectListNavigationItem>(null)
+            {
+                Data = new List<EldeRex.Navigation.ProjectListNavigationItem>
+                    { new EldeRex.Navigation.ProjectListNavigationItem { Selected = true }, new EldeRex.Navigation.ProjectListNavigationItem() }
+            };
+            adapter.Selected = -1;
+            Assert.Equal(2, adapter.Selected);
+        }
+
+        [Fact]
+        public void ElevenArrowsDrawnOnAPhotoComeBackWhenItsPageIsMadeAgain()
+        {
+            // The photo page keeps its annotations in its saved state; the 11th one's keys start as the 2nd one's do.
+            var arrowType = typeof(EldeRex.Photos.Annotations.AnnotationLayer).Assembly.GetType("EldeRex.Photos.Annotations.ArrowAnnotation");
+            var layer = new EldeRex.Photos.Annotations.AnnotationLayer();
+            for (int i = 0; i < 11; i++)
+            {
+                var arrow = (EldeRex.Photos.Annotations.IAnnotationDrawable)Activator.CreateInstance(arrowType, Android.Graphics.Color.Rgb(255, 0, 0), 4f, new Android.Graphics.PointF(i, i));
+                arrow.Update(new Android.Graphics.PointF(i + 100, i));
+                layer.Add(arrow);
+            }
+            var saved = new Android.OS.Bundle();
+            layer.Store(saved, "AnnotationList");
+
+            var restored = new EldeRex.Photos.Annotations.AnnotationLayer();
+            restored.Retrieve(saved, "AnnotationList");
+            int count = 0;
+            while (restored.Undo())
+                count++;
+            Assert.Equal(11, count);
+        }
+
+        [Fact]
+        public void TextWhoseLettersAreEachWiderThanItsLineIsWrappedAndTheWrapEnds()
+        {
+            // A big tool size on a narrow photo: each letter alone is wider than the line.
+            var text = Activator.CreateInstance(typeof(EldeRex.Photos.Annotations.AnnotationLayer).Assembly.GetType("EldeRex.Photos.Annotations.TextAnnotation"),
+                Android.Graphics.Color.Rgb(255, 0, 0), 10, new Android.Graphics.PointF(0, 0));
+            text.GetType().GetProperty("LineWidth").SetValue(text, 2f);
+            var wrap = new System.Threading.Thread(() => text.GetType().GetProperty("Text").SetValue(text, "ab"));
+            wrap.Start();
+            var wrapped = wrap.Join(2000);
+            if (!wrapped)
+                wrap.Abort();
+            Assert.True(wrapped);
         }
     }
 }

@@ -84,6 +84,19 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void AnXmlFormIsKeyedByItsSectionIds()
+        {
+            const string xml = "<FORMS><FORM id=\"1\" title=\"Rooms\"><SECTION id=\"2\" desc=\"Rooms\">" +
+                "<QUESTIONS id=\"1\" desc=\"Room 1\"><QUESTION id=\"1\" type=\"String\" text=\"Name\"><ANSWER /></QUESTION>" +
+                "</QUESTIONS></SECTION></FORM></FORMS>";
+
+            var form = new Ixrerio.Data.Forms.Xml.XmlFormsData(xml, null, null).Forms.Values.Single();
+            Assert.Equal(new[] { 2 }, form.Sections.Keys);
+            var oldForm = new Ixrerio.Data.CustomForms.FormsData(xml, null, null).Forms.Values.Single();
+            Assert.Equal(new[] { 2 }, oldForm.Sections.Keys);
+        }
+
+        [Fact]
         public void FormsAreSortedByWhetherThisVersionCanOpenThem()
         {
             var forms = new FormsDoc();

@@ -57,6 +57,28 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void AFullCalculationSendsNoEarlierSnapshotOverALaterAnswer()
+        {
+            var template = Template(
+                Control("qty", "Number"),
+                Control("total", "Number", calculation: "Fields.qty.Value * 2"),
+                Control("memo", "TextBox"));
+            var factory = new FormFactory();
+            var actions = new List<APIFormAction>();
+            factory.FormActionEvent += actions.Add;
+            var form = factory.Create(template, null, Guid.NewGuid(), null, null);
+            var fields = form.Groups[0].Instances[0].Fields;
+
+            ((NumberField)fields[0]).Value = 3;
+            ((TextBoxField)fields[2]).Value = "call back";
+            form.CalculateAll();
+
+            Assert.Equal(6, ((NumberField)fields[1]).Value);
+            var saved = actions.OfType<UpdateAPIFormAction>().Last().FormResponse;
+            Assert.Equal("call back", saved.Groups["g1"].GroupInstances.Values.Single().Responses["memo"].TextValue);
+        }
+
+        [Fact]
         public void UnansweredRequiredAndOtherFieldsAreReportedWhileShown()
         {
             var template = Template(

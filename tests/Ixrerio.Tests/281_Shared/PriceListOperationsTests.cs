@@ -19,6 +19,7 @@ namespace Ixrerio.Tests
     public class PriceListOperationsTests
     {
         readonly List<PriceListSelectionItem> _rows = new List<PriceListSelectionItem>();
+        bool _addFails;
 
         IXm8State NewState()
         {
@@ -29,6 +30,7 @@ namespace Ixrerio.Tests
                     case "get_Instance": return 3;
                     case "GetSelectionItems": return _rows.Where(r => r.Name == (string)args[1]).ToList();
                     case "AddAsync":
+                        if (_addFails) throw new InvalidOperationException("database is locked");
                         // The table refuses a second list of the same name.
                         var doc = (Ixrerio.Data.PLDoc.PLDoc)args[0];
                         bool dup = _rows.Any(r => r.Name == doc.PLInfo.Name);
@@ -69,6 +71,23 @@ namespace Ixrerio.Tests
             Assert.Single(_rows);
             // Another culture of the same list is not downloaded yet.
             Assert.False(ops.ExistsInDatabase(state, new PriceListKey(3, "WAMO8X_DEC24", "fr-CA")));
+        }
+
+        /// <summary>
+        /// A table that fails the add faults the returned task (the download reports the error) instead of leaving it
+        /// waiting forever.
+        /// </summary>
+        [Fact]
+        public void AFailingAddFaultsTheTask()
+        {
+            _addFails = true;
+            var key = new PriceListKey(3, "WAMO8X_DEC24", "en-US");
+            var data = new PriceListData(new PriceList2SelectionItem(key, "00", "Moses Lake", false, null, null, null, 1, null, null, null, 0), null);
+
+            var stored = new PriceListOperations().AddToDatabaseAsync(NewState(), data);
+
+            var error = Assert.Throws<AggregateException>(() => stored.Wait(5000));
+            Assert.IsType<InvalidOperationException>(error.InnerException);
         }
 
         class Stand<T> : RealProxy

@@ -1,3 +1,4 @@
+using Ixrerio.Data.NetworkingModels;
 using Ixrerio.Interface.ITables;
 using Shared.Models;
 using Xunit;
@@ -23,6 +24,22 @@ namespace Ixrerio.Tests
             Assert.Equal("Smith", item.ClientName);
             Assert.True(item.Assignment);
             Assert.Equal(12.5m, item.GrandTotal);
+        }
+
+        /// <summary>
+        /// The cloud project list's rows (CloudProjectsListModel) are built from the server's project; one sent with empty
+        /// address and phone lists gives a row without a primary address or phone.
+        /// </summary>
+        [Fact]
+        public void ServerProjectWithEmptyAddressAndPhoneListsHasNoPrimaryOnes()
+        {
+            var project = new ServicesProject { ProjectCode = "P2", Addresses = new JSONAddress[0], Phones = new JSONPhone[0] };
+
+            var item = new ProjectListItem(project, 3);
+
+            Assert.Equal("P2", item.ProjectCode);
+            Assert.Null(item.PrimaryAddress);
+            Assert.Null(item.PrimaryPhoneNumber);
         }
     }
 }

@@ -93,5 +93,27 @@ namespace Ixrerio.Tests
             Assert.Equal(level.ChildrenOfType<LevelVertex>().Select(v => v.Point.X + "," + v.Point.Y + "," + v.Point.Z),
                 read.GetByID<Level>(level.ID).ChildrenOfType<LevelVertex>().Select(v => v.Point.X + "," + v.Point.Y + "," + v.Point.Z));
         }
+
+        [Fact]
+        public void AerialImagesCountIsReadAndWrittenBackWithTheSketch()
+        {
+            var wrap = NewSketchWithRoom(out _, out _);
+            var xml = new SketchXMLDocument();
+            var xout = new XOutStream(xml);
+            xout.WritbrimeRelDocumentsBegin();
+            Assert.True(xout.Write(wrap.SktDoc));
+            xout.WriteField(SketchTag.ATTR_SKT_FN_AERIAL_IMAGES_COUNT, 3, false);
+            xout.WritbrimeRelNodeEnd();
+
+            var appDoc = (AppDocument)new WrapDocModule().CreateUnattachedAppDocument(new StateVariables());
+            Assert.True(appDoc.OpenDocument(xml));
+            Assert.Equal(3, appDoc.AerialImagesCount);
+
+            var saved = new SketchXMLDocument();
+            Assert.True(appDoc.Write(saved, false));
+            var reread = (AppDocument)new WrapDocModule().CreateUnattachedAppDocument(new StateVariables());
+            Assert.True(reread.OpenDocument(saved));
+            Assert.Equal(3, reread.AerialImagesCount);
+        }
     }
 }
