@@ -19,7 +19,7 @@ namespace Ixrerio.Tests
         /// <summary>The database is named apart per test class: the shared tables' caches are kept per name and instance.</summary>
         public static Xm8TableManagers Create(string dataPath, string database)
         {
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = dataPath;
+            TestRun.SetDataPathIfUnset();
             string databaseFolder = Path.Combine(dataPath, "db");
             Directory.CreateDirectory(databaseFolder);
             Directory.CreateDirectory(Path.Combine(dataPath, "core"));

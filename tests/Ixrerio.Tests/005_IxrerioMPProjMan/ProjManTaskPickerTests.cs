@@ -36,7 +36,7 @@ namespace Ixrerio.Tests
 
         private Xm8State NewState()
         {
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
+            TestRun.SetDataPathIfUnset();
             string databaseFolder = Path.Combine(_dataPath, "db");
             Directory.CreateDirectory(databaseFolder);
             Directory.CreateDirectory(Path.Combine(_dataPath, "core"));

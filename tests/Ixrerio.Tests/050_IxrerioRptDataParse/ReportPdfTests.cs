@@ -76,7 +76,7 @@ namespace Ixrerio.Tests
         /// <summary>A new SQLite product database with all tables, as IxrerioDbTablesTests makes it.</summary>
         private Xm8Tables NewDatabase()
         {
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
+            TestRun.SetDataPathIfUnset();
             string databaseFolder = Path.Combine(_dataPath, "db");
             Directory.CreateDirectory(databaseFolder);
             Directory.CreateDirectory(Path.Combine(_dataPath, "core"));

@@ -135,7 +135,7 @@ namespace Ixrerio.Tests
         {
             var root = Path.Combine(Path.GetTempPath(), "ixrerio-estimates-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(root);
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = root;
+            TestRun.SetDataPathIfUnset();
             Ixrerio.Busi.XssCache.XssCacheBase.BaseUrl = "http://127.0.0.1:9/";
             Ixrerio.Busi.XssCache.XssClientCache.BasePath = root;
             Sketch.Interface.Hook.GetModuleExtension = (dll, type) => Blank.Make<Sketch.Interface.IDocModule>();

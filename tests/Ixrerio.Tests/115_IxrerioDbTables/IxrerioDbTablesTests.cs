@@ -32,7 +32,7 @@ namespace Ixrerio.Tests
         /// <summary>New SQLite product database with every table of the managers created.</summary>
         private Xm8TableManagers NewDatabase(out string file)
         {
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
+            TestRun.SetDataPathIfUnset();
             string databaseFolder = Path.Combine(_dataPath, "db");
             Directory.CreateDirectory(databaseFolder);
             Directory.CreateDirectory(Path.Combine(_dataPath, "core"));

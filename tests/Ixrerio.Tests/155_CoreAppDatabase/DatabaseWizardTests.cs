@@ -30,7 +30,7 @@ namespace Ixrerio.Tests
         [Fact]
         public void SqliteAndAFolderCreateTheProductDatabaseThatTheTablesOpen()
         {
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
+            TestRun.SetDataPathIfUnset();
             // The installed software folder, which the installer names in the registry.
             if (Core.Data.Paths.GetSoftwarePath() == null)
                 Core.Data.Paths.SoftwarePath = Path.Combine(Path.GetTempPath(), "DatabaseWizardTests_Software") + Path.DirectorySeparatorChar;

@@ -14,7 +14,7 @@ namespace Ixrerio.Tests
         {
             var root = Path.Combine(Path.GetTempPath(), "xsscache-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(root);
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = root;
+            TestRun.SetDataPathIfUnset();
             XssCacheBase.BaseUrl = "http://127.0.0.1:9/";   // no storage server: uploads wait
             XssClientCache.BasePath = root;
             XssCacheBase.InitializeAuthenticationToken("KEY", "PARAM", new List<string> { "PROF" });

@@ -23,7 +23,7 @@ namespace Ixrerio.Tests
         [Fact]
         public void OnlyTheLastSignedInUserOfThisAccountMaySignInOffline()
         {
-            if (Paths.GetDataPath() == null) Paths.DataPath = _dataPath;
+            TestRun.SetDataPathIfUnset();
             Directory.CreateDirectory(Paths.GetDataPath());
             var table = new WindowsUserAssociationsTable();
             string id = "user-" + Guid.NewGuid().ToString("N");

@@ -33,7 +33,7 @@ namespace Ixrerio.Tests
         {
             // The program sets its data path at start-up (blob file directories are stored
             // relative to it).
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
+            TestRun.SetDataPathIfUnset();
             string databaseFolder = Path.Combine(_dataPath, "db");
             Directory.CreateDirectory(databaseFolder);
             Directory.CreateDirectory(Path.Combine(_dataPath, "core"));
