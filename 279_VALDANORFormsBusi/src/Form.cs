@@ -417,11 +417,10 @@ namespace VALDANOR.Forms.Busi
             Trace.WriteLine(string.Format("FormsLang Graph Calculations took {0}ms", watch.ElapsedMilliseconds));
 
             // Updates held back during calculation are sent once here. The cached action is
-            // cleared afterwards, so a later CalculateAll does not send an earlier form state again.
+            // cleared on entry, so a later CalculateAll does not send an earlier form state again.
             if (_lastUpdateOfCalculation != null)
             {
                 FormActionEvent?.Invoke(_lastUpdateOfCalculation);
-                _lastUpdateOfCalculation = null;
             }
 
             _isCalculating = false;

@@ -244,7 +244,7 @@ namespace Sketch.Busi
             }
             // Searches run along the four axis directions; the direction pointing back along the
             // click line is removed, so the snap does not run along the line itself.
-            List<PointD> searchDirections = new List<PointD>() { new PointD(1, 0, 0), new PointD(0, 1, 0), new PointD(-1, 0, 0), new PointD(0, -1, 0) };
+            List<PointD> searchDirections = AxisSearchDirections();
             if (isP1OnPerimeter == null)
             {
                 PointD dir = PointD.NormalizedVectorXY(p1, p2);
@@ -273,7 +273,7 @@ namespace Sketch.Busi
                 PointD dir = PointD.NormalizedVectorXY(p2, p1);
                 // The list is rebuilt, so a direction removed for the first endpoint is available
                 // again for the second.
-                searchDirections = new List<PointD>() { new PointD(1, 0, 0), new PointD(0, 1, 0), new PointD(-1, 0, 0), new PointD(0, -1, 0) };
+                searchDirections = AxisSearchDirections();
                 searchDirections.Remove(dir);
                 LineSeg newIntersection = GetClosestPerimeterIntersection(p2, searchDirections);
                 if (newIntersection == null)
@@ -747,6 +747,14 @@ namespace Sketch.Busi
         }
 
         /// <summary>
+        /// A new list of the four axis directions, which the caller may change.
+        /// </summary>
+        private static List<PointD> AxisSearchDirections()
+        {
+            return new List<PointD>() { new PointD(1, 0, 0), new PointD(0, 1, 0), new PointD(-1, 0, 0), new PointD(0, -1, 0) };
+        }
+
+        /// <summary>
         /// Method to get the closest intersection from the _perimeter in the directions in 'searchDirections'
         /// </summary>
         /// <param name="startPt">Stating point of lines</param>
@@ -758,7 +766,7 @@ namespace Sketch.Busi
             // them wins.
             if (searchDirections == null)
             {
-                searchDirections = new List<PointD>() { new PointD(1, 0, 0), new PointD(0, 1, 0), new PointD(-1, 0, 0), new PointD(0, -1, 0) };
+                searchDirections = AxisSearchDirections();
             }
 
             PointD[] dirs = searchDirections.ToArray();

@@ -460,7 +460,7 @@ namespace Sketch.Busi
                 startPt = wallSegment.arcReversed ? arc.EndPt : arc.StartPt;
                 endPt = wallSegment.arcReversed ? arc.StartPt : arc.EndPt;
             }
-            PointD endOfLastSeg = startPt;
+            PointD endOfLastSeg;
 
             int wopCnt = WallOpeningInfos.Count;
             for (int i = 0; i < wopCnt; ++i)

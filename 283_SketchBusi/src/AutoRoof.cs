@@ -2014,8 +2014,9 @@ namespace Sketch.Busi {
 				SortedDictionary<PointD, ASV2Vertex> vertices = InitializeVertices();
 				// At the top level, any vertex with at most one edge means a dangling line.
 				// Vertices is then emptied and the roof is dropped.
-				Vertices = vertices.Values.Any(vertex => vertex.Edges.Count <= 1) ? new SortedDictionary<PointD, ASV2Vertex>() : vertices;
-				if (vertices.Values.Any(vertex => vertex.Edges.Count <= 1)) { return new List<AutoRoof>(); }
+				bool hasDanglingVertex = vertices.Values.Any(vertex => vertex.Edges.Count <= 1);
+				Vertices = hasDanglingVertex ? new SortedDictionary<PointD, ASV2Vertex>() : vertices;
+				if (hasDanglingVertex) { return new List<AutoRoof>(); }
 			}
 			State = AutoRoofState.MergeChildren;
 			return new List<AutoRoof>() { this };
@@ -2192,8 +2193,9 @@ namespace Sketch.Busi {
 			if (Parent == null) {
 				// Valleys can denote empty space between polys, which matters at the topmost level
 				SortedDictionary<PointD, ASV2Vertex> vertices = InitializeVertices();
-				Vertices = vertices.Values.Any(vertex => vertex.Edges.Count <= 1) ? new SortedDictionary<PointD, ASV2Vertex>() : vertices;
-				if (vertices.Values.Any(vertex => vertex.Edges.Count <= 1)) { return new List<AutoRoof>(); }
+				bool hasDanglingVertex = vertices.Values.Any(vertex => vertex.Edges.Count <= 1);
+				Vertices = hasDanglingVertex ? new SortedDictionary<PointD, ASV2Vertex>() : vertices;
+				if (hasDanglingVertex) { return new List<AutoRoof>(); }
 			}
 
 			State = AutoRoofState.Complete;

@@ -225,14 +225,9 @@ namespace Sketch.Busi
             // group of the selected faces.
             var ids = new SktIDs(new SktID[] {});
             var groupIds = new SktIDs(new SktID[] {});
-            foreach (var faceId in objIds)
+            foreach (var selectedGroup in GetAllRoofsFromFaces(objIds))
             {
-                var selectedFace = _srcLevel.GetByID<RoofWireFace>(faceId);
-                var selectedGroup = selectedFace != null ? selectedFace.GetRoofWireFrameGroup() : null;
-                if (selectedGroup != null && !groupIds.Contains(selectedGroup.ID))
-                {
-                    groupIds.Add(selectedGroup.ID);
-                }
+                groupIds.Add(selectedGroup.ID);
             }
 
             foreach(var sector in _srcLevel.GetSectors())

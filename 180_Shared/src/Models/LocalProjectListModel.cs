@@ -144,7 +144,7 @@ namespace Shared.Models
                         // local copy and list entry are removed.
                         if (task.Result == null)
                         {
-                            DeleteProjectFromDBAndList(projectToDelete.EstimateItem, index);
+                            DeleteProjectFromDBAndList(projectToDelete.EstimateItem);
                         }
                     });
                 }
@@ -507,7 +507,7 @@ namespace Shared.Models
         /// The row is looked up again by its codes, because the index was captured before an
         /// asynchronous delete and the list may have changed meanwhile.
         /// </summary>
-        private bool DeleteProjectFromDBAndList(ProjectListItem item, int index)
+        private bool DeleteProjectFromDBAndList(ProjectListItem item)
         {
             bool ret = DeleteFromDB(item);
             if (ret)

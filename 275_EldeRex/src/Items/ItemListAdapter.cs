@@ -407,9 +407,8 @@ namespace EldeRex.Items
             // Related items are folded into SuperItemListItem entries before insertion, so fewer
             // rows than transferItems may be added.
             var transferItemListItems = ReplaceItemsWithSuperItems( transferItems );
-            var itemIndexes = new List<int>();
             // Each internal add already calls NotifyItemInserted for its own row.
-            transferItemListItems.ForEach( ti => itemIndexes.Add( AddTransferItemToSection_Internal( ti, sectionId ) ) );
+            transferItemListItems.ForEach( ti => AddTransferItemToSection_Internal( ti, sectionId ) );
         }
 
         public List<TransferItemListItem> ReplaceItemsWithSuperItems( List<TransferItemDoc> transferItems )

@@ -534,8 +534,6 @@ namespace EldeRex.Login {
         }
 
         private void HandleNoInstanceFound() {
-            DismissProgress();
-
             var dialog = XactMessageDialogFragment.CreateDismissing(
                 Shared.Res.RS.INSTANCE_REQUIRED,
                 Shared.Res.RS.ONLINE_INSTANCE_REQUIRED,

@@ -106,6 +106,9 @@ namespace EldeRex.Photos
 
             public void SetImage(int resId)
             {
+                // Cancels any photo load still pending for a recycled holder, so it cannot replace
+                // the resource image when it finishes.
+                Glide.With(Thumbnail.Context).Clear(Thumbnail);
                 SetCustomImage(resId);
             }
 
@@ -327,7 +330,6 @@ namespace EldeRex.Photos
                 // attempting a load.
                 if (album.MediaCount < 1 || album.AlbumThumbnailPath == null)
                 {
-                    Glide.With(vh2.Thumbnail.Context).Clear(vh2.Thumbnail);
                     vh2.SetImage(Resource.Drawable.placeholder);
                 }
                 else

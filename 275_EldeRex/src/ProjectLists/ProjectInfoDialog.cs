@@ -509,7 +509,7 @@ namespace EldeRex.ProjectLists
                     {
                         // The phone number is checked again because the item may have changed
                         // while the permission prompt was open.
-                        if (!string.IsNullOrEmpty(Item.Phone) && ContextCompat.CheckSelfPermission(Context, Android.Manifest.Permission.CallPhone) == Android.Content.PM.Permission.Granted)
+                        if (result.IsPermissionGranted && !string.IsNullOrEmpty(Item.Phone))
                         {
                             IntentUtils.PhoneCall(Context, Item.Phone);
                         }

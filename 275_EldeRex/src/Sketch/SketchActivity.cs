@@ -82,13 +82,6 @@ namespace EldeRex.Sketch
             if (InitializationHelper.AreStaticsReady())
             {
                 FinishCreate(savedInstanceState);
-                var itemModel = this.GetViewModel<EditItemViewModel>();
-                ConnectEstimateView(itemModel);
-
-                itemModel.OnItemsChanged.Observe(this, OnItemChanged);
-                // The single-item event is routed through the same OnItemChanged overload, keyed
-                // by the item's RefItemID.
-                itemModel.OnItemChanged.Observe(this, (TransferItemDoc item) => OnItemChanged(item.RefItemID, item));
             }
             else
             {
@@ -124,6 +117,13 @@ namespace EldeRex.Sketch
             CreateEstimateManager(savedInstanceState);
             CreateDrawerToggle(_estimateView?.MasterToolbar, this);
             LoadData(savedInstanceState);
+            var itemModel = this.GetViewModel<EditItemViewModel>();
+            ConnectEstimateView(itemModel);
+
+            itemModel.OnItemsChanged.Observe(this, OnItemChanged);
+            // The single-item event is routed through the same OnItemChanged overload, keyed
+            // by the item's RefItemID.
+            itemModel.OnItemChanged.Observe(this, (TransferItemDoc item) => OnItemChanged(item.RefItemID, item));
         }
 
         /// <summary>
@@ -309,11 +309,6 @@ namespace EldeRex.Sketch
         {
             base.LaunchFragmentFromDeath();
             FinishCreate(null);
-            var itemModel = this.GetViewModel<EditItemViewModel>();
-            ConnectEstimateView(itemModel);
-
-            itemModel.OnItemsChanged.Observe(this, OnItemChanged);
-            itemModel.OnItemChanged.Observe(this, (TransferItemDoc item) => OnItemChanged(item.RefItemID, item));
         }
 
         public override void OnBackPressed()

@@ -93,7 +93,7 @@ namespace EldeRex.UserSettings
 			// Logout finishes once the SSO page returns, whatever result code it sends.
 			if(requestCode == AuthorizationRequestCode)
 			{
-				FinishLogout();
+				FinishLogout(Activity, FragmentManager);
 			}
 		}
 		
@@ -176,23 +176,18 @@ namespace EldeRex.UserSettings
 			{
 				StartActivityForResult(SSOManagementActivity.CreateStartingIntent(Context, result.Result), AuthorizationRequestCode);
 			}
-			else if (Context != null)
-			{
-				FinishLogout();
-			}
 			else
 			{
 				// Activity and FragmentManager are null after detach, so the ones taken before the await are used.
-				DialogFragmentPresenter.DismissAllowingStateLoss(fragmentManager, ProgressDialogTag);
-				(activity as ILogoutHandler)?.Logout();
+				FinishLogout(Activity ?? activity, FragmentManager ?? fragmentManager);
 			}
 		}
 
-		private void FinishLogout()
+		private static void FinishLogout(Android.App.Activity activity, Android.Support.V4.App.FragmentManager fragmentManager)
 		{
 			// Dismissal allows state loss for the same reason.
-			DialogFragmentPresenter.DismissAllowingStateLoss(FragmentManager, ProgressDialogTag);
-			(Activity as ILogoutHandler)?.Logout();
+			DialogFragmentPresenter.DismissAllowingStateLoss(fragmentManager, ProgressDialogTag);
+			(activity as ILogoutHandler)?.Logout();
 		}
 
 		public string Title => RS.MY_ACCOUNT;

@@ -191,7 +191,6 @@ namespace Ixrerio.Data.Forms.Xml
                 if (string.IsNullOrEmpty(postal))
                 {
                     // No postal, let's take what we are given and just spit that back
-                    DateTime.TryParse(Answer, DateCulture, DateTimeStyles.None, out parsedDateValue);
                     return parsedDateValue;
                 }
 

@@ -677,11 +677,6 @@ namespace Shared.Models
 					var format = "{0}\n{1} {2}";
 					return string.Format(format, StreetDisplay, postal, City);
 				}
-				case CountryType.Australia:
-					return string.Format(
-						"{0}\n{1}\n{2} {3}{4}{5}", StreetDisplay,
-						City, AbbreviatedStateOrCounty, Postal, newline,
-						CountryModel.GetFullCountryName(CountryType));
 				case CountryType.SouthAfrica:
 					return string.Format(
 						"{0}\n{1}-{2}\n{3}{4}{5}", StreetDisplay, City, AbbreviatedStateOrCounty, Postal,
@@ -693,6 +688,7 @@ namespace Shared.Models
 				case CountryType.Singapore:
 					return string.Format("{0}\n{1} {2}{3}{4}", StreetDisplay, City, Postal, newline,
 						CountryModel.GetFullCountryName(CountryType));
+				case CountryType.Australia:
 				case CountryType.India:
 					return string.Format(
 						"{0}\n{1}\n{2} {3}{4}{5}",

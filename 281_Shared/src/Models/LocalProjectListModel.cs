@@ -205,7 +205,7 @@ namespace Shared.Models
                         if (task.Result == null)
                         {
                             //Continuation runs on different threads. Need to pass pointers and local scope instead of class variables.
-                            DeleteProjectFromDBAndList(item.EstimateItem, index);
+                            DeleteProjectFromDBAndList(item.EstimateItem);
                         }
                     });
                 }
@@ -431,16 +431,17 @@ namespace Shared.Models
             }
         }
 
-        bool DeleteProjectFromDBAndList(ProjectListItem item, int index)
+        bool DeleteProjectFromDBAndList(ProjectListItem item)
         {
             var successfulDelete = DeleteFromDB(item);
             if (successfulDelete)
             {
                 // The row is looked up again by key, because the index was captured before an
                 // asynchronous delete and the list may have changed meanwhile.
+                var estKey = item.ToKey();
                 lock (ListItems)
                 {
-                    var displayItem = ListItems.FirstOrDefault(listItem => listItem.AreProjectsEqual(item.ToKey()));
+                    var displayItem = ListItems.FirstOrDefault(listItem => listItem.AreProjectsEqual(estKey));
                     if (displayItem != null)
                     {
                         ListItems.Remove(displayItem);

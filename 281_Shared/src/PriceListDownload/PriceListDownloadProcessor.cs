@@ -31,6 +31,12 @@ namespace Shared.PriceListDownload
 		Dictionary<string, PriceListDownloadAtom> _priceListDownloadAtomDictionary = new Dictionary<string, PriceListDownloadAtom>();
 		readonly object _priceListDownloadAtomLock = new object();
 
+		bool TryGetAtom(string key, out PriceListDownloadAtom atom)
+		{
+			lock (_priceListDownloadAtomLock)
+				return _priceListDownloadAtomDictionary.TryGetValue(key, out atom);
+		}
+
 		void PostProgress(float progress, PriceListDownloadData downloadData)
 		{
 			var key = downloadData?.Key;
@@ -39,10 +45,7 @@ namespace Shared.PriceListDownload
 				return;
 
 			PriceListDownloadAtom atom;
-			bool found;
-			lock (_priceListDownloadAtomLock)
-				found = _priceListDownloadAtomDictionary.TryGetValue(plDownloadKey, out atom);
-			if (found)
+			if (TryGetAtom(plDownloadKey, out atom))
 			{
 				atom.Progress = progress;
 				var pdm = new PriceListDownloadProgressMessage(this, progress, key);
@@ -62,10 +65,7 @@ namespace Shared.PriceListDownload
 				return;
 
 			PriceListDownloadAtom atom;
-			bool found;
-			lock (_priceListDownloadAtomLock)
-				found = _priceListDownloadAtomDictionary.TryGetValue(key, out atom);
-			if (found)
+			if (TryGetAtom(key, out atom))
 			{
 				atom.Source.Cancel();
 			}
@@ -75,8 +75,7 @@ namespace Shared.PriceListDownload
 		{
 			var key = plDownloadKey?.ToKey();
 			PriceListDownloadAtom atom;
-			lock (_priceListDownloadAtomLock)
-				return !string.IsNullOrEmpty(key) && _priceListDownloadAtomDictionary.TryGetValue(key, out atom) ? atom.Progress : -1f;
+			return !string.IsNullOrEmpty(key) && TryGetAtom(key, out atom) ? atom.Progress : -1f;
 		}
 
 		public bool GetCurrentTask(PriceListDownloadKey plDownloadKey, out Task<PriceListKey> task)
@@ -85,10 +84,7 @@ namespace Shared.PriceListDownload
 			if (!string.IsNullOrEmpty(key))
 			{
 				PriceListDownloadAtom atom;
-				bool found;
-				lock (_priceListDownloadAtomLock)
-					found = _priceListDownloadAtomDictionary.TryGetValue(key, out atom);
-				if (found)
+				if (TryGetAtom(key, out atom))
 				{
 					task = atom.DownloadTask;
 					return true;

@@ -100,16 +100,12 @@ namespace Shared.Xm8Operations
 			// this create a new key along with the data
 			try
 			{
-				if (!_xm8State.Xm8Tables.ModelOpeningStatement.Add(data))
-				{
-					return false;
-				}
+				return _xm8State.Xm8Tables.ModelOpeningStatement.Add(data);
 			}
 			catch
 			{
 				return false;
 			}
-			return true;
 		}
 
 		/// <summary>

@@ -10,16 +10,8 @@ namespace Ixrerio.Tests
     /// The offline sign-in check of 041's login (DesktopLoginModel.GetCanLoginOffline): after a sign-in the table links
     /// this system account to the Fendanex id, and only that id may then sign in offline here.
     /// </summary>
-    public class WindowsUserAssociationsTableTests : IDisposable
+    public class WindowsUserAssociationsTableTests
     {
-        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "WindowsUserAssociationsTableTests-" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            if (Directory.Exists(_dataPath))
-                Directory.Delete(_dataPath, true);
-        }
-
         [Fact]
         public void OnlyTheLastSignedInUserOfThisAccountMaySignInOffline()
         {

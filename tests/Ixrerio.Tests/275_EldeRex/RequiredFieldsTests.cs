@@ -44,8 +44,8 @@ namespace Ixrerio.Tests
         static InspectionRuleDoc Rule(string name, int id, bool runOnComplete)
             => new InspectionRuleDoc(name, id, false, true, false, runOnComplete, false, false, false, false, false, false, 0, false);
 
-        [Fact]
-        public async Task TheRulesTheProfileTurnsOnAreListedUnderTheirSectionsFilledOrNot()
+        /// <summary>The app's new project over a new product database, whose profile's inspection settings hold the rules.</summary>
+        ProjectModel NewProject(params InspectionRuleDoc[] rules)
         {
             string reason;
             // As the app's start-up (281's DatabaseInitializer) names the application.
@@ -54,15 +54,24 @@ namespace Ixrerio.Tests
             GlobalXm8StateWrapper.Xm8State = state;
             Shared.Managers.FactoryManager.PreferenceFactory = new PreferenceFactory();
             var settings = new InspectionSettingsDoc();
-            settings.Add(Rule(INSPECT_ADM_FIRST_NAME, 2005, true));
-            settings.Add(Rule(INSPECT_ADM_ESTIMATOR, 2021, true));
-            settings.Add(Rule(INSPECT_ADM_DATE_OF_LOSS, 2004, false));
+            foreach (var rule in rules)
+                settings.Add(rule);
             state.InspectionSettings = settings;
             // The sketch engine itself (other tests hand the hook a blank module).
             Sketch.Interface.Hook.GetModuleExtension = null;
             ModelManager.RemoveCurrentProject();
             ProjectModel project = ModelManager.CurrentProjectModel;
             Assert.True(project.CreateEstimate("00"));
+            return project;
+        }
+
+        [Fact]
+        public async Task TheRulesTheProfileTurnsOnAreListedUnderTheirSectionsFilledOrNot()
+        {
+            ProjectModel project = NewProject(
+                Rule(INSPECT_ADM_FIRST_NAME, 2005, true),
+                Rule(INSPECT_ADM_ESTIMATOR, 2021, true),
+                Rule(INSPECT_ADM_DATE_OF_LOSS, 2004, false));
 
             Dictionary<RequiredInfoSections, List<string>> required = await new RequiredViewManagerHelper(project).GetRequiredFieldsDictionary();
 
@@ -81,18 +90,7 @@ namespace Ixrerio.Tests
         [Fact]
         public async Task AFieldMissingFromThePageStaysListedWhenTheProjectIsInspectedAgain()
         {
-            string reason;
-            ApplicationData.SetApplicationInfo(ApplicationEnum.XactMobile, "IOS_DEVICE", out reason);
-            var state = ProductDatabase.State(_dataPath, "required");
-            GlobalXm8StateWrapper.Xm8State = state;
-            Shared.Managers.FactoryManager.PreferenceFactory = new PreferenceFactory();
-            var settings = new InspectionSettingsDoc();
-            settings.Add(Rule(INSPECT_ADM_EMAIL, 2007, true));
-            state.InspectionSettings = settings;
-            Sketch.Interface.Hook.GetModuleExtension = null;
-            ModelManager.RemoveCurrentProject();
-            ProjectModel project = ModelManager.CurrentProjectModel;
-            Assert.True(project.CreateEstimate("00"));
+            ProjectModel project = NewProject(Rule(INSPECT_ADM_EMAIL, 2007, true));
             ((Ixrerio.Data.Contact.ContactBaseDoc)project.EstimateData.Client).ContactMethods.Email.Address = "no address";
             // No page of the screen shows the insured's e-mail here, so the inspection lists it as a missing row.
             var manager = new RequiredViewManager(new List<EldeRex.AndroidShared.ViewManagers.IStateViewManager>(), new RequiredViewManagerHelper(project));

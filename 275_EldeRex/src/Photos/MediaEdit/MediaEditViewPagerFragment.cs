@@ -76,7 +76,7 @@ namespace EldeRex.Photos.MediaEdit
             (bool isDownloading) =>
             {
                _isDownloading = isDownloading;
-               SetToolbarEnabledState(!isDownloading);
+               SetToolbarEnabledState();
             });
       }
 
@@ -94,7 +94,7 @@ namespace EldeRex.Photos.MediaEdit
 
          _bottomToolbar = view.FindViewById<MediaEditToolbar>(Resource.Id.tools_bottom);
          _bottomToolbar.SetListener(this);
-         SetToolbarEnabledState(!_isDownloading);
+         SetToolbarEnabledState();
          
          return view;
       }
@@ -184,10 +184,11 @@ namespace EldeRex.Photos.MediaEdit
          Activity?.InvalidateOptionsMenu();
       }
 
-      private void SetToolbarEnabledState(bool enable = true)
+      private void SetToolbarEnabledState()
       {
          // Editing and moving follow the active item and album; enable is false while photos
          // download.
+         var enable = !_isDownloading;
          var isEditEnabled = _albumsViewModel.IsEditEnabled(_albumId, new[] { _activeMediaIndex });
          _bottomToolbar.Enabled = enable && isEditEnabled;
          _bottomToolbar.SetToolEnabledState(Resource.Id.tool_move_to, enable && isEditEnabled && _albumsViewModel.CanAlbumMoveMedia(_albumId));
@@ -246,7 +247,7 @@ namespace EldeRex.Photos.MediaEdit
          _activeMediaIndex = position;
 
          Activity?.InvalidateOptionsMenu();
-         SetToolbarEnabledState(!_isDownloading);
+         SetToolbarEnabledState();
       }
 
       #endregion

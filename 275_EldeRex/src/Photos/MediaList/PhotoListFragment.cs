@@ -280,7 +280,7 @@ namespace EldeRex.Photos.MediaList
 			}
 
 			var movedImageGuids = result.MovedImageGuids;
-			RemoveImagesFromCurrentAlbum(movedImageGuids.ToArray());
+			RemoveImagesFromCurrentAlbum(movedImageGuids);
 
 			// Undo moves the same photos back from the destination album to this one.
 			void undoMove(View obj) => _albumsViewModel.MoveToAlbum(destAlbumId, _albumId, movedImageGuids.ToArray());

@@ -264,10 +264,7 @@ namespace EldeRex.Items.ItemDetails.EditItemNotes
             {
                 // Only voice notes can be deleted from here. Text rows return without notifying
                 // anyone.
-                if (_notesList.Count > position && position >= 0)
-                {
-                    _notesClickListener?.DeleteVoiceNote(position, _notesList[position]);
-                }
+                _notesClickListener?.DeleteVoiceNote(position, _notesList[position]);
             }
         }
 

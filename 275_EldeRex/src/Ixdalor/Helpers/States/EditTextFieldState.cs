@@ -29,12 +29,6 @@ namespace Ixdalor.Helpers.States
 			: base(id, requiredField, StateType.Email)
 		{
 		}
-
-		/// <summary>
-		/// Hides the base StateType, which only changes what you get through this class type.
-		/// Through the base or an interface you see the value passed to the constructor.
-		/// </summary>
-		new public StateType StateType => StateType.Email;
 	}
 
 	public class MaskedStringFieldState : EditTextFieldState
@@ -44,11 +38,6 @@ namespace Ixdalor.Helpers.States
 		{
 		}
 
-		/// <summary>
-		/// Through the base type, StateType also reads MaskedString, because that is what the constructor
-		/// passes; this class type reports MaskedString as well.
-		/// </summary>
-		new public StateType StateType => StateType.MaskedString;
 		public bool TextCapWordsInputType { get; set; }
 	}
 }
