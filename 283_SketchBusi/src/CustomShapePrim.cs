@@ -1620,7 +1620,7 @@ namespace Sketch.Busi
             {
                 // The neighbour returned by AddVertexToAdjacentShape is skipped because the caller
                 // edits its polygon itself.
-                if (kvp.Key != shapeVertex.Key.ID)
+                if (shapeVertex.Key == null || kvp.Key != shapeVertex.Key.ID)
                 {
                     if (_shape.GetByID<Base>(kvp.Key) is MaterialShape mShape)
                     {
