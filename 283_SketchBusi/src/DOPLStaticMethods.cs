@@ -77,9 +77,9 @@ namespace Sketch.Busi
             if (angle <= 0) // only for angles of zero or less.
             {
                 y = height - 1;
-                // Runs from x = 1 to x = width inclusive, so the last start point sits one column
-                // past the right edge.
-                for (int j = width, i = 1; i <= j; i++)
+                // Runs from x = 1 to x = width - 1 inclusive, so the last start point sits on the
+                // right edge.
+                for (int j = width - 1, i = 1; i <= j; i++)
                 {
                     var startPoint = new IntPoint(i, y);
                     var endPoint = DoplLine.GetEndPoint(startPoint, angle, width, height);
