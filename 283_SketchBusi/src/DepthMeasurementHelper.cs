@@ -77,6 +77,7 @@ namespace Sketch.Busi
 			LineSeg segT0 = new LineSeg(_pt0, _pt1);
 			double t0 = segT0.SnapT(_otherPt0);
 			_isAcuteAngle0 = Extras.Range0_1(t0);
+			_hideMeasurement0 = false;
 			if (_isAcuteAngle0)
 				_perpendicularPt0 = segT0.GetPointByT(t0);
 			else
@@ -86,12 +87,13 @@ namespace Sketch.Busi
 				var ot0 = lineSegOter0.SnapT(_pt0);
 				_perpendicularPt0 = lineSegOter0.GetPointByT(ot0);
 				// Here the end point projects onto the far point itself (t = 0), so the depth
-				// would be zero and is hidden. A hidden flag is only ever set, never cleared.
+				// would be zero and is hidden. The flag is cleared again while the side is acute.
 				_hideMeasurement0 = Extras.EQ0(ot0);
 			}
 
 			double t1 = segT0.SnapT(_otherPt1);
 			_isAcuteAngle1 = Extras.Range0_1(t1);
+			_hideMeasurement1 = false;
 			if (_isAcuteAngle1)
 				_perpendicularPt1 = segT0.GetPointByT(t1);
 			else
@@ -169,12 +171,16 @@ namespace Sketch.Busi
 			switch ((MSR_TYPE)pMsr.GetID())
 			{
 				case MSR_TYPE.MSR_BREAK:
-					oldLength = _otherPt0.Distance2D(_perpendicularPt0);
-					dir = PointD.NormalizedVectorXY(_otherPt0, _perpendicularPt0);
+					PointD from0 = _isAcuteAngle0 ? _otherPt0 : _perpendicularPt0;
+					PointD to0 = _isAcuteAngle0 ? _perpendicularPt0 : _pt0;
+					oldLength = from0.Distance2D(to0);
+					dir = PointD.NormalizedVectorXY(from0, to0);
 					break;
 				case MSR_TYPE.MSR_A_IN:
-					oldLength = _otherPt1.Distance2D(_perpendicularPt1);
-					dir = PointD.NormalizedVectorXY(_otherPt1, _perpendicularPt1);
+					PointD from1 = _isAcuteAngle1 ? _otherPt1 : _perpendicularPt1;
+					PointD to1 = _isAcuteAngle1 ? _perpendicularPt1 : _pt1;
+					oldLength = from1.Distance2D(to1);
+					dir = PointD.NormalizedVectorXY(from1, to1);
 					break;
 				default:
 					newMidPoint = mPt;
