@@ -346,6 +346,7 @@ namespace Sketch.Busi
       if (_opening.DoubleDoor)
       {
         Polygon poly2 = new Polygon();
+        SplitRectVert(poly, poly2, 0, 0);
         Get3DBifoldDoor(poly, 0, polySet);
         Get3DBifoldDoor(poly2, 1, polySet);
       }
