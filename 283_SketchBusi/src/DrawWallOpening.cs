@@ -1155,14 +1155,14 @@ namespace Sketch.Busi
 				PointD texUpNormal;
 
 				// End caps are added only at the first and last segments. With a single segment
-				// both indices match the first branch, so the right cap is never added.
+				// both caps are added on that one segment.
 				if (i == 0)
 				{
 					// Make one for the left side ONLY ONCE
 					texUpNormal = PointD.NormalizedVector( bottomOutStart, bottomCenterStart );
 					polySet.Add( topOutStart, bottomOutStart, bottomCenterStart, topCenterStart, texOrigin, texUpNormal, textureID, setIDs );
 				}
-				else if (i == (solidTopOut.Count - 2)) // Which is equivalent to the last point
+				if (i == (solidTopOut.Count - 2)) // Which is equivalent to the last point
 				{
 					// Make one for the right side ONLY ONCE
 					texUpNormal = PointD.NormalizedVector( topCenterEnd, bottomCenterEnd );
