@@ -772,13 +772,17 @@ namespace Sketch.Busi
       ManualEditBreakOp = false;
 
       // coalese before any break points or extra vertices are elided
-      if (refreshMaterialShapes)
+      if (refreshMaterialShapes && !ExtSurface.Disconnected)
       {
-        ExtSurface.ManualEditingCoalesceColinearSides(out DoNotReselect);
+        ExtSurface.ManualEditingCoalesceColinearSides(out var coalesceNoReselect);
+        DoNotReselect = DoNotReselect || coalesceNoReselect;
         // coalese any phantom levels associated through exactly two drag, or facing contact attachement, etc.
         foreach (var associatedSurface in GetAllAssociatedSurfaces(false))
         {
-          associatedSurface.ManualEditingCoalesceColinearSides(out _);
+          if (!associatedSurface.Disconnected)
+          {
+            associatedSurface.ManualEditingCoalesceColinearSides(out _);
+          }
         }
       }
 
