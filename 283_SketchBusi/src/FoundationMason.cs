@@ -46,12 +46,9 @@ namespace Sketch.Busi {
 			FOOTING_RESULTS results = new FOOTING_RESULTS();
 			CalculateFootings(results);
 			IPriceList iPriceList = _iHost.GetIPriceList(false);
-			if (results.Concrete.DoubleGT(0.0)) {
+			if (results.Concrete.DoubleGT(0.0) && iPriceList != null) {
 				// The price list is needed here only when there is concrete. Without one, J-bars
 				// and rebar are still added with an empty description.
-				if (iPriceList == null) {
-					return;
-				}
 				SKDDItem skddItem = iPriceList.GetTaggedPLSingleItem("SKDDCF", ProfileCode, Translator);
 				if (skddItem != null) {
 					TakeOffItem toi = new TakeOffItem(_isMetric) {
