@@ -279,7 +279,7 @@ namespace Sketch.Busi
                     LevelVertex pV1 = pWall.GetVertex(1);
                     // A cavity wall missing either vertex stops the scan: it and all later walls,
                     // staircase walls included, are left out, while roof walls are still added.
-                    if (pV0 == null || pV1 == null) { return; }
+                    if (pV0 == null || pV1 == null) { break; }
                     _walls.Add(pWall);
                 }
             }
