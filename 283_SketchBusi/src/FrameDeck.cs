@@ -444,14 +444,17 @@ namespace Sketch.Busi
 			// add a ledger bolt...
 			do
 			{
-				// FramingItem is added twice per pass from the same template, once at each z
-				// plane; the two entries carry different center lines only if FramingItem is a
-				// value type.
-				FramingItem ledgerBoltItem = fiLedgerBoltTempl;
+				// Two bolts are added per pass, each a new item copied from the template, once at
+				// each z plane.
+				FramingItem ledgerBoltItem = new FramingItem();
+				ledgerBoltItem.ObjectID = fiLedgerBoltTempl.ObjectID;
+				ledgerBoltItem.Material = fiLedgerBoltTempl.Material;
 				ledgerBoltItem.CenterLine = ledBoltBarLine.SetZs(zPlane1);
 				_ledgerBolts.Add(ledgerBoltItem);
 
-				ledgerBoltItem = fiLedgerBoltTempl;
+				ledgerBoltItem = new FramingItem();
+				ledgerBoltItem.ObjectID = fiLedgerBoltTempl.ObjectID;
+				ledgerBoltItem.Material = fiLedgerBoltTempl.Material;
 				ledgerBoltItem.CenterLine = ledBoltBarLine.SetZs(zPlane2);
 				_ledgerBolts.Add(ledgerBoltItem);
 
@@ -667,6 +670,7 @@ namespace Sketch.Busi
 			}
 			double beamDepth = frasmeItm.GetActualDepth();
 
+			FindOrientation(section, 0);
 			PointD perpVec = section.PerpVec.Normalize();
 
 			// move out the existing beam by 1/2 of numPlys minus...
@@ -1377,7 +1381,7 @@ namespace Sketch.Busi
 				this.ProduceFrameItems(this._planks);
 				this.ProducePlankLabor(section);
 			}
-			if (section.addPost) this.ProduceFrameItems(this._posts);
+			if (section.addPost && !section.deck.FootingCountMethod) this.ProduceFrameItems(this._posts);
 			if (section.addFacing) this.ProduceFrameItems(this._facingBoard);
 
 			this._materials.Collate();
