@@ -110,6 +110,13 @@ namespace Sketch.Busi
 
         private bool _addPost;
 
+        // walls whose part is set to the none option, by wall ID
+        private readonly HashSet<SktID> _noBalusterWalls = new HashSet<SktID>();
+        private readonly HashSet<SktID> _noCapWalls = new HashSet<SktID>();
+        private readonly HashSet<SktID> _noShoeWalls = new HashSet<SktID>();
+        private readonly HashSet<SktID> _noRailWalls = new HashSet<SktID>();
+        private readonly HashSet<SktID> _noPostWalls = new HashSet<SktID>();
+
 
 
         #endregion
@@ -167,6 +174,11 @@ namespace Sketch.Busi
             _posts.Clear();
 
             _shoes.Clear();
+            _noBalusterWalls.Clear();
+            _noCapWalls.Clear();
+            _noShoeWalls.Clear();
+            _noRailWalls.Clear();
+            _noPostWalls.Clear();
 
             _materials.Clear();
 
@@ -297,6 +309,7 @@ namespace Sketch.Busi
                     _balType = iBalDD.Count > 1 ? iBalDD[1].PersistName : iBalDD[0].PersistName;
 
                     _addBaluster = false;
+                    _noBalusterWalls.Add(_pWall.ID);
 
                 }
 
@@ -313,6 +326,7 @@ namespace Sketch.Busi
                     _capType = iCapDD.Count > 1 ? iCapDD[1].PersistName : iCapDD[0].PersistName;
 
                     _addCap = false;
+                    _noCapWalls.Add(_pWall.ID);
 
                 }
 
@@ -329,6 +343,7 @@ namespace Sketch.Busi
                     _shoeType = iShoeDD.Count > 1 ? iShoeDD[1].PersistName : iShoeDD[0].PersistName;
 
                     _addShoe = false;
+                    _noShoeWalls.Add(_pWall.ID);
 
                 }
 
@@ -345,6 +360,7 @@ namespace Sketch.Busi
                     _railType = iRailDD.Count > 1 ? iRailDD[1].PersistName : iRailDD[0].PersistName;
 
                     _addRail = false;
+                    _noRailWalls.Add(_pWall.ID);
 
                 }
 
@@ -361,6 +377,7 @@ namespace Sketch.Busi
                     _postType = iPostDD.Count > 1 ? iPostDD[1].PersistName : iPostDD[0].PersistName;
 
                     _addPost = false;
+                    _noPostWalls.Add(_pWall.ID);
 
                 }
 
@@ -1349,9 +1366,8 @@ namespace Sketch.Busi
 
 
         /// <summary>
-        /// The _add flags still hold the values set for the last wall looped in Execute, so they
-        /// decide the take-off for every wall. Labour is added only when at least one part is
-        /// enabled.
+        /// Parts from walls whose product is set to the none option are left out of the take-off.
+        /// Labour is added only when at least one part is enabled on some wall.
         /// </summary>
         private void ProduceTakeOffItems()
 
@@ -1359,19 +1375,19 @@ namespace Sketch.Busi
 
             _materials.Clear();
 
-            if (_addBaluster) ProduceBalusters();
+            ProduceBalusters();
 
-            if (_addCap) ProduceCaps();
+            ProduceCaps();
 
-            if (_addPost) ProducePosts();
+            ProducePosts();
 
-            if (_addRail) ProduceRails();
+            ProduceRails();
 
-            if (_addShoe) ProduceShoes();
+            ProduceShoes();
 
 
 
-            if (_addBaluster || _addCap || _addShoe || _addRail || _addPost) ProduceLabor();
+            if (HasAnyPart()) ProduceLabor();
 
             // Collate runs last so that pieces from all parts and the labour line are merged
             // together.
@@ -1381,6 +1397,28 @@ namespace Sketch.Busi
 
 
 
+        private bool HasAnyPart()
+        {
+            for (int i = 0; i < _walls.Count; i++)
+            {
+                SktID id = _walls[i].ID;
+                if (!_noBalusterWalls.Contains(id) || !_noCapWalls.Contains(id) || !_noShoeWalls.Contains(id) ||
+                    !_noRailWalls.Contains(id) || !_noPostWalls.Contains(id)) return true;
+            }
+            return false;
+        }
+
+        private static FramingItems WithoutWalls(FramingItems items, HashSet<SktID> walls)
+        {
+            if (walls.Count == 0) return items;
+            var kept = new FramingItems();
+            for (int i = 0; i < items.Count; i++)
+            {
+                if (!walls.Contains(items[i].ObjectID)) kept.Add(items[i]);
+            }
+            return kept;
+        }
+
         void ProduceBalusters()
 
         {
@@ -1389,7 +1427,7 @@ namespace Sketch.Busi
 
 
 
-            TakeOffItemCollection balustersToBeFramed = balustersCutter.GetTakeOffItems(_balusters, _iHost, false);
+            TakeOffItemCollection balustersToBeFramed = balustersCutter.GetTakeOffItems(WithoutWalls(_balusters, _noBalusterWalls), _iHost, false);
 
             _materials.AddRange(balustersToBeFramed);
 
@@ -1405,7 +1443,7 @@ namespace Sketch.Busi
 
 
 
-            TakeOffItemCollection capsToBeFramed = capsCutter.GetTakeOffItems(_caps, _iHost, false);
+            TakeOffItemCollection capsToBeFramed = capsCutter.GetTakeOffItems(WithoutWalls(_caps, _noCapWalls), _iHost, false);
 
             _materials.AddRange(capsToBeFramed);
 
@@ -1421,7 +1459,7 @@ namespace Sketch.Busi
 
 
 
-            TakeOffItemCollection shoesToBeFramed = shoesCutter.GetTakeOffItems(_shoes, _iHost, false);
+            TakeOffItemCollection shoesToBeFramed = shoesCutter.GetTakeOffItems(WithoutWalls(_shoes, _noShoeWalls), _iHost, false);
 
             _materials.AddRange(shoesToBeFramed);
 
@@ -1437,7 +1475,7 @@ namespace Sketch.Busi
 
 
 
-            TakeOffItemCollection postsToBeFramed = postsCutter.GetTakeOffItems(_posts, _iHost, false);
+            TakeOffItemCollection postsToBeFramed = postsCutter.GetTakeOffItems(WithoutWalls(_posts, _noPostWalls), _iHost, false);
 
             _materials.AddRange(postsToBeFramed);
 
@@ -1453,7 +1491,7 @@ namespace Sketch.Busi
 
 
 
-            TakeOffItemCollection railsToBeFramed = railsCutter.GetTakeOffItems(_rails, _iHost, false);
+            TakeOffItemCollection railsToBeFramed = railsCutter.GetTakeOffItems(WithoutWalls(_rails, _noRailWalls), _iHost, false);
 
             _materials.AddRange(railsToBeFramed);
 
