@@ -106,9 +106,10 @@ namespace Sketch.Busi
 						{
 							// Count is ceil(length / spacing × percent / 100) + 1, so NumBalusters
 							// is a percentage here. Example: 3000 mm at 100 mm spacing and 50
-							// gives ceil(15) + 1 = 16. Zero spacing divides by zero.
-							numBalusters = Math.Ceiling(
-								(railProps.GetRailLength(index, true) / b.BalusterSpacing) * (b.NumBalusters / 100d)) + 1;
+							// gives ceil(15) + 1 = 16. Zero spacing leaves the count at zero.
+							if (b.BalusterSpacing != 0)
+								numBalusters = Math.Ceiling(
+									(railProps.GetRailLength(index, true) / b.BalusterSpacing) * (b.NumBalusters / 100d)) + 1;
 						}
 						break;
 					case SktBalusterOptions.Count:
