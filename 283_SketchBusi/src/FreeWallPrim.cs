@@ -502,11 +502,13 @@ namespace Sketch.Busi
 
          // Test each direction of the other wall against the motion of the free standing wall
          var nonNormalAngle = vecA.Angle;
-         // The difference is not folded here, so directions near 0 and 360 degrees count as far
-         // apart.
+         // The difference is folded into 0 to 180 degrees, so directions near 0 and 360 degrees
+         // count as close.
          angle0 = Math.Abs(nonNormalAngle - vecOtherWall.Angle);
+         if (angle0 > 180.0d) { angle0 = 360.0d - angle0; }
          vecOtherWall = -vecOtherWall;
          angle1 = Math.Abs(nonNormalAngle - vecOtherWall.Angle);
+         if (angle1 > 180.0d) { angle1 = 360.0d - angle1; }
 
          // Check for intersection within the seg
          if (angle0 < MIN_ANGLE || angle1 < MIN_ANGLE || end)
@@ -1039,7 +1041,11 @@ namespace Sketch.Busi
                {
                   usedWalls.Add(otherW.ID);
                   // Recursive base call
-                  ret |= AttachedToFreeStanding((Wall)otherW, out pt, usedWalls);
+                  if (AttachedToFreeStanding((Wall)otherW, out Sketch.Sys.PointD otherPt, usedWalls))
+                  {
+                     pt = otherPt;
+                     ret = true;
+                  }
                }
             }
          }
