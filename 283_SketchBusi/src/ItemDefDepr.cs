@@ -497,8 +497,7 @@ namespace Sketch.Busi {
 
             // One slot per attribute, with -1 meaning no option was set. Children copy this list
             // in ReadItem and then override it through ITEMOPT.
-            classDef.pItemDef._optionIDs.Clear();
-            for (var a = 0; a < classDef.attribs.Count; a++) {
+            while (classDef.pItemDef._optionIDs.Count < classDef.attribs.Count) {
                 classDef.pItemDef._optionIDs.Add(-1);
             }
 
@@ -698,8 +697,8 @@ namespace Sketch.Busi {
             }
 
             // Option IDs and activities are inherited before the child elements are read. An
-            // ITEMOPT then overwrites a parent value, and ACTIVITY entries are appended after the
-            // parent's.
+            // ITEMOPT then overwrites a parent value, and ACTIVITY entries replace a parent entry
+            // with the same ID or are appended after the parent's.
             if (classDef != null) {
                 _optionIDs.Clear();
                 _optionIDs.AddRange(classDef.pItemDef._optionIDs);
@@ -714,7 +713,12 @@ namespace Sketch.Busi {
                     var actDef = new ActivityDefDepr();
                     ReadActivity(elem2, ref actDef, classDef);
                     gblActDefs.Add(actDef);
-                    _actDefs.Add(actDef);
+                    var existing = LookupActivityDef(actDef.actID);
+                    if (existing != -1) {
+                        _actDefs[existing] = actDef;
+                    } else {
+                        _actDefs.Add(actDef);
+                    }
                 }
                 elem2 = elem2.NextSibling;
             }
