@@ -97,10 +97,11 @@ namespace Sketch.Busi
       else
       {
         IsActiveSliceAtTop = false;
-        // The height is rounded relative to the base slice, not to zero, so every slice stays a
-        // whole number of rounding steps above the base. For example, with base 100, rounding 10
-        // and Z 137: round(3.7) = 4, so the height is 100 + 40 = 140.
-        double num = Math.Round((point.Z - _baseElevationSect.Elevation) / view.MsrRounding) * view.MsrRounding + _baseElevationSect.Elevation;
+        // The height is rounded relative to the base slice (or to zero when there is none), so every
+        // slice stays a whole number of rounding steps above the base. For example, with base 100,
+        // rounding 10 and Z 137: round(3.7) = 4, so the height is 100 + 40 = 140.
+        double baseElevation = _baseElevationSect != null ? _baseElevationSect.Elevation : 0.0;
+        double num = Math.Round((point.Z - baseElevation) / view.MsrRounding) * view.MsrRounding + baseElevation;
         _pSlice.Elevation = num;
         UpdateIntersectWalls(_pSlice);
         Property.UpdateAfterSetProperty(_tempDoc, _tempLevel, _pSlice.UpdateFlag);
