@@ -94,9 +94,9 @@ namespace Sketch.Busi
 					pt1 = VertexPt1;
 					break;
 				case MSR_TYPE.ManCorr_Length2D:
-					// Measures from the polygon's lowest Z up to the vertex.
+					// Measures the segment flattened onto the polygon's lowest Z.
 					pt0 = VertexPt0.SetZ(PolygonMinZ);
-					pt1 = VertexPt0;
+					pt1 = VertexPt1.SetZ(PolygonMinZ);
 					break;
 				case MSR_TYPE.ManCorr_2DHeight:
 					pt0 = VertexPt1.SetZ(PolygonMinZ);
