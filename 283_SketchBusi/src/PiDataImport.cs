@@ -291,7 +291,7 @@ namespace Sketch.Busi
 
 				bool windowGrid = sketchDocument.DocPrefs.WindowDisplayGrid;
 
-				foreach (KeyValuePair<string, Surface> pair in surfaceList)
+				foreach (KeyValuePair<string, Surface> pair in surfaceList.OrderBy(p => p.Value.Type != SurfaceType.WALL))
 				{
 					Surface surface = pair.Value;
 
@@ -1466,7 +1466,7 @@ namespace Sketch.Busi
 			var bearingCounts = new Dictionary<double, List<(double bearing, double distance)>>();
 
 			//	sums the total length of the lines' horizontal components
-			for (var line = lines.FirstChild; line != null; line = line.NextSibling)
+			for (var line = lines?.FirstChild; line != null; line = line.NextSibling)
 			{
 				var type = line.GetAttributeValue(RoofImport.ATTR_TYPE);
 				if (type == "RIDGE" || type == "EAVE" || type == "RAKE" || type == RoofImport.TAG_WALL)
@@ -1594,20 +1594,19 @@ namespace Sketch.Busi
 					pnt = mat.Transform(pnt);
 					double x, y, z;
 
-					// Dividing by 1524 reverses the scale that ParsePoint applies. The metric
-					// branch and the fixed Z offsets are written exactly as the file format
-					// expects them.
+					// Dividing by 1524 reverses the scale that ParsePoint applies. Both branches
+					// use that factor, since ParsePoint applies it regardless of units.
 					if (!isMetric)
 					{
 						x = pnt.X / 1524.0;
 						y = pnt.Y / 1524.0;
-						z = pnt.Z / 1524.0 - 100;
+						z = pnt.Z / 1524.0;
 					}
 					else
 					{
-						x = pnt.X / 5000.0;
-						y = pnt.Y / 5000.0;
-						z = pnt.Z / 5000.0 - 30;
+						x = pnt.X / 1524.0;
+						y = pnt.Y / 1524.0;
+						z = pnt.Z / 1524.0;
 					}
 
 					child.SetAttributeValue(RoofImport.ATTR_DATA, x.ToString("f8") + "," + y.ToString("f8") + "," + z.ToString("f8"));
@@ -1649,8 +1648,7 @@ namespace Sketch.Busi
 				}
 
 				//	recurse first child
-				for (var child = node.FirstChild; child != null; child = child.NextSibling)
-					UpdatePolygonOrientations(child, bearingRotation);
+				UpdatePolygonOrientations(node.FirstChild, bearingRotation);
 
 				node = node.NextSibling;
 			}
@@ -1718,6 +1716,7 @@ namespace Sketch.Busi
 					// The north vector read from the file is shifted by the same rotation that was
 					// applied to the geometry.
 					ReadAttributes(child, out northVec, out extraId, -rotationRequired);
+					mainStruct = true;
 
 					if (!string.IsNullOrEmpty(extraId))
 						mainStructureIds.Add(extraId);
@@ -2522,10 +2521,9 @@ namespace Sketch.Busi
 						String uStr = strVals[baseIndex + 1];
 						String vStr = strVals[baseIndex + 2];
 
-						// double.Parse uses the current culture, unlike ReadLocation, which pins
-						// en-US.
-						double uVal = double.Parse(uStr);
-						double vVal = double.Parse(vStr);
+						// Parsing is pinned to en-US, as in ReadLocation.
+						double uVal = double.Parse(uStr, NumberStyles.Any, SktSysLang.CULTURE_INFO_ENGLISH_US);
+						double vVal = double.Parse(vStr, NumberStyles.Any, SktSysLang.CULTURE_INFO_ENGLISH_US);
 						var uv = new PointD(uVal, vVal, 0);
 						vertNames.Add(vertName);
 						uvs.Add(uv);
