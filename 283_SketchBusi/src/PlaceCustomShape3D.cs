@@ -33,6 +33,7 @@ namespace Sketch.Busi {
 
 		public PlaceCustomShape3D(Document document, Shape shape)
 			: base(document) {
+				_vertPoly = new Polygon();
 				_origNormal = new PointD( 0.0, 0.0, 1.0 );
 				// Moving works on a clone with new IDs, and the original is detached from its
 				// parent.
