@@ -124,7 +124,7 @@ namespace Sketch.Busi
 				if( _firstHover )
 				{
 					// The original normal is captured only on the first hover of a move; later
-					// hovers reuse the normal saved at the end of the previous hover.
+					// hovers reuse that original normal.
 					GetLocalAxis( dp, pCand, out _origNormal, out dontcare, out yvec, out dontcarepoly );
 					_firstHover = false;
 				}
@@ -137,14 +137,9 @@ namespace Sketch.Busi
 
 				//Make sure you transform the MOUSE point
 				Transform( newRefPts, endPt, newNormal, _origNormal );
-				// After the transform the new normal becomes the reference for the next hover, so
-				// each hover rotates only from the previous surface to the current one.
-				_origNormal = newNormal;
 
 				//Set theValue into the actual refline
 				refline.SetControlPoints( newRefPts );
-				// The transformed points are stored back as the base for the next hover.
-				_origPts = refline.GetControlPoints();
 			}
 
 			//Make sure we are actually drawing on the floor.
@@ -399,14 +394,14 @@ namespace Sketch.Busi
 
 			//There is no interior dimensions, we created our PointD's out of the
 			//Structure default value so don't use them.
-			if( mmt.GetID() != 0 )
+			if( mmt.GetID() != (uint)MSR_TYPE.AsIs )
 				return false;
 
 			pt0 = _startPoint;
 			pt1 = _endPoint;
 
-			// False is returned even when pt0 and pt1 have been filled in.
-			return false;
+			// True is returned once pt0 and pt1 have been filled in.
+			return true;
 		}
 	}
 }
