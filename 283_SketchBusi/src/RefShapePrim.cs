@@ -453,9 +453,10 @@ namespace Sketch.Busi
         private Polygon MoveEditHandlePoint(Polygon poly, LineSeg from, LineSeg to,
                                                    int index, bool snap)
         {
-            if (poly.CalcPlaneEquation().LineIntersect(to.GetVector(), to.P0,
-                    out PointD point, 0.0)
-                    && snap)
+            if (!poly.CalcPlaneEquation().LineIntersect(to.GetVector(), to.P0,
+                    out PointD point, 0.0))
+                return null;
+            if (snap)
             {
                 // Snaps first to nearby geometry within 1016, then to DoSnapping if that finds a
                 // point.
