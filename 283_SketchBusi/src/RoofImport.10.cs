@@ -174,9 +174,9 @@ namespace Sketch.Busi
 
             protected void FormatCSVVar( StringBuilder output, double var )
             {
-                // "F2" uses the current culture, so on a culture with a comma decimal separator
-                // each value splits across two CSV columns.
-                output.Append( var.ToString( "F2" ) + "," );
+                // "F2" uses the invariant culture, so the decimal separator is always a period
+                // and each value stays in one CSV column.
+                output.Append( var.ToString( "F2", System.Globalization.CultureInfo.InvariantCulture ) + "," );
             }
         }
 
@@ -417,7 +417,10 @@ namespace Sketch.Busi
                         anyExtended = true;
                     }
                     else
+                    {
                         roof.ExtendRoofWalls = false;
+                        roof.SetDirty();
+                    }
                 }
                 return anyExtended;
             }
