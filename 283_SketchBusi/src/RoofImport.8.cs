@@ -196,7 +196,7 @@ namespace Sketch.Busi
           }
           ISketchXMLElement polyEle = faceEle.GetFirstChildByName(TAG_POLYGON);
           // A rif face may hold several sibling polygons, each with its own holes, and all are
-          // read. The write pass updates only the first polygon of each face and its holes.
+          // read. The write pass updates every polygon of each face and its holes.
           while (polyEle != null)
           {
             ReadPolygonElement(polyEle, rif, mainRoof);
@@ -448,7 +448,7 @@ namespace Sketch.Busi
         {
           WriteFaceElement(faceEle, rif);
           ISketchXMLElement polyEle = faceEle.GetFirstChildByName(TAG_POLYGON);
-          if (polyEle != null)
+          while (polyEle != null)
           {
             ISketchXMLElement holesEle = polyEle.GetFirstChildByName(TAG_HOLES);
             WritePolygonElement(polyEle, rif);
@@ -461,6 +461,7 @@ namespace Sketch.Busi
                 holeEle = holeEle.GetNextSibByTag(TAG_POLYGON);
               }
             }
+            polyEle = polyEle.GetNextSibByTag(TAG_POLYGON);
           }
           faceEle = faceEle.GetNextSibByTag(TAG_FACE);
         }
