@@ -79,20 +79,20 @@ namespace Sketch.Busi
 				int extWindows = Convert.ToInt32(mainExtWindows) + Convert.ToInt32(subExtWindows);
 				int transform = Convert.ToInt32(mainTransform) + Convert.ToInt32(subTransform);
 
-				double stepFlash = Convert.ToDouble(mainStepFlash) + Convert.ToDouble(subStepFlash);
-				double rake = Convert.ToDouble(mainRake) + Convert.ToDouble(subRake);
-				double strip = Convert.ToDouble(mainStrip) + Convert.ToDouble(subStrip);
-				double wallArea = Convert.ToDouble(mainWallArea) + Convert.ToDouble(subWallArea);
-				double roofArea = Convert.ToDouble(mainRoofArea) + Convert.ToDouble(subRoofArea);
-				double ridge = Convert.ToDouble(mainRidge) + Convert.ToDouble(subRidge);
-				double flash = Convert.ToDouble(mainFlash) + Convert.ToDouble(subFlash);
-				double eave = Convert.ToDouble(mainEave) + Convert.ToDouble(subEave);
-				double valley = Convert.ToDouble(mainValley) + Convert.ToDouble(subValley);
-				double hip = Convert.ToDouble(mainHip) + Convert.ToDouble(subHip);
+				double stepFlash = Convert.ToDouble(mainStepFlash, CultureInfo.InvariantCulture) + Convert.ToDouble(subStepFlash, CultureInfo.InvariantCulture);
+				double rake = Convert.ToDouble(mainRake, CultureInfo.InvariantCulture) + Convert.ToDouble(subRake, CultureInfo.InvariantCulture);
+				double strip = Convert.ToDouble(mainStrip, CultureInfo.InvariantCulture) + Convert.ToDouble(subStrip, CultureInfo.InvariantCulture);
+				double wallArea = Convert.ToDouble(mainWallArea, CultureInfo.InvariantCulture) + Convert.ToDouble(subWallArea, CultureInfo.InvariantCulture);
+				double roofArea = Convert.ToDouble(mainRoofArea, CultureInfo.InvariantCulture) + Convert.ToDouble(subRoofArea, CultureInfo.InvariantCulture);
+				double ridge = Convert.ToDouble(mainRidge, CultureInfo.InvariantCulture) + Convert.ToDouble(subRidge, CultureInfo.InvariantCulture);
+				double flash = Convert.ToDouble(mainFlash, CultureInfo.InvariantCulture) + Convert.ToDouble(subFlash, CultureInfo.InvariantCulture);
+				double eave = Convert.ToDouble(mainEave, CultureInfo.InvariantCulture) + Convert.ToDouble(subEave, CultureInfo.InvariantCulture);
+				double valley = Convert.ToDouble(mainValley, CultureInfo.InvariantCulture) + Convert.ToDouble(subValley, CultureInfo.InvariantCulture);
+				double hip = Convert.ToDouble(mainHip, CultureInfo.InvariantCulture) + Convert.ToDouble(subHip, CultureInfo.InvariantCulture);
 				// This is an unweighted mean of the two reports, not weighted by roof area. For
 				// example, main 6 and sub 8 give 7 even if the sub roof is far smaller. A third
 				// merge into the result would weight the earlier reports at a quarter each.
-				double avgSlope = (Convert.ToDouble(mainAverageSlope) + Convert.ToDouble(subAverageSlope)) * 0.5;
+				double avgSlope = (Convert.ToDouble(mainAverageSlope, CultureInfo.InvariantCulture) + Convert.ToDouble(subAverageSlope, CultureInfo.InvariantCulture)) * 0.5;
 				// The result is true if either report is sloped. A null value converts to false.
 				bool sloped = Convert.ToBoolean(mainSloped) || Convert.ToBoolean(subSloped);
 
@@ -358,7 +358,7 @@ namespace Sketch.Busi
 						// The "#,##0" format writes thousands separators, for example 1234 + 10
 						// gives "1,244". GetPropSummaryValues strips those commas again when the
 						// value is read back.
-						mainAttrEle.SetAttributeValue(ATTR_VALUE, (iMainValue + iSubValue).ToString("#,##0"));
+						mainAttrEle.SetAttributeValue(ATTR_VALUE, (iMainValue + iSubValue).ToString("#,##0", CultureInfo.InvariantCulture));
 					}
 				}
 
