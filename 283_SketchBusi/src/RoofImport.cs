@@ -91,7 +91,7 @@ namespace Sketch.Busi
         {
             Level preparedLevel = null;
             bool importAsWireframe;
-            if (roofDocument.DocumentElement.GetBoolAttribute(ATTR_IMPORT_AS_WIREFRAME, out importAsWireframe) && importAsWireframe)
+            if (roofDocument.DocumentElement != null && roofDocument.DocumentElement.GetBoolAttribute(ATTR_IMPORT_AS_WIREFRAME, out importAsWireframe) && importAsWireframe)
                 preparedLevel = null; // will be placed in exterior level
             else
                 preparedLevel = RoofImport.PrepareLevel(sketchDocument, levelName);
