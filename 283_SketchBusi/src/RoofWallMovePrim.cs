@@ -181,7 +181,7 @@ namespace Sketch.Busi
 					roof = b;
 				else if (b.IsA(TypeID.RoofWall) && b.Parent.IsA(TypeID.StdRoof2))
 					roof = b.Parent;
-				if (roof != null)
+				if (roof != null && !rids.Contains(roof.ID))
 				{
 					_moveBuddies.Add(roof);
 					Base freshRoof = roof.CloneKeepIDs<Base>();
@@ -667,7 +667,11 @@ namespace Sketch.Busi
 				
 			// kinda lame way to do this, really need a caching mechanism to know what walls are 
 			// our walls and what walls aren't
-			if (oldRoof == null) return;
+			if (oldRoof == null)
+			{
+				dp.engine.EndImmediateModeCapture();
+				return;
+			}
 			
 			roofs.Clear();
 			Level lev = _moveWall.GetLevel();
