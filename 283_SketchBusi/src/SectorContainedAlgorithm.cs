@@ -56,9 +56,9 @@ namespace Sketch.Busi
                     else
                         offsetVec = wall.GetVector();
 
-                    // The probe starts at end 1 only when that end is free, pointing back along
+                    // The probe starts at end 1 only when that end alone is free, pointing back along
                     // the wall; otherwise it starts at end 0.
-                    if (!wall.IsEndAttached(1))
+                    if (wall.IsEndAttached(0) && !wall.IsEndAttached(1))
                     {
                         index = 1;
                         offsetVec = -wall.GetVector();
