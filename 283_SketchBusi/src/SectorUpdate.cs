@@ -215,7 +215,7 @@ namespace Sketch.Busi
         else if (containerParent.IsA(TypeID.RoofWireFace))
         {
           RoofWireFace face = ((RoofWireFace)containerParent).GetFaceByIDInFaceGroup(_sector.ContainWireFace);
-          _constrainPoly.Set(face.GetPoly());
+          if (face != null) { _constrainPoly.Set(face.GetPoly()); }
         }
       }
       else
