@@ -194,6 +194,7 @@ namespace Sketch.Busi
                         {
                             lineAngles.RemoveAt(i);
                             cnt--;
+                            i--;
                             continue;
                         }
                         lineAngles[i].AngleArc = arc;
@@ -1243,6 +1244,7 @@ namespace Sketch.Busi
                     if (line == null)
                     {
                         rwfGroup.DeleteChild(gutter);
+                        idx += 2;
                         continue;
                     }
                     var t0 = _moveGuttersTVals[idx++];
@@ -1654,6 +1656,7 @@ namespace Sketch.Busi
         private void ClearSnap()
         {
             _snapLines.Clear();
+            _snapLinesDisplayRWF2Editing.Clear();
             _snapPoints.Clear();
             _snapPointIdx = -1;
             _snapLineIdx = -1;
