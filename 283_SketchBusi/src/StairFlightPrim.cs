@@ -2074,10 +2074,12 @@ namespace Sketch.Busi
           break;
         }
 
-        // With no ceiling room under the point, the raw preference is used even if it is zero. In
-        // that case the displayed rise is zero.
+        // With no ceiling room under the point, the preference is used, or the default when it is
+        // zero.
         if (!wasSet)
-          _riserHeight = _doc.DocPrefs.StairDesiredRiserHeight;
+          _riserHeight = !_doc.DocPrefs.StairDesiredRiserHeight.EQ0()
+            ? _doc.DocPrefs.StairDesiredRiserHeight
+            : DimDefs.DefaultRiserHeight;
       }
     }
 
