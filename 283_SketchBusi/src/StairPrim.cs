@@ -129,6 +129,9 @@ namespace Sketch.Busi {
                 return null;
             }
             ret = GetClosestWall(currPt, otherWallID, out otherIntPt, true);
+            if (ret == null) {    // nothing hit along the base direction, use the far end of the base wall
+                otherIntPt = BaseWall.GetBaseLineEndPoint(BaseWall.GetSharedEnd(_pWall).Other());
+            }
             if (ret != null) {    // see if we can go there...
                 // A facing wall reached past a corner sharper than the limit is rejected, and the
                 // corner vertex becomes the end point.
