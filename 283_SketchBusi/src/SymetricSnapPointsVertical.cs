@@ -735,8 +735,8 @@ namespace Sketch.Busi
 				double height = Math.Abs(VertexPt.Z - PrePt.Z);
 				double distance = VertexPt.Distance2D(PrePt);
 				// Atan(run/rise) is the angle from vertical; 90 minus it gives the angle from
-				// horizontal, and a flat edge gives 0 before subtraction.
-				var angleRad = height.EQ0() ? 0 : Math.Atan(distance / height);
+				// horizontal, and a flat edge takes a right angle so it shows 0.
+				var angleRad = height.EQ0() ? Math.PI / 2 : Math.Atan(distance / height);
 				double angleDeg = 90 - Angle.RadToDeg(angleRad);
 
 				Converter.Rounding = SktUnitConvert.GetRoundingFromSKU(dp.view.MsrRounding);
@@ -762,8 +762,8 @@ namespace Sketch.Busi
 			{
 				double height = Math.Abs(VertexPt.Z - PostPt.Z);
 				double distance = VertexPt.Distance2D(PostPt);
-				var angleRad = height.EQ0() ? 0 : Math.Atan(distance / height);
-				double angleDeg = Angle.RadToDeg(angleRad);
+				var angleRad = height.EQ0() ? Math.PI / 2 : Math.Atan(distance / height);
+				double angleDeg = 90 - Angle.RadToDeg(angleRad);
 				PostSlopeString = Converter.MakeString(angleDeg, Converter.Format);
 
 				engine.GetTextSize(PostSlopeString, out double width, out _textHeight);
