@@ -49,9 +49,8 @@ namespace Sketch.Busi
 
                     // Item1 may be null; the face is then still indexed, just not listed.
                     tuple.Item1?.Add(glrID);
-                    // The minimum uses the base height of the face being walked from, not of glr,
-                    // so the base height of the last face reached is never counted.
-                    var lowestZ = Math.Min(face.GetBaseHeight(), tuple.Item2);
+                    // The minimum counts the base heights of both the face being walked from and glr.
+                    var lowestZ = Math.Min(Math.Min(face.GetBaseHeight(), glr.GetBaseHeight()), tuple.Item2);
                     _faceIndexDict.Add(glrID, index);
                     // The result of the call is kept, so a lower height found deeper in the walk
                     // is carried back to the caller and on to the faces that follow.
