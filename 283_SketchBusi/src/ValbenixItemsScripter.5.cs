@@ -815,7 +815,7 @@ namespace Sketch.Busi
                             newKey = currStrVal.Substring(0, periodPos);
                             tmp = currStrVal.Substring(periodPos + 1);
                         }
-                        else if (currStrVal.StartsWith("F") && Char.IsDigit(currStrVal["F".Length]))
+                        else if (currStrVal.StartsWith("F") && currStrVal.Length > "F".Length && Char.IsDigit(currStrVal["F".Length]))
                         {
                             int end = "F".Length + 1;
                             for (; end < currStrVal.Length; ++end)
