@@ -113,12 +113,12 @@ namespace Sketch.Busi
 							Transform dummy = new Transform();
 							wallsAtHit[0].GetElevationTransforms(doorToLevel, dummy, 0);
 							Polygon centerPoly = opening.GetCenterPoly();
-							BoundingCube centerPolyBounds = centerPoly.GetBoundingCube();
 							// The center polygon is moved into level space with the first snapped
 							// wall's transform so it can be compared with the wall surface
-							// polygons in XY. The bounds were taken before the move, so the
-							// overlap pre-check uses the untransformed box.
+							// polygons in XY. The bounds are taken after the move, so the
+							// overlap pre-check uses the level-space box.
 							centerPoly.Transform(doorToLevel);
+							BoundingCube centerPolyBounds = centerPoly.GetBoundingCube();
 
 							Polygons poly1 = new Polygons();
 							Polygons poly2 = new Polygons();
@@ -740,9 +740,9 @@ namespace Sketch.Busi
 							if (SktMathExt.EQ(pt1.Z, pt2.Z))
 							{
 								LineSeg ls = new LineSeg(pt1, pt2);
-								// Add throws on a duplicate key, so a surface with two or more
-								// horizontal edges, or one seen twice, throws here.
-								parapetEdges.Add(surface.ID, ls);
+								// A later horizontal edge of the same surface replaces an
+								// earlier one.
+								parapetEdges[surface.ID] = ls;
 							}
 						}
 					}
