@@ -155,6 +155,7 @@ namespace Sketch.Busi
                 {
                     string serializedVersion = rtObj.Serialize();
                     rtObj = new ScripterRuntimeObject(9223372036854775806L, SCRIPT_MT_PROFILE_DEFAULTS);
+                    rtObj.NoReset = true;
                     rtObj.Deserialize(serializedVersion);
 
                     _scripterRunTime.LoadObject(rtObj);
