@@ -825,6 +825,7 @@ namespace Sketch.Busi
 			pLevel.VMMoveVect(_vID, vectUpdate, false, cInfo.MaintainArcCenter, cInfo.Concave);
 			new UpdateWallObjectsProcessor(_vID, _moveWallIDs).Process(RealDoc);
 			_origPoint = _currPoint;
+			_accumMoveVecWM = PointD.Origin;
 		}
 
 		public PointD Point => _currPoint;
