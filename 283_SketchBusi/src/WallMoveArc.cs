@@ -234,7 +234,7 @@ namespace Sketch.Busi
                 // For example, a measured 30 with a typed 36 moves the point 6 units along the
                 // normal.
                 PointD msrTotalVect = wallNormal * (newValue - wallMsr.GetValue(is3D));
-                finalVect = _currentPoint + _currMvVect + msrTotalVect;
+                finalVect = _currentPoint + msrTotalVect;
                 DragTo(view, ref finalVect);
                 if(_currMvVect == oldMvVect || wallMsr.GetValue(is3D).EQ(newValue))
                     break;
