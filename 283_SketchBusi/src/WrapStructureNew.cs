@@ -50,7 +50,7 @@ namespace Sketch.Busi {
 				string structureName;
 				// The name comes from resources and depends only on the structure type, not on any
 				// stored name.
-				if (SktStruct.StructureType == Sketch.CoreEnumerations.StructureType.None) {
+				if (SktStruct.StructureType == Sketch.CoreEnumerations.StructureType.Proposed) {
 					structureName = RC.GetStr("PROPOSED_INITIAL_CAPS");
 				}
 				else {
