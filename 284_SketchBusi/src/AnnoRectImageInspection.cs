@@ -6,12 +6,12 @@ namespace Sketch.Busi
     public class AnnoRectImageInspection : AnnoRectNew
     {
         /// <summary>
-        /// Registers this type's IDs on top of those added by AnnoLineNew, so the resulting set
-        /// holds both the line and the image-inspection IDs.
+        /// Registers this type's IDs on top of those added by AnnoRectNew, so the resulting set
+        /// holds both the rectangle and the image-inspection IDs.
         /// </summary>
         protected static void AddToTypeIDs(TypeIDs typeIDs)
         {
-            AnnoLineNew.AddToTypeIDs(typeIDs);
+            AnnoRectNew.AddToTypeIDs(typeIDs);
             typeIDs.Add(TypeID.AnnoRectImageInspection);
         }
         private static TypeIDs InitTypeIDs()
