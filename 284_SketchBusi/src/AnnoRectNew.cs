@@ -1046,9 +1046,8 @@ namespace Sketch.Busi{
 			else {
 				unRotatedPt = worldPt - tlPt;
 			}
-			// Non-positive scales, such as a flipped X, give pixel 0,0 instead of a division
-			// result.
-			if(_underlayImgSkuPerPixelX > 0 && _underlayImgSkuPerPixelY > 0) {
+			// Zero scales give pixel 0,0 instead of a division result.
+			if(_underlayImgSkuPerPixelX != 0 && _underlayImgSkuPerPixelY != 0) {
 				x = (int)(unRotatedPt.X / _underlayImgSkuPerPixelX);
 				// The integer casts truncate toward zero, so points just left or above the corner
 				// also map to 0.
