@@ -319,7 +319,7 @@ namespace Sketch.Busi
                         PointD vl = rightPt - centerPt;
                         PointD vr = nextNextPt - nextPt;
 
-                        if (vl.IsEqualOrOpposite(vr))
+                        if (vl.IsEqualOrOpposite(vr) && vr.Magnitude < 762.0)
                         {
                             continue;
                         }
