@@ -116,6 +116,11 @@ namespace Sketch.Busi
       _selTypes.AddRange(types);
     }
 
+    private bool IsSelectableType(Base pItem)
+    {
+      return _selTypes == null || pItem.IsOneOf(_selTypes, true);
+    }
+
     private bool InternalSelect(DisplayParams dp, SktIDs selections)
     {
       _candidates.Clear();
@@ -168,6 +173,10 @@ namespace Sketch.Busi
 
         foreach (WallOpening wo in wallOpenings)
         {
+          if (!IsSelectableType(wo))
+          {
+            continue;
+          }
           // A count above one means the ray crosses the opening more than once, which
           // IsFirstCandidateMulti reports.
           int count = wo.CameraSelect(dp, _nearPt, _farPt, out PointD intPt, out double t);
