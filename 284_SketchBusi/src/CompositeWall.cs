@@ -141,7 +141,7 @@ namespace Sketch.Busi
       {
         Wall wall;
         wall = wallSegs[i].GetWall();
-        if (wall.HasVertexID(vertexID))
+        if (wall != null && wall.HasVertexID(vertexID))
         {
           return wall;
         }
@@ -173,7 +173,7 @@ namespace Sketch.Busi
     {
       for (int i = 0; i < wallSegs.Count; ++i)
       {
-        if (wallSegs[i].GetWall().HasVertexID(vertexID))
+        if (wallSegs[i].GetWall()?.HasVertexID(vertexID) == true)
         {
           return true;
         }
@@ -216,7 +216,7 @@ namespace Sketch.Busi
       foreach (COMP_SEGMENT seg in wallSegs)
       {
         Wall pWall = seg.GetWall();
-        for (int i = 0; i < 2; ++i)
+        for (int i = 0; pWall != null && i < 2; ++i)
         {
           SktID otherVid = pWall.GetVertexID(i);
 
