@@ -141,7 +141,7 @@ namespace Sketch.Busi
                 if (type == CoveringCut.CutType.Fill || type == CoveringCut.CutType.Roll)
                     cuts.AddRange(cc.ChildrenOfType<CoveringCutPolyOnRollDoodad>());
             }
-            SktID myID = Parent.ID;
+            SktID myID = ID;
             foreach (CoveringCutPolyOnRollDoodad cut in cuts)
             {
                 if (cut.ID == myID)
