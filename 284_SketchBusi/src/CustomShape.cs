@@ -653,9 +653,9 @@ namespace Sketch.Busi
             value /= (isMetric ? 25000000.0  : 2322576);
 
             // Imperial: 9 sq ft to a square yard. The metric branch instead multiplies square
-            // metres by 1.09361.
+            // metres by the square of 1.09361 yards per metre.
             if( isMetric )
-               value *= 1.09361;
+               value *= 1.09361 * 1.09361;
             else
                value /= 9;
 
@@ -672,6 +672,7 @@ namespace Sketch.Busi
       // in similar ways.  This sharing saves memory.
       private static readonly VariableDefs _varDefs = new VariableDefs();
       private static bool _lastVarDefRequestWasNoneLineItem = false;
+      private static bool _lastVarDefIsMetric = false;
 
       private static String _lastVarDefLanguage =
          Thread.CurrentThread.CurrentCulture.Name;
@@ -688,22 +689,25 @@ namespace Sketch.Busi
       {
          lock( _varDefs )
          {
+            bool  isMetric = GetIsMetric();
+
             // _lastVarDefLanguage starts from CurrentCulture but is compared with
             // CurrentUICulture, so the first call can trigger a rebuild.
             if(    includeNonLineItemVariables
                 || _lastVarDefRequestWasNoneLineItem
+                || isMetric != _lastVarDefIsMetric
                 || Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage
               )
             {
                 _varDefs.Clear();
+
+                _lastVarDefIsMetric = isMetric;
 
                 _lastVarDefLanguage =
                     Thread.CurrentThread.CurrentUICulture.Name;
             }
 
             _lastVarDefRequestWasNoneLineItem = includeNonLineItemVariables;
-
-            bool  isMetric = GetIsMetric();
 
             // The list is built only when empty. Metric defines LM and M2; imperial defines LF, SF
             // and SY.
