@@ -1123,6 +1123,8 @@ namespace Core.Sys
       for (; curPos < max; curPos++)
       {
         char ch = expression[curPos];
+        if (sawExponential && ch != '+' && ch != '-')
+          break;
         if (char.IsDigit(ch) || ch == '.' || ch == ' ')
           cleanValue += expression[curPos];
         else
@@ -1594,6 +1596,14 @@ namespace Core.Sys
       {
         case TokenType.Unary:
         case TokenType.Func:
+          // A function right after an operand, as in "2 SIN(x)", is an implied multiply.
+          if (evalTok.type == TokenType.Func && (prevType == TokenType.Variable || prevType == TokenType.Result || prevType == TokenType.Right))
+          {
+            if ((handler.Flags & EvaluatorFlags.NoImpliedMultiply) != 0 ||
+                ((handler.Flags & EvaluatorFlags.StrictImpliedMultiply) != 0 && prevType == TokenType.Variable))
+              throw new EvaluatorErrorException(EvaluatorError.ImpliedMultiplyNotAllowed);
+            ProcessTokenFunc(evalStack, new Token { Operator = ImpliedMultiply }, _operator[(int)ImpliedMultiply]._precedence, ref curPrecedence);
+          }
           ProcessTokenFunc(evalStack, evalTok, evtPrec, ref curPrecedence);
           break;
         case TokenType.Binary:
@@ -1662,10 +1672,9 @@ namespace Core.Sys
     {
       ProcessStack(evalStack, 0);
       ProcessRight(evalStack, _operator[(int) evalTok.Operator]._precedence);
-      // After the pop, curPrecedence is taken from the operator slot at the new level, which may
-      // be the slot left from a function or an empty slot (value 0, the RNDWMIN entry, precedence
-      // 11).
-      curPrecedence = _operator[(int) evalStack._operators[evalStack._level]]._precedence;
+      // After the pop, curPrecedence is taken from the operator still pending below the new
+      // level, or 0 when none is.
+      curPrecedence = evalStack._level > 0 ? _operator[(int) evalStack._operators[evalStack._level - 1]]._precedence : 0;
     }
 
     private static void ProcessTokenResultVariable(EvalHandler handler, Stack evalStack, Token evalTok, TokenType prevType, ref int evtPrec, ref int curPrecedence, string culture)

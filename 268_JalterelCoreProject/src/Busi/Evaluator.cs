@@ -1378,6 +1378,10 @@ namespace Jalterel.Core.Project.Busi
       bool foundE = false;
       while (curPos < len)
       {
+        if (foundE && (expression[curPos] != '+') && (expression[curPos] != '-'))
+        {
+          break;
+        }
         if (char.IsDigit(expression[curPos]) ||
           (expression[curPos] == '.') ||
           (expression[curPos] == ' '))
@@ -1865,6 +1869,26 @@ namespace Jalterel.Core.Project.Busi
       {
         case TokenType.Unary:
         case TokenType.Func:
+          // A function right after an operand, as in "2 SIN(x)", is an implied multiply.
+          if ((evalTok.type == TokenType.Func) && ((prevType == TokenType.Variable) ||
+            (prevType == TokenType.Result) || (prevType == TokenType.Right)))
+          {
+            if (((handler.Flags & EvaluatorFlags.NoImpliedMultiply) > 0) ||
+              (((handler.Flags & EvaluatorFlags.StrictImpliedMultiply) > 0) && (prevType == TokenType.Variable)))
+            {
+              throw new EvaluatorErrorException(EvaluatorError.ImpliedMultiplyNotAllowed);
+            }
+            int impPrecedence = _operator[(int) ImpliedMultiply]._precedence;
+            curOpAssoc = _operator[(int) ImpliedMultiply]._assoc;
+            if ((impPrecedence < curPrecedence) ||
+              ((curOpAssoc == Assoc.LeftToRight) && (impPrecedence == curPrecedence)))
+            {
+              ProcessStack(evalStack, impPrecedence);
+            }
+            evalStack._operators[evalStack._level] = ImpliedMultiply;
+            StackIncreaseLevel(evalStack);
+            curPrecedence = impPrecedence;
+          }
           curOpAssoc = _operator[(int) evalTok.Operator]._assoc;
           // Lower precedence reduces what is pending. Equal precedence reduces only for
           // left-to-right operators, so "2^3^2" is 2^9 = 512 while "8-3-2" is 3.
@@ -1940,7 +1964,8 @@ namespace Jalterel.Core.Project.Busi
           ProcessRight(evalStack, _operator[(int) evalTok.Operator]._precedence);
           // Once the group is gone, the precedence resumes from the operator now at the top of the
           // stack.
-          curPrecedence = _operator[(int) evalStack._operators[evalStack._level]]._precedence;
+          curPrecedence = (evalStack._level > 0) ?
+            _operator[(int) evalStack._operators[evalStack._level - 1]]._precedence : 0;
           break;
         case TokenType.Result:
         case TokenType.Variable:

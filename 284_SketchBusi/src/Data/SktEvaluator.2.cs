@@ -1148,6 +1148,7 @@ namespace Sketch.Busi.Data {
       while (true) {
         if (curPos >= len) break;
         char ch = expression[curPos];
+        if (exponent && ch != '+' && ch != '-') break;
         if (char.IsDigit(ch) || ch == '.' || ch == ' ') {
           numStr += expression[curPos];
         } else if (((ch == '\'' || ch == '"' || ch == ',')
@@ -1576,6 +1577,23 @@ namespace Sketch.Busi.Data {
       switch (evalTok.Type) {
         case TokenType.Func:
         case TokenType.Unary:
+          if (evalTok.Type == TokenType.Func && (prevType == TokenType.Variable || prevType == TokenType.Result
+              || prevType == TokenType.Right)) {
+            // ReSharper disable once PossiblyMistakenUseOfFlagsEnum
+            if ((handler.Flags & SktEvaluatorFlags.NoImpliedMultiply) > 0 ||
+                ((handler.Flags & SktEvaluatorFlags.StrictImpliedMultiply) > 0 && prevType == TokenType.Variable)) {
+              throw new SktEvaluatorErrorException(SktEvaluatorError.ImpliedMultiplyNotAllowed);
+            }
+            int impPrecedence = _operator[(int)ImpliedMultiply].Precedence;
+            assoc = _operator[(int)ImpliedMultiply].Assoc;
+            if (impPrecedence < curPrecedence ||
+                (assoc == Assoc.LeftToRight && impPrecedence == curPrecedence)) {
+              ProcessStack(evalStack, impPrecedence);
+            }
+            evalStack.Operators[evalStack.Level] = ImpliedMultiply;
+            evalStack.IncreaseLevel();
+            curPrecedence = impPrecedence;
+          }
           assoc = _operator[(int)evalTok.Operator].Assoc;
           if (precedence < curPrecedence ||
               (assoc == Assoc.LeftToRight && precedence == curPrecedence)) {
@@ -1646,7 +1664,8 @@ namespace Sketch.Busi.Data {
           ProcessStack(evalStack, 0);
           ProcessRight(evalStack, _operator[(int)evalTok.Operator].Precedence);
           // Restores the precedence of the operator now pending after the parenthesis closes.
-          curPrecedence = _operator[(int)evalStack.Operators[evalStack.Level]].Precedence;
+          curPrecedence = evalStack.Level > 0
+            ? _operator[(int)evalStack.Operators[evalStack.Level - 1]].Precedence : 0;
           break;
         case TokenType.Result:
         case TokenType.Variable:
