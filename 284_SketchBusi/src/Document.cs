@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
@@ -333,7 +334,7 @@ namespace Sketch.Busi
             // the floor plan null.
             if (!string.IsNullOrEmpty(InteriorSensingJsonFloorPlan))
             {
-                var anonJsonString = JsonConvert.SerializeObject(InteriorSensingJsonFloorPlan);
+                var anonJsonString = JsonConvert.SerializeObject(InteriorSensingJsonFloorPlan, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii });
                 var plainTextBytes = Encoding.ASCII.GetBytes(anonJsonString);
                 string json = Convert.ToBase64String(plainTextBytes);
 
@@ -1645,7 +1646,7 @@ namespace Sketch.Busi
             // MsrRounding is divided by 127 to give inches. Fails when the document has no
             // internal working view.
             double docroundinginches = wview.MsrRounding / 127.0;
-            sb.AppendLine("\"measurementRoundingInches\": " + docroundinginches + ",");
+            sb.AppendLine("\"measurementRoundingInches\": " + docroundinginches.ToString(CultureInfo.InvariantCulture) + ",");
             sb.Append(GetJSONAttributes() + ",");
             sb.AppendLine("\"SKETCHLEVEL\": [");
             List<Level> levels = GetAllLevels().ToList();

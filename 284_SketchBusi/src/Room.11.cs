@@ -924,7 +924,7 @@ namespace Sketch.Busi
             for(int i = 0; i < vars.Count; i++)
             {
                 var pair = vars[i];
-                sb.Append($"\"{pair.Key}\": {pair.Value}");
+                sb.Append($"\"{pair.Key}\": {pair.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
                 // A comma is written after every pair except the last.
                 sb.AppendLine(i < vars.Count - 1 ? "," : "");
             }
