@@ -155,10 +155,11 @@ namespace Sketch.Busi
             stream.ReadField(SketchTag.ATTR_SKT_FN_POINT_FLAGS, _pointFlags);
 
             // Flag counts that do not match the point count, such as those from streams without
-            // point flags, get default flags appended so every point has an entry. Any entries
-            // that were already read are kept in front.
+            // point flags, are replaced by default flags so every point has an entry. Any entries
+            // that were already read are discarded.
             if ((int) _pointFlags.Count != GetNumControlPoints())
             {
+                _pointFlags.Clear();
                 for (int i = 0; i < _controlPts.Count; i++)
                 {
                     _pointFlags.Add(DEFAULT_POINT_FLAGS);
