@@ -704,12 +704,14 @@ namespace Sketch.Busi
                 else
                     chkStart = false;
 
-                for (i = 0; i < (_dooLines.IsLoop ? oldCount : oldCount - 1); ++i)
+                for (i = 0; i < oldCount; ++i)
                 {
                     PointD pt = _oldEdges.GetPoint(i);
                     if (!chkStart)
                     {
-                        if (!_dooLines.IsEdgeAttached(i))
+                        // An open chain's last point has no edge of its own, and any move it needs
+                        // was done by AutoStretchEndPoints, so it is copied as it is.
+                        if (!_dooLines.IsEdgeAttached(i) || (!_dooLines.IsLoop && i == oldCount - 1))
                         {
                             _newEdges.AddPoint(pt);
                             _newAttached.Add(0);
@@ -732,7 +734,10 @@ namespace Sketch.Busi
                     else
                     {
                         if (!_dooLines.IsEdgeAttached(i))
+                        {
                             startPtIndex = i;
+                            chkStart = false;
+                        }
                     }
                 }
 
