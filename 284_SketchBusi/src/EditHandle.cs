@@ -1035,9 +1035,9 @@ namespace Sketch.Busi {
             // An odd size is rounded up to the next even number, so 7 becomes 8 and 8 stays 8. An
             // odd size gives rounding errors once it is unprojected into world space.
             scrnRadius += (scrnRadius % 2);  // force an even size; weird worldspace rounding errors otherwise
-            // HandleScale is cast to int before it multiplies, so any scale below 1.0 gives 0 and
-            // a scale of 1.5 gives 1. Only whole steps of the scale change the hot size.
-            scrnRadius = (int)HandleScale * scrnRadius;
+            // HandleScale multiplies the radius before the result is cast to int, so fractional
+            // scales such as 0.5 or 1.5 change the hot size.
+            scrnRadius = (int)(HandleScale * scrnRadius);
             // The border and the x4 apply only to hit testing, in that order. An 8 pixel radius
             // becomes (8 + 2) * 4 = 40 pixels, while the drawn handle keeps 8.
             if (addBorder) scrnRadius += HOT_BORDER;
