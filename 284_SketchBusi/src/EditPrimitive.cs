@@ -1039,10 +1039,9 @@ namespace Sketch.Busi
                     for (int i = 0; i < lverts.Count; i++)
                     {
                         PointD pt = lverts[i].Point;
-                        // SetPoint uses the index within each sector, which starts again at zero
-                        // for every sector, while vertItems keeps growing. With more than one
-                        // sector, the two lists no longer line up.
-                        verts.SetPoint( i, pt );
+                        // Points are appended so they stay in step with vertItems across
+                        // every sector.
+                        verts.AddPoint( pt );
                         vertItems.Add( lverts[i].ID );
                     }
                 }
