@@ -116,7 +116,7 @@ namespace Sketch.Busi
                 lineIntersections.AddIntersections(foundWireFrames, parameters);
 
                 IEnumerable<RoofWireFrame2> foundWireFrame2s = GetIntersectingRoofs<RoofWireFrame2>(RoofWireFrame2List, extentsPolyToTrim);
-                lineIntersections.AddIntersections(foundWireFrame2s, parameters);
+                lineIntersections.AddIntersections(foundWireFrame2s.ToList(), parameters);
 
                 return true;
             }
@@ -1543,14 +1543,10 @@ namespace Sketch.Busi
 
                     double tEpsilon = samePointEspilon / sideLengthSquared;
                     PointD intersection;
-                    // If the line fails to hit an edge, that edge's ends are taken as the two
-                    // crossings and the search stops.
+                    // If the line fails to hit an edge, that edge gives no crossing.
                     if (!lineXY.Intersects(side, out intersection, false))
                     {
-                        hit0 = side.P0;
-                        hit1 = side.P1;
-                        hitCount = 2;
-                        break;
+                        continue;
                     }
 
                     if (!SktMathExt.Range0_1(side.SnapT(intersection), tEpsilon))
