@@ -351,7 +351,7 @@ namespace Sketch.Busi
           break;
 
         default:
-          base.SetProperty(prop, ref updateFlags, dependentProps);
+          result = base.SetProperty(prop, ref updateFlags, dependentProps);
           break;
       }
 
