@@ -981,7 +981,6 @@ namespace Sketch.Busi
             var splitAt = splits[splitNdx];
             for (var i = 0; i < unfold.Count; i++)
             {
-                line.Add(unfold[i]);
                 if (i == splitAt)
                 {
                     splitNdx++;
