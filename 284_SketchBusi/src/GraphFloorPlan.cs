@@ -455,11 +455,11 @@ namespace Sketch.Busi
                         doorOpening.SetBaseHeight(door.Value.BaseHeight, true);
                         break;
                     case FDoorType.Window:
-                        // A window base at or below zero, or more than MinimumFloorLevelError
+                        // A window base at or below zero, or within MinimumFloorLevelError
                         // above the floor elevation, is placed at the floor; otherwise the scanned
                         // base height is kept.
                         if (SktMathExt.LE0(door.Value.BaseHeight) ||
-                            door.Value.BaseHeight - level.FloorElev > options.MinimumFloorLevelError)
+                            door.Value.BaseHeight - level.FloorElev <= options.MinimumFloorLevelError)
                         {
                             doorOpening.SetBaseHeight(0, true);
                         }
