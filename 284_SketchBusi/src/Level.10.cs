@@ -533,6 +533,8 @@ namespace Sketch.Busi
                                     if(bwdRoom != null && bwdRoom.ID != st.ID)
                                         break;
                                 }
+                                if(bwdRoom != null && bwdRoom.ID == st.ID)
+                                    bwdRoom = null;
                                 if(bwdRoom != null && !bwdRoom.IsA(TypeID.Staircase))
                                 {
                                     //extend center line so that being equal to room walls can have
