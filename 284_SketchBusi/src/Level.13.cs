@@ -788,14 +788,14 @@ namespace Sketch.Busi
           if (connPointVertex == null || connVert == null)
             continue;
 
-          // This added child is recorded as a replacement, but the vertices and geometry go to
-          // shorterMergedWall, which is not added to replaceWalls.
-          Wall mergedWall = this.AddChildObject<Wall>(mergeInfo.modWall.SketchType);
+          // The clipped copy is recorded as a replacement and receives the vertices and geometry
+          // of the gap.
+          Wall mergedWall = mergeInfo.modWall.CloneWithNewIDs<Wall>(null);
           replaceWalls.Add(mergedWall.ID);
           PointD connPointCand = connVert.Point;
           PointD connPoint = connPointVertex.Point;
 
-          Wall shorterMergedWall = mergeInfo.modWall.CloneWithNewIDs<Wall>(null);
+          Wall shorterMergedWall = mergedWall;
           mergeInfo.modWall.ShortenFromEnd1(shorterMergedWall, connPoint);
           mergeInfo.modWall.ShortenFromEnd0(shorterMergedWall, connPointCand);
 
@@ -811,7 +811,7 @@ namespace Sketch.Busi
 
         // Remembers the candidate's far end so the next candidate can be checked for a gap.
         prevPointId = (SktMathExt.LT(mergeCand.e0T, mergeCand.e1T) ? mergeCand.candWall.V1 : mergeCand.candWall.V0);
-        if (mergeCand.e0T.GT0() && mergeCand.e0T.GT1() && mergeCand.e1T.GT0() && mergeCand.e1T.GT1() == true)
+        if (mergeCand.e0T.GT0() && !mergeCand.e0T.GE1() && mergeCand.e1T.GT0() && !mergeCand.e1T.GE1())
         {
           int modId = mergeCand.candWall.Room0.IsNone() ? 0 : 1;
           mergeCand.candWall.SetRoomID(modId, modRoom);
