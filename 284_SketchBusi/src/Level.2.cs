@@ -189,7 +189,10 @@ namespace Sketch.Busi
 								Wall wall;
 								var oldWall = lev.GetByID<Wall>(wallrefId);
 								if (oldWall != null)
+								{
 									wall = oldWall.CloneKeepIDs<Wall>();
+									wall.MoveUnder(tempLev);
+								}
 								else if (!room.IsA(TypeID.Sector))
 									wall = tempLev.AddChildObject<Wall>(TypeID.Wall, wallrefId);
 								else
