@@ -572,7 +572,7 @@ namespace Sketch.Busi
 		public void ConvertSectorsToShapes()
 		{
 			Sectors sectors = new Sectors(GetSectors());
-			foreach (Sector sector in GetSectors())
+			foreach (Sector sector in sectors)
 			{
 				if (!sector.IsRefObject && string.IsNullOrEmpty(sector.PIElementType))
 				{
@@ -796,7 +796,7 @@ namespace Sketch.Busi
 						newVert = byID;
 					}
 				}
-				else if (!SktMath.IsFlagOn(num, 8u))
+				else if (SktMath.IsFlagOn(num, 8u))
 				{
 					oldVert = byID;
 					newVert = byID2;
