@@ -884,7 +884,7 @@ namespace Sketch.Busi
             else
             {
                 int oppFace = wall.GetOtherSide(roomID);
-                LineSeg wallSurfaceSeg = nextWall.GetSurfacePolyNoCopy(oppFace).GetSide(0);
+                LineSeg wallSurfaceSeg = wall.GetSurfacePolyNoCopy(oppFace).GetSide(0);
                 roomPoly.AddPoints(wallSurfaceSeg);
             }
 
