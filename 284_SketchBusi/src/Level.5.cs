@@ -21,7 +21,7 @@ namespace Sketch.Busi {
 				return;
 			}
 			PointD p = exteriorPolys[0].P0;
-			PointD q = exteriorPolys[0].P0;
+			PointD q = exteriorPolys[exteriorPolys.Count - 1].P1;
 			if (vertPoint.Distance2D(p) > vertPoint.Distance2D(q)) {
 				foreach (Polygon poly in exteriorPolys) {
 					p = poly.P1;
