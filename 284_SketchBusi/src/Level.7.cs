@@ -670,7 +670,7 @@ namespace Sketch.Busi
             RoofWall pWall = (RoofWall)parent;
             int surface = pWall.ViewedSurface;
             pWall.GetElevationTransforms(surfaceTrans, null, surface);
-            Polygons polygons = pWall.GetSurfacePolys(0);
+            Polygons polygons = pWall.GetSurfacePolys(surface);
             // With a focus point, the first polygon containing it becomes the interior polygon. If
             // no polygon contains it, the interior polygon is left unchanged.
             if (pFocusPt != null)
