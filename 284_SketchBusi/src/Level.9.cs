@@ -1353,8 +1353,8 @@ namespace Sketch.Busi
                     Polygon ipolyGon = new Polygon(poly);
                     SquareCorners(ipolyGon, 2286);  //9 inch override
                     // Only the count of the squared copy is tested. The polygon added is the
-                    // unsquared one from FixProjectedPolyIntersctsXY.
-                    if (ipolyGon.Count >= 3) polysOut.Add(poly);
+                    // squared copy of the one from FixProjectedPolyIntersctsXY.
+                    if (ipolyGon.Count >= 3) polysOut.Add(ipolyGon);
                 }
             }
             return polysOut;
