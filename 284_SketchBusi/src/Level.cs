@@ -262,6 +262,7 @@ namespace Sketch.Busi
 
                 foreach (Base sibling in baseToPaste.AllChildren())
                 {
+                    clonedPast = null;
                     switch (sibling.SketchType)
                     {
                         case TypeID.WallOpening: // in elevation view only?
@@ -710,9 +711,9 @@ namespace Sketch.Busi
                             if (pRoofFace != null)
                             {
                                 Sketch.Sys.PlaneEq peq = pRoofFace.eq;
-                                // The projection is applied to the source line, pRefLine, and not
-                                // to the clone.
-                                pRefLine.GetLine().ProjectZToPlane(peq);
+                                // The projection is applied to the clone, clonedRefLine, and not
+                                // to the source line.
+                                clonedRefLine.GetLine().ProjectZToPlane(peq);
                                 clonedRefLine.MoveUnder(pRoof);
                             }
                         }
@@ -730,7 +731,7 @@ namespace Sketch.Busi
                         if (pRFace != null)
                         {
                             Sketch.Sys.PlaneEq peq = pRFace.FacePlaneEq;
-                            pRefLine.GetLine().ProjectZToPlane(peq);
+                            clonedRefLine.GetLine().ProjectZToPlane(peq);
                             clonedRefLine.MoveUnder(pRWF);
                         }
                     }
@@ -738,7 +739,7 @@ namespace Sketch.Busi
                     {
                         RoofWireFace pRFace = GetByID<RoofWireFace>(wfIds[roofWireFaceIndex]);
                         Sketch.Sys.PlaneEq peq = pRFace.FacePlaneEq;
-                        pRefLine.GetLine().ProjectZToPlane(peq);
+                        clonedRefLine.GetLine().ProjectZToPlane(peq);
                         clonedRefLine.MoveUnder(pRFace);
                     }
                 }
@@ -932,10 +933,10 @@ namespace Sketch.Busi
 
                     if (pContainWall.IsA(TypeID.RoofWall))
                     {
-                        // GetSurfacePolys(0) on a roof wall yields triangles; the point's own
+                        // GetSurfacePolys on a roof wall yields triangles; the point's own
                         // triangle replaces the whole surface polygon, so the base height is
                         // measured from the bottom of the piece that holds it.
-                        var surfaces = pContainWall.GetSurfacePolys(0);     // triangles
+                        var surfaces = pContainWall.GetSurfacePolys(surfaceIndex);     // triangles
                         foreach (var triPoly in surfaces)
                         {
                             triPoly.Transform(elevTransform);
