@@ -623,8 +623,7 @@ namespace Sketch.Busi
         }
 
         /// <summary>
-        /// Only the base-slice flag is copied here. Joist height and the offset flag are left to
-        /// the base copy, or not copied at all.
+        /// The base-slice flag, joist height and the offset flag are copied here.
         /// </summary>
         protected override bool CopyFrom(Base srcObj, Fixup<SktID> fixup, Sketch.Sys.SktIDPath pPath)
         {
@@ -640,6 +639,9 @@ namespace Sketch.Busi
             LevelSlice srcSlice = (LevelSlice)srcObj;
 
             _isBaseElevationSlice = srcSlice._isBaseElevationSlice;
+            _joistHeight = srcSlice._joistHeight;
+            _baseHeightIsAnOffset = srcSlice._baseHeightIsAnOffset;
+            _cachedElevation = null;
 
             return true;
         }
