@@ -53,7 +53,7 @@ namespace Sketch.Busi
 				RoofWireLines.LineAngle lineAngle = this[i];
 				// The arc runs from this line to the next one in angle order; Next is given count
 				// so the last line can pair with the first.
-				int nextIndex = i + SktMathExt.Next(1, count);
+				int nextIndex = SktMathExt.Next(i, count);
 				Arc angleArc = new Arc(pt,
 					roofWireFrame.GetPointXY(lineAngle.Line.GetOppPtID(idCommonPt)),
 					roofWireFrame.GetPointXY(this[nextIndex].Line.GetOppPtID(idCommonPt)));
