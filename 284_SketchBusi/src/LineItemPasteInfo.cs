@@ -468,8 +468,8 @@ public static void RemoveItems(Dimensioned pDim, int groupId, bool reAddItem)
 
 	foreach(int grpId in groupIds)
 	{
-		// itemDocs is never cleared between groups, so with several groups the earlier groups'
-		// items are scanned again.
+		// itemDocs is cleared for each group, so only this group's items are scanned.
+		itemDocs.Clear();
 		host.GetLinItems(grpId, itemDocs, false);
 
 		String code = pDim.Code.ToUpper();
