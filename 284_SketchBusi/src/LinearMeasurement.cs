@@ -114,8 +114,8 @@ namespace Sketch.Busi
             _length2 = lmSrc._length2;
             _lockState1 = lmSrc._lockState1;
             _lockState2 = lmSrc._lockState2;
-            _linePts = lmSrc._linePts;
-            _tailOffsets = lmSrc._tailOffsets;
+            _linePts = (Sketch.Sys.PointD[])lmSrc._linePts.Clone();
+            _tailOffsets = (Sketch.Sys.PointD[])lmSrc._tailOffsets.Clone();
             _headOffset = lmSrc._headOffset;
             _textPos1 = lmSrc._textPos1;
             _explodedTextPos = lmSrc._explodedTextPos;
