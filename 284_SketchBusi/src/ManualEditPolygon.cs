@@ -723,7 +723,7 @@ namespace Sketch.Busi
             }
             else if (SktMathExt.GE1(t0, samePointEpsilonT))
             {
-                newSegmentPoint = EditedPoly.GetPoint(segmentId);
+                newSegmentPoint = EditedPoly.GetPoint(EditedPoly.CircIndex(segmentId + 1));
             }
             else
             {
@@ -1896,6 +1896,7 @@ namespace Sketch.Busi
                 // wins. Example: with len2D of 1000 and an epsilon of 25.4, t_ is 0.0254.
                 if (sn < topMin)
                 {
+                    topZ = particularZ;
                     topMin = sn;
                     minIndex = i;
                 }
@@ -1908,6 +1909,7 @@ namespace Sketch.Busi
 
                 if (sn > botMax)
                 {
+                    botZ = particularZ;
                     botMax = sn;
                     maxIndex = i;
                 }
