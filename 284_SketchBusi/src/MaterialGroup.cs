@@ -1156,7 +1156,7 @@ public partial class MaterialGroup
     /// </summary>
     public double GetTotalWaste()
     {
-        if (MaterialItem.ItemDef != null && MaterialItem.ItemDef.IsNonSheetMaterial())
+        if (MaterialItem?.ItemDef != null && MaterialItem.ItemDef.IsNonSheetMaterial())
         {
             return 0.0;
         }
@@ -1330,7 +1330,7 @@ public partial class MaterialGroup
     /// </summary>
     public string RollDimensionOfMaterial(bool isMetric)
     {
-        if (MaterialItem.ItemDef != null && MaterialItem.ItemDef.IsNonSheetMaterial())
+        if (MaterialItem?.ItemDef != null && MaterialItem.ItemDef.IsNonSheetMaterial())
         {
             return RS.NOT_AVAILABLE;
         }
@@ -2468,6 +2468,7 @@ public partial class MaterialGroup
 			UpdateCutListsForChangedRooms(oldOnlyRolls, newRolls, roomIds, CoveringCut.CutType.Roll);
 			UpdateCutListsForChangedRooms(oldOnlyFills, newFills, roomIds, CoveringCut.CutType.Fill);
 			UpdateCutListsForChangedRooms(oldOnlyHoles, newHoles, roomIds, CoveringCut.CutType.Hole);
+			oldOnlyHoles.Sort(AreaPolygon.CompareRoomID);
 
 			// The solid polygons are collected after the changed-room cuts are removed and before
 			// the replacements are added. The packer therefore treats only unchanged cuts as
