@@ -71,9 +71,9 @@ namespace Sketch.Busi
                 collisionInfo.Transform(affineTransform);
 
                 PointD pointToReturn = collisionInfo.collisionPoint;
-                // With snapping disabled, the closest-vertex fields keep their defaults, so these
-                // tests compare against whatever those hold.
-                if (IsSnapping(engine, collisionInfo.collisionPoint, collisionInfo.closestVertex_toNearestSegmentCollision, snapDistancePixels)) {
+                // With no segment closer than the vertex, the segment point keeps its untransformed
+                // origin default, so the segment test is only made when a segment was found.
+                if (collisionInfo.collisionSegment != null && IsSnapping(engine, collisionInfo.collisionPoint, collisionInfo.closestVertex_toNearestSegmentCollision, snapDistancePixels)) {
                     pointToReturn = collisionInfo.closestVertex_toNearestSegmentCollision;
                     collisionInfo.snappingToSegment = true;
                 }
