@@ -475,11 +475,11 @@ namespace Sketch.Busi
                     foreach (Polygon poly in pPolys)
                     {
                         // An arced wall has several surface polygons, and the item must fit every
-                        // one of them. On the first failure the method returns early and IsValid
-                        // is left as it was.
+                        // one of them. On the first failure the loop stops and IsValid is set
+                        // to false.
                         isValid = DoValidation(poly);
                         if (!isValid)
-                            return false;
+                            break;
                     }
                 }
                 else
