@@ -31,7 +31,7 @@ namespace Sketch.Busi {
             StandardSetDrawProps(dp, DrawingProps.DEFAULT, out fillType);
 
             for (int i = 0; i < GetNumControlPoints(); i++) {
-                var edge = GetEdge(1);
+                var edge = GetEdge(i);
                 dp.engine.Line(edge);
             }
         }
