@@ -147,10 +147,9 @@ namespace Sketch.Busi
                 for (double dy = -rad; dy < rad + 0.1; ++dy)
                     for (double dz = -rad; dz < rad + 0.1; ++dz)
                     {
-                        // The offsets are added to world coordinates and are not multiplied by
-                        // _leafSize. So neighbouring cells are reached only when _leafSize is
-                        // about 1.
-                        keys.Add(GetKey(pos.X + dx, pos.Y + dy, pos.Z + dz));
+                        // The offsets are multiplied by _leafSize before they are added to world
+                        // coordinates, so each step reaches the neighbouring cell.
+                        keys.Add(GetKey(pos.X + dx * _leafSize, pos.Y + dy * _leafSize, pos.Z + dz * _leafSize));
                     }
             return keys;
         }
