@@ -347,7 +347,7 @@ namespace Sketch.Busi
 
                         // Skipping here adds a result to the list without adding matching ID
                         // entries, so the three lists lose alignment after this point.
-                        if (rwf2Face == null)
+                        if (rwf2Face == null || rwf2Face.GetGroup() == null)
                             continue;
 
                         id = rwf2Face.GetGroup().ID;
