@@ -71,12 +71,14 @@ namespace Sketch.Busi {
       // Copy the (new) member data from the riPoly.
       private void CopyMemberData(RIPolygon riPoly) {
          Name = riPoly.Name;
-         // AddRange appends, so calling CopyFrom on a polygon that already has lines, point ids or
-         // holes keeps the old entries as well as the new ones.
+         // Existing lines, point ids and holes are replaced by those of riPoly.
+         Lines.Clear();
          Lines.AddRange(riPoly.Lines);
+         pointids.Clear();
          pointids.AddRange(riPoly.pointids);
          // Hole polygons are shared by reference, not copied, whereas texture maps below get their
          // own copies.
+         holes = new RIPolygons();
          holes.AddRange(riPoly.holes);
          ReportedArea = riPoly.ReportedArea;
          ReportedSlope = riPoly.ReportedSlope;
@@ -85,6 +87,7 @@ namespace Sketch.Busi {
          // MainTextureMap must not be null on the source, or GetCopy throws; null entries in
          // OtherTextureMaps are skipped instead.
          MainTextureMap = riPoly.MainTextureMap.GetCopy();
+         OtherTextureMaps.Clear();
          foreach (TextureMap otm in riPoly.OtherTextureMaps) {
             if (otm != null)
                OtherTextureMaps.Add (otm.GetCopy());
@@ -110,9 +113,12 @@ namespace Sketch.Busi {
          Lines.AddRange(riPoly.Lines);
          pointids.AddRange(riPoly.pointids);
          holes.AddRange(riPoly.holes);
-         // If either area is the -1 "not reported" value, the sum is off; for example 50 + -1
-         // gives 49. Slope, orientation and name are not merged.
-         ReportedArea += riPoly.ReportedArea;
+         // If either area is the -1 "not reported" value, the merged area is not reported either.
+         // Slope, orientation and name are not merged.
+         if (ReportedArea == -1 || riPoly.ReportedArea == -1)
+            ReportedArea = -1;
+         else
+            ReportedArea += riPoly.ReportedArea;
       }
 
       public static bool IsMergePolyAbove (Polygon mergePoly, RIFace face, RIFace mergeFace, bool ignoreSharedValleyPts) {
