@@ -844,15 +844,16 @@ namespace Sketch.Busi
 
                         if (AddUniquePolyXY(polyIntersect, face, specificFace, includesFlatEaves, overhangs, mergePolys))
                         {
+                            Polygon addedPoly = mergePolys[mergePolys.Count - 1];
                             // remove the overlapping tails
-                            polyIntersect.TrimTails();
+                            addedPoly.TrimTails();
 
                             // because we extend at these grades to the edge of the union of both poly'a this poly must be
                             // made coincident to the plane we are extending to.
                             PlaneEq planEq = face.PlaneEq;
                             // After trimming, the piece is set onto the face's plane so that its Z
                             // values follow the slope being extended.
-                            polyIntersect.ProjectZToPlane(planEq);
+                            addedPoly.ProjectZToPlane(planEq);
                         }
                     }
                 }
