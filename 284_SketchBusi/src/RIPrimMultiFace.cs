@@ -262,9 +262,9 @@ namespace Sketch.Busi
                double baseAngleDif = Math.Abs( baseAngle - currBaseAngle );
                double szFraction = baseAngleDif / wantedAngleDif;
 
-               // The error is the distance from the nearest whole step, scaled by the angle
-               // difference; it must be within 5/(n-1).
-               if( !SktMathExt.EQ0( ( SktMath.RoundDoubleToInt( szFraction ) - szFraction ) * baseAngleDif, 5.0 / ( num - 1 ) ) )
+               // The error is the distance from the nearest whole step, scaled by the step
+               // angle; it must be within 5/(n-1).
+               if( !SktMathExt.EQ0( ( SktMath.RoundDoubleToInt( szFraction ) - szFraction ) * wantedAngleDif, 5.0 / ( num - 1 ) ) )
                   return false;
             }
          }
