@@ -643,6 +643,7 @@ namespace Sketch.Busi {
             _railingConstruction = (WallConstructionID) ((int) value);
             stream.ReadField(SketchTag.ATTR_SKT_FN_DECK_BALUSTER_SPACING, ref _balusterSpacing);
             stream.ReadField(SketchTag.ATTR_SKT_FN_DECK_RAIL_POST_SPACING, ref _railingPostSpacing);
+            stream.ReadField(SketchTag.ATTR_SKT_FN_DECK_POST_SPACING, ref _railingPostSpacing);
             stream.ReadField(SketchTag.ATTR_SKT_FN_DECK_RAIL_SHOE_HEIGHT, ref _railingShoeHeight);
             // Each string field is read through a local seeded with the current value, so an
             // absent tag keeps whatever the constructor or defaults set.
@@ -672,9 +673,8 @@ namespace Sketch.Busi {
             base.Write(stream);
             stream.WriteField(SketchTag.ATTR_SKT_FN_DECK_RAIL_CONSTRUCTION, (int) this._railingConstruction, false);
             stream.WriteField(SketchTag.ATTR_SKT_FN_DECK_BALUSTER_SPACING, this._balusterSpacing, false);
-            // Post spacing is written under ATTR_SKT_FN_DECK_POST_SPACING but Read looks for
-            // ATTR_SKT_FN_DECK_RAIL_POST_SPACING, so the two tags must be kept matching for the
-            // value to come back on load.
+            // Post spacing is written under ATTR_SKT_FN_DECK_POST_SPACING; Read looks for this tag
+            // as well as ATTR_SKT_FN_DECK_RAIL_POST_SPACING, so the value comes back on load.
             stream.WriteField(SketchTag.ATTR_SKT_FN_DECK_POST_SPACING, this._railingPostSpacing, false);
             stream.WriteField(SketchTag.ATTR_SKT_FN_DECK_RAIL_SHOE_HEIGHT, this._railingShoeHeight, false);
             stream.WriteField(SketchTag.ATTR_SKT_FN_DECK_RAIL_BALUSTER_TYPE, this._balusterType, false);
