@@ -1170,6 +1170,7 @@ namespace Sketch.Busi
         public void SetControlPoints(GeomD newControlPoints)
         {
             GetLine().SetControlPoints(newControlPoints);
+            _boundingCube.Clear();
             ClearRenderList();
         }
 
@@ -1268,6 +1269,7 @@ namespace Sketch.Busi
                     if (baseHeight < 0 || baseHeight > DimDefs.MaxRefObjBase)
                         return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_LINE_BAD_DIST_FLOOR"));
                     BaseHeight = baseHeight;
+                    _boundingCube.Clear();
                     RenderListClear();
                     break;
                 case PropID.Height:
@@ -1275,6 +1277,7 @@ namespace Sketch.Busi
                     if (height < 0 || height > DimDefs.MaxRefObjHeight)
                         return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_HEIGHT"));
                     Height = height;
+                    _boundingCube.Clear();
                     RenderListClear();
                     break;
                 case PropID.Width:
@@ -1282,6 +1285,7 @@ namespace Sketch.Busi
                     if (width < 0 || width > DimDefs.MaxRefObjHeight)
                         return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_WIDTH"));
                     Width = width;
+                    _boundingCube.Clear();
                     RenderListClear();
                     break;
                 default:
