@@ -79,9 +79,10 @@ namespace Sketch.Busi
 				return;
 			var isOutline = SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.AS_OUTLINE) || (mode == SelectiveViewMode.OUTLINE);
 			dp.engine.SetZOrder(isOutline ? 0 : 8);
-			// This reads RefLine directly, so it needs a RefLine parent even though the lines
-			// above allow null.
-			var st = RefLine.DrawingProps;
+			// Nothing more is drawn without a RefLine parent.
+			if (refLine == null)
+				return;// Happens on old files.
+			var st = refLine.DrawingProps;
 			// Ridge vents override the z-order chosen above.
 			if (refLine.IsRidgeVent)
 				dp.engine.SetZOrder(9);
