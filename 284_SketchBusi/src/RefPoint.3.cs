@@ -1096,9 +1096,9 @@ namespace Sketch.Busi
                     if ( basePoint == null )
                         break;
                     
-                    // The shown BaseHeight value is refreshed with the signed height after the
+                    // The shown BaseHeight value is refreshed with the height magnitude after the
                     // sign change.
-                    basePoint.Value = this.BaseHeight;
+                    basePoint.Value = Math.Abs( this.BaseHeight );
                     basePoint.State = PropState.OK;
                     break;
                 }
@@ -1329,6 +1329,7 @@ namespace Sketch.Busi
             // Z is kept, and only XY follows the segment.
             _position = newP0.SetZ( _position.Z );
             _position += ptDiff;
+            _boundingCube.Clear();
 
             Transform planeTransform = new Transform();
 
@@ -1643,7 +1644,7 @@ namespace Sketch.Busi
         {
             // A zero height returns at once. This is what ends the SetBaseHeight(0, false) call
             // below, which re-enters this method.
-            if ( _baseHeight == 0.0 || GetWallSurface() == null )
+            if ( _baseHeight == 0.0 || ( GetWallSurface() == null && !Parent.IsA( TypeID.ExteriorSurface ) ) )
                 return;
 
             if ( null != Parent && Parent.IsA( TypeID.WallBase ) )
@@ -1696,7 +1697,9 @@ namespace Sketch.Busi
                 if ( !pSurfacePoly.IsPtInside( test ) )
                 {
                     BoundingCube b = pSurfacePoly.GetBoundingCube();
-                    SetBaseHeight( b.Lo.Z, false );
+                    // Not validated again: b.Lo.Z is a depth in elevation space, near 0 but seldom
+                    // exactly 0, so a point still outside would re-enter here without end.
+                    SetBaseHeight( b.Lo.Z, true );
                 }
             }
         }
