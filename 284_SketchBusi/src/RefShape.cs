@@ -95,10 +95,9 @@ namespace Sketch.Busi
                         // centroid is a 3d eq PointD and detailWallPlaneEq is a 3d plane eq.
                         PlaneEq detailWallPlaneEq = new PlaneEq(wallBase.Line().P0, wallBase.GetNormal());
                         PointD detailWallNormal = detailWallPlaneEq.ProjectPointToPlane(centroid);
-                        // The difference between the two projected points serves as the direction
-                        // compared against the outline normal; if they point opposite ways the
-                        // outline is flipped.
-                        ReversePolyIfNeeded(polyUserPtNormal - detailWallNormal, poly.GetSurfaceNormal(), poly);
+                        // The wall plane's normal is compared against the outline normal; if they
+                        // point opposite ways the outline is flipped.
+                        ReversePolyIfNeeded(detailWallPlaneEq.GetNormal(), poly.GetSurfaceNormal(), poly);
                     }
                 }
             }
