@@ -2866,7 +2866,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 						
                         // Only subfaces after the current index are searched. Pairs found earlier
                         // have already flagged both of their sides.
-                        for (int k = j + 1; k < n; k++) {
+                        for (int k = subfaces.IndexOf(ssF) + 1; k < n; k++) {
 							
 							SubFace ssS	= subfaces[k];
 							
@@ -2904,8 +2904,8 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
                             }
                         }
                         
-                        j++;
                     }
+                    j++;
                 }
 			}
 		}
