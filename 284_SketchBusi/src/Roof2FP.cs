@@ -513,7 +513,7 @@ namespace Sketch.Busi
                     LinearMeasurement msr = (LinearMeasurement)mmts[secondaryIndex];
 
                     // skip if belongs to another hosting object or already shared
-                    if (msr.GetObj() != this || aggregateMsr.HasSharedOffsetMsrs)
+                    if (msr.GetObj() != this || msr.HasSharedOffsetMsrs)
                         continue;
 
                     uint oldDisplayFlagss = msr.GetDisplayFlags();
