@@ -45,7 +45,9 @@ namespace Sketch.Busi {
 		public RoofRidge(ObjectsContainer container, SktID objID)
 		: base(container, TypeID.RoofRidge, objID, _typeIDs)  {
 
-			 SetDefaults(_ridgeInfo, DimDefs.DefaultRidgeHeight);
+			 _ridgeInfo          = new RidgeInfo();
+			 _ridgeInfo.position = 0.5;
+			 _ridgeInfo.height   = DimDefs.DefaultRidgeHeight;
 		}
 
 		//==============================================================================
