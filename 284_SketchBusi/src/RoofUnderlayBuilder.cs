@@ -617,11 +617,9 @@ namespace Sketch.Busi
 					{
 						if (adjCosine3D2.GT0())
 						{
-							// The more sharply the next valley turns back, the more material is
-							// needed at the top, but never less than the end lap. For example, a
-							// cosine of 0.5 with 2286 gives 1143.
-							num2 = roofUnderlayBuilder.Options.MaxValleyTopMaterial * (1.0 - adjCosine3D2);
-							num2 = Math.Max(num2, roofUnderlayBuilder.Options.MaterialEndlap);
+							// An adjoining valley that leans forward needs only the course lap at
+							// the top, as at the first end.
+							num2 = roofUnderlayBuilder.Options.MaterialOverlap;
 						}
 						else
 						{
