@@ -198,12 +198,13 @@ namespace Sketch.Busi
                 foundIntersect = true;
               }
             }
-          }
+            polyInsideOfOpenings.Transform(normXfrmI);
 
-          // The pieces left after this opening become the input for the next opening. This way the
-          // cuts add up across all the openings.
-          tmp1.Clear();
-          tmp1.AddRange(tmp2);
+            // The pieces left after this opening polygon become the input for the next one. This way
+            // the cuts add up across all the openings.
+            tmp1.Clear();
+            tmp1.AddRange(tmp2);
+          }
         }
 
         tmp1.AddRange(innerPolys);
@@ -1652,7 +1653,7 @@ namespace Sketch.Busi
       }
       if (s.Equals("EWOSF") || s.Equals("EWOSFD") || s.Equals("EWOLF") || s.Equals("EWOP"))
       {
-        value = GetOpeningVars(variable, isMetric);
+        value = GetOpeningVars(s, isMetric);
         return true;
       }
       // Roof walls have no volume, so CF, V and CY always report 0.
