@@ -202,6 +202,17 @@ namespace Sketch.Busi
 		{
 			fixup.FixupID(ref CorrespondenceID);
 			fixup.FixupIDs(SelectedFaceIDs);
+			Dictionary<SktID, Info> fixedFaces = new Dictionary<SktID, Info>();
+			foreach (KeyValuePair<SktID, Info> kvp in PointXYFace)
+			{
+				SktID faceID = kvp.Key;
+				fixup.FixupID(ref faceID);
+				if (!fixedFaces.ContainsKey(faceID))
+				{
+					fixedFaces.Add(faceID, kvp.Value);
+				}
+			}
+			PointXYFace = fixedFaces;
 			base.FixupIDs(fixup);
 		}
 
