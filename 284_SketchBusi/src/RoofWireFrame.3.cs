@@ -689,7 +689,9 @@ namespace Sketch.Busi
             // still returns false.
             if (ehType == SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE)
             {
-                pt = GetPointXY((SktID)ehID);
+                RoofWirePoint wpt = GetPoints(-1).ElementAtOrDefault(ehID);
+                if (wpt != null)
+                    pt = wpt.PointXY;
                 return true;
             }
             if (ehType == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE)
