@@ -186,7 +186,7 @@ namespace Sketch.Busi {
 								// on the start face. If the start face itself slopes, the hip face
 								// gets half its slope through the hip's first point. If the start
 								// face is flat, the flat plane is copied.
-								if (planeEq.GetSlopeSKU() == 0) {
+								if (Sketch.Interface.Extras.SktMathExt.EQ0(planeEq.GetSlopeSKU())) {
 									// Test if the start face is flat and not a connected ridge.
 									if (startFace.FacePlaneEq.GetSlopeSKU() != 0) {
 										Sketch.Sys.PointD p2old;
