@@ -46,6 +46,7 @@ namespace Sketch.Busi
 			bool		  badjoin      = false;
 			foreach ( var wl in wlines )
             {
+				badjoin = false;
 				var ridgename = wl.ID.ConvertToString();
 				RoofWireLineType lt   = wl.LineType;
 				var faceslist = wireFaces.FindFacesByEdge( this, wl );
@@ -82,9 +83,7 @@ namespace Sketch.Busi
 				if ( seg != null )
 				{
 					// Only lines whose segment came from the first two branches are added to the
-					// totals. badjoin is never reset inside the loop, so once one line has matched
-					// a face, every later line with a segment is counted too, including those that
-					// fell back to wl.GetLine().
+					// totals.
 					if ( badjoin )
 					{
 						double length = seg.GetLength();
@@ -494,6 +493,14 @@ namespace Sketch.Busi
 			newpt.SetPointXY( pt );
 		}
 
+		private void AddPointXY(PointD pt, int wireAreaID)
+		{
+			var newpt = AddChildObject<RoofWirePoint>();
+			newpt.SetPointXY( pt );
+			if ( wireAreaID > 0 )
+				newpt.WireAreaID = wireAreaID;
+		}
+
 		public RoofWirePoint FindPointXY(PointD point, int wireAreaID)
 		{
 			return FindPointXY(point, wireAreaID, 1e-06);
@@ -730,14 +737,13 @@ namespace Sketch.Busi
 			PointD pt0 = line.P0;
 			PointD pt1 = line.P1;
 
-			// A new point is added only when none lies within 1e-06 in this area. AddPointXY does
-			// not set WireAreaID, so the lookup on the next lines can only find it when the area
-			// filter accepts the new point's area.
+			// A new point is added only when none lies within 1e-06 in this area. A positive
+			// area ID is given to the new point, so the lookup on the next lines finds it.
 			if ( FindPointXY( pt0, wireAreaID ) == null )
-				AddPointXY( pt0 );
+				AddPointXY( pt0, wireAreaID );
 
 			if ( FindPointXY( pt1, wireAreaID ) == null )
-				AddPointXY( pt1 );
+				AddPointXY( pt1, wireAreaID );
 
 			var roofWireLine = AddChildObject<RoofWireLine>();
 			roofWireLine.Pt0Id = FindPointXY( pt0, wireAreaID ).ID;

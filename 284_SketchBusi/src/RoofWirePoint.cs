@@ -48,7 +48,7 @@ namespace Sketch.Busi
         }
 
         private int _wireAreaID;
-        public int WireAreaID { get { return _wireAreaID; } }
+        public int WireAreaID { get { return _wireAreaID; } set { _wireAreaID = value; } }
         //==============================================================================
 
 		private int _corniceEnds;
