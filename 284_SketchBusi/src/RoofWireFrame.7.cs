@@ -494,9 +494,10 @@ namespace Sketch.Busi
 							vec = -vec;
 						}
 
-						// The line vector is not normalized, so this dot product favours longer
-						// lines as well as more upward ones.
-						double angle = up.DotProduct(vec);
+						// The dot product is divided by the XY length, so only how upward the line
+						// points counts, not how long it is.
+						double vecLength = Math.Sqrt(vec.X * vec.X + vec.Y * vec.Y);
+						double angle = up.DotProduct(vec) / vecLength;
 						if (angle > greatestAngle)
 						{
 							greatestAngle = angle;
