@@ -598,6 +598,9 @@ namespace Sketch.Busi
                 double rightMinZ = rightPoly.GetMinZ();
                 double rightMaxZ = rightPoly.GetMaxZ();
 
+                //both faces flat at the same height, sort as equal
+                if (leftMinZ >= rightMaxZ && rightMinZ >= leftMaxZ) return 0;
+
                 //ranges do not overlap on face. Sort here.
                 //if left face range is above right face range, sort as greater
                 if (leftMinZ >= rightMaxZ) return 1;
