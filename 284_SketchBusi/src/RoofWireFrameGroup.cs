@@ -370,6 +370,7 @@ namespace Sketch.Busi
 			SktFaceID faceIDCandidate = (SktFaceID)1;
 
 			SktFaceID faceIDCurrent;
+			HashSet<SktFaceID> ownIDs = new HashSet<SktFaceID>(GetFaces().Select(f => f.FaceID));
 			foreach (RoofWireFace face in GetFaces())
 			{
 				// Found a used ID
@@ -379,7 +380,7 @@ namespace Sketch.Busi
 				if (usedIDs.Contains(faceIDCurrent))
 				{
 					// Find a face ID that is not in the database
-					while (usedIDs.Contains(faceIDCandidate))
+					while (usedIDs.Contains(faceIDCandidate) || ownIDs.Contains(faceIDCandidate))
 					{
 						// The cast increments with no upper bound check.
 						faceIDCandidate = (SktFaceID)((int)faceIDCandidate + 1);
@@ -1895,9 +1896,8 @@ namespace Sketch.Busi
 					roof.Dirty = false;
 					roof.RWF2.Dirty = false;
 
-					// Faces are taken from the group's direct children, not from RWF2, unlike
-					// GetFaces.
-					RoofWireFaces faces = new RoofWireFaces(roof.ChildrenOfType<RoofWireFace>());
+					// Faces are taken from RWF2, as in GetFaces.
+					RoofWireFaces faces = new RoofWireFaces(roof.GetFaces());
 
 					foreach (RoofWireFace roofWireFace in faces)
 					{
