@@ -371,7 +371,7 @@ namespace Sketch.Busi
 			switch ( prop.ID )
 			{
 				case PropID.ROOF_LINE_PARENT_FACE:	// inherited value
-					if (!prop.IsSktFaceIDValue)
+					if (prop.IsSktFaceIDValue)
                     {
                         _parentFaceID = prop.SktFaceIDValue;
                     }
