@@ -85,6 +85,7 @@ namespace Sketch.Busi
 		{
 			var pSrc = (RoofWirePoint)srcObj;
             _wireAreaID = pSrc._wireAreaID;
+			_corniceEnds = pSrc._corniceEnds;
 			this.SetPointXY(pSrc.PointXY);
 			return base.CopyFrom(srcObj, pFixup, pPath);
 		}
