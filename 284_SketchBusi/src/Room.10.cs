@@ -368,7 +368,7 @@ namespace Sketch.Busi
                             if (poly.GetSide(i).SnapTXY(p).Range0_1())
                                 break;
                         }
-                        for (int j = 0; j < i; j++)
+                        for (int j = 0, n = i >= 0 ? poly.Count - 1 - i : 0; j < n; j++)
                             poly.RemovePoint(poly.Count - 1);
                     }
                     if (line[0] == null || line[1] == null)
