@@ -841,7 +841,7 @@ namespace Sketch.Busi
             {
                 PointD currPT = this._interiorPoly[i];
                 PointD deltaPT = PointD.VectorXY(currPT, ptUpperLeftBefore);
-                if((deltaPT.X > 0.0) || (deltaPT.Y > 0.0))
+                if((deltaPT.X > 0.0) || (deltaPT.X == 0.0 && deltaPT.Y > 0.0))
                 {
                     ptUpperLeftBefore = currPT;
                     upperLeftIndexBefore = i;
@@ -855,7 +855,7 @@ namespace Sketch.Busi
             {
                 PointD currPT = polyAfter[i];
                 PointD deltaPT = PointD.VectorXY(currPT, ptUpperLeftAfter);
-                if((deltaPT.X > 0.0) || (deltaPT.Y > 0.0))
+                if((deltaPT.X > 0.0) || (deltaPT.X == 0.0 && deltaPT.Y > 0.0))
                 {
                     ptUpperLeftAfter = currPT;
                     upperLeftIndexAfter = i;
