@@ -455,7 +455,9 @@ public partial class Room : Group, ICanHostShape
 
             // Every handle position starts from the main label's move handle. Without it, no
             // handle is reported.
-            if (!GetLabel().GetEditHandlePt(dp, SKT_EH_TYPE_ID.SKT_EHT_MOVE, 0, out pt))
+            Lbl mainLabel = GetLabel();
+            pt = PointD.Origin;
+            if (mainLabel == null || !mainLabel.GetEditHandlePt(dp, SKT_EH_TYPE_ID.SKT_EHT_MOVE, 0, out pt))
                 return false;
 
             switch (ehType)
