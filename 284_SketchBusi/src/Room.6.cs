@@ -114,6 +114,7 @@ namespace Sketch.Busi
 
                         SetFloorProps(FloorHeight, floorAbove);
                         updateBounds = true;
+                        dirty = true;
                         updateScreen = true;
                         recalculateCenters = true;
                         break;
