@@ -660,7 +660,7 @@ namespace Sketch.Busi
                     Polygon sectorPoly = s.InteriorPolygon;
                     sectorPoly.Translate(trans);
                     PointD sectorNormal = sectorPoly.GetSurfaceNormal();
-                    if (normal.IsOpposite(sectorNormal))
+                    if (!normal.IsOpposite(sectorNormal))
                         sectorPoly.Reverse();
                     floorPolys.Add(sectorPoly);
                 }
@@ -673,7 +673,7 @@ namespace Sketch.Busi
                     Polygon shapePoly = onSurf.GetPolygon();
                     shapePoly.Translate(trans);
                     PointD shapeNormal = shapePoly.GetSurfaceNormal();
-                    if (normal.IsOpposite(shapeNormal))
+                    if (!normal.IsOpposite(shapeNormal))
                         shapePoly.Reverse();
                     floorPolys.Add(shapePoly);
                 }
@@ -708,13 +708,14 @@ namespace Sketch.Busi
                 }
             }
 
-            // The room outline is added last, forced counter-clockwise, after the holes. The holes
-            // were turned to face opposite the interior normal.
+            // The room outline goes first, forced counter-clockwise, since the tessellator takes
+            // the first polygon as the outline. The holes were turned to face opposite the
+            // interior normal.
             Polygon original = new Polygon(_interiorPoly);
             if (!original.IsCCWXY())
                 original.Reverse();
 
-            floorPolys.Add(original);
+            floorPolys.Insert(0, original);
             entireFloorPolys.Add(floorPolys);
             return entireFloorPolys;
         }
