@@ -1405,7 +1405,9 @@ namespace Sketch.Busi
                 curDefaultChoice = new ScripterCompilerSetDefaultChoice();
                 curObject.AddChild(curDefaultChoice, _currentLocation);
             }
-            SetExpression(curDefaultChoice, restOfLine);
+            ScripterError e = SetExpression(curDefaultChoice, restOfLine);
+            if (e.ErrorType != ScripterErrorType.None)
+                return e;
             curDefaultChoice.Force = force;
             return ScripterError.None;
         }
@@ -1451,8 +1453,7 @@ namespace Sketch.Busi
                 curDefault = new ScripterCompilerSetDefault();
                 curObject.AddChild(curDefault, _currentLocation);
             }
-            SetExpression(curDefault, val);
-            return ScripterError.None;
+            return SetExpression(curDefault, val);
         }
 
         /// <summary>
