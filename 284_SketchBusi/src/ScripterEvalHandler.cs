@@ -85,8 +85,8 @@ namespace Sketch.Busi {
                         retValue = ((int)objVal).ToString(System.Globalization.CultureInfo.InvariantCulture);
                         return true;
                     }
-                    retValue = null;
-                    return false;
+                    retValue = Convert.ToString(objVal, System.Globalization.CultureInfo.InvariantCulture);
+                    return true;
                 }
             }
 
@@ -115,7 +115,7 @@ namespace Sketch.Busi {
                 }
             } else if (variable.StartsWith(DEFINED_PREFIX, StringComparison.OrdinalIgnoreCase)) {
                 string definedVar = variable.Substring(DEFINED_PREFIX.Length);
-                retValue = (object)this.GetVariableValueFromScripterObject(this._runTimeObject, definedVar, false, out object val);
+                retValue = (object)this.GetVariableValueFromScripterObject(obj, definedVar, false, out object val);
                 return true;
             }
 
@@ -143,7 +143,7 @@ namespace Sketch.Busi {
                 if (obj.TryGetAnswer(variable, out answer)) {
                     string val1 = answer.Value;
                     double num;
-                    if (double.TryParse(val1, out num)) {
+                    if (double.TryParse(val1, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out num)) {
                         retValue = num;
                     } else {
                         retValue = val1;
