@@ -185,7 +185,7 @@ namespace Sketch.Busi {
                     string var = tok.Reference.ToUpper();
                     int start = var.IndexOf("MAC_");
                     while ((start >= 0)) {
-                        int end = var.IndexOf("_MAC", start);
+                        int end = var.IndexOf("_MAC", start + "MAC_".Length);
                         if (end < 0) {
                             break;
                         }
