@@ -40,6 +40,7 @@ namespace Sketch.Busi
 		private readonly HashSet<long> _changedObjectsSinceLastOperation = new HashSet<long>();
 		private int _suspendRefreshLevel;
 		private bool _refreshRequiredFromSuspend;
+		private readonly HashSet<long> _changedObjectsDuringSuspend = new HashSet<long>();
 		private List<List<long>> _objectSets;
 		private readonly int _undoCapacity;
 		private bool _showDisabledQuestions;
@@ -373,7 +374,7 @@ namespace Sketch.Busi
 		/// </summary>
 		public ScripterCombinedOutput GetCombinedOutputForSelectedObjects(string dataType)
 		{
-			if (_currentOutput == null)
+			if (GetCurrentOutput() == null)
 			{
 				return null;
 			}
@@ -387,7 +388,7 @@ namespace Sketch.Busi
 
 		public ScripterCombinedOutput GetCombinedOutputForAllObjects(string dataType)
 		{
-			if (_currentOutput == null)
+			if (GetCurrentOutput() == null)
 			{
 				return null;
 			}
@@ -533,6 +534,7 @@ namespace Sketch.Busi
 				// before _objects is replaced.
 				CompareObjectsToSendChangeEvents(_objects, runtimeObjects);
 				_objects = runtimeObjects;
+				_objectSets = null;
 				Refresh(false, scripterUndoElement.CollapsedFilters, null, null);
 				SendOperationFinishedEvent();
 			}
@@ -562,6 +564,7 @@ namespace Sketch.Busi
 			{
 				CompareObjectsToSendChangeEvents(_objects, runtimeObjects);
 				_objects = runtimeObjects;
+				_objectSets = null;
 				Refresh(false, scripterUndoElement.CollapsedFilters, null, null);
 				SendOperationFinishedEvent();
 			}
@@ -3277,7 +3280,11 @@ namespace Sketch.Busi
 			_suspendRefreshLevel = Math.Max(0, _suspendRefreshLevel - 1);
 			if (_suspendRefreshLevel == 0 && _refreshRequiredFromSuspend)
 			{
+				HashSet<long> changedDuringSuspend = new HashSet<long>(_changedObjectsDuringSuspend);
+				_changedObjectsDuringSuspend.Clear();
+				_changedObjectsSinceLastOperation.UnionWith(changedDuringSuspend);
 				this.Refresh(true, null, null, null);
+				_changedObjectsSinceLastOperation.ExceptWith(changedDuringSuspend);
 				_refreshRequiredFromSuspend = false;
 			}
 		}
@@ -3475,6 +3482,7 @@ namespace Sketch.Busi
 			else
 			{
 				_refreshRequiredFromSuspend = true;
+				_changedObjectsDuringSuspend.UnionWith(_changedObjectsSinceLastOperation);
 			}
 			return ScripterError.None;
 		}
@@ -4328,7 +4336,8 @@ namespace Sketch.Busi
 									else if (newQuest.QuestionType == ScripterQuestionType.UnlimitedNumeric)
 									{
 										double d1, d2;
-										if (double.TryParse(newQuest.Answer, out d1) && double.TryParse(quest.Answer, out d2))
+										if (double.TryParse(newQuest.Answer, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d1)
+											&& double.TryParse(quest.Answer, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d2))
 										{
 											newQuest.Answer = (d1 + d2).ToString((IFormatProvider)CultureInfo.InvariantCulture);
 										}
