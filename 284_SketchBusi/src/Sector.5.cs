@@ -991,7 +991,7 @@ namespace Sketch.Busi
         override public double GetRoomBaseHeightInSketchUnits()
         {
             var level = GetLevel();
-            return BaseHeight = level.FloorElev;
+            return level.FloorElev;
         }
 
         public override double GetRoomCeilingHeightInSketchUnits(bool topMost)
