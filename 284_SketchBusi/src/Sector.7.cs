@@ -650,7 +650,7 @@ namespace Sketch.Busi
 		private void ReadForReadingsSat(InStream stream)
 		{
 			var saturations = stream.ReadDictionary<int, double>(SketchTag.ATTR_READINGS_SATURATION);
-			if (saturations == null || saturations.Count <= 1)
+			if (saturations == null || saturations.Count < 1)
 				return;
 
 			var notes = stream.ReadDictionary<int, string>(SketchTag.ATTR_READINGS_SATURATION_NOTE);
