@@ -534,13 +534,13 @@ namespace Sketch.Busi
                         if (((Lbl)si.pObj).IsObjectLabel())
                         {
                             Base parent = si.pObj.Parent;
-                            if (parent != null && !parent.CanSelect(dp))
+                            if (parent == null || !parent.CanSelect(dp))
                             {
                                 continue;
                             }
 
-                            // If the parent is null here, the IsA call below will fail. Only the
-                            // CanSelect branch above checks for null.
+                            // The parent is not null here, because the check above skips the
+                            // label when it has no parent.
                             si.pObj = parent;
                             if (si.pObj.IsA(TypeID.RoofWireFace))
                             {
