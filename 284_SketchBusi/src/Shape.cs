@@ -1027,7 +1027,7 @@ namespace Sketch.Busi
 			{
 				case PropID.IsHole:
 					var host = GetContainerHost() as Base;
-					isValid = !(host.IsA(TypeID.WallBase) || host.IsA(TypeID.ExteriorSurface) || host.IsA(TypeID.WallSurface));
+					isValid = host == null || !(host.IsA(TypeID.WallBase) || host.IsA(TypeID.ExteriorSurface) || host.IsA(TypeID.WallSurface));
 					break;
 				case PropID.AutoStretch:
 					isValid = FaceID.IsValid();
