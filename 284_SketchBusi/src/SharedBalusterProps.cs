@@ -260,11 +260,11 @@ namespace Sketch.Busi
                 return false;
 
             SharedBalusterProps srcProps = (SharedBalusterProps)srcObj;
-            // The collections are assigned, not cloned, so the source and this object share one
-            // instance.
+            // The balusters are assigned, not cloned, so the source and this object share one
+            // instance. The fittings are copied, since SetProperty edits them in place.
             this.Balusters = srcProps.Balusters;
             this.Newels = srcProps.Newels;
-            this.Fittings = srcProps.Fittings;
+            this.Fittings = srcProps.Fittings != null ? new Interface.Fittings(srcProps.Fittings) : null;
             this.RailingShoe = srcProps.RailingShoe;
             this.WallCap = srcProps.WallCap;
             this.Volute = srcProps.Volute;
