@@ -792,7 +792,7 @@ namespace Sketch.Busi
 					{
                         PlaneEq eq = new PlaneEq();
                         if (_angled)
-                            stairs.GetAngledTreadsPlaneEq(h);
+                            eq = stairs.GetAngledTreadsPlaneEq(h);
                         else
 						    stairs.GetStairPlaneEq(out eq, null, new PointD(0, 0, h + stairs.AllStairs[0].Height));
 
