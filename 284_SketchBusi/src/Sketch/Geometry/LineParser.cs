@@ -82,10 +82,10 @@ namespace Sketch.Geometry
                 if (parseQuotes && _line[init] == '"')
                 {
                     init++;
-                    // The scan starts one past the first quoted character, so an empty pair ""
-                    // runs to the next quote or to the end of the line. An unterminated quote
+                    // The scan starts at the first quoted character, so an empty pair ""
+                    // gives an empty value. An unterminated quote
                     // takes the rest of the line.
-                    for (end = init + 1; end < _line.Length; end++)
+                    for (end = init; end < _line.Length; end++)
                     {
                         if (_line[end] == '"')
                         {
