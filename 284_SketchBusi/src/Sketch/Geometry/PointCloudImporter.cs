@@ -167,9 +167,10 @@ namespace Sketch.Geometry
                         case PointCloudMetadata.PayloadFormat.RGB8:
                         case PointCloudMetadata.PayloadFormat.RGB16:
                             {
-                                // Colour channels are cast straight to int for the ARGB value, so
-                                // RGB16 values are not rescaled to 8 bits.
-                                var color = SysCore.MakeArgb(255, (int)v[index], (int)v[index+1], (int)v[index+2]);
+                                // Colour channels are cast to int for the ARGB value, and RGB16
+                                // values are first reduced to 8 bits.
+                                int shift = payload.format == PointCloudMetadata.PayloadFormat.RGB16 ? 8 : 0;
+                                var color = SysCore.MakeArgb(255, (int)(v[index] >> shift), (int)(v[index+1] >> shift), (int)(v[index+2] >> shift));
                                 result.palettes[paletteIndex].color.Add(color);
                                 // paletteIndex counts only colour payloads, but the palettes list
                                 // holds one entry per payload. It therefore lines up only while no
