@@ -54,7 +54,7 @@ namespace Sketch.Geometry
         }
 
         /// <summary>
-        /// Normal is not recomputed, so after a rotation it no longer matches the points.
+        /// Normal is recomputed from the transformed points.
         /// </summary>
         public void Transform(Mat4 mat)
         {
@@ -62,6 +62,7 @@ namespace Sketch.Geometry
             {
                 Points[i] = mat.Transform(Points[i]);
             }
+            normal_ = normal();
         }
 
         public BoundingCube GetBoundingCube()
