@@ -1100,13 +1100,13 @@ namespace Sketch
                 allSameReadingType = true;
 
                 // objs[0] being a Sector means every object is cast as a Sector. An object that
-                // isn't one would throw a null reference.
+                // isn't one counts as a different reading type.
                 if (objs.Length > 1 && objs[0].IsA(TypeID.Sector))
                 {
                     Sector.Readingtype allReadingTypes = (objs[0] as Sector).ReadingType;
                     foreach (var obj in objs)
                     {
-                        if ((obj as Sector).ReadingType != allReadingTypes)
+                        if ((obj as Sector)?.ReadingType != allReadingTypes)
                         {
                             allSameReadingType = false;
                             break;
