@@ -43,9 +43,9 @@ namespace Sketch.Busi
         {
             int h1, h2, h3;
 
-            // String hashes here are case-sensitive while Equals ignores case, so two infos that
-            // are equal but differ only in name casing can hash differently.
-            h1 = _baseName.GetHashCode() ^ _variant.GetHashCode();
+            // String hashes here ignore case like Equals, so two infos that are equal but differ
+            // only in name casing hash the same.
+            h1 = StringComparer.InvariantCultureIgnoreCase.GetHashCode(_baseName) ^ StringComparer.InvariantCultureIgnoreCase.GetHashCode(_variant);
 
             h2 = GetColorAsInt();
 
