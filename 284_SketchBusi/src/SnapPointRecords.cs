@@ -119,7 +119,7 @@ namespace Sketch.Busi
 
 						lib.LineSeg lineSeg;
                         if (!ExteriorSurfaceOperator.GetLineSegFromWallSurface(wallSurface, out lineSeg))
-							return;
+							continue;
 						lib.PointD point1 = lineSeg.GetPoint(0);
 						lib.PointD point2 = lineSeg.GetPoint(1);
 
