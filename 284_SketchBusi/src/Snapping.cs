@@ -3110,7 +3110,7 @@ namespace Sketch.Busi
                     if (this._useSnapGrid)
                     {
                         if (vectorConstraintFlag)
-                            snapGridVector = Snapping.ConstrainVector(_snapGridPoint, snapGridVector);
+                            snapGridVector = Snapping.ConstrainVector(vectorConstraint, snapGridVector);
                         if (snapPlaneEqFlag)
                             this._useSnapGrid = Snapping.ApplyConstraint(_snapGridPoint, snapGridVector,
                                 snapPlaneEq,
