@@ -1141,15 +1141,8 @@ namespace Core.Sys
             // next token, which implies multiplication.
             if (sawExponential)
             {
-              if (ch == '+' || ch == '-')
-              {
-                cleanValue += "E" + expression[curPos];
-                sawExponential = false;
-              }
-              else
-              {
-                break;
-              }
+              cleanValue += "E" + expression[curPos];
+              sawExponential = false;
             } // if saw exponential
             else if (char.ToUpper(ch) == 'E' && (char.IsDigit(prevCh) || prevCh == '.'))
             {

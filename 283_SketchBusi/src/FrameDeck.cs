@@ -446,15 +446,11 @@ namespace Sketch.Busi
 			{
 				// Two bolts are added per pass, each a new item copied from the template, once at
 				// each z plane.
-				FramingItem ledgerBoltItem = new FramingItem();
-				ledgerBoltItem.ObjectID = fiLedgerBoltTempl.ObjectID;
-				ledgerBoltItem.Material = fiLedgerBoltTempl.Material;
+				FramingItem ledgerBoltItem = new FramingItem(fiLedgerBoltTempl);
 				ledgerBoltItem.CenterLine = ledBoltBarLine.SetZs(zPlane1);
 				_ledgerBolts.Add(ledgerBoltItem);
 
-				ledgerBoltItem = new FramingItem();
-				ledgerBoltItem.ObjectID = fiLedgerBoltTempl.ObjectID;
-				ledgerBoltItem.Material = fiLedgerBoltTempl.Material;
+				ledgerBoltItem = new FramingItem(fiLedgerBoltTempl);
 				ledgerBoltItem.CenterLine = ledBoltBarLine.SetZs(zPlane2);
 				_ledgerBolts.Add(ledgerBoltItem);
 

@@ -100,16 +100,6 @@ namespace Sketch.Busi
 
 
 
-        private bool _addBaluster;
-
-        private bool _addCap;
-
-        private bool _addShoe;
-
-        private bool _addRail;
-
-        private bool _addPost;
-
         // walls whose part is set to the none option, by wall ID
         private readonly HashSet<SktID> _noBalusterWalls = new HashSet<SktID>();
         private readonly HashSet<SktID> _noCapWalls = new HashSet<SktID>();
@@ -286,16 +276,6 @@ namespace Sketch.Busi
 
                 // Need to check for "none option" this is for when we don't want to add one piece different overall look.
 
-                _addBaluster = true;
-
-                _addCap = true;
-
-                _addShoe = true;
-
-                _addRail = true;
-
-                _addPost = true;
-
                 if (_balType == "NONE_OPTION")
 
                 {
@@ -308,7 +288,6 @@ namespace Sketch.Busi
                     // the first. An empty list throws. The lookup is cached across walls.
                     _balType = iBalDD.Count > 1 ? iBalDD[1].PersistName : iBalDD[0].PersistName;
 
-                    _addBaluster = false;
                     _noBalusterWalls.Add(_pWall.ID);
 
                 }
@@ -325,7 +304,6 @@ namespace Sketch.Busi
 
                     _capType = iCapDD.Count > 1 ? iCapDD[1].PersistName : iCapDD[0].PersistName;
 
-                    _addCap = false;
                     _noCapWalls.Add(_pWall.ID);
 
                 }
@@ -342,7 +320,6 @@ namespace Sketch.Busi
 
                     _shoeType = iShoeDD.Count > 1 ? iShoeDD[1].PersistName : iShoeDD[0].PersistName;
 
-                    _addShoe = false;
                     _noShoeWalls.Add(_pWall.ID);
 
                 }
@@ -359,7 +336,6 @@ namespace Sketch.Busi
 
                     _railType = iRailDD.Count > 1 ? iRailDD[1].PersistName : iRailDD[0].PersistName;
 
-                    _addRail = false;
                     _noRailWalls.Add(_pWall.ID);
 
                 }
@@ -376,7 +352,6 @@ namespace Sketch.Busi
 
                     _postType = iPostDD.Count > 1 ? iPostDD[1].PersistName : iPostDD[0].PersistName;
 
-                    _addPost = false;
                     _noPostWalls.Add(_pWall.ID);
 
                 }

@@ -2056,6 +2056,9 @@ namespace Sketch.Busi
       if (_landingPoly.Count == 0)
       {
         var wasSet = false;
+        double desiredHeight = !_doc.DocPrefs.StairDesiredRiserHeight.EQ0()
+          ? _doc.DocPrefs.StairDesiredRiserHeight
+          : DimDefs.DefaultRiserHeight;
         foreach (var room in _roomsForCeiling)
         {
           if (!room.InteriorPolygon.IsPtInside(currPt)) continue;
@@ -2063,9 +2066,6 @@ namespace Sketch.Busi
           // rounded up so that no riser exceeds the desired height; for example, a 2438 ceiling
           // gives 3962, which at a desired 190 is 21 risers of about 188.7 each.
           double height = room.CeilingHeight + 1524;
-          double desiredHeight = !_doc.DocPrefs.StairDesiredRiserHeight.EQ0()
-            ? _doc.DocPrefs.StairDesiredRiserHeight
-            : DimDefs.DefaultRiserHeight;
           var count = (int)Math.Ceiling(height / desiredHeight);
           // A count of zero only happens when the total height is zero or negative, so the desired
           // height is kept instead of dividing by zero.
@@ -2074,12 +2074,9 @@ namespace Sketch.Busi
           break;
         }
 
-        // With no ceiling room under the point, the preference is used, or the default when it is
-        // zero.
+        // With no ceiling room under the point, the desired height is used.
         if (!wasSet)
-          _riserHeight = !_doc.DocPrefs.StairDesiredRiserHeight.EQ0()
-            ? _doc.DocPrefs.StairDesiredRiserHeight
-            : DimDefs.DefaultRiserHeight;
+          _riserHeight = desiredHeight;
       }
     }
 

@@ -216,7 +216,12 @@ namespace Sketch.Busi
       foreach (COMP_SEGMENT seg in wallSegs)
       {
         Wall pWall = seg.GetWall();
-        for (int i = 0; pWall != null && i < 2; ++i)
+        if (pWall == null)
+        {
+          continue;
+        }
+
+        for (int i = 0; i < 2; ++i)
         {
           SktID otherVid = pWall.GetVertexID(i);
 

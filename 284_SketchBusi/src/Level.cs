@@ -249,7 +249,6 @@ namespace Sketch.Busi
                 Fixup<SktID> fixup = pastePrim.Fixup;
                 SktID containerID = pastePrim.GetContainerID();
                 Base containerObj = doc.GetByID<Base>(containerID);
-                Base clonedPast = null;
 
                 Base baseToPaste = containerObj;
                 // wall openings are copied from within the first wall in the level
@@ -262,7 +261,7 @@ namespace Sketch.Busi
 
                 foreach (Base sibling in baseToPaste.AllChildren())
                 {
-                    clonedPast = null;
+                    Base clonedPast = null;
                     switch (sibling.SketchType)
                     {
                         case TypeID.WallOpening: // in elevation view only?

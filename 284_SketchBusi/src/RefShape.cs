@@ -90,11 +90,7 @@ namespace Sketch.Busi
                         // We have the centerpt of the orange overlay, and we compare its 3D eq to the RoofWall's 3D eq.
                         // If the poly 3D eq is facing opposite direction, * by negative one to align it correctly.
 
-                        PointD centroid = poly.GetCenterPoint();
-                        PointD polyUserPtNormal = poly.CalcPlaneEquation().ProjectPointToPlane(centroid);
-                        // centroid is a 3d eq PointD and detailWallPlaneEq is a 3d plane eq.
                         PlaneEq detailWallPlaneEq = new PlaneEq(wallBase.Line().P0, wallBase.GetNormal());
-                        PointD detailWallNormal = detailWallPlaneEq.ProjectPointToPlane(centroid);
                         // The wall plane's normal is compared against the outline normal; if they
                         // point opposite ways the outline is flipped.
                         ReversePolyIfNeeded(detailWallPlaneEq.GetNormal(), poly.GetSurfaceNormal(), poly);

@@ -2859,6 +2859,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
             
             foreach (SubFace ssF   in subfaces) {
 	            int j = 0;
+	            int firstK = subfaces.IndexOf(ssF) + 1;
 	            foreach (PointD p0   in cache[ssF]) {
                     if (!ssF.sharedFlags[j]) {
 						
@@ -2866,7 +2867,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 						
                         // Only subfaces after the current index are searched. Pairs found earlier
                         // have already flagged both of their sides.
-                        for (int k = subfaces.IndexOf(ssF) + 1; k < n; k++) {
+                        for (int k = firstK; k < n; k++) {
 							
 							SubFace ssS	= subfaces[k];
 							

@@ -43,10 +43,9 @@ namespace Sketch.Busi
 			double        flashLength  = 0;
 			double        tridLength   = 0;
 			double        tvalLength   = 0;
-			bool		  badjoin      = false;
 			foreach ( var wl in wlines )
             {
-				badjoin = false;
+				bool badjoin = false;
 				var ridgename = wl.ID.ConvertToString();
 				RoofWireLineType lt   = wl.LineType;
 				var faceslist = wireFaces.FindFacesByEdge( this, wl );
@@ -489,8 +488,7 @@ namespace Sketch.Busi
 
         public void AddPointXY(PointD pt)
 		{
-			var newpt = AddChildObject<RoofWirePoint>();
-			newpt.SetPointXY( pt );
+			AddPointXY( pt, 0 );
 		}
 
 		private void AddPointXY(PointD pt, int wireAreaID)

@@ -766,8 +766,8 @@ namespace Sketch.Busi
                     double lowerZ = _baseCeilingHeight + startZ, upperZ = TotalRise + _topCeilingHeight + startZ;
                     PointD p = intersections[0].AddZ(lowerZ); vertPoly.P0 = p;
                     p = intersections[0].AddZ(upperZ); vertPoly.P1 = p;
-                    p = new PointD(intersections[1].X, intersections[1].Y, intersections[1].Z + upperZ); vertPoly.P2 = p;
-                    p = new PointD(intersections[1].X, intersections[1].Y, intersections[1].Z + lowerZ); vertPoly.P3 = p;
+                    p = intersections[1].AddZ(upperZ); vertPoly.P2 = p;
+                    p = intersections[1].AddZ(lowerZ); vertPoly.P3 = p;
                     stepPoly.Set(stairPolys[0]);
                     p = new PointD(0.0, 0.0, upperZ);
                     stepPoly.Translate(p);

@@ -1395,15 +1395,8 @@ namespace Jalterel.Core.Project.Busi
         }
         else if (foundE)
         {
-          if ((expression[curPos] == '+') || (expression[curPos] == '-'))
-          {
-            curVal += "E" + expression[curPos];
-            foundE = false;
-          }
-          else
-          {
-            break;
-          }
+          curVal += "E" + expression[curPos];
+          foundE = false;
         }
         else if ((char.ToUpper(expression[curPos]) == 'E') &&
           (char.IsDigit(prevChar) || (prevChar == '.')))

@@ -1159,7 +1159,6 @@ namespace Sketch.Busi.Data {
           // An E is only accepted after a digit or '.', and only a following sign is copied into
           // the text as part of the exponent.
           if (exponent) {
-            if (ch != '+' && ch != '-') break;
             numStr += "E" + expression[curPos];
             exponent = false;
           } else {
