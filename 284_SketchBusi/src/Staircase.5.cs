@@ -283,10 +283,11 @@ namespace Sketch.Busi
 
 			switch(oldVar)
 			{
-				// "FWCAS" returns at once with no object qualifier, so a qualified "X.FWCAS"
-				// becomes the bare "F+WC".
+				// "FWCAS" maps to the combined "F+WC" name, and a qualified "X.FWCAS" keeps its
+				// object qualifier like the other names.
 				case "FWCAS":
-					return "F+WC";
+					newVar = "F+WC";
+					break;
 				case "CAS":
 					newVar = "C";
 					break;
