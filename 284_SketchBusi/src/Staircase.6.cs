@@ -552,7 +552,8 @@ public partial class Staircase : Room
 		// The turn direction comes from which side of start to end the found point lies on. The
 		// center is then placed again so that the default offset matches the new direction.
 		LineSeg test = new LineSeg( startPt, endPt);
-		_angledTreadCW = !test.CCW( ctPt );
+		if( ptFound )
+			_angledTreadCW = !test.CCW( ctPt );
 		
 		if( arcRadius > 0 )
 		{
