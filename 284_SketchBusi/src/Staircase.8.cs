@@ -603,7 +603,7 @@ namespace Sketch.Busi
                 Sketch.Sys.Transform.DeprecatedGetXYTransforms(nor, ref meshBCube, out meshForwardTrans, out meshForwardTransInvert);
                 poly.Transform(meshForwardTrans);
 
-                area = poly.AreaXY();
+                area += poly.AreaXY();
 
                 Double substractAreaXY = 0;
                 WallOpenings wallOpenings = new WallOpenings(wall.GetAllOverlappingWallOpenings());
