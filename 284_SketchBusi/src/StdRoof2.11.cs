@@ -473,7 +473,7 @@ namespace Sketch.Busi
                }
                while (count++ < 100);
                // Exhausting all 100 iterations without converging is reported as a failure.
-               if (count != 100)
+               if (count <= 100)
                   newLeft = tryingHeight - GetEaveHeight(leftIndex == 0 ? Side.A : Side.B);
                else
                   return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
@@ -556,8 +556,8 @@ namespace Sketch.Busi
             return new Result(ResultCodes.RC_CANT_CREATE_SAME_SLOPES, RS.IDS_CANT_CREATE_SAME_SLOPES);
          double width = CalcWidth();
          double dist = width * _ridges[0].position;
-         // The slope check uses the full height over the left run, not the rise above the eave.
-         if ((height / dist * 1524.0) > DimDefs.MaxRoofSlope)
+         // The slope check uses the rise above the A eave over the left run.
+         if (((height - GetEaveHeight(Side.A)) / dist * 1524.0) > DimDefs.MaxRoofSlope)
            return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
          if (!trial)
          {
