@@ -188,7 +188,7 @@ namespace Sketch.Busi
                     var baseRidgeEnd = PointD.Origin;
                     if (!CalcRidgeFromRafters(ref baseRidgeStart, upperLength, lowerLength))//FindIntercept
                         return res;
-                    var upperRidgeEnd = new PointD(width / 2, upperHeight, 0);
+                    var upperRidgeEnd = new PointD(width / 2, upperHeight - eaveHeights_min, 0);
                     var upperRidgeLine = new LineSeg(baseRidgeEnd, upperRidgeEnd);
 
                     baseRidgeEnd = baseRidgeStart;
@@ -749,7 +749,7 @@ namespace Sketch.Busi
                 autoAdjProps = adjProps;
                 return SetTurret_RafterLenSlopeLocked(p.rafterLeft, trial);
             }
-            adjProps = new PropID[] { PropID.PeakHeights, PropID.HipLength, PropID.Radius, PropID.SlopeSingle };
+            adjProps = new PropID[] { PropID.EdgeLength, PropID.HipLength, PropID.Radius, PropID.SlopeSingle };
             if (caseNum <= 3 && !PropsLocked(adjProps))
             {
                 caseNum = 3;
@@ -757,7 +757,7 @@ namespace Sketch.Busi
                 return SetTurret_RafterLenPeakHeightLocked(p.rafterLeft, trial);
             }
 
-            adjProps = new PropID[] { PropID.PeakHeights, PropID.Radius, PropID.RafterLength, PropID.SlopeSingle };
+            adjProps = new PropID[] { PropID.PeakHeights, PropID.Radius, PropID.EdgeLength, PropID.SlopeSingle };
             if (caseNum <= 4 && !PropsLocked(adjProps))
             {
                 caseNum = 4;
