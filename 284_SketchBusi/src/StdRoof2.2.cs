@@ -203,6 +203,10 @@ namespace Sketch.Busi
                     // the same one.
                     values.Add(a);
                 }
+                else
+                {
+                    values.Add(uniqueID);
+                }
             }
         }
 
@@ -373,8 +377,9 @@ namespace Sketch.Busi
             {
                 this._frameTrussPlies = 1;
             }
-            // The roof-centers value is still in tag here, so a missing framing-type tag turns
-            // that number into the framing type.
+            // tag is seeded with the current framing type, so a missing framing-type tag leaves
+            // it as it was.
+            tag = (int) this._roofFramingType;
             stream.ReadField(SketchTag.ATTR_SKT_FN_ROOF_FRAMING_TYPE, ref tag);
             this._roofFramingType = (RoofConstruction) tag;
             string data = this._roofSheathing;
