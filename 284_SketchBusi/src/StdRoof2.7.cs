@@ -104,6 +104,7 @@ namespace Sketch.Busi {
                // A coalesced pair collapses into s0 and element j is removed; i is stepped back so
                // the outer loop revisits index i, since the list has changed.
                if (s0.CoalesceExactSegments(thisLine, true, out s0)) {
+                  _hipMeasurements[i] = s0;
                   _hipMeasurements.RemoveAt(j);
                   i--;
                   break;
@@ -182,8 +183,8 @@ namespace Sketch.Busi {
                pt0 = rPt0;
                // The ridge is extended before the plan test so that a short ridge can still reach
                // the other ridge in plan.
-               thisLine = thisLine.ExtendLarge();
-               if (!thisLine.IntersectsXY(thatLine, out _, out _, out var _)) {
+               var extLine = thisLine.ExtendLarge();
+               if (!extLine.IntersectsXY(thatLine, out _, out _, out var _)) {
                   continue;
                }
                double t1 = thatLine.SnapTXY(pt0);
