@@ -240,11 +240,13 @@ namespace Sketch.Busi
             // split changed which IDs are subgroups.
             if (_mainIDs.Count > 1 && _subIDs.Count > 0)
             {
+                var requestedMainID = NewMainID;
                 result = Separate(objIDs, false);
 
                 if (result.IsError())
                     return result;
 
+                NewMainID = requestedMainID;
                 GetIDs();
             }
 
