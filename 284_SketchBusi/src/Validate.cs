@@ -32,6 +32,8 @@ namespace Sketch.Busi
                         (tid == TypeID.Fence) ||
                         (tid == TypeID.Wall) ||
                         (tid == TypeID.ExteriorSurface) ||
+                        (tid == TypeID.Photo) ||
+                        (tid == TypeID.SnapLine) ||
                         (tid == TypeID.CoveringCutSketchObject));
         }
 
