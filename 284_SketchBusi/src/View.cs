@@ -1086,6 +1086,7 @@ namespace Sketch.Busi
 			View	srcView = (View)srcObj;
 			name = srcView.name;
 			_viewType = srcView._viewType;
+			_ortho = srcView._ortho;
 			_noTransparency = srcView._noTransparency;
 			// The projection is copied element by element, so this view keeps its own array and
 			// does not share the source's.
