@@ -605,9 +605,9 @@ namespace Sketch.Busi
                         {
                             foreach (WallOpening lOp in GetWallOpenings())
                             {
-                                // The validation passes false for bearing, even though the wall is
+                                // The validation passes true for bearing, because the wall is
                                 // being made bearing.
-                                if (!(WallBase.ValidateHeightBaseMaxHeightHeader(Host, this, lOp.GoesToTopOfWall ? 0 : lOp.Height, lOp.BaseHeight, false)))
+                                if (!(WallBase.ValidateHeightBaseMaxHeightHeader(Host, this, lOp.GoesToTopOfWall ? 0 : lOp.Height, lOp.BaseHeight, true)))
                                 {
                                     return new Result(ResultCodes.RC_ERROR, RC.GetStr("SKT_RESULT_BASE_HEIGHT_WALL_HEIGHT"));
                                 }
