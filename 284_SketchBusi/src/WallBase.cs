@@ -1060,7 +1060,6 @@ namespace Sketch.Busi
 			set
 			{
 				_metalStudSize = value;
-				_studSizeAuto = false;
 			}
 		}
 
@@ -1578,6 +1577,7 @@ namespace Sketch.Busi
 			// new cavity stuff
 			string tmpString = _cavityInsulation;
 			stream.ReadField( SketchTag.ATTR_SKT_FN_CAV_INSULATION, ref tmpString );
+			stream.ReadField( SketchTag.ATTR_SKT_FN_CB_INSULATION, ref tmpString );
 			_cavityInsulation = tmpString;
 
 			tmpString = _cavityBrickFacing;
