@@ -286,9 +286,12 @@ namespace Sketch.Busi
 			if (toGroup != null && fromGroup != null)
 			{
 				// Moving within the same group needs no work; this returns before the other-group
-				// pair is looked at, and ItemModificationInProgress stays true on this path.
+				// pair is looked at, and ItemModificationInProgress is cleared first on this path.
 				if (toGroup.ID == fromGroup.ID)
+				{
+					host.ItemModificationInProgress = false;
 					return;
+				}
 				pairs.Add(new KeyValuePair<Group, Group>(fromGroup, toGroup));
 			}
 
