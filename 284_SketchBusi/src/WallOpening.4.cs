@@ -702,6 +702,7 @@ namespace Sketch.Busi
 
             _doubleDoorManuallySet = src._doubleDoorManuallySet;
             _baseHeight = src._baseHeight;
+            _baseElevationInSU = src._baseElevationInSU;
             _flags = src._flags;
             _openingType = src._openingType;
             _shape = src._shape;
