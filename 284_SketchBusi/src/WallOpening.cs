@@ -820,9 +820,9 @@ namespace Sketch.Busi
 
                             foreach (PointD p in polygon)
                             {
-                                // An edge is counted only when the point it ends at is off the
-                                // base Z. This drops the floor edge along the base.
-                                if (!p.Z.EQ(pt.Z))
+                                // An edge is counted unless both of its ends lie on the base Z.
+                                // This drops the floor edge along the base.
+                                if (!p.Z.EQ(pt.Z) || !ptMRZ.Z.EQ(pt.Z))
                                     value += p.Distance(ptMRZ);
                                 ptMRZ = p;
                             }
