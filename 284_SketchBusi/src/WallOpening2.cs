@@ -55,7 +55,7 @@ namespace Sketch.Busi
 
                     // Roof walls use only room side 0, while other walls check both sides. The
                     // highest floor level offset of any attached room is used. If no room is
-                    // attached, delta stays at double.MinValue.
+                    // attached, no offset is added.
                     for (int roomSide = pWall.IsA(TypeID.RoofWall) ? 1 : 2, i = 0; i < roomSide; i++)
                     {
                         var room = wallBase.GetRoom(i);
@@ -70,7 +70,7 @@ namespace Sketch.Busi
                         }
                     }
 
-                    pt = pt.AddZ(_baseHeight + delta);
+                    pt = pt.AddZ(_baseHeight + (delta == double.MinValue ? 0 : delta));
                 }
                 else if (pWall.IsA(TypeID.ExteriorSurface) == true)
                 {
