@@ -3448,7 +3448,10 @@ namespace Sketch.Busi
 						{
 							//modification for third floor WS-37339
 							//we only need to set the values for proper sides of the partial missing wall
-							arcedSurfacePolysTemp.ForEach((Polygon poly) => ValidateStairPolygon(poly));
+							for (int k = 0; k < arcedSurfacePolysTemp.Count; k++)
+							{
+								arcedSurfacePolysTemp[k] = ValidateStairPolygon(arcedSurfacePolysTemp[k]);
+							}
 							
 							if (isNeedReverseStairPolygon)
 							{
@@ -3487,7 +3490,7 @@ namespace Sketch.Busi
 				// fix bug 2587 (WS-2765)
 				if (_stairsPoly != null)
 				{
-					ValidateStairPolygon(stairPoly);
+					stairPoly = ValidateStairPolygon(stairPoly);
 				}
 
 				ptList = new PointDs(stairPoly.Count);
