@@ -457,6 +457,11 @@ public partial class Wall : WallBase
 
 			if (!pts[0].IsEqualByDistanceXY(pts[1]) || !pts[0].IsEqualByDistanceXY(pts[2]))
 			{
+				for (int j = 0; j < polyList.Length; j++)
+				{
+					bad[0][j]++;
+				}
+
 				break;
 			}
 		}
@@ -474,6 +479,11 @@ public partial class Wall : WallBase
 
 			if (!pts[0].IsEqualByDistanceXY(pts[1]) || !pts[0].IsEqualByDistanceXY(pts[2]))
 			{
+				for (int j = 0; j < polyList.Length; j++)
+				{
+					bad[1][j]--;
+				}
+
 				break;
 			}
 		}
