@@ -166,8 +166,7 @@ namespace Sketch.Busi
                 if (token == Tokenizer.TOKEN.TK_IDENTIFIER)
                 {
                     // Function tokens are upper-cased before they are stored. The lookups below
-                    // compare against face name plus item.Unit, so a match depends on that
-                    // concatenation being upper case as well.
+                    // compare against face name plus item.Unit, upper-cased the same way.
                     usedFaceNames.Add(tokenizer.TokenAsStr.ToUpper());
                 }
                 token = tokenizer.GetNext();
@@ -182,7 +181,7 @@ namespace Sketch.Busi
                     if (!filterToFaces.Contains(id))
                     {
                         var id0 = id;
-                        if (GetFace(id0) != null && !usedFaceNames.Contains(id0.ToFaceName() + item.Unit))
+                        if (GetFace(id0) != null && !usedFaceNames.Contains((id0.ToFaceName() + item.Unit).ToUpper()))
                         {
                             // A ridge is counted twice when it touches a face that exists on this
                             // roof, lies outside the filter, and is not named in the item's calc
@@ -221,7 +220,7 @@ namespace Sketch.Busi
                     if (!filterToFaces.Contains(id))
                     {
                         var id0 = id;
-                        if (GetFace(id0) != null && !usedFaceNames.Contains(id0.ToFaceName() + item.Unit))
+                        if (GetFace(id0) != null && !usedFaceNames.Contains((id0.ToFaceName() + item.Unit).ToUpper()))
                         {
                             // This uses the same doubling rule as the ridge loop above. A hip
                             // touching an unfiltered, unreferenced face counts twice, and it is

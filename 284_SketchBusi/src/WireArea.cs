@@ -181,7 +181,7 @@ namespace Sketch.Busi
                         {
                             // Identifiers in the list were upper-cased, so this name has to match
                             // in upper case to be found.
-                            string test = fid.ToFaceName() + item.Unit;
+                            string test = (fid.ToFaceName() + item.Unit).ToUpper();
                             if(!list.Contains(test))
                             {
                                 edge.DoubleLength = true;
