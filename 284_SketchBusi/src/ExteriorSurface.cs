@@ -26,6 +26,7 @@ namespace Sketch.Busi
 
         private static string _lastVarDefLanguage = Sketch.Data.Res.Extras.SktSysLang.CULTURE_ENGLISH_US;
         private static bool _lastVarDefRequestWasNonLineItem = true;
+        private static bool _lastVarDefWasMetric;
 
         public int SurfaceColor { get; set; }
 

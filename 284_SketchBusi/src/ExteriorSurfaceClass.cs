@@ -166,17 +166,17 @@ if(!Parent.IsA(TypeID.Level))return null;return GetLevel().GetGroup();}
 #endregion
 #region Variables
 /// <summary>
-/// The cached definitions are rebuilt when the UI language changes or when the last or current
-/// request asked for non-line-item variables, because the display names are localized. The lock
-/// guards the shared cache across threads.
+/// The cached definitions are rebuilt when the UI language or the unit system changes or when the
+/// last or current request asked for non-line-item variables, because the display names are
+/// localized. The lock guards the shared cache, and callers get a copy of it.
 /// </summary>
-public override VariableDefs GetVariableDefs(bool inclSubgroups,bool includeNonLineItemVariables){lock(_varDefs){if(includeNonLineItemVariables||_lastVarDefRequestWasNonLineItem||Thread.CurrentThread.CurrentUICulture.Name!=_lastVarDefLanguage){_varDefs.Clear();
-_lastVarDefLanguage=Thread.CurrentThread.CurrentUICulture.Name;}_lastVarDefRequestWasNonLineItem=includeNonLineItemVariables;
+public override VariableDefs GetVariableDefs(bool inclSubgroups,bool includeNonLineItemVariables){lock(_varDefs){if(includeNonLineItemVariables||_lastVarDefRequestWasNonLineItem||Thread.CurrentThread.CurrentUICulture.Name!=_lastVarDefLanguage||GetIsMetric()!=_lastVarDefWasMetric){_varDefs.Clear();
+_lastVarDefLanguage=Thread.CurrentThread.CurrentUICulture.Name;_lastVarDefWasMetric=GetIsMetric();}_lastVarDefRequestWasNonLineItem=includeNonLineItemVariables;
 // Only LF and SF, or LM and M2 in metric, are defined; which set is chosen depends on GetIsMetric
 // at build time.
 if(_varDefs.Count==0){if(!GetIsMetric()){_varDefs.Add(new VariableDef("LF",SKT_DIM_UNIT.SKT_DIM_FOOT,1,SDC.RC.GetStr("LENGTH")));
 _varDefs.Add(new VariableDef("SF",SKT_DIM_UNIT.SKT_DIM_FOOT,2,SDC.RC.GetStr("AREA_LOWERCASE")));}else{_varDefs.Add(new VariableDef("LM",SKT_DIM_UNIT.SKT_DIM_METER,1,SDC.RC.GetStr("LENGTH")));
-_varDefs.Add(new VariableDef("M2",SKT_DIM_UNIT.SKT_DIM_METER,2,SDC.RC.GetStr("AREA_LOWERCASE")));}}return _varDefs;}}
+_varDefs.Add(new VariableDef("M2",SKT_DIM_UNIT.SKT_DIM_METER,2,SDC.RC.GetStr("AREA_LOWERCASE")));}}return new VariableDefs(_varDefs);}}
 public override bool GetVariableCandidates(DisplayParams dp,PointD pt,VariableRefs variables,bool buddy,bool defaultsOnly){
 // Imperial candidates also offer SQ, which has no matching branch in GetVariable and so falls
 // through to the child dimension lookup.

@@ -23,6 +23,7 @@ namespace Sketch.Busi
         /// under the lock on _varDefs.
         /// </summary>
         private static bool _lastVarDefRequestWasNonLineItem;
+        private static bool _lastVarDefWasMetric;
         #endregion Private Static Variables Declaration
 
         #region Public Const Variables
@@ -852,15 +853,17 @@ namespace Sketch.Busi
                 // The shared list is rebuilt when DAG is wanted, after a DAG request, or when the
                 // UI language changed, because the display strings are localized. Building it
                 // happens under the lock, so concurrent callers never see a half-built list.
-                if (includeNonLineItemVariables || _lastVarDefRequestWasNonLineItem || Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage)
+                if (includeNonLineItemVariables || _lastVarDefRequestWasNonLineItem || Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage
+                    || GetIsMetric() != _lastVarDefWasMetric)
                 {
                     _varDefs.Clear();
                     _lastVarDefLanguage = Thread.CurrentThread.CurrentUICulture.Name;
+                    _lastVarDefWasMetric = GetIsMetric();
                 }
                 _lastVarDefRequestWasNonLineItem = includeNonLineItemVariables;
 
-                // The list is cached after the first build, so a later change to metric or
-                // imperial is not picked up until one of the conditions above forces a rebuild.
+                // The list is cached after the first build and rebuilt when the document's unit
+                // system differs from the one it was built for.
                 if (_varDefs.Count == 0)
                 {
                     if (!GetIsMetric())
@@ -875,7 +878,7 @@ namespace Sketch.Busi
                         _varDefs.Add(new VariableDef("DAG", unitType, 1, Sketch.Data.Res.RS.VAR_DIST_ABOVE_GROUND));
                     }
                 }
-                return _varDefs;
+                return new VariableDefs(_varDefs);
             }
         }
 

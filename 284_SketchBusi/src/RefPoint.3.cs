@@ -1466,7 +1466,7 @@ namespace Sketch.Busi
                 if ( _varDefs.Count == 0 )
                     _varDefs.Add( new VariableDef( "EA", SKT_DIM_UNIT.SKT_DIM_COUNT, 1, RS.SKETCH_COUNT ) );
 
-                return _varDefs;
+                return new VariableDefs( _varDefs );
             }
         }
 

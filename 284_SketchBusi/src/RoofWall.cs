@@ -15,6 +15,7 @@ namespace Sketch.Busi
   public class RoofWall : WallBase, ICanHostShape, IHasGroup
   {
     static bool _lastVarDefRequestWasNonLineItem;
+    static bool _lastVarDefWasMetric;
 
     int _fpIndex = -1;
     bool _usePlates = false;
@@ -1566,16 +1567,18 @@ namespace Sketch.Busi
     public override VariableDefs GetVariableDefs(bool inclSubgroups, bool includeNonLineItemVariables)
     {
       // RoofWall caches the variable defs based on the variable def request of the caller, returning
-      // the previous creation. Caller can force non line item variables with a boolean. Once any
+      // a copy of the previous creation. Caller can force non line item variables with a boolean. Once any
       // non line item variables are requested, they aren't going away.
       lock (_varDefs)
       {
         // If we either want non line item variables or we did last time, we need to recreate the
         // variables cache.
-        if (includeNonLineItemVariables || _lastVarDefRequestWasNonLineItem || Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage)
+        if (includeNonLineItemVariables || _lastVarDefRequestWasNonLineItem || Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage
+            || GetIsMetric() != _lastVarDefWasMetric)
         {
           _varDefs.Clear();
           _lastVarDefLanguage = Thread.CurrentThread.CurrentUICulture.Name;
+          _lastVarDefWasMetric = GetIsMetric();
         }
         _lastVarDefRequestWasNonLineItem = includeNonLineItemVariables;
 
@@ -1583,8 +1586,8 @@ namespace Sketch.Busi
         // once, so.
         if (_varDefs.Count == 0)
         {
-          // The metric choice comes from the first document that fills the cache. Later calls use
-          // the cached entries until the cache is cleared.
+          // The metric choice comes from the document that fills the cache; a document with the
+          // other unit system clears it above.
           if (GetIsMetric())
           {
             _varDefs.Add(new VariableDef("LM", SKT_DIM_UNIT.SKT_DIM_METER, 1, RC.GetStr("LENGTH")));
@@ -1596,7 +1599,7 @@ namespace Sketch.Busi
             _varDefs.Add(new VariableDef("SF", SKT_DIM_UNIT.SKT_DIM_FOOT, 2, RC.GetStr("AREA")));
           }
         }
-        return _varDefs;
+        return new VariableDefs(_varDefs);
       }
     }
 

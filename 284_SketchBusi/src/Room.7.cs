@@ -702,9 +702,10 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
       // localised. They are also rebuilt when this or the previous request included non-line-item
       // variables, so those extra entries do not leak into a line-item request.
       if (includeNonLineItemVariables || _lastVarDefRequestWasNonLineItem ||
-          Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage) {
+          Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage || GetIsMetric() != _lastVarDefWasMetric) {
         _varDefs.Clear();
         _lastVarDefLanguage = Thread.CurrentThread.CurrentUICulture.Name;
+        _lastVarDefWasMetric = GetIsMetric();
       }
 
       _lastVarDefRequestWasNonLineItem = includeNonLineItemVariables;
@@ -767,7 +768,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
         }
       }
 
-      return _varDefs;
+      return new VariableDefs(_varDefs);
     }
   }
 

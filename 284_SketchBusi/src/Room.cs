@@ -22,6 +22,7 @@ namespace Sketch.Busi
     {
         private const int TOO_MANY_POINTS = 0x3E8;
         private static bool _lastVarDefRequestWasNonLineItem;
+        private static bool _lastVarDefWasMetric;
 
         protected SktIDs _walls;
         protected double _floorHeight;

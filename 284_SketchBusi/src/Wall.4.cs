@@ -143,12 +143,14 @@ namespace Sketch.Busi
 				// Only refresh the vars if they could have changed
 				if (
 					(_lastVarDefIncludeDeckVars != includeDeckVars) ||
+					(_lastVarDefWasMetric != GetIsMetric()) ||
 					 changedLanguages ||
 					(includeNonLineItemVariables) ||
 					(_lastVarDefRequestWasNonLineItem) ||
 					(!_varDefs.Any()))
 				{
 					_lastVarDefIncludeDeckVars = includeDeckVars;
+					_lastVarDefWasMetric = GetIsMetric();
 					_varDefs.Clear();
 
 					if (!GetIsMetric()) {
@@ -186,7 +188,7 @@ namespace Sketch.Busi
 				// This is recorded after the rebuild check so the next call knows whether the
 				// previous list was built for a non-line-item request.
 				_lastVarDefRequestWasNonLineItem = includeNonLineItemVariables;
-				return _varDefs;
+				return new VariableDefs(_varDefs);
 			}
 		}
 

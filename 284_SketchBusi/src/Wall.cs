@@ -36,6 +36,7 @@ namespace Sketch.Busi
         static private String _lastVarDefLanguage;
         static private bool _lastVarDefIncludeDeckVars;
         static private bool _lastVarDefRequestWasNonLineItem;
+        static private bool _lastVarDefWasMetric;
         bool _isActAreaEdge;
         private END_TYPE[] _frameEnds;
         FOOTING_INFO _footingInfo;

@@ -570,10 +570,12 @@ namespace Sketch.Busi
                 // The shared list is rebuilt when the UI language changes or when this or the
                 // previous request wanted non-line-item variables, so a line-item-only request
                 // never gets the extra header, footer, leg and height entries.
-                if (includeNonLineItemVariables || _lastVarDefRequestWasNonLineItem || Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage)
+                if (includeNonLineItemVariables || _lastVarDefRequestWasNonLineItem || Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage
+                    || GetIsMetric() != _lastVarDefWasMetric)
                 {
                     _varDefs.Clear(); // they've changed...so clear this the fuck out so the list gets generated one more time. 
                     _lastVarDefLanguage = Thread.CurrentThread.CurrentUICulture.Name;
+                    _lastVarDefWasMetric = GetIsMetric();
                 }
 
                 _lastVarDefRequestWasNonLineItem = includeNonLineItemVariables;
@@ -608,7 +610,7 @@ namespace Sketch.Busi
                         _varDefs.Add(new VariableDef("WOH", lengthUnit, 1, RS.VAR_OPENING_HEIGHT));
                     }
                 }
-                return _varDefs;
+                return new VariableDefs(_varDefs);
             }
         }
 

@@ -75,6 +75,7 @@ namespace Sketch.Busi
         /// Only used when on an exterior surface.</summary>
         private Dictionary<int, Room> _beRelativeToDict;
         private static bool _lastVarDefRequestWasNonLineItem;
+        private static bool _lastVarDefWasMetric;
 
         protected static void AddToTypeIDs(TypeIDs typeIDs)
         {

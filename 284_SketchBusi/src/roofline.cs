@@ -38,6 +38,7 @@ namespace Sketch.Busi
         private static readonly VariableDefs _varDefs = new VariableDefs();
         private static bool _lastVarDefRequestWasNonLineItem = false;
         private static string _lastVarDefLanguage = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+        private static bool _lastVarDefWasMetric = false;
 
         static private readonly TypeIDs _typeIDs = InitTypeIDs();
 
@@ -314,11 +315,14 @@ namespace Sketch.Busi
                 // The shared definitions are rebuilt after any request that includes non-line-item
                 // variables, after the request following one, and after a UI language change, so
                 // localized labels stay current.
+                bool isMetric = GetIsMetric();
                 if (includeNonLineItemVariables || _lastVarDefRequestWasNonLineItem
-                    || Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage)
+                    || Thread.CurrentThread.CurrentUICulture.Name != _lastVarDefLanguage
+                    || isMetric != _lastVarDefWasMetric)
                 {
                     _varDefs.Clear();
                     _lastVarDefLanguage = Thread.CurrentThread.CurrentUICulture.Name;
+                    _lastVarDefWasMetric = isMetric;
                 }
 
                 // Remembered so the next request also rebuilds after this one.
@@ -326,13 +330,16 @@ namespace Sketch.Busi
 
                 if (_varDefs.Count == 0)
                 {
-                    if (!GetIsMetric())
+                    if (!isMetric)
                         _varDefs.Add(new VariableDef("LF", SKT_DIM_UNIT.SKT_DIM_FOOT, 1, RC.GetStr("LENGTH")));
                     else
                         _varDefs.Add(new VariableDef("LM", SKT_DIM_UNIT.SKT_DIM_METER, 1, RC.GetStr("LENGTH")));
                 }
 
-                return _varDefs;
+                VariableDefs result = new VariableDefs();
+                foreach (VariableDef def in _varDefs)
+                    result.Add(def);
+                return result;
             }
         }
 
