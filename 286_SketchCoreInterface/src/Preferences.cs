@@ -255,9 +255,10 @@ namespace Sketch.CoreInterface
                                         break;
                                     case "System.String[]":
                                         // This assumes the value is a string. Saving adds a
-                                        // leading '^', so the first element comes back as an empty
-                                        // string: "^a^b" yields {"", "a", "b"}.
-                                        string[] strListVal = ((string)val).Split('^');
+                                        // leading '^', which is dropped before splitting, so
+                                        // "^a^b" yields {"a", "b"}.
+                                        string strArrVal = (string)val;
+                                        string[] strListVal = strArrVal.StartsWith("^") ? strArrVal.Substring(1).Split('^') : strArrVal.Split('^');
                                         
                                         pi.SetValue(this, strListVal, null);
 
