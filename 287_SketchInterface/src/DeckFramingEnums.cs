@@ -25,7 +25,7 @@ namespace Sketch.Interface
                                                 FRAME_MATERIAL_ID.FRAMINGID_2x6F        //FRF_2x6
                                                 };
         public static FRAME_MATERIAL_ID[] gblFRMDECKPO = { FRAME_MATERIAL_ID.FRAMINGID_5_4x6P,   //FRPO_5_4x6_P
-                                                FRAME_MATERIAL_ID.FRAMINGID_1x6V,       //FRPO_1x6_VI
+                                                FRAME_MATERIAL_ID.FRAMINGID_1x6VI,      //FRPO_1x6_VI
                                                 FRAME_MATERIAL_ID.FRAMINGID_5_4x4H,     //FRPO_5_4x4_H
                                                 FRAME_MATERIAL_ID.FRAMINGID_5_4x6H      //FRPO_5_4x6_H
         };
