@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 using System.Xml.Serialization;
 using Sketch.CoreEnumerations;
 
@@ -43,13 +44,13 @@ namespace Sketch.Interface
 		public long BalusterSpacing { get; set; }
 
 		/// <summary>
-		/// Values are inserted without escaping, so a BalusterType holding quotes or angle brackets
-		/// produces invalid XML. The option is written as its integer value.
+		/// BalusterType is escaped so that LoadXML can read the text back. The option is written as
+		/// its integer value.
 		/// </summary>
 		public string ToStringXML()
 		{
 			return string.Format("<BALUSTER balusterType=\"{0}\" numBalusters=\"{1}\" numBalustersOption=\"{2}\" balusterSpacing=\"{3}\" />",
-				BalusterType, NumBalusters, (int)NumBalustersOptions, BalusterSpacing);
+				SecurityElement.Escape(BalusterType), NumBalusters, (int)NumBalustersOptions, BalusterSpacing);
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -43,12 +44,11 @@ namespace Sketch.Interface
         public int NumFittings { get; set; }
 
         /// <summary>
-        /// Builds the XML by hand, so FittingType is written unescaped. A value containing a quote
-        /// or an angle bracket yields text that LoadXML cannot read back.
+        /// Builds the XML by hand, escaping FittingType so that LoadXML can read the text back.
         /// </summary>
         public string ToStringXML()
         {
-            return string.Format($"<FITTING fittingType=\"{FittingType}\" numFittings=\"{NumFittings}\" />");
+            return string.Format($"<FITTING fittingType=\"{SecurityElement.Escape(FittingType)}\" numFittings=\"{NumFittings}\" />");
         }
 
         /// <summary>
