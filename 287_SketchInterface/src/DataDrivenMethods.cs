@@ -141,7 +141,7 @@ namespace Sketch.Interface
             new MLID(FRAME_MATERIAL_ID.FRAMINGID_1x4H, "25mmx100mm - Ipe Hardwd", "1x4H"),
             new MLID(FRAME_MATERIAL_ID.FRAMINGID_5_4x4H, "32mmx100mm - Ipe Hardwd", "5_4x4H"),
             new MLID(FRAME_MATERIAL_ID.FRAMINGID_1x6H, "25mmx150mm - Ipe Hardwd", "1x6H"),
-            new MLID(FRAME_MATERIAL_ID.FRAMINGID_5_4x6H, "32mmx50mm - Ipe Hardwd", "5_4x6H"),
+            new MLID(FRAME_MATERIAL_ID.FRAMINGID_5_4x6H, "32mmx150mm - Ipe Hardwd", "5_4x6H"),
             new MLID(FRAME_MATERIAL_ID.FRAMINGID_1x6V, "50mmx150mm - Vinyl", "1x6V"),
             new MLID(FRAME_MATERIAL_ID.FRAMINGID_1x6VI, "50mmx150mm - Vinyl  Interlocking", "1x6VI"),
             new MLID(FRAME_MATERIAL_ID.FRAMINGID_4X4F, "100mmx100mm - Fir/Larch post", "4X4F"),

@@ -565,9 +565,8 @@ namespace Sketch.Interface
 
         /// <summary>
         /// UK dimensions are in millimetres. The constructor multiplies them by 5, reaching the
-        /// same internal unit as the US table's factor of 127 per inch. Some entries here already
-        /// hold values that equal US inch figures multiplied by 127; for example, 190.5 and 444.5
-        /// are 1.5 and 3.5 times 127. Those are scaled by 5 again, giving 952.5 and 2222.5. This
+        /// same internal unit as the US table's factor of 127 per inch. Entries sized from inch
+        /// figures hold those figures converted to millimetres, such as 25.4 for one inch. This
         /// table has UK-only ids and lacks some US ids, such as FRAMINGID_TJI_16_LT and
         /// FRAMINGID_BEAM_6.
         /// </summary>
@@ -595,12 +594,12 @@ namespace Sketch.Interface
             new FM(FRAME_MATERIAL_ID.FRAMINGID_TJI_16_GT,        "I-joist - 400mm deep - 58mm flange",        58,     400, "JNFIJ40>",    false, false, false, false, ""),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_TJI_16_GT_GT,     "I-joist - 400mm deep - 89mm flange",        89,     400, "JNFIJ40>>",   false, false, false, false, ""),
 
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_TRUSS_16,        "Floor trusses - up to 400mm deep"  ,       254,    2032, "JNFFLTR<",   false, false, false, false, ""),
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_TRUSS_22,        "Floor trusses - up to 550mm deep"  ,       254,    2794, "JNFFLTR",    false, false, false, false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_TRUSS_16,        "Floor trusses - up to 400mm deep"  ,       50.8,   406.4, "JNFFLTR<",   false, false, false, false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_TRUSS_22,        "Floor trusses - up to 550mm deep"  ,       50.8,   558.8, "JNFFLTR",    false, false, false, false, ""),
 
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_BEAM_8 ,         "Beam - LVL - 45x200mm",                    254,    1016, "JNFBML20", false, false, false, false, "")  ,
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_BEAM_10,         "Beam - LVL - 45x240mm",                    254,    1270, "JNFBML24", false, false, false, false, ""),
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_BEAM_12,         "Beam - LVL - 45x300mm",                    254,    1524, "JNFBML30", false, false, false, false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_BEAM_8 ,         "Beam - LVL - 45x200mm",                    45,     200, "JNFBML20", false, false, false, false, "")  ,
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_BEAM_10,         "Beam - LVL - 45x240mm",                    45,     240, "JNFBML24", false, false, false, false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_BEAM_12,         "Beam - LVL - 45x300mm",                    45,     300, "JNFBML30", false, false, false, false, ""),
 
             new FM(FRAME_MATERIAL_ID.FRAMINGID_4X4E,            "100mmx100mm - Engineered",                 100,     100, "JNF10S",   true,  true,  true,  false, "E"),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_6X6E,            "150mmx150mm - Engineered",             150,     150, "JNF15S",     true,  true,  true,  false, "E"),
@@ -634,7 +633,7 @@ namespace Sketch.Interface
             new FM(FRAME_MATERIAL_ID.FRAMINGID_1x4H,       "25mmx100mm - Ipe Hardwd",                     25,     100, "JNFDKH",     true,  true,  true,  false, ""),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_5_4x4H,     "32mmx100mm - Ipe Hardwd",                     32,     100, "JNFDKH",     true, true,  true,  false, "+"),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_1x6H,       "25mmx150mm - Ipe Hardwd",                     25,     150, "JNFDKH",     true,  true,  true,  false, ">"),
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_5_4x6H,     "32mmx50mm - Ipe Hardwd",                      32,     50, "JNFDKH",      true,  true,  true,  false, ">+"),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_5_4x6H,     "32mmx150mm - Ipe Hardwd",                     32,     150, "JNFDKH",     true,  true,  true,  false, ">+"),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_1x6V,       "50mmx150mm - Vinyl",                          50,     150, "JNFDKV",     true,  true,  true,  false, ""),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_1x6VI,      "50mmx150mm - Vinyl  Interlocking",            50,     150, "JNFDKV",     true,  true,  true,  false, "+"),
 
@@ -655,8 +654,8 @@ namespace Sketch.Interface
             new FM(FRAME_MATERIAL_ID.FRAMINGID_2x2C,  "50mmx50mm - Cedar",     50,      50, "JNF5X5X",    true,  true, true,  false, "C"),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_2x2R,  "50mmx50mm - Redwood",   50,      50, "JNF5X5X",    true,  true, true,  false, "R"),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_2x2P,  "50mmx50mm - Polymer",   50,      50, "JNF5X5WP36",     false,  true, true,  false, ""),
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_1x1_PIPE,        "Metal Tube Baluster",      127, 127, "JNFDKRLAM",   false, true, true,  false, ""),
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_1x1_CURVED_PIPE, "Arc Style Metal Baluster", 127, 127, "JNFDKRLAAM",  false, true, true,  false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_1x1_PIPE,        "Metal Tube Baluster",      25.4, 25.4, "JNFDKRLAM",   false, true, true,  false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_1x1_CURVED_PIPE, "Arc Style Metal Baluster", 25.4, 25.4, "JNFDKRLAAM",  false, true, true,  false, ""),
 
 
 
@@ -664,7 +663,7 @@ namespace Sketch.Interface
 
             new FM(FRAME_MATERIAL_ID.FRAMINGID_2X4P_TOP_RAIL,    "50mmx100mm - Polymer (Top Rail)",     50.0,     100, "JNFDKRLPT",  false,  true, true,  false, ""),
 
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_2X4P_BOTTOM_RAIL, "50mmx100mm - Polymer (Bottom Rail)",  190.5,  444.5, "JNFDKRLPB",  false,  true, true,  false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_2X4P_BOTTOM_RAIL, "50mmx100mm - Polymer (Bottom Rail)",  50.0,     100, "JNFDKRLPB",  false,  true, true,  false, ""),
 
             new FM(FRAME_MATERIAL_ID.FRAMINGID_LVL_9M , "45mmx240mm LVL timber",  45,   240, "JNFLVL24M",    false,  false, true,  false, ""),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_LVL_12M, "45mmx300mm LVL timber",  45,   300, "JNFLVL30M",    false,  false, true,  false, ""),
@@ -678,10 +677,10 @@ namespace Sketch.Interface
             new FM(FRAME_MATERIAL_ID.FRAMINGID_1x12_16S,     "Softwood",25, 300, "FNC2530S42",  true,  true, true,  false, ""),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_1x12_16H,     "Hardwood",25, 300, "FNC2530H42",  true,  true, true,  false, ""),
 
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_TREAD_12,     "Particle Board",  142.875, 1428.75, "STRTRDM12", true,  true,  true,  false, ""),
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_TREAD_H,      "Hardwood",        142.875, 1428.75, "STRTRDMH", false,  true,  true,  false, ""),
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_TREAD_H_HG,   "Hardwood - High Grade", 142.875, 1428.75, "STRTRDMH+", false,  true,  true,  false, ""),
-            new FM(FRAME_MATERIAL_ID.FRAMINGID_TREAD_S,      "Softwood",        142.875, 1428.75, "STRTRDMS", false,  true,  true,  false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_TREAD_12,     "Particle Board",  28.575, 285.75, "STRTRDM12", true,  true,  true,  false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_TREAD_H,      "Hardwood",        28.575, 285.75, "STRTRDMH", false,  true,  true,  false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_TREAD_H_HG,   "Hardwood - High Grade", 28.575, 285.75, "STRTRDMH+", false,  true,  true,  false, ""),
+            new FM(FRAME_MATERIAL_ID.FRAMINGID_TREAD_S,      "Softwood",        28.575, 285.75, "STRTRDMS", false,  true,  true,  false, ""),
 
             new FM(FRAME_MATERIAL_ID.FRAMINGID_1x8_12S,      "Softwood",        25,  200,    "FNC2520S36",  true,  true,  true,  false, ""),
             new FM(FRAME_MATERIAL_ID.FRAMINGID_1x8_12H,      "Hardwood",        25,  200,    "FNC252H36",  true,  true,  true,  false, ""),
