@@ -267,10 +267,16 @@ namespace Sketch.Interface
 
                                     case "System.String[]":
                                         // "^a^b" splits into "", "a", "b". The leading empty item
-                                        // is kept, so the array read back is one longer than the
-                                        // one saved. A value that is not a string throws here.
+                                        // is dropped, so the array read back matches the one
+                                        // saved. A value that is not a string throws here.
                                         string[] arrString = ((string)val).Split('^');     // an array is stored as ^item1^item2
                                         // running Split('^') produces a leading empty string
+                                        if (arrString.Length > 0 && arrString[0].Length == 0)
+                                        {
+                                            string[] trimmed = new string[arrString.Length - 1];
+                                            Array.Copy(arrString, 1, trimmed, 0, trimmed.Length);
+                                            arrString = trimmed;
+                                        }
                                         prop.SetValue(this, arrString, null);
                                         continue;
                                 }
