@@ -853,8 +853,8 @@ namespace Sketch.Interface
 		#region Private
 		private static IReadOnlyList<IMenuItem> AerialRoofItems
 		{
-			// Every getter below builds a new list and new MenuItem objects on each read. Edits to
-			// one result never reach another result.
+			// Most getters below build a new list and new MenuItem objects on each read, so edits
+			// to one result never reach another. DoorItems and WindowItems are built once and shared.
 			get
 			{
 				// Each entry uses an empty string for the last argument, which selects the
@@ -1119,11 +1119,12 @@ namespace Sketch.Interface
 
 
 
+		private static IReadOnlyList<IMenuItem> doorItems;
 		private static IReadOnlyList<IMenuItem> DoorItems
 		{
 			get
 			{
-				return new List<IMenuItem>()
+				return doorItems ?? (doorItems = new List<IMenuItem>()
 				{
 						new MenuItem(new SubMenuItemTag(SubMenuType.DoorType, 0), true,		RS.STANDARD),
 						new MenuItem(new SubMenuItemTag(SubMenuType.DoorType, 1), false,	RS.SKT_DT_BIFOLD),
@@ -1140,18 +1141,19 @@ namespace Sketch.Interface
 						new MenuItem(new SubMenuItemTag(SubMenuType.DoorStyle, 2), false,	RS.SKT_DS_FRENCH),
 						new MenuItem(new SubMenuItemTag(SubMenuType.DoorStyle, 3), false,	RS.SKT_DS_LOUVER),
 						new MenuItem(new SubMenuItemTag(SubMenuType.DoorStyle, 4), false,	RS.SKT_DS_HALF_LOUVER),
-				};
+				});
 			}
 		}
 
 
+		private static IReadOnlyList<IMenuItem> windowItems;
 		private static IReadOnlyList<IMenuItem> WindowItems
 		{
 			get
 			{
 				// Three separate choice sets, each with its own default. For WindowStyle the
 				// default is index 1, hung, not index 0.
-				return new List<IMenuItem>()
+				return windowItems ?? (windowItems = new List<IMenuItem>()
 				{
 						new MenuItem(new SubMenuItemTag(SubMenuType.WindowType, 0), true,	RS.STANDARD),
 						new MenuItem(new SubMenuItemTag(SubMenuType.WindowType, 1), false,	RS.BAY),
@@ -1177,7 +1179,7 @@ namespace Sketch.Interface
 						new MenuItem(new SubMenuItemTag(SubMenuType.WindowShape, 4), false,	RS.SKT_WSH_OCTAGON),
 						new MenuItem(new SubMenuItemTag(SubMenuType.WindowShape, 5), false,	RS.SKT_WSH_TRAPEZOID),
 						new MenuItem(new SubMenuItemTag(SubMenuType.WindowShape, 6), false,	RS.SKT_WSH_TRIANGLE),
-				};
+				});
 			}
 
 		}
