@@ -251,7 +251,7 @@ namespace Sketch.Interface
 		{
 			SketchXMLElement newNode = new SketchXMLElement(ownerDoc.CreateElement(node.LocalName));
 			newNode.CloneAttributesFrom(node);
-			newNode.Value = node.Value;
+			if (node.ChildNodes.Length == 0) newNode.Value = node.Value;
 			foreach (ISketchXMLElement childNode in node.ChildNodes)
 			{
 				SketchXMLElement subchild = CloneDifferentNode(ownerDoc, childNode);
