@@ -107,9 +107,8 @@ namespace Sketch.Interface
             copy.StaircaseFinishedTreads = StaircaseFinishedTreads;
             copy.StaircaseStartingStep = StaircaseStartingStep;
             copy.StaircaseSkirtWall = StaircaseSkirtWall;
-            // Exterior is not among the copied values, so the copy keeps its own default for that
-            // flag.
             copy.StaircaseSkirtOpen = StaircaseSkirtOpen;
+            copy.Exterior = Exterior;
 
             return copy;
         }
@@ -443,8 +442,7 @@ namespace Sketch.Interface
         [PersistAs("StaircaseExterior")]
         public bool Exterior
         {
-            // Persisted as StaircaseExterior; SetDefaults clears it, and GetCopy does not carry it
-            // over.
+            // Persisted as StaircaseExterior; SetDefaults clears it, and GetCopy carries it over.
             get { return _exteriorStaircase; }
             set { _exteriorStaircase = value; }
         }
