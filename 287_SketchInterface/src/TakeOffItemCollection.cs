@@ -42,7 +42,8 @@ namespace Sketch.Interface {
               // Ignored columns are skipped only when values are compared. The key counts must
               // still match.
               if ( !nameDict.TryGetValue ( colName, out bool drop ) ) {
-                if ( !masterKeyItem.Ext[colName].Equals(compareAgainstItem.Ext[colName])) {
+                if ( !compareAgainstItem.Ext.ContainsKey( colName ) ||
+                    !masterKeyItem.Ext[colName].Equals(compareAgainstItem.Ext[colName])) {
                   // not the same value for the column, abort
                   equalCols = false;
                   break;
@@ -113,6 +114,11 @@ namespace Sketch.Interface {
           switch ( colName ) {
             case "Desc":
               if ( (comparerVal = x.Desc.CompareTo( y.Desc )) != 0 ) {
+                return ( comparerVal );
+              }
+              break;
+            case "Code":
+              if ( (comparerVal = Comparer.Default.Compare( x.Code, y.Code )) != 0 ) {
                 return ( comparerVal );
               }
               break;
