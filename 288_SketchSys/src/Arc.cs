@@ -502,7 +502,7 @@ public struct Arc
         double a = diffVec.DotProduct(diffVec);
         double b = 2 * diffVec.DotProduct(fVec);
         // Expands |pt0 - Center|^2 - r^2 to give the c term of |pt0 + t*d - C|^2 = r^2.
-        double c = Center.MagnitudeSquared + pt0.MagnitudeSquared;
+        double c = Center.NoZ().MagnitudeSquared + pt0.MagnitudeSquared;
         c -= 2 * Center.DotProduct(pt0);
         double rad = Radius;
         c -= (rad * rad);
@@ -683,7 +683,7 @@ public struct Arc
         // a is the distance from this center to the chord's midpoint along the line joining the
         // centers; for example with d=10, r0=6 and r1=8, a=(100-64+36)/20=3.6.
         double a = (d2 - r12 + r02) / (2d * d);
-        double r20 = (r02 - (a * a));
+        double r20 = Math.Max(0.0, r02 - (a * a));
 
         double r = Math.Sqrt(r20);
         double vx = otherArc.Center.X - Center.X;
