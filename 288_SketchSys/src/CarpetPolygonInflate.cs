@@ -294,6 +294,7 @@ namespace Sketch.Sys
                     leftVecIdx = idx;
                     ret.AddPoint(sortPoint.pt);
                     sortPoint.used = true;
+                    pts[idx] = sortPoint;
                     if (_isDupPt[idx].dup)
                     {
                         int other = _isDupPt[idx].other;
