@@ -541,7 +541,7 @@ namespace Sketch.Sys
 								// 6, sides 5 and 1 give 6 - 5 + 1 = 2. Such near-neighbours get
 								// the drag test instead of failing outright.
 								if ( (this.LineToLineDist[i].Line1StartIndex - this.LineToLineDist[i].Line0StartIndex == 2 ) ||
-									((this.LineToLineDist[i].Line0StartIndex > nIndexNearEnd) &&
+									((this.LineToLineDist[i].Line0StartIndex >= nIndexNearEnd) &&
 										(nComponents - this.LineToLineDist[i].Line0StartIndex + this.LineToLineDist[i].Line1StartIndex == 2)))
 								{
 									if ( this.DragLineUntiColinearThenCheckForTOverlap( this.LineToLineDist[i].Line0, this.LineToLineDist[i].Line1, this.LineToLineDist[i].Line0StartIndex ) )
@@ -552,7 +552,7 @@ namespace Sketch.Sys
 									}
 								}
 								else if ( (this.LineToLineDist[i].Line0StartIndex - this.LineToLineDist[i].Line1StartIndex == 2) ||
-									((this.LineToLineDist[i].Line1StartIndex > nIndexNearEnd) &&
+									((this.LineToLineDist[i].Line1StartIndex >= nIndexNearEnd) &&
 										(nComponents - this.LineToLineDist[i].Line1StartIndex + this.LineToLineDist[i].Line0StartIndex == 2)))
 								{
 									if ( this.DragLineUntiColinearThenCheckForTOverlap( this.LineToLineDist[i].Line1, this.LineToLineDist[i].Line0, this.LineToLineDist[i].Line1StartIndex ) )
@@ -793,9 +793,9 @@ namespace Sketch.Sys
 				}
 				else
 				{
-					if ( binYLo > yLo )
+					if ( binYLo < yLo )
 					{
-						this._bins[xBin, binIndex] += xWidth * ( binYLo - yLo );
+						this._bins[xBin, binIndex] += xWidth * ( yLo - binYLo );
 						binYLo = yLo;
 					}
 
