@@ -264,8 +264,8 @@ namespace Sketch.Sys
         /// <summary>
         /// For each macro whose variables all appear as free summands (not destructive and not
         /// preceded by "-"), removes those summands and appends the macro id. If no macro matches,
-        /// the expression is rebuilt from the tokens and any leading or trailing operator is
-        /// dropped.
+        /// the expression is rebuilt from the tokens and any leading operator other than "-", or
+        /// trailing operator, is dropped.
         /// </summary>
         private bool SimplifySubExpression(List<KeyValue> ids, ref string subExpr)
         {
@@ -341,7 +341,7 @@ namespace Sketch.Sys
                 for(var i = 0; i < ids.Count; i++)
                 {
                     var collected = ids[i];
-                    if(IsOperator(collected.Tok) && i==0 || 
+                    if(IsOperator(collected.Tok) && collected.Tok != Tokenizer.TOKEN.TK_SUB_OP && i==0 || 
                         IsOperator(collected.Tok) && i==ids.Count-1) { prevTok = collected.Tok; continue; }
                     if(!IsOperator(collected.Tok) || collected.Tok != prevTok)
                         builtStr += collected.Id;
@@ -515,8 +515,8 @@ namespace Sketch.Sys
         }
 
         /// <summary>
-        /// Removes operators that have a zero or empty operand. For +, only the zero side is
-        /// removed. For -, *, / the whole span is removed, so, for example, "a*0" disappears
+        /// Removes operators that have a zero or empty operand. For + and -, only the zero side is
+        /// removed. For *, / the whole span is removed, so, for example, "a*0" disappears
         /// completely. Any leftover leading or trailing +, /, * or % is trimmed, and a result that
         /// is only operators becomes "".
         /// </summary>
@@ -566,11 +566,15 @@ namespace Sketch.Sys
                 prevTokenAsStrIsZero |= IsOperator(prevToken) || IsZero(prevToken, tmpPrevTokAsStr);
                 nextTokenAsStrIsZero |= IsOperator(nextToken) || IsZero(nextToken, tmpNextTokAsStr);
 
-                if (curToken != Tokenizer.TOKEN.TK_PLUS_OP && (prevTokenAsStrIsZero || nextTokenAsStrIsZero))
+                if (curToken != Tokenizer.TOKEN.TK_PLUS_OP && curToken != Tokenizer.TOKEN.TK_SUB_OP && (prevTokenAsStrIsZero || nextTokenAsStrIsZero))
                     ret = ret.Replace(calc.Substring(prevIdx, tmpNextIdx - prevIdx), "");
                 if (curToken == Tokenizer.TOKEN.TK_PLUS_OP && prevTokenAsStrIsZero)
                     ret = ret.Replace(calc.Substring(prevIdx, nextIdx - prevIdx), "");
-                if (curToken == Tokenizer.TOKEN.TK_PLUS_OP && nextTokenAsStrIsZero)
+                if (curToken == Tokenizer.TOKEN.TK_SUB_OP && prevTokenAsStrIsZero)
+                    ret = ret.Replace(calc.Substring(prevIdx, nextIdx - prevIdx), tok.TokenAsStr);
+                // A leading "-" has no token before it, so the span it removes starts at the "-".
+                if (tmpPrevIdx < 0) tmpPrevIdx = 0;
+                if ((curToken == Tokenizer.TOKEN.TK_PLUS_OP || curToken == Tokenizer.TOKEN.TK_SUB_OP) && nextTokenAsStrIsZero)
                     ret = ret.Replace(calc.Substring(tmpPrevIdx, tmpNextIdx - tmpPrevIdx), "");
 
                 curToken = tok.GetNext();
