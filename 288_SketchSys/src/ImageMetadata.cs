@@ -75,7 +75,7 @@ namespace Sketch.Sys
 
 			public DataClass(ImageMetadata src)
 			{
-				CopyFrom(src);
+				if (src != null) CopyFrom(src);
 			}
 
 			// Exchanges content from a source
@@ -1373,8 +1373,8 @@ namespace Sketch.Sys
 			matrixPoint = new PointD(matrixPoint.X - bounds_lf, matrixPoint.Y - bounds_tp, utm.Z);
 
 			Mat4.Mat2x3 rotationMatrix = new Mat4.Mat2x3();
-			// rotAngle is passed to Cos and Sin directly, so it acts as radians here.
-			rotationMatrix.RotateXY(Math.Cos(rotAngle), Math.Sin(rotAngle));
+			// rotAngle is stored in degrees and converted to radians for Cos and Sin.
+			rotationMatrix.RotateXY(Math.Cos(Angle.DegToRad(rotAngle)), Math.Sin(Angle.DegToRad(rotAngle)));
 			matrixPoint = rotationMatrix.Transform(matrixPoint);
 
 			//Scale matrix coordinates to image pixel
@@ -1498,7 +1498,7 @@ namespace Sketch.Sys
 			Mat4.Mat2x3 rotationMatrix = new Mat4.Mat2x3();
 			// Rotates by the negative angle to undo the rotation done in
 			// TransformWorldToPixelOrtho.
-			rotationMatrix.RotateXY(Math.Cos(-rotAngle), Math.Sin(-rotAngle));
+			rotationMatrix.RotateXY(Math.Cos(-Angle.DegToRad(rotAngle)), Math.Sin(-Angle.DegToRad(rotAngle)));
 
 			PointD ishPoint = rotationMatrix.Transform(matrixPoint);
 
