@@ -69,8 +69,8 @@ namespace Sketch.Sys
         /// set essential default parameters for color conversion
         public static void SetDefaultParams()
         {
-            // Set default white point to D50
-            SetWhitePoint(3);
+            // Set default white point to D65, the white of the default RGB model
+            SetWhitePoint(5);
 
             // Set default RGB model
             SetRgbModel(14);
