@@ -264,6 +264,7 @@ namespace Sketch.Sys {
 
             for (int j = 0; j < segsOnThisLine.Count; j++)
             {
+                closestSeg = -1;
                 for (int i = 0; i < segsOnThisLine.Count; i++)
                 {
                     if (!used.Contains(i))
@@ -374,9 +375,9 @@ namespace Sketch.Sys {
             {
                 if (!vec0.IsEqualOrOpposite(vec1, vectorEps)) return false;
 
-                // After the equal-or-opposite test has passed, any difference between the vectors
-                // means they point opposite ways.
-                if (vec0 != vec1)
+                // After the equal-or-opposite test has passed, a negative dot product between the
+                // vectors means they point opposite ways.
+                if (PointD.DotProductXY(vec0, vec1) < 0)
                 {
                     tmpOtherSeg = otherSeg.Reverse();
                 }
@@ -2252,7 +2253,7 @@ namespace Sketch.Sys {
 
             bool t1Inside = t1.Range0_1(tEpsilon);
 
-            if (!t0Inside && !t1Inside)
+            if (!t0Inside && !t1Inside && !(t0 < 0 && t1 > 1))
             {
                 overlap = LineSeg.Empty;
                 return false;
