@@ -75,7 +75,7 @@ namespace Sketch.Sys
         {
             double r = arc.Radius;
             if (reversed == false)
-                AddArc(arc.Center.X, arc.Center.Y, r, arc.Radius, r, arc.SweepAngle);
+                AddArc(arc.Center.X, arc.Center.Y, r, r, arc.StartAngle, arc.SweepAngle);
             else
             {
                 // A reversed arc starts at EndAngle and sweeps backwards, tracing the same curve
