@@ -552,9 +552,11 @@ namespace Sketch.Sys
       pOpN = t.Transform(pOpN);
       pOpNX = t.Transform(pOpNX);
 
-      // The cross product of the basisX and basisY images keeps the normal on its original side
-      // after rotation.
-      return new PlaneEq(pO, pOpNX - pO, pOpN - pO);
+      // The cross product of the basisX and basisY images follows the upward normal, so it is
+      // negated when C is below the EQ0 tolerance (the basis flipped the normal up), keeping the
+      // normal on its original side.
+      PlaneEq res = new PlaneEq(pO, pOpNX - pO, pOpN - pO);
+      return C.LT0() ? res.Negate2() : res;
     }
 
     /// <summary>
