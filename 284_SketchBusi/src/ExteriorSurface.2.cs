@@ -241,7 +241,7 @@ public partial class ExteriorSurface : Dimensioned, Sketch.Sys.IDumpableObject, 
    List<LineSegsTouchingPoint> GetLineSegsTouchingPoints(List<LineSeg> edges)
    {
       // Endpoints are gathered in a set so each distinct point appears once; this relies on PointD
-      // equality, so points that differ by rounding count as separate joints.
+      // equality and hash, so points that differ only by rounding count as one joint.
       HashSet<PointD> points = new HashSet<PointD>();
       foreach ( LineSeg lineSeg in edges )
       {

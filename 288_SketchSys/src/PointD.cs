@@ -143,12 +143,13 @@ namespace Sketch.Sys
         }
 
         /// <summary>
-        /// Equality is fuzzy per component, so the hash comes from the base struct hash rather than
-        /// from rounded coordinates.
+        /// Equality is fuzzy per component, so the hash comes from the coordinates rounded to
+        /// whole units: points that differ by rounding error hash the same unless they straddle a
+        /// half-unit boundary.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ((long)Math.Round(X)).GetHashCode() ^ (((long)Math.Round(Y)).GetHashCode() * 31) ^ (((long)Math.Round(Z)).GetHashCode() * 961);
         }
 
         public override bool Equals(object obj)
