@@ -230,7 +230,7 @@ namespace Sketch.Sys
                 return false;
             }
 
-            // Here the last side is paired with side 0 first. The loop then checks sides 1 to
+            // Here the last side is paired with side 0 first. The loop then checks sides 0 to
             // count - 2 against their successors, with no wrap-around.
             PointD lastXYNormalizedVector = GetSideNonNormalizedVector(CircIndex(-1));
             // crossProduct from the last and the first side
@@ -244,7 +244,7 @@ namespace Sketch.Sys
             int count = Count;
             // Collinear sides give a cross Z of 0, which counts as the same group as negative
             // turns.
-            for (int i = 1; i < (count - 1); i++)
+            for (int i = 0; i < (count - 1); i++)
             {
                 PointD thisIXYNormalizedVector = GetSideNonNormalizedVector(i);
                 iXYNormalizedVector = GetSideNonNormalizedVector(i + 1);
@@ -917,8 +917,8 @@ namespace Sketch.Sys
 
             if (_points.Length == 0) return 0.0;
 
-            // This loop goes over the whole _points array, not only the first _numPoints entries.
-            foreach (var vert in _points)
+            // This loop goes over only the first _numPoints entries of the _points array.
+            foreach (var vert in _points.Take(_numPoints))
             {
                 double rslt = vert.DotProduct(dir);
                 min = System.Math.Min(min, rslt);
@@ -1409,11 +1409,10 @@ namespace Sketch.Sys
                 Polygons toCombineLeftPolys = new Polygons();
                 Polygons toCombineRightPolys = new Polygons();
 
-                // Both searches run only when the first finds nothing, because && stops after a
-                // true result. In that case any right-side pieces for combining are never
-                // gathered.
+                // Both searches always run, because & does not stop after the first result, so
+                // pieces for combining are gathered on both sides.
                 if (!FindCombineSet(lineSeg, left, toCombineLeftPolys, strictSplit)
-                    && !FindCombineSet(lineSeg, right, toCombineRightPolys, strictSplit))
+                    & !FindCombineSet(lineSeg, right, toCombineRightPolys, strictSplit))
                 {
                     return true;
                 }
@@ -1722,7 +1721,7 @@ namespace Sketch.Sys
                     // Edge indices handed back must refer to the polygon's own sides. Once a point
                     // has been skipped, each kept segment index i maps to i plus the number of
                     // points skipped so far.
-                    edgeLookup.Add(i, i + redundantPointsCount);
+                    edgeLookup.Add(lines.Count - 1, lines.Count - 1 + redundantPointsCount);
                 }
             }
 
@@ -3682,6 +3681,7 @@ namespace Sketch.Sys
                             clipPolyList.Insert(idx, clippedPoly);
                             ++idx;
                         }
+                        --idx;
                     }
                 }
             }
