@@ -113,9 +113,9 @@ namespace Sketch.Sys {
         v0 = v0.ScaledVector(_amts[0]);
         ln0 = ln0.Translate(v0);
         PointD ptInt;
-        // Parallel neighbours have no intersection, so the original vertex is kept unmoved.
+        // Parallel neighbours have no intersection, so the vertex is offset along the current side's normal.
         if (!ln1.Intersects(ln0, out ptInt, false)) {
-          ptInt = p0;
+          ptInt = p0 + v0;
         }
         // All output points take the Z of the original last point.
         ptInt = ptInt.SetZ(z);
@@ -174,7 +174,7 @@ namespace Sketch.Sys {
         ln0 = ln0.Translate(v0);
         PointD ptInt;
         if (!ln1.Intersects(ln0, out ptInt, false)) {
-          ptInt = p0;
+          ptInt = p0 + v0;
         }
 
         double x = ptInt.X;
@@ -380,7 +380,7 @@ namespace Sketch.Sys {
             if (v00.IsEqualByDistanceXY(v0)) {
               v1 = _poly.CircGetPoint(j + 1);
               if (SktMath.DoubleGT(SortVal(v00, v1, offset), val, 1e-05)) {
-                ip = j;                          // return the "max" value
+                ip = _poly.CircIndex(j + 1);     // return the "max" value
               }
             }
           }
@@ -450,6 +450,7 @@ namespace Sketch.Sys {
 
               ln1 = _poly.GetSide(i11);
 
+              invP = _poly.GetPoint(prevInt00);
               _poly.RemovePoint(prevInt00);
             }
             else {
