@@ -90,10 +90,9 @@ namespace Sketch.Sys {
 			Polygons BminAp = new Polygons();
 			Polygons AunionBp = new Polygons();
 
-			// When the caller wants a union, null is passed down and no union is computed;
-			// otherwise the per-B list is passed, yet its contents are only copied out when
-			// AunionB is non-null.
-			Polygons AunionBcp = AunionB != null ? null : AunionBp;
+			// When the caller wants a union, the per-B list is passed down and its contents are
+			// copied out; otherwise null is passed and no union is computed.
+			Polygons AunionBcp = AunionB != null ? AunionBp : null;
 
 			int count = Bs.Count;
 			for (int i = 0; i < count; i++) {
