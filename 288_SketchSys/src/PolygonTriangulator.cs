@@ -145,6 +145,8 @@ namespace Sketch.Sys
                   polys.RemoveAt(j);
                   polys.AddRange(back);
                   i += back.Count - 1;
+                  --j;
+                  break;
                }
             }
          }
