@@ -1024,7 +1024,7 @@ namespace Sketch.Sys
 			// Check for a degenerate case
 			Polygons ismt = IsNoWorkToDo(polys);
 			if (ismt != null)
-				return ismt; // exit if done
+				return ((polys != null) && (polys.Count > 1)) ? new Polygons() : ismt; // exit if done
 
 			// make the output lists, points and polyrefs, about to fill them all in
 			List<Vec2Eps> points;
