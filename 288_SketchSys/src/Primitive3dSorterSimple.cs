@@ -182,9 +182,9 @@ namespace Sketch.Sys
 		private static int IsBehind(Primitive3d a, Primitive3d b)
 		{
 			// Disjoint Z ranges decide directly: -1 makes a be painted after b, and 1 before.
-			if (a.bound.Hi.Z <= b.bound.Lo.Z)
+			if (a.bound.Hi.Z < b.bound.Lo.Z)
 				return -1;
-			if (a.bound.Lo.Z >= b.bound.Hi.Z)
+			if (a.bound.Lo.Z > b.bound.Hi.Z)
 				return 1;
 
 			int ahidesb = PointsOfAlphaInFrontOfBetasNormal(a, b);
