@@ -139,9 +139,9 @@ namespace Sketch.Sys {
 		/// <returns></returns>
 		public Polygon GetPolygon() {
 			PointD p0 = new PointD(_left, _top, 0);
-			PointD p1 = new PointD(_left + _width, _top, 0);
-			PointD p2 = new PointD(_left + _width, _top - _height, 0);
-			PointD p3 = new PointD(_left, _top - _height, 0);
+			PointD p1 = new PointD(Right, _top, 0);
+			PointD p2 = new PointD(Right, Bottom, 0);
+			PointD p3 = new PointD(_left, Bottom, 0);
 			return new Polygon(p0, p1, p2, p3);
 		}
 
@@ -161,9 +161,9 @@ namespace Sketch.Sys {
 			// Any single test that proves the rectangles apart on one axis rejects. Otherwise they
 			// overlap.
 			if (SktMathExt.GT(Bottom, other.Top, 1)) { return false; }
-			if (SktMathExt.LT(Top, other.Bottom)) { return false; }
+			if (SktMathExt.LT(Top, other.Bottom, 1)) { return false; }
 			if (SktMathExt.LT(Right, other.Left, 1)) { return false; }
-			if (SktMathExt.GT(Left, other.Right)) { return false; }
+			if (SktMathExt.GT(Left, other.Right, 1)) { return false; }
 			return true;
 		}
 
