@@ -628,7 +628,7 @@ namespace Sketch.Sys
 
         private void WriteFloat(double value)
         {
-            _buffer.Append(value.ToString());
+            _buffer.Append(value.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         private void WriteFloats(double x, double y, double z)
