@@ -41,13 +41,12 @@ namespace Sketch.Sys {
 
 		private void FlushReadyPrimsTo2d() {
 			// Set2dProps applies the primitive's own style first. Each case then replaces the pen
-			// alpha with the renderer's current _fillAlpha at flush time, not the value stored in
-			// the primitive.
+			// alpha with the fill alpha stored in the primitive.
 			foreach (Primitive3d p in _primready) {
 				Set2dProps(p);
 				switch (p.type) {
 					case Primitive.PrimitiveType.Line:
-						_engine2d.SetPenColor(SysCore.MakeArgbWithNewAlpha(_fillAlpha, p.PenColor));
+						_engine2d.SetPenColor(SysCore.MakeArgbWithNewAlpha(p.FillAlpha, p.PenColor));
 						_engine2d.SetLineWidth(p.PenWidth);
 						_engine2d.Line(p.points[0], p.points[1]);
 						break;
@@ -61,7 +60,7 @@ namespace Sketch.Sys {
 							vec[i * 3 + 2] = p.points[i].Z;
 						}
 
-						_engine2d.SetPenColor(SysCore.MakeArgbWithNewAlpha(_fillAlpha, p.PenColor));
+						_engine2d.SetPenColor(SysCore.MakeArgbWithNewAlpha(p.FillAlpha, p.PenColor));
 						_engine2d.SetLineWidth(p.PenWidth);
 						_engine2d.LineStrip(vec);
 						break;
@@ -69,9 +68,9 @@ namespace Sketch.Sys {
 						var poly = new Polygon((IList<PointD>)p.points);
 						_engine2d.SetFillStyle(p.FillStyle);
 						_engine2d.SetFillColor(p.FillColor);
-						_engine2d.SetPenColor(SysCore.MakeArgbWithNewAlpha(_fillAlpha, p.PenColor));
+						_engine2d.SetPenColor(SysCore.MakeArgbWithNewAlpha(p.FillAlpha, p.PenColor));
 						_engine2d.SetLineWidth(p.PenWidth);
-						_engine2d.SetFillAlpha(_fillAlpha);
+						_engine2d.SetFillAlpha(p.FillAlpha);
 						if (p.textureimage != null) {
 							_engine2d.TexturedQuad3dTo2d(p.textureimage, poly);
 						} else {
