@@ -842,14 +842,14 @@ namespace Sketch.Sys
         }
 
         /// <summary>
-        /// A polyline has no fill property set and gets no sketchid attribute, unlike lines and
+        /// A polyline is never filled and gets no sketchid attribute, unlike lines and
         /// polygons.
         /// </summary>
         private void AddLineStrip(StringBuilder sb, Primitive prim)
         {
             sb.Append("<polyline ");
             AddPointsAttribute(sb, prim);
-            sb.Append(" style=\"");
+            sb.Append(" style=\"fill:none;");
             AddStrokeAndRGBValue(sb, prim);
             sb.Append(";");
             AddStrokeWidthAndValue(sb, prim);
@@ -917,7 +917,13 @@ namespace Sketch.Sys
                             throw new ArgumentOutOfRangeException();
                     }
                 }
-                sb.Append("Z\"/>");
+                sb.Append("Z\" style=\"");
+                AddFillAndValue(sb, prim);
+                sb.Append(";");
+                AddStrokeAndRGBValueOrNone(sb, prim);
+                sb.Append(";");
+                AddStrokeWidthAndValue(sb, prim);
+                sb.Append("\"/>");
             }
         }
 
