@@ -273,7 +273,8 @@ namespace Sketch.Sys
                     }
 
                     //    Find its neighbors, add them to the queue, and add them to the list of new-neighbor-cluster ids
-                    curCluster.PotentialNeighbors = GetNeighborsQueue(curNeighbor, isRgb);
+                    foreach (IRgbCubeComponent neighbor in GetNeighborsQueue(curNeighbor, isRgb))
+                        curCluster.PotentialNeighbors.Enqueue(neighbor);
                 }
 
                 //    Add the current cluster back to the queue (if any non-cluster-member neighbors found)
