@@ -195,6 +195,27 @@ namespace Sketch.Sys
                     edgeIndex1 = seg1.EdgeIndex;
                     return true;
                 }
+                // check is set by IntersectsXY when it reports no crossing; in that case the two
+                // segments are checked for a shared overlapping stretch within _epsilon.
+                if (check)
+                {
+                    var ls0 = new PointD(seg0.Edge.Start.X, seg0.Edge.Start.Y, 0);
+                    var le0 = new PointD(seg0.Edge.End.X, seg0.Edge.End.Y, 0);
+                    var ls1 = new PointD(seg1.Edge.Start.X, seg1.Edge.Start.Y, 0);
+                    var le1 = new PointD(seg1.Edge.End.X, seg1.Edge.End.Y, 0);
+
+                    var segList0 = new List<LineSeg> {new LineSeg(ls0, le0)};
+                    var segList1 = new List<LineSeg> {new LineSeg(ls1, le1)};
+                    var overlapping = new List<LineSeg>();
+
+                    LineSeg.GetOverlappingSegments(segList0, segList1, overlapping, _epsilon);
+                    if (overlapping.Count > 0)
+                    {
+                        edgeIndex0 = seg0.EdgeIndex;
+                        edgeIndex1 = seg1.EdgeIndex;
+                        return true;
+                    }
+                }
             }
             finally
             {
