@@ -109,7 +109,8 @@ namespace Sketch.Sys
             for (int i = 1; i < 4; ++i)
             {
                 if (   (t_DotP <= 0.0 && dot_product[i] > 0.0)
-                        || Math.Abs(t_DotP - gamma_mag_cubed) > Math.Abs(dot_product[i] - gamma_mag_cubed))
+                        || ((t_DotP > 0.0) == (dot_product[i] > 0.0)
+                            && Math.Abs(t_DotP - gamma_mag_cubed) > Math.Abs(dot_product[i] - gamma_mag_cubed)))
                 {
                     chosen_t = candidate_t[i];
                     t_DotP = dot_product[i];
