@@ -28,7 +28,7 @@ namespace Sketch.Sys
             }
 
             bool foundInHash;
-            // Lookups are locked, but the insert below is not.
+            // Lookups and the insert below are both locked.
             lock (_hash)
                 foundInHash = _hash.TryGetValue(textureID, out _textureRecord);
 
@@ -36,7 +36,8 @@ namespace Sketch.Sys
                 _validTex = true;
             else if (!SysCore.IsPortalMode && _iHost.GetSketchTexture(textureID, false, out _textureRecord))
             {
-                _hash.Add(textureID, _textureRecord);
+                lock (_hash)
+                    _hash[textureID] = _textureRecord;
                 _validTex = true;
             }
             else
