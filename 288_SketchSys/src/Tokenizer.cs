@@ -271,6 +271,8 @@ namespace Sketch.Sys
                         while (_currentIndex < _str.Length)
                         {
                             char ch = _str[_currentIndex++];
+                            int chIndex = _currentIndex - 1;
+                            int textLength = _tokenAsStrBuilder.Length;
                             // c stays the foot mark or comma here, so the whitespace test on c is
                             // false and only digits and the inch mark are kept; other characters
                             // are dropped until an operator or the inch mark.
@@ -285,7 +287,8 @@ namespace Sketch.Sys
                             {
                                 // The operator is pushed back so the next GetNext returns it as
                                 // its own token.
-                                Backup();
+                                _tokenAsStrBuilder.Length = textLength;
+                                _currentIndex = chIndex;
                                 break;
                             }
                         }
