@@ -162,11 +162,10 @@ namespace Sketch.Sys
 
         public void Multiply(Transform other)
         {
-            // Translate and scale flags accumulate, but rotation is taken over only when the other
-            // transform does nothing but rotate.
+            // Translate, scale and rotate flags accumulate.
             if (other.DoesTranslate()) _flags |= TransformFlags.TRANSLATE;
             if (other.DoesScale()) _flags |= TransformFlags.SCALE;
-            if (other.DoesRotate(true)) _flags |= TransformFlags.ROTATE;
+            if (other.DoesRotate()) _flags |= TransformFlags.ROTATE;
 
             // Reflection flags toggle, so applying the same mirror twice clears it, matching the
             // matrix product.
