@@ -873,9 +873,9 @@ namespace Sketch.UI.Logic
                 height = dd.DefaultCeilingHeight;
             }
             // The mouse is projected onto a horizontal plane. The plane point sits at the base
-            // elevation, while the plane offset takes the height.
+            // elevation, and the plane offset matches it.
             projMouse.PlaneEquationPt = new PointD(0, 0, baseHeight);
-            projMouse.PlaneEquation = new PlaneEq(0, 0, -1, height);
+            projMouse.PlaneEquation = new PlaneEq(0, 0, -1, baseHeight);
             projMouse.DisplayFlag = false;
             projMouse.ProjType = MouseProjection.ProjTypes.PlaneEquation;
         }
