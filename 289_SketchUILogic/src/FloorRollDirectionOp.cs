@@ -481,8 +481,7 @@ namespace Sketch.UI.Logic
                 materialWidth = mg.GetMaterialWidth();
                 foreach(AdjacentGroup adjGrp in mg.GetAdjacentGroups())
                 {
-                    _adjGrp = adjGrp;
-                    GroupStructs ll = _adjGrp.Groups();
+                    GroupStructs ll = adjGrp.Groups();
                     int num = ll.Count;
                     for(int i = 0; i < num; i++)
                     {
@@ -493,6 +492,7 @@ namespace Sketch.UI.Logic
                         {
                             floorWithoutOpenings.Set(ll[i]._withoutOpeningsPoly);
                             floorWithOpenings.Set(ll[i]._wOpeningsPoly);
+                            _adjGrp = adjGrp;
                             found = true;
                             if(selectedRoomID == nid)
                             {
