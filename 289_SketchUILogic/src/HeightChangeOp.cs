@@ -126,7 +126,8 @@ namespace Sketch.UI.Logic
             {
                 // Escape drops the undo entry pushed on button down and aborts the primitive,
                 // which ends the op without keeping the change.
-                _wc.PopUndo();
+                if (CurrentState == StateMachine.StateDragging)
+                    _wc.PopUndo();
                 _exPrim.Abort();
 
                 return UiCore.EDIT_OP_RET.OPR_DONE;
