@@ -761,7 +761,7 @@ namespace Sketch.UI.Logic
                         {
                             if (info.IsLButtonDown()) break;
 
-                            _ptStart = _edHandle.HotSpot;
+                            _ptStart = _edHandle != null ? _edHandle.HotSpot : _originalLocation;
                             UIInfo tInfo = new UIInfo(info) { PosWin = _ptStart };
 
                             // KB_PROCESSING lets the simulated LButtonDown run past the keyboard
@@ -775,6 +775,9 @@ namespace Sketch.UI.Logic
                                 KeyboardState = KEYBOARD_STATE.KB_INACTIVE;
                                 return result;
                             }
+
+                            if (SktMath.IsFlagOn(_flags, (uint)MoveFlags.MOVE_NO_EDIT_HANDLE))
+                                _ptStart = _originalLocation;
 
                             _ptCurr = _ptStart;
                         }
@@ -1042,8 +1045,10 @@ namespace Sketch.UI.Logic
 
             _inPasteBack = true; // don't reselect in the Undo operation!
             // A single undo reverses the selection clearing, the removal of the originals and the
-            // copy, all recorded under the entry added in LButtonDown.
-            _wc.Undo(false); // To remove the selections, the move op and the copy
+            // copy, all recorded under the entry added in LButtonDown (RotateOp adds its entry when
+            // it is made).
+            if (_undoAdded || this is RotateOp)
+                _wc.Undo(false); // To remove the selections, the move op and the copy
             _undoAdded = false;
             _wc.SetSelections(_originalSelections);
             _inPasteBack = false;
