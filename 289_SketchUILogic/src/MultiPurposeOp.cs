@@ -807,7 +807,7 @@ namespace Sketch.UI.Logic
 			if ((int)msg == 60401)
 				_wc.Undo();
 
-			return base.HandleSpecialKeyUpMessages(info, msg);
+			return base.HandleSpecialKeyDownMessages(info, msg);
 		}
 
 		public override void DisplayMeasurements(DisplayParams dp)
