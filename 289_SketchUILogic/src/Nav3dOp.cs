@@ -978,6 +978,10 @@ namespace Sketch.UI.Logic
 		private void DoZoom(double zoomUnits)
 		{
 			double zoomLevel = 1;
+			if (zoomUnits <= 0)
+			{
+				return;
+			}
 
 			// The factor is the 32nd root of zoomUnits, so it stays close to 1: zoomUnits 2 scales
 			// the eye distance by about 1.022. A drag gives -vec.Y/50, which is negative for a
