@@ -956,7 +956,7 @@ namespace Sketch.UI.Logic
 			{
 				double num = startPt.Distance2D(snapPt);
 				PointD p2 = new PointD(1.0, 0.0, 0.0).RotateXY(Angle.ToTurnDegrees(snapAngle)) * num;
-				snapPt = snapPt + p2;
+				snapPt = startPt + p2;
 				return true;
 			}
 			return false;
