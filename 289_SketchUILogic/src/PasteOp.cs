@@ -349,6 +349,7 @@ namespace Sketch.UI.Logic
                             p.DisplayPaste = false;
                             Result innerResult;
                             Scope(info, usePtAs, out innerResult);
+                            r = innerResult;
                             p1 = true;
                         }
                         else if (_pScopePrim.Loaded() && type == TypeID.WallOpening && p.UpdateShapeFlag && an == UiCore.EDIT_MODE.EM_NORMAL)
