@@ -43,7 +43,7 @@ namespace Sketch.UI.Logic
                     Shape s = MaterialPrim.Shape;
                     // A destination that is already the shape's own surface or containing group is
                     // not replaced by the shape itself.
-                    if (s != null && (MaterialPrim.DestObj.ID == s.SurfaceID || MaterialPrim.DestObj.ID == s.ContainGroupID))
+                    if (s != null && MaterialPrim.DestObj != null && (MaterialPrim.DestObj.ID == s.SurfaceID || MaterialPrim.DestObj.ID == s.ContainGroupID))
                     {
                         success = false;
                     }

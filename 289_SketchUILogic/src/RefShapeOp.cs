@@ -53,8 +53,9 @@ namespace Sketch.UI.Logic
                     {
                         // If the stored destination is already the shape's surface or containing
                         // group, it is kept and not looked up again.
-                        if (RefPrim.DestObj.ID == shape.SurfaceID ||
-                            RefPrim.DestObj.ID == shape.ContainGroupID)
+                        if (RefPrim.DestObj != null &&
+                            (RefPrim.DestObj.ID == shape.SurfaceID ||
+                            RefPrim.DestObj.ID == shape.ContainGroupID))
                         {
                             getDestObject = false;
                         }
