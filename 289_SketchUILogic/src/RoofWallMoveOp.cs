@@ -64,7 +64,8 @@ namespace Sketch.UI.Logic
         //--------------------------------------------------------------------------
         public override void Abort() 
         {
-            _wc.PopUndo();
+            if (_undoAdded)
+                _wc.PopUndo();
         }
             
         //--------------------------------------------------------------------------
@@ -87,7 +88,10 @@ namespace Sketch.UI.Logic
             // The undo point is pushed only after a successful start, so Abort's PopUndo and the
             // undo in LButtonUp have an entry to act on.
             if (ret == EDIT_OP_RET.OPR_SUCCESS)
+            {
                 _wc.AddUndo();
+                _undoAdded = true;
+            }
             
             // We want dimensions to be hidden when the user is moving with the mouse
             if(info.IsLButtonDown())
@@ -278,5 +282,6 @@ namespace Sketch.UI.Logic
         }
         //-------------------------------------------------------------------------
         private bool _firstMove;
+        private bool _undoAdded;
     }
 }
