@@ -157,7 +157,7 @@ namespace Sketch.UI.Logic
             }
 
             PointD currPt = info.GetCursorPos(usePtAs);
-            double angle = currPt.AngleToPointXY(_anchorPt);
+            double angle = _anchorPt.AngleToPointXY(currPt);
             _lastAngle = angle;
             _displayAngle = 0.0;
 
