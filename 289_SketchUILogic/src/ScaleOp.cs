@@ -100,7 +100,7 @@ namespace Sketch.UI.Logic
         {
             if(KeyboardState == KEYBOARD_STATE.KB_ACTIVE)  return EDIT_OP_RET.OPR_SUCCESS;
 
-            var dp = info.GetCursorPos(PT_USE_TYPE.PT_NORMAL);
+            var dp = info.GetCursorPos(usePtAs);
             // A release with no matching press starts the drag at the release point, which gives a
             // distance of 0.
             if(!_lButtonDownFired)
