@@ -216,6 +216,10 @@ namespace Sketch.UI.Logic
                     ASV2Edge edge = new ASV2Edge(lineSeg, lineType);
                     // A manual drag replaces all automatic candidates with one set holding the
                     // single drawn edge. That set is then committed on button up.
+                    if(_possibleEdges == null)
+                    {
+                        _possibleEdges = new List<List<ASV2Edge>>();
+                    }
                     _possibleEdges.Clear();
                     _possibleEdges.Add(new List<ASV2Edge> { edge });
                     _previewEdges = _possibleEdges[0];
