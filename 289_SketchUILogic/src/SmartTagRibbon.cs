@@ -338,10 +338,9 @@ namespace Sketch.UI.Logic
         {
             // Use BoundingCube to determine whether a point is inside the component
             var ribbonSize = ScreenSize;
-            // The box is built around the queried point itself, not around the ribbon anchor, so
-            // the test does not depend on where the ribbon is.
-            var point1 = screenPt - new PointD(0, ribbonSize.Y, 0);
-            var point2 = screenPt + new PointD(ribbonSize.X, 0, 0);
+            // The box spans from the ribbon's top-left anchor across the ribbon size.
+            var point1 = ScreenAnchor;
+            var point2 = ScreenAnchor + ribbonSize;
             var ribbonCube = new BoundingCube(point1, point2);
             return ribbonCube.IsPtInsideXY(screenPt);
         }
