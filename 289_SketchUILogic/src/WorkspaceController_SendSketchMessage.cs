@@ -2324,9 +2324,9 @@ namespace Sketch.UI.Logic
                     if(lvlSelected != null && IsValbenixItemsTabSelected)
                         AddObjToScripter(lvlSelected.ID);
 
-                    // lvlSelected is dereferenced even when it is null; only the scripter call is
-                    // guarded.
-                    SetCurrentLevel((long)lvlSelected.ID);
+                    // The current level changes only when a level was returned.
+                    if (lvlSelected != null)
+                        SetCurrentLevel((long)lvlSelected.ID);
                     SendUINotification(UINotification.UPDATE_LEVELS_TAB);
 
                     break;            
@@ -2585,7 +2585,7 @@ namespace Sketch.UI.Logic
                             x += roofAnn.SquaresTotal;
                             y += roofAnn.AverageSlope;
 
-                            if (x > 0 || y > 0)
+                            if (roofAnn.SquaresTotal > 0 || roofAnn.AverageSlope > 0)
                                 z++;
 
                             data[0] = x;
