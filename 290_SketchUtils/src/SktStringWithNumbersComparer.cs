@@ -32,9 +32,10 @@ namespace Sketch.Utils
             string num2 = "";
             int nDigitCh;
             int i;
+            int off = 0;
             // Only positions within the shorter string are compared; any tie falls through to the
             // ordinal-like CompareTo at the end.
-            for (i = 0; i < str1.Length && i < str2.Length; i++)
+            for (i = 0; i < str1.Length && i + off < str2.Length; i++)
             {
                 int ctr;
                 bool loop = true;
@@ -55,7 +56,7 @@ namespace Sketch.Utils
                 while (loop && ctr < str1.Length);
 
                 loop = true;
-                ctr = i;
+                ctr = i + off;
                 do
                 {
                     if (int.TryParse(str2[ctr].ToString(), out nDigitCh))
@@ -88,23 +89,24 @@ namespace Sketch.Utils
                         }
                         else
                         {
+                            off = ctr - (i + num1.Length);
+                            i = i + num1.Length - 1;
                             num1 = "";
                             num2 = "";
-                            // Skips past the equal number in str1; the loop increment lands on the
+                            // Skips past the equal number in both strings; the loop increment lands on the
                             // first char after it. Example: "a12b" vs "a012c" both give 12, then
-                            // comparison continues at index 3.
-                            i = ctr - 1;
+                            // comparison continues at index 3 of str1 and index 4 of str2.
                         }
                     }
                 }
                 else
                 {
 
-                    if (str1[i] > str2[i])
+                    if (str1[i] > str2[i + off])
                     {
                         return 1;
                     }
-                    else if (str1[i] < str2[i])
+                    else if (str1[i] < str2[i + off])
                     {
                         return -1;
                     }
