@@ -17,18 +17,19 @@ namespace Ixrerio.Tests
 
         // A sketch with one level in its proposed structure (as Document.GetProposedStructure and
         // GenerateDefView make them; the new-sketch template the program starts from holds none)
-        // and a 12 x 10 foot flat room on it.
-        internal static WrapDocument NewSketchWithRoom(out Level level, out Room room)
+        // and a 12 x 10 foot flat room on it; the sketch is metric and the level raised when asked.
+        internal static WrapDocument NewSketchWithRoom(out Level level, out Room room, bool metric = false, double floorElev = 0)
         {
             var sv = new StateVariables();
             // The document module comes first, as in the program: AppDocument wires the sketch
             // algorithms (AlgorithmFactory) when it is first used.
             new WrapDocModule().CreateUnattachedAppDocument(sv);
-            var wrap = new WrapDocument(false, sv, new SketchClientNoOp(sv));
+            var wrap = new WrapDocument(metric, sv, new SketchClientNoOp(sv));
             var doc = wrap.SktDoc;
             var structure = doc.AddChildObject<Structure>();
             structure.StructureType = StructureType.Proposed;
             level = structure.AddChildObject<Level>();
+            level.FloorElev = floorElev;
 
             var add = new AutoAddPrimitive(doc, level);
             add.Shape = AutoAddShape.Flat;

@@ -16,29 +16,10 @@ namespace Ixrerio.Tests
     {
         const double Foot = SketchBusiTests.Foot;
 
-        // A new sketch (metric or not) with one level at the given floor elevation in its proposed
-        // structure and a 12 x 10 foot flat room on it, as SketchBusiTests.NewSketchWithRoom makes one.
+        // SketchBusiTests' sketch and room, with the level's surfaces brought up to date.
         static WrapDocument NewSketchWithRoom(bool metric, double floorElev, out Level level, out Room room)
         {
-            var sv = new StateVariables();
-            new WrapDocModule().CreateUnattachedAppDocument(sv);
-            var wrap = new WrapDocument(metric, sv, new SketchClientNoOp(sv));
-            var doc = wrap.SktDoc;
-            var structure = doc.AddChildObject<Structure>();
-            structure.StructureType = StructureType.Proposed;
-            level = structure.AddChildObject<Level>();
-            level.FloorElev = floorElev;
-
-            var add = new AutoAddPrimitive(doc, level);
-            add.Shape = AutoAddShape.Flat;
-            add.AutoPosition = false;
-            add.Values[AutoAddValue.Length] = 12 * Foot;
-            add.Values[AutoAddValue.Width] = 10 * Foot;
-            add.Values[AutoAddValue.Height] = 8 * Foot;
-            Assert.Equal(ResultCodes.RC_OK, add.AddPrim().Code);
-
-            int grpID = add.AddedGrpID;
-            room = level.ChildrenOfType<Room>().Single(r => r.GrpID == grpID);
+            var wrap = SketchBusiTests.NewSketchWithRoom(out level, out room, metric, floorElev);
             level.UpdateSurfaces(true, true);
             return wrap;
         }
