@@ -336,10 +336,7 @@ namespace Sketch.Busi
                         _varDefs.Add(new VariableDef("LM", SKT_DIM_UNIT.SKT_DIM_METER, 1, RC.GetStr("LENGTH")));
                 }
 
-                VariableDefs result = new VariableDefs();
-                foreach (VariableDef def in _varDefs)
-                    result.Add(def);
-                return result;
+                return new VariableDefs(_varDefs);
             }
         }
 

@@ -17,7 +17,7 @@ namespace Ixrerio.Tests
     public class SketchOpsEditMendsTests
     {
         // The hip roof pasted as SketchRibbonTests pastes it, the earlier edit a user would undo.
-        private static StdRoof2 PasteRoof(WorkspaceController wc)
+        internal static StdRoof2 PasteRoof(WorkspaceController wc)
         {
             var doc = wc.SktDoc;
             var paste = new Paste(doc) { PasteDoc = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOF, doc) };

@@ -34,11 +34,9 @@ namespace Ixrerio.Tests
         public void RoofAnnotationsCountOnlyTheRoofedLevel()
         {
             var wc = SketchTemplateTests.NewSketch();
-            var doc = wc.SktDoc;
-            var paste = new Paste(doc) { PasteDoc = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_ROOF, doc) };
-            Assert.False(paste.PasteFunc(doc, PointD.Origin, wc.GetView(), false, paste.GetPasteObjIDs(), null).IsError());
+            SketchOpsEditMendsTests.PasteRoof(wc);
             Assert.True(wc.SendSketchMessage(MESSAGE_ID.SKE_ADD_EXT_LEVEL, null));
-            Assert.True(doc.GetAllLevels().Count() >= 2);
+            Assert.True(wc.SktDoc.GetAllLevels().Count() >= 2);
 
             var data = new List<object> { 0.0, 0.0, 0.0 };
             wc.SendSketchMessage(MESSAGE_ID.MSG_GE_GET_ROOF_ANNOTATIONS, data);
