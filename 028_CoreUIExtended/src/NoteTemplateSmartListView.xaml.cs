@@ -59,11 +59,12 @@ namespace Core.UI.Extended
             var m = new NoteTemplateSmartListModel(coreState, new List<NoteTemplateDoc>());
             var p = new NoteTemplateSmartListPresenter(m, isReadOnly);
 
-            // Runs on close whatever the outcome, so SelectedNoteTemplate must be non-null here or
-            // reading Note throws.
+            // Runs on close whatever the outcome; the callback runs only when a template was
+            // selected.
             p.WindowClosedEvent += mdl =>
             {
-                SysAction.RunAction(callback, mdl.SelectedNoteTemplate.Note);
+                if (mdl.SelectedNoteTemplate != null)
+                    SysAction.RunAction(callback, mdl.SelectedNoteTemplate.Note);
             };
 
             // A null owner shows the dialog without an owner control.
