@@ -850,13 +850,16 @@ namespace Core.UI.Extended
         if (dr == DialogResult.OK)
         {
           // The user is asked again for as long as the entered code already exists. Answering No
-          // abandons the save without calling AddOrUpdateNote. The result of the re-shown dialog
-          // is not checked.
+          // abandons the save without calling AddOrUpdateNote, and so does cancelling the re-shown
+          // dialog.
           while (_coreState.CoreTables.InstanceData.Exists(InstanceDataType.NoteTemplate, f.Code))
           {
             if (MessageBoxOld.YesNoQuestion(this, RS.CORE_UI_EXTENDED_DUPLICATE_NOTE_TEMPLATE(f.Code), MessageBoxDefaultButton.Button1) == DialogResult.Yes)
             {
-              f.ShowDialog(this);
+              if (f.ShowDialog(this) != DialogResult.OK)
+              {
+                return;
+              }
             }
             else
             {
