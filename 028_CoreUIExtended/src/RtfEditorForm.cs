@@ -708,22 +708,23 @@ namespace Core.UI.Extended
 
     private void menuItemBold_Click(object sender, System.EventArgs e)
     {
-      // The check mark is flipped first, and its new value is the state applied to the selection.
-      menuItemBold.Checked = !menuItemBold.Checked;
+      // The check mark is set to the opposite of the selection's current state, and its new value
+      // is the state applied to the selection.
+      menuItemBold.Checked = ((_rtfEditorCtrl.GetSelectedRtfFontStyle() & FontStyle.Bold) == 0);
       _rtfEditorCtrl.SetStyle(System.Drawing.FontStyle.Bold, menuItemBold.Checked);
       return;
     }
 
     private void menuItemItalic_Click(object sender, System.EventArgs e)
     {
-      menuItemItalic.Checked = !menuItemItalic.Checked;
+      menuItemItalic.Checked = ((_rtfEditorCtrl.GetSelectedRtfFontStyle() & FontStyle.Italic) == 0);
       _rtfEditorCtrl.SetStyle(System.Drawing.FontStyle.Italic, menuItemItalic.Checked);
       return;
     }
 
     private void menuItemUnderline_Click(object sender, System.EventArgs e)
     {
-      menuItemUnderline.Checked = !menuItemUnderline.Checked;
+      menuItemUnderline.Checked = ((_rtfEditorCtrl.GetSelectedRtfFontStyle() & FontStyle.Underline) == 0);
       _rtfEditorCtrl.SetStyle(System.Drawing.FontStyle.Underline, menuItemUnderline.Checked);
       return;
     }
