@@ -467,6 +467,9 @@ public partial class SingleAddressControl : ControlBase, INotifyPropertyChanged 
     public bool SetFocusToFirstEmptyField() {
         // Find the first empty field
         var address = Address;
+        if (address == null) {
+            return false;
+        }
         // Whitespace-only text counts as empty. A State with an empty abbreviation also counts as
         // empty.
         bool street = string.IsNullOrWhiteSpace(address.Street1);
