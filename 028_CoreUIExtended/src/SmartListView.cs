@@ -1827,6 +1827,13 @@ namespace Core.UI.Extended
                 _searchTimer.Tick += SearchTimerTick;
             }
 
+            if (_dataGrid != null)
+            {
+                // Unloaded removes this handler, so it is attached again on every load.
+                _dataGrid.RemoveHandler(MouseLeftButtonDownEvent, new MouseButtonEventHandler(_dataGrid_MouseLeftButtonDown));
+                _dataGrid.AddHandler(MouseLeftButtonDownEvent, new MouseButtonEventHandler(_dataGrid_MouseLeftButtonDown), true);
+            }
+
             if (_comboBox.Visibility == Visibility.Visible)
             {
                 // The combo box's width is fixed at its first measured value, so later selections
@@ -2132,7 +2139,7 @@ namespace Core.UI.Extended
 
                 args.AllowedEffects = DragDropEffects.All;
 
-                if (_presenter.DataFiles != null)
+                if (_presenter.DataFiles is List<string>)
                 {
                     List<string> localData = new List<string>();
                     do
