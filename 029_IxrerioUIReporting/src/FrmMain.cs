@@ -494,7 +494,7 @@ namespace Ixrerio.UI.Reporting
 				XWGrid grid = (XWGrid)sender;
 				// With F2, the palette is pointed at the first selected section or token, and only
 				// if it has both a name and a data path.
-				if (grid.LastKeyPressed == Keys.F2)
+				if (grid.LastKeyPressed == Keys.F2 && e.NumObjects > 0)
 				{
 					string name = String.Empty;
 					string path = String.Empty;
@@ -1073,7 +1073,7 @@ namespace Ixrerio.UI.Reporting
 				f.ShowDialog();
 
 				//See if we should query the user for the PriceList
-				if (arg.DialogResult)
+				if (!arg.DialogResult)
 				{
 					return;
 				}
@@ -1109,7 +1109,7 @@ namespace Ixrerio.UI.Reporting
 					}
 				}
 			}
-			else
+			if (doc == null)
 			{
 				using (RptEstList form = new RptEstList())
 				{
@@ -1473,8 +1473,11 @@ namespace Ixrerio.UI.Reporting
 				{
 					result = DialogResult.Yes;
 					FileSave_Clicked();
-					// Marked saved even if FileSave_Clicked returned early without saving.
-					ReportSaved = true;
+					// If FileSave_Clicked returned early without saving, the caller is stopped.
+					if (!ReportSaved)
+					{
+						result = DialogResult.Cancel;
+					}
 				}
 				else if (answer == DialogResult.Cancel)
 				{
@@ -3911,13 +3914,13 @@ namespace Ixrerio.UI.Reporting
 					// converts to about 0.197 inches.
 					var strBuffer = tsi.Text.Replace(" cm", "");
 					
-					float.TryParse(strBuffer, out size);
+					float.TryParse(strBuffer, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out size);
 					size = Converter.CMToInches(size);
 				}
 				else
 				{
 					var strBuffer = tsi.Text.Replace("\"", "");
-					float.TryParse(strBuffer, out size);
+					float.TryParse(strBuffer, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out size);
 				}
 
 				SetGridSpacing(size);
