@@ -955,7 +955,13 @@ namespace Ixrerio.UI.Reporting
 			string err = "";
 
 			if (!tbl.Exists(reportName))
-				tbl.Add(item, ref success, ref err);
+			{
+				if (!tbl.Add(item, ref success, ref err))
+				{
+					_definitionContentChanged = true;
+					MessageBoxOld.SeriousError(this, err);
+				}
+			}
 			else
 				tbl.Update(reportName, item);
 		}
@@ -1201,6 +1207,7 @@ namespace Ixrerio.UI.Reporting
 			// The profile is applied to the application state a second time after the tree has
 			// been rebuilt from the new profile code.
 			Xm8State.ChangeProfile(_curProfileCode,out changed);
+			Xm8State.CultureCode = culture;
 		}
 
 		/// <summary>
