@@ -1250,13 +1250,14 @@ namespace Ixrerio.UI.Reporting
 
                         case '[':
                             var commaIndex = dataPath.IndexOf(',', index);
-                            if (commaIndex == -1)
+                            var closeIndex = dataPath.IndexOf(']', index);
+                            if (commaIndex == -1 || (closeIndex != -1 && closeIndex < commaIndex))
                             {
-                                commaIndex = dataPath.IndexOf(']', index);
+                                commaIndex = closeIndex;
                             }
                             
                             // The parameter ID runs up to the first comma, or up to "]" when there
-                            // is no comma. For example, "[12,5]" gives "12".
+                            // is no comma before it. For example, "[12,5]" gives "12".
                             var tok = checked(dataPath.Substring(index + 1, commaIndex - index - 1));
                             SetToken(tok, dataPath, ref index);                  
                             break;
@@ -1347,7 +1348,7 @@ namespace Ixrerio.UI.Reporting
                 return;
             }
 
-            if (comma == -1)
+            if (comma == -1 || comma > closingBrack)
             {
                 info.DefaultValue = tok;
                 curPos = checked(curPos + tok.Length);
@@ -1481,6 +1482,10 @@ namespace Ixrerio.UI.Reporting
                 if (_tabControl.Controls.Contains(_tabAdv))
                 {
                     _tabControl.Controls.Remove(_tabAdv);
+                }
+                if (_tabControl.Controls.Contains(_tabCustom))
+                {
+                    _tabControl.Controls.Remove(_tabCustom);
                 }
             }
         }
@@ -2004,6 +2009,7 @@ namespace Ixrerio.UI.Reporting
                         repositoryItemButtonEdit1.Properties.AutoHeight = false;
                         repositoryItemButtonEdit1.Properties.BorderStyle = BorderStyles.NoBorder;
                         repositoryItemButtonEdit1.Properties.ButtonsBorderStyle = BorderStyles.Style3D;
+                        repositoryItemButtonEdit1.ButtonClick -= repositoryItemButtonEdit1_ButtonClick;
                         repositoryItemButtonEdit1.ButtonClick += repositoryItemButtonEdit1_ButtonClick;
                         if (_readOnly || info.ReadOnly)
                         {
@@ -2393,9 +2399,14 @@ namespace Ixrerio.UI.Reporting
                 }
 
                 var bindValue = info.ID.ToString();
-                var index = dataPath.IndexOf(bindValue);
+                var index = dataPath.IndexOf("[" + bindValue + ",");
+                if (index == -1)
+                {
+                    index = dataPath.IndexOf("[" + bindValue + "]");
+                }
                 if (index != -1)
                 {
+                    index = checked(index + 1);
                     // Example: DataPath "X[12,5]" with ID 12 gives index 2 and subStr ",5]". A new
                     // value 7 then yields "X[12" + ",7" + "]" = "X[12,7]". When nothing follows
                     // the ID, the ID itself is replaced by the value, and the info takes the new
@@ -2650,11 +2661,11 @@ namespace Ixrerio.UI.Reporting
                                     {
                                         var parentSec = selSec.Parent;
                                         // An invalid section height grows the parent when the
-                                        // parent is shorter than the section. For example, a
+                                        // parent is shorter than the section's top plus height. For example, a
                                         // parent of height 2 with a section at top 0.5 and height
                                         // 2 gives extra 2 + 0.5 - 2 = 0.5, so the parent becomes
                                         // 2.5. In any other case the old height is restored.
-                                        if (parentSec != null && parentSec.Height < selSec.Height)
+                                        if (parentSec != null && parentSec.Height < selSec.Height + selSec.Top)
                                         {
                                             var extraHeight = selSec.Height + selSec.Top - parentSec.Height;
                                             parentSec.Height = parentSec.Height + extraHeight;
@@ -2787,6 +2798,14 @@ namespace Ixrerio.UI.Reporting
                                             if (selSec != null)
                                             {
                                                 var oldName = selSec.Name;
+                                                if (selSec.IsOnDefinition)
+                                                {
+                                                    // Definition objects must have unique names that do
+                                                    // not end in a digit. On rejection defVal is reset
+                                                    // to the old name, so the assignment below leaves
+                                                    // the name unchanged.
+                                                    retVal = CheckForValidName(ref defVal, oldName, retVal);
+                                                }
                                                 // Only the last occurrence of the old name in the
                                                 // node path is replaced, because the section's own
                                                 // name is the last step of its path.
@@ -2795,14 +2814,6 @@ namespace Ixrerio.UI.Reporting
                                                 {
                                                     selSec.NodePath = selSec.NodePath.Remove(nameIndex, oldName.Length);
                                                     selSec.NodePath = selSec.NodePath.Insert(nameIndex, defVal);
-                                                }
-                                                if (selSec.IsOnDefinition)
-                                                {
-                                                    // Definition objects must have unique names that do
-                                                    // not end in a digit. On rejection defVal is reset
-                                                    // to the old name, so the assignment below leaves
-                                                    // the name unchanged.
-                                                    retVal = CheckForValidName(ref defVal, oldName, retVal);
                                                 }
                                                 selSec.Name = defVal;
                                             }
@@ -3424,7 +3435,7 @@ namespace Ixrerio.UI.Reporting
                 char[] charList = retValue.ToCharArray();
                 // Names ending in a digit are refused. As a side effect retValue is set back to
                 // the old name, so the caller's assignment keeps the name unchanged.
-                if (Char.IsNumber(charList[charList.Length - 1])) //Token name cannot end with with a number digit.
+                if (charList.Length > 0 && Char.IsNumber(charList[charList.Length - 1])) //Token name cannot end with with a number digit.
                 {
                     MessageBoxOld.SeriousError(this, RS.REP_UI_PROP_NAME_END_NUMERIC);
                     retValue = oldName;
