@@ -542,7 +542,9 @@ namespace Ixrerio.UI.Reporting
             if (r)
             {
                 GUIToken t = (GUIToken)grid1.GetSelectedGUIObjects()[0];
-                this.AutoScrollPosition = new Point((int)t.X, (int)t.Y);
+                vScrollBar1.Value = Math.Max(vScrollBar1.Minimum, Math.Min(vScrollBar1.Maximum, (int)t.Y));
+                hScrollBar1.Value = Math.Max(hScrollBar1.Minimum, Math.Min(hScrollBar1.Maximum, (int)t.X));
+                ResetGridPosition();
             }
             return r;
         }
@@ -757,9 +759,8 @@ namespace Ixrerio.UI.Reporting
             }
             catch
             {
-                // The direction of the clamp is taken from Value minus the raw Delta, not from the
-                // 100-pixel step that overflowed.
-                if ((vScrollBar1.Value - e.Delta) < 0)
+                // The direction of the clamp follows the direction of the step that overflowed.
+                if (e.Delta >= 0)
                 {
                     // going up
                     vScrollBar1.Value = vScrollBar1.Minimum;
