@@ -315,7 +315,7 @@ namespace Ixrerio.UI.Reporting
 
             if(currentRow > -1)
             {
-                var row = _table.Rows[currentRow];
+                var row = _table.DefaultView[currentRow].Row;
 
                 if(row != null)
                 {
