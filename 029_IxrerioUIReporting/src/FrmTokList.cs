@@ -100,7 +100,7 @@ namespace Ixrerio.UI.Reporting
                 // shows the same profile, the tree is not rebuilt; only the entry path is located
                 // again, and the new value is not stored.
                 if (headEle.Name == "DESIGNER" && headEle2.Name == "DESIGNER" &&
-                    currentDesc == searchDesc && reportTreeView.Profile == _referenceDocExt.Profile)
+                    currentDesc == searchDesc && reportTreeView.Profile == value.Profile)
                 {
                     LocateObjectSelected(_entryNodePath);
                     return;
@@ -473,13 +473,13 @@ namespace Ixrerio.UI.Reporting
                 Element ele = _affectedDocExt.GetNodeFromObject(gridTok).Parent;
                 bool isBody;
                 string attr;
-                GetAttributes(secNode, out isBody, out attr); 
-                // The loop advances ele but keeps testing secNode, so whether it stops depends
-                // only on secNode's attributes.
+                GetAttributes(ele, out isBody, out attr); 
+                // The loop climbs from ele until it reaches an iterative section with a data path
+                // or the body.
                 while (attr.Length == 0 && !isBody)
                 {
                     ele = ele.Parent;
-                    GetAttributes(secNode, out isBody, out attr); 
+                    GetAttributes(ele, out isBody, out attr); 
                 }
                 sec = _affectedDocExt.GetSectionFromNodePath(ReportDocExt.GetNodePath(ele), "", false);
             }
@@ -854,9 +854,9 @@ namespace Ixrerio.UI.Reporting
                             do
                             {
                                 secNode = secNode.Parent;
-                                // The loop climbs secNode but tests nodeTok, so its end depends
-                                // only on nodeTok's attributes.
-                                GetAttributes(nodeTok, out isBody, out attr); 
+                                // The loop climbs secNode until it reaches an iterative section
+                                // with a data path or the body.
+                                GetAttributes(secNode, out isBody, out attr); 
                             }
                             while (attr.Length == 0 && !isBody);
 
