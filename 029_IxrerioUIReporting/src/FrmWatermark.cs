@@ -227,10 +227,10 @@ namespace Ixrerio.UI.Reporting
 						_wmToken.ImageBytes = m.ToArray();
 						if(_pbThumnail.Image != null)
 							_pbThumnail.Image.Dispose();
-						// The memory stream is still open here because Image.FromStream needs its
-						// stream for the image's lifetime; closing it right after is tolerated for
-						// this JPEG, but moving Close above this line would make FromStream fail.
-						_pbThumnail.Image = System.Drawing.Image.FromStream(m, true);
+						// Image.FromStream needs its stream for the image's lifetime, so the
+						// thumbnail reads from its own stream over the saved bytes, which is never
+						// closed; only the save stream is closed here.
+						_pbThumnail.Image = System.Drawing.Image.FromStream(new MemoryStream(_wmToken.ImageBytes, false), true);
 						m.Close();
 						_wmToken.Name = "WATERMARK";
 					} // using
