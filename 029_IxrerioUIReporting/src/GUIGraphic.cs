@@ -243,7 +243,7 @@ namespace Ixrerio.UI.Reporting
                                 //image will be centered
                                 if (_image.Width < Width && _image.Height < Height)
                                 {
-                                    RectangleF r = new RectangleF(X, Y, _image.Width, _image.Height);
+                                    RectangleF r = new RectangleF(Convert.ToSingle(x - tX), Convert.ToSingle(y - tY), _image.Width, _image.Height);
                                     g.DrawImage(_image, r);
                                     return;
                                 }
