@@ -24,6 +24,7 @@ namespace Ixrerio.UI.Reporting
         private Section _section;
         private List<GUIObject> _children = new List<GUIObject>();
         protected RectangleF _previousRectangle;
+        private RectangleF _pixelRectangle;
         protected IXm8State _xm8State;
         /// <summary>
         /// Shared by every element, so it switches the conversion for all of them at once.
@@ -347,7 +348,7 @@ namespace Ixrerio.UI.Reporting
         internal float X {
             get {
                 // Parent X is read recursively, so the result is the sum of offsets up the chain.
-                // With neither token nor section the getter returns 0 and the setter does nothing.
+                // With neither token nor section the pixel values given to this element are used.
                 float parentX = 0;
                 if (Parent != null)
                     parentX = Parent.X;
@@ -357,7 +358,7 @@ namespace Ixrerio.UI.Reporting
                 else if (this.MySection != null) {
                     return PixelSize(this.MySection.Left) + parentX;
                 }
-                return 0;
+                return _pixelRectangle.X;
             }
             set {
                 // since a token can be positioned inside another token.
@@ -369,6 +370,9 @@ namespace Ixrerio.UI.Reporting
                 }
                 else if (this.MySection != null) {
                     this.MySection.Left = UnitSize(value - parentX);
+                }
+                else {
+                    _pixelRectangle.X = value;
                 }
             }
         }
@@ -397,7 +401,7 @@ namespace Ixrerio.UI.Reporting
                 else if (this.MySection != null) {
                     return PixelSize(this.MySection.Top) + parentY;
                 }
-                return 0;
+                return _pixelRectangle.Y;
             }
             set {
                 float parentY = 0;
@@ -417,6 +421,9 @@ namespace Ixrerio.UI.Reporting
                         Section.SortObjectsByY(this.MySection.Parent.Children, false);
                         this.MySection.Parent.FixLineTokenHeights();
                     }
+                }
+                else {
+                    _pixelRectangle.Y = value;
                 }
             }
         }
@@ -444,7 +451,7 @@ namespace Ixrerio.UI.Reporting
                 else if (this.MySection != null) {
                     return PixelSize(this.MySection.Width);
                 }
-                return 0;
+                return _pixelRectangle.Width;
             }
             set {
                 if (this.MyToken != null) {
@@ -452,6 +459,9 @@ namespace Ixrerio.UI.Reporting
                 }
                 else if (this.MySection != null) {
                     this.MySection.Width = UnitSize(value);
+                }
+                else {
+                    _pixelRectangle.Width = value;
                 }
             }
         }
@@ -475,7 +485,7 @@ namespace Ixrerio.UI.Reporting
                 else if (this.MySection != null) {
                     return PixelSize(this.MySection.Height);
                 }
-                return 0;
+                return _pixelRectangle.Height;
             }
             set {
                 if (this.MyToken != null) {
@@ -496,6 +506,9 @@ namespace Ixrerio.UI.Reporting
                             this.MySection.Parent.FixLineTokenHeights();
                         }
                     }
+                }
+                else {
+                    _pixelRectangle.Height = value;
                 }
             }
         }
