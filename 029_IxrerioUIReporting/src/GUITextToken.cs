@@ -32,6 +32,7 @@ namespace Ixrerio.UI.Reporting {
 		private WrapStyle _prevWrapStyle = WrapStyle.Wrap;
 		private TextAlign _prevAlignment = TextAlign.Left;
 		private string _wrapString = "";
+		private Font _prevFont = null;
 
 		public GUITextToken(IXm8State xm8State, float x, float y, float width, float height)
 			: base(xm8State, x, y, width, height)
@@ -130,7 +131,7 @@ namespace Ixrerio.UI.Reporting {
 				}
 
 				if (t.ForceUpperCase)
-					Text = Text.ToUpper();
+					t.CurrentValue = t.CurrentValue.ToUpper();
 
 				using (SolidBrush textBrush = new SolidBrush(FontColor))
 				{
@@ -138,10 +139,11 @@ namespace Ixrerio.UI.Reporting {
 					{
 						RectangleF rect = new RectangleF(X, Y, Width, Height);
 						// Rewrapping is costly, so the cached lines are reused until the wrap
-						// style, bounds, text or alignment changes.
-						if (wrapStyle != _prevWrapStyle || rect != _wrapRect || t.CurrentValue != _wrapString || ((TextToken)MyToken).Alignment != _prevAlignment)
+						// style, bounds, text, alignment or font changes.
+						if (wrapStyle != _prevWrapStyle || rect != _wrapRect || t.CurrentValue != _wrapString || ((TextToken)MyToken).Alignment != _prevAlignment || t.Font != _prevFont)
 						{
 							_wrapInfo = GetWrapInfo(g, (TextToken)MyToken);
+							_prevFont = t.Font;
 							_prevWrapStyle = wrapStyle;
 							_prevAlignment = ((TextToken)MyToken).Alignment;
 							_wrapRect = rect;
