@@ -92,6 +92,16 @@ namespace Ixrerio.UI.Reporting
     }
 
     /// <summary>
+    /// CollectionBase calls this after Clear, so listeners reset their view of the emptied list.
+    /// </summary>
+    protected override void OnClearComplete()
+    {
+      OnListChanged(
+        new ListChangedEventArgs(ListChangedType.Reset, 
+        -1));
+    }
+
+    /// <summary>
     /// Without this override a binding source would not see items added through Add or AddNew.
     /// </summary>
     protected override void OnInsertComplete (int index, object value)
