@@ -236,16 +236,15 @@ namespace Ixrerio.UI.Reporting
             }
         }
 
-        private bool _sameAsControlDown = true;
+        private bool _sameAsControlDown = false;
         internal bool IsSameAsControlDown
         {
             get { return _sameAsControlDown; }
             set { _sameAsControlDown = value; }
         }
         /// <summary>
-        /// The control-key check is always true while IsSameAsControlDown is set, which is the
-        /// default. Code checking IsControlDown == false then never runs unless that flag is
-        /// cleared.
+        /// The control-key check is always true while IsSameAsControlDown is set. Code checking
+        /// IsControlDown == false then never runs unless that flag is cleared.
         /// </summary>
         internal bool IsControlDown
         {
@@ -799,7 +798,7 @@ namespace Ixrerio.UI.Reporting
                                 _logicalStart.X = _selectedSection.X;
                                 // The logical section always spans the full width of the selected
                                 // section. Only the vertical extent comes from the two clicks.
-                                _logicalEnd.X = _selectedSection.Width - _selectedSection.X;
+                                _logicalEnd.X = _selectedSection.X + _selectedSection.Width;
                                 CreateLogicalSection();
                                 _selectingTokens = false;
                                 SetReportSaved(false);
@@ -1197,11 +1196,7 @@ namespace Ixrerio.UI.Reporting
             bool origResizing = _resizing;
 
             // A drag that ended on an invalid spot leaves the No cursor. The undo snapshot pushed
-            // when the drag began is dropped here, before the branch-specific rollback below.
-            if (Cursor == Cursors.No)
-            {
-                _undoStack.Pop();
-            }
+            // when the drag began is dropped in the branch-specific rollback below.
             _mouseDown = false;
             // Resetting this flag lets the next drag push exactly one new undo snapshot on its
             // first mouse move.
@@ -2277,9 +2272,7 @@ namespace Ixrerio.UI.Reporting
         {
             if (bad)
             {
-                // An invalid key move or resize removes the latest undo entry and restores the
-                // bounds saved before this step.
-                _undoStack.Pop();
+                // An invalid key move or resize restores the bounds saved before this step.
                 ResetSectionPosition(_selectedSection, _sectionOrigPosition);
             }
             else
@@ -2586,7 +2579,12 @@ namespace Ixrerio.UI.Reporting
             startPointSections.Sort();
             endPointSections.Sort();
             // After sorting, the last entry is the innermost section under each point. Both points
-            // need at least one section under them, or this index fails.
+            // need at least one section under them.
+            if (startPointSections.Count == 0 || endPointSections.Count == 0)
+            {
+                MessageBoxOld.Warning(this, RS.REP_UI_GC_LOGICAL_SEC_SPAN_SEC);
+                return;
+            }
             baseStartSection = startPointSections[startPointSections.Count - 1];
             GUIObject baseEndSection = endPointSections[endPointSections.Count - 1];
             // A logical section may not span two sections.
@@ -5646,8 +5644,8 @@ namespace Ixrerio.UI.Reporting
                                 ts.Top = ts.Top + t.Top;
                                 t.Parent.Add(ts);
                             }
-                            t.Parent.Remove(t);      
                         }
+                        t.Parent.Remove(t);
                         // The foreach is left after the first body, because the parent's children
                         // have changed.
                         break;
