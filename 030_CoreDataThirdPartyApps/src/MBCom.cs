@@ -212,13 +212,18 @@ namespace Core.Data.ThirdPartyApps
 						if (mbResponse != null)
 						{
 							string msgSetID = mbResponse.GetAttributeValue(XMLTagStrings.GetTag("messageSetID"));
-							// Only a response echoing messageSetID 1000 counts as a working
-							// connection; any other set ID leaves _errorStatus at the -1 set
-							// earlier.
-							if (msgSetID == "1000")
+							// Only a response echoing messageSetID 1000 with a success status
+							// counts as a working connection; any other set ID sets _errorStatus
+							// to -1.
+							if (msgSetID == "1000" && ErrorCheck(mbResponseDoc, szQueryServerName, mbReqDoc))
 							{
 								_availableConnection = true;
 								_errorStatus = 0;
+							}
+							else if (msgSetID != "1000")
+							{
+								_errorStatus = -1;
+								_errorMessageStr = RS.MB_GEN_ERROR;
 							}
 						}
 						else
