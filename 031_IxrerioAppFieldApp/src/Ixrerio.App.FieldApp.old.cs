@@ -287,7 +287,7 @@ namespace Ixrerio.App.FieldApp
 							{
 								alreadyExists	= true;	// Cannot be unpopulated!
 							}
-							if (!alreadyExists)
+							if (!alreadyExists && success)
 							{
 								success = newTable.Add(sm);
 								if (!success)
