@@ -277,12 +277,12 @@ namespace Ixrerio.App.FieldApp
         [NotNull]
         private static ProjDefaultsDoc CopyProjectDefaults([NotNull] XactDoc oldXactDoc, [NotNull] ProjDefaultsDoc systemDoc)
         {
-            // The old doc is loaded here, but the result is built only from the system doc.
+            // The old doc is loaded here, and the result is built from its values.
             ProjDefaultsDoc oldSd = new ProjDefaultsDoc();
             oldSd.CloneReferenceFrom(oldXactDoc);
 
             ProjDefaultsDoc newSd = new ProjDefaultsDoc();
-            newSd.CloneReferenceFrom(systemDoc);
+            newSd.CloneReferenceFrom(oldSd);
 
             // Use the new system's version number.
 
