@@ -49,7 +49,7 @@ namespace Ixrerio.App.FieldApp
             {
                 using (StreamReader sr = File.OpenText( assignFileName ))
                 {
-                    Match match = Regex.Match(sr.ReadToEnd(), string.Format("PROFILE {0}", Xm8State.CoreTables.ProfileMethods.GetProfileName(profileCode).ToUpper() ) );
+                    Match match = Regex.Match(sr.ReadToEnd(), string.Format("PROFILE {0}(?!\\w)", Regex.Escape( Xm8State.CoreTables.ProfileMethods.GetProfileName(profileCode).ToUpper() ) ) );
                     rc = match.Success;
                 }
             } 
@@ -146,12 +146,6 @@ namespace Ixrerio.App.FieldApp
                 }
 
 				oldTables.ProfileCode = profileCode;
-
-                // Check for presence of removed assignment documents, save to temp directory, and data transfer them in after transfer of this profile is done...
-
-                if (Xm8State.IsAvailable(AvailableEnum.DataTransfer))
-                    if (!CheckProfileForRemovedAssignments( profileCode ) )
-                        numFailed++;
 
             }
             else
@@ -264,6 +258,12 @@ namespace Ixrerio.App.FieldApp
                     numFailed += numFailedT;
                 }
             }
+
+            // Check for presence of removed assignment documents, save to temp directory, and data transfer them in after transfer of this profile is done...
+
+            if ( profileCode != null && Xm8State.IsAvailable(AvailableEnum.DataTransfer) )
+                if (!CheckProfileForRemovedAssignments( profileCode ) )
+                    numFailed++;
 
             SharedRecs profiles;
             ISharedTables sharedTables = Xm8State.CoreTables.Shared;
