@@ -42,7 +42,7 @@ namespace Ixrerio.App.FieldApp
 			}
 
 			// We'll treat this as an Update operation
-			if (newData.Activity == oldKey.Activity)
+			if (newData.Activity == oldKey.Activity && newData.Process == oldKey.Process)
 			{
 				CRUDTaskEnqueuer.EnqueueProcessActivity(CRUDQueueOperation.Update, newData.Activity, newData.Process);
 			}
