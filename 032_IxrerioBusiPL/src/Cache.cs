@@ -451,6 +451,9 @@ namespace Ixrerio.Busi.PL
 				throw;
 			}
 			LabCmpCodes.Remove(oldCode);
+			if (_labCmpPrices != null) {
+				_labCmpPrices.Remove(oldCode);
+			}
 		}
 
 		/// <summary>
@@ -729,25 +732,34 @@ namespace Ixrerio.Busi.PL
 
 		/// <summary>
 		/// Adds every item under the header, recursing into sub-headers. If any add fails, the
-		/// whole header is removed from the cache again before the exception is rethrown.
+		/// items this call added are removed from the cache again before the exception is rethrown.
 		/// </summary>
 		public void AddHeader([NotNull] HeaderDoc hdr) {
+			var addedItems = new List<ItemDoc>();
+			var addedHeaders = new List<HeaderDoc>();
 			try {
 				ItemsDoc tree = hdr.Items;
 				ItemDoc item;
 				if (tree.GetFirst(out item)) {
 					do {
 						AddItem(item);
+						addedItems.Add(item);
 					} while (tree.GetNext(ref item));
 				}
 				HeaderDoc header;
 				if (tree.GetFirst(out header)) {
 					do {
 						AddHeader(header);
+						addedHeaders.Add(header);
 					} while (tree.GetNext(ref header));
 				}
 			} catch (Exception) {
-				RemoveHeader(hdr);
+				foreach (ItemDoc addedItem in addedItems) {
+					RemoveItem(addedItem);
+				}
+				foreach (HeaderDoc addedHeader in addedHeaders) {
+					RemoveHeader(addedHeader);
+				}
 				throw;
 			}
 		}
@@ -776,7 +788,10 @@ namespace Ixrerio.Busi.PL
 			try {
 				ChangeHeaderCategory(hdr.Items, oldCat, newCat);
 			} catch (Exception) {
-				ChangeHeaderCategory(hdr, newCat, oldCat);
+				try {
+					ChangeHeaderCategory(hdr.Items, newCat, oldCat);
+				} catch (Exception) {
+				}
 				throw;
 			}
 		}
@@ -889,6 +904,7 @@ namespace Ixrerio.Busi.PL
 								} while (doc.GetNext(ref item));
 							}
 						} catch {
+							_labCmpCodes = null;
 							throw new Exception("Duplicate labor component found in BuildLabCmpCodesCache");
 						}
 					}
@@ -911,6 +927,7 @@ namespace Ixrerio.Busi.PL
 								} while (doc.GetNext(ref item));
 							}
 						} catch {
+							_matCmpCodes = null;
 							throw new Exception("Duplicate material component found in BuildMatCmpCodesCache");
 						}
 					}
@@ -933,6 +950,7 @@ namespace Ixrerio.Busi.PL
 								} while (doc.GetNext(ref item));
 							}
 						} catch {
+							_equCmpCodes = null;
 							throw new Exception("Duplicate equipment component found in BuildEquCmpCodesCache");
 						}
 					}
@@ -955,6 +973,7 @@ namespace Ixrerio.Busi.PL
 								} while (doc.GetNext(ref item));
 							}
 						} catch {
+							_labSptCodes = null;
 							throw new Exception("Duplicate labor supporting event found in BuildLabSptIDCache");
 						}
 					}
@@ -977,6 +996,7 @@ namespace Ixrerio.Busi.PL
 								} while (doc.GetNext(ref item));
 							}
 						} catch {
+							_matSptCodes = null;
 							throw new Exception("Duplicate material supporting event found in BuildMatSptIDCache");
 						}
 					}
@@ -999,6 +1019,7 @@ namespace Ixrerio.Busi.PL
 								} while (doc.GetNext(ref item));
 							}
 						} catch {
+							_equSptCodes = null;
 							throw new Exception("Duplicate equipment supporting event found in BuildEquSptIDCache");
 						}
 					}
