@@ -396,19 +396,23 @@ namespace Ixrerio.Busi.PL
 
                                     // Filtering for an upgraded filter runs only inside this
                                     // callback, after the caller has stored the converted filter;
-                                    // with a null callback, or when a conversion returns false,
-                                    // nothing is filtered and onComplete is never called.
+                                    // with a null callback, or when the version 1 step returns
+                                    // false, nothing is filtered and onComplete is never called.
                                     if (updatePLFilterFunc != null)
                                     {
                                         // We have to notify why to cache for the conversion
                                         updatePLFilterFunc(convertedPLFilterDoc, delegate { FinishFilter(linksList, plFilterDoc, onComplete); });
                                     }
                                 }
+
+                                // Return here so that FinishFilter is not also run directly for a
+                                // filter that needed conversion.
+                                return;
                             }
 
-                            // Return here so that FinishFilter is not also run directly for a
-                            // filter that needed conversion.
-                            return;
+                            // A version 0 filter whose conversion finds no item is filtered as it
+                            // stands below, so onComplete is still called.
+                            break;
                         }
 
                     case 1:
@@ -488,6 +492,7 @@ namespace Ixrerio.Busi.PL
                     // with no "+" activity keeps the visibility decided by the filter alone.
                     if (visible && item.Get("+", out activity))
                     {
+                        bool shown = false;
                         do
                         {
                             Int32 index = 0;
@@ -529,11 +534,12 @@ namespace Ixrerio.Busi.PL
                                     }
                                 }
 
+                                shown = visible;
                                 if (visible == true)
                                     break;
                             }
 
-                        } while (item.GetNext(ref activity));
+                        } while (!shown && item.GetNext(ref activity));
                     }
 
                     if (visible == false)
