@@ -24,12 +24,14 @@ namespace Ixrerio.Busi.PL
 
 			int numVals = vals.Length;
 
+			// Split never returns an empty array. An empty string gives one empty entry, which is
+			// taken as no entries when the collection is empty, and otherwise fails the count check.
+			if( 1 == numVals && vals[0].Length == 0 && 0 == labCmps.Count )
+				numVals = 0;
+
 			if( labCmps.Count != numVals )
 				return false;
 
-			// Split never returns an empty array, so numVals is at least 1 and this guard never
-			// fires. An empty string gives one empty entry, which fails the count check against a
-			// non-empty collection.
 			if( 0 == numVals )
 				return true;
 
@@ -146,6 +148,9 @@ namespace Ixrerio.Busi.PL
 
 			int numVals = vals.Length;
 
+			if( 1 == numVals && vals[0].Length == 0 && 0 == equCmps.Count )
+				numVals = 0;
+
 			if( equCmps.Count != numVals )
 				return false;
 
@@ -259,7 +264,7 @@ namespace Ixrerio.Busi.PL
 
 				// The positional form walks every activity of every item in GetCompleteItemList
 				// order and consumes one value per activity. The string must therefore hold at
-				// least that many entries, or indexing vals throws.
+				// least that many entries, or the load fails.
 				List<string>	complItemList = GetCompleteItemList();
 
 				int listCount = complItemList.Count;
@@ -280,6 +285,9 @@ namespace Ixrerio.Busi.PL
 					{
 						do
 						{
+							if( nextPos >= numVals )
+								return false;
+
 							string val = vals[nextPos++];
 
 							double num;
@@ -375,9 +383,9 @@ namespace Ixrerio.Busi.PL
 		public PriceList( [NotNull] PriceList peer )
 		{
 			// Deep-copies the peer's document, so edits to this instance do not reach the peer.
-			// The cache, however, is built from the peer's document rather than the copy.
+			// The cache is built from the copy.
 			_plDoc = new PLDoc( peer.PLDoc );
-			_cache = new Cache( peer.PLDoc );
+			_cache = new Cache( _plDoc );
 		}
 
 		[NotNull]
