@@ -94,7 +94,7 @@ namespace Ixrerio.Busi.PL {
 					RemoveMaterialSupportingEventNoItemAffect(matsptcode);
 				}
 				unUsed.Clear();
-				foreach (string equsptcode in _cache.MatSptCodes.Keys) {
+				foreach (string equsptcode in _cache.EquSptCodes.Keys) {
 					string divIdEqu = 'E' + equsptcode;
 					if (!fullUsedSupportingEventList.ContainsKey(divIdEqu)) {
 						unUsed.Add(equsptcode);
