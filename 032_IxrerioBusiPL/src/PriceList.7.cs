@@ -728,7 +728,11 @@ namespace Ixrerio.Busi.PL
             }
             else
             {
-                Cache.LabCmpPricesInstance labPricesInstance = _cache._labCmpPrices[code];
+                Cache.LabCmpPricesInstance labPricesInstance;
+                lock (_lockLabCmpPricesForAdd)
+                {
+                    labPricesInstance = _cache._labCmpPrices[code];
+                }
                 baseAmt = labPricesInstance.LabBase;
                 markup = labPricesInstance.LabMarkup;
                 burden = labPricesInstance.LabBrd;
