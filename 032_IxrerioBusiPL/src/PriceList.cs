@@ -473,9 +473,9 @@ namespace Ixrerio.Busi.PL {
 			HeaderDoc headerDoc;
 			if (items.GetFirst(out headerDoc)) {
 				do {
-					// The walk covers headers and their direct child headers. Deeper headers are
-					// not visited by this loop.
+					// The walk covers headers and, through recursion, all nested headers and items.
 					ReplaceCategoryInItem(headerDoc, oldCat, newCat);
+					ReplaceCategoryInItems(headerDoc.Items, oldCat, newCat);
 					HeaderDoc childHeader;
 					if(headerDoc.Items.GetFirst(out childHeader)) {
 						do {
