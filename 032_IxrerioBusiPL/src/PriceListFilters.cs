@@ -54,12 +54,16 @@ namespace Ixrerio.Busi.PL
             Action onComplete
             )
         {
-            // FinishFilter gets the original plFilterDoc, not the converted one, because the
-            // converted document only reaches updatePLFilterFunc.
-            UpdatePLFilterIfNeeded (list, key, plFilterDoc, updatePLFilterFunc, () => {
+            // FinishFilter gets the converted document when a conversion happened, because the
+            // updater is wrapped to record the document it is given.
+            PLFilterDoc filterDoc = plFilterDoc;
+            UpdatePLFilterIfNeeded (list, key, plFilterDoc, (key2, doc, done) => {
+                filterDoc = doc;
+                updatePLFilterFunc?.Invoke (key2, doc, done);
+            }, () => {
                 FinishFilter (
                     list,
-                    plFilterDoc,
+                    filterDoc,
                     addlFilteredCategories,
                     hasPurchasedXactContents,
                     onComplete);
@@ -96,11 +100,12 @@ namespace Ixrerio.Busi.PL
                                 // document.
                                 updatePLFilterFunc?.Invoke (key, convertedFilterDoc, onComplete);
                             }
+                            return;
                         }
-                        // Returns without calling onComplete if the version 0 conversion reports
+                        // Falls through to onComplete if the version 0 conversion reports
                         // no changes, which happens when the list has no items the conversion
                         // could find.
-                        return;
+                        break;
 
                     case 1:
                         if (ConvertOldPLFilterVersion1 (plFilterDoc, out convertedFilterDoc))
