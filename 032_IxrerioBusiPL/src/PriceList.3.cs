@@ -1072,8 +1072,13 @@ namespace Ixrerio.Busi.PL
 
             int count = priceStrings.Length;
             // A string with no commas still splits into one element, so an empty price string
-            // gives a count of 1. With zero components this check therefore fails rather than
-            // reaching the count == 0 branch.
+            // gives a count of 1. With zero components it is taken as no elements, so the
+            // count == 0 branch is reached.
+            if (count == 1 && priceStrings[0].Length == 0 && matCmps.Count == 0)
+            {
+                count = 0;
+            }
+
             if (matCmps.Count != count)
             {
                 return false;

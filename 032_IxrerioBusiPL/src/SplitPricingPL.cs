@@ -6,6 +6,7 @@ using Jalterel.Core.Calculations;
 using SysMath = Jalterel.Core.Calculations.SysMath;
 using Ixrerio.Data.PLDoc;
 using Core.Sys;
+using System.Globalization;
 
 namespace Ixrerio.Busi.PL {
 
@@ -83,7 +84,7 @@ namespace Ixrerio.Busi.PL {
                 // A zero price is left as an empty field so unpriced entries take no space. The
                 // element separator is still written, so positions stay aligned with Items.
                 if (SysMath.CompareDoubles(amount, 0.0) != 0) {
-                    builder.Append(amount.ToString());
+                    builder.Append(amount.ToString(CultureInfo.InvariantCulture));
                 }
 
                 matCmp.EmptyCosts();
@@ -111,7 +112,7 @@ namespace Ixrerio.Busi.PL {
 
                 double amount = labCmp.LabBase;
                 if (SysMath.CompareDoubles(amount, 0.0) != 0) {
-                    builder.Append(amount.ToString());
+                    builder.Append(amount.ToString(CultureInfo.InvariantCulture));
                 }
                 // Each separator is written even when its field is empty, so a record always has
                 // seven fields, or eight with a code. FillLaborComponentPricing uses that field
@@ -120,7 +121,7 @@ namespace Ixrerio.Busi.PL {
 
                 amount = labCmp.LabMarkup;
                 if (SysMath.CompareDoubles(amount, 0.0) != 0) {
-                    builder.Append(amount.ToString());
+                    builder.Append(amount.ToString(CultureInfo.InvariantCulture));
                 }
                 builder.Append(ATTRIBUTE_SEPARATOR);
 
@@ -134,25 +135,25 @@ namespace Ixrerio.Busi.PL {
 
                 amount = labCmp.WorkersCompAmount;
                 if (SysMath.CompareDoubles(amount, 0.0) != 0) {
-                    builder.Append(amount.ToString());
+                    builder.Append(amount.ToString(CultureInfo.InvariantCulture));
                 }
                 builder.Append(ATTRIBUTE_SEPARATOR);
 
                 amount = labCmp.FringeBenefitsPercent;
                 if (SysMath.CompareDoubles(amount, 0.0) != 0) {
-                    builder.Append(amount.ToString());
+                    builder.Append(amount.ToString(CultureInfo.InvariantCulture));
                 }
                 builder.Append(ATTRIBUTE_SEPARATOR);
 
                 amount = labCmp.FringeBenefitsAmount;
                 if (SysMath.CompareDoubles(amount, 0.0) != 0) {
-                    builder.Append(amount.ToString());
+                    builder.Append(amount.ToString(CultureInfo.InvariantCulture));
                 }
                 builder.Append(ATTRIBUTE_SEPARATOR);
 
                 amount = labCmp.GeneralLiabilityPercent;
                 if (SysMath.CompareDoubles(amount, 0.0) != 0) {
-                    builder.Append(amount.ToString());
+                    builder.Append(amount.ToString(CultureInfo.InvariantCulture));
                 }
 
                 labCmp.EmptyCosts();
@@ -180,7 +181,7 @@ namespace Ixrerio.Busi.PL {
 
                 double amount = equiCmp.UnitPrice;
                 if (SysMath.CompareDoubles(amount, 0.0) != 0) {
-                    builder.Append(amount.ToString());
+                    builder.Append(amount.ToString(CultureInfo.InvariantCulture));
                 }
 
                 equiCmp.EmptyCosts();
@@ -222,7 +223,7 @@ namespace Ixrerio.Busi.PL {
                             string actCode = Item.BuildCode(cat, lineItem, act.Act);
                             builder.Append(actCode);
                             builder.Append(ATTRIBUTE_SEPARATOR);
-                            builder.Append(marketConditions.ToString());
+                            builder.Append(marketConditions.ToString(CultureInfo.InvariantCulture));
                             act.MarketConditions = 0;
                         }
                     }
@@ -234,7 +235,7 @@ namespace Ixrerio.Busi.PL {
                             first = false;
                         }
                         if (SysMath.CompareDoubles(marketConditions, 0.0) != 0) {
-                            builder.Append(marketConditions.ToString());
+                            builder.Append(marketConditions.ToString(CultureInfo.InvariantCulture));
                             act.MarketConditions = 0;
                         }
                     }
@@ -262,7 +263,7 @@ namespace Ixrerio.Busi.PL {
                 }
 
                 if (SysMath.CompareDoubles(labMin.Amount, 0.0) != 0) {
-                    builder.Append(labMin.Amount.ToString());
+                    builder.Append(labMin.Amount.ToString(CultureInfo.InvariantCulture));
                 }
                 labMin.EmptyAmount();
             }
@@ -316,10 +317,12 @@ namespace Ixrerio.Busi.PL {
         private static bool FillMaterialComponentPricing(SplitPricingPLDoc splitPL, IMaterialComponentsDoc matCmps) {
             string[] elements = splitPL.MaterialComponentPricesStr.Split(ELEMENT_SEPARATOR);
             int count = elements.Length;
+            if ((count == 1) && (elements[0].Length == 0) && (matCmps.Items.Count == 0)) {
+                count = 0;
+            }
 
-            // String.Split always returns at least one element, so count is never 0. An empty
-            // string gives one empty element and passes this check only when there is exactly one
-            // material component.
+            // String.Split always returns at least one element, so an empty string is taken as no
+            // elements when there are no material components, and as one empty element otherwise.
             if (matCmps.Items.Count != count) {
                 return false;
             }
@@ -350,7 +353,7 @@ namespace Ixrerio.Busi.PL {
                     double amount;
                     // An empty field does not parse, so the cleared price stays at whatever
                     // EmptyCosts left.
-                    if (SysConvert.StringToDouble(attrs[1], out amount)) {
+                    if (double.TryParse(attrs[1], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                         // Material and equipment prices and most labor rates are rounded to 3
                         // decimals. Labor base and markup, market conditions and minimums are
                         // rounded to 2, so 12.3456 becomes 12.35 there and 12.346 here.
@@ -363,7 +366,7 @@ namespace Ixrerio.Busi.PL {
 
                 foreach (IMaterialComponentDoc matCpm in matCmps.Items) {
                     double amount;
-                    if (SysConvert.StringToDouble(elements[index++], out amount)) {
+                    if (double.TryParse(elements[index++], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                         matCpm.UnitPrice = SysMath.Round(amount, 3);
                     }
                 }
@@ -379,6 +382,9 @@ namespace Ixrerio.Busi.PL {
         private static bool FillLaborComponentPricing(SplitPricingPLDoc splitPL, ILaborComponentsDoc labCmps) {
             string[] elements = splitPL.LaborComponentPricesStr.Split(ELEMENT_SEPARATOR);
             int count = elements.Length;
+            if ((count == 1) && (elements[0].Length == 0) && (labCmps.Items.Count == 0)) {
+                count = 0;
+            }
 
             if (labCmps.Items.Count != count) {
                 return false;
@@ -432,11 +438,11 @@ namespace Ixrerio.Busi.PL {
         /// </summary>
         private static void FillLaborComponentAmounts(ILaborComponentDoc labCmp, string[] attrs, int pos) {
             double amount;
-            if (SysConvert.StringToDouble(attrs[pos++], out amount)) {
+            if (double.TryParse(attrs[pos++], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                 labCmp.LabBase = SysMath.Round(amount, 2);
             }
 
-            if (SysConvert.StringToDouble(attrs[pos++], out amount)) {
+            if (double.TryParse(attrs[pos++], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                 labCmp.LabMarkup = SysMath.Round(amount, 2);
             }
 
@@ -445,19 +451,19 @@ namespace Ixrerio.Busi.PL {
                 labCmp.WorkersCompType = (WorkersCompType)intNum;
             }
 
-            if (SysConvert.StringToDouble(attrs[pos++], out amount)) {
+            if (double.TryParse(attrs[pos++], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                 labCmp.WorkersCompAmount = SysMath.Round(amount, 3);
             }
 
-            if (SysConvert.StringToDouble(attrs[pos++], out amount)) {
+            if (double.TryParse(attrs[pos++], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                 labCmp.FringeBenefitsPercent = SysMath.Round(amount, 3);
             }
 
-            if (SysConvert.StringToDouble(attrs[pos++], out amount)) {
+            if (double.TryParse(attrs[pos++], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                 labCmp.FringeBenefitsAmount = SysMath.Round(amount, 3);
             }
 
-            if (SysConvert.StringToDouble(attrs[pos], out amount)) {
+            if (double.TryParse(attrs[pos], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                 labCmp.GeneralLiabilityPercent = SysMath.Round(amount, 3);
             }
         }
@@ -469,6 +475,9 @@ namespace Ixrerio.Busi.PL {
         public static bool FillEquipmentComponentPricing(SplitPricingPLDoc splitPL, IEquipmentComponentsDoc equCmps) {
             string[] elements = splitPL.EquipmentComponentPricesStr.Split(ELEMENT_SEPARATOR);
             int count = elements.Length;
+            if ((count == 1) && (elements[0].Length == 0) && (equCmps.Items.Count == 0)) {
+                count = 0;
+            }
 
             if (equCmps.Items.Count != count) {
                 return false;
@@ -494,7 +503,7 @@ namespace Ixrerio.Busi.PL {
                     list.Add(code);
 
                     double amount;
-                    if (SysConvert.StringToDouble(attrs[1], out amount)) {
+                    if (double.TryParse(attrs[1], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                         equCmp.UnitPrice = SysMath.Round(amount, 3);
                     }
                 }
@@ -504,7 +513,7 @@ namespace Ixrerio.Busi.PL {
 
                 foreach (IEquipmentComponentDoc equiCmp in equCmps.Items) {
                     double amount;
-                    if (SysConvert.StringToDouble(elements[index++], out amount)) {
+                    if (double.TryParse(elements[index++], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                         equiCmp.UnitPrice = SysMath.Round(amount, 3);
                     }
                 }
@@ -548,7 +557,7 @@ namespace Ixrerio.Busi.PL {
                     }
 
                     double amount;
-                    if (SysConvert.StringToDouble(attrs[1], out amount)) {
+                    if (double.TryParse(attrs[1], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                         act.MarketConditions = SysMath.Round(amount, 2);
                     }
                 }
@@ -564,7 +573,7 @@ namespace Ixrerio.Busi.PL {
                         double amount;
                         // In the positional layout, a list with more activities than prices
                         // indexes past the array end and throws instead of returning false.
-                        if (SysConvert.StringToDouble(prices[loop++], out amount)) {
+                        if (double.TryParse(prices[loop++], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                             act.MarketConditions = SysMath.Round(amount, 2);
                         }
                     }
@@ -608,7 +617,7 @@ namespace Ixrerio.Busi.PL {
                     list.Add(code);
 
                     double amount;
-                    if (SysConvert.StringToDouble(attrs[1], out amount)) {
+                    if (double.TryParse(attrs[1], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                         labMin.Amount = SysMath.Round(amount, 2);
                     }
                 }
@@ -618,7 +627,7 @@ namespace Ixrerio.Busi.PL {
 
                 foreach (IPlMinimumDoc labMin in labMins.Items) {
                     double amount;
-                    if (SysConvert.StringToDouble(elements[index++], out amount)) {
+                    if (double.TryParse(elements[index++], NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
                         labMin.Amount = SysMath.Round(amount, 2);
                     }
                 }
