@@ -86,12 +86,11 @@ namespace Ixrerio.UI.ControlCenter
         private void _phoneTextBoxTextChanged(object sender, EventArgs e)
         {
             var textBox = sender as TextBox ?? _phoneTextBox;
-            // Only the last character is dropped, so pasting "12a3" leaves "12a", which still
-            // fails and raises TextChanged again; the loop stops once the text is all digits or
-            // empty.
+            // Every non-digit is removed at once, so pasting "12a3" leaves "123"; setting the text
+            // raises TextChanged again, which then finds nothing to remove.
             if (System.Text.RegularExpressions.Regex.IsMatch(textBox.Text, "[^0-9]"))
             {
-                textBox.Text = textBox.Text.Remove(textBox.Text.Length - 1);
+                textBox.Text = System.Text.RegularExpressions.Regex.Replace(textBox.Text, "[^0-9]", "");
             }
         }
         
