@@ -37,7 +37,7 @@ namespace Fendanex.Services.Xid.Models.Responses
             var xidOffset = message.IndexOf(@"xid", StringComparison.OrdinalIgnoreCase);
             var colonOffset = message.IndexOf(':');
             XidResponseErrorCode code;
-            if (((xidOffset >= 0) && (colonOffset > 0))
+            if (((xidOffset == 0) && (colonOffset >= 3))
                 && Enum.TryParse(message.Substring(3, colonOffset - 3).Trim(), out code))
             {
                 Code = code;
