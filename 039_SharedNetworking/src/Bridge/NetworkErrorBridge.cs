@@ -41,22 +41,43 @@ namespace Shared.Networking.Bridge
         /// Stores the percentage callback, then runs the plain Execute; the callback gets values
         /// from ProgressHandler while the request runs.
         /// </summary>
-        public Task<ReturnType> Execute<ReturnType>(Func<TaskType, Task<ReturnType>> networkTask, Action<float> progress)
+        public async Task<ReturnType> Execute<ReturnType>(Func<TaskType, Task<ReturnType>> networkTask, Action<float> progress)
         {
             _progressPercent = progress;
-            return Execute(networkTask);
+            try
+            {
+                return await Execute(networkTask);
+            }
+            finally
+            {
+                if (_progressPercent == progress) _progressPercent = null;
+            }
         }
 
-        public Task<ReturnType> Execute<ReturnType>(Func<TaskType, Task<ReturnType>> networkTask, IProgress<float> progress)
+        public async Task<ReturnType> Execute<ReturnType>(Func<TaskType, Task<ReturnType>> networkTask, IProgress<float> progress)
         {
             _iprogress = progress;
-            return Execute(networkTask);
+            try
+            {
+                return await Execute(networkTask);
+            }
+            finally
+            {
+                if (_iprogress == progress) _iprogress = null;
+            }
         }
 
-        public Task<ReturnType> Execute<ReturnType>(Func<TaskType, Task<ReturnType>> networkTask, Action<long, long> progress)
+        public async Task<ReturnType> Execute<ReturnType>(Func<TaskType, Task<ReturnType>> networkTask, Action<long, long> progress)
         {
             _progressBytes = progress;
-            return Execute(networkTask);
+            try
+            {
+                return await Execute(networkTask);
+            }
+            finally
+            {
+                if (_progressBytes == progress) _progressBytes = null;
+            }
         }
 
         /// <summary>
@@ -337,22 +358,43 @@ namespace Shared.Networking.Bridge
         /// Task-only overloads wrap the call to return true, so they share the same error mapping,
         /// retry and progress logic.
         /// </summary>
-        public Task Execute(Func<TaskType, Task> networkTask, Action<float> progress)
+        public async Task Execute(Func<TaskType, Task> networkTask, Action<float> progress)
         {
             _progressPercent = progress;
-            return Execute(networkTask);
+            try
+            {
+                await Execute(networkTask);
+            }
+            finally
+            {
+                if (_progressPercent == progress) _progressPercent = null;
+            }
         }
 
-        public Task Execute(Func<TaskType, Task> networkTask, IProgress<float> progress)
+        public async Task Execute(Func<TaskType, Task> networkTask, IProgress<float> progress)
         {
             _iprogress = progress;
-            return Execute(networkTask);
+            try
+            {
+                await Execute(networkTask);
+            }
+            finally
+            {
+                if (_iprogress == progress) _iprogress = null;
+            }
         }
 
-        public Task Execute(Func<TaskType, Task> networkTask, Action<long, long> progress)
+        public async Task Execute(Func<TaskType, Task> networkTask, Action<long, long> progress)
         {
             _progressBytes = progress;
-            return Execute(networkTask);
+            try
+            {
+                await Execute(networkTask);
+            }
+            finally
+            {
+                if (_progressBytes == progress) _progressBytes = null;
+            }
         }
 
         public async Task Execute(Func<TaskType, Task> networkTask)
