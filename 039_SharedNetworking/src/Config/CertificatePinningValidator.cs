@@ -94,7 +94,7 @@ namespace Shared.Networking.Config
                         publicKey = certificate2.GetPublicKeyString();
                     }
 
-                    if (validPublicKeys.Any(modulus => publicKey.Contains(modulus)))
+                    if (sslPolicyErrors == SslPolicyErrors.None && validPublicKeys.Any(modulus => publicKey.Contains(modulus)))
                     {
                         return true;
                     }
