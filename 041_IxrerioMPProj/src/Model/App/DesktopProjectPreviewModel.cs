@@ -101,7 +101,8 @@ namespace Ixrerio.MP.Proj.Model.App
                     if (sendingWorker != null && !sendingWorker.CancellationPending)
                     {
                         // External references are removed before the data leaves this thread.
-                        estData.RemoveAllExternalReferences();
+                        if (estData != null)
+                            estData.RemoveAllExternalReferences();
 
                         // we are in the separate thread here
                         args.CompleteAction(estData, args.ProjectUserCode, args.Profile, args.ProjectCode);
