@@ -42,8 +42,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			if (SysMath.CompareDoubles(_data.Prm.Overhead, _overheadModel.DoubleVal) == 0)
 				return;
 
-			// Only overhead sets _valuesChanged. A profit change is detected by OPValuesChanged
-			// comparing the current values.
+			// Overhead and profit both set _valuesChanged before the stored value is updated.
 			_valuesChanged = true;
 			double prev = _data.Prm.Overhead;
 			_data.Prm.Overhead = _overheadModel.DoubleVal;
@@ -65,6 +64,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			if (SysMath.CompareDoubles(_data.Prm.Profit, _profitModel.DoubleVal) == 0)
 				return;
 			
+			_valuesChanged = true;
 			double prev = _data.Prm.Profit;
 			_data.Prm.Profit = _profitModel.DoubleVal;
 			_data.ProjectAuditTrailFromTo(AuditType.Profit, prev.ToString(), _profitModel.DoubleVal.ToString(), "", "", "");
