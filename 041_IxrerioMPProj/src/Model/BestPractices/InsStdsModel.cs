@@ -171,9 +171,9 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 
         internal void UpdateOk()
         {
-            // OK is enabled when the answer goes against the suggestion: No to "apply" or Yes to
+            // OK is enabled when the answer agrees with the suggestion: Yes to "apply" or Yes to
             // "remove". Any other answer needs a non-blank note, and a null note counts as blank.
-            bool option1 = (applyOP && NoRadioChecked) || (!applyOP && YesRadioChecked);
+            bool option1 = (applyOP && YesRadioChecked) || (!applyOP && YesRadioChecked);
             OkButtonEnabled =  option1 || ((NoteText ?? "").Trim().Length > 0);
 
         }
