@@ -92,7 +92,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 							if (Params._hideUSR && xcCatDesc.Code == MiscStrings.MILCategoryCode)
 								continue;
 							catCode = this.Xm8State.Translator.CatCodeToDisplay(xcCatDesc.Code);
-							catDesc = this.Xm8State.Translator.CatCodeToDisplay(xcCatDesc.Desc);
+							catDesc = this.Xm8State.Translator.CatDescToDisplay(xcCatDesc.Code, xcCatDesc.Desc);
 
 							rows.Add(new CategoryRow(catCode, catDesc));
 						}
