@@ -107,8 +107,8 @@ namespace Ixrerio.MP.Proj.Model
         }
         public bool UpdateLastModified(string profileCode, CloudSyncObject syncObject, int instance, bool isBaseInstance)
         {
-            var doc = isBaseInstance ? _lastSyncBaseInstanceDocs : _lastSyncInstanceDocs;
-            if (doc == null)
+            LastSyncDocs doc;
+            if (!_lastSyncDocs.TryGetValue(new LastSyncDocData(isBaseInstance, profileCode, syncObject.SyncSituation), out doc) || doc == null)
                 return false;
 
             doc.AddOrUpdate(syncObject.TableName, syncObject.DataTypeName, syncObject.LastModifiedTicks, instance);
@@ -119,8 +119,8 @@ namespace Ixrerio.MP.Proj.Model
         {
 #if false // Written for another last-sync store: IUserProfileData2 keyed by UserProfileDataKey, UserProfileDataType.ProfileDoc and SituationTypes User/Base/UserXid/..., none of which any part holds (063's IUserProfileData is keyed (user, type, code), 015's SituationTypes names Profile/UserProfile/XidProfile/...).
             IXm8Tables tables = isBaseInstance ? GetXm8TablesCopySetToBaseInstance() : _xm8State.Xm8Tables;
-            var doc = isBaseInstance ? _lastSyncBaseInstanceDocs : _lastSyncInstanceDocs;
-            if (doc == null)
+            LastSyncDocs doc;
+            if (!_lastSyncDocs.TryGetValue(new LastSyncDocData(isBaseInstance, profile, (int)situation), out doc) || doc == null)
                 return false;
 
             IUserProfileData2 userProfileData2 = tables.UserProfileData;
