@@ -110,10 +110,10 @@ namespace Ixrerio.MP.Proj.Model.Dim
                 double temp = _boxData.RoomLength;
                 _boxData.RoomLength = _boxData.RoomWidth;
                 _boxData.RoomWidth = temp;
-                // The swapped stored values are copied back without the display factor, unlike
+                // The swapped stored values are copied back with the display factor, as in
                 // setSpinnerValue.
-                RoomLength = _boxData.RoomLength;
-                RoomWidth = _boxData.RoomWidth;
+                RoomLength = _boxData.RoomLength * SketchUnitsInDefaultUnit;
+                RoomWidth = _boxData.RoomWidth * SketchUnitsInDefaultUnit;
             }
             _boxData.CalculateVars();
             if (HandleValidate != null)
