@@ -308,15 +308,15 @@ namespace Ixrerio.MP.Proj.Model.Dim
 					break;
 			}
 
-			// For a stepped ceiling the step length is clamped to the geometric maximum; assigning
-			// the property updates the display value only, after _stairData.StepLength was already
-			// copied.
+			// For a stepped ceiling the step length is clamped to the geometric maximum; both the
+			// stored value and the spinner's sketch-unit value are updated.
 			if (CeilingTypeIndex == 2)
 			{
 				var maxStepLength = GetStepLthMax();
 				if (_stairData.StepLength > maxStepLength)
 				{
-					StepLength = maxStepLength;
+					_stairData.StepLength = maxStepLength;
+					StepLength = maxStepLength * SketchUnitsInDefaultUnit;
 				}
 			}
 
