@@ -85,7 +85,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
 			// An empty original means a new code; the row is added only once the asynchronous add
 			// calls back. The update below still runs afterwards.
 			if (string.IsNullOrEmpty(originalText))
-				_subroomCodeTable.AddItemAsync(newString, string.Empty, ProfileListType.SubroomCode, wasAdded => ListData.Add(new SubroomCodeSLRow(newText)));
+				_subroomCodeTable.AddItemAsync(newString, string.Empty, ProfileListType.SubroomCode, wasAdded => { if (wasAdded) ListData.Add(new SubroomCodeSLRow(newText)); });
 
 			var originalString = Xm8State.Translator.SubroomDescFromDisplay(originalText);
 			_subroomCodeTable.UpdateItemAsync(originalString, newString, newString, ProfileListType.SubroomCode, wasAdded => {
