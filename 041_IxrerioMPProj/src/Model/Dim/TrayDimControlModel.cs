@@ -233,7 +233,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
 
         /// <summary>
         /// Zero values are allowed, but the user is warned first. All zero fields are listed in one
-        /// message, and HandleZero receives true only when the user answers OK.
+        /// message, and HandleZero receives true only when the user answers Yes.
         /// </summary>
         public override void CheckForZero(Action<bool> HandleZero)
         {
@@ -261,7 +261,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
             {
                 ErrorMsg = ErrorMsg + "\n\n" + RS.DIM_UI_CONTINUE;
                 if (ShowMessage != null)
-                    ShowMessage(true, ErrorMsg, (result, messageBox) => HandleZero(result == Result.OK));
+                    ShowMessage(true, ErrorMsg, (result, messageBox) => HandleZero(result == Result.Yes));
             }
             else
             {

@@ -128,7 +128,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
 
         /// <summary>
         /// Zero values are reported together in one message. The caller continues only when the
-        /// user answers OK, or at once when no field is zero.
+        /// user answers Yes, or at once when no field is zero.
         /// </summary>
         public override void CheckForZero(Action<bool> HandleZero)
         {
@@ -147,7 +147,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
             {
                 ErrorMsg = ErrorMsg + "\n\n" + RS.DIM_UI_CONTINUE;
                 if (ShowMessage != null)
-                    ShowMessage(true, ErrorMsg, (result, messageBox) => HandleZero(result == Result.OK));
+                    ShowMessage(true, ErrorMsg, (result, messageBox) => HandleZero(result == Result.Yes));
             }
             else
             {
