@@ -200,14 +200,21 @@ namespace Ixrerio.MP.Proj.Model
             {
                 GroupCodeSelectionItem previous = new GroupCodeSelectionItem { Description = model.PreviousName, Type = model.PreviousType };
                 ObservableCollection<GroupCodeSelectionItem> toDelete = new ObservableCollection<GroupCodeSelectionItem> { previous };
-                // Edit is done as delete then add. If the add finds the description already taken,
-                // the old code is still gone.
-                GroupCodes.DeleteAsync(toDelete, success =>
+                // Edit is done as delete then add. If the new description is already taken by
+                // another code, nothing is deleted and the old code stays.
+                GroupCodes.ExistsAsync(description, exists =>
                 {
-                    if (success)
+                    if (exists && string.Compare(model.PreviousName, description, StringComparison.OrdinalIgnoreCase) != 0)
                     {
-                        AddIfNotExist(newGcr);
+                        return;
                     }
+                    GroupCodes.DeleteAsync(toDelete, success =>
+                    {
+                        if (success)
+                        {
+                            AddIfNotExist(newGcr);
+                        }
+                    });
                 });
             }
         }
@@ -309,12 +316,8 @@ namespace Ixrerio.MP.Proj.Model
                             descriptions.Add(item.Description);
                         }
                     }
-                    // With no rows, SetListData is skipped and the previous list contents stay
-                    // visible.
-                    if (rows.Count > 0)
-                    {
-                        SetListData(rows);
-                    }
+                    // With no rows, SetListData clears the list.
+                    SetListData(rows);
                 }
             });
         }
