@@ -119,7 +119,7 @@ namespace Ixrerio.MP.Proj.Model
 
             // An unchanged name skips the lookup, so editing a group without renaming it never
             // reports its own name as taken.
-            if (String.Compare(code, PreviousName, StringComparison.CurrentCulture) != 0)
+            if (String.Compare(Name, PreviousName, StringComparison.CurrentCulture) != 0)
             {
                 // The result arrives through the callback, and OnComplete is called exactly once
                 // on every path.
