@@ -748,7 +748,7 @@ namespace Ixrerio.MP.Proj.Model
         /// </summary>
         private void DoNewSpt()
         {
-            if (_updating)
+            if (_updating || _trItmAsmDoc == null)
             {
                 return;
             }
@@ -940,7 +940,7 @@ namespace Ixrerio.MP.Proj.Model
             // Unlike the other handlers, this one does not set _updating itself. The nested Fill
             // calls save and restore the guard, so their box assignments do not re-enter this
             // method.
-            if (!CalcBoxDirectYield.ReadOnly && !_updating)
+            if (!CalcBoxDirectYield.ReadOnly && !_updating && _trItmAsmDoc != null)
             {
                 _trItmAsmDoc.DirectYield = CalcBoxDirectYield.DoubleVal;
                 //Changes LaborBurden so we need to get the new value.
