@@ -127,9 +127,9 @@ namespace Ixrerio.MP.Proj.Model
             }
 
             var t = _edpl.Translator;
-            // The category is passed through CatCodeFromDisplay, while the selector, activity and
-            // description use the ToDisplay conversions.
-            string catCodeDisplay = t.CatCodeFromDisplay(sumItem.Cat);
+            // The category, selector, activity and description all use the ToDisplay
+            // conversions.
+            string catCodeDisplay = t.CatCodeToDisplay(sumItem.Cat);
             string selCodeDisplay = t.SelCodeToDisplay(sumItem.Cat, sumItem.Sel);
             SumItemDoc mstItemDoc;
             string actCodeDisplay = null, descCodeDisplay = null;
