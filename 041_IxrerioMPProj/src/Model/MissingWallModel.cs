@@ -750,10 +750,6 @@ namespace Ixrerio.MP.Proj.Model
 
         public void OpensIntoSelectionChanged()
         {
-            // The flags are taken before OpensInto changes, since the maxima recomputed below
-            // would otherwise always compare against the new room.
-            Boolean isMaxLength = SysMath.CompareDoubles(_maxLength, _mw.Length) == 0;
-            Boolean isMaxHeight = SysMath.CompareDoubles(_maxHeight, _mw.Height) == 0;
             int index = SelectedIndex;
             if (index <= 0)
             {
@@ -775,27 +771,20 @@ namespace Ixrerio.MP.Proj.Model
             // after OpensInto changes and before the clamping below.
             _maxLength = GetSketchUnits(GetMaxLength());
             _maxHeight = GetSketchUnits(GetMaxHeight());
-            if (SysMath.CompareDoubles(_mw.Length, _maxLength) > 0 || isMaxLength == true)
+            // The spinner caps always follow the new room, so a wall can grow into a larger room;
+            // a length or height above the new cap is clamped to it.
+            LengthMax = _maxLength;
+            if (SysMath.CompareDoubles(Length, _maxLength) > 0)
             {
-                LengthMax = _maxLength;
-                if (SysMath.CompareDoubles(Length, _maxLength) > 0)
-                {
-                    _mw.Length = _maxLength;
-                    Length = _maxLength;
-                }
+                _mw.Length = _maxLength;
+                Length = _maxLength;
             }
 
-            // Unlike the length check above, this branch runs when the height was not at the old
-            // maximum, so HeightMax is refreshed in that case and left as is when the height sat
-            // exactly at the old maximum.
-            if (SysMath.CompareDoubles(_mw.Height, _maxHeight) > 0 || isMaxHeight == false)
+            HeightMax = _maxHeight;
+            if (SysMath.CompareDoubles(Height, _maxHeight) > 0)
             {
-                HeightMax = _maxHeight;
-                if (SysMath.CompareDoubles(Height, _maxHeight) > 0)
-                {
-                    _mw.Height = _maxHeight;
-                    Height = _maxHeight;
-                }
+                _mw.Height = _maxHeight;
+                Height = _maxHeight;
             }
             // The allowed open-to types depend on the new room's height, so button state is
             // refreshed after any height clamp.
