@@ -82,8 +82,7 @@ namespace Ixrerio.MP.Proj.Model
                 {
                     ((ProjectDoc)_estData).Prm.FeesNote =
                         FeesContainerModel.FeesNote;
-                    // This flag is overwritten below, so a note change alone does not keep
-                    // Modified true unless the container itself reported a change.
+                    // A note change alone keeps Modified true.
                     Modified = true;
                 }
 
@@ -100,9 +99,9 @@ namespace Ixrerio.MP.Proj.Model
             else fyiUpdateSuccees = true;
 
 
-            // Modified is true when the fee container changed; otherwise it takes the out value of
-            // the max save, which stays false for non-TAM estimates.
-            Modified = feeContainerModelChanged ? true : maxCmpSuccess;
+            // Modified stays true after a note change and is also true when the fee container changed
+            // or the max save reported a change, which stays false for non-TAM estimates.
+            Modified = Modified || feeContainerModelChanged || maxCmpSuccess;
 
             if (Modified)
                 _estData.Changed = true;
