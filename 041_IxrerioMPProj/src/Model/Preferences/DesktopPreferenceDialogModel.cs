@@ -177,6 +177,10 @@ public class DesktopPreferenceDialogModel: PreferenceDialogModel {
 			_changingProfile = false;
 			ResetReadOnly();
 			ResetDesktopData();
+		} else {
+			// A failed switch also ends the profile change, so later user-set changes save and
+			// reload again.
+			_changingProfile = false;
 		}
 		// ShowWarning is called with the problem even on success, when it is null or empty.
 		ShowWarning(problem);
@@ -300,7 +304,7 @@ public class DesktopPreferenceDialogModel: PreferenceDialogModel {
 				// Only one pending move at a time: a second save while the prompt is still open
 				// writes the doc but does not start another move.
 				if(moveFiles && _moveFilesModel == null) {
-					DirectoryInfo oldDirectory = oldPath == null ? null : new DirectoryInfo(oldPath);
+					DirectoryInfo oldDirectory = string.IsNullOrEmpty(oldPath) ? null : new DirectoryInfo(oldPath);
 					DirectoryInfo newDirectory = new DirectoryInfo(recycleBinDoc.Path);
 					_currentRecycleFolder = newDirectory.FullName;
 					_moveFilesModel = new MoveFilesProgressFormModel(oldDirectory, newDirectory, false, RS.RECYCLE_BIN_MOVE_NEW_LOCATION);
