@@ -851,9 +851,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 					Xm8State.Xm8Tables.PriceList.SelectDocIfExists(plCode, list.ToList(),
 						(doc, error) =>
 						{
-							// The lookup error is ignored; a missing doc or a failed lookup both
-							// reach the callback as null.
-							if (onComplete != null)
+							// A failed lookup does not reach the callback; a missing doc reaches
+							// it as null with an empty error.
+							if (string.IsNullOrEmpty(error) && onComplete != null)
 								onComplete(doc);
 						})
 				);
