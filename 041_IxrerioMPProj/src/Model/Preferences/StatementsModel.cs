@@ -59,7 +59,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             _projDefaults = defaultStatements;
             _origProjDefaults = new ProjDefaultsDoc(defaultStatements);
 
-            // Only the matching pair of fields is filled; the other pair stays null until edited.
+            // Both pairs of fields start from the doc's statements, so switching keeps them.
+            _openingStatement = _userOpeningStatement = _projDefaults.ModelOpeningStatement;
+            _closingStatement = _userClosingStatement = _projDefaults.ClosingStatement;
             if (UseProfileDefinedStatements)
             {
                 _openingStatement = _projDefaults.ModelOpeningStatement;
@@ -106,7 +108,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                     return;
 
                 // The doc's statements are rewritten from the newly active pair of fields, which
-                // may be null if never loaded.
+                // start from the doc's statements.
                 _projDefaults.IsProfileDefinedStatement = newValue;
                 _changeFlags.UseProfileDefinedStatementsChanged = !(_origProjDefaults.IsProfileDefinedStatement == newValue);
                 UpdateDoc();
