@@ -507,10 +507,14 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
             relatedString = string.Join(",", catsCodes);
 
             var selectedCodes = new ObservableCommaDelimitedStringCollection(relatedString);
-            // The event handler is attached only to this first collection. Collections created by
-            // CatAdd and CatRemove have no handler.
+            // The event handler is attached to this first collection and to each collection
+            // created by CatAdd and CatRemove.
             selectedCodes.CollectionChanged += this.CommaDelimitedStringCollectionChanged;
             this.SelectedOptions = selectedCodes;
+            foreach (var code in selectedCodes)
+            {
+                this._selectedOptionsList.Add(code);
+            }
             
             this.CatAddCommand = new RelayCommand<string>(this.CatAdd);
             this.CatRemoveCommand = new RelayCommand<string>(this.CatRemove);
@@ -537,7 +541,14 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
             if (this.SelectedOptions != null)
             {
                 // store the value to be evaluated when Ok Command happens
-                this.RuleRelatedString = this.SelectedOptions.ToCommaDelimitedString();
+                var value = this.SelectedOptions.ToCommaDelimitedString();
+                if (this.UpperRuleName != OVERHEAD_AND_PROFIT_PER_CAT_CODE)
+                {
+                    var current = this.RuleRelatedString;
+                    value = current.Substring(0, current.IndexOf('#') + 1) + value;
+                }
+
+                this.RuleRelatedString = value;
                 this.MarkChanged();
             }
         }
@@ -550,11 +561,13 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
         {
             if (!string.IsNullOrEmpty(catToAdd) && !this.SelectedOptions.Contains(catToAdd))
             {
-                // The sorted list starts out empty and is not filled from the initial codes. The
-                // first add or remove therefore replaces the initial selection with only the codes
-                // held in the list.
+                // The sorted list is filled from the initial codes, so an add or remove keeps the
+                // rest of the selection.
                 this._selectedOptionsList.Add(catToAdd);
-                this.SelectedOptions = new ObservableCommaDelimitedStringCollection(this._selectedOptionsList);
+                var codes = new ObservableCommaDelimitedStringCollection(this._selectedOptionsList);
+                codes.CollectionChanged += this.CommaDelimitedStringCollectionChanged;
+                this.SelectedOptions = codes;
+                this.CommaDelimitedStringCollectionChanged(codes, null);
             }
         }
 
@@ -567,7 +580,10 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
             if (!string.IsNullOrEmpty(catToRemove))
             {
                 this._selectedOptionsList.Remove(catToRemove);
-                this.SelectedOptions = new ObservableCommaDelimitedStringCollection(this._selectedOptionsList);
+                var codes = new ObservableCommaDelimitedStringCollection(this._selectedOptionsList);
+                codes.CollectionChanged += this.CommaDelimitedStringCollectionChanged;
+                this.SelectedOptions = codes;
+                this.CommaDelimitedStringCollectionChanged(codes, null);
             }
         }
 
