@@ -180,7 +180,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
 			set
 			{
 				_securityMasterDoc.NumOfOldPasswords = value;
-				ChangeFlags.GraceLoginsChanged = (value != _origSecurityMasterDoc.GraceLogins);
+				ChangeFlags.NumOfOldPasswordsChanged = (value != _origSecurityMasterDoc.NumOfOldPasswords);
 			}
 		}
 
