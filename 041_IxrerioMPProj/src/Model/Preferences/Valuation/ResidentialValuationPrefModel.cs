@@ -60,9 +60,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         internal bool UsePercentageRate
         {
             get { return _xtSettings.ResUsePercentageRate; }
-            // Writes its result into the hide-multiplex-alert flag, the same flag that
-            // HideMultiplexAlert sets, so whichever setter runs last decides that flag.
-            set { _xtSettings.ResUsePercentageRate = value; _resChanges.ResHideMultiplexAlertChanged = _origXtSettings.ResUsePercentageRate != value; }
+            // Writes its result into its own use-percentage-rate flag, separate from the flag
+            // that HideMultiplexAlert sets.
+            set { _xtSettings.ResUsePercentageRate = value; _resChanges.ResUsePercentageRateChanged = _origXtSettings.ResUsePercentageRate != value; }
         }
         internal double PercentageRate
         {
@@ -163,8 +163,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             }
         }
         /// <summary>
-        /// Shares its change flag with UsePercentageRate; setting either one overwrites the other's
-        /// result.
+        /// Has its own change flag, separate from the flag that UsePercentageRate sets.
         /// </summary>
         internal bool HideMultiplexAlert
         {
