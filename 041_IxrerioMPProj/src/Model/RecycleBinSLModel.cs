@@ -393,18 +393,14 @@ namespace Ixrerio.MP.Proj.Model {
             }
          }
 
-         _progressFormModel = GetProgressFormModel( allFiles.Length );
-
-         // A running load is cancelled and waited on for up to 11 tries of 300 ms, about 3.3 s;
-         // RunWorkerAsync throws if the worker is still busy after that.
+         // A running load is cancelled and the load is started again once it has completed.
          if ( _bgwGetRecycleBin.IsBusy ) {
+            _reloadPending = true;
             _bgwGetRecycleBin.CancelAsync();
-
-            // Wait briefly for the worker to cancel.
-            for ( int i = 0; i <= 10 && _bgwGetRecycleBin.IsBusy; i++ ) {
-               System.Threading.Thread.Sleep(300);
-            }
+            return;
          }
+
+         _progressFormModel = GetProgressFormModel( allFiles.Length );
 
          _bgwGetRecycleBin.RunWorkerAsync( allFiles );
       }
@@ -414,8 +410,13 @@ namespace Ixrerio.MP.Proj.Model {
             _progressFormModel.ProgressFormClose();
          }
 
+         if ( _reloadPending ) {
+            _reloadPending = false;
+            GetData();
+            return;
+         }
 
-         if ( e != null ) {
+         if ( e != null && !e.Cancelled ) {
             IEnumerable<SmartListRow> rows = e.Result as IEnumerable<SmartListRow>;
                // A null Result, as when the argument was not a string array, is passed on to
                // RefreshList unchanged.
@@ -442,6 +443,10 @@ namespace Ixrerio.MP.Proj.Model {
                if ( worker != null ) {
                   // get list of files in the data path directory
                   GetRecycleBinFileList( allFiles, worker, rows );
+                  if ( worker.CancellationPending ) {
+                     e.Cancel = true;
+                     return;
+                  }
                }
 
                e.Result = rows;
@@ -458,6 +463,9 @@ namespace Ixrerio.MP.Proj.Model {
          // skip path info to capture just filename and extension
          int processedFileCount = 0;
          foreach (var file in allFiles) {
+            if ( worker != null && worker.CancellationPending ) {
+               return;
+            }
             try {
                // Only the part after the last backslash is parsed; the full path is kept in the
                // row for restore and delete.
@@ -544,6 +552,7 @@ namespace Ixrerio.MP.Proj.Model {
       }
 
       private bool _performingRecycleBinEmpty;
+      private bool _reloadPending;
       private ProgressFormModel _progressFormModel;
       private BackgroundWorker _bgwEmptyRecycleBin;
       private BackgroundWorker _bgwGetRecycleBin;
