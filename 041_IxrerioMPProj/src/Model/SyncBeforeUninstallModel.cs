@@ -164,9 +164,9 @@ namespace Ixrerio.MP.Proj.Model {
 		}
 		public string GetUserCode(int instance, string fendanexId) {
 			var userRecords = DesktopLoginModel.GetUserRecords(_xm8StateInstanceHelper.GetXm8State(instance), instance);
-			// Throws if no login of this instance matches the id, ignoring case, because
+			// Returns null if no login of this instance matches the id, ignoring case, because
 			// FirstOrDefault returns a default pair.
-			return userRecords.FirstOrDefault(user => user.Value.XidLogin.Equals(fendanexId, StringComparison.InvariantCultureIgnoreCase)).Value.Code;
+			return userRecords.FirstOrDefault(user => user.Value.XidLogin.Equals(fendanexId, StringComparison.InvariantCultureIgnoreCase)).Value?.Code;
 		}
 		private void SetNumberOfTasksToComplete(BackupUserInfo userInfo, bool onlyBackupLocally) {
 			// The count is rebuilt only when the backup mode changed or no tasks were counted yet;
@@ -331,6 +331,10 @@ namespace Ixrerio.MP.Proj.Model {
 				Result = !InternetConnection.Current.HasPreferredConnection ? SyncBeforeUninstallResult.LostInternetConnection : GetSuccessResult();
 				// This blocks the calling thread for 500 ms instead of yielding.
 				Thread.Sleep(500);
+			}
+			if (_projectsToSyncBeforeUninstall.Count > 0 && !Abort && IsSuccessResult(Result)) {
+				CurrentUserHadFailedEstimatesBackedUp = true;
+				BackupCurrentUserLocally = true;
 			}
 			if (BackupCurrentUserLocally) {
 				// We've failed to sync everything for this user
