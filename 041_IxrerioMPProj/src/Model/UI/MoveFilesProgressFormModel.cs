@@ -48,6 +48,8 @@ namespace Ixrerio.MP.Proj.Model.UI
             public DirectoryInfo CurFromDir { get; set; }
 
             public DirectoryInfo CurToDir { get; set; }
+
+            public int Failed { get; set; }
         }
 
         public void Start()
@@ -79,7 +81,7 @@ namespace Ixrerio.MP.Proj.Model.UI
             ProgressFormClose();
             // Copied to a local so the null check and the call see the same delegate.
             System.Action queryDeletionCompleteNotification = DeletionCompleteNotification;
-            if (queryDeletionCompleteNotification != null)
+            if (e.Error == null && queryDeletionCompleteNotification != null)
             {
                 queryDeletionCompleteNotification();
             }
@@ -96,6 +98,8 @@ namespace Ixrerio.MP.Proj.Model.UI
             // within 0 to 100.
             InitFilesToMove(_fromDir, state, query, _includeSubDirs);
             MoveFiles(_fromDir, _toDir, query, state, _includeSubDirs);
+            if (state.Failed > 0)
+                throw new IOException(state.Failed + " file(s) could not be moved.");
         }
 
         private static void InitFilesToMove(
@@ -159,7 +163,8 @@ namespace Ixrerio.MP.Proj.Model.UI
                     }
                     catch (System.Exception)
                     {
-                        // Intentionally empty
+                        // Recorded so the worker reports an error once every file has been tried
+                        state.Failed += 1;
                     }
 
                     // Counted even when the move failed, so progress reaches the total whether or
