@@ -1235,7 +1235,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                 {
                     // The adjuster names are compared with culture-sensitive, case-sensitive
                     // ordering, so a difference only in case counts as a different adjuster.
-                    bool adjusterIsDifferent = (string.Compare(ofInvoice.AdjusterName, _vendorInvoice.AdjusterName, StringComparison.CurrentCulture) != 0);
+                    bool adjusterIsDifferent = (string.Compare(ofInvoice.AdjusterName, AdjusterName, StringComparison.CurrentCulture) != 0);
 
                     totalAdjFee = GetBaseAdjustmentFeeForSupplement(GrossLoss, ofInvoice, _estData.VendorInvoices,
                         adjusterIsDifferent, DailyRateModel.IsIncludeFee, out originalFee);
