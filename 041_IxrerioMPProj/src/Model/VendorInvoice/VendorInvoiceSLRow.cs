@@ -164,10 +164,10 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
         }
 
         /// <summary>
-        /// Only the vendor company acts as the row key; two rows with the same company share a key
-        /// value.
+        /// The vendor company, then the id, act as the row key; the id gives each row its own key
+        /// value when two rows share a company.
         /// </summary>
-        static private readonly string[] _keyColumns = new string[] { VEND_COMP_COL };
+        static private readonly string[] _keyColumns = new string[] { VEND_COMP_COL, ID_COL };
 
 
         public override string[] ColumnKeys
