@@ -786,9 +786,9 @@ namespace Ixrerio.MP.Proj.Presenter
 		/// </summary>
 		private void DoShowProcessAndActivitySmartList([CanBeNull] string process)
 		{
-			// A non-null process sets the flag that the close handler reads. A null process with
+			// A null process sets the flag that the close handler reads. A non-null process with
 			// empty process text shows a warning and opens nothing.
-			if (process != null)
+			if (process == null)
 			{
 				_isProcessSmartList = true;
 			}
@@ -975,7 +975,7 @@ namespace Ixrerio.MP.Proj.Presenter
 		private void OnEditExpenseClosed([NotNull] AddEditExpenseModel model)
 		{
 			CurrentAddEditExpensePresenter.WindowClosedEvent -= OnEditExpenseClosed;
-			if (model == null)
+			if (model == null || !model.SaveChanges)
 			{
 				return;
 			}

@@ -16,8 +16,8 @@ public class ProcessAndActivitySmartListModel : Core.MP.Model.SmartListModel {
     public ProcessAndActivitySmartListModel([NotNull]IXm8State xm8State, 
                                             [CanBeNull]string process,
                                             [NotNull]bool isGaltavex) {
-        // A null process selects the Activities list, and any non-null process selects Processes.
-        this.ListType = process == null ? ListTypeEnum.Activity: ListTypeEnum.Process;
+        // A null process selects the Processes list, and any non-null process selects its Activities.
+        this.ListType = process == null ? ListTypeEnum.Process: ListTypeEnum.Activity;
         this.Process = process;
         this.IsGaltavex = isGaltavex;
         this.Xm8State = xm8State;
