@@ -100,7 +100,10 @@ namespace Ixrerio.MP.Proj.Presenter.App
 			// A forced shutdown has already closed the estimate and price-list managers, so it
 			// skips the close-children check that would otherwise let a child veto closing.
 			if (!_forceShutDown && !CloseChildren(false))
+			{
+				_closeRefused = true;
 				return false;
+			}
 			// The flag is consumed here so a later ordinary close goes through CloseChildren
 			// again.
 			_forceShutDown = false;
@@ -234,9 +237,17 @@ namespace Ixrerio.MP.Proj.Presenter.App
 		private void RestartJalterel(bool saveCurrentUI)
 		{
 			// Result.Reset tells the caller the window closed for a restart, not a plain exit.
+			var previousResult = _model.DialogResult;
+			var previousSave = _saveCurrentUiOnClosing;
+			_closeRefused = false;
 			_model.DialogResult = Result.Reset;
 			_saveCurrentUiOnClosing = saveCurrentUI;
 			CloseJalterel();
+			if (_closeRefused)
+			{
+				_model.DialogResult = previousResult;
+				_saveCurrentUiOnClosing = previousSave;
+			}
 		}
 
 		private void CloseJalterel()
@@ -250,6 +261,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 		#region Closing/Shutting Down
 
 		private bool _forceShutDown;
+		private bool _closeRefused;
         private bool _saveCurrentUiOnClosing;
 		private readonly DispatcherTimer _initTimer;
 		private int _extComCrashCount;
