@@ -111,6 +111,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             {
                 _changeTimer.Stop();
             }
+            _changeTimer.Tick -= OnChangeTimerTick;
             _changeTimer.Tick += OnChangeTimerTick;
             _changeTimer.Start();
         }
@@ -173,6 +174,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
                 else
                 {
                     IsInsufficientPrivMessageVisible = true;
+                    IsLoadingData = false;
                 }
             }
         }
