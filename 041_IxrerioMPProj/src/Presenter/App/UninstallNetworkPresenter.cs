@@ -54,6 +54,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             {
                 IsWorkstation = true;
                 OnChange("IsWorkstation");
+                OnChange("IsEntireNetwork");
             }
             else
             {
