@@ -615,7 +615,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
         public void KeyUpHandler([NotNull] KeyEventArgs e)
         {
             // Only acts when the Ctrl key is reported alongside F11 or F12.
-            if (e.DeadCharProcessedKey == Key.LeftCtrl || e.DeadCharProcessedKey == Key.RightCtrl)
+            if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
             {
                 switch (e.Key)
                 {
@@ -656,9 +656,11 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
         public void ConnectClick()
         {
             // Connects when Register is showing, when already registered, or when a silent
-            // registration succeeds; if that registration fails, nothing further happens.
+            // registration succeeds; if that registration fails, the window is shown again.
             if (RegisterVisible || XactNetUtils.IsRegistered(Xm8State) || DoRegister(false))
                 DoConnect();
+            else if (Show != null)
+                Show();
         }
         #endregion
 
