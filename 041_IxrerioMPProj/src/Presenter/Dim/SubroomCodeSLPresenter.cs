@@ -20,9 +20,15 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
 
 		/// <summary>
 		/// Description the add/edit dialog started from: empty for add, the selected row's text for
-		/// edit and duplicate. It is also the old key passed to SaveOrUpdateDesc.
+		/// edit and duplicate. It is also the old key passed to SaveOrUpdateDesc, except for
+		/// duplicate, which saves as a new entry.
 		/// </summary>
 		private string HandleAddEditDesc;
+
+		/// <summary>
+		/// True when the add/edit dialog was opened by duplicate.
+		/// </summary>
+		private bool HandleAddEditIsDuplicate;
 
 		#endregion //Fields
 
@@ -118,6 +124,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
 		{
 			// An empty old description marks the save as a new entry rather than a rename.
 			this.HandleAddEditDesc = "";
+			this.HandleAddEditIsDuplicate = false;
 			this.HandleAddEdit();
 		}
 
@@ -127,6 +134,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
 			if (subroomCodeSLRow != null)
 			{
 				this.HandleAddEditDesc = subroomCodeSLRow.Description;
+				this.HandleAddEditIsDuplicate = false;
 				this.HandleAddEdit();
 			}
 		}
@@ -137,8 +145,8 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
 		}
 
 		/// <summary>
-		/// Duplicate starts from the selected text like edit does, so it reaches SaveOrUpdateDesc
-		/// with the original description as oldDesc.
+		/// Duplicate starts from the selected text like edit does, but it reaches SaveOrUpdateDesc
+		/// with an empty oldDesc so a new entry is saved.
 		/// </summary>
 		private void DuplicateButtonClicked(object obj, EventArgs e)
 		{
@@ -146,6 +154,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
 			if (subroomCodeSLRow != null)
 			{
 				this.HandleAddEditDesc = subroomCodeSLRow.Description;
+				this.HandleAddEditIsDuplicate = true;
 				this.HandleAddEdit();
 			}
 		}
@@ -175,7 +184,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
 			{
 				// HandleAddEditDesc is read at finish time, so another add/edit started before
 				// this one finishes would replace the old description used here.
-				this.SaveOrUpdateDesc(this.HandleAddEditDesc, e.DisplaySubroomCode);
+				this.SaveOrUpdateDesc(this.HandleAddEditIsDuplicate ? "" : this.HandleAddEditDesc, e.DisplaySubroomCode);
 			}
 		}
 		#endregion //Event Handlers
