@@ -481,6 +481,7 @@ namespace Ixrerio.MP.Proj.Presenter
 				return;
 			}
 
+			PCASelectionItem homeownerItem = null;
 			foreach (PCASelectionItem item in this._model.Items)
 			{
 				if (item.Type != "Policy Type")
@@ -494,15 +495,20 @@ namespace Ixrerio.MP.Proj.Presenter
 					this.Xm8State.Xm8Tables.PCA.GetAsync(item.Type, item.Code,
 						retPcaDoc => { SetPolicyStringAndSmartfieldText(retPcaDoc, item.Code); });
 
+					homeownerItem = null;
 					break;
 				}
 
 				if (item.Code == "Homeowner")
 				{
-					this.Xm8State.Xm8Tables.PCA.GetAsync(item.Type, item.Code, retPcaDoc => { SetPolicyStringAndSmartfieldText(retPcaDoc, item.Code); });
-
-					break;
+					homeownerItem = item;
 				}
+			}
+
+			if (homeownerItem != null)
+			{
+				PCASelectionItem fallback = homeownerItem;
+				this.Xm8State.Xm8Tables.PCA.GetAsync(fallback.Type, fallback.Code, retPcaDoc => { SetPolicyStringAndSmartfieldText(retPcaDoc, fallback.Code); });
 			}
 		}
 
