@@ -66,6 +66,8 @@ namespace Ixrerio.MP.Proj.Presenter
             await Task.WhenAll(from projName in allNames
                                select ValidateProjectNameAsync(localState, projName, localProfileCode, (status, error) =>
             {
+              lock (duplicateCheck)
+              {
                 // A name seen a second time is reported as an error even if its first occurrence
                 // was valid, and the first occurrence stays in the results.
                 if (duplicateCheck.Contains(projName))
@@ -97,6 +99,7 @@ namespace Ixrerio.MP.Proj.Presenter
 
                         break;
                 }
+              }
             }));
 
             setBusy?.Invoke(false);
