@@ -106,12 +106,13 @@ namespace Ixrerio.MP.Proj.Presenter
 
         /// <summary>
         /// Adds up the activities that are not deleted and not direct replacements. The base RCV
-        /// from StandardItemRCVforUpgradeItems is added once for each such activity, not once for
-        /// the item.
+        /// from StandardItemRCVforUpgradeItems is added once for the item when at least one such
+        /// activity exists.
         /// </summary>
         private double GetPTITemRCV(PTItemDoc ptItemDoc)
         {
             double rcv = 0;
+            bool anyCounted = false;
             PTItemActDoc ptItemActDoc;
             if (ptItemDoc.GetFirst(out ptItemActDoc))
             {
@@ -119,11 +120,14 @@ namespace Ixrerio.MP.Proj.Presenter
                 {
                     if (!ptItemActDoc.Deleted && !ptItemActDoc.IsDirectReplacement)
                     {
-                        rcv += ptItemActDoc.ReplacementCost + StandardItemRCVforUpgradeItems(ptItemDoc);
+                        rcv += ptItemActDoc.ReplacementCost;
+                        anyCounted = true;
                     }
                 }
                 while (ptItemDoc.GetNext(ref ptItemActDoc));
             }
+            if (anyCounted)
+                rcv += StandardItemRCVforUpgradeItems(ptItemDoc);
             return rcv;
         }
 
