@@ -263,8 +263,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
         /// <summary>
         /// A mandatory update switches to the downloading state. Optional updates are downloaded
-        /// only when the finish callback completes at once or a background sync is active; note the
-        /// condition itself invokes the finish callback. With no updates the step finishes
+        /// after the finish callback has completed. With no updates the step finishes
         /// normally.
         /// </summary>
         internal async Task CheckForAnyUpdates()
@@ -276,8 +275,9 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 {
                     await LoginPresenter.ChangeState(LoginViewState.DownloadingUpdate);
                 }
-                else if (FinishedChooseInstance().IsCompleted || LoginPresenter.BackgroundSync)
+                else
                 {
+                    await FinishedChooseInstance();
                     await DownloadDesktopUpdateAsync(versionInfo);
                 }
             }
@@ -314,7 +314,18 @@ namespace Ixrerio.MP.Proj.Presenter.Login
         /// </summary>
         private void SyncInstance()
         {
-            Task.Factory.StartNew(async () => await SelectInstanceAsync(), _selectInstanceToken.Token);
+            Task.Factory.StartNew(async () =>
+            {
+                try
+                {
+                    await SelectInstanceAsync();
+                }
+                catch (Exception ex)
+                {
+                    IsSyncingGlobalData = false;
+                    ShowMessageBox(MessageType.Error, ex.Message, new MessageBoxInfo { Title = Core.Data.Res.RS.ERROR });
+                }
+            }, _selectInstanceToken.Token);
         }
     }
 }
