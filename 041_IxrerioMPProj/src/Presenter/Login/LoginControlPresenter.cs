@@ -1205,6 +1205,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 // would reach the previous server.
                 if (WaitingForEnvironmentUrlUpdate)
                 {
+                    IsLoggingInAsync = false;
                     return new Tuple<bool, SignInResult>(false, null);
                 }
 
