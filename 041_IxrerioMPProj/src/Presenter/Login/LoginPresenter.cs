@@ -873,9 +873,10 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			}
 			catch
 			{
-				// A failed profile-list download is swallowed and only clears the global-sync
-				// flag, so the picker is never shown.
+				// A failed profile-list download clears the global-sync flag and reports the
+				// profile failure, so the picker is never shown.
 				IsSyncingGlobalData = false;
+				await OnChoosingProfileFailure();
 			}
 		}
 
