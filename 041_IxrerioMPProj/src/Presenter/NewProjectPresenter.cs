@@ -675,9 +675,14 @@ namespace Ixrerio.MP.Proj.Presenter
          IsBusy = true;
          
          // Awaited on the UI context, so the steps that follow run back on the UI thread.
-         await _ecsWorkflowManager.ExecutSingleECSWorkflow(ecsItem);
-
-         IsBusy = false;
+         try
+         {
+            await _ecsWorkflowManager.ExecutSingleECSWorkflow(ecsItem);
+         }
+         finally
+         {
+            IsBusy = false;
+         }
 
          // A finished download, or one still queued or being retrieved, both close the dialog.
          // Only other outcomes keep it open with an error.
