@@ -295,7 +295,7 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker
                     _searchIndex++;
                     // Also resets a negative index, so the -1 start or a stale value from the
                     // caller wraps to the first row.
-                    if (_searchIndex == _items.Count || _searchIndex < 0)
+                    if (_searchIndex >= _items.Count || _searchIndex < 0)
                         _searchIndex = 0;
                 }
                 else
