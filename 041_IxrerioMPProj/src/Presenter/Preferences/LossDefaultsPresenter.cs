@@ -82,8 +82,10 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
 			get { return _model.DateOfLoss; }
 			set
 			{
-				// Only the time parts change here and the stored date is kept. The value is not
-				// checked for null.
+				// Only the time parts change here and the stored date is kept. A null time from
+				// the picker becomes XWDateTime.MinValue, so the time parts can still be read.
+				if (value == null)
+					value = XWDateTime.MinValue;
 				XWDateTime temp = _model.DateOfLoss; 
 				_model.DateOfLoss = new XWDateTime(temp.Year, temp.Month, temp.Day, value.Hour, value.Minute, value.Second);
 				OnChange("TimeOfLoss");
