@@ -409,7 +409,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
             // Now set all the properties to the regionSettingsDoc.
             if (HashRegionProperty.ContainsKey(_model.REGION_NAME))
             {
-                string newRegionName = ((string)(HashRegionProperty[_model.REGION_NAME]));
+                string newRegionName = State.Translator.MiscStrFromDisplay((string)(HashRegionProperty[_model.REGION_NAME]));
                 if (regionSettingsDoc.Name != newRegionName)
                 {
                     regionSettingsDoc.Name = newRegionName;
@@ -418,7 +418,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
             }
             if (HashRegionProperty.ContainsKey(_model.REGION_DESCRIPTION))
             {
-                string desc = (string)(HashRegionProperty[_model.REGION_DESCRIPTION]);
+                string desc = State.Translator.MiscStrFromDisplay((string)(HashRegionProperty[_model.REGION_DESCRIPTION]));
                 if (regionSettingsDoc.Description != desc)
                 {
                     regionSettingsDoc.Description = desc;
