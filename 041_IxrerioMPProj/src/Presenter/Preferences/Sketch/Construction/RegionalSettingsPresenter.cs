@@ -113,9 +113,9 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction {
 				timer.Stop();
 			}
 
-			// If the options are still missing, they are fetched and the request is re-queued
-			// through OnChangePage. That call starts a new timer, and the rest of this method runs
-			// on that later tick.
+			// If the options are still missing, they are fetched and, when the region has them, the
+			// request is re-queued through OnChangePage. That call starts a new timer, and the rest of
+			// this method runs on that later tick; a region without options shows no page.
 			if(HashThisSketch == null) {
 				RegionProperties.GetSketchOptionsDocAsync(Xm8state, RegionName, IsSystem, RegionSettingsContainerDoc, sktOptDoc => {
 					if(sktOptDoc != null) {
@@ -123,8 +123,8 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction {
 							sktOptDoc.SetSketchFramingDefaultsFromPriceList(_pl, Xm8state, Xm8state.ProfileCode, Xm8state.IsGlobalVersion);
 						}
 						HashThisSketch = sktOptDoc.GetHashtable();
+						OnChangePage(_newPageName);
 					}
-					OnChangePage(_newPageName);
 				});
 				return;
 			}
