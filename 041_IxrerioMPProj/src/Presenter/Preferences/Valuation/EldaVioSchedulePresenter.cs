@@ -203,10 +203,9 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
           _wrapperBeingAdded.EndingAmount = 0;
           resetScheduleBeingAdded = true;
         }
-        // Stops at the first row it reaches; only that row is checked and, on a clash, named in
-        // the warning, counted from 1.
+        // Stops at the first clashing row, which is named in the warning, counted from 1.
         if (resetScheduleBeingAdded == false)
-          break;
+          continue;
         SendWarning(Res.XM_UI_XTS_RANGE_ALREADY_COVERED(curIndex + 1));
         break;
       }
