@@ -352,11 +352,10 @@ namespace Ixrerio.MP.Proj.Presenter
 
 		private void UpdateFields(List<Violation> violations)
 		{
-			// The check flag is only cleared after the loop; the early return on a null status
-			// leaves it set, which blocks later checks.
+			// The check flag is cleared after the loop; a null status ends the loop early.
 			foreach (var reqfldStatus in violations.Select(violation=> violation.RequiredFieldStatus))
 			{
-				if (reqfldStatus == null) return;
+				if (reqfldStatus == null) break;
 				var status = reqfldStatus.InputStatus;
 				var desc = RequiredFieldStatus.GetDesc(reqfldStatus, Xm8State);
 				var fld = reqfldStatus.Field;
