@@ -358,7 +358,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 				if (this.SelectedDrawType == AnnotationDrawType.Delete &&
 					this._selectedAnnotation != null)
 				{
-					this.UndoManager.Remove(this._selectedAnnotation);
+					this.DeleteAnnotation(this._selectedAnnotation);
 				}
 			}
 		}
