@@ -696,6 +696,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 			// has moved by no more than one millionth of a degree in both latitude and longitude.
 			// Otherwise the rectangle's position becomes the search point and the cache is
 			// cleared.
+			bool wasChangeLocationMode = IsChangeLocationMode;
 			if(!IsChangeLocationMode || (
 				SysMathExt.EQ(ExplorerPresenter.Latitude, 0, 0.000001) ||
 					 SysMathExt.EQ(ExplorerPresenter.Longitude, 0, 0.000001) ||
@@ -710,7 +711,12 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 					// It has not been set, must use the address
 					IsAddress = true;
 				}
-				// Do not get image preview...
+				// Outside change-location mode, load the preview for the selected zoom level;
+				// otherwise do not get image preview...
+				if(!wasChangeLocationMode && HasZoomLevels)
+				{
+					GetImagePreviewAsync(false);
+				}
 				return;
 			}
 
@@ -765,6 +771,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 				bool hasChanged = false;
 				hasChanged |= !SysMathExt.EQ(Latitude, prevLat, 0.000001);
 				hasChanged |= !SysMathExt.EQ(Longitude, prevLon, 0.000001);
+				bool zoomChanged = SelectedZoomLevelId != prevZoomLevelID;
 				IsAddress = prevIsAddress;
 				Latitude = prevLat;
 				Longitude = prevLon;
@@ -780,10 +787,10 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 				}
 
 				// Only a change in position forces a refetch with a cleared cache. A change of
-				// zoom alone leaves the current preview as it is.
-				if(hasChanged)
+				// zoom alone reloads the preview for the restored zoom level.
+				if(hasChanged || zoomChanged)
 				{
-					GetImagePreviewAsync(true);
+					GetImagePreviewAsync(hasChanged);
 				}
 			}
 			else
@@ -928,6 +935,17 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 						_model.PreviewCache.Add(ZoomLevels[SelectedZoomLevelId].ID, PreviewData);
 					}
 					DownloadLocation						= IsAddress ? _model.Address.FullyFormatted(false) : RS.PROJ_UI_AERIAL_LAT_LON(Latitude, Longitude);
+				}
+				else
+				{
+					PreviewData								= new AerialImagePreviewData();
+					ExplorerPresenter.PreviewData			= PreviewData;
+					AerialImageDownloadErrorEventHandler aerialImageDownloadError = AerialImageDownload_Error;
+					string msg = documentHeadElement.GetAttributeValue(TAG_ATTR_MSG);
+					if(aerialImageDownloadError != null)
+					{
+						aerialImageDownloadError(string.IsNullOrEmpty(msg) ? RS.PROJ_UI_AERIAL_ERROR_LOADING_IMAGES : msg);
+					}
 				}
 			}
 			catch
