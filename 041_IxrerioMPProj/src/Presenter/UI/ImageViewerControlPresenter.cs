@@ -1663,6 +1663,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
             _photoObjectsToRotate = new Queue<PhotoObject>(_model.SelectedImages);
             _onlyRotatedOne = _photoObjectsToRotate.Count == 1;
             _rotationAngle = angle;
+            CompositionTarget.Rendering -= Rotate;
             CompositionTarget.Rendering += Rotate;
             // OK stays disabled until Rotate drains the queue, so the dialog cannot be confirmed
             // halfway through a batch.
@@ -1998,11 +1999,11 @@ namespace Ixrerio.MP.Proj.Presenter.UI
                 // the flag when deciding whether to write to the photos.
                 IsImageNameEnabled = SingleImage && canTakenByChange != false && !IsReadOnly;
                 IsTakenByVisible = isTakenBySame;
-                // TakenBy enablement comes from canDateTakenChange, and DateTaken enablement below
-                // comes from canTakenByChange.
-                IsTakenByEnabled = canDateTakenChange && !IsReadOnly;
+                // TakenBy enablement comes from canTakenByChange, and DateTaken enablement below
+                // comes from canDateTakenChange.
+                IsTakenByEnabled = canTakenByChange && !IsReadOnly;
                 IsDateTakenVisible = isDateTakenSame;
-                IsDateTakenEnabled = canTakenByChange && !IsReadOnly;
+                IsDateTakenEnabled = canDateTakenChange && !IsReadOnly;
                 IsExcludeFromReportsVisible = isExcludeFromReportsSame;
                 IsExcludeFromReportsEnabled = canExcludeFromReportsChange;
                 IsDescriptionVisible = isDescriptionSame;
@@ -2355,12 +2356,12 @@ namespace Ixrerio.MP.Proj.Presenter.UI
         }
 
         /// <summary>
-        /// The flag is overwritten rather than combined, so an annotation session without changes
-        /// clears HasChanged.
+        /// The flag is combined rather than overwritten, so an annotation session without changes
+        /// keeps HasChanged as it was.
         /// </summary>
         public void ImageAnnotated(bool annotationsChanged)
         {
-            _model.HasChanged = annotationsChanged;
+            _model.HasChanged = _model.HasChanged || annotationsChanged;
 
             if (annotationsChanged && ShowAnnotations)
             {
