@@ -292,7 +292,9 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 						Street1 = this.Address.StreetAddress.Count > 0 ? this.Address.StreetAddress[0].StreetItem : "",
 						Street2 = this.Address.StreetAddress.Count > 1 ? this.Address.StreetAddress[1].StreetItem : "",
 						Street3 = this.Address.StreetAddress.Count > 2 ? this.Address.StreetAddress[2].StreetItem : "",
-						Postal = this.Address.Zip
+						Postal = this.Address.Zip,
+						Latitude = this.Latitude,
+						Longitude = this.Longitude
 					}
 				};
 				if (this.InsuredInfoDoc != null)
