@@ -267,6 +267,13 @@ namespace Ixrerio.MP.Proj.ViewModel
             // collection.
             _model.RemoveEstimateAt(ComparableEstimates.IndexOf(itemToRemove));
             ComparableEstimates.Remove(itemToRemove);
+            // The remaining rows are rebuilt so that each index matches its model entry.
+            foreach (var item in ComparableEstimates)
+            {
+                item.EstimateAmountChanged -= OnEstimateAmountChanged;
+            }
+            ComparableEstimates.Clear();
+            FillComparableEstimates();
             if(ComparableEstimates.Count < 4 && !AddComparableEstimate.IsEnabled)
             {
                 AddComparableEstimate.IsEnabled = true;
