@@ -657,7 +657,7 @@ namespace Ixrerio.MP.Proj.ViewModel
             this.EditBtnCommand = new RelayCommand(this.OnEditClick, () => this.SelectedRows != null && this.SelectedRows.Count == 1);
             // Delete is enabled when at least one selected row belongs to an editable profile.
             // Rows from other profiles are filtered out later in OnDeleteClick.
-            this.DeleteBtnCommand = new RelayCommand(this.OnDeleteClick, () => this.SelectedRows != null && this.SelectedRows.Count > 0 && this.SelectedRows.Any(r=>{return ProfilesAllowingEdit.Contains((r as ModelStatementRow).ProfileCode);} ));
+            this.DeleteBtnCommand = new RelayCommand(this.OnDeleteClick, () => this.SelectedRows != null && this.SelectedRows.Count > 0 && ProfilesAllowingEdit != null && this.SelectedRows.Any(r=>{return ProfilesAllowingEdit.Contains((r as ModelStatementRow).ProfileCode);} ));
             this.ViewBtnCommand = new RelayCommand(this.OnViewClick, () => this.SelectedRows != null && this.SelectedRows.Count == 1);
             this.PublishCommand = new RelayCommand(this.OnPublishCommand);
             this.ItemChosenCommand = new RelayCommand(this.OnItemChosen);
@@ -900,7 +900,7 @@ namespace Ixrerio.MP.Proj.ViewModel
                 // One selected row from a profile without edit rights turns the button into View
                 // for the whole selection. Edit is shown only when every row is editable and the
                 // list is not read-only. With nothing selected, the label stays as it was.
-                if (ISelectedRows.Any(r => { return !ProfilesAllowingEdit.Contains((r as ModelStatementRow).ProfileCode); }))
+                if (ProfilesAllowingEdit == null || ISelectedRows.Any(r => { return !ProfilesAllowingEdit.Contains((r as ModelStatementRow).ProfileCode); }))
                 {
                     EditContent = RS.EWD2_VIEW;
                 }
