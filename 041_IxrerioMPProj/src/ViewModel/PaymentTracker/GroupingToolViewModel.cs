@@ -580,11 +580,11 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
 
 		private void OnOk()
 		{
-			_okClicked = true;
-			// _okClicked is set even when validation fails, so if the window is then closed
-			// FinalCleanUp skips the cancel callback and the override cleanup.
+			// _okClicked is set only once validation passes, so if the window is closed after a
+			// failed OK, FinalCleanUp still runs the cancel callback and the override cleanup.
 			if (ValidData())
 			{
+				_okClicked = true;
 				if (_okCallback != null)
 				{
 					// The receipt is posted before the callback runs, and _submitted is set
@@ -686,7 +686,10 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
 			// total less non-recoverable depreciation, and never below zero. Example: allowed 900,
 			// receipt total 1200, non-recoverable depreciation 100 gives a maximum of 1100.
 			_allowedAmountPresenter.SetMaxValue(SysMath.Round(Math.Max(Math.Max(allowed, receiptTotal - _nonRecDep), 0), 2));
+			bool origUpdateValue = _updating;
+			_updating = true;
 			_allowedAmountPresenter.DoubleVal = SysMath.Round(allowed, 2);
+			_updating = origUpdateValue;
 			_allowedAmountPresenter.ReadOnly = isReadOnly;
 
 			ShowSpecialNote = SysMath.CompareDoubles(_nonRecDep, 0.0) > 0;
@@ -708,6 +711,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
 
 			if (PaymentTrackerDoc.ContainsDifferentRCVFromBase(_ptInfo.EstData, _actIDs))
 			{
+				ShowBaseAmountColumn = true;
 				ShowBSCColumn = PaymentTrackerDoc.ContainsNonZeroBSC(_ptInfo.EstData, _actIDs);
 				ShowAddOnColumn = PaymentTrackerDoc.ContainsNonZeroAddons(_ptInfo.EstData, _actIDs);
 				ShowSalesTaxColumn = PaymentTrackerDoc.ContainsNonZeroSalesTax(_ptInfo.EstData, _actIDs);
