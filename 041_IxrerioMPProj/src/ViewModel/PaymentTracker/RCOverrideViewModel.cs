@@ -121,6 +121,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
             if (model == _newDeferedAmountModel && Math.Abs(maxDeferedAmount - _approvedARC.DoubleVal) > .0001) {
                 _approvedARC.DoubleVal = maxDeferedAmount;
             }
+            OnChange("ARCNotCovered");
         }
         [NotNull]public RelayCommand PayMinCommand { get; private set; }
         [NotNull]public RelayCommand PayMaxCommand { get; private set; }
