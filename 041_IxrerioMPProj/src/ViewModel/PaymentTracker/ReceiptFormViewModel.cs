@@ -1152,6 +1152,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
 		/// <param name="image">New image bytes.</param>
 		private void RotateCallback(byte[] image) {
 			ImageData = image;
+			_imageChanged = true;
 		}
 		#endregion
 	}
