@@ -140,8 +140,8 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
             set
             {
                 _checkDate = value;
-                OnChange("CheckDate");
-                OnChange("DisplayCheckDate");
+                OnChange("Date");
+                OnChange("DisplayDate");
             }
         }
 
@@ -474,6 +474,8 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
         void PaymentPreviewBackgroundWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             IsBusy = false;
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message, RS.PT_PAY_ERROR);
         }
 
 
@@ -745,6 +747,8 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
         void RecordPaymentsWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             IsBusy = false;
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message, RS.PT_PAY_ERROR);
             // To Close Record Payment Window and back to Payment Tracker.
             if (_canClose)
             {
