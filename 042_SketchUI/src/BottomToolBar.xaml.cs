@@ -307,9 +307,7 @@ namespace Sketch.UI
         private void StructureContextMenu_Opened(object sender, RoutedEventArgs e)
         {
             var menu = sender as RadContextMenu;
-            // The handler detaches itself, so these enable rules run only on the first opening of
-            // each menu instance.
-            menu.Opened -= StructureContextMenu_Opened;
+            // The handler stays attached, so these enable rules run on every opening of the menu.
             foreach (var mi in menu.Items)
             {
                 // Only items tagged with a MESSAGE_ID are re-evaluated. Each one starts enabled
