@@ -1144,6 +1144,7 @@ namespace Sketch.UI
             // The undo point comes first, so the whole delete can be undone, including the
             // grouping removal.
             _appDoc.Host.AddUndo();
+            int deletedIndex = _currWSIndex;
             WrapDocument wDoc = _appDoc.GetWrapDoc(_currWSIndex);
             // This flag is held on the host only while the grouping and document are removed.
             // Host-side handlers can use it to tell a sketch delete from other grouping changes.
@@ -1174,7 +1175,7 @@ namespace Sketch.UI
             }
             else
             {
-                ChangeCurrentWorkspaceAfterDeleteInSplitMode(_currWSIndex);
+                ChangeCurrentWorkspaceAfterDeleteInSplitMode(deletedIndex);
             }
             
             this.SetFocusToWorkspace();
@@ -1570,10 +1571,11 @@ namespace Sketch.UI
                 {
                     // IndexOf gives -1 for a workspace not in the list, and the range check below
                     // then ignores it.
-                    _currWSIndex = _workspaces.IndexOf(ws);
+                    int wsIndex = _workspaces.IndexOf(ws);
 
-                    if (_currWSIndex >= 0 && _currWSIndex < _workspaces.Count)
+                    if (wsIndex >= 0 && wsIndex < _workspaces.Count)
                     {
+                        _currWSIndex = wsIndex;
                         _workspaces[_currWSIndex].ClearAndInvalidate();
                         this.SetFocusToWorkspace();
                     }
