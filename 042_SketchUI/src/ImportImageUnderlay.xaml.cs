@@ -294,6 +294,7 @@ namespace Sketch.UI
 				{
 					invalidScale = true;
 					_lineLengthSku = 0;
+					SkuPerPixel = 0;
 				}
 				else
 				{
@@ -708,8 +709,8 @@ namespace Sketch.UI
 
 			Rect rect = _zoomBox.ImageClientRect;
 			Point ptMouse = e.GetPosition(_zoomBox);
-			if (ptMouse.X > rect.Left && ptMouse.X < rect.Width
-				&& ptMouse.Y > rect.Top && ptMouse.Y < rect.Height)
+			if (ptMouse.X > rect.Left && ptMouse.X < rect.Right
+				&& ptMouse.Y > rect.Top && ptMouse.Y < rect.Bottom)
 			{
 				ptInImage = true;
 			}
