@@ -406,6 +406,7 @@ namespace Sketch.UI
                     }
                     _propGrid.UpdateErrorDisplay(false);
                     MessageBox.Show(String.Format(mes));
+                    _iHost.AddUndo();
                     PropGrid_UndoLastChange(null, null);
                 }
             }
@@ -601,7 +602,7 @@ namespace Sketch.UI
 
         private void SetGridFromObjs()
         {
-            if (_objs.Length > 0)
+            if (_objs != null && _objs.Length > 0)
             {
                 List<string> idenString = new List<string>(_objs.Length);
                 Properties[] tmpProps = new Properties[_objs.Length];
