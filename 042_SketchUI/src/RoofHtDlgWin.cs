@@ -35,6 +35,7 @@ namespace Sketch.UI {
     /// apply a second offset to the roof.
     /// </summary>
     bool skipValueChangedEvents = false;
+    private bool _exited = false;
     #endregion Private Fields 
 
     #region Constructors (1) 
@@ -337,7 +338,10 @@ namespace Sketch.UI {
     ) {
       using (RoofHtDlgWin dlg = new RoofHtDlgWin()) {
         dlg.Initialize(wc, objPath, leftHeight, rightHeight, maxRidgeHeight, minHeight);
-        return dlg.ShowDialog();
+        DialogResult result = dlg.ShowDialog();
+        if (!dlg._exited)
+          dlg.FormExit(false);
+        return result;
       }
     }
 
@@ -404,6 +408,7 @@ namespace Sketch.UI {
     /// True keeps the adjusted roof and false discards it.
     /// </summary>
     protected void FormExit(bool commit) {
+      this._exited = true;
       this._wc.CommitAdjustRoofHeight(commit, this._objPath);
     }
 
