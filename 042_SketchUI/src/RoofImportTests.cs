@@ -387,9 +387,11 @@ namespace Sketch.UI
                         {
                             bool cancel;
                             fileProcessed(path, out cancel);
-                            // The callback's answer replaces the global flag. This loop does not
-                            // check it, though. Only the directory recursion stops on it.
+                            // The callback's answer replaces the global flag. This loop and the
+                            // directory recursion both stop on it.
                             _cancel = cancel;
+                            if (cancel)
+                                break;
                         }
                     }
                 }
@@ -660,11 +662,15 @@ namespace Sketch.UI
                     }
                     doubleWhite = prevWhite;
                     name = ch + name;
+                    if (i - j < 0)
+                        break;
                     ch = text[i - j++];
                     prevWhite = Char.IsWhiteSpace(ch);
                 }
 
                 // now pull the value.
+                if (i + 1 >= text.Length)
+                    break;
                 j = 1;
                 ch = text[i + j++];
                 prevWhite = Char.IsWhiteSpace(ch);
@@ -674,6 +680,8 @@ namespace Sketch.UI
                 {
                     if (ch != ',')
                         strVal += ch;
+                    if (i + j >= text.Length)
+                        break;
                     ch = text[i + j++];
                     if (prevWhite && !Char.IsWhiteSpace(ch))
                         prevWhite = false; 
