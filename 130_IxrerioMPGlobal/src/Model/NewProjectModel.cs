@@ -153,7 +153,7 @@ namespace Ixrerio.MP.Global.Model
                 this.Project = originalProjectCode;
             }
 
-            this.State.Xm8Tables.Estimate.ExistsAsync(originalProjectCode, false, this.State.ProfileCode, exists =>
+            this.State.Xm8Tables.Estimate.ExistsAsync(originalProjectCode, false, originalProfileCode, exists =>
             {
                 // If the original project is not found, the model falls back to a new project, so
                 // a later generated temporary name may replace Project.
