@@ -63,10 +63,13 @@ namespace Ixrerio.Tests
         /// <summary>
         /// What the window's close (DialogClosed) takes off the application-wide message hub, so no later test reaches
         /// this window's presenters; its cleanup also reaches WPF members the stand-in lacks, so the handlers are taken
-        /// off here.
+        /// off here. The window's start-up timer stops too, so a later test that runs the dispatcher does not tick it.
         /// </summary>
         private static void Unhook(JalterelWindowPresenter presenter)
         {
+            ((System.Windows.Threading.DispatcherTimer)typeof(JalterelWindowPresenter)
+                .GetField("_initTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(presenter)).Stop();
             var message = Ixrerio.Busi.JalterelMessage.Instance();
             foreach (var hook in new[]
             {

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Core.Data.Estimation;
+using Core.MP.Model;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Data;
+using Ixrerio.Data.NetworkingModels;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Data.Res;
+using Ixrerio.Interface.ITables;
+using Ixrerio.MP.Proj.Model;
+using Ixrerio.MP.Proj.Model.App;
+using Ixrerio.MP.Proj.Model.BestPractices;
+using Ixrerio.MP.Proj.Presenter;
+using Ixrerio.MP.Proj.Presenter.BestPractices;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// Mends of issue 85 in 041's models: the project preview, the O&amp;P inspection page, the last-sync records and
+    /// the group code list.
+    /// </summary>
+    public class ProjModelMendsTests : IDisposable
+    {
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "ProjModelMendsTests-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_dataPath))
+                Directory.Delete(_dataPath, true);
+        }
+
+        [Fact]
+        public void APreviewOfAProjectThatCannotBeLoadedEndsWithNoEstimate()
+        {
+            // As ProjectCenterPresenter's preview: the selected project is not in the database.
+            var model = new DesktopProjectPreviewModel(ProductDatabase.State(_dataPath, "projmodelmends"));
+            var done = new ManualResetEvent(false);
+            EstData received = null;
+            string receivedCode = null;
+            model.GetEstimateDataAsync("ADMIN", "00", "NO-SUCH-PROJECT", (estData, user, profile, code) =>
+            {
+                received = estData;
+                receivedCode = code;
+                done.Set();
+            });
+
+            Assert.True(done.WaitOne(30000), "the preview never heard back");
+            Assert.Null(received);
+            Assert.Equal("NO-SUCH-PROJECT", receivedCode);
+        }
+
+        private static InsStdsPresenter OPPage(EstData ed)
+        {
+            // As InspectionWriterPresenter's V_BPLabTrades page.
+            var model = new InsStdsModel();
+            model.Initialize(ed, ed.Prm.SoftEditComment);
+            return new InsStdsPresenter(model);
+        }
+
+        [Fact]
+        public void AProfitOnlyEditOnTheOPPageCountsAsAChange()
+        {
+            var ed = EstimateBuilder.Estimate("OP", "KITCHEN");
+            InsStdsPresenter page = OPPage(ed);
+
+            // The user types 10 in the profit box and leaves it.
+            page.GetProfitPresenter().DoubleVal = 10;
+            page.ProfitLeave();
+
+            // SaveAll marks the estimate changed only when a page reports a change.
+            Assert.True(page.SaveData());
+            Assert.Equal(10, ed.Prm.Profit);
+        }
+
+        [Fact]
+        public void DecliningToApplyOPWithThreeTradesNeedsANote()
+        {
+            // The program's state, whose translator lists the trades.
+            var ed = new EstData(ProductDatabase.State(_dataPath, "projmodelmends"));
+            foreach (string code in new[] { "CAR", "DRY", "PNT" })
+                ed.Components.ContractorLabComponents.Add(new ContractorLabComponentDoc { Code = code, Desc = code });
+            InsStdsPresenter page = OPPage(ed);
+            Assert.True(page.ApplyOP);
+
+            // No (the default answer) without a note keeps OK off; a note turns it on.
+            page.NoRadioCheckedChanged();
+            Assert.False(page.OkButtonEnabled);
+            page.NoteText = "Only one contractor on site";
+            page.NoteTextChanged();
+            Assert.True(page.OkButtonEnabled);
+
+            // Yes needs no note.
+            page.NoteText = "";
+            page.NoRadioChecked = false;
+            page.YesRadioChecked = true;
+            page.YesRadioCheckedChanged();
+            Assert.True(page.OkButtonEnabled);
+        }
+
+        [Fact]
+        public void EachSyncedTableIsRecordedUnderItsOwnSituation()
+        {
+            var file = new DesktopSyncDataFile(EstimateBuilder.State(), "ADMIN");
+            var cloud = new List<CloudSyncObject>
+            {
+                new CloudSyncObject("company", "", 100, (int)CloudSyncData.SituationTypes.Profile, ""),
+                new CloudSyncObject("users", "", 200, (int)CloudSyncData.SituationTypes.Profileless, ""),
+            };
+
+            // As ProfileSyncTask: what needs syncing, then each imported table's server time recorded.
+            List<CloudSyncObject> toSync = file.GetDataNeedToBeSyncedInfo("00", cloud, 3, false);
+            Assert.Equal(2, toSync.Count);
+            foreach (CloudSyncObject obj in toSync)
+            {
+                obj.LastModifiedTicks = cloud.Single(c => c.TableName == obj.TableName).LastModifiedTicks;
+                Assert.True(file.UpdateLastModified("00", obj, 3, false));
+            }
+
+            // The next sync finds both up to date.
+            Assert.Empty(file.GetDataNeedToBeSyncedInfo("00", cloud, 3, false));
+        }
+
+        private IGroupCode GroupCodes(out IXm8State state, params string[] kitchenCodes)
+        {
+            state = ProductDatabase.State(_dataPath, "projmodelmends");
+            IGroupCode table = state.Xm8Tables.GroupCode;
+            foreach (string code in kitchenCodes)
+                table.AddAsync(new GroupCodeRecord { Description = code, Type = GroupingType.Kitchen }, Assert.True);
+            return table;
+        }
+
+        [Fact]
+        public void RenamingAGroupCodeToAnExistingNameKeepsTheCode()
+        {
+            IXm8State state;
+            IGroupCode table = GroupCodes(out state, "Kitchen", "Bedroom");
+            var list = new EstGroupSLPresenter(new EstGroupSLModel(table, new string[0], null, SmartListModel.SLFlags.SL_NONE, state));
+
+            // Edit Kitchen (as the list's edit button makes the dialog, the list showing kitchens) and type "Bedroom "
+            // over its name.
+            var dialogModel = new GroupCodeViewModel(table, "Kitchen", GroupingType.Kitchen, GroupingType.Kitchen, true, false, false, state);
+            var dialog = new GroupCodeViewPresenter(dialogModel) { Name = "Bedroom " };
+            dialog.OkClicked();
+            list.AddEditClosed(dialogModel);
+
+            bool kitchen = false, bedroom = false;
+            table.ExistsAsync("Kitchen", e => kitchen = e);
+            table.ExistsAsync("Bedroom", e => bedroom = e);
+            Assert.True(kitchen);
+            Assert.True(bedroom);
+        }
+
+        [Fact]
+        public void DeletingTheLastGroupCodeEmptiesTheList()
+        {
+            IXm8State state;
+            IGroupCode table = GroupCodes(out state, "Kitchen");
+            var model = new EstGroupSLModel(table, new string[0], null, SmartListModel.SLFlags.SL_NONE, state);
+            Assert.Single(model.ListData);
+
+            // The user selects the row and presses Delete.
+            model.GetSelectedRows = () => model.ListData.ToList();
+            model.DeleteSelectedRows();
+
+            Assert.Empty(model.ListData);
+        }
+    }
+}
