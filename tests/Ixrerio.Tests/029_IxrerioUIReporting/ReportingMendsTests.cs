@@ -97,16 +97,22 @@ namespace Ixrerio.Tests
             }
         }
 
+        /// <summary>The property panel on a form, as FrmMain docks it, over the test definition.</summary>
+        private FrmProperty NewPropertyPanel(Form form)
+        {
+            var property = new FrmProperty();
+            form.Controls.Add(property);
+            property.Initialize(form, NewState());
+            property.SetDefinitionDoc(Definition());
+            return property;
+        }
+
         [Fact]
         public void CustomTabListsEachParameterOfADataPathMixingBareAndDefaultedIds()
         {
-            Xm8State state = NewState();
             using (var form = new Form())
             {
-                var property = new FrmProperty();
-                form.Controls.Add(property);
-                property.Initialize(form, state);
-                property.SetDefinitionDoc(Definition());
+                FrmProperty property = NewPropertyPanel(form);
 
                 // "[12]" has no default; "[13,5]" defaults to 5.
                 var token = new TextToken { Name = "AMOUNT", Customizable = true, DataPath = "ROOM[12].TOTAL[13,5]", Width = 2f, Height = 0.2f };
@@ -125,13 +131,9 @@ namespace Ixrerio.Tests
         [Fact]
         public void CustomTabStaysThirdAfterAMultipleSelection()
         {
-            Xm8State state = NewState();
             using (var form = new Form())
             {
-                var property = new FrmProperty();
-                form.Controls.Add(property);
-                property.Initialize(form, state);
-                property.SetDefinitionDoc(Definition());
+                FrmProperty property = NewPropertyPanel(form);
 
                 var token = new TextToken { Name = "AMOUNT", Customizable = true, DataPath = "TOTAL[13,5]", Width = 2f, Height = 0.2f };
                 var other = new TextToken { Name = "NOTE", Width = 2f, Height = 0.2f };

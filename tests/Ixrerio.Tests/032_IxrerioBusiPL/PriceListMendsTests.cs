@@ -8,15 +8,6 @@ namespace Ixrerio.Tests
 {
     public class PriceListMendsTests
     {
-        static ItemDoc NewItem(string cat, string sel, string desc)
-        {
-            var item = new ItemDoc();
-            item.SetRawCategory(cat);
-            item.SetRawSelector(sel);
-            item.Description = desc;
-            return item;
-        }
-
         static HeaderDoc NewHeader(string name, params ItemDoc[] items)
         {
             var header = new HeaderDoc();
@@ -32,7 +23,7 @@ namespace Ixrerio.Tests
         public void AnEditThroughACopiedPriceListStaysInTheCopy()
         {
             var doc = new PLDoc();
-            doc.ItemTree.Items.AddItemBefore(null, NewItem("DRY", "1/2", "1/2\" drywall"));
+            doc.ItemTree.Items.AddItemBefore(null, PlSearchProviderTests.NewItem("DRY", "1/2", "1/2\" drywall"));
             var pl = new PriceList(doc);
 
             var copy = new PriceList(pl);
@@ -46,12 +37,12 @@ namespace Ixrerio.Tests
         public void AHeaderRefusedForADuplicateItemLeavesTheExistingItemFindable()
         {
             var doc = new PLDoc();
-            doc.ItemTree.Items.AddItemBefore(null, NewItem("DRY", "1/2", "1/2\" drywall"));
-            doc.ItemTree.Items.AddItemBefore(null, NewItem("DRY", "5/8", "5/8\" drywall"));
+            doc.ItemTree.Items.AddItemBefore(null, PlSearchProviderTests.NewItem("DRY", "1/2", "1/2\" drywall"));
+            doc.ItemTree.Items.AddItemBefore(null, PlSearchProviderTests.NewItem("DRY", "5/8", "5/8\" drywall"));
             var pl = new PriceList(doc);
             Assert.NotNull(pl.GetItem(Drywall));
 
-            var header = NewHeader("WALLS", NewItem("DRY", "1/2", "copy"));
+            var header = NewHeader("WALLS", PlSearchProviderTests.NewItem("DRY", "1/2", "copy"));
             Assert.ThrowsAny<Exception>(() => pl.AddHeaderToItems(doc.ItemTree.Items, header));
 
             Assert.Equal("1/2\" drywall", pl.GetItem(Drywall)?.Description);
@@ -64,7 +55,7 @@ namespace Ixrerio.Tests
             var cat = new CategoryDoc();
             new PriceList(doc).SetCategoryCode(cat, "DRY");
             doc.Categories.Add(cat);
-            doc.ItemTree.Items.AddHeaderBefore(null, NewHeader("WALLS", NewItem("DRY", "1/2", "1/2\" drywall")));
+            doc.ItemTree.Items.AddHeaderBefore(null, NewHeader("WALLS", PlSearchProviderTests.NewItem("DRY", "1/2", "1/2\" drywall")));
             var pl = new PriceList(doc);
 
             Assert.True(doc.Categories.Get("DRY", out CategoryDoc stored));
@@ -78,7 +69,7 @@ namespace Ixrerio.Tests
         public void FilteringKeepsAnItemWhoseAddActivityHasAShownMaterial()
         {
             var doc = new PLDoc();
-            var item = NewItem("DRY", "1/2", "1/2\" drywall");
+            var item = PlSearchProviderTests.NewItem("DRY", "1/2", "1/2\" drywall");
             doc.ItemTree.Items.AddItemBefore(null, item);
             var pl = new PriceList(doc);
             var always = new MaterialComponentDoc();
@@ -153,7 +144,7 @@ namespace Ixrerio.Tests
         public void ItemPricesShorterThanTheActivitiesFailTheCombine()
         {
             var doc = new PLDoc();
-            var item = NewItem("DRY", "1/2", "1/2\" drywall");
+            var item = PlSearchProviderTests.NewItem("DRY", "1/2", "1/2\" drywall");
             doc.ItemTree.Items.AddItemBefore(null, item);
             item.Add(new ItemActivityDoc { Act = "-" });
             item.Add(new ItemActivityDoc { Act = "+" });

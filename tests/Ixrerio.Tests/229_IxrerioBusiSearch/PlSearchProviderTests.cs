@@ -62,7 +62,7 @@ namespace Ixrerio.Tests
             }
         }
 
-        static ItemDoc NewItem(string cat, string sel, string desc)
+        internal static ItemDoc NewItem(string cat, string sel, string desc)
         {
             var item = new ItemDoc();
             item.SetRawCategory(cat);
