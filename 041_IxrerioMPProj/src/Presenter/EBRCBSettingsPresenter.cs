@@ -495,8 +495,7 @@ namespace Ixrerio.MP.Proj.Presenter
 					this.Xm8State.Xm8Tables.PCA.GetAsync(item.Type, item.Code,
 						retPcaDoc => { SetPolicyStringAndSmartfieldText(retPcaDoc, item.Code); });
 
-					homeownerItem = null;
-					break;
+					return;
 				}
 
 				if (item.Code == "Homeowner")
@@ -507,8 +506,7 @@ namespace Ixrerio.MP.Proj.Presenter
 
 			if (homeownerItem != null)
 			{
-				PCASelectionItem fallback = homeownerItem;
-				this.Xm8State.Xm8Tables.PCA.GetAsync(fallback.Type, fallback.Code, retPcaDoc => { SetPolicyStringAndSmartfieldText(retPcaDoc, fallback.Code); });
+				this.Xm8State.Xm8Tables.PCA.GetAsync(homeownerItem.Type, homeownerItem.Code, retPcaDoc => { SetPolicyStringAndSmartfieldText(retPcaDoc, homeownerItem.Code); });
 			}
 		}
 

@@ -171,10 +171,9 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 
         internal void UpdateOk()
         {
-            // OK is enabled when the answer agrees with the suggestion: Yes to "apply" or Yes to
-            // "remove". Any other answer needs a non-blank note, and a null note counts as blank.
-            bool option1 = (applyOP && YesRadioChecked) || (!applyOP && YesRadioChecked);
-            OkButtonEnabled =  option1 || ((NoteText ?? "").Trim().Length > 0);
+            // OK is enabled when the answer is Yes, to "apply" or to "remove". A No needs a
+            // non-blank note, and a null note counts as blank.
+            OkButtonEnabled =  YesRadioChecked || ((NoteText ?? "").Trim().Length > 0);
 
         }
         internal void YesRadioCheckedChanged()

@@ -564,10 +564,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
                 // The sorted list is filled from the initial codes, so an add or remove keeps the
                 // rest of the selection.
                 this._selectedOptionsList.Add(catToAdd);
-                var codes = new ObservableCommaDelimitedStringCollection(this._selectedOptionsList);
-                codes.CollectionChanged += this.CommaDelimitedStringCollectionChanged;
-                this.SelectedOptions = codes;
-                this.CommaDelimitedStringCollectionChanged(codes, null);
+                this.SelectOptionsFromList();
             }
         }
 
@@ -580,11 +577,19 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
             if (!string.IsNullOrEmpty(catToRemove))
             {
                 this._selectedOptionsList.Remove(catToRemove);
-                var codes = new ObservableCommaDelimitedStringCollection(this._selectedOptionsList);
-                codes.CollectionChanged += this.CommaDelimitedStringCollectionChanged;
-                this.SelectedOptions = codes;
-                this.CommaDelimitedStringCollectionChanged(codes, null);
+                this.SelectOptionsFromList();
             }
+        }
+
+        /// <summary>
+        /// Shows the sorted list as the selection, watched like the first one, and stores it.
+        /// </summary>
+        private void SelectOptionsFromList()
+        {
+            var codes = new ObservableCommaDelimitedStringCollection(this._selectedOptionsList);
+            codes.CollectionChanged += this.CommaDelimitedStringCollectionChanged;
+            this.SelectedOptions = codes;
+            this.CommaDelimitedStringCollectionChanged(codes, null);
         }
 
         /// <summary>
