@@ -81,6 +81,10 @@ namespace Sketch.UI
 		private void PlayFast_Click(object sender, RoutedEventArgs e)
 		{
             ResetResultsUI();
+			if (_uiPlayer == null)
+			{
+				return;
+			}
 			_workspace.PlaybackOn();
             this.PopulateStartSnapShot();
 			_uiPlayer.Play(_wc);
@@ -92,6 +96,10 @@ namespace Sketch.UI
 		private void PlayInteractive_Click(object sender, RoutedEventArgs eargs)
 		{
 			ResetResultsUI();
+			if (_uiPlayer == null)
+			{
+				return;
+			}
 			// A fresh unsignalled event per run, so the playback thread waits for the first timer
 			// tick before doing anything.
 			_resetEvent = new ManualResetEvent(false);
@@ -258,8 +266,7 @@ namespace Sketch.UI
 		    catch (Exception ex)
 		    {
 		        MessageBox.Show(ex.Message, "Rebaseline Failed");
-                // The error is rethrown after the user has been told.
-                throw;
+                // The user is told and the dialog stays open.
 		    }
         }
 	}
