@@ -592,7 +592,10 @@ namespace Sketch.UI
                 {
                     using (Stream mem = new MemoryStream(imageBytes))
                     {
-                        _loadImage = Image.FromStream(mem);
+                        using (Image decoded = Image.FromStream(mem))
+                        {
+                            _loadImage = new Bitmap(decoded);
+                        }
                         _imageCache.Add(_loadImageItem.ID, _loadImage);
                     }
                 }
