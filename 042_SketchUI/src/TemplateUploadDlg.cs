@@ -94,7 +94,7 @@ namespace Sketch.UI
 
         /// <summary>
         /// Checks title, user name and password in that order, focusing the first empty field. The
-        /// user name and password are required even when their group is hidden.
+        /// user name and password are not required on Platform, where their group is hidden.
         /// </summary>
         private bool Validate()
         {
@@ -109,7 +109,7 @@ namespace Sketch.UI
 
             string username = _fldUserName.UnmaskedText;
 
-            if (username.Length == 0)
+            if (BuildType.Product != BuildProductEnum.Platform && username.Length == 0)
             {
                 MessageBoxOld.Warning(this, RC.GetStr("SKT_RESULT_MSG_USERNAME_CANT_BE_EMPTY"));
                 _fldUserName.Focus();
@@ -118,7 +118,7 @@ namespace Sketch.UI
 
             string password = _fldPassword.UnmaskedText;
 
-            if (password.Length == 0)
+            if (BuildType.Product != BuildProductEnum.Platform && password.Length == 0)
             {
                 MessageBoxOld.Warning(this, RC.GetStr("SKT_RESULT_MSG_PASSWORD_CANT_BE_EMPTY"));
                 _fldPassword.Focus();
@@ -192,12 +192,11 @@ namespace Sketch.UI
                 string response;
                 bool success = uploadUtil.Post(uh.ToString(), postData.ToString(), out response);
 
-                if (success)
+                GalleryResponse status;
+                if (success && Enum.TryParse(response, out status))
                 {
-                    // The response must be exactly a GalleryResponse member name; any other text
-                    // makes Enum.Parse throw.
-                    GalleryResponse status = (GalleryResponse) Enum.Parse(typeof(GalleryResponse), response);
-
+                    // A response that is not a GalleryResponse name or value falls through to the
+                    // failure message.
                     switch (status)
                     {
                         case GalleryResponse.SUCCESS:
