@@ -91,6 +91,7 @@ namespace Sketch.UI {
 				screenMaxHeight = 300;
 			}
 			MaxHeight = screenMaxHeight;
+			_screenMaxHeight = screenMaxHeight;
 		}
 	}
 
