@@ -103,6 +103,7 @@ namespace Sketch.UI
             _menu.Items.Add(item);
 
             _menu.Opened += new RoutedEventHandler(MenuPopup);
+            RadContextMenu.SetContextMenu(this, _menu);
         }
 
         /// <summary>
