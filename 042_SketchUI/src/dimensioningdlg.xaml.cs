@@ -807,9 +807,10 @@ namespace Sketch.UI {
 
                 if ( ruleName == "ROOM_NAMES" || ruleName == "SHAPE_TYPES" ) {
                     // user utterance
-                    if ( _cbRoomType.IsFocused && phrase.CompareTo( _cbRoomType.Items[index].ToString() ) == 0 ) {
+                    if ( ruleName == "ROOM_NAMES" && _cbRoomType.IsFocused && phrase.CompareTo( ( (RadComboBoxItem) _cbRoomType.Items[index] ).Content.ToString() ) == 0 ) {
                         // The user spoke a Room Name and had clicked inside the room name combobox
-                    } else if ( _cbShape.IsFocused && phrase.CompareTo( _cbShape.Items[index].ToString() ) == 0 ) {
+                        _cbRoomType.SelectedItem = _cbRoomType.Items[index];
+                    } else if ( ruleName == "SHAPE_TYPES" && _cbShape.IsFocused && phrase.CompareTo( _cbShape.Items[index].ToString() ) == 0 ) {
                         // The user spoke a Room Shape and had clicked inside the room shape combobox
                         _cbShape.SelectedIndex = index;
                     }
