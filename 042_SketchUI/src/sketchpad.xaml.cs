@@ -688,8 +688,12 @@ namespace Sketch.UI
 		}
 		public void OnSizeChanged(int width, int height)
 		{
-			// A negative height is clamped to 0 because WPF rejects negative Width and Height
-			// values. A negative width is not clamped.
+			// A negative width or height is clamped to 0 because WPF rejects negative Width and
+			// Height values.
+			if (width < 0)
+			{
+				width = 0;
+			}
 			if (height < 0)
 			{
 				height = 0;
