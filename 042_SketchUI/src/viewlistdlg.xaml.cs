@@ -377,13 +377,18 @@ namespace Sketch.UI
         {
             if (e.Key == Key.Return)
             {
-                _loadBtn_Click(sender, e);
+                if (_loadBtn.IsEnabled)
+                {
+                    _loadBtn_Click(sender, e);
+                }
             }
             else if (e.Key == Key.Delete)
             {
-                // Goes through the button handler, so Delete runs even when the Delete button is
-                // disabled.
-                _deleteBtn_Click(null, null);
+                // Goes through the button handler, and only when the Delete button is enabled.
+                if (_deleteBtn.IsEnabled)
+                {
+                    _deleteBtn_Click(null, null);
+                }
             }
         }
 
