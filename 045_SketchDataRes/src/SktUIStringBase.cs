@@ -96,18 +96,20 @@ namespace Sketch.Data.Res
 					if (args.Any() && result != null)
 					{
 						var nextIndex = 0;
+						var formatArgs = new object[_args.Length + 1];
+						Array.Copy(_args, formatArgs, _args.Length);
 						// The first empty slot is filled with "{0}", so a placeholder there keeps
-						// a literal "{0}" for a later format call; with all five slots set, slot 0
-						// is overwritten.
-						for (var i = 0; i < _args.Length; ++i)
+						// a literal "{0}" for a later format call; with all five slots set, the
+						// extra slot after them is used.
+						for (var i = 0; i < formatArgs.Length; ++i)
 						{
-							if (_args[i] != null) continue;
+							if (formatArgs[i] != null) continue;
 							nextIndex = i;
 							break;
 						}
 
-						_args[nextIndex] = "{0}";
-						result = string.Format(result, _args);
+						formatArgs[nextIndex] = "{0}";
+						result = string.Format(result, formatArgs);
 					}
 					else
 					{

@@ -87,17 +87,19 @@ namespace Core.Sys.Windows
                     if (_args.Where(v => v != null && !String.IsNullOrEmpty(v.ToString())).Any() && null != ret)
                     {
                         var index = 0;
-                        for (var i = 0; i < _args.Length; i++)
+                        var formatArgs = new object[_args.Length + 1];
+                        Array.Copy(_args, formatArgs, _args.Length);
+                        for (var i = 0; i < formatArgs.Length; i++)
                         {
-                            if (_args[i] == null)
+                            if (formatArgs[i] == null)
                             {
                                 index = i;
                                 break;
                             }
                         }
-                        _args[index] = "{0}";
+                        formatArgs[index] = "{0}";
 
-                        ret = String.Format(ret, _args);
+                        ret = String.Format(ret, formatArgs);
                     }
                     else if (null == ret)
                     {

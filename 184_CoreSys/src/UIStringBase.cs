@@ -98,19 +98,21 @@ namespace Core.Sys
                     {
                         // The first unset argument slot becomes the literal "{0}", so the result
                         // keeps a placeholder. Example: "{0} of {1}" with Arg0 = "3" and Arg1
-                        // unset gives "3 of {0}". If all five are set, iArg stays 0 and Arg0 is
-                        // replaced. The write goes into _args and persists.
+                        // unset gives "3 of {0}". If all five are set, the extra slot after them
+                        // is used. The write goes into a copy, so _args keeps its values.
+                        var formatArgs = new object[_args.Length + 1];
+                        Array.Copy(_args, formatArgs, _args.Length);
                         int iArg = 0;
-                        for (int iTemp = 0; iTemp < _args.Length; iTemp++)
+                        for (int iTemp = 0; iTemp < formatArgs.Length; iTemp++)
                         {
-                            if (_args[iTemp] == null)
+                            if (formatArgs[iTemp] == null)
                             {
                                 iArg = iTemp;
                                 break;
                             }
                         }
-                        _args[iArg] = "{0}";
-                        text = String.Format(text, _args);
+                        formatArgs[iArg] = "{0}";
+                        text = String.Format(text, formatArgs);
                     }
                     else if (text == null)
                     {
