@@ -1254,10 +1254,14 @@ namespace XV.UI.ManufacturedHome {
                     XVRS.THE_FOUNDATION_TYPE_PERCENTAGE_DOESNT_TOTAL_100PERCENTDOT);
             }
 
-            // The material total is validated only when B or CR is above zero in the saved data,
-            // not when the picklist shows them.
+            // The material total is validated only when a type that needs material is above zero
+            // in the saved data, not when the picklist shows it.
             if (_pXVData.GetPercentFoundConstr("B") > 0 ||
-                _pXVData.GetPercentFoundConstr("CR") > 0) {
+                _pXVData.GetPercentFoundConstr("HB") > 0 ||
+                _pXVData.GetPercentFoundConstr("CR") > 0 ||
+                _pXVData.GetPercentFoundConstr("E") > 0 ||
+                _pXVData.GetPercentFoundConstr("ES") > 0 ||
+                _pXVData.GetPercentFoundConstr("PIL") > 0) {
                 if (!_pXVData.ValidateSection(root, 2,
                     _pXVData.GetQuestionSectionTag(2), false, false)) {
                     info = AddPageErrorInfo(
