@@ -248,7 +248,7 @@ namespace Ixrerio.UI.ProjMan
         public static RenderTargetBitmap RenderImage([NotNull] Panel visual)
         {
             Rect bounds = VisualTreeHelper.GetDescendantBounds(visual);
-            Point mVisualPosition = new Point((visual.ActualWidth - bounds.Width), (bounds.Height - visual.ActualHeight));
+            Point mVisualPosition = new Point((visual.ActualWidth - bounds.Width), (visual.ActualHeight - bounds.Height));
 
             if(!bounds.IsEmpty)
             {
