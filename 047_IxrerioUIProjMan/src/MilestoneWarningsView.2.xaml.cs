@@ -122,21 +122,20 @@ namespace Ixrerio.UI.ProjMan {
         }
 
         /// <summary>
-        /// Copies the newly added grid rows into the presenter's SelectedTasks. A change that only
-        /// removes rows leaves the presenter's list as it was, so it can still hold rows the user
-        /// has deselected.
+        /// Gives the presenter a new SelectedTasks list holding the grid's current selection
+        /// whenever rows are added to or removed from the selection.
         /// </summary>
         private void SelectionItemsChanged(object sender, Telerik.Windows.Controls.SelectionChangeEventArgs e) {
-            if ((e.AddedItems != null) && (e.AddedItems.Count > 0)) {
-                var list = _presenter.SelectedTasks;
-                // The list is cleared before refilling, so it holds only the rows added by this
-                // change, not the whole grid selection.
-                list.Clear();
-                foreach (var item in e.AddedItems) {
+            if (((e.AddedItems != null) && (e.AddedItems.Count > 0)) || ((e.RemovedItems != null) && (e.RemovedItems.Count > 0))) {
+                // A new list, so a list the presenter is still walking (while it removes rows) is
+                // left as it is.
+                var list = new List<Ixrerio.MP.ProjMan.Model.ScheduleListRow>();
+                foreach (var item in _grdMilestoneWarnings.SelectedItems) {
                     // Every grid item is assumed to be a ScheduleListRow; any other item type
                     // throws InvalidCastException here.
                     list.Add((Ixrerio.MP.ProjMan.Model.ScheduleListRow) item);
                 }
+                _presenter.SelectedTasks = list;
             }
         }
         /// <summary>
@@ -169,10 +168,11 @@ namespace Ixrerio.UI.ProjMan {
         /// </summary>
         private void GridDataLoaded(object sender, EventArgs e) {
             if (_presenter.SelectedTasks.Count > 0) {
+                var firstTask = _presenter.SelectedTasks[0];
                 _grdMilestoneWarnings.SelectedItems.Clear();
                 // Only the first remembered task is restored, so a multi-row selection shrinks to
                 // one row after a reload.
-                _grdMilestoneWarnings.SelectedItems.Add(_presenter.SelectedTasks[0]);
+                _grdMilestoneWarnings.SelectedItems.Add(firstTask);
             }
             else {
                 _grdMilestoneWarnings.SelectedItems.Clear();
