@@ -356,9 +356,9 @@ namespace Ixrerio.UI.ProjMan
         /// <param name="e">Arguments passed to the changed method.</param>
         private void SelectionItemsChanged(object sender, SelectionChangeEventArgs e)
         {
-            // A change that only removes items (a pure deselect) is not passed to the presenter,
-            // so the presenter keeps the previous selection.
-            if (e.AddedItems != null && e.AddedItems.Count > 0)
+            // Any change that adds or removes items, including a pure deselect, is passed to the
+            // presenter.
+            if ((e.AddedItems != null && e.AddedItems.Count > 0) || (e.RemovedItems != null && e.RemovedItems.Count > 0))
             {
                 //Maintain the collection of schedule list rows
                 if (_selectedItems == null)
