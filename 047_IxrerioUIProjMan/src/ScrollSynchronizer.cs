@@ -73,6 +73,10 @@ public class ScrollSynchronizer : DependencyObject {
             // handler is attached.
             if (newSsv.ScrollBehavior == ScrollBehavior.Master)
                 scrollViewer.ScrollChanged += ScrollViewer_ScrollChanged;
+            scrollViewer.Loaded -= ScrollViewer_Loaded;
+            scrollViewer.Loaded += ScrollViewer_Loaded;
+            scrollViewer.Unloaded -= ScrollViewer_Unloaded;
+            scrollViewer.Unloaded += ScrollViewer_Unloaded;
         }
     }
 
@@ -100,8 +104,36 @@ public class ScrollSynchronizer : DependencyObject {
                 scrollViewers.Add(scrollViewer, (string)e.NewValue);
 
                 scrollViewer.ScrollChanged += ScrollViewer_ScrollChanged;
+                scrollViewer.Loaded -= ScrollViewer_Loaded;
+                scrollViewer.Loaded += ScrollViewer_Loaded;
+                scrollViewer.Unloaded -= ScrollViewer_Unloaded;
+                scrollViewer.Unloaded += ScrollViewer_Unloaded;
             }
         }
+    }
+
+    private static void ScrollViewer_Unloaded(object sender, RoutedEventArgs e) {
+        var scrollViewer = (ScrollViewer)sender;
+        if (scrollViewers.ContainsKey(scrollViewer)) {
+            scrollViewer.ScrollChanged -= ScrollViewer_ScrollChanged;
+            scrollViewers.Remove(scrollViewer);
+        }
+    }
+
+    private static void ScrollViewer_Loaded(object sender, RoutedEventArgs e) {
+        var scrollViewer = (ScrollViewer)sender;
+        var ssv = scrollViewer.GetValue(SynchronizedScrollViewerProperty) as SynchronizedScrollViewer;
+        string group = ssv != null ? ssv.Group : GetScrollGroup(scrollViewer);
+        if (string.IsNullOrEmpty(group) || scrollViewers.ContainsKey(scrollViewer))
+            return;
+        if (horizontalScrollOffsets.Keys.Contains(group))
+            scrollViewer.ScrollToHorizontalOffset(horizontalScrollOffsets[group]);
+        if (verticalScrollOffsets.Keys.Contains(group))
+            scrollViewer.ScrollToVerticalOffset(verticalScrollOffsets[group]);
+        scrollViewers.Add(scrollViewer, group);
+        // A SynchronizedScrollViewer that is not Master again follows without driving.
+        if (ssv == null || ssv.ScrollBehavior == ScrollBehavior.Master)
+            scrollViewer.ScrollChanged += ScrollViewer_ScrollChanged;
     }
 
     private static void ScrollViewer_ScrollChanged([NotNull] object sender, [NotNull] ScrollChangedEventArgs e) {
