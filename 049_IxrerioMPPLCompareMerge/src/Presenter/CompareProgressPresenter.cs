@@ -296,13 +296,13 @@ namespace Ixrerio.MP.PLCompareMerge.Presenter
 		}
 
 		/// <summary>
-		/// A merge failure is seen here only as the ERROR string in Result; a cancelled run sets
-		/// IsAborted.
+		/// A merge failure (the ERROR string in Result) or an exception from the worker sets
+		/// HasError; a cancelled run sets IsAborted.
 		/// </summary>
 		private void WorkCompleted([NotNull]object sender, [NotNull]RunWorkerCompletedEventArgs e)
 		{
-			var result = e.Result as string;
-			if(result == ERROR)
+			var result = (e.Error == null && !e.Cancelled) ? e.Result as string : null;
+			if(result == ERROR || e.Error != null)
 			{
 				_model.HasError = true;
 			}
