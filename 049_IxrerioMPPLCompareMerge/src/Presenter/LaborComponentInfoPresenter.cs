@@ -61,7 +61,7 @@ namespace Ixrerio.MP.PLCompareMerge.Presenter {
 
         /// <summary>
         /// Recomputes the source burden from the current wage box, then the retail amount from the
-        /// stored component's base and markup plus that burden, with change handling suspended so
+        /// current wage and overhead boxes plus that burden, with change handling suspended so
         /// the retail write does not trigger OnValueChangedRetailLabor.
         /// </summary>
         private void SetSourcePrice() {
@@ -71,9 +71,9 @@ namespace Ixrerio.MP.PLCompareMerge.Presenter {
             // Passes the edited wage rather than lc.LabBase, so the burden follows the value shown
             // in the wage box.
             SourceLaborBurden = _model.SourcePL.GetLaborBurden(lc, _calcBoxWorkersWageSource.DoubleVal);
-            // Retail is built from lc.LabBase and lc.LabMarkup, not from the wage and overhead
-            // boxes.
-            _calcBoxRetailLaborSource.DoubleVal = Calculate.Lab(lc.LabBase, lc.LabMarkup, SourceLaborBurden);
+            // Retail is built from the wage and overhead boxes, so it follows the values shown
+            // there.
+            _calcBoxRetailLaborSource.DoubleVal = Calculate.Lab(_calcBoxWorkersWageSource.DoubleVal, _calcBoxLaborOverheadSource.DoubleVal, SourceLaborBurden);
             // This is also where handling is first switched on, so after loading a source
             // component the edit handlers become active.
             _handleValueChange = true;
