@@ -219,7 +219,7 @@ namespace Ixrerio.Rpt.DataParse
             }
 
             // resize blank section
-            Section.TotalHeight(secPmtFees.Children);
+            secPmtFees.Height = Section.TotalHeight(secPmtFees.Children);
         }
 
         /// <summary>
