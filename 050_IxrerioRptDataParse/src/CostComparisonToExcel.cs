@@ -774,6 +774,12 @@ public class CostComparisonToExcel
                         // For example, a 300 x 150 image has a ratio of 2 and becomes 200 x 100.
                         bitMap = new Bitmap(bitMap, (int) (maxWidth * aspectRatio), maxWidth);
                     }
+                    else
+                    {
+                        var copy = new Bitmap(bitMap);
+                        bitMap.Dispose();
+                        bitMap = copy;
+                    }
 
                     return bitMap;
                 }
