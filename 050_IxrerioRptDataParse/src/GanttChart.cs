@@ -336,12 +336,13 @@ namespace Ixrerio.Rpt.DataParse
                     // A cell that straddles the current page edge starts a new page.
                     if (element.Left <= curWidth && width > curWidth)
                     {
-                        if (i == 0)
+                        if (i == 0 || element.Width > pageWidth)
                         {
-                            // When the first cell is wider than the page, no earlier cell boundary
-                            // exists, so the cut falls at the page edge.
+                            // When the first cell straddles the edge, or a cell is wider than the
+                            // page, the cut falls at the page edge and the cell is checked again.
                             splits.Add(curWidth);
                             curWidth += pageWidth;
+                            i--;
                         }
                         else
                         {
