@@ -398,7 +398,7 @@ namespace Ixrerio.Rpt.DataParse
                     var backgroundAsGradientBrush = element.Background as GradientBrush;
                     if (backgroundAsGradientBrush != null)
                     {
-                        var gradient = GetGradientPattern(writer, element, content, backgroundAsGradientBrush);
+                        var gradient = GetGradientPattern(writer, element, content, backgroundAsGradientBrush, headerHeight);
                         // A gradient fill is set as a shading pattern. A single ARGB value is also
                         // derived from it, because the alpha drives the opacity and the text
                         // check.
@@ -507,13 +507,11 @@ namespace Ixrerio.Rpt.DataParse
             /// </summary>
             /// <returns></returns>
             [NotNull]
-            private static PdfShadingPattern GetGradientPattern([NotNull] PdfWriter writer, [NotNull] DrawingElement element, [NotNull] PdfContentByte content, [NotNull] GradientBrush b)
+            private static PdfShadingPattern GetGradientPattern([NotNull] PdfWriter writer, [NotNull] DrawingElement element, [NotNull] PdfContentByte content, [NotNull] GradientBrush b, float headerHeight)
             {
                 float xPos = (float)element.Left + content.PdfDocument.LeftMargin;
-                // This is the same flipped Y as in RenderDrawingElement but without the header
-                // height, so on pages with a company header the gradient band sits above the drawn
-                // shape.
-                float yPos1 = content.PdfDocument.PageSize.Height - (float)element.Top - (float)element.Height - content.PdfDocument.TopMargin;
+                // This is the same flipped Y as in RenderDrawingElement, header height included.
+                float yPos1 = content.PdfDocument.PageSize.Height - (float)element.Top - (float)element.Height - content.PdfDocument.TopMargin - headerHeight;
                 float yPos2 = yPos1 + (float)element.Height;
 
                 var gradStops = b.GradientStops;
