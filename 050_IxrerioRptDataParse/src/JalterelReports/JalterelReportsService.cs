@@ -16,6 +16,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports {
 
     public void WritePdf(string path, PdfRequest pdfRequest, EstData estData) {
       var htmlDocument = _htmlDocumentService.MakeReportHtml(pdfRequest, estData);
+      var written = false;
       // The page size here is always Letter and does not go through PdfPageSize, so region has no
       // effect on this path.
       _htmlToPdf.ToPdfStream(
@@ -29,7 +30,11 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports {
           // call is skipped.
           _copiesToFile.CopyToFile(path, pdfStream);
           pdfStream.Dispose();
+          written = true;
         });
+      if (!written) {
+        throw new IOException("PDF conversion did not produce a file for " + path);
+      }
     }
   }
 }
