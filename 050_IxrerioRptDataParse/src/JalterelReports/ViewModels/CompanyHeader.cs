@@ -14,9 +14,9 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels {
     /// <param name="resourceFactory">Our web resource factory.</param>
     /// <param name="companyHeader">The CompanyHeader object to show.</param>
     public CompanyHeader(IWebResourceFactory resourceFactory, ICompanyHeaderDoc companyHeader) {
-      // A null header leaves all properties null, so InfoLines is null and IsEmpty would throw on
-      // it.
+      // A null header leaves the image and name null and the info lines empty.
       if (companyHeader == null) {
+        InfoLines = Enumerable.Empty<string>();
         return;
       }
 
