@@ -109,14 +109,14 @@ namespace Ixrerio.UI.EW.JalterelReports
 
 		/// <summary>
 		/// Example: project ABC and report "Full Report" give
-		/// %TEMP%\ABC.Reports.FullReport\report.html; every space is removed, including any in the
-		/// temp path.
+		/// %TEMP%\ABC.Reports.FullReport\report.html; every space is removed from the folder name,
+		/// the temp path is kept as is.
 		/// </summary>
 		private string GuessedHtmlPath =>
 			Path.Combine(
 				Path.GetTempPath(),
-				$"{_estData.EstimateDoc.Info.ProjCode}.Reports.{_inputsViewModel.SelectedReport.ReportName}",
-				"report.html").Replace(" ", "");
+				$"{_estData.EstimateDoc.Info.ProjCode}.Reports.{_inputsViewModel.SelectedReport.ReportName}".Replace(" ", ""),
+				"report.html");
 
 		private Uri GuessedHtmlUri => new Uri(this.GuessedHtmlPath);
 		

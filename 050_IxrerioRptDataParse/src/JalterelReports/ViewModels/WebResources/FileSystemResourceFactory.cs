@@ -80,13 +80,11 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels.WebResources
 
         private static Result<string> MakeWorkingDirectory(string estimateName, string reportName)
         {
-            // Every space is stripped from the whole combined path, including any spaces in the
-            // temp path itself.
+            // Every space is stripped from the folder name; the temp path itself is kept as is.
             string resourcesDir = System.IO.Path
                 .Combine(
                 System.IO.Path.GetTempPath(),
-                $"{estimateName}.Reports.{reportName}")
-                .Replace(" ", "");
+                $"{estimateName}.Reports.{reportName}".Replace(" ", ""));
 
             try
             {
