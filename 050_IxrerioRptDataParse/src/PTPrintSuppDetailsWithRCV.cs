@@ -1012,7 +1012,7 @@ namespace Ixrerio.Rpt.DataParse
             numTok.Height = endingText.Height;
             numTok.Alignment = TextAlign.Center;
             numTok.UseCommas = true;
-            numTok.CurrentValue = totalRcvDiff.ToString();
+            numTok.CurrentValue = totalRcvDiff.ToString(System.Globalization.CultureInfo.InvariantCulture);
             // This is the same object as numTok. Each Copy() snapshots the RCV value before the
             // token is moved to the ACV column.
             NumericToken tRcv = numTok;
