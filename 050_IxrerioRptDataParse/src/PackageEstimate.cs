@@ -2156,7 +2156,7 @@ namespace Ixrerio.Rpt.DataParse
       {
         string fileName = Path.GetFileName(str);
         reportFilenames.Append(",");
-        reportFilenames.Append(fileName);
+        reportFilenames.Append(str);
         stringBuilder2.Append(fileName);
         stringBuilder2.Append(",");
       }
@@ -2593,8 +2593,10 @@ namespace Ixrerio.Rpt.DataParse
       XwFilename filename2 = new XwFilename(reportFiles[2]);
       filename2.SetExtension("PDF");
       XWDateTime now = new XWDateTime(true, SaveFormat.DateTime);
-      this.AttachValuationCollectedReport(filename1.ToString(), "XML", "004", nextAvailId, now);
-      this.AttachValuationCollectedReport(filename2.ToString(), "PDF", "006", nextAvailId, now);
+      if (this._rptsDoc.RunDataXML(UploadEstType.Valuation))
+        this.AttachValuationCollectedReport(filename1.ToString(), "XML", "004", nextAvailId, now);
+      if (this._rptsDoc.RunPDF(UploadEstType.Valuation))
+        this.AttachValuationCollectedReport(filename2.ToString(), "PDF", "006", nextAvailId, now);
       projReportCols.RemovePrevNotNeededReports(nextAvailId);
       return true;
     }
@@ -2685,7 +2687,8 @@ namespace Ixrerio.Rpt.DataParse
       string asgnCode = info.AsgnCode;
       if (this._estData.Xm8State.CompanyType == CompanyTypeEnum.Carrier && info.IsAsgn && (info.SystemID.Length != 0 && !info.IsFieldAsgn) && asgnCode.CompareTo("XCORESTX") != 0)
         properties.Add(new Property(PropertyID.Special1, "Recipient Change"));
-      smartObject.Create(DirectoryType.Outbox, this._estData.Xm8Tables.Core);
+      if (!smartObject.Create(DirectoryType.Outbox, this._estData.Xm8Tables.Core))
+        return false;
       info.SmartObjFilename = ((SmartObjectSelectionItem) smartObject.Record).Stamp;
       this._estData.XMLChanged = true;
       return true;
@@ -2786,8 +2789,10 @@ namespace Ixrerio.Rpt.DataParse
         string str3 = str1.Split(' ')[0];
         smartObject.Recipients.Add(str3);
       }
-      else
+      else if (str1.Length != 0)
         smartObject.Recipients.Add(str1);
+      else
+        smartObject.Recipients.Add(SmartObject.XactNetHome);
       XwFilename newTempFilename = XwFilename.GetNewTempFilename();
       projDoc.Info.Collaborate = false;
       projDoc.Info.ProgressLock = false;
