@@ -2671,7 +2671,8 @@ namespace Ixrerio.Rpt.DataParse
                 var rptForm = new DataPrinter(Cultures.CurrentCultureInfo, est, PrintFormat.PDF, reportCode, reportFilename.ToString(), true);
                 rptForm.ConfigureParseTemplate += (template) => 
                 {
-                    ((ProjAB) template.AB).CustomForms.ForEach((form) => form.PrintMe = true);
+                    if (!isCustomForm)
+                        ((ProjAB) template.AB).CustomForms.ForEach((form) => form.PrintMe = true);
                 };
                 if (forceLandscape)
                     rptForm.Orientation = PaperOrientation.Landscape;
@@ -2882,7 +2883,7 @@ namespace Ixrerio.Rpt.DataParse
             foreach (var jpgfile in jpgfiles)
             {
                 var justName = System.IO.Path.GetFileName(jpgfile);
-                reportFilenames.Enqueue(justName);
+                reportFilenames.Enqueue(jpgfile);
                 names.Enqueue(justName);
             }
 
@@ -3518,8 +3519,10 @@ namespace Ixrerio.Rpt.DataParse
 
             var dt = new XWDateTime(true, SaveFormat.ANSI);
 
-            AttachValuationCollectedReport(xmlReport.ToString(), XML_CONST, ZEROZEROFOUR_CONST, id, dt);
-            AttachValuationCollectedReport(pdfReport.ToString(), PDF_CONST, ZEROZEROSIX_CONST, id, dt);
+            if (_rptsDoc.RunDataXML(UploadEstType.XVAB))
+                AttachValuationCollectedReport(xmlReport.ToString(), XML_CONST, ZEROZEROFOUR_CONST, id, dt);
+            if (_rptsDoc.RunPDF(UploadEstType.XVAB))
+                AttachValuationCollectedReport(pdfReport.ToString(), PDF_CONST, ZEROZEROSIX_CONST, id, dt);
 
             projReportColsDoc.RemovePrevNotNeededReports(id);
 
@@ -3640,8 +3643,9 @@ namespace Ixrerio.Rpt.DataParse
             }
 
 
-            // The result of Create is not checked, so this always returns true.
-            so.Create(DirectoryType.Outbox, _estData.Xm8Tables.Core);
+            // When Create fails, false is returned and the stamp is not stored.
+            if (!so.Create(DirectoryType.Outbox, _estData.Xm8Tables.Core))
+                return false;
             info.SmartObjFilename = so.Record.Stamp;
             _estData.EstimateDoc.XMLChanged = true;
 
@@ -3771,7 +3775,7 @@ namespace Ixrerio.Rpt.DataParse
                 }
                 else
                 {
-                    smartObj.Recipients.Add(addr);
+                    smartObj.Recipients.Add(addr.Length != 0 ? addr : "XACTNET.HOME");
                 }
             }
 
