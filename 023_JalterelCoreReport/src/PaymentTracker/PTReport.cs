@@ -1529,21 +1529,24 @@ namespace Jalterel.Core.Report.PaymentTracker
         }
 
         /// <summary>
-        /// Changes the live worksheet's data, not a copy, so the recoverable depreciation stays at
-        /// 0 after printing.
+        /// Changes the live worksheet's data: every recoverable depreciation is set to 0, or back
+        /// to the values in restore, and the values replaced are returned.
         /// </summary>
-        private static void ResetAllRecDeprec(PTInfo ptInfo)
+        private static List<double> ResetAllRecDeprec(PTInfo ptInfo, List<double> restore = null)
         {
+            var saved = new List<double>();
             foreach (IPTHeaderDoc header in ptInfo.PaymentTracker.Worksheet.Items)
             {
                 foreach (IPTItemDoc item in header.Items)
                 {
                     foreach (IPTItemActDoc act in item.Items)
                     {
-                        act.RecDepreciation = 0;
+                        saved.Add(act.RecDepreciation);
+                        act.RecDepreciation = restore == null ? 0 : restore[saved.Count - 1];
                     }
                 }
             }
+            return saved;
         }
 
         private static CoverageIDList GetFilteredCovList(EstDataBase estData)
@@ -2885,7 +2888,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
         public static Section PrintPTItemsByGrouping(PTInfo ptInfo, Section baseSection, int groupID, bool printNotes, bool printSystemNotes, bool printInternalNotes, bool printLineNumbers, bool excludeRecDeprec, CoverageIDList covIDList, bool usePrintFilters)
         {
-            if (excludeRecDeprec) { ResetAllRecDeprec(ptInfo); }
+            var savedRecDeprec = excludeRecDeprec ? ResetAllRecDeprec(ptInfo) : null;
             Section section = (Section)baseSection.Copy();
             section.ClearChildren();
             section.Height = 0;
@@ -2907,6 +2910,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             PTReportData data = CurrentWorksheetReport(ptInfo, covIDList, groupID, true, worksheetInfo);
             ProcessWorksheetHeader(ptInfo, printLineNumbers, rptSec, data, section);
 
+            if (savedRecDeprec != null) { ResetAllRecDeprec(ptInfo, savedRecDeprec); }
             return section;
         }
 
@@ -2955,7 +2959,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
         public static Section PrintPTItemsByGroupingByCat(PTInfo ptInfo, Section baseSection, int groupID, bool printNotes, bool printSystemNotes, bool printInternalNotes, bool printLineNumbers, bool excludeRecDeprec, CoverageIDList covIDList)
         {
-            if (excludeRecDeprec) { ResetAllRecDeprec(ptInfo); }
+            var savedRecDeprec = excludeRecDeprec ? ResetAllRecDeprec(ptInfo) : null;
             IReadOnlySet<string> catList = null;
 
             if (ptInfo.EstData.ShouldAllCategoriesPrint() == false)
@@ -2984,6 +2988,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             PTReportData data = CurrentWorksheetReport(ptInfo, covIDList, groupID, true, worksheetInfo);
             ProcessWorksheetHeader(ptInfo, printLineNumbers, rptSec, data, section);
 
+            if (savedRecDeprec != null) { ResetAllRecDeprec(ptInfo, savedRecDeprec); }
             return section;
         }
 
@@ -3048,7 +3053,7 @@ namespace Jalterel.Core.Report.PaymentTracker
 
         public static Section PrintPTItemsByCoverage(PTInfo ptInfo, Section baseSection, int covID, bool printNotes, bool printSystemNotes, bool printInternalNotes, bool printLineNumbers, bool excludeRecDeprec, bool usePrintfilters, EstDataBase estData)
         {
-            if (excludeRecDeprec) { ResetAllRecDeprec(ptInfo); }
+            var savedRecDeprec = excludeRecDeprec ? ResetAllRecDeprec(ptInfo) : null;
             Section section = (Section)baseSection.Copy();
             section.ClearChildren();
             section.Height = 0;
@@ -3111,6 +3116,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 section.Height = groupRptSec.Height;
             }
 
+            if (savedRecDeprec != null) { ResetAllRecDeprec(ptInfo, savedRecDeprec); }
             return section;
         }
 
@@ -3119,7 +3125,7 @@ namespace Jalterel.Core.Report.PaymentTracker
             bool isLibMut = ptInfo.EstData.GetGeneralDataProvider().GetProfileCode() == "6F";
             bool isTorsarix = ptInfo.EstData.Estimate.Info.ProfileCode == "71";
 
-            if (excludeRecDeprec) { ResetAllRecDeprec(ptInfo); }
+            var savedRecDeprec = excludeRecDeprec ? ResetAllRecDeprec(ptInfo) : null;
             Section section = (Section)baseSection.Copy();
             section.ClearChildren();
             section.Name = "SUPPLEMENTAL_DETAILS";
@@ -3153,12 +3159,13 @@ namespace Jalterel.Core.Report.PaymentTracker
             supSec.Top = header.Height + 0.25f;
             section.Add(supSec);
             
+            if (savedRecDeprec != null) { ResetAllRecDeprec(ptInfo, savedRecDeprec); }
             return section;
         }
 
         public static Section PrintPTSuppDetailsStandAloneByCov(PTInfo ptInfo, Section baseSection, bool excludeRecDeprec)
         {
-            if (excludeRecDeprec) { ResetAllRecDeprec(ptInfo); }
+            var savedRecDeprec = excludeRecDeprec ? ResetAllRecDeprec(ptInfo) : null;
             Section section = (Section)baseSection.Copy();
             section.ClearChildren();
             section.Name = "SUPPLEMENTAL_DETAILS";
@@ -3193,6 +3200,7 @@ namespace Jalterel.Core.Report.PaymentTracker
                 section.Add(totalsSec);
             }
 
+            if (savedRecDeprec != null) { ResetAllRecDeprec(ptInfo, savedRecDeprec); }
             return section;
         }
 

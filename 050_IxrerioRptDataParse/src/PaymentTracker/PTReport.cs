@@ -1005,8 +1005,8 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         {
           List<CoveragePrintFilter> cov = estData.Setting.CoverageTypes.CoveragePrintFilters.GetAll();
           // Only the first print filter is checked, and the list is left empty unless it matches
-          // the current coverage. An empty filter list would throw here.
-          if (estData.Adm.CoverageLossInfo.Coverages.Get(cov[0].CovName, out var dummy))
+          // the current coverage. An empty filter list leaves the list empty.
+          if (cov.Count > 0 && estData.Adm.CoverageLossInfo.Coverages.Get(cov[0].CovName, out var dummy))
           {
             if (dummy.ID == estData.CurrentPaymentTrackerCov)
               list.Add(estData.CurrentPaymentTrackerCov);
@@ -1028,11 +1028,12 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         return list;
       }
 
-      private static void ResetAllRecDeprec(PTInfo ptInfo)
+      private static List<double> ResetAllRecDeprec(PTInfo ptInfo, List<double> restore = null)
       {
         PTHeaderDoc item;
-        // This changes the live tracker, so the excluded recoverable depreciation is zeroed in the
-        // estimate itself and not just in this printout.
+        // This changes the live tracker: every recoverable depreciation is set to 0, or back to
+        // the values in restore, and the values replaced are returned.
+        var saved = new List<double>();
         ptInfo.PaymentTracker.Worksheet.GetFirst(out item);
         PTItemDoc i = null;
         while (item != null)
@@ -1044,13 +1045,15 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
             i.GetFirst(out act);
             while (act != null)
             {
-              act.RecDepreciation = 0;
+              saved.Add(act.RecDepreciation);
+              act.RecDepreciation = restore == null ? 0 : restore[saved.Count - 1];
               i.GetNext(ref act);
             }
             item.GetNext(ref i);
           }
           ptInfo.PaymentTracker.Worksheet.GetNext(ref item);
         }
+        return saved;
       }
 
       #region CoverageFilter STATIC HELPERS
@@ -1913,16 +1916,15 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
           if (!dummy.Voided && dummy.PaymentType == PTPaymentType.Direct && (flags & PTPayTypeFlags.Deferred) > PTPayTypeFlags.None)
           {
             var wsAmounts = ptInfo.Amounts.WSAmounts.GetAmountsForPayment(nthPayment);
-            if (wsAmounts != null)
+            var pd = wsAmounts != null ? PaymentDetailsReport(ptInfo, dummy, covIDList, false, wsAmounts) : null;
+            if (pd != null && pd.PaymentList != null && pd.PaymentList.Count > 0)
             {
               printingSection = new Section();
               printingSection.Width = baseSection.Width;
               printingSection.Top = runningHeight;
               printingSection.SizeToContents = true;
 
-              var pd = PaymentDetailsReport(ptInfo, dummy, covIDList, false, wsAmounts);
-              // This assumes a deferred payment always yields one payment entry from
-              // PaymentDetailsReport.
+              // Only the first payment entry from PaymentDetailsReport is used.
               var paymentInfo = PTPrintHistDeferredPayments.GetPaymentInfo(pd.PaymentList[0], baseSection);
               paymentInfo.ResizeToContents();
               paymentInfo.Top = secondPayHeight;
@@ -2117,7 +2119,8 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         int pos = ptInfo.EstData.CurrentPaymentTrackerPayment;
         var p = ptInfo.PaymentTracker.Payments;
         PTPaymentDoc payment;
-        p.GetNth(pos, out payment);
+        if (!p.GetNth(pos, out payment) || (payment == null))
+          return null;
 
         return PrintPTSuppDetails(ptInfo, baseSection, payment);
       }
@@ -2201,9 +2204,10 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         bool printSystemNotes, bool printInternalNotes,
         bool printLineNumbers, bool excludeRecDeprec, [NotNull] CoverageIDList covIDList, bool usePrintFilters)
       {
+        List<double> savedRecDeprec = null;
         if (excludeRecDeprec)
         {
-          ResetAllRecDeprec(ptInfo);
+          savedRecDeprec = ResetAllRecDeprec(ptInfo);
         }
 
         // create resturn section
@@ -2232,6 +2236,8 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         var data = CurrentWorksheetReport(ptInfo, covIDList, groupID, true, workParams);
 
         ProcessWorksheetHeader(ptInfo, printLineNumbers, printingSection, data, mainSection);
+        if (savedRecDeprec != null)
+          ResetAllRecDeprec(ptInfo, savedRecDeprec);
         return mainSection;
       }
 
@@ -2274,9 +2280,10 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 
     public static Section PrintPTItemsByGroupingByCat([NotNull] PTInfo ptInfo, Section baseSection, int groupID, bool printNotes, bool printSystemNotes, bool printInternalNotes, bool printLineNumbers, bool excludeRecDeprec, [NotNull] CoverageIDList covIDList)
       {
+        List<double> savedRecDeprec = null;
         if (excludeRecDeprec)
         {
-          ResetAllRecDeprec(ptInfo);
+          savedRecDeprec = ResetAllRecDeprec(ptInfo);
         }
 
         KeyList catList = null;
@@ -2312,6 +2319,8 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         var data = CurrentWorksheetReport(ptInfo, covIDList, groupID, true, workParams);
 
         ProcessWorksheetHeader(ptInfo, printLineNumbers, printingSection, data, mainSection);
+        if (savedRecDeprec != null)
+          ResetAllRecDeprec(ptInfo, savedRecDeprec);
         return mainSection;
       }
 
@@ -2370,9 +2379,10 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 
       public static Section PrintPTItemsByCoverage([NotNull] PTInfo ptInfo, [NotNull] Section baseSection, int covID, bool printNotes, bool printSystemNotes, bool printInternalNotes, bool printLineNumbers, bool excludeRecDeprec, bool usePrintfilters, [CanBeNull] EstData estData)
       {
+        List<double> savedRecDeprec = null;
         if (excludeRecDeprec)
         {
-          ResetAllRecDeprec(ptInfo);
+          savedRecDeprec = ResetAllRecDeprec(ptInfo);
         }
 
         // create resturn section
@@ -2437,6 +2447,8 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
           mainSection.Add(printingSection);
           mainSection.Height = printingSection.Height;
         }
+        if (savedRecDeprec != null)
+          ResetAllRecDeprec(ptInfo, savedRecDeprec);
         return mainSection;
       }
 
@@ -2446,9 +2458,10 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         bool forceRCVShare = ptInfo.EstData.Xm8State.ProfileCode == "6F";
         bool isZenteLix = ptInfo.EstData.Info.ProfileCode == "71";
 
+        List<double> savedRecDeprec = null;
         if (excludeRecDeprec)
         {
-          ResetAllRecDeprec(ptInfo);
+          savedRecDeprec = ResetAllRecDeprec(ptInfo);
         }
 
         var mainSection = (Section)baseSection.Copy();
@@ -2485,14 +2498,17 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         }
         suppDetails.Top = title.Height + .25f;
         mainSection.Add(suppDetails);
+        if (savedRecDeprec != null)
+          ResetAllRecDeprec(ptInfo, savedRecDeprec);
         return mainSection;
       }
 
       public static Section PrintPTSuppDetailsStandAloneByCov([NotNull] PTInfo ptInfo, Section baseSection, bool excludeRecDeprec)
       {
+        List<double> savedRecDeprec = null;
         if (excludeRecDeprec)
         {
-          ResetAllRecDeprec(ptInfo);
+          savedRecDeprec = ResetAllRecDeprec(ptInfo);
         }
 
         var mainSection = (Section)baseSection.Copy();
@@ -2544,6 +2560,8 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
             mainSection.Add(sectionForTotals);
           }
         }
+        if (savedRecDeprec != null)
+          ResetAllRecDeprec(ptInfo, savedRecDeprec);
         return mainSection;
       }
 
