@@ -34,6 +34,11 @@ namespace Ixrerio.Rpt.DataParse
 
             string ret = s.ToString();
             int index = ret.IndexOfAny(delims.ToCharArray());
+            if (index == -1)
+            {
+                s.Length = 0;
+                return ret;
+            }
             ret = ret.Substring(0, index);
             s.Remove(0, index + 1);
             return ret;
@@ -49,7 +54,7 @@ namespace Ixrerio.Rpt.DataParse
             int localerror = Array.IndexOf(array, (byte)0x00);
 
             if (localerror == -1) // Didn't find a 0.
-                localerror = array.Length - 1;
+                localerror = array.Length;
 
             return Encoding.UTF8.GetString(array, 0, localerror); // Convert to string.
         }
