@@ -525,29 +525,29 @@ namespace Sketch.MP.Settings.Model
             var userPrefs = (DocumentPreferences)prefs;
 			bool changed = false;
 
-			// Convert them to integers
-            if (Changed(userPrefs.WallThickness, (double)checked((int)this.WallThickness), ref changed))
+			// Compare the sizes as stored
+            if (Changed(userPrefs.WallThickness, this.WallThickness, ref changed))
 			{
                 userPrefs.WallThickness = this.WallThickness;
 			}
-            if (Changed(userPrefs.CeilingHeight, (double)checked((int)this.CeilingHeight), ref changed))
+            if (Changed(userPrefs.CeilingHeight, this.CeilingHeight, ref changed))
 			{
                 userPrefs.CeilingHeight = this.CeilingHeight;
 			}
-            // Unlike the sizes around it, this length is compared without truncation.
+            // Like the sizes around it, this length is compared without truncation.
             if (Changed(userPrefs.ExtendSurfaceDownLength, this.ExteriorWallsDown, ref changed))
 			{
                 userPrefs.ExtendSurfaceDownLength = this.ExteriorWallsDown;
 			}
-            if (Changed(userPrefs.GridSize, (double)checked((int)this.DisplayGridSize), ref changed))
+            if (Changed(userPrefs.GridSize, this.DisplayGridSize, ref changed))
 			{
                 userPrefs.GridSize = this.DisplayGridSize;
 			}
-            if (Changed(userPrefs.SnapGridSize, (double)checked((int)this.SnapGridSize), ref changed))
+            if (Changed(userPrefs.SnapGridSize, this.SnapGridSize, ref changed))
 			{
                 userPrefs.SnapGridSize = this.SnapGridSize;
 			}
-            if (Changed(userPrefs.MergeSnapDist, (double)checked((int)this.MergeSnapSize), ref changed))
+            if (Changed(userPrefs.MergeSnapDist, this.MergeSnapSize, ref changed))
 			{
                 userPrefs.MergeSnapDist = this.MergeSnapSize;
 			}
