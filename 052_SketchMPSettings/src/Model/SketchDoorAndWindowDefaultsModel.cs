@@ -311,7 +311,7 @@ namespace Sketch.MP.Settings.Model
             set
             {
                 if (this.ChangeFlags != null && this._userPreferences.WindowDistanceFromFloor != value)
-                    this.ChangeFlags.DoorDistFromFloorChanged = true;
+                    this.ChangeFlags.WindowDistFromFloorChanged = true;
                 this._userPreferences.WindowDistanceFromFloor = value;
             }
         }
