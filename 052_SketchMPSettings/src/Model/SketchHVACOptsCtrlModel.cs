@@ -256,6 +256,11 @@ namespace Sketch.MP.Settings.Model {
             // Rooms must be built before any room setter runs, since those setters index
             // RoomsDictionary and RoomsList.
             this.LoadGroupTypes();
+            this.AddlItemRoom = this.AddlItemRoom;
+            this.CoolRoom = this.CoolRoom;
+            this.DryerVentRoom = this.DryerVentRoom;
+            this.HeatRoom = this.HeatRoom;
+            this.TstatRoom = this.TstatRoom;
             //Heat
             this.HeatList = this.LoadSKDDItems("SKDDHH");
             this.SelectedHeat = GetSelectedIndex(this.HeatList, this.Heat);
