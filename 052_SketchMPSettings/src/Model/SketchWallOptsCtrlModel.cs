@@ -278,10 +278,9 @@ namespace Sketch.MP.Settings.Model
         /// <returns>0 is no difference; !0 found a difference</returns>
         public override int CompareData(SketchOpts skOpts)
         {
-            // This compares _opts with the model's own properties, and those read the same _opts,
-            // so skOpts is never consulted. The result is 0 whenever _opts is a WallConstrOpts,
-            // and 1 when it is null.
-            WallConstrOpts wallOpts = (WallConstrOpts)_opts;
+            // This compares skOpts with the model's own properties, which read _opts. The result
+            // is 1 when skOpts is null or not a WallConstrOpts.
+            WallConstrOpts wallOpts = skOpts as WallConstrOpts;
             if (wallOpts != null)
             {
                 // The two spacings are compared as doubles, but the setters keep them as whole
