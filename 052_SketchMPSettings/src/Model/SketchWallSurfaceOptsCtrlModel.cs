@@ -56,10 +56,9 @@ namespace Sketch.MP.Settings.Model
 		
 		public override int CompareData(SketchOpts skOpts)
 		{
-			WallSurfaceConstrOpts opts = (WallSurfaceConstrOpts)_opts;
-			// Returns 0 when equal and 1 otherwise, 1 also when _opts is null. skOpts is not used;
-			// the comparison is against this model's own properties, which read from the same
-			// _opts.
+			WallSurfaceConstrOpts opts = (WallSurfaceConstrOpts)skOpts;
+			// Returns 0 when equal and 1 otherwise, 1 also when skOpts is null. skOpts is compared
+			// against this model's own properties, which read from _opts.
 			return (opts != null && opts.LiningLayer == this.LiningLayer && opts.LiningBoard == this.LiningBoard && 
 					                opts.LiningFinish == this.LiningFinish) ? 0 : 1;
 		}
