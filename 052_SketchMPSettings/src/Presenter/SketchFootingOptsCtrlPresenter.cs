@@ -18,7 +18,7 @@ namespace Sketch.MP.Settings.Presenter
 
         private void InitializeUnits()
         {
-            // Metric uses centimetres with a 50 increment and imperial uses feet with 127, each
+            // Metric uses centimetres with a 50 increment and imperial uses inches with 127, each
             // counted in SpinnerSmallUnit.
             if (_model.UseMetric)
             {
@@ -27,7 +27,7 @@ namespace Sketch.MP.Settings.Presenter
             }
             else
             {
-                SpinnerSmallUnit = SketchDimensionUnit.Foot;
+                SpinnerSmallUnit = SketchDimensionUnit.Inch;
                 SpinnerIncrement = 127;
             }
         }
