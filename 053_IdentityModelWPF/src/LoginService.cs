@@ -66,9 +66,9 @@ namespace IdentityModel.WPF
             if (!string.IsNullOrWhiteSpace(_authorizationOptions.PostLogoutRedirectUri)) parameters.Add("post_logout_redirect_uri", _authorizationOptions.PostLogoutRedirectUri);
 
             var requestUri = UriHelper.CreateRequestUri(_authorizationOptions.LogoutEndpoint, parameters);
-            // The post-logout redirect URI is parsed here whether or not it was added above, so a
-            // blank value throws here.
-            var logoutView = new LogoutView(new Uri(requestUri), new Uri(_authorizationOptions.PostLogoutRedirectUri))
+            // The post-logout redirect URI is parsed only when it was added above; otherwise no
+            // redirect URI is passed.
+            var logoutView = new LogoutView(new Uri(requestUri), string.IsNullOrWhiteSpace(_authorizationOptions.PostLogoutRedirectUri) ? null : new Uri(_authorizationOptions.PostLogoutRedirectUri))
             {
                 Title = _logoutViewOptions.Title,
                 Width = _logoutViewOptions.Width,

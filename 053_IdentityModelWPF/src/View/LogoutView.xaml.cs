@@ -16,15 +16,15 @@ namespace IdentityModel.WPF.View
         public LogoutView(Uri startUri, Uri callbackUri) : this()
         {
             if (startUri == null) throw new ArgumentNullException("startUri");
-            if (callbackUri == null) throw new ArgumentNullException("callbackUri");
             _callbackUri = callbackUri;
             webView.Navigate(startUri);
         }
 
         private void webView_Navigating(object sender, NavigatingCancelEventArgs e)
         {
-            // Any address starting with the post-logout redirect URI counts as finished sign-out.
-            if (e.Uri.AbsoluteUri.StartsWith(_callbackUri.AbsoluteUri))
+            // Any address starting with the post-logout redirect URI counts as finished sign-out;
+            // with no redirect URI the window stays open until the user closes it.
+            if (_callbackUri != null && e.Uri.AbsoluteUri.StartsWith(_callbackUri.AbsoluteUri))
             {
                 // Stops the redirect from loading and closes with a true result so the caller sees
                 // completion.
