@@ -34,15 +34,15 @@ namespace IdentityModel.WPF.View
             // Prefix match, so the callback URI with any query or fragment after it is caught.
             if (url.StartsWith(_callbackUri.AbsoluteUri))
             {
-                // A fragment means the response came in the URL itself, which AuthorizeResponse
-                // parses directly.
-                if (e.Uri.AbsoluteUri.Contains("#"))
+                // A fragment or query means the response came in the URL itself, which
+                // AuthorizeResponse parses directly.
+                if (e.Uri.AbsoluteUri.Contains("#") || !string.IsNullOrEmpty(e.Uri.Query))
                 {
                     AuthorizeResponse = new AuthorizeResponse(e.Uri.AbsoluteUri);
                 }
                 else
                 {
-                    // With no fragment, the response is read from the INPUT fields of the page
+                    // With no fragment or query, the response is read from the INPUT fields of the page
                     // being left and rebuilt as a query string, e.g. ?code=x&state=y.
                     var inputElements = ((IHTMLDocument3)((WebBrowser)sender).Document).getElementsByTagName("INPUT").OfType<IHTMLElement>();
 
