@@ -435,7 +435,7 @@ namespace Core.Db.Database {
 			var ok = args.Table.DBFileSysMove(source, filename, out reason);
 			if(ok) {
 				DateTime dateTime;
-				if(args.Table.DBFileSysLastModified(source, out dateTime)) {
+				if(args.Table.DBFileSysLastModified(filename, out dateTime)) {
 					args.LastModified = new XWDateTime(dateTime, SaveFormat.OmitMillisecondsIfZero);
 				}
 			}
@@ -469,9 +469,9 @@ namespace Core.Db.Database {
 
 		private static bool UpdateFile([NotNull] string filename, [NotNull] FileSystemFunctionArgs args, [CanBeNull] out string reason) {
 			var logInfo = LogBegin("UpdateFile", filename, args);
-			// The recycle call comes after the write or delete here.
-			var ok = args.Bytes == null && args.Doc == null ? args.Table.DBFileSysDelete(filename, out reason) : args.Table.DBFileSysWrite(filename, args.Bytes, args.Doc, out reason);
+			// The recycle call comes before the write or delete here.
 			RecycleIfNecessary(filename, args);
+			var ok = args.Bytes == null && args.Doc == null ? args.Table.DBFileSysDelete(filename, out reason) : args.Table.DBFileSysWrite(filename, args.Bytes, args.Doc, out reason);
 
 			args.LastModified = new XWDateTime(true, SaveFormat.OmitMillisecondsIfZero);
 
