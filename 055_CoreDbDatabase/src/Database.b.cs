@@ -71,7 +71,7 @@ namespace Core.Db.Database
 
                 case Server.DriverEnum.SQLite:
                 {
-                    object scalar = ExecuteScalar("select CURRENT_TIMESTAMP");
+                    object scalar = ExecuteScalar("select datetime('now','localtime')");
                     now = Convert.ToDateTime(scalar);
                 }
 					break;
@@ -491,9 +491,16 @@ namespace Core.Db.Database
 					}
 					else
 					{
-						// The copy is assigned only to the local parameter, so the caller's
-						// DataSet keeps the original table.
-						dataSet = OracleCopyAndModifyDataSet( dataSet, tableName, columns );
+						// The converted table from the copy replaces the original table in the
+						// caller's DataSet.
+						DataSet copy = OracleCopyAndModifyDataSet( dataSet, tableName, columns );
+						DataTable converted = copy.Tables[ tableName ];
+						if ( converted != null )
+						{
+							copy.Tables.Remove( converted );
+							dataSet.Tables.Remove( tableName );
+							dataSet.Tables.Add( converted );
+						}
 					}
 				}
 
@@ -525,9 +532,9 @@ namespace Core.Db.Database
 			catch ( Exception exception )
 			{
 				_server.ServerCommunication.TestDatabaseException( selectCommand.Connection, exception );
+				// Returns false once an exception has been passed to the exception handler.
+				return false;
 			}
-			// Always returns true, even after an exception has been passed to the exception
-			// handler.
 			return true;
 		}
 
