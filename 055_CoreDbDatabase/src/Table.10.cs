@@ -389,6 +389,7 @@ namespace Core.Db.Database {
         if (!InsertOrUpdateBlobStorageFromTable(sourceTbl, destTbl, sourceValues, destPrimaryValues, cols, -1, out reason)) {
           return -1;
         }
+        count = 1;
       }
       else {
         WhereConditions sourceWhere = new WhereConditions();
@@ -626,9 +627,9 @@ namespace Core.Db.Database {
             }
             var tempZip = new XactDocZip(zippedFilesIn.DoubleZipped);
             fromZip.CopyTo(tempZip, zippedFilesIn.RelativePaths, false);
-            // This saves fromZip, not tempZip, which was filled with only the requested relative
+            // This saves tempZip, which was filled with only the requested relative
             // paths.
-            if (!fromZip.Save(ref bytes)) {
+            if (!tempZip.Save(ref bytes)) {
               reason = RS.COULD_NOT_SAVE_ZIP;
               return false;
             }

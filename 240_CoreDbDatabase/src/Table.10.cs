@@ -765,11 +765,11 @@ namespace Core.Db.Database
                         reason = RS.COULD_NOT_LOAD_XML_FROM_FILE(file);
                         return false;
                     }
-                    // Copies only the listed relative paths into a second archive. Note that the
-                    // bytes are then saved from the first archive.
+                    // Copies only the listed relative paths into a second archive, whose bytes
+                    // are returned.
                     XactDocZip xactDocZip2 = new XactDocZip(zippedFilesIn.DoubleZipped);
                     xactDocZip.CopyTo(xactDocZip2, zippedFilesIn.RelativePaths, false);
-                    if (!xactDocZip.Save(out bytes))
+                    if (!xactDocZip2.Save(out bytes))
                     {
                         reason = RS.COULD_NOT_SAVE_ZIP;
                         return false;

@@ -736,6 +736,7 @@ namespace Core.Db.Database
         if (!InsertOrUpdateBlobStorageFromTable(sourceTbl, destTbl, sourceValues, destPrimaryValues, cols, -1, out reason)) {
           return -1;
         }
+        count = 1;
       }
       else {
         WhereConditions sourceWhere = new WhereConditions();
