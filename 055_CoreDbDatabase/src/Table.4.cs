@@ -98,10 +98,10 @@ namespace Core.Db.Database
 							{
 								List<BlobFileRecord> primaryRecs, nonPrimaryRecs;
 								// When a conversion log exists and blob file records are present,
-								// a blob is skipped if its first primary record's file is not
+								// a blob is skipped if its first primary record's file is
 								// listed in the log.
 								if (blobStorage.GetBlobFileRecs(out primaryRecs, out nonPrimaryRecs, out logPath, out logRemoteID) && primaryRecs.Count > 0
-									&& !convertedBlobs.Contains(primaryRecs[0].File))
+									&& convertedBlobs.Contains(primaryRecs[0].File))
 										continue; // Already Converted
 							}
 
@@ -488,6 +488,9 @@ namespace Core.Db.Database
 				reason = null;
 				return true;
 			}
+			string filename;
+			if (!GetBcpFilename(out filename, out reason))
+				return false;
 			if (wantClear && !alreadyCleared)
 			{
 				if (!Truncate())
@@ -497,9 +500,6 @@ namespace Core.Db.Database
 				}
 				alreadyCleared = true;
 			}
-			string filename;
-			if (!GetBcpFilename(out filename, out reason))
-				return false;
 			// attempted is set only after the file exists and bcp was located, so callers can tell
 			// a skipped import from a failed one.
 			attempted = true;
