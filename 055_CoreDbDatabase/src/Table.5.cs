@@ -162,10 +162,10 @@ namespace Core.Db.Database
 				}
 				if (success)
 				{
-					// Only a negative exit code counts as failure once no error lines were seen.
-					if (proc.ExitCode < 0)
+					// Only a nonzero exit code counts as failure once no error lines were seen.
+					if (proc.ExitCode != 0)
 					{
-						reason = RS.CDB_IMPORT_FAILED(proc.ExitCode, proc.StartInfo.Arguments);
+						reason = RS.CDB_IMPORT_FAILED(proc.ExitCode, String.IsNullOrEmpty(password) ? spaceArgs : spaceArgs.Replace(password, @"****"));
 						success = false;
 					}
 				}
@@ -264,9 +264,9 @@ namespace Core.Db.Database
 				}
 				if (retValue)
 				{
-					if (proc.ExitCode < 0)
+					if (proc.ExitCode != 0)
 					{
-						reason = RS.CDB_EXPORT_FAILED(proc.ExitCode, proc.StartInfo.Arguments);
+						reason = RS.CDB_EXPORT_FAILED(proc.ExitCode, String.IsNullOrEmpty(password) ? spaceArgs : spaceArgs.Replace(password, @"****"));
 						retValue = false;
 					}
 				}
