@@ -565,7 +565,7 @@ namespace Core.Db.Database
 				{
 					stringBuilder2.AppendFormat(" is null or {0} ", text);
 				}
-				stringBuilder2.AppendFormat(text7);
+				stringBuilder2.Append(text7);
 				if (flag5)
 				{
 					stringBuilder2.Insert(0, "(");
@@ -585,7 +585,7 @@ namespace Core.Db.Database
 				{
 					stringBuilder3.AppendFormat(" is not null and {0} ", text);
 				}
-				stringBuilder3.AppendFormat(text8);
+				stringBuilder3.Append(text8);
 				if (flag6)
 				{
 					stringBuilder3.Insert(0, "(");
@@ -622,7 +622,7 @@ namespace Core.Db.Database
 				// space, matching how such values are written.
 				if (flag && text10.Length == 0)
 				{
-					obj = " ";
+					obj = text10 = " ";
 				}
 				if (flag4)
 				{
@@ -943,9 +943,9 @@ namespace Core.Db.Database
 			if (text != null)
 			{
 				int maxLength = Layout.Columns[column].MaxLength;
-				// Cuts text to the column's MaxLength; a MaxLength of -1 (unlimited) would make
-				// Substring throw.
-				if (text.Length > maxLength)
+				// Cuts text to the column's MaxLength; a MaxLength of -1 (unlimited) leaves the
+				// text whole.
+				if (maxLength != -1 && text.Length > maxLength)
 				{
 					return text.Substring(0, maxLength);
 				}

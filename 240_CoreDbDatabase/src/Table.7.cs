@@ -594,9 +594,9 @@ namespace Core.Db.Database
       if (text != null)
       {
         int maxLength = this.Layout.Columns[column].MaxLength;
-        // Strings are shortened only when they exceed the column's MaxLength. Null is passed
-        // through unchanged.
-        if (text.Length > maxLength)
+        // Strings are shortened only when they exceed the column's MaxLength; a MaxLength of -1
+        // (unlimited) leaves the text whole. Null is passed through unchanged.
+        if (maxLength != -1 && text.Length > maxLength)
           return StringFormattingUtilities.TruncateStringForDatabase(text, maxLength);
       }
       return text;
