@@ -587,7 +587,7 @@ namespace Core.Db.Database
 									// sysibm.systables is filtered by creator. When the driver has
 									// no identifier delimiters, DB2 stores names in upper case, so
 									// the owner is uppercased to match.
-									string Owner = (_tableOwner.Length > 0) ? _tableOwner : Database.Server.User;
+									string Owner = !string.IsNullOrEmpty(_tableOwner) ? _tableOwner : Database.Server.User;
 									string StartChar, EndChar;
 									Core.Db.Database.Server.GetFieldDelimiters(Driver, out StartChar, out EndChar);
 									if (StartChar.Length == 0)
