@@ -379,10 +379,11 @@ namespace Core.Db.Database
             if (table != null)
             {
                 if (!table.Drop())
+                {
                     failed.Add(table);
-                // Returns false for any non-null table, even when the drop succeeded; only null
-                // input returns true.
-                return false;
+                    // Returns false only when the drop fails; null input returns true.
+                    return false;
+                }
             }
 
             return true;
