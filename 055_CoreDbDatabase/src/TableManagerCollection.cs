@@ -80,8 +80,10 @@ public class TableManagerCollection : ITableManagerCollection {
 		for (int i = 0; i < _tableManagers.Length; ++i) {
 			// additionalInfo is overwritten here on each pass; the joined text is handed back only
 			// after the loop.
-			if (!_tableManagers[i].Connect(settings, i == 0, out reason, out additionalInfo, usePooling, checkRegistry)) {
+			TableManager.ConnectFailureEnum thisReason;
+			if (!_tableManagers[i].Connect(settings, i == 0, out thisReason, out additionalInfo, usePooling, checkRegistry)) {
 				connected = false;
+				reason = thisReason;
 				if (retInfo.Length > 0) retInfo += "\n\n";
 				retInfo += additionalInfo;
 				if (reason != TableManager.ConnectFailureEnum.LayoutScripted) break;
@@ -353,8 +355,8 @@ public class TableManagerCollection : ITableManagerCollection {
 		Table[] tables = GetAllTables(false);
 		ProgressHelpers.Begin(prog, RS.CREATING_TABLES, tables.Length);
 		try {
-			// The early returns below leave out EndForeach, while the finally block still closes
-			// the progress.
+			// The finally block closes the foreach state and the progress, also on the early
+			// returns below.
 			Table.BeginForeach();
 			for (int i = 0; i < tables.Length; ++i) {
 				Table table = tables[i];
@@ -364,8 +366,8 @@ public class TableManagerCollection : ITableManagerCollection {
 				if (failed.Count > 0 && stopOnFirstCreateFailure) return false;
 				if (diffLayout.Count > 0 && stopOnFirstLayoutDifference) return false;
 			}
-			Table.EndForeach();
 		} finally {
+			Table.EndForeach();
 			ProgressHelpers.End(prog);
 		}
 		return failed.Count == 0;
@@ -383,8 +385,8 @@ public class TableManagerCollection : ITableManagerCollection {
 				ProgressHelpers.SetValue(prog, i + 1);
 				if (failed.Count > 0 && stopOnFirstFailure) return false;
 			}
-			Table.EndForeach();
 		} finally {
+			Table.EndForeach();
 			ProgressHelpers.End(prog);
 		}
 		return failed.Count == 0;

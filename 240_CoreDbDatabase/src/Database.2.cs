@@ -173,10 +173,10 @@ namespace Core.Db.Database
 						return false;
 					}
 				}
-				Table.EndForeach();
 			}
 			finally
 			{
+				Table.EndForeach();
 				ProgressHelpers.End( prog );
 			}
 			// Layout differences alone still return true.

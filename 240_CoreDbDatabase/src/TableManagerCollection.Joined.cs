@@ -345,8 +345,8 @@ public partial class TableManagerCollection : ITableManagerCollection {
 				ProgressHelpers.SetValue(prog, i + 1);
 				if (failed.Count > 0 && stopOnFirstFailure) return false;
 			}
-			Table.EndForeach();
 		} finally {
+			Table.EndForeach();
 			ProgressHelpers.End(prog);
 		}
 		return failed.Count == 0;
