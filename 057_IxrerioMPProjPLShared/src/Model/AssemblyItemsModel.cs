@@ -272,6 +272,7 @@ namespace Ixrerio.MP.ProjPLShared.Model {
             var selectedRow = this.GetRowFromList(selectedRowCode);
             var newRow = this.CreateAssemblyItemRow(asmDoc);
             CopyAssemblyRow(newRow, selectedRow);
+            this.SetSelectedKeys(new AssemblyItemsRow[] { selectedRow });
         }
 
         /// <summary>
