@@ -177,7 +177,9 @@ namespace Ixrerio.UI.ClaimManager {
                         SignatureHandler = signatureHandler,
                     };
                 }
+                _printLibOptions.SignatureHandler = signatureHandler;
                 if (_printLibOptions.ResultTemplates != null) {
+                    _printLibOptions.ResultTemplates.Clear();
                     _printLibOptions.ResultTemplates.Add(parseTemplate);
                 }
                 // Cleared first so sketch handlers from an earlier template are not reused when
