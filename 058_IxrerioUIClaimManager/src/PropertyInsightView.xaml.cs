@@ -4,6 +4,7 @@ using Core.UI;
 using Core.UI.Converters;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
@@ -278,7 +279,8 @@ namespace Ixrerio.UI.ClaimManager
 
             var itemsDict = new Dictionary<string, string>();
             foreach (PISummaryItem item in sortedItems)
-                itemsDict.Add(item.DisplayName, item.Value);
+                if (item.DisplayName != null && !itemsDict.ContainsKey(item.DisplayName))
+                    itemsDict.Add(item.DisplayName, item.Value);
 
             return itemsDict;
         }
@@ -344,18 +346,18 @@ namespace Ixrerio.UI.ClaimManager
             int extDoors = 0;
             int garageDoors = 0;
 
-            // Empty or unparsable values leave the measurement at 0. Parsing uses the current
+            // Empty or unparsable values leave the measurement at 0. Parsing uses the invariant
             // culture.
             if (!String.IsNullOrEmpty(roofAreaStr))
-                double.TryParse(roofAreaStr, out roofArea);
+                double.TryParse(roofAreaStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out roofArea);
             if (!String.IsNullOrEmpty(slopeStr))
-                double.TryParse(slopeStr, out slope);
+                double.TryParse(slopeStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out slope);
             if (!String.IsNullOrEmpty(ridgeLenStr))
-                double.TryParse(ridgeLenStr, out ridge);
+                double.TryParse(ridgeLenStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ridge);
             if (!String.IsNullOrEmpty(hipLenStr))
-                double.TryParse(hipLenStr, out hip);
+                double.TryParse(hipLenStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out hip);
             if (!String.IsNullOrEmpty(valleyStr))
-                double.TryParse(valleyStr, out valley);
+                double.TryParse(valleyStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out valley);
 
             // The perimeter is eave length plus rake length. For example, eaves of 120.5 and rakes
             // of 80 give 200.5. A missing or unparsable part counts as 0, because TryParse sets
@@ -363,14 +365,14 @@ namespace Ixrerio.UI.ClaimManager
             if (!String.IsNullOrEmpty(eaveLenStr))
             {
                 double eaveLen;
-                double.TryParse(eaveLenStr, out eaveLen);
+                double.TryParse(eaveLenStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out eaveLen);
                 perimeter += eaveLen;
             }
 
             if (!String.IsNullOrEmpty(rakeLenStr))
             {
                 double rakeLen;
-                double.TryParse(rakeLenStr, out rakeLen);
+                double.TryParse(rakeLenStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out rakeLen);
                 perimeter += rakeLen;
             }
 
@@ -379,18 +381,18 @@ namespace Ixrerio.UI.ClaimManager
             if (!String.IsNullOrEmpty(flashStr))
             {
                 double flashLen;
-                double.TryParse(flashStr, out flashLen);
+                double.TryParse(flashStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out flashLen);
                 flash += flashLen;
             }
             if (!String.IsNullOrEmpty(stepFlashStr))
             {
                 double stepFlashLen;
-                double.TryParse(stepFlashStr, out stepFlashLen);
+                double.TryParse(stepFlashStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out stepFlashLen);
                 flash += stepFlashLen;
             }
 
             if (!String.IsNullOrEmpty(extWallAreaStr))
-                double.TryParse(extWallAreaStr, out wallArea);
+                double.TryParse(extWallAreaStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out wallArea);
 
             if (!String.IsNullOrEmpty(extWindowsStr))
                 int.TryParse(extWindowsStr, out windows);
