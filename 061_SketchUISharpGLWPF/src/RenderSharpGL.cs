@@ -54,7 +54,7 @@ namespace Sketch.UI.SharpGLWPF
 		private uint[] _textureArray = new uint[0];
 		private uint[] _imageIDArray = new uint[50];
 
-		private static uint[] g_Texture = new uint[1];
+		private static uint[] g_Texture = new uint[RIGHT_ID + 1];
 
 		/// <summary>
 		/// Model units are scaled by SCALE_FACTOR into GL units. For example, 200 becomes 10. Every
@@ -150,6 +150,7 @@ namespace Sketch.UI.SharpGLWPF
 
 			// After every draw, the GL names held for images are deleted.
 			_gl.DeleteTextures(_imageIDArray.Length, _imageIDArray);
+			Array.Clear(_imageIDArray, 0, _imageIDArray.Length);
 		}
 
 		#region SetXXX Methods
@@ -646,7 +647,7 @@ namespace Sketch.UI.SharpGLWPF
 
 			// Create and display top
 			_gl.Translate(0.0f, 0.0f, height3d);
-			_gl.Disk(obj, 0.0f, base3d, longs, longs);
+			_gl.Disk(obj, 0.0f, top3d, longs, longs);
 
 			// Create and display bottom
 			_gl.Translate(0.0f, 0.0f, -height3d);
