@@ -208,8 +208,8 @@ namespace Ixrerio.MP.ClaimManager.Model
 				{
 					var name = dbAttachDoc.Filename;
 					// Only files with a listed extension can be merged. The match is
-					// case-sensitive, so ".PDF" is not accepted.
-					if (!ALLOWED_EXTENSIONS.Contains(Path.GetExtension(name)) || UsedAttachDocs.Contains(name))
+					// case-insensitive, so ".PDF" is accepted.
+					if (!ALLOWED_EXTENSIONS.Contains(Path.GetExtension(name), StringComparer.OrdinalIgnoreCase) || UsedAttachDocs.Contains(name))
 						continue;
 					attachList.Add
 					(

@@ -461,7 +461,7 @@ namespace Ixrerio.MP.EWD.Presenter
 					do
 					{
 						string ext = Path.GetExtension(doc.Filename);
-						if (!Ixrerio.MP.ClaimManager.Model.AddMergeDocumentsModel.ALLOWED_EXTENSIONS.Contains(ext))
+						if (!Ixrerio.MP.ClaimManager.Model.AddMergeDocumentsModel.ALLOWED_EXTENSIONS.Contains(ext, StringComparer.OrdinalIgnoreCase))
 						{
 							isUnsupportedExtension = true;
 							docs.Remove(doc);
