@@ -70,11 +70,16 @@ namespace Ixrerio.MP.ClaimManager.Model {
 		}
 
 		/// <summary>
-		/// Rebuilds the lines from the coverage documents only.
+		/// Rebuilds the lines as the constructor builds them, Loss of Use last.
 		/// </summary>
 		public void UpdateCoverageLines() {
 			GLCoverageLineCollection.Clear();
 			AddAllCoveragesToCollection();
+			var covsDoc = EstData.Adm.CoverageLossInfo.Coverages;
+			if (covsDoc.LossOfUseCovLimit > 0) {
+				var limit = SysMath.CompareDoubles(covsDoc.LossOfUseTotal, covsDoc.LossOfUseCovLimit) < 0 ? covsDoc.LossOfUseTotal : covsDoc.LossOfUseCovLimit;
+				AddNewCoverageLine(RS.XC_CM_LOSS_OF_USE, covsDoc.LossOfUseTotal, 0, 0, limit.ToString("C"));
+			}
 		}
 
 		[CanBeNull]
