@@ -440,16 +440,15 @@ namespace Ixrerio.MP.ClaimManager.Model
                 GeneralLossRptDoc.NewEnclosures.NumPhotos = ( (ProjectDoc)estData ).Images.Count;
             }
 
-            // Copies up to five old enclosure names into the five custom slots, in list order; any
-            // entries beyond the fifth are ignored.
-            if( GeneralLossRptDoc.OldEnclosures.Count > 0 )
+            // Copies up to five old enclosure names into the five custom slots, in list order, while
+            // the first slot is still unused; any entries beyond the fifth are ignored.
+            if( GeneralLossRptDoc.OldEnclosures.Count > 0 && !GeneralLossRptDoc.NewEnclosures.Enclosure1 && string.IsNullOrEmpty( GeneralLossRptDoc.NewEnclosures.EnclosureDesc1 ) )
             {
                 int i = 0;
                 GREnclosuresDoc newEncl = GeneralLossRptDoc.NewEnclosures;
                 foreach( EnclosureDoc oldEncl in GeneralLossRptDoc.OldEnclosures )
                 {
-                    // A slot is overwritten each time the model is constructed, so an edited
-                    // description comes back whenever old enclosures exist.
+                    // Once filled, the first slot stops later runs from prefilling, so edits are kept.
                     if( i == 0 )
                     {
                         newEncl.Enclosure1 = true;
