@@ -116,6 +116,9 @@ namespace Ixrerio.MP.ClaimManager.Model {
 					                                                                                 	BusyReasons.Remove("Delete");
 					                                                                                 });
 				}
+				else {
+					Busy = false;
+				}
 			});
 		}
 
