@@ -387,9 +387,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                     return;
 
                 _clientPhone = value;
-                // Unlike the other setters, this one does not compare with the old value and never
-                // sets EstData.Changed. Saving the phone only updates the document.
+                // Unlike the other setters, this one does not compare with the old value. Saving
+                // the phone updates the document and marks the claim as changed.
                 SaveClientPhone(value, false);
+                EstData.Changed = true;
                 OnChange(() => ClientPhone);
             }
         }
@@ -412,6 +413,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 if (!PhoneFormatting.ValidatePhone(PhoneFormats.FreeForm, ClientPhone))
                     return;
                 SaveClientPhone(value, true);
+                EstData.Changed = true;
                 OnChange(() => ClientPhoneExt);
             }
         }
