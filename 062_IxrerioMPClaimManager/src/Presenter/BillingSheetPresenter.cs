@@ -400,14 +400,18 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             }
         }
         /// <summary>
-        /// Unlike the other inputs, setting this value raises no notification and does not
-        /// recalculate. Totals pick up a new fee only on the next recalculation triggered
-        /// elsewhere.
+        /// Like the other inputs, setting this value raises a notification and recalculates
+        /// the totals.
         /// </summary>
         public double NfipFee
         {
             get { return _model.NfipFee; }
-            set { _model.NfipFee = value; }
+            set
+            {
+                _model.NfipFee = value;
+                OnChange(() => NfipFee);
+                CalculateTaxesAndTotals();
+            }
         }
         public bool IsAdminFeeChecked
         {
