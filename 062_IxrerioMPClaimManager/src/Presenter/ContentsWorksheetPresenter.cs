@@ -362,6 +362,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 }
                 _selectedContents.Clear();
                 RenumberContentsItems();
+                OnChange("ReplaceCostTotal");
+                OnChange("LossDamageTotal");
+                OnChange("DepreciationTotal");
+                OnChange("FloodTotal");
+                OnChange("WindTotal");
             }
         }
 
