@@ -217,8 +217,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// <summary>
         /// The three alteration rows are fixed slots over the Alterations list. A getter returns an
         /// empty date, empty text, 0 or false when its slot is past the end of the list. A setter
-        /// appends at most one new AlterationDoc before writing. Slot 2 therefore needs slot 1 to
-        /// exist already for index 1 to be valid, and slot 3 needs slot 2.
+        /// appends new AlterationDoc entries until its slot exists before writing.
         /// </summary>
         [NotNull]
         public XWDateTime AlterationsDate1
@@ -312,7 +311,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 1 ? _model.FinalReport.Alterations[1].Date : new XWDateTime(); }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 2)
+                while (_model.FinalReport.Alterations.Count < 2)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[1].Date = value;
                 OnChange(() => AlterationsDate2);
@@ -325,7 +324,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 1 ? _model.FinalReport.Alterations[1].Description : string.Empty; }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 2)
+                while (_model.FinalReport.Alterations.Count < 2)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[1].Description = value;
                 OnChange(() => AlterationsDescription2);
@@ -337,7 +336,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 1 ? _model.FinalReport.Alterations[1].MarketValue : 0; }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 2)
+                while (_model.FinalReport.Alterations.Count < 2)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[1].MarketValue = value;
                 OnChange(() => AlterationsMarketValue2);
@@ -349,7 +348,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 1 ? _model.FinalReport.Alterations[1].Cost : 0; }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 2)
+                while (_model.FinalReport.Alterations.Count < 2)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[1].Cost = value;
                 OnChange(() => AlterationsCost2);
@@ -366,7 +365,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 2)
+                while (_model.FinalReport.Alterations.Count < 2)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[1].Type = (AlterationTypeEnum)AlterationTypes[value].Key;
                 OnChange(() => AlterationsType2);
@@ -378,7 +377,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 1 && _model.FinalReport.Alterations[1].Substantial; }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 2)
+                while (_model.FinalReport.Alterations.Count < 2)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[1].Substantial = value;
                 OnChange(() => AlterationsIsSubstantial2);
@@ -391,7 +390,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 2 ? _model.FinalReport.Alterations[2].Date : new XWDateTime(); }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 3)
+                while (_model.FinalReport.Alterations.Count < 3)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[2].Date = value;
                 OnChange(() => AlterationsDate3);
@@ -404,7 +403,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 2 ? _model.FinalReport.Alterations[2].Description : string.Empty; }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 3)
+                while (_model.FinalReport.Alterations.Count < 3)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[2].Description = value;
                 OnChange(() => AlterationsDescription3);
@@ -416,7 +415,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 2 ? _model.FinalReport.Alterations[2].MarketValue : 0; }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 3)
+                while (_model.FinalReport.Alterations.Count < 3)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[2].MarketValue = value;
                 OnChange(() => AlterationsMarketValue3);
@@ -428,7 +427,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 2 ? _model.FinalReport.Alterations[2].Cost : 0; }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 3)
+                while (_model.FinalReport.Alterations.Count < 3)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[2].Cost = value;
                 OnChange(() => AlterationsCost3);
@@ -445,7 +444,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 3)
+                while (_model.FinalReport.Alterations.Count < 3)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[2].Type = (AlterationTypeEnum)AlterationTypes[value].Key;
                 OnChange(() => AlterationsType3);
@@ -457,7 +456,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.Alterations.Count > 2 && _model.FinalReport.Alterations[2].Substantial; }
             set
             {
-                if (_model.FinalReport.Alterations.Count < 3)
+                while (_model.FinalReport.Alterations.Count < 3)
                     _model.FinalReport.Alterations.Add(new AlterationDoc());
                 _model.FinalReport.Alterations[2].Substantial = value;
                 OnChange(() => AlterationsIsSubstantial3);
@@ -469,7 +468,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         /// <summary>
         /// The three prior-loss rows use the same fixed-slot scheme as the alterations: reads past
-        /// the end give defaults, and a write appends at most one LossDoc.
+        /// the end give defaults, and a write appends LossDoc entries until its slot exists.
         /// </summary>
         [NotNull]
         public XWDateTime PriorLossesDate1
@@ -535,7 +534,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.PriorLosses.Count > 1 ? _model.FinalReport.PriorLosses[1].Date : new XWDateTime(); }
             set
             {
-                if (_model.FinalReport.PriorLosses.Count < 2)
+                while (_model.FinalReport.PriorLosses.Count < 2)
                     _model.FinalReport.PriorLosses.Add(new LossDoc());
                 _model.FinalReport.PriorLosses[1].Date = value;
                 OnChange(() => PriorLossesDate2);
@@ -547,7 +546,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.PriorLosses.Count > 1 ? _model.FinalReport.PriorLosses[1].Amount : 0; }
             set
             {
-                if (_model.FinalReport.PriorLosses.Count < 2)
+                while (_model.FinalReport.PriorLosses.Count < 2)
                     _model.FinalReport.PriorLosses.Add(new LossDoc());
                 _model.FinalReport.PriorLosses[1].Amount = value;
                 OnChange(() => PriorLossesAmount2);
@@ -559,7 +558,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.PriorLosses.Count > 1 && _model.FinalReport.PriorLosses[1].Repaired; }
             set
             {
-                if (_model.FinalReport.PriorLosses.Count < 2)
+                while (_model.FinalReport.PriorLosses.Count < 2)
                     _model.FinalReport.PriorLosses.Add(new LossDoc());
                 _model.FinalReport.PriorLosses[1].Repaired = value;
                 OnChange(() => PriorLossesRepaired2);
@@ -576,7 +575,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             }
             set
             {
-                if (_model.FinalReport.PriorLosses.Count < 2)
+                while (_model.FinalReport.PriorLosses.Count < 2)
                     _model.FinalReport.PriorLosses.Add(new LossDoc());
                 _model.FinalReport.PriorLosses[1].Insured = (InsuredEnum)InsuredOptions[value].Key;
                 OnChange(() => PriorLossesInsured2);
@@ -589,7 +588,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.PriorLosses.Count > 2 ? _model.FinalReport.PriorLosses[2].Date : new XWDateTime(); }
             set
             {
-                if (_model.FinalReport.PriorLosses.Count < 3)
+                while (_model.FinalReport.PriorLosses.Count < 3)
                     _model.FinalReport.PriorLosses.Add(new LossDoc());
                 _model.FinalReport.PriorLosses[2].Date = value;
                 OnChange(() => PriorLossesDate3);
@@ -601,7 +600,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.PriorLosses.Count > 2 ? _model.FinalReport.PriorLosses[2].Amount : 0; }
             set
             {
-                if (_model.FinalReport.PriorLosses.Count < 3)
+                while (_model.FinalReport.PriorLosses.Count < 3)
                     _model.FinalReport.PriorLosses.Add(new LossDoc());
                 _model.FinalReport.PriorLosses[2].Amount = value;
                 OnChange(() => PriorLossesAmount3);
@@ -613,7 +612,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get { return _model.FinalReport.PriorLosses.Count > 2 && _model.FinalReport.PriorLosses[2].Repaired; }
             set
             {
-                if (_model.FinalReport.PriorLosses.Count < 3)
+                while (_model.FinalReport.PriorLosses.Count < 3)
                     _model.FinalReport.PriorLosses.Add(new LossDoc());
                 _model.FinalReport.PriorLosses[2].Repaired = value;
                 OnChange(() => PriorLossesRepaired3);
@@ -630,7 +629,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             }
             set
             {
-                if (_model.FinalReport.PriorLosses.Count < 3)
+                while (_model.FinalReport.PriorLosses.Count < 3)
                     _model.FinalReport.PriorLosses.Add(new LossDoc());
                 _model.FinalReport.PriorLosses[2].Insured = (InsuredEnum)InsuredOptions[value].Key;
                 OnChange(() => PriorLossesInsured3);
@@ -1841,7 +1840,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// <summary>
         /// Clears the three rule-driven error flags, then asks the caller-supplied checker to
         /// evaluate Rules. Results arrive in UpdateFields. _checkingReqInput blocks re-entry while
-        /// a check is outstanding, and only UpdateFields resets it. Nothing runs unless ShowErrors
+        /// a check is outstanding, and UpdateFields resets it. Nothing runs unless ShowErrors
         /// is set.
         /// </summary>
         public void CheckReqInput()
@@ -1857,10 +1856,13 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 InsuredQualifiesForReqVisible = false;
                 DateOfFinalReportErrorVisible = false;
 
-                // With no checker or no Xm8State, the errors stay cleared and no rule is
-                // evaluated.
+                // With no checker or no Xm8State, the errors stay cleared, no rule is evaluated
+                // and _checkingReqInput is cleared.
                 if (CheckRequiredInputAsync == null || EstData.Xm8State == null)
+                {
+                    _checkingReqInput = false;
                     return;
+                }
 
                 CheckRequiredInputAsync(Rules, UpdateFields);
             }
@@ -1877,11 +1879,9 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             foreach (var v in violations)
             {
                 var status = v.RequiredFieldStatus;
-                // A violation with no status stops processing here. Any later violations in the
-                // list are not applied, no inspection notification is sent, and the re-entry flag
-                // is left as it was.
+                // A violation with no status is skipped; the remaining violations are still applied.
                 if (status == null)
-                    return;
+                    continue;
 
                 var inputStatus = status.InputStatus;
                 var desc = RequiredFieldStatus.GetDesc(status, EstData.Xm8State);
