@@ -18,7 +18,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         public event Action<GaltavexFormFlag> EventPropertyChanged;
 
         private const string PROPERTY_NAME_NARRATIVE_REPORT = "NarrativeReport";
-        private const string PROPERTY_NAME_PROOF_OF_LOSS_REPORT = "ProofOfLossReport";
+        private const string PROPERTY_NAME_PROOF_OF_LOSS_REPORT = "ProofOfLoss";
 
         public GaltavexFormsPresenter([NotNull] GaltavexFormsModel model)
             : base(model)
