@@ -21,13 +21,13 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// These strings are passed to OnChange as the names of the properties that changed. Keep
         /// each one matched with the setter that sends it.
         /// </summary>
-        private const string PROPERTY_NAME_ADDITIONAL_LIVING_EXPENSES = "AdditionalLivingExpenses";
+        private const string PROPERTY_NAME_ADDITIONAL_LIVING_EXPENSES = "AddionalLivingExpenses";
         private const string PROPERTY_NAME_APPRAISAL_PLUS_REPORT = "AppraisalPlusReport";
-        private const string PROPERTY_NAME_APPRAISAL_RECAP_REPORT = "AppraisalRecapReport";
+        private const string PROPERTY_NAME_APPRAISAL_RECAP_REPORT = "AppraisalRecap";
         private const string PROPERTY_NAME_BILLING_SHEET = "BillingSheet";
         private const string PROPERTY_NAME_CONTACT_LETTER = "ContactLetter";
         private const string PROPERTY_NAME_PROPERTY_ADJUSTERS_TRANSMITTAL = "PropertyAdjustersTransmittal";
-        private const string PROPERTY_NAME_REINSPECTION_PLUS_REPORT = "ReinspectionPlussReport";
+        private const string PROPERTY_NAME_REINSPECTION_PLUS_REPORT = "ReinspectionPlus";
 
         public GaltavexReportsPresenter([NotNull] GaltavexReportsModel model)
             : base(model)
