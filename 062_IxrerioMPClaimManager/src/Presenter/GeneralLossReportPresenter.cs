@@ -349,6 +349,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             BottomSectionEnabled = false;
             if (_isEditing)
             {
+                _isEditing = false;
                 // The matching note document is found by the old heading and text, because notes
                 // hold no reference to their Remark. Two notes with the same heading and text are
                 // both rewritten.
@@ -390,12 +391,14 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         }
         private void CancelBtnCommandMethod()
         {
+            _isEditing = false;
             UpperSectionEnabled = true;
             SetUpperButtonEnabling(true);
             BottomSectionEnabled = false;
-            EditBtnCommand.IsEnabled = true;
+            EditBtnCommand.IsEnabled = AllSelectedRemarks.Count == 1;
             DeleteBtnCommand.IsEnabled = true;
-            // Cancel turns on Edit and Delete even when nothing is selected. The Up and Down
+            // Cancel turns on Delete even when nothing is selected, and Edit only for a single
+            // selection. The Up and Down
             // checks below guard against an empty selection, but not against an empty RemarksList.
             UpBtnCommand.IsEnabled = AllSelectedRemarks.Count > 0 && !AllSelectedRemarks.Contains(RemarksList[0]);
             DownBtnCommand.IsEnabled = AllSelectedRemarks.Count > 0 && !AllSelectedRemarks.Contains(RemarksList[RemarksList.Count - 1]);
