@@ -512,9 +512,9 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                         !IsLossOfUse &&
                         CoverageDoc.Type != CovBaseType.Summary &&
                         _model.Xm8State.IsAvailable(AvailableEnum.FullValuation) &&
-                        isStructural
+                        (isStructural
                             ? true
-                            : isOtherStructural;
+                            : isOtherStructural);
                 }
 
                 return
@@ -594,10 +594,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 CoverageDoc.LossRecapData.RCL = Math.Min(ReplacementCostLossAmount, policyLimitAmount);
 
                 // Assignments run right to left: the loss of use total is set first, then the RCV
-                // claim amount, then the ACV claim amount, all to the same value.
+                // claim amount, then the ACV claim amount, both claim amounts to that total capped
+                // at the policy limit.
                 ActualCashValueClaimAmount = (
-                    ReplacementCostValueClaimAmount = (
-                        CoveragesDoc.LossOfUseTotal = ReplacementCostLossAmount));
+                    ReplacementCostValueClaimAmount = Math.Min(
+                        CoveragesDoc.LossOfUseTotal = ReplacementCostLossAmount, policyLimitAmount));
                 return;
             }
             else
@@ -678,9 +679,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
             CoveragesDoc = coveragesDoc;
             // The chain assigns ReplacementCostLossAmount first, then the RCV claim amount, then
-            // the ACV claim amount, each to the loss of use total.
+            // the ACV claim amount, both claim amounts to the loss of use total capped at the
+            // policy limit.
             ActualCashValueClaimAmount =
-                ReplacementCostValueClaimAmount = ReplacementCostLossAmount = coveragesDoc.LossOfUseTotal;
+                ReplacementCostValueClaimAmount = Math.Min(ReplacementCostLossAmount = coveragesDoc.LossOfUseTotal, coveragesDoc.LossOfUseCovLimit);
         }
 
         /// <summary>
