@@ -283,10 +283,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             foreach (var rfs in violations.Select((Violation violation) => { return violation.RequiredFieldStatus; }))
             {
                 // A violation with no required field status ends the pass here, so later
-                // violations are skipped and _checkingReqInput stays set, which blocks further
-                // checks.
+                // violations are skipped; _checkingReqInput is cleared so further checks can run.
                 if (rfs == null)
                 {
+                    _checkingReqInput = false;
                     return;
                 }
 
@@ -590,6 +590,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             // Taking the handler off before adding it keeps it from being attached twice when this
             // is called again.
+            foreach (var lrclp in this.CoverageLines)
+            {
+                lrclp.AddPdfToFinalReportMergeList -= AddPdfToFinalReportMergeList;
+                lrclp.SetBusy -= SetBusyFromItem;
+            }
             ItemSetBusy -= busyHandler;
             AddPdfToFinalReportMergeList -= pdfHandler;
             ItemSetBusy += busyHandler;
@@ -597,8 +602,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
             foreach (var lrclp in this.CoverageLines)
             {
-                // The lines are attached again on each call with no removal first, so calling this
-                // repeatedly adds the line handlers again.
+                // The line handlers taken off above are attached again on each call.
                 lrclp.AddPdfToFinalReportMergeList += AddPdfToFinalReportMergeList;
                 lrclp.SetBusy += SetBusyFromItem;
             }
