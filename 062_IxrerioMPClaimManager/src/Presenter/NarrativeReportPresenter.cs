@@ -692,21 +692,36 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 			get
 			{
 				//Null check to prevent an inner "DataBinding" exception from killing the set
-				return _model.NarrativeReportDoc.Sections[SelectedNarrativeIndex] != null
-					? _model.NarrativeReportDoc.Sections[SelectedNarrativeIndex].Text
+				NarrSectionDoc section = GetSelectedSectionDoc();
+				return section != null
+					? section.Text
 					: string.Empty;
 			}
 			set
 			{
 				// Edits go to the document section only. The NarrativeSectionItem copy made during
 				// loading is not updated here.
-				if (_model.NarrativeReportDoc.Sections[SelectedNarrativeIndex] != null && NarrativeText != value)
+				NarrSectionDoc section = GetSelectedSectionDoc();
+				if (section != null && NarrativeText != value)
 				{
-					_model.NarrativeReportDoc.Sections[SelectedNarrativeIndex].Text = value;
+					section.Text = value;
 					EstData.Changed = true;
 					OnChange(() => NarrativeText);
 				}
 			}
+		}
+
+		private NarrSectionDoc GetSelectedSectionDoc()
+		{
+			if (SelectedNarrativeIndex < 0 || SelectedNarrativeIndex >= NarrativeSections.Count)
+				return null;
+			string name = NarrativeSections[SelectedNarrativeIndex].Name;
+			foreach (NarrSectionDoc section in _model.NarrativeReportDoc.Sections)
+			{
+				if (_model.Xm8State.Translator.MiscStrToDisplay(section.Name) == name)
+					return section;
+			}
+			return null;
 		}
 		#endregion
 
