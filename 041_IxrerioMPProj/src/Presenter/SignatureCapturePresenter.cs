@@ -347,6 +347,10 @@ namespace Ixrerio.MP.Proj.Presenter
 				{
 					CheckRequiredInputAsync(Rules, UpdateFields);
 				}
+				else
+				{
+					_checkingReqInput = false;
+				}
 			}
 		}
 

@@ -1060,16 +1060,18 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             FloodCharacteristicsReqErrorVisible = false;
             PrelimReportDateErrorVisible = false;
             DateLossAssignedReqErrorVisible = false;
-            // Without a checker or Xm8State the method returns with _checkingReqInput still true,
-            // which blocks later checks until UpdateFields runs.
-            if (CheckRequiredInputAsync == null || EstData.Xm8State == null) return;
+            // Without a checker or Xm8State the method clears _checkingReqInput and returns.
+            if (CheckRequiredInputAsync == null || EstData.Xm8State == null)
+            {
+                _checkingReqInput = false;
+                return;
+            }
             CheckRequiredInputAsync(Rules, UpdateFields);
         }
 
         /// <summary>
         /// Applies the rule results to the error fields. A violation with no RequiredFieldStatus
-        /// ends the whole pass early, so _checkingReqInput stays true and later CheckReqInput calls
-        /// do nothing until a full pass completes.
+        /// is skipped.
         /// </summary>
         private void UpdateFields(List<Violation> violations)
         {
@@ -1077,9 +1079,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             foreach (var violation in violations)
             {
                 var rfs = violation.RequiredFieldStatus;
-                // This is a return, not a continue, so the remaining violations are skipped and
-                // the view is not notified.
-                if (rfs == null) return;
+                // Only this violation is skipped; the remaining violations are still applied.
+                if (rfs == null) continue;
                 var inputStatus = rfs.InputStatus;
                 var desc = RequiredFieldStatus.GetDesc(rfs, EstData.Xm8State);
 
@@ -1104,7 +1105,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                         // required, Advance date required".
                         CertificationStateReqErrorText = (!string.IsNullOrEmpty(CertificationStateReqErrorText) ?
                             desc + ", " + CertificationStateReqErrorText : desc);
-                        CertificationStateReqVisible = inputStatus != RequiredInputStatus.OK;
+                        CertificationStateReqVisible = CertificationStateReqVisible || inputStatus != RequiredInputStatus.OK;
                         break;
                     case RequiredField.FLD_ORIGIN_GENERAL_AND_TEMP_CONDITION_OF_FLOODING:
                         OriginGeneralAndTempConditionOfFloodingReqErrorText = desc;
@@ -1138,10 +1139,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                     case RequiredField.ADVANCE_TO_RESERVE:
                         // This shares the state certification label and adds its text after any
                         // text already there, so both messages show when both rules are violated.
-                        // The visibility flag follows whichever of the two cases came last.
+                        // The visibility flag is set when either of the two cases is not OK.
                         CertificationStateReqErrorText = (!string.IsNullOrEmpty(CertificationStateReqErrorText) ?
                             CertificationStateReqErrorText + ", " + desc : desc);
-                        CertificationStateReqVisible = inputStatus != RequiredInputStatus.OK;
+                        CertificationStateReqVisible = CertificationStateReqVisible || inputStatus != RequiredInputStatus.OK;
                         break;
                 }
                 // Any violation that gets this far marks the view for notification, including one
@@ -1153,8 +1154,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             {
                 ProjMasterInspectDataNew.NotifyInspectionOfViolationChange();
             }
-            // The guard is cleared only here, so a callback that never arrives leaves every later
-            // CheckReqInput call as a no-op.
+            // The guard is cleared here once results arrive, so a callback that never arrives
+            // leaves every later CheckReqInput call as a no-op.
             _checkingReqInput = false;
         }
 

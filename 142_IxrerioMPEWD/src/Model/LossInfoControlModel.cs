@@ -1233,9 +1233,8 @@ namespace Ixrerio.MP.EWD.Model
 			foreach (Violation violation in violations)
 			{
 				RequiredFieldStatus requiredFieldStatus = violation.RequiredFieldStatus;
-				// A violation without a field status ends the whole pass at this point, and later
-				// violations in the list are not applied.
-				if (requiredFieldStatus == null) return;
+				// A violation without a field status is skipped; later violations are still applied.
+				if (requiredFieldStatus == null) continue;
 				RequiredInputStatus status = requiredFieldStatus.InputStatus;
 				string desc = RequiredFieldStatus.GetDesc(requiredFieldStatus, Xm8State);
 

@@ -109,8 +109,8 @@ namespace Ixrerio.MP.EWD.Presenter {
         }
 
         public void CheckReqInput() {
-            // _checkingReqInput blocks a new check while one is pending; it is reset only in
-            // UpdateFields.
+            // _checkingReqInput blocks a new check while one is pending; it is reset in
+            // UpdateFields, or below when no check can start.
             if (!ShowErrors || _checkingReqInput) {
                 return;
             }
@@ -118,10 +118,11 @@ namespace Ixrerio.MP.EWD.Presenter {
             ErrorVisible = false;
             ErrorText = "";
 
-            // Returning here leaves _checkingReqInput true, so no further check runs until
-            // UpdateFields is called.
-            if (CheckRequiredInputAsync == null || this.EstData.Xm8State == null)
+            // Without a checker or Xm8State, _checkingReqInput is cleared and no check runs.
+            if (CheckRequiredInputAsync == null || this.EstData.Xm8State == null) {
+                _checkingReqInput = false;
                 return;
+            }
 
             CheckRequiredInputAsync(Rules, UpdateFields); 
         }
