@@ -1509,8 +1509,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         /// <summary>
         /// Applies the rule results; a violation without a RequiredFieldStatus stops the loop
-        /// early, which also leaves _checkingReqInput set to true, so later CheckReqInput calls
-        /// return at once until UpdateFields runs again to the end.
+        /// early, and _checkingReqInput is cleared either way so later CheckReqInput calls run.
         /// </summary>
         private void UpdateFields(List<Violation> violations)
         {
@@ -1518,7 +1517,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             {
                 if (requiredFieldStatus == null)
                 {
-                    return;
+                    break;
                 }
 
                 var inputStatus = requiredFieldStatus.InputStatus;
