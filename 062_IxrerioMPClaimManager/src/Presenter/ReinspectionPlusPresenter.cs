@@ -961,7 +961,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             // Called when the contact smart list window is clsoed
             csPresenter.EventCloseWindow += () =>
             {
-                this.CloseContactSL();
+                var closeHandler = this.CloseContactSL;
+                if (closeHandler != null)
+                {
+                    closeHandler();
+                }
             };
 
             // Notify any listeners that the smartlist is about to open for testing
