@@ -483,6 +483,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 if (!EstData.ClaimInfo.AutoUpdateCM)
                 {
                     EstData.ClaimInfo.LossInfo.RecoverableDepreciation.Building = value;
+                    if (!_initializing)
+                    {
+                        EstData.Changed = true;
+                    }
                 }
 
                 OnChange(() => SupplementalClaim);
@@ -781,11 +785,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 TypeOfPropertyInvolvedReqErrorText = "";
                 TypeOfPropertyInvolvedReqErrorVisible = false;
 
-                // This early return leaves _checkingReqInput set to true, so later checks are
-                // skipped until something else clears it. The error text and visibility have
-                // already been reset at this point.
+                // Without a checker or Xm8State, _checkingReqInput is cleared and nothing is
+                // checked. The error text and visibility have already been reset at this point.
                 if (CheckRequiredInputAsync == null || EstData.Xm8State == null)
                 {
+                    _checkingReqInput = false;
                     return;
                 }
 
@@ -805,10 +809,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             foreach (RequiredFieldStatus rfs in violations.Select(violation => violation.RequiredFieldStatus))
             {
-                // A violation without a status ends the whole pass early, so _checkingReqInput
-                // stays true and later checks are blocked.
+                // A violation without a status ends the whole pass early; _checkingReqInput is
+                // cleared so later checks can run.
                 if (rfs == null)
                 {
+                    _checkingReqInput = false;
                     return;
                 }
 
