@@ -12,6 +12,7 @@ namespace Ixrerio.Interface.ITables
          : base(toCopy)
       {
          OrderBy = toCopy.OrderBy;
+         ProfilesToSearch = toCopy.ProfilesToSearch;
       }
 
       public CompanyHeaderOrderByEnum OrderBy { get; set; }

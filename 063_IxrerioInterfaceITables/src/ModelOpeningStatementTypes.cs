@@ -83,12 +83,10 @@ namespace Ixrerio.Interface.ITables
 		{
 		}
 
-		/// <summary>
-		/// ProfilesToSearch is not copied.
-		/// </summary>
 		public ModelOpeningStatementPagedQueryParams(ModelOpeningStatementPagedQueryParams toCopy) : base(toCopy)
 		{
 			OrderBy = toCopy.OrderBy;
+			ProfilesToSearch = toCopy.ProfilesToSearch;
 		}
 
 		public ModelOpeningStatementOrderByEnum OrderBy { get; set; }
