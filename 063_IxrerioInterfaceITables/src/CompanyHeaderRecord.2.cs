@@ -10,7 +10,7 @@ namespace Ixrerio.Interface.ITables
 	{
 		private CompanyHeaderDoc _doc;
 		/// <summary>
-		/// The doc is built lazily from Name on first access to Doc when none was loaded.
+		/// The doc is built lazily from Code and Name on first access to Doc when none was loaded.
 		/// </summary>
 		public CompanyHeaderRecord()
 		{
@@ -34,7 +34,7 @@ namespace Ixrerio.Interface.ITables
 		{
 			get
 			{
-				// When no doc is set, one is built from the current Name and cached, so later
+				// When no doc is set, one is built from the current Code and Name and cached, so later
 				// reads and writes go to the same doc.
 				return _doc ?? (_doc = GetDocFromProperties());
 			}
@@ -140,8 +140,7 @@ namespace Ixrerio.Interface.ITables
 			if (doc == null)
 				return;
 
-			// The doc's Code is stored in base Name, matching LoadDocFromProperties, which writes
-			// Name into doc Code.
+			// The doc's Code is stored in base Name.
 			base.Name = doc.Code;
 			_doc = doc;
 		}
@@ -161,7 +160,8 @@ namespace Ixrerio.Interface.ITables
 		//////////////////////////////
 		private void LoadDocFromProperties(CompanyHeaderDoc doc)
 		{
-			doc.Code = Name;
+			doc.Code = Code;
+			doc.Name = Name;
 		} // LoadDocFromProperties()
 	} // CompanyHeaderRecord
 }
