@@ -55,17 +55,20 @@ namespace Ixrerio.Interface.ITables
         return new Xm8Cache(identity, instance, userCode, profileCode);
       }
 
-      // Get does not take _syncRoot, so two threads missing on the same key at once can both reach
-      // Add, and the second Add throws on the duplicate key.
+      // Get takes _syncRoot, so two threads missing on the same key at once cannot both reach
+      // Add, and the lookup cannot overlap the snapshot taken by SaveAll.
       string key = GetCacheKey(identity, instance, userCode, profileCode);
       Xm8Cache xm8Cache;
-      if (_cacheList.TryGetValue(key, out xm8Cache))
+      lock (_syncRoot)
       {
-        return xm8Cache;
-      }
+        if (_cacheList.TryGetValue(key, out xm8Cache))
+        {
+          return xm8Cache;
+        }
 
-      xm8Cache = new Xm8Cache(identity, instance, userCode, profileCode);
-      _cacheList.Add(key, xm8Cache);
+        xm8Cache = new Xm8Cache(identity, instance, userCode, profileCode);
+        _cacheList.Add(key, xm8Cache);
+      }
       return xm8Cache;
     }
 
@@ -106,7 +109,7 @@ namespace Ixrerio.Interface.ITables
       List<Xm8Cache> cacheList;
       lock (_syncRoot)
       {
-        // Snapshot of the values taken under the lock. Get and Clear do not lock, so a call from
+        // Snapshot of the values taken under the lock. Clear does not lock, so a call to it from
         // another thread during the loop is not excluded.
         cacheList = new List<Xm8Cache>();
         foreach (var kvp in _cacheList)
