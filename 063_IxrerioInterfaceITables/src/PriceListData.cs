@@ -595,13 +595,21 @@ using System.Runtime.Serialization;
 		}
 
 		/// <summary>
-		/// The hash comes from the string form, which keeps the profile order. Two filters that
-		/// Equals treats as equal but whose profiles are in a different order can therefore hash
-		/// differently.
+		/// The hash comes from the compared fields and the profile count only, so filters that
+		/// Equals treats as equal hash the same whatever the profile order.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return ToString().GetHashCode();
+			return string.Format(
+				"{0}|{1}|{2}|{3}|{4}|{5}|{6}",
+				Instance,
+				Name ?? "<null>",
+				DistinctNames ? "Y" : "N",
+				Culture ?? "<null>",
+				PreferredCulture ?? "<null>",
+				Type.ToString(),
+				Profiles == null ? -1 : Profiles.Count
+				).GetHashCode();
 		}
 
 		/// <summary>
