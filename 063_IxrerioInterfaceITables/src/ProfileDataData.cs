@@ -7,6 +7,8 @@ namespace Ixrerio.Interface.ITables
     /// <summary>
     /// DataMemberAttribute properties: name, datatype, ismandatorypk, allownull, islogged, isinoutput, unique, index, default, description
     /// </summary> 
+    [DataContract]
+    [Serializable]
     public class ProfileDataData : ProfileData2SelectionItem, ITableData
     {
         #region public members
