@@ -119,7 +119,7 @@ namespace Ixrerio.Interface.ITables
         {
             // The hash comes from ToKey, so keys that compare equal must also produce the same
             // ToKey text.
-            return ToKey().GetHashCode();
+            return ToKey()?.GetHashCode() ?? 0;
         }
     }
 
@@ -403,7 +403,7 @@ namespace Ixrerio.Interface.ITables
         }
         #endregion
 
-        public override int GetHashCode() { return ToKey().GetHashCode(); }
+        public override int GetHashCode() { return ToKey()?.GetHashCode() ?? 0; }
 
         public static int CompareKeys(EstimateProjIDKey a, EstimateProjIDKey b, StringComparison comparisonType = StringComparison.OrdinalIgnoreCase)
         {
