@@ -8,6 +8,8 @@ namespace Ixrerio.Interface.ITables
 	/// <summary>
 	/// Stored form of a user profile data record: key fields plus the document as raw bytes.
 	/// </summary>
+	[DataContract]
+	[Serializable]
 	public class UserProfileDataData : UserProfileData2SelectionItem, ITableData
 	{
 		[DataMember]
