@@ -65,6 +65,8 @@ namespace Ixrerio.MP.ProjCalcFormula.Model {
       this.Length = FormulaCOL.Length * 1524;
       this.Width = FormulaCOL.Width * 1524;
       this.Thickness = FormulaCOL.Thick * 1524;
+      this.Diameter = FormulaCOL.Diameter * 1524;
+      this.Height = FormulaCOL.Height * 1524;
       // A checked cast: a count beyond the int range throws OverflowException and fractions are
       // cut off.
       this.Quantity = checked( (int)FormulaCOL.Count );
@@ -140,8 +142,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Model {
       FormulaCOL.Length = this.Length / 1524;
       FormulaCOL.Width = this.Width / 1524;
       FormulaCOL.Thick = this.Thickness / 1524;
-      // Diameter and height are saved here though they are not loaded from storage, so they start
-      // at zero each time the model is built.
+      // Diameter and height are saved here as they are loaded from storage in InitStorage.
       FormulaCOL.Diameter = this.Diameter / 1524;
       FormulaCOL.Height = this.Height / 1524;
       FormulaCOL.Count = (double)this.Quantity;
