@@ -327,7 +327,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Model
             // Quantity carries the stored CornerCount, and SaveOffVars writes it back to the same
             // field.
             Quantity = checked((int) FormulaSTB.CornerCount);
-            // UseHeaders is loaded here but SaveOffVars never writes it back to FormulaSTB.
+            // UseHeaders is loaded here, and SaveOffVars writes it back to FormulaSTB.
             UseHeaders = FormulaSTB.UseHeaders;
         }
 
@@ -439,6 +439,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Model
             FormulaSTB.HeaderCount = HeaderCount;
             FormulaSTB.TopPlateCount = TopPlates;
             FormulaSTB.CornerCount = Quantity;
+            FormulaSTB.UseHeaders = UseHeaders;
             FormulaSTB.Calculate();
             FormulaSTB.SetAllVars();
         }
