@@ -8,7 +8,7 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter {
         /// <summary>Presenter: presentation logic for FormulaDeckControl.</summary>
         public FormulaDeckUIPresenter([NotNull] FormulaDeckUIModel model)
             : base(model) {
-            model.PropertyChanged += OnChanged;
+            model.OnPropertyChange += OnChanged;
 
             // A calculator box is optional for decks. When the model has none, CalcBoxPresenter
             // stays null despite its NotNull marking, so callers must check it.
@@ -18,10 +18,10 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter {
         }
 
         /// <summary>
-        /// Relays model change notifications by name. Thickness maps to the model's Thick, so a
-        /// change raised as "Thick" does not match this presenter's Thickness name.
+        /// The base relays model changes under the model's names; Thickness maps to the model's
+        /// Thick, so a change of Thick is also raised as Thickness.
         /// </summary>
-        private void OnChanged([NotNull] string name) { base.OnChange(name); }
+        private void OnChanged([NotNull] string name) { if (name == "Thick") base.OnChange("Thickness"); }
         /// <summary>Calculator Box Presenter.</summary>
         [NotNull] public CalcBoxPresenter CalcBoxPresenter { get; private set; }
         /// <summary>Thickness (inches).</summary>

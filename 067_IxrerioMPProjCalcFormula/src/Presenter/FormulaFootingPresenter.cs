@@ -6,13 +6,13 @@ namespace Ixrerio.MP.ProjCalcFormula.Presenter {
     public class FormulaFootingPresenter : BaseFormulaControlPresenter {
         /// <summary>Presenter: presentation logic for FormulaFootingControl.</summary>
         public FormulaFootingPresenter([NotNull] FormulaFootingModel model)
-            : base(model) { model.PropertyChanged += OnChanged; }
+            : base(model) { model.OnPropertyChange += OnChanged; }
 
         /// <summary>
-        /// Relays model changes by name. Thickness maps to the model's Thick, so the notified name
-        /// differs from this property's name.
+        /// The base relays model changes under the model's names; Thickness maps to the model's
+        /// Thick, so a change of Thick is also raised as Thickness.
         /// </summary>
-        private void OnChanged([NotNull] string name) { base.OnChange(name); }
+        private void OnChanged([NotNull] string name) { if (name == "Thick") base.OnChange("Thickness"); }
 
         /// <summary>Thickness (inches).</summary>
         [NotNull] public double Thickness { get { return ((FormulaFootingModel)_model).Thick; } set { ((FormulaFootingModel)_model).Thick = value; } }
