@@ -268,6 +268,7 @@ namespace Core.Data.XCMil
 		protected override void DestroySubElements()
 		{
 			this._localSearchDepartments = null;
+			this._milDownloadables = null;
 		}
 		#endregion
 	}
@@ -447,6 +448,7 @@ namespace Core.Data.XCMil
 		protected override void DestroySubElements()
 		{
 			this._countrySearchDepartments = null;
+			this._milSearchCultures = null;
 		}
 		#endregion
 	}

@@ -70,8 +70,8 @@ namespace Core.Data.XCMil
         [NotNull]
         public List<MilSearchCultures> MILSearchCultures
         {
-            // Parsed once from the stored attribute and cached. Later changes to the attribute are
-            // not picked up again.
+            // Parsed once from the stored attribute and cached until the document is reloaded or
+            // assigned.
             get
             {
                 if (this._milSearchCultures == null)
@@ -89,6 +89,11 @@ namespace Core.Data.XCMil
 
                 return this._milSearchCultures;
             }
+        }
+
+        protected override void DestroySubElements()
+        {
+            this._milSearchCultures = null;
         }
     }
 }
