@@ -38,24 +38,48 @@ namespace Core.Data.XCMil
         public static bool Increment(string folderPath, string entityName = null)
         {
             if (!GetLock(folderPath)) { return false; }
-            var tracker = new InternalXCMilUseTracker(folderPath, entityName);
-            tracker.Increment();
+            try
+            {
+                var tracker = new InternalXCMilUseTracker(folderPath, entityName);
+                tracker.Increment();
+            }
+            catch
+            {
+                ReleaseLock(folderPath);
+                throw;
+            }
             return ReleaseLock(folderPath);
         }
 
         public static bool Decrement(string folderPath, string entityName = null)
         {
             if (!GetLock(folderPath)) { return false; }
-            var tracker = new InternalXCMilUseTracker(folderPath, entityName);
-            tracker.Decrement();
+            try
+            {
+                var tracker = new InternalXCMilUseTracker(folderPath, entityName);
+                tracker.Decrement();
+            }
+            catch
+            {
+                ReleaseLock(folderPath);
+                throw;
+            }
             return ReleaseLock(folderPath);
         }
 
         public static bool Remove(string folderPath, string entityName = null)
         {
             if (!GetLock(folderPath)) { return false; }
-            var tracker = new InternalXCMilUseTracker(folderPath, entityName);
-            tracker.Remove();
+            try
+            {
+                var tracker = new InternalXCMilUseTracker(folderPath, entityName);
+                tracker.Remove();
+            }
+            catch
+            {
+                ReleaseLock(folderPath);
+                throw;
+            }
             return ReleaseLock(folderPath);
         }
 
@@ -65,8 +89,8 @@ namespace Core.Data.XCMil
         }
 
         /// <summary>
-        /// The whole acquisition runs inside lock(_locks), so the sleeps below block every other
-        /// thread trying to lock or release any folder.
+        /// The whole acquisition runs inside lock(_locks); the waits below release the monitor so
+        /// other threads can lock or release folders meanwhile.
         /// </summary>
         private static bool GetLock(string folderPath)
         {
@@ -81,13 +105,13 @@ namespace Core.Data.XCMil
                 }
 
                 int attemptsLeft = LOCK_ATTEMPTS;
-                // Waits on another thread in this process holding the same path. Because this
-                // thread holds the monitor, the other thread cannot call ReleaseLock during this
+                // Waits on another thread in this process holding the same path. The wait
+                // releases the monitor, so the other thread can call ReleaseLock during this
                 // wait.
                 while (_locks.ContainsKey(filePath) && attemptsLeft > 0)
                 {
                     attemptsLeft--;
-                    System.Threading.Thread.Sleep(LOCK_RETRY_DELAY);
+                    System.Threading.Monitor.Wait(_locks, LOCK_RETRY_DELAY);
                 }
 
                 // Once the attempts run out, the stale stream is closed and dropped so this call
@@ -153,7 +177,7 @@ namespace Core.Data.XCMil
                             catch (System.IO.IOException)
                             {
                                 loopCnt--;
-                                System.Threading.Thread.Sleep(LOCK_RETRY_DELAY);
+                                System.Threading.Monitor.Wait(_locks, LOCK_RETRY_DELAY);
                             }
                         }
                         if (loopCnt == 0)
@@ -163,7 +187,7 @@ namespace Core.Data.XCMil
                     }
                     else
                     {//wait on someone else
-                        System.Threading.Thread.Sleep(LOCK_RETRY_DELAY);
+                        System.Threading.Monitor.Wait(_locks, LOCK_RETRY_DELAY);
                     }
                 }
                 catch (Exception)
@@ -259,6 +283,10 @@ namespace Core.Data.XCMil
                     this.Entities = new List<Entity>();
                 }
                 catch (XmlException)
+                {
+                    this.Entities = new List<Entity>();
+                }
+                catch (SerializationException)
                 {
                     this.Entities = new List<Entity>();
                 }
