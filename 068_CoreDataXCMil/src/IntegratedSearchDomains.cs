@@ -78,7 +78,7 @@ namespace Core.Data.XCMil
             // domains.
             try
             {
-                using (var fileStream = new FileStream(_filePath, FileMode.Open))
+                using (var fileStream = new FileStream(_filePath, FileMode.Open, FileAccess.Read))
                     CreateFromXmlStream(fileStream);
             }
             catch (FileNotFoundException)
