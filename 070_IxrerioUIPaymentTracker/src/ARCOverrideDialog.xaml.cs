@@ -92,7 +92,7 @@ namespace Ixrerio.UI.PaymentTracker
 
 			if (_newAmt != null)
 			{
-				_newAmt.Initialize(CalcBoxPresenterFactory(out _newAmtModel, 999999999999, Convert.ToDouble(_minValue - _amount)));
+				_newAmt.Initialize(CalcBoxPresenterFactory(out _newAmtModel, 999999999999, Convert.ToDouble(_minValue - _amount), _amount));
 				_newAmt.IsEnabled = true;
 			}
 
