@@ -133,7 +133,7 @@ namespace Ixrerio.UI.PaymentTracker
     }
 
     /// <summary>
-    /// True gives thickness 0 and false gives 1. The result is a boxed int, not a double.
+    /// True gives thickness 0 and false gives 1. The result is a boxed double.
     /// </summary>
     public class BooleanToStrokeThicknessConverter : IValueConverter
     {
@@ -142,7 +142,7 @@ namespace Ixrerio.UI.PaymentTracker
                               [NotNull] CultureInfo culture)
         {
             return value is bool
-                        ? ((bool)value) ? 0 : 1
+                        ? ((bool)value) ? 0.0 : 1.0
                        : value;
         }
 
