@@ -413,7 +413,10 @@ namespace Ixrerio.UI.PaymentTracker
                         }
 
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        excelErrorMsgs.Add(ex.Message);
+                    }
                     
                     finally
                     {

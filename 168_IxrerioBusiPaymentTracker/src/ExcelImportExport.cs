@@ -387,7 +387,10 @@ namespace Ixrerio.Busi.PaymentTracker
                             }
                         }
                     }
-                    catch {}
+                    catch (Exception ex)
+                    {
+                        errs.Add(ex.Message);
+                    }
                     finally
                     {
                         // The reader is closed before the connection it depends on.
