@@ -56,6 +56,11 @@ namespace Ixrerio.UI.PaymentTracker
     private bool _updating;
 
     /// <summary>
+    /// _settingGroupHeaderCheckboxes
+    /// </summary>
+    private bool _settingGroupHeaderCheckboxes;
+
+    /// <summary>
     /// _groupHeaderRowActualReplacementCost
     /// </summary>
     private double _groupHeaderRowActualReplacementCost;
@@ -934,11 +939,15 @@ namespace Ixrerio.UI.PaymentTracker
           switch (checkBox.Name)
           {
             case "GroupHeaderRowLockCheckbox":
+              _settingGroupHeaderCheckboxes = true;
               checkBox.IsChecked = ghRowLocked;
+              _settingGroupHeaderCheckboxes = false;
               break;
 
             case "GroupHeaderRowPartialCheckbox":
+              _settingGroupHeaderCheckboxes = true;
               checkBox.IsChecked = ghRowPartial;
+              _settingGroupHeaderCheckboxes = false;
               break;
           }
         }
@@ -1219,6 +1228,8 @@ namespace Ixrerio.UI.PaymentTracker
     /// <param name="check">bool check</param>
     private void DoGroupCheckboxesForLock(RoutedEventArgs e, bool check)
     {
+      if (_settingGroupHeaderCheckboxes) return;
+
       if (e != null && e.OriginalSource != null)
       {
         CheckBox checkBox = e.OriginalSource as CheckBox;
@@ -1255,6 +1266,8 @@ namespace Ixrerio.UI.PaymentTracker
     /// <param name="check">bool check</param>
     private void DoGroupCheckboxesForPartial(RoutedEventArgs e, bool check)
     {
+      if (_settingGroupHeaderCheckboxes) return;
+
       if (e != null && e.OriginalSource != null)
       {
         CheckBox checkBox = e.OriginalSource as CheckBox;
