@@ -51,6 +51,8 @@ namespace Ixrerio.UI.PaymentTracker
         private double _groupHeaderRowARCTax = 0;
         private double _groupHeaderRowARCWithTax = 0;
 
+        private bool _settingGroupHeaderCheckBoxes;
+
         public PaymentTrackerFormView()
         {
             InitializeComponent();
@@ -1750,15 +1752,15 @@ namespace Ixrerio.UI.PaymentTracker
             // together with the start index.
             if (_radGridViewPTWorksheet.Visibility == Visibility.Visible)
             {
-                _presenter.DoSearch(new ObservableCollection<object>(_presenter.WorksheetData), GetSearchStartIndex(_radGridViewPTWorksheet));
+                _presenter.DoSearch(new ObservableCollection<object>(_radGridViewPTWorksheet.Items.Cast<object>()), GetSearchStartIndex(_radGridViewPTWorksheet));
             }
             else if (_radGridViewPTPayments.Visibility == Visibility.Visible)
             {
-                _presenter.DoSearch(new ObservableCollection<object>(_presenter.PaymentData), GetSearchStartIndex(_radGridViewPTPayments));
+                _presenter.DoSearch(new ObservableCollection<object>(_radGridViewPTPayments.Items.Cast<object>()), GetSearchStartIndex(_radGridViewPTPayments));
             }
             else if (_radGridViewPTHistory.Visibility == Visibility.Visible)
             {
-                _presenter.DoSearch(new ObservableCollection<object>(_presenter.HistoryData), GetSearchStartIndex(_radGridViewPTHistory));
+                _presenter.DoSearch(new ObservableCollection<object>(_radGridViewPTHistory.Items.Cast<object>()), GetSearchStartIndex(_radGridViewPTHistory));
             }
         }
 
@@ -2396,12 +2398,28 @@ namespace Ixrerio.UI.PaymentTracker
                     if (checkBox.Name == "GroupHeaderRowGroupCheckbox")
                     {
                         checkBox.IsEnabled = hasCanUseGroup;
-                        checkBox.IsChecked = allSelected;
+                        _settingGroupHeaderCheckBoxes = true;
+                        try
+                        {
+                            checkBox.IsChecked = allSelected;
+                        }
+                        finally
+                        {
+                            _settingGroupHeaderCheckBoxes = false;
+                        }
                     }
                     else if (checkBox.Name == "GroupHeaderRowPartialCheckbox")
                     {
                         checkBox.IsEnabled = canPartial;
-                        checkBox.IsChecked = allPartial;
+                        _settingGroupHeaderCheckBoxes = true;
+                        try
+                        {
+                            checkBox.IsChecked = allPartial;
+                        }
+                        finally
+                        {
+                            _settingGroupHeaderCheckBoxes = false;
+                        }
                     }
                 }
             }
@@ -2443,7 +2461,7 @@ namespace Ixrerio.UI.PaymentTracker
 
         private void DoGroupCheckboxesForGroup(RoutedEventArgs e, bool check)
         {
-            if (e != null && e.OriginalSource != null)
+            if (e != null && e.OriginalSource != null && !_settingGroupHeaderCheckBoxes)
             {
                 var checkbox = e.OriginalSource as CheckBox;
 
@@ -2476,7 +2494,7 @@ namespace Ixrerio.UI.PaymentTracker
 
         private void DoGroupCheckboxesForPartial(RoutedEventArgs e, bool check)
         {
-            if (e != null && e.OriginalSource != null)
+            if (e != null && e.OriginalSource != null && !_settingGroupHeaderCheckBoxes)
             {
                 var checkbox = e.OriginalSource as CheckBox;
 
@@ -2574,9 +2592,9 @@ namespace Ixrerio.UI.PaymentTracker
                         {
                             var grpItems = group.Items;
 
-                            // The presenter's return value becomes Changed, so a group edit it
-                            // rejects can clear a Changed flag set earlier.
-                            _presenter.Changed = _presenter.SetARCBase(grpItems, newValue);
+                            // The presenter's return value can set Changed, but a group edit it
+                            // rejects leaves a Changed flag set earlier as it was.
+                            _presenter.Changed |= _presenter.SetARCBase(grpItems, newValue);
 
                             InvalidateARCs(grpItems);
 
@@ -2641,7 +2659,7 @@ namespace Ixrerio.UI.PaymentTracker
                         {
                             var grpItems = group.Items;
 
-                            _presenter.Changed = _presenter.SetARCTax(grpItems, newValue);
+                            _presenter.Changed |= _presenter.SetARCTax(grpItems, newValue);
 
                             InvalidateARCs(grpItems);
 
@@ -2700,7 +2718,7 @@ namespace Ixrerio.UI.PaymentTracker
                         {
                             var grpItems = group.Items;
 
-                            _presenter.Changed = _presenter.SetActualReplacementCost(grpItems, newValue);
+                            _presenter.Changed |= _presenter.SetActualReplacementCost(grpItems, newValue);
 
                             InvalidateARCs(grpItems);
 
