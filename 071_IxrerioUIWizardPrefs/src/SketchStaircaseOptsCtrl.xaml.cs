@@ -187,8 +187,11 @@ namespace Ixrerio.UI.WizardPrefs
 
             // This only reopens the reference window if it is open already, which is the case when
             // the camera image is collapsed. If it is not open, nothing sets _refWindowReloaded
-            // and the loop below never ends.
+            // and there is no window to highlight in.
             TabItem_SelectionChanged();
+
+            if (!_refWindowReloaded)
+                return;
 
             //Use do while loop to halt highlighting till window is successfully loaded
             do
