@@ -420,19 +420,6 @@ namespace Ixrerio.UI.WizardPrefs
 
         private void NewBalusterUpDownOnLostFocus(object sender, RoutedEventArgs routedEventArgs)
         {
-            // Add variables
-            XactUnitUpDown spinnerMetric = sender as XactUnitUpDown;
-            if (spinnerMetric != null)
-            {
-                spinnerMetric.LostFocus -= NewBalusterUpDownOnLostFocus;
-            }
-
-            RadNumericUpDown spinner = sender as RadNumericUpDown;
-            if (spinner != null)
-            {
-                spinner.LostFocus -= NewBalusterUpDownOnLostFocus;
-            }
-
             UpdateBalustersDoc(false);
         }
 
@@ -568,14 +555,6 @@ namespace Ixrerio.UI.WizardPrefs
 
         private void NewUpDownOnLostFocus(object sender, RoutedEventArgs routedEventArgs)
         {
-            // Add variables
-            RadNumericUpDown spinner = sender as RadNumericUpDown;
-
-            if (spinner != null)
-            {
-                spinner.LostFocus -= NewUpDownOnLostFocus;
-            }
-
             UpdateFittingsDoc();
         }
 
@@ -604,7 +583,7 @@ namespace Ixrerio.UI.WizardPrefs
                 {
                     if (Grid.GetRow(item) == row + ROWS_PER_FITTING - 1)
                     {
-                        fitting.NumFittings = (Int32) item.Value.Value;                        
+                        fitting.NumFittings = (Int32) item.Value.GetValueOrDefault();                        
                     }
 
                 }
@@ -683,7 +662,7 @@ namespace Ixrerio.UI.WizardPrefs
                 {
                     if (Grid.GetRow(item) == row + ROWS_PER_BALUSTER - 2)
                     {
-                        baluster.NumBalusters = (Int32) item.Value.Value;
+                        baluster.NumBalusters = (Int32) item.Value.GetValueOrDefault();
                         break;
                     }
                 }
