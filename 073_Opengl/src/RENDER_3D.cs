@@ -647,6 +647,7 @@ namespace Opengl
                         gl.DisableClientState(32884);
                         gl.DisableClientState(32885);
                         gl.DisableClientState(32888);
+                        gl.Disable(3553); //disable texturing
                     }
                 }
             }
@@ -863,10 +864,10 @@ namespace Opengl
             gl.PushMatrix();
             gl.Translate(basecenter.X, basecenter.Y, basecenter.Z);
             gl.Cylinder(quadric, baseRadius, topRadius, height, slice, stack);
-            // The caps are drawn at the top then back at the base; both use the base radius even
-            // when the top radius differs.
+            // The caps are drawn at the top with the top radius, then back at the base with the
+            // base radius.
             gl.Translate(0, 0, height);
-            gl.Disk(quadric, 0, baseRadius, slice, slice);
+            gl.Disk(quadric, 0, topRadius, slice, slice);
             gl.Translate(0, 0, -height);
             gl.Disk(quadric, 0, baseRadius, slice, slice);
             gl.PopMatrix();
