@@ -65,6 +65,7 @@ namespace XV.UI {
 			bool drawExpandButtonOnRow = !onlyFocusRow && _data.DrawGroupExpandButton && _data.DrawRowButtonOnHeader;
 			string oldLabel = "";
 			int focusHandle = 0;
+			bool focusFound = false;
 			// Stays true while the loop moves FocusedRowHandle. It is cleared before the final
 			// focus and selection are applied.
 			_focusRowChangedMutex = true;
@@ -92,6 +93,7 @@ namespace XV.UI {
 				int rowID = (int)dr[0];
 				if (!skipFocus && _data.FocusRowID == rowID) {
 					focusHandle = GetRowHandleFromRow(dr);
+					focusFound = true;
 					_gridView.FocusedRowHandle = focusHandle;
 					if (_gridView.IsRowVisible(focusHandle) != RowVisibleState.Visible) {
 						ensureRowVisible = true;
@@ -104,9 +106,9 @@ namespace XV.UI {
 			_focusRowChangedMutex = false;
 			if (!skipFocus) {
 				_sendFocusRowChangedEvent = true;
-				// A handle of 0 means the row ID was not found, so the last known focus handle is
-				// used instead. A negative (group row) handle is then clamped to row 0.
-				if (focusHandle == 0) {
+				// When the row ID was not found, the last known focus handle is used instead.
+				// A negative (group row) handle is then clamped to row 0.
+				if (!focusFound) {
 					focusHandle = _lastFocusHandle;
 				}
 				if (focusHandle < 0) {
