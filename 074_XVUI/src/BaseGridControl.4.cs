@@ -599,7 +599,7 @@ namespace XV.UI
 			{
 			    // A cell is written only when its value differs and it is enabled, so unchanged
 			    // cells raise no change notifications.
-			    if (((IComparable)row[col.ColumnHandle]).CompareTo(newValue) != 0 &&
+			    if (row[col.ColumnHandle].ToString() != Convert.ToString(newValue) &&
 					!IsRowCellDisabled(rowHandle, col))
 				{
 					_gridView.SetRowCellValue(rowHandle, col, newValue);
@@ -791,10 +791,6 @@ namespace XV.UI
 			{
 				_sendFocusRowChangedEvent = true;
 				int parentRowHandle = _gridView.GetParentRowHandle(_saveFocusedRow);
-				if (parentRowHandle < 0)
-				{
-					return;
-				}
 
 				if (parentRowHandle == -999999 ||
 					 !(_collapsedFullGroupRowHandles.Contains(
