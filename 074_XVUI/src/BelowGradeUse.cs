@@ -173,6 +173,9 @@ namespace XV.UI {
 				_itemPanel.Controls.Remove(ctrl);
 				ctrl.Dispose();
 			}
+
+			SetTotal();
+			AdjustSize();
 		}
 
 		public void ClearValues() {
