@@ -206,6 +206,7 @@ namespace XV.UI
                 }
                 index++;
             }
+            SetAddBuildingItemsEnabled();
         }
         /// <summary>
         /// Adjust the Building Item Locations and Height.
@@ -255,6 +256,8 @@ namespace XV.UI
                 }
 
             }
+            AdjustBuildingItemLocationsAndHeight();
+            SetAddBuildingItemsEnabled();
         }
 
         /// <summary>
