@@ -1034,6 +1034,7 @@ namespace XV.UI
 
 			XVDoc doc = _pXVData.NewXVDoc;
 			XVSecondaryOccupanciesDoc occupanciesDoc = doc.SecondaryOccupancies;
+			_secondarySectionIndex = 0;
 			LoadQuestionsForSecondary(occupanciesDoc, showErrorIcons, purposeOrUse, numWalls, unfinished, occupancyProfile);
 		}
 			
@@ -1060,7 +1061,7 @@ namespace XV.UI
 					// from 1 in the order visited, depth first through nested occupancies;
 					// SaveDataForPickLists and HandlePicklistChanged look them up by this same
 					// number.
-					index++;
+					index = ++_secondarySectionIndex;
 					//Set the appropriate values in the vars ourselves so we can add the appropriate
 					// prefix to the secondary occupancy question descriptions.
 
@@ -1271,6 +1272,7 @@ namespace XV.UI
 		private XVWriter _pXVWrit;
 		private int _uiSectionSeen;
 		private int _buildingNumber;
+		private int _secondarySectionIndex;
 
 		#endregion Private Data
 	}
