@@ -267,7 +267,7 @@ namespace XV.UI
                         int state = 0;
                         // Items are matched to boxes by their description text, so two items with
                         // the same text share one state.
-                        if (SelectedItems.IndexOf(itemInfoDoc.Desc) >= 0)
+                        if (SelectedItems.IndexOf(_pXVWrit.Translator.IHEldaVioRealToDisp(itemInfoDoc.Desc, _pXVData.ProfileCode)) >= 0)
                         {
                             state = 1;
                         }
@@ -290,9 +290,9 @@ namespace XV.UI
                 XVData.CreateSectionFilter(filter, _pXVData.GetQuestionSectionTag(section));
                 for (int i = 0; i < nItems; ++i)
                 {
-                    // Questions are matched by raw description, while the box text holds the
+                    // Questions are matched by translated description, as the box text holds the
                     // translated description.
-                    string desc = questions[i].Desc;
+                    string desc = _pXVWrit.Translator.IHEldaVioRealToDisp(questions[i].Desc, _pXVData.ProfileCode);
                     int state = 0;
                     if (SelectedItems.IndexOf(desc) >= 0)
                     {
@@ -331,8 +331,8 @@ namespace XV.UI
             c.FlatStyle = FlatStyle.System;
             c.Checked = isChecked;
 
-            // Each new box sits under the previous one; _bottom is never reset, so it keeps
-            // growing across loads.
+            // Each new box sits under the previous one; _bottom is reset when the boxes are
+            // cleared.
             c.Top = _bottom;
             _bottom = c.Bottom;
 
@@ -369,6 +369,7 @@ namespace XV.UI
         private void ClearAll()
         {
             _pnlItemContainer.Controls.Clear();
+            _bottom = 0;
         }
 
         #endregion Private Methods
