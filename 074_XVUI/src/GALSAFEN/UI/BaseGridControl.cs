@@ -252,6 +252,7 @@ namespace XV.UI {
 						UpdateHoverTarget( HoverTargets.DetailsExpandBtn, -1 );
 					} else if ( _allowFilterSelection && _data.DistributionType != GridDistribType.None
 						&& e.Y > RoomHeaderHeight
+						&& hi.Column != null
 						&& hi.Column.AbsoluteIndex >= ( _firstDetailGridColumn < 0 ? _firstTotalGridColumn : _firstDetailGridColumn ) )
 					{
 						UpdateHoverTarget( HoverTargets.DetailHeader, -1 );
@@ -439,7 +440,7 @@ namespace XV.UI {
 						break;
 					case Keys.Left:
 						visibleIndex = newCol.VisibleIndex;
-						if ( _gridView.VisibleColumnCount <= ( visibleIndex - 1 ) ) {
+						if ( ( visibleIndex - 1 ) >= 0 ) {
 							newCol = _gridView.GetVisibleColumn( visibleIndex - 1 );
 							if ( newCol == null ) {
 								newCol = col;
