@@ -374,7 +374,8 @@ namespace XV.UI
 			string agencyString = _pXVData.EstData.Contacts.Agency.QuickCode;
 
 			// An unchanged code needs no lookup. An empty code clears the agency; a code that is
-			// not found opens the company list and returns false, so the caller blanks the field.
+			// not found opens the company list and returns false unless a company was picked
+			// there, so the caller blanks the field only when nothing was picked.
 			if (unmaskedAgency == agencyString)
 			{
 				return true;
@@ -400,7 +401,7 @@ namespace XV.UI
 
 			// Company not found, show a smartList
 			AgencySmartList();
-			return false;
+			return _pXVWrit.GetEDPL().ED.Contacts.Agency.QuickCode == _txtAgentCode.UnmaskedText;
 		}
 
 		private void _txtInterviewer_TextChanged(object sender, EventArgs e)
@@ -887,9 +888,8 @@ namespace XV.UI
 				// A new estimate gets a default entered date once; the flag is cleared so it is
 				// not applied again.
 				XWDateTime enteredDate = new XWDateTime(true);
-				// The next assignment from the document overwrites this editor, so the default
-				// only shows if the document was updated to match.
-				_dteDateEntered2.Date = enteredDate;
+				// The default is stored in the document, so the assignment below shows it.
+				_pXVData.EstData.Adm.DateEntered = enteredDate;
 				_pXVData.LoadDateEnteredDefault = false;
 			}
 
@@ -964,17 +964,17 @@ namespace XV.UI
 			// result holds an error are they validated again into info, so the error is recorded
 			// once. A null result also tells the mission check below that the field passed.
 			PageErrorInfo assignedDateInfo = null;
-			assignedDateInfo = ValidateDate(_dteDateAssigned2, XVRS.DATE_ASSIGNED, assignedDateInfo, pageID, _epDateAssigned, true, doc.DateAssigned);
+			assignedDateInfo = ValidateDate(_dteDateAssigned2, XVRS.DATE_ASSIGNED, assignedDateInfo, pageID, _epDateAssigned, false, doc.DateAssigned);
 			if (assignedDateInfo != null)
 			{
-				info = ValidateDate(_dteDateAssigned2, XVRS.DATE_ASSIGNED, info, pageID, _epDateAssigned, true, doc.DateAssigned);
+				info = ValidateDate(_dteDateAssigned2, XVRS.DATE_ASSIGNED, info, pageID, _epDateAssigned, false, doc.DateAssigned);
 			}
 
 			PageErrorInfo inspectedDateInfo = null;
-			inspectedDateInfo = ValidateDate(_dteDateInspected2, XVRS.DATE_INSPECTED, inspectedDateInfo, pageID, _epDateInspected, true, doc.DateInspected);
+			inspectedDateInfo = ValidateDate(_dteDateInspected2, XVRS.DATE_INSPECTED, inspectedDateInfo, pageID, _epDateInspected, false, doc.DateInspected);
 			if (inspectedDateInfo != null)
 			{
-				info = ValidateDate(_dteDateInspected2, XVRS.DATE_INSPECTED, info, pageID, _epDateInspected, true, doc.DateInspected);
+				info = ValidateDate(_dteDateInspected2, XVRS.DATE_INSPECTED, info, pageID, _epDateInspected, false, doc.DateInspected);
 			}
 
 			CompanyTypeEnum type = _pXVData.EstData.Xm8State.CompanyType;
