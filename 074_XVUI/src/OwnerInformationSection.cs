@@ -1699,7 +1699,7 @@ namespace XV.UI {
 				}
 			}
 			//Get the Policy Number
-			_txtPolicyNumber.Text = _pXVData.EstData.Adm.CoverageLossInfo.Policy;
+			_txtPolicyNumber.Text = doc.Adm.CoverageLossInfo.Policy;
 		}
 
 		///<summary>Check for the zip code change, in order to do the formula validation</summary>
