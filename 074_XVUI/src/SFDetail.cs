@@ -246,7 +246,7 @@ namespace XV.UI
 
 		private void SetLevelsToAddEnabled()
 		{
-			_btnAddLevels.Enabled = _spnLevelsToAdd.Value > 0;
+			_btnAddLevels.Enabled = _spnLevelsToAdd.Enabled && _spnLevelsToAdd.Value > 0;
 		}
 
 		private void MakeFormReadOnly() 
