@@ -236,7 +236,7 @@ namespace XV.UI
                 {
                     // If focus was last on a section of this same type, the control inside it is
                     // restored instead of the section's default focus.
-                    if (lastFocusableControl.GetType() == _pStructuralOptionsSection.GetType())
+                    if (lastFocusableControl != null && lastFocusableControl.GetType() == _pStructuralOptionsSection.GetType())
                         _pStructuralOptionsSection.SetFocusControl();
                     else
                         _pStructuralOptionsSection.SetFocus();
