@@ -855,7 +855,7 @@ namespace XV.UI
 			}
 			else
 			{
-				_lblRoofCovering.Top = _cmbRoofType.Bottom + SPACER_VALUE;
+				_lblRoofCovering.Top = _panelRoofType.Bottom + SPACER_VALUE;
 				_pklstRoofCovering.Top = _lblRoofStructure.Top - LABEL_PICKLIST_DIFFERENCE;
 			}
 
@@ -2346,7 +2346,7 @@ namespace XV.UI
 		{
 			if( this.IsCommercial )
 			{
-				string windowDensity = _cmbWindowDensity.Text;
+				string windowDensity = _pXVWrit.Translator.IHEldaVioDispToReal( _cmbWindowDensity.Text, _pXVWrit.ProfileCode );
 
 				if( _isSecondaryOccupancy )
 				{
