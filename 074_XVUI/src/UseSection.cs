@@ -739,12 +739,12 @@ namespace XV.UI
 
 					if (_useDimensions)
 					{
-						useDataToSave.Length = secOccDoc.Length;
-						useDataToSave.Width = secOccDoc.Width;
-						useDataToSave.Height = secOccDoc.Height;
-						useDataToSave.Diameter = secOccDoc.Diameter;
-						useDataToSave.BushelCapacity = secOccDoc.BushelCapacity;
-						useDataToSave.DisabledControl = (DBCHDisabledControl)secOccDoc.DBCHDisabledControl;
+						useDataToSave.Length = aSecOccDoc.Length;
+						useDataToSave.Width = aSecOccDoc.Width;
+						useDataToSave.Height = aSecOccDoc.Height;
+						useDataToSave.Diameter = aSecOccDoc.Diameter;
+						useDataToSave.BushelCapacity = aSecOccDoc.BushelCapacity;
+						useDataToSave.DisabledControl = (DBCHDisabledControl)aSecOccDoc.DBCHDisabledControl;
 					}
 
 					buildingUses.Add(useDataToSave);
@@ -1369,7 +1369,8 @@ namespace XV.UI
 
 			for (int i = 0; i < numQs; ++i)
 			{
-				string questionDescription = slopes[i].Desc;
+				string questionDescription = _pXVWrit.Translator.IHEldaVioRealToDisp(
+					slopes[i].Desc, _pXVWrit.ProfileCode);
 				string qusetionTag = slopes[i].Tag;
 				int val = 0;
 				if (questionDescription == slopeText)
