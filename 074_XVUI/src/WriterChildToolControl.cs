@@ -108,7 +108,10 @@ namespace XV.UI
             if( item != null && item is ToolStripButton )
             {
                 ( (ToolStripButton)item ).Checked = true;
-                ( (ToolStripButton)item ).Font.Dispose();
+                if( item.Font != _toolStrip.Font )
+                {
+                    ( (ToolStripButton)item ).Font.Dispose();
+                }
                 ( (ToolStripButton)item ).Font = new Font( "Arial", 9, FontStyle.Bold );
             }
 
