@@ -57,7 +57,7 @@ namespace XV.UI {
 					// Closing the form ends ShowDialog below, which lets this method return.
 					prog.Close();
 				};
-				backgroundWorker.RunWorkerAsync();
+				prog.Shown += (_, __) => backgroundWorker.RunWorkerAsync();
 				using (new WaitIndicator())
 					prog.ShowDialog(parent);
 			}
