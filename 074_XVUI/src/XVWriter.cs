@@ -904,8 +904,10 @@ namespace XV.UI
               // ask the user whether to go on despite the validation errors
               string calcChangedMessage = XVRS.VALUATION_TOTALS_CANNOT_BE_CALCULATED_PROMPT;
               DialogResult dialogResult = MessageBoxOld.OKCancelQuestion(this, calcChangedMessage);
-              if (dialogResult == DialogResult.Cancel)
+              if (dialogResult == DialogResult.Cancel) {
+                estTable.Unlock(profile, saveAsCode);
                 return;
+              }
             }
           }
 
