@@ -686,19 +686,20 @@ namespace Core.Busi
                 SysFile.CreateDirectoryIfNotExist(destination, false);
 
                 string reason;
-                if (_zip == null)
-                {
-                    // Load up zip file
-                    if (!Open(_helpFilename, unzipParams._zipPath, out reason) || _zip == null)
-                        return;
-                }
+                // Load up zip file
+                var helpZip = new XactZip();
+                if (!helpZip.Load(Path.Combine(unzipParams._zipPath, _helpFilename), out reason))
+                    return;
+
+                if (_progress != null)
+                    helpZip.ProgressHandlerFunction = ProgressHandler;
 
                 Log.WriteLog(LogLevel.Message, "Start unzipping helps to '{0}'", destination);
 
                 // Determine the subpath being requested
-                _zip.SetFilter(_help + SLASH, null, null);
+                helpZip.SetFilter(_help + SLASH, null, null);
                 {
-                    success = _zip.UnzipAll(destination, out reason);
+                    success = helpZip.UnzipAll(destination, out reason);
                 }
             }
             catch (Exception ex)
