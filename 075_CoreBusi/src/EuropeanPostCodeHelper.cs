@@ -9,7 +9,7 @@ namespace Core.Busi {
 
         protected const string EU_POSTCODE_REGEX = @"^(?:(?:\d{3,6})|(?:(?:NL-\d{4}(?: [A-Z][A-Z])|(?:IS|FO)\d{3}|(?:A|B|CH|CY|DK|EE|H|L|LT|LV|N)-\d{4}|(?:BA|DE?|E|FR?|FIN?|HR|I|SI|YU)-\d{5}|(?:CZ|GR|S|SK)-\d{3} \d{2}|PL-\d\d-\d{3}|PT-\d{4}(?:-\d{3})?)))$";
 
-        protected const string EU_POSTCODE_BEGINTOMATCH_REGEX = @"^(?:(?:\d{0,6})|(?:(?:FIN|[ABCDEFGHILNPS][AEFHIKLORSTUVYZ]?)\-?\d{0,5}(?:[ ,\-]\d{0,3}(?:[A-Z]{0,2})?)?))$";
+        protected const string EU_POSTCODE_BEGINTOMATCH_REGEX = @"^(?:(?:\d{0,6})|(?:(?:FIN|[ABCDEFGHILNPSY][AEFHIKLORSTUVYZ]?)\-?\d{0,5}(?:[ ,\-]\d{0,3}(?:[A-Z]{0,2})?)?))$";
 
         protected const string EU_POSTCODE_SHOULD_INSERT_DASH_REGEX = @"^(?:(?:(?:A|B|CH|CY|DK|EE|H|L|LT|LV|NL?|BA|DE?|E|FR?|FIN?|HR|I|SI|YU|CZ|GR|S|SK|P[LT])\d)|(?:PL-\d{3})|(?:PT-\d{5}))$";
 
