@@ -813,9 +813,9 @@ namespace Core.Busi
             rng.EntireColumn.AutoFit();
           }
 
-          // The next section starts after this section's data plus numSpacingRows. The next loop
-          // pass adds one more row.
-          curRow += rows + numSpacingRows;
+          // The next section starts after this section's data and total row plus numSpacingRows.
+          // The next loop pass adds one more row.
+          curRow = (footer ? orignalRow + rows : orignalRow + rows - 1) + numSpacingRows;
         }
 
         xl.DisplayAlerts = show;
