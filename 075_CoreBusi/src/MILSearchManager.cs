@@ -521,7 +521,7 @@ namespace Core.Busi
         }
 
         [NotNull]
-        public List<SearchResultItem> AutoCompleteItems([NotNull] string searchText, [NotNull] string departments, [CanBeNull] string searchCat = null, string profile = null)
+        public List<SearchResultItem> AutoCompleteItems([NotNull] string searchText, [CanBeNull] string searchCat, [NotNull] string departments, string profile)
         {
             var mil = GetProperMILSearch();
             return mil.AutoCompleteItems(searchText, searchCat, departments, profile);
