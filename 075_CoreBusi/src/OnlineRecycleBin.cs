@@ -59,9 +59,9 @@ namespace Core.Busi
                 // directory is used, so that the files of an estimate are kept together.
                 if (userCode == null)
                 {
-                    // Throws DirectoryNotFoundException if the estimate directory does not exist
-                    // yet, because no existing directory is created here first.
-                    var subdirectories = Directory.EnumerateDirectories(recycleBinFileDirectory);
+                    // Yields null if the estimate directory does not exist yet, because no
+                    // existing directory is created here first.
+                    var subdirectories = Directory.Exists(recycleBinFileDirectory) ? Directory.EnumerateDirectories(recycleBinFileDirectory) : null;
                     // EnumerateDirectories returns a lazy sequence; this check does not detect an
                     // empty directory, which the MoveNext call below handles.
                     if (subdirectories != null)
