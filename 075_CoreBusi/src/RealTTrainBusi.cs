@@ -164,6 +164,8 @@ namespace Core.Busi
 			if (!_settingUpOnlineHelps)
 			{
 				_settingUpOnlineHelps = true;
+				try
+				{
 				// every product needs this non-sf copy
 				CopyHelpsFor(instanceProduct, instanceType, CompanyTypeEnum.Unknown);
 
@@ -173,7 +175,11 @@ namespace Core.Busi
 					CopyHelpsFor(instanceProduct, instanceType, CompanyTypeEnum.SolveLio);
 				}
 
-				_settingUpOnlineHelps = false;
+				}
+				finally
+				{
+					_settingUpOnlineHelps = false;
+				}
 			}
 		}
 
