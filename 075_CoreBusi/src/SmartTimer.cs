@@ -63,6 +63,7 @@ namespace Core.Busi
             // current period.
             _timeShown.Reset();
             _timeShown.Start();
+            _timeRemaining.Interval = this.Interval;
 
             this.Elapsed(sender, e);
         }
