@@ -135,9 +135,9 @@ namespace Core.Busi
                 }
                 catch
                 {
-                    // On a read or decrypt failure this reports false, but execution continues and
-                    // the final call reports false again, so onComplete can fire twice.
+                    // On a read or decrypt failure this reports false and stops here.
                     SysAction.RunAction(onComplete, false);
+                    return;
                 }
 
             }
