@@ -106,6 +106,7 @@ namespace Ixrerio.Busi.EDPL
 
               if (!EstData.IsLaborMinimumValidForPaste(_copyFromEstData.Prm.LaborCostModel, ed.Prm.LaborCostModel))
               {
+                _copyFromEstData = null;
                 SysAction.RunAction(OnComplete, false, CopyFromProjDataError.MismatchedLCM);
                 return;
               }
@@ -177,6 +178,7 @@ namespace Ixrerio.Busi.EDPL
 
         if (!EstData.IsLaborMinimumValidForPaste(_copyFromEstData.Prm.LaborCostModel, _curEDPL.ED.Prm.LaborCostModel))
         {
+          _copyFromEstData = null;
           error = CopyFromProjDataError.MismatchedLCM;
           return false;
         }
@@ -501,7 +503,7 @@ namespace Ixrerio.Busi.EDPL
             {
               if (AppendDigitalImages)
               {
-                ProjImagesDoc images = _copyFromEstData.Images;
+                ProjImagesDoc images = imagesToCopy;
                 ProjImageDoc image;
                 if (images.GetFirst(out image))
                 {
