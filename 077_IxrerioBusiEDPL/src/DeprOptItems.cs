@@ -21,7 +21,7 @@ namespace Ixrerio.Busi.EDPL
         {
             int itemsChanged = 0;
             int total = itemIDs.Count;
-            for (int idx = 0; idx < total; idx++)
+            for (int idx = startingAt; idx < total; idx++)
             {
                 if (ProcessItem(itemIDs[idx], estData, ret, ref noLifeExpectancy, ref excessAmount))
                 {
