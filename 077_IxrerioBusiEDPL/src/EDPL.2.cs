@@ -232,14 +232,14 @@ namespace Ixrerio.Busi.EDPL
         // OK to update PL?
         SysAction.RunAction(askYesNo, RS.EWD2_COMPONENT_DIFFERS_FROM_PL(componentDoc.Code), ok =>
         {
-          if (!ok.HasValue)
+          if (ok != true)
           {
             errorHandler(RS.EWD2_CANT_MATCH_COMPONENT2(componentDoc.Code));
             matCmpDoc = null;
             equCmpDoc = null;
             labCmpDoc = null;
           }
-          // A null answer means the user cancelled. The component references are then cleared, so
+          // A null or No answer means the user declined. The component references are then cleared, so
           // the call below applies nothing and FinishEditingPriceList gets a null list, which only
           // unlocks it and does not save.
           CheckForRepriceAndAskToApply(priceList, componentDoc, matCmpDoc, equCmpDoc, labCmpDoc, differences, mandatoryDifferences);
@@ -285,7 +285,7 @@ namespace Ixrerio.Busi.EDPL
         // OK to update PL?
         SysAction.RunAction(askYesNo, RS.EWD2_COMPONENT_DIFFERS_FROM_PL(suppEventDoc.Code), ok =>
         {
-          if (!ok.HasValue)
+          if (ok != true)
           {
             errorHandler(RS.EWD2_CANT_MATCH_COMPONENT2(suppEventDoc.Code));
             matCmpDoc = null;
@@ -381,8 +381,8 @@ namespace Ixrerio.Busi.EDPL
     private void GetWritablePricelistIfAvailable(Action onPriceListReadOnly, Action<PriceList, string, bool> onComplete)
     {
       var code = ED.PLCode.Trim();
-      // The list is reloaded and locked only when it is not already the one the estimate uses. The
-      // cached PL is handed on with locked set to false, because no lock was taken for it.
+      // The list is reloaded and locked when it is not already the one the estimate uses. When the
+      // cached PL matches, a modify lock is still taken and the list reread before it is handed on.
       if (PL == null || PL.PLDoc.PLInfo.Name != code)
       {
         GetPriceListForEditing(code, (locked, priceList, reason) =>
@@ -403,7 +403,15 @@ namespace Ixrerio.Busi.EDPL
           SysAction.RunAction(onPriceListReadOnly);
           return;
         }
-        SysAction.RunAction(onComplete, PL, code, false);
+        LockPriceListIfNeeded(false, code, PL, (gotLock, lockedList, lockReason) =>
+        {
+          if (!gotLock)
+          {
+            SysAction.RunAction(onPriceListReadOnly);
+            return;
+          }
+          SysAction.RunAction(onComplete, lockedList, code, true);
+        });
       }
     }
 
