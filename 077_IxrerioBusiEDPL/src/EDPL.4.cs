@@ -169,7 +169,7 @@ namespace Ixrerio.Busi.EDPL
 			CategoriesDoc projCats = ED.Categories;
 			if (PL == null)
 			{
-				GetCategoriesCacheEstOnly(filter);
+				list.AddRange(GetCategoriesCacheEstOnly(filter));
 				AppendUserCat(list);
 				if (OnComplete != null) OnComplete();
 			}
