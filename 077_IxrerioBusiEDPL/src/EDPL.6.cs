@@ -587,9 +587,12 @@ namespace Ixrerio.Busi.EDPL
 				int itemId;
 				// The new item's ID comes from the append; the note is attached to that ID, so it
 				// is only attached when the append produced an item the estimate can find.
-				LIN_AppendItemIgnoreSplit(newTrItem, out itemId, groupingID);
-				AddJewelryReferralNote(itemId, note);
-				retVal = DoAddedItemStatDoc(newTrItem, null);
+				var appended = LIN_AppendItemIgnoreSplit(newTrItem, out itemId, groupingID);
+				if (appended)
+				{
+					AddJewelryReferralNote(itemId, note);
+				}
+				retVal = appended ? DoAddedItemStatDoc(newTrItem, null) : null;
 			}
 
 			return retVal;
