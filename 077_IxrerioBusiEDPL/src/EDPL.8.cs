@@ -393,9 +393,9 @@ namespace Ixrerio.Busi.EDPL
             if (!ED.LIN_DoesNoteTypeExist(
               linItem, ItemAutoCreatedType.GeneralProductNote, out generalNoteID))
             {
-              // With no general product note on the line, the previous summary ID is passed as the
-              // note ID to attach to.
-              generalNoteID = prevItemID;
+              // With no general product note on the line, the note is attached to the line item
+              // itself.
+              generalNoteID = linLink.LinID;
             }
             ED.AttachNote(
               linItem, generalNoteID, ItemAutoCreatedType.WebItemSourceNote, productNote);
