@@ -44,11 +44,9 @@ namespace Ixrerio.Busi.EDPL
 			PriceList priceList = GetPriceList(priceListCode);
 			bool locked = false;	//don't unlock it if was locked already
 						
-			if (priceList == null)
-			{
-				// A null answer counts as no, like an explicit no. It ends with onComplete only
-				// and reports no error.
-				AskOpenPriceList(priceListCode, delegate(bool? result) {
+			// A null answer counts as no, like an explicit no. It ends with onComplete only
+			// and reports no error.
+			System.Action<bool?> proceed = delegate(bool? result) {
                     if (!result.GetValueOrDefault(false))
                     {
                         SysAction.RunAction(onComplete);
@@ -66,23 +64,30 @@ namespace Ixrerio.Busi.EDPL
                         bool success = false;
                         if (matCmpDoc != null)
                         {
-                            success = Ixrerio.Busi.Transfer.TransferSupportingEventDoc.ModifyPL(priceList, suppEventDoc, matCmpDoc, true, null, false);
+                            success = Ixrerio.Busi.Transfer.TransferSupportingEventDoc.ModifyPL(lockedPriceList, suppEventDoc, matCmpDoc, true, null, false);
                         }
                         else if (labCmpDoc != null)
                         {
-                            success = Ixrerio.Busi.Transfer.TransferSupportingEventDoc.ModifyPL(priceList, suppEventDoc, labCmpDoc, true, null, false);
+                            success = Ixrerio.Busi.Transfer.TransferSupportingEventDoc.ModifyPL(lockedPriceList, suppEventDoc, labCmpDoc, true, null, false);
                         }
                         else if (equCmpDoc != null)
                         {
-                            success = Ixrerio.Busi.Transfer.TransferSupportingEventDoc.ModifyPL(priceList, suppEventDoc, equCmpDoc, true, null, false);
+                            success = Ixrerio.Busi.Transfer.TransferSupportingEventDoc.ModifyPL(lockedPriceList, suppEventDoc, equCmpDoc, true, null, false);
                         }
 						// FinishEditingPriceList gets the list only when ModifyPL succeeded, and
 						// null otherwise.
-						FinishEditingPriceList(priceListCode, success ? priceList : null, delegate(bool success2, string reason2) {
+						FinishEditingPriceList(priceListCode, success ? lockedPriceList : null, delegate(bool success2, string reason2) {
                             OpenEditedPriceListAndComplete(priceListCode, success2, reason2, errorHandler, onComplete);
                         });
 					});
-				});
+				};
+			if (priceList == null)
+			{
+				AskOpenPriceList(priceListCode, delegate(bool? result) { proceed(result); });
+			}
+			else
+			{
+				proceed(true);
 			}
         }
 #endif
