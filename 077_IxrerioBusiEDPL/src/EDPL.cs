@@ -263,6 +263,7 @@ namespace Ixrerio.Busi.EDPL
             if (edpl.ED.ChkPntPLCode.Length == 0 ||
                 edpl.ED.ChkPntPLCode == edpl.ED.PLCode)
             {
+                edpl.CheckPointPL = null;
                 return true;
             }
 
