@@ -252,9 +252,8 @@ namespace Ixrerio.Busi.EDPL.EmbeddedPriceList
 
 				Statistics.Items++;
 
-				// Price list items are keyed by the estimate ItemId with "9" put in front, so
-				// ItemId "123" is looked up as "9123".
-				if (this._plDoc.Get(String.Concat("9", estItem.ItemId), out plItem) && plItem != null)
+				// Price list items are keyed by the estimate ItemId directly.
+				if (this._plDoc.Get(estItem.ItemId, out plItem) && plItem != null)
 				{
 					estItem.Cat = plItem.Category;
 					estItem.Sel = plItem.Selector;
@@ -305,8 +304,8 @@ namespace Ixrerio.Busi.EDPL.EmbeddedPriceList
 					plItem.ActivityItems.FirstOrDefault(act => act.Act == sumAct.Act);
 				if (plIA != null)
 				{
-					// The price list activity's Tags reference is assigned directly, not copied.
-					sumAct.Tags = plIA.Tags;
+					// The activity gets a new tag collection built from the price list activity's tags.
+					sumAct.Tags = new Jalterel.Core.Pricelist.TagCollection(plIA.Tags);
 				}
 			}
 		}
