@@ -24,7 +24,7 @@ namespace Ixrerio.Busi.EDPL
             _origRet = ret;
             // The index starts at -1, so GotoNextItem must be called before any Current or New
             // member is used.
-            _itemIDs = new List<int>( linIDs.Count );
+            _itemIDs = linIDs != null ? new List<int>( linIDs.Count ) : new List<int>();
 
             AddItems( groupMarks, linIDs );
         }
