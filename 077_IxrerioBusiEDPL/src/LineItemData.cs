@@ -1507,8 +1507,8 @@ namespace Ixrerio.Busi.EDPL
 
             #region Prepare for save logic
 
-            // The upgrade links are read before saving so the chain position from before the edit
-            // decides which ids are reported.
+            // The upgrade links are read before saving, so AddRowsModifiedByUpgradeChanges sees the
+            // chain position from before the edit.
             IDRefList prevReplacesIDs = StartingTransferItem.Replaces;
             IDRefList prevReplacedByIDs = null;
             ItemReplacedByType replacedByType = default(ItemReplacedByType);
@@ -1583,7 +1583,6 @@ namespace Ixrerio.Busi.EDPL
             if (prevReplacesIDs != null && prevReplacesIDs.Count > 0)
             {
                 // top of upgrade chain, not affected by changes.
-                ids.Clear();
                 return;
             }
 
@@ -1591,7 +1590,6 @@ namespace Ixrerio.Busi.EDPL
             if (prevReplacedByIDs != null && prevReplacedByIDs.Count > 0)
             {
                 // bottom of upgrade chain, not affected by changes.
-                ids.Clear();
                 return;
             }
 
@@ -1602,7 +1600,6 @@ namespace Ixrerio.Busi.EDPL
                 currentIsAnUpgrade.Replaces.Count > 0)
             {
                 // item is an existing upgrade (but not the top of the chain), not affected by changes.
-                ids.Clear();
                 return;
             }
 
@@ -1613,7 +1610,6 @@ namespace Ixrerio.Busi.EDPL
             if (replacedByIDs != null && replacedByIDs.Count > 0)
             {
                 // item already has a replaced-by relationship, not affected by changes.
-                ids.Clear();
                 return;
             }
         }
