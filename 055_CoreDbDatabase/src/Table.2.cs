@@ -367,7 +367,7 @@ namespace Core.Db.Database
 				{
 					if (created)
 					{
-						Drop();
+						ExecuteNonQuery(string.Format("drop table {0}", tableName1), true);
 					}
 					if (renamed)
 					{

@@ -296,7 +296,7 @@ namespace Core.Db.Database
                 {
                     if (newTableCreated)
                     {
-                        Drop();
+                        ExecuteNonQuery(string.Format("drop table {0}", fullName), true);
                     }
                     if (tempTableCreated)
                     {
