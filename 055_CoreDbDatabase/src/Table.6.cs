@@ -864,16 +864,26 @@ namespace Core.Db.Database
                         if (Delete(GetWhereFromColumnValues(columnValues)) >= 0)
                         {
                             List<string> list3 = new List<string>();
-                            foreach (string existingKey in existingKeys.Keys)
+                            foreach (KeyValuePair<string, Dictionary<int, object>> existingKey in existingKeys)
                             {
-                                // The key string is built from the non-null key columns only, so a
-                                // prefix match removes every cached existing key whose leading
-                                // columns equal the supplied ones. For example, a delete key with
-                                // values 7 and null gives "7|", which matches cached keys "7|a|"
-                                // and "7|b|".
-                                if (existingKey.StartsWith(values))
+                                // Every cached existing key whose values equal the supplied
+                                // non-null key columns is removed, whichever columns are null.
+                                // For example, a delete key with values 7 and null matches cached
+                                // keys with values 7,a and 7,b.
+                                bool match = true;
+                                foreach (KeyValuePair<int, object> kvp3 in columnValues)
                                 {
-                                    list3.Add(existingKey);
+                                    object existingVal;
+                                    if (!existingKey.Value.TryGetValue(kvp3.Key, out existingVal) ||
+                                        string.Compare(string.Format("{0}", existingVal), string.Format("{0}", kvp3.Value), true) != 0)
+                                    {
+                                        match = false;
+                                        break;
+                                    }
+                                }
+                                if (match)
+                                {
+                                    list3.Add(existingKey.Key);
                                 }
                             }
                             foreach (string str2 in list3)
