@@ -63,6 +63,11 @@ namespace Core.Db.Database
       }
       if (b == null)
         return false;
+      // Lists are compared by content, since a List's Equals compares references only.
+      var listA = a as ICollection<object>;
+      var listB = b as ICollection<object>;
+      if (listA != null && listB != null)
+        return System.Linq.Enumerable.SequenceEqual(listA, listB);
       return a.Equals(b);
     }
     #endregion
