@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using Core.Rpt.Data;
 using Core.Sys;
@@ -15,7 +13,6 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.Rpt.DataParse.PaymentTracker;
 using Xunit;
-using IMessage = System.Runtime.Remoting.Messaging.IMessage;
 
 namespace Ixrerio.Tests
 {
@@ -25,46 +22,12 @@ namespace Ixrerio.Tests
     /// </summary>
     public class RptDataParseMendsTests
     {
-        /// <summary>The program state with nothing installed: defaults everywhere, names pass untranslated.</summary>
-        sealed class State : RealProxy
-        {
-            State(Type type) : base(type) { }
-
-            public static T Make<T>() => (T)new State(typeof(T)).GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var ret = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
-                object result;
-                if (call.MethodName == "ConstructICopy")
-                    result = GetTransparentProxy();
-                else if (ret == typeof(Translator))
-                    result = new Translator(new Core.Interface.ITables.Translator((Core.Interface.ITables.IGlobalData)null));
-                else if (ret == typeof(string))
-                    result = "";
-                else if (ret.IsInterface)
-                    result = new State(ret).GetTransparentProxy();
-                else if (ret.IsValueType && ret != typeof(void))
-                    result = Activator.CreateInstance(ret);
-                else
-                    result = null;
-                return new ReturnMessage(result, call.Args, call.ArgCount, call.LogicalCallContext, call);
-            }
-        }
-
         /// <summary>A tracker over an estimate with a dwelling coverage and one worksheet line.</summary>
         static PTInfo Tracker(double baseAmount, double recDepreciation)
         {
-            Sketch.Interface.Hook.GetModuleExtension = (dll, type) => State.Make<Sketch.Interface.IDocModule>();
-            var estimate = new EstData(State.Make<IXm8State>());
-            int dwelling = estimate.Adm.CoverageLossInfo.Coverages.AddCoverage(null, new CoverageDoc { Name = "Dwelling", Type = CovBaseType.Structural });
-            var tracker = new PTInfo(estimate);
-            var item = new PTItemDoc { CoverageID = dwelling };
-            item.Add(new PTItemActDoc { BaseAmount = baseAmount, RecDepreciation = recDepreciation });
-            var header = new PTHeaderDoc();
-            header.Add(item);
-            tracker.PaymentTracker.Worksheet.Add(header);
+            int dwelling;
+            var tracker = new PTInfo(PaymentTrackerTests.Estimate(out dwelling));
+            PaymentTrackerTests.Line(tracker, dwelling, baseAmount, recDepreciation);
             return tracker;
         }
 

@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Threading.Tasks;
 using Core.Busi;
 using Core.Data;
-using Core.Data.EnvironmentConfig;
 using Core.Data.Search;
 using Core.Sys;
 using Ixrerio.Interface.ITables;
@@ -40,51 +36,15 @@ namespace Ixrerio.Tests
         [Fact]
         public void AutocompleteThroughTheSearchInterfaceSendsTheCategoryAsCategory()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string host = "http://127.0.0.1:" + port + "/";
             byte[] reply;
             Assert.True(new SearchResultItems().Save(out reply, false));
-            string asked = null;
-            var listener = new HttpListener();
-            listener.Prefixes.Add(host);
-            listener.Start();
-            Task.Run(() =>
+            string asked = OnlineMILSearchTests.AskServed(reply, manager =>
             {
-                HttpListenerContext context = listener.GetContext();
-                asked = context.Request.RawUrl;
-                context.Response.OutputStream.Write(reply, 0, reply.Length);
-                context.Response.Close();
+                IMILSearch search = manager;
+                var done = Task.Run(() => search.AutoCompleteItems("fridge", "APPL", "KITCHEN", null));
+                Assert.True(done.Wait(30000));
             });
-            var doc = new EnvironmentConfigDoc();
-            Assert.True(doc.Load(Encoding.UTF8.GetBytes(
-                "<ENVIRONMENT_CONFIG><REGIONS><REGION id=\"NA\"><ENVIRONMENTS><ENVIRONMENT code=\"Production\" urlGroups=\"Main\"/></ENVIRONMENTS></REGION></REGIONS>" +
-                "<URL_GROUPS><URL_GROUP id=\"Main\"><LANGUAGES><LANGUAGE code=\"default\"><URLS><URL type=\"XCWebServices\" url=\"" + host + "\"/>" +
-                "</URLS></LANGUAGE></LANGUAGES></URL_GROUP></URL_GROUPS></ENVIRONMENT_CONFIG>"), false));
-            var proxyOption = HttpUtils.ProxyServerOptionAccessor;
-            bool wasConnected = InternetConnection.Current.HasConnection;
-            try
-            {
-                Assert.True(EnvironmentConfigReader.Initialize(doc, "NA", "Production"));
-                HttpUtils.ProxyServerOptionAccessor = () => ProxyServerOption.No;
-                InternetConnection.Current.HasConnection = true;
-                using (var manager = new MILSearchManager(new XCMilPaths(Path.GetTempPath(), CountryType.USA)))
-                {
-                    IMILSearch search = manager;
-                    var done = Task.Run(() => search.AutoCompleteItems("fridge", "APPL", "KITCHEN", null));
-                    Assert.True(done.Wait(30000));
-                    Assert.Contains("cat=APPL&", asked);
-                }
-            }
-            finally
-            {
-                InternetConnection.Current.HasConnection = wasConnected;
-                HttpUtils.ProxyServerOptionAccessor = proxyOption;
-                EnvironmentConfigReader.Initialize(new EnvironmentConfigDoc(), "", "");
-                listener.Close();
-            }
+            Assert.Contains("cat=APPL&", asked);
         }
 
         [Fact]

@@ -51,7 +51,7 @@ namespace Ixrerio.Tests
         }
 
         /// <summary>An estimate with a dwelling coverage; Sketch.Busi is not loaded here, so sketches are blank.</summary>
-        static EstData Estimate(out int dwelling)
+        internal static EstData Estimate(out int dwelling)
         {
             Sketch.Interface.Hook.GetModuleExtension = (dll, type) => State.Make<Sketch.Interface.IDocModule>();
             var estimate = new EstData(State.Make<IXm8State>());
@@ -60,7 +60,7 @@ namespace Ixrerio.Tests
         }
 
         /// <summary>A worksheet line of the tracker: base amount less recoverable depreciation is its ACV.</summary>
-        static void Line(PTInfo tracker, int coverage, double baseAmount, double recDepreciation, double salvageInsured = 0)
+        internal static void Line(PTInfo tracker, int coverage, double baseAmount, double recDepreciation, double salvageInsured = 0)
         {
             var item = new PTItemDoc { CoverageID = coverage };
             item.Add(new PTItemActDoc { BaseAmount = baseAmount, RecDepreciation = recDepreciation, SalvageInsured = salvageInsured });
