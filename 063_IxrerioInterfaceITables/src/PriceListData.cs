@@ -600,16 +600,7 @@ using System.Runtime.Serialization;
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return string.Format(
-				"{0}|{1}|{2}|{3}|{4}|{5}|{6}",
-				Instance,
-				Name ?? "<null>",
-				DistinctNames ? "Y" : "N",
-				Culture ?? "<null>",
-				PreferredCulture ?? "<null>",
-				Type.ToString(),
-				Profiles == null ? -1 : Profiles.Count
-				).GetHashCode();
+			return new { Instance, Name, DistinctNames, Culture, PreferredCulture, Type, Profiles = Profiles == null ? -1 : Profiles.Count }.GetHashCode();
 		}
 
 		/// <summary>
