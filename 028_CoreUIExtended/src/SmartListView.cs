@@ -2141,12 +2141,7 @@ namespace Core.UI.Extended
 
                 if (_presenter.DataFiles is List<string>)
                 {
-                    List<string> localData = new List<string>();
-                    do
-                    {
-                        localData = _presenter.DataFiles as List<string>;                        
-                    }
-                    while (localData == null);
+                    List<string> localData = (List<string>)_presenter.DataFiles;
                     Cursor = cursor;
                     // File lists are offered as a FileDrop so other applications can accept them.
                     // Otherwise the presenter's payload object itself is wrapped.

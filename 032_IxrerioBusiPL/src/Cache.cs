@@ -450,10 +450,7 @@ namespace Ixrerio.Busi.PL
 				e.OldCode = oldCode;
 				throw;
 			}
-			LabCmpCodes.Remove(oldCode);
-			if (_labCmpPrices != null) {
-				_labCmpPrices.Remove(oldCode);
-			}
+			RemoveLabCmpCode(oldCode);
 		}
 
 		/// <summary>

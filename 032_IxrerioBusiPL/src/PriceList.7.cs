@@ -700,10 +700,11 @@ namespace Ixrerio.Busi.PL
             if (_cache._labCmpPrices == null)
                 _cache._labCmpPrices = new Dictionary<String, Cache.LabCmpPricesInstance>();
 
+            Cache.LabCmpPricesInstance labPricesInstance;
             Boolean exists;
             lock (_lockLabCmpPricesForAdd)
             {
-                exists = _cache._labCmpPrices.ContainsKey(code);
+                exists = _cache._labCmpPrices.TryGetValue(code, out labPricesInstance);
             }
 
             if (!exists)
@@ -719,7 +720,7 @@ namespace Ixrerio.Busi.PL
                 markup = cmpDoc.LabMarkup;
                 burden = GetLaborBurden(cmpDoc);
 
-                Cache.LabCmpPricesInstance labPricesInstance = new Cache.LabCmpPricesInstance(baseAmt, markup, burden);
+                labPricesInstance = new Cache.LabCmpPricesInstance(baseAmt, markup, burden);
 
                 lock (_lockLabCmpPricesForAdd)
                 {
@@ -728,11 +729,6 @@ namespace Ixrerio.Busi.PL
             }
             else
             {
-                Cache.LabCmpPricesInstance labPricesInstance;
-                lock (_lockLabCmpPricesForAdd)
-                {
-                    labPricesInstance = _cache._labCmpPrices[code];
-                }
                 baseAmt = labPricesInstance.LabBase;
                 markup = labPricesInstance.LabMarkup;
                 burden = labPricesInstance.LabBrd;

@@ -476,12 +476,6 @@ namespace Ixrerio.Busi.PL {
 					// The walk covers headers and, through recursion, all nested headers and items.
 					ReplaceCategoryInItem(headerDoc, oldCat, newCat);
 					ReplaceCategoryInItems(headerDoc.Items, oldCat, newCat);
-					HeaderDoc childHeader;
-					if(headerDoc.Items.GetFirst(out childHeader)) {
-						do {
-							ReplaceCategoryInItem(childHeader, oldCat, newCat);
-						} while (headerDoc.Items.GetNext(ref childHeader));
-					}
 				} while (items.GetNext(ref headerDoc));
 			}
 

@@ -346,9 +346,7 @@ namespace Ixrerio.Rpt.DataParse
                         }
                         else
                         {
-                            // Stepping back one cell re-checks this cell against the new edge. A
-                            // cell wider than a whole page is cut at the page edge, not its own
-                            // left edge.
+                            // Stepping back one cell re-checks this cell against the new edge.
                             i--;
                             curWidth = element.Left + pageWidth;
                             splits.Add(element.Left); // adds the element.left to the list.

@@ -123,9 +123,10 @@ namespace Core.Db.Database
 				_simpleName,
 				server.User);
 
-			// The log line masks the password; an empty password is not replaced, since Replace
-			// throws on an empty string.
-			LogInfo logInfo = LogBegin(executable + @" " + (String.IsNullOrEmpty(password) ? spaceArgs : spaceArgs.Replace(password, @"****")));
+			// The log line and the failure reason mask the password; an empty password is not
+			// replaced, since Replace throws on an empty string.
+			string maskedArgs = String.IsNullOrEmpty(password) ? spaceArgs : spaceArgs.Replace(password, @"****");
+			LogInfo logInfo = LogBegin(executable + @" " + maskedArgs);
 
 			// This is an attempt to suppress the default windows
 			// response to the error dialog displayed by oracle in the
@@ -165,7 +166,7 @@ namespace Core.Db.Database
 					// Only a nonzero exit code counts as failure once no error lines were seen.
 					if (proc.ExitCode != 0)
 					{
-						reason = RS.CDB_IMPORT_FAILED(proc.ExitCode, String.IsNullOrEmpty(password) ? spaceArgs : spaceArgs.Replace(password, @"****"));
+						reason = RS.CDB_IMPORT_FAILED(proc.ExitCode, maskedArgs);
 						success = false;
 					}
 				}
@@ -231,7 +232,8 @@ namespace Core.Db.Database
 				_simpleName,
 				server.User);
 
-			LogInfo logInfo = LogBegin(executable + @" " + (String.IsNullOrEmpty(password) ? spaceArgs : spaceArgs.Replace(password, @"****")));
+			string maskedArgs = String.IsNullOrEmpty(password) ? spaceArgs : spaceArgs.Replace(password, @"****");
+			LogInfo logInfo = LogBegin(executable + @" " + maskedArgs);
 
 			// This is an attempt to suppress the default windows
 			// response to the error dialog displayed by oracle in the
@@ -266,7 +268,7 @@ namespace Core.Db.Database
 				{
 					if (proc.ExitCode != 0)
 					{
-						reason = RS.CDB_EXPORT_FAILED(proc.ExitCode, String.IsNullOrEmpty(password) ? spaceArgs : spaceArgs.Replace(password, @"****"));
+						reason = RS.CDB_EXPORT_FAILED(proc.ExitCode, maskedArgs);
 						retValue = false;
 					}
 				}

@@ -174,7 +174,6 @@ namespace Ixrerio.UI.ClaimManager {
                         PrinterHandler = PrintLibUI.PrintToPrinter,
                         SaveAsOption = true,
                         PLType = false,
-                        SignatureHandler = signatureHandler,
                     };
                 }
                 _printLibOptions.SignatureHandler = signatureHandler;

@@ -37,43 +37,29 @@ namespace Core.Data.XCMil
         /// </summary>
         public static bool Increment(string folderPath, string entityName = null)
         {
-            if (!GetLock(folderPath)) { return false; }
-            try
-            {
-                var tracker = new InternalXCMilUseTracker(folderPath, entityName);
-                tracker.Increment();
-            }
-            catch
-            {
-                ReleaseLock(folderPath);
-                throw;
-            }
-            return ReleaseLock(folderPath);
+            return UpdateUnderLock(folderPath, entityName, tracker => tracker.Increment());
         }
 
         public static bool Decrement(string folderPath, string entityName = null)
         {
-            if (!GetLock(folderPath)) { return false; }
-            try
-            {
-                var tracker = new InternalXCMilUseTracker(folderPath, entityName);
-                tracker.Decrement();
-            }
-            catch
-            {
-                ReleaseLock(folderPath);
-                throw;
-            }
-            return ReleaseLock(folderPath);
+            return UpdateUnderLock(folderPath, entityName, tracker => tracker.Decrement());
         }
 
         public static bool Remove(string folderPath, string entityName = null)
         {
+            return UpdateUnderLock(folderPath, entityName, tracker => tracker.Remove());
+        }
+
+        /// <summary>
+        /// Runs update on the folder's tracker while holding the folder's lock; the lock is released
+        /// whether or not update throws.
+        /// </summary>
+        private static bool UpdateUnderLock(string folderPath, string entityName, Action<InternalXCMilUseTracker> update)
+        {
             if (!GetLock(folderPath)) { return false; }
             try
             {
-                var tracker = new InternalXCMilUseTracker(folderPath, entityName);
-                tracker.Remove();
+                update(new InternalXCMilUseTracker(folderPath, entityName));
             }
             catch
             {

@@ -193,11 +193,6 @@ namespace Ixrerio.UI.WizardPrefs
             if (!_refWindowReloaded)
                 return;
 
-            //Use do while loop to halt highlighting till window is successfully loaded
-            do
-                {}
-            while(!_refWindowReloaded);
-
             // _refWin is null here unless some reference window has been shown since this control
             // was created.
             _refWin.HighlightAndSetGridFocus(hotSpotDoc);

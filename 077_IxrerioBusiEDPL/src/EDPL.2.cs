@@ -381,38 +381,23 @@ namespace Ixrerio.Busi.EDPL
     private void GetWritablePricelistIfAvailable(Action onPriceListReadOnly, Action<PriceList, string, bool> onComplete)
     {
       var code = ED.PLCode.Trim();
-      // The list is reloaded and locked when it is not already the one the estimate uses. When the
-      // cached PL matches, a modify lock is still taken and the list reread before it is handed on.
-      if (PL == null || PL.PLDoc.PLInfo.Name != code)
+      // A cached PL that is the estimate's list and read-only stops here. Otherwise the list is
+      // locked and reread before it is handed on, whether or not it was cached.
+      string readOnlyReason;
+      if (PL != null && PL.PLDoc.PLInfo.Name == code && IsReadOnly(PL.PLDoc, out readOnlyReason))
       {
-        GetPriceListForEditing(code, (locked, priceList, reason) =>
-        {
-          if (!locked)
-          {
-            SysAction.RunAction(onPriceListReadOnly);
-            return;
-          }
-          SysAction.RunAction(onComplete, priceList, code, true);
-        });
+        SysAction.RunAction(onPriceListReadOnly);
+        return;
       }
-      else
+      GetPriceListForEditing(code, (locked, priceList, reason) =>
       {
-        string reason;
-        if (IsReadOnly(PL.PLDoc, out reason))
+        if (!locked)
         {
           SysAction.RunAction(onPriceListReadOnly);
           return;
         }
-        LockPriceListIfNeeded(false, code, PL, (gotLock, lockedList, lockReason) =>
-        {
-          if (!gotLock)
-          {
-            SysAction.RunAction(onPriceListReadOnly);
-            return;
-          }
-          SysAction.RunAction(onComplete, lockedList, code, true);
-        });
-      }
+        SysAction.RunAction(onComplete, priceList, code, true);
+      });
     }
 
     private static bool IsReadOnly(PLDoc plDoc, out string reason)

@@ -37,8 +37,6 @@ namespace Ixrerio.MP.Proj.Model
         private readonly Ixrerio.Interface.ITables.IXm8State _xm8State;
 
         private readonly string _userCode;
-        private LastSyncDocs _lastSyncInstanceDocs;
-        private LastSyncDocs _lastSyncBaseInstanceDocs;
         private Dictionary<LastSyncDocData, LastSyncDocs> _lastSyncDocs; 
 
         public DesktopSyncDataFile(Ixrerio.Interface.ITables.IXm8State xm8State, string userCode)
@@ -210,11 +208,6 @@ namespace Ixrerio.MP.Proj.Model
                 }
             }
 #endif
-
-            if (data.IsBase)
-                _lastSyncBaseInstanceDocs = doc;
-            else
-                _lastSyncInstanceDocs = doc;
 
             _lastSyncDocs.Add(data, doc);
             return doc;

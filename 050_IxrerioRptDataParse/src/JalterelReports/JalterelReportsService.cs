@@ -16,25 +16,23 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports {
 
     public void WritePdf(string path, PdfRequest pdfRequest, EstData estData) {
       var htmlDocument = _htmlDocumentService.MakeReportHtml(pdfRequest, estData);
-      var written = false;
       // The page size here is always Letter and does not go through PdfPageSize, so region has no
       // effect on this path.
-      _htmlToPdf.ToPdfStream(
+      var pdf = _htmlToPdf.ToPdfStream(
           new PdfOptions {
             PageSize = PageSize.Letter
           },
           htmlDocument
-        )
-        .OnSuccess((Stream pdfStream) => {
+        );
+      if (pdf.IsFailure) {
+        throw new IOException("PDF conversion did not produce a file for " + path);
+      }
+      pdf.OnSuccess((Stream pdfStream) => {
           // The stream is disposed only after a successful copy; if CopyToFile throws, the Dispose
           // call is skipped.
           _copiesToFile.CopyToFile(path, pdfStream);
           pdfStream.Dispose();
-          written = true;
         });
-      if (!written) {
-        throw new IOException("PDF conversion did not produce a file for " + path);
-      }
     }
   }
 }

@@ -18,20 +18,7 @@ namespace Ixrerio.MP.ClaimManager.Model {
 		public GLCoverageLinesModel(EstData estimateData, GeneralLossDefaultValues generalLossDefaultValues) {
 			GLCoverageLineCollection = new ObservableCollection<GLCoverageLineItem>();
 			EstData = estimateData;
-			var covsDoc = EstData.Adm.CoverageLossInfo.Coverages;
-
-			// Main coverages go in before Loss of Use, so Loss of Use is always the last line
-			// after construction.
-			AddAllCoveragesToCollection();
-
-			if (covsDoc.LossOfUseCovLimit > 0) {
-				// The limit shown is the smaller of the total and the limit. For example, a total
-				// of 1200 against a limit of 1000 shows 1000; a total of 800 shows 800.
-				var limit = SysMath.CompareDoubles(covsDoc.LossOfUseTotal, covsDoc.LossOfUseCovLimit) < 0 ? covsDoc.LossOfUseTotal : covsDoc.LossOfUseCovLimit;
-				// The Loss of Use line has no depreciation or cash value, so both are passed as
-				// zero.
-				AddNewCoverageLine(RS.XC_CM_LOSS_OF_USE, covsDoc.LossOfUseTotal, 0, 0, limit.ToString("C"));
-			}
+			UpdateCoverageLines();
 
 			GeneralLossDefaults = generalLossDefaultValues;
 		}
@@ -70,14 +57,22 @@ namespace Ixrerio.MP.ClaimManager.Model {
 		}
 
 		/// <summary>
-		/// Rebuilds the lines as the constructor builds them, Loss of Use last.
+		/// Rebuilds the lines: the coverage lines, then one Loss of Use line when that coverage
+		/// has a positive limit.
 		/// </summary>
 		public void UpdateCoverageLines() {
 			GLCoverageLineCollection.Clear();
-			AddAllCoveragesToCollection();
 			var covsDoc = EstData.Adm.CoverageLossInfo.Coverages;
+
+			// Main coverages go in before Loss of Use, so Loss of Use is always the last line.
+			AddAllCoveragesToCollection();
+
 			if (covsDoc.LossOfUseCovLimit > 0) {
+				// The limit shown is the smaller of the total and the limit. For example, a total
+				// of 1200 against a limit of 1000 shows 1000; a total of 800 shows 800.
 				var limit = SysMath.CompareDoubles(covsDoc.LossOfUseTotal, covsDoc.LossOfUseCovLimit) < 0 ? covsDoc.LossOfUseTotal : covsDoc.LossOfUseCovLimit;
+				// The Loss of Use line has no depreciation or cash value, so both are passed as
+				// zero.
 				AddNewCoverageLine(RS.XC_CM_LOSS_OF_USE, covsDoc.LossOfUseTotal, 0, 0, limit.ToString("C"));
 			}
 		}

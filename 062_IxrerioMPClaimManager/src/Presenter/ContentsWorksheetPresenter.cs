@@ -257,15 +257,20 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// <param name="model">The model</param>
         private void AddContentsWorksheetClosed([NotNull]AddContentsWorksheetModel model)
         {
+            NotifyTotalsChanged();
+            // The handler is detached and the reference cleared so the closed dialog's presenter
+            // is not kept alive or called again.
+            _addPresenter.WindowClosedEvent -= AddContentsWorksheetClosed;
+            _addPresenter = null;
+        }
+
+        private void NotifyTotalsChanged()
+        {
             OnChange("ReplaceCostTotal");
             OnChange("LossDamageTotal");
             OnChange("DepreciationTotal");
             OnChange("FloodTotal");
             OnChange("WindTotal");
-            // The handler is detached and the reference cleared so the closed dialog's presenter
-            // is not kept alive or called again.
-            _addPresenter.WindowClosedEvent -= AddContentsWorksheetClosed;
-            _addPresenter = null;
         }
 
         /// <summary>
@@ -362,11 +367,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 }
                 _selectedContents.Clear();
                 RenumberContentsItems();
-                OnChange("ReplaceCostTotal");
-                OnChange("LossDamageTotal");
-                OnChange("DepreciationTotal");
-                OnChange("FloodTotal");
-                OnChange("WindTotal");
+                NotifyTotalsChanged();
             }
         }
 

@@ -702,7 +702,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 				// Edits go to the document section only. The NarrativeSectionItem copy made during
 				// loading is not updated here.
 				NarrSectionDoc section = GetSelectedSectionDoc();
-				if (section != null && NarrativeText != value)
+				if (section != null && section.Text != value)
 				{
 					section.Text = value;
 					EstData.Changed = true;

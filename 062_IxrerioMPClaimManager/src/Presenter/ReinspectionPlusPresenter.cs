@@ -961,11 +961,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             // Called when the contact smart list window is clsoed
             csPresenter.EventCloseWindow += () =>
             {
-                var closeHandler = this.CloseContactSL;
-                if (closeHandler != null)
-                {
-                    closeHandler();
-                }
+                SysAction.RunAction(this.CloseContactSL);
             };
 
             // Notify any listeners that the smartlist is about to open for testing

@@ -810,11 +810,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             foreach (RequiredFieldStatus rfs in violations.Select(violation => violation.RequiredFieldStatus))
             {
                 // A violation without a status ends the whole pass early; _checkingReqInput is
-                // cleared so later checks can run.
+                // cleared after the loop so later checks can run.
                 if (rfs == null)
                 {
-                    _checkingReqInput = false;
-                    return;
+                    break;
                 }
 
                 RequiredInputStatus status =  rfs.InputStatus;

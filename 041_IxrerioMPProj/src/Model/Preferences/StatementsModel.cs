@@ -62,16 +62,6 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             // Both pairs of fields start from the doc's statements, so switching keeps them.
             _openingStatement = _userOpeningStatement = _projDefaults.ModelOpeningStatement;
             _closingStatement = _userClosingStatement = _projDefaults.ClosingStatement;
-            if (UseProfileDefinedStatements)
-            {
-                _openingStatement = _projDefaults.ModelOpeningStatement;
-                _closingStatement = _projDefaults.ClosingStatement;
-            }
-            else
-            {
-                _userOpeningStatement = _projDefaults.ModelOpeningStatement;
-                _userClosingStatement = _projDefaults.ClosingStatement;
-            }
 
             // Shares the same doc instance, so its edits are not isolated from this model.
             ProfileDefinedStatementsSmartListModel = new ProfileDefinedStatementsSLModel(readOnly, defaultStatements, xm8State);
