@@ -33,25 +33,10 @@ namespace Ixrerio.Tests
 
         static IEnumerable<double> WorksheetRecDepreciation(PTInfo tracker)
         {
-            PTHeaderDoc header;
-            tracker.PaymentTracker.Worksheet.GetFirst(out header);
-            while (header != null)
-            {
-                PTItemDoc item;
-                header.GetFirst(out item);
-                while (item != null)
-                {
-                    PTItemActDoc act;
-                    item.GetFirst(out act);
-                    while (act != null)
-                    {
+            foreach (PTHeaderDoc header in tracker.PaymentTracker.Worksheet)
+                foreach (PTItemDoc item in header)
+                    foreach (PTItemActDoc act in item)
                         yield return act.RecDepreciation;
-                        item.GetNext(ref act);
-                    }
-                    header.GetNext(ref item);
-                }
-                tracker.PaymentTracker.Worksheet.GetNext(ref header);
-            }
         }
 
         [Fact]

@@ -2,11 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using System.Reflection;
-using IMessage = System.Runtime.Remoting.Messaging.IMessage;
-using IMethodCallMessage = System.Runtime.Remoting.Messaging.IMethodCallMessage;
-using ReturnMessage = System.Runtime.Remoting.Messaging.ReturnMessage;
-using System.Runtime.Remoting.Proxies;
 using Core.Db.Database;
 using Core.Db.Tables;
 using Core.Interface.IDatabase;
@@ -170,22 +165,6 @@ namespace Ixrerio.Tests
             Assert.Equal(new byte[] { 9, 8, 7 }, tables[0].ReadDoc(1));
         }
 
-        /// <summary>An interface answered by a function of the method called.</summary>
-        private sealed class Answering<T> : RealProxy
-        {
-            private readonly Func<MethodInfo, object> _answer;
-
-            private Answering(Func<MethodInfo, object> answer) : base(typeof(T)) { _answer = answer; }
-
-            public static T Make(Func<MethodInfo, object> answer) => (T)new Answering<T>(answer).GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage message)
-            {
-                var call = (IMethodCallMessage)message;
-                return new ReturnMessage(_answer((MethodInfo)call.MethodBase), null, 0, call.LogicalCallContext, call);
-            }
-        }
-
         [Fact]
         public void AssemblyWhoseComponentChangedIsUpdatedAgainAndDeleted()
         {
@@ -196,7 +175,7 @@ namespace Ixrerio.Tests
             TransferItemAssemblyDoc assembly = activity.ItemAssemblies.CreateNewAssembly();
             assembly.CmpID = carpenter;
             var translator = new Ixrerio.Interface.ITables.Translator(new Core.Interface.ITables.Translator((Core.Interface.ITables.IGlobalData)null));
-            var model = new AssemblyItemsModel(Answering<IXm8State>.Make(m => m.Name == "get_Translator" ? translator : null), activity, container.Item);
+            var model = new AssemblyItemsModel(EstimateSyncQueueTests.Stand<IXm8State>.Make((m, args) => m.Name == "get_Translator" ? translator : null), activity, container.Item);
 
             // The list's view reports the row selected; the item activity screen then changes the
             // component, then the yield.

@@ -141,7 +141,7 @@ namespace Ixrerio.Tests
             Func<List<string>, Action<List<Violation>>, bool> checker = (rules, done) =>
             {
                 asked++;
-                done(new List<Violation> { new Violation(0, "", "INSPECT_OTHER", 0, 0, "", ViolationEditor.AdminDates, 0, 0, null, null, false, false, false, false, null) });
+                done(new List<Violation> { ClaimReportsMendsTests.WithoutStatus() });
                 return true;
             };
             recap.CheckRequiredInputAsync = checker;

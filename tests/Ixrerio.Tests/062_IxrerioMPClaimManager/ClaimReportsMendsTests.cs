@@ -38,7 +38,7 @@ namespace Ixrerio.Tests
                 false, false, false, false, new RequiredFieldStatus(field, status));
         }
 
-        private static Violation WithoutStatus()
+        internal static Violation WithoutStatus()
         {
             return new Violation(0, "", "INSPECT_OTHER", 0, 0, "", ViolationEditor.AdminDates, 0, 0, null, null,
                 false, false, false, false, null);
