@@ -1831,9 +1831,9 @@ namespace Ixrerio.UI.Proj
                 // dispatcher.
                 view.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    // The view may have lost its photo while the fetch ran; stale results are then
-                    // dropped.
-                    if (view.PhotoObject == null)
+                    // The view may have lost or switched its photo while the fetch ran; stale
+                    // results are then dropped.
+                    if (!ReferenceEquals(view.PhotoObject, e.NewValue))
                     {
                         return;
                     }
@@ -1842,7 +1842,7 @@ namespace Ixrerio.UI.Proj
                     {
                         view.Dispatcher.BeginInvoke(new Action(() =>
                         {
-                            if (view.PhotoObject == null)
+                            if (!ReferenceEquals(view.PhotoObject, e.NewValue))
                             {
                                 return;
                             }
