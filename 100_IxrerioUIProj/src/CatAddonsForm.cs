@@ -380,11 +380,32 @@ namespace Ixrerio.UI.Proj
             /// </summary>
             private void LoadData()
             {
+                var previousData = _displayData;
+                if (previousData != null)
+                {
+                    var unusedDoc = ModifiedDoc;
+                }
+
                 _displayData = new List<CatAddonRowData>();
 
-                // Existing addons come first with a placeholder description, which the project and
-                // price-list categories below then fill in.
+                // Existing addons come first with a placeholder description, or the one they
+                // already showed, which the project and price-list categories below then fill in.
                 LoadAddonsDoc(_catAddonsDoc, _displayData);
+
+                if (previousData != null)
+                {
+                    foreach (CatAddonRowData rowData in _displayData)
+                    {
+                        foreach (CatAddonRowData previousRow in previousData)
+                        {
+                            if (previousRow.CatCode == rowData.CatCode)
+                            {
+                                rowData.CatDescription = previousRow.CatDescription;
+                                break;
+                            }
+                        }
+                    }
+                }
 
                 if (_projCatsDoc != null)
                 {
