@@ -35,7 +35,7 @@ namespace Ixrerio.UI.Proj
 	        {
 	            bool ignoreBindings = PlatformHelpers.IsControlOrCommandPressed() || PlatformHelpers.IsShiftPressed();
                 // Keeps a multi-selection intact on a plain click so the whole set can be dragged.
-                if (ParentListBox.SelectedItems.Count > 1 && !ignoreBindings)
+                if (ParentListBox.SelectedItems.Count > 1 && !ignoreBindings && IsSelected)
 	                return; // For multiple selection, don't change the selection if this element is actually selected
 
 	            // We also don't want to clear the selection on a mouse down if that item isn't selected
