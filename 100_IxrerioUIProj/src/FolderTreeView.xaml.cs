@@ -113,8 +113,8 @@ namespace Ixrerio.UI.Proj
             e.Data = dragPayload;
             e.AllowedEffects = DragDropEffects.All;
 
-            _originalSource = item.DataContext;
-            _sourceCollection = item.ParentItem != null ? (IList)item.ParentItem.ItemsSource : (IList)_folderTree.ItemsSource;
+            _originalSource = item != null ? item.DataContext : draggedElement;
+            _sourceCollection = item == null ? null : item.ParentItem != null ? (IList)item.ParentItem.ItemsSource : (IList)_folderTree.ItemsSource;
 
             ScrollTimer.Start();
         }
@@ -163,7 +163,7 @@ namespace Ixrerio.UI.Proj
                         continue;
                     }
 
-                    using (var output = new FileStream(file.FullName, FileMode.OpenOrCreate))
+                    using (var output = new FileStream(file.FullName, FileMode.Create))
                     {
                         output.Write(contents[i].ToArray(), 0, contents[i].ToArray().Length);
                     }
@@ -344,7 +344,7 @@ namespace Ixrerio.UI.Proj
             var scrollViewer = _folderTree.ScrollViewer;
             if (scrollViewer != null)
             {
-                var gt = scrollViewer.TransformToVisual(Window.GetWindow(scrollViewer));
+                var gt = scrollViewer.TransformToVisual(_folderTree);
                 var screenScrollTopLeftPoint = gt.Transform(new Point(0, 0));
                 
                 var pointInScrollView = new Point(_currPoint.X - screenScrollTopLeftPoint.X, _currPoint.Y - screenScrollTopLeftPoint.Y);
@@ -352,7 +352,7 @@ namespace Ixrerio.UI.Proj
                 double verticalScroll = 0;
                 double horizontalScroll = 0;
 
-                if (pointInScrollView.Y > -SCROLL_TOLERANCE && pointInScrollView.Y < SCROLL_TOLERANCE)
+                if (pointInScrollView.Y > -SCROLL_TOLERANCE && pointInScrollView.Y < 40)
                 {
                     verticalScroll = _currPoint.Y;
                     scrollViewer.ScrollToVerticalOffset(scrollViewer.VerticalOffset - 20 * ((40 - pointInScrollView.Y) / 40));
@@ -363,12 +363,12 @@ namespace Ixrerio.UI.Proj
                     scrollViewer.ScrollToVerticalOffset(scrollViewer.VerticalOffset + 20 * ((40 - (scrollViewer.ActualHeight - pointInScrollView.Y)) / 40));
                 }
 
-                if (pointInScrollView.X > -SCROLL_TOLERANCE && pointInScrollView.X < SCROLL_TOLERANCE)
+                if (pointInScrollView.X > -SCROLL_TOLERANCE && pointInScrollView.X < 40)
                 {
                     horizontalScroll = _currPoint.X;
                     scrollViewer.ScrollToHorizontalOffset(scrollViewer.HorizontalOffset - 20 * ((40 - pointInScrollView.X) / 40));
                 }
-                else if (pointInScrollView.X > (scrollViewer.ActualWidth - SCROLL_TOLERANCE) && pointInScrollView.X < scrollViewer.ActualWidth)
+                else if (pointInScrollView.X > (scrollViewer.ActualWidth - 40) && pointInScrollView.X < scrollViewer.ActualWidth)
                 {
                     horizontalScroll = _folderTree.ActualHeight - _currPoint.X;
                     scrollViewer.ScrollToHorizontalOffset(scrollViewer.HorizontalOffset + 20 * ((40 - (scrollViewer.ActualWidth - pointInScrollView.X)) / 40));
@@ -537,7 +537,7 @@ namespace Ixrerio.UI.Proj
 
         private bool IsChildOf(RadTreeViewItem dropTarget, object originalSource)
         {
-            for (var parent = dropTarget; parent != null; parent = (RadTreeViewItem)parent.Parent)
+            for (var parent = dropTarget; parent != null; parent = parent.ParentItem)
             {
                 if (parent.DataContext == originalSource)
                 {
