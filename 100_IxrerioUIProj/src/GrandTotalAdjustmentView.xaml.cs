@@ -129,7 +129,7 @@ namespace Ixrerio.UI.Proj
 
     /// <summary>
     /// Comparables are always saved first. The adjustment is saved only on a Yes answer, while the
-    /// view changes on any answer, including Cancel.
+    /// view changes only on a Yes or No answer; any other answer stays on this window.
     /// </summary>
     public static void CloseAndGoToParams(Action saveComparables, Action<Action<Result>> askAboutSaving, Action saveAdjustment, Action changeView)
     {
@@ -139,7 +139,8 @@ namespace Ixrerio.UI.Proj
       {
         if (result == Result.Yes)
           saveAdjustment?.Invoke();
-        changeView?.Invoke();
+        if (result == Result.Yes || result == Result.No)
+          changeView?.Invoke();
       });
       else
         changeView?.Invoke();
