@@ -84,6 +84,8 @@ namespace Ixrerio.UI.Proj
         {
             // Enter previews the location in change-location mode; otherwise it does what Continue
             // does.
+            if (_presenter == null)
+                return;
             if (_presenter.IsChangeLocationMode)
                 _presenter.PreviewButton_Click();
             else
