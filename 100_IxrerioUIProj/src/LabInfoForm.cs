@@ -236,15 +236,20 @@ namespace Ixrerio.UI.Proj
 			// Each value is written only when its text parses; unparsable text leaves that field
 			// unchanged.
 			double m;
+			string ww = _trActDoc.LabBase.ToString( "n2" );
+			string lo = _trActDoc.LabMarkup.ToString( "n2" );
+			string rl = (_trActDoc.LabBase + _trActDoc.LabBurden + _trActDoc.LabMarkup).ToString( "n2" );
+			if( _textBoxWW.ReadOnly || (_textBoxWW.Text == ww && _textBoxLO.Text == lo && _textBoxRL.Text == rl) )
+				return;
 
 			// Save the LAbor Base (Worker's Wage)
-			if( double.TryParse( _textBoxWW.Text, out m ) )
+			if( _textBoxWW.Text != ww && double.TryParse( _textBoxWW.Text, out m ) )
 				_trActDoc.LabBase = m;
 
 			// The Labor Burden "cannot" be changed
 
 			// Save the Labor Markup (Labor Overhead)
-			if( double.TryParse( _textBoxLO.Text, out m ) )
+			if( _textBoxLO.Text != lo && double.TryParse( _textBoxLO.Text, out m ) )
 				_trActDoc.LabMarkup = m;
 
 			// Save the Labor Burden based on the Retail Labor
