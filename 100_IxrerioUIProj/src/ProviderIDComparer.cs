@@ -40,7 +40,8 @@ namespace Ixrerio.UI.Proj
                     else return -1;
                 // Unlisted and empty IDs sort after every listed ID.
                 default:
-                    return 1;
+                    if (providerID2 == "1006" || providerID2 == "1001" || providerID2 == "1004" || providerID2 == "1003" || providerID2 == "1002") return 1;
+                    return string.CompareOrdinal(providerID1, providerID2);
             }
         }
         #endregion
