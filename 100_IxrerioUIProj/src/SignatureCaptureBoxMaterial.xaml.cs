@@ -19,10 +19,10 @@ namespace Ixrerio.UI.Proj {
         static readonly Type _thisType = typeof(SignatureCaptureBoxMaterial);
         private static readonly SolidColorBrush _importBackground = (SolidColorBrush)new BrushConverter().ConvertFrom("#1A999999");
         /// <summary>
-        /// Static, so every instance shares one image; each constructor replaces it, and
-        /// CleanUpControl on any instance disposes and clears it for all.
+        /// Each instance loads its own image in the constructor, and CleanUpControl disposes and
+        /// clears only that instance's image.
         /// </summary>
-        private static BitmapImage _blankBitmapImage;
+        private BitmapImage _blankBitmapImage;
         private IDataObject _lastDataObject;
         /// <summary>
         /// Remembers whether the data object last seen in DragOver was accepted, so repeated
@@ -117,10 +117,9 @@ namespace Ixrerio.UI.Proj {
         #region Methods
         public void ClearStrokes() {
             _signatureCaptureCanvas.Strokes?.Clear();
-            // Background becomes null here, then setting ByteArray to null brings back the blank
-            // image in OnByteArrayChanged. If ByteArray was already null, no change fires and the
-            // background stays null.
-            _signatureCaptureCanvas.Background = null;
+            // Background is set to the blank image here, so it is shown even when ByteArray was
+            // already null and no change fires.
+            _signatureCaptureCanvas.Background = new ImageBrush(_blankBitmapImage);
             ByteArray = null;
             SysAction.RunAction(DataChanged);
             SysAction.RunAction(DisableAcceptButton);
@@ -301,7 +300,7 @@ namespace Ixrerio.UI.Proj {
             else {
                 control._packIcon.Visibility = control._instructions.Visibility = Visibility.Visible;
                 control._importGrid.Background = _importBackground;
-                control._signatureCaptureCanvas.Background = new ImageBrush(_blankBitmapImage);
+                control._signatureCaptureCanvas.Background = new ImageBrush(control._blankBitmapImage);
                 control._btnClear.IsEnabled = false;
                 // Strokes are cleared here with no null check, unlike the other branch.
                 control._signatureCaptureCanvas.Strokes.Clear();

@@ -35,10 +35,10 @@ namespace Ixrerio.UI.Proj
             new UIPropertyMetadata(null));
 
         /// <summary>
-        /// Static, so every instance shares one blank image; each constructor replaces it and any
-        /// CleanUpControl disposes and nulls it for all instances.
+        /// Each instance loads its own blank image in the constructor, and CleanUpControl disposes
+        /// and nulls only that instance's image.
         /// </summary>
-        private static BitmapImage _blankBitmapImage;
+        private BitmapImage _blankBitmapImage;
 
         public SignatureCaptureBoxView()
         {
@@ -96,7 +96,7 @@ namespace Ixrerio.UI.Proj
                 }
                 else
                 {
-                    view.SignatureCaptureCanvas.Background = new ImageBrush(_blankBitmapImage);
+                    view.SignatureCaptureCanvas.Background = new ImageBrush(view._blankBitmapImage);
                     view.SignatureCaptureCanvas.Strokes.Clear();
                 }
             }
