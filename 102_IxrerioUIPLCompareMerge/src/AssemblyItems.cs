@@ -739,18 +739,21 @@ namespace Ixrerio.UI.PLCompareMerge
             DataRow dr;
             string code;
             // Only selected rows are searched; a row with that code that is not selected stays.
+            List<DataRow> selectedRows = new List<DataRow>();
             foreach (int viewIndex in _smartList.Grid.GridView.GetSelectedRows())
             {
-                dr = (DataRow)_smartList.Grid.GridView.GetDataRow(viewIndex);
+                selectedRows.Add((DataRow)_smartList.Grid.GridView.GetDataRow(viewIndex));
+            }
+            foreach (DataRow selectedRow in selectedRows)
+            {
+                dr = selectedRow;
                 if (dr != null)
                 {
                     code = ((string)dr[_codeCol.FieldName]);
                     if (code == codeToDelete)
                     {
-                        // Deletes by the grid row index in the data view, which lines up only
-                        // while view and data view keep the same order; after a deletion later
-                        // indexes may point one row further on.
-                        _smartList.Grid.DataView.Delete(viewIndex);
+                        // Deletes the data row itself, so the grid order does not matter.
+                        dr.Delete();
                     }
                 }
             }
