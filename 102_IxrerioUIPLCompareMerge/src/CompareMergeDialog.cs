@@ -981,13 +981,19 @@ namespace Ixrerio.UI.PLCompareMerge
         /// </summary>
         private void Finish()
         {
+            bool backEnabled = _backButton.Enabled;
             _cancelButton.Enabled = false;
             _backButton.Enabled = false;
 
             using (CompareProgressForm dlg = new CompareProgressForm())
             {
                 dlg.Initialize(_mergeInfo, CompareProgressForm.CompareType.None, CompareProgressForm.MergeType.LaborMinimums, this);
-                dlg.ShowDialog(this);
+                if (dlg.ShowDialog(this) != DialogResult.OK)
+                {
+                    _cancelButton.Enabled = true;
+                    _backButton.Enabled = backEnabled;
+                    return;
+                }
             }
 
             using (new Core.Sys.WaitIndicator())
@@ -1430,7 +1436,7 @@ namespace Ixrerio.UI.PLCompareMerge
             using (new WaitIndicator())
             {
                 _currentTask = Tasks.Preferences;
-                while (_currentTask != Tasks.LaborMinimumsResults)
+                while (_currentTask < Tasks.LaborMinimumsResults)
                 {
                     if (_aborted)
                     {
@@ -1440,7 +1446,7 @@ namespace Ixrerio.UI.PLCompareMerge
                 }
             }
 
-            if (!_aborted)
+            if (!_aborted && _currentTask == Tasks.LaborMinimumsResults)
             {
                 Finish();
             }
