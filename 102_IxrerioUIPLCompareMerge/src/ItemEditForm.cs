@@ -1603,13 +1603,13 @@ namespace Ixrerio.UI.PLCompareMerge
 		/// </summary>
 		private void SaveFormInfo()
 		{
-			// The description is copied back only when a target item exists, even though the text
-			// box written from belongs to the source.
-			if (null != _targetItem)
+			// The description is copied back only when a source item exists, since the text box
+			// written from belongs to the source.
+			if (null != _sourceItem)
 			{
 				_sourceItem.Description = _textBoxDescSrc.Text;
 			}
-			if (_actCode != null)
+			if ((_actCode != null) && (null != _sourceItem))
 			{
 				ItemActivityDoc item;
 				// Definition texts are saved only when the source item really has the activity
@@ -1630,6 +1630,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					item.DefinitionExcluded = _textBoxExcludedSrc.Text;
 					item.DefinitionQuality = _textBoxQualitySrc.Text;
 					item.DefinitionReference = _textBoxReferenceSrc.Text;
+					item.DefinitionGreen = _textBoxGreenSrc.Text;
 					item.DefinitionNotes = _textBoxNotesSrc.Text;
 				}
 			}
