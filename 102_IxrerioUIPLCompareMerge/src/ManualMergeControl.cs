@@ -863,7 +863,11 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			DataRow[] rows = _list.GetSelectedRows();
 
-			// Assumes at least one row is selected. An empty selection would throw here.
+			// Nothing is opened when no row is selected.
+			if (rows.Length == 0)
+			{
+				return;
+			}
 			DataRow row = rows[0];
 			int key = Int32.Parse((string) row[KEY_COLUMN]);
 
@@ -1468,8 +1472,8 @@ namespace Ixrerio.UI.PLCompareMerge
 					}
 				case MergeItemType.LaborSupEv:
 					{
-						rateTitle = LaborEfficienciesTextColumn.GetRSRWithFactor(Xm8State);
-						dataTitle = LaborEfficienciesTextColumn.GetRSRWithBreakout(Xm8State);
+						rateTitle = LaborEfficienciesTextColumn.GetRSRWithBreakout(Xm8State);
+						dataTitle = LaborEfficienciesTextColumn.GetRSRWithFactor(Xm8State);
 						descTitle = LaborEfficienciesTextColumn.NewConstruction;
 						sourceAmt = true;
 						targetAmt = true;
