@@ -773,7 +773,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			_updateBrdCB.Checked			= _mergeInfo.CompareBurden;
 			_updateBrdAutoRB.Checked		= _mergeInfo.AutoMergeBurden;
-			_updateBrdManualRB.Checked		= true;
+			_updateBrdManualRB.Checked		= !_mergeInfo.AutoMergeBurden;
 			_updateBrdUpdateLaborRatesRB.Checked = _mergeInfo.MergeBurdenUpdateLaborRates;
 			// The two Burden rate buttons are loaded as exact opposites, so exactly one of them is
 			// checked.
@@ -781,13 +781,13 @@ namespace Ixrerio.UI.PLCompareMerge
 
 			_updateCmpCB.Checked			= _mergeInfo.CompareComponents;
 			_updateCmpAutoRB.Checked		= _mergeInfo.AutoMergeComponents;
-			_updateCmpManualRB.Checked		= true;
+			_updateCmpManualRB.Checked		= !_mergeInfo.AutoMergeComponents;
 			_updateCmpUpdateUnitPricesRB.Checked = _mergeInfo.MergeComponentUpdateUnitPrices;
 			_updateCmpMaintainLaborRatesRB.Checked = !_mergeInfo.MergeComponentUpdateUnitPrices;
 
 			_updateSptCB.Checked			= _mergeInfo.CompareSupportingEvents;
 			_updateSptAutoRB.Checked		= _mergeInfo.AutoMergeSupportingEvents;
-			_updateSptManualRB.Checked		= true;
+			_updateSptManualRB.Checked		= !_mergeInfo.AutoMergeSupportingEvents;
 			_updateSptUpdateUnitPricesRB.Checked = _mergeInfo.MergeSupportingEventsUpdateUnitPrices;
 			_updateSptMaintainLaborRatesRB.Checked = !_mergeInfo.MergeSupportingEventsUpdateUnitPrices;
 
@@ -814,7 +814,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			_mergeAllCustGraphics.Checked	= _mergeInfo.MergeAllCustomGraphics;
 			_updateMinCB.Checked			= _mergeInfo.CompareLaborMinimums;
 			_updateMinAutoRB.Checked		= _mergeInfo.AutoMergeLaborMinimums;
-			_updateMinManualRB.Checked		= true;
+			_updateMinManualRB.Checked		= !_mergeInfo.AutoMergeLaborMinimums;
 
 			// Setting Checked raises CheckedChanged only when the value actually changes. A box
 			// loaded with the value it already had would not refresh the panel states, so they are
