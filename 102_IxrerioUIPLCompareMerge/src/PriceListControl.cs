@@ -563,7 +563,11 @@ namespace Ixrerio.UI.PLCompareMerge
             _mergeTargetChoice.Checked = _mergeInfo.DestSameAsTarget;
             _mergeNewChoice.Checked = !_mergeInfo.DestSameAsTarget;
             _newMergePL.Text = _mergeInfo.DestPLName;
-            _comboBoxProfile.Text = _mergeInfo.DestPLProfileCode;
+            if (PriceListSelectionItem.IsNoProfile(_mergeInfo.DestPLProfileCode))
+                _comboBoxProfile.Text = Ixrerio_Resx.RS.NO_SPECIFIC_PROFILE;
+            else
+                _comboBoxProfile.Text = Language.GetTranslatedProfileName(
+                    Xm8State.CoreTables.ProfileMethods.GetProfileName(_mergeInfo.DestPLProfileCode));
 
             // Any other value leaves all three choices as they were. Save then leaves
             // LaborEfficiencies unchanged if none is checked.
