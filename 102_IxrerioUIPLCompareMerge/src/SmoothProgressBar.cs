@@ -110,14 +110,17 @@ namespace Ixrerio.UI.PLCompareMerge
 				// pixels.
 				int width = (int)(_panel.ClientRectangle.Width * percent);
 
-				if (width != _lastWidth)
+				if (width != _lastWidth || _showPercent)
 				{
 					Rectangle rect = _panel.ClientRectangle;
 						
-					// Only the strip between the old and new fill edge is invalidated, so growing
-					// or shrinking repaints just that band.
+					// Without the percentage text, only the strip between the old and new fill edge
+					// is invalidated, so growing or shrinking repaints just that band; with the text,
+					// the whole panel is repainted so the centred value stays current.
 					rect.Width = Math.Abs(width - _lastWidth);
 					rect.X = Math.Min(width, _lastWidth);
+					if (_showPercent)
+						rect = _panel.ClientRectangle;
 
 					_panel.Invalidate(rect);
 					this.Refresh();
