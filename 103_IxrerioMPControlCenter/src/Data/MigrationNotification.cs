@@ -281,13 +281,24 @@ namespace Ixrerio.MP.ControlCenter.Data
                 _setTotalsTimer = null;
                 return;
             }
-            // Stops polling as soon as the file is found, so the update and refresh timers are
+            MigrationTotals totals;
+            try
+            {
+                totals = new MigrationTotals(totalFile);
+            }
+            catch (IOException)
+            {
+                // The file may still be in use; try again on the next tick
+                return;
+            }
+
+            // Stops polling as soon as the file is read, so the update and refresh timers are
             // created once.
             _setTotalsTimer?.Dispose();
             _setTotalsTimer = null;
 
             _totalsPath = totalFile;
-            _origTotals = new MigrationTotals(_totalsPath);
+            _origTotals = totals;
 
             UpdateProgressBanner(_origTotals);
 
