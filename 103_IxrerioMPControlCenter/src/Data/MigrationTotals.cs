@@ -255,12 +255,11 @@ namespace Ixrerio.MP.ControlCenter.Data
             {
                 lock (FileLock)
                 {
-                    // Delete followed by append rewrites the whole file. A reader between the two
-                    // steps sees no file and loads zeros.
-                    SysFile.SafeDeleteFile(FilePath);
+                    // Overwriting in one step rewrites the whole file. If the file cannot be opened,
+                    // the previous contents stay in place.
                     var values = new List<string> { MigratingDone.ToString(), MigratingTotal.ToString(), UploadingDone.ToString(), UploadingTotal.ToString(), ArchivingDone.ToString(), ArchivingTotal.ToString() };
 
-                    File.AppendAllLines(FilePath, values);
+                    File.WriteAllLines(FilePath, values);
                 }
             }
             catch (IOException)
