@@ -33,13 +33,11 @@ namespace Ixrerio.MP.ControlCenter.Model
         {
             // The incoming estimate is loaded against the state for the message's instance and
             // user, not this model's own state.
-            // No part holds a state lookup by instance and user (GetXm8State), so the incoming estimate is loaded
-            // against this model's state.
-            EstData newEstData = new EstData(this.Xm8State);
+            EstData newEstData = new EstData(StateInstanceHelper.GetXm8State(message.InstanceId, message.UserCode));
             newEstData.EstimateDoc.Load(message.NewEstimateData, null);
             // If an estimate with the new project code already exists locally, it is first
             // duplicated under a free name so the update does not overwrite it.
-            var originalEstimateSelectionItem = this.Xm8State.Xm8Tables.Estimate.GetSelectionItems(null, newEstData.EstimateDoc.Info.ProjCode)?
+            var originalEstimateSelectionItem = newEstData.Xm8State.Xm8Tables.Estimate.GetSelectionItems(null, newEstData.EstimateDoc.Info.ProjCode)?
                 .FirstOrDefault(item => item.Name == newEstData.EstimateDoc.Info.ProjCode);
             if (originalEstimateSelectionItem != null)
             {
@@ -47,9 +45,9 @@ namespace Ixrerio.MP.ControlCenter.Model
                 var originalProjectCode = newEstData.EstimateDoc.Info.ProjCode;
                 // Returns false when no free estimate name can be found; the duplication is then
                 // skipped, but the update below still runs.
-                if (EstData.FindEstName(originalProfile, originalProjectCode, this.Xm8State, false, out var newEstimateCode, out _))
+                if (EstData.FindEstName(originalProfile, originalProjectCode, newEstData.Xm8State, false, out var newEstimateCode, out _))
                 {
-                    EstData.DuplicateEstimate(this.Xm8State, originalProfile, originalProjectCode, originalEstimateSelectionItem.Profile,
+                    EstData.DuplicateEstimate(newEstData.Xm8State, originalProfile, originalProjectCode, originalEstimateSelectionItem.Profile,
                     newEstimateCode, out var uniqueDestinationProjectCode);
                 }
             }
@@ -100,8 +98,9 @@ namespace Ixrerio.MP.ControlCenter.Model
                     {
                         currentFilePath = filePath;
                         destinationFilePath = filePath.Replace(oldXssCachePath, newXssCachePath);
-                        // File.Copy does not create folders, so a file in a nested subfolder can
-                        // throw here.
+                        // File.Copy does not create folders, so the destination subfolder is
+                        // created first.
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(destinationFilePath));
                         System.IO.File.Copy(filePath, destinationFilePath);
                         wasFileCopyAttempted = true;
                     }
