@@ -538,9 +538,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 				}
 				else
 				{
-					// Passing a non-null value while the activity is empty stores
-					// ActivityChoices[0] instead of the value; it marks the doc as set either way.
-					_currentDoc.Activity = !String.IsNullOrEmpty(_currentDoc.Activity) ? value : ActivityChoices[0].Act;
+					// A blank value stores ActivityChoices[0], any other value is stored as given;
+					// it marks the doc as set either way.
+					_currentDoc.Activity = !String.IsNullOrEmpty(value) ? value : ActivityChoices[0].Act;
 					_currentDoc.HasBeenSet = true;
 				}
 				_changeFlags.DefaultActivityChanged = (_origDoc.Activity != _currentDoc.Activity);

@@ -74,8 +74,8 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
                 }
                 else
                 {
-                    //If it's blank, let's give it the first selectable activity, otherwise send the current activity
-                    _currDoc.Activity = string.IsNullOrEmpty(_currDoc.Activity) ? ActivityChoices[0].Act : value;
+                    //If it's blank, let's give it the first selectable activity, otherwise send the selected activity
+                    _currDoc.Activity = string.IsNullOrEmpty(value) ? ActivityChoices[0].Act : value;
                     _currDoc.HasBeenSet = true;
                 }
                 ChangeFlags.DefaultActivityChanged = _origDoc.Activity != _currDoc.Activity;
