@@ -301,6 +301,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
             // A copy is kept as the baseline that every setter compares against to set its change
             // flag.
             _origDefaultsDoc = new ProjDefaultsDoc(_defaultsDoc);
+            _origSystemSettingsDoc = new SystemSettingsDoc(Xm8State.SystemSettings);
             TagPresenter = new TagMaterialPanePresenter(new TagMaterialPaneModel(Xm8State, _origDefaultsDoc.Tags, ChangeFlags.ProjDefaults.TagFlags));
 
             // Each country's state list is wrapped in an ObservableCollection so address controls
@@ -452,7 +453,8 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
                 // completes synchronously on the calling thread.
                 if (_allLossCauses.Count == 0 || !_allLossCauses.ContainsKey(SelectedTypeOfLossCode))
                 {
-                    Xm8State.Xm8Tables.ProfileData.GetByCodeAsync(ProfileDataTypes.TypeOfLoss, SelectedTypeOfLossCode, (result, desc, docBytes) =>
+                    string typeOfLossCode = SelectedTypeOfLossCode;
+                    Xm8State.Xm8Tables.ProfileData.GetByCodeAsync(ProfileDataTypes.TypeOfLoss, typeOfLossCode, (result, desc, docBytes) =>
                     {
                         CauseOfLossesDoc lossCausesDoc = new CauseOfLossesDoc();
 
@@ -473,10 +475,9 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
                                 // and re-checked so the first finished load wins.
                                 lock (_allLossCauses)
                                 {
-                                    // SelectedTypeOfLossCode is read again inside the callback, so
-                                    // if the user changes type while the lookup runs, the list is
-                                    // stored under the newer code.
-                                    if (!_allLossCauses.ContainsKey(SelectedTypeOfLossCode))
+                                    // The code captured before the lookup is used here, so the
+                                    // list is stored under the code it was loaded for.
+                                    if (!_allLossCauses.ContainsKey(typeOfLossCode))
                                     {
                                         var temp = new List<CauseOfLoss>(causesOfLoss);
 
@@ -488,7 +489,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
                                             temp.Add(new CauseOfLoss { Desc = desCode, DescToDisplay = translator.TOLCodeToDisplay(desCode, string.Empty) });
                                         } while (lossCausesDoc.GetNext(ref doc));
 
-                                        _allLossCauses[SelectedTypeOfLossCode] = temp;
+                                        _allLossCauses[typeOfLossCode] = temp;
                                     }
                                 }
                             }
