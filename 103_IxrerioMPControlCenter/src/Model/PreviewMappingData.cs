@@ -196,6 +196,12 @@ public class PreviewMappingData : NotifyingData
             {
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(() => StreetViewBytes = bytes);
 
+                _loadingStreetBytes = false;
+
+                _loadedStreetView = true;
+
+                System.Windows.Application.Current.Dispatcher.BeginInvoke(() => IsLoading = false);
+
                 return;
             }
 
@@ -270,7 +276,11 @@ public class PreviewMappingData : NotifyingData
 
             if (TryGetAddress(_projects[0], out var address) && table.TryGetRecord(guid, out Map map) && map.Address == address && table.TryGetMapImage(guid, out var bytes))
             {
-                System.Windows.Application.Current.Dispatcher.BeginInvoke(() => MapViewBytes = bytes);
+                System.Windows.Application.Current.Dispatcher.BeginInvoke(() =>
+                {
+                    MapViewBytes = bytes;
+                    IsMapViewVisible = true;
+                });
             }
             else
             {
