@@ -555,7 +555,9 @@ namespace Ixrerio.MP.ControlCenter.Model
         /// <returns>True if the status chip is selected and false if it isn't.</returns>
         private bool StatusSelected(ProjectStatus status)
         {
-            return ProjectStatusSelectedItems.Any(item => (ProjectStatus)item.Value == status);
+            // An empty selection stands for every offered status.
+            var items = ProjectStatusSelectedItems.Count == 0 ? ProjectStatusSearchItems : ProjectStatusSelectedItems;
+            return items.Any(item => (ProjectStatus)item.Value == status);
         }
 
         /// <summary>
@@ -567,7 +569,9 @@ namespace Ixrerio.MP.ControlCenter.Model
         {
             // The assignment chip carries a string value and not a ProjectType. It is skipped
             // before the cast so the unboxing does not throw.
-            return ProjectTypeSelectedItems.Any(item => !Assignment.Equals(item.Value) && (ProjectType)item.Value == type);
+            // An empty selection stands for every offered type.
+            var items = ProjectTypeSelectedItems.Count == 0 ? ProjectTypeSearchItems : ProjectTypeSelectedItems;
+            return items.Any(item => !Assignment.Equals(item.Value) && (ProjectType)item.Value == type);
         }
 
         /// <summary>
@@ -671,7 +675,7 @@ namespace Ixrerio.MP.ControlCenter.Model
             doc.Estimates = TypeSelected(ProjectType.Standard);
             // Assignments are matched by the string chip value, because they have no ProjectType
             // of their own.
-            doc.Assignments = ProjectTypeSelectedItems.Any(item => Assignment.Equals(item.Value));
+            doc.Assignments = (ProjectTypeSelectedItems.Count == 0 ? ProjectTypeSearchItems : ProjectTypeSelectedItems).Any(item => Assignment.Equals(item.Value));
             doc.PricingTasks = TypeSelected(ProjectType.PricingTask);
             doc.Valuations = TypeSelected(ProjectType.Valuation);
             doc.Valuations360 = TypeSelected(ProjectType.Valuation360);
