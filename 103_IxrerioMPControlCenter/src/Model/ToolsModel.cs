@@ -294,13 +294,29 @@ namespace Ixrerio.MP.ControlCenter.Model
 
         public void PopulateTemplateProfiles()
         {
-            // Cleared before suppression starts, so the clear itself raises a notification.
-            Profiles.Clear();
-            Profiles.SuppressNotifications();
+            var syncedProfiles = new List<ProfileCollectionItem>(InstanceSettings.Instance.SyncedProfiles);
 
-            Profiles.AddRange(new List<ProfileCollectionItem>(InstanceSettings.Instance.SyncedProfiles));
+            // Profiles is bound on the UI thread, so it is changed there.
+            Action apply = () =>
+            {
+                // Cleared before suppression starts, so the clear itself raises a notification.
+                Profiles.Clear();
+                Profiles.SuppressNotifications();
 
-            Profiles.StopSuppressingNotifications();
+                Profiles.AddRange(syncedProfiles);
+
+                Profiles.StopSuppressingNotifications();
+            };
+
+            var dispatcher = Application.Current?.Dispatcher;
+            if (dispatcher == null || dispatcher.CheckAccess())
+            {
+                apply();
+            }
+            else
+            {
+                dispatcher.BeginInvoke(apply);
+            }
         }
 
         private void PopulateAdditionalProfilesToSync()
