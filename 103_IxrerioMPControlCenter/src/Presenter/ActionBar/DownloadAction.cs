@@ -99,8 +99,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
 
                 // The completed-project handler runs first; a null handler or a false result lets
                 // the lock-break handler try.
-                bool handled = (await HandleCompletedProjectIfNecessary?.Invoke(numberOfCompletedProjectsSelected,
-                    selectedProject)) == true;
+                var completedTask = HandleCompletedProjectIfNecessary?.Invoke(numberOfCompletedProjectsSelected,
+                    selectedProject);
+                bool handled = completedTask != null && await completedTask;
                 // Allow resolving the break project lock action scenario
                 if (!handled)
                 {
