@@ -588,18 +588,21 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             }
 
             // A task in the Created state runs for the first time. After that a new task is built
-            // only when the last one has completed and has set its finished flag. While a run is
+            // only when the last one has set its finished flag. While a run is
             // still waiting, the added response is picked up by that run instead.
-            if (CheckoutErrorMessageDisplayTask.Status == TaskStatus.Created)
+            lock (_timeLock)
             {
-                CheckoutErrorMessageDisplayTask.Start();
-            }
-            else if (!StopProcessingErrorMessages && CheckoutErrorMessageDisplayTask.IsCompleted &&
-                     IsFinishedDisplayingErrorMessage)
-            {
-                CheckoutErrorMessageDisplayTask = 
-                    new Task(DisplayCheckoutErrorToUserAsync);
-                CheckoutErrorMessageDisplayTask.Start();
+                if (CheckoutErrorMessageDisplayTask.Status == TaskStatus.Created)
+                {
+                    CheckoutErrorMessageDisplayTask.Start();
+                }
+                else if (!StopProcessingErrorMessages && IsFinishedDisplayingErrorMessage)
+                {
+                    IsFinishedDisplayingErrorMessage = false;
+                    CheckoutErrorMessageDisplayTask = 
+                        new Task(DisplayCheckoutErrorToUserAsync);
+                    CheckoutErrorMessageDisplayTask.Start();
+                }
             }
         }
 
@@ -661,8 +664,18 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             }
             // This resets the delay so the next burst waits the full second again. The debounce
             // also counts down from this value.
-            IsFinishedDisplayingErrorMessage = true;
-            _timeBeforeDisplayingCheckoutMessage = CheckoutMessageProcessingDelay;
+            lock (_timeLock)
+            {
+                IsFinishedDisplayingErrorMessage = true;
+                _timeBeforeDisplayingCheckoutMessage = CheckoutMessageProcessingDelay;
+
+                if (!StopProcessingErrorMessages && !ProjectsWithCheckoutErrors.IsEmpty)
+                {
+                    IsFinishedDisplayingErrorMessage = false;
+                    CheckoutErrorMessageDisplayTask = new Task(DisplayCheckoutErrorToUserAsync);
+                    CheckoutErrorMessageDisplayTask.Start();
+                }
+            }
         }
 
         private async void ProcessErrorMessagesAsync()
@@ -680,7 +693,18 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 Thread.Sleep(ErrorMessageProcessingDelay);
             }
 
-            IsFinishedProcessingErrorMessages = true;
+            lock (_timeLock)
+            {
+                IsFinishedProcessingErrorMessages = true;
+
+                // A message queued after the loop found the queue empty starts a new run here.
+                if (!StopProcessingErrorMessages && !ErrorMessages.IsEmpty)
+                {
+                    IsFinishedProcessingErrorMessages = false;
+                    ErrorProcessingTask = new Task(ProcessErrorMessagesAsync);
+                    ErrorProcessingTask.Start();
+                }
+            }
         }
 
         private async Task ProcessErrorMessageAsync([NotNull] ErrorCheckoutInfo message)
@@ -693,11 +717,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             }
 
             // This prefers the row held in the syncing set and falls back to the visible list.
-            // That list is read here without taking ProjectsAccess, unlike GetProjectGridRow.
-            ProjectGridRow foundProject =
-                CurrentlySyncingProjects.ContainsKey(checkoutModel.ProjectGuid) ?
-                    CurrentlySyncingProjects[checkoutModel.ProjectGuid] :
-                    Projects?.FirstOrDefault((project => project.Guid == checkoutModel.ProjectGuid));
+            // That list is read under ProjectsAccess by GetProjectGridRow.
+            ProjectGridRow foundProject = GetProjectGridRow(checkoutModel.ProjectGuid);
 
             // A missing row is only reported as not found when the server also says
             // ProjectNotFound for a known project code. Otherwise a temporary row is built from
@@ -787,17 +808,21 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             // The task starts on the first message. It is only replaced after the previous run has
             // drained the queue and set its finished flag. A message that arrives while the task
-            // is running is dequeued by that same loop.
-            if (ErrorProcessingTask.Status == TaskStatus.Created)
+            // is running is dequeued by that same loop or by the run it starts at its end.
+            lock (_timeLock)
             {
-                ErrorProcessingTask.Start();
-            }
-            else if (!StopProcessingErrorMessages &&
-                     ErrorProcessingTask.IsCompleted && IsFinishedProcessingErrorMessages)
-            {
-                ErrorProcessingTask =
-                    new Task(ProcessErrorMessagesAsync);
-                ErrorProcessingTask.Start();
+                if (ErrorProcessingTask.Status == TaskStatus.Created)
+                {
+                    IsFinishedProcessingErrorMessages = false;
+                    ErrorProcessingTask.Start();
+                }
+                else if (!StopProcessingErrorMessages && IsFinishedProcessingErrorMessages)
+                {
+                    IsFinishedProcessingErrorMessages = false;
+                    ErrorProcessingTask =
+                        new Task(ProcessErrorMessagesAsync);
+                    ErrorProcessingTask.Start();
+                }
             }
 
         }
