@@ -336,7 +336,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 				return false;
             }
 
-			NotificationsPresenter.GetNotificationsAsync();
+			NotificationsPresenter?.GetNotificationsAsync();
             GlobalSyncQueue.Instance.StartQueueIfNeeded();
             EstimateQueue.Instance.StartQueueIfNeeded();
 
@@ -454,9 +454,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         /// </summary>
         public static async void DownloadDefaultPriceListIfMissingFromDatabase()
         {
-            foreach(var profile in SyncedProfiles)
+            foreach(var profile in SyncedProfiles.ToList())
             {
-                var stateCopy = Xm8State.ConstructICopy() as IXm8State;
+                var stateCopy = Xm8State?.ConstructICopy() as IXm8State;
+                if (stateCopy == null)
+                {
+                    break;
+                }
                 stateCopy.ChangeProfile(profile.Code, out var err);
 
                 var profileDef = stateCopy.ProjDefaults;
@@ -489,9 +493,16 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                         
                         // Loads the downloaded bytes into a document, then writes it to the
                         // profile copy's price list table.
-                        new Ixrerio.Data.PLDoc.PLDoc()
-                            .Tee((pldoc) => pldoc.Load(response.PLBytes, true))
-                            .Map(updateIoTable);
+                        try
+                        {
+                            new Ixrerio.Data.PLDoc.PLDoc()
+                                .Tee((pldoc) => pldoc.Load(response.PLBytes, true))
+                                .Map(updateIoTable);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.LogException(ex);
+                        }
                     }
                 }
             }
