@@ -623,11 +623,11 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             var syncButtonPresenter = SyncButtonPresenter.Instance;
 
-            // Waits for any running sync to finish, checking every five seconds and blocking the
-            // calling thread meanwhile.
+            // Waits for any running sync to finish, checking every five seconds without
+            // blocking the calling thread meanwhile.
             while (syncButtonPresenter.SyncState.State == SyncButtonStateEnum.Syncing)
             {
-                System.Threading.Thread.Sleep(new TimeSpan(0, 0, 5));
+                await Task.Delay(new TimeSpan(0, 0, 5));
             }
 
             syncButtonPresenter.StartSyncing(SyncSource.ProfileSync, false);
