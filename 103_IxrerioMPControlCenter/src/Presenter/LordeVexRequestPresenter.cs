@@ -234,6 +234,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 case Proj.ECS.ExistingProjectsOnXA existingProjectsOnXA:
                     return new RelayCommand(() =>
                     {
+                        if (presenter._isGettingAssignment || !presenter.CanDownload)
+                            return;
+
                         presenter.GetAssignmentAsync();
                         presenter.DialogResult = true;
                         ecsItem.ECSProjDetails.FinalOutcome = Busi.Windows.ECS.FinalOutcome.RetrievingFromXA;
@@ -462,7 +465,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     {
                         GlobalSyncQueue.EnqueueCheckoutTask(
                             getAssignmentProjectGuidResponse.Content, 
-                            SelectedProfile.Code);
+                            SelectedProfile?.Code ?? _model.ProfileCode);
                         wasAdded = true;
                     }
                 }
