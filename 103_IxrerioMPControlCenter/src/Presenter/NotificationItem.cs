@@ -286,6 +286,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
       MessageDetails = item.MessageDetails;
       DateTime = item.DateTime;
       State = item.State;
+      ProjectGuid = item.ProjectGuid;
       DismissedCommand = item.DismissedCommand;
       MainCommand = item.MainCommand;
       InstallCommand = item.InstallCommand;
