@@ -94,12 +94,21 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
         _curentNumberOfPages = numberOfPagesToRequest;
 
-        var notificationRecords = _model.GetRecords(null, _curentNumberOfPages * NumberOfNotificationsPerPage, null,
-          null, NotificationStatus.Unprocessed, NotificationStatus.Processed, NotificationStatus.Actioned);
+        List<NotificationItem> notificationList;
+        try
+        {
+          var notificationRecords = _model.GetRecords(null, _curentNumberOfPages * NumberOfNotificationsPerPage, null,
+            null, NotificationStatus.Unprocessed, NotificationStatus.Processed, NotificationStatus.Actioned);
 
-        var notificationList =
-          IoCContainer.Instance.Resolve<NotificationPresenterConverter>().ConvertToNotificationItemList(
-            notificationRecords, NotificationItem.DefaultDismissAction, ActionNotificationAsync, true);
+          notificationList =
+            IoCContainer.Instance.Resolve<NotificationPresenterConverter>().ConvertToNotificationItemList(
+              notificationRecords, NotificationItem.DefaultDismissAction, ActionNotificationAsync, true);
+        }
+        catch
+        {
+          _isRequestingNotifications = false;
+          throw;
+        }
 
         _dispatcher.BeginInvoke(new Action(() =>
         {
