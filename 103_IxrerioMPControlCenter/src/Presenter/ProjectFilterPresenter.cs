@@ -315,7 +315,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
       if (HasError) return;
       // When silent is false, a failure to build the data shows its error text and success shows
       // the saved snackbar. Either way onComplete receives the result.
-      PerformSave(false, CloseFilter);
+      PerformSave(false, result => { if (!HasError) CloseFilter(result); });
     }
 
     void PerformSave(bool silent, Action<bool> onComplete)
