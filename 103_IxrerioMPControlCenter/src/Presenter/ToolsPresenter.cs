@@ -98,7 +98,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			// add any existing search key as a valid value so it doesn't look like it's not selected
 			if (!string.IsNullOrEmpty(EstimateSearchKey) && !ToolsModel.PossibleSearchResults.ContainsKey(EstimateSearchKey))
 			{
-				ToolsModel.PossibleSearchResults.Add(errorResult.Key, errorResult.Value);
+				ToolsModel.PossibleSearchResults.Add(EstimateSearchKey, errorResult.Value);
 			}
 		}
 
@@ -323,7 +323,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			// Profiles are saved to the instance settings first; if that fails, the dashboard and
 			// template profiles are left unchanged.
 			if (!InstanceSettings.AddProfilesSynced(syncHelper.SuccessfulProfiles)) return false;
-			DashboardPresenter.SyncedProfiles.AddRange(checkedProfiles);
+			DashboardPresenter.SyncedProfiles.AddRange(checkedProfiles.Where(p => syncHelper.SuccessfulProfiles.Contains(p.Code)));
 			// A new collection, re-sorted by name, replaces the old one so bindings see the whole
 			// list change.
 			DashboardPresenter.SyncedProfiles = new ObservableCollection<ProfileCollectionItem>(
@@ -567,6 +567,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 				AnalyticsString.ControlCenter.ToolsDescription.TemplateDocumentsImport);
 
 			int filesHandled = 0;
+			List<FileInfo> templateFiles = null;
 			// The location restriction is the country value followed by the state abbreviation,
 			// and it is empty when there is no restriction or no state is chosen.
 			var state = !RestrictToLocation || SelectedStateRestriction == null ? string.Empty : SelectedCountryRestriction.Value + SelectedStateRestriction.Abbreviation;
@@ -581,7 +582,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 				// other files are ignored.
 				ToolsModel.OfficeTemplate.SaveTemplatesAsync(
 					false, profile, state,
-					files.Where(i =>
+					templateFiles = files.Where(i =>
 						i.Extension.ToLowerInvariant() == ".docx" ||
 						i.Extension.ToLowerInvariant() == ".docm" ||
 						i.Extension.ToLowerInvariant() == ".dotx" ||
@@ -594,13 +595,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 						i.Extension.ToLowerInvariant() == ".doc" ||
 						i.Extension.ToLowerInvariant() == ".dot" ||
 						i.Extension.ToLowerInvariant() == ".xls" ||
-						i.Extension.ToLowerInvariant() == ".xlt"),
+						i.Extension.ToLowerInvariant() == ".xlt").ToList(),
 					(saved, item) =>
 					{
 						filesHandled++;
 						// The template list is rebuilt once, after the callback count reaches the
 						// number of files given.
-						if (filesHandled == files.Count)
+						if (filesHandled == templateFiles.Count)
 							ToolsModel.PrepareTemplateList();
 						IsImportingTemplates = false;
 					});
