@@ -97,16 +97,21 @@ namespace Ixrerio.MP.ControlCenter
 
         /// <summary>
         /// Suppresses prompts while the drop is imported and restores the previous Silent value
-        /// afterwards; an exception in OnDrop leaves Silent set to true.
+        /// afterwards, even when OnDrop throws.
         /// </summary>
         public void DataTransferFileDrop(IDataObject data)
         {
             bool origValue = ApplicationData.Silent;
             ApplicationData.Silent = true;
 
-            this.OnDrop(data);
-
-            ApplicationData.Silent = origValue;
+            try
+            {
+                this.OnDrop(data);
+            }
+            finally
+            {
+                ApplicationData.Silent = origValue;
+            }
         }
 
         /// <summary>
@@ -167,11 +172,15 @@ namespace Ixrerio.MP.ControlCenter
                     ProfileUtils.SwitchProfile(orgProfileCode, _xm8State);
                 }
 
-                // DataFiles is left unchanged when no file was exported, so a list from an earlier
-                // drag can survive.
+                // DataFiles is cleared when no file was exported, so a list from an earlier
+                // drag cannot survive.
                 if (allFiles.Count > 0)
                 {
                     this.DataFiles = allFiles;
+                }
+                else
+                {
+                    this.DataFiles = null;
                 }
             }
             else
