@@ -78,6 +78,7 @@ namespace Ixrerio.Busi.ProjMan
                            Location = Location,
                            PhaseButtonClicked = PhaseButtonClicked,
                            PhaseElement = PhaseElement,
+                           TaskElement = TaskElement,
                            Text = Text,
                            ToolTip = ToolTip,
                            Top = Top,
