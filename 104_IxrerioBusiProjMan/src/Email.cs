@@ -33,7 +33,8 @@ namespace Ixrerio.Busi.ProjMan
             string message = string.Empty;
 
             // strings contain: tag, break
-            message += RS.PROJMAN_EMAIL_INTRO(resource.TagInfo.Tag.GetValue().ToString(), "\n\n", "\n");
+            if (resource != null)
+                message += RS.PROJMAN_EMAIL_INTRO(resource.TagInfo.Tag.GetValue().ToString(), "\n\n", "\n");
 
             // start group loop
             if (resource != null)
