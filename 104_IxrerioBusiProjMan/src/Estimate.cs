@@ -138,6 +138,7 @@ namespace Ixrerio.Busi.ProjMan
                                     }
                                     else
                                     {
+                                        _xm8State.Xm8Tables.Estimate.UnlockAsync(estProfile, estName, unlocked => { });
                                         imported = false;
                                         onComplete.RunAction(imported);
                                     }

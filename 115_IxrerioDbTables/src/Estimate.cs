@@ -2548,7 +2548,8 @@ namespace Ixrerio.Db.Tables
         public void GetXactNetAttachmentDocumentsSelectionItemsAsync([NotNull] string profile, [NotNull] string estimateName, Action<ObservableCollection<EstimateXactNetAttachmentDocumentSelectionItem>> onComplete)
         {
             var result = GetXactNetAttachmentDocumentsSelectionItems(profile, estimateName);
-            onComplete.RunAction(new ObservableCollection<EstimateXactNetAttachmentDocumentSelectionItem>(result));
+            // A null result from the lookup gives an empty collection.
+            onComplete.RunAction(new ObservableCollection<EstimateXactNetAttachmentDocumentSelectionItem>(result ?? new List<EstimateXactNetAttachmentDocumentSelectionItem>()));
         }
 
         public void GetXactNetAttachmentDocumentAsync([NotNull] string profile, [NotNull] string estimateName, int id, Action<AttachmentDoc> onComplete)
