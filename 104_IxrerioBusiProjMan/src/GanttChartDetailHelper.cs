@@ -49,11 +49,11 @@ namespace Ixrerio.Busi.ProjMan
             Action<bool, XactDoc> createSchedules = (success, doc) =>
                 {
                     var scheduleDoc = new ScheduleDoc();
-                    // With no callback, this returns before anything is cloned or drawn.
-                    // ScheduleDocs stays empty and the chart is not rebuilt.
+                    // With no callback, an empty one is used, so the schedule is still loaded
+                    // and the chart is still rebuilt.
                     if (onComplete == null)
                     {
-                        return;
+                        onComplete = () => { };
                     }
 
                     // When no schedule has that name, the chart is still rebuilt with an empty
