@@ -296,9 +296,9 @@ namespace Ixrerio.Busi.ProjMan
                 {
                     var start = AdjustSchedule.GetWorkDayStartTime(taskInfo.Task, currentDate, Data.SchedulableDaysDoc);
                     // On the first day, the segment starts at the task's actual start time rather
-                    // than at the start of the working day. The test compares only the day of the
-                    // month.
-                    if (start.Day == taskStart.Day)
+                    // than at the start of the working day. The test compares the full calendar
+                    // date.
+                    if (start.Year == taskStart.Year && start.Month == taskStart.Month && start.Day == taskStart.Day)
                     {
                         start = taskStart;
                     }
@@ -878,9 +878,8 @@ namespace Ixrerio.Busi.ProjMan
                                       BorderBrush = SolidBlackBrush
                                   });
                     tempYear = headerInfo.FirstDay.Year.ToString();
-                    // This assigns the width of the year just closed rather than adding it to the
-                    // running offset.
-                    tempWidth = width;
+                    // This adds the width of the year just closed to the running offset.
+                    tempWidth += width;
                     width = headerInfo.DaysInMonth * Data.DayWidth;
                 }
             }
@@ -938,9 +937,9 @@ namespace Ixrerio.Busi.ProjMan
 
                 if (!phases.GetFirst(out phase))
                 {
-                    // A schedule with no phases stops the whole method, so any later schedules and
-                    // the predecessor links are skipped.
-                    return;
+                    // A schedule with no phases is skipped, and processing moves on to the next
+                    // schedule.
+                    continue;
                 }
                 do
                 {
