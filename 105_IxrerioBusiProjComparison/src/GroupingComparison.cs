@@ -133,7 +133,7 @@ namespace Ixrerio.Busi.ProjComparison
                     grpResult.AddGroupIDToEst1(grpID1);
                     grpResult.AddGroupIDToEst2(grpID2);
                     grpResult.Confidence = confidence;
-                    grpResult.VarsDiffer = SysMath.CompareDoubles(CompareGrpVariables(estData1, grpID1, estData2, grpID2), 0) < 1;
+                    grpResult.VarsDiffer = SysMath.CompareDoubles(CompareGrpVariables(estData1, grpID1, estData2, grpID2), 1.0) < 0;
                     results.Add(grpResult);
                     allGrpIDs1.Remove(grpID1);
                     allGrpIDs2.Remove(grpID2);

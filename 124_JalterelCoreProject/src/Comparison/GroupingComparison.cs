@@ -197,9 +197,8 @@ namespace Jalterel.Core.Project.Comparison
                     gcr.AddGroupIDToEst1(est1GrpID);
                     gcr.AddGroupIDToEst2(est2GrpID);
                     gcr.Confidence = confidence;
-                    // CompareDoubles below 1 means the variable confidence is zero or less, so
-                    // VarsDiffer is set only when the sizes scored no similarity at all.
-                    gcr.VarsDiffer = SysMath.CompareDoubles(GroupingComparison.CompareGrpVariables(estData1, est1GrpID, estData2, est2GrpID), 0.0) < 1;
+                    // VarsDiffer is set whenever the sizes score below a full match of 1.0.
+                    gcr.VarsDiffer = SysMath.CompareDoubles(GroupingComparison.CompareGrpVariables(estData1, est1GrpID, estData2, est2GrpID), 1.0) < 0;
                     grpResults.Add(gcr);
 
                     // Each ID is removed at most once here, because bestMatches holds one est1 key
