@@ -224,8 +224,10 @@ namespace Ixrerio.Busi.ProjComparison
 							if (act2 == "+")
 							{
 								String key1a = BuildKey(itemID2, "-");
+								String key1aOwner;
 								TransferItemDoc t1remains;
 								if (key1a != null && !usedEst2Items.Contains(key1a)
+									&& !matches.FindEst1KeyfromEst2Key(key1a, out key1aOwner)
 									&& tc2.Items.GetByItemRefIDAndAct(itemID2, "-", out t1remains)
 									&& t1remains != null)
 								{

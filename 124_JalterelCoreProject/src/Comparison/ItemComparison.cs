@@ -289,7 +289,9 @@ namespace Jalterel.Core.Project.Comparison
                 if (act2 == "+")
                 {
                     string minusBrefKey = BuildKey(itemID2, "-");
-                    if (minusBrefKey != null && !doNotDoItems.Contains(minusBrefKey))
+                    string minusOwner;
+                    if (minusBrefKey != null && !doNotDoItems.Contains(minusBrefKey)
+                        && !matches.FindEst1KeyfromEst2Key(minusBrefKey, out minusOwner))
                     {
                         ITransferItemDoc item2Minus = tc2.Items.GetByItemRefIDAndAct(itemID2, "-");
 
