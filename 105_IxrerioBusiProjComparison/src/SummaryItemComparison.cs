@@ -577,9 +577,11 @@ namespace Ixrerio.Busi.ProjComparison
           // we know this SumItem doesn't match anything remove on est 1, so add a Removal-only SumResult.
           if (act2 == ItemComparison.ACT_INSTALL_NEW)
           {
+            string replaced;
             var sumKey = ItemComparison.BuildKey(id2, ItemComparison.ACT_REMOVE_OLD);
             if (sumKey != null &&
                 !alreadyProcessed2.Contains(sumKey) &&
+                !matches.FindEst1KeyfromEst2Key(sumKey, out replaced) &&
                 sumIDs2.Contains(sumKey))
             {
               results.Add(CreateNonMatchedSumItemResult(sumKey, false, est2, calc2));

@@ -350,7 +350,8 @@ namespace Jalterel.Core.Project.Comparison
 					if (act2 == "+") //when matching remove/replace up to the R+#, we pair the D&# and R-# together side by side in the report as the R-#, so we must also remove the D&#
 					{
 						string sisrd2 = ItemComparison.BuildKey(sID2, "-"); //find the D&# to remove
-						if (sisrd2 != null && !items2AlreadyProcessed.Contains(sisrd2) && sumIDs2.Contains(sisrd2)) // we haven't processed it yet, so set it as a non-match sum item result
+						if (sisrd2 != null && !items2AlreadyProcessed.Contains(sisrd2)
+							&& !matches.FindEst1KeyfromEst2Key(sisrd2, out string removeOwner) && sumIDs2.Contains(sisrd2)) // we haven't processed it yet, so set it as a non-match sum item result
 						{
 							sumResults.Add(CreateNonMatchedSumItemResult(sisrd2, false, est2, pepc2));
 							items2AlreadyProcessed.Add(sisrd2);
