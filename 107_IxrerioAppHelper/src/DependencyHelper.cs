@@ -121,25 +121,23 @@ namespace Ixrerio.App.Helper
                 var getRequestBeginningAdminDownloadTask = container.Resolve<INewAdminDownloadHandler>();
                 
                 // Unless we want to deal with ThreadTimeoutException, we need to run on main thread
-                Task<ExistingECSProjectsDialog> dialogTask = null;
-                // The dialog is created on the UI thread asynchronously; dialogTask stays null
-                // until that dispatch runs, so the dialog factories must not be invoked before it
-                // has run.
-                Application.Current.Dispatcher.BeginInvoke(
-                    new Action(() => { dialogTask = Task.FromResult(new ExistingECSProjectsDialog()); }));
+                // The dialog is created on the UI thread asynchronously; the dialog factories wait
+                // for that dispatch to run before reading the dialog.
+                var dialogTask = Application.Current.Dispatcher.InvokeAsync(
+                    () => new ExistingECSProjectsDialog());
 
                 // Single and multi managers share the same handler, service and dialog instance.
                 var singleECSManager =
                     new SingleECSWorkflowManager(
                         getRequestBeginningAdminDownloadTask,
                         existingECSProjectsService,
-                        () => dialogTask.Result);
+                        () => { dialogTask.Wait(); return dialogTask.Result; });
 
                 var multiECSManager =
                     new MultiECSWorkflowManager(
                         getRequestBeginningAdminDownloadTask,
                         existingECSProjectsService,
-                        () => dialogTask.Result);
+                        () => { dialogTask.Wait(); return dialogTask.Result; });
 
                 return new ECSWorkflowManager(singleECSManager, multiECSManager);
             });
