@@ -1459,7 +1459,8 @@ namespace Ixrerio.App.Helper
 		private static void RemoveUnpackagedFiles()
 		{
 			string dataPath = Core.Data.Paths.LocalDataXm8XMLDataPath;
-			Directory.Delete(dataPath, true);
+			if (Directory.Exists(dataPath))
+				Directory.Delete(dataPath, true);
 		}
 
 		private static bool GetRegistryPaths(IWin32Window owner)
