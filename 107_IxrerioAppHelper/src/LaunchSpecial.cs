@@ -1069,6 +1069,8 @@ namespace Ixrerio.App.Helper
 					((SmartObjectSelectionItem)soRec).Send = true;
 					if (!tb.Update(((SmartObjectSelectionItem)soRec).Stamp, soRec)) {
 						++nErrors;
+					} else {
+						++numToSend;
 					}
 				}
 			}
