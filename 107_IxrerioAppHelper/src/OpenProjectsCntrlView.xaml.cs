@@ -116,7 +116,7 @@ namespace Ixrerio.App.Helper
 
         /// <summary>
         /// Undoes every subscription made in InitEvents and Initialize, so the presenter holds no
-        /// reference to this view. DownloadAndAccept is not removed here.
+        /// reference to this view.
         /// </summary>
         public void CleanUpView()
         {
@@ -128,6 +128,7 @@ namespace Ixrerio.App.Helper
                 this._presenter.ShowMultAdmDLView -= ShowMultAdmDLView;
                 this._presenter.YesNoQuestion -= OnYesNoQuestion;
                 this._presenter.OpenChoiceWindow = null;
+                this._presenter.DownloadAndAccept -= OnDownloadAndAccept;
 
                 this.LostKeyboardFocus -= _presenter.NewProjectWindowPoppedUp;
 
@@ -247,8 +248,8 @@ namespace Ixrerio.App.Helper
                 // inside the handler could be overridden.
                 Action action = SetFocusOnTextBox;
                 Dispatcher.BeginInvoke(action);
+                this._presenter.MaskedText = _projectTextBox.MaskedText;
             }
-            this._presenter.MaskedText = _projectTextBox.MaskedText;
         }
         #endregion //OnTextChanged
 
