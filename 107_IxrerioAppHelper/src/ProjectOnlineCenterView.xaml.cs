@@ -67,6 +67,7 @@ namespace Ixrerio.App.Helper
                 newContext.ValidateXidAndInstance();
             }
 
+            _projectSelView.MouseDoubleClick -= ProjectSelViewOnMouseDoubleClick;
             _projectSelView.MouseDoubleClick += ProjectSelViewOnMouseDoubleClick;
         }
 
