@@ -2171,10 +2171,10 @@ namespace Ixrerio.App.Helper
             // Determine if password should be used or not
             var availablePwd = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.LoginPasswordEntry);
 
-            bool loggedIn;
+            bool loggedIn = false;
             // With password entry available, only automatic login is tried and its failure ends
-            // login. Without it, a NoPassword auto login may succeed, but the dialog is still
-            // shown afterwards.
+            // login. Without it, a NoPassword auto login may succeed, and the dialog is then
+            // skipped.
             if (availablePwd || SkipLogin(xm8State))
             {
                 loggedIn = AutoLogin(splashScreen, security, defaultUserID);
@@ -2187,7 +2187,7 @@ namespace Ixrerio.App.Helper
                 }
             }
 
-            if (!availablePwd)
+            if (!availablePwd && !loggedIn)
             {
                 if (!NonAutoLogin(splashScreen, security, ref defaultUserID))
                 {
