@@ -240,6 +240,12 @@ namespace Ixrerio.App.Helper
                         var backgroundWorker = new BackgroundWorker();
                         backgroundWorker.DoWork += DoBackupSendRetrieve;
                         backgroundWorker.RunWorkerCompleted += BackupSendRetrieveCompleted;
+                        backgroundWorker.RunWorkerCompleted += (s, e) =>
+                            {
+                                if (e.Error == null) return;
+                                MessageBoxNew.Warning(Parent, e.Error.Message);
+                                SysAction.RunAction(onComplete);
+                            };
                         // The dictionary must carry the engine, the dispatcher and a bool
                         // IsRestore. Otherwise DoBackupSendRetrieve throws on the worker, and the
                         // exception surfaces through RunWorkerCompleted's Error property.
@@ -470,10 +476,6 @@ namespace Ixrerio.App.Helper
                             soResults.ConnectionResults.ShutdownInfo.Message = null;
                             soResults.ConnectionResults.ShutdownInfo.MessageShown = false;
                         }
-                        // Whatever the two checks above set, this line leaves retVal false, so
-                        // this overload always returns false; callers only see a shutdown through
-                        // the side effects of the checks.
-                        retVal = false;
                     }));
             return retVal;
         }
@@ -570,8 +572,6 @@ namespace Ixrerio.App.Helper
             if (xfrDelegates == null)
                 xfrDelegates = ControlCenterSingleton.Instance.XfrDelegates;
             if (xfrDelegates == null) return false;
-            // Because the overload it calls always returns false, this method never returns true
-            // either.
             return CheckForShutDown(xfrDelegates.SOResults);
         }
 
