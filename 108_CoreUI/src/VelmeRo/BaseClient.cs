@@ -196,7 +196,7 @@ namespace Core.UI.VelmeRo
             }
             finally
             {
-                if (!alreadyLocked)
+                if (!alreadyLocked && _locked)
                 {
                     RemoveConnectionLock(isAdmin);
                 }

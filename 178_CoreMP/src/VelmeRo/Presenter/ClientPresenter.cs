@@ -312,8 +312,8 @@ namespace Core.MP.VelmeRo.Presenter
             public void PostShowDialog(bool isAdmin)
             {
                 // Releases the lock only if PreShowDialog took it. A lock held before the dialog
-                // opened is left in place.
-                if (!this.previouslyLocked)
+                // opened, or one PreShowDialog failed to take, is left in place.
+                if (!this.previouslyLocked && this.Locked)
                 {
                     this.RemoveConnectionLock(isAdmin);
                 }
