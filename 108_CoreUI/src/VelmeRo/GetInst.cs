@@ -575,7 +575,7 @@ namespace Core.UI.VelmeRo
                         MessageBoxOld.Info(parent, RS.OPERATION_SUCCESSFUL);
                     }
 
-                    return client.ReturnState;
+                    return ret;
                 }
                 finally
                 {
