@@ -395,7 +395,9 @@ namespace Core.UI
                             currText = currText.Substring(0, currText.Length - MAX_LENGTH_WITHOUT_A_COMMA);
                         }
                         newText = newText.Insert(0, currText);
+                        int commasAdded = NumberOfCommasAdded;
                         _textBox.Text = newText;
+                        NumberOfCommasAdded = commasAdded;
                         // Only separators beyond those the text already had count as added, so the
                         // caret in UpdateText moves only for the new ones.
                         if (NumberOfCommasAdded > 0) {
