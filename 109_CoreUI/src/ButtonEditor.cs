@@ -347,7 +347,7 @@ namespace Core.UI
 					{
 						// The client coordinates are offset by the border size so that they are
 						// relative to the window's outer corner, like clientRect below.
-						Point pt = PointToClient(new Point(m.LParam.ToInt32()));
+						Point pt = PointToClient(new Point(unchecked((int)m.LParam.ToInt64())));
 						int borderWidth = 0;
 						int borderHeight = 0;
 						if (BorderStyle != BorderStyle.None)
