@@ -242,7 +242,7 @@ namespace Core.UI {
 			// Controls docked to the top are stacked from the highest child index down. Placing
 			// the new pair just below afterButton's index therefore puts it after afterButton on
 			// screen.
-			int index = Controls.GetChildIndex(afterButton) - 1;
+			int index = Math.Max(Controls.GetChildIndex(afterButton) - 1, 0);
 			foreach (Button b in buttons) {
 				Separator spacer = new Separator();
 				Controls.Add(spacer);
