@@ -167,7 +167,9 @@ namespace Core.UI
             int buttonsCount = varButtons.Count;
             
             //reset the buttons if any to clear and rebuild the buttons
-            if (_roomPnl.Children.OfType<RadButton>().Any())
+            if (_roomPnl.Children.OfType<RadButton>().Any() || _levelPnl.Children.OfType<RadButton>().Any() ||
+                _roofingPnl.Children.OfType<RadButton>().Any() || _flooringPnl.Children.OfType<RadButton>().Any() ||
+                _stairPnl.Children.OfType<RadButton>().Any())
             {
                 _roomPnl.Children.Clear();
                 _levelPnl.Children.Clear();
