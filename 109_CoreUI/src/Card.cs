@@ -206,7 +206,7 @@ namespace Core.UI {
 			set {
 				_useMnemonic = value;
 				// Reads the current text and converts it between the two escaping forms before
-				// storing it again through the Text setter.
+				// storing it again directly in the base text.
 				string text = Text;
 				if (value) {
 					// Turning mnemonics on collapses doubled ampersands back to single ones;
@@ -215,7 +215,7 @@ namespace Core.UI {
 				} else {
 					text = text.Replace("&", "&&");
 				}
-				Text = text;
+				base.Text = text;
 			}
 		}
 		[Browsable(true),
