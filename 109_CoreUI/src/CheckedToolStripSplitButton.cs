@@ -57,9 +57,8 @@ namespace Core.UI
         DefaultValue(DisplayMode.Auto)]
         public DisplayMode ButtonDisplayMode
         {
-            // Reports Auto whenever the cached auto mode is set; since that field is shared, this
-            // follows the last instance that set a mode, not only this one.
-            get { return _autoDisplayMode == null ? _buttonDisplayMode : DisplayMode.Auto; }
+            // Reports the mode set on this instance.
+            get { return _buttonDisplayMode; }
             set
             {
                 if (value == DisplayMode.Auto)
@@ -110,8 +109,8 @@ namespace Core.UI
 
         private DisplayMode GetDisplayMode()
         {
-            // The auto mode, when set, wins over the stored mode.
-            return _autoDisplayMode ?? _buttonDisplayMode;
+            // Auto resolves to the cached auto mode; any other stored mode is used as is.
+            return _buttonDisplayMode == DisplayMode.Auto ? GetAutoDisplayMode() : _buttonDisplayMode;
         }
 
         private void SetBrushPenColor()
