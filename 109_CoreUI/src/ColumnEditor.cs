@@ -2285,6 +2285,7 @@ namespace Core.UI
       private Boolean TryAddText([Core.Sys.NotNull] IDataObject o)
       {
          var b = GetStringBuilder();
+         var oldText = _text;
          var textToAdd = (String) o.GetData(DataFormats.Text);
          
          if (textToAdd == null)
@@ -2302,6 +2303,7 @@ namespace Core.UI
             }
             return true;
          }
+         _text = oldText;
          return false;
       }
 
