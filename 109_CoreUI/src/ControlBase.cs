@@ -52,6 +52,7 @@ namespace Core.UI
             }
 
             this.Unloaded += new RoutedEventHandler(OnUnloaded);
+            this.Loaded += new RoutedEventHandler(OnLoadedRestoreSharedDictionary);
             
             // Local navigation makes Tab and Ctrl+Tab cycle within this panel instead of running
             // on into sibling controls.
@@ -121,9 +122,9 @@ namespace Core.UI
         }
         protected void OnUnloaded(object sender, RoutedEventArgs eventArgs)
         {
-            // Clearing the merged dictionaries on unload means the constructor's Contains check
-            // adds the shared dictionary again if the control is rebuilt.
-            Resources.MergedDictionaries.Clear();
+            // Only the shared dictionary is removed on unload; the Loaded handler adds it back
+            // when the control is loaded again.
+            Resources.MergedDictionaries.Remove(ResourceDictionaryBase.SharedDirectory);
 
             this.Unloaded -= new RoutedEventHandler(OnUnloaded);
 
@@ -134,6 +135,14 @@ namespace Core.UI
                 ((DummyWindow)_win32Window).Clear();
             }
             _win32Window = null;
+        }
+
+        private void OnLoadedRestoreSharedDictionary(object sender, RoutedEventArgs eventArgs)
+        {
+            if (!Resources.MergedDictionaries.Contains(ResourceDictionaryBase.SharedDirectory))
+            {
+                Resources.MergedDictionaries.Add(ResourceDictionaryBase.SharedDirectory);
+            }
         }
 
         protected override void OnInitialized(EventArgs e)
@@ -470,8 +479,9 @@ namespace Core.UI
                 }
                 else
                 {
-                    System.Windows.Threading.DispatcherOperation dispatcherOperation = dispatcher.BeginInvoke(invokeMethod);
+                    System.Windows.Threading.DispatcherOperation dispatcherOperation = dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Inactive, invokeMethod);
                     dispatcherOperation.Completed += asyncCompletedHandler;
+                    dispatcherOperation.Priority = System.Windows.Threading.DispatcherPriority.Normal;
                 }
             }
             else
