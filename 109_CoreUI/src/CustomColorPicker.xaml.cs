@@ -70,7 +70,9 @@ namespace Core.UI
 
 			// Paints the hue rectangle for the slider's starting value; both arguments are null,
 			// so the handler must not read them.
+			_selectionChanging = true;
 			_hueSlider_ValueChanged(null, null);
+			_selectionChanging = false;
 		}
 
 		#endregion Construction
