@@ -91,18 +91,18 @@ namespace Core.UI
         #region Functions
         private void Update()
         {
-            // Prevents division by zero or by a negative sum. In that case the bar is drawn at
+            // Prevents division by zero or by a negative range. In that case the bar is drawn at
             // full width, without subtracting the border.
-            if (Maximum <= 0 || Maximum + Minimum <= 0)
+            if (Maximum <= 0 || Maximum - Minimum <= 0)
             {
                 ProgressBarWidth = ActualWidth;
                 return;
             }            
 
-            // The divisor is Maximum + Minimum. The bar's right border thickness is subtracted so
+            // The fraction is (Value - Minimum) / (Maximum - Minimum). The bar's right border thickness is subtracted so
             // the border stays inside the width. For example, Value 50, Maximum 100, Minimum 0,
             // ActualWidth 200 and border 1 give 50 / 100 * 200 - 1 = 99.
-            var value = Value / (Maximum + Minimum) * ActualWidth - _progressBar.BorderThickness.Right;
+            var value = (Value - Minimum) / (Maximum - Minimum) * ActualWidth - _progressBar.BorderThickness.Right;
             // Clamps the width to between 0 and ActualWidth minus the border. Before layout,
             // ActualWidth is 0, so the width is 0.
             ProgressBarWidth = Math.Min(value < 0 ? 0 : value, ActualWidth > 0 ? ActualWidth - _progressBar.BorderThickness.Right : 0d);
