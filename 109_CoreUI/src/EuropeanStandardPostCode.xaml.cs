@@ -30,6 +30,7 @@ namespace Core.UI
                     bool isExact;
                     var newText = Busi.EuropeanPostCodeHelper.GetEuropeanPostCodeString( newPostCode, out isExact );
                     postCode._postCode.Text = newText;
+                    postCode.IsExactMatch = isExact;
                 }
 
             }
