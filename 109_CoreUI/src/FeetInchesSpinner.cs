@@ -311,13 +311,13 @@ namespace Core.UI
         /// </summary>
         public double MaxValue 
         {
-            get { return base.MaxValue / 12; }
+            get { return base.MaxValue / 12.0; }
             set { base.MaxValue = (int)Math.Round (value * 12); }
         }
 
         public double MinValue 
         {
-            get { return base.MinValue / 12; }
+            get { return base.MinValue / 12.0; }
             set { base.MinValue = (int)Math.Round (value * 12); }
         }
 
@@ -327,7 +327,7 @@ namespace Core.UI
         /// </summary>
         public double Value
         {
-            get { return _value / 12; }
+            get { return _value / 12.0; }
             set { _value = (int)Math.Round (value * 12); SetTextFromValue(); }
         }
         #endregion
