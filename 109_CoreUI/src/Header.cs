@@ -270,9 +270,8 @@ namespace Core.UI
 			this._prevRect = new Rectangle(5, 5, 24, 20);
 			this._nextRect = new Rectangle(153, 5, 24, 20);
 
-            // Height grows by one on every call, so each SetMonth or SetYear makes the month label
-            // one pixel taller.
-            this._month.Height = 1 + this._month.Height;
+            // Height is one pixel more than the label's preferred height, the same on every call.
+            this._month.Height = 1 + this._month.PreferredHeight;
 			int height = (this.Height - this._month.Height) / 2;
 			// Centres month and year together with a 5-pixel gap, e.g. width 182, labels 42 and 42
 			// gives left 46.
