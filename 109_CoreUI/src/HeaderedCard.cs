@@ -27,7 +27,7 @@ namespace Core.UI
             var me = d as HeaderedCard;
             if (me != null)
             {
-                me.Header = e.NewValue as string;
+                me.SetCurrentValue(HeaderProperty, e.NewValue as string);
             }
         }
 
