@@ -118,6 +118,8 @@ namespace Core.UI
             for (int i = 0; i < count; i++)
             {
                 ImageListViewItem item = _items[i];
+                if (item == null)
+                    continue;
                 int imgIdx = item.ImageIndex;
 
                 if (imgIdx >= 0 && imgIdx < _images.Images.Count)
@@ -185,8 +187,8 @@ namespace Core.UI
 
                 // When "-S" appears anywhere in the text and "-SOL" does not, the last two
                 // characters are dropped, so "Pump-S" shows as "Pump". The plain Label branch
-                // never strips text. A null text throws here.
-                if (text.Contains(STRUCTURES_SUFFIX) && !text.Contains(STRUCTURES_SUFFIX_EXCEP_01))
+                // never strips text. A null text is shown as is.
+                if (text != null && text.Contains(STRUCTURES_SUFFIX) && !text.Contains(STRUCTURES_SUFFIX_EXCEP_01))
                     lblItem.Text = text.Substring(0, text.Length - 2);
                 else
                     lblItem.Text = text;
