@@ -17,6 +17,7 @@ namespace Core.UI {
 
       private Color   _origForeColor;
       private Color   _origBackColor;
+      private bool    _readOnlyApplied;
 
       private ComboBoxStyle _dropDownStyle;
 
@@ -47,7 +48,7 @@ namespace Core.UI {
 
 
       private void SetReadOnly(bool readOnly) {
-         if (readOnly && !_readOnly) {
+         if (readOnly && !_readOnlyApplied) {
             // Style and colours are captured only on the false-to-true transition, so a repeated
             // call while already read-only does not overwrite the saved values with the read-only
             // ones.
@@ -66,8 +67,11 @@ namespace Core.UI {
          // Simple style keeps the text box but shows no drop-down button, so the list cannot be
          // opened while read-only. Leaving read-only restores the style saved on entry.
          base.DropDownStyle = readOnly ? ComboBoxStyle.Simple : _dropDownStyle;
-         base.BackColor = readOnly ? _readOnlyBackColor : _origBackColor;
-         base.ForeColor = readOnly ? _readOnlyForeColor : _origForeColor;
+         if (readOnly || _readOnlyApplied) {
+            base.BackColor = readOnly ? _readOnlyBackColor : _origBackColor;
+            base.ForeColor = readOnly ? _readOnlyForeColor : _origForeColor;
+         }
+         _readOnlyApplied = readOnly;
       }
 
 		[Category("Behavior")]
@@ -102,9 +106,8 @@ namespace Core.UI {
                _readOnlyMenu.Items.Add(_copyMenuItem);
                _readOnlyMenu.Items.Add(_selectMenuItem);
                _readOnlyMenu.Opened += new EventHandler(_readOnlyMenu_Opened);
-
-               ContextMenuStrip = _readOnlyMenu;
             }
+            ContextMenuStrip = _readOnlyMenu;
          }
          else {
             ContextMenuStrip = null;
