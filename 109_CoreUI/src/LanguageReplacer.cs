@@ -766,20 +766,17 @@ namespace Core.UI {
         }
 
         /// <summary>
-        /// Column headers are matched to column entries by index, up to the smaller of the two
-        /// counts. For example, 5 columns and 3 entries update columns 0 to 2.
+        /// Column headers are matched to column entries by column name. Columns with no matching
+        /// entry keep their header text.
         /// </summary>
         private static void ReplaceDataGridViewAttributes([NotNull] DataGridView dataGridView, [NotNull] LangReplControlDoc controlDoc) {
             var dataGridViewColumns     = dataGridView.Columns;
             var dataGridViewControlsDoc = controlDoc.Controls;
-            var actualColumnCount       = dataGridViewControlsDoc.Count;
-
-            // note this is potentially unsafe since there may be more columns in the data grid view than in the XML doc.
-            if (dataGridViewColumns.Count < actualColumnCount) {
-                actualColumnCount = dataGridViewColumns.Count;
-            }
-            for (int i = 0; i < actualColumnCount; ++i) {
-                dataGridViewColumns[i].HeaderText = dataGridViewControlsDoc[i].Text;
+            foreach (DataGridViewColumn column in dataGridViewColumns) {
+                LangReplControlDoc columnDoc;
+                if (dataGridViewControlsDoc.Get(column.Name, out columnDoc)) {
+                    column.HeaderText = columnDoc.Text;
+                }
             }
         }
 
