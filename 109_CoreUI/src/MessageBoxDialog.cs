@@ -178,7 +178,7 @@ namespace Core.UI
 			string detailText = this._detailTextBox.Text.Length == 0 ? string.Empty : this._detailTextBox.Text.Replace("\n", "\r\n").Replace("\r\r\n", "\r\n");
 			detailText = detailText.Length == 0 ? string.Empty : string.Format("\r\nDetail:\r\n{0}", SysString.Indent(detailText, 1));
 			// NOTE: chars '&' stands for 'first-char-after-ampersand-is-to-form-accelerator', and it's usually underlined
-			buttonText = buttonText.Replace("&&", "<amp>").Replace("&", string.Empty).Replace("<amp>", "&");
+			buttonText = buttonText == null ? null : buttonText.Replace("&&", "<amp>").Replace("&", string.Empty).Replace("<amp>", "&");
 			// Handles a null buttonText too, because the close path calls LogMessage(null).
 			string pressedButtonText = string.IsNullOrEmpty(buttonText) ? string.Empty : string.Format("Selecting '{0}' button on ", buttonText);
 			Log.WriteLog(LogLevel.Debug, string.Format("{0}'{1}' dialog.{2}{3}", pressedButtonText, this.Title, messageText, detailText));
