@@ -150,7 +150,7 @@ namespace Core.UI
 			message = message.Length == 0 ? string.Empty : string.Format("\r\nMessage:\r\n{0}", SysString.Indent(message, 1));
 			string detail = _textBoxDetail.Text.Length == 0 ? string.Empty : _textBoxDetail.Text.Replace("\n", "\r\n").Replace("\r\r\n", "\r\n");
 			detail = detail.Length == 0 ? string.Empty : string.Format("\r\nDetail:\r\n{0}", SysString.Indent(detail, 1));
-			buttonText = buttonText.Replace("&&", "<amp>").Replace("&", string.Empty).Replace("<amp>", "&");
+			buttonText = buttonText == null ? null : buttonText.Replace("&&", "<amp>").Replace("&", string.Empty).Replace("<amp>", "&");
 			string buttonMessage = string.IsNullOrEmpty(buttonText) ? string.Empty : string.Format("Selecting '{0}' button on ", buttonText);
 			Log.WriteLog(LogLevel.Msg, string.Format("{0}'{1}' dialog.{2}{3}", buttonMessage, Text, message, detail));
 		}
@@ -377,19 +377,19 @@ namespace Core.UI
 			switch (icon)
 			{
 				case MessageBoxIcon.Error: // same as Stop and Hand
-					_systemIcon = SystemIcons.Error;
+					_systemIcon = (Icon)SystemIcons.Error.Clone();
 					_beepType = User32.MessageBeepType.IconHand;
 					break;
 				case MessageBoxIcon.Warning: // Same as Exclamation
-					_systemIcon = SystemIcons.Exclamation;
+					_systemIcon = (Icon)SystemIcons.Exclamation.Clone();
 					_beepType = User32.MessageBeepType.IconExclamation;
 					break;
 				case MessageBoxIcon.Information: // same as Asterisk
-					_systemIcon = SystemIcons.Information;
+					_systemIcon = (Icon)SystemIcons.Information.Clone();
 					_beepType = User32.MessageBeepType.IconAsterisk;
 					break;
 				case MessageBoxIcon.Question:
-					_systemIcon = SystemIcons.Question;
+					_systemIcon = (Icon)SystemIcons.Question.Clone();
 					_beepType = User32.MessageBeepType.IconQuestion;
 					break;
 				default:
