@@ -51,6 +51,23 @@ namespace Core.UI
                     ValidatesOnDataErrors = originalBinding.ValidatesOnDataErrors,
                     ValidatesOnExceptions = originalBinding.ValidatesOnExceptions
                 };
+                // Only one kind of source may be set on a binding, so the one in use is copied.
+                if (originalBinding.ElementName != null)
+                {
+                    newBinding.ElementName = originalBinding.ElementName;
+                }
+                else if (originalBinding.RelativeSource != null)
+                {
+                    newBinding.RelativeSource = originalBinding.RelativeSource;
+                }
+                else if (originalBinding.Source != null)
+                {
+                    newBinding.Source = originalBinding.Source;
+                }
+                foreach (ValidationRule rule in originalBinding.ValidationRules)
+                {
+                    newBinding.ValidationRules.Add(rule);
+                }
                 // Replacing the binding discards the original one, including any converter it had.
                 SetBinding(TextProperty, newBinding);
             }
