@@ -474,6 +474,8 @@ namespace Core.UI
                     node2 = node1;
             }
 
+            if (node2 != null && node2 != SelectedNode)
+                _nextSelectedNodeIsInternal = true;
             SelectedNode = node2;
 
             return UpdateSelectedNodes();
