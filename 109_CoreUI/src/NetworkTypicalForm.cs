@@ -90,6 +90,9 @@ namespace Core.UI
 					else
 						_radioButtonLocal.Checked  = true;
 
+					if (previousInstallIsNetwork != ApplicationData.BoolEnum.None)
+						RestrictToNetworkType(previousInstallIsNetwork == ApplicationData.BoolEnum.Yes);
+
 					// Silent path: with setup values and a local path, try to finish without
 					// showing the dialog. On failure the reason is kept and shown once the message
 					// loop goes idle, and the dialog opens with the preselected choice.
