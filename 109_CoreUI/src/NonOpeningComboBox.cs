@@ -12,6 +12,11 @@ namespace Core.UI
     {
         public event MouseDownOnComboBox PreviewComboBoxOpening;
 
+        protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            OnMouseLeftButtonDown(e);
+        }
+
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             // Marking the click handled stops the base ComboBox from opening its drop-down.
