@@ -417,7 +417,8 @@ namespace Core.UI
 							_skipKDown = true;
 						break;
 					case V :								// Control-V
-						handledMsg = DoPaste();
+						if(ModifierKeys == Keys.Control)
+							handledMsg = DoPaste();
 						if(handledMsg)
 						_skipKDown = true;
 						break;
@@ -588,7 +589,7 @@ namespace Core.UI
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public int IntVal
 		{ 
-			get { return Convert.ToInt32(GetNumStr(Text)); } 
+			get { return Convert.ToInt32(DecVal); } 
 			set { DecVal = (decimal) value; } 
 		}
 
@@ -735,15 +736,28 @@ namespace Core.UI
 		{
 			if(currText.Length == 0)
 				return "0";
-			double val;
+			decimal val;
 			string temp = UnFormat(currText);
-			val = GetDouble(temp);
+			val = GetDecimal(temp);
 			// UnFormat only adds a leading minus when the whole text is selected, so the sign is
 			// forced to match _neg here. For example, with _neg true, "12.50" parses to 12.5 and
 			// comes back as "-12.5".
-			if(_neg != SysMath.IsNegative(val))  // Make sure string is unsigned before converting back to a num
+			if(_neg != (val < 0) && val != 0)  // Make sure string is unsigned before converting back to a num
 				val *= -1;
-			return val.ToString();
+			return val.ToString("0.############################");
+		}
+
+		private decimal GetDecimal(string str)
+		{
+			decimal val;
+			if(_format == OldNBFormat.Currency)
+			{
+				if(!decimal.TryParse(str, NumberStyles.Currency, _numFmt, out val))
+					return 0;
+			}
+			else if(!decimal.TryParse(str, NumberStyles.Number, _numFmt, out val))
+				return 0;
+			return val;
 		}
 		
 		private bool IsDec(string text, int pos)
@@ -942,7 +956,7 @@ namespace Core.UI
 
 		private string ChangeSign(string currText)
 		{
-			double val = GetDouble(currText);
+			decimal val = GetDecimal(currText);
 			val *= -1;
 			return val.ToString();
 		}
@@ -1274,9 +1288,9 @@ namespace Core.UI
 
 		private string FormatStr(string str)
 		{
-			double val = 0;
+			decimal val = 0;
 			if(!string.IsNullOrEmpty(str))
-				val = GetDouble(str);
+				val = GetDecimal(str);
 			switch (_format)
 			{
 				case OldNBFormat.Currency:
@@ -1284,7 +1298,7 @@ namespace Core.UI
 				case OldNBFormat.Rate:
 					// Rate values are stored as whole percentages, and the "P" format multiplies
 					// by 100. A value of 12.5 becomes 0.125, which displays as 12.50 %.
-					return string.Format(NumFmt, "{0:P}", val * 0.01);
+					return string.Format(NumFmt, "{0:P}", val * 0.01m);
 				default:
 					return string.Format(NumFmt, "{0:N}", val);
 			}
