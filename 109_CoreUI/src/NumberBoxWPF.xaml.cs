@@ -167,7 +167,11 @@ namespace Core.UI
 				SysEventHandler.RunEvent(IsValidChanged, this, new EventArgs());
 			}
 		}
-		public bool IsErrorBorderVisible { get; set; }
+		public bool IsErrorBorderVisible
+		{
+			get { return (bool)GetValue(IsErrorBorderVisibleProperty); }
+			set { SetValue(IsErrorBorderVisibleProperty, value); }
+		}
 		public bool CausesValidation { get; set; }
 		public CultureInfo Culture { get; private set; }
 
@@ -635,9 +639,9 @@ namespace Core.UI
 			// below 1e15.
 			var valChk = val > 0 ? val < testPwr : -1 * val < testPwr;
 
-			// MinValue and MaxValue are checked again in raw units. For Percent, a val in decimal
-			// form is also held to these unscaled limits.
-			valChk = valChk && val >= MinValue && val <= MaxValue;
+			// MinValue and MaxValue are checked again in raw units. Percent values were already
+			// checked against the scaled limits above.
+			valChk = valChk && (NumberBoxFormat.Percent == Format || (val >= MinValue && val <= MaxValue));
 
 			if (!valChk && CausesValidation)
 				OnValidationError(val + "", 0);
@@ -764,6 +768,8 @@ namespace Core.UI
 
 			DoubleVal = DoubleValInternal;
 			OnPropChanged(nameof(DoubleVal));
+			SetCurrentValue(DecValProperty, DecValInternal);
+			OnPropChanged(nameof(DecVal));
 		}
 
 		/// <summary>
@@ -822,8 +828,9 @@ namespace Core.UI
 					results = orig.Replace(NumFmt.PercentSymbol, string.Empty);
 					results = results.Replace(NumFmt.PercentGroupSeparator, string.Empty);
 					results = results.Trim();
-		            var temp = Convert.ToDouble(results) * 0.01;
-		            results = temp.ToString();
+		            double temp;
+		            if (double.TryParse(results, NumberStyles.Any, NumFmt, out temp))
+		                results = temp.ToString(NumFmt);
 		            break;
 		        default:
 					results = orig.Replace(NumFmt.NumberGroupSeparator, string.Empty);
@@ -929,7 +936,6 @@ namespace Core.UI
                 var nb = d as NumberBoxWPF;
                 if (nb != null)
                 {
-                    nb.IsErrorBorderVisible = (bool)e.NewValue;
                     if ((bool)e.NewValue)
                     {
                         nb._border.BorderThickness = new Thickness(1);
