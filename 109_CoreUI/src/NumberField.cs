@@ -201,6 +201,11 @@ namespace Core.UI
 					return false;
 				}
 
+				if ((_allowNegative == false) && (postPasteValue < 0))
+				{
+					return false;
+				}
+
 				//
 				// Test for number of integer places
 				//
@@ -345,7 +350,7 @@ namespace Core.UI
 					//Figure out our start value
 					if (negativePosition == -1)
 					{
-						negativePosition = 0;
+						negativePosition = -1;
 					}
 
 					//Figure out our end value
@@ -355,7 +360,7 @@ namespace Core.UI
 					}
 
 					//figure out # of integer digits
-					int numberIntegerDigits = decimalPosition - negativePosition;
+					int numberIntegerDigits = decimalPosition - negativePosition - 1;
 
 					//check value up against our filter
 					if ((_numIntegerPlaces > -1) && (numberIntegerDigits >= _numIntegerPlaces))
