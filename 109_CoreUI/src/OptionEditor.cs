@@ -549,7 +549,7 @@ namespace Core.UI
                 string newValue = e.NewValue.ToString();
                 OptionDataUI option = _gridView.GetRow(_gridView.FocusedRowHandle) as OptionDataUI;
                 option.SkuString = newValue;
-                PropertyValueChangedEventArgs pce = new PropertyValueChangedEventArgs(newValue);
+                PropertyValueChangedEventArgs pce = new PropertyValueChangedEventArgs(option.Name);
                 OnPropertyValueChanged(pce);
             }
         }
