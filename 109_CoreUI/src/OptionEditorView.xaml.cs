@@ -121,9 +121,8 @@ namespace Core.UI
     {
       var dropDownButton = sender as RadDropDownButton;
 
-      // Resets the presenter's data only if the button still reports being open when the close
-      // event arrives.
-      if(dropDownButton != null && dropDownButton.IsOpen && this._sketchMeasureDropDownPresenter != null)
+      // Resets the presenter's data when the close event arrives.
+      if(dropDownButton != null && this._sketchMeasureDropDownPresenter != null)
       {
         this._sketchMeasureDropDownPresenter.ResetData();
       }
