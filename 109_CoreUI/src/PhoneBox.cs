@@ -89,12 +89,12 @@ namespace Core.UI
 
 		public override string Text
 		{
-			// An empty string is rebuilt as a blank template. A non-empty string is stored
-			// unchecked, and the Get* substrings expect the 14-character layout.
+			// A null string or one that is not 14 characters long is rebuilt through the template.
+			// A 14-character string is stored unchecked, and the Get* substrings expect that layout.
 			set
 			{
-				// If value empty, format it as a blank phone, otherwise assume formatted
-				if (value.Length == 0)
+				// If value is not template length, format it as a phone, otherwise assume formatted
+				if ((value == null) || (value.Length != MAX_NUMBER_FIELD_CHARS))
 					PhoneUnformatted = value;
 				else
 					base.Text = value;
@@ -105,13 +105,14 @@ namespace Core.UI
 		#region Legacy Number Methods
 		private static void SeparateNumber(string number, out string areaCode, out string prefix, out string postfix)
 		{
-			// Null or all-blank input becomes 10 blanks. A space in the input is not removed, so
-			// the text of a formatted number comes back with its space still in it.
+			// Null or all-blank input becomes 10 blanks. The space after ")" in a formatted number
+			// is removed together with the separators.
 			if ((number == null) || (number.Trim().Length == 0))
 				number = _emptyPhone;
 			else
 			{
 				number = number.Replace(_openParen, string.Empty);
+				number = number.Replace(_closeParen + BLANK_CHAR, string.Empty);
 				number = number.Replace(_closeParen, string.Empty);
 				number = number.Replace(_dash, string.Empty);
 			}
@@ -304,7 +305,7 @@ namespace Core.UI
 		protected override void InitLayout()
 		{
 			base.InitLayout();
-			PhoneUnformatted = null;
+			PhoneUnformatted = PhoneUnformatted;
 		}
 
 		private static bool IsPasteValid()
