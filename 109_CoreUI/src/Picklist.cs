@@ -2530,8 +2530,8 @@ namespace Core.UI
             {
                 tempPicklistItem = _picklistItemList[index];
                 tempText = tempPicklistItem.CheckBoxText;
-                // Starts at -1, so a single later row of the group still leaves the count at zero.
-                count = -1;
+                // Counts the rows of the group found after the removed one.
+                count = 0;
                 foreach (PicklistItem item in _picklistItemList)
                 {
                     if (item.CheckBoxText == tempPicklistItem.CheckBoxText)
@@ -2581,7 +2581,7 @@ namespace Core.UI
             {
                 PicklistItem mydl = _picklistItemList[index];
                 tempText = mydl.CheckBoxText;
-                count = -1;
+                count = 0;
                 foreach (PicklistItem item in _picklistItemList)
                 {
                     if (item.CheckBoxText == mydl.CheckBoxText)
