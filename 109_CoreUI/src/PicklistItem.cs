@@ -164,8 +164,11 @@ namespace Core.UI
 						UpDownDecrement = 1;
 						PercentSignIsVisible = false;
 						SquareFootageIsVisible = false;
-						UpDownMax = Limit;
-						UpDownMaxLength = Limit.ToString().Length;
+						if ((Limit != -1) && (Limit != 0))
+						{
+							UpDownMax = Limit;
+							UpDownMaxLength = Limit.ToString().Length;
+						}
 						break;
 					case PicklistItemType.Percent:
 						UpDownIncrement = Increment;
@@ -771,7 +774,10 @@ namespace Core.UI
 			if (_comboBoxKeyList.Contains(tag))
 			{
 				int index = _comboBoxKeyList.IndexOf(tag);	
-				_comboBoxKeyList.Remove(tag);
+				_comboBoxKeyList.RemoveAt(index);
+				_comboBoxPicklistItemList.RemoveAt(index);
+				_comboBoxLimitList.RemoveAt(index);
+				_comboBoxIncrementList.RemoveAt(index);
 				_comboBox.Items.RemoveAt(index);
 			}
 		}
