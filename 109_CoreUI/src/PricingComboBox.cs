@@ -44,7 +44,7 @@ namespace Core.UI
             }
 
             // propagate down stream event
-            base.OnKeyDown(e);
+            base.OnPreviewKeyDown(e);
         }
         #endregion
 
