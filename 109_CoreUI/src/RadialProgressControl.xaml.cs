@@ -203,6 +203,13 @@ namespace Core.UI
                 _dotAnimation = null;
             }
 
+            if (_indeterminateUpdateTimer != null)
+            {
+                _indeterminateUpdateTimer.Stop();
+                _indeterminateUpdateTimer.Dispose();
+                _indeterminateUpdateTimer = null;
+            }
+
             RadialProgressPresenter viewModel = this.DataContext as RadialProgressPresenter;
 
             if (viewModel == null)
@@ -224,9 +231,9 @@ namespace Core.UI
                 Value = 0;
             }
 
-            // Checks the Visibility property, not IsVisible, so a control hidden by a hidden
-            // parent still starts the timer.
-            if (Visibility == Visibility.Visible && IsIndeterminate)
+            // Checks IsVisible, so a control hidden by a hidden parent or removed from the tree
+            // does not start the timer.
+            if (IsVisible && IsIndeterminate)
             {
                 // Ticks about every 16 ms on a pool thread; the work is sent to the dispatcher
                 // because dependency properties need the UI thread.
