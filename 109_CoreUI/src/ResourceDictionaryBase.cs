@@ -83,9 +83,13 @@ namespace Core.UI
 
             try
             {
-                if (uri.IsAbsoluteUri && !System.IO.File.Exists(uri.AbsolutePath))
+                if (uri.IsAbsoluteUri && uri.IsFile && !System.IO.File.Exists(uri.LocalPath))
                 {
                     result = new ResourceDictionary();
+                }
+                else if (uri.IsAbsoluteUri)
+                {
+                    result = new ResourceDictionary { Source = uri };
                 }
                 else
                 {
