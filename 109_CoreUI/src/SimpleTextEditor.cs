@@ -549,16 +549,17 @@ namespace Core.UI
                     break;
             }
 
-            if (_textBox.Font != null)
-            {
-                _textBox.Font.Dispose();
-            }
+            Font oldFont = _textBox.Font;
 
             try
             {
                 // The new font is built from the family and size of the current font, so those
                 // values are read just before the font is replaced.
                 _textBox.Font = new Font(_textBox.Font.FontFamily, _textBox.Font.Size, tmpStyle);
+                if (oldFont != null)
+                {
+                    oldFont.Dispose();
+                }
             }
             catch(ArgumentException e)
             {
