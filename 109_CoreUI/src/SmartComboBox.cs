@@ -840,13 +840,13 @@ namespace Core.UI
 				{
 					// If the saved index is no longer within the item count, the selection is
 					// cleared.
-					_comboBox.SelectedIndex = _lastKnownSelected < _comboBox.Items.Count?_lastKnownSelected:-1;
+					int revertIndex = _lastKnownSelected < _comboBox.Items.Count?_lastKnownSelected:-1;
+					// cancel out the SelectedIndexChanged event
+					_skipSelectedIndexChanged = SmartListClick != null && revertIndex != _comboBox.SelectedIndex;
+					_comboBox.SelectedIndex = revertIndex;
 					if( SmartListClick != null ) 
 					{
 						SmartListClick( this );
-
-						// cancel out the SelectedIndexChanged event
-						_skipSelectedIndexChanged = true;
 
 						e.Handled = true;
 						return;
