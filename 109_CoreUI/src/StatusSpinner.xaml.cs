@@ -61,12 +61,12 @@ namespace Core.UI {
 		}
 
 		/// <summary>
-		/// The property is registered as "NotShownVisibility", so XAML and bindings must use that
-		/// name rather than the CLR property name.
+		/// The property is registered under the CLR property name, so XAML and bindings use that
+		/// name.
 		/// </summary>
 		[NotNull]
 		public static readonly DependencyProperty TakeUpSpaceWhenNotShownProperty =
-				DependencyProperty.Register("NotShownVisibility", typeof(bool), typeof(StatusSpinner), new PropertyMetadata(false, OnStatusVisibleChanged));
+				DependencyProperty.Register("TakeUpSpaceWhenNotShown", typeof(bool), typeof(StatusSpinner), new PropertyMetadata(false, OnStatusVisibleChanged));
 		public bool TakeUpSpaceWhenNotShown {
 			get { return (bool)GetValue(TakeUpSpaceWhenNotShownProperty); }
 			set { SetValue(TakeUpSpaceWhenNotShownProperty, value); }
