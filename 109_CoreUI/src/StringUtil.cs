@@ -66,7 +66,7 @@ namespace Core.UI
             while (chars < targetWidth && nominalChars < charCount)
             {
                 int charDiff = (int)((1.0 - chars / targetWidth) * nominalChars);
-                nominalChars += charDiff > 0 ? charDiff : 1;
+                nominalChars = System.Math.Min(charCount, nominalChars + (charDiff > 0 ? charDiff : 1));
 
                 chars = (int)(g.MeasureString(newText.Substring(0, nominalChars), font)).Width;
             }
