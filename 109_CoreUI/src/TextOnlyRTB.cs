@@ -131,7 +131,10 @@ namespace Core.UI
 		public void CutToClipboard()
 		{
 			CopyToClipboard();
-			DeleteText();
+			if (!ReadOnly)
+			{
+				DeleteText();
+			}
 		}
 
 		private void DeleteText()
@@ -251,6 +254,7 @@ namespace Core.UI
 				// The Paste menu item follows the editable state; Ctrl+V is blocked separately in
 				// OnKeyDown.
 				_tsMIPaste.Enabled = !value;
+				_tsMICut.Enabled = !value;
 			}
 		}
 
