@@ -351,7 +351,7 @@ namespace Core.UI {
         }
 
         [Description("Determines the display of the control when users move the mouse over the control and click")]
-        [DefaultValue(FlatStyle.Standard)]
+        [DefaultValue(FlatStyle.System)]
         [Browsable(true),
          Category("Appearance")
         ]
@@ -557,6 +557,8 @@ namespace Core.UI {
                         theImage.Width, theImage.Height,
                         GraphicsUnit.Pixel, GetDisabledAttributes());
                 }
+
+                theImage.Dispose();
             } 
         }
 
