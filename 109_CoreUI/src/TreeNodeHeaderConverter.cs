@@ -20,7 +20,7 @@ namespace Core.UI
 				// The count is compared as text, so "00" or " 0" still shows up as "(00)" and "(
 				// 0)".
 				if (numChildren != "0")
-				return string.Format(nodeHeading + " ({0})", numChildren);
+				return string.Format("{0} ({1})", nodeHeading, numChildren);
 				return nodeHeading;
 			}
 			return nodeHeading;
