@@ -229,6 +229,7 @@ namespace Core.UI
         /// </summary>
         protected override void OnSourceInitialized(EventArgs e)
         {
+            base.OnSourceInitialized(e);
             SetWindowStyle();
 
             //https://stackoverflow.com/questions/439758/how-can-i-have-a-window-appear-at-a-certain-location-relative-to-another-window
