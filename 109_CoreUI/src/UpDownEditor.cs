@@ -251,7 +251,8 @@ namespace Core.UI
 				return;
 
 			// No stepping while Shift or Alt is held or any mouse button is down.
-			if (((ModifierKeys &
+			if (!this.ReadOnly &&
+				((ModifierKeys &
 				(Keys.Shift | Keys.Alt)) == 0) &&
 				(MouseButtons == MouseButtons.None))
 			{
@@ -315,7 +316,7 @@ namespace Core.UI
 					// LParam packs screen x and y, which are converted to client coordinates.
 					// Adding the border size makes them window-relative.
 					point = this.PointToClient(
-						new Point(m.LParam.ToInt32()));
+						new Point(unchecked((int)m.LParam.ToInt64())));
 
 					int x = 0;
 					int y = 0;
