@@ -75,10 +75,12 @@ namespace Core.UI
             // Fill scales the resource bitmap to the fixed 16x16 box whatever its pixel size.
             _errorImage.Stretch = System.Windows.Media.Stretch.Fill;
             // Turns the GDI+ resource bitmap into a WPF image source.
-            BitmapSource imgPng = Imaging.CreateBitmapSourceFromHBitmap(img.GetHbitmap(),
+            System.IntPtr hBitmap = img.GetHbitmap();
+            BitmapSource imgPng = Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                                                                            System.IntPtr.Zero,
                                                                            System.Windows.Int32Rect.Empty,
                                                                            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            Core.Win32.Gdi32.DeleteObject(hBitmap);
 
             _errorImage.Source = imgPng;
             
@@ -143,7 +145,9 @@ namespace Core.UI
 
         private void SetChildElement()
         {
-            _childControlContainer.Children.Add(Child);
+            _childControlContainer.Children.Clear();
+            if (Child != null)
+                _childControlContainer.Children.Add(Child);
         }
 
         private void SetErrorVisibility()
