@@ -50,6 +50,7 @@ namespace Core.UI
             // found doc updated in place is not re-added. The result is true only in that in-place
             // case.
             if (!dialogsDoc.GetFromID((int)id, out w)) {
+                w = new DialogDoc();
                 w.ID = id;
                 newlyCreated = true;
             }
@@ -58,7 +59,7 @@ namespace Core.UI
                 dialogsDoc.AddOrUpdate(w);
             }
 
-            return updated;
+            return updated && !newlyCreated;
         }
 
         /// <summary>
