@@ -152,8 +152,12 @@ namespace Core.UI
 			get 
 			{
                 double num;
-                if (Double.TryParse(_text.Text, System.Globalization.NumberStyles.Currency, _numFmt, out num))
-				    {return num;}
+                string txt = _text.Text;
+                bool rate = _format == OldNBFormat.Rate && txt.Contains(_numFmt.PercentSymbol);
+                if (rate)
+                    txt = txt.Replace(_numFmt.PercentSymbol, "");
+                if (Double.TryParse(txt, System.Globalization.NumberStyles.Currency, _numFmt, out num))
+				    {return rate ? num / 100.0 : num;}
                     return 0.0;
 			}
 			set 
