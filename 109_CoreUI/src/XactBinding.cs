@@ -99,6 +99,11 @@ namespace Core.UI
 												typeof(bool), typeof(XactBinding),
 												new PropertyMetadata(false, OnScrollMouseWheelOverridePropertyChanged));
 
+		private static readonly DependencyProperty ScrollMouseWheelOverrideHelperProperty =
+			DependencyProperty.RegisterAttached("ScrollMouseWheelOverrideHelper",
+												typeof(object), typeof(XactBinding),
+												new PropertyMetadata(null));
+
 		public static readonly DependencyProperty RadGridViewSelectedItemsProperty =
 			DependencyProperty.RegisterAttached("RadGridViewSelectedItems",
 												typeof(IList), typeof(XactBinding),
@@ -259,7 +264,7 @@ namespace Core.UI
 					// The picker text box exists only after the template is applied. Before
 					// Loaded, the Loaded hook is used instead, so the unhook or hook happens once
 					// the control is loaded.
-					if (!HookToPickerTextBox(obj, false))
+					if (!HookToPickerTextBox(obj, true))
 					{
 						// if the pickerTextBox is not available yet then we pass in UnSetupRadComboBox
 						// so we can unhook later.
@@ -741,7 +746,12 @@ namespace Core.UI
 		private static void OnScrollMouseWheelOverridePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			// wire up the scroll mouse wheel so it can travel in both directions
-			var scrollMouse = new ScrollMouseWheelOverrideHelper(d);
+			var scrollMouse = d.GetValue(ScrollMouseWheelOverrideHelperProperty) as ScrollMouseWheelOverrideHelper;
+			if (scrollMouse == null)
+			{
+				scrollMouse = new ScrollMouseWheelOverrideHelper(d);
+				d.SetValue(ScrollMouseWheelOverrideHelperProperty, scrollMouse);
+			}
 			if (e.OldValue != DependencyProperty.UnsetValue || e.NewValue == DependencyProperty.UnsetValue)
 			{
 			  		scrollMouse.UnHookEvent();
