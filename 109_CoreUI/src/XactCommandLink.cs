@@ -115,7 +115,7 @@ namespace Core.UI
             var handler = _handler;
             if (null != handler) handler(this, e);
             var cmd = Command;
-            if (null != cmd)
+            if (null != cmd && cmd.CanExecute(null))
             {
                 cmd.Execute(null);
                 // Marked handled only when a command ran; Click subscribers alone leave the event
