@@ -90,7 +90,7 @@ namespace Core.UI
                         // Detaches DropDownContent so it can be parented again by the next window.
                         element._windowContent.Child = null;
                         element._dropDownWindow.Content = null;
-                        element._dropDownWindow.Hide();
+                        element._dropDownWindow.Close();
                         element._dropDownWindow.DataContext = null;
                     }
                 }
@@ -101,7 +101,9 @@ namespace Core.UI
         /// </summary>
         private void _dropDownWindow_Deactivated(object sender, EventArgs e)
         {
-            IsOpen = false;
+            // A press on this button is left to OnClick, which closes the drop-down.
+            if (!IsMouseOver)
+                IsOpen = false;
         }
         public static readonly DependencyProperty IsOpenProperty = DependencyProperty.Register("IsOpen",
            typeof(bool), typeof(XactDropDown), new PropertyMetadata(false, PropertyChangedCallback));
