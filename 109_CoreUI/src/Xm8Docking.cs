@@ -144,12 +144,11 @@ namespace Core.UI {
 		}
 
 		/// <summary>
-		/// Panes are keyed by Name. Two panes with the same name, or a null name, make ToDictionary
-		/// throw. The call sits outside any try, so SafeLoadLayout then throws instead of returning
-		/// false.
+		/// Panes are keyed by Name. For panes sharing a name the first header is kept, and panes
+		/// without a name (null or empty) are left out.
 		/// </summary>
 		private Dictionary<string, object> GetExistingHeaders() {
-			return (from RadPane radPane in Panes select new { radPane.Name, radPane.Header }).ToDictionary(key => key.Name, value => value.Header);
+			return (from RadPane radPane in Panes where !string.IsNullOrEmpty(radPane.Name) select new { radPane.Name, radPane.Header }).GroupBy(item => item.Name).ToDictionary(group => group.Key, group => group.First().Header);
 		}
 
 		/// <summary>
