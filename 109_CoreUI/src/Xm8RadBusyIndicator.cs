@@ -138,6 +138,14 @@ namespace Core.UI {
 
 		private void FocusAfterNotBusy(object sender, EventArgs e) {
 			//Track changes with delegate on method so that we can potentially unregister as necessary.
+			if (!DoesRedirectFocus) {
+				var idleTimer = sender as DispatcherTimer;
+				if (idleTimer != null) {
+					idleTimer.Stop();
+					idleTimer.Tick -= FocusAfterNotBusy;
+				}
+				return;
+			}
 			if (DoesRedirectFocus) {
 				var maybeTimer = sender as DispatcherTimer;
 				if (maybeTimer != null) {
