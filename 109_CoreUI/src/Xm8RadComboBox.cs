@@ -71,7 +71,7 @@ namespace Core.UI
     bool _lastChangedFromDropDown;
 
     /// <summary>
-    /// Set by Tab or Return so that the LostFocus which follows does not push the source a second
+    /// Set by Tab so that the LostFocus which follows does not push the source a second
     /// time.
     /// </summary>
     bool _submitKeyPressed; // returns/tab prior to LostFocus
@@ -189,7 +189,7 @@ namespace Core.UI
       {
         if(e.Key == Key.Tab || e.Key == Key.Return)
         {
-          _submitKeyPressed = true;
+          _submitKeyPressed = e.Key == Key.Tab;
           UpdateSelectedItemSource(new UpdateSourceEventArgs(e.Key));
         }
       }
@@ -212,7 +212,7 @@ namespace Core.UI
       // Handle space key for combo box dropdown when IsEditable == false
       // Doesn't mess up regular Space key behavior for editable textbox
       // Prevents dropdown from erroneously toggling if disabled
-      if(!this.NoDropdownOnSpace && !this.IsReadOnly && e.Key == Key.Space && Keyboard.Modifiers == ModifierKeys.None && e.IsDown)
+      if(!this.NoDropdownOnSpace && !this.IsEditable && !this.IsReadOnly && e.Key == Key.Space && Keyboard.Modifiers == ModifierKeys.None && e.IsDown)
       {
         e.Handled = true;
         if(!IsDropDownOpen)
