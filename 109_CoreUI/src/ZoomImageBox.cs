@@ -148,6 +148,7 @@ namespace Core.UI
                     value = 10000;
                 _zoom = value;
                 UpdateScrollbars();
+                RepositionImage(false);
                 Invalidate();
             }
         }
