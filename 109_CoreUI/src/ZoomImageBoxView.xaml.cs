@@ -80,10 +80,15 @@ namespace Core.UI
         {
             InitializeComponent();
             Initialize(new ZoomImageBoxPresenter());
-            // Subscribes to the global per-frame rendering event, so the presenter's render hook
-            // runs once for every frame WPF draws. Nothing shown here unsubscribes, so the static
-            // event keeps a reference to this control.
-            System.Windows.Media.CompositionTarget.Rendering += OnRendering;
+            // Subscribes to the global per-frame rendering event while the control is loaded, so
+            // the presenter's render hook runs once for every frame WPF draws. Unloading removes
+            // the subscription, so the static event no longer keeps a reference to this control.
+            Loaded += delegate
+            {
+                System.Windows.Media.CompositionTarget.Rendering -= OnRendering;
+                System.Windows.Media.CompositionTarget.Rendering += OnRendering;
+            };
+            Unloaded += delegate { System.Windows.Media.CompositionTarget.Rendering -= OnRendering; };
         }
 
         // Left mouse button pressed on the image
@@ -261,7 +266,7 @@ namespace Core.UI
             // to that old value.
             if (!IsValidImage(d, e))
             {
-                control.SetValue(e.Property, e.OldValue);
+                control.SetCurrentValue(e.Property, e.OldValue);
                 UpdateBinding(control.GetBindingExpression(ZoomImageProperty));
                 return;
             }
@@ -295,7 +300,7 @@ namespace Core.UI
             }
             if (!IsValidImage(d, e))
             {
-                control.SetValue(e.Property, e.OldValue);
+                control.SetCurrentValue(e.Property, e.OldValue);
                 UpdateBinding(control.GetBindingExpression(OverlayImageProperty));
                 return;
             }
