@@ -180,10 +180,12 @@ namespace Ixrerio.MP.VelmeRo.Model
         /// <param name="namesDeleted">The names deleted.</param>
         private void OnDeleteComplete(ObservableCollection<string> namesDeleted)
         {
-            // If the server returns null, _deleting stays true and _toDelete is kept.
+            // If the server returns null, nothing is removed and the pending delete is cleared.
             if (_toDelete == null
                 || namesDeleted == null)
             {
+                _deleting = false;
+                _toDelete = null;
                 return;
             }
 
