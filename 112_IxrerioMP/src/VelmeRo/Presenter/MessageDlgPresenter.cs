@@ -254,21 +254,26 @@ namespace Ixrerio.MP.VelmeRo.Presenter
             if (!this.IsBusy)
                 {
                 IsBusy = true;
+                int droppedAttachments = 0;
+                try
+                    {
                 // The open-file handler is required (checked in Initialized); a null list from it
                 // would throw here.
                 List<FileInfo> infoList = this.EventShowOpenFileDlg(this.RcFilters, true);
-                int droppedAttachments = 0;
                 infoList.ForEach(info =>
                                     {
                                     if (info == null)
                                         {
                                         return;
                                         }
-                                    Stream stream = info.OpenRead();
-                                    var soBinaryReader = new BinaryReader(stream);
-                                    // The whole file is read into memory; the cast to int limits a
-                                    // single attachment to int.MaxValue bytes.
-                                    byte[] fileToAttach = soBinaryReader.ReadBytes((int)stream.Length);
+                                    byte[] fileToAttach;
+                                    using (Stream stream = info.OpenRead())
+                                    using (var soBinaryReader = new BinaryReader(stream))
+                                        {
+                                        // The whole file is read into memory; the cast to int limits a
+                                        // single attachment to int.MaxValue bytes.
+                                        fileToAttach = soBinaryReader.ReadBytes((int)stream.Length);
+                                        }
                                     Attachment attach;
                                     // Files the model rejects are counted and reported once as a
                                     // single warning after the loop.
@@ -277,9 +282,12 @@ namespace Ixrerio.MP.VelmeRo.Presenter
                                         droppedAttachments++;
                                         }
                                     });
-                // IsBusy is reset only on normal completion; an exception while reading a file
-                // leaves the dialog marked busy.
-                this.IsBusy = false;
+                    }
+                finally
+                    {
+                    // IsBusy is reset even when an exception occurs while reading a file.
+                    this.IsBusy = false;
+                    }
                 if (droppedAttachments > 0)
                     {
                     this.SendWarning("ERROR: " + droppedAttachments + " attachments were dropped.");
