@@ -128,8 +128,8 @@ namespace Ixrerio.MP.XactNet.Model
             // No filters are passed, so every message of the user is fetched and filtering happens
             // locally.
             State.Xm8Tables.Message.GetSelectionItemsAsync(State.UserCode, null, null, (messages, count) => {
-                // rows is built but never passed on; the full _items list is what the grid
-                // receives.
+                // rows holds the messages of the current view and is what the grid receives;
+                // _items keeps every message.
                 var rows = new List<MsgRow>();
                 _items = new List<MsgRow>();
 
@@ -149,9 +149,9 @@ namespace Ixrerio.MP.XactNet.Model
                     }
                 }
                 
-                // The view is filtered in FilterComboBoxSelectionChanged, which relies on _items
+                // A later view change is filtered in FilterComboBoxSelectionChanged, which relies on _items
                 // holding every message.
-                OnGetDataComplete(_items.Cast<SmartListRow>()); //UI must see every result as items may be hidden/shown when the view type (all, sent, recieved) changes
+                OnGetDataComplete(rows.Cast<SmartListRow>()); //UI sees the current view; _items keeps every result for later view type (all, sent, recieved) changes
 
                 SetVisibility();
 
@@ -180,17 +180,38 @@ namespace Ixrerio.MP.XactNet.Model
                 _toDelete = new List<MsgRow>(toDelete.OfType<MsgRow>());
 
                 var names = new Dictionary<string, bool>();
+                var others = new Dictionary<string, bool>();
                 foreach (var msgRow in toDelete.OfType<MsgRow>())
                 {
                     if (msgRow != null)
                     {
-                        // Dictionary.Add throws if two selected rows share a name, even when one
-                        // is inbox and one sent.
-                        names.Add(msgRow.Name, msgRow.Inbox);
+                        // A second row with the same name (one inbox, one sent) goes in a
+                        // separate delete request.
+                        if (names.ContainsKey(msgRow.Name))
+                            others[msgRow.Name] = msgRow.Inbox;
+                        else
+                            names.Add(msgRow.Name, msgRow.Inbox);
                     }
                 }
 
-                State.Xm8Tables.Message.DeleteListAsync(State.UserCode, names, OnDeleteComplete);
+                State.Xm8Tables.Message.DeleteListAsync(State.UserCode, names, first =>
+                {
+                    if (others.Count == 0)
+                    {
+                        OnDeleteComplete(first);
+                        return;
+                    }
+                    State.Xm8Tables.Message.DeleteListAsync(State.UserCode, others, second =>
+                    {
+                        var all = first != null ? new ObservableCollection<string>(first) : new ObservableCollection<string>();
+                        if (second != null)
+                        {
+                            foreach (var n in second)
+                                all.Add(n);
+                        }
+                        OnDeleteComplete(all);
+                    });
+                });
             }
         }
         /// <summary>
