@@ -213,8 +213,8 @@ namespace Ixrerio.MP.XactNet.Presenter
             ObservableCollection<RequestObjectType> requestTypes = new ObservableCollection<RequestObjectType>(SelectedDataList.Select(type => type.Value));
             _typesQueue.Enqueue(requestTypes);
             SmartObjectService service = new SmartObjectService(_model.State);
-            // When the feature is on, dashes are stripped, so "12-345-6" is sent as "123456".
-            string claimNumber = _model.ClaimNumber != null && _model.State.IsAvailable(AvailableEnum.IsSendClaimNumberWithDashesEnabled) ? _model.ClaimNumber.Replace("-", "") : _model.ClaimNumber;
+            // When the feature is off, dashes are stripped, so "12-345-6" is sent as "123456".
+            string claimNumber = _model.ClaimNumber != null && !_model.State.IsAvailable(AvailableEnum.IsSendClaimNumberWithDashesEnabled) ? _model.ClaimNumber.Replace("-", "") : _model.ClaimNumber;
             service.GenerateSmartObjectForRequestedAssignmentAsync(
 				new RequestDataContract {
                 ClaimNumber = claimNumber, 
@@ -267,7 +267,7 @@ namespace Ixrerio.MP.XactNet.Presenter
 				// that are not restricted from estimating and when valuation completion is
 				// available.
 				bool isEstimate = !_model.State.IsAvailable(AvailableEnum.RestrictEstCreateNewClaim) && _model.Type == RequestItemType.CreateNewClaim;
-				if (_model.State.IsAvailable(AvailableEnum.RestrictValCompletion))
+				if (!_model.State.IsAvailable(AvailableEnum.RestrictValCompletion))
 				{
 					if (isEstimate)
 					{
