@@ -709,16 +709,15 @@ namespace Ixrerio.MP.XactNet.ViewModels
                   #region code that insures the row has 2/4 digit zone encoded
 
                   // The first two characters of the estimate name are taken as its zone. A name
-                  // shorter than two characters makes Substring throw.
-                  string twoDigZone = name.Substring(0, 2);
+                  // shorter than two characters is used whole.
+                  string twoDigZone = name.Length >= 2 ? name.Substring(0, 2) : name;
                   bool isAssigned = false;
                   int ndx = 0;
-                  // The scan stops at the first empty code. If all MAX_SERVER_ITEMS slots are
-                  // filled and nothing matches, ndx runs past the end of the array and the index
-                  // throws. Each code must be at least two characters long.
+                  // The scan stops at the first empty code or at the end of the array. Each code
+                  // must be at least two characters long.
                   for (; ; )
                   {
-                     if (string.IsNullOrEmpty(assigned[ndx].code)) break;
+                     if (ndx >= MAX_SERVER_ITEMS || string.IsNullOrEmpty(assigned[ndx].code)) break;
                      string twoD = assigned[ndx].code.Substring(0, 2);
                      if (twoD == twoDigZone)
                      {
@@ -742,11 +741,10 @@ namespace Ixrerio.MP.XactNet.ViewModels
                   {
                      ndx = 0;
                      bool isMatched = false;
-                     // This scan has the same stop rule and the same overflow limit as the
-                     // assigned scan above.
+                     // This scan has the same stop rule as the assigned scan above.
                      for (; ; )
                      {
-                        if (string.IsNullOrEmpty(unassigned[ndx].code)) break;
+                        if (ndx >= MAX_SERVER_ITEMS || string.IsNullOrEmpty(unassigned[ndx].code)) break;
                         string twoD = unassigned[ndx].code.Substring(0, 2);
                         if (twoD == twoDigZone)
                         {
