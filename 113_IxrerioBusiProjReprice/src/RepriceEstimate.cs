@@ -490,8 +490,8 @@ namespace Ixrerio.Busi.ProjReprice
         }
       }
 
-      // The recorded components are removed whenever the repriced pass found hours.
-      if (repriced & hours > 0)
+      // The recorded components are removed only when the repriced pass found no hours.
+      if (repriced && hours <= 0)
         if (bscs != null)
           bscs.RemoveAll();
     }
@@ -659,7 +659,7 @@ namespace Ixrerio.Busi.ProjReprice
 
         // Set taxes from new pl, note because this isn't a project switch we must
         // set the isLoading flag to true
-      edpl.SetTaxesFromPL(edpl.PL, true);
+      edpl.SetTaxesFromPL(_priceList, true);
 
       // We only give an audit trail if the pricelists aren't the same and we are actually doing a reprice
       estData.ProjectAuditTrailFromTo(AuditType.Pl, prevPLCode, plCode, "", "", "");
