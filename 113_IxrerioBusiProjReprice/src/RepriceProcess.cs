@@ -247,9 +247,9 @@ namespace Ixrerio.Busi.ProjReprice
 				!PriceAttributesMatch(summaryTrItem, plTrItem)
 				|| !EdPL.RepriceIsGenItemStructuralMatch(summaryTrItem, plTrItem)); // PRICE DIFFERS
 
-			// When PauseDescDiffers is set, a price difference is not offered here. It falls
-			// through to the description check, or to SameProcess if the descriptions match.
-			if (bPriceDiffers && !_rprParams.PauseDescDiffers) // OFFER TO REPRICE
+			// When PauseDescDiffers is set and the description differs, the item goes to the
+			// description check; otherwise a price difference is offered here.
+			if (bPriceDiffers && (!_rprParams.PauseDescDiffers || !bDescDiffers)) // OFFER TO REPRICE
 			{
 				// This is the change as a percent of the estimate price. For example, 80.00 in the
 				// estimate against 100.00 in the price list gives |(80-100)/80|*100 = 25. A zero
