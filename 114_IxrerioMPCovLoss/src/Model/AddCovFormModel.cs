@@ -265,8 +265,8 @@ namespace Ixrerio.MP.CovLoss.Model
         /// </summary>
         public void OkPressed(Action<bool> needsToClose)
         {
-            // Set only when an asynchronous existence check has started; while it is true the
-            // callback alone decides whether the dialog closes.
+            // Set when a save or an asynchronous existence check has started; while it is true
+            // the callback alone decides whether the dialog closes.
             bool needSaveData = false;
             // Nothing is saved or closed until both fields pass validation.
             if (ValidateFields())
@@ -277,7 +277,7 @@ namespace Ixrerio.MP.CovLoss.Model
                 if (OrigName != AddlCovName || OrigCovType != NewCovType)
                 {
                     // check if the item already exists in the database.
-                    if (OrigName.ToUpper().CompareTo(AddlCovName.ToUpper()) != 0)
+                    if (IsDuplicate || OrigName.ToUpper().CompareTo(AddlCovName.ToUpper()) != 0)
                     {
                         needSaveData = true;
                         // The result arrives in a callback, so the closing decision for this path
@@ -304,6 +304,11 @@ namespace Ixrerio.MP.CovLoss.Model
                             }
                         });
                     }
+                    else
+                    {
+                        needSaveData = true;
+                        SaveData(() => SysAction.RunAction(needsToClose, true));
+                    }
                 }
                 // Reached when validation passed and no save is pending, so the dialog can close.
                 if (!needSaveData)
@@ -312,11 +317,9 @@ namespace Ixrerio.MP.CovLoss.Model
                     SysAction.RunAction(needsToClose, true);
                 }
             }
-
-            // Runs after the close above whenever no save is pending, so needsToClose may be
-            // called twice, with true and then false.
-            if (!needSaveData)
+            else
             {
+                // Reached on validation failure, so invalid input reports false.
                 // disabled progress bar
                 SysAction.RunAction(needsToClose, false);
             }
@@ -331,9 +334,9 @@ namespace Ixrerio.MP.CovLoss.Model
         /// </summary>
         internal void SaveData(Action OnComplete)
         {
-            // An empty original name means a new item; the existence check is repeated because the
+            // Insert mode means a new item; the existence check is repeated because the
             // list may have changed since OkPressed checked it.
-            if (OrigName.Length == 0)
+            if (IsInsertMode)
             {
                 AddlCovList.ItemExistsAsync(AddlCovName, ProfileType, existed =>
                 {
