@@ -48,9 +48,14 @@ namespace Ixrerio.MP.CovLoss.Model
             [NotNull] Action<IList<CauseOfLoss>> onComplete)
         {
             List<CauseOfLoss> causes = null;
+            bool cached;
+            lock (_allLossCauses)
+            {
+                cached = _allLossCauses.TryGetValue(typeOfLossCode, out causes);
+            }
 
             // lazy populate the list of types of CauseOfLoss
-            if (_allLossCauses.Count == 0 || !_allLossCauses.ContainsKey(typeOfLossCode))
+            if (!cached)
             {
                 // get the type of loss they asked for
                 _xm8State.Xm8Tables.ProfileData.GetByCodeAsync(ProfileDataTypes.TypeOfLoss,
@@ -77,12 +82,17 @@ namespace Ixrerio.MP.CovLoss.Model
                                 // read the xml doc
                                 var t = _xm8State.Translator;
                                 // Callbacks from several requests can fill the cache at the same
-                                // time, so writes are locked; reads outside the callback are not
-                                // locked.
+                                // time, so reads and writes of the cache are locked.
                                 lock (_allLossCauses)
                                 {
+                                    // Another request for the same code may have filled the list already.
+                                    bool alreadyLoaded = _allLossCauses.ContainsKey(typeOfLossCode);
                                     do
                                     {
+                                        if (alreadyLoaded)
+                                        {
+                                            break;
+                                        }
                                         // sometimes the culture module will redefine the desc to display because we don't put codes in the data
                                         // we use names because throughout our code we use desc anyway.
                                         // For the cause of losses, the UK table doesn't have any codes, so show the desc
@@ -110,7 +120,12 @@ namespace Ixrerio.MP.CovLoss.Model
                             }
 
                             List<CauseOfLoss> loadedCauses;
-                            if (_allLossCauses.TryGetValue(typeOfLossCode, out loadedCauses))
+                            bool loaded;
+                            lock (_allLossCauses)
+                            {
+                                loaded = _allLossCauses.TryGetValue(typeOfLossCode, out loadedCauses);
+                            }
+                            if (loaded)
                             {
                                 // The cached list is passed on, and ReturnListWithCurrent copies
                                 // it, so sorting and added entries never change the cache.
@@ -129,7 +144,7 @@ namespace Ixrerio.MP.CovLoss.Model
                 return;
             }
 
-            if (_allLossCauses.TryGetValue(typeOfLossCode, out causes))
+            if (causes != null)
             {
                 ReturnListWithCurrent(causes, CauseOfLoss, onComplete);
 
