@@ -75,7 +75,7 @@ namespace Ixrerio.MP.CovLoss.Model {
             _rows = rows;
             _origDispCovName = origDispCovName;
             _origCovType = origCovType;
-            _origIsEstimateOnly = estOnly;
+            _origIsEstimateOnly = IsEstimateOnly = estOnly;
             _origSetRoofingFactorDefault = SetRoofingFactorDefault = setRoofingFactorDefault;
             SetRoofingFactorDefaultVisibility = setRoofingFactorDefaultVisibility;
             IsEstimateOnlyVisible = isEstOnlyVisible;
@@ -273,9 +273,9 @@ namespace Ixrerio.MP.CovLoss.Model {
         }
         public void OnOk() {
 
-            // The empty check comes before trimming, so a name made only of spaces gets past it
-            // and is saved as an empty string.
-            if (_coverageName.Length == 0) {
+            // The empty check looks at the trimmed name, so a name made only of spaces counts
+            // as empty.
+            if (_coverageName.Trim().Length == 0) {
                 WarningMessageDelegate warn = WarningMessage;
                 if (warn != null && GetFieldName != null)
                     warn(RS.FIELD_CANT_BE_EMPTY(GetFieldName(CovFieldEnum.CovName)));
