@@ -140,9 +140,9 @@ namespace Ixrerio.MP.CovLoss.Model
       var translator = EstimateData.Translator;
       foreach (var element in SelectedCoverageRows)
       {
-        // Rows hold display text, so both the name and the type description are converted back to
-        // stored values.
-        var description = translator.CoverageDescFromDisplay(element.Coverage);
+        // Rows hold display text, so the type description and the name are converted back to
+        // stored values; a coverage-options row returns its options code instead of the name.
+        var description = string.IsNullOrEmpty(element.CoverageOptionsCode) ? translator.CoverageDescFromDisplay(element.Coverage) : element.CoverageOptionsCode;
         var type = Coverage.GetTypeFromDescription(element.Desc);
         returnCoverageList.Add(new CoverageData(description, type));
       }
