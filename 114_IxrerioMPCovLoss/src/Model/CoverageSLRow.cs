@@ -13,8 +13,7 @@ namespace Ixrerio.MP.CovLoss.Model
     public const string COL_TYPE_VAL = "Value";
     public const string COL_FAVORITE = "Favorite";
     /// <summary>
-    /// Used only by GetColVal. The setter raises the change under a different name,
-    /// "SetDefaultFactor".
+    /// Used by GetColVal and by the setter when it raises the change.
     /// </summary>
     public const string COL_FACTOR_DEFAULT = "SetRoofingFactorDefault";
 
@@ -85,7 +84,7 @@ namespace Ixrerio.MP.CovLoss.Model
         if (value != _setRoofingFactorDefault)
         {
           _setRoofingFactorDefault = value;
-          OnChange("SetDefaultFactor");
+          OnChange(COL_FACTOR_DEFAULT);
         }
       }
     }
@@ -135,7 +134,7 @@ namespace Ixrerio.MP.CovLoss.Model
     /// <exception cref="ArgumentException">{columnName}</exception>
     public override object GetColVal(string columnName)
     {
-      // There is no case for "Favorite", so asking for that column throws.
+      // An unknown column name throws.
       switch (columnName)
       {
         case COL_COVERAGE:
@@ -146,6 +145,8 @@ namespace Ixrerio.MP.CovLoss.Model
           return Value;
         case COL_FACTOR_DEFAULT:
           return SetRoofingFactorDefault;
+        case COL_FAVORITE:
+          return Favorite;
       }
 
       throw new ArgumentException(string.Format("Invalid column name: {0}", columnName), "columnName");
