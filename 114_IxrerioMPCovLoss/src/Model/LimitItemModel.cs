@@ -47,7 +47,7 @@ namespace Ixrerio.MP.CovLoss.Model
 			// empty CoverageDoc.
 			_coverages.GetByID(covID, out _coverage);
 			CoverageID = covID;
-			_isRemoveEnabled = true;
+			_isRemoveEnabled = !IsReadOnly;
 		}
 		#endregion
 
