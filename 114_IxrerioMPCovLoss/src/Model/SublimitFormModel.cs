@@ -136,23 +136,25 @@ namespace Ixrerio.MP.CovLoss.Model
 				
 				if (!needsTpCheckIfExists)
 				{
-					// No name change: close at once without saving.
-					SysAction.RunAction(needsToClose, true);
+					// A case-only rename is saved; no name change closes at once without saving.
+					if (OrigName != SublimitName)
+						SaveData(() => SysAction.RunAction(needsToClose, true));
+					else
+						SysAction.RunAction(needsToClose, true);
 				}
 			}
-
-			// Reached on validation failure too, so invalid input reports false.
-			if (!needsTpCheckIfExists)
+			else
 			{
+				// Reached on validation failure, so invalid input reports false.
 				SysAction.RunAction(needsToClose, false);
 			}
 		}
 
 		internal void SaveData(Action onComplete)
 		{
-			if (OrigName.Length == 0)
+			if (IsInsertMode)
 			{
-				// With no original name, an existing entry is updated rather than added again.
+				// In insert mode, an existing entry is updated rather than added again.
 				SublimitList.ItemExistsAsync(SublimitName, ProfileListType, delegate(bool existed)
 				{
 					if (!existed)
