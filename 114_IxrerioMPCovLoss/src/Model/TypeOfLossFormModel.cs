@@ -302,7 +302,7 @@ namespace Ixrerio.MP.CovLoss.Model
             }
             
             // if the inserting a new code or the code has been changed to a different value, check to make sure the new value doesn't already exist.
-            if (IsChangedFromOrig())
+            if (_insertMode || IsChangedFromOrig())
             {
                 string dispCode = _tbTypeText;
                 string dispDesc = _tbDescText;
