@@ -109,9 +109,10 @@ namespace Ixrerio.MP.CovLoss.Model
 
                                                       // Keeps the caller's current type of loss selectable
                                                       // even when the profile no longer lists it; this row
-                                                      // is added untranslated.
+                                                      // is shown in display form like the others.
                                                       if (!hasOrigCode && !string.IsNullOrEmpty(OrigCode))
-                                                          lossRows.Add(new TypeOfLossListRow(OrigCode, OrigDesc));
+                                                          lossRows.Add(new TypeOfLossListRow(Xm8State.Translator.TOLCodeToDisplay(OrigCode, OrigDesc),
+                                                                                             Xm8State.Translator.TOLDescToDisplay(OrigCode, OrigDesc)));
 
                                                       onGetDataComplete.RunAction(lossRows);
                                                       // WaitingForData is cleared only after the rows are
@@ -207,10 +208,10 @@ namespace Ixrerio.MP.CovLoss.Model
 
             if (selectedRow != null)
             {
-                // Row values are in display form, and these are later passed as the original code
-                // for the update lookup.
-                _oldCode = selectedRow.Code;
-                _oldDesc = selectedRow.Description;
+                // Row values are in display form, so they are converted back to stored form for
+                // the update lookup.
+                _oldCode = Xm8State.Translator.TOLCodeFromDisplay(selectedRow.Code, selectedRow.Description);
+                _oldDesc = Xm8State.Translator.TOLDescFromDisplay(selectedRow.Code, selectedRow.Description);
                 _pCurrentAddEditModel = new TypeOfLossFormModel(TypeOfLossList, _oldCode, _oldDesc, true, false, ReadOnly, false, Xm8State);
                 if (EventShowAddEdit != null)
                     EventShowAddEdit(_pCurrentAddEditModel);
@@ -235,7 +236,8 @@ namespace Ixrerio.MP.CovLoss.Model
                 var selectedRow = row as TypeOfLossListRow;
                 if (selectedRow != null)
                 {
-                    var code = selectedRow.Code;
+                    // Row values are in display form, so the code is converted back to stored form.
+                    var code = Xm8State.Translator.TOLCodeFromDisplay(selectedRow.Code, selectedRow.Description);
 
                     TypeOfLossList.DeleteAsync(TypeOfLossList.Type, code, wasDeleted =>
                                                {
@@ -278,7 +280,8 @@ namespace Ixrerio.MP.CovLoss.Model
                 TypeOfLossList.AddOrUpdateAsync(false, TypeOfLossList.Type, newCodeText, newDescText, null, wasAdded =>
                                                                                                              {
                                                                                                                  if (wasAdded)
-                                                                                                                     ListData.Add(new TypeOfLossListRow(newCodeText, newDescText));
+                                                                                                                     ListData.Add(new TypeOfLossListRow(Xm8State.Translator.TOLCodeToDisplay(newCodeText, newDescText),
+                                                                                                                                                        Xm8State.Translator.TOLDescToDisplay(newCodeText, newDescText)));
                                                                                                              });
             else
                 TypeOfLossList.UpdateAsync(TypeOfLossList.Type, originalCodeText, newCodeText, newDescText, wasUpdated =>
@@ -287,11 +290,11 @@ namespace Ixrerio.MP.CovLoss.Model
                                                                                                 {
                                                                                                     // Finds the row by its original code, because the
                                                                                                     // code itself may have changed.
-                                                                                                    var selectedRow = ListData.Cast<TypeOfLossListRow>().FirstOrDefault(row => originalCodeText == row.Code);
+                                                                                                    var selectedRow = ListData.Cast<TypeOfLossListRow>().FirstOrDefault(row => Xm8State.Translator.TOLCodeToDisplay(originalCodeText, originalDescText) == row.Code);
                                                                                                     if (selectedRow != null)
                                                                                                         {
-                                                                                                            selectedRow.Code = newCodeText;
-                                                                                                            selectedRow.Description = newDescText;
+                                                                                                            selectedRow.Code = Xm8State.Translator.TOLCodeToDisplay(newCodeText, newDescText);
+                                                                                                            selectedRow.Description = Xm8State.Translator.TOLDescToDisplay(newCodeText, newDescText);
                                                                                                         }
                                                                                                 }
                                                                                             });
