@@ -335,10 +335,10 @@ namespace Ixrerio.MP.CovLoss.Model
 
             if (string.IsNullOrEmpty(originalCodeText) && string.IsNullOrEmpty(originalDescText))  //This is a new unit, not an edit
             {
-                var codeForInterface = translator.UnitCodeFromDisplay(newCodeText);
-                var descForInterface = translator.UnitDescFromDisplay(codeForInterface, newDescText);
+                var codeForDisplay = translator.UnitCodeToDisplay(newCodeText);
+                var descForDisplay = translator.UnitDescToDisplay(newCodeText, newDescText);
 
-                ListData.Add(new UnitOfMeasureListRow(codeForInterface, descForInterface));
+                ListData.Add(new UnitOfMeasureListRow(codeForDisplay, descForDisplay));
             }
 
             // Update unit of measure regardless
@@ -349,12 +349,12 @@ namespace Ixrerio.MP.CovLoss.Model
                     // found only if its code equals the empty original code.
                     var row = ListData
                         .Cast<UnitOfMeasureListRow>()
-                        .FirstOrDefault(r => originalCodeText == r.Code);
+                        .FirstOrDefault(r => originalCodeText == translator.UnitCodeFromDisplay(r.Code));
 
                     if (row != null)
                     {
-                        row.Code = newCodeText;
-                        row.Description = newDescText;
+                        row.Code = translator.UnitCodeToDisplay(newCodeText);
+                        row.Description = translator.UnitDescToDisplay(newCodeText, newDescText);
                     }
                 });
         }
