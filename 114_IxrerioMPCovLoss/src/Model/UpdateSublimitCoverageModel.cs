@@ -74,6 +74,11 @@ namespace Ixrerio.MP.CovLoss.Model
                                 // are part of the key, which keeps a sublimit apart from a
                                 // coverage that has the same name.
                                 var subFeature = "     " +translator.CoverageDescToDisplay(sub.Feature);
+                                // A sublimit whose text is already taken gets its coverage name added.
+                                if (_coverageOptionIDs.ContainsKey(subFeature))
+                                {
+                                    subFeature += " (" + covText + ")";
+                                }
                                 Coverages.Add(subFeature);
                                 _coverageOptionIDs.Add(subFeature, string.Format(COV_SUBCOV_ID_FORMAT, covKVP.Key, sub.ID));
                             }
