@@ -480,6 +480,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                 }
             }
             CauseOfLossSelectedIndex = -1;
+            SelectedCauseOfLossDoc = null;
             UpdateEnableDisable();
         }
 
