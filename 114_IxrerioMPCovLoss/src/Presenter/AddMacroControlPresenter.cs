@@ -43,13 +43,17 @@ namespace Ixrerio.MP.CovLoss.Presenter
 		public override void SaveData(Action<bool> onComplete)
 		{
 			var macroDoc = CreateMacro();
-			// A null template or a failed conversion ends the save without calling onComplete.
-			if (macroDoc == null)
+			// A null template or a failed conversion ends the save and reports false to onComplete.
+			if (macroDoc == null) {
+				SysAction.RunAction(onComplete, false);
 				return;
+			}
 			
 			var macroDocData = new MacroDocData();
-			if (!macroDocData.FromDoc(macroDoc))
+			if (!macroDocData.FromDoc(macroDoc)) {
+				SysAction.RunAction(onComplete, false);
 				return;
+			}
 
 			EstimateData.Xm8Tables.Macro.AddAsync(macroDocData, (success, alreadyExists, reason) => {
 				// A template that already exists is reported, and onComplete still gets the
