@@ -183,6 +183,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
             set
             {
                 _model.OtherCauseText = value;
+                OnChange("OtherCauseText");
                 _causeOfLossChanged.RunAction();
             }
         }
