@@ -387,9 +387,9 @@ namespace Ixrerio.MP.CovLoss.Presenter
 											// there is already some item at that location
 											// check if it is an "Other" entry inserted previously
 											var nextItem = _model.EstDataCoverageOptionTypes[nextItemIx];
-											// Substring(0, 5) throws when the next item is shorter
-											// than five characters.
-											if (nextItem.Substring(0, 5) == other)
+											// Custom entries carry the "Other" text, as in the
+											// branch below that adds them to the list.
+											if (nextItem.Contains(other))
 											{
 												// remove this last other
 												_model.EstDataCoverageOptionTypes.RemoveAt(nextItemIx);
