@@ -153,7 +153,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                     _model.State.IsXactContentsOnline);
                 var presenter = new AddEditCoverageOptionsPresenter(model);
                 presenter.WindowClosedEvent += CoverageOptionsAddEditClosed;
-                _rowEditing = currentRow;
+                _rowEditing = OnDuplicate ? null : currentRow;
                 AddEditCoverageOptions?.Invoke(presenter);
                 return;
             }
@@ -163,6 +163,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
 
             bool estOnly = true;
             bool estOnlyVisible = false;
+            bool isDuplicate = OnDuplicate;
             // The sub-dialog opens from the callback, so estOnly and estOnlyVisible are read only
             // after the existence check finishes. A code already in CovList turns estimate-only
             // off. An unknown code leaves it on and shows the option.
@@ -182,7 +183,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                 var presenter = new CoveragePresenter(model);
 
                 presenter.WindowClosedEvent += CoverageAddEditClosed;
-                _rowEditing = currentRow;
+                _rowEditing = isDuplicate ? null : currentRow;
                 AddEditCoverage?.Invoke(presenter);
             });
 
@@ -195,10 +196,9 @@ namespace Ixrerio.MP.CovLoss.Presenter
         /// <param name="e"></param>
         private void DuplicateMenuClick(object? sender, EventArgs? e)
         {
-            // The flag is only set for the synchronous part of the edit path. If ItemExistsAsync
-            // calls back later, or the options sub-dialog closes after this returns, OnDuplicate
-            // is already false again and the close handlers treat the result as an edit of
-            // _rowEditing rather than a new row.
+            // The flag is only set for the synchronous part of the edit path. The edit path reads
+            // it before any callback and leaves _rowEditing null for a duplicate, so the close
+            // handlers treat the result as a new row even when they run after this returns.
             OnDuplicate = true;
             EditButtonClick(this, new EventArgs());
             OnDuplicate = false;
