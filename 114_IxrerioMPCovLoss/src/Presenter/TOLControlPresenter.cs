@@ -285,12 +285,25 @@ namespace Ixrerio.MP.CovLoss.Presenter
             if (CovLossInfoDoc != null)
             {
                 string tolCode = CovLossInfoDoc.TOLCode;
-                if (tolCode == SelectedTypeOfLoss.Code)
+                if (SelectedTypeOfLoss != null && tolCode == SelectedTypeOfLoss.Code)
                     return true;
 
-                SelectedTypeOfLoss = _model.LossTypes.FirstOrDefault(tol => tol.Code == tolCode);
-                if (SelectedTypeOfLoss == null)
+                var match = _model.LossTypes.FirstOrDefault(tol => tol.Code == tolCode);
+                if (match != null)
                 {
+                    SelectedTypeOfLoss = match;
+                }
+                else
+                {
+                    // The saved code is held as the selection so the refresh keeps it in the list.
+                    var translator = _model.Xm8State.Translator;
+                    _model.SelectedTypeOfLoss = new TypeOfLossInfo
+                                                    {
+                                                        Code = tolCode,
+                                                        Desc = CovLossInfoDoc.TOLDesc,
+                                                        CodeToDisplay = translator.TOLCodeToDisplay(tolCode, CovLossInfoDoc.TOLDesc),
+                                                        DescToDisplay = translator.TOLDescToDisplay(tolCode, CovLossInfoDoc.TOLDesc)
+                                                    };
                     RefreshTypeOfLossInfoAysnc(() => SelectedTypeOfLoss = _model.LossTypes.FirstOrDefault(tol => tol.Code == tolCode));
                 }
             }
