@@ -26,6 +26,11 @@ namespace Ixrerio.Db.Tables
         {
         }
 
+        protected ProfileDataCache(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         #endregion
     }
 
@@ -40,7 +45,7 @@ namespace Ixrerio.Db.Tables
 
         /// <summary>
         /// Needed for deserialization: Dictionary serializes through ISerializable, so a derived
-        /// type must pass this constructor through to the base. ProfileDataCache lacks it.
+        /// type must pass this constructor through to the base. ProfileDataCache does the same.
         /// </summary>
         protected IdentityProfileDataCache(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
             : base(info, context)
