@@ -599,9 +599,8 @@ namespace Ixrerio.Db.Tables
 			// this instance keep using that type.
 			Type = type;
 			List<CompanySelectionItem> items = GetSelectionItems();
-			// A null list from a failed query makes this constructor throw, and the callback is
-			// never called.
-			ObservableCollection<CompanySelectionItem> observable = new ObservableCollection<CompanySelectionItem>(items);
+			// A null list from a failed query gives the callback an empty collection.
+			ObservableCollection<CompanySelectionItem> observable = new ObservableCollection<CompanySelectionItem>(items ?? new List<CompanySelectionItem>());
 			if (onComplete != null)
 			{
 				onComplete(observable);
@@ -647,8 +646,8 @@ namespace Ixrerio.Db.Tables
 			{
 				// The record is added with only instance, type and code, and then filled by
 				// UpdateDoc. If the add fails because the code already exists, the update still
-				// runs. If the add fails for another reason, message stays empty.
-				if (AddIfNotExist(data.Code) && !UpdateDoc(data.Code, data))
+				// runs. If the add fails for another reason, an error message is returned.
+				if (!AddIfNotExist(data.Code) || !UpdateDoc(data.Code, data))
 				{
 					message = "UPDATE ERROR";
 				}
