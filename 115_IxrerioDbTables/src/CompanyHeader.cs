@@ -643,11 +643,12 @@ namespace Ixrerio.Db.Tables
 			if (GetDataRows(key, GetWhereConditions(profiles, null), sort, out rows))
 				{
 				// Capacity is taken from the row count. Null rows are skipped, so the list may end
-				// up shorter.
+				// up shorter. Each key takes the row's own profile column, as several profiles may be
+				// listed.
 				keys = new List<CompanyHeaderKey>(rows.Count);
 				foreach (DataRow row in rows)
                     if (row != null)
-						keys.Add(GetRowKey(row));
+						keys.Add(new CompanyHeaderKey(GetColumnAsString(colProfile, row), GetColumnAsString(colCode, row)));
 				return true;
 				}
 			keys = null;
@@ -931,7 +932,10 @@ namespace Ixrerio.Db.Tables
 
 			if (onComplete != null)
 				{
-				onComplete(new ObservableCollection<CompanyHeaderSelectionItem>(GetSelectionItems(profiles, nullForAllProfilesMeansOnlyValidProfiles)));
+				var items = GetSelectionItems(profiles, nullForAllProfilesMeansOnlyValidProfiles);
+				onComplete(items == null
+						   ? new ObservableCollection<CompanyHeaderSelectionItem>()
+						   : new ObservableCollection<CompanyHeaderSelectionItem>(items));
 				}
 			}
 
@@ -952,7 +956,9 @@ namespace Ixrerio.Db.Tables
 				profiles = new List<string>(_coreTables.GetValidProfiles());
 
 			var selectionItems = GetSelectionItems(profiles, nullForAllProfilesMeansOnlyValidProfiles, queryParams);
-			onComplete(new ObservableCollection<CompanyHeaderSelectionItem>(selectionItems), queryParams);
+			onComplete(selectionItems == null
+					   		? new ObservableCollection<CompanyHeaderSelectionItem>()
+					   		: new ObservableCollection<CompanyHeaderSelectionItem>(selectionItems), queryParams);
 			}
 
 		/// <summary>
