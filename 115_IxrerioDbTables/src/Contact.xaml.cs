@@ -145,7 +145,7 @@ namespace Ixrerio.Db.Tables
               new WhereCondition(
                 colType,
                 WhereCondition.CompareTypeEnum.InList,
-                notAHJList.ToArray()
+                notAHJList.ConvertAll(t => ContactType.TypeToDbType(t)).ToArray()
               )
             );
             notAHJWhere.Or(notCommerical);
