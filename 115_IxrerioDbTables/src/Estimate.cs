@@ -2513,8 +2513,8 @@ namespace Ixrerio.Db.Tables
         public void GetAttachedDocumentsSelectionItemsAsync([NotNull] string profile, [NotNull] string estimateName, Action<ObservableCollection<EstimateAttachedDocumentSelectionItem>> onComplete)
         {
             var result = GetAttachedDocumentsSelectionItems(profile, estimateName);
-            // A null result from the lookup makes the collection constructor throw.
-            onComplete.RunAction(new ObservableCollection<EstimateAttachedDocumentSelectionItem>(result));
+            // A null result from the lookup gives an empty collection.
+            onComplete.RunAction(new ObservableCollection<EstimateAttachedDocumentSelectionItem>(result ?? new List<EstimateAttachedDocumentSelectionItem>()));
         }
 
         public void GetAttachedDocumentAsync([NotNull] string profile, [NotNull] string estimateName, string fileName, Action<AttachedDocument> onComplete)
@@ -2535,8 +2535,9 @@ namespace Ixrerio.Db.Tables
 
         public void AddAttachedDocumentsAsync([NotNull] IXm8State xm8State, [NotNull] string profile, [NotNull] string estimateName, AttachedDocuments attachedDocuments, Action<ObservableCollection<EstimateAttachedDocumentSelectionItem>> onComplete)
         {
-            AddAttachedDocuments(xm8State, profile, estimateName, attachedDocuments);
-            onComplete.RunAction(new ObservableCollection<EstimateAttachedDocumentSelectionItem>());
+            List<EstimateAttachedDocumentSelectionItem> addedDocuments;
+            AddAttachedDocuments(xm8State, profile, estimateName, attachedDocuments, out addedDocuments);
+            onComplete.RunAction(new ObservableCollection<EstimateAttachedDocumentSelectionItem>(addedDocuments));
         }
 
         public void DeleteAttachedDocumentsAsync([NotNull] IXm8State xm8State, [NotNull] string profile, [NotNull] string estimateName, ICollection<string> fileNames, Action onComplete)
@@ -2612,8 +2613,8 @@ namespace Ixrerio.Db.Tables
         public void FilteredGetAsync(string profile, string code, Action<bool, EstimateRecord> onComplete)
         {
             EstimateRecord record;
-            // This calls the plain Get, so the table filter is not applied.
-            var result = Get(profile, code, out record);
+            // This calls FilteredGet, so the table filter is applied.
+            var result = FilteredGet(profile, code, out record);
             onComplete.RunAction(result, record);
         }
 
