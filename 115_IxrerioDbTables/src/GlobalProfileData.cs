@@ -841,15 +841,15 @@ namespace Ixrerio.Db.Tables
 		{
 			List<GlobalProfileDataSelectionItem> items = GetSelectionItems(type);
 
-			// If the query failed, items is null and building the collection throws
-			// ArgumentNullException.
+			// If the query failed, items is null and the callback gets an empty collection.
 			if (onComplete != null)
-				onComplete.Invoke(new ObservableCollection<GlobalProfileDataSelectionItem>(items));
+				onComplete.Invoke(items == null ? new ObservableCollection<GlobalProfileDataSelectionItem>() : new ObservableCollection<GlobalProfileDataSelectionItem>(items));
 		}
 
 		public void GetSelectionItemsAsync([NotNull] IEnumerable<GlobalProfileDataKey> keys, [NotNull] Action<ObservableCollection<GlobalProfileDataSelectionItem>> onComplete)
 		{
-			onComplete(new ObservableCollection<GlobalProfileDataSelectionItem>(GetSelectionItems(keys)));
+			List<GlobalProfileDataSelectionItem> items = GetSelectionItems(keys);
+			onComplete(items == null ? new ObservableCollection<GlobalProfileDataSelectionItem>() : new ObservableCollection<GlobalProfileDataSelectionItem>(items));
 		}
 
 		public void GetAsync(GlobalProfileDataType type, [NotNull] Action<byte[]> onComplete)

@@ -1084,7 +1084,7 @@ namespace Ixrerio.Db.Tables
 
         public void GetSelectionItemsAsync(List<string> profiles, string name, PLSelectionRestriction restriction, Action<ObservableCollection<PriceListSelectionItem>> onComplete)
         {
-            ObservableCollection<PriceListSelectionItem> priceLists = new ObservableCollection<PriceListSelectionItem>(GetSelectionItems(profiles, name, restriction));
+            ObservableCollection<PriceListSelectionItem> priceLists = new ObservableCollection<PriceListSelectionItem>(GetSelectionItems(profiles, name, restriction) ?? new List<PriceListSelectionItem>());
             onComplete(priceLists);
         }
 

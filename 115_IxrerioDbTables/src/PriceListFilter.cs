@@ -664,9 +664,9 @@ namespace Ixrerio.Db.Tables
     /// <param name="onComplete">Action called on complete with the collection.</param>
     public void GetSelectionItemsAsync(List<PLFilterTypeEnum> types, Action<ObservableCollection<PriceListFilterSelectionItem>> onComplete)
     {
-      // GetSelectionItems returns null when the read fails, and the ObservableCollection
-      // constructor throws on a null list.
-      SysAction.RunAction(onComplete, new ObservableCollection<PriceListFilterSelectionItem>(GetSelectionItems(types)));
+      // GetSelectionItems returns null when the read fails, and the callback then gets an empty
+      // collection.
+      SysAction.RunAction(onComplete, new ObservableCollection<PriceListFilterSelectionItem>(GetSelectionItems(types) ?? new List<PriceListFilterSelectionItem>()));
     }
     #endregion
 

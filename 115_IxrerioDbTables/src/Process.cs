@@ -269,9 +269,9 @@ namespace Ixrerio.Db.Tables
     /// <param name="onComplete">Action called on complete with the collection.</param>
     public void GetSelectionItemsAsync(Action<ObservableCollection<ProcessSelectionItem>> onComplete)
     {
-      // GetSelectionItems returns null when the read fails, and the ObservableCollection
-      // constructor throws on a null list.
-      SysAction.RunAction(onComplete, new ObservableCollection<ProcessSelectionItem>(GetSelectionItems()));
+      // GetSelectionItems returns null when the read fails, and the callback then gets an empty
+      // collection.
+      SysAction.RunAction(onComplete, new ObservableCollection<ProcessSelectionItem>(GetSelectionItems() ?? new List<ProcessSelectionItem>()));
     }
     #endregion
   }

@@ -410,9 +410,9 @@ namespace Ixrerio.Db.Tables
 
         public void GetSelectionItemsAsync(String process, Action<ObservableCollection<ProcessActivitySelectionItem>> onComplete)
         {
-            // Runs synchronously before the callback. A null result from GetSelectionItems makes
-            // the ObservableCollection constructor throw here.
-            SysAction.RunAction(onComplete, new ObservableCollection<ProcessActivitySelectionItem>(GetSelectionItems(process)));
+            // Runs synchronously before the callback. A null result from GetSelectionItems gives an
+            // empty collection.
+            SysAction.RunAction(onComplete, new ObservableCollection<ProcessActivitySelectionItem>(GetSelectionItems(process) ?? new List<ProcessActivitySelectionItem>()));
         }
 
         public void GetAsync(String process, String activity, Action<bool, ProcessActivityRecord> onComplete)

@@ -785,14 +785,16 @@ namespace Ixrerio.Db.Tables
 
         public void GetSelectionItemsAsync([CanBeNull] ProfileDataType type, [NotNull] Action<ObservableCollection<ProfileDataSelectionItem>> onComplete)
         {
-            // GetSelectionItems can return null when the query fails. The collection constructor
-            // then throws.
-            onComplete(new ObservableCollection<ProfileDataSelectionItem>(GetSelectionItems(type)));
+            // GetSelectionItems can return null when the query fails. The callback then gets an
+            // empty collection.
+            List<ProfileDataSelectionItem> items = GetSelectionItems(type);
+            onComplete(items == null ? new ObservableCollection<ProfileDataSelectionItem>() : new ObservableCollection<ProfileDataSelectionItem>(items));
         }
 
         public void GetSelectionItemsAsync([NotNull] IEnumerable<ProfileDataKey> keys, [NotNull] Action<ObservableCollection<ProfileDataSelectionItem>> onComplete)
         {
-            onComplete(new ObservableCollection<ProfileDataSelectionItem>(GetSelectionItems(keys)));
+            List<ProfileDataSelectionItem> items = GetSelectionItems(keys);
+            onComplete(items == null ? new ObservableCollection<ProfileDataSelectionItem>() : new ObservableCollection<ProfileDataSelectionItem>(items));
         }
 
         public void GetAsync(ProfileDataType type, [NotNull] Action<byte[]> onComplete)

@@ -326,8 +326,8 @@ namespace Core.Db.Tables {
         // A null profile collection means no profile filter. Otherwise the observable collection
         // is copied into a List for GetSelectionItems.
         OnComplete((profiles == null) ?
-          new ObservableCollection<RolesSelectionItem>(GetSelectionItems(app)) :
-          new ObservableCollection<RolesSelectionItem>(GetSelectionItems(app, profileList)));
+          new ObservableCollection<RolesSelectionItem>(GetSelectionItems(app) ?? new List<RolesSelectionItem>()) :
+          new ObservableCollection<RolesSelectionItem>(GetSelectionItems(app, profileList) ?? new List<RolesSelectionItem>()));
       }
     }
 
