@@ -82,9 +82,9 @@ namespace Ixrerio.Db.Tables
           {
             // First swap those rows with a space in the first character of the desc and a code in desc to make code and desc correct - note that 83/1 was selecting any non-space character as the boundary, I changed it to a space only because that's the only kind we've found
             int[] cols = { colCode, colDesc, };
-            // Selects rows whose description is non-null and matches Like with an empty pattern;
+            // Selects rows whose description is non-null and starts with a space;
             // the same filter is used again in the second pass.
-            var where = new WhereConditions(new WhereCondition(colDesc, WhereCondition.CompareTypeEnum.Like, string.Empty));
+            var where = new WhereConditions(new WhereCondition(colDesc, WhereCondition.CompareTypeEnum.Like, " %"));
             where.And(new WhereCondition(colDesc, WhereCondition.CompareTypeEnum.NotEqual));
             // Distinct (code, desc) pairs are used so each pair is updated once, whatever instance
             // or profile it belongs to.
