@@ -2,6 +2,7 @@ using Core.Db.Tables;
 using Ixrerio.Interface.ITables;
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 
 namespace Ixrerio.Db.Tables {
@@ -13,6 +14,8 @@ namespace Ixrerio.Db.Tables {
 internal class GlobalProfileDataCache : Dictionary<string, List<GlobalProfileDataSelectionItem>> {
 
     public GlobalProfileDataCache() {}
+
+    protected GlobalProfileDataCache(SerializationInfo info, StreamingContext context) : base(info, context) {}
 
 }
 
