@@ -540,6 +540,12 @@ namespace Ixrerio.Db.Tables
             {
                 List<MessageSelectionItem> items = GetSelectionItems(userID, inbox, queryParams);
 
+                if (items == null)
+                {
+                    onComplete(new ObservableCollection<MessageSelectionItem>(), 0);
+                    return;
+                }
+
                 // When paged, the second value is the total over all pages; unpaged, it is the
                 // number of items returned.
                 onComplete(new ObservableCollection<MessageSelectionItem>(items), queryParams == null ? items.Count : queryParams.TotalRows);
