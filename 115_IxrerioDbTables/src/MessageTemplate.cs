@@ -216,8 +216,8 @@ namespace Ixrerio.Db.Tables
         }
 
         /// <summary>
-        /// Lists all templates sorted by name; returns null when the query fails, which makes the
-        /// ObservableCollection in GetSelectionItemsAsync throw.
+        /// Lists all templates sorted by name; returns null when the query fails, which
+        /// GetSelectionItemsAsync reports as an empty collection.
         /// </summary>
         public List<MessageTemplateSelectionItem> GetSelectionItems()   
         {
@@ -334,7 +334,13 @@ namespace Ixrerio.Db.Tables
         public void GetSelectionItemsAsync(Action<ObservableCollection<MessageTemplateSelectionItem>> onComplete)
         {
             if (onComplete != null)
-                onComplete(new ObservableCollection<MessageTemplateSelectionItem>(GetSelectionItems()));
+            {
+                List<MessageTemplateSelectionItem> items = GetSelectionItems();
+
+                onComplete(items != null
+                    ? new ObservableCollection<MessageTemplateSelectionItem>(items)
+                    : new ObservableCollection<MessageTemplateSelectionItem>());
+            }
         }
         
         #endregion
