@@ -149,7 +149,7 @@ namespace Ixrerio.Db.Tables {
 		};
 
 		DataRowCollection rows;
-		if (GetDataRows(cols, null, orderBy, out rows)) {
+		if (GetDataRows(cols, GetFilterConditions(), orderBy, out rows)) {
 			if (rows.Count > 0) {
 				// Rows are sorted ascending, so the last row holds the highest order.
 				return GetColumnAsInteger(colOrder, rows[rows.Count-1]);
@@ -217,7 +217,7 @@ namespace Ixrerio.Db.Tables {
 		csKey.And(new WhereCondition(colOrder, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, beginningWith));
 
 		OrderBy[] orderBy = new OrderBy[] {
-			new OrderBy(colName, false)
+			new OrderBy(colOrder, false)
 		};
 
 		DataRowCollection rows;
@@ -261,9 +261,13 @@ namespace Ixrerio.Db.Tables {
 							new ColumnValue(colOrder, nextOrder + 1)
 						};
 						
+						WhereConditions csKey1 = new WhereConditions(
+							new WhereCondition(colInstance, Instance));
+						csKey1.And(new WhereCondition(colOrder, nextOrder));
+
 						// Exactly one row must change. Any other count aborts the whole operation,
 						// and rows moved before that point stay moved.
-						if (Update(cols1, csKey) != 1) {
+						if (Update(cols1, csKey1) != 1) {
 							return false;
 						}
 					}
@@ -279,6 +283,7 @@ namespace Ixrerio.Db.Tables {
 	// NOTE: The name and/or instruction of the section will always follow
 	// the order.. never stick with a specific place.
 	private bool SwapSections(string name1, string name2) {
+		if (name1 == name2) return true;
 		// Both rows are read here, before either delete, because the lookups by name would find
 		// nothing once the rows are gone. Updating the orders in place would briefly give two rows
 		// the same order, which the unique instance/order index forbids. Deleting both rows and
@@ -582,8 +587,10 @@ namespace Ixrerio.Db.Tables {
 	}
 
 	public void GetSelectionItemsAsync(Action<ObservableCollection<NarrativeSectionSelectionItem>> onComplete) {
-		// These Async methods run synchronously and call the callback before they return.
-		onComplete.Invoke(new ObservableCollection<NarrativeSectionSelectionItem>(GetSelectionItems()));
+		// These Async methods run synchronously and call the callback before they return. A null
+		// result from a failed query gives an empty collection.
+		List<NarrativeSectionSelectionItem> items = GetSelectionItems();
+		onComplete.Invoke(items == null ? new ObservableCollection<NarrativeSectionSelectionItem>() : new ObservableCollection<NarrativeSectionSelectionItem>(items));
 	}
 
 	public void AddIfNotExistAsync(string name, string instructions, Action<bool, bool> onComplete) {
