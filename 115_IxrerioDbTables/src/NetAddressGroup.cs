@@ -129,8 +129,9 @@ using Ixrerio.Data.SystemDoc;
 
 		string reasoning = "";
 		bool transactionError = false;
-		// When the insert fails, the method returns the transactionError flag. So it returns true
-		// only if that flag was set.
+		// When the insert fails, the method returns the transactionError flag, which Insert sets
+		// (as its alreadyExists argument) when the group already exists. So it returns true only
+		// if the group already exists.
 		if (!Insert(cols, ref transactionError, ref reasoning)) {
 			return transactionError;
 		}
@@ -216,9 +217,9 @@ using Ixrerio.Data.SystemDoc;
 
 	public void GetSelectionItemsAsync([CanBeNull] Action<ObservableCollection<NetAddressGroupSelectionItem>> onComplete) {
 		if (onComplete != null) {
-			// A null result from GetSelectionItems is passed to the ObservableCollection
-			// constructor as is.
-			onComplete.Invoke(new ObservableCollection<NetAddressGroupSelectionItem>(GetSelectionItems()));
+			// A null result from GetSelectionItems is passed to the callback as null.
+			List<NetAddressGroupSelectionItem> items = GetSelectionItems();
+			onComplete.Invoke(items == null ? null : new ObservableCollection<NetAddressGroupSelectionItem>(items));
 		}
 	}
 	
