@@ -153,8 +153,8 @@ namespace Ixrerio.Db.Tables
 
       foreach (string profile in installedProfiles)
       {
-        // The source is always instance 0 and the empty profile, whatever the current instance is.
-        if (!CopyProfile(0, Instance, string.Empty, profile))
+        // The source is the current instance and the empty profile.
+        if (!CopyProfile(Instance, Instance, string.Empty, profile))
         {
           reason = Ixrerio.Data.Res.RS.UNABLE_TO_SETUP_DATA_FOR_PROFILE(profile ?? "<null>");
           return false;
@@ -187,7 +187,7 @@ namespace Ixrerio.Db.Tables
       int errorCount = 0;
 
       DataRowCollection rows;
-      // If the read fails, errorCount stays at zero and the copy is reported as successful.
+      // If the read fails, the copy is reported as failed.
       if (GetDataRows(cols, conds, null, out rows))
       {
         foreach (DataRow row in rows)
@@ -207,6 +207,10 @@ namespace Ixrerio.Db.Tables
             errorCount++;
           }
         }
+      }
+      else
+      {
+        errorCount++;
       }
 
       return errorCount == 0;
