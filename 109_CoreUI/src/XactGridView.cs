@@ -269,7 +269,9 @@ namespace Core.UI
                 // Pushes the edited collection back through the binding so the bound source sees
                 // the change. This runs only after notifications resume, so listeners get the
                 // batch once and in its final state.
-                this.GetBindingExpression(SelectionProperty).UpdateSource();
+                var selectionBinding = this.GetBindingExpression(SelectionProperty);
+                if (selectionBinding != null)
+                    selectionBinding.UpdateSource();
                 _midChanging = false;
             }
         }
