@@ -1,0 +1,184 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.ProjReprice;
+using Ixrerio.Data.PLDoc;
+using Ixrerio.Data.ProjPLShared;
+using Ixrerio.Db.Tables;
+using Ixrerio.Interface.ITables;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// The mended tables of Ixrerio.Db.Tables on a new SQLite product database (instance 3, profile 00), and the
+    /// mended price list switch of Ixrerio.Busi.ProjReprice.
+    /// </summary>
+    public class DbTablesMendsTests : IDisposable
+    {
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "DbTablesMendsTests-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_dataPath))
+                Directory.Delete(_dataPath, true);
+        }
+
+        private Xm8Tables NewTables()
+        {
+            Xm8Tables tables = ProductDatabase.Create(_dataPath, "mends").Ixrerio;
+            tables.Instance = 3;
+            tables.SetProfile("00");
+            return tables;
+        }
+
+        private static List<string> SectionNames(NarrativeSection sections)
+        {
+            return sections.GetSelectionItems().Select(s => s.Name).ToList();
+        }
+
+        [Fact]
+        public void MovingTheFirstNarrativeSectionUpKeepsIt()
+        {
+            NarrativeSection sections = NewTables().NarrativeSectionTable;
+            Assert.True(sections.AddSection("ORIGIN", "Cause of loss"));
+            Assert.True(sections.AddSection("RISK", ""));
+
+            // The first section has nowhere to go: it stays first, with its instructions.
+            Assert.Equal(0, sections.MoveSectionUp("ORIGIN"));
+            Assert.Equal(new List<string> { "ORIGIN", "RISK" }, SectionNames(sections));
+            Assert.Equal("Cause of loss", sections.GetSelectionItems()[0].Instructions);
+        }
+
+        [Fact]
+        public void MovingTheLastNarrativeSectionDownKeepsItWhenAnotherInstanceHasMoreSections()
+        {
+            Xm8Tables tables = NewTables();
+            tables.Instance = 4;
+            foreach (string name in new[] { "A", "B", "C", "D" })
+                Assert.True(tables.NarrativeSectionTable.AddSection(name, ""));
+            tables.Instance = 3;
+            NarrativeSection sections = tables.NarrativeSectionTable;
+            Assert.True(sections.AddSection("ORIGIN", ""));
+            Assert.True(sections.AddSection("RISK", ""));
+
+            // RISK is the last section of instance 3, whatever instance 4 holds.
+            Assert.Equal(1, sections.MoveSectionDown("RISK"));
+            Assert.Equal(new List<string> { "ORIGIN", "RISK" }, SectionNames(sections));
+        }
+
+        [Fact]
+        public void MovingANarrativeSectionOntoATakenOrderPushesTheOthersDown()
+        {
+            NarrativeSection sections = NewTables().NarrativeSectionTable;
+            foreach (string name in new[] { "ORIGIN", "RISK", "SALVAGE" })
+                Assert.True(sections.AddSection(name, ""));
+
+            // SALVAGE takes ORIGIN's order 0; ORIGIN and RISK move down one each.
+            Assert.Equal(0, sections.MoveSection("SALVAGE", "ORIGIN"));
+            Assert.Equal(new List<string> { "SALVAGE", "ORIGIN", "RISK" }, SectionNames(sections));
+        }
+
+        [Fact]
+        public void CompanyHeaderKeysOfSeveralProfilesKeepTheirRowsProfiles()
+        {
+            CompanyHeader headers = NewTables().CompanyHeaderTable;
+            Assert.True(headers.Add("00", new CompanyHeaderDocData { Code = "ACME", Name = "Acme" }));
+            Assert.True(headers.Add("01", new CompanyHeaderDocData { Code = "BETA", Name = "Beta" }));
+
+            List<CompanyHeaderKey> keys;
+            Assert.True(headers.AllKeys(out keys, new List<string> { "00", "01" }));
+            Assert.Equal(new[] { "00 ACME", "01 BETA" }, keys.Select(k => k.Profile + " " + k.Code));
+        }
+
+        [Fact]
+        public void ACompanyThatCannotBeAddedIsReportedAsNotSaved()
+        {
+            Company companies = NewTables().CompanyTable;
+            string message = null;
+            // Without a company type the row cannot be inserted.
+            companies.AddOrUpdateIfValidAsync("", false, "", new CompanyDocData { Code = "ACME", Name = "Acme" }, m => message = m);
+            Assert.Equal("UPDATE ERROR", message);
+        }
+
+        [Fact]
+        public void ContactsOfTheOtherRequestedTypesAreListedBesideTheAuthorityHavingJurisdiction()
+        {
+            Contact contacts = NewTables().ContactTable;
+            // A claim rep is stored under the estimator type.
+            Assert.True(contacts.AddIfNotExist(ContactTypeEnum.ClaimRep, "REP1"));
+            Assert.True(contacts.AddIfNotExist(ContactTypeEnum.SalesRep, "SAL1"));
+
+            List<ContactSelectionItem> items = contacts.GetSelectionItems(new[] { ContactTypeEnum.AuthorityHavingJurisdiction, ContactTypeEnum.ClaimRep });
+            Assert.Equal(new[] { "REP1" }, items.Select(i => i.Code));
+        }
+
+        [Fact]
+        public void AttachmentsOfAMissingEstimateAreAnEmptyList()
+        {
+            Estimate estimates = NewTables().EstimateTable;
+            ObservableCollection<EstimateAttachedDocumentSelectionItem> attached = null;
+            ObservableCollection<EstimateXactNetAttachmentDocumentSelectionItem> xactNet = null;
+
+            estimates.GetAttachedDocumentsSelectionItemsAsync("00", "NONE", items => attached = items);
+            estimates.GetXactNetAttachmentDocumentsSelectionItemsAsync("00", "NONE", items => xactNet = items);
+
+            Assert.Empty(attached);
+            Assert.Empty(xactNet);
+        }
+
+        /// <summary>The per-identity profile data caches, as the tables keep them, after a round trip through the binary formatter.</summary>
+        [Fact]
+        public void ProfileDataCachesAreReadBackAfterSerializing()
+        {
+            foreach (var names in new[]
+            {
+                new[] { "Ixrerio.Db.Tables.IdentityProfileDataCache", "Ixrerio.Db.Tables.ProfileDataCache" },
+                new[] { "Ixrerio.Db.Tables.IdentityGlobalProfileDataCache", "Ixrerio.Db.Tables.GlobalProfileDataCache" },
+            })
+            {
+                var identityCache = (IDictionary)Activator.CreateInstance(typeof(Xm8Tables).Assembly.GetType(names[0], true), true);
+                identityCache.Add("MAIN", Activator.CreateInstance(typeof(Xm8Tables).Assembly.GetType(names[1], true), true));
+
+                var formatter = new BinaryFormatter();
+                using (var stream = new MemoryStream())
+                {
+                    formatter.Serialize(stream, identityCache);
+                    stream.Position = 0;
+                    var read = (IDictionary)formatter.Deserialize(stream);
+                    Assert.Equal(names[1], read["MAIN"].GetType().FullName);
+                }
+            }
+        }
+
+        [Fact]
+        public void RepricingToAnotherPriceListTakesItsFees()
+        {
+            EstimateBuilder.UseLocalCachesAndNoSketches();
+            EstData ed = EstimateBuilder.Estimate("HOUSE", "KITCHEN");
+            EstimateBuilder.AddItem(ed, "KITCHEN", "DRY", "1/2", "Drywall", 10, 2.0);
+            ed.Prm.PriceList = "OLDPL";
+            var newPl = new PLDoc();
+            newPl.PLInfo.Name = "NEWPL";
+            newPl.PLFees.Add(new PLFeeDoc { ID = 1 });
+            var prm = new RepriceParams(new Ixrerio.Busi.EDPL.EDPL(ed, null))
+            {
+                PLCode = "NEWPL",
+                NewPl = new Ixrerio.Busi.PL.PriceList(newPl),
+                RepricePL = true,
+            };
+            var reprice = new RepriceEstimate(prm);
+            reprice.PrepareEstimateForReprice();
+
+            Assert.True(reprice.DoReprice());
+            Assert.Equal("NEWPL", ed.Prm.PriceList);
+            // The fee of the new list is now the estimate's.
+            Assert.Equal(1, ed.Prm.PLFees.Count);
+        }
+    }
+}
