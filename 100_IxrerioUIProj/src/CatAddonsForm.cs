@@ -383,7 +383,8 @@ namespace Ixrerio.UI.Proj
                 var previousData = _displayData;
                 if (previousData != null)
                 {
-                    var unusedDoc = ModifiedDoc;
+                    // The getter writes the grid values back into the working copy.
+                    _ = ModifiedDoc;
                 }
 
                 _displayData = new List<CatAddonRowData>();

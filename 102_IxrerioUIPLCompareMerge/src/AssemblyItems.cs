@@ -736,17 +736,10 @@ namespace Ixrerio.UI.PLCompareMerge
 
         public void DeleteSelectedCode(string codeToDelete)
         {
-            DataRow dr;
             string code;
             // Only selected rows are searched; a row with that code that is not selected stays.
-            List<DataRow> selectedRows = new List<DataRow>();
-            foreach (int viewIndex in _smartList.Grid.GridView.GetSelectedRows())
+            foreach (DataRow dr in _smartList.GetSelectedRows(true))
             {
-                selectedRows.Add((DataRow)_smartList.Grid.GridView.GetDataRow(viewIndex));
-            }
-            foreach (DataRow selectedRow in selectedRows)
-            {
-                dr = selectedRow;
                 if (dr != null)
                 {
                     code = ((string)dr[_codeCol.FieldName]);

@@ -1603,13 +1603,14 @@ namespace Ixrerio.UI.PLCompareMerge
 		/// </summary>
 		private void SaveFormInfo()
 		{
-			// The description is copied back only when a source item exists, since the text box
-			// written from belongs to the source.
-			if (null != _sourceItem)
+			// Nothing is written back without a source item, since the text boxes written from
+			// belong to the source.
+			if (null == _sourceItem)
 			{
-				_sourceItem.Description = _textBoxDescSrc.Text;
+				return;
 			}
-			if ((_actCode != null) && (null != _sourceItem))
+			_sourceItem.Description = _textBoxDescSrc.Text;
+			if (_actCode != null)
 			{
 				ItemActivityDoc item;
 				// Definition texts are saved only when the source item really has the activity

@@ -61,8 +61,8 @@ namespace Ixrerio.Busi.ProjMan
         #region Public Methods and Operators
 
         /// <summary>
-        /// Copies are shallow: the brushes, the tool tip list, the phase element and the click
-        /// callback are shared with the original.
+        /// Copies are shallow: the brushes, the tool tip list, the phase and task elements and the
+        /// click callback are shared with the original.
         /// </summary>
         [NotNull]
         public DrawingElement Clone()

@@ -32,13 +32,12 @@ namespace Ixrerio.Busi.ProjMan
             // begin message
             string message = string.Empty;
 
-            // strings contain: tag, break
-            if (resource != null)
-                message += RS.PROJMAN_EMAIL_INTRO(resource.TagInfo.Tag.GetValue().ToString(), "\n\n", "\n");
-
             // start group loop
             if (resource != null)
             {
+                // strings contain: tag, break
+                message += RS.PROJMAN_EMAIL_INTRO(resource.TagInfo.Tag.GetValue().ToString(), "\n\n", "\n");
+
                 // Each pass of the outer loop emits one schedule group. A pass that adds no new
                 // schedule name ends the loop, so each future schedule name is listed once.
                 bool anotherTaskNameExists;

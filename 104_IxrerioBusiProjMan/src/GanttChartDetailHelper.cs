@@ -49,12 +49,6 @@ namespace Ixrerio.Busi.ProjMan
             Action<bool, XactDoc> createSchedules = (success, doc) =>
                 {
                     var scheduleDoc = new ScheduleDoc();
-                    // With no callback, an empty one is used, so the schedule is still loaded
-                    // and the chart is still rebuilt.
-                    if (onComplete == null)
-                    {
-                        onComplete = () => { };
-                    }
 
                     // When no schedule has that name, the chart is still rebuilt with an empty
                     // task list and the callback still runs.
@@ -62,7 +56,7 @@ namespace Ixrerio.Busi.ProjMan
                     {
                         Data.AllTasks = new List<ScheduleTask>();
                         DefineAndUpdateChart();
-                        onComplete();
+                        onComplete.RunAction();
                         return;
                     }
 
@@ -77,7 +71,7 @@ namespace Ixrerio.Busi.ProjMan
                     allTasks.AddRange(scheduleTasks);
                     Data.AllTasks = allTasks;
                     DefineAndUpdateChart();
-                    onComplete();
+                    onComplete.RunAction();
                 };
             ScheduleDoc doc1 = AdjustSchedule.GetScheduleByName(Data.Xm8State, scheduleName);
             createSchedules(doc1 != null, doc1);

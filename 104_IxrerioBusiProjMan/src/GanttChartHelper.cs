@@ -298,7 +298,7 @@ namespace Ixrerio.Busi.ProjMan
                     // On the first day, the segment starts at the task's actual start time rather
                     // than at the start of the working day. The test compares the full calendar
                     // date.
-                    if (start.Year == taskStart.Year && start.Month == taskStart.Month && start.Day == taskStart.Day)
+                    if (start.Date == taskStart.Date)
                     {
                         start = taskStart;
                     }

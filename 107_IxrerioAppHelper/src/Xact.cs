@@ -2187,7 +2187,7 @@ namespace Ixrerio.App.Helper
                 }
             }
 
-            if (!availablePwd && !loggedIn)
+            if (!loggedIn)
             {
                 if (!NonAutoLogin(splashScreen, security, ref defaultUserID))
                 {

@@ -235,15 +235,16 @@ namespace Ixrerio.App.Helper
                         dictionary.Add(DATA_TRANSFER_BACKUP_COMPLETE_ACTION, onComplete);
 
                         // Backup and restore run on a BackgroundWorker so the UI thread stays free
-                        // while the engine works. Both handlers are static, and
-                        // BackupSendRetrieveCompleted unhooks them when the work ends.
+                        // while the engine works. BackupSendRetrieveCompleted unhooks the two static
+                        // handlers when the work ends; on a worker error the lambda shows it and runs
+                        // onComplete.
                         var backgroundWorker = new BackgroundWorker();
                         backgroundWorker.DoWork += DoBackupSendRetrieve;
                         backgroundWorker.RunWorkerCompleted += BackupSendRetrieveCompleted;
                         backgroundWorker.RunWorkerCompleted += (s, e) =>
                             {
                                 if (e.Error == null) return;
-                                MessageBoxNew.Warning(Parent, e.Error.Message);
+                                ShowWarning(e.Error.Message);
                                 SysAction.RunAction(onComplete);
                             };
                         // The dictionary must carry the engine, the dispatcher and a bool

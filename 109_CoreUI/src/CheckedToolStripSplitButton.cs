@@ -61,15 +61,6 @@ namespace Core.UI
             get { return _buttonDisplayMode; }
             set
             {
-                if (value == DisplayMode.Auto)
-                {
-                    _autoDisplayMode = GetAutoDisplayMode();
-                }
-                else
-                {
-                    _autoDisplayMode = null;
-                }
-
                 _buttonDisplayMode = value;
                 SetBrushPenColor();
                 Invalidate();

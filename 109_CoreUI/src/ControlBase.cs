@@ -46,10 +46,7 @@ namespace Core.UI
         public ControlBase()
         {
             // The shared dictionary is added only once, so a panel never merges it twice.
-            if (!Resources.MergedDictionaries.Contains(ResourceDictionaryBase.SharedDirectory))
-            {
-                Resources.MergedDictionaries.Add(ResourceDictionaryBase.SharedDirectory);
-            }
+            OnLoadedRestoreSharedDictionary(this, null);
 
             this.Unloaded += new RoutedEventHandler(OnUnloaded);
             this.Loaded += new RoutedEventHandler(OnLoadedRestoreSharedDictionary);

@@ -138,14 +138,7 @@ namespace Core.UI
 			// Detach first so a repeated assignment never leaves two click handlers that would
 			// open two dialogs.
 			button.Click -= HandleOpenFileDialogCommandClick;
-			RelayCommand<FileInfo[]> oldCommand = e.OldValue as RelayCommand<FileInfo[]>;
-			// The old command stops driving this button; a command that now drives another button
-			// keeps its subscription.
-			if (oldCommand != null && ReferenceEquals(oldCommand.Control, button))
-			{
-				oldCommand.CanExecuteChanged -= HandleCanExecuteChanged;
-				oldCommand.Control = null;
-			}
+			DetachOldCommand(e.OldValue as RelayCommand<FileInfo[]>, button);
 			// A button cannot carry both its own Command and this one, because both would fire on
 			// the same click.
 			if (button.Command != null) { throw new ArgumentException("Command Cannot be used if FileDialogCommand is used"); }
@@ -233,14 +226,7 @@ namespace Core.UI
 			ButtonBase button = d as ButtonBase;
 			if (button == null) { throw new ArgumentException("Must be of type button!"); }
 			button.Click -= HandleSaveFileDialogCommandClick;
-			RelayCommand<Stream> oldCommand = e.OldValue as RelayCommand<Stream>;
-			// The old command stops driving this button; a command that now drives another button
-			// keeps its subscription.
-			if (oldCommand != null && ReferenceEquals(oldCommand.Control, button))
-			{
-				oldCommand.CanExecuteChanged -= HandleCanExecuteChanged;
-				oldCommand.Control = null;
-			}
+			DetachOldCommand(e.OldValue as RelayCommand<Stream>, button);
 			if (button.Command != null) { throw new ArgumentException("Command Cannot be used if FileDialogCommand is used"); }
 			RelayCommand<Stream> command = button.GetValue(SaveFileDialogCommandProperty) as RelayCommand<Stream>;
 			if (command == null) { return; }
@@ -272,6 +258,19 @@ namespace Core.UI
             // OpenFile creates or truncates the chosen file and passes the open stream to the
             // command, which must dispose it.
             if (dialog.ShowDialog() == true) { command.Execute(dialog.OpenFile()); }
+		}
+
+		/// <summary>
+		/// The old command stops driving this button; a command that now drives another button
+		/// keeps its subscription.
+		/// </summary>
+		private static void DetachOldCommand([CanBeNull] RelayCommandBase oldCommand, [NotNull] ButtonBase button)
+		{
+			if (oldCommand != null && ReferenceEquals(oldCommand.Control, button))
+			{
+				oldCommand.CanExecuteChanged -= HandleCanExecuteChanged;
+				oldCommand.Control = null;
+			}
 		}
 
 		/// <summary>

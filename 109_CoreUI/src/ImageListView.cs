@@ -178,7 +178,7 @@ namespace Core.UI
         /// </summary>
         /// <param name="text">Text of the label.</param>
         /// <param name="groupName"></param>
-        void AddLabel(string name, [NotNull] string text, string groupName, bool hasImage)
+        void AddLabel(string name, [CanBeNull] string text, string groupName, bool hasImage)
         {
             if (_useLinkLabel)
             {

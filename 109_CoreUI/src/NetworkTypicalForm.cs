@@ -104,8 +104,8 @@ namespace Core.UI
 				}
 			}
 
-			// Once an earlier install has fixed the type, only that type can be picked. This comes
-			// after the preselection above so it can override it.
+			// Once an earlier install has fixed the type, only that type can be picked. After a
+			// failed silent attempt this repeats the restriction already made above.
 			if (previousInstallIsNetwork != ApplicationData.BoolEnum.None)
 				RestrictToNetworkType(previousInstallIsNetwork == ApplicationData.BoolEnum.Yes);
 

@@ -79,7 +79,7 @@ namespace Core.UI
         // Must run before IsValid is set, because it compares the old state with the new one.
         this.ValidChanged(this.IsValid, false);
         this.IsValid = false;
-        if ( !this.IsValid && this.CausesValidation )
+        if ( this.CausesValidation )
         {
           this.OnValidationError(val.ToString(), 0);
         }

@@ -639,10 +639,6 @@ namespace Core.UI
 			// below 1e15.
 			var valChk = val > 0 ? val < testPwr : -1 * val < testPwr;
 
-			// MinValue and MaxValue are checked again in raw units. Percent values were already
-			// checked against the scaled limits above.
-			valChk = valChk && (NumberBoxFormat.Percent == Format || (val >= MinValue && val <= MaxValue));
-
 			if (!valChk && CausesValidation)
 				OnValidationError(val + "", 0);
 			return valChk;

@@ -347,12 +347,6 @@ namespace Core.UI
 				//
 				if ((SelectionStart <= decimalPosition) || (decimalPosition == -1))
 				{
-					//Figure out our start value
-					if (negativePosition == -1)
-					{
-						negativePosition = -1;
-					}
-
 					//Figure out our end value
 					if (decimalPosition == -1)
 					{

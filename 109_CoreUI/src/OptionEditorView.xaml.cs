@@ -119,10 +119,8 @@ namespace Core.UI
 
     void DropDownClosed(object sender, RoutedEventArgs e)
     {
-      var dropDownButton = sender as RadDropDownButton;
-
       // Resets the presenter's data when the close event arrives.
-      if(dropDownButton != null && this._sketchMeasureDropDownPresenter != null)
+      if(this._sketchMeasureDropDownPresenter != null)
       {
         this._sketchMeasureDropDownPresenter.ResetData();
       }

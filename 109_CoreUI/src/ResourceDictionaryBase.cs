@@ -83,17 +83,13 @@ namespace Core.UI
 
             try
             {
-                if (uri.IsAbsoluteUri && uri.IsFile && !System.IO.File.Exists(uri.LocalPath))
+                if (uri.IsFile && !System.IO.File.Exists(uri.LocalPath))
                 {
                     result = new ResourceDictionary();
                 }
-                else if (uri.IsAbsoluteUri)
-                {
-                    result = new ResourceDictionary { Source = uri };
-                }
                 else
                 {
-                    result = (ResourceDictionary)Application.LoadComponent(uri);
+                    result = new ResourceDictionary { Source = uri };
                 }
             }
             catch (Exception)

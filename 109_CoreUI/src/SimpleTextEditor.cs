@@ -556,10 +556,7 @@ namespace Core.UI
                 // The new font is built from the family and size of the current font, so those
                 // values are read just before the font is replaced.
                 _textBox.Font = new Font(_textBox.Font.FontFamily, _textBox.Font.Size, tmpStyle);
-                if (oldFont != null)
-                {
-                    oldFont.Dispose();
-                }
+                oldFont.Dispose();
             }
             catch(ArgumentException e)
             {

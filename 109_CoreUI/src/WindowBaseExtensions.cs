@@ -50,7 +50,6 @@ namespace Core.UI
             // found doc updated in place is not re-added. The result is true only in that in-place
             // case.
             if (!dialogsDoc.GetFromID((int)id, out w)) {
-                w = new DialogDoc();
                 w.ID = id;
                 newlyCreated = true;
             }

@@ -38,7 +38,7 @@ namespace Core.UI
             "KeepOpen", typeof(bool), typeof(XactDropDown), new PropertyMetadata(false)); 
        
         /// <summary>
-        /// Registered on IsOpen only: true builds and shows a new window, false detaches and hides
+        /// Registered on IsOpen only: true builds and shows a new window, false detaches and closes
         /// the current one.
         /// </summary>
         private static void PropertyChangedCallback(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)

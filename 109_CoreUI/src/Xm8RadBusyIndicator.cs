@@ -138,16 +138,8 @@ namespace Core.UI {
 
 		private void FocusAfterNotBusy(object sender, EventArgs e) {
 			//Track changes with delegate on method so that we can potentially unregister as necessary.
-			if (!DoesRedirectFocus) {
-				var idleTimer = sender as DispatcherTimer;
-				if (idleTimer != null) {
-					idleTimer.Stop();
-					idleTimer.Tick -= FocusAfterNotBusy;
-				}
-				return;
-			}
+			var maybeTimer = sender as DispatcherTimer;
 			if (DoesRedirectFocus) {
-				var maybeTimer = sender as DispatcherTimer;
 				if (maybeTimer != null) {
 					//If it's still busy lets continue to try to refocus until it's not busy
 					if (IsBusyIndicationVisible) {
@@ -169,6 +161,9 @@ namespace Core.UI {
 
 				// Cleared after one attempt, whether or not focus was set.
 				_objectToReturnFocusToWhenBusyComplete = null;
+			} else if (maybeTimer != null) {
+				maybeTimer.Stop();
+				maybeTimer.Tick -= FocusAfterNotBusy;
 			}
 		}
 	}

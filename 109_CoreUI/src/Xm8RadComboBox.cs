@@ -74,7 +74,7 @@ namespace Core.UI
     /// Set by Tab so that the LostFocus which follows does not push the source a second
     /// time.
     /// </summary>
-    bool _submitKeyPressed; // returns/tab prior to LostFocus
+    bool _submitKeyPressed; // tab prior to LostFocus
     protected override void OnLostFocus(RoutedEventArgs e)
     {
       // Leaving the box any other way pushes the source as if Return had been pressed.

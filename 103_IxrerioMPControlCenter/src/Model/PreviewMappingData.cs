@@ -195,17 +195,8 @@ public class PreviewMappingData : NotifyingData
             if (TryGetAddress(_projects[0], out var address) && table.TryGetRecord(guid, out Map map) && map.Address == address && table.TryGetStreetViewImage(guid, out var bytes))
             {
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(() => StreetViewBytes = bytes);
-
-                _loadingStreetBytes = false;
-
-                _loadedStreetView = true;
-
-                System.Windows.Application.Current.Dispatcher.BeginInvoke(() => IsLoading = false);
-
-                return;
             }
-
-            if (!string.IsNullOrEmpty(address))
+            else if (!string.IsNullOrEmpty(address))
             {
                 MakeAndSaveStreetViewRequest(guid, address);
             }

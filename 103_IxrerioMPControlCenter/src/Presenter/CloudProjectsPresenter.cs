@@ -582,16 +582,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             }
 
             ProjectsWithCheckoutErrors.Add(response);
-            lock (_timeLock)
-            {
-                _timeBeforeDisplayingCheckoutMessage = CheckoutMessageProcessingDelay;
-            }
 
             // A task in the Created state runs for the first time. After that a new task is built
             // only when the last one has set its finished flag. While a run is
             // still waiting, the added response is picked up by that run instead.
             lock (_timeLock)
             {
+                _timeBeforeDisplayingCheckoutMessage = CheckoutMessageProcessingDelay;
                 if (CheckoutErrorMessageDisplayTask.Status == TaskStatus.Created)
                 {
                     CheckoutErrorMessageDisplayTask.Start();
@@ -608,8 +605,6 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
         private async void DisplayCheckoutErrorToUserAsync()
         {
-            IsFinishedDisplayingErrorMessage = false;
-
             // The wait is a debounce. Each new failure resets the countdown to one second under
             // _timeLock, so a burst of checkout errors ends in a single message box. The loop
             // checks every 100 ms and only exits after a full second passes with no new failure.
@@ -680,8 +675,6 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
         private async void ProcessErrorMessagesAsync()
         {
-            IsFinishedProcessingErrorMessages = false;
-
             ErrorCheckoutInfo info;
 
             // Messages are handled one at a time, with a 100 ms pause between them, until the

@@ -465,7 +465,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     {
                         GlobalSyncQueue.EnqueueCheckoutTask(
                             getAssignmentProjectGuidResponse.Content, 
-                            SelectedProfile?.Code ?? _model.ProfileCode);
+                            SelectedProfile.Code);
                         wasAdded = true;
                     }
                 }

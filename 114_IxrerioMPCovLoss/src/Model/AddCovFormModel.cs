@@ -265,9 +265,6 @@ namespace Ixrerio.MP.CovLoss.Model
         /// </summary>
         public void OkPressed(Action<bool> needsToClose)
         {
-            // Set when a save or an asynchronous existence check has started; while it is true
-            // the callback alone decides whether the dialog closes.
-            bool needSaveData = false;
             // Nothing is saved or closed until both fields pass validation.
             if (ValidateFields())
             {
@@ -279,7 +276,6 @@ namespace Ixrerio.MP.CovLoss.Model
                     // check if the item already exists in the database.
                     if (IsDuplicate || OrigName.ToUpper().CompareTo(AddlCovName.ToUpper()) != 0)
                     {
-                        needSaveData = true;
                         // The result arrives in a callback, so the closing decision for this path
                         // is made inside it, never by the code after this block.
                         AddlCovList.ItemExistsAsync(AddlCovName, ProfileType, (existed) =>
@@ -306,12 +302,11 @@ namespace Ixrerio.MP.CovLoss.Model
                     }
                     else
                     {
-                        needSaveData = true;
                         SaveData(() => SysAction.RunAction(needsToClose, true));
                     }
                 }
-                // Reached when validation passed and no save is pending, so the dialog can close.
-                if (!needSaveData)
+                // Reached when validation passed and nothing changed, so the dialog can close.
+                else
                 {
                     // can close the window.
                     SysAction.RunAction(needsToClose, true);

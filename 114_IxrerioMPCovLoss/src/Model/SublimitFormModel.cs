@@ -97,9 +97,6 @@ namespace Ixrerio.MP.CovLoss.Model
 
         internal void OkPressed(Action<bool> needsToClose)
 		{
-			// Set when the async existence check takes over calling needsToClose, so it is not
-			// also called synchronously below.
-			bool needsTpCheckIfExists = false;
 			if (!String.IsNullOrEmpty(_sublimitName))
 				_sublimitName = _sublimitName.Trim();
 			if (ValidateFields())
@@ -108,7 +105,6 @@ namespace Ixrerio.MP.CovLoss.Model
 				// different casing is allowed.
 				if (OrigName != SublimitName && OrigName.ToUpper().CompareTo(SublimitName.ToUpper()) != 0)
 				{
-					needsTpCheckIfExists = true;
 					SublimitList.ItemExistsAsync(SublimitName, ProfileListType, existed =>
 					{
 						if (existed)
@@ -133,8 +129,7 @@ namespace Ixrerio.MP.CovLoss.Model
 						}
 					});
 				}
-				
-				if (!needsTpCheckIfExists)
+				else
 				{
 					// A case-only rename is saved; no name change closes at once without saving.
 					if (OrigName != SublimitName)

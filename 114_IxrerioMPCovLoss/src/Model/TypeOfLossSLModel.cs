@@ -290,7 +290,8 @@ namespace Ixrerio.MP.CovLoss.Model
                                                                                                 {
                                                                                                     // Finds the row by its original code, because the
                                                                                                     // code itself may have changed.
-                                                                                                    var selectedRow = ListData.Cast<TypeOfLossListRow>().FirstOrDefault(row => Xm8State.Translator.TOLCodeToDisplay(originalCodeText, originalDescText) == row.Code);
+                                                                                                    var originalDisplayCode = Xm8State.Translator.TOLCodeToDisplay(originalCodeText, originalDescText);
+                                                                                                    var selectedRow = ListData.Cast<TypeOfLossListRow>().FirstOrDefault(row => originalDisplayCode == row.Code);
                                                                                                     if (selectedRow != null)
                                                                                                         {
                                                                                                             selectedRow.Code = Xm8State.Translator.TOLCodeToDisplay(newCodeText, newDescText);

@@ -43,14 +43,9 @@ namespace Ixrerio.MP.CovLoss.Presenter
 		public override void SaveData(Action<bool> onComplete)
 		{
 			var macroDoc = CreateMacro();
-			// A null template or a failed conversion ends the save and reports false to onComplete.
-			if (macroDoc == null) {
-				SysAction.RunAction(onComplete, false);
-				return;
-			}
-			
 			var macroDocData = new MacroDocData();
-			if (!macroDocData.FromDoc(macroDoc)) {
+			// A null template or a failed conversion ends the save and reports false to onComplete.
+			if (macroDoc == null || !macroDocData.FromDoc(macroDoc)) {
 				SysAction.RunAction(onComplete, false);
 				return;
 			}

@@ -304,7 +304,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                                                         CodeToDisplay = translator.TOLCodeToDisplay(tolCode, CovLossInfoDoc.TOLDesc),
                                                         DescToDisplay = translator.TOLDescToDisplay(tolCode, CovLossInfoDoc.TOLDesc)
                                                     };
-                    RefreshTypeOfLossInfoAysnc(() => SelectedTypeOfLoss = _model.LossTypes.FirstOrDefault(tol => tol.Code == tolCode));
+                    RefreshTypeOfLossInfoAysnc(null);
                 }
             }
 

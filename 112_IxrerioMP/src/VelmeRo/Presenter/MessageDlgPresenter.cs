@@ -256,7 +256,7 @@ namespace Ixrerio.MP.VelmeRo.Presenter
                 IsBusy = true;
                 int droppedAttachments = 0;
                 try
-                    {
+                {
                 // The open-file handler is required (checked in Initialized); a null list from it
                 // would throw here.
                 List<FileInfo> infoList = this.EventShowOpenFileDlg(this.RcFilters, true);
@@ -266,14 +266,8 @@ namespace Ixrerio.MP.VelmeRo.Presenter
                                         {
                                         return;
                                         }
-                                    byte[] fileToAttach;
-                                    using (Stream stream = info.OpenRead())
-                                    using (var soBinaryReader = new BinaryReader(stream))
-                                        {
-                                        // The whole file is read into memory; the cast to int limits a
-                                        // single attachment to int.MaxValue bytes.
-                                        fileToAttach = soBinaryReader.ReadBytes((int)stream.Length);
-                                        }
+                                    // The whole file is read into memory.
+                                    byte[] fileToAttach = File.ReadAllBytes(info.FullName);
                                     Attachment attach;
                                     // Files the model rejects are counted and reported once as a
                                     // single warning after the loop.
@@ -282,12 +276,12 @@ namespace Ixrerio.MP.VelmeRo.Presenter
                                         droppedAttachments++;
                                         }
                                     });
-                    }
+                }
                 finally
-                    {
-                    // IsBusy is reset even when an exception occurs while reading a file.
-                    this.IsBusy = false;
-                    }
+                {
+                // IsBusy is reset even when an exception occurs while reading a file.
+                this.IsBusy = false;
+                }
                 if (droppedAttachments > 0)
                     {
                     this.SendWarning("ERROR: " + droppedAttachments + " attachments were dropped.");

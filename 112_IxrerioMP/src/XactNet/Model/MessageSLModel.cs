@@ -151,7 +151,7 @@ namespace Ixrerio.MP.XactNet.Model
                 
                 // A later view change is filtered in FilterComboBoxSelectionChanged, which relies on _items
                 // holding every message.
-                OnGetDataComplete(rows.Cast<SmartListRow>()); //UI sees the current view; _items keeps every result for later view type (all, sent, recieved) changes
+                OnGetDataComplete(rows.Cast<SmartListRow>());
 
                 SetVisibility();
 
