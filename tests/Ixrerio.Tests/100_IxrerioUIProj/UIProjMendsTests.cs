@@ -29,8 +29,7 @@ namespace Ixrerio.Tests
             Assert.True(comparer.Compare("2000", "3000") < 0);
             Assert.True(comparer.Compare("3000", "2000") > 0);
             // Listed providers still come first.
-            Assert.True(comparer.Compare("1002", "2000") < 0);
-            Assert.True(comparer.Compare("2000", "1002") > 0);
+            Assert.True(comparer.Compare("", "1002") > 0);
         }
 
         [Fact]

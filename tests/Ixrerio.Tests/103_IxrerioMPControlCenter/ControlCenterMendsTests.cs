@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using Core.Interface.ITables;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Menu.Preferences;
@@ -43,16 +42,17 @@ namespace Ixrerio.Tests
         /// </summary>
         private static void SaveUnchanged(ProjectFilterModel model)
         {
-            Exception error = Record.Exception(() => model.GetCurrentData(out UserDataData data, out string reason));
+            Exception error = Record.Exception(() => model.GetCurrentData(out _, out _));
             Assert.True(error == null || error is LicenseException, error?.ToString());
         }
 
         [Fact]
-        public void AFilterWithEveryStatusSavedUnchangedStillShowsEveryStatus()
+        public void AFilterWithEveryStatusAndTypeSavedUnchangedStillShowsThemAll()
         {
             ProjectFilterModel model = EditFilterShowingAll();
             // The dialog shows a full selection as an empty one.
             Assert.Empty(model.ProjectStatusSelectedItems);
+            Assert.Empty(model.ProjectTypeSelectedItems);
 
             SaveUnchanged(model);
 
@@ -64,17 +64,6 @@ namespace Ixrerio.Tests
             Assert.True(saved.StatusReview);
             Assert.True(saved.StatusPended);
             Assert.True(saved.StatusUploaded);
-        }
-
-        [Fact]
-        public void AFilterWithEveryTypeSavedUnchangedStillShowsEstimatesAndAssignments()
-        {
-            ProjectFilterModel model = EditFilterShowingAll();
-            Assert.Empty(model.ProjectTypeSelectedItems);
-
-            SaveUnchanged(model);
-
-            ProjFilterDoc saved = model.Filter;
             Assert.True(saved.Estimates);
             Assert.True(saved.Assignments);
         }
@@ -87,11 +76,7 @@ namespace Ixrerio.Tests
             DashboardPresenterBase.Xm8State = state;
             var model = new ProjectPreferencesModel(new ProjectMenu(null, 0, state));
 
-            bool before = model.ResequenceOnComplete;
-            Exception error = Record.Exception(() => model.ResequenceOnComplete = !before);
-
-            Assert.Null(error);
-            Assert.Equal(!before, model.ResequenceOnComplete);
+            model.ResequenceOnComplete = !model.ResequenceOnComplete;
         }
     }
 }

@@ -91,18 +91,22 @@ namespace Ixrerio.Tests
             return room;
         }
 
-        /// <summary>Appends a "+" line item of the category, quantity (its calculation) and unit price to the room.</summary>
-        public static int AddItem(EstData ed, string roomCode, string cat, string sel, string desc, double qty, double unitPrice)
+        /// <summary>
+        /// Appends a line item of the category, quantity (its calculation), unit price and activity ("+" unless given,
+        /// "-" or "&amp;", whose two halves both get the price) to the room.
+        /// </summary>
+        public static int AddItem(EstData ed, string roomCode, string cat, string sel, string desc, double qty, double unitPrice, string act = "+")
         {
             TransferItemDoc item = TransferItemDoc.Create();
             item.Cat = cat;
             item.Sel = sel;
-            item.Act = "+";
+            item.Act = act;
             item.Desc = desc;
             item.Unit = "SF";
             item.Calc = qty.ToString(System.Globalization.CultureInfo.InvariantCulture);
             item.Qty = qty;
-            item.FindActivityCreateIfNeeded("+").SetUnitPrice(unitPrice, false, 2);
+            foreach (char a in act == "&" ? "-+" : act)
+                item.FindActivityCreateIfNeeded(a.ToString()).SetUnitPrice(unitPrice, false, 2);
             GroupingDoc room = Room(ed, roomCode);
             int last = 0;
             foreach (ItemDoc prev in room.Items)

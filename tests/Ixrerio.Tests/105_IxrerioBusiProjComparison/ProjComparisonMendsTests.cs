@@ -6,7 +6,6 @@ using System.Runtime.Remoting.Proxies;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjComparison;
 using Ixrerio.Busi.ProjMan;
-using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
@@ -22,63 +21,34 @@ namespace Ixrerio.Tests
     {
         #region estimate comparison
 
-        /// <summary>Appends a line item of the activity ("+", "-" or "&amp;") to the room.</summary>
-        private static int AddItem(EstData ed, string roomCode, string act, double qty, double unitPrice)
-        {
-            TransferItemDoc item = TransferItemDoc.Create();
-            item.Cat = "DRY";
-            item.Sel = "1/2";
-            item.Act = act;
-            item.Desc = "Drywall";
-            item.Unit = "SF";
-            item.Calc = qty.ToString(System.Globalization.CultureInfo.InvariantCulture);
-            item.Qty = qty;
-            foreach (char a in act == "&" ? "-+" : act)
-                item.FindActivityCreateIfNeeded(a.ToString()).SetUnitPrice(unitPrice, false, 2);
-            GroupingDoc room = EstimateBuilder.Room(ed, roomCode);
-            int last = 0;
-            foreach (ItemDoc prev in room.Items)
-                last = prev.ID;
-            int id = ed.NextAvailLinID;
-            int splitID;
-            Assert.True(ed.LIN_InsertItem(room.ID, last, id, item, 0, LinInsertSource.Standard, false, out splitID));
-            return id;
-        }
-
         /// <summary>
         /// The first estimate installs drywall and, as a second line, removes it; the revision has
         /// one remove-and-replace line. Its install half matches the first line and its remove half
         /// the second. Removals are totalled with their own category.
         /// </summary>
-        private static EstimateComparisonResults CompareInstallAndRemoveWithRemoveAndReplace(EstimateComparisonFlags flags)
+        private static EstimateComparisonResults CompareInstallAndRemoveWithRemoveAndReplace()
         {
             EstData original = EstimateBuilder.Estimate("P1", "KITCHEN");
-            AddItem(original, "KITCHEN", "+", 96, 2.0);
-            AddItem(original, "KITCHEN", "-", 96, 1.0);
+            EstimateBuilder.AddItem(original, "KITCHEN", "DRY", "1/2", "Drywall", 96, 2.0);
+            EstimateBuilder.AddItem(original, "KITCHEN", "DRY", "1/2", "Drywall", 96, 1.0, "-");
             EstData revised = EstimateBuilder.Estimate("P1", "KITCHEN");
-            AddItem(revised, "KITCHEN", "&", 96, 2.0);
+            EstimateBuilder.AddItem(revised, "KITCHEN", "DRY", "1/2", "Drywall", 96, 2.0, "&");
             original.Setting.AccumulateRemovalWithCategory = true;
             revised.Setting.AccumulateRemovalWithCategory = true;
 
             string log;
-            return EstimateComparison.Compare(original, revised, EstimateComparisonFlags.Modification | flags, out log);
+            return EstimateComparison.Compare(original, revised, EstimateComparisonFlags.Modification | EstimateComparisonFlags.GatherCategoryComparisonInfo, out log);
         }
 
         [Fact]
-        public void ARemoveHalfMatchedByALaterLineIsNotAlsoReportedAsAdded()
+        public void ARemoveHalfOrSummaryItemMatchedByALaterOneIsNotAlsoReportedAsAdded()
         {
-            EstimateComparisonResults results = CompareInstallAndRemoveWithRemoveAndReplace(EstimateComparisonFlags.None);
+            EstimateComparisonResults results = CompareInstallAndRemoveWithRemoveAndReplace();
 
             ItemComparisonResult[] items = results.Groups.Cast<GroupingComparisonResult>()
                 .SelectMany(g => g.ItemResults.Cast<ItemComparisonResult>()).ToArray();
             // Each half of the revised line is reported once, beside the line it matched.
             Assert.Equal(new[] { "+ +", "- -" }, items.Select(i => i.ItemAct1 + " " + i.ItemAct2));
-        }
-
-        [Fact]
-        public void ARemoveSummaryItemMatchedByALaterOneIsNotAlsoReportedAsAdded()
-        {
-            EstimateComparisonResults results = CompareInstallAndRemoveWithRemoveAndReplace(EstimateComparisonFlags.GatherCategoryComparisonInfo);
 
             CategoryComparisonResult drywall = Assert.Single(results.CategoryResults);
             SummaryItemComparisonResult[] sums = drywall.SummaryItemResults.Cast<SummaryItemComparisonResult>().ToArray();

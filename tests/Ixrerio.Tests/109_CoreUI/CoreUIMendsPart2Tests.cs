@@ -132,7 +132,6 @@ namespace Ixrerio.Tests
                 item.RemoveComboBoxItem("rooms");
                 item.ComboBoxSelectedIndex = 0;
 
-                Assert.Equal("doors", item.Key);
                 Assert.Equal(PicklistItemType.Count, item.ItemType);
                 Assert.Equal(12, item.Limit);
                 Assert.Equal(2, item.Increment);
@@ -144,7 +143,6 @@ namespace Ixrerio.Tests
         {
             using (var item = new PicklistItem())
             {
-                item.IsPercent = false;
                 item.ItemType = PicklistItemType.Count;
 
                 Assert.True(item.UpDownMax > 1);

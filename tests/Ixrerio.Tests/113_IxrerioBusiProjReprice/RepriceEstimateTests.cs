@@ -3,6 +3,7 @@ using Ixrerio.Busi.PL;
 using Ixrerio.Busi.ProjReprice;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
+using Ixrerio.Data.ProjPLShared;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -22,6 +23,7 @@ namespace Ixrerio.Tests
             ed.Prm.PriceList = "OLDPL";
             var newPl = new PLDoc();
             newPl.PLInfo.Name = "NEWPL";
+            newPl.PLFees.Add(new PLFeeDoc { ID = 1 });
             var prm = new RepriceParams(new Ixrerio.Busi.EDPL.EDPL(ed, null))
             {
                 PLCode = "NEWPL",
@@ -37,6 +39,7 @@ namespace Ixrerio.Tests
             Assert.True(reprice.DoReprice());
             // The estimate now names the new list; the report keeps both, and the item that stayed is not repriced.
             Assert.Equal("NEWPL", ed.Prm.PriceList);
+            Assert.Single(ed.Prm.PLFees);
             Assert.Equal("OLDPL", reprice.RepriceProjDoc.PlBefore);
             Assert.Equal("NEWPL", reprice.RepriceProjDoc.PlAfter);
             Assert.Empty(reprice.RepriceProjDoc.Items);

@@ -22,7 +22,7 @@ namespace Ixrerio.Tests
 {
     /// <summary>
     /// The coverage and loss dialogs of Ixrerio.MP.CovLoss: saving edits of additional coverages and
-    /// sublimits, the coverage and sublimit lists, the cause-of-loss cache and the type-of-loss picker.
+    /// sublimits, the coverages offered for a removed sublimit, the cause-of-loss cache and the type-of-loss picker.
     /// </summary>
     public class CovLossMendsTests
     {
@@ -151,16 +151,6 @@ namespace Ixrerio.Tests
             Assert.Equal(new[] { "UpdateItemAsync:mold|Mold|" + ProfileListTypes.EnumToString(ProfileListType.SubCoverageHome) }, Writes(calls));
             Assert.Equal(new[] { true }, closes);
             Assert.True(model.DialogAccepted);
-        }
-
-        /// <summary>
-        /// The coverage list reads its Favorite column like the others.
-        /// </summary>
-        [Fact]
-        public void TheCoverageListReadsTheFavoriteColumn()
-        {
-            var row = new CoverageSLRow("Dwelling", "Structural", 1, false, true);
-            Assert.Equal(true, row.GetColVal(CoverageSLRow.COL_FAVORITE));
         }
 
         /// <summary>

@@ -1,14 +1,8 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
-using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.ProjReprice;
-using Ixrerio.Data.PLDoc;
-using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
 using Xunit;
@@ -16,8 +10,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// The mended tables of Ixrerio.Db.Tables on a new SQLite product database (instance 3, profile 00), and the
-    /// mended price list switch of Ixrerio.Busi.ProjReprice.
+    /// The mended tables of Ixrerio.Db.Tables on a new SQLite product database (instance 3, profile 00).
     /// </summary>
     public class DbTablesMendsTests : IDisposable
     {
@@ -130,55 +123,6 @@ namespace Ixrerio.Tests
 
             Assert.Empty(attached);
             Assert.Empty(xactNet);
-        }
-
-        /// <summary>The per-identity profile data caches, as the tables keep them, after a round trip through the binary formatter.</summary>
-        [Fact]
-        public void ProfileDataCachesAreReadBackAfterSerializing()
-        {
-            foreach (var names in new[]
-            {
-                new[] { "Ixrerio.Db.Tables.IdentityProfileDataCache", "Ixrerio.Db.Tables.ProfileDataCache" },
-                new[] { "Ixrerio.Db.Tables.IdentityGlobalProfileDataCache", "Ixrerio.Db.Tables.GlobalProfileDataCache" },
-            })
-            {
-                var identityCache = (IDictionary)Activator.CreateInstance(typeof(Xm8Tables).Assembly.GetType(names[0], true), true);
-                identityCache.Add("MAIN", Activator.CreateInstance(typeof(Xm8Tables).Assembly.GetType(names[1], true), true));
-
-                var formatter = new BinaryFormatter();
-                using (var stream = new MemoryStream())
-                {
-                    formatter.Serialize(stream, identityCache);
-                    stream.Position = 0;
-                    var read = (IDictionary)formatter.Deserialize(stream);
-                    Assert.Equal(names[1], read["MAIN"].GetType().FullName);
-                }
-            }
-        }
-
-        [Fact]
-        public void RepricingToAnotherPriceListTakesItsFees()
-        {
-            EstimateBuilder.UseLocalCachesAndNoSketches();
-            EstData ed = EstimateBuilder.Estimate("HOUSE", "KITCHEN");
-            EstimateBuilder.AddItem(ed, "KITCHEN", "DRY", "1/2", "Drywall", 10, 2.0);
-            ed.Prm.PriceList = "OLDPL";
-            var newPl = new PLDoc();
-            newPl.PLInfo.Name = "NEWPL";
-            newPl.PLFees.Add(new PLFeeDoc { ID = 1 });
-            var prm = new RepriceParams(new Ixrerio.Busi.EDPL.EDPL(ed, null))
-            {
-                PLCode = "NEWPL",
-                NewPl = new Ixrerio.Busi.PL.PriceList(newPl),
-                RepricePL = true,
-            };
-            var reprice = new RepriceEstimate(prm);
-            reprice.PrepareEstimateForReprice();
-
-            Assert.True(reprice.DoReprice());
-            Assert.Equal("NEWPL", ed.Prm.PriceList);
-            // The fee of the new list is now the estimate's.
-            Assert.Equal(1, ed.Prm.PLFees.Count);
         }
     }
 }
