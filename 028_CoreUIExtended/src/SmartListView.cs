@@ -2139,9 +2139,8 @@ namespace Core.UI.Extended
 
                 args.AllowedEffects = DragDropEffects.All;
 
-                if (_presenter.DataFiles is List<string>)
+                if (_presenter.DataFiles is List<string> localData)
                 {
-                    List<string> localData = (List<string>)_presenter.DataFiles;
                     Cursor = cursor;
                     // File lists are offered as a FileDrop so other applications can accept them.
                     // Otherwise the presenter's payload object itself is wrapped.

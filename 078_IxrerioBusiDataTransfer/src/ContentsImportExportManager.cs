@@ -727,14 +727,10 @@ namespace Ixrerio.Busi.DataTransfer
             }
 
             // items without a vendor price or with a zero unit price stay skipped
-            if ((zeroUnitPrice || !hasPricingVendor) && !trItem.Skipped)
+            bool skip = zeroUnitPrice || !hasPricingVendor;
+            if (trItem.Skipped != skip)
             {
-                trItem.Skipped = true;
-                changed = true;
-            }
-            else if (!zeroUnitPrice && hasPricingVendor && trItem.Skipped)
-            {
-                trItem.Skipped = false;
+                trItem.Skipped = skip;
                 changed = true;
             }
             return changed;

@@ -157,10 +157,7 @@ namespace Sketch.UI.Controls
 				int measurement = e.Measurement;
 				bool valid = false;
 
-				bool multiple = _multiple;
-				_multiple = false;
-				string text = ConvertValueToText(measurement);
-				_multiple = multiple;
+				string text = FormatValue(measurement);
 				// The reading is formatted and re-parsed so it passes the same range checks as
 				// typed text; out-of-range readings leave Value unchanged and report false.
 				if (ValidateText(text))
@@ -231,19 +228,22 @@ namespace Sketch.UI.Controls
 			// While several differing values are shown, the field keeps its current text instead
 			// of a formatted number.
 			if (_multiple == false)
-			{
-				UnitConvert.ConvertFormat format;
-
-				switch (_defaultUnits)
-				{
-					case SketchDimensionUnit.Inch: format = UnitConvert.ConvertFormat.Inches; break;
-					case SketchDimensionUnit.Meter: format = UnitConvert.ConvertFormat.Meters; break;
-					case SketchDimensionUnit.Centimeters: format = UnitConvert.ConvertFormat.Centimeters; break;
-					default: format = UnitConvert.ConvertFormat.FtInch; break;
-				}
-				return _convert.MakeString(value, format);
-			}
+				return FormatValue(value);
 			return _field.Text;
+		}
+
+		private string FormatValue(double value)
+		{
+			UnitConvert.ConvertFormat format;
+
+			switch (_defaultUnits)
+			{
+				case SketchDimensionUnit.Inch: format = UnitConvert.ConvertFormat.Inches; break;
+				case SketchDimensionUnit.Meter: format = UnitConvert.ConvertFormat.Meters; break;
+				case SketchDimensionUnit.Centimeters: format = UnitConvert.ConvertFormat.Centimeters; break;
+				default: format = UnitConvert.ConvertFormat.FtInch; break;
+			}
+			return _convert.MakeString(value, format);
 		}
 
 		protected override bool ValidateText(string text)

@@ -1341,12 +1341,8 @@ namespace Sketch.UI.Controls
                 {
                     dataRow.Cells[2].Value = multipleValueString;
                 }
-                else if (prop.ValueType == typeof(MeasureWithOpt))
-                    dataRow.Cells[2].Value = ((MeasureWithOpt)prop.Value).Value;
-                else if (prop.PropType == PROP_TYPE.CLR)
-                    dataRow.Cells[2].Value = System.Drawing.Color.FromArgb((int)prop.Value);
                 else
-                    dataRow.Cells[2].Value = prop.Value;
+                    dataRow.Cells[2].Value = CellValue(prop);
                 // Assign the tag just in case, though it's never changing but is it?
                 dataRow.Cells[3].Tag = prop;
                 // What about the lock state? That too may be changing.
@@ -2310,21 +2306,7 @@ namespace Sketch.UI.Controls
                     ((VisualGridElement)dr.Cells[1]).Paint += new GridPaintEventHandler(PaintHeaderArrows);
                 }
                 
-                // Set the proper value for double types. 
-                if (prop.ValueType == typeof(MeasureWithOpt))
-                {
-                    // A MeasureWithOpt cell shows only the numeric measure. The option lives in
-                    // the detail options cell.
-                    dc.Value = ((MeasureWithOpt)prop.Value).Value;
-                }
-                else if (prop.PropType == PROP_TYPE.CLR)
-                {
-                    dc.Value = System.Drawing.Color.FromArgb((int)prop.Value);
-                }
-                else
-                {
-                    dc.Value = prop.Value;
-                }
+                dc.Value = CellValue(prop);
                 switch (prop.PropType)
                 {
                     case PROP_TYPE.CLR:
@@ -2468,6 +2450,19 @@ namespace Sketch.UI.Controls
                 // Do some more initialization.
                 dr.EndEdit();
             }
+        }
+
+        /// <summary>
+        /// The value a property's value cell shows: the numeric measure of a MeasureWithOpt (the
+        /// option lives in the detail options cell), a Color for a colour property, else the value.
+        /// </summary>
+        private static object CellValue(Property prop)
+        {
+            if (prop.ValueType == typeof(MeasureWithOpt))
+                return ((MeasureWithOpt)prop.Value).Value;
+            if (prop.PropType == PROP_TYPE.CLR)
+                return System.Drawing.Color.FromArgb((int)prop.Value);
+            return prop.Value;
         }
 
         private void CustomRoofButtonClickedHandler(object sender, EventArgs ea)

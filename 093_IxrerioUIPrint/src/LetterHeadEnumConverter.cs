@@ -26,9 +26,7 @@ namespace Ixrerio.UI.Print
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var lhe = (LetterHeadEnum) value;
-            var listLhe = parameter is string
-                ? (LetterHeadEnum) Enum.Parse(typeof(LetterHeadEnum), (string) parameter)
-                : (LetterHeadEnum) parameter;
+            var listLhe = ParameterValue(parameter);
             return (lhe == listLhe);
         }
 
@@ -40,12 +38,20 @@ namespace Ixrerio.UI.Print
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var isChecked = (bool) value;
-            var lhe = parameter is string
-                ? (LetterHeadEnum) Enum.Parse(typeof(LetterHeadEnum), (string) parameter)
-                : (LetterHeadEnum) parameter;
+            var lhe = ParameterValue(parameter);
             if (isChecked)
                 return lhe;
             return null;
+        }
+
+        /// <summary>
+        /// The parameter is either the enum name, as written in XAML, or the enum value itself.
+        /// </summary>
+        private static LetterHeadEnum ParameterValue(object parameter)
+        {
+            return parameter is string
+                ? (LetterHeadEnum) Enum.Parse(typeof(LetterHeadEnum), (string) parameter)
+                : (LetterHeadEnum) parameter;
         }
     }
 }

@@ -116,11 +116,10 @@ namespace Ixrerio.UI.PLCompareMerge
 						
 					// Without the percentage text, only the strip between the old and new fill edge
 					// is invalidated, so growing or shrinking repaints just that band; with the text,
-					// the whole panel is repainted so the centred value stays current.
+					// every change repaints, and Refresh below repaints the whole panel so the centred
+					// value stays current.
 					rect.Width = Math.Abs(width - _lastWidth);
 					rect.X = Math.Min(width, _lastWidth);
-					if (_showPercent)
-						rect = _panel.ClientRectangle;
 
 					_panel.Invalidate(rect);
 					this.Refresh();

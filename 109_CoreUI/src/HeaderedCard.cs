@@ -16,20 +16,7 @@ namespace Core.UI
         /// Registered against Header; the getter and setter go through this field.
         /// </summary>
         private static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(
-            nameof(Header), typeof(string), typeof(HeaderedCard), new PropertyMetadata(HeaderChanged));
-
-        /// <summary>
-        /// Writes the new value back into the same property, so it adds no behaviour beyond the
-        /// plain set.
-        /// </summary>
-        private static void HeaderChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            var me = d as HeaderedCard;
-            if (me != null)
-            {
-                me.SetCurrentValue(HeaderProperty, e.NewValue as string);
-            }
-        }
+            nameof(Header), typeof(string), typeof(HeaderedCard), new PropertyMetadata(null));
 
         public string Header
         {

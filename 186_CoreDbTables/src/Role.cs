@@ -323,11 +323,9 @@ namespace Core.Db.Tables {
           foreach (string profile in profiles)
             profileList.Add(profile);
         }
-        // A null profile collection means no profile filter. Otherwise the observable collection
-        // is copied into a List for GetSelectionItems.
-        OnComplete((profiles == null) ?
-          new ObservableCollection<RolesSelectionItem>(GetSelectionItems(app) ?? new List<RolesSelectionItem>()) :
-          new ObservableCollection<RolesSelectionItem>(GetSelectionItems(app, profileList) ?? new List<RolesSelectionItem>()));
+        // A null profile collection leaves profileList null, meaning no profile filter. Otherwise
+        // the observable collection is copied into a List for GetSelectionItems.
+        OnComplete(new ObservableCollection<RolesSelectionItem>(GetSelectionItems(app, profileList) ?? new List<RolesSelectionItem>()));
       }
     }
 

@@ -18,16 +18,15 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports {
       var htmlDocument = _htmlDocumentService.MakeReportHtml(pdfRequest, estData);
       // The page size here is always Letter and does not go through PdfPageSize, so region has no
       // effect on this path.
-      var pdf = _htmlToPdf.ToPdfStream(
+      _htmlToPdf.ToPdfStream(
           new PdfOptions {
             PageSize = PageSize.Letter
           },
           htmlDocument
-        );
-      if (pdf.IsFailure) {
-        throw new IOException("PDF conversion did not produce a file for " + path);
-      }
-      pdf.OnSuccess((Stream pdfStream) => {
+        )
+        .Either(() => {
+          throw new IOException("PDF conversion did not produce a file for " + path);
+        }, (Stream pdfStream) => {
           // The stream is disposed only after a successful copy; if CopyToFile throws, the Dispose
           // call is skipped.
           _copiesToFile.CopyToFile(path, pdfStream);

@@ -49,8 +49,8 @@ namespace Ixrerio.UI.DataTransfer.XfrSelectionViews
 				if (newGridController.InstanceList.Count == 0)
 					newGridController.LoadInstanceList();
 
-				// The count check stops a second retrieve item being added each time the data
-				// context changes.
+				// The retrieve item added for the previous context was removed above; a new one is
+				// added only when the context menu has no other items.
 				if (newGridController.UseContextMenu && _smartList.ContextMenuItems.Count == 0)
 				{
 					_retrieveMenuItem = new RadMenuItem

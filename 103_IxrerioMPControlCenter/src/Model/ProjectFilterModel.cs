@@ -159,6 +159,12 @@ namespace Ixrerio.MP.ControlCenter.Model
         public ObservableCollection<FilterChipItem> ProjectTypeSelectedItems { get; set; }
 
         /// <summary>
+        /// The selected project type values, or every offered one when none is selected.
+        /// </summary>
+        private ObservableCollection<FilterChipItem> ProjectTypeFilterItems =>
+            ProjectTypeSelectedItems.Count == 0 ? ProjectTypeSearchItems : ProjectTypeSelectedItems;
+
+        /// <summary>
         /// Returns the time period search values for the filter.
         /// </summary>
         public ObservableCollection<FilterChipItem> TimePeriodSearchItems { get; set; }
@@ -569,9 +575,7 @@ namespace Ixrerio.MP.ControlCenter.Model
         {
             // The assignment chip carries a string value and not a ProjectType. It is skipped
             // before the cast so the unboxing does not throw.
-            // An empty selection stands for every offered type.
-            var items = ProjectTypeSelectedItems.Count == 0 ? ProjectTypeSearchItems : ProjectTypeSelectedItems;
-            return items.Any(item => !Assignment.Equals(item.Value) && (ProjectType)item.Value == type);
+            return ProjectTypeFilterItems.Any(item => !Assignment.Equals(item.Value) && (ProjectType)item.Value == type);
         }
 
         /// <summary>
@@ -675,7 +679,7 @@ namespace Ixrerio.MP.ControlCenter.Model
             doc.Estimates = TypeSelected(ProjectType.Standard);
             // Assignments are matched by the string chip value, because they have no ProjectType
             // of their own.
-            doc.Assignments = (ProjectTypeSelectedItems.Count == 0 ? ProjectTypeSearchItems : ProjectTypeSelectedItems).Any(item => Assignment.Equals(item.Value));
+            doc.Assignments = ProjectTypeFilterItems.Any(item => Assignment.Equals(item.Value));
             doc.PricingTasks = TypeSelected(ProjectType.PricingTask);
             doc.Valuations = TypeSelected(ProjectType.Valuation);
             doc.Valuations360 = TypeSelected(ProjectType.Valuation360);

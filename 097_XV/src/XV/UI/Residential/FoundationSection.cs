@@ -1137,11 +1137,7 @@ namespace XV.UI.Residential
             for (int cnt = 0; cnt < _pklstFoundationType._picklistItemList.Count; ++cnt)
             {
                 PicklistItem item = pklItemList[cnt];
-                // The picklist text has "&" doubled and may carry the SF-detail asterisk, so both
-                // are undone before comparing with the translated descriptions.
-                string itemDesc = item.CheckBoxText.Replace("&&", "&");
-                itemDesc = itemDesc.Replace("*", "");
-                itemDesc = itemDesc.Trim();
+                string itemDesc = PicklistItemDesc(item);
 
                 //put the basement item through basement logic
                 if ((itemDesc == basementDesc) ||
@@ -1180,11 +1176,7 @@ namespace XV.UI.Residential
             for (int cnt = 0; cnt < _pklstFoundationType._picklistItemList.Count; ++cnt)
             {
                 PicklistItem item = pklItemList[cnt];
-                // Normalized the same way as in the wiring pass above, so items whose text carries
-                // "&&" or an asterisk still get their initial handler call here.
-                string itemDesc = item.CheckBoxText.Replace("&&", "&");
-                itemDesc = itemDesc.Replace("*", "");
-                itemDesc = itemDesc.Trim();
+                string itemDesc = PicklistItemDesc(item);
 
                 //get keys
                 if ((itemDesc == basementDesc) ||
@@ -1205,6 +1197,13 @@ namespace XV.UI.Residential
                     _stilts_CheckBoxChanged(item, new EventArgs());
                 }
             }
+        }
+
+        // The picklist text has "&" doubled and may carry the SF-detail asterisk, so both are
+        // undone to compare it with the translated descriptions.
+        private static string PicklistItemDesc(PicklistItem item)
+        {
+            return item.CheckBoxText.Replace("&&", "&").Replace("*", "").Trim();
         }
 
         private void _basement_CheckBoxChanged(object sender, EventArgs e)

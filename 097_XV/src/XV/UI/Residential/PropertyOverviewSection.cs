@@ -28,7 +28,6 @@ namespace XV.UI.Residential
 		HomeStyle _homeStyle;
 		bool _profileEdited;
 		bool _editingProfile;
-		bool _loadingFullProfileList;
 
 		/// <summary>
 		/// Hides the base Initialize. It keeps typed references, fixes the home style from whether
@@ -262,7 +261,7 @@ namespace XV.UI.Residential
 			AdjustDropdownWidth(_cmbCoverageType);
 		}
 
-		private void LoadProfile()
+		private void LoadProfile(bool fullList = false)
 		{
 			_cmbProfile.Items.Clear();
 
@@ -275,7 +274,7 @@ namespace XV.UI.Residential
 
 			// With ground-level detail rows present, the profile list is built from those rows
 			// instead of from the stored percentages.
-			if (!_loadingFullProfileList && pSqFtDetails.Count > 0 && XVData.GetGroundLevelDetailItem(pSqFtDetails, out pSqFtDetailItems))
+			if (!fullList && pSqFtDetails.Count > 0 && XVData.GetGroundLevelDetailItem(pSqFtDetails, out pSqFtDetailItems))
 			{
 				CalculateProfile();
 				return;
@@ -688,15 +687,7 @@ namespace XV.UI.Residential
 			// the full list. LoadProfile only calls back here when ground-level detail exists.
 			if (pStructChosenTags.Count == 0)
 			{
-				_loadingFullProfileList = true;
-				try
-				{
-					LoadProfile();
-				}
-				finally
-				{
-					_loadingFullProfileList = false;
-				}
+				LoadProfile(true);
 				return;
 			}
 

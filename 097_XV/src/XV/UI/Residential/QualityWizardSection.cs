@@ -3391,7 +3391,7 @@ namespace XV.UI.Residential {
 		/// </summary>
 		private void DeleteWalkInClosets(int numberOfRoomsToDelete) {
 			// get existing walk-in closets
-			int slotCount = Math.Max(_valuationWalkInClosetCount, GetMaxWalkInClosetSequenceNumber());
+			int slotCount = GetMaxWalkInClosetSequenceNumber();
 			var smallWalkInClosetIDs = new int[slotCount];
 			var mediumWalkInClosetIDs = new int[slotCount];
 			var largeWalkInClosetIDs = new int[slotCount];
