@@ -5,8 +5,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using Core.Data;
 using Core.Interface.ITables;
 using Ixrerio.Busi.EstimateData;
@@ -16,7 +14,6 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.MP.CovLoss.Model;
 using Ixrerio.MP.CovLoss.Presenter;
 using Xunit;
-using IMessage = System.Runtime.Remoting.Messaging.IMessage;
 
 namespace Ixrerio.Tests
 {
@@ -26,60 +23,6 @@ namespace Ixrerio.Tests
     /// </summary>
     public class CovLossMendsTests
     {
-        /// <summary>
-        /// Stands in for the program's state and its tables: every call is recorded, a call named in the
-        /// handlers runs that handler, and any other call gives an empty answer (interfaces give another
-        /// fake that shares the handlers and the record).
-        /// </summary>
-        sealed class Fake : RealProxy
-        {
-            readonly Dictionary<string, Func<object[], object>> _on;
-            readonly List<KeyValuePair<string, object[]>> _calls;
-
-            Fake(Type type, Dictionary<string, Func<object[], object>> on, List<KeyValuePair<string, object[]>> calls) : base(type)
-            {
-                _on = on;
-                _calls = calls;
-            }
-
-            public static T Make<T>(Dictionary<string, Func<object[], object>> on = null, List<KeyValuePair<string, object[]>> calls = null)
-                => (T)new Fake(typeof(T), on ?? new Dictionary<string, Func<object[], object>>(), calls ?? new List<KeyValuePair<string, object[]>>()).GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var method = (MethodInfo)call.MethodBase;
-                var args = call.Args;
-                var ret = method.ReturnType;
-                _calls.Add(new KeyValuePair<string, object[]>(method.Name, args));
-                object result;
-                Func<object[], object> handler;
-                if (_on.TryGetValue(method.Name, out handler))
-                    result = handler(args);
-                else if (method.Name == "ConstructICopy")
-                    result = GetTransparentProxy();
-                else if (ret == typeof(Ixrerio.Interface.ITables.Translator))
-                    result = new Ixrerio.Interface.ITables.Translator(new Core.Interface.ITables.Translator((Core.Interface.ITables.IGlobalData)null));
-                else if (ret == typeof(bool))
-                    result = false;
-                else if (ret == typeof(string))
-                    result = string.Empty;
-                else if (ret.IsGenericType && ret.GetGenericTypeDefinition() == typeof(IEnumerable<>))
-                    result = Array.CreateInstance(ret.GetGenericArguments()[0], 0);
-                else if (ret.IsInterface)
-                    result = new Fake(ret, _on, _calls).GetTransparentProxy();
-                else if (ret.IsValueType && ret != typeof(void))
-                    result = Activator.CreateInstance(ret);
-                else
-                    result = null;
-                var ps = method.GetParameters();
-                for (int i = 0; i < ps.Length; i++)
-                    if (ps[i].IsOut && args[i] == null && ps[i].ParameterType.GetElementType().IsValueType)
-                        args[i] = Activator.CreateInstance(ps[i].ParameterType.GetElementType());
-                return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
-            }
-        }
-
         // The callback a table call ends with.
         static Delegate Callback(object[] args) => (Delegate)args[args.Length - 1];
 
@@ -95,7 +38,7 @@ namespace Ixrerio.Tests
                 ["AddItemAsync"] = a => { Callback(a).DynamicInvoke(true); return null; },
                 ["UpdateItemAsync"] = a => { Callback(a).DynamicInvoke(true); return null; },
             };
-            return Fake.Make<IProfileLists>(on, calls);
+            return CoverageLimitsTests.StateFake.Make<IProfileLists>(on, calls);
         }
 
         static string[] Writes(List<KeyValuePair<string, object[]>> calls)
@@ -110,7 +53,7 @@ namespace Ixrerio.Tests
         public void AnAdditionalCoverageWhoseTypeAloneChangesIsSaved()
         {
             var calls = new List<KeyValuePair<string, object[]>>();
-            var model = new AddCovFormModel(Fake.Make<IXm8State>(), ProfileList(calls, "Roof"), ProfileListType.AddlCoverageStructural,
+            var model = new AddCovFormModel(CoverageLimitsTests.StateFake.Make<IXm8State>(), ProfileList(calls, "Roof"), ProfileListType.AddlCoverageStructural,
                 "Roof", AdditionalCovType.CodeUpgrade, false, false);
             model.NewCov = Coverage.GetDescriptionFromType(AdditionalCovType.Upgrade);
             var closes = new List<bool>();
@@ -127,7 +70,7 @@ namespace Ixrerio.Tests
         public void ADuplicatedAdditionalCoverageIsAddedAndTheOriginalKept()
         {
             var calls = new List<KeyValuePair<string, object[]>>();
-            var model = new AddCovFormModel(Fake.Make<IXm8State>(), ProfileList(calls, "Roof"), ProfileListType.AddlCoverageStructural,
+            var model = new AddCovFormModel(CoverageLimitsTests.StateFake.Make<IXm8State>(), ProfileList(calls, "Roof"), ProfileListType.AddlCoverageStructural,
                 "Roof", AdditionalCovType.CodeUpgrade, true, false);
             model.AddlCovName = "Roof 2";
             model.OkPressed(_ => { });
@@ -142,7 +85,7 @@ namespace Ixrerio.Tests
         public void ASublimitRenamedInAnotherCaseIsSaved()
         {
             var calls = new List<KeyValuePair<string, object[]>>();
-            var model = new SublimitFormModel(Fake.Make<IXm8State>(), ProfileList(calls, "mold"), ProfileListType.SubCoverageHome, "mold", false, false);
+            var model = new SublimitFormModel(CoverageLimitsTests.StateFake.Make<IXm8State>(), ProfileList(calls, "mold"), ProfileListType.SubCoverageHome, "mold", false, false);
             model.SublimitName = "Mold";
             var closes = new List<bool>();
             typeof(SublimitFormModel).GetMethod("OkPressed", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -160,7 +103,7 @@ namespace Ixrerio.Tests
         [Fact]
         public void SublimitsOfTheSameNameUnderTwoCoveragesAreBothOffered()
         {
-            var ed = new EstData(Fake.Make<IXm8State>());
+            var ed = new EstData(CoverageLimitsTests.StateFake.Make<IXm8State>());
             var coverages = ed.Adm.CoverageLossInfo.Coverages;
             var dwelling = new CoverageDoc { Type = CovBaseType.Structural, Name = "Dwelling", PolicyLimit = 100000 };
             var dwellingMold = dwelling.SubLimits.Add(new SubLimitDoc { Feature = "Mold" });
@@ -208,7 +151,7 @@ namespace Ixrerio.Tests
 
             var pending = new List<Delegate>();
             var on = new Dictionary<string, Func<object[], object>> { ["GetByCodeAsync"] = a => { pending.Add(Callback(a)); return null; } };
-            var model = new DefaultsCauseOfLossModel(new LossDefaultsDoc(), Fake.Make<IXm8State>(on));
+            var model = new DefaultsCauseOfLossModel(new LossDefaultsDoc(), CoverageLimitsTests.StateFake.Make<IXm8State>(on));
 
             var lists = new List<IList<CauseOfLoss>>();
             model.GetLossCausesAsync("STORM", null, lists.Add);
@@ -249,7 +192,7 @@ namespace Ixrerio.Tests
             {
                 ["GetSelectionItemsAsync"] = a => { var answer = Callback(a); pending.Add(() => answer.DynamicInvoke(items)); return null; }
             };
-            var state = Fake.Make<IXm8State>(on);
+            var state = CoverageLimitsTests.StateFake.Make<IXm8State>(on);
             return new TOLControlPresenter(new TypeOfLossControlModel { Xm8State = state }, claim, state, false);
         }
 

@@ -19,12 +19,22 @@ namespace Ixrerio.Tests
         /// <summary>
         /// The program's state (IXm8State) as the limits dialog meets it: no feature is available, lists are
         /// empty, and the translator has no tables loaded (it shows coverage names as they are stored).
+        /// Every call is recorded in the calls list and a call named in the handlers runs that handler;
+        /// interfaces give another fake that shares the handlers and the record.
         /// </summary>
-        sealed class StateFake : RealProxy
+        internal sealed class StateFake : RealProxy
         {
-            StateFake(Type type) : base(type) { }
+            readonly Dictionary<string, Func<object[], object>> _on;
+            readonly List<KeyValuePair<string, object[]>> _calls;
 
-            public static T Make<T>() => (T)new StateFake(typeof(T)).GetTransparentProxy();
+            StateFake(Type type, Dictionary<string, Func<object[], object>> on, List<KeyValuePair<string, object[]>> calls) : base(type)
+            {
+                _on = on;
+                _calls = calls;
+            }
+
+            public static T Make<T>(Dictionary<string, Func<object[], object>> on = null, List<KeyValuePair<string, object[]>> calls = null)
+                => (T)new StateFake(typeof(T), on ?? new Dictionary<string, Func<object[], object>>(), calls ?? new List<KeyValuePair<string, object[]>>()).GetTransparentProxy();
 
             public override IMessage Invoke(IMessage msg)
             {
@@ -32,8 +42,12 @@ namespace Ixrerio.Tests
                 var method = (System.Reflection.MethodInfo)call.MethodBase;
                 var args = call.Args;
                 var ret = method.ReturnType;
+                _calls.Add(new KeyValuePair<string, object[]>(method.Name, args));
                 object result;
-                if (method.Name == "ConstructICopy")
+                Func<object[], object> handler;
+                if (_on.TryGetValue(method.Name, out handler))
+                    result = handler(args);
+                else if (method.Name == "ConstructICopy")
                     result = GetTransparentProxy();
                 else if (ret == typeof(Translator))
                     result = new Translator(new Core.Interface.ITables.Translator((Core.Interface.ITables.IGlobalData)null));
@@ -44,7 +58,7 @@ namespace Ixrerio.Tests
                 else if (ret.IsGenericType && ret.GetGenericTypeDefinition() == typeof(IEnumerable<>))
                     result = Array.CreateInstance(ret.GetGenericArguments()[0], 0);
                 else if (ret.IsInterface)
-                    result = new StateFake(ret).GetTransparentProxy();
+                    result = new StateFake(ret, _on, _calls).GetTransparentProxy();
                 else if (ret.IsValueType && ret != typeof(void))
                     result = Activator.CreateInstance(ret);
                 else
