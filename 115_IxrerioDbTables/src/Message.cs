@@ -499,8 +499,9 @@ namespace Ixrerio.Db.Tables
 
         public void DeleteAsync(string userID, bool inbox, string name, Action<bool> onComplete)
         {
+            var success = Delete(userID, inbox, name);
             if (onComplete != null)
-                onComplete(Delete(userID, inbox, name));
+                onComplete(success);
         }
 
         /// <summary>

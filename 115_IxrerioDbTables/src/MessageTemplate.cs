@@ -306,8 +306,9 @@ namespace Ixrerio.Db.Tables
        
         public void DeleteAsync(string name, Action<bool> onComplete)
         {
+            var success = Delete(name);
             if (onComplete != null)
-                onComplete(Delete(name));
+                onComplete(success);
         }
 
         /// <summary>

@@ -549,10 +549,10 @@ namespace Ixrerio.Db.Tables
     /// </param>
     public void DeleteAsync(string name, Action<bool> onComplete)
     {
-      // Without a callback the delete is never done, because Delete is only called as the
-      // callback's argument.
+      // The delete is always done; the result is passed to the callback when one is given.
+      var success = Delete(name);
       if (onComplete != null)
-        onComplete(Delete(name));
+        onComplete(success);
     }
 
     /// <summary>
