@@ -838,7 +838,9 @@ namespace Ixrerio.Db.Tables
             for (var i = 0; i < all.Length; i++)
             {
                 byte[] docBytes;
-                // GetAll can return null entries, and this loop does not skip them.
+                // GetAll can return null entries, and this loop skips them.
+                if (all[i] == null)
+                    continue;
                 all[i].Save(out docBytes, true);
                 bytes.Add(docBytes);
             }
