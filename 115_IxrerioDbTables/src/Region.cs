@@ -105,6 +105,7 @@ namespace Ixrerio.Db.Tables
 
         public bool Add(RegionRecord record)
         {
+            if (record.Code != null && Exists(record.Code)) return false;
             ColumnValue[] values = GetColumnValuesFromRecord(record);
             return Insert(values);
         }
