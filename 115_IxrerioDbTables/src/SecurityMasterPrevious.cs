@@ -292,7 +292,7 @@ namespace Ixrerio.Db.Tables
 
                     if (!found)
                     {
-                        sec_doc = new SecurityMasterDoc { Profile = "00", Roles = role_doc.Value };
+                        sec_doc = new SecurityMasterDoc { Application = app, Profile = "00", Roles = role_doc.Value };
                         if (!Add(sec_doc))
                         {
                             failed_keys.Add(role_doc.Key);
