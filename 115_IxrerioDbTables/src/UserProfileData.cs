@@ -85,6 +85,8 @@ namespace Ixrerio.Db.Tables
       : base(peer)
     {
       if (peer != null)
+        _user = peer._user;
+      if (peer != null)
         if (peer._types != null)
         {
           // The array is copied so that changing the type filter on one table does not change it
@@ -430,7 +432,7 @@ namespace Ixrerio.Db.Tables
           doc = new XactDoc();
           if (GetDecompressedDocFromRow(colData, row, doc, out compressed))
             if (!compressed)
-              docs.Add(GetColumnAsString(colUser, row), doc);
+              docs[GetColumnAsString(colUser, row)] = doc;
         }
       return docs;
     }
