@@ -147,8 +147,10 @@ namespace Ixrerio.Db.Tables
                         
                         int baseInstance = GetColumnAsInteger(colBaseInstance, row);
 
-                        // Roles is used without a null check; it can be null when the stored
-                        // document was empty.
+                        // Roles can be null when the stored document was empty; such rows have
+                        // nothing to convert.
+                        if (rec.Roles == null)
+                            continue;
                         rec.Roles.ConvertRoles(clean, baseInstance, roleMap);
 
                         // Set base instance to the one with the saved roles
