@@ -205,10 +205,10 @@ namespace Ixrerio.Db.Tables
                         var rec = new UserRecord();
                         FillRecordFromRow(rec, row);
 
-                        if (rec.Code != null)
+                        if (rec.Code != null && rec.UserDoc != null)
                         {                            
-                            // UserDoc is used without a null check, and it can be null when the
-                            // stored doc was empty.
+                            // UserDoc is null when the stored doc was empty; such users have no
+                            // roles to convert and are skipped above.
                             rec.UserDoc.ConvertRoles(clean, rec.Instance, roleMap, installedProfiles, defaultRoles);
 
                             // Set instance to the one with the saved roles
