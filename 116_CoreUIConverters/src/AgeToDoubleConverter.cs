@@ -53,7 +53,16 @@ namespace Core.UI.Converters
 		[NotNull]
 		public object Convert([NotNull] object value, [CanBeNull] Type targetType, [CanBeNull] object parameter, [CanBeNull] CultureInfo culture)
 		{
-			return ((double)value).ToString();
+			var age = (double)value;
+			if (CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.Contains(","))
+			{
+				// A comma would be read back as "years,months", so write the age in that form.
+				var years = (int)Math.Floor(age);
+				var months = (int)Math.Round((age - years) * 12d);
+				return string.Format(CultureInfo.InvariantCulture, "{0},{1}", years + (months / 12), months % 12);
+			}
+
+			return age.ToString();
 		}
 	}
 }
