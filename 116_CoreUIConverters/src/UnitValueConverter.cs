@@ -56,8 +56,8 @@ namespace Core.UI.Converters
                     return val*1524;
 
                 case SketchDimensionUnit.DecimalFeet:
-                    // For example, 1 DecimalFeet gives 4572.
-                    return val*4572;
+                    // For example, 1 DecimalFeet gives 1524.
+                    return val*1524;
 
                 case SketchDimensionUnit.Inches:
                     // For example, 12 Inches gives 1524.
@@ -99,7 +99,7 @@ namespace Core.UI.Converters
                         return val/1524;
 
                     case SketchDimensionUnit.DecimalFeet:
-                        return val/4572;
+                        return val/1524;
 
                     case SketchDimensionUnit.Inches:
                         return val/127;
