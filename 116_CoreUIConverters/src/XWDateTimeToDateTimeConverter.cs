@@ -128,7 +128,7 @@ namespace Core.UI.Converters
                     return null;
                 }
                 // When null is not allowed, a missing or out-of-range date is stored as ValidMin.
-                return xp.ValidMin;
+                dtVal = xp.ValidMin;
             }
 
             var tDt = dtVal.Value;
