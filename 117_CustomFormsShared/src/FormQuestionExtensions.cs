@@ -140,10 +140,9 @@ namespace CustomForms.Shared
 		{
 			var answerIndices = question.Answers.Keys.ToList();
 			answerIndices.Sort();
-			var selectedAnswerKey = question.Answers.FirstOrDefault(answer => answer.Value.Selected).Key;
-			// A selected key of zero or below, including the default 0 when nothing is selected,
-			// yields -1, so an answer keyed 0 never reports as selected.
-			return selectedAnswerKey <= 0 ? -1 : answerIndices.IndexOf(selectedAnswerKey);
+			var selectedAnswerKey = question.Answers.Where(answer => answer.Value.Selected).Select(answer => (int?)answer.Key).FirstOrDefault();
+			// When nothing is selected, -1 is returned.
+			return selectedAnswerKey == null ? -1 : answerIndices.IndexOf(selectedAnswerKey.Value);
 		}
 
 		public static void SetSingleSelectAnswer(this IFormQuestion question, int selectedOption)
