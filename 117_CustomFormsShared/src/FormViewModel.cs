@@ -108,7 +108,7 @@ namespace CustomForms.Shared
         {
             // Since && binds tighter than ||, the expression check applies only to the first
             // answer, and only when the question has answers.
-            var questionsWithExpressions = CurrentForm.Sections[formSectionID].QuestionGroups.First().Value.Questions
+            var questionsWithExpressions = CurrentForm.Sections[formSectionID].QuestionGroups[questionGroupID].Questions
                 .Where(question => question.Value.Type == QuestionType.getExcelData || question.Value.AllowOther || question.Value.Answers.Any() && !string.IsNullOrEmpty(question.Value.Answers.First().Value.Expression))
                 .Select(question => question.Key).ToList();
             // Only questions already in the synced list are reloaded.
