@@ -78,8 +78,7 @@ namespace Ixrerio.Db.Inspection
         }
 
         /// <summary>
-        /// True when at least one Profile row has RunAuto set; any row counts, whatever its
-        /// profile.
+        /// True when at least one Profile row of the given profile has RunAuto set.
         /// </summary>
         public Boolean HasRunAutoRules(String profileId, Boolean includeFemaFlood)
         {
@@ -87,7 +86,8 @@ namespace Ixrerio.Db.Inspection
             {
                 cmd.CommandText = $"SELECT COUNT({REF_RULE_ID}) "
                                   + $"FROM {Profile.TableName} "
-                                  + $"WHERE {RUN_AUTO}=1";
+                                  + $"WHERE {RUN_AUTO}=1 AND {PROFILE_ID}=@profileId";
+                cmd.Parameters.AddWithValue("@profileId", profileId ?? string.Empty);
                 using (SQLiteDataReader rdr = cmd.ExecuteReader())
                 {
                     if (rdr.Read())
