@@ -147,7 +147,9 @@ namespace Ixrerio.Data.Contact
 			ContactPhotoDoc photoDoc = new ContactPhotoDoc();
 			for(base.GetFirst(out photoDoc); photoDoc != null; base.GetNext(ref photoDoc))
 			{
-				newDoc.Add(photoDoc.Copy());
+				ContactPhotoDoc copyDoc = photoDoc.Copy();
+				copyDoc.Name = photoDoc.Name;
+				newDoc.Add(copyDoc);
 			}
 
 			return newDoc;
