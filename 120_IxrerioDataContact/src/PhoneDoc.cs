@@ -73,6 +73,7 @@ namespace Ixrerio.Data.Contact
 
 			phoneDoc = newPhoneDoc;
 
+			phoneDoc.Format = this.Format;
 			phoneDoc.SetPhone(this.Phone);			
 			phoneDoc.Extension = this.Extension;
 			phoneDoc.SameAsType = this.SameAsType;
