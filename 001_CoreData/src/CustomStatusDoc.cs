@@ -53,12 +53,13 @@ namespace Core.Data
         }
 
         /// <summary>
-        /// Hash is the first four colour bytes as an int, so it needs at least four bytes, and
-        /// labels do not affect it.
+        /// Hash is the first four colour bytes as an int, or zero when the colour is absent or
+        /// shorter than four bytes; labels do not affect it.
         /// </summary>
         public override int GetHashCode()
         {
-            return BitConverter.ToInt32(StatusColorBytes, 0);
+            var bytes = StatusColorBytes;
+            return bytes == null || bytes.Length < 4 ? 0 : BitConverter.ToInt32(bytes, 0);
         }
 
         /// <summary>
