@@ -73,8 +73,9 @@ namespace Core.Data
 
       else if (insertBefore)
       {
-        // profileDoc is null here because Get failed, so this branch relies on GetFirstChild
-        // accepting that.
+        // profileDoc is null here because Get failed, so a fresh wrapper is made to receive the
+        // first child.
+        profileDoc = new DesiredProfileDoc();
         if (base.GetFirstChild(profileDoc))
         {
           base.AddChildBefore(profileDoc, desiredProfileDoc);
