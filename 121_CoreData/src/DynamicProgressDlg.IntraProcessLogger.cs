@@ -174,8 +174,8 @@ namespace Core.Data
                 // A Maximum of 0 gives a non-finite step and an undefined integer result.
                 Double step = (Double)level.Value / (Double)level.Maximum;
                 result += step * f * 100;
-                // The factor is set to this level's unit only, not multiplied with outer factors.
-                f = 1d / level.Maximum;
+                // The factor is multiplied by this level's unit, so it combines all outer factors.
+                f *= 1d / level.Maximum;
             }
             return (Int32)result;
         }
