@@ -309,7 +309,7 @@ namespace Core.Data {
             if (string.IsNullOrEmpty(strValue))
                 return false;
             try {
-                dblValue = Convert.ToDouble(strValue);
+                dblValue = Convert.ToDouble(strValue, CultureInfo.InvariantCulture);
                 return true;
             } catch (Exception) {
                 return false;
