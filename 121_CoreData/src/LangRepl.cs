@@ -667,6 +667,7 @@ namespace Core.Data
 		public void RemoveItemActs()
 		{
 			RemoveChild(ItemActs);
+			_itemActs = null;
 		}
 
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("ITEM");
