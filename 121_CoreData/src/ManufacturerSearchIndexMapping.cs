@@ -76,6 +76,10 @@ namespace Core.Data
       : base(peer)
     {}
 
+    protected AmazonSearchIndexMappingsDoc(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+      : base(info, context)
+    {}
+
     protected override XMLTag EleTag
     {
       get { return TAG_ID; }
