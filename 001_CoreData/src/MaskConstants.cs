@@ -15,8 +15,8 @@ namespace Core.Data
                                 @"[\p{Ll}\p{Lu}\p{Lt}\p{Lo}\p{Nd}]",
                                 @"\w",
                                 @"\w",
-                                string.Format("[^{0}]", @" .\/:*?""<>|;,"),
-                                string.Format("[^{0}]", @" .\/:*?""<>|;,"),
+                                string.Format("[^{0}]", @" .\\/:*?""<>|;,"),
+                                string.Format("[^{0}]", @" .\\/:*?""<>|;,"),
                                 @"[\P{C}]",
                                 @"[\P{C}]",
                                 @"[^\p{Z}\p{C}]",           // expects NO control characters (CR, LF, TAB)

@@ -88,10 +88,10 @@ namespace Core.Data
 
       // Index:  7 and 8
       // For "x" and "X" symbols
-      regEx[7] = String.Format("[^{0}]", InvalidDataTransferChars);
-      // InvalidDataTransferChars goes into the class unescaped; its backslash and quote keep their
-      // regex meaning inside the brackets.
-      regEx[8] = String.Format("[^{0}]", InvalidDataTransferChars);
+      regEx[7] = String.Format("[^{0}]", InvalidDataTransferChars.Replace("\\", "\\\\"));
+      // InvalidDataTransferChars goes into the class with its backslash doubled, so the backslash
+      // is refused literally inside the brackets.
+      regEx[8] = String.Format("[^{0}]", InvalidDataTransferChars.Replace("\\", "\\\\"));
 
       // Index:  9 and 10
       // For "c" and "C" symbols
