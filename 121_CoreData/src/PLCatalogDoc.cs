@@ -58,8 +58,8 @@ namespace Core.Data
 
         /// <summary>
         /// Works the same way as the Insert of the other lists: it places the item next to the
-        /// entry with that code, and appends at the end when there is no match or no following
-        /// sibling.
+        /// entry with that code, and appends at the end when there is no following sibling. With
+        /// no match it puts the item first when insertBefore is set, and appends it otherwise.
         /// </summary>
         public void Insert(PLCatalogCityDoc cityDoc, string code, bool insertBefore)
         {
@@ -79,7 +79,7 @@ namespace Core.Data
                 }
             }
             // New element, add to the end
-            else if (insertBefore && GetFirstChild(cur))
+            else if (insertBefore && GetFirst(out cur))
             {
                 AddChildBefore(cur, cityDoc);
                 return;
@@ -304,7 +304,7 @@ namespace Core.Data
                 }
             }
             // New element, add to the end
-            else if (insertBefore && GetFirstChild(cur))
+            else if (insertBefore && GetFirst(out cur))
             {
                 AddChildBefore(cur, stateDoc);
                 return;
@@ -530,7 +530,7 @@ namespace Core.Data
                 }
             }
             // New element, add to the end
-            else if (insertBefore && GetFirstChild(cur))
+            else if (insertBefore && GetFirst(out cur))
             {
                 AddChildBefore(cur, countryDoc);
                 return;
