@@ -22,8 +22,8 @@ namespace Core.Data
 
         /// <summary>
         /// Places pathDoc next to the entry named name, before or after it as insertBefore says. If
-        /// that entry is last and insertBefore is false, or no entry has that name, the new one is
-        /// appended at the end.
+        /// that entry is last and insertBefore is false, the new one is appended at the end. If no
+        /// entry has that name, it goes first when insertBefore is set and last otherwise.
         /// </summary>
         public void Insert(PathDoc pathDoc, string name, bool insertBefore)
         {
@@ -43,7 +43,7 @@ namespace Core.Data
                 }
             }
             // New element, add to the end
-            else if (insertBefore && GetFirstChild(cur))
+            else if (insertBefore && GetFirst(out cur))
             {
                 AddChildBefore(cur, pathDoc);
                 return;
