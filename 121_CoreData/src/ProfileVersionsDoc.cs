@@ -696,7 +696,7 @@ namespace Core.Data
     {
       try
       {
-        FileStream fs = File.Open (file.FullName, FileMode.Open);
+        FileStream fs = File.Open (file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         if (fs != null)
         {
           byte[] bytes = new byte[fs.Length];
@@ -982,8 +982,8 @@ namespace Core.Data
 			// roles are added on top of what targetDoc already holds.
 			if (clean)
 			{
-				Roles.Use = false;
-				Roles.RemoveAll();
+				targetDoc.Use = false;
+				targetDoc.RemoveAll();
 			}
 
 			// mix of the two sources, preventing duplicates
