@@ -127,7 +127,7 @@ namespace Core.Data
 					while ((i + 1 < a.Length) && (a[i + 1].IndexOf('=') == -1))
 					{
 						i = i + 1;
-						val += a[i];
+						val += ";" + a[i];
 					}
 					b.Add(val);
 				}
@@ -281,7 +281,8 @@ namespace Core.Data
         public void SetProfiles(String[] profiles)
         {	// Profile => Carrier.  Mapping to the InitFile Carrier section.
             // deletes the profiles if null is passed
-            this.Remove(PropertyID.Carrier);
+            while (GetCount(PropertyID.Carrier) > 0)
+                this.Remove(PropertyID.Carrier);
             if (profiles != null)
                 foreach (String profile in profiles)
                     Add(new Property(PropertyID.Carrier, profile));
