@@ -60,8 +60,8 @@ namespace Core.Data
 		/// <returns>False if a problem occurs</returns>
 		public static bool Start()
 		{
-			// Track how many times this has been called
-			_startCount++;
+			// Track how many times this has been called; the Exit below takes one back off
+			_startCount += 2;
 
 			// Stop the QA if it's already running
 			if (!Exit())
@@ -126,7 +126,7 @@ namespace Core.Data
 
 		private static void BaseRegistryChanged(object obj, EventArgs args)
 		{
-			if (_startCount > 0) Start();
+			if (_startCount > 0) { Start(); _startCount--; }
 		}
 
 		/// <summary>
