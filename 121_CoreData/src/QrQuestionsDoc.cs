@@ -624,6 +624,10 @@ namespace Core.Data
 		{
 		}
 
+		public QrQuestionGroupRefDoc(QrQuestionGroupRefDoc peer) : base(peer)
+		{
+		}
+
 		public QrQuestionGroupRefDoc(XactDoc parent) : base(parent, TAG_NAME)
 		{
 		}
