@@ -53,9 +53,9 @@ namespace Core.Data
 			}
 			set
 			{
-				// Assigning to this property before the getter has ever been read hits a null
-				// field. The getter creates the field on first read.
-				_qrQuestionRefs.Assign(value);
+				// Assigning to this property goes through the getter, which creates the field on
+				// first read.
+				QrQuestionRefs.Assign(value);
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace Core.Data
 			}
 			set
 			{
-				_qrQuestionGroupRefs.Assign(value);
+				QrQuestionGroupRefs.Assign(value);
 			}
 		}
 		public QrReasonRefsDoc QrReasonRefs
@@ -82,7 +82,7 @@ namespace Core.Data
 			} 
 			set
 			{
-				_qrReasonRefs.Assign(value);
+				QrReasonRefs.Assign(value);
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace Core.Data
 			} 
 			set
 			{
-				_qrOptionRefs.Assign(value);
+				QrOptionRefs.Assign(value);
 			}
 		}
 
@@ -110,7 +110,7 @@ namespace Core.Data
 			} 
 			set
 			{
-				_qrCarrierQuestions.Assign(value);
+				QrCarrierQuestions.Assign(value);
 			}
 		}
 
@@ -124,7 +124,7 @@ namespace Core.Data
 			} 
 			set
 			{
-				_qrCarrierReasons.Assign(value);
+				QrCarrierReasons.Assign(value);
 			}
 		}
 
@@ -140,7 +140,7 @@ namespace Core.Data
             }
             set
             {
-                _qrReinspectedOnSites.Assign(value);
+                QrReinspectedOnSites.Assign(value);
             }
         }
 
