@@ -280,7 +280,7 @@ namespace Core.Data
         /// </summary>
         private string ReplaceVariables(string text, string versionName)
         {
-            string retVal = text;
+            string retVal = text ?? String.Empty;
 
             retVal = retVal.Replace("[Major]", MajorVersion);
             retVal = retVal.Replace("[Minor]", MinorVersion);
@@ -355,6 +355,8 @@ namespace Core.Data
                                 fileVersionInfo = FileVersionInfo.GetVersionInfo(filename);
                                 if (fileVersionInfo.FileMajorPart != majorVersion || fileVersionInfo.FileMinorPart != minorVersion)
                                     continue;
+                                // Throws for a native binary, so only managed assemblies are kept.
+                                AssemblyName.GetAssemblyName(filename);
                                 if (versionInfo == null || fileVersionInfo.FileBuildPart > versionInfo.FileBuildPart)
                                     versionInfo = fileVersionInfo;
                                 else if (fileVersionInfo.FileBuildPart == versionInfo.FileBuildPart && fileVersionInfo.FilePrivatePart > versionInfo.FilePrivatePart)
