@@ -129,6 +129,11 @@ namespace Core.Data
         {
         }
 
+        public SL2sDoc(SL2sDoc peer)
+            : base(peer)
+        {
+        }
+
         public SL2sDoc(XactDoc parent)
             : base(parent, TAG_ID)
         {
