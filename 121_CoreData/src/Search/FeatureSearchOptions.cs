@@ -163,12 +163,10 @@ namespace Core.Data.Search
 
 		public override int GetHashCode()
 		{
-			// Hashes the selector and the price range, which Equals does not compare.
+			// Hashes only fields that Equals compares.
 			int hashCode = (SearchString != null ? SearchString.GetHashCode() : 0);
 			hashCode = (hashCode * 397) ^ (SearchCategory != null ? SearchCategory.GetHashCode() : 0);
-			hashCode = (hashCode * 397) ^ (SearchSelector != null ? SearchSelector.GetHashCode() : 0);
-			hashCode = (hashCode * 397) ^ BeginPriceRange.GetHashCode();
-			hashCode = (hashCode * 397) ^ EndPriceRange.GetHashCode();
+			hashCode = (hashCode * 397) ^ (ProfileCode != null ? ProfileCode.GetHashCode() : 0);
 			return hashCode;
 		}
 
