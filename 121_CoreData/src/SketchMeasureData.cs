@@ -127,9 +127,18 @@ namespace Core.Data
         }
         public override int GetHashCode()
         {
-            // This is the reference hash, so two instances that Equals calls equal can still hash
-            // differently in a dictionary or hash set.
-            return base.GetHashCode();
+            // The hash is built from the same fields that Equals compares, so equal instances
+            // hash alike in a dictionary or hash set.
+            unchecked
+            {
+                int hash = _unit;
+                hash = hash * 31 + _def.GetHashCode();
+                hash = hash * 31 + _min.GetHashCode();
+                hash = hash * 31 + _max.GetHashCode();
+                hash = hash * 31 + _inc.GetHashCode();
+                hash = hash * 31 + _dec.GetHashCode();
+                return hash;
+            }
         }
 
         /// <summary>
@@ -157,17 +166,18 @@ namespace Core.Data
             // Exactly six comma-separated fields are needed; a culture whose decimal separator is
             // a comma adds extra fields, so the text is rejected.
             if (split.Length != 6) { return false; }
-            // Every part is parsed as an int, so text such as "1,12.5,0,144,1,1" fails and
-            // fractional values do not survive a ToString round trip.
-            int def, min, max, inc, dec, unit;
+            // The unit is parsed as an int and the other parts as doubles, so text such as
+            // "1,12.5,0,144,1,1" keeps its fractional values through a ToString round trip.
+            double def, min, max, inc, dec;
+            int unit;
             // Each TryParse runs before the && check, so a failure early on does not skip the
             // later parses, and result stays false once any part fails.
             bool result =      int.TryParse(split[0], out unit);
-            result =    int.TryParse(split[1], out def) && result;
-            result =    int.TryParse(split[2], out min) && result;
-            result =    int.TryParse(split[3], out max) && result;
-            result =    int.TryParse(split[4], out inc) && result;
-            result =    int.TryParse(split[5], out dec) && result;
+            result =    double.TryParse(split[1], out def) && result;
+            result =    double.TryParse(split[2], out min) && result;
+            result =    double.TryParse(split[3], out max) && result;
+            result =    double.TryParse(split[4], out inc) && result;
+            result =    double.TryParse(split[5], out dec) && result;
             if (!result) { return false; }
             // Fields are assigned only after all six parts parse, so the object is never half
             // updated. The unit is stored unchecked here; the Unit getter corrects it later.
