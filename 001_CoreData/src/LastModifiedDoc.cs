@@ -1,3 +1,4 @@
+using System.Runtime.Serialization;
 using Core.Sys;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
@@ -32,6 +33,8 @@ namespace Core.Data
         public LastModifiedDoc() { }
 
 		public LastModifiedDoc(XMLTag tag) : base(tag) { }
+
+		protected LastModifiedDoc(SerializationInfo info, StreamingContext context) : base(info, context) { }
 
         #endregion
     }

@@ -14,6 +14,11 @@ namespace Core.Data
 		public TextDoc() : base(TAG_ID) { }
 
 		/// <summary>
+		/// Restores an instance from serialized data.
+		/// </summary>
+		protected TextDoc(SerializationInfo info, StreamingContext context) : base(info, context) { }
+
+		/// <summary>
 		/// Serialization goes straight to the base document data, and this class adds no fields.
 		/// </summary>
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) => base.GetObjectData(info, context);

@@ -1,3 +1,4 @@
+using System.Runtime.Serialization;
 using Core.Sys;
 
 namespace Core.Data
@@ -35,6 +36,10 @@ namespace Core.Data
         }
 
         public LastModifiedDoc(XactDoc parent, XMLTag tag) : base(parent, tag)
+        {
+        }
+
+        protected LastModifiedDoc(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
     }

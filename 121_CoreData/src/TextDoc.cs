@@ -23,6 +23,14 @@ namespace Core.Data
 
         #region SerializableObject Constructors
         /// <summary>
+        /// Restores an instance from serialized data.
+        /// </summary>
+        protected TextDoc(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+        /// <summary>
         /// Adds nothing beyond the base data, because Text lives in the base document's attributes.
         /// </summary>
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
