@@ -88,7 +88,7 @@ namespace Core.Data
                     return;
 				}
 			}
-            else if (insertBefore && GetFirstChild(matchDoc))
+            else if (insertBefore && GetFirstChild(matchDoc = new TimerOperationDoc()))
 			{
 				AddChildBefore(matchDoc, OperationDoc);
 				return;
