@@ -77,7 +77,7 @@ namespace Core.Data
                     return;
 				}
 			}
-			else if (insertBefore && GetFirstChild(matchDoc))
+			else if (insertBefore && GetFirst(out matchDoc))
 			{
 				AddChildBefore(matchDoc, StartTimeDoc);
 				return;
