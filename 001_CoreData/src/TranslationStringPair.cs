@@ -41,9 +41,8 @@ namespace Core.Data
             
             var realKeyForAdd = real;
             var dispKeyForAdd = disp;   // used for adding the reverse translation
-            // Only the keys are lower-cased; the stored values keep their case. Lookups do not
-            // lower-case their argument, so callers must pass lower-case text when ignoreCase is
-            // set.
+            // Only the keys are lower-cased; the stored values keep their case. Lookups
+            // lower-case their argument too when ignoreCase is set.
             if (_ignoreCase)
             {
                 realKeyForAdd = real.ToLower();
@@ -62,7 +61,7 @@ namespace Core.Data
             string ret;
             // A stored null value is treated as no translation, so the input comes back instead of
             // null.
-            if (_realToDisp.TryGetValue(real, out ret) && ret != null)
+            if (_realToDisp.TryGetValue(_ignoreCase ? real.ToLower() : real, out ret) && ret != null)
             {
                 return ret;
             }
@@ -74,7 +73,7 @@ namespace Core.Data
         public string DisplayToReal([NotNull] string disp)
         {
             string ret;
-            if (_dispToReal.TryGetValue(disp, out ret) && ret != null)
+            if (_dispToReal.TryGetValue(_ignoreCase ? disp.ToLower() : disp, out ret) && ret != null)
             {
                 return ret;
             }

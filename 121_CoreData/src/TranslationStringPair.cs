@@ -59,7 +59,7 @@ namespace Core.Data
 		public string RealToDisplay([NotNull] string real)
 		{
 			string text;
-			bool flag = this._realToDisp.TryGetValue(real, out text) && text != null;
+			bool flag = this._realToDisp.TryGetValue(this._ignoreCase ? real.ToLower() : real, out text) && text != null;
 			string result;
 			if (flag)
 			{
@@ -75,7 +75,7 @@ namespace Core.Data
 		public string DisplayToReal([NotNull] string disp)
 		{
 			string text;
-			bool flag = this._dispToReal.TryGetValue(disp, out text) && text != null;
+			bool flag = this._dispToReal.TryGetValue(this._ignoreCase ? disp.ToLower() : disp, out text) && text != null;
 			string result;
 			if (flag)
 			{
