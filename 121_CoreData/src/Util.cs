@@ -32,10 +32,10 @@ namespace Core.Data
 		/// <returns></returns>
 		public static string AddCodeToList(string code, string list)
 		{
-			// An empty or null list yields just the code, with no trailing comma.
+			// An empty or null list yields just the code, with a trailing comma.
 			if (string.IsNullOrEmpty(list))
 			{
-				return code;
+				return code + ",";
 			}
 			else
 			{
@@ -55,14 +55,15 @@ namespace Core.Data
 		{
 			if (string.IsNullOrEmpty(list))
 			{
-				return code;
+				return list;
 			}
 			else
 			{
 				string plusComma = code + ",";
-				// Removes every "code," occurrence. For a list "XA,A," and code "A", both "A,"
-				// matches go, leaving "X".
-				return list.Replace(plusComma, "");
+				// Removes every entry equal to code. For a list "XA,A," and code "A", only the "A,"
+				// entry goes, leaving "XA,".
+				return string.Join("", list.Split(COMMA, StringSplitOptions.RemoveEmptyEntries)
+					.Select(c => c + ",").Where(c => c != plusComma).ToArray());
 			}
 		}
 
