@@ -107,7 +107,7 @@ namespace Core.Data.VelmeRo
 
         /// <summary>
         /// Returns false instead of throwing. A literal address is used as is; otherwise the first
-        /// DNS entry wins, which may be IPv6 even though the socket is InterNetwork only.
+        /// IPv4 DNS entry wins, falling back to the first entry when none is IPv4.
         /// </summary>
         internal static bool GetIPAddress(string text, out IPAddress ipAddress, out string reason)
         {   // Note: this method may have weird behavior on some non-English OS's because Microsoft uses 
@@ -126,8 +126,8 @@ namespace Core.Data.VelmeRo
                 IPHostEntry hostEntry = Dns.GetHostEntry(text);
                 IPAddress[] addresses = (hostEntry == null) ? null : hostEntry.AddressList;
                 if (addresses != null && addresses.Length != 0)
-                {   // return the first IP address in the list
-                    ipAddress = addresses[0];
+                {   // return the first IPv4 address in the list, else the first address
+                    ipAddress = Array.Find(addresses, a => a.AddressFamily == AddressFamily.InterNetwork) ?? addresses[0];
                     reason = null;
                     return true;
                 }                
@@ -811,9 +811,8 @@ namespace Core.Data.VelmeRo
 			catch (Exception ex)
 			{
                 self.OnBaseException(ex);
-				// Exceptions thrown by handlers are reported and then rethrown on the callback
+				// Exceptions thrown by handlers are reported and not rethrown on the callback
 				// thread.
-				throw;
 			}
 			
 		}
@@ -871,7 +870,6 @@ namespace Core.Data.VelmeRo
                 catch (Exception ex)
                 {
                     self.OnBaseException(ex);
-                    throw;
                 }
 			}
 			else
@@ -919,7 +917,7 @@ namespace Core.Data.VelmeRo
 			}
 			catch (Exception ex)
 			{
-                // Unlike the other callbacks, handler exceptions here are only reported, not
+                // As in the other callbacks, handler exceptions here are only reported, not
                 // rethrown.
                 self.OnBaseException(ex);                
 			}
