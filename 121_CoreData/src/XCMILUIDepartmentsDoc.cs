@@ -229,10 +229,10 @@ namespace Core.Data
                     continue;
 
                 bool countryExists = false;
-                // This loop does not test depDoc for null, unlike the adding loop above.
+                // Null children are skipped here too, as in the adding loop above.
                 foreach (XCMILDepartmentsDoc depDoc in updatedUIDepartments)
                 {
-                    if (curDepDoc.Country == depDoc.Country)
+                    if (null != depDoc && curDepDoc.Country == depDoc.Country)
                     {
                         countryExists = true;
                         break;
