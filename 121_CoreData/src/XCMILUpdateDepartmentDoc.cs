@@ -257,6 +257,8 @@ namespace Core.Data
         case DepartmentUpdateState.Extracting:
           State = DepartmentUpdateState.Complete;
           break;
+        case DepartmentUpdateState.Complete:
+          break;
         }
 
       return (State);
