@@ -388,10 +388,13 @@ namespace Core.Data
         if (departmentDoc.IsHierarchy)
           {
           retVal = true;
-          departmentDoc.UpdateOrder = 0;
-          departmentDoc.State = XCMILUpdateDepartmentDoc.DepartmentUpdateState.Updating;
+          if (updateExisting == false)
+            {
+            departmentDoc.UpdateOrder = 0;
+            departmentDoc.State = XCMILUpdateDepartmentDoc.DepartmentUpdateState.Updating;
+            }
           }
-        else if (updateExisting == false || departmentDoc.UpdateOrder <= 0)
+        else if (updateExisting == false || departmentDoc.UpdateOrder < 0)
           {
           // Check for selected departments
           departmentDoc.State = XCMILUpdateDepartmentDoc.DepartmentUpdateState.Uninitialized;
