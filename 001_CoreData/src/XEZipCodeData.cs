@@ -60,7 +60,7 @@ namespace Core.Data
 			bool success = GetByIndex(low, out record);
 			GetByIndex(low + 1, out nextRecord);
 			// A range never borrows its end bound from a record of another country.
-			if (nextRecord != null && record.Country != nextRecord.Country)
+			if (record != null && nextRecord != null && record.Country != nextRecord.Country)
 			{
 				//Don't use the next record since it is a different country
 				nextRecord = null;

@@ -63,7 +63,7 @@ namespace Core.Data
 			GetByIndex(index + 1, out nextRec);
             // A following range from a different country must not cap this range's end, so it is
             // dropped.
-            if(nextRec != null && rec.Country != nextRec.Country)
+            if(rec != null && nextRec != null && rec.Country != nextRec.Country)
             {
                 nextRec = null;
             }
