@@ -162,8 +162,9 @@ namespace Core.Data
             {
                 try
                 {
-                    // A graceful close is tried first; Kill is only reached if these calls throw.
-                    p.CloseMainWindow();
+                    // A graceful close is tried first; a process without a main window, or still
+                    // running 5 seconds after the close request, is killed.
+                    if (!p.CloseMainWindow() || !p.WaitForExit(5000)) p.Kill();
                     p.Close();
                 }
                 catch (Exception)
