@@ -93,6 +93,10 @@ namespace Core.Data.XactNet
                 // follows on the socket.
                 int bytesReceivedThisTime = Receive(base.Buffer, 0, GetNumberOfBytesToRequest(),
                     SocketFlags.None);
+                if (bytesReceivedThisTime == 0)
+                {
+                    throw new EndOfStreamException("Connection closed before the file was received.");
+                }
                 OnAfterReceive(bytesReceivedThisTime);
 
                 this.BinaryStream.Write(base.Buffer, 0, bytesReceivedThisTime);
@@ -121,6 +125,10 @@ namespace Core.Data.XactNet
                 // last one stopped.
                 int bytesReceivedThisTime = Receive(data, bytesReceived,
                     Header.StructSize - bytesReceived, 0);
+                if (bytesReceivedThisTime == 0)
+                {
+                    throw new EndOfStreamException("Connection closed before the header was received.");
+                }
                 OnAfterReceive(bytesReceivedThisTime);
 
                 bytesReceived += bytesReceivedThisTime;
@@ -291,9 +299,14 @@ namespace Core.Data.XactNet
 
             byte[] data = new byte[smObjHdr.Length];
 
-            smObjHdr.Read(data, 0, (int)smObjHdr.Length);
+            int total = 0;
+            int read;
+            while (total < data.Length && (read = smObjHdr.Read(data, total, data.Length - total)) > 0)
+            {
+                total += read;
+            }
 
-            BeginSend(data, 0, data.Length, 0, new AsyncCallback(SendCallback), this);
+            BeginSend(data, 0, total, 0, new AsyncCallback(SendCallback), this);
         }
 
         public void SendFileHeader(Header header)
