@@ -76,8 +76,8 @@ namespace Core.Data.XactNet
             if (serialized == null) { return null; }
 
             SelectionList list = new SelectionList();
-            // An empty string splits into one empty token, so it deserializes to a list with one
-            // null entry rather than an empty list.
+            // An empty string deserializes to an empty list.
+            if (serialized.Length == 0) { return list; }
             String[] tokens = serialized.Split(SEPARATOR);
             foreach (String token in tokens)
             {
@@ -241,6 +241,7 @@ namespace Core.Data.XactNet
             if (serialized == null) { return null; }
 
             ProductList list = new ProductList();
+            if (serialized.Length == 0) { return list; }
             String[] tokens = serialized.Split(SEPARATOR);
             foreach (String token in tokens)
             {
