@@ -53,8 +53,10 @@ namespace Core.Sys.Windows {
 		}
 
 		public virtual void ShowHelp() {
-			// Invoke without a null check throws if no view subscribed to EventShowHelp.
-			EventShowHelp.Invoke(_helpId);
+			// Does nothing if no view subscribed to EventShowHelp.
+			if (EventShowHelp != null) {
+				EventShowHelp(_helpId);
+			}
 		}
 
 		public virtual void CloseWindow() {

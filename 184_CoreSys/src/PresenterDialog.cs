@@ -47,9 +47,12 @@ namespace Core.Sys
 
 		public virtual void ShowHelp()
 		{
-			// Throws NullReferenceException when no handler is attached, including after
-			// CleanUpMemory.
-			EventShowHelp(_helpId);
+			// Does nothing when no handler is attached, including after CleanUpMemory.
+			var handler = EventShowHelp;
+			if (handler != null)
+			{
+				handler(_helpId);
+			}
 		}
 
 		public virtual void CloseWindow()
