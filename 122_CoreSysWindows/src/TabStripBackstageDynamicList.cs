@@ -38,7 +38,7 @@ namespace Core.Sys.Windows
         {
             for (int i = 0; i < Entries.Count; ++i)
             {
-                if(System.String.CompareOrdinal(Entries[i].CommandParameter.ToString(), id) == 0) 
+                if(Entries[i].CommandParameter != null && System.String.CompareOrdinal(Entries[i].CommandParameter.ToString(), id) == 0) 
                 {
                     Entries.RemoveAt(i);
                     break;

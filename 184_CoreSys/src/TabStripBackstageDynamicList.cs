@@ -37,14 +37,14 @@ namespace Core.Sys
 
         /// <summary>
         /// Removes only the first entry whose command parameter text matches id exactly (ordinal).
-        /// Every entry scanned needs a non-null CommandParameter. The notification is raised even
+        /// Entries without a CommandParameter are skipped. The notification is raised even
         /// when nothing matched.
         /// </summary>
         public void RemoveEntry(string id)
         {
             for (int iTemp = 0; iTemp < Entries.Count; iTemp++)
             {
-                if (string.CompareOrdinal(Entries[iTemp].CommandParameter.ToString(), id) == 0)
+                if (Entries[iTemp].CommandParameter != null && string.CompareOrdinal(Entries[iTemp].CommandParameter.ToString(), id) == 0)
                 {
                     Entries.RemoveAt(iTemp);
                     break;
