@@ -727,10 +727,11 @@ namespace Core.App.SmallUpdate
 
         private static bool Log(List<string> logLines)
         {
-            String filename = Path.Combine(_launchDir.FullName, "SmallUpdate.log");
+            String filename = null;
 
             try
             {
+                filename = Path.Combine(_launchDir.FullName, "SmallUpdate.log");
                 List<string> list = new List<string>();
                 if (File.Exists(filename))
                 {
