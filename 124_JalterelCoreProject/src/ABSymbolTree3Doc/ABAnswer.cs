@@ -59,9 +59,9 @@ namespace Jalterel.Core.Project.ABSymbolTree3Doc
 				return false;
 			}
 
-			// This compares object references, so boxed values that are equal but separately boxed
-			// compare unequal.
-			return _answer == peer._answer;
+			// This compares values, so boxed values that are equal but separately boxed
+			// compare equal.
+			return _answer.Equals(peer._answer);
 		}
 
 		//*****************************************************************
