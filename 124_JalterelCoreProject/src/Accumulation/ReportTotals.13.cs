@@ -154,7 +154,7 @@ namespace Jalterel.Core.Project.Accumulation
 			}
 
 			//nothing had any total so far, give the rest to the highest ranking
-			var firstRankInfo = rankings[0];
+			var firstRankInfo = rankings.Count > 0 ? rankings[0] : null;
 			if (firstRankInfo != null)
 			{
 				_deduct.Add(firstRankInfo.CoverageID, toDistribute);

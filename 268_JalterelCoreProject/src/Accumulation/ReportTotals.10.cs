@@ -265,7 +265,7 @@ namespace Jalterel.Core.Project.Accumulation
                 }
             }
 
-            var firstRankInfo = dedDistRanking[0];
+            var firstRankInfo = dedDistRanking.Count > 0 ? dedDistRanking[0] : null;
             if (firstRankInfo != null)
             {
                 _deduct.Add(firstRankInfo.CoverageID, remainingDeductibleToDistribute);
