@@ -346,7 +346,8 @@ namespace Jalterel.Core.Project.Accumulation
 					// estimate item, not the custom item. Only the "+" unit price is then replaced
 					// by the custom price, so other activities and fields compare against the
 					// estimate's own values.
-					plTrItem = trItemContainer.Clone(() => _estData.CreateNewTransferContainerWithItem()).Item;
+					plTrItemContainer = trItemContainer.Clone(() => _estData.CreateNewTransferContainerWithItem());
+					plTrItem = plTrItemContainer.Item;
 					int decPlaces = _estData.GetUnitPriceDecPlaces();
 					double customItemTrUnitPrice = customItemTrItem.GetUnitPrice("+", decPlaces);
 					double regularItemTrUnitPrice = trItem.GetUnitPrice("+", decPlaces);
