@@ -72,7 +72,7 @@ namespace Jalterel.Core.Project.Accumulation.WorkOrder
 				total = SysMath.Round( total, 2 );
 			}
 
-			unitPrice = trItem.Item.GetUnitPrice( act, WorkOrderED.GetUnitPriceDecPlaces() );
+			unitPrice = (priceNote.Length > 0) ? 0 : trItem.Item.GetUnitPrice( act, WorkOrderED.GetUnitPriceDecPlaces() );
 
 			ITransferItemActivityDoc trActDoc = trItem.Item.ItemActivities.GetByActivity(act);
 			if (trActDoc != null)
