@@ -412,7 +412,7 @@ namespace Jalterel.Core.Project.Accumulation {
                 if(SysMath.CompareDoubles(itemAmt, remainingLimit) >= 0) {
                     double overageAmt = itemAmt - remainingLimit;
                     overage += overageAmt;
-                    amt = overage; // #reduce total
+                    amt = overageAmt; // #reduce total
                 }
             } else { // all overage
                 atAggLimit = true;
