@@ -148,7 +148,8 @@ namespace Jalterel.Core.Project.AnswerBase {
 					case ABID.ADDON_TOTAL:
 					case ABID.NON_ADDON_TOTAL:
 					case ABID.ADDON1_TOTAL:
-					case ABID.ADDON2_TOTAL: {
+					case ABID.ADDON2_TOTAL:
+					case ABID.ITEM_TOTAL: {
 						WorkOrderAccum wOAccum = _bidAccum.GetWorkOrderAccum(wOIdx);
 						if (QuestionID == ABID.ADDON_TOTAL) {
 							this._answer = wOAccum.ItemTotalAddon;
