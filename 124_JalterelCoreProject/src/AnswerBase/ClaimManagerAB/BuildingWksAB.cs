@@ -269,7 +269,7 @@ namespace Jalterel.Core.Project.AnswerBase.ClaimManagerAB
                 // Width and height of 0 ask for parameters only. 128u is passed unchanged to
                 // SketchUtils.
                 SketchUtils.GetSketchCallbackParamsForBuildingWks(_estData, 0, 0, out  callbackParams, 128u);
-                return callbackParams.ConvertToString();
+                return callbackParams != null ? callbackParams.ConvertToString() : null;
             }
         }
 

@@ -236,7 +236,7 @@ namespace Jalterel.Core.Project.AnswerBase.ClaimManagerAB
             { 
                 SketchCallbackParams callbackParams;
                 SketchUtils.GetSketchCallbackParamsForBuildingWks(_estData, 0, 0, out callbackParams, 8208u);
-                return callbackParams.ConvertToString();
+                return callbackParams != null ? callbackParams.ConvertToString() : null;
             }
         }
 
