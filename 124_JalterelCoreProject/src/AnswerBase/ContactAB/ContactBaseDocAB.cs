@@ -66,11 +66,10 @@ namespace Jalterel.Core.Project.AnswerBase.ContactAB
                     case ABID.QUICK_CODE:
                         answer = QuickCode;
                         return ABStatus.OK;
-                    // Unlike its neighbours this case breaks instead of returning, so the answer
-                    // is set but failReturnValue is returned, NotHandled by default.
+                    // Like its neighbours this case returns OK once the answer is set.
                     case ABID.QUICK_NOTES:
                         answer = QuickNotes;
-                        break;
+                        return ABStatus.OK;
                     case ABID.GROUPS:
                         answer = Groups;
                         return ABStatus.OK;
