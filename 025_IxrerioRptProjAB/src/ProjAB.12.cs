@@ -114,6 +114,8 @@ namespace Ixrerio.Rpt.ProjAB
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
                         IStructure proposed = _estData.GetSketchProposedStructure(i);
+                        if (proposed == null)
+                            continue;
 
                         List<ILevel> levels = proposed.GetLevels();
                         foreach (var level in levels)
@@ -130,6 +132,8 @@ namespace Ixrerio.Rpt.ProjAB
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
                         IStructure proposed = _estData.GetSketchProposedStructure(i);
+                        if (proposed == null)
+                            continue;
 
                         List<ILevel> levels = proposed.GetLevels();
                         foreach (var level in levels)
@@ -146,6 +150,8 @@ namespace Ixrerio.Rpt.ProjAB
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
                         IStructure proposed = _estData.GetSketchProposedStructure(i);
+                        if (proposed == null)
+                            continue;
 
                         List<ILevel> levels = proposed.GetLevels();
                         foreach (var level in levels)
@@ -162,6 +168,8 @@ namespace Ixrerio.Rpt.ProjAB
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
                         IStructure proposed = _estData.GetSketchProposedStructure(i);
+                        if (proposed == null)
+                            continue;
 
                         List<ILevel> levels = proposed.GetLevels();
                         foreach (var level in levels)
@@ -178,6 +186,8 @@ namespace Ixrerio.Rpt.ProjAB
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
                         IStructure proposed = _estData.GetSketchProposedStructure(i);
+                        if (proposed == null)
+                            continue;
 
                         List<ILevel> levels = proposed.GetLevels();
                         foreach (var level in levels)
@@ -194,6 +204,8 @@ namespace Ixrerio.Rpt.ProjAB
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
                         IStructure proposed = _estData.GetSketchProposedStructure(i);
+                        if (proposed == null)
+                            continue;
 
                         List<ILevel> levels = proposed.GetLevels();
                         foreach (var level in levels)
@@ -213,6 +225,8 @@ namespace Ixrerio.Rpt.ProjAB
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
                         IStructure proposed = _estData.GetSketchProposedStructure(i);
+                        if (proposed == null)
+                            continue;
 
                         List<ILevel> levels = proposed.GetLevels();
                         foreach (var level in levels)
@@ -419,7 +433,7 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair next = filter.Next;
             if (next == null)
             {
-                switch ((ABID)filter.Question.QuestionID)
+                switch ((ABID)this.QuestionID)
                 {
                     case ABID.SKETCH_STRUCTNAME:
                         IStructure structure = _estData.SketchDocument.GetStructureByID(docIdx, (SktID)structID);

@@ -62,6 +62,9 @@ namespace Jalterel.Core.Project.AnswerBase
                         var sketchProposedStructure =
                             _estData.GetSketchProposedStructure(docIdx);
 
+                        if (sketchProposedStructure == null)
+                            continue;
+
                         foreach (var proposedLevel in sketchProposedStructure.GetLevels())
                         {
                             totalLength += proposedLevel.GetRoofAnnotationInfo().PerimeterTotal;
@@ -78,6 +81,9 @@ namespace Jalterel.Core.Project.AnswerBase
                     {
                         var sketchProposedStructure =
                             _estData.GetSketchProposedStructure(docIdx);
+
+                        if (sketchProposedStructure == null)
+                            continue;
 
                         foreach (var proposedLevel in sketchProposedStructure.GetLevels())
                         {
@@ -96,6 +102,9 @@ namespace Jalterel.Core.Project.AnswerBase
                         var sketchProposedStructure =
                             _estData.GetSketchProposedStructure(docIdx);
 
+                        if (sketchProposedStructure == null)
+                            continue;
+
                         foreach (var proposedLevel in sketchProposedStructure.GetLevels())
                         {
                             totalLength += proposedLevel.GetRoofAnnotationInfo().HipLengthTotal;
@@ -112,6 +121,9 @@ namespace Jalterel.Core.Project.AnswerBase
                     {
                         var sketchProposedStructure =
                             _estData.GetSketchProposedStructure(docIdx);
+
+                        if (sketchProposedStructure == null)
+                            continue;
 
                         foreach (var proposedLevel in sketchProposedStructure.GetLevels())
                         {
@@ -130,6 +142,9 @@ namespace Jalterel.Core.Project.AnswerBase
                         var sketchProposedStructure =
                             _estData.GetSketchProposedStructure(docIdx);
 
+                        if (sketchProposedStructure == null)
+                            continue;
+
                         foreach (var proposedLevel in sketchProposedStructure.GetLevels())
                         {
                             totalArea += proposedLevel.GetRoofAnnotationInfo().AreaTotal;
@@ -146,6 +161,9 @@ namespace Jalterel.Core.Project.AnswerBase
                     {
                         var sketchProposedStructure =
                             _estData.GetSketchProposedStructure(docIdx);
+
+                        if (sketchProposedStructure == null)
+                            continue;
 
                         foreach (var proposedLevel in sketchProposedStructure.GetLevels())
                         {
@@ -168,6 +186,9 @@ namespace Jalterel.Core.Project.AnswerBase
                     {
                         var sketchProposedStructure =
                             _estData.GetSketchProposedStructure(docIdx);
+
+                        if (sketchProposedStructure == null)
+                            continue;
 
                         foreach (var proposedLevel in sketchProposedStructure.GetLevels())
                         {
@@ -678,7 +699,7 @@ namespace Jalterel.Core.Project.AnswerBase
             var next = filter.Next;
             if (next == null)
             {
-                var fullQID = (ABID) filter.Question.QuestionID;
+                var fullQID = (ABID) QuestionID;
 
                 switch (fullQID)
                 {
