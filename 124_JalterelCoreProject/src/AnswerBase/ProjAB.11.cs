@@ -356,9 +356,9 @@ namespace Jalterel.Core.Project.AnswerBase
                     {
                         UpdateTakeoffIfNeeded();
                         var document = docObj as IDocument;
-                        // Both flooring cases come here; QuestionID, not imageType, chooses
-                        // between the footing plan and the paged drawing.
-                        if (QuestionID == ABID.FLOORING_MATERIAL)
+                        // Both flooring cases come here; imageType chooses between the footing
+                        // plan and the paged drawing.
+                        if ((ABID)imageType == ABID.FLOORING_MATERIAL)
                         {
                             document.GetFlooringMatFtgPlanPrintPDF(docIdx, rect, (int)itemID, dc, dcu);
                         }
