@@ -985,6 +985,12 @@ namespace Jalterel.Core.Project.AnswerBase
                         AddSumItemIDAndActToList(ret, sumItem);
                     } while ( LaborMinimumVirtualizor.GetNextSum(null, null, null, covID, SumType.All, sumItem, out sumItem) && sumItem != null );
                 }
+                if ( !added4Rem ) {
+                    var see = GenerateSumActOrderList(_estData.Estimate.EmbeddedPL.CategoryForRemove, covID);
+                    if ( see != null ) {
+                        ret.AddRange(see);
+                    }
+                }
             }
             return ret;
         }
