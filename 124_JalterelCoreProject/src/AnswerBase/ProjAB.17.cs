@@ -77,7 +77,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 switch (question.Type)
                 {
                     case QuestionType.MultiLineString:
-                        answer = Regex.Replace(answer, _carriageReturnPattern, _windowsLineEnding);
+                        answer = Regex.Replace(answer ?? string.Empty, _carriageReturnPattern, _windowsLineEnding);
                         break;
                     case QuestionType.Date:
                         // A missing date and DateTime.MinValue both mean "not answered" and print
