@@ -80,8 +80,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     case ABID.SPLIT_R_R: // check if Replacement or Repair...
                     {
                         // SPLIT_R_R is skipped over, and the pair after it chooses item or
-                        // coverage. The COV branch uses covID.Value, so covID must be non-null on
-                        // that path.
+                        // coverage. The COV branch takes the coverage from that pair's own AnswerID.
                         var itemOrCovPair = nextAnswerPair.Next;
                         if (itemOrCovPair != null)
                         {
@@ -95,9 +94,9 @@ namespace Jalterel.Core.Project.AnswerBase
                                 }
                                 case ABID.COV:
                                 {
-                                    // The coverage comes from the caller's covID here. The direct
-                                    // COV case above uses the pair's own AnswerID instead.
-                                    return GetValueFromGroupingCoverage(itemOrCovPair, grpId, covID.Value);
+                                    // The coverage comes from the pair's own AnswerID, as in the
+                                    // direct COV case above.
+                                    return GetValueFromGroupingCoverage(itemOrCovPair, grpId, itemOrCovPair.AnswerID);
                                 }
                             }
                         }
