@@ -804,8 +804,13 @@ namespace Jalterel.Core.Project.AnswerBase
                     if (status == ABStatus.OK)
                     {
                         // Convert.ToInt32 rounds to the nearest integer, with halves going to
-                        // even. For example, 2.5 becomes 2 and 3.5 becomes 4.
-                        quantity = Convert.ToInt32((double)_answer);
+                        // even. For example, 2.5 becomes 2 and 3.5 becomes 4. A quantity that
+                        // rounds to zero keeps the default of 1.
+                        int roundedQty = Convert.ToInt32((double)_answer);
+                        if (roundedQty != 0)
+                        {
+                            quantity = roundedQty;
+                        }
                     }
                     _answer = answer;
                 }
