@@ -269,7 +269,7 @@ namespace Jalterel.Core.Project.AnswerBase
 		{
 			// A null or empty stored answer falls back to the question's default answer. That
 			// default may itself be null, in which case YES, NO and NA are all false, and TEXT
-			// fails on answer.Length.
+			// displays as empty.
 			string answer = _estData.Estimate.Checklist.GetAnswer(question.Attribute);
 
 			if (string.IsNullOrEmpty(answer))
@@ -309,7 +309,7 @@ namespace Jalterel.Core.Project.AnswerBase
 						// Text answers are stored with a "|Text=|" prefix, which is stripped for
 						// display. Any answer without the prefix displays as empty. Replace
 						// removes every occurrence, not just the leading one.
-						if (answer.Length > 0 && answer.StartsWith("|Text=|"))
+						if (!string.IsNullOrEmpty(answer) && answer.StartsWith("|Text=|"))
 						{
 							_answer = answer.Replace("|Text=|", "");
 						}
