@@ -366,7 +366,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						if (!_estData.Adm.CoverageLossInfo.Coverages.GetByID(covID, out cov)) {
 							return ABStatus.NotHandled;
 						}
-						actualValue = totals.GetACVWithPFAndAddonsByCov(covID);
+						actualValue = totals.GetACVWithPFAndAddonsNoPwiByCov(covID);
 						minValue = cov.LossRecapData.ValACV;
 						policyLimitAmount = _estData.GetPolicyLimitAmount(cov);
 						// The minimum value comes from the coverage's loss recap ACV, while the

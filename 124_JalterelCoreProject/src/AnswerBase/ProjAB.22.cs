@@ -354,9 +354,9 @@ namespace Jalterel.Core.Project.AnswerBase
                             return ABStatus.InvalidAnswer;
                         }
 
-                        // The name says "NoPwi", but the value comes from the ACV with permits,
-                        // fees and add-ons method, not from the NoPwi variant.
-                        double acvAmountWithPNFNoPwi = reportTotals.GetACVWithPFAndAddonsByCov(covID);
+                        // The value comes from the ACV with permits, fees and add-ons method,
+                        // using the NoPwi variant.
+                        double acvAmountWithPNFNoPwi = reportTotals.GetACVWithPFAndAddonsNoPwiByCov(covID);
                         double valAcv = coverage.LossRecapData.GetRounded_ValACV();
                         double policyLimitAmount = _estData.Estimate.GetPolicyLimitAmount(coverage);
 
