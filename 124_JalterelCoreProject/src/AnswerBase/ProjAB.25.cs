@@ -185,9 +185,9 @@ namespace Jalterel.Core.Project.AnswerBase
             switch ((ABID)next.Question.QuestionID)
             {
                 case ABID.CATEGORY:
-                    return GetValueFromReportTotalsAddonsCategory(covID, filter);
+                    return GetValueFromReportTotalsAddonsCategory(covID, next);
                 case ABID.TYPE:
-                    return GetValueFromReportTotalsAddonsType(covID, filter);
+                    return GetValueFromReportTotalsAddonsType(covID, next);
             }
             return ABStatus.NotHandled;
         }
