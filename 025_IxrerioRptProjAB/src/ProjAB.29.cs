@@ -865,6 +865,11 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             return FillActBDCalcSumValuesFromEndFilter(cValues, next);
                         }
+                        next = next.Next;
+                        if (next == null)
+                        {
+                            return ABStatus.IncompleteFilter;
+                        }
                         break;
                     case ABID.DEPREC:
                         next = next.Next;

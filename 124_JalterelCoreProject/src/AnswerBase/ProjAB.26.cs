@@ -164,11 +164,10 @@ namespace Jalterel.Core.Project.AnswerBase
 
                 sum += (double)_answer;
 
-                // The profit (Addon2) status is not checked, so if it is missing the overhead
-                // value already in _answer is added a second time.
-                GetValueFromReportTotalsTradeSummaryRowInfo(tradeSumByOP.Addon2);
+                // A profit (Addon2) row that gives no value is left out of the sum.
+                if (GetValueFromReportTotalsTradeSummaryRowInfo(tradeSumByOP.Addon2) == ABStatus.OK)
+                    sum += (double)_answer;
 
-                sum += (double)_answer;
                 _answer = sum;
                 return ABStatus.OK;
             }
@@ -722,6 +721,9 @@ namespace Jalterel.Core.Project.AnswerBase
                     next = next.Next;
                     if ((ABID)next.Answer.AnswerID != ABID.DEPREC)
                         return FillActBDCalcSumValuesFromEndFilter(cValues, next);
+                    next = next.Next;
+                    if (next == null)
+                        return ABStatus.NotHandled;
                     break;
                 case ABID.DEPREC:
                     next = next.Next;
