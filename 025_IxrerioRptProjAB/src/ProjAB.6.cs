@@ -216,13 +216,15 @@ namespace Ixrerio.Rpt.ProjAB
 				return ABStatus.InvalidAnswerType;
 			int trItemID = trItemPair.Answer.GetInt();
 			// The transfer item is loaded and adjusted once per linear ID. Repeated questions for
-			// the same item reuse it, so AdjustBasedOnAccumSettings is not applied twice.
+			// the same item reuse it, so AdjustBasedOnAccumSettings is not applied twice. The ID
+			// and item are cached only after a successful load.
 			if (_cachedLinID != trItemID)
 			{
-				_cachedLinID = trItemID;
-				_cachedLinTrItem = TransferItemDoc.Create();
-				if (_cachedLinTrItem.GetFromLinObj(_estData, trItemID) != ErrorStatus.Success)
+				var trItem = TransferItemDoc.Create();
+				if (trItem.GetFromLinObj(_estData, trItemID) != ErrorStatus.Success)
 					return ABStatus.NotFound;
+				_cachedLinID = trItemID;
+				_cachedLinTrItem = trItem;
 
 				_projAmounts.AdjustBasedOnAccumSettings(_cachedLinTrItem);
 			}

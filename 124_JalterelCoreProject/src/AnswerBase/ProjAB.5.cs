@@ -40,16 +40,17 @@ namespace Jalterel.Core.Project.AnswerBase
 			int linID = next.Answer.GetInt();
 			if (this._cachedLinID != linID)
 			{
-				this._cachedLinID = linID;
-				this._cachedLinTrItemContainerWithItem = this._estData.CreateNewTransferContainerWithItem();
+				ITransferContainerWithItem container = this._estData.CreateNewTransferContainerWithItem();
 				// Each new line-item ID rebuilds the cached transfer container and reloads the
-				// item, so repeated questions about the same item reuse one load. The ID is cached
-				// before the load, so after a failed load, later calls with that ID skip the
-				// reload and answer from whatever the item holds.
-				if (this._cachedLinTrItem.GetFromLinObj(this._cachedLinTrContainer, this._estData.GetGeneralDataProvider().GetTranslator(), this._estData.Estimate, linID, null, ItemFlags.LinFill) != ErrorStatus.Success)
+				// item, so repeated questions about the same item reuse one load. The ID and
+				// container are cached only after a successful load, so a failed load is tried
+				// again on the next call with that ID.
+				if (container.Item.GetFromLinObj(container.Container, this._estData.GetGeneralDataProvider().GetTranslator(), this._estData.Estimate, linID, null, ItemFlags.LinFill) != ErrorStatus.Success)
 				{
 					return ABStatus.NotFound;
 				}
+				this._cachedLinID = linID;
+				this._cachedLinTrItemContainerWithItem = container;
 				// Accumulation settings are applied once, when the item is loaded, so every answer
 				// for this line item sees the same adjusted amounts.
 				this._projAmounts.AdjustBasedOnAccumSettings(this._cachedLinTrItem);
@@ -60,7 +61,7 @@ namespace Jalterel.Core.Project.AnswerBase
 			case ABID.CAT_SEL:
 				// The code is built by concatenation: the display category code is followed
 				// directly by the display selector code, with no separator between them.
-				base._answer = this.Translator.CatCodeFromDisplay(this._cachedLinTrItem.Cat, this.EstData.Estimate.EmbeddedPL.NonEnglishBased) + this.Translator.SelCodeToDisplay(this._cachedLinTrItem.Cat, this._cachedLinTrItem.Sel, this.EstData.Estimate.EmbeddedPL.NonEnglishBased);
+				base._answer = this.Translator.CatCodeToDisplay(this._cachedLinTrItem.Cat, this.EstData.Estimate.EmbeddedPL.NonEnglishBased) + this.Translator.SelCodeToDisplay(this._cachedLinTrItem.Cat, this._cachedLinTrItem.Sel, this.EstData.Estimate.EmbeddedPL.NonEnglishBased);
 				return ABStatus.OK;
 			case ABID.SALVAGE_INSURED:
 				base._answer = (this._cachedLinTrItem.SalvageType == Jalterel.Core.Project.SalvageType.Insured);
@@ -262,7 +263,10 @@ namespace Jalterel.Core.Project.AnswerBase
 						return ABStatus.NotFound;
 					}
 					ICoverageDoc coverageDoc;
-					((IProjectDoc)this._estData.Estimate).Get(covID, out coverageDoc);
+					if (!((IProjectDoc)this._estData.Estimate).Get(covID, out coverageDoc))
+					{
+						return ABStatus.NotFound;
+					}
 					// Factor is a percentage. For example, a factor of 80 on an extended amount of
 					// 250.00 gives 0.8 * 250 = 200.00, rounded to cents.
 					double factoredAmount = (double)coverageDoc.Factor / 100.0 * this._projAmounts.PermitAndFeeList[feeKey].GetExtendedAmountByCoverage(covID);
