@@ -533,7 +533,7 @@ namespace Jalterel.Core.Project.AnswerBase
                 if (_answer is bool)
                     _answer = (bool)_answer || (bool)remodelingValue;
                 else
-                    _answer = Pricelist.Calculations.Calculate.RemAndReplUnitPrice((double)remodelingValue, (double)_answer);
+                    _answer = Pricelist.Calculations.Calculate.RemAndReplUnitPrice(Convert.ToDouble(remodelingValue), Convert.ToDouble(_answer));
 
                 return ABStatus.OK;
             }
