@@ -452,7 +452,7 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
                 case ABID.EXT_PRICE_DIFF:
                     ComponentDoc cmpDoc;
-                    if (EstData.Get(cmpInfo.CmpID, out cmpDoc) && cmpDoc != null)
+                    if (EstData.Get(!isFakeCreditBsc ? cmpInfo.CmpID : cmpInfo.FakeCmpOrigID, out cmpDoc) && cmpDoc != null)
                         {
                         _answer = cmpInfo.HasRoundingIssue(EstData.GetComponentUnitPrice(cmpDoc), nonPwi, !nonPwi, false);
                         break;
@@ -460,7 +460,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                     return ABStatus.NotHandled;
                 case ABID.LABOR_UNITS:
-                    return GetCmpLaborUnits(cmpInfo.CmpID, cmpInfo, nonPwi, !nonPwi);
+                    return GetCmpLaborUnits(!isFakeCreditBsc ? cmpInfo.CmpID : cmpInfo.FakeCmpOrigID, cmpInfo, nonPwi, !nonPwi);
                 default:
                     // Corruption or something changed.
                     return ABStatus.NotHandled;
@@ -583,10 +583,13 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                 // On failure the cached number is left unchanged, so the same number is looked up
                 // again on the next call.
-                if (!EstData.SessionStats.GetNthOwner(ownershipNum, out _cachedOwnershipStartDoc, out _cachedOwnershipEndDoc))
+                SessionDoc startDoc, endDoc;
+                if (!EstData.SessionStats.GetNthOwner(ownershipNum, out startDoc, out endDoc))
                     {
                     return ABStatus.NotHandled;
                     }
+                _cachedOwnershipStartDoc = startDoc;
+                _cachedOwnershipEndDoc = endDoc;
                 _cachedOwnershipNum = ownershipNum;
                 }
 

@@ -391,14 +391,14 @@ namespace Jalterel.Core.Project.AnswerBase
                     IComponentDoc cmp;
                     // A non-null check is added because a successful Get is not relied on to give
                     // a non-null document here.
-                    if (_estData.Estimate.Get(cmpInfo.CmpID, out cmp) && cmp != null)
+                    if (_estData.Estimate.Get(isFakeCreditBsc ? cmpInfo.FakeCmpOrigID : cmpInfo.CmpID, out cmp) && cmp != null)
 					{
                         _answer = cmpInfo.HasRoundingIssue(cmp.GetComponentUnitPrice(), nonPwi, !nonPwi, false);
 						return ABStatus.OK;
 					}
 					return ABStatus.NotFound;
 				case ABID.LABOR_UNITS:
-                    return GetCmpLaborUnits(cmpInfo.CmpID, cmpInfo, nonPwi, !nonPwi);
+                    return GetCmpLaborUnits(isFakeCreditBsc ? cmpInfo.FakeCmpOrigID : cmpInfo.CmpID, cmpInfo, nonPwi, !nonPwi);
 			}
 			return ABStatus.NotHandled;
 		}
@@ -489,10 +489,12 @@ namespace Jalterel.Core.Project.AnswerBase
 			// retried on the next call.
 			if (ownership != _cachedOwnershipNum)
 			{
-				if (!_estData.Estimate.SessionStats.GetNthOwner(ownership, out _cachedOwnershipStartDoc, out _cachedOwnershipEndDoc))
+				if (!_estData.Estimate.SessionStats.GetNthOwner(ownership, out var startDoc, out var endDoc))
 				{
 					return ABStatus.NotFound;
 				}
+				_cachedOwnershipStartDoc = startDoc;
+				_cachedOwnershipEndDoc = endDoc;
 				_cachedOwnershipNum = ownership;
 			}
 			switch (QuestionID)
