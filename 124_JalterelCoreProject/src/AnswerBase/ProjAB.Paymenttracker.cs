@@ -160,8 +160,8 @@ namespace Jalterel.Core.Project.AnswerBase
                         return ABStatus.OK;
 
                     case ABID.SF_LESS_AMOUNT_OVER_LIMITS:
-                        // Unlike its neighbours, this case reads wsAmounts with no null check.
-                        _answer = wsAmounts.GetWorksheetDataPiece(PTDataPiece.SFOverage, covIDList);
+                        // Like its neighbours, this case falls back to 0 when wsAmounts is null.
+                        _answer = wsAmounts != null ? wsAmounts.GetWorksheetDataPiece(PTDataPiece.SFOverage, covIDList) : 0;
                         return ABStatus.OK;
 
                     case ABID.DEDUCT:
@@ -318,9 +318,9 @@ namespace Jalterel.Core.Project.AnswerBase
                         // For profile "2T", a negative outstanding ACV settlement is set against
                         // the overpayment, and the result is clamped at zero. For example, an
                         // overage of 100 with an outstanding ACV of -30 gives 70, and an
-                        // outstanding ACV of -150 gives 0. This branch reads wsAmounts without a
-                        // null check.
-                        if (_estData.GetGeneralDataProvider().GetProfileCode() == "2T")
+                        // outstanding ACV of -150 gives 0. This branch applies only when wsAmounts
+                        // is present.
+                        if (wsAmounts != null && _estData.GetGeneralDataProvider().GetProfileCode() == "2T")
                         {
                             var oACVValue = wsAmounts.GetOutstandingACVSettlementCov(covIDList);
                             if (SysMath.CompareDoubles(oACVValue, 0) < 0)
