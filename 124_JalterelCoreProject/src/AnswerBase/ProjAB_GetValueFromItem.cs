@@ -313,7 +313,8 @@ namespace Jalterel.Core.Project.AnswerBase
                     case ABID.HAS_UPGRADE_ITEMS:
                     {
                         IReadOnlySet<int> upgradedItemIDs;
-                        // If no upgrade set is returned, _answer is left unset yet OK is returned.
+                        // If no upgrade set is returned, the answer is false.
+                        _answer = false;
                         if (EstData.GetReplacedBy (lineID, out upgradedItemIDs, out _) && upgradedItemIDs != null)
                         {
                             _answer = upgradedItemIDs.Count > 0;
