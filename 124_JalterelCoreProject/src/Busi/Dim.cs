@@ -188,10 +188,10 @@ namespace Jalterel.Core.Project.Busi
     {
       subroomNum = 0;
 
-      int i = 0;
+      int i = var.IndexOf('.') + 1;
       int len = var.Length;
-      // The scan stops at the first non-letter, so any period or other non-letter begins the text
-      // passed to Convert.ToInt32.
+      // The scan starts after the first period, if any, and stops at the first non-letter, which
+      // begins the text passed to Int32.TryParse.
       while ((i < len) && (Char.IsLetter(var[i]))) // find the end of the base variable.
         i++;
       // A variable made only of letters, or an empty one, has no sub-room number and subroomNum
@@ -199,9 +199,7 @@ namespace Jalterel.Core.Project.Busi
       if (i == len)
         return false;
 
-      subroomNum = Convert.ToInt32(var.Substring(i));
-
-      return true;
+      return Int32.TryParse(var.Substring(i), out subroomNum);
     }
     /// <summary>
     /// A "base" variable is part of a variable that will not be modified
