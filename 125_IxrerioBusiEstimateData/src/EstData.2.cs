@@ -169,8 +169,8 @@ namespace Ixrerio.Busi.EstimateData
 
         /// <summary>
         /// Sums a sketch variable over a grouping and, when recurseChildren is set, over all of its
-        /// descendants. Only values of type double are added; any other value adds nothing. Note
-        /// that includeSelf is not read, and child calls always pass true for it.
+        /// descendants. Only values of type double are added; any other value adds nothing. With
+        /// includeSelf false the grouping's own value is skipped; child calls always pass true.
         /// </summary>
         public double GetSketchVariableForGroup(int grpID, [NotNull] string var, bool recurseChildren, bool includeSelf)
         {
@@ -179,7 +179,7 @@ namespace Ixrerio.Busi.EstimateData
             object value;
 
             // Only try to include the self variable if it's a sketch grouping.
-            if (SketchDocument != null && SketchDocument.IsLevelOrRoof((uint)grpID))
+            if (includeSelf && SketchDocument != null && SketchDocument.IsLevelOrRoof((uint)grpID))
             {
                 // When recurseChildren is true and the var is HIP or R we skip computing the variable based 
                 // upon the level id because it will potentially be double counting the subrooms.  

@@ -517,8 +517,8 @@ namespace Jalterel.Core.Project.Busi
                 ixvivan.RoomLength = (double)result;
                 break;
             case "LW":
-                // Both "LW" and "WW" store into WallWidth.
-                ixvivan.WallWidth = (double)result;
+                // "LW" stores the long-wall square footage.
+                ixvivan.LongWallSquareFootage = (double)result;
                 break;
             case "PC":
                 ixvivan.PerimeterOfCeiling = (double)result;
@@ -964,7 +964,7 @@ namespace Jalterel.Core.Project.Busi
             // For a level read together with its children, "HIP", "R" and "P" are not taken from
             // the level itself, leaving them to come from the children; only double results are
             // added.
-            if (Estimate.SketchDocument != null && Estimate.SketchDocument.IsLevelOrRoof((uint)grpID)
+            if (includeSelf && Estimate.SketchDocument != null && Estimate.SketchDocument.IsLevelOrRoof((uint)grpID)
                 && !((Estimate.SketchDocument.IsLevel((uint)grpID) && recurseChildren) &&
                      (var == "HIP" || var == "R" || var == "P"))
                 && GetVariableValueForGrp(grpID, 0, var, out result, true, GetGeneralDataProvider()) && result is double)
@@ -978,8 +978,8 @@ namespace Jalterel.Core.Project.Busi
             {
                 foreach (IGroupingDoc child in grp.GroupingItems)
                 {
-                    // Children are always read with includeSelf true, and includeSelf itself is
-                    // never read, so the starting group is not skipped.
+                    // Children are always read with includeSelf true, so only the starting group
+                    // can be skipped.
                     value += GetSketchVariableForGroup(child.ID, var, true, true);
                 }
             }
