@@ -884,7 +884,7 @@ namespace Jalterel.Core.Project.Busi
                 return true;
             }
 
-	        return (showExcluded && item.Availability == ItemAvailabilityType.Excluded) || (!Estimate.EstFilter.Active || !item.FilterExcluded);
+	        return (showExcluded && item.Availability == ItemAvailabilityType.Excluded) && (!Estimate.EstFilter.Active || !item.FilterExcluded);
 	    }
 
 		public string ExpandNote(string rawNote, IItemDoc noteItem, IGroupingDoc group)
