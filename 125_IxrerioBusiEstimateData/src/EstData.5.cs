@@ -667,7 +667,7 @@ namespace Ixrerio.Busi.EstimateData
                         ProcessSharedPolicyLimit(coverageDoc.AssociatedCoverageID, ref processedCovIDs, ref total);
                     }
                     // other wise process as normal the covs standard policy limit.
-                    else
+                    else if (!processedCovIDs.Contains(coverageDoc.ID))
                     {
                         total += GetPolicyLimitAmount(coverageDoc);
                         // add to already processed collection

@@ -836,10 +836,12 @@ namespace Jalterel.Core.Project.Busi
                 }
                 else
                 {
-                    total += Estimate.GetPolicyLimitAmount(cov);
                     // Recording own-limit coverages stops a later coverage that shares this one
                     // from adding its limit again.
-                    covsAccountedFor.Add(cov.ID);
+                    if (covsAccountedFor.Add(cov.ID))
+                    {
+                        total += Estimate.GetPolicyLimitAmount(cov);
+                    }
                 }
             }
 
