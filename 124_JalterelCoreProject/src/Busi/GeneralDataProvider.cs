@@ -76,11 +76,10 @@ namespace Jalterel.Core.Project.Busi
         public void GetNfipSchedulesDocAsync(Action<INfipSchedulesDoc> oncomplete)
         {
             // The continuation runs on a thread-pool thread, so the callback must not assume the
-            // UI thread. If the task faulted, t.Result throws inside the continuation, and the
-            // callback is never invoked.
+            // UI thread. If the task faulted or was cancelled, the callback receives null.
             _globalDataProvider.GetNfipSchedulesDocAsync().ContinueWith((Task<INfipSchedulesDoc> t) =>
             {
-                oncomplete?.Invoke(t.Result);
+                oncomplete?.Invoke(t.Status == TaskStatus.RanToCompletion ? t.Result : null);
             });
         }
 
