@@ -15,7 +15,11 @@ namespace Ixrerio.Busi.EstimateData
 		{ }
 
 		public QuickLookupGrps(QuickLookupGrps peer)
-		{ _list = new SysSortedList<int, QuickLookupGrp>(peer._list); }
+		{
+			_list = new SysSortedList<int, QuickLookupGrp>(peer._list);
+			foreach (int key in peer._list.Keys)
+				_list[key] = new QuickLookupGrp(peer._list[key]);
+		}
 
 		public void Add(int grpID)
 		{
