@@ -110,6 +110,7 @@ namespace Ixrerio.Busi.EstimateData
 		public QuickLookupSalv(QuickLookupSalv peer)
 		{
 			_list = new SysSortedList<int, double>(peer._list);
+			Total = peer.Total;
 		}
 
 		public double Total { get; private set; }

@@ -18,6 +18,7 @@ namespace Jalterel.Core.Project.Busi
         public QuickLookupSalv(QuickLookupSalv peer)
         {
             _list = new SysSortedList<int, double>(peer._list);
+            Total = peer.Total;
         }
 
         public double Total { get; private set; }
