@@ -57,9 +57,16 @@ namespace Jalterel.Core.Project.Comparison
         }
         public override int GetHashCode()
         {
-            // This is the reference-based hash, so equal instances can have different hashes.
-            // Hash-based collections will not find them as equal.
-            return base.GetHashCode();
+            // Built from the same fields that Equals compares, so equal instances share a hash.
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (Name == null ? 0 : Name.GetHashCode());
+                hash = hash * 31 + Type.GetHashCode();
+                hash = hash * 31 + CoverageID;
+                hash = hash * 31 + IsAdditionalCoverage.GetHashCode();
+                return hash;
+            }
         }
     }
 }
