@@ -314,12 +314,12 @@ namespace Jalterel.Core.Project.Comparison
 
         /// <summary>
         /// Splits a key at its first non-digit: "123abc" gives id 123 and act "abc". A key that
-        /// starts with a non-digit gives id 0 and act set to the whole key. An all-digit or empty
-        /// key gives id 0 and act empty, because the loop never reaches the split.
+        /// starts with a non-digit gives id 0 and act set to the whole key. An all-digit key gives
+        /// id parsed from the whole key and act empty; an empty key gives id 0 and act empty.
         /// </summary>
         private static void SplitKey(string key, out int id, out string act)
         {
-            id = 0;
+            int.TryParse(key, out id);
             act = string.Empty;
             int keyLength = key.Length;
             for (int i = 0; i < keyLength; i++)
