@@ -110,6 +110,10 @@ namespace Ixrerio.Busi.ProjComparison
 			EstCompareData ecd2 = new EstCompareData(est2, new ProjExtendedPriceCalculator(est2.EstData));
 			foreach (GroupingComparisonResult grpResult in results.Groups)
 			{
+				if (grpResult == null)
+				{
+					continue;
+				}
                 foreach (ItemComparisonResult itemResult in grpResult.ItemResults)
 				{
 					// Amounts are recomputed from the current estimates while the existing
@@ -1163,7 +1167,7 @@ namespace Ixrerio.Busi.ProjComparison
 			}
 			// Confidence is the ratio of the smaller amount to the larger, in the range 0 to 1,
 			// e.g. 8 and 10 give 0.8. If exactly one amount is zero the result is zero.
-			double confidence = SysMath.CompareDoubles(amt1, amt2) > 0 ? amt2 / amt1 : amt1 / amt2;
+			double confidence = SysMath.CompareDoubles(Math.Abs(amt1), Math.Abs(amt2)) > 0 ? amt2 / amt1 : amt1 / amt2;
 			return confidence;
 		}
 

@@ -155,6 +155,11 @@ namespace Jalterel.Core.Project.Comparison
 
             foreach (GroupingComparisonResult grpResult in results.Groups)
             {
+                if (grpResult == null)
+                {
+                    continue;
+                }
+
                 foreach (ItemComparisonResult result in grpResult.ItemResults)
                 {
                     // Amounts are cleared first because they are rebuilt from the current state of
@@ -1449,7 +1454,7 @@ namespace Jalterel.Core.Project.Comparison
             double comparison;
             // The smaller magnitude is divided by the larger, so 8 vs 10 gives 0.8 in either
             // order.
-            if (SysMath.CompareDoubles(amt1, amt2) > 0)
+            if (SysMath.CompareDoubles(Math.Abs(amt1), Math.Abs(amt2)) > 0)
             {
                 comparison = (amt2 / amt1);
             }
