@@ -132,6 +132,8 @@ namespace Jalterel.Core.Project.Extensions.ABSymbolTree3Doc
 
                     if (symbolDoc.FindIndexed(0, startPair, pair.Question, ref parentItemDoc, out lastFoundDoc, ref lastFoundPair))
                     {
+                        enumInfo.ABHandlerParent = (IIteratedXpertVarDoc)lastFoundDoc;
+
                         // ElementAtOrDefault yields null past the end, and the enumeration reports
                         // no more items.
                         var newItemDoc = ((IIteratedXpertVarDoc)lastFoundDoc).Items.ElementAtOrDefault(itemNum);
@@ -838,6 +840,7 @@ namespace Jalterel.Core.Project.Extensions.ABSymbolTree3Doc
 
             // A null result from Get means the item number lies past the list. The search then
             // moves on to the next list.
+            parentDoc = doc;
             var valueDoc = doc.Get(itemNum);
 
             if (valueDoc != null)
@@ -971,13 +974,14 @@ namespace Jalterel.Core.Project.Extensions.ABSymbolTree3Doc
 
             if (doc.Compare(pair.Question))
             {
-                lastFoundPair = pair;
                 parentDoc = doc;
 
                 foreach (var valueDoc in doc.Items)
                 {
                     if (valueDoc.Compare(pair.Answer))
                     {
+                        lastFoundPair = pair;
+
                         // At the end of the path, the item becomes the parent and pathIsOK is
                         // forced false regardless of the caller.
                         if (next == null)
