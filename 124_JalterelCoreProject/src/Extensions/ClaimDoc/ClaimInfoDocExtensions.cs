@@ -95,13 +95,13 @@ namespace Jalterel.Core.Project.Extensions.ClaimDoc
         public static void SetPrelimDamageAssessmentFirstTime<T>(this IClaimInfoDoc source, T prelimDamageAssessment)
             where T : IPrelimDamageAssessmentDoc
         {
-            // The copy into the template is skipped when the two already compare equal, so a
+            // The copy into the claim is skipped when the two already compare equal, so a
             // repeat call with an unchanged assessment writes nothing.
             if (!prelimDamageAssessment.IsEqual(source.PrelimDmgAssessment))
             {
-                // The copy runs from the claim's assessment into the passed template, so the
-                // template is the object that changes and the claim is left as it was.
-                source.PrelimDmgAssessment.CopyTo(prelimDamageAssessment);
+                // The copy runs from the passed template into the claim's assessment, so the
+                // claim is the object that changes and the template is left as it was.
+                prelimDamageAssessment.CopyTo(source.PrelimDmgAssessment);
             }
         }
     }
