@@ -34,7 +34,7 @@ namespace Jalterel.Core.Project.Extensions.ClaimDoc {
             source.PropertyAddress.CopyTo(dest.PropertyAddress);
             source.ECAdjusterDoc.CopyTo(dest.ECAdjusterDoc);
             source.ForwardedAdjusterDoc.CopyTo(dest.ForwardedAdjusterDoc);
-            dest.Contacts.CopyTo(source.Contacts);
+            source.Contacts.CopyTo(dest.Contacts);
         }
 
         /// <summary>
