@@ -104,9 +104,12 @@ namespace Jalterel.Core.Project.Extensions.Contact
                 doc.Items.Add(address);
             }
 
-            // If the new address was not primary and the first address is not primary either, the
-            // first one is promoted. This can leave two primary addresses.
-            doc.CheckPrimary();
+            // If the new address was not primary and no other address is primary either, the
+            // first one is promoted. Only one primary address remains.
+            if (!doc.Items.Any(a => a.Primary))
+            {
+                doc.CheckPrimary();
+            }
 
             return true;
         }
