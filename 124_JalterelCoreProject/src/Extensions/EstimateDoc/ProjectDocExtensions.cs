@@ -747,11 +747,11 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
                 var subLimitCov = subLimitCoverage;
                 if (coverageID != 0 && subLimitCov.Length > 0)
                 {
-                    // The Get result is not checked. A resolved ID that names no coverage would
-                    // leave cov null. A known coverage ID is passed through as given, without
-                    // checking that it exists.
+                    // The Get result is not checked. A resolved ID that names no coverage leaves
+                    // cov null, and then no sublimit is found. A known coverage ID is passed
+                    // through as given, without checking that it exists.
                     self.Get(coverageID, out ICoverageDoc cov);
-                    var subCov = cov.SubLimits.Get(subLimitCov);
+                    var subCov = cov?.SubLimits.Get(subLimitCov);
                     if (subCov != null)
                     {
                         subCoverageID = subCov.ID;

@@ -506,7 +506,7 @@ namespace Jalterel.Core.Project.Extensions.EstimateDoc
                 if (coverageID != 0 && subLimitCovName.Length > 0)
                 {
                     self.Get(coverageID, out var cov);
-                    var ssubLimit = cov.SubLimits.Get(subLimitCovName);
+                    var ssubLimit = cov?.SubLimits.Get(subLimitCovName);
                     if (ssubLimit != null)
                     {
                         subCoverageID = ssubLimit.ID;
