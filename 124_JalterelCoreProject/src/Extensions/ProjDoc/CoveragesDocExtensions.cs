@@ -1074,11 +1074,10 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
 
         public static bool SaveFirstCoverageDeductible(this ICoveragesDoc self, double newDeductible, out double previousDeductible, out string coverageName)
         {
-            foreach (var coverageDoc in self.Items)
+            foreach (var coverageDoc in self.GetList(false).Take(1))
             {
-                // This walks all items, additional coverages included, and changes the first one
-                // whose deductible differs from the new value, not necessarily the first coverage
-                // in the list. If every deductible already matches, nothing changes and the outs
+                // This looks only at the first primary coverage and changes it when its deductible
+                // differs from the new value. If it already matches, nothing changes and the outs
                 // are zero and empty.
                 if (SysMath.CompareDoubles(coverageDoc.Deductible, newDeductible) != 0)
                 {
