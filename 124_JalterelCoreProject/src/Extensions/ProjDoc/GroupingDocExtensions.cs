@@ -269,9 +269,14 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 return;
             }
 
-            // If appendBeforeDoc is not a child, IndexOf returns -1 and Insert(-1) fails, so the
-            // append fallback applies only to null.
+            // If appendBeforeDoc is not a child, IndexOf returns -1 and the child is appended
+            // instead.
             var index = parent.GroupingItems.IndexOf(appendBeforeDoc);
+            if (index < 0)
+            {
+                parent.GroupingItems.Add(doc);
+                return;
+            }
             parent.GroupingItems.Insert(index, doc);
         }
 
