@@ -456,7 +456,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             var roundingDiff = 0.0;
 
             // Calculate rounding diff for first item to account for rounding diff when adjusting the rcb payment to match the rc
-            if (tracker.NewReceiptRCBRoundingCalc && receipt.Equals(receipts.Items.FirstOrDefault()))
+            if (tracker != null && tracker.NewReceiptRCBRoundingCalc && receipt.Equals(receipts.Items.FirstOrDefault()))
             {
                 var averageRoundedTotal = SysMath.Round(doc.Quantity * doc.GetReplacementCostPerItem(tracker), 2);
                 var totalRounded = SysMath.Round(doc.GetReplacementCostPerItemUnrounded() * doc.Quantity, 2);
@@ -571,7 +571,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         {
             // Under the new rounding calc the per-unit RC is rounded to cents, and the
             // first-receipt diff restores the total.
-            return !ptDoc.NewReceiptRCBRoundingCalc ? doc.GetReplacementCostPerItemUnrounded() :
+            return ptDoc == null || !ptDoc.NewReceiptRCBRoundingCalc ? doc.GetReplacementCostPerItemUnrounded() :
                     SysMath.Round(doc.GetReplacementCostPerItemUnrounded(), 2);
         }
 
