@@ -167,7 +167,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                 IList<ISubLimitDoc> addlCovList = new List<ISubLimitDoc>();
                 double totalACV = 0;
                 double subLimitACV = 0;
-                IPTDeductDoc ded = doc.Deducts.GetByID(covID);
+                IPTDeductDoc ded = doc.Deducts.GetByIDCreateIfNecessary(covID);
                 foreach (ISubLimitDoc subLimitDoc in coverageDoc.SubLimits.Items)
                 {
                     int subCovID = subLimitDoc.ID;
