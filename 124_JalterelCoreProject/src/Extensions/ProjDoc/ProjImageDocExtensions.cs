@@ -40,6 +40,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             dest.Longitude = source.Longitude;
             dest.GroupID = source.GroupID;
             dest.MeasurementID = source.MeasurementID;
+            dest.TextureID = source.TextureID;
             source.ImageReference.CopyTo(dest.ImageReference, copyToIncludeExternalId);
             source.AnnotationImageReference.CopyTo(dest.AnnotationImageReference, copyToIncludeExternalId);
             source.ThumbnailImageReference.CopyTo(dest.ThumbnailImageReference, copyToIncludeExternalId);
