@@ -69,7 +69,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                         if (t.UserID != startDoc.UserID || (t.EndTime == null && counter == itemCount))
                         {
                             //the final step or somewhere in the middle user is still editing
-                            return true;
+                            break;
                         }
                         else
                         {
