@@ -73,6 +73,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             dest.Div = source.Div;
 
             source.SearchResultItem.CopyTo(dest.SearchResultItem);
+            source.MILRetiredInfo.CopyTo(dest.MILRetiredInfo);
 
             dest.CustomItemID = source.CustomItemID;
             dest.XactInfoID = source.XactInfoID;

@@ -65,6 +65,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc {
             dest.Unit = source.Unit;
             dest.Div = source.Div;
             source.SearchResultItem.CopyTo(dest.SearchResultItem);
+            source.MILRetiredInfo.CopyTo(dest.MILRetiredInfo);
             dest.CustomItemID = source.CustomItemID;
             dest.XactInfoID = source.XactInfoID;
             dest.WebURL = source.WebURL;
