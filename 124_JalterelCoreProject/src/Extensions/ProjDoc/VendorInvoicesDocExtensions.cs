@@ -77,7 +77,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
             // The date part uses the current culture's short date format, so the ID text depends
             // on the machine's culture. Seconds and smaller units are not included.
             var date = string.Format("{0:d}", creationTime);
-            var time = creationTime.ToString("dddd, MMMM d, yyyy");
+            var time = creationTime.ToString("HH:mm");
             return string.Format("{0} : {1} {2}", self.VendorCompany, date, time);
         }
     }
