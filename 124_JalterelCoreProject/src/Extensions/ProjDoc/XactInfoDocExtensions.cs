@@ -36,7 +36,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         /// </summary>
         public static void AttachReport(this VelroFenInfoDoc self, string reportName)
         {
-            List<string> attachedReports = self.AttachedReports.ToList();
+            List<string> attachedReports = self.AttachedReports?.ToList() ?? new List<string>();
             attachedReports.Add(reportName);
 
             self.AttachedReports = attachedReports.ToArray();
