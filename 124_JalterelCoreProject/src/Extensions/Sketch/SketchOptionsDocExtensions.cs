@@ -40,7 +40,7 @@ namespace Jalterel.Core.Project.Extensions.Sketch {
                 // Uses object.Equals, so reference-type values only match if their type overrides
                 // Equals. Keys are collected first because the maps cannot change while being
                 // enumerated.
-                if (targetMap.ContainsKey(key) && targetMap[key].Equals(docMap[key])) {
+                if (targetMap.ContainsKey(key) && object.Equals(targetMap[key], docMap[key])) {
                     keysToRemove.Add(key);
                 }
             }
