@@ -31,7 +31,7 @@ namespace Core.Sys.Windows
 			{
 				return status;
 			}
-			if (Convert.ToDouble(_version) >= 15)
+			if (Convert.ToDouble(_version, CultureInfo.InvariantCulture) >= 15)
 			{
 				return status; //Outlook 2013 at least
 			}
@@ -554,6 +554,10 @@ namespace Core.Sys.Windows
 				// attributes) and uses the text from there through the comment opener as the new
 				// begin marker.
 				pos = signature.Substring(0, pos2).LastIndexOf("<p class=MsoNormal");
+				if (pos == -1)
+				{
+					return processed;
+				}
 				var str = signature.Substring(pos, pos2 - pos + "<!--[if gte vml".Length);
 				vmlStr = GetSubString(signature, str, "</p>", ref pos);
 			}

@@ -687,6 +687,8 @@ namespace Core.Sys
                     return foundVml;
 
                 posIncSignature = signature.Substring(0, beginPos).LastIndexOf("<p class=MsoNormal");
+                if (posIncSignature == -1)
+                    return foundVml;
                 string imgSignatureStr = signature.Substring(posIncSignature, (beginPos - posIncSignature) + "<!--[if gte vml".Length);
 
                 incSignatureStr = GetSubString(signature, imgSignatureStr, "</p>", ref posIncSignature);
