@@ -205,9 +205,11 @@ namespace Jalterel.Core.Project.Accumulation
       }
       else 
       {
-        // The indexer is used here, so a named activity that is not present is not treated as zero
-        // as it is in CalculateSum. A bracketed pattern is also looked up as a literal key.
-        epd = this[cValues.act].GetExtPriceData(cValues);
+        // A named activity that is not present gives empty data, as it sums to zero in
+        // CalculateSum. A bracketed pattern is looked up as a literal key.
+        ActivityInfo actInfo;
+        if (TryGetValue(cValues.act, out actInfo))
+          epd = actInfo.GetExtPriceData(cValues);
       }
       // An empty breakdown gives an empty ExtendedPriceData, never null.
       return epd ?? new ExtendedPriceData();

@@ -244,9 +244,13 @@ namespace Jalterel.Core.Project.Accumulation
             }
             else // no wildcard support here
             {
-                // Matches the code exactly; the indexer fails when the activity is not present,
-                // unlike in CalculateSum.
-                retVal = this[cValues.act].GetExtPriceData(cValues);
+                // Matches the code exactly; an activity that is not present gives empty data, as
+                // in CalculateSum.
+                ActivityInfo actInfo;
+                if (TryGetValue(cValues.act, out actInfo))
+                {
+                    retVal = actInfo.GetExtPriceData(cValues);
+                }
             }
 
             return retVal ?? new ExtendedPriceData();
