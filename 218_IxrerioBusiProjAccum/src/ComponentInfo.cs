@@ -396,6 +396,7 @@ namespace Ixrerio.Busi.ProjAccum
         {
             CmpID = peer.CmpID;
             Div = peer.Div;
+            ContractorSupplied = peer.ContractorSupplied;
 
             _bscAmt = peer._bscAmt;
 

@@ -228,6 +228,7 @@ namespace Jalterel.Core.Project.Accumulation
 		{
 			CmpID = peer.CmpID;
 			Div = peer.Div;
+			ContractorSupplied = peer.ContractorSupplied;
 			_bscAmt = peer._bscAmt;
 			_bscIsOP = peer._bscIsOP;
 			ApplyBsc = peer.ApplyBsc;
