@@ -69,10 +69,10 @@ namespace Jalterel.Core.Project.Accumulation {
         }
 
         /// <summary>
-        /// The copy constructor takes the readonly counts and the flags read from the estimate,
-        /// then goes through Assign, and starts with empty coverage filters. Other fields that
-        /// Assign does not copy keep their declared defaults: activities, tag filters, the image
-        /// filter and CreateNewTransferContainer.
+        /// The copy constructor takes the readonly counts, the flags read from the estimate and the
+        /// data provider, then goes through Assign, and starts with empty coverage filters. Other
+        /// fields that Assign does not copy keep their declared defaults: activities, tag filters,
+        /// the image filter and CreateNewTransferContainer.
         /// </summary>
         public Settings(Settings peer) {
             this._numCovs = peer._numCovs;
@@ -82,6 +82,8 @@ namespace Jalterel.Core.Project.Accumulation {
             this.TreatRecDeprLikeNonRecPwiLikeNonPwiAndDeductLikeZero = peer.TreatRecDeprLikeNonRecPwiLikeNonPwiAndDeductLikeZero;
             this.ExcludeDepreciation = peer.ExcludeDepreciation;
             this.Calculate28Su11Way = peer.Calculate28Su11Way;
+            this._isTorsarix = peer._isTorsarix;
+            this.GeneralDataProvider = peer.GeneralDataProvider;
             this.Assign(peer);
             this._coverages = this.EstData.CreateNewCoveragePrintFiltersDoc();
         }
