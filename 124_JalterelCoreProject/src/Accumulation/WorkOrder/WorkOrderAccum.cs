@@ -286,7 +286,7 @@ namespace Jalterel.Core.Project.Accumulation.WorkOrder
 							// A work-order override of the OPable flag takes precedence over the
 							// summary item's own flag.
 							var sumItemMod = workOrderCatDoc.Items.FirstOrDefault(x => x.SumRefID == sumItem.ID);
-							if (sumItemMod != null && sumItemMod.OPable)
+							if (sumItemMod != null ? sumItemMod.OPable : sumItem.OPable)
 							{
 								addonTotal += extPrice;
 								catInfo.AddonBase += extPrice;
