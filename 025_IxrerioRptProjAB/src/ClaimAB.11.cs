@@ -204,7 +204,14 @@ namespace Ixrerio.Rpt.ProjAB
 				switch ((ABID)_question.QuestionID)
 				{
 					case ABID.ClaimInfo_ActivityList_Expenses:
-						var expenseDoc = doc[next.AnswerID].Expenses[abEnum.ItemNum];
+						// An activity index past the end gives NoAnswer, as the item lists do.
+						var actDoc = doc[next.AnswerID];
+						if (actDoc == null)
+						{
+							status = ABStatus.NoAnswer;
+							break;
+						}
+						var expenseDoc = actDoc.Expenses[abEnum.ItemNum];
 						if (expenseDoc != null)
 						{
 							_answer = abEnum.ItemNum;

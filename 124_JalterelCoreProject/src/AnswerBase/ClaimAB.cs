@@ -4839,8 +4839,13 @@ namespace Jalterel.Core.Project.AnswerBase
                 switch ((ABID)_question.QuestionID)
                 {
                     case ABID.EXPENSES:
-                        // The parent activity is picked by the child's answer index without a
-                        // bounds check.
+                        // The parent activity is picked by the child's answer index. An index past
+                        // the end reports NotFound.
+                        if (doc.Items.Count <= child.AnswerID)
+                        {
+                            status = ABStatus.NotFound;
+                            break;
+                        }
                         var data = doc.Items[child.AnswerID].Expenses;
                         if ((data.Items.Count > abEnum.ItemNum ? data.Items[abEnum.ItemNum] : null) != null)
                         {
