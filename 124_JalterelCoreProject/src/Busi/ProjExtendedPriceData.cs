@@ -971,16 +971,16 @@ namespace Jalterel.Core.Project.Busi
       switch( salvType )
       {
         case SalvageType.Insured:
-          return _salvageInsured.GetTotal( covIDs );
+          return ( _salvageInsured == null ) ? 0.0 : _salvageInsured.GetTotal( covIDs );
         case SalvageType.Salvor:
-          return _salvageSalvor.GetTotal( covIDs );
+          return ( _salvageSalvor == null ) ? 0.0 : _salvageSalvor.GetTotal( covIDs );
         default:
           return 0.0;
       }
     }
     public double GetSalvageTotal( IEnumerable<int> covIDs )
     {
-      return _salvageInsured.GetTotal( covIDs ) + _salvageSalvor.GetTotal( covIDs );
+      return GetSalvage( covIDs, SalvageType.Insured ) + GetSalvage( covIDs, SalvageType.Salvor );
     }
     /// <summary>
     /// With one coverage, only a single unnumbered block is printed. With two or more, each
