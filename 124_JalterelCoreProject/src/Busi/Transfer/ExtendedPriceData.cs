@@ -988,6 +988,7 @@ namespace Jalterel.Core.Project.Busi.Transfer {
             for(int i = 0; i < NumTaxes; i++) {
                 _taxes[i]._taxBaseOnAddons = 0.0;
                 _taxes[i]._taxAmtOnAddons = 0.0;
+                _taxes[i]._factoredTaxAmtOnAddons = 0.0;
             }
         }
 
