@@ -73,6 +73,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             _taxAmtOnAddons = peer._taxAmtOnAddons;
             _factoredTaxAmtOnAddons = peer._factoredTaxAmtOnAddons;
             _addonsOnTax = peer._addonsOnTax;
+            _factoredAddonsOnTax = peer._factoredAddonsOnTax;
             _taxBaseBeforeAddonsMatCS = peer._taxBaseBeforeAddonsMatCS;
             _taxBaseBeforeAddonsMatNCS = peer._taxBaseBeforeAddonsMatNCS;
             _taxAmtBeforeAddonsMatCS = peer._taxAmtBeforeAddonsMatCS;
@@ -118,6 +119,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 _taxAmtOnAddons = left._taxAmtOnAddons - right._taxAmtOnAddons,
                 _factoredTaxAmtOnAddons = left._factoredTaxAmtOnAddons - right._factoredTaxAmtOnAddons,
                 _addonsOnTax = left._addonsOnTax - right._addonsOnTax,
+                _factoredAddonsOnTax = left._factoredAddonsOnTax - right._factoredAddonsOnTax,
 
                 _taxBaseBeforeAddonsMatCS = left._taxBaseBeforeAddonsMatCS - right._taxBaseBeforeAddonsMatCS,
                 _taxBaseBeforeAddonsMatNCS = left._taxBaseBeforeAddonsMatNCS - right._taxBaseBeforeAddonsMatNCS,
