@@ -594,9 +594,9 @@ namespace Jalterel.Core.Project.Busi.Transfer
                 else
                 {
                     cmp.SetPriceByType(0, isHomeowner);
-                    // The remainder grows more negative by the removed price, e.g. amt -15 on a 10
-                    // component leaves -25 for the next one, as written.
-                    amt = amt - cmpPrice;
+                    // The remainder shrinks by the removed price, e.g. amt -15 on a 10 component
+                    // leaves -5 for the next one.
+                    amt = amt + cmpPrice;
                 }
             }
         }
@@ -909,10 +909,10 @@ namespace Jalterel.Core.Project.Busi.Transfer
                     mc.ContractorSupplied = false;
                     mc.Taxable = trItem.Taxable;
                     mc.Unit = projectDoc.GetDefaultUnit();
-                    doc.AddComponent(container, trItem, mc);
+                    var mcID = doc.AddComponent(container, trItem, mc);
 
                     if (SysMath.CompareDoubles(totalMatCs, 0) != 0)
-                        mc.Code = trItem.GetCode() + "2";//SPELL-726 Multiple MAT components in act get same code, only the first used to match on actB so 2nd one never recognized
+                        container.Components.GetByID(mcID).Code = trItem.GetCode() + "2";//SPELL-726 Multiple MAT components in act get same code, only the first used to match on actB so 2nd one never recognized
                 }
             }
 
@@ -958,7 +958,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
         /// 3. Set its desc according to the item description
         /// 4. Add to doc using container's component map
         /// </summary>
-        private static void AddComponent(this ITransferItemActivityDoc doc, ITransferContainerDoc container, ITransferItemDoc trItem, ITransferComponentDoc comp)
+        private static int AddComponent(this ITransferItemActivityDoc doc, ITransferContainerDoc container, ITransferItemDoc trItem, ITransferComponentDoc comp)
         {
             // Each generated component gets a yield of 1 and stores a copy. The assembly refers to
             // the copy's ID, not to comp itself.
@@ -968,6 +968,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
             comp.Desc = trItem.Desc;
 
             asm.CmpID = container.Components.AddCopy(container, comp, false);
+            return asm.CmpID;
         }
 
         /// <summary>
