@@ -320,9 +320,11 @@ namespace Jalterel.Core.Project.Busi.Transfer
             doc.AdditionalCoverageType = trMinimum.AdditionalCoverageType;
             doc.SubLimitCoverageName = trMinimum.SublimitName;
             ICoverageDoc cov;
-            // The coverage must exist; its factor is used without a null check.
-            projDoc.Get(doc.KnownCoverageID, out cov);
-            act.Factor = cov.Factor; // Get from minimum's coverage factor.
+            // The factor is taken from the coverage only when the project contains it.
+            if (projDoc.Get(doc.KnownCoverageID, out cov))
+            {
+                act.Factor = cov.Factor; // Get from minimum's coverage factor.
+            }
             doc.SetAvailabiltyFlag(projDoc, false);
             doc.SetCategoryDocFromProjCatDoc(container, projDoc);
         }
