@@ -25,7 +25,7 @@ namespace Core.Data
         }
 
         /// <summary>
-        /// Child elements are read and written under this tag name.
+        /// This container's own element is read and written under this tag name.
         /// </summary>
         protected override XMLTag EleTag
         {

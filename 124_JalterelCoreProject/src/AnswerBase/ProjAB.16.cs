@@ -72,9 +72,8 @@ namespace Jalterel.Core.Project.AnswerBase
 						return ABStatus.NotFound;
 
 					case ABID.ROOF_RPT:
-						// This reads _cachedSktLevelRoofInfo without refreshing it first, so it
-						// depends on an earlier ROOF_FACE step for the same level having filled
-						// the cache with that level's roof groups.
+						// This reads _cachedSktLevelRoofInfo without refreshing it; the caller,
+						// GetNextValueFromSketchLevel, has refreshed it for this level.
 						if (_abEnum.ItemNum < _estData.Estimate.SketchDocument.GetRoofReportImagesCount(docIdx, new SketchRect(), 1.0, (SktID)levelID, _cachedSktLevelRoofInfo.RoofGroups[roofGroupIdx]))
 						{
 							_answer = _abEnum.ItemNum;
