@@ -438,6 +438,8 @@ namespace Ixrerio.Rpt.ProjAB
         /// </summary>
         private ABStatus GetValueFromComponentAmount([NotNull] ComponentInfo cmpInfo, int covID, bool nonPwi, bool isFakeCreditBsc)
             {
+            // A fake credit BSC entry is looked up through the component it was derived from.
+            int cmpID = !isFakeCreditBsc ? cmpInfo.CmpID : cmpInfo.FakeCmpOrigID;
             switch (QuestionID)
                 {
                 case ABID.QTY:
@@ -452,7 +454,7 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
                 case ABID.EXT_PRICE_DIFF:
                     ComponentDoc cmpDoc;
-                    if (EstData.Get(!isFakeCreditBsc ? cmpInfo.CmpID : cmpInfo.FakeCmpOrigID, out cmpDoc) && cmpDoc != null)
+                    if (EstData.Get(cmpID, out cmpDoc) && cmpDoc != null)
                         {
                         _answer = cmpInfo.HasRoundingIssue(EstData.GetComponentUnitPrice(cmpDoc), nonPwi, !nonPwi, false);
                         break;
@@ -460,7 +462,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                     return ABStatus.NotHandled;
                 case ABID.LABOR_UNITS:
-                    return GetCmpLaborUnits(!isFakeCreditBsc ? cmpInfo.CmpID : cmpInfo.FakeCmpOrigID, cmpInfo, nonPwi, !nonPwi);
+                    return GetCmpLaborUnits(cmpID, cmpInfo, nonPwi, !nonPwi);
                 default:
                     // Corruption or something changed.
                     return ABStatus.NotHandled;

@@ -371,7 +371,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						policyLimitAmount = _estData.GetPolicyLimitAmount(cov);
 						// The minimum value comes from the coverage's loss recap ACV, while the
 						// first term of the formula uses the report totals' ACV with permits, fees
-						// and addons. The two values can differ.
+						// and addons, without PWI. The two values can differ.
 						coinsApplies = Calculate.CoinsApplies(cov.CoInsurancePercent, minValue, policyLimitAmount);
 						requiredCoinsAmt = Calculate.InsAmtRequired(coinsApplies, cov.CoInsurancePercent, minValue, policyLimitAmount);
 						// This branch applies only when the policy is commercial and the penalty

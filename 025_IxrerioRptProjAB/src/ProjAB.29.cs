@@ -865,12 +865,7 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             return FillActBDCalcSumValuesFromEndFilter(cValues, next);
                         }
-                        next = next.Next;
-                        if (next == null)
-                        {
-                            return ABStatus.IncompleteFilter;
-                        }
-                        break;
+                        goto case ABID.DEPREC;
                     case ABID.DEPREC:
                         next = next.Next;
                         if (next == null)

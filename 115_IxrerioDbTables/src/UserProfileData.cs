@@ -85,8 +85,8 @@ namespace Ixrerio.Db.Tables
       : base(peer)
     {
       if (peer != null)
+      {
         _user = peer._user;
-      if (peer != null)
         if (peer._types != null)
         {
           // The array is copied so that changing the type filter on one table does not change it
@@ -94,6 +94,7 @@ namespace Ixrerio.Db.Tables
           _types = new ITables.UserProfileDataType[peer._types.Length];
           peer._types.CopyTo(_types, 0);
         }
+      }
     }
 
 

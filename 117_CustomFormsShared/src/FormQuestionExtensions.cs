@@ -138,11 +138,8 @@ namespace CustomForms.Shared
 		/// </summary>
 		public static int SelectedOption(this IFormQuestion question)
 		{
-			var answerIndices = question.Answers.Keys.ToList();
-			answerIndices.Sort();
-			var selectedAnswerKey = question.Answers.Where(answer => answer.Value.Selected).Select(answer => (int?)answer.Key).FirstOrDefault();
 			// When nothing is selected, -1 is returned.
-			return selectedAnswerKey == null ? -1 : answerIndices.IndexOf(selectedAnswerKey.Value);
+			return question.SelectedOptions().DefaultIfEmpty(-1).First();
 		}
 
 		public static void SetSingleSelectAnswer(this IFormQuestion question, int selectedOption)

@@ -71,27 +71,14 @@ namespace Core.Data
         }
         
 		/// <summary>
-		/// Gets the hash code of this node.
+		/// Hash is the first four colour bytes as an int, or zero when the colour is absent or
+		/// shorter than four bytes; labels do not affect it.
 		/// </summary>
 		/// <returns>The hash code (as an integer).</returns>
         public override int GetHashCode()
         {
-            // This reads the first four colour bytes as an int. An absent colour hashes to zero
-            // and a colour shorter than four bytes is folded byte by byte.
             var bytes = StatusColorBytes;
-            if (bytes == null || bytes.Length < 4)
-            {
-                int hash = 0;
-                if (bytes != null)
-                {
-                    foreach (var b in bytes)
-                    {
-                        hash = (hash << 8) | b;
-                    }
-                }
-                return hash;
-            }
-            return BitConverter.ToInt32(bytes, 0);
+            return bytes == null || bytes.Length < 4 ? 0 : BitConverter.ToInt32(bytes, 0);
         }
 
 		/// <summary>

@@ -73,10 +73,7 @@ namespace Core.Data
 
       else if (insertBefore)
       {
-        // profileDoc is null here because Get failed, so a fresh wrapper is made to receive the
-        // first child.
-        profileDoc = new DesiredProfileDoc();
-        if (base.GetFirstChild(profileDoc))
+        if (GetFirst(out profileDoc))
         {
           base.AddChildBefore(profileDoc, desiredProfileDoc);
           return;

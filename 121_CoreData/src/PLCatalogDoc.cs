@@ -78,7 +78,7 @@ namespace Core.Data
                     return;
                 }
             }
-            // New element, add to the end
+            // New element, add it first
             else if (insertBefore && GetFirst(out cur))
             {
                 AddChildBefore(cur, cityDoc);
@@ -303,7 +303,7 @@ namespace Core.Data
                     return;
                 }
             }
-            // New element, add to the end
+            // New element, add it first
             else if (insertBefore && GetFirst(out cur))
             {
                 AddChildBefore(cur, stateDoc);
@@ -529,7 +529,7 @@ namespace Core.Data
                     return;
                 }
             }
-            // New element, add to the end
+            // New element, add it first
             else if (insertBefore && GetFirst(out cur))
             {
                 AddChildBefore(cur, countryDoc);

@@ -42,7 +42,7 @@ namespace Core.Data
                     return;
                 }
             }
-            // New element, add to the end
+            // New element, add it first
             else if (insertBefore && GetFirst(out cur))
             {
                 AddChildBefore(cur, pathDoc);

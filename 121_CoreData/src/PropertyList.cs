@@ -281,8 +281,7 @@ namespace Core.Data
         public void SetProfiles(String[] profiles)
         {	// Profile => Carrier.  Mapping to the InitFile Carrier section.
             // deletes the profiles if null is passed
-            while (GetCount(PropertyID.Carrier) > 0)
-                this.Remove(PropertyID.Carrier);
+            RemoveAll(p => p != null && p.ID == PropertyID.Carrier);
             if (profiles != null)
                 foreach (String profile in profiles)
                     Add(new Property(PropertyID.Carrier, profile));

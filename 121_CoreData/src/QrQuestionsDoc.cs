@@ -620,10 +620,6 @@ namespace Core.Data
 		{
 		}
 
-		public QrQuestionGroupRefDoc(QrQuestionRefDoc peer) : base(peer)
-		{
-		}
-
 		public QrQuestionGroupRefDoc(QrQuestionGroupRefDoc peer) : base(peer)
 		{
 		}

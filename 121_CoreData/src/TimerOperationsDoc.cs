@@ -88,7 +88,7 @@ namespace Core.Data
                     return;
 				}
 			}
-            else if (insertBefore && GetFirstChild(matchDoc = new TimerOperationDoc()))
+            else if (insertBefore && GetFirst(out matchDoc))
 			{
 				AddChildBefore(matchDoc, OperationDoc);
 				return;

@@ -32,17 +32,8 @@ namespace Core.Data
 		/// <returns></returns>
 		public static string AddCodeToList(string code, string list)
 		{
-			// An empty or null list yields just the code, with a trailing comma.
-			if (string.IsNullOrEmpty(list))
-			{
-				return code + ",";
-			}
-			else
-			{
-				// Each appended code carries a trailing comma, so "A," plus "B" gives "A,B,".
-				string plusComma = code + ",";
-				return list + plusComma;
-			}
+			// Appends the code and a trailing comma; a null list counts as empty.
+			return list + code + ",";
 		}
 
 		/// <summary>

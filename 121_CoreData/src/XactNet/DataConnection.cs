@@ -290,23 +290,16 @@ namespace Core.Data.XactNet
         }
 
         /// <summary>
-        /// Copies the whole stream into one array from its current position and sends it in a
-        /// single call; the length has to fit in an int.
+        /// Reads the rest of the stream, from its current position, into one array and sends it in
+        /// a single call.
         /// </summary>
         public void SendFile(Stream smObjHdr)
         {
             _sendMode = TransferMode.File;
 
-            byte[] data = new byte[smObjHdr.Length];
+            byte[] data = SysFile.ReadToEnd(smObjHdr);
 
-            int total = 0;
-            int read;
-            while (total < data.Length && (read = smObjHdr.Read(data, total, data.Length - total)) > 0)
-            {
-                total += read;
-            }
-
-            BeginSend(data, 0, total, 0, new AsyncCallback(SendCallback), this);
+            BeginSend(data, 0, data.Length, 0, new AsyncCallback(SendCallback), this);
         }
 
         public void SendFileHeader(Header header)

@@ -154,7 +154,7 @@ namespace Jalterel.Core.Project.Accumulation
 			}
 
 			//nothing had any total so far, give the rest to the highest ranking
-			var firstRankInfo = rankings.Count > 0 ? rankings[0] : null;
+			var firstRankInfo = rankings.FirstOrDefault();
 			if (firstRankInfo != null)
 			{
 				_deduct.Add(firstRankInfo.CoverageID, toDistribute);

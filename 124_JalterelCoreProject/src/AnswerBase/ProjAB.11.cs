@@ -161,8 +161,8 @@ namespace Jalterel.Core.Project.AnswerBase
             switch ((ABID)next.Question.QuestionID)
             {
                 case ABID.AREA:
-                    // This call matches the six-argument overload, so roofGroupIdx lands in
-                    // pageIdx and the roof group sent on is -1.
+                    // At level scope the ROOF_RPT answer is a report page index, so it goes in
+                    // as the page, with no roof group.
                     return GetValueFromSketchImage(_estData.Estimate.SketchDocument, next, ABID.AREA, levelID, roofGroupIdx, docIdx);
                 case ABID.PERIMETER:
                     return GetValueFromSketchImage(_estData.Estimate.SketchDocument, next, ABID.PERIMETER, levelID, roofGroupIdx, docIdx);

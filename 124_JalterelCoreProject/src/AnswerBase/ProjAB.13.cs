@@ -974,7 +974,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     do {
                         // The CategoryForRemove block is inserted once, just before the first item
                         // whose category sorts ordinally after it. This keeps the same position as
-                        // in the category walk.
+                        // in the category walk. When no category sorts after it, it goes at the end.
                         if ( !added4Rem && string.CompareOrdinal(sumItem.Cat, _estData.Estimate.EmbeddedPL.CategoryForRemove) > 0 ) {
                             var see = GenerateSumActOrderList(_estData.Estimate.EmbeddedPL.CategoryForRemove, covID);
                             if ( see != null ) {
@@ -986,10 +986,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     } while ( LaborMinimumVirtualizor.GetNextSum(null, null, null, covID, SumType.All, sumItem, out sumItem) && sumItem != null );
                 }
                 if ( !added4Rem ) {
-                    var see = GenerateSumActOrderList(_estData.Estimate.EmbeddedPL.CategoryForRemove, covID);
-                    if ( see != null ) {
-                        ret.AddRange(see);
-                    }
+                    ret.AddRange(GenerateSumActOrderList(_estData.Estimate.EmbeddedPL.CategoryForRemove, covID));
                 }
             }
             return ret;

@@ -718,6 +718,9 @@ namespace Jalterel.Core.Project.AnswerBase
                     bCheckAddOns = true;
                     if (next.Next == null)
                         return FillActBDCalcSumValuesFromEndFilter(cValues, next);
+                    // After ACV, a following DEPREC pair is skipped so the TYPE pair behind it
+                    // picks recoverable or non-recoverable ACV; any other pair ends the filter
+                    // with plain ACV.
                     next = next.Next;
                     if ((ABID)next.Answer.AnswerID != ABID.DEPREC)
                         return FillActBDCalcSumValuesFromEndFilter(cValues, next);
@@ -729,9 +732,6 @@ namespace Jalterel.Core.Project.AnswerBase
                     next = next.Next;
                     if (next == null)
                         return ABStatus.NotHandled;
-                    // After ACV, a following DEPREC pair is skipped so the TYPE pair behind it
-                    // picks recoverable or non-recoverable ACV; any other pair ends the filter
-                    // with plain ACV.
                     break;
                 default:
                     return ABStatus.NotHandled;

@@ -373,6 +373,8 @@ namespace Jalterel.Core.Project.AnswerBase
 		// Gets values from a cmpAmount node in the tree
 		private ABStatus GetValueFromComponentAmount(ComponentInfo cmpInfo, int covID, bool nonPwi, bool isFakeCreditBsc)
 		{
+			// A fake credit BSC entry is looked up through the component it was derived from.
+			int cmpID = isFakeCreditBsc ? cmpInfo.FakeCmpOrigID : cmpInfo.CmpID;
 			switch (QuestionID)
 			{
 				case ABID.QTY:
@@ -391,14 +393,14 @@ namespace Jalterel.Core.Project.AnswerBase
                     IComponentDoc cmp;
                     // A non-null check is added because a successful Get is not relied on to give
                     // a non-null document here.
-                    if (_estData.Estimate.Get(isFakeCreditBsc ? cmpInfo.FakeCmpOrigID : cmpInfo.CmpID, out cmp) && cmp != null)
+                    if (_estData.Estimate.Get(cmpID, out cmp) && cmp != null)
 					{
                         _answer = cmpInfo.HasRoundingIssue(cmp.GetComponentUnitPrice(), nonPwi, !nonPwi, false);
 						return ABStatus.OK;
 					}
 					return ABStatus.NotFound;
 				case ABID.LABOR_UNITS:
-                    return GetCmpLaborUnits(isFakeCreditBsc ? cmpInfo.FakeCmpOrigID : cmpInfo.CmpID, cmpInfo, nonPwi, !nonPwi);
+                    return GetCmpLaborUnits(cmpID, cmpInfo, nonPwi, !nonPwi);
 			}
 			return ABStatus.NotHandled;
 		}

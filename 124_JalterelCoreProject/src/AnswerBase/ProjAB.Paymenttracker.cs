@@ -160,7 +160,6 @@ namespace Jalterel.Core.Project.AnswerBase
                         return ABStatus.OK;
 
                     case ABID.SF_LESS_AMOUNT_OVER_LIMITS:
-                        // Like its neighbours, this case falls back to 0 when wsAmounts is null.
                         _answer = wsAmounts != null ? wsAmounts.GetWorksheetDataPiece(PTDataPiece.SFOverage, covIDList) : 0;
                         return ABStatus.OK;
 

@@ -18,14 +18,9 @@ namespace Jalterel.Core.Project.Busi
         public QuickLookupGrps(QuickLookupGrps peer)
         {
             _list = new SysSortedList<int, QuickLookupGrp>(peer._list);
-            int loopCount = peer._list.Count;
-            for (int idx = 0; idx < loopCount; idx++)
+            foreach (int key in peer._list.Keys)
             {
-                int key = peer._list.Keys[idx];
-                QuickLookupGrp qlGroup = new QuickLookupGrp();
-                qlGroup.Total = peer._list[key].Total;
-                qlGroup.Index = peer._list[key].Index;
-                _list[key] = qlGroup;
+                _list[key] = new QuickLookupGrp(peer._list[key]);
             }
         }
 

@@ -246,8 +246,7 @@ namespace Jalterel.Core.Project.Accumulation
             {
                 // Matches the code exactly; an activity that is not present gives empty data, as
                 // in CalculateSum.
-                ActivityInfo actInfo;
-                if (TryGetValue(cValues.act, out actInfo))
+                if (TryGetValue(cValues.act, out ActivityInfo actInfo))
                 {
                     retVal = actInfo.GetExtPriceData(cValues);
                 }

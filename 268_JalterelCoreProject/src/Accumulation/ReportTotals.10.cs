@@ -265,7 +265,7 @@ namespace Jalterel.Core.Project.Accumulation
                 }
             }
 
-            var firstRankInfo = dedDistRanking.Count > 0 ? dedDistRanking[0] : null;
+            var firstRankInfo = dedDistRanking.FirstOrDefault();
             if (firstRankInfo != null)
             {
                 _deduct.Add(firstRankInfo.CoverageID, remainingDeductibleToDistribute);

@@ -281,32 +281,17 @@ namespace Jalterel.Core.Project.Accumulation.WorkOrder
 					if (!catInfo.IsLumpSum)
 					{
 						catInfo.Total += extPrice;
-						if (workOrderCatDoc != null)
+						// A work-order override of the OPable flag takes precedence over the
+						// summary item's own flag.
+						var sumItemMod = workOrderCatDoc?.Items.FirstOrDefault(x => x.SumRefID == sumItem.ID);
+						if (sumItemMod != null ? sumItemMod.OPable : sumItem.OPable)
 						{
-							// A work-order override of the OPable flag takes precedence over the
-							// summary item's own flag.
-							var sumItemMod = workOrderCatDoc.Items.FirstOrDefault(x => x.SumRefID == sumItem.ID);
-							if (sumItemMod != null ? sumItemMod.OPable : sumItem.OPable)
-							{
-								addonTotal += extPrice;
-								catInfo.AddonBase += extPrice;
-							}
-							else
-							{
-								nonAddonTotal += extPrice;
-							}
+							addonTotal += extPrice;
+							catInfo.AddonBase += extPrice;
 						}
 						else
 						{
-							if (sumItem.OPable)
-							{
-								addonTotal += extPrice;
-								catInfo.AddonBase += extPrice;
-							}
-							else
-							{
-								nonAddonTotal += extPrice;
-							}
+							nonAddonTotal += extPrice;
 						}
 					}
 				}

@@ -65,14 +65,14 @@ namespace Jalterel.Core.Project.Accumulation.WorkOrder
 			{
 				// A price note replaces the price, so the extended total is zeroed.
 				total = 0;
+				unitPrice = 0;
 			}
 			else
 			{
 				// We know this is total, but still max 2 decimals.
 				total = SysMath.Round( total, 2 );
+				unitPrice = trItem.Item.GetUnitPrice( act, WorkOrderED.GetUnitPriceDecPlaces() );
 			}
-
-			unitPrice = (priceNote.Length > 0) ? 0 : trItem.Item.GetUnitPrice( act, WorkOrderED.GetUnitPriceDecPlaces() );
 
 			ITransferItemActivityDoc trActDoc = trItem.Item.ItemActivities.GetByActivity(act);
 			if (trActDoc != null)

@@ -66,7 +66,6 @@ namespace Jalterel.Core.Project.AnswerBase.ContactAB
                     case ABID.QUICK_CODE:
                         answer = QuickCode;
                         return ABStatus.OK;
-                    // Like its neighbours this case returns OK once the answer is set.
                     case ABID.QUICK_NOTES:
                         answer = QuickNotes;
                         return ABStatus.OK;

@@ -596,7 +596,7 @@ namespace Jalterel.Core.Project.Busi.Transfer
                     cmp.SetPriceByType(0, isHomeowner);
                     // The remainder shrinks by the removed price, e.g. amt -15 on a 10 component
                     // leaves -5 for the next one.
-                    amt = amt + cmpPrice;
+                    amt = newCmpUP;
                 }
             }
         }

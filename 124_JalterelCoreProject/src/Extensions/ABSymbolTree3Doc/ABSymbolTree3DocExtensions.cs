@@ -130,30 +130,16 @@ namespace Jalterel.Core.Project.Extensions.ABSymbolTree3Doc
                     IXpertBaseDoc lastFoundDoc;
                     ABPair lastFoundPair = null;
 
-                    if (symbolDoc.FindIndexed(0, startPair, pair.Question, ref parentItemDoc, out lastFoundDoc, ref lastFoundPair))
-                    {
-                        enumInfo.ABHandlerParent = (IIteratedXpertVarDoc)lastFoundDoc;
-
-                        // ElementAtOrDefault yields null past the end, and the enumeration reports
-                        // no more items.
-                        var newItemDoc = ((IIteratedXpertVarDoc)lastFoundDoc).Items.ElementAtOrDefault(itemNum);
-
-                        if (newItemDoc == null)
-                        {
-                            return false;
-                        }
-
-                        pair.Answer.Answer = newItemDoc.Value;
-                        
-                        return true;
-                    }
-                    else
+                    if (!symbolDoc.FindIndexed(0, startPair, pair.Question, ref parentItemDoc, out lastFoundDoc, ref lastFoundPair))
                     {
                         return false;
                     }
+
+                    enumInfo.ABHandlerParent = (IIteratedXpertVarDoc)lastFoundDoc;
                 }
-                // This requires that item 0 was fetched first, because ABHandlerParent is set only
-                // there.
+                // This requires that item 0 was fetched first, because ABHandlerParent is set there
+                // or by the re-lookup after a delete. ElementAtOrDefault yields null past the end,
+                // and the enumeration then reports no more items.
                 var itemDoc = enumInfo.ABHandlerParent.Items.ElementAtOrDefault(itemNum);
 
                 if (itemDoc != null)
@@ -845,7 +831,6 @@ namespace Jalterel.Core.Project.Extensions.ABSymbolTree3Doc
 
             if (valueDoc != null)
             {
-                parentDoc = doc;
                 answerDoc = valueDoc;
 
                 return true;

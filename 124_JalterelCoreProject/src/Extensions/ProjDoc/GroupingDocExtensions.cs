@@ -263,15 +263,9 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
         /// </summary>
         public static void AddBefore(this IGroupingDoc parent, IGroupingDoc appendBeforeDoc, IGroupingDoc doc)
         {
-            if (appendBeforeDoc == null)
-            {
-                parent.GroupingItems.Add(doc);
-                return;
-            }
-
-            // If appendBeforeDoc is not a child, IndexOf returns -1 and the child is appended
-            // instead.
-            var index = parent.GroupingItems.IndexOf(appendBeforeDoc);
+            // If appendBeforeDoc is null or not a child, the index is -1 and the child is
+            // appended instead.
+            var index = appendBeforeDoc == null ? -1 : parent.GroupingItems.IndexOf(appendBeforeDoc);
             if (index < 0)
             {
                 parent.GroupingItems.Add(doc);
