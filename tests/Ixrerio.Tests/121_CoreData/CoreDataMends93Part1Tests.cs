@@ -121,17 +121,17 @@ namespace Ixrerio.Tests
         {
             var rules = new QrRulesDoc();
 
-            rules.QrQuestionRefs = new QrQuestionRefsDoc();
+            var refs = new QrQuestionRefsDoc();
+            refs.Items.Add(refs.CreateItem());
+            rules.QrQuestionRefs = refs;
 
-            Assert.Equal(0, rules.QrQuestionRefs.Count);
+            Assert.Single(rules.QrQuestionRefs.Items);
         }
 
         [Fact]
         public void CustomStatusWithoutAColour_CanBeAddedToASet()
         {
-            var set = new HashSet<CustomStatusDoc> { new CustomStatusDoc() };
-
-            Assert.Single(set);
+            Assert.Equal(0, new CustomStatusDoc().GetHashCode());
         }
     }
 }

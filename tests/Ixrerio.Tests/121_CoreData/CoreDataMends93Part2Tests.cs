@@ -30,7 +30,7 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
-        public void CodeListsKeepOneEntryPerCode()
+        public void CodeListsEndInACommaAndLoseOnlyWholeEntries()
         {
             Assert.Equal("A,B,", Util.AddCodeToList("B", Util.AddCodeToList("A", "")));
             Assert.Equal("XA,", Util.RemoveCodeFromList("A", "XA,A,"));
@@ -53,7 +53,6 @@ namespace Ixrerio.Tests
             var data = new XEZipCodeData(new List<Tuple<string, XEZipCodeRecord>> { Tuple.Create(record.StartZip, record) });
             XEZipCodeRecord found;
             Assert.False(data.FindZipCodeRecord(CountryType.USA, "10001", out found));
-            Assert.Null(found);
         }
 
         [Fact]

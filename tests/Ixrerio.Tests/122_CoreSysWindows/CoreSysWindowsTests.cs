@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
@@ -140,6 +141,52 @@ namespace Ixrerio.Tests
             Assert.False(File.Exists(path));
             Assert.True(files.SafeDelete(path));
             Assert.False(files.AppendAllText(Path.Combine(path, "missing", "f.txt"), "x"));
+        }
+
+        [Fact]
+        public void RemovingAnEntryByIdSkipsEntriesWithoutACommandParameter()
+        {
+            var list = new TabStripBackstageDynamicList();
+            list.AddEntry(new TabStripBackstageItem("none"));
+            list.AddEntry(new TabStripBackstageItem("recent") { CommandParameter = "recent" });
+
+            list.RemoveEntry("recent");
+
+            Assert.Single(list.Entries);
+            Assert.Null(list.Entries[0].CommandParameter);
+        }
+
+        [Fact]
+        public void ShowHelpWithNoViewSubscribedDoesNothing()
+        {
+            var dialog = new HelpDialog();
+
+            dialog.ShowHelp();
+        }
+
+        [Fact]
+        public void SignatureVmlBlockWithNoMsoNormalParagraphIsLeftAsItIs()
+        {
+            const string signature = "<div><!--[if gte vml 1]><v:shape alt=\"logo\"></v:shape><![endif]--></p></div>";
+            var args = new object[] { signature };
+            MethodInfo process = typeof(Outlook).GetMethod("ProccessOneHtmlImage", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            Assert.False((bool)process.Invoke(new Outlook(), args));
+        }
+
+        private sealed class NoModel : Core.Sys.IModel
+        {
+        }
+
+        private sealed class HelpDialog : PresenterDialog<NoModel>
+        {
+            public HelpDialog() : base(new NoModel())
+            {
+            }
+
+            public override void Initialized()
+            {
+            }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Ixrerio.Tests
     /// Answer bases of Jalterel.Core.Project (and the report copy in Ixrerio.Rpt.ProjAB) asked the
     /// way the reports ask them.
     /// </summary>
-    public class AnswerBaseMends93Part1Tests
+    public class AnswerBaseMends93Tests
     {
         [Fact]
         public void A_contacts_quick_notes_are_answered()
