@@ -114,10 +114,9 @@ namespace Ixrerio.UI.PLCompareMerge
 				{
 					Rectangle rect = _panel.ClientRectangle;
 						
-					// Without the percentage text, only the strip between the old and new fill edge
-					// is invalidated, so growing or shrinking repaints just that band; with the text,
-					// every change repaints, and Refresh below repaints the whole panel so the centred
-					// value stays current.
+					// The strip between the old and new fill edge is invalidated, but Refresh below
+					// repaints the whole control, panel included; with the text shown this runs on
+					// every change, so the centred value stays current even when the width is unchanged.
 					rect.Width = Math.Abs(width - _lastWidth);
 					rect.X = Math.Min(width, _lastWidth);
 

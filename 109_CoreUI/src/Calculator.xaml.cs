@@ -167,16 +167,11 @@ namespace Core.UI
             int buttonsCount = varButtons.Count;
             
             //reset the buttons if any to clear and rebuild the buttons
-            if (_roomPnl.Children.OfType<RadButton>().Any() || _levelPnl.Children.OfType<RadButton>().Any() ||
-                _roofingPnl.Children.OfType<RadButton>().Any() || _flooringPnl.Children.OfType<RadButton>().Any() ||
-                _stairPnl.Children.OfType<RadButton>().Any())
-            {
-                _roomPnl.Children.Clear();
-                _levelPnl.Children.Clear();
-                _roofingPnl.Children.Clear();
-                _flooringPnl.Children.Clear();
-                _stairPnl.Children.Clear();
-            }
+            _roomPnl.Children.Clear();
+            _levelPnl.Children.Clear();
+            _roofingPnl.Children.Clear();
+            _flooringPnl.Children.Clear();
+            _stairPnl.Children.Clear();
             var buttonsEnabled = new bool[buttonsCount];
             // Each variable name is evaluated on its own to decide whether its button is enabled.
             for (int i = 0; i < buttonsCount; i++)

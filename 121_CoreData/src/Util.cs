@@ -50,11 +50,10 @@ namespace Core.Data
 			}
 			else
 			{
-				string plusComma = code + ",";
 				// Removes every entry equal to code. For a list "XA,A," and code "A", only the "A,"
 				// entry goes, leaving "XA,".
 				return string.Join("", list.Split(COMMA, StringSplitOptions.RemoveEmptyEntries)
-					.Select(c => c + ",").Where(c => c != plusComma).ToArray());
+					.Where(c => c != code).Select(c => c + ",").ToArray());
 			}
 		}
 

@@ -86,8 +86,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
     private void RequestNotifications(int numberOfPagesToRequest)
     {
-      // Requests arriving while a fetch is pending are dropped. The flag clears only after the
-      // UI-thread merge completes.
+      // Requests arriving while a fetch is pending are dropped. The flag clears after the
+      // UI-thread merge completes, or at once when fetching or converting the records throws.
       if (!_isRequestingNotifications)
       {
         _isRequestingNotifications = true;

@@ -144,14 +144,7 @@ namespace Ixrerio.MP.CovLoss.Model
                 return;
             }
 
-            if (causes != null)
-            {
-                ReturnListWithCurrent(causes, CauseOfLoss, onComplete);
-
-                return;
-            }
-
-            ReturnListWithCurrent(new List<CauseOfLoss>(), CauseOfLoss, onComplete);
+            ReturnListWithCurrent(causes, CauseOfLoss, onComplete);
         }
         
         private static void ReturnListWithCurrent([NotNull] List<CauseOfLoss> causes,

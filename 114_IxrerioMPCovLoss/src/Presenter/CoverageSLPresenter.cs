@@ -141,6 +141,8 @@ namespace Ixrerio.MP.CovLoss.Presenter
             {
                 return;
             }
+            // A duplicate edits no row, so its result is added as a new row.
+            var rowToEdit = OnDuplicate ? null : currentRow;
 
             // Rows that carry a coverage options code reopen the options sub-dialog, but only
             // while the group add window is available. Otherwise they fall through to the plain
@@ -153,7 +155,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                     _model.State.IsXactContentsOnline);
                 var presenter = new AddEditCoverageOptionsPresenter(model);
                 presenter.WindowClosedEvent += CoverageOptionsAddEditClosed;
-                _rowEditing = OnDuplicate ? null : currentRow;
+                _rowEditing = rowToEdit;
                 AddEditCoverageOptions?.Invoke(presenter);
                 return;
             }
@@ -163,7 +165,6 @@ namespace Ixrerio.MP.CovLoss.Presenter
 
             bool estOnly = true;
             bool estOnlyVisible = false;
-            bool isDuplicate = OnDuplicate;
             // The sub-dialog opens from the callback, so estOnly and estOnlyVisible are read only
             // after the existence check finishes. A code already in CovList turns estimate-only
             // off. An unknown code leaves it on and shows the option.
@@ -183,7 +184,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                 var presenter = new CoveragePresenter(model);
 
                 presenter.WindowClosedEvent += CoverageAddEditClosed;
-                _rowEditing = isDuplicate ? null : currentRow;
+                _rowEditing = rowToEdit;
                 AddEditCoverage?.Invoke(presenter);
             });
 
@@ -212,7 +213,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
                 // A confirmed result updates _rowEditing in place only for a plain edit. Duplicate
                 // and Add, where _rowEditing is null, append a new row built from the sub-dialog
                 // values instead.
-                if (!OnDuplicate && _rowEditing is not null)
+                if (_rowEditing is not null)
                 {
                     _rowEditing.Coverage = model.CoverageName;
                     _rowEditing.Desc = model.SelectedCoverage;
@@ -248,7 +249,7 @@ namespace Ixrerio.MP.CovLoss.Presenter
             if (model.DialogResult == Result.OK)
             {
                 CoverageSLRow? newRow = null;
-                if (!OnDuplicate && _rowEditing is not null)
+                if (_rowEditing is not null)
                 {
                     _rowEditing.Coverage = model.GetCombinedCoverageName();
                     _rowEditing.Desc = model.SelectedCoverageType;

@@ -724,10 +724,7 @@ namespace Jalterel.Core.Project.AnswerBase
                     next = next.Next;
                     if ((ABID)next.Answer.AnswerID != ABID.DEPREC)
                         return FillActBDCalcSumValuesFromEndFilter(cValues, next);
-                    next = next.Next;
-                    if (next == null)
-                        return ABStatus.NotHandled;
-                    break;
+                    goto case ABID.DEPREC;
                 case ABID.DEPREC:
                     next = next.Next;
                     if (next == null)

@@ -64,18 +64,6 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
                             return false;
                         }
                     }
-                    else
-                    {
-                        if (t.UserID != startDoc.UserID || (t.EndTime == null && counter == itemCount))
-                        {
-                            //the final step or somewhere in the middle user is still editing
-                            break;
-                        }
-                        else
-                        {
-                            endDoc = t;
-                        }
-                    }
 
                     if (endFound)
                     {
