@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjComparison;
 using Ixrerio.Busi.ProjMan;
@@ -10,7 +8,6 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Xunit;
-using IMessage = System.Runtime.Remoting.Messaging.IMessage;
 
 namespace Ixrerio.Tests
 {
@@ -80,66 +77,24 @@ namespace Ixrerio.Tests
 
         #region project management
 
-        /// <summary>
-        /// The program's state with nothing installed (EstimateBuilder.Blank), except that the
-        /// asynchronous table calls answer at once: profile changes and locks succeed, loading an
-        /// estimate document fails, and each unlock is recorded.
-        /// </summary>
-        private sealed class Tables : RealProxy
-        {
-            private readonly object _inner;
-            private readonly List<string> _unlocks;
-
-            private Tables(Type type, object inner, List<string> unlocks) : base(type) { _inner = inner; _unlocks = unlocks; }
-
-            public static T Make<T>(List<string> unlocks) =>
-                (T)new Tables(typeof(T), EstimateBuilder.Blank.Make<T>(), unlocks).GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var method = (System.Reflection.MethodInfo)call.MethodBase;
-                object[] args = call.Args;
-                object result = null;
-                switch (method.Name)
-                {
-                    case "ConstructICopy":
-                        result = GetTransparentProxy();
-                        break;
-                    case "ChangeProfileAsync":
-                        ((Action<string>)args[1])(null);
-                        break;
-                    case "LockAsync":
-                        ((Action<bool, string[]>)args[4])(true, new string[0]);
-                        break;
-                    case "SelectEstimateDocAsync":
-                        ((Action<bool, EstimateDoc, string>)args[4])(false, null, "not found");
-                        break;
-                    case "UnlockAsync":
-                        _unlocks.Add(args[0] + "/" + args[1]);
-                        ((Action<bool>)args[2])(true);
-                        break;
-                    default:
-                        result = method.Invoke(_inner, args);
-                        if (method.ReturnType.IsInterface && result != null)
-                            result = new Tables(method.ReturnType, result, _unlocks).GetTransparentProxy();
-                        break;
-                }
-                return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
-            }
-        }
-
         [Fact]
         public void ImportingAnEstimateThatFailsToLoadReleasesItsLock()
         {
-            var unlocks = new List<string>();
-            var import = new Estimate(Tables.Make<IXm8State>(unlocks), new ScheduleDoc { Name = "Kitchen" });
+            // Profile changes and locks succeed and loading the estimate document fails.
+            var on = new Dictionary<string, Func<object[], object>>
+            {
+                ["ChangeProfileAsync"] = args => { ((Action<string>)args[1])(null); return null; },
+                ["LockAsync"] = args => { ((Action<bool, string[]>)args[4])(true, new string[0]); return null; },
+                ["SelectEstimateDocAsync"] = args => { ((Action<bool, EstimateDoc, string>)args[4])(false, null, "not found"); return null; },
+            };
+            var calls = new List<KeyValuePair<string, object[]>>();
+            var import = new Estimate(CoverageLimitsTests.StateFake.Make<IXm8State>(on, calls), new ScheduleDoc { Name = "Kitchen" });
             bool? imported = null;
 
             import.ImportAsync(new ImportedEstDoc { Name = "JONES", Profile = "PROF" }, "Rough-in", ok => imported = ok);
 
             Assert.Equal(false, imported);
-            Assert.Equal(new[] { "PROF/JONES" }, unlocks);
+            Assert.Equal(new[] { "PROF/JONES" }, calls.Where(c => c.Key == "UnlockAsync").Select(c => c.Value[0] + "/" + c.Value[1]));
         }
 
         [Fact]

@@ -24,10 +24,7 @@ namespace Ixrerio.Tests
 
         private Xm8Tables NewTables()
         {
-            Xm8Tables tables = ProductDatabase.Create(_dataPath, "mends").Ixrerio;
-            tables.Instance = 3;
-            tables.SetProfile("00");
-            return tables;
+            return (Xm8Tables)ProductDatabase.State(_dataPath, "mends").Xm8Tables;
         }
 
         private static List<string> SectionNames(NarrativeSection sections)
