@@ -220,8 +220,8 @@ namespace Jalterel.Core.Project.PaymentTracker
             double coveragePending = GetTotalRecoverableDepreciation(covID);
             double excessRC = GetExcessRC(covID);
             // This cap applies even when ApplyLimits is off. When excess RC is greater than
-            // recoverable depreciation the result goes negative.
-            double maxCoverage = coveragePending - excessRC;
+            // recoverable depreciation the cap is 0.
+            double maxCoverage = Math.Max(coveragePending - excessRC, 0.0);
             if (ret > maxCoverage)
             {
                 _totalReplacedAmountOverLimits += ret - maxCoverage;
