@@ -565,7 +565,7 @@ namespace Ixrerio.Busi.PaymentTracker
             // A plain sum of every coverage's entered amount, taken in coverage-ID order.
             for (int n = 0; n < _list.Count; ++n)   // for each coverage described in the policy tracker
             {
-                sum += _list[n].UserEnteredAmount;
+                sum += _list.Values[n].UserEnteredAmount;
             }
             return sum;
         }

@@ -57,7 +57,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 		{
 			var total = 0.0;
 			for (var i = 0; i < _list.Count; i++)
-				total += _list[i].UserEnteredAmount;
+				total += _list.Values[i].UserEnteredAmount;
 
 			return total;
 		}
