@@ -687,7 +687,8 @@ namespace Jalterel.Core.Project.PaymentTracker
 					}
 					// Subtracting the minimum here and adding it back after the spread stops the
 					// minimum from also being scaled.
-					overrideAmounts[k++] = item.DefaultRCBPayment(PaymentTracker) + item.RCBPaid - minAmount;
+					overrideAmounts[k] = item.DefaultRCBPayment(PaymentTracker) + item.RCBPaid - (overrideAmountsMinValues[k] ?? 0.0);
+					k++;
 				}
 			}
 			// When the minimums use up more than the amount, nothing is spread and the
