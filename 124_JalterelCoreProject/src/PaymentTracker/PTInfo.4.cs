@@ -417,8 +417,8 @@ namespace Jalterel.Core.Project.PaymentTracker
                         }
                         else
                         {
-                            _floatingRecDeprecDiff = newAct.GetACV();
-                            newAct.RecDepreciation -= newAct.GetACV();
+                            _floatingRecDeprecDiff = -newAct.GetACV();
+                            newAct.RecDepreciation += newAct.GetACV();
                             valueSame = SysMath.CompareDoubles(oldRecDepreciation, newAct.RecDepreciation) != 0;
                         }
                     }
@@ -451,8 +451,8 @@ namespace Jalterel.Core.Project.PaymentTracker
                         }
                         else
                         {
-                            _floatingNonRecDeprecDiff = newAct.GetACV();
-                            newAct.NonRecDepreciation -= newAct.GetACV();
+                            _floatingNonRecDeprecDiff = -newAct.GetACV();
+                            newAct.NonRecDepreciation += newAct.GetACV();
                             valueSame = SysMath.CompareDoubles(oldNonRecDepreciation, newAct.NonRecDepreciation) != 0;
                         }
                     }
