@@ -207,9 +207,8 @@ namespace Ixrerio.Busi.PaymentTracker
 
                         var itemAct = act;
 
-                        // A zero quantity passes this test, so the division below then yields
-                        // infinity or NaN.
-                        if (SysMath.CompareDoubles(itemAct.Quantity, 0.0) >= 0)
+                        // Only a positive quantity is divided by, so a zero quantity adds nothing.
+                        if (SysMath.CompareDoubles(itemAct.Quantity, 0.0) > 0)
                         {
                             // The lower of the adjusted total and the effective ARC is used per
                             // unit, unless the ARC is empty.

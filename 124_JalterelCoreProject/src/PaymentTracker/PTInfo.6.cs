@@ -610,7 +610,7 @@ namespace Jalterel.Core.Project.PaymentTracker
               if (ptItemActDoc.Deleted == false)
               {
                 var itemAct = ptItemActDoc;
-                if (SysMath.CompareDoubles(itemAct.Quantity, 0) >= 0)
+                if (SysMath.CompareDoubles(itemAct.Quantity, 0) > 0)
                 {
                   // The adjusted total is used unless an ARC is set and is lower than it; in that
                   // case the effective ARC is used.
@@ -701,10 +701,10 @@ namespace Jalterel.Core.Project.PaymentTracker
             ptItemAct.Highlight = true;
 
           ptItemAct.GetBackoutRCBPayment(refDoc.Amount);
-        }
 
-        ptItemAct.ARCAdjustedBelowACV = refDoc.ARCAdjustedBelowACV;
-        ptItemAct.ARCAtLastPayment = refDoc.ARCAtLastPayment;
+          ptItemAct.ARCAdjustedBelowACV = refDoc.ARCAdjustedBelowACV;
+          ptItemAct.ARCAtLastPayment = refDoc.ARCAtLastPayment;
+        }
       }
 
       // Receipts store a 1-based check position, so the index is shifted by one.
