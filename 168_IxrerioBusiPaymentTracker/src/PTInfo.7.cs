@@ -421,7 +421,7 @@ namespace Ixrerio.Busi.PaymentTracker
 										{
 											// we're going to assume that if the RC has been adjusted(or there's a grouped receipt)
 											// something on this receipt changed. 
-											if ( act.GroupReceiptID > 0 || SysMath.CompareDoubles(act.RCBCurrentPayment,0.0) != 0 || SysMath.CompareDoubles(act.ARC, act.ARCAtLastPayment) != 0 )
+											if ( act.GroupReceiptID >= 0 || SysMath.CompareDoubles(act.RCBCurrentPayment,0.0) != 0 || SysMath.CompareDoubles(act.ARC, act.ARCAtLastPayment) != 0 )
 											{
 												var grpRow = result.Get(act.GroupReceiptID);
 												if ( grpRow != null )

@@ -715,7 +715,7 @@ namespace Jalterel.Core.Project.PaymentTracker
                                 continue;
 
                             // Ungrouped is not in the act! So, we need to set this flag
-                            if ((act.GroupReceiptID <= 0) &&
+                            if ((act.GroupReceiptID < 0) &&
                                 (SysMath.CompareDoubles(act.RCBCurrentPayment, 0.0) == 0) &&
                                 (SysMath.CompareDoubles(act.ARC ?? 0.0, act.ARCAtLastPayment) == 0))
                             {
