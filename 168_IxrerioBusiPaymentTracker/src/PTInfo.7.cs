@@ -598,7 +598,8 @@ namespace Ixrerio.Busi.PaymentTracker
 		{
 			GroupActIDs = null;
 			_groupRecID = -1;
-			PaymentTracker.Worksheet = _origWS;
+			if (_origWS != null)
+				PaymentTracker.Worksheet = _origWS;
 			_ws = PaymentTracker.Worksheet;
 			_origWS = null;
 		}

@@ -107,7 +107,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 
             // Only a separate working copy needs copying back. Afterwards _ws points at the live
             // worksheet again.
-            if (_origWS != PaymentTracker.Worksheet)
+            if (_origWS != null && _origWS != PaymentTracker.Worksheet)
                 _origWS.CopyTo(PaymentTracker.Worksheet);
             _ws = PaymentTracker.Worksheet;
             _origWS = null;
