@@ -330,6 +330,9 @@ namespace Jalterel.Core.Project.PaymentTracker
       if (itemAct != null)
       {
         var countBefore = itemAct.Receipts.Items.Count;
+        // The receipts are copied into the activity's own receipts, as PTRowData.Receipts does.
+        if (!ReferenceEquals(receipts, itemAct.Receipts))
+          receipts.CopyTo(itemAct.Receipts);
         var countAfter = itemAct.Receipts.Items.Count;
         // No receipts gives an ARC of zero, which SetARC may turn into null.
         var amount = itemAct.Receipts.Items.Count == 0 ? 0 : itemAct.GetActualReplacementCost(PaymentTracker, itemAct.Receipts);
