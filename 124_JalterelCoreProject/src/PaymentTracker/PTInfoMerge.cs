@@ -571,9 +571,8 @@ namespace Jalterel.Core.Project.PaymentTracker
 
                     IPTItemActDoc oldItemAct;
                 	var estimate = _estData.Estimate as IProjectDoc;
-                    // The return value of Get is ignored, so oldItemAct is read even when no old
-                    // activity is found.
-                    estimate.Get(itemAct.OldItemActID, out oldItemAct);
+                    // Activities with no resolvable old activity are skipped.
+                    if (!estimate.Get(itemAct.OldItemActID, out oldItemAct)) { continue; }
                     itemAct.ACVAtLastSupplement = oldItemAct.GetACV();
                     itemAct.SalvageAtLastSupplement = oldItemAct.SalvageInsured;
                     itemAct.RCVAtLastSupplement = oldItemAct.GetReplacementCost();
