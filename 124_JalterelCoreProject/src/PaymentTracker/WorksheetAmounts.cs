@@ -1709,7 +1709,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 								// Absorb the excessACV of other subs, until it is all used up
 								double subExcessACV = subDedDoc.ExcessACV - this._deductAbsorbedBySubs.GetAmountByID(covID, subInID);
 
-								double used = this.GetACVPaid(covID, subCovID) + this.GetRCPaid(covID, subCovID);
+								double used = this.GetACVPaid(covID, subInID) + this.GetRCPaid(covID, subInID);
 
 								double availBedCopy = availableDedCopy;
 								// Works on availableDedCopy and a throw-away defAdjust, so this
@@ -2435,7 +2435,7 @@ namespace Jalterel.Core.Project.PaymentTracker
 
 		public double GetTotalRCOverpayment(int covID, int subCovID)
 		{
-			return this._rcbOverpayment.GetAmountByID(covID, subCovID);
+			return GetBreakdownAmtByCovAndSubCov(this._rcbOverpayment, covID, subCovID);
 		}
 
 		public double GetTotalRCOverpayment(CoverageIDList covIDList)
