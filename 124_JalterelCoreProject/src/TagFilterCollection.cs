@@ -49,7 +49,7 @@ namespace Jalterel.Core.Project {
         /// not partly filled.
         /// </summary>
         public void FromString(string source) {
-            this._filters.Clear();
+            this.Items.Clear();
             if (string.IsNullOrEmpty(source)) {
                 return;
             }
@@ -176,7 +176,7 @@ namespace Jalterel.Core.Project {
         /// empty collection.
         /// </summary>
         public override string ToString() {
-            if (_filters.Count == 0) {
+            if (Items.Count == 0) {
                 return "";
             }
             string result = "";
