@@ -10,9 +10,9 @@ namespace Ixrerio.Busi.EstimateData
 
         public static Dispatcher Dispatcher
         {
-            // The getter returns the calling thread's dispatcher and ignores the stored value, so
-            // CheckAccess is always true and actions run inline.
-            get { return Dispatcher.CurrentDispatcher; }
+            // The getter returns the stored dispatcher, or the calling thread's dispatcher when none
+            // has been assigned.
+            get { return _dispatcher ?? Dispatcher.CurrentDispatcher; }
             set { _dispatcher = value; }
         }
 
