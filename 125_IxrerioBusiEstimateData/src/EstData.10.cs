@@ -556,7 +556,8 @@ namespace Ixrerio.Busi.EstimateData
                     
                     item.RefGrpID = x.GrpID;
                     // Adding a RefItemID that has already been mapped would throw.
-                    x.ItemIDLookup.Add(item.RefItemID, linID);
+                    if (item.RefItemID != 0)
+                        x.ItemIDLookup.Add(item.RefItemID, linID);
                                 
                     int group= 0;
                     // A group value of -2 keeps the sketch link for sketch-generated items when
