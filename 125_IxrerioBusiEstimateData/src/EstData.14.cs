@@ -367,11 +367,16 @@ namespace Ixrerio.Busi.EstimateData
                 _superUserName = superUserName ?? "";
             }
             // The super-user fields are set only while the delegate runs and are always cleared
-            // afterwards. If the delegate throws, the clearing lines are skipped and the super
-            // user stays in effect for later audit entries and sessions.
-            method();
-            _superUserCode = null;
-            _superUserName = null;
+            // afterwards, even if the delegate throws.
+            try
+            {
+                method();
+            }
+            finally
+            {
+                _superUserCode = null;
+                _superUserName = null;
+            }
         }
 
         /// <summary>
