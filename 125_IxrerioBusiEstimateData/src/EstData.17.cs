@@ -868,7 +868,7 @@ namespace Ixrerio.Busi.EstimateData
                                         {
                                             // Credit items give negative hours.
                                             if (sumItemDoc.IsCredit) totalHours = -totalHours;
-                                            pli.LaborHours = totalHours;
+                                            pli.LaborHours += totalHours;
                                         }
                                         
                                     
@@ -925,6 +925,7 @@ namespace Ixrerio.Busi.EstimateData
                         {
                             phaseFound = true;
                             predId = phaseLevDoc.PredID;
+                            totalValue = phaseLevelItem.LaborHours + pld.Find(predId).TotalLaborHours;
                         }
                     }
                 }
