@@ -66,10 +66,10 @@ namespace Ixrerio.Busi.EstimateData
                                 var phaseDataItem = result.Find(phaseId);
                                 if (phaseDataItem != null)
                                 {
-                                    // The value is assigned, not added, so the last matching
-                                    // activity for a phase sets its hours; credit items give
+                                    // The value is added, so every matching activity for a
+                                    // phase counts towards its hours; credit items give
                                     // negative hours.
-                                    phaseDataItem.LaborHours = (sumItemDoc.IsCredit ? -1 * laborHours : laborHours);
+                                    phaseDataItem.LaborHours += (sumItemDoc.IsCredit ? -1 * laborHours : laborHours);
                                 }
                             } while (sumActivities.GetNext(ref sumAct));
                         }
@@ -121,6 +121,7 @@ namespace Ixrerio.Busi.EstimateData
                             {
                                 phaseLevelSet = true;
                                 predIdOnHeaderEtc = phaseDoc.PredID;
+                                totalLaborHoursOnHeaderEtc = phaseData.LaborHours + result.Find(phaseDoc.PredID).TotalLaborHours;
                             }
                         }
                     }
@@ -275,10 +276,10 @@ namespace Ixrerio.Busi.EstimateData
                     }
                     else
                     {
-                        // Total hours are copied from the chosen predecessor as they stand; this
-                        // phase's own hours are not added here, unlike the main loop.
+                        // Total hours are this phase's own hours plus the chosen predecessor's
+                        // total, as in the main loop.
                         PhaseLevelItem prd = phases.Find(pd.PredID);
-                        pd.TotalLaborHours = prd.TotalLaborHours;
+                        pd.TotalLaborHours = pd.LaborHours + prd.TotalLaborHours;
                     }
 
                     pd.Level = levelSums;
@@ -404,8 +405,8 @@ namespace Ixrerio.Busi.EstimateData
         #region TimeZone
 
         /// <summary>
-        /// Parses "GMT", "GMT+5", "GMT-3.5" and similar; the part after the dot is read as minutes,
-        /// so "GMT-3.5" gives minus 3 hours 5 minutes, not 3.5 hours.
+        /// Parses "GMT", "GMT+5", "GMT-3.5" and similar; the part after the dot is read as a fraction
+        /// of an hour, so "GMT-3.5" gives minus 3 hours 30 minutes.
         /// </summary>
         public static void GetTimeSpan([NotNull] string offset, out TimeSpan ts)
         {
@@ -432,7 +433,7 @@ namespace Ixrerio.Busi.EstimateData
             if (dotIndex != -1)
             {
                 hours = Convert.ToInt16(offset.Substring(plusIndex + 1, dotIndex - plusIndex - 1));
-                minutes = (Convert.ToInt16(offset.Substring(dotIndex + 1)));
+                minutes = (int)Math.Round(Convert.ToDouble(offset.Substring(dotIndex), System.Globalization.CultureInfo.InvariantCulture) * 60);
             }
             else if (offset.Length != 0)
             {
