@@ -271,6 +271,7 @@ namespace Ixrerio.Busi.EstimateData
                 )
                 .Next(completer =>
                 {
+                    oldCache.Dispose();
                     onComplete.RunAction();
                     completer.CompleteTask();
                 })
@@ -303,15 +304,21 @@ namespace Ixrerio.Busi.EstimateData
             if (!String.IsNullOrEmpty(oldXSSPath))
             {
                 var oldXssCache = MakeXSSCache(Xm8State, oldProfile, oldXSSPath);
-
-                List<Tuple<string, string, ExtFileType>> attachmentData = docToConvert.GetAttachmentsXSSUploaded();
-
-                foreach (Tuple<string, string, ExtFileType> attachmentMarkers in attachmentData)
+                try
                 {
-                    byte[] bytes = oldXssCache.GetByteArray(attachmentMarkers.Item2);
-                    if (bytes == null)
-                        bytes = GetXSSPlaceholderForMissingFile(attachmentMarkers.Item3);
-                    SetAttachment(attachmentMarkers.Item2, bytes);
+                    List<Tuple<string, string, ExtFileType>> attachmentData = docToConvert.GetAttachmentsXSSUploaded();
+
+                    foreach (Tuple<string, string, ExtFileType> attachmentMarkers in attachmentData)
+                    {
+                        byte[] bytes = oldXssCache.GetByteArray(attachmentMarkers.Item2);
+                        if (bytes == null)
+                            bytes = GetXSSPlaceholderForMissingFile(attachmentMarkers.Item3);
+                        SetAttachment(attachmentMarkers.Item2, bytes);
+                    }
+                }
+                finally
+                {
+                    oldXssCache.Dispose();
                 }
             }
         }
