@@ -299,10 +299,9 @@ namespace Ixrerio.Busi.EstimateData
             int pos2;
             _origPos.TryGetValue(lineNumber2, out pos2);
 
-            // Never returns 0, even when both line numbers are equal or missing from the map. A
-            // missing line number reads as position 0, so it sorts ahead of every item except the
-            // first.
-            return (pos1 < pos2) ? -1 : 1;
+            // Returns 0 when both positions are equal. A missing line number reads as position 0,
+            // so it ties with the first item and sorts ahead of the rest.
+            return pos1.CompareTo(pos2);
         }
 
         /// <summary>
@@ -431,11 +430,13 @@ namespace Ixrerio.Busi.EstimateData
             if (linDoc1.Type == linDoc2.Type && linDoc1.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 ItemSummaryRefDoc sumRefDoc1;
-                // The summary reference results are not checked. An item without one leaves a null
-                // here and fails on the line number read below.
-                linDoc1.GetSummaryRef(out sumRefDoc1);
+                // An item without a summary reference sorts after one that has it. Two such items
+                // compare as equal.
+                bool hasRef1 = linDoc1.GetSummaryRef(out sumRefDoc1);
                 ItemSummaryRefDoc sumRefDoc2;
-                linDoc2.GetSummaryRef(out sumRefDoc2);
+                bool hasRef2 = linDoc2.GetSummaryRef(out sumRefDoc2);
+                if (!hasRef1 || !hasRef2)
+                    return (hasRef1 == hasRef2) ? 0 : (hasRef1 ? -1 : 1);
 
                 // Line numbers are ints, so checked subtraction throws on overflow instead of
                 // wrapping round and flipping the order.
@@ -523,12 +524,12 @@ namespace Ixrerio.Busi.EstimateData
                 // get values of the tag which is compared
                 Tag tag1;
                 // An item that lacks the tag sorts after one that has it. If neither has it, the
-                // result is 1 in either order.
-                if (!trItem1.Tags.GetTagByName(_tagName, out tag1))
-                    return 1;
+                // original order decides.
+                bool hasTag1 = trItem1.Tags.GetTagByName(_tagName, out tag1);
                 Tag tag2;
-                if (!trItem2.Tags.GetTagByName(_tagName, out tag2))
-                    return -1;
+                bool hasTag2 = trItem2.Tags.GetTagByName(_tagName, out tag2);
+                if (!hasTag1 || !hasTag2)
+                    return (hasTag1 == hasTag2) ? BreakTieWithOrder(trItem1, trItem2) : (hasTag1 ? -1 : 1);
 
                 // When the two tags have different types, they are compared as strings so that the
                 // date and number casts below are never given mixed types.
