@@ -770,6 +770,10 @@ namespace Ixrerio.Busi.EstimateData
                 // loop through list adding amount
                 foreach (int id in sharedCovList)
                 {
+                    // skip covs whose loss has already been counted
+                    if (processedCovIDs.Contains(id))
+                        continue;
+
                     CoverageDoc currCovDoc;
                     if (Get(id, out currCovDoc))
                     {
