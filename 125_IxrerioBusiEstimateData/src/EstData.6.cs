@@ -165,13 +165,13 @@ namespace Ixrerio.Busi.EstimateData
             string displayCovName = cov.Name;
             displayCovName = Translator.CoverageDescToDisplay(displayCovName);
             // A subCovID of 0 or less gives the coverage name alone; otherwise the sublimit
-            // feature is appended after " - ".
+            // feature, when found, is appended after " - ".
             if (subCovID > 0)
             {
                 Data.ProjDoc.SubLimitsDoc subCovs = cov.SubLimits;
                 Data.ProjDoc.SubLimitDoc subCov;
-                subCovs.GetByID(subCovID, out subCov);
-                displayCovName = displayCovName + " - " + subCov.Feature;
+                if (subCovs.GetByID(subCovID, out subCov))
+                    displayCovName = displayCovName + " - " + subCov.Feature;
             }
             return displayCovName;
         }
