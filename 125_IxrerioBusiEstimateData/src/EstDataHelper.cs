@@ -176,14 +176,19 @@ namespace Ixrerio.Busi.EstimateData
                     } while (floodCoverages.GetNext(ref floodCoverage));
                 }
 
+                CombinedCoverageDoc existingCombined;
+                while (adm.CoverageLossInfo.CombinedCoverages.GetFirst(out existingCombined))
+                {
+                    adm.CoverageLossInfo.CombinedCoverages.Remove(existingCombined);
+                }
+
                 CombinedCoveragesDoc combinedCoverages = schedule.CombinedCoverages;
                 CombinedCoverageDoc combinedCoverage;
                 if (combinedCoverages.GetFirst(out combinedCoverage))
                 {
                     do
                     {
-                        // Combined coverages are added on top of any that already exist, so
-                        // running this more than once can repeat them.
+                        // Combined coverages are added after any existing ones have been removed.
                         adm.CoverageLossInfo.CombinedCoverages.Add(combinedCoverage);
                     } while (combinedCoverages.GetNext(ref combinedCoverage));
                 }
