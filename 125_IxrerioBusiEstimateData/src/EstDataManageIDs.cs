@@ -472,7 +472,12 @@ namespace Ixrerio.Busi.EstimateData
 
             result = 0;
             errorMsg = string.Empty;
-            double dResult = Convert.ToDouble(evalStr);
+            double dResult = 0;
+            if (evalStr != null && !double.TryParse(evalStr, out dResult))
+            {
+                errorMsg = Ixrerio.Data.Res.RS.ED2_DEPR_RANGE(maxDepr);
+                return false;
+            }
 
             if (SysMath.IsNegative(dResult))
             {
