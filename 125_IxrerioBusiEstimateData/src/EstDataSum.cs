@@ -420,11 +420,10 @@ namespace Ixrerio.Busi.EstimateData
                     double cost = SysMath.Round((cmpDoc.Base + cmpDoc.LabMarkup) * cmpDoc.BscQty, 2);
                     if (!userAnswered)
                     {
-                        // A component counts as zero-items only while no regular candidate has
-                        // been found yet; once lowestCmp is set, every later component competes in
-                        // the regular pool, even if it is only hooked to items that cannot carry
-                        // the BSC.
-                        if (lowestCmp == null && LaborComponentOnlyHookedToAllZeroItems(cmpDoc.ID))
+                        // A component hooked only to items that cannot carry the BSC competes in
+                        // the zero-items pool; every other component competes in the regular
+                        // pool.
+                        if (LaborComponentOnlyHookedToAllZeroItems(cmpDoc.ID))
                         {
                             if (cost < lowestZeroItemsCost)
                             {

@@ -241,26 +241,14 @@ namespace Jalterel.Core.Project.Busi
                                                     contractorLabComponent.BscQty, 2);
                     if (!bUserHasMadeChoice) // Go through options even if 1 has componentApplied to set override option if we need to.
                     {
-                        // Components hooked only to all-zero items are tracked separately. After
-                        // one other component has been found, every later candidate, including
-                        // all-zero ones, competes in the "without" slot.
-                        if (pSelectCompWithoutLab == null)
+                        // Components hooked only to all-zero items compete in the "with" slot;
+                        // every other component competes in the "without" slot.
+                        if (LaborComponentOnlyHookedToAllZeroItems(contractorLabComponent.ID))
                         {
-                            if (LaborComponentOnlyHookedToAllZeroItems(contractorLabComponent.ID))
+                            if (dLineQty < dMinExtCostWithLab)
                             {
-                                if (dLineQty < dMinExtCostWithLab)
-                                {
-                                    dMinExtCostWithLab = dLineQty;
-                                    pSelectCompWithLab = contractorLabComponent;
-                                }
-                            }
-                            else
-                            {
-                                if (dLineQty < dMinExtCostWithoutLab)
-                                {
-                                    dMinExtCostWithoutLab = dLineQty;
-                                    pSelectCompWithoutLab = contractorLabComponent;
-                                }
+                                dMinExtCostWithLab = dLineQty;
+                                pSelectCompWithLab = contractorLabComponent;
                             }
                         }
                         else

@@ -3231,18 +3231,10 @@ public bool LIN_DirectDel(int itemID, out int sumID, out double qty, bool fromMo
         double tmpLowestBscValue = SysMath.Round(((tmpComponent.Base + tmpComponent.LabMarkup) * tmpComponent.BscQty), 2);
 
         if (!userSetAlready) {
-          if (lowestBscComponentDoc == null) {
-            if (LaborComponentOnlyHookedToAllZeroItems(tmpComponent.ID)) {
-              if (tmpLowestBscValue < lowestBscValueZeroQty) {
-                lowestBscValueZeroQty = tmpLowestBscValue;
-                lowestBscComponentDocZeroQty = tmpComponent;
-              }
-            }
-            else {
-              if (tmpLowestBscValue < lowestBscValue) {
-                lowestBscValue = tmpLowestBscValue;
-                lowestBscComponentDoc = tmpComponent;
-              }
+          if (LaborComponentOnlyHookedToAllZeroItems(tmpComponent.ID)) {
+            if (tmpLowestBscValue < lowestBscValueZeroQty) {
+              lowestBscValueZeroQty = tmpLowestBscValue;
+              lowestBscComponentDocZeroQty = tmpComponent;
             }
           }
           else {
