@@ -578,7 +578,7 @@ namespace Ixrerio.Busi.EstimateData
                     var scenario2ItemIDs = new IDRefList(newItemIDs);
                     for (int i = 0; i < scenario2ItemIDs.Count; ++i)
                     {
-                        var scenario2ItemID = newItemIDs[i];
+                        var scenario2ItemID = scenario2ItemIDs[i];
                         // The current item is skipped; every sibling upgrade whose
                         // paid-if-incurred flag differs is modified to match it.
                         if (scenario2ItemID != trItem.RefItemID)
