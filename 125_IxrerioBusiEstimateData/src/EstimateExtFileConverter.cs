@@ -154,6 +154,8 @@ namespace Ixrerio.Busi.EstimateData
 
 					var eventArgs = new FileStrippedEventArgs(fileName, bytes);
 					OnStripped(eventArgs);
+
+					saveDocNeeded = true;
 				}
 
 				// EXT_FILE_IMAGES
@@ -221,7 +223,7 @@ namespace Ixrerio.Busi.EstimateData
 
 					// Set for every IMAGE with an extFile_image attribute, even if nothing was
 					// found or removed, so the document is rewritten and marked Partial.
-					// Attachments alone never trigger a save.
+					// Stripped attachments also trigger a save.
 					saveDocNeeded = true;
 				}
 
@@ -306,8 +308,9 @@ namespace Ixrerio.Busi.EstimateData
 			{
 				// ...throw out and replace the old
 				xactDocZip.RemoveAttachment(FULL_DOUBLE_ZIP);
+				xactDocZip.RemoveAttachment(OLD_FULL_DOUBLE_ZIP);
 				// The result is always written under FULL_DOUBLE_ZIP, even if it was read from
-				// OLD_FULL_DOUBLE_ZIP, which is left in place.
+				// OLD_FULL_DOUBLE_ZIP, which is removed.
 				xactDocZip.AddAttachment(FULL_DOUBLE_ZIP, Do(bytes));
 			}
 		}
