@@ -40,20 +40,22 @@ namespace Ixrerio.Busi.EstimateData
         public EvalTOLHandler Handler { get { return _handler; } }
 
         /// <summary>
-        /// Updates only this object's fields; the existing handler keeps the old IDs.
+        /// Updates this object's fields and rebuilds the handler with the new IDs.
         /// </summary>
         public void SetGrpAndItemID(int grpID, int itemID)
         {
             _grpID = grpID;
             _itemID = itemID;
+            _handler = new EvalTOLHandler(this);
         }
 
         /// <summary>
-        /// The handler still uses the quantity captured when it was built.
+        /// Updates the quantity and rebuilds the handler so it uses the new value.
         /// </summary>
         public void SetQuantity(double qty)
         {
             _qty = qty;
+            _handler = new EvalTOLHandler(this);
         }
 
         public bool Eval(string expr, out double retResult, out string errorStr, Boolean round)
