@@ -105,9 +105,9 @@ namespace Ixrerio.Busi.EstimateData
 						string l0p0 = linePoints0[0];
 						string l0p1 = linePoints0[1];
 
-						// This is the end point of the second line, compared against the start of
+						// This is the start point of the second line, compared against the start of
 						// the first.
-						string l1p0 = linePoints1[1];
+						string l1p0 = linePoints1[0];
 
 						if (l0p0 == l1p0)
 						{
