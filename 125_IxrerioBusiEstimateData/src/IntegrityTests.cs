@@ -544,9 +544,12 @@ namespace Ixrerio.Busi.EstimateData
 						sublimitIds.Add(subDoc.ID);
 					}
 
-					// Add is called with no key check. Duplicate coverage IDs are reported
+					// Only the first coverage with a given ID is kept. Duplicate coverage IDs are reported
 					// separately by TestForDuplicateCoverageID, which runs earlier.
-					covMap.Add(covDoc.ID, sublimitIds);
+					if (!covMap.ContainsKey(covDoc.ID))
+					{
+						covMap.Add(covDoc.ID, sublimitIds);
+					}
 				} while (covDocs.GetNext(true, ref covDoc));
 			}
 
