@@ -31,11 +31,12 @@ namespace Ixrerio.Busi.EstimateData
             // other pairs, and ties, use the base comparison.
             if ((itm1.Type == itm2.Type) && (itm1.Type == ItemDocType.SummaryRef))
             {
-                // An item with no summary entry sorts after the other item.
+                // An item with no summary entry sorts after one that has an entry; two items
+                // without one keep the base comparison's order.
                 var sumItm1 = _estData.EstimateDoc.EmbeddedPL.SumItems.GetFromID(_estData.EstimateDoc.GetSumIDFromLinID(itm1.ID));
                 if (sumItm1 == null)
                 {
-                    return 1;
+                    return _estData.EstimateDoc.EmbeddedPL.SumItems.GetFromID(_estData.EstimateDoc.GetSumIDFromLinID(itm2.ID)) == null ? base.Compare(itm1, itm2) : 1;
                 }
 
                 var sumItm2 = _estData.EstimateDoc.EmbeddedPL.SumItems.GetFromID(_estData.EstimateDoc.GetSumIDFromLinID(itm2.ID));
