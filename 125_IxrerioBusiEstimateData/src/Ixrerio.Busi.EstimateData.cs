@@ -565,7 +565,16 @@ namespace Ixrerio.Busi.EstimateData
 						vs.PutV(x);
 					else
 						vs.UndefineV();
+				} while (dim.GetNext(ref sr) == true);
+			}
 
+			// Every subroom is reset before any missing wall is applied, so a deduction made
+			// into a later subroom is not lost when that subroom is reset.
+			if (dim.GetFirst(out sr) == true)
+			{
+				do
+				{
+					DimSubroomVarsDoc vs = sr.DimVars;
 					DimMissingWallsDoc mws = sr.MissingWalls;
 					DimMissingWallDoc mwd;
 					if (mws.GetFirst(out mwd) == true)
