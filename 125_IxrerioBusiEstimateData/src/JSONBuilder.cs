@@ -37,7 +37,7 @@ namespace Ixrerio.Busi.EstimateData
 						// non-class value and written as a string or bool. Strings are excluded
 						// because they are enumerable.
 						if( depth > 0 && (field.GetValue(item) ?? 0).GetType().GetMethod("GetEnumerator")!=null &&  field.PropertyType != typeof(string) )
-							sb.Append( GenerateJSONElement( field.Name, GenerateJSONArray( field.GetValue(item) as ICollection, depth - 1 ), field.PropertyType ) );
+							sb.Append( GenerateJSONElement( field.Name, GenerateJSONArray( field.GetValue(item) as ICollection ?? ((IEnumerable)field.GetValue(item)).Cast<object>().ToList(), depth - 1 ), field.PropertyType ) );
 						else if( depth > 0 && (field.GetValue(item) ?? 0).GetType().IsClass && field.PropertyType != typeof(string) )
 						{
 							List<string> newProps = null;
@@ -78,10 +78,14 @@ namespace Ixrerio.Busi.EstimateData
 	
 		public static string GenerateJSONElement(string key, string value)
 	    {
-	        // Only double quotes are escaped. Backslashes and control characters pass through
-	        // unchanged.
-	        return "\"" + key + "\":\"" + (value ?? "").Replace("\"", "\\\"") + '"';
+	        // Backslashes, double quotes, newlines, carriage returns and tabs are escaped.
+	        return "\"" + key + "\":\"" + EscapeJSON(value) + '"';
 	    }
+
+		private static string EscapeJSON(string value)
+		{
+			return (value ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t");
+		}
 
 	    public static string GenerateJSONElement(String key, object value, Type elType)
 	    {
@@ -107,12 +111,14 @@ namespace Ixrerio.Busi.EstimateData
 				if( !isFirst )
 			        sb.Append(',');
 
-			    // Class elements become objects. Other elements are written raw with their
-			    // ToString, without quotes.
-			    if( el.GetType().IsClass && depth > 0 )
+			    // Class elements become objects. Strings, enums, dates and chars are quoted;
+			    // other elements are written raw with their ToString, without quotes.
+			    if( el.GetType().IsClass && !(el is string) && depth > 0 )
 			        sb.Append( GenerateJSONString( el, depth: depth - 1 ) );
 				else if( el.GetType().IsArray && depth > 0 )
 					sb.Append( GenerateJSONArray( el as ICollection, depth - 1) );
+				else if( el is string || el is Enum || el is DateTime || el is DateTimeOffset || el is char )
+					sb.Append( "\"" + EscapeJSON( el.ToString() ) + "\"" );
 			    else
 			        sb.Append( el );
 
