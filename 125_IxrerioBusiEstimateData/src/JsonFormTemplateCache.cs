@@ -118,7 +118,7 @@ namespace Ixrerio.Busi.EstimateData
 
             // The first entry per template id wins; later duplicates in the list do not overwrite
             // the mapping.
-            _selectionItems.ForEach((item) =>
+            _selectionItems?.ForEach((item) =>
             {
                 if (!_mostRecentVersionIdByTemplateId.ContainsKey(item.TemplateId))
                 {
@@ -135,7 +135,7 @@ namespace Ixrerio.Busi.EstimateData
                 while (_selectionItemOnCompleteQueue.Count != 0)
                 {
                     var onComplete = _selectionItemOnCompleteQueue.Dequeue();
-                    onComplete(true, items);
+                    onComplete(items != null, items);
                 }
             }
         }
@@ -165,7 +165,7 @@ namespace Ixrerio.Busi.EstimateData
         {
             // Only a record carrying a template id updates the caches; without one, waiters are
             // still answered but nothing is stored, so the next request fetches again.
-            if (record.Template?.Id != null)
+            if (record?.Template?.Id != null)
             {
                 var versionId = record.Template.Id;
 
