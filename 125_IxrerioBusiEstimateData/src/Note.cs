@@ -97,7 +97,8 @@ namespace Ixrerio.Busi.EstimateData
                         _description = noteItemDoc.IsUsedAsLineBreak ? ItemNoteDoc.RemoveLineBreakFormattingFromText(noteItemDoc.Text) : noteItemDoc.Text;
                         this.CoverageID = noteItemDoc.CoverageID;
                         this.SublimitCoverageID = noteItemDoc.SublimitCoverage;
-                        this.IsInternal = noteItemDoc.InternalNote;
+                        // The field is set directly, so loading does not mark the note changed.
+                        _isInternal = noteItemDoc.InternalNote;
                     }
                     break;
 
@@ -470,9 +471,9 @@ namespace Ixrerio.Busi.EstimateData
                 if (_soundData == null && !String.IsNullOrEmpty(_soundPath)) {
                     _estData.GetAttachment(_soundPath, bytes =>
                     {
-                        // The result is stored as given. If the load yields null, SoundDataLoading
-                        // stays true and the next read of SoundData starts another load.
-                        _soundData = bytes;
+                        // A missing result is stored as an empty array, not null, so SoundDataLoading
+                        // reports false and the next read of SoundData does not start another load.
+                        _soundData = bytes ?? new byte[] { };
                         this.OnChange(PROPERTY_SOUND_DATA);
                         this.OnChange(PROPERTY_SOUND_DATA_LOADING);
                         this.OnChange(PROPERTY_SUMMARY);
@@ -511,9 +512,9 @@ namespace Ixrerio.Busi.EstimateData
 
                 // Marks a change unless this assignment sets a coverage where there was none
                 // before. That case is the initial lookup of the stored coverage, not a user edit.
-                // For example, null to a row leaves HasChanges false, a row to another row sets it
-                // true, and a row to null sets it true.
-                this.HasChanges = (_coverage != null) || (value == null);
+                // For example, null to a row leaves HasChanges as it was, a row to another row sets
+                // it true, and a row to null sets it true.
+                this.HasChanges = this.HasChanges || (_coverage != null) || (value == null);
 
                 _coverage = value;
                 this.CoverageID = _coverage != null ? _coverage.CoverageID : 0;
@@ -587,9 +588,9 @@ namespace Ixrerio.Busi.EstimateData
                     // if there is a newly added sound, or it is updated, need to set new sound file.
                     if (this.SoundData != null)
                     {
-                        // Unlike images, the sound is rewritten only when there is no stored path.
-                        // An edited sound with an existing path keeps the original file.
-                        if (String.IsNullOrEmpty(_soundPath))
+                        // As with images, the sound is rewritten when there is no stored path or
+                        // any edit was made. Otherwise the record keeps pointing at the existing file.
+                        if (String.IsNullOrEmpty(_soundPath) || this.HasChanges)
                         {
                             _soundPath = (itemSound).GetSoundFile(true);
                             _estData.SetAttachment(_soundPath, this.SoundData);
