@@ -266,6 +266,8 @@ namespace Ixrerio.Busi.EstimateData
 						double qty = trItem.Qty;
 						double extPrice = trItem.GetExtendedPrice(realAct, qty, epc.NumUnitPriceDecPlaces);
 						double matExt = Calculate.ExtendedCost(actItem.MatTotal, qty, null);
+						if (trItem.CreditItem)
+							matExt = Calculate.CreditAmount(matExt);
 						if (epc.IsDepreciateMaterial)
 							mat = matExt;
 						if (epc.IsDepreciateNonMaterial)

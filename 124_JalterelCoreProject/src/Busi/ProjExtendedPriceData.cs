@@ -310,8 +310,8 @@ namespace Jalterel.Core.Project.Busi
 
     /// <summary>
     /// The remove base is always reported. Material and non-material are reported for the "+" side,
-    /// with "&amp;" treated as "+", and stay 0 for "-". This breakdown is not credit-adjusted,
-    /// unlike GetDepreciationBase.
+    /// with "&amp;" treated as "+", and stay 0 for "-". Material cost is credit-signed, as in
+    /// GetDepreciationBase.
     /// </summary>
     public void GetDepreciationBaseBreakdown( ProjExtendedPriceCalculator epc, ITransferContainerWithItem trContainer,
     string act, out double mat, out double nonMat, out double remove )
@@ -341,6 +341,10 @@ namespace Jalterel.Core.Project.Busi
         double qty = trContainer.Item.Qty;
         double extPrice = trContainer.Item.GetExtendedPrice( actToUse, qty, epc.NumUnitPriceDecPlaces );
         double materialExtCost = Calculate.ExtendedCost( itemAct.GetMaterialTotal(), qty, null );
+        if( trContainer.Item.CreditItem )
+        {
+          materialExtCost = Calculate.CreditAmount( materialExtCost );
+        }
         if( epc.IsDepreciateMaterial )
         {
           mat = materialExtCost;
