@@ -115,7 +115,7 @@ namespace Ixrerio.Busi.EstimateData
 						{
 								// Custom filter text is editable only when the filter name is the
 								// "other" choice.
-								return this.OptionsEnabled && this.ItemFilterName == RS.FILTER_OTHER
+								return this.FactorOptionsEnabled && this.ItemFilterName == RS.FILTER_OTHER
 										&& this.Settings.FilterEnabled;
 						}
 				}
