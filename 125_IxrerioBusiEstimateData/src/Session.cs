@@ -194,11 +194,16 @@ namespace Ixrerio.Busi.EstimateData
 			if (!locked)
 				return false;
 
-			Master master = new Master(xm8Tables, false);
-			master.Apply(session);
-			master.Save(xm8Tables);
-
-			xm8Tables.ProfileData.Unlock(ProfileDataTypes.FrequentlyUsed);
+			try
+			{
+				Master master = new Master(xm8Tables, false);
+				master.Apply(session);
+				master.Save(xm8Tables);
+			}
+			finally
+			{
+				xm8Tables.ProfileData.Unlock(ProfileDataTypes.FrequentlyUsed);
+			}
 
 			session._list.Clear();
 			return true;
@@ -282,7 +287,12 @@ namespace Ixrerio.Busi.EstimateData
 		{
 			IProfileData profiles = xm8Tables.ProfileData;
 
-			// Only the first valid profile is selected; an empty list throws here.
+			// Only the first valid profile is selected; an empty list completes with nothing loaded.
+			if (validProfiles.Count == 0)
+			{
+				OnComplete.RunAction();
+				return;
+			}
 			xm8Tables.SetProfile(validProfiles[0]);
 
 			bool loaded = false;
