@@ -280,7 +280,7 @@ namespace Ixrerio.Busi.EstimateData
                 copy.SetAttributeValue(idTag, originalId);
             }
 
-            int childCount = original.GetChildEleCount();
+            int childCount = Math.Min(original.GetChildEleCount(), copy.GetChildEleCount());
             for (int i = 0; i < childCount; i++)
             {
                 var originalChild = original.GetNthChild(i);
