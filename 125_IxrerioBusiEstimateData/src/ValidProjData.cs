@@ -184,6 +184,7 @@ namespace Ixrerio.Busi.EstimateData
                         {
                             String maskItem = new String(maskChar, 1);
                             newName = newName.Insert(i, maskItem);
+                            nameLen++;
                             break;
                         }
                 }
