@@ -221,6 +221,7 @@ namespace XV.UI.AsBuilt
 			this._nfgOtherInteriorFeatures.ShowQuantity = true;
 			this._nfgOtherInteriorFeatures.Size = new System.Drawing.Size(761, 32);
 			this._nfgOtherInteriorFeatures.TabIndex = 16;
+			this._nfgOtherInteriorFeatures.SizeChanged += new System.EventHandler(this.NewFeatureGroupControl_SizeChanged);
 			// 
 			// _nfgControlFeaturesAdded
 			// 
@@ -663,7 +664,7 @@ namespace XV.UI.AsBuilt
 			LoadOtherInteriorFeaturesData(pAddFeatDoc);
 			LoadNewLightsAddedData(pAddFeatDoc);
 			LoadNewFeaturesData(pAddFeatDoc);
-			_textBoxNotes.Text = pAddFeatDoc.Notes;
+			_textBoxNotes.Text = (pAddFeatDoc != null) ? pAddFeatDoc.Notes : "";
 
 			// Applied after all values are loaded, so every group ends up matching the writer's
 			// read-only state regardless of its state before the load.
