@@ -528,15 +528,15 @@ namespace XV.UI.AsBuilt {
             get { return _showErrorIcons; }
             set {
                 _showErrorIcons = value;
-                _irgControlSinks.ShowErrorIcons = true;
-                _irgControlBathtub.ShowErrorIcons = true;
-                _irgControlShower.ShowErrorIcons = true;
-                _irgControlCommode.ShowErrorIcons = true;
-                _irgControlBidet.ShowErrorIcons = true;
-                _irgControlVanityTops.ShowErrorIcons = true;
-                _irgControlVanityCabinet.ShowErrorIcons = true;
-                _nfgNewVanityFeatures.ShowErrorIcons = true;
-                _nfgOtherFeatures.ShowErrorIcons = true;
+                _irgControlSinks.ShowErrorIcons = value;
+                _irgControlBathtub.ShowErrorIcons = value;
+                _irgControlShower.ShowErrorIcons = value;
+                _irgControlCommode.ShowErrorIcons = value;
+                _irgControlBidet.ShowErrorIcons = value;
+                _irgControlVanityTops.ShowErrorIcons = value;
+                _irgControlVanityCabinet.ShowErrorIcons = value;
+                _nfgNewVanityFeatures.ShowErrorIcons = value;
+                _nfgOtherFeatures.ShowErrorIcons = value;
             }
         }
 
