@@ -543,12 +543,12 @@ namespace XV.UI.AsBuilt
 			{
 				_showErrorIcons = value;
 
-				_irgControlDoors.ShowErrorIcons = true;
-				_irgControlPatioDeckCover.ShowErrorIcons = true;
-				_irgControlPatioDecks.ShowErrorIcons = true;
-				_irgControlEnclosure.ShowErrorIcons = true;
-				_irgControlWindows.ShowErrorIcons = true;
-				_nfgOtherFeaturesAdded.ShowErrorIcons = true;
+				_irgControlDoors.ShowErrorIcons = value;
+				_irgControlPatioDeckCover.ShowErrorIcons = value;
+				_irgControlPatioDecks.ShowErrorIcons = value;
+				_irgControlEnclosure.ShowErrorIcons = value;
+				_irgControlWindows.ShowErrorIcons = value;
+				_nfgOtherFeaturesAdded.ShowErrorIcons = value;
 			}
 			get {return _showErrorIcons;}
 		}
