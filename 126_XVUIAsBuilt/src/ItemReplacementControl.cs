@@ -289,11 +289,13 @@ namespace XV.UI.AsBuilt {
 
         /// <summary>
         /// Columns are docked left, so the row's width is the Right edge of the last visible
-        /// column, checked from right to left. The quality combo is never considered, so when it is
-        /// shown it falls past the computed width.
+        /// column, checked from right to left, starting with the quality combo when it is shown.
         /// </summary>
         private void SetWidth() {
-            if (ReplacementItemVisible) {
+            if (QualityVisible) {
+                this.Width = _comboBoxQuality.Right;
+            }
+            else if (ReplacementItemVisible) {
                 this.Width = _comboBoxReplacementItem.Right;
             }
             else if (this.QuantityVisible) {
