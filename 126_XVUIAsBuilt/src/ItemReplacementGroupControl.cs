@@ -609,8 +609,8 @@ namespace XV.UI.AsBuilt {
 		private void SetIRControlCount(int count) {
 			// Extra rows are removed from the bottom so that no data has to shift; each row that
 			// is added reuses the row before it as the layout template. Passing a count of 0 still
-			// leaves the first row in place, because RemoveLine never takes index 0.
-			for (int i = _lineCt - 1; i >= count; i--) {
+			// leaves the first row in place, because the removal loop stops before index 0.
+			for (int i = _lineCt - 1; i >= count && i > 0; i--) {
 				ItemReplacementControl irc = _itemReplacementControls[i];
 				RemoveLine(irc);
 			}
