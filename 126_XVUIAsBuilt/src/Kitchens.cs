@@ -124,16 +124,17 @@ namespace XV.UI.AsBuilt
 
       // All slots are freed first, so kitchen k lands in control k. Only the first kitchen hides
       // its remove link.
+      // Hide Existing Kitchen Items
+      int i;
+      for (i = 0; i < this._kitchenControls.Count; i++)
+      {
+        KitchenItem kc = this._kitchenControls[i];
+        kc.Visible = false;
+        kc.Tag = null;
+      }
+
       if (kitchenCount > 0)
       {
-        // Hide Existing Kitchen Items
-        int i;
-        for (i = 0; i < this._kitchenControls.Count; i++)
-        {
-          KitchenItem kc = this._kitchenControls[i];
-          kc.Visible = false;
-          kc.Tag = null;
-        }
 
         // Existing Data
         int k;
@@ -225,14 +226,25 @@ namespace XV.UI.AsBuilt
       XVAsBuiltDoc asBuiltDoc = xvDoc.AsBuiltDoc;
       KitchensDoc kitchensDoc = asBuiltDoc.KitchensDoc;
 
-      // The count is read before the Add, so it equals the new kitchen's index.
-      int kitchenCount = kitchensDoc.GetCount();
+      // The first free slot, or the end of the list, receives the new kitchen.
+      int kitchenIndex = this.GetFreeKitchenIndex();
 
       KitchenItemDoc newKitchenDoc = new KitchenItemDoc();
       String tag = this.GetNextKitchenTag();
       newKitchenDoc.Tag = tag;
       kitchensDoc.Add(newKitchenDoc);
-      AddKitchenItem(kitchenCount, tag, true);
+      AddKitchenItem(kitchenIndex, tag, true);
+    }
+
+    private int GetFreeKitchenIndex()
+    {
+      for (int i = 0; i < this._kitchenControls.Count; i++)
+      {
+        if (this._kitchenControls[i].Tag == null)
+          return i;
+      }
+
+      return this._kitchenControls.Count;
     }
 
     #region " AddChoice Helpers "
