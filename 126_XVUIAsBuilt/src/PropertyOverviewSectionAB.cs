@@ -382,9 +382,9 @@ namespace XV.UI.AsBuilt
             for (int i = 0, nSize = _pXVData.GetQuestions((int)XVDataAB.ABQuestionSection.Profile).Count; i < nSize; i++)
             {
                 string tag = _pXVData.GetTagForQuestionSectionAndIndex((int)XVDataAB.ABQuestionSection.Profile, i);
-                // Compares with the untranslated description, while LoadProfile fills the box with
+                // Compares with the translated description, as LoadProfile fills the box with
                 // translated text; the matching profile gets 100 percent and all others get 0.
-                if (profile == _pXVData.GetStructTypeDesc(tag))
+                if (profile == _pXVWrit.Translator.IHEldaVioRealToDisp(_pXVData.GetStructTypeDesc(tag), _pXVWrit.ProfileCode))
                 {
                     _pXVData.PutPercentStructType(tag, 100);
                 }
