@@ -258,10 +258,10 @@ namespace Ixrerio.MP.Global.Model
             _provinceToRateDoc = new Dictionary<string, CashSettlementRateDoc>();
             ProvinceList = new List<string>();
 
-            // With no rates yet, the profile defaults are used as the working set.
+            // With no rates yet, a copy of the profile defaults is loaded into the working set.
             if (this._rates.Count == 0)
             {
-                _rates = Xm8State.ProfileProjDefaults.MideViaRates;
+                _rates.Assign(new CashSettlementRatesDoc(Xm8State.ProfileProjDefaults.MideViaRates));
             }
 
             Core.Data.CountryInfo country = Core.Data.State.GetCountryInfo(CountryType.CANADA);
