@@ -310,7 +310,7 @@ namespace Ixrerio.MP.Global.Model
             {
                 onComplete(false, Ixrerio.Data.Res.RS.GLOBAL_FILTER_NAME_BLANK);
             }
-            else if (this.PlFilterName.Equals(this._savedName))
+            else if (this.Xm8State.Translator.PLFilterExactCodeFromDisplay(this.PlFilterName).Equals(this._savedName))
             {
                 onComplete(true, string.Empty);
             }
