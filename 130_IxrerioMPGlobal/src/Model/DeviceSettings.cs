@@ -929,9 +929,9 @@ namespace Ixrerio.MP.Global.Model
         public void SetHelpFileTimestamp(HelpFileDocs helpType, string culture, long timestamp)
         {
             string docKey = HelpFileModel.GetHelpFileStampByType(helpType);
-            // SetString here takes the value first and the key second. The order matters, because
-            // SetReportDescription passes the key first.
-            Xm8State.DeviceSettings.SetString(timestamp.ToString(), docKey + culture.ToUpper());
+            // SetString here takes the key first and the value second, the same order that
+            // SetReportDescription uses.
+            Xm8State.DeviceSettings.SetString(docKey + culture.ToUpper(), timestamp.ToString());
             Save();
         }
 
