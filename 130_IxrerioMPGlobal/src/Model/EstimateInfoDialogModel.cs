@@ -492,6 +492,7 @@ namespace Ixrerio.MP.Global.Model {
 					foreach (ProfileListsSelectionItem item in items) {
 						if (item.Code != null) {
 							_hashCompCodeToDesc[item.Code] = item.Desc;
+							ProfileCompanies.Add(item.Desc);
 						}
 					}
 				}
@@ -499,8 +500,7 @@ namespace Ixrerio.MP.Global.Model {
 				//get the profileCompany ,  if company is not in full list, for missing companies, add desc.
 				string profCompanyCode = EstRec.ProfileCompany;
 				// Only codes found in the loaded list are resolved; a project company whose code
-				// is absent leaves ProfileCompanyDesc unset, and GetProfCompCode later returns the
-				// description unchanged as the code.
+				// is absent leaves ProfileCompanyDesc unset, and saving then keeps the stored company.
 				if (profCompanyCode != null && _hashCompCodeToDesc.ContainsKey(profCompanyCode)) {
 					_profileCompanyDesc = _hashCompCodeToDesc[profCompanyCode];
 					// The stored description is added only when neither it nor the looked-up
@@ -589,7 +589,7 @@ namespace Ixrerio.MP.Global.Model {
 				EstRec.Name = projectCode;
 
 				// VERIFY IF THE USER HAS THE RIGHTS TO EDIT THE PROFILE COMPANY
-				if (IsProfileCompaniesEnabled) {
+				if (IsProfileCompaniesEnabled && ProfileCompanyDesc != null) {
 					string compCode = GetProfCompCode(ProfileCompanyDesc);
 					EstRec.ProfileCompany = compCode;
 					EstRec.ProfileCompanyDescription = ProfileCompanyDesc;
@@ -783,6 +783,9 @@ namespace Ixrerio.MP.Global.Model {
 					if (_estimate.SelectDoc(EstRec.Profile, OldProjCode, estData, true, out reason) ) {
 						// This process does not go through the complete project elaboration. Therefore the project won't be recorded and transferred until it goes through the complete elaboration. 
 						_estimate.UpdateRecordExAsync(estData.Xm8State, estData, EstRec.Profile, OldProjCode, EstRec, s => { TransactionalEstimateAdmin.UpdateTransactionsForEstimate(estData); OnSavedEstimateRecord(s); });
+					} else {
+						Reason = reason;
+						OnSavedEstimateRecord(false);
 					}
 				} finally {
 					Utils.DisableRecycleBin(_estimate);
