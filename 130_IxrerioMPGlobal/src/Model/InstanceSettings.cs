@@ -164,9 +164,9 @@ namespace Ixrerio.MP.Global.Model
                     return _instancesDoc;
                 }
 
-                // Unlike InstanceDoc, this rebinds the cached settings reference without reloading
-                // the current instance document.
-                _deviceSettingsDoc = Xm8State.DeviceSettings;
+                // Like InstanceDoc, a replaced settings object also reloads the current instance
+                // document.
+                this.Refresh();
                 _instancesDoc = Xm8State.DeviceSettings.InstancesDoc;
 
                 return _instancesDoc;
