@@ -19,8 +19,8 @@ namespace Ixrerio.MP.Global.Model.Low
 
         public string SelectedEstimateName
         {
-            // The selection is cached on first read and never cleared here, so later selection
-            // changes are not reflected.
+            // The selection is read from the list on each access, so later selection
+            // changes are reflected.
             get { return SelectedEstimate != null ? _selectedEstimate.Name : string.Empty; }
         }
 
@@ -42,12 +42,8 @@ namespace Ixrerio.MP.Global.Model.Low
         {
             get
             {
-                if (_selectedEstimate == null)
-                {
-                    var selRows = GetSelectedRows();
-                    if (selRows.Count > 0)
-                        _selectedEstimate = selRows[0] as EstimateProfileSLRow;
-                }
+                var selRows = GetSelectedRows();
+                _selectedEstimate = selRows.Count > 0 ? selRows[0] as EstimateProfileSLRow : null;
                 return _selectedEstimate;
             }
         }
