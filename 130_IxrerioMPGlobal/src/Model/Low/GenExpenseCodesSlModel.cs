@@ -79,9 +79,10 @@ public class GenExpenseCodesSlModel : Core.MP.Model.SmartListModel {
         // so although "SelectionItems" looks like a local variable it is not!
         tables.Lists.GetSelectionItemsAsync(ListsType.ExpenseCodes, SelectionItems => {
             #pragma warning disable 642
-            // With no items, the method returns before the wait flag is cleared. The wait message
-            // then stays up and the list is not refreshed.
+            // With no items, the wait flag is cleared and the method returns. The list is not
+            // refreshed.
             if (SelectionItems == null) {
+                base.WaitingForData = false;
                 return;
             }
             #pragma warning restore 642
