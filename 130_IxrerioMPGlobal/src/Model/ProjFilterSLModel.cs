@@ -176,8 +176,9 @@ namespace Ixrerio.MP.Global.Model {
                     foreach (var item in items) {
                         if (item != null) {
                             // Skips the filter currently open in the edit dialog, so a reload
-                            // while editing does not list it. The field is never cleared in this
-                            // class, so later reloads keep hiding that name.
+                            // while editing does not list it. The field is cleared when a filter
+                            // dialog closes, except after a rename: the old name's record is
+                            // deleted only after the dialog closes, so the reload must not list it.
                             if (_currentlyEditingItem == null || _currentlyEditingItem.Name != item.Code) {
                                 smartListRows.Add(RowFromSelectionItem(item));
                             }
@@ -328,6 +329,9 @@ namespace Ixrerio.MP.Global.Model {
         }
 
         private void FilterDialogClosed(ProjFilterDialogModel model) {
+            if (!model.DialogAccepted || model.Add || model.OldFilterName == model.FilterName) {
+                _currentlyEditingItem = null;
+            }
             if (model.DialogAccepted) {
                 // An edit that kept the same name needs no reload; a rename or an add reloads the
                 // list and selects the saved name.
