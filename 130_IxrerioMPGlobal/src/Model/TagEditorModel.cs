@@ -317,6 +317,11 @@ namespace Ixrerio.MP.Global.Model
 			
 			instanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, (tagData =>
 			{
+				if (tagData == null)
+				{
+					return;
+				}
+				
 				TagDoc tdForName = null;
 				// Uses the first stored tag whose name matches; with none, nothing is saved.
 				foreach (InstanceDataSelectionItem o in tagData )
