@@ -106,8 +106,8 @@ namespace Ixrerio.MP.Global.Model
         }
 
         /// <summary>
-        /// Only the first call in a batch starts the server delete. While _toDelete is set, later
-        /// calls only remove rows from the visible list and do not send their codes to the server.
+        /// Every call starts its own server delete for its rows, and also removes them from the
+        /// visible list.
         /// </summary>
         internal void DeleteUsers(List<SmartListRow> rows)
         {
@@ -116,18 +116,16 @@ namespace Ixrerio.MP.Global.Model
             // UserSelectionItems do not have a code
             // linking it to the row.
 
-            if (_toDelete == null)
+            List<UserRow> batch = new List<UserRow>(rows.OfType<UserRow>());
+            // The codes are captured here, so the callback gets exactly the codes that were
+            // sent.
+            List<string> codes = rows.OfType<UserRow>().Select((r, i) => r.Code).ToList();
+            Core.Busi.UserAdmin userAdmin = new Core.Busi.UserAdmin(State);
+            userAdmin.RemoveUsersAsync(codes, (s) =>
             {
-                _toDelete = new List<UserRow>(rows.OfType<UserRow>());
-                // The codes are captured here, so the callback gets exactly the codes that were
-                // sent.
-                List<string> codes = rows.OfType<UserRow>().Select((r, i) => r.Code).ToList();
-                Core.Busi.UserAdmin userAdmin = new Core.Busi.UserAdmin(State);
-                userAdmin.RemoveUsersAsync(codes, (s) =>
-                {
-                    DeleteRowsComplete(codes);
-                });
-            }
+                _toDelete = batch;
+                DeleteRowsComplete(codes);
+            });
 
             foreach (SmartListRow row in rows)
             {
@@ -137,7 +135,8 @@ namespace Ixrerio.MP.Global.Model
 
         /// <summary>
         /// The codes passed in are the ones requested for deletion; the callback's success flag is
-        /// ignored. Rows whose code is not in that list stay out of the final row delete.
+        /// ignored, because RemoveUsers reports false only when a user it deleted got no billing
+        /// transaction. Rows whose code is not in that list stay out of the final row delete.
         /// </summary>
         private void DeleteRowsComplete(List<string> codesDeleted)
         {
@@ -168,7 +167,7 @@ namespace Ixrerio.MP.Global.Model
             DeleteContentsScopeUsers(codesDeleted);
 
             AgDeleteRows(_toDelete);
-            // Clearing this field allows the next DeleteUsers call to start a new server delete.
+            // This batch is finished.
             _toDelete = null;
         }
 
