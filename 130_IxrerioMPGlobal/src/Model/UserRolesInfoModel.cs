@@ -218,9 +218,9 @@ namespace Ixrerio.MP.Global.Model
 
                     if (masterDoc.Load(bytes, true))
                     {
-                        // A doc qualifies when it is for all applications or it is profile "00".
-                        // Either condition alone is enough.
-                        if (masterDoc.Application == ApplicationEnum.All || masterDoc.Profile == "00")
+                        // A doc qualifies when it is for all applications and it is profile "00".
+                        // Both conditions are needed.
+                        if (masterDoc.Application == ApplicationEnum.All && masterDoc.Profile == "00")
                         {
                             RolesDoc roleList = masterDoc.Roles;
 
