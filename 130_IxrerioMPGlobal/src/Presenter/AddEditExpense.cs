@@ -410,7 +410,7 @@ namespace Ixrerio.MP.Global.Presenter
             bool foundEmptyValue = false;
             // Despite its name, the flag records whether the returned code is already in the combo
             // list.
-            foreach (ExpenseCodeItem itm in AllCodes)
+            foreach (ExpenseCodeItem itm in AllCodes ?? Enumerable.Empty<ExpenseCodeItem>())
             {
                 if (itm.Code == returnedModel.SelectedCode)
                 {
