@@ -28,7 +28,7 @@ namespace Ixrerio.MP.Global.Presenter
             // An empty property name raises the change notice for every bound property at once.
             _model.DataChanged += () => OnChange(string.Empty);
 
-            _model.ErrorWithAddUpdate += () => { };
+            _model.ErrorWithAddUpdate += () => { SetDialogAccepted(false); EventSetNotBusy(); };
             // A successful save closes the dialog as accepted.
             _model.AddUpdateSuccess += () => Close(true);
 
