@@ -234,6 +234,14 @@ namespace Ixrerio.MP.Global.Presenter
             set
             {
                 _model.ItemsToCopy = value;
+                if (SelectedItemCodes != null)
+                {
+                    SelectedItemCodes.Clear();
+                }
+                if (SelectedCatCodes != null)
+                {
+                    SelectedCatCodes.Clear();
+                }
                 // Changing the copy mode raises a change for ListItems, not ItemsToCopy, so the
                 // bound list rebuilds itself for the new mode.
                 OnChange("ListItems");
