@@ -365,7 +365,7 @@ namespace Ixrerio.MP.Global.Presenter
         public bool IsCurrentPropertiesEnabled {
             get {
                 return ((SelectedDrawType == SELECT_DRAW_TYPE && SelectedAnnotation != null)
-                        || !IsAddCanvasEnabled);
+                        || IsAddCanvasEnabled);
             }
         }
         #endregion
