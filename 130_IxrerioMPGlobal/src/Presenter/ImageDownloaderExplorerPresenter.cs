@@ -135,8 +135,8 @@ namespace Ixrerio.MP.Global.Presenter
       {
         // Make sure RenderTraget Exists!
         if (ZoomImageOverlay == null
-            || SysMathExt.EQ(ZoomImageOverlay.Width, width)
-            || SysMathExt.EQ(ZoomImageOverlay.Height, height))
+            || ZoomImageOverlay.PixelWidth != width
+            || ZoomImageOverlay.PixelHeight != height)
         {
           var img = new RenderTargetBitmap(width, height, zoomImage.DpiX, zoomImage.DpiY, PixelFormats.Pbgra32);
           ZoomImageOverlay = img;
