@@ -135,8 +135,8 @@ namespace Ixrerio.MP.Global.Presenter.Low
 
         private void OkClick()
             {
-            // Only the process is checked here. In edit mode the activity is passed to the update
-            // unchecked; the add path checks both values itself.
+            // Only the process is checked here. In edit mode the activity is checked before the
+            // update; the add path checks both values itself.
             if (string.IsNullOrEmpty(ProcessText))
                 {
                 ShowWarning(RS.IXRERIO_UI_LOW_PROCESS_EMPTY);
@@ -147,6 +147,11 @@ namespace Ixrerio.MP.Global.Presenter.Low
 
             if (_model.EditingActivity) // if we are in the process of editing a ProcessActivity record...
                 {
+                if (string.IsNullOrEmpty(_model.ProcessRecord.Activity))
+                    {
+                    SendWarning(RS.XC_UI_ACT_ADD_REQUIREMENT);
+                    return;
+                    }
                     // The update is keyed by the old process and activity, so a record whose code
                     // was changed is still found. On failure the callback does nothing and the
                     // dialog stays open.
@@ -174,8 +179,8 @@ namespace Ixrerio.MP.Global.Presenter.Low
         /// </summary>
         private void AddRecordToDatabase()
             {
-            string process = ProcessText;
-            string activity = ActivityText;
+            string process = _model.ProcessRecord.Process;
+            string activity = _model.ProcessRecord.Activity;
 
             if (string.IsNullOrEmpty(process) || string.IsNullOrEmpty(activity))
                 {
