@@ -203,7 +203,7 @@ namespace Ixrerio.MP.Global.Presenter
                 model.GetSelectedProjInfo(out displayName, out profile, out status);
 
                 string profileName = Language.GetTranslatedProfileName(model.Xm8State.CoreTables.ProfileMethods.GetProfileName(profile));
-                var item = new ProjectData { ProjectName = displayName, ProfileName = profileName };
+                var item = new ProjectData { ProjectName = displayName, ProfileName = profileName, ProfileCode = profile };
 
 				// Adds the project only when the list does not already contain an equal item, so
 				// choosing the same project twice does not add a duplicate.
