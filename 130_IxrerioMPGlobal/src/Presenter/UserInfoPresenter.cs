@@ -155,7 +155,7 @@ namespace Ixrerio.MP.Global.Presenter {
                      AddErrorMessage(RS.USER_INFORMATION_CODE_ALREADY_EXISTS);
                   }
                   // Unlike the other duplicate branches, this one reports failure, so the caller's
-                  // callback runs and closes the dialog after showing the error.
+                  // callback runs and shows the error while the dialog stays open.
                   onComplete(false);
                } else {
                   // Clears any earlier duplicate error on the visible field, so a corrected code
@@ -260,8 +260,8 @@ namespace Ixrerio.MP.Global.Presenter {
       }
 
       /// <summary>
-      /// Both branches close the dialog as accepted even after a failure; the error is shown first.
-      /// IsBusy is cleared only after Close has been called.
+      /// Both branches close the dialog as accepted on success. On failure the error is shown and the
+      /// dialog stays open. IsBusy is cleared afterwards.
       /// </summary>
       private void SaveModelAndEmail() {
          SaveModel(success => {
@@ -270,14 +270,12 @@ namespace Ixrerio.MP.Global.Presenter {
                   Close(true);
                } else {
                   ShowError("The user you attempted to add did not have valid credentials:\n" + Error);
-                  Close(true);
                }
             } else {
                if (success) {
                   Close(true);
                } else {
                   ShowError("The user you attempted to add did not have valid credentials:\n" + Error);
-                  Close(true);
                }
             }
             IsBusy = false;
@@ -410,7 +408,7 @@ namespace Ixrerio.MP.Global.Presenter {
          IXm8State appInfo = _model.State;
          Ixrerio.Interface.ITables.Translator tr = appInfo.Translator;
          List<string> codes = new List<string>();
-         foreach (string sgTranslated in _model.SecurityGroups) {
+         foreach (string sgTranslated in _model.SecurityGroupsTranslated) {
             codes.Add(tr.SecurityGrpCodeFromDisplay(sgTranslated));
          }
 
