@@ -25,6 +25,7 @@ namespace Ixrerio.MP.Global.Presenter
         IEnumerable<string> _allGroups;
         UserRecord _editUserRec;
         object _editLaunchLockObj = new object();
+        bool _closing;
 
         public Action<UserInfoPresenter> OpenAddEditUser { get; set; }
 
@@ -60,12 +61,16 @@ namespace Ixrerio.MP.Global.Presenter
         /// </summary>
         void Close()
         {
+            if (_closing)
+                return;
+            _closing = true;
             SmartListPresenter.AddButtonClick -= AddButtonClick;
             SmartListPresenter.EditButtonClick -= EditButtonClick;
             SmartListPresenter.ViewButtonClick -= ViewButtonClick;
             SmartListPresenter.DeleteButtonClick -= DeleteButtonClick;
             SmartListPresenter.SelectionChanged -= SmartListPresenter_SelectionChanged;
             CloseWindow();
+            _closing = false;
         }
 
         void AddButtonClick(object sender, EventArgs e)
