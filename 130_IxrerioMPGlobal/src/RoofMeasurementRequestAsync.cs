@@ -59,29 +59,35 @@ namespace Ixrerio.MP.Global
                     string resultStr = string.Empty;
                     bool resultVal = false;
 
-                    // AttemptLock switches the active profile to the item's profile.
-                    // CreateSingleRequest later restores the profile that is active at that point,
-                    // so the lock's switch is not undone here.
+                    // AttemptLock switches the active profile to the item's profile, and
+                    // CreateSingleRequest restores only the profile active when it starts, so the
+                    // profile active before the lock is restored here once the item is done.
+                    string startProfile = _state.ProfileCode;
                     bool lockSucceeded = AttemptLock(profileCode, projCode);
                     if (lockSucceeded)
                     {
                         IEstimate estInterface = _state.Xm8Tables.Estimate;
-                        EstData estData = new EstData(_state);
-                        string errMsg;
-                        // The load result and errMsg are not checked. The request is built from
-                        // whatever the load left in estData.
-                        estInterface.SelectDoc(profileCode, projCode, estData, true, out errMsg);
-
-                        resultVal = CreateSingleRequest(isProperty, projCode, profileCode, isFromEstimate, provider, allowNonAsgn, note, addressDocXml, contactDocXml, claimNumber, out resultStr, estData);
-
-                        // Unlock runs only on the normal path. If CreateSingleRequest throws, the
-                        // project stays locked.
-                        estInterface.Unlock(profileCode, projCode);
+                        try
+                        {
+                            EstData estData = new EstData(_state);
+                            string errMsg;
+                            // The request is built only when the load succeeds.
+                            if (estInterface.SelectDoc(profileCode, projCode, estData, true, out errMsg))
+                                resultVal = CreateSingleRequest(isProperty, projCode, profileCode, isFromEstimate, provider, allowNonAsgn, note, addressDocXml, contactDocXml, claimNumber, out resultStr, estData);
+                            else
+                                resultStr = projCode + " : " + errMsg;
+                        }
+                        finally
+                        {
+                            // Unlock runs even if CreateSingleRequest throws.
+                            estInterface.Unlock(profileCode, projCode);
+                        }
                     }
                     else
                     {
                         resultMsgs.Add(projCode + " : " + RS.PROJ_COPY_IN_USE);
                     }
+                    Busi.ProfileUtils.SwitchProfile(startProfile, _state);
 
                     // When the lock fails, resultStr is still empty here, so the list gets an
                     // empty entry after the "in use" message.
