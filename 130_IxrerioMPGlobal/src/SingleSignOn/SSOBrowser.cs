@@ -56,7 +56,9 @@ namespace Ixrerio.MP.Global.SingleSignOn
             };
 
             ReleaseSignal(ref _signal);
-            _signal = new System.Threading.SemaphoreSlim(0, 1);
+            var waitSignal = new System.Threading.SemaphoreSlim(0, 1);
+            var signal = waitSignal;
+            _signal = waitSignal;
 
             // Set the flow for handling a Close event - Resolve the signal with default values.
             Closed += () =>
@@ -64,7 +66,7 @@ namespace Ixrerio.MP.Global.SingleSignOn
                 result.ResultType = BrowserResultType.UserCancel;
                 result.Error = "";
 
-                ReleaseSignal(ref _signal);
+                ReleaseSignal(ref signal);
             };
 
             // Set a flow for handling an error - This is a browser error so we should Release the signal.
@@ -73,7 +75,7 @@ namespace Ixrerio.MP.Global.SingleSignOn
                 result.ResultType = type;
                 result.Error = error;
 
-                ReleaseSignal(ref _signal);
+                ReleaseSignal(ref signal);
             };
 
             RequestHandler.BeforeProcessingResponse += (url, data, headers) =>
@@ -81,7 +83,7 @@ namespace Ixrerio.MP.Global.SingleSignOn
                 //We got a response
                 if (string.IsNullOrEmpty(options.EndUrl))
                 {
-                    ReleaseSignal(ref _signal);
+                    ReleaseSignal(ref signal);
                     return;
                 }
 
@@ -100,13 +102,13 @@ namespace Ixrerio.MP.Global.SingleSignOn
                         result.Response = url;
                     }
 
-                    ReleaseSignal(ref _signal);
+                    ReleaseSignal(ref signal);
                 }
             };
             await Navigate(options.StartUrl);
 
             // Waits for the ReleaseSignal() function to be called.
-            await _signal.WaitAsync();
+            await waitSignal.WaitAsync();
             return result;
         }
 
