@@ -150,17 +150,22 @@ namespace Ixrerio.MP.Global.SingleSignOn
                 case SSOMode.Login:
                 case SSOMode.Reauthentication:
                     // Takes the text after "&state=" up to the next '&'. If "&state=" is absent,
-                    // IndexOf gives -1 and the substring starts at 6.
-                    string[] textRes = args[1].Substring((args[1].IndexOf("&state=", StringComparison.Ordinal) + 7)).Split('&');
+                    // the text taken is empty.
+                    int stateIndex = args[1].IndexOf("&state=", StringComparison.Ordinal);
+                    string[] textRes = args[1].Substring(stateIndex < 0 ? args[1].Length : stateIndex + 7).Split('&');
                     // The callback is accepted only if its state matches the one sent; otherwise
-                    // no result is set and the waiter stays pending.
-                    if (textRes[0] == _state.State)
+                    // the waiter gets a failed result.
+                    if (stateIndex >= 0 && textRes[0] == _state.State)
                     {
                         // Strips a leading "Browser: " prefix, which the callback argument is
                         // expected to carry.
                         string url = args[1].Remove(0, "Browser: ".Length);
                         var dataResult = await ProcessLoginResponseAsync(url, _model);
                         _ssoTaskCompletionSource.TrySetResult(dataResult);
+                    }
+                    else
+                    {
+                        _ssoTaskCompletionSource?.TrySetResult(new DataResult(false));
                     }
 
                     break;
