@@ -425,7 +425,7 @@ namespace Ixrerio.MP.Proj.ViewModel
             // Short texts match many rows, so the wait is longer for them. Under 3 characters the
             // wait is 1000 ms, and at 3 or more it is 300 ms. With SlowSearch on, these become
             // 3000 ms and 900 ms.
-            int searchWait = SearchTBText.Length >= 3 ? SEARCH_WAIT : SHORT_TEXT_SEARCH_WAIT;
+            int searchWait = SearchTBText != null && SearchTBText.Length >= 3 ? SEARCH_WAIT : SHORT_TEXT_SEARCH_WAIT;
             if (SlowSearch)
             {
                 searchWait = searchWait * SLOW_SEARCH_MULTIPLIER;

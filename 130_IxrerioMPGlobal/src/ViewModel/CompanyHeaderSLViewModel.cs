@@ -159,13 +159,13 @@ namespace Ixrerio.MP.Global.ViewModel
                 EditCommand.IsEnabled = count == 1;
                 // Delete is allowed when at least one selected row belongs to an editable profile.
                 // The handler later drops the rows that don't and names their profiles.
-                DeleteCommand.IsEnabled = !_isViewOnly && rows.Any(r => _profilesAllowingEdit.Contains(((CompanyHeaderPagedSlRow)r).ProfileCode));
+                DeleteCommand.IsEnabled = !_isViewOnly && _profilesAllowingEdit != null && rows.Any(r => _profilesAllowingEdit.Contains(((CompanyHeaderPagedSlRow)r).ProfileCode));
                 if (first != null && !_isViewOnly)
                 {
-                    DuplicateCommand.IsEnabled = count == 1 && _profilesAllowingEdit.Contains(first.ProfileCode);
+                    DuplicateCommand.IsEnabled = count == 1 && _profilesAllowingEdit != null && _profilesAllowingEdit.Contains(first.ProfileCode);
                     // With several rows selected the button always reads Edit. With one row it
                     // reads View unless that row's profile is editable.
-                    EditViewContent = (count > 1 || _profilesAllowingEdit.Contains(first.ProfileCode)) ? RS.EWD2_EDIT : RS.VIEW_MENU;
+                    EditViewContent = (count > 1 || (_profilesAllowingEdit != null && _profilesAllowingEdit.Contains(first.ProfileCode))) ? RS.EWD2_EDIT : RS.VIEW_MENU;
                 }
                 else
                 {
@@ -298,7 +298,7 @@ namespace Ixrerio.MP.Global.ViewModel
             double ms = (now - _lastTimeStamp).TotalMilliseconds;
             // Fewer than three characters wait 1000 ms, otherwise 300 ms. With SlowSearch both are
             // tripled, so a two-letter search waits 3000 ms and a longer one 900 ms.
-            var interval = SearchTBText.Length < 3 ? SHORT_TEXT_SEARCH_WAIT : SEARCH_WAIT;
+            var interval = (SearchTBText == null || SearchTBText.Length < 3) ? SHORT_TEXT_SEARCH_WAIT : SEARCH_WAIT;
             if (SlowSearch) //In some cases, the database has too much resistance to search while typing
                 interval *= SLOW_SEARCH_MULTIPLIER;
             
@@ -443,7 +443,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 };
             //If we can't edit this profile, pass in an empty list so the user can only view
             CompanyHeaderModel model = new CompanyHeaderModel(row.ProfileCode, companyHeaderDoc, _state, 
-                             _isViewOnly ? new List<String>() : _profilesAllowingEdit.ToList());
+                             (_isViewOnly || _profilesAllowingEdit == null) ? new List<String>() : _profilesAllowingEdit.ToList());
             var presenter = new CompanyHeaderPresenter(model);
             presenter.WindowClosedEvent += AddEditCompanyHeaderClosed;
             _rowEditing = row;
