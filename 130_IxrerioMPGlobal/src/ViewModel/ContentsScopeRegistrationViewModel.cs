@@ -244,6 +244,10 @@ namespace Ixrerio.MP.Global.ViewModel {
         }
 
         void Register() {
+            if (_cloudService == null) {
+                return;
+            }
+
             // An invalid address shows an error and never reaches the service.
             if(Mail.IsEmailValid(RegisterEmail)) {
                 IsSendingRegistration = true;
