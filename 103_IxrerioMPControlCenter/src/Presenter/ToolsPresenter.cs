@@ -605,6 +605,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 							ToolsModel.PrepareTemplateList();
 						IsImportingTemplates = false;
 					});
+				// With no file of those types no callback runs, so the import ends here.
+				if (templateFiles.Count == 0)
+					IsImportingTemplates = false;
 			});
 		}
 

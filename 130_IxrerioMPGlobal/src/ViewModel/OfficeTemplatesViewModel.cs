@@ -354,10 +354,15 @@ namespace Ixrerio.MP.Global.ViewModel
 
         private void OnGetReportsCommand(Stream stream)
         {
+            // The tokens are filled in from the selected project, so nothing runs until a
+            // project is set; the stream, which the save would close, is closed here.
+            if (SelectedProject == null)
+            {
+                stream?.Close();
+                return;
+            }
             TemplateGridBusyContent = Ixrerio.Data.Res.RS.REPLACING_TOKENS;
             IsTemplateGridBusy = true;
-            // The tokens are filled in from the selected project, so the project must be set
-            // before this command runs.
             _officeTemplate.GetReplacedTemplatesZipAndSaveAsync(SelectedProject.ProjectName, SelectedProject.ProfileCode,
             SelectedTemplates.Cast<TemplateItem>(), stream,
             OnGetZipComplete);
@@ -438,13 +443,19 @@ namespace Ixrerio.MP.Global.ViewModel
             IsTemplateGridBusy = true;
             TemplateGridBusyContent = "Uploading Templates...";
             // Only these extensions reach the upload; any other file is dropped before fileCount
-            // is taken, so the completion count matches what is actually sent. The comparison is
-            // case-sensitive, so ".DOCX" is filtered out.
-            var templateFiles = files.Where(i => i.Extension == ".docx" || i.Extension == ".docm" || i.Extension == ".dotx" || i.Extension == ".dotm"
-                    || i.Extension == ".xlsx" || i.Extension == ".xlsm" || i.Extension == ".xltx" || i.Extension == ".xltm" || i.Extension == ".pdf" || i.Extension == ".doc" || i.Extension == ".dot" || i.Extension == ".xls"
-                    || i.Extension == ".xlt").ToList();
+            // is taken, so the completion count matches what is actually sent. The comparison
+            // ignores case, so ".DOCX" is accepted.
+            var templateFiles = files.Where(i => i.Extension.ToLowerInvariant() == ".docx" || i.Extension.ToLowerInvariant() == ".docm" || i.Extension.ToLowerInvariant() == ".dotx" || i.Extension.ToLowerInvariant() == ".dotm"
+                    || i.Extension.ToLowerInvariant() == ".xlsx" || i.Extension.ToLowerInvariant() == ".xlsm" || i.Extension.ToLowerInvariant() == ".xltx" || i.Extension.ToLowerInvariant() == ".xltm" || i.Extension.ToLowerInvariant() == ".pdf" || i.Extension.ToLowerInvariant() == ".doc" || i.Extension.ToLowerInvariant() == ".dot" || i.Extension.ToLowerInvariant() == ".xls"
+                    || i.Extension.ToLowerInvariant() == ".xlt").ToList();
             fileCount = templateFiles.Count;
             filesHandled = 0;
+            if (fileCount == 0)
+            {
+                TemplateGridBusyContent = string.Empty;
+                IsTemplateGridBusy = false;
+                return;
+            }
             // The upload options are read now, so later changes in the dialog don't affect an
             // upload that is already running.
             var uploadToAllInstances = UploadToAllInstances;
@@ -460,8 +471,8 @@ namespace Ixrerio.MP.Global.ViewModel
                 (saved, item) =>
                 {
                     // Each file reports back once. When the last one arrives, the grid is
-                    // refreshed from the source. If no file passes the filter, fileCount is 0,
-                    // this callback never runs, and the grid stays busy.
+                    // refreshed from the source. When no file passes the filter, the busy state
+                    // is cleared above and nothing is uploaded.
                     filesHandled++;
                     // The status text below is still set after the reload starts, so the last
                     // file's message replaces "Retrieving templates..".
