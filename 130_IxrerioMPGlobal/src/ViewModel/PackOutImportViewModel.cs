@@ -235,8 +235,14 @@ namespace Ixrerio.MP.Global.ViewModel
             }
             else if(this.IsExistingProject)
             {
-                // Assumes an item was selected in existing-project mode; a null SelectedItem
-                // throws here.
+                // An item must be selected in existing-project mode; otherwise the user is told
+                // and the dialog stays open.
+                if (SelectedItem == null)
+                {
+                    Core.Sys.SysAction.RunAction(ShowMessageBox, "Please select a project.");
+                    IsBusy = false;
+                    return;
+                }
                 projectName = SelectedItem.Name;
                 profile = SelectedItem.Profile;
             }
