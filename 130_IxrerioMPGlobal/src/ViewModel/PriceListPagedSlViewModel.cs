@@ -443,8 +443,8 @@ namespace Ixrerio.MP.Global.ViewModel
 
     private void ContinueDeletion()
     {
-      // This guard stops overlapping deletes. It is cleared in DeleteRowsComplete or when nothing
-      // is deleted, but stays set after the early returns for an empty selection.
+      // This guard stops overlapping deletes. It is cleared in DeleteRowsComplete, when nothing
+      // is deleted, and on the early returns for an empty selection.
       if (_deleting)
       {
         return;
@@ -452,6 +452,7 @@ namespace Ixrerio.MP.Global.ViewModel
       _deleting = true;
       if (SelectedItems == null)
       {
+        _deleting = false;
         return;
       }
 
@@ -459,6 +460,7 @@ namespace Ixrerio.MP.Global.ViewModel
 
       if (!ValidateSelection(false, true, SelectedItems.Count()))
       {
+        _deleting = false;
         return;
       }
 
@@ -746,10 +748,16 @@ namespace Ixrerio.MP.Global.ViewModel
         }
         else
         {
-          // The report template is set to the active profile before printing.
-          _state.CoreTables.ReportTemplate.Profile = _state.ProfileCode;
-          ControlCenterSingleton.Instance.PriceListManager.PrintPriceList(priceList);
-          UnlockAsync(name, (wasUnlocked) => { });
+          try
+          {
+            // The report template is set to the active profile before printing.
+            _state.CoreTables.ReportTemplate.Profile = _state.ProfileCode;
+            ControlCenterSingleton.Instance.PriceListManager.PrintPriceList(priceList);
+          }
+          finally
+          {
+            UnlockAsync(name, (wasUnlocked) => { });
+          }
         }
       });
     }
@@ -873,6 +881,7 @@ namespace Ixrerio.MP.Global.ViewModel
           ChangeProfile();
           return null;
         }
+        ChangeProfile();
       }
       return plData;
     }
@@ -940,7 +949,12 @@ namespace Ixrerio.MP.Global.ViewModel
                           }
                           else
                           {
-                            SysAction.RunAction(onRetrievePl, GetPL(name), reason);
+                            PriceList priceList = GetPL(name);
+                            if (priceList == null)
+                            {
+                              UnlockAsync(name, (wasUnlocked) => { });
+                            }
+                            SysAction.RunAction(onRetrievePl, priceList, reason);
                           }
                         });
     }
@@ -1067,8 +1081,13 @@ namespace Ixrerio.MP.Global.ViewModel
         if (retrieved)
         {
           // The document is read only after the writer lock is granted. If GetPL then fails, the
-          // list stays locked unless the callback unlocks it by name.
-          SysAction.RunAction(priceListAndReasonCompleteAction, GetPL(name), reasonForNotRetrieval);
+          // list is unlocked here.
+          PriceList priceList = GetPL(name);
+          if (priceList == null)
+          {
+            UnlockAsync(name, (wasUnlocked) => { });
+          }
+          SysAction.RunAction(priceListAndReasonCompleteAction, priceList, reasonForNotRetrieval);
         }
         else
         {
