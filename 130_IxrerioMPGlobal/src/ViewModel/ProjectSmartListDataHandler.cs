@@ -149,7 +149,7 @@ namespace Ixrerio.MP.Global.ViewModel
                             ObservableCollection<IPagedSmartListRow> rows = GetRowsFromItems(list);
                             // The recent list is not paged on the server, so the total is simply
                             // the number of rows returned.
-                            searchParams.TotalRows = rows.Count;
+                            searchParams.TotalRows = rows != null ? rows.Count : 0;
                             OnGetPagedDataCompleted(rows, searchParams);
                         });
                     }
