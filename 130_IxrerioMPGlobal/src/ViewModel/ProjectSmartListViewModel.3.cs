@@ -684,17 +684,15 @@ namespace Ixrerio.MP.Global.ViewModel
                 int _longNumFiles = Convert.ToInt16(_completeChain[0]);//get the number of files
                 if (_longNumFiles > 0)
                 {
-                    for (int i = 1; i < _longLength; i++)
+                    for (int f = 0; f < _longNumFiles; f++)
                     {
-                        // Zero characters act as separators. A name ends where a non-zero
-                        // character is followed by a zero, and there a '|' is appended so that the
-                        // names can be split afterwards.
-                        if (_completeChain[i] != 0x00)//the separator is a 0x00 value
-                        {
-                            _currentChain.Append(_completeChain[i]);
-                            if (_completeChain[i + 1] == 0x00)//we identify a new filename when there are 2*0x00
-                                _currentChain.Append('|');//we separate the filenames with an arbitrary character
-                        }
+                        // Each descriptor is 332 bytes after the 4-byte count, and its name field
+                        // starts 72 bytes in and holds up to 260 bytes ending with a zero. A '|' is
+                        // appended after each name so that the names can be split afterwards.
+                        int start = 4 + f * 332 + 72;
+                        int end = start;
+                        while (end < start + 260 && end < _longLength && _bytes[end] != 0x00) end++;
+                        _currentChain.Append(Encoding.UTF8.GetString(_bytes, start, end - start)).Append('|');
                     }
                     //Remove the last separator
                     if (_currentChain.ToString()[_currentChain.Length - 1] == '|')
