@@ -219,7 +219,10 @@ namespace Ixrerio.MP.Global.ViewModel
                     Xm8State.SeamlessLoginTicket = response.Ticket;
                     // Bug : CAT0208454
                     // The current item will be null if the open in xact net is displayed from the context menu.
-                    LaunchXactNetWeb(response.Ticket, CurrentItem as ProjectSLRow);
+                    foreach (var prj in SelectedRows)
+                    {
+                        LaunchXactNetWeb(response.Ticket, (ProjectSLRow)prj);
+                    }
                 }
                 else
                 {
