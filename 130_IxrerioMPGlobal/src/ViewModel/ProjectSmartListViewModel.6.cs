@@ -73,13 +73,12 @@ namespace Ixrerio.MP.Global.ViewModel
                 if (estSel.SelectDoc(profile, projCode, estData, true, out reason))
                 {
                     string insuredName = estData.Client.Name;
-                    // The file is opened for append from the second selected project on, so the
-                    // first project overwrites any earlier export at the same path. The header
-                    // flag is set after each project that loaded, whether or not its line was
-                    // written.
-                    if (CvtOneAddressMappingData(cvtType, estData, insuredName, trgPath, trgName, (selCnt > 1), headerAdded))
+                    // The file is opened for append only after a line has been written, so the
+                    // first written project overwrites any earlier export at the same path. The
+                    // header flag is set once a line has been written.
+                    if (CvtOneAddressMappingData(cvtType, estData, insuredName, trgPath, trgName, headerAdded, headerAdded))
                         cvtCnt++;
-                    headerAdded = true;
+                    headerAdded = (cvtCnt > 0);
                 }
                 // Unlock runs whether or not the document loaded, so every lock taken above is
                 // released before the next project.
