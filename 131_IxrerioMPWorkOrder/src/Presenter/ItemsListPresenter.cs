@@ -711,7 +711,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
         public void UpdateRowPriceNote(ItemsListRow row, string value)
         {
             // if value hasn't changed then there is nothing to modify 
-            if (row == null || string.IsNullOrEmpty(value) || row.TotalDisplay == value)
+            if (row == null || value == null || row.TotalDisplay == value)
                 return;
 
             SumItemDoc sumItemDoc;
