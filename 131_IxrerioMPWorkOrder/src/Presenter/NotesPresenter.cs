@@ -63,9 +63,9 @@ namespace Ixrerio.MP.WorkOrder.Presenter
             set
             {
                 //Set buttons 'enabled'
-                this.LoadDefaultCommand.IsEnabled = true;
-                this.SaveAsDefaultCommand.IsEnabled = true;
-                this.RtfEditorEnabled = true;
+                this.LoadDefaultCommand.IsEnabled = value != null;
+                this.SaveAsDefaultCommand.IsEnabled = value != null;
+                this.RtfEditorEnabled = value != null;
                 SaveCategoryRtfContent(() => //Save current rtf to category doc if RTF content changed
                     {
                         _model.SelectedCategory = value;
@@ -228,7 +228,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
         private void LoadNewCatDoc()
         {
             WorkOrderCatDoc catDoc;
-            if (this.SelectedCategory.Code != null && _model.Data.WorkOrderInfo.EstAttributes.Categories.Get(this.SelectedCategory.Code, out catDoc))
+            if (this.SelectedCategory != null && this.SelectedCategory.Code != null && _model.Data.WorkOrderInfo.EstAttributes.Categories.Get(this.SelectedCategory.Code, out catDoc))
             {
                 this.CurrentCatDoc = catDoc;
                 this.RtfCategoryContent = catDoc.Note;
