@@ -92,13 +92,15 @@ namespace Ixrerio.MP.WorkOrder.Presenter
                 // contractor unchanged.
                 if (returnedModel == null || !returnedModel.DialogAccepted)
                     return;
-                // The "none" link clears the contractor to an empty ContractorDoc; the selected
-                // row is still read right after it.
-                if (returnedModel.UseNoneItemLink)
+                // Accepting with the "none" link, which leaves no row selected, clears the
+                // contractor to an empty ContractorDoc; a selected row loads that contractor.
+                var rows = returnedModel.GetSelectedRows();
+                if (returnedModel.UseNoneItemLink && rows.Count == 0)
                 {
                     OnContractorDocSelected(null);
+                    return;
                 }
-                var quickCode = ((TypeListRow)returnedModel.GetSelectedRows()[0]).TypeName;
+                var quickCode = ((TypeListRow)rows[0]).TypeName;
                 // The document arrives asynchronously, so the contractor fields update only when
                 // OnContractorDocSelected runs.
                 _model.State.Xm8Tables.Company.SelectDocAsync("Contractor", quickCode,
@@ -140,7 +142,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
 
                 // Existing text counts only if it has visible plain text, so empty RTF markup is
                 // overwritten without asking.
-                if (RtfParser.PlainTextFromRtf(JobInstructionsText.Trim()).Length > 0)
+                if (JobInstructionsText != null && RtfParser.PlainTextFromRtf(JobInstructionsText.Trim()).Length > 0)
                     AskYesNoQuestion(RS.WO_UI_OVERWRITE_NOTE, overWriteNote => { if (overWriteNote) JobInstructionsText = returnedModel.RtfContent; });
                 else
                     JobInstructionsText = returnedModel.RtfContent;
