@@ -152,7 +152,7 @@ namespace Ixrerio.UI.ThirdParty
             }
 
             //Got some
-            string jobViewName = _estData.Info.JobViewName;
+            string jobViewID = _estData.Info.JobViewID;
             JVItemDoc jobSel = null;
 
             foreach (JVItemDoc doc in docs)
@@ -160,7 +160,7 @@ namespace Ixrerio.UI.ThirdParty
                 _existingJobCmb.Items.Add(doc);
                 
                 //If job id's equal, select that one
-                if (!string.IsNullOrEmpty(jobViewName) && jobViewName == doc.Name)
+                if (!string.IsNullOrEmpty(jobViewID) && jobViewID == doc.ID)
                     jobSel = doc;
             }
 
