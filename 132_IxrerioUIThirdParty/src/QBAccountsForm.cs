@@ -1055,7 +1055,8 @@ namespace Ixrerio.UI.ThirdParty
 			this._gridAcctList.Clear();
 
 			// If the new list has no categories, the warning is shown and the grid is left empty.
-			this.LoadCategories( plName );
+			if ( this.LoadCategories( plName ) )
+				this._initialAcctsDoc.SelectedPriceList = plName;
 
 			this._gridControl.DataSource = this._gridAcctList;
 			this._gridControl.RefreshDataSource();
