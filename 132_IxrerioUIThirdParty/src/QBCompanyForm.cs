@@ -29,6 +29,7 @@ namespace Ixrerio.UI.ThirdParty
 		private bool _isReadOnly = false;
 		private List<string> _unusableNames;
 		private bool _validating;
+		private string _connectedPath;
 		#endregion
 		
 		#region Controls
@@ -274,7 +275,7 @@ namespace Ixrerio.UI.ThirdParty
         {
             // Reuses an open connection. Otherwise it connects behind a cancel dialog and reports
             // success only when that dialog ends with OK.
-            return _qbXmComm != null || DoConnectWithCancel();
+            return (_qbXmComm != null && _connectedPath == _companyDoc.QBFilePath) || DoConnectWithCancel();
         }
 
         bool DoConnectWithCancel()
@@ -306,6 +307,7 @@ namespace Ixrerio.UI.ThirdParty
             _qbXmComm = new QBXm8Com(_companyDoc.QBFilePath);
             if (_qbXmComm.Init())
             {
+                _connectedPath = _companyDoc.QBFilePath;
                 // While the form is being validated for saving, the controls are left as they are,
                 // so OK does not re-enable or reset them.
                 if (!_validating)
@@ -382,6 +384,8 @@ namespace Ixrerio.UI.ThirdParty
                 if (_qbXmComm.Version == QBCom.VersionEnum.VERSION_2_0)
                 {
                     _companyDoc.UseSalesTax = false;
+                    _salesTaxYesRB.Checked = false;
+                    _SalesTaxNoRB.Checked = true;
                     _salesTaxYesRB.Enabled = false;
                     _SalesTaxNoRB.Enabled = false;
                     _taxableEdit.Enabled = false;
