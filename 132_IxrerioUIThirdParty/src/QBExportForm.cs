@@ -939,9 +939,16 @@ namespace Ixrerio.UI.ThirdParty
                 }
                 else if (!string.IsNullOrEmpty(_defaultCompanyName))
                 {
-                    // A default name missing from the list gives -1, which leaves nothing selected
-                    // and no company loaded.
-                    _companiesCbx.SelectedIndex = _companiesCbx.Items.IndexOf(_defaultCompanyName);
+                    // A default name missing from the list leaves nothing selected and no company
+                    // loaded, so the dialog is disabled.
+                    int index = _companiesCbx.Items.IndexOf(_defaultCompanyName);
+                    if (index < 0)
+                    {
+                        SetEnabled(false);
+                        MessageBoxOld.SeriousError(this, RS.XM_UI_QBEXP_DEF_COMPANY_NOT_FOUND);
+                    }
+                    else
+                        _companiesCbx.SelectedIndex = index;
                 }
                 else
                 {
