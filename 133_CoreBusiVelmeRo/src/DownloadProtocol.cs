@@ -62,9 +62,9 @@ namespace Core.Busi.VelmeRo
 					// Don't proceed if another download is in progress
 					if (!LockDownload())
 					{
-						// Return does not stop this method: after the lock fails, the inventory
-						// request or the jump to step 2 below still runs.
+						// Return does not stop this method, so leave the step here.
 						_mgr.Return();
+						break;
 					}
 
 					if (_mgr.DoInventory)
