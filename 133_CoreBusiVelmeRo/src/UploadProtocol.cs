@@ -46,6 +46,7 @@ namespace Core.Busi.VelmeRo {
 			switch (checked(_step++)) {
 				case StepNextObj:
 					_mgr.IsQuickReq = false;
+					_mfn = null;
 					if (!PrepareNextSmartObject()) {
 						_mgr.Return();
 						break;
@@ -122,8 +123,8 @@ namespace Core.Busi.VelmeRo {
 							var et = CtrlConn.VelmeRoError == ProtocolError.LineItemNoProRef ? ExceptionType.Unknown : ExceptionType.Send;
 							throw new VelmeRoException(et, CtrlConn.VelmeRoError, stamp, GetTypeDescription(), GetItemDescription());
 						case Opcode.SENT_NOTIFICATION_WITH_MFN:
-							// Only a non-empty first parameter replaces _mfn, so an empty reply
-							// keeps the value from an earlier item.
+							// Only a non-empty first parameter sets _mfn, so an empty reply
+							// leaves it unset for this item.
 							if (CtrlConn.Parameters != null && CtrlConn.Parameters[0].Length > 0) { _mfn = CtrlConn.Parameters[0]; }
 							if (_smObjRec.Type == SmartObjectTypeEnum.Estimate || _smObjRec.Type == SmartObjectTypeEnum.Postal) {
 								// When a postal match request was sent, step 5 runs on its reply;
