@@ -56,11 +56,11 @@ namespace Core.Busi.VelmeRo
             var address = coreState.GetXactNetAddress(out unused);
 		    if (!String.IsNullOrEmpty(address))
 		    {
-		        // The prefix always uses the current user code, never the user passed in. The
-		        // argument only decides whether "code@" is added at all.
+		        // The prefix uses the user passed in. The argument also decides whether
+		        // "code@" is added at all.
 		        if (!String.IsNullOrEmpty(user))
 		        {
-		            xnutaddress += coreState.UserCode;
+		            xnutaddress += user;
                     xnutaddress += "@";
 		        }
                 // With no stored address the result is empty, even when a user is given.
@@ -439,13 +439,13 @@ namespace Core.Busi.VelmeRo
         [NotNull]
         private static string SwapString([CanBeNull] string str)
         {
-            if (str == null)
+            if (string.IsNullOrEmpty(str))
             {
-                str = string.Empty;
+                str = "0";
             }
 
             // Short input is padded to eight characters by repeating its first character, so "0"
-            // becomes "00000000". An empty string has no first character to repeat.
+            // becomes "00000000". Null or empty input is treated as "0".
             while (str.Length < 8)
             {
                 str += str[0];
