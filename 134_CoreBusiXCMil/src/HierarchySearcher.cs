@@ -32,16 +32,20 @@ namespace Core.Busi.XCMil {
 
         public void CloseAsap() {
             // Closing is deferred while references remain; the last Dispose then closes.
-            _closeAsap = true;
-            if (References <= 0 && !Disposed)
-                Dispose();
+            lock (_lock) {
+                _closeAsap = true;
+                if (References <= 0 && !Disposed)
+                    Dispose();
+            }
         }
 
         /// <summary>
         ///     If AddReference is called, Dispose will not close the Reader or Searcher
         /// </summary>
         public void AddReference() {
-            ++References;
+            lock (_lock) {
+                ++References;
+            }
         }
 
         /// <summary>
