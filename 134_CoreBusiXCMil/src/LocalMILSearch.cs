@@ -821,7 +821,7 @@ namespace Core.Busi.XCMil
                     if (startIndex != 0)
                     {
                         //Obtain everything from startIndex on
-                        var newItemsCount = checked(unchecked(resultScoreDocs.Length) - startIndex);
+                        var newItemsCount = Math.Max(0, checked(unchecked(resultScoreDocs.Length) - startIndex));
                         var newDocs = new ScoreDoc[newItemsCount];
 
                         for (int i = 0; i < newItemsCount; i++)
@@ -1244,7 +1244,9 @@ namespace Core.Busi.XCMil
                     }
                 }
             }
-            return _hierarchyDownloadDictionary[preferredCulture.Name];
+            string hierarchyData;
+            _hierarchyDownloadDictionary.TryGetValue(preferredCulture.Name, out hierarchyData);
+            return hierarchyData;
         }
 
         private CultureInfo ThrowOnNullPreferredCulture(CultureInfo preferredCulture)
