@@ -52,8 +52,11 @@ namespace Core.Busi.XCMil
         /// </summary>
         public void CloseAsap()
         {
-            _closeAsap = true;
-            if (References <= 0 && !Disposed) Dispose();
+            lock (_lock)
+            {
+                _closeAsap = true;
+                if (References <= 0 && !Disposed) Dispose();
+            }
         }
 
         /// <summary>
@@ -62,8 +65,11 @@ namespace Core.Busi.XCMil
         /// </summary>
         public void AddReference()
         {
-            References++;
-            XCMilUseTracker.Increment(XCMilPaths.GetDepartmentInstancePathFromIndexPath(Path), null); //set user referenced dept 
+            lock (_lock)
+            {
+                References++;
+                XCMilUseTracker.Increment(XCMilPaths.GetDepartmentInstancePathFromIndexPath(Path), null); //set user referenced dept 
+            }
         }
 
         public bool Disposed { get; private set; }
