@@ -79,13 +79,19 @@ namespace Core.Busi.XCMil
 
         public void CloseAsap()
         {
-            _closeAsap = true;
-            if (References <= 0 && !Disposed) Dispose();
+            lock (_lock)
+            {
+                _closeAsap = true;
+                if (References <= 0 && !Disposed) Dispose();
+            }
         }
 
         public void AddReference()
         {
-            References++;
+            lock (_lock)
+            {
+                References++;
+            }
         }
 
         public void Dispose()
