@@ -76,7 +76,7 @@ namespace Core.Busi.XCMil
             try
             {
                 // Read the file from disk.
-                using(var fileStream = new FileStream( _configFilePath, FileMode.Open ) )
+                using(var fileStream = new FileStream( _configFilePath, FileMode.Open, FileAccess.Read ) )
                 {
                     CreateFromXmlStream(fileStream);
                 }
@@ -130,9 +130,10 @@ namespace Core.Busi.XCMil
                 serializer.WriteObject(writer, this);
             }
             memStream.Position = 0;
-            // Strips the schema-instance namespace declaration the serializer adds, so saved files
-            // carry no unused xmlns attribute.
-            return new StringBuilder(new StreamReader(memStream).ReadToEnd()).Replace(" xmlns:i=\"http://www.w3.org/2001/XMLSchema-instance\"", "").ToString();
+            var xml = new StreamReader(memStream).ReadToEnd();
+            // Strips the schema-instance namespace declaration the serializer adds when no nil
+            // attribute uses it, so saved files carry no unused xmlns attribute.
+            return xml.Contains(" i:nil=") ? xml : new StringBuilder(xml).Replace(" xmlns:i=\"http://www.w3.org/2001/XMLSchema-instance\"", "").ToString();
         }
 
 
@@ -221,6 +222,10 @@ namespace Core.Busi.XCMil
                 IntegratedSearchDomains = config.IntegratedSearchDomains;
             }
             catch(XmlException)
+            {
+                CountryConfigs = new List<CountryConfig>();
+            }
+            catch(SerializationException)
             {
                 CountryConfigs = new List<CountryConfig>();
             }
