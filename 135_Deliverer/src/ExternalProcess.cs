@@ -112,45 +112,51 @@ namespace Deliverer
         }
 
         private static bool _testing;
+        private static readonly object _testLock = new object();
         /// <summary>
         /// Raises ExitedEvent at most once: it is cleared before invoking, so a timer tick and the
         /// Exited event racing each other cannot both deliver it.
         /// </summary>
         private static void TestForExit()
         {
-            // Guards against reentry, such as a tick arriving while the handler below runs a
-            // nested message loop.
-            if (_testing) { return; }
+            EventHandler proc = null;
+            ExternalProcessExitedArgs e = null;
 
-            _testing = true;
-
-            try
+            lock (_testLock)
             {
-                // Polling HasExited on the timer backs up the Exited event, which is raised on a
-                // thread-pool thread.
-                if (Process == null || Process.HasExited)
+                // Guards against reentry while the exit is checked; the handler is invoked after
+                // the lock is released, with the timer already ended.
+                if (_testing) { return; }
+
+                _testing = true;
+
+                try
                 {
-                    EndTimer();
-                    // The timer is stopped and the process released before the callback, so the
-                    // callback may call Launch again without tripping the setter asserts.
-                    var e = EndProcess(true);
-
-                    if (ExitedEvent != null)
+                    // Polling HasExited on the timer backs up the Exited event, which is raised on a
+                    // thread-pool thread.
+                    if (Process == null || Process.HasExited)
                     {
-                        var proc = ExitedEvent;
-                        ExitedEvent = null;
+                        EndTimer();
+                        // The timer is stopped and the process released before the callback, so the
+                        // callback may call Launch again without tripping the setter asserts.
+                        e = EndProcess(true);
 
-                        // Cleared before invoking so a new launch from inside the callback can be
-                        // tested; the finally clears it again either way.
-                        _testing = false;
-
-                        proc.Invoke(null, e);
+                        if (ExitedEvent != null)
+                        {
+                            proc = ExitedEvent;
+                            ExitedEvent = null;
+                        }
                     }
                 }
+                finally
+                {
+                    _testing = false;
+                }
             }
-            finally
+
+            if (proc != null)
             {
-                _testing = false;
+                proc.Invoke(null, e);
             }
         }
 
