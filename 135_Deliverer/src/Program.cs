@@ -1289,6 +1289,8 @@ namespace Deliverer
         FileInfo mspFile = fileInfo;
         if (!ProcessMsp(mspFile))
         {
+          Failed("Error applying patch " + mspFile.Name);
+          return;
         }
         SetProgress((double)_progressObject["progress"] + (_progressPerUpdate / 2));
       }
@@ -1352,16 +1354,17 @@ namespace Deliverer
       // Otherwise, the service-pack wait starts right after launch. This depends on
       // ExternalProcess.Launch returning before the process exits.
       EventHandler ev = _showResults ? new EventHandler(Step4_Finished) : null;
-      if (ev == null)
+      if (!PrepareToWaitForServicePack())
       {
-        if (!PrepareToWaitForServicePack())
-        {
-          return;
-        }
+        return;
       }
       WaitForSmallUpdateToClose();
       SetLabelText("Launching update...");
       LaunchJalterel(_runJalterelSilently, ev);
+      if (!_result)
+      {
+        return;
+      }
       if (ev == null)
       {
         WaitForServicePack();
