@@ -21,7 +21,8 @@ namespace Deliverer
 
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                DragMove();
         }
 
         private ImageSource _sourceCache;
