@@ -145,7 +145,8 @@ namespace Ixrerio.UI.EW
 		private void OnMysteryResponseReceived(WebResponse res)
 		{
 			_statusBlock.Text = string.Empty;
-			_messageBlock.Text = ResponseBodyToString(res)
+			// With no response at all (the request failed before any answer) the fallback text shows.
+			_messageBlock.Text = res == null ? RS.DIRECT_SUPPLIER_COULD_NOT_PROCESS : ResponseBodyToString(res)
 				.Map(bodyString => bodyString.Length > 0 ? bodyString : RS.DIRECT_SUPPLIER_COULD_NOT_PROCESS);
 		}
 
@@ -176,7 +177,7 @@ namespace Ixrerio.UI.EW
 		        .Map(response => this._dispatcher.BeginInvoke(new Action(() =>
 		        {
 		            OnWebResponseReceived(response);
-		            response.Close();
+		            response?.Close();
 		        })));
 		    Action<WebRequest> beginGetResponse = req => req.BeginGetResponse(responseHandler, req);
 
