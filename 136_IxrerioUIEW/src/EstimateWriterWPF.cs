@@ -132,6 +132,7 @@ namespace Ixrerio.UI.EW
             CleanupExistingWriter();
 
             //-- restore instance members
+            _currentDispatcher = Dispatcher;
             _estimateWriter = new EstimateWriterView();
             // The old view was cleaned up and unhooked. The new view must become the window
             // content and be rewired before Initialize runs, because Initialize calls into it.
@@ -199,8 +200,8 @@ namespace Ixrerio.UI.EW
         }
 
         /// <summary>
-        /// Closing runs in two passes. The first pass waits on the async print-settings save, and
-        /// the callback decides e.Cancel. A later Close() from the Yes branch re-enters here with
+        /// Closing runs in two passes. The first pass is cancelled and waits on the async print-settings
+        /// save, and the callback decides whether to close. A later Close() re-enters here with
         /// the changes already saved, so the prompt is skipped and the window closes.
         /// </summary>
         protected override void OnClosing([NotNull]CancelEventArgs e)
@@ -212,6 +213,21 @@ namespace Ixrerio.UI.EW
 
             //-- Move focus to other control
             MoveFocus();
+
+            if (_okToClose)
+            {
+                // Event handlers are detached only when closing is certain. A cancelled close
+                // leaves the writer fully wired.
+                CleanupExistingWriter();
+
+                //-- complete closing operation and cleanup after child controls, if any
+                base.OnClosing(e);
+                IsClosing = false;
+                return;
+            }
+
+            // The decision is made asynchronously, so this pass is cancelled.
+            e.Cancel = true;
 
             //-- Save here to make sure it happens in Xact4 mode
             _writerPresenter.SavePrintChangesIfNeededAsync((savePrintChangesResult, reason) =>
@@ -257,19 +273,12 @@ namespace Ixrerio.UI.EW
                     _okToClose = true;
                 }
 
-                // This must follow the switch. Yes and Cancel keep _okToClose false here, so this
-                // pass is cancelled. The Yes save callback then calls Close() again to finish.
-                e.Cancel = !_okToClose;
-
+                // This must follow the switch. Yes and Cancel keep _okToClose false here, so the
+                // window stays open. The Yes save callback then calls Close() again to finish.
                 if (_okToClose)
                 {
-                    // Event handlers are detached only when closing is certain. A cancelled close
-                    // leaves the writer fully wired.
-                    CleanupExistingWriter();
+                    Dispatcher.BeginInvoke(new Action(Close));
                 }
-
-                //-- complete closing operation and cleanup after child controls, if any
-                base.OnClosing(e);
 
                 // Cleared inside the callback, not after SavePrintChangesIfNeededAsync returns, so
                 // IsClosing stays true until the close decision is made.
