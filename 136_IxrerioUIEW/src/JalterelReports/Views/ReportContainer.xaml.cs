@@ -36,10 +36,12 @@ namespace Ixrerio.UI.EW.JalterelReports.Views
 				if (dialog.ShowDialog() == true)
 				{
 					try {
-						// Overwrites the target; any copy failure is ignored without telling the
+						// Overwrites the target; any copy failure is reported to the
 						// user.
 						File.Copy(sourcePath, dialog.FileName, true);
-					} catch { }
+					} catch (Exception exception) {
+						Core.UI.MessageBoxNew.Warning(this, exception.Message);
+					}
 				}
 			}
 		}
