@@ -57,7 +57,7 @@ namespace Ixrerio.UI.EW
 			window.Show();
 			// Closing re-arms opening to make a new window over the same context, so the report
 			// state is kept.
-			window.Closed += (o, e) => { OpenDelegate = MakeWindowAndAttachWhenItCloses; };
+			window.Closed += (o, e) => { OpenDelegate = () => { OpenDelegate = () => { }; MakeWindowAndAttachWhenItCloses(); }; };
 		}
 
 		Action OpenDelegate { get; set; }
