@@ -659,7 +659,7 @@ namespace Ixrerio.UI.EW.Menu.Creators
 
 		private void RefreshBsc(object sender, EventArgs eventArs)
 		{
-			var bscView = sender as EstimateBaseServiceChargeList;
+			var bscView = sender as EstimateBaseServiceChargeList ?? _baseServiceChargeView;
 			bscView?.RefreshBSC();
 		}
 
