@@ -377,11 +377,11 @@ namespace Ixrerio.UI.EW.Menu.Required
 
         public override void CleanUpControl()
         {
-            // The unsubscribe uses _tempDataContext, which the data-context handler has already
-            // cleared, so this branch runs only if cleanup happens while that field is set.
-            if (_tempDataContext != null)
+            // The unsubscribe uses the presenter, which after the data-context handler comes from
+            // DataContext.
+            if (Presenter != null)
             {
-                _tempDataContext.UpdateStatus -= ResetStatus;
+                Presenter.UpdateStatus -= ResetStatus;
             }
         }
     }
