@@ -201,7 +201,7 @@ namespace Ixrerio.UI.EW
 
             // The current pane visibility is saved before the callback below changes it, so it can
             // be put back later.
-            if (tab == Res.GetString("AERIAL_SKETCH"))
+            if (tab == Res.GetString("AERIAL_SKETCH") && !_presenter.SketchPresenter.PhotosPresenter.InAerialSketch)
             {
                 _searchPaneVisibleBeforeAerialSketch = _presenter.SketchPresenter.IsSearchPaneVisible;
                 _itemPaneVisibleBeforeAerialSketch   = _presenter.SketchPresenter.IsItemPaneVisible;
