@@ -91,9 +91,9 @@ namespace Ixrerio.UI.CovLoss
 
         private void _txtPolicy_TextChanged(object sender, Telerik.Windows.RadRoutedEventArgs e)
         {
-            // A masked input with no value would make this cast fail; the negative-value guards
+            // A masked input with no value counts as zero; the negative-value guards
             // below keep the value at zero or above.
-            _presenter.PolicyLimit = (double)_cfPolicy.Value;
+            _presenter.PolicyLimit = _cfPolicy.Value ?? 0;
             if (ParentControl != null)
             {
                 ParentControl.UpdateLimitItem(_presenter);
