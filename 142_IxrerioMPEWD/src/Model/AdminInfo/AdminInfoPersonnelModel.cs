@@ -520,7 +520,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
             if (String.IsNullOrEmpty(smartEditorText))
             {
                 // Empty text clears the company and is reported as saved. The contact version of
-                // this method reports the same case as not saved.
+                // this method reports the same case as saved.
                 companyDoc.Assign(new CompanyDoc());
                 SysAction.RunAction(wasSaved, true, companyDoc);
                 return;
@@ -556,10 +556,10 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
 
             if (string.IsNullOrEmpty(code))
             {
-                // Empty code clears the stored contact but reports false. The cleared document is
+                // Empty code clears the stored contact and reports true. The cleared document is
                 // still passed on, so the label becomes blank.
                 contactDoc.Assign(new ContactDoc());
-                SysAction.RunAction(wasSaved, false, contactDoc);
+                SysAction.RunAction(wasSaved, true, contactDoc);
                 return;
             }
 
