@@ -35,11 +35,10 @@ namespace Ixrerio.MP.EWD.Model
             CommonInit(edpl.ED.Xm8State);            
             InitSmartList();
             AddCommand       = new RelayCommand(this.AddDimension);
-            // The Delete button goes straight to the confirmation question and skips
-            // IsDeleteAllowed, so the opened-into and calculation checks run only through
-            // Delete(). The order of the selected numbers is reversed inside DeleteMarkedSubrooms,
-            // not here.
-            DeleteCommand    = new RelayCommand(this.DeleteMarkedSubrooms);  //subroom numbers (actually, _selectedSubroomNumbers) are already flipped when getting the selected subrooms
+            // The Delete button goes through Delete(), so the opened-into and calculation checks
+            // run before the confirmation question. The order of the selected numbers is reversed
+            // inside DeleteMarkedSubrooms, not here.
+            DeleteCommand    = new RelayCommand(this.Delete);  //subroom numbers (actually, _selectedSubroomNumbers) are already flipped when getting the selected subrooms
             EditCommand      = new RelayCommand(this.EditDimension); 
         }
        
@@ -269,17 +268,15 @@ namespace Ixrerio.MP.EWD.Model
         private void OnDimensionsInitiallyRetrieved()
         {
             var rows = new List<SmartListRow>();
-            // Resets the state on every load. Note that _currentGroup is not reset, so when the
-            // marks become empty, the previous group stays in use for later adds, edits and
-            // refreshes.
+            // Resets the state and the current group on every load.
             _nowShowing = DimTypeShowing.None;
+            _currentGroup = null;
 
             int[]marked = this._marks.GetMarkedGrpIDs();
             if (marked.Length > 0)
             {
                 // Rows are built only when exactly one group is marked. With several marks the
-                // state is Multiple, but rows can still come from the group that was current
-                // before.
+                // state is Multiple and no rows are built.
                 if(marked.Length == 1)
                 {                
                     ED.Get(marked[0], out _currentGroup);
@@ -598,9 +595,8 @@ namespace Ixrerio.MP.EWD.Model
             // subroom gets number 3. An empty group still has a placeholder row 0, so the count is
             // never 0 while a group is shown.
             int newRoomLineNum = base.ListData.Count;       //if no subroom exist, there will still exist fictitious subroom
-            // The result of the can-change check is ignored, so the dialog opens even when a
-            // listener refuses.
-            this.PreChangeDim();
+            // The dialog does not open when a listener refuses the change.
+            if (!this.PreChangeDim()) { return; }
             ShowDimensioningDlg(newRoomLineNum, true);
         }
         /// <summary>
@@ -614,7 +610,7 @@ namespace Ixrerio.MP.EWD.Model
             if (rows.Count == 1)
             {
                 var dimUi = (DimControlRow)rows[0];
-                this.PreChangeDim();
+                if (!this.PreChangeDim()) { return; }
                 int subRoomNum;
                 if (Int32.TryParse(dimUi.SubRoomNum, out subRoomNum))
                 {
@@ -625,10 +621,9 @@ namespace Ixrerio.MP.EWD.Model
 
         private void ShowDimensioningDlg(int subRoomNum, bool add)
         {
-            if (ED != null)
+            if (ED != null && _currentGroup != null)
             {
-                // Uses the current group without a null check. The caller must make sure a group
-                // has been loaded.
+                // Does nothing when no group has been loaded.
                 var model = new BaseDimensionFormModel(ED, _currentGroup.ID, subRoomNum, add);
                 var presenter = new BaseDimensionFormPresenter(model);
                 if (ShowDimensioningDialog != null)
@@ -783,9 +778,11 @@ namespace Ixrerio.MP.EWD.Model
         /// </summary>
         public void Delete()
         {
-            // The can-change result is ignored here as well, so only IsDeleteAllowed can stop the
-            // delete.
-            this.PreChangeDim();
+            // A refused can-change check stops the delete, as does IsDeleteAllowed.
+            if (!this.PreChangeDim())
+            {
+                return;
+            }
 
             if (!IsDeleteAllowed())
             {
