@@ -77,7 +77,11 @@ namespace Ixrerio.MP.EWD.Model
             this.SizesDoc = sizesDoc;
 			this.DimControlModel = new DimControlModel(this.Edpl);
 	        this.DimAllVarsSLModel = new DimAllVarsSLModel(Xm8State, ED);
-            this.DimControlModel.SaveRestorePoint += SaveRestorePoint;
+            this.DimControlModel.SaveRestorePoint += s =>
+            {
+                if (this.SaveRestorePoint != null)
+                    this.SaveRestorePoint(s);
+            };
             // GrpDoc is still null here, so this yields a null drawing until a grouping is
             // selected.
             this.UpdatbrimeRel();
@@ -344,8 +348,8 @@ namespace Ixrerio.MP.EWD.Model
         public event Action<GroupingNotification> GroupingNotify;
 
         /// <summary>
-        /// onComplete is always called with false after any subscriber has run, even when there is
-        /// no subscriber.
+        /// Subscribers receive onComplete. When there is no subscriber, onComplete is called with
+        /// false.
         /// </summary>
         internal void GroupingPadGroupingsAdded(GroupingItem[] items, GroupingAddMethod wayToAdd, Action<bool> onComplete)
         {
@@ -353,7 +357,10 @@ namespace Ixrerio.MP.EWD.Model
             {
                 this.GroupingsAdded(items, wayToAdd, onComplete);
             }
-            onComplete(false);
+            else
+            {
+                onComplete(false);
+            }
         }
 
         /// <summary>
