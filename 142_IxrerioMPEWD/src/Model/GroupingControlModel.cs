@@ -1508,6 +1508,10 @@ namespace Ixrerio.MP.EWD.Model
                             }
                         });
                     }
+                    else if (editedID != ED.RootGrpID)
+                    {
+                        UpdateFromEdit(editedID, editedGrp);
+                    }
                 }
                 else if (editedID != ED.RootGrpID)
                 {
@@ -1795,6 +1799,7 @@ namespace Ixrerio.MP.EWD.Model
                 {
                     _groupingPadModel.StartAdding();
 
+                    _groupingPadPresenter.WindowClosedEvent -= FinishAdding;
                     _groupingPadPresenter.WindowClosedEvent += FinishAdding;
                     SysAction.RunAction(OnBeforeAdd);
                     OnAdd(_groupingPadPresenter);
