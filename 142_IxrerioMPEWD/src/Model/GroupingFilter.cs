@@ -112,10 +112,11 @@ namespace Ixrerio.MP.EWD.Model
             if (original.UnfilteredGroupIds != null) UnfilteredGroupIds = new List<Int32>(original.UnfilteredGroupIds);
 
 
-            // Reading the original's private properties builds its checklist for the current
-            // FilterType if it is not built yet. The copy gets cloned items so ticking in one
-            // filter does not change the other.
-            if (original.FilterItemsByRoomName != null)
+            // Reading the original's FilterItems builds its checklist for the current FilterType
+            // if it is not built yet; the other type's checklist is copied only if already built.
+            // The copy gets cloned items so ticking in one filter does not change the other.
+            ObservableCollection<GroupingFilterOptionsItem> originalCurrentItems = original.FilterItems;
+            if (original._filterItemsByRoomName != null)
             {
                 List<GroupingFilterOptionsItem> _newList = new List<GroupingFilterOptionsItem>(original.FilterItemsByRoomName.Count);
                 Dictionary<string, GroupingFilterOptionsItem> _newHash = new Dictionary<string, GroupingFilterOptionsItem>(original.FilterItemsByRoomName.Count);
@@ -131,7 +132,7 @@ namespace Ixrerio.MP.EWD.Model
                 _filterItemsByRoomNameHash = _newHash;
             }
 
-            if (original.FilterItemsByRoomType != null)
+            if (original._filterItemsByRoomType != null)
             {
                 List<GroupingFilterOptionsItem> _newList = new List<GroupingFilterOptionsItem>(original.FilterItemsByRoomType.Count);
                 Dictionary<string, GroupingFilterOptionsItem> _newHash = new Dictionary<string, GroupingFilterOptionsItem>(original.FilterItemsByRoomType.Count);
