@@ -47,8 +47,8 @@ namespace Ixrerio.MP.EWD.Model
 			Subtotal = subtotal;
 			EdPL = edpl;
 
-			// AddAction checks handlers by method name, so if RecalculateCount is already
-			// subscribed, whichever instance holds it, this instance is not subscribed.
+			// AddAction checks handlers by method name and target, so this instance is
+			// subscribed once even when other instances already hold RecalculateCount.
 			if (AddAction(EdPL.OnFiltersChanged, "RecalculateCount"))
 			{
 				EdPL.OnFiltersChanged += RecalculateCount;
@@ -75,8 +75,8 @@ namespace Ixrerio.MP.EWD.Model
 		}
 
 		/// <summary>
-		/// Returns false when any handler already in the delegate has the given method name; a null
-		/// delegate counts as no match.
+		/// Returns false when any handler already in the delegate has the given method name on this
+		/// instance; a null delegate counts as no match.
 		/// </summary>
 		private bool AddAction(Action action, string methodName)
 		{
@@ -86,7 +86,7 @@ namespace Ixrerio.MP.EWD.Model
 			{
 				foreach (Delegate existingAction in action.GetInvocationList())
 				{
-					if (string.Compare(existingAction.Method.Name, methodName) == 0)
+					if (string.Compare(existingAction.Method.Name, methodName) == 0 && ReferenceEquals(existingAction.Target, this))
 					{
 						result = false;
 						break;
