@@ -1088,11 +1088,14 @@ namespace Ixrerio.MP.EWD.Model
       item.Desc = NameText;
       item.Code = SketchClient.GetValidCodeFromName(item.Desc);
       item.Type = 0;
-      // Cast throws if CompanyItem is not a CoverageDataRow, and dereferencing fails if it is
-      // null.
+      // Cast throws if CompanyItem is not a CoverageDataRow; with no coverage selected the
+      // coverage is left unset.
       var cd = (CoverageDataRow)CompanyItem;
-      item.CoverageID = cd.CoverageID;
-      item.SubcoverageID = cd.SubCoverageID;
+      if (cd != null)
+        {
+        item.CoverageID = cd.CoverageID;
+        item.SubcoverageID = cd.SubCoverageID;
+        }
       item.GrpID = grpID;
       _groupItems[0] = item;
 
@@ -1161,9 +1164,10 @@ namespace Ixrerio.MP.EWD.Model
     /// <param name="covID"></param>
     internal void ChangeCoverageOfItems(ItemsDoc items, int covID, int subLimitCoverageID)
       {
-      // A negative covID means each item's coverage is looked up from the price list; the first
-      // match then sticks for later items too, since covID is overwritten.
+      // A negative covID means each item's coverage is looked up from the price list; each item
+      // starts again from the covID passed in.
       bool lookupCoverage = covID < 0;
+      int requestedCovID = covID;
       List<CoverageData> cds = null;
       if (lookupCoverage)
         {
@@ -1175,6 +1179,7 @@ namespace Ixrerio.MP.EWD.Model
           {
           do
             {
+            covID = requestedCovID;
             var item = TransferItemDoc.Create();
             if (item.GetFromLinObj(_estData, itemDoc) == ErrorStatus.Success)
               {
