@@ -278,8 +278,11 @@ namespace Ixrerio.MP.EWD.Model
                 GraphicsInfo.GetGraphicOrDefaultAsync(_estData.Xm8Tables, grType, grName, (byte[] graphicByteArray) =>
                                                                      {
                                                                          // The callback may arrive after a later refresh has
-                                                                         // changed _grName, so the checks below use the
-                                                                         // current name rather than grName.
+                                                                         // changed _grName; such a result is dropped.
+                                                                         if (_grName != grName)
+                                                                         {
+                                                                             return;
+                                                                         }
                                                                          if (graphicByteArray == null)
                                                                          {
                                                                              ClearImage();
