@@ -195,8 +195,10 @@ namespace Ixrerio.MP.EWD.Model.Jewelry
 
             foreach (var allEnum in allEnums)
             {
-                // Throws when any member lacks attribute X, because ToString is called on null.
-                var attributeString = allEnum.GetAttribute<X>().ToString();
+                // Members that lack attribute X are skipped.
+                var attribute = allEnum.GetAttribute<X>();
+                if (attribute == null) continue;
+                var attributeString = attribute.ToString();
 
                 if (attributeString == desiredAttributeAsString)
                 {
