@@ -76,7 +76,7 @@ namespace Ixrerio.MP.EWD.Model.Jewelry
         public void SendJeweleryReferral([NotNull] JewelryQuoteDoc jqDoc, [NotNull] Action<JewelryQuoteDoc> responseAction, [NotNull] Action<JewelryQuoteFailureReason> failureAction)
         {
             // Left null so that FAIL can be called before the state exists; the failure is then
-            // silently dropped, as with no connection.
+            // silently dropped.
             QuoteState aQuoteState = null; //default for bail out in case we fail, we have access to it
 
             if (InternetConnection.Current.HasConnection)
@@ -116,7 +116,7 @@ namespace Ixrerio.MP.EWD.Model.Jewelry
             }
             else
             {
-                this.FAIL(aQuoteState, JewelryQuoteFailureReason.NO_INTERNET_CONNECTION);
+                this.FAIL(new QuoteState(responseAction, failureAction, jqDoc), JewelryQuoteFailureReason.NO_INTERNET_CONNECTION);
             }
         }
         
