@@ -51,14 +51,15 @@ namespace Ixrerio.MP.EWD.Model
             _parentHandleSet = false;
             ReadOnly = true;
             Visible = true;
+            // The coverage list is filled before SetPadData, so any coverage change it makes
+            // during construction searches the estimate's coverages.
+            SetCoverageList();
             // SetPadData runs while _currentModel is still null, so it always builds a sub-model
             // here; it has to come before SelectedAttachmentTypeChanged, which reads _trItem.Type
             // and the sub-models.
             SetPadData(_trItem, _prevItemID, false);
             SelectedAttachmentTypeChanged();
-            // Coverage and attachment-type lists are filled after SetPadData, so any coverage
-            // change it makes during construction searches a still-null CoverageTypes list.
-            SetCoverageList();
+            // The attachment-type list is filled after SetPadData.
             SetAttachmentTypeList();
             _initializing = false;
         }
@@ -134,9 +135,9 @@ namespace Ixrerio.MP.EWD.Model
                 }
 
                 _readOnly = value;
-                // The type picker, the attach box and the internal-note box all follow the inverse
-                // of ReadOnly; the attach text goes back to the plain label with no item code.
-                TypeReadOnly = !_readOnly;
+                // The type picker follows ReadOnly; the attach box and the internal-note box follow
+                // its inverse; the attach text goes back to the plain label with no item code.
+                TypeReadOnly = _readOnly;
                 AttachEnabled = !_readOnly;
                 AttachText = RS.EWD2_ATTACH_TO_PREV_ITEM;
                 InternalEnabled = !_readOnly;
@@ -442,9 +443,9 @@ namespace Ixrerio.MP.EWD.Model
             if (_trItem.Type != trItem.Type || _currentModel == null)
             {
                 ClearAllControls();
-                // When the item type changes but the documents compare equal, the presenters are
-                // cleared and no new sub-model is built.
-                if (!((XactDoc)trItem).Equals((XactDoc)_trItem))
+                // When the item type changes but the documents compare equal and a sub-model
+                // exists, the presenters are cleared and no new sub-model is built.
+                if (_currentModel == null || !((XactDoc)trItem).Equals((XactDoc)_trItem))
                 {
                     _trItem = trItem;
                     switch (_trItem.Type)
