@@ -151,11 +151,11 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
             var presenter = new LinDupPresenter(dlg);
             if (ShowLinDupView != null)
             {
-                // Any accepted answer, item or quantity, is stored as the quantity memory here;
-                // LinDupViewComplete also sets LastOptionSelected.
+                // An accepted quantity answer is stored as the quantity memory here;
+                // LinDupViewComplete sets the memory that matches the dialog.
                 presenter.WindowClosedEvent += (p) =>
                 {
-                    if (dlg.DialogAccepted)
+                    if (dlg.DialogAccepted && !markDupBold)
                     {
                         LastOptionQuantity = dlg.OptionPicked;
                     }
@@ -199,7 +199,10 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
                     _markQtyBold = model.MarkBold;
 
 
-                LastOptionSelected = option;
+                if (markDupBold)
+                    LastOptionSelected = option;
+                else
+                    LastOptionQuantity = option;
                 return option;
             }
 
