@@ -107,9 +107,9 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
 			model.Formulas = formulas;
 			popCalcModel.IsOkEnabled = true;
 
-			// Evaluation uses the first group in the estimate's group marks, not the transfer
-			// item's group, which supplies only the subroom list.
-			var grpID = estData.EstItemsGroupMarks[0];
+			// Evaluation uses the transfer item's group, which also supplies the subroom list. An item
+			// with no group (RefGrpID 0, as a summary row's) uses the first marked group.
+			var grpID = transferItemDoc.RefGrpID != 0 ? transferItemDoc.RefGrpID : estData.EstItemsGroupMarks[0];
 			var linId = transferItemDoc.RefItemID;
 			var spHandler = new EvalEstDataTranslated(estData, grpID, linId);
 			model.Handler = spHandler.Handler;
