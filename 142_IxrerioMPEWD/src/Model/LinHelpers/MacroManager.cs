@@ -339,9 +339,8 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
             if (varSlModel.Proceed)
             {
                VariationSLPresenter varSLPres = new VariationSLPresenter(varSlModel);
-               // onComplete is called only when the dialog result is OK. If the dialog is
-               // cancelled, the recursion never resumes, so the remaining items and the outer
-               // onComplete are not processed.
+               // onComplete is called when the dialog closes. If the dialog is cancelled, the
+               // item is not added and its attached notes are skipped.
                varSLPres.EventCloseWindow += () =>
                {
                   if (varSlModel.DialogResult == Result.OK)
@@ -349,6 +348,10 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
                      SetTrItemFromMacItem(trItem, macItemDoc);
                      container.Items.AddFromOtherContainer(trItem);
                      onComplete.RunAction(false);
+                  }
+                  else
+                  {
+                     onComplete.RunAction(true);
                   }
                };
                ShowVariationSL.RunAction(varSLPres);
