@@ -137,7 +137,7 @@ namespace Ixrerio.MP.EWD.Model
 
         public bool IsChanged
         {
-            get { return _origNote != PlainText; }
+            get { return _origNote != RtfContent; }
         }
 
         [NotNull]
