@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Media;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Core.MP.Model.UI.Extended;
@@ -297,6 +298,17 @@ namespace Ixrerio.MP.EWD.Model
                 FileStream fs = new FileStream(filename, FileMode.CreateNew);
                 fs.Write(itemSoundDoc.Sound, 0, itemSoundDoc.Sound.Length);
                 fs.Close();
+                try
+                {
+                    using (SoundPlayer player = new SoundPlayer(filename))
+                    {
+                        player.PlaySync();
+                    }
+                }
+                finally
+                {
+                    File.Delete(filename);
+                }
                 UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.LinAttachmentSoundPlay);
             }
             else
