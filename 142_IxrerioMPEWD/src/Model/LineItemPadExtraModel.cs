@@ -214,7 +214,7 @@ namespace Ixrerio.MP.EWD.Model
                 TagDoc doc;
                 // Tags with no cached document are skipped, so names typed fresh in the pane are
                 // not saved here.
-                if (_tagDocs.TryGetValue(tem.SelectedTag.Name, out doc))
+                if (tem.SelectedTag != null && _tagDocs.TryGetValue(tem.SelectedTag.Name, out doc))
                 {
                     items.Add(new InstanceDataSelectionItem { Code = tem.SelectedTag.Name, Desc = string.Empty, Doc = doc });
                 }
