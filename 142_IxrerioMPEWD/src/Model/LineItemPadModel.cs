@@ -34,7 +34,7 @@ namespace Ixrerio.MP.EWD.Model
             DepreciationEditModel = new DepreciationEditModel(TransferItem, null);
             // Needs LinStates and the Depr/Age flags from LineItemData, so it comes after both are
             // set.
-            DepreciationEditModel.InitializeForLineItemEdit(EstData, LinStates, IsReadOnly, IsSummary, AllDeprSame, AllAgeSame);
+            DepreciationEditModel.InitializeForLineItemEdit(EstData, LinStates, LineItemData.IsReadOnly, IsSummary, AllDeprSame, AllAgeSame);
             SetUpCollections();
         }
 
