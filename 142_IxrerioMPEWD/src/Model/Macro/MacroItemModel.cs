@@ -972,9 +972,9 @@ namespace Ixrerio.MP.EWD.Model.Macro
             if (_readOnly)
                 return;
 
-            // Every call replaces the selected coverage with a blank item. Any code that sets
-            // SelectedCoverage and then triggers this method loses that selection.
-            SelectedCoverage = new CoverageItem();
+            // A missing selected coverage is replaced with a blank item. An existing selection is
+            // kept.
+            SelectedCoverage = SelectedCoverage ?? new CoverageItem();
 
             if (IsLineItemChecked)
             {
@@ -1435,10 +1435,11 @@ namespace Ixrerio.MP.EWD.Model.Macro
             {
                 string catCode = parameters._milCat.Code;
 				string catDisplayCode = Translator.CatCodeToDisplay(catCode);
+                bool catChanged = CurrentCategory != catDisplayCode;
                 CurrentCategory = catDisplayCode;
 
                 // if sel present + cat change, clear (Cat needs to be Assigned from the UVAR selcatParams.Cat)
-                if(CurrentSelector.Length > 0 && (CurrentCategory != catDisplayCode))
+                if(CurrentSelector.Length > 0 && catChanged)
                 {
                     CurrentSelector = String.Empty;
                     ActivityList.Clear();
