@@ -245,11 +245,11 @@ namespace Ixrerio.MP.EWD.Model.Macro
         private void AddMacroAsync([NotNull] MacroDoc macroDoc, [NotNull] Action<bool, string> onComplete)
         {
             var data = new MacroDocData();
-            // A failed conversion reports failure but does not return, so the existence check and
-            // add still run with the partly filled data.
+            // A failed conversion reports failure and returns without checking or adding.
             if (!data.FromDoc(macroDoc))
             {
                 SysAction.RunAction(onComplete, false, string.Empty);
+                return;
             }
 
             _xm8State.Xm8Tables.Macro.ExistsAsync(data.Code, (exists) =>
@@ -506,12 +506,12 @@ namespace Ixrerio.MP.EWD.Model.Macro
             }
         }
 
-        private void DoShowMacroDialog([CanBeNull] MacroDoc macroDoc, bool isAdd)
+        private void DoShowMacroDialog([CanBeNull] MacroDoc macroDoc, bool isAdd, bool keepDocUnderEdit = false)
         {
             // Keeps a separate copy of the original through a save and reload round trip, so edits
             // to macroDoc in the dialog do not change the code and description used later to
-            // detect a rename.
-            if (macroDoc != null)
+            // detect a rename. A dialog shown again after a rejected rename keeps that copy.
+            if (macroDoc != null && !keepDocUnderEdit)
             {
                 _docUnderEdit = new MacroDoc();
                 string saveString;
@@ -550,8 +550,8 @@ namespace Ixrerio.MP.EWD.Model.Macro
                             {
                                 DisplayWarningMessage(reason);
 
-                                // show dialog again
-                                DoShowMacroDialog(macroModel.MacroDoc, false);
+                                // show dialog again; the original stays the doc under edit
+                                DoShowMacroDialog(macroModel.MacroDoc, false, true);
                                 return;
                             }
 
