@@ -204,7 +204,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
 
                                 // Unlike the new-macro path, OnComplete is called here without a
                                 // null check.
-                                _macroManager.AddMacroAsync(macDoc, _container, (success) => OnComplete(true));
+                                _macroManager.AddMacroAsync(macDoc, _container, (success) => OnComplete(success));
                                 
                             }
                             else
