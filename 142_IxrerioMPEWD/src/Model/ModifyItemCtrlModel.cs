@@ -366,7 +366,7 @@ namespace Ixrerio.MP.EWD.Model
 
 				// An existing explanation means the violation was already ignored, so the checkbox
 				// and text are restored from it.
-				if (!Violation.HideBypassField && !Violation.TreatAsWarning && Violation.IgnoredExplanationForViolation.Length > 0)
+				if (!Violation.HideBypassField && !Violation.TreatAsWarning && !string.IsNullOrEmpty(Violation.IgnoredExplanationForViolation))
 				{
 					IgnoreChecked = true;
 					if (Violation.IgnoredExplanationForViolation != null)
