@@ -100,7 +100,8 @@ namespace Ixrerio.MP.EWD.Model
 					_changed = false;
 					_xm8State.Xm8Tables.PriceList.SelectDocAsync( _plCode, delegate( PLDoc plDoc, string reason )
 					{
-						if( string.IsNullOrEmpty( reason ) )
+						bool loaded = string.IsNullOrEmpty( reason );
+						if( loaded )
 						{
 							// The list is still loaded and locked when it is flagged read-only.
 							// The reason is only passed back to the caller.
@@ -111,7 +112,12 @@ namespace Ixrerio.MP.EWD.Model
 							}
 							PL = new PriceList( plDoc );
 						}
-						onComplete( true, reason, true );
+						else
+						{
+							_plTable.Unlock( _plCode );
+							_locked = false;
+						}
+						onComplete( loaded, reason, true );
 					} );
 					return;
 				}
@@ -243,8 +249,8 @@ namespace Ixrerio.MP.EWD.Model
 			string reason = "";
 
 			string messagePrefix = RS.ERROR_CHECKING_PRICE_LIST_ITEM;
-			// When no list is loaded yet, the lock and load start here. The item check below
-			// proceeds regardless of whether that request has finished.
+			// When no list is loaded yet, the lock and load start here. The item check runs again
+			// once that request has finished.
 			if( PL == null )
 			{
 				GetPLForEditingAsync( delegate( bool success, string resultReason, bool stuff )
@@ -254,8 +260,15 @@ namespace Ixrerio.MP.EWD.Model
 						ShowError( RS.EWD2_REASON( messagePrefix, resultReason ) );
 						onUpdateComplete.RunAction( false, null );
 						reason = resultReason;
+						return;
 					}
+					if( !string.IsNullOrEmpty( resultReason ) )
+					{
+						DoneEditingPL( false, ref reason );
+					}
+					CheckItemInPriceListAsync( code, item, estData, promptForPLActPriceChange, onUpdateComplete );
 				} );
+				return;
 			}
 			else if( PL.PLDoc.PLInfo.FendanexPricing || PL.PLDoc.PLInfo.ProtectModify )
 			{
@@ -275,6 +288,7 @@ namespace Ixrerio.MP.EWD.Model
 					// commit set to false.
 					if( status != ErrorStatus.IdleTimeout )
 					{
+						DoneEditingPL( false, ref reason );
 						ShowError( RS.EWD2_REASON( messagePrefix, warning ) );
 						onUpdateComplete.RunAction( false, null );
 						return;
@@ -379,8 +393,8 @@ namespace Ixrerio.MP.EWD.Model
 				}
 				else if( answerYes )
 				{
-					// When the container has no components, OnComplete is never called on this
-					// path.
+					// The container creates its component list on first use, so the match always
+					// runs and reports through OnComplete.
 					if( estItem.Container.Components != null )
 					{
 						estItem.Container.Components.MatchInPLAsync( AddComponentToPL, ModifyComponentInPL, PL, matched =>
@@ -510,9 +524,7 @@ namespace Ixrerio.MP.EWD.Model
 		/// </summary>
 		void FinishDoItemFound( TransferItemDoc estItem, TransferItemDoc plItem, Action<ErrorStatus, string> OnComplete )
 		{
-			if( _promptForPLActPriceChange )
-			{
-				DoActivities( estItem, plItem, ( bool accepted, string failReason ) =>
+			Action<bool, string> onActivitiesDone = ( bool accepted, string failReason ) =>
 				{
 					if( !accepted )
 					{
@@ -536,12 +548,16 @@ namespace Ixrerio.MP.EWD.Model
 					}
 
 					OnComplete( ErrorStatus.NoDifference, string.Empty );
-				} );
+				};
+
+			if( _promptForPLActPriceChange )
+			{
+				DoActivities( estItem, plItem, onActivitiesDone );
 
 				return;
 			}
 
-			OnComplete( ErrorStatus.NoDifference, string.Empty );
+			onActivitiesDone( true, string.Empty );
 		}
 
 		static DuplicateResolutionAnswer DuplicateItem( DuplicateException e )
