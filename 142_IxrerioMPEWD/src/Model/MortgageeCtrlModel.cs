@@ -100,8 +100,8 @@ namespace Ixrerio.MP.EWD.Model
 
             var itemsCopy = MortgageeCollection.ToList();
             // Count is read again for each item as rows are removed, so the last row is kept even
-            // when it is empty.
-            var emptyItems = itemsCopy.Where(ctrl => string.IsNullOrEmpty(ctrl.MortgageeText) && MortgageeCollection.Count > 1);
+            // when it is empty. The first row, which holds the Add link, is always kept.
+            var emptyItems = itemsCopy.Where(ctrl => !ctrl.IsFirst && string.IsNullOrEmpty(ctrl.MortgageeText) && MortgageeCollection.Count > 1);
             foreach (var item in emptyItems)
             {
                 RemoveMortgageeItem(item);
