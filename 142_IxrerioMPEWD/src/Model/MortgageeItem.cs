@@ -91,13 +91,8 @@ namespace Ixrerio.MP.EWD.Model
             }
             set
             {
-                // The loan number is written to the document before the duplicate check, so a
-                // duplicate stays stored even though the row shows it blank.
-                if (_estData != null && value != MortgageDoc.LoanNumber)
-                {
-                    MortgageDoc.LoanNumber = value;
-                    _estData.Changed = true;
-                }
+                // The loan number is written to the document after the duplicate check, so the
+                // document holds what the row shows.
 
                 // An empty or null value is never checked for duplicates.
                 if (!String.IsNullOrEmpty(value))
@@ -109,6 +104,12 @@ namespace Ixrerio.MP.EWD.Model
                 _loanNumText = DuplicateOccured ? String.Empty : value;                               
                 // The flag is reset at once so it cannot affect the next edit.
                 DuplicateOccured = false;
+
+                if (_estData != null && _loanNumText != MortgageDoc.LoanNumber)
+                {
+                    MortgageDoc.LoanNumber = _loanNumText;
+                    _estData.Changed = true;
+                }
                 OnChange(() => LoanNumText);
             }
         }
