@@ -703,13 +703,14 @@ namespace Ixrerio.MP.EWD.Model
                 }
             }
 
-            // With exactly one account it is chosen automatically. Only the number is copied here,
-            // so AccountEmail and AccountCatalogueCode stay as they were unless the account
-            // selection handler also runs.
+            // With exactly one account it is chosen automatically and its number, email and
+            // catalogue code are copied here.
             if (_accountData.Count == 1)
             {
                 Account = _accountData[0];
                 AccountNumber = _accountData[0].AccountNumber;
+                AccountEmail = _accountData[0].Email;
+                AccountCatalogueCode = _accountData[0].CatalogueCode;
             }
 
             // AccountsNotAvailable fires when the matching data set has no accounts or no retailer
