@@ -471,10 +471,9 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo
 
                 if (string.IsNullOrEmpty(_prm.DefaultActivity))
                 {
-                    // The keys looked up here, "+" and the empty string, are activity codes; which
-                    // one is used depends on whether an item was ever assigned through this
-                    // setter.
-                    string key = _selectedActivity == null ? "+" : string.Empty;
+                    // The key looked up here is an activity code: "+", or the code of the item
+                    // last assigned through this setter.
+                    string key = _selectedActivity == null ? "+" : EstDataPriceList.Translator.ActCodeFromDisplay(_selectedActivity.Activity);
 
                     if (!_actToLegalActivity.TryGetValue(key, out legalActivity))
                     {
@@ -701,7 +700,7 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo
             {
                 // It's okay if this fails
                 State.CoreTables.Locks.UnlockAsync(
-                    original, PriceListSelectionItem.ComposeUniqueID(original), unlocked => { });
+                    "PL", PriceListSelectionItem.ComposeUniqueID(original), unlocked => { });
             }
 
             // if the lock attempt fails, we reset it, otherwise this doesn't matter
