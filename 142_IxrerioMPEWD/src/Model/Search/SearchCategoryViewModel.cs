@@ -233,7 +233,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 				{
 				FillCategories(id);
 				// FillCategories adds its items from an async callback, so items added after this
-				// line land in the new sorted collection and are not sorted.
+				// line land in the new sorted collection, where each is inserted in text order.
 				Items = new ObservableCollection<Link>(Items.OrderBy(item => item.Text));
 				}
 			else
@@ -348,7 +348,9 @@ namespace Ixrerio.MP.EWD.Model.Search
 			                                             		if(decimal.TryParse(phaseDoc.ID, out newVal))
 			                                             			link.Id = newVal;
 			                                             		link.Text = description;
-			                                             		Items.Add(link);
+			                                             		var pos = Items.Count;
+			                                             		while(pos > 0 && string.Compare(Items[pos - 1].Text, link.Text) > 0) pos--;
+			                                             		Items.Insert(pos, link);
 			                                             		} while(zenlelixDoc.Phases.GetNext(ref phaseDoc));
 			                                             });
 		}
