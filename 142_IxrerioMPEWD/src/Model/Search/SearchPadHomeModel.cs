@@ -21,6 +21,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 		private readonly string PARAM_NAME_REL_ENABLED = "RelEnabled";
 		private readonly string PARAM_NAME_CONTENTS_ENABLED = "ContentsEnabled";
 		private readonly string PARAM_NAME_MISC_ENABLED = "MiscEnabled";
+		private readonly string PARAM_NAME_LANNERA_ENABLED = "LANNERAEnabled";
 
 		/// <summary>
 		/// Raised with the name of the changed property; there is no INotifyPropertyChanged here,
@@ -63,6 +64,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 					OnChange(PARAM_NAME_REL_ENABLED);
 					OnChange(PARAM_NAME_CONTENTS_ENABLED);
 					OnChange(PARAM_NAME_MISC_ENABLED);
+					OnChange(PARAM_NAME_LANNERA_ENABLED);
 				}
 			}
 		}
