@@ -302,6 +302,10 @@ namespace Ixrerio.MP.EWD.Model
             if (string.IsNullOrEmpty(calc))
                 return true;
 
+            calc = ED.Translator.CalcFromDisplay(calc).Trim();
+            // Remove number separator for when evaluating DIM calculations entered as express
+            calc = calc.Replace(NumFmt.NumberGroupSeparator, "");
+
             SumItemDoc sumDoc;
             var itemDoc = TransferItemDoc.Create();
             itemDoc.Recoverable = true; // doesn't matter what this is as long as it's not NA or L
