@@ -700,9 +700,9 @@ namespace Core.Sys
                     flag = true;
                 }
                 num4 = checked(num4 + 1);
-                // This loop has no length check, so an offset made only of a sign and digits reads
-                // past the end and throws IndexOutOfRangeException.
-                while (text[num4] >= '0' && text[num4] <= '9')
+                // The hours end at the first non-digit or at the end of the text, so an offset of
+                // only a sign and digits, such as "-05", is read as hours.
+                while (num4 < length && text[num4] >= '0' && text[num4] <= '9')
                 {
                     num2 = checked(num2 * 10);
                     num2 = checked(num2 + (text[num4] - 48));

@@ -488,9 +488,9 @@ namespace Core.Sys
                     moveAhead = true;       //[S#0023]  Timezone handled in opposite direction if doing reverse lookup to account for issues loading in different place
                 }
                 pos++;
-                // There is no length check, so a suffix made only of a sign and digits reads past
-                // the end and throws.
-                while ('0' <= zoneOnly[pos] && zoneOnly[pos] <= '9') {
+                // The hours end at the first non-digit or at the end of the text, so a suffix of
+                // only a sign and digits is read as hours.
+                while (pos < len && '0' <= zoneOnly[pos] && zoneOnly[pos] <= '9') {
                     h *= 10;
                     h += (zoneOnly[pos] - '0');
                     pos++;
