@@ -381,8 +381,8 @@ namespace Jalterel.Core.Project.PaymentTracker
 			set
 			{
 				double taxValue;
-				// Text that fails to parse is ignored. Unlike the getter, this stores the number
-				// as parsed, with no percent scaling.
+				// Text that fails to parse is ignored. The number goes to the document as parsed;
+				// the document's ARCTax setter reads 1 or more as a percent (7.5 is kept as 0.075).
 				if (double.TryParse(value, out taxValue))
 				{
 					if (PTAct.ARCTax != taxValue)
