@@ -1,0 +1,126 @@
+using System;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Core.Sys;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.Transfer;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Interface.ITables;
+using Xunit;
+using IMessage = System.Runtime.Remoting.Messaging.IMessage;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// The estimate's own jobs (Ixrerio.Busi.EstimateData's EstData) on estimates built as the program builds
+    /// them: pasting line items, the audit trail under a super user, a flood project's coverage reset, and the
+    /// static checks for time zones and depreciation percents.
+    /// </summary>
+    public class EstDataMends95Tests
+    {
+        /// <summary>
+        /// EstimateBuilder's blank program state, with the translator the program's state always holds (it
+        /// translates nothing until a culture's tables are loaded).
+        /// </summary>
+        private sealed class StateWithTranslator : RealProxy
+        {
+            private readonly IXm8State _blank = EstimateBuilder.State();
+
+            private StateWithTranslator() : base(typeof(IXm8State)) { }
+
+            public static IXm8State Make() => (IXm8State)new StateWithTranslator().GetTransparentProxy();
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                if (call.MethodName == "get_Translator")
+                    return new ReturnMessage(new Translator(_blank), null, 0, call.LogicalCallContext, call);
+                if (call.MethodName == "ConstructICopy")
+                    return new ReturnMessage(GetTransparentProxy(), null, 0, call.LogicalCallContext, call);
+                return RemotingServices.GetRealProxy(_blank).Invoke(msg);
+            }
+        }
+
+        private static TransferItemDoc Line(int grpID, string cat)
+        {
+            TransferItemDoc item = TransferItemDoc.Create();
+            item.Cat = cat;
+            item.Sel = "1/2";
+            item.Act = "+";
+            item.Desc = cat;
+            item.Unit = "SF";
+            item.Calc = "10";
+            item.Qty = 10;
+            item.RefGrpID = grpID;
+            return item;
+        }
+
+        [Fact]
+        public void Pasted_lines_that_have_no_source_item_id_are_all_inserted()
+        {
+            EstData ed = EstimateBuilder.Estimate("PASTE-1", "KITCHEN");
+            GroupingDoc room = EstimateBuilder.Room(ed, "KITCHEN");
+            var container = new TransferContainerDoc();
+            container.AddItem(Line(room.ID, "DRY"));
+            container.AddItem(Line(room.ID, "PNT"));
+
+            ed.InsertLineItems(container, new SysSortedList<int, Sketch.Interface.ItemRemapData>());
+
+            Assert.Equal(new[] { "DRY 10", "PNT 10" }, EstimateBuilder.Items(ed, room));
+        }
+
+        [Fact]
+        public void Entries_written_after_a_failed_super_user_step_are_not_put_on_the_super_user()
+        {
+            EstData ed = EstimateBuilder.Estimate("AUDIT-1");
+
+            Exception failed = Record.Exception(() => ed.SetSuperUserForDelegate("SUPER", "Super User", () => throw new InvalidOperationException("step failed")));
+            ed.ProjectAuditTrail(AuditType.Paste, "after", 0);
+
+            Assert.IsType<InvalidOperationException>(failed);
+            AuditEntryDoc entry;
+            Assert.True(ed.AuditEntries.GetLast(out entry));
+            Assert.NotEqual("SUPER", entry.UserID);
+            Assert.NotEqual("Super User", entry.UserName);
+        }
+
+        [Fact]
+        public void Resetting_a_flood_project_s_coverages_drops_its_earlier_combined_coverages()
+        {
+            EstData ed = EstimateBuilder.Estimate("FLOOD-1");
+            ed.Info.ProjType = ProjectType.FemaFlood;
+            ed.Adm.CoverageLossInfo.CombinedCoverages.Add(new CombinedCoverageDoc { Name = "Earlier" });
+
+            // No flood schedule is installed, so the reset adds no combined coverage of its own.
+            EstDataHelper.LoadEstimateCoveragesDefaults("FLOOD-1", ed, ed.Xm8State, ed.Adm, ed.Info, false);
+
+            Assert.Equal(0, ed.Adm.CoverageLossInfo.CombinedCoverages.Count);
+        }
+
+        [Fact]
+        public void A_coverage_whose_sublimit_is_gone_is_shown_by_its_own_name()
+        {
+            var ed = new EstData(StateWithTranslator.Make());
+            int covID = ed.Adm.CoverageLossInfo.Coverages.AddCoverage(null, new CoverageDoc { Name = "Dwelling", Type = Ixrerio.Data.CovBaseType.Structural });
+
+            Assert.Equal("Dwelling", ed.GetDisplayCovName(covID, 99));
+        }
+
+        [Fact]
+        public void A_zone_offset_with_a_half_hour_shifts_by_thirty_minutes()
+        {
+            TimeSpan ts;
+            EstData.GetTimeSpan("GMT-3.5", out ts);
+            Assert.Equal(new TimeSpan(-3, -30, 0), ts);
+        }
+
+        [Fact]
+        public void An_empty_depreciation_percent_is_refused()
+        {
+            double result;
+            string message;
+            Assert.False(EstData.CalculateDeprecPercent("", EstimateBuilder.State(), out result, out message, 100));
+        }
+    }
+}
