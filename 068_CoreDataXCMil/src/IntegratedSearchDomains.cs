@@ -189,7 +189,7 @@ namespace Core.Data.XCMil
         #region Private Functions
         /// <summary>
         /// Replaces the whole list with the one read; an XmlException, such as an empty stream,
-        /// yields an empty list.
+        /// or a SerializationException yields an empty list.
         /// </summary>
         private void CreateFromXmlStream(Stream reader)
         {
@@ -200,6 +200,10 @@ namespace Core.Data.XCMil
                 _integratedSearchDomains = me._integratedSearchDomains;
             }
             catch (XmlException) // File not initialized
+            {
+                _integratedSearchDomains = new List<SiteDomain>();
+            }
+            catch (SerializationException)
             {
                 _integratedSearchDomains = new List<SiteDomain>();
             }

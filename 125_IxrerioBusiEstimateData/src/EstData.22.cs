@@ -333,10 +333,10 @@ namespace Ixrerio.Busi.EstimateData
             if (linDoc1.Type == linDoc2.Type && linDoc1.Type == Ixrerio.Data.ProjDoc.ItemType.SummaryRef)
             {
                 SumItemDoc sumItem1;
-                // When a summary item cannot be found, the first item sorts after. If both are
-                // missing, the result is 1 whichever way round they are passed.
+                // An item whose summary item cannot be found sorts after one that has it. Two
+                // items without one keep the base comparison's order.
                 if (!_estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc1.ID), out sumItem1))
-                    return 1;
+                    return _estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc2.ID), out _) ? 1 : base.Compare(x, y);
                 SumItemDoc sumItem2;
                 if (!_estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc2.ID), out sumItem2))
                     return -1;
@@ -369,7 +369,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 SumItemDoc sumItem1;
                 if (!_estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc1.ID), out sumItem1))
-                    return 1;
+                    return _estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc2.ID), out _) ? 1 : base.Compare(x, y);
                 SumItemDoc sumItem2;
                 if (!_estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc2.ID), out sumItem2))
                     return -1;
@@ -400,7 +400,7 @@ namespace Ixrerio.Busi.EstimateData
             {
                 SumItemDoc sumItem1;
                 if (!_estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc1.ID), out sumItem1))
-                    return 1;
+                    return _estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc2.ID), out _) ? 1 : base.Compare(x, y);
                 SumItemDoc sumItem2;
                 if (!_estData.SumItems.GetFromID(_estData.GetSumIDFromLinID(linDoc2.ID), out sumItem2))
                     return -1;

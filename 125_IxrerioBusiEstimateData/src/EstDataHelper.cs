@@ -176,11 +176,7 @@ namespace Ixrerio.Busi.EstimateData
                     } while (floodCoverages.GetNext(ref floodCoverage));
                 }
 
-                CombinedCoverageDoc existingCombined;
-                while (adm.CoverageLossInfo.CombinedCoverages.GetFirst(out existingCombined))
-                {
-                    adm.CoverageLossInfo.CombinedCoverages.Remove(existingCombined);
-                }
+                adm.CoverageLossInfo.CombinedCoverages.RemoveAll();
 
                 CombinedCoveragesDoc combinedCoverages = schedule.CombinedCoverages;
                 CombinedCoverageDoc combinedCoverage;

@@ -30,8 +30,8 @@ namespace Ixrerio.Busi.EstimateData
         }
 
         /// <summary>
-        /// Copies the fields once; later SetGrpAndItemID or SetQuantity calls on EvalTOL do not
-        /// reach this handler.
+        /// Copies the fields once; EvalTOL builds a new handler when SetGrpAndItemID or
+        /// SetQuantity is called.
         /// </summary>
         public EvalTOLHandler(EvalTOL evalTOL) : this (evalTOL._estData, evalTOL._grpID, evalTOL._itemID, evalTOL._qty)
         {

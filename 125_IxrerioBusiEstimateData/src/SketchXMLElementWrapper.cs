@@ -284,8 +284,7 @@ namespace Ixrerio.Busi.EstimateData
             for (int i = 0; i < childCount; i++)
             {
                 var originalChild = original.GetNthChild(i);
-                // Relies on the copy having the same child order and count as the original, which
-                // holds for a deep copy.
+                // Children are matched by index; a shallow copy has no children, so none are visited.
                 var copyChild = copy.GetNthChild(i);
                 CopyIdAttribute(originalChild, copyChild);
             }

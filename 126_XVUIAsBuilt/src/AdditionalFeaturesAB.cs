@@ -649,8 +649,7 @@ namespace XV.UI.AsBuilt
 			// access fails.
 			XVDoc pXVDoc = ((XVData)_pXVData).NewXVDoc;
 			XVAsBuiltDoc pAsBuilt = pXVDoc.AsBuiltDoc;
-			// This may be null. Each Load step checks for null itself, so a missing section still
-			// loads the pick lists. SaveData has no such check.
+			// The getter creates the section when it is missing, so this is never null.
 			AdditionalFeaturesDoc pAddFeatDoc = pAsBuilt.AdditionalFeaturesDoc;
 
 			LoadChandelierData(pAddFeatDoc);
@@ -664,7 +663,7 @@ namespace XV.UI.AsBuilt
 			LoadOtherInteriorFeaturesData(pAddFeatDoc);
 			LoadNewLightsAddedData(pAddFeatDoc);
 			LoadNewFeaturesData(pAddFeatDoc);
-			_textBoxNotes.Text = (pAddFeatDoc != null) ? pAddFeatDoc.Notes : "";
+			_textBoxNotes.Text = pAddFeatDoc.Notes;
 
 			// Applied after all values are loaded, so every group ends up matching the writer's
 			// read-only state regardless of its state before the load.

@@ -135,7 +135,6 @@ namespace XV.UI.AsBuilt
 
       if (kitchenCount > 0)
       {
-
         // Existing Data
         int k;
         for (k = 0; k < kitchenCount; k++)

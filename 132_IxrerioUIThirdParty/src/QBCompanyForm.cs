@@ -273,8 +273,8 @@ namespace Ixrerio.UI.ThirdParty
 
 		bool CheckConnection()
         {
-            // Reuses an open connection. Otherwise it connects behind a cancel dialog and reports
-            // success only when that dialog ends with OK.
+            // Reuses an open connection to the same QuickBooks file. Otherwise it connects behind a
+            // cancel dialog and reports success only when that dialog ends with OK.
             return (_qbXmComm != null && _connectedPath == _companyDoc.QBFilePath) || DoConnectWithCancel();
         }
 

@@ -22,7 +22,9 @@ namespace Deliverer
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
             if (e.ChangedButton == MouseButton.Left)
+            {
                 DragMove();
+            }
         }
 
         private ImageSource _sourceCache;

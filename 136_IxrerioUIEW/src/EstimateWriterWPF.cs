@@ -202,7 +202,7 @@ namespace Ixrerio.UI.EW
         /// <summary>
         /// Closing runs in two passes. The first pass is cancelled and waits on the async print-settings
         /// save, and the callback decides whether to close. A later Close() re-enters here with
-        /// the changes already saved, so the prompt is skipped and the window closes.
+        /// _okToClose set, so the prompt is skipped and the window closes.
         /// </summary>
         protected override void OnClosing([NotNull]CancelEventArgs e)
         {

@@ -308,8 +308,8 @@ namespace Ixrerio.Busi.PaymentTracker
 			double excessRC = this.GetExcessRC(covID);
 
 			// Final cap: pending payment can never exceed recoverable depreciation minus ExcessRC.
-			// If ExcessRC is larger, this bound is negative and forces total below zero.
-			double beforeExcessRCTotal = recoverableDepreciation - excessRC;
+			// If ExcessRC is larger, this bound is 0.
+			double beforeExcessRCTotal = Math.Max(recoverableDepreciation - excessRC, 0.0);
 			if (total > beforeExcessRCTotal)
 			{
 				_totalReplacedAmountOverLimits += (total - beforeExcessRCTotal);

@@ -857,7 +857,7 @@ namespace Ixrerio.Busi.PaymentTracker
 						amount -= initialArcMinusRC;
 					}
 
-					defaultOverridePayment = activityDoc.DefaultRCBPayment + activityDoc.RCBPaid - initialArcMinusRC;
+					defaultOverridePayment = activityDoc.DefaultRCBPayment + activityDoc.RCBPaid - (initialArcArray[i] ?? 0);
 					percentArray[i++] = defaultOverridePayment;
 				}
 			}

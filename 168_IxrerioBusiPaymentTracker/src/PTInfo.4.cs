@@ -285,7 +285,8 @@ namespace Ixrerio.Busi.PaymentTracker
 						if (SysMath.CompareDoubles(_floatingRecDeprecDiff, 0) != 0)
 						{
 							double recDeprecAccum = newAct.RecDepreciation;
-							// Same absorption rule, applied to recoverable depreciation.
+							// Same absorption rule, applied to recoverable depreciation; depreciation lowers the
+							// ACV, so on a sign flip the ACV is added back and its negative carried forward.
 							newAct.RecDepreciation += _floatingRecDeprecDiff;
 							if (SameSign(beforeSign, SysMath.CompareDoubles(newAct.ACV, 0)))
 							{
@@ -294,8 +295,8 @@ namespace Ixrerio.Busi.PaymentTracker
 							}
 							else
 							{
-								_floatingRecDeprecDiff = newAct.ACV;
-								newAct.RecDepreciation -= newAct.ACV;
+								_floatingRecDeprecDiff = -newAct.ACV;
+								newAct.RecDepreciation += newAct.ACV;
 								recDeprecChanged = SysMath.CompareDoubles(recDeprecAccum, newAct.RecDepreciation) != 0;
 							}
 						}
@@ -321,7 +322,8 @@ namespace Ixrerio.Busi.PaymentTracker
 						if (SysMath.CompareDoubles(_floatingNonRecDeprecDiff, 0) != 0)
 						{
 							double nonRecDeprecAccum = newAct.NonRecDepreciation;
-							// Same absorption rule, applied to non-recoverable depreciation.
+							// Same absorption rule, applied to non-recoverable depreciation; depreciation lowers the
+							// ACV, so on a sign flip the ACV is added back and its negative carried forward.
 							newAct.NonRecDepreciation += _floatingNonRecDeprecDiff;
 							if (SameSign(beforeSign, SysMath.CompareDoubles(newAct.ACV, 0)))
 							{
@@ -330,8 +332,8 @@ namespace Ixrerio.Busi.PaymentTracker
 							}
 							else
 							{
-								_floatingNonRecDeprecDiff = newAct.ACV;
-								newAct.NonRecDepreciation -= newAct.ACV;
+								_floatingNonRecDeprecDiff = -newAct.ACV;
+								newAct.NonRecDepreciation += newAct.ACV;
 								nonRecDeprecChanged = SysMath.CompareDoubles(nonRecDeprecAccum, newAct.NonRecDepreciation) != 0;
 							}
 						}

@@ -557,7 +557,7 @@ namespace Ixrerio.Busi.PaymentTracker
             return c;
         }
 
-        // return the sum of the user-entered values filled in (and accounts for shared limits...)
+        // return the sum of the user-entered values filled in
         public double TotalUserEnteredAmount()
         {
             double sum = 0.0;

@@ -1536,7 +1536,7 @@ namespace Ixrerio.Busi.PaymentTracker
                             if (subDedDoc is null)
                                 continue;
                             double excessOfSub = subDedDoc.ExcessACV - _deductAbsorbedBySubs.GetAmountByID(covID, subLimData.ID);
-                            double plOwedSub = GetACVPaid(covID, subCovID);
+                            double plOwedSub = GetACVPaid(covID, subLimData.ID);
                             double prevDedAtSubs = dedAtSubs;
                             double subTotalACV;
                             // Recursive call on scratch ref copies (dedAtSubs, outSetSubs), so the
@@ -1544,7 +1544,7 @@ namespace Ixrerio.Busi.PaymentTracker
                             double outSet = AccumOutstandingACVSettlement(covID, subLimData.ID, dedDoc, dedAppliedToSubs, 
                                 ref dedAtSubs, ref outSetSubs, out subTotalACV);
                             prevDedAtSubs = dedAtSubs - prevDedAtSubs;
-                            double plOwPmtPendSub = GetRCPaid(covID, subCovID);
+                            double plOwPmtPendSub = GetRCPaid(covID, subLimData.ID);
                             double outSubCov = plOwedSub + plOwPmtPendSub + outSet;
                             double amtForSubsState = Math.Max(
                                 GetWorksheetDataPiece(PTDataPiece.ACV, covID, subLimData.ID) +

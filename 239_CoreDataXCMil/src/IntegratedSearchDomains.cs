@@ -26,8 +26,8 @@ namespace Core.Data.XCMil
         {
             using (MemoryStream memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(xml)))
             {
-                // A body that is not well-formed XML leaves the list empty instead of throwing.
-                // Other serializer errors still propagate.
+                // A body that is not well-formed XML, or that the serializer cannot read, leaves
+                // the list empty instead of throwing.
                 this.CreateFromXmlStream(memoryStream);
             }
         }
@@ -47,6 +47,10 @@ namespace Core.Data.XCMil
                 this._integratedSearchDomains = obj._integratedSearchDomains;
             }
             catch (XmlException)
+            {
+                this._integratedSearchDomains = new List<SiteDomain>();
+            }
+            catch (SerializationException)
             {
                 this._integratedSearchDomains = new List<SiteDomain>();
             }

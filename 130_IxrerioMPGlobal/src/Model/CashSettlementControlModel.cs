@@ -261,7 +261,7 @@ namespace Ixrerio.MP.Global.Model
             // With no rates yet, a copy of the profile defaults is loaded into the working set.
             if (this._rates.Count == 0)
             {
-                _rates.Assign(new CashSettlementRatesDoc(Xm8State.ProfileProjDefaults.MideViaRates));
+                _rates.Assign(Xm8State.ProfileProjDefaults.MideViaRates);
             }
 
             Core.Data.CountryInfo country = Core.Data.State.GetCountryInfo(CountryType.CANADA);

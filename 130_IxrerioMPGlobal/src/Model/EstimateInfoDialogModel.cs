@@ -497,20 +497,11 @@ namespace Ixrerio.MP.Global.Model {
 					}
 				}
 
-				//get the profileCompany ,  if company is not in full list, for missing companies, add desc.
 				string profCompanyCode = EstRec.ProfileCompany;
 				// Only codes found in the loaded list are resolved; a project company whose code
 				// is absent leaves ProfileCompanyDesc unset, and saving then keeps the stored company.
 				if (profCompanyCode != null && _hashCompCodeToDesc.ContainsKey(profCompanyCode)) {
 					_profileCompanyDesc = _hashCompCodeToDesc[profCompanyCode];
-					// The stored description is added only when neither it nor the looked-up
-					// description is already listed, so a company is never shown twice under two
-					// names.
-					if (_profileCompanyDesc != null &&  EstRec.ProfileCompanyDescription != null &&
-						!ProfileCompanies.Contains(_profileCompanyDesc) &&
-						!ProfileCompanies.Contains(EstRec.ProfileCompanyDescription) ) {
-						ProfileCompanies.Add(EstRec.ProfileCompanyDescription);
-					}
 				}
 				
 			});

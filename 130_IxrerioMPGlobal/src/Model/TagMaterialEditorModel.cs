@@ -508,6 +508,11 @@ namespace Ixrerio.MP.Global.Model
             // Updates the stored tag asynchronously; the in-memory list is already updated.
             instanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, tagData =>
             {
+                if (tagData == null)
+                {
+                    return;
+                }
+
                 TagDoc tagCopy = null;
 
                 foreach (var tag in tagData)

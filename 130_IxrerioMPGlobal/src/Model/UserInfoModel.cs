@@ -283,8 +283,7 @@ namespace Ixrerio.MP.Global.Model
 
             UserDoc userDoc = userRec.UserDoc;
             userDoc.UserTitle = UserTitle;
-            // Roles are set from the group codes in SecurityGroups, not from the translated
-            // display names.
+            // Roles are set from the group codes in SecurityGroups.
             userDoc.SetRolesFromCodes(State.Application, SecurityGroups.ToArray());
 
             // If we are not editing, we are adding a new user.

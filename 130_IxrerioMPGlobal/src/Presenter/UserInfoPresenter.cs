@@ -289,7 +289,7 @@ namespace Ixrerio.MP.Global.Presenter {
       private void OkCommandHandler() {
          IsBusy = true;
          ClearErrorMessage();
-         _model.State.CoreTables.Role.AllExistsAsync(_model.State.Application, "--", _model.SecurityGroupsTranslated.ToArray(), (allExist, notExistList) => {
+         _model.State.CoreTables.Role.AllExistsAsync(_model.State.Application, "--", _model.SecurityGroups.ToArray(), (allExist, notExistList) => {
             if (allExist) {
                // The lookup path is taken when online and either adding a user, or editing one
                // with SendEmail set and no XidLogin.

@@ -274,8 +274,7 @@ namespace Ixrerio.MP.Global.ViewModel
         protected override void SearchTextChanged()
         {
             // Typing while the timer already runs only pushes the timestamp forward, so the search
-            // fires once after the user pauses. A null search text never starts the timer, because
-            // the render handler reads its length.
+            // fires once after the user pauses. A null search text never starts the timer.
             if (_isTiming || SearchTBText == null)
             {
                 _lastTimeStamp = DateTime.Now;

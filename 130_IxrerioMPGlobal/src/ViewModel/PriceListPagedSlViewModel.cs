@@ -847,8 +847,8 @@ namespace Ixrerio.MP.Global.ViewModel
       if (_plDoc != null)
       {
 
-        // The current profile is saved before any switch so ChangeProfile can restore it on both
-        // the success and the writer-locked paths.
+        // The current profile is saved before any switch so ChangeProfile can restore it on every
+        // path.
         _origProfileCode = _state.ProfileCode;
 
         // The document is loaded without switching profile; the switch happens only when the list

@@ -695,8 +695,7 @@ namespace Ixrerio.MP.Global.ViewModel
                         _currentChain.Append(Encoding.UTF8.GetString(_bytes, start, end - start)).Append('|');
                     }
                     //Remove the last separator
-                    if (_currentChain.ToString()[_currentChain.Length - 1] == '|')
-                        _currentChain.Remove(_currentChain.Length - 1, 1);
+                    _currentChain.Remove(_currentChain.Length - 1, 1);
                     //convert every name of files to string and store it
                     names = _currentChain.ToString().Split('|');
                 }

@@ -38,7 +38,7 @@ namespace Ixrerio.MP.EWD.Model
             // The Delete button goes through Delete(), so the opened-into and calculation checks
             // run before the confirmation question. The order of the selected numbers is reversed
             // inside DeleteMarkedSubrooms, not here.
-            DeleteCommand    = new RelayCommand(this.Delete);  //subroom numbers (actually, _selectedSubroomNumbers) are already flipped when getting the selected subrooms
+            DeleteCommand    = new RelayCommand(this.Delete);
             EditCommand      = new RelayCommand(this.EditDimension); 
         }
        
@@ -621,9 +621,9 @@ namespace Ixrerio.MP.EWD.Model
 
         private void ShowDimensioningDlg(int subRoomNum, bool add)
         {
+            // Does nothing when no group has been loaded.
             if (ED != null && _currentGroup != null)
             {
-                // Does nothing when no group has been loaded.
                 var model = new BaseDimensionFormModel(ED, _currentGroup.ID, subRoomNum, add);
                 var presenter = new BaseDimensionFormPresenter(model);
                 if (ShowDimensioningDialog != null)
@@ -894,11 +894,12 @@ namespace Ixrerio.MP.EWD.Model
 
         private void _insertMni_Click()
         {
-            // Unlike AddDimension, this skips the can-change check.
+            if (!this.PreChangeDim()) { return; }
             ShowDimensioningDlg(ListData.Count, true);
         }
         private void _editMni_Click()
         {
+            if (!this.PreChangeDim()) { return; }
             // Works only with exactly one parsable selected row. Otherwise it does nothing.
             List<int> selected = GetSelectedSubRoomNums();
             if (selected.Count == 1)

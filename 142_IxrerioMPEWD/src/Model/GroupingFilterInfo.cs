@@ -47,16 +47,8 @@ namespace Ixrerio.MP.EWD.Model
 			Subtotal = subtotal;
 			EdPL = edpl;
 
-			// AddAction checks handlers by method name and target, so this instance is
-			// subscribed once even when other instances already hold RecalculateCount.
-			if (AddAction(EdPL.OnFiltersChanged, "RecalculateCount"))
-			{
-				EdPL.OnFiltersChanged += RecalculateCount;
-			}
-			if (AddAction(EdPL.OnUndo, "RecalculateCount"))
-			{
-				EdPL.OnUndo += RecalculateCount;
-			}
+			EdPL.OnFiltersChanged += RecalculateCount;
+			EdPL.OnUndo += RecalculateCount;
 
 			switch (type)
 			{
@@ -72,29 +64,6 @@ namespace Ixrerio.MP.EWD.Model
 					IsFolder = true;
 					break;
 			}
-		}
-
-		/// <summary>
-		/// Returns false when any handler already in the delegate has the given method name on this
-		/// instance; a null delegate counts as no match.
-		/// </summary>
-		private bool AddAction(Action action, string methodName)
-		{
-			bool result = true;
-
-			if (action != null)
-			{
-				foreach (Delegate existingAction in action.GetInvocationList())
-				{
-					if (string.Compare(existingAction.Method.Name, methodName) == 0 && ReferenceEquals(existingAction.Target, this))
-					{
-						result = false;
-						break;
-					}
-				}
-			}
-
-			return result;
 		}
 
 		/// <summary>

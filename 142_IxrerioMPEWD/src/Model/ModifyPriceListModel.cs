@@ -259,7 +259,6 @@ namespace Ixrerio.MP.EWD.Model
 					{
 						ShowError( RS.EWD2_REASON( messagePrefix, resultReason ) );
 						onUpdateComplete.RunAction( false, null );
-						reason = resultReason;
 						return;
 					}
 					if( !string.IsNullOrEmpty( resultReason ) )

@@ -91,9 +91,6 @@ namespace Ixrerio.MP.EWD.Model
             }
             set
             {
-                // The loan number is written to the document after the duplicate check, so the
-                // document holds what the row shows.
-
                 // An empty or null value is never checked for duplicates.
                 if (!String.IsNullOrEmpty(value))
                 {
@@ -105,6 +102,8 @@ namespace Ixrerio.MP.EWD.Model
                 // The flag is reset at once so it cannot affect the next edit.
                 DuplicateOccured = false;
 
+                // The loan number is written to the document after the duplicate check, so the
+                // document holds what the row shows.
                 if (_estData != null && _loanNumText != MortgageDoc.LoanNumber)
                 {
                     MortgageDoc.LoanNumber = _loanNumText;

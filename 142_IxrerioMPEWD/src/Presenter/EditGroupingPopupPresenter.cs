@@ -264,9 +264,11 @@ namespace Ixrerio.MP.EWD.Presenter
         public override void Initialized()
         {
             _model.PropertyChanged += OnChange;
-            // The presenter's subscribers are attached here, so handlers added to SaveRestorePoint
-            // after Initialized are not forwarded.
-            _model.SaveRestorePoint += SaveRestorePoint;
+            _model.SaveRestorePoint += s =>
+            {
+                if (this.SaveRestorePoint != null)
+                    this.SaveRestorePoint(s);
+            };
 
             IsDimensionTabVisible = true;
 

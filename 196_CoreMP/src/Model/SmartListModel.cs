@@ -3096,16 +3096,15 @@ namespace Core.MP.Model
                 var count = Convert.ToInt16(s[0]); //no of names in string
                 if (count > 0)
                 {
-                    // Each run of nonzero characters is copied, and a '|' is appended where a zero
-                    // follows. Runs "a.msg" and "b.txt" separated by zeros become "a.msg|b.txt|".
-                    for (int i = 1; i < s.Length; i++)
+                    for (int f = 0; f < count; f++)
                     {
-                        if (s[i] != 0)
-                        {
-                            sb.Append(s[i]);
-                            if (i + 1 == s.Length || s[i + 1] == 0)
-                                sb.Append('|'); //produce a drilimited string able to let array to split into smaller string array using delimiter
-                        }
+                        // Each descriptor is 332 bytes after the 4-byte count, and its name field
+                        // starts 72 bytes in and holds up to 260 bytes ending with a zero. A '|' is
+                        // appended after each name, so "a.msg" and "b.txt" become "a.msg|b.txt|".
+                        int start = 4 + f * 332 + 72;
+                        int end = start;
+                        while (end < start + 260 && end < length && vals[end] != 0) end++;
+                        sb.Append(Encoding.UTF8.GetString(vals, start, end - start)).Append('|');
                     }
                     // Drops the trailing delimiter so that Split does not return an empty last
                     // name. "a.msg|b.txt|" becomes "a.msg|b.txt", which splits into two names.

@@ -1804,9 +1804,9 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
 		/// <summary>
 		/// Reads the "FileGroupDescriptor" stream and returns the names found in it. The first
-		/// character is read as a count, and nothing is parsed when that count is zero. From the
-		/// second position on, every non-zero character is kept, and each run of characters that is
-		/// followed by a zero ends one name. Returns an empty array when the format is missing.
+		/// character is read as a count, and nothing is parsed when that count is zero. One name is
+		/// read from each file descriptor, so the index of each name matches its "FileContents"
+		/// index. Returns an empty array when the format is missing.
 		/// </summary>
 		private static string[] GetWFOutlookFiles(IDataObject obj) {
 			var arrString = new string[0];
@@ -1819,15 +1819,14 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 				var strTemp = new StringBuilder("");
 				int intCount = Convert.ToInt16(strData[(0)]);
 				if (intCount > 0) {
-					// The loop stops one short of the end only through its bound, but it reads
-					// strData[i + 1]. The loop relies on the decoded string being at least one
-					// character longer than the last index checked.
-					for (int i = 1; i < lngFilesCount; i++) {
-						if (strData[i] != 0) {
-							strTemp.Append(strData[i]);
-							if (strData[i + 1] == 0)
-								strTemp.Append("|");
-						}
+					for (int f = 0; f < intCount; f++) {
+						// Each descriptor is 332 bytes after the 4-byte count, and its name field
+						// starts 72 bytes in and holds up to 260 bytes ending with a zero. A '|' is
+						// appended after each name so that the names can be split afterwards.
+						int start = 4 + f * 332 + 72;
+						int end = start;
+						while (end < start + 260 && end < lngFilesCount && arrByte[end] != 0) end++;
+						strTemp.Append(Encoding.UTF8.GetString(arrByte, start, end - start)).Append('|');
 					}
 					// Only a single trailing separator is removed. Split then yields one entry per
 					// collected name.

@@ -101,12 +101,12 @@ namespace Ixrerio.MP.Global.Presenter.Low
             if (SLPresenter == null) return;
             Translator trans = State.Translator;
             List<ActivityImportSLRow> slList = new List<ActivityImportSLRow>();
-            // WaitingForData stays true if the fetch returns null, because the callback returns
-            // early and never clears it.
+            // If the fetch returns null, the callback clears WaitingForData and returns without
+            // refreshing the list.
             _model.WaitingForData = true;
             State.Xm8Tables.ProcessActivity.GetSelectionItemsAsync(null, (items) =>
                 {
-                    if (items == null) return;
+                    if (items == null) { _model.WaitingForData = false; return; }
                     foreach (var i in items)
                     {
                         // An activity of "N/A" is stored as an empty string, so its key and

@@ -36,8 +36,7 @@ namespace Ixrerio.UI.EW.JalterelReports.Views
 				if (dialog.ShowDialog() == true)
 				{
 					try {
-						// Overwrites the target; any copy failure is reported to the
-						// user.
+						// Overwrites the target; any copy failure is reported to the user.
 						File.Copy(sourcePath, dialog.FileName, true);
 					} catch (Exception exception) {
 						Core.UI.MessageBoxNew.Warning(this, exception.Message);

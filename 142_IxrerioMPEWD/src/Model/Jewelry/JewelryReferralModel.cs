@@ -75,8 +75,8 @@ namespace Ixrerio.MP.EWD.Model.Jewelry
         /// </summary>.
         public void SendJeweleryReferral([NotNull] JewelryQuoteDoc jqDoc, [NotNull] Action<JewelryQuoteDoc> responseAction, [NotNull] Action<JewelryQuoteFailureReason> failureAction)
         {
-            // Left null so that FAIL can be called before the state exists; the failure is then
-            // silently dropped.
+            // Null until the request is built; a failure before that is reported through a state
+            // made in the catch.
             QuoteState aQuoteState = null; //default for bail out in case we fail, we have access to it
 
             if (InternetConnection.Current.HasConnection)
@@ -111,7 +111,7 @@ namespace Ixrerio.MP.EWD.Model.Jewelry
                 catch (Exception ex)
                 {
                     Log.WriteLog(ex.Message);
-                    this.FAIL(aQuoteState, JewelryQuoteFailureReason.CAUGHT_EXCEPTION_MAKING_REQUEST);
+                    this.FAIL(aQuoteState ?? new QuoteState(responseAction, failureAction, jqDoc), JewelryQuoteFailureReason.CAUGHT_EXCEPTION_MAKING_REQUEST);
                 }
             }
             else

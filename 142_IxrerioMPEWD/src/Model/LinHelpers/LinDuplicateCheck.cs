@@ -151,15 +151,9 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
             var presenter = new LinDupPresenter(dlg);
             if (ShowLinDupView != null)
             {
-                // An accepted quantity answer is stored as the quantity memory here;
                 // LinDupViewComplete sets the memory that matches the dialog.
                 presenter.WindowClosedEvent += (p) =>
                 {
-                    if (dlg.DialogAccepted && !markDupBold)
-                    {
-                        LastOptionQuantity = dlg.OptionPicked;
-                    }
-
                     if (onComplete != null)
                     {
                         onComplete(LinDupViewComplete(p, markDupBold));

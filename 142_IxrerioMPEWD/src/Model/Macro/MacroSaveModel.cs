@@ -164,12 +164,12 @@ namespace Ixrerio.MP.EWD.Model.Macro
 
                 SetFilterType(macDoc);
 
-                // OnComplete gets true whatever the add reports as success.
+                // OnComplete gets what the add reports as success.
                 _macroManager.AddMacroAsync(macDoc, _container, (success) =>
                     {
                         if (OnComplete != null)
                         {
-                            OnComplete(true);
+                            OnComplete(success);
                         }
                     });
             }

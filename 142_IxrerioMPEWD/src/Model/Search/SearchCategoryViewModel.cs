@@ -221,8 +221,8 @@ namespace Ixrerio.MP.EWD.Model.Search
 		/// <param name="onLinkClick"></param>
 		public SearchCategoryViewModel([NotNull]Ixrerio.Busi.EDPL.EDPL edpl, bool division, int id, Action<Link> onLinkClick)
 		{
-			// Items is created before filling because the Fill methods add to it; it is then
-			// replaced by a sorted copy.
+			// Items is created before filling because the Fill methods add to it; FillDivisions'
+			// items are then replaced by a copy sorted by id.
 			this._edpl = edpl;
 			Items = new ObservableCollection<Link>();
 			_showOnlyDemolition = false;
@@ -232,9 +232,6 @@ namespace Ixrerio.MP.EWD.Model.Search
 			if(!division)
 				{
 				FillCategories(id);
-				// FillCategories adds its items from an async callback, so items added after this
-				// line land in the new sorted collection, where each is inserted in text order.
-				Items = new ObservableCollection<Link>(Items.OrderBy(item => item.Text));
 				}
 			else
 				{
