@@ -8,6 +8,7 @@ using Core.Busi;
 using Core.Data;
 using Core.Interface.ITables;
 using Ixrerio.Busi.DataTransfer;
+using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
@@ -81,6 +82,32 @@ namespace Ixrerio.Tests
             tab.YesNoQuestion += (question, answer) => answer(true);
             commands["DeleteCommand"].Execute(null);
             Assert.Equal(new[] { "WAMO8X_DEC24" }, load().Select(r => r.Name));
+        }
+
+        [Fact]
+        public void ADeleteRefusedForAnEmptySelectionDoesNotBlockTheNextDelete()
+        {
+            string reason;
+            Assert.True(ApplicationData.SetApplicationInfo(ApplicationEnum.Jalterel, Environment.MachineName, out reason));
+            Xm8State state = ProductDatabase.State(_dataPath, "pricelisttab");
+            bool existed;
+            Assert.True(((Xm8Tables)state.Xm8Tables).PriceListTable.AddIfNotExist("WAMO8X_DEC24", "", out existed));
+            ControlCenterSingleton.Instance.GetPriceListManager += _manager = () => new Ixrerio.UI.PriceListManager(state, null);
+            var tab = new PriceListPagedSlViewModel(state, new List<string>());
+            tab.YesNoQuestion += (question, answer) => answer(true);
+            string warned = null;
+            tab.Warning += (message, onClosed) => warned = message;
+
+            // Delete with no row selected is refused with a warning.
+            tab.SelectedItems = new System.Collections.ObjectModel.ObservableCollection<IPagedSmartListRow>();
+            tab.DeleteCommand.Execute(null);
+            Assert.Equal(RS.PL_UI_EXT_NO_PL_SELECTED, warned);
+
+            // The user then selects the price list and deletes it.
+            Assert.True(state.Xm8Tables.PriceList.Exists(null, "WAMO8X_DEC24"));
+            tab.SelectedItems = new System.Collections.ObjectModel.ObservableCollection<IPagedSmartListRow> { new PriceListPagedSlRow { Name = "WAMO8X_DEC24", Type = "" } };
+            tab.DeleteCommand.Execute(null);
+            Assert.False(state.Xm8Tables.PriceList.Exists(null, "WAMO8X_DEC24"));
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Ixrerio.Tests
 {
     /// <summary>
     /// The payment tracker: Jalterel.Core.Project's pending benefits and coverage list, and Ixrerio.Busi.PaymentTracker's
-    /// tracker over an estimate (see PaymentTrackerTests) with its coverage list and group receipts.
+    /// tracker over an estimate (see PaymentTrackerTests) with its coverage list.
     /// </summary>
     public class PaymentTrackerMends95Tests
     {
@@ -42,18 +42,6 @@ namespace Ixrerio.Tests
             var coverage = tracker.Amounts.WSAmounts.GetCoverageList().GetFromCoverageID(dwelling);
             coverage.UserEnteredAmount = 300;
             Assert.Equal(800, coverage.MaxThatCanBeApplied);
-        }
-
-        [Fact]
-        public void Cancelling_a_group_receipt_that_was_never_started_keeps_the_worksheet()
-        {
-            int dwelling;
-            var tracker = new PTInfo(PaymentTrackerTests.Estimate(out dwelling));
-            PaymentTrackerTests.Line(tracker, dwelling, 1000, 200);
-
-            tracker.CancelGroupReceipt();
-
-            Assert.Equal(1, tracker.PaymentTracker.Worksheet.Count);
         }
     }
 }

@@ -1,14 +1,9 @@
 using System;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Interface.ITables;
 using Xunit;
-using IMessage = System.Runtime.Remoting.Messaging.IMessage;
 
 namespace Ixrerio.Tests
 {
@@ -19,29 +14,6 @@ namespace Ixrerio.Tests
     /// </summary>
     public class EstDataMends95Tests
     {
-        /// <summary>
-        /// EstimateBuilder's blank program state, with the translator the program's state always holds (it
-        /// translates nothing until a culture's tables are loaded).
-        /// </summary>
-        private sealed class StateWithTranslator : RealProxy
-        {
-            private readonly IXm8State _blank = EstimateBuilder.State();
-
-            private StateWithTranslator() : base(typeof(IXm8State)) { }
-
-            public static IXm8State Make() => (IXm8State)new StateWithTranslator().GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                if (call.MethodName == "get_Translator")
-                    return new ReturnMessage(new Translator(_blank), null, 0, call.LogicalCallContext, call);
-                if (call.MethodName == "ConstructICopy")
-                    return new ReturnMessage(GetTransparentProxy(), null, 0, call.LogicalCallContext, call);
-                return RemotingServices.GetRealProxy(_blank).Invoke(msg);
-            }
-        }
-
         private static TransferItemDoc Line(int grpID, string cat)
         {
             TransferItemDoc item = TransferItemDoc.Create();
@@ -101,8 +73,8 @@ namespace Ixrerio.Tests
         [Fact]
         public void A_coverage_whose_sublimit_is_gone_is_shown_by_its_own_name()
         {
-            var ed = new EstData(StateWithTranslator.Make());
-            int covID = ed.Adm.CoverageLossInfo.Coverages.AddCoverage(null, new CoverageDoc { Name = "Dwelling", Type = Ixrerio.Data.CovBaseType.Structural });
+            int covID;
+            EstData ed = PaymentTrackerTests.Estimate(out covID);
 
             Assert.Equal("Dwelling", ed.GetDisplayCovName(covID, 99));
         }

@@ -1,17 +1,9 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.IO;
-using System.Linq;
-using Core.Busi;
-using Core.Data;
-using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
-using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
-using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Model.Low;
@@ -36,7 +28,7 @@ namespace Ixrerio.Tests
                 Directory.Delete(_dataPath, true);
         }
 
-        private Xm8State NewState() => ProductDatabase.State(_dataPath, "globalmends95");
+        private Xm8State NewState() => ProductDatabase.State(_dataPath, "globalviewmodelmends95");
 
         /// <summary>The first button of a dialog's button list, its OK, pressed.</summary>
         private static void PressOk(Core.MP.ViewModel.ButtonListModel buttons) => ((ButtonController)buttons.ButtonList[0]).ButtonCommand.Execute(null);
@@ -100,10 +92,10 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
-        public void ACompanyHeaderListWithNoEditableProfilesShowsTheSelectedRowForViewing()
+        public void ACompanyHeaderListMadeBeforeItsEditableProfilesAreKnownShowsTheSelectedRowForViewing()
         {
             Xm8State state = NewState();
-            // As 005's SetupPresenter makes the list when no profile allows editing.
+            // As 103's ProjectReportsChildPresenter makes it before its editable profiles have arrived (the set is still null).
             var list = new CompanyHeaderSLViewModel(state, null, null);
 
             list.SelectedRows.Add(new CompanyHeaderPagedSlRow("Main office", "MAIN", "Profile XM", "XM"));
@@ -139,45 +131,6 @@ namespace Ixrerio.Tests
             templates.SaveTemplatesCommand.Execute(new[] { new FileInfo(Path.Combine(_dataPath, "notes.txt")) });
 
             Assert.False(templates.IsTemplateGridBusy);
-        }
-
-        [Fact]
-        public void APriceListDeleteRefusedForAnEmptySelectionDoesNotBlockTheNextDelete()
-        {
-            string reason;
-            ApplicationEnum previousApplication = ApplicationData.Application;
-            string previousComputer = ApplicationData.ComputerName;
-            Func<IPriceListManager> manager = null;
-            try
-            {
-                // As PriceListTabTests: the program's application, the price lists, and the tab 041 makes.
-                Assert.True(ApplicationData.SetApplicationInfo(ApplicationEnum.Jalterel, Environment.MachineName, out reason));
-                Xm8State state = NewState();
-                bool existed;
-                Assert.True(((Xm8Tables)state.Xm8Tables).PriceListTable.AddIfNotExist("WAMO8X_DEC24", "", out existed));
-                ControlCenterSingleton.Instance.GetPriceListManager += manager = () => new Ixrerio.UI.PriceListManager(state, null);
-                var tab = new PriceListPagedSlViewModel(state, new List<string>());
-                tab.YesNoQuestion += (question, answer) => answer(true);
-                string warned = null;
-                tab.Warning += (message, onClosed) => warned = message;
-
-                // Delete with no row selected is refused with a warning.
-                tab.SelectedItems = new ObservableCollection<IPagedSmartListRow>();
-                tab.DeleteCommand.Execute(null);
-                Assert.Equal(RS.PL_UI_EXT_NO_PL_SELECTED, warned);
-
-                // The user selects the price list and deletes it.
-                Assert.True(state.Xm8Tables.PriceList.Exists(null, "WAMO8X_DEC24"));
-                tab.SelectedItems = new ObservableCollection<IPagedSmartListRow> { new PriceListPagedSlRow { Name = "WAMO8X_DEC24", Type = "" } };
-                tab.DeleteCommand.Execute(null);
-                Assert.False(state.Xm8Tables.PriceList.Exists(null, "WAMO8X_DEC24"));
-            }
-            finally
-            {
-                ApplicationData.SetApplicationInfo(previousApplication, previousComputer, out reason);
-                ControlCenterSingleton.Instance.GetPriceListManager -= manager;
-                ControlCenterSingleton.Instance.Clean();
-            }
         }
     }
 }

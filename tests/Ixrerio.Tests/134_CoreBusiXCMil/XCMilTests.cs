@@ -101,6 +101,32 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void LocalSearch_ComponentCodePagePastTheLastHit_IsEmpty()
+        {
+            Dictionary<string, string> item = Item("101", "FR-200");
+            item.Add("comp_code", "CC1");
+            WriteDepartment("APPL", item);
+
+            using (var search = LocalSearch())
+            {
+                var page = search.GetItemsByComponentCode("CC1", 5, 10, ComponentCodeSort.Unsorted, "*", null);
+                Assert.Equal(1, page.TotalCount);
+                Assert.Empty(page.SearchResultItems);
+            }
+        }
+
+        [Fact]
+        public void LocalSearch_HierarchyWithoutTheCulturesFile_AnswersNull()
+        {
+            var paths = new XCMilPaths(_root, CountryType.USA);
+            System.IO.Directory.CreateDirectory(Path.Combine(paths.LuceneIndexCountrySearchPath, "Hierarchy", Instance));
+            string data = "unset";
+            using (var search = LocalSearch())
+                search.GetItemHierarchyDataFileAsync(d => data = d, new CultureInfo("en-US"));
+            Assert.Null(data);
+        }
+
+        [Fact]
         public void WebClient_AsksXactContentsForMilCountries_AndReadsTheReply()
         {
             string askedUrl = null;

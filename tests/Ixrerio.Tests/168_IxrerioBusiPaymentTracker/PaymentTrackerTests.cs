@@ -175,6 +175,18 @@ namespace Ixrerio.Tests
             Assert.Equal(PTPayTypeFlags.None, PTInfo.GetPaymentFlags(tracker, covs, new PTPaymentDoc { PaymentType = PTPaymentType.Advanced }, out desc));
         }
 
+        [Fact]
+        public void Cancelling_a_group_receipt_that_was_never_started_keeps_the_worksheet()
+        {
+            int dwelling;
+            var tracker = new PTInfo(Estimate(out dwelling));
+            Line(tracker, dwelling, 1000, 200);
+
+            tracker.CancelGroupReceipt();
+
+            Assert.Equal(1, tracker.PaymentTracker.Worksheet.Count);
+        }
+
         [Theory]
         [InlineData(SalvageOptionEnum.LineItemsSum, 50)]
         [InlineData(SalvageOptionEnum.LumpSum, 100)]

@@ -15,6 +15,7 @@ namespace Ixrerio.Tests
         [InlineData("2020-03-04T12:00:00-08:00", 13)]
         [InlineData("2020-03-04T12:00:00-05:00", 10)]
         [InlineData("2020-03-04T12:00:00-06:00", 11)]
+        [InlineData("2020-03-04T12:00:00-05", 10)]
         public void WestZoneSuffixShiftsTheTimeByItsDistanceFromMinusSeven(string stored, int hour)
         {
             XWDateTime read = XWDateTime.GetDateTimeFromXMLString(stored, false);
