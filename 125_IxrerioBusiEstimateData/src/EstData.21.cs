@@ -303,8 +303,7 @@ namespace Ixrerio.Busi.EstimateData
             // document is left as it is.
             if (!String.IsNullOrEmpty(oldXSSPath))
             {
-                var oldXssCache = MakeXSSCache(Xm8State, oldProfile, oldXSSPath);
-                try
+                using (var oldXssCache = MakeXSSCache(Xm8State, oldProfile, oldXSSPath))
                 {
                     List<Tuple<string, string, ExtFileType>> attachmentData = docToConvert.GetAttachmentsXSSUploaded();
 
@@ -315,10 +314,6 @@ namespace Ixrerio.Busi.EstimateData
                             bytes = GetXSSPlaceholderForMissingFile(attachmentMarkers.Item3);
                         SetAttachment(attachmentMarkers.Item2, bytes);
                     }
-                }
-                finally
-                {
-                    oldXssCache.Dispose();
                 }
             }
         }

@@ -37,7 +37,7 @@ namespace Ixrerio.Busi.EstimateData
 						// non-class value and written as a string or bool. Strings are excluded
 						// because they are enumerable.
 						if( depth > 0 && (field.GetValue(item) ?? 0).GetType().GetMethod("GetEnumerator")!=null &&  field.PropertyType != typeof(string) )
-							sb.Append( GenerateJSONElement( field.Name, GenerateJSONArray( field.GetValue(item) as ICollection ?? ((IEnumerable)field.GetValue(item)).Cast<object>().ToList(), depth - 1 ), field.PropertyType ) );
+							sb.Append( GenerateJSONElement( field.Name, GenerateJSONArray( (IEnumerable)field.GetValue(item), depth - 1 ), field.PropertyType ) );
 						else if( depth > 0 && (field.GetValue(item) ?? 0).GetType().IsClass && field.PropertyType != typeof(string) )
 						{
 							List<string> newProps = null;
@@ -100,7 +100,7 @@ namespace Ixrerio.Busi.EstimateData
 	        return "\"" + key + "\":" + value.ToString().ToLower();
 	    }
 
-	    public static object GenerateJSONArray( ICollection array, int depth = Int32.MaxValue )
+	    public static object GenerateJSONArray( IEnumerable array, int depth = Int32.MaxValue )
 		{
 			var sb = new StringBuilder();
 			sb.Append("[");
@@ -116,7 +116,7 @@ namespace Ixrerio.Busi.EstimateData
 			    if( el.GetType().IsClass && !(el is string) && depth > 0 )
 			        sb.Append( GenerateJSONString( el, depth: depth - 1 ) );
 				else if( el.GetType().IsArray && depth > 0 )
-					sb.Append( GenerateJSONArray( el as ICollection, depth - 1) );
+					sb.Append( GenerateJSONArray( el as IEnumerable, depth - 1) );
 				else if( el is string || el is Enum || el is DateTime || el is DateTimeOffset || el is char )
 					sb.Append( "\"" + EscapeJSON( el.ToString() ) + "\"" );
 			    else

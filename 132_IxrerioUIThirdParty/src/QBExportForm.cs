@@ -937,11 +937,11 @@ namespace Ixrerio.UI.ThirdParty
                     // and connects.
                     _companiesCbx.SelectedIndex = index;
                 }
-                else if (!string.IsNullOrEmpty(_defaultCompanyName))
+                else
                 {
-                    // A default name missing from the list leaves nothing selected and no company
-                    // loaded, so the dialog is disabled.
-                    int index = _companiesCbx.Items.IndexOf(_defaultCompanyName);
+                    // No default name, or a default name missing from the list, leaves nothing
+                    // selected and no company loaded, so the dialog is disabled.
+                    int index = string.IsNullOrEmpty(_defaultCompanyName) ? -1 : _companiesCbx.Items.IndexOf(_defaultCompanyName);
                     if (index < 0)
                     {
                         SetEnabled(false);
@@ -949,11 +949,6 @@ namespace Ixrerio.UI.ThirdParty
                     }
                     else
                         _companiesCbx.SelectedIndex = index;
-                }
-                else
-                {
-                    SetEnabled(false);
-                    MessageBoxOld.SeriousError(this, RS.XM_UI_QBEXP_DEF_COMPANY_NOT_FOUND);
                 }
             }
             else

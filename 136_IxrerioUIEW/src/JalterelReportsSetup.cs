@@ -53,11 +53,13 @@ namespace Ixrerio.UI.EW
 
 		void MakeWindowAndAttachWhenItCloses()
 		{
+			// Opening is a no-op until this window closes.
+			OpenDelegate = () => { };
 			var window = _jalterelReportsContext.MakeWindow();
 			window.Show();
 			// Closing re-arms opening to make a new window over the same context, so the report
 			// state is kept.
-			window.Closed += (o, e) => { OpenDelegate = () => { OpenDelegate = () => { }; MakeWindowAndAttachWhenItCloses(); }; };
+			window.Closed += (o, e) => { OpenDelegate = MakeWindowAndAttachWhenItCloses; };
 		}
 
 		Action OpenDelegate { get; set; }

@@ -578,24 +578,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			//This is for lots of files that do not need to be done at once so we can task
 			Task.Run(() =>
 			{
-				// Only Word, Excel and PDF extensions are passed on, compared case-insensitively;
-				// other files are ignored.
+				// Only the Word, Excel and PDF extensions in OfficeTemplatesViewModel.TemplateExtensions
+				// are passed on, compared case-insensitively; other files are ignored.
 				ToolsModel.OfficeTemplate.SaveTemplatesAsync(
 					false, profile, state,
 					templateFiles = files.Where(i =>
-						i.Extension.ToLowerInvariant() == ".docx" ||
-						i.Extension.ToLowerInvariant() == ".docm" ||
-						i.Extension.ToLowerInvariant() == ".dotx" ||
-						i.Extension.ToLowerInvariant() == ".dotm" ||
-						i.Extension.ToLowerInvariant() == ".xlsx" ||
-						i.Extension.ToLowerInvariant() == ".xlsm" ||
-						i.Extension.ToLowerInvariant() == ".xltx" ||
-						i.Extension.ToLowerInvariant() == ".xltm" ||
-						i.Extension.ToLowerInvariant() == ".pdf" ||
-						i.Extension.ToLowerInvariant() == ".doc" ||
-						i.Extension.ToLowerInvariant() == ".dot" ||
-						i.Extension.ToLowerInvariant() == ".xls" ||
-						i.Extension.ToLowerInvariant() == ".xlt").ToList(),
+						OfficeTemplatesViewModel.TemplateExtensions.Contains(i.Extension.ToLowerInvariant())).ToList(),
 					(saved, item) =>
 					{
 						filesHandled++;

@@ -309,14 +309,19 @@ namespace Ixrerio.MP.Global.Model
             if (this.PlFilterName.Length == 0)
             {
                 onComplete(false, Ixrerio.Data.Res.RS.GLOBAL_FILTER_NAME_BLANK);
+                return;
             }
-            else if (this.Xm8State.Translator.PLFilterExactCodeFromDisplay(this.PlFilterName).Equals(this._savedName))
+
+            // The displayed name is converted to its code once; that code is compared with the
+            // saved name and, when different, checked for availability.
+            string code = this.Xm8State.Translator.PLFilterExactCodeFromDisplay(this.PlFilterName);
+            if (code.Equals(this._savedName))
             {
                 onComplete(true, string.Empty);
             }
             else
             {
-                this.Data.IsNameAvailableAsync(this.Xm8State.Translator.PLFilterExactCodeFromDisplay(this.PlFilterName), (result) =>
+                this.Data.IsNameAvailableAsync(code, (result) =>
                 {
                     onComplete(result, result ? string.Empty : Ixrerio.Data.Res.RS.GLOBAL_FILTER_NAME_IN_USE(this.PlFilterName.Trim()));
                 });

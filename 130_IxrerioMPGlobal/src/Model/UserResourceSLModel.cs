@@ -21,7 +21,6 @@ namespace Ixrerio.MP.Global.Model
         private bool _isDialog;
         private bool _showAdmins;
         private ButtonController _closeButton;
-        private List<UserRow> _toDelete;
 
         public IXm8State State { get; private set; }
         public SmartListColumn NameColumn { get; private set; }
@@ -117,14 +116,13 @@ namespace Ixrerio.MP.Global.Model
             // linking it to the row.
 
             List<UserRow> batch = new List<UserRow>(rows.OfType<UserRow>());
-            // The codes are captured here, so the callback gets exactly the codes that were
-            // sent.
-            List<string> codes = rows.OfType<UserRow>().Select((r, i) => r.Code).ToList();
+            // The codes are captured here, so the callback gets exactly the rows and codes that
+            // were sent.
+            List<string> codes = batch.Select(r => r.Code).ToList();
             Core.Busi.UserAdmin userAdmin = new Core.Busi.UserAdmin(State);
             userAdmin.RemoveUsersAsync(codes, (s) =>
             {
-                _toDelete = batch;
-                DeleteRowsComplete(codes);
+                DeleteRowsComplete(batch, codes);
             });
 
             foreach (SmartListRow row in rows)
@@ -134,15 +132,16 @@ namespace Ixrerio.MP.Global.Model
         }
 
         /// <summary>
-        /// The codes passed in are the ones requested for deletion; the callback's success flag is
-        /// ignored, because RemoveUsers reports false only when a user it deleted got no billing
-        /// transaction. Rows whose code is not in that list stay out of the final row delete.
+        /// toDelete is the batch of rows sent for deletion, and the codes passed in are the ones
+        /// requested for deletion; the callback's success flag is ignored, because RemoveUsers
+        /// reports false only when a user it deleted got no billing transaction. Rows whose code
+        /// is not in that list are removed from toDelete and stay out of the final row delete.
         /// </summary>
-        private void DeleteRowsComplete(List<string> codesDeleted)
+        private void DeleteRowsComplete(List<UserRow> toDelete, List<string> codesDeleted)
         {
             // Only remove the rows for selection items
             // that were removed
-            List<UserRow> toDeleteCopy = new List<UserRow>(_toDelete);
+            List<UserRow> toDeleteCopy = new List<UserRow>(toDelete);
 
             bool found;
             foreach (UserRow item in toDeleteCopy)
@@ -159,16 +158,14 @@ namespace Ixrerio.MP.Global.Model
 
                 if (found == false)
                 {
-                    _toDelete.Remove(item);
+                    toDelete.Remove(item);
                 }
             }
 
             // Delete the content scope users as well if CS in on. 
             DeleteContentsScopeUsers(codesDeleted);
 
-            AgDeleteRows(_toDelete);
-            // This batch is finished.
-            _toDelete = null;
+            AgDeleteRows(toDelete);
         }
 
         /// <summary>

@@ -20,6 +20,15 @@ namespace Ixrerio.MP.Global.ViewModel
 {
     public class OfficeTemplatesViewModel : ViewModelBase<ViewModelBaseEventArgs>
     {
+        /// <summary>
+        /// The lower-case Word, Excel and PDF extensions (with the leading dot) that may be
+        /// uploaded as templates. Callers lower-case a file's extension before looking it up, so
+        /// the match ignores case.
+        /// </summary>
+        public static readonly HashSet<string> TemplateExtensions = new HashSet<string>(
+            new[] { ".docx", ".docm", ".dotx", ".dotm", ".xlsx", ".xlsm", ".xltx", ".xltm", ".pdf", ".doc", ".dot", ".xls", ".xlt" },
+            StringComparer.Ordinal);
+
         private readonly IXm8State _xm8State;
         private IOfficeTemplate _officeTemplate;
         private bool _isTemplateGridBusy;
@@ -445,9 +454,7 @@ namespace Ixrerio.MP.Global.ViewModel
             // Only these extensions reach the upload; any other file is dropped before fileCount
             // is taken, so the completion count matches what is actually sent. The comparison
             // ignores case, so ".DOCX" is accepted.
-            var templateFiles = files.Where(i => i.Extension.ToLowerInvariant() == ".docx" || i.Extension.ToLowerInvariant() == ".docm" || i.Extension.ToLowerInvariant() == ".dotx" || i.Extension.ToLowerInvariant() == ".dotm"
-                    || i.Extension.ToLowerInvariant() == ".xlsx" || i.Extension.ToLowerInvariant() == ".xlsm" || i.Extension.ToLowerInvariant() == ".xltx" || i.Extension.ToLowerInvariant() == ".xltm" || i.Extension.ToLowerInvariant() == ".pdf" || i.Extension.ToLowerInvariant() == ".doc" || i.Extension.ToLowerInvariant() == ".dot" || i.Extension.ToLowerInvariant() == ".xls"
-                    || i.Extension.ToLowerInvariant() == ".xlt").ToList();
+            var templateFiles = files.Where(i => TemplateExtensions.Contains(i.Extension.ToLowerInvariant())).ToList();
             fileCount = templateFiles.Count;
             filesHandled = 0;
             if (fileCount == 0)

@@ -870,17 +870,14 @@ namespace Ixrerio.MP.Global.ViewModel
           {
             plData.PL.PLDoc.PLInfo.SetOriginalCopy(_plDoc);
           }
-
-          ChangeProfile();
-          return plData;
         }
         else if (pl.IsLocked(_plCode, LockTypeEnum.Modify))
         {
+          // plData is still null on this path, so null is returned after the warning.
           string reason = RS.PL_UI_EXT_PL_BEING_MODIFIED(_plCode);
           SendWarning(RS.PL_UI_EXT_CANT_OPEN_PL_REASON(_plCode, reason));
-          ChangeProfile();
-          return null;
         }
+        // The original profile is restored on every path before returning.
         ChangeProfile();
       }
       return plData;
@@ -950,15 +947,15 @@ namespace Ixrerio.MP.Global.ViewModel
                           else
                           {
                             PriceList priceList = GetPL(name);
-                            if (priceList == null)
-                            {
-                              UnlockAsync(name, (wasUnlocked) => { });
-                            }
                             SysAction.RunAction(onRetrievePl, priceList, reason);
                           }
                         });
     }
 
+    /// <summary>
+    /// Reads the price list document. Both callers hold a lock on the list; when the document
+    /// cannot be read, a warning is shown, the lock is released and null is returned.
+    /// </summary>
     [CanBeNull]
     private PriceList GetPL([CanBeNull] string name)
     {
@@ -969,6 +966,7 @@ namespace Ixrerio.MP.Global.ViewModel
       {
         string msg = RS.PL_UI_EXT_CANT_LOAD_PL_REASON(reason);
         SendWarning(msg);
+        UnlockAsync(name, (wasUnlocked) => { });
         return null;
       }
       return new PriceList(doc);
@@ -1080,13 +1078,9 @@ namespace Ixrerio.MP.Global.ViewModel
       {
         if (retrieved)
         {
-          // The document is read only after the writer lock is granted. If GetPL then fails, the
-          // list is unlocked here.
+          // The document is read only after the writer lock is granted. If GetPL then fails, it
+          // unlocks the list itself.
           PriceList priceList = GetPL(name);
-          if (priceList == null)
-          {
-            UnlockAsync(name, (wasUnlocked) => { });
-          }
           SysAction.RunAction(priceListAndReasonCompleteAction, priceList, reasonForNotRetrieval);
         }
         else

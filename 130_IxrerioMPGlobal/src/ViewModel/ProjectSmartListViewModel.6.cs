@@ -53,7 +53,6 @@ namespace Ixrerio.MP.Global.ViewModel
             ProjItem[] selectedItems = GetProjItems(selectedProjects);
 
             // Process selected items
-            bool headerAdded = false;
             foreach (ProjItem item in selectedItems)
             {
                 selCnt++;
@@ -73,12 +72,11 @@ namespace Ixrerio.MP.Global.ViewModel
                 if (estSel.SelectDoc(profile, projCode, estData, true, out reason))
                 {
                     string insuredName = estData.Client.Name;
-                    // The file is opened for append only after a line has been written, so the
-                    // first written project overwrites any earlier export at the same path. The
-                    // header flag is set once a line has been written.
-                    if (CvtOneAddressMappingData(cvtType, estData, insuredName, trgPath, trgName, headerAdded, headerAdded))
+                    // The file is opened for append, and the header skipped, only after a line has
+                    // been written (cvtCnt > 0), so the first written project overwrites any
+                    // earlier export at the same path.
+                    if (CvtOneAddressMappingData(cvtType, estData, insuredName, trgPath, trgName, cvtCnt > 0))
                         cvtCnt++;
-                    headerAdded = (cvtCnt > 0);
                 }
                 // Unlock runs whether or not the document loaded, so every lock taken above is
                 // released before the next project.
@@ -104,7 +102,11 @@ namespace Ixrerio.MP.Global.ViewModel
             }
         }
 
-        private bool CvtOneAddressMappingData(int cvtType, EstimateDoc estDoc, string insuredName, string trgPath, string trgName, bool append, bool headerAdded)
+        /// <summary>
+        /// headerAdded is true once an earlier project has written its lines: the file is then
+        /// opened for append and the header is not written again.
+        /// </summary>
+        private bool CvtOneAddressMappingData(int cvtType, EstimateDoc estDoc, string insuredName, string trgPath, string trgName, bool headerAdded)
         {
             bool success = false;
             AddressesDoc insuredAddresses      = estDoc.Client.Addresses;
@@ -123,7 +125,7 @@ namespace Ixrerio.MP.Global.ViewModel
                     // If the file cannot be opened (bad path, locked file), the info message is
                     // shown and the writer stays null. The method then returns false for this
                     // project instead of throwing.
-                    trgWriter = new StreamWriter(trgFile, append);
+                    trgWriter = new StreamWriter(trgFile, headerAdded);
                 }
                 catch
                 {

@@ -77,11 +77,7 @@ namespace Ixrerio.MP.EWD.Model
             this.SizesDoc = sizesDoc;
 			this.DimControlModel = new DimControlModel(this.Edpl);
 	        this.DimAllVarsSLModel = new DimAllVarsSLModel(Xm8State, ED);
-            this.DimControlModel.SaveRestorePoint += s =>
-            {
-                if (this.SaveRestorePoint != null)
-                    this.SaveRestorePoint(s);
-            };
+            this.DimControlModel.SaveRestorePoint += s => this.SaveRestorePoint.RunAction(s);
             // GrpDoc is still null here, so this yields a null drawing until a grouping is
             // selected.
             this.UpdatbrimeRel();

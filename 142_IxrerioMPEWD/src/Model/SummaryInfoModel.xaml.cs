@@ -97,12 +97,10 @@ namespace Ixrerio.MP.EWD.Model
             if (linID == -1)
                 linID = 0;
 
-            // The display form is translated back to internal calc syntax and trimmed before
-            // comparing, so a calc that differs from the stored one only by surrounding spaces
-            // counts as unchanged.
-            string newCalc = ED.Translator.CalcFromDisplay(newDisplayCalc).Trim();
-            // Remove number separator for when evaluating DIM calculations entered as express
-            newCalc = newCalc.Replace(NumFmt.NumberGroupSeparator, "");
+            // The display form is translated back to internal calc syntax, trimmed and stripped of
+            // group separators before comparing, so a calc that differs from the stored one only
+            // by surrounding spaces counts as unchanged.
+            string newCalc = CalcFromDisplay(newDisplayCalc);
 
             string currentCalc = trItem.Calc;
             // An unchanged calc is reported valid without evaluating it again, so an existing calc
@@ -292,6 +290,16 @@ namespace Ixrerio.MP.EWD.Model
             return true;
         }
 
+        /// <summary>
+        /// Translates a display calc back to internal calc syntax, trims it, and removes the
+        /// number group separator so DIM calculations entered as expressions can be evaluated.
+        /// </summary>
+        private string CalcFromDisplay(string display)
+        {
+            string calc = ED.Translator.CalcFromDisplay(display).Trim();
+            return calc.Replace(NumFmt.NumberGroupSeparator, "");
+        }
+
         [NotNull]
         private bool AddItem(SummaryGroupingFilterInfo groupingInfo)
         {
@@ -302,9 +310,7 @@ namespace Ixrerio.MP.EWD.Model
             if (string.IsNullOrEmpty(calc))
                 return true;
 
-            calc = ED.Translator.CalcFromDisplay(calc).Trim();
-            // Remove number separator for when evaluating DIM calculations entered as express
-            calc = calc.Replace(NumFmt.NumberGroupSeparator, "");
+            calc = CalcFromDisplay(calc);
 
             SumItemDoc sumDoc;
             var itemDoc = TransferItemDoc.Create();
@@ -361,9 +367,7 @@ namespace Ixrerio.MP.EWD.Model
             if (trItem == null)
                 return false;
 
-            string newCalc = ED.Translator.CalcFromDisplay(groupingInfo.Calc).Trim();
-            // Remove number separator for when evaluating DIM calculations entered as express
-            newCalc = newCalc.Replace(NumFmt.NumberGroupSeparator, "");
+            string newCalc = CalcFromDisplay(groupingInfo.Calc);
 
             string currentCalc = trItem.Calc;
             if (currentCalc == newCalc)

@@ -264,11 +264,7 @@ namespace Ixrerio.MP.EWD.Presenter
         public override void Initialized()
         {
             _model.PropertyChanged += OnChange;
-            _model.SaveRestorePoint += s =>
-            {
-                if (this.SaveRestorePoint != null)
-                    this.SaveRestorePoint(s);
-            };
+            _model.SaveRestorePoint += s => this.SaveRestorePoint.RunAction(s);
 
             IsDimensionTabVisible = true;
 

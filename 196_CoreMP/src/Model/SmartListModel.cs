@@ -3106,10 +3106,10 @@ namespace Core.MP.Model
                         while (end < start + 260 && end < length && vals[end] != 0) end++;
                         sb.Append(Encoding.UTF8.GetString(vals, start, end - start)).Append('|');
                     }
-                    // Drops the trailing delimiter so that Split does not return an empty last
-                    // name. "a.msg|b.txt|" becomes "a.msg|b.txt", which splits into two names.
-                    if (sb.ToString()[sb.Length - 1] == '|')
-                        sb.Remove(sb.Length - 1, 1);
+                    // Each name ends with a '|', so the last character is always the delimiter.
+                    // Dropping it keeps Split from returning an empty last name: "a.msg|b.txt|"
+                    // becomes "a.msg|b.txt", which splits into two names.
+                    sb.Remove(sb.Length - 1, 1);
                     names = sb.ToString().Split('|');
                 }
                 stream.Close();

@@ -1828,10 +1828,9 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 						while (end < start + 260 && end < lngFilesCount && arrByte[end] != 0) end++;
 						strTemp.Append(Encoding.UTF8.GetString(arrByte, start, end - start)).Append('|');
 					}
-					// Only a single trailing separator is removed. Split then yields one entry per
-					// collected name.
-					if (strTemp.ToString()[strTemp.Length - 1] == '|')
-						strTemp.Remove(strTemp.Length - 1, 1);
+					// Each name ends with a '|', so the last character is always a separator. Only
+					// that trailing separator is removed, and Split then yields one entry per name.
+					strTemp.Remove(strTemp.Length - 1, 1);
 					arrString = strTemp.ToString().Split('|');
 				}
 				// The stream is closed here only on the path where the format was present.

@@ -21,17 +21,22 @@ namespace Ixrerio.MP.Global.Model.Low
         {
             // The selection is read from the list on each access, so later selection
             // changes are reflected.
-            get { return SelectedEstimate != null ? _selectedEstimate.Name : string.Empty; }
+            get
+            {
+                var selected = SelectedEstimate;
+                return selected != null ? selected.Name : string.Empty;
+            }
         }
 
         public string SelectedProfileCode
         {
             get
             {
-                if (SelectedEstimate == null)
+                var selected = SelectedEstimate;
+                if (selected == null)
                     return string.Empty;
 
-                var selProfile = _selectedEstimate.Profile;
+                var selProfile = selected.Profile;
                 // The profile shown in the row is converted from display form back to a name
                 // before its code is looked up.
                 return _xm8State.CoreTables.ProfileMethods.GetProfileCode(Language.ProfileNameFromDisplay(selProfile));
@@ -43,12 +48,10 @@ namespace Ixrerio.MP.Global.Model.Low
             get
             {
                 var selRows = GetSelectedRows();
-                _selectedEstimate = selRows.Count > 0 ? selRows[0] as EstimateProfileSLRow : null;
-                return _selectedEstimate;
+                return selRows.Count > 0 ? selRows[0] as EstimateProfileSLRow : null;
             }
         }
 
-        private EstimateProfileSLRow _selectedEstimate;
         private readonly string[] _profilesAllowed;
         private readonly IXm8State _xm8State;
 

@@ -135,8 +135,8 @@ namespace Ixrerio.MP.Global.Presenter.Low
 
         private void OkClick()
             {
-            // Only the process is checked here. In edit mode the activity is checked before the
-            // update; the add path checks both values itself.
+            // The process text is checked first, then the record's activity for both edit and
+            // add; the add path also checks the record's process itself.
             if (string.IsNullOrEmpty(ProcessText))
                 {
                 ShowWarning(RS.IXRERIO_UI_LOW_PROCESS_EMPTY);
@@ -145,13 +145,14 @@ namespace Ixrerio.MP.Global.Presenter.Low
 
                 IProcessActivity processActivity = _model.State.Xm8Tables.ProcessActivity;
 
+            if (string.IsNullOrEmpty(_model.ProcessRecord.Activity))
+                {
+                SendWarning(RS.XC_UI_ACT_ADD_REQUIREMENT);
+                return;
+                }
+
             if (_model.EditingActivity) // if we are in the process of editing a ProcessActivity record...
                 {
-                if (string.IsNullOrEmpty(_model.ProcessRecord.Activity))
-                    {
-                    SendWarning(RS.XC_UI_ACT_ADD_REQUIREMENT);
-                    return;
-                    }
                     // The update is keyed by the old process and activity, so a record whose code
                     // was changed is still found. On failure the callback does nothing and the
                     // dialog stays open.
@@ -176,13 +177,14 @@ namespace Ixrerio.MP.Global.Presenter.Low
 
         /// <summary>
         /// This inserts a new record only when no record with the same process and activity exists.
+        /// OkClick has already refused an empty activity; an empty process is refused here.
         /// </summary>
         private void AddRecordToDatabase()
             {
             string process = _model.ProcessRecord.Process;
             string activity = _model.ProcessRecord.Activity;
 
-            if (string.IsNullOrEmpty(process) || string.IsNullOrEmpty(activity))
+            if (string.IsNullOrEmpty(process))
                 {
                 SendWarning(RS.XC_UI_ACT_ADD_REQUIREMENT);
                 return;

@@ -75,10 +75,6 @@ namespace Ixrerio.MP.EWD.Model.Jewelry
         /// </summary>.
         public void SendJeweleryReferral([NotNull] JewelryQuoteDoc jqDoc, [NotNull] Action<JewelryQuoteDoc> responseAction, [NotNull] Action<JewelryQuoteFailureReason> failureAction)
         {
-            // Null until the request is built; a failure before that is reported through a state
-            // made in the catch.
-            QuoteState aQuoteState = null; //default for bail out in case we fail, we have access to it
-
             if (InternetConnection.Current.HasConnection)
             {
                 try 
@@ -90,7 +86,7 @@ namespace Ixrerio.MP.EWD.Model.Jewelry
                     WebRequest httpRequest = WebRequest.Create(serviceUrl);
                     // The state carries the request, bytes and callbacks through both async hops,
                     // so each callback needs no fields on the model.
-                    aQuoteState = new QuoteState(
+                    QuoteState aQuoteState = new QuoteState(
                         responseAction,
                         failureAction,
                         jqDoc,
@@ -111,7 +107,9 @@ namespace Ixrerio.MP.EWD.Model.Jewelry
                 catch (Exception ex)
                 {
                     Log.WriteLog(ex.Message);
-                    this.FAIL(aQuoteState ?? new QuoteState(responseAction, failureAction, jqDoc), JewelryQuoteFailureReason.CAUGHT_EXCEPTION_MAKING_REQUEST);
+                    // FAIL reads only the document and the failure action, so a state made here
+                    // reports the failure whether or not the request's state was built.
+                    this.FAIL(new QuoteState(responseAction, failureAction, jqDoc), JewelryQuoteFailureReason.CAUGHT_EXCEPTION_MAKING_REQUEST);
                 }
             }
             else

@@ -188,15 +188,15 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
             {
                 Options option = model.OptionPicked;
                 if (markDupBold)
+                {
                     _markDupBold = model.MarkBold;
-                else
-                    _markQtyBold = model.MarkBold;
-
-
-                if (markDupBold)
                     LastOptionSelected = option;
+                }
                 else
+                {
+                    _markQtyBold = model.MarkBold;
                     LastOptionQuantity = option;
+                }
                 return option;
             }
 
