@@ -14,32 +14,23 @@ namespace Ixrerio.Tests
     /// </summary>
     public class EstDataMends95Tests
     {
-        private static TransferItemDoc Line(int grpID, string cat)
-        {
-            TransferItemDoc item = TransferItemDoc.Create();
-            item.Cat = cat;
-            item.Sel = "1/2";
-            item.Act = "+";
-            item.Desc = cat;
-            item.Unit = "SF";
-            item.Calc = "10";
-            item.Qty = 10;
-            item.RefGrpID = grpID;
-            return item;
-        }
-
         [Fact]
         public void Pasted_lines_that_have_no_source_item_id_are_all_inserted()
         {
             EstData ed = EstimateBuilder.Estimate("PASTE-1", "KITCHEN");
             GroupingDoc room = EstimateBuilder.Room(ed, "KITCHEN");
             var container = new TransferContainerDoc();
-            container.AddItem(Line(room.ID, "DRY"));
-            container.AddItem(Line(room.ID, "PNT"));
+            foreach (string cat in new[] { "DRY", "PNT" })
+            {
+                var line = EstimateLines.Drywall(0);
+                line.Cat = cat;
+                line.RefGrpID = room.ID;
+                container.AddItem(line);
+            }
 
             ed.InsertLineItems(container, new SysSortedList<int, Sketch.Interface.ItemRemapData>());
 
-            Assert.Equal(new[] { "DRY 10", "PNT 10" }, EstimateBuilder.Items(ed, room));
+            Assert.Equal(new[] { "DRY 100", "PNT 100" }, EstimateBuilder.Items(ed, room));
         }
 
         [Fact]

@@ -21,5 +21,11 @@ namespace Ixrerio.Tests
 
             Assert.Equal("22.124.1.2", VelmeRoUtils.GetServicePackVersionFromInventoryRecord(rec));
         }
+
+        [Fact]
+        public void HandshakeAnswerToAnEmptyStamp_IsTheAnswerToZero()
+        {
+            Assert.Equal("000000000", VelmeRoUtils.ConvertStamp("", null));
+        }
     }
 }

@@ -191,5 +191,28 @@ namespace Ixrerio.Tests
             Assert.True(System.IO.Directory.Exists(inUse));
             Assert.False(System.IO.Directory.Exists(unused));
         }
+
+        [Fact]
+        public void RequestConfig_CountryWithoutDefaultLanguage_IsSavedAndLoadedAgain()
+        {
+            System.IO.Directory.CreateDirectory(_root);
+            var config = new XCRequestConfig();
+            config.AddConfig(CountryType.USA, "20260101120000", true, null);
+            config.Save(_root);
+
+            var loaded = new XCRequestConfig();
+            loaded.Load(_root);
+            Assert.Equal(CountryType.USA, Assert.Single(loaded.CountryConfigs).CountryType);
+        }
+
+        [Fact]
+        public void RequestConfig_OfAnotherForm_StartsWithNoCountries()
+        {
+            System.IO.Directory.CreateDirectory(_root);
+            File.WriteAllText(Path.Combine(_root, "Config.xml"), "<Other />");
+            var config = new XCRequestConfig();
+            config.Load(_root);
+            Assert.Equal(0, config.Count);
+        }
     }
 }
