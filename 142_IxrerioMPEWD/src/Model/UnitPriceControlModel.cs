@@ -646,16 +646,21 @@ namespace Ixrerio.MP.EWD.Model {
       _resetting = true;
       try {
       _originalItem = trItem.Clone();
+      _initiallyIsCreditItem = trItem.CreditItem;
       this.TrItemSource = trItem;
       SetTransferItems();
 
         if (_trItemAct1 != null) {
         _originalActivityTrade = SetActTradeField(_trItemAct1);
         _activityTrade = _originalActivityTrade;
+        _origMktCond1 = _trItemAct1.MarketConditions;
+        _origHomeAdj1 = _trItemAct1.HomeownerAdjustment;
       }
         if (_trItemAct2 != null) {
         _originalSecondaryActTrade = SetActTradeField(_trItemAct2);
         _secondaryActTrade = _originalSecondaryActTrade;
+        _origMktCond2 = _trItemAct2.MarketConditions;
+        _origHomeAdj2 = _trItemAct2.HomeownerAdjustment;
       }
         HasOPValues = !EstData.IsAddonsAllZero();
       SetUnitFieldOnPriv();
@@ -982,7 +987,7 @@ namespace Ixrerio.MP.EWD.Model {
       if (_trItemAct1 != null) {
         // The trade is put back first, because reassociating a trade can change the activity's
         // unit price before the delta is measured.
-        SetTrade(_trItemAct1, _originalActivityTrade);
+        SetTrade(_trItemAct1, Translator.CmpCodeFromDisplay("L", _originalActivityTrade));
         // This restores each activity's price by adding the difference between the price in the
         // cloned original and the current one. The homeowner flag is already set back at this
         // point, so the current price is read under the original flag.
@@ -992,7 +997,7 @@ namespace Ixrerio.MP.EWD.Model {
         TrItemSource.AddToTotal(originalAct1Price - currentAct1Price, _trItemAct1, decimalPlaces);
       }
       if (_trItemAct2 != null) {
-        SetTrade(_trItemAct2, _originalSecondaryActTrade);
+        SetTrade(_trItemAct2, Translator.CmpCodeFromDisplay("L", _originalSecondaryActTrade));
         double originalAct2Price = _originalItem.GetUnitPrice(_trItemAct2.Act, decimalPlaces);
         double currentAct2Price = _trItemAct2.GetAbsUnitPrice(_originalItem.Homeowner, decimalPlaces);
         TrItemSource.ApportionSoftCosts(EstData, true, false);
