@@ -55,9 +55,8 @@ namespace Ixrerio.MP.EWD.Model.XactContents.CatSelReview
 
 		public void Degrade([NotNull] EDPL edpl)
 		{
-			// Changing the value of an existing key during enumeration can still invalidate the
-			// enumerator, depending on how Overwrite writes to the dictionary.
-			foreach (CatSelDictionaryKey key in _selectors.Keys)
+			// Keys are copied first so that Overwrite may write to the dictionary while looping.
+			foreach (CatSelDictionaryKey key in new List<CatSelDictionaryKey>(_selectors.Keys))
 			{
 				if (key != null)
 				{
@@ -67,7 +66,11 @@ namespace Ixrerio.MP.EWD.Model.XactContents.CatSelReview
 					// replaced with the plain price-list item.
 					if (key.Selector != old.DisplaySelector)
 					{
-						CatSelSearchProcessorDictionary.Overwrite(_selectors, key, key.ToSelectorInfo(edpl));
+						SelectorInfo plain = key.ToSelectorInfo(edpl);
+						if (plain != null)
+						{
+							CatSelSearchProcessorDictionary.Overwrite(_selectors, key, plain);
+						}
 					}
 				}
 			}
