@@ -71,8 +71,8 @@ namespace Ixrerio.MP.EWD.Model.XactContents.CatSelReview {
         }
 
         /// <summary>
-        /// A cache hit calls this synchronously from inside StartNextSearches, so the two methods
-        /// re-enter each other recursively.
+        /// A cache hit calls this synchronously from inside StartNextSearches. The nested
+        /// StartNextSearches call then returns at once and the outer loop goes on.
         /// </summary>
         public void SearchCallBack([NotNull]CatSelItemRow item, [NotNull]BatchObservableCollection<CatSelSuggestion> suggestions) {
 
@@ -83,7 +83,14 @@ namespace Ixrerio.MP.EWD.Model.XactContents.CatSelReview {
         }
         
 
+        [ThreadStatic]
+        private static bool _inStartNextSearches;
+
         private void StartNextSearches() {
+            if (_inStartNextSearches)
+                return;
+            _inStartNextSearches = true;
+            try {
             while (SearchingItems.Count < CONCURRENT_SEARCH_LIMIT && PendingItems.Count > 0) {
                 CatSelItemRow item = null;
                 lock (PendingItems)
@@ -98,6 +105,9 @@ namespace Ixrerio.MP.EWD.Model.XactContents.CatSelReview {
                 item.SearchStarted();
                 SearchProcessor.FindSuggestionsNew(item);
 
+            }
+            } finally {
+                _inStartNextSearches = false;
             }
         }
     }
