@@ -226,10 +226,10 @@ namespace Ixrerio.MP.EWD.Model.XactContents.CatSelReview
 
                 case FilteringCondition.EndsWith:
                     // The length guard keeps the expected index from going negative. For cell
-                    // "abc" and filter "bc", it requires IndexOf to return 3 - 2 = 1. IndexOf
-                    // finds the first match, so the cell "bcbc" with filter "bc" gives 0, not 2,
-                    // and does not count as ending with it.
-                    shouldBePermitted = (isFilterStringEmpty || ((cellContents.Length >= filterString.Length) && (GetIndexOf(cellContents, filterString, isCaseSensitive) == (cellContents.Length - filterString.Length))));
+                    // "abc" and filter "bc", it requires the cell to end with "bc". The match is
+                    // taken at the end, so the cell "bcbc" with filter "bc" counts as ending with
+                    // it.
+                    shouldBePermitted = (isFilterStringEmpty || ((cellContents.Length >= filterString.Length) && cellContents.EndsWith(filterString, isCaseSensitive ? StringComparison.CurrentCulture : StringComparison.CurrentCultureIgnoreCase)));
                     break;
 
                 case FilteringCondition.Contains:
