@@ -77,9 +77,9 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Search
 
             foreach (var searchOptions in searches)
             {
-                // Compares the uncleaned search string; a term that differs only before cleaning
-                // is not top priority.
-                ExecuteSearch(searchOptions, searchOptions.SearchString.Equals(_topPrioritySearch), searchList, isSelectionChange, isShownByUI);
+                // Compares the cleaned search string; a term that differs only before cleaning
+                // is still top priority.
+                ExecuteSearch(searchOptions, SearchProcessor.CleanSearchString(searchOptions.SearchString).Equals(_topPrioritySearch), searchList, isSelectionChange, isShownByUI);
                 isShownByUI = false;
             }
         }
