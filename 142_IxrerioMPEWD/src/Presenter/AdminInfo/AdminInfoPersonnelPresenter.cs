@@ -192,9 +192,8 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
                     var mightBeCompany = personnelItem.TypeAsCompanyTypeString != null;
                     if (mightBeContact)
                     {
-                        // The lookup always uses the Estimator contact type here, whatever the
-                        // row's own contact type is.
-                        _model.State.Xm8Tables.Contact.ExistsAsync(ContactTypeEnum.Estimator, personnelItem.Doc.QuickCode, action);
+                        // The lookup uses the row's own contact type.
+                        _model.State.Xm8Tables.Contact.ExistsAsync(personnelItem.TypeAsContactTypeEnum.Value, personnelItem.Doc.QuickCode, action);
 
                     }
                     else if (mightBeCompany)
