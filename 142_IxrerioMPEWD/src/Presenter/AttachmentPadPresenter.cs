@@ -205,7 +205,7 @@ namespace Ixrerio.MP.EWD.Presenter
 			note.SoundData = null;
 			note.RtfDescription = String.Empty;
 			note.IsAttached = true;
-			note.IsInternal = true;
+			note.IsInternal = false;
 			note.SelectedDate = new XWDateTime(true);
 			note.ItemAutoCreated = ItemAutoCreatedType.User;
 			return note;
