@@ -199,6 +199,7 @@ namespace Ixrerio.MP.EWD.Presenter
         #region Upload Estimate
         private void OnUploadEstToXactClick()
         {
+            SetMainDispatcher();
             AddBusyReason(BUSY_UPLOAD);
             BackgroundWorkerProgressFormViewModel viewModel = new BackgroundWorkerProgressFormViewModel(RS.PROGRESS_REPORT) { WorkerReportsProgress = true };
             viewModel.DoWork += UploadEstToXact_BackgroundWork;
@@ -230,8 +231,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
         private void OnUploadEstFinishedAndSaveFinished(bool success, [CanBeNullAttribute] string error)
         {
-            // The dispatcher captured here is the one on the thread that ran the save callback.
-            SetMainDispatcher();
+            // MainDispatcher was captured on the UI thread when the upload started.
             if(MainDispatcher == null || MainDispatcher.CheckAccess())
             {
                 InternalUploadEstFinishedAndSaveFinished(success, error);
@@ -257,13 +257,19 @@ namespace Ixrerio.MP.EWD.Presenter
             worker.DoWork -= UploadEstToXact_BackgroundWork;
             EDPL edpl = _model.EstDataPL;
 
+            if(e.Error != null || e.Cancelled || !(e.Result is bool) || !(bool)e.Result)
+            {
+                RemoveBusyReason(BUSY_UPLOAD);
+                return;
+            }
+
             AddBusyReason(BUSY_SAVE);
             RemoveBusyReason(BUSY_UPLOAD);
             edpl.SaveAsync(OnUploadEstFinishedAndSaveFinished);
         }
 
         /// <summary>
-        /// Runs off the UI thread. Failures are reported as warnings and do not stop the save in
+        /// Runs off the UI thread. Failures are reported as warnings and stop the save in
         /// the completed handler.
         /// </summary>
         private void UploadEstToXact_BackgroundWork([NotNullAttribute] object sender, [NotNullAttribute] DoWorkEventArgs e)
@@ -303,6 +309,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 return;
             }
             pe.ProgressProvider.Close();
+            e.Result = true;
         }
         #endregion
 
@@ -1483,6 +1490,10 @@ namespace Ixrerio.MP.EWD.Presenter
                             {
                                 _changeStatusMachine.Advancer = new MobileStatusAdvancer();
                             }
+                            else
+                            {
+                                _changeStatusMachine.Advancer = null;
+                            }
                             // Sales tax is checked and set before the steps start, because
                             // packaging and the payment tracker depend on it.
                             _model.EstDataPL.VerifySalesTaxExistsSetIfNeeded();
@@ -2232,6 +2243,7 @@ namespace Ixrerio.MP.EWD.Presenter
             }
             else
             {
+                _recordPaymentsViewModel.CloseDialog -= RecordPaymentsViewModelOnCloseDialog;
                 onComplete();
                 _recordPaymentsViewModel.FinalCleanUp();  // FinalCleanup frees datamodels that need to be available during statemachine..eg time zone.
             }
@@ -2587,6 +2599,10 @@ namespace Ixrerio.MP.EWD.Presenter
                         });
                     }
                 });
+            }
+            else
+            {
+                OnComplete(false, false);
             }
         }
 
@@ -2981,7 +2997,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
             /// <summary>
             /// If no advancer has been set, the standard one is created and kept. Once the mobile
-            /// advancer is assigned, it stays on this machine for later runs too.
+            /// advancer is assigned, it stays on this machine until it is replaced.
             /// </summary>
             public void Advance(Action onComplete)
             {
