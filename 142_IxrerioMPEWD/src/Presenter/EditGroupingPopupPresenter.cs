@@ -313,14 +313,14 @@ namespace Ixrerio.MP.EWD.Presenter
 
             var items = new List<GroupingItem>();
 
-            // Several groupings get the chosen coverage even on Cancel, because Result is not
-            // checked on this path.
+            // Several groupings get the chosen coverage, but not on Cancel.
             if (_idsOfEditedGroupings.Count > 1)
             {
                 int coverageID = ((CoverageDataRow) GroupPadPresenter.CompanyItem).CoverageID;
 
                 //can't edit Name and Code when multiple groupings are selected
-                items.AddRange(_idsOfEditedGroupings.Select(t => new GroupingItem {GrpID = t, CoverageID = coverageID}));
+                if (Result != false)
+                    items.AddRange(_idsOfEditedGroupings.Select(t => new GroupingItem {GrpID = t, CoverageID = coverageID}));
             }
             else
             {
