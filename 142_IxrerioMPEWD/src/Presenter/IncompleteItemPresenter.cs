@@ -114,7 +114,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
             // Changing category resets the selector to MISC, which IsValidCatSel accepts for any
             // category.
-            if (!string.IsNullOrEmpty(value) && Item.Cat != value)
+            if (!string.IsNullOrEmpty(value) && Item.Cat != _model.Translator.CatCodeFromDisplay(value))
             {
                 Item.Cat = _model.Translator.CatCodeFromDisplay(value);
                 Item.Sel = MISC_SELECTOR;
@@ -153,7 +153,7 @@ namespace Ixrerio.MP.EWD.Presenter
         private void SetSelector([CanBeNull] SelectorInfo newSelector)
         {
             if (newSelector == null) return;
-            SetCategory(newSelector.Category);
+            SetCategory(_model.Translator.CatCodeToDisplay(newSelector.Category));
             SetSelector(_model.Translator.SelCodeFromDisplay(newSelector.Category, newSelector.DisplaySelector));
         }
 
@@ -316,9 +316,8 @@ namespace Ixrerio.MP.EWD.Presenter
 
         private bool VaildateQuantity()
         {
-            // This checks Item.Qty, not the edited Quantity field that SaveItem writes to the
-            // model.
-            double value = Item.Qty;
+            // This checks the edited Quantity field that SaveItem writes to the model.
+            double value = Quantity;
             if (value > MAX_QUANTITY ||
                 value < -MAX_QUANTITY)
             {
