@@ -484,12 +484,11 @@ namespace Ixrerio.MP.EWD.Presenter
         // no '-'. A rule name with a dash would be cut at its first dash.
         var uniqueId = pageId.Split(PAGE_ID_DELIMITER)[PAGE_ID_RULE_NAME];
 
-        // Only this rule is re-inspected before the editor is built. The callback builds from
-        // thisViolation, so the fresh result is not passed through and the list holds only the
-        // current violation.
+        // Only this rule is re-inspected before the editor is built. The fresh result is passed
+        // through so the current violation's offending items are brought up to date.
         InsDataNew.InspectAsync(EdPl, new List<string> { uniqueId }, LaunchMode, false, (List<Violation> violations) =>
         {
-          nextPagePresenter = DoPreloadingOfViolationPage(new List<Violation> { thisViolation }, thisViolation,
+          nextPagePresenter = DoPreloadingOfViolationPage(violations, thisViolation,
                 pageId, pageEnum);
 
           // Unknown page kinds yield no presenter. The current page then stays as it is and only
