@@ -665,8 +665,11 @@ namespace Ixrerio.MP.EWD.Presenter.Jewelry
 
                 case "MetalWeightAndLength":
                     setting.MetalWeight = MetalWeight != null ? MetalWeight.Value.ToString() : null;
-                    // Length is saved only under "MetalWeightAndLength", even though a type asking
-                    // only "Length" also shows the length input.
+                    // Length is saved here and also for a type asking only "Length".
+                    setting.Length = Length.Length;
+                    break;
+
+                case "Length":
                     setting.Length = Length.Length;
                     break;
             }
