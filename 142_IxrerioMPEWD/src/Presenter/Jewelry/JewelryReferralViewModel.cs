@@ -282,7 +282,7 @@ namespace Ixrerio.MP.EWD.Presenter.Jewelry
 
             if (resultsViewModel.JewelryResultItems.Count > 0)
             {
-                ShowQuoteResults(resultsViewModel);
+                Dispatch(() => ShowQuoteResults(resultsViewModel));
             }
         }
 
@@ -468,7 +468,10 @@ namespace Ixrerio.MP.EWD.Presenter.Jewelry
             var importAction = new ActionReference<List<JewelryImportItem>>();
             importAction.Action = responseList => 
             {
-                RespondToSingleImport(responseList, responseAction);
+                if (responseList != null)
+                {
+                    RespondToSingleImport(responseList, responseAction);
+                }
                 viewModel.SelectedItemsAction -= importAction.Action;
             };
             viewModel.SelectedItemsAction += importAction.Action;
