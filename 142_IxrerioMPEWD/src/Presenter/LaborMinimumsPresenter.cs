@@ -253,7 +253,7 @@ namespace Ixrerio.MP.EWD.Presenter
             MinimumsDoc minimums = _model.EstData.EmbeddedPL.Minimums;
             // With no drop target, the rows go just before the trailing new row, which is always
             // last.
-            var startIndex = LaborMinimums.Count - 1; // this is the index to use when there is no rowOver
+            var startIndex = LaborMinimums.Count - 2; // this is the index to use when there is no rowOver
             var isTopOfList = false;
             var overRow = rowOver; // overRow will change if moved item will be at the end of the list of non-new items
             var existingRows = new List<LaborMinimumsRow>();
