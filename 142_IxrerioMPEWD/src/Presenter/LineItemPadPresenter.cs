@@ -1164,7 +1164,8 @@ namespace Ixrerio.MP.EWD.Presenter
 		/// <summary>
 		/// Validates and saves the pad item. noUIEvents suppresses dialogs, focus moves and
 		/// clearing, for saves that run in the background. onComplete gets false on an invalid
-		/// category or unit. A save already in progress returns without calling onComplete at all.
+		/// category or unit, and for a background save on failed validation. A save already in
+		/// progress returns without calling onComplete at all.
 		/// </summary>
 		private void SubmitItem(bool noUIEvents, Action<bool> onComplete)
 		{
@@ -1208,6 +1209,9 @@ namespace Ixrerio.MP.EWD.Presenter
                             {
                                 OnCancelCommand();
                             }
+                            // A background save (leaving the item, attachments) goes on with false;
+                            // the OK button's save keeps the pad open so the user can fix the item.
+                            if (noUIEvents) SysAction.RunAction(onComplete, false);
                         }
                         else
                         {
@@ -1321,17 +1325,22 @@ namespace Ixrerio.MP.EWD.Presenter
 				SysAction.RunAction(onValidatedLineItemPad, false, e);
 				return;
 			}
-			// This re-check runs in parallel with the rest of the method. When it fails it reports
-			// a second, failing result after the flow below may already have reported.
+			// The quantity is re-checked first; the rest of the method runs only once the re-check
+			// succeeds, otherwise a single failing result is reported.
 			if (_model.LinStates.QtyIsNaN)
 			{
 				ValidateCalculationFieldAsync(success =>
 				    {
-				        if (success && !_model.LinStates.QtyIsNaN) return;
+				        if (success && !_model.LinStates.QtyIsNaN)
+				        {
+				            FinishValidateLineItemAsyncCalcIsValid(e, onValidatedLineItemPad);
+				            return;
+				        }
 
 				        e.Cancel = true;
 				        SysAction.RunAction(onValidatedLineItemPad, false, e);
 				    });
+				return;
 			}
 
 			double qty = _model.TransferItem.Qty;
@@ -2294,6 +2303,9 @@ namespace Ixrerio.MP.EWD.Presenter
 		{
 			if(DisplayCategory == null)
 				FocusChangedToSelector(true);
+			// The default category may still be loading; the list opens only once a category is set.
+			if(DisplayCategory == null)
+				return;
 
 			LabelFilters filter = LabelFilters.BothPLs;
 			if (EstData.Xm8State.IsAvailable(AvailableEnum.CatsForDirectExternalEstimation))
@@ -2350,7 +2362,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				foreach(EstimateSelectorSLRow row in idRows)
 				{
                     TransferItemDoc tranDoc = TransferItemDoc.Create();
-					_model.TransferItem.Sel = row.Selector; 
+					_model.TransferItem.Sel = Translator.SelCodeFromDisplay(DisplayCategory.Code, row.Selector); 
 					FillFromDefaultVariation(_model.TransferItem.Cat, _model.TransferItem.Sel, false);
 					tranDoc.CloneReferenceFrom(_model.TransferItem);
 					transferContainerDoc.AddItem(tranDoc);
@@ -2395,6 +2407,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		private void SetSelectorCollection()
 		{
 			_selectorCollection.SuppressNotifications();
+			_selectorCollection.Clear();
 			if (EstDataPriceList.PL != null)
 			{
 					//We no longer get the cached item list, but instead we get it from the db from startup
@@ -2958,7 +2971,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				{
 					return _model.DisplayDescription;
 				}
-				_model.TransferItem.RefGrpID = _model.GroupMarks[0];
+				_model.TransferItem.RefGrpID = _model.GroupMarks.Count == 0 ? 0 : _model.GroupMarks[0];
 				string actualDescription;
 				EstData.ExpandDescAndTranslate(_model.TransferItem, out actualDescription); 
 				return actualDescription;
@@ -3192,6 +3205,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 			estimateDialogs.AskYesNoQuestion(RS.EWD2_LIN_ITEM_PAD_SUMMARY_CALC_CHANGE, delegate(bool answeredYes)
 			{
+				if (!answeredYes) return;
 				_model.SummarySaveAnyway = true;
 				{
 
