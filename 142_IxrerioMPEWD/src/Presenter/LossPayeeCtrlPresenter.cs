@@ -152,6 +152,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             OnChange(() => LossPayeeEnabled);
             OnChange(() => LinkEnabled);
+            OnChange(() => LossPayeeVisible);
             CheckReqInput();
         }
 
@@ -178,7 +179,8 @@ namespace Ixrerio.MP.EWD.Presenter
                 return;
             }
 
-            CheckRequiredInputAsync(Rules, UpdateFields);
+            if (!CheckRequiredInputAsync(Rules, UpdateFields))
+                _checkingReqInput = false;
         }
 
         public Func<List<string>, Action<List<Violation>>, bool> CheckRequiredInputAsync { get; set; }
