@@ -220,11 +220,11 @@ namespace Ixrerio.MP.EWD.Presenter
 
         /// <summary>
         /// Editing needs both a writable estimate and the AgeOfRoofNotEditable availability flag to
-        /// be on.
+        /// be off.
         /// </summary>
         public bool IsRoofTypeAndAgeEnabled
         {
-            get { return !IsReadOnly && ED.Xm8State.IsAvailable(AvailableEnum.AgeOfRoofNotEditable); }
+            get { return !IsReadOnly && !ED.Xm8State.IsAvailable(AvailableEnum.AgeOfRoofNotEditable); }
         }
         #endregion
 
