@@ -366,8 +366,8 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
                     if (!isMetric)
                     {
                         _hvacOptsModel = new Sketch.MP.Settings.Model.SketchHVACOptsCtrlModel();
-                        // true is passed because this block only runs when isMetric is false.
-                        _hvacOptsModel.Initialize(plHidden, profileCode, sketchOptions, state, true);
+                        // isMetric is passed, and it is always false inside this block.
+                        _hvacOptsModel.Initialize(plHidden, profileCode, sketchOptions, state, isMetric);
                         AddMacroSelectionOption(RS.COND_CONV_HVAC, MacroOptionType.HVAC, _model.MacroDoc.HasHVAC);
                         HVACPresenter = new Sketch.MP.Settings.Presenter.SketchHVACOptsCtrlPresenter(_hvacOptsModel);
                     }
@@ -407,7 +407,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
                     if (!isMetric)
                     {
                         _deckOptsModel = new Sketch.MP.Settings.Model.SketchDeckOptsCtrlModel();
-                        _deckOptsModel.Initialize(plHidden, profileCode, sketchOptions, state, true);
+                        _deckOptsModel.Initialize(plHidden, profileCode, sketchOptions, state, isMetric);
                         AddMacroSelectionOption(RS.MACRO_CONSTRUCTION(RS.DECK), MacroOptionType.ConstructionDeck, _model.MacroDoc.HasDeckConstruction);
                         DeckPresenter = new Sketch.MP.Settings.Presenter.SketchDeckOptsCtrlPresenter(_deckOptsModel);
                     }
