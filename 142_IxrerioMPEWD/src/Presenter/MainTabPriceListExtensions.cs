@@ -58,6 +58,9 @@ namespace Ixrerio.MP.EWD.Presenter
             var edpl = tab.EstDataPriceList;
             bool isComplete = true;
 
+            if (!String.IsNullOrEmpty(edpl.ED.Prm.PriceList) || tab.EstDataPriceList.ED.UserConfirmedEmptyPL)
+                edpl.UnLockPriceListChanging(PL_CHANGE_LOCK_ID);
+
             // Loops until a price list name is set or the user has confirmed working without one;
             // isComplete makes sure only one selection dialog is open at a time.
             while (String.IsNullOrEmpty(edpl.ED.Prm.PriceList) && !tab.EstDataPriceList.ED.UserConfirmedEmptyPL)
