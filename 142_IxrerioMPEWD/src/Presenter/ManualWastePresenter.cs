@@ -151,6 +151,7 @@ namespace Ixrerio.MP.EWD.Presenter {
         public bool ReloadData() {
             EstData ed = _model.EstimateData;
             _model.Initialize(ed);
+            FillRows();
             VoidDelegate d = this.ViewRefresh;
             if (d != null) {
                 d();
