@@ -196,7 +196,7 @@ namespace Ixrerio.MP.EWD.Presenter {
         /// <summary>
         /// A completed send closes the dialog without the close warning.
         /// </summary>
-        private void SendComplete() { _skipCloseMsg = true; CloseWindow(); }
+        private void SendComplete() { _skipCloseMsg = true; _okToClose = true; CloseWindow(); }
 
         /// <summary>
         /// If no ShowMessageBox handler is attached, nothing is shown and closedAction never runs.
