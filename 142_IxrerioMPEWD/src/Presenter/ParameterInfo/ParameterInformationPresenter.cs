@@ -56,6 +56,7 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo {
 
             if (model.PricingModel != null) {
                 PricingPresenter = new PricingPresenter(model.PricingModel);
+                PricingPresenter.PriceListChanged += PricingPresenterPriceListChanged;
             }
             if (model.AddOnsModel != null) {
                 AddOnsPresenter = new AddOnsPresenter(model.AddOnsModel);
@@ -112,9 +113,10 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo {
 
         public override void Refresh()
         {
-            // Only the read-only status is applied here; the mitigation rule set in the
-            // constructor is not re-checked.
-            SetReadOnly(this._model.EstData.IsReadOnlyStatus());
+            // The read-only status and the mitigation rule set in the constructor are both
+            // re-checked here.
+            SetReadOnly(this._model.EstData.IsReadOnlyStatus() ||
+                this._model.EstData.Info.ProjType == ProjectType.Mitigation);
             PricingPresenter.Refresh();
             AddOnsPresenter.Refresh();
             ReportTextPresenter.Refresh();
