@@ -1041,9 +1041,9 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo
             {
                 if (newJurisdictionSet)
                 {
-                    // The setter converts the stored value from display form, so this relies on
-                    // the display form and the stored form matching for this value.
-                    Jurisdiction = _model.EstDataPriceList.ED.Prm.Jurisdiction;
+                    // The setter converts the value from display form, so the stored value is
+                    // converted to display form first.
+                    Jurisdiction = _translator.SalesTaxDescToDisplay(_model.EstDataPriceList.ED.Prm.Jurisdiction);
 
                     // update all the labor lineitems to use new sales tax value 
                     _model.EstDataPriceList.SetSalesTaxesFromPL(_model.EstDataPriceList.PL, true);
