@@ -664,9 +664,11 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo
 			if ( endLoadAvailableHeaders )
 			{
 				// Runs outside the lock so the deferred header load can take the lock again in
-				// BeginNewCompanyHeaderAsyncOperation. The stored action is not cleared, so a
-				// later end of a list load runs it again.
-				SysAction.RunAction( this._onLoadingHeadersComplete );
+				// BeginNewCompanyHeaderAsyncOperation. The stored action is cleared before it runs,
+				// so a later end of a list load does not run it again.
+				Action onLoadingHeadersComplete = this._onLoadingHeadersComplete;
+				this._onLoadingHeadersComplete = null;
+				SysAction.RunAction( onLoadingHeadersComplete );
 			}
 		}
 
