@@ -45,12 +45,14 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo
                 //message
                 string message = RS.EWD2_CLEAR_LIN_SALVAGE;
 
-                // The callback ignores answeredYes, so it saves and closes on either answer
-                // whenever it is invoked.
+                // The callback saves and closes only when the user answers yes.
                 AskYesNoQuestion(message, answeredYes =>
                     {
-                        _model.Save();
-                        CloseWindow();
+                        if (answeredYes)
+                        {
+                            _model.Save();
+                            CloseWindow();
+                        }
                     });
             }
             else
@@ -127,9 +129,8 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo
 
         public bool CoveragesVIsible
         {
-            // True only when the model has no coverage list; a non-null list, even an empty one,
-            // hides it.
-            get { return Coverages != null ? false : true; }
+            // True only when the model supplies a coverage list; a null list hides it.
+            get { return Coverages != null ? true : false; }
         }
 
         public string Title
