@@ -159,9 +159,9 @@ namespace Ixrerio.MP.EWD.Presenter
                 _repriceEstimate = _model.GetRepriceEstimate();
                 _repriceEstimate.PrepareEstimateForReprice();
 
-                // The check screen opens only for more than one item; with zero or one, repricing
+                // The check screen opens when any item needs checking; with none, repricing
                 // runs at once.
-                if (_repriceEstimate.ItemsToCheck.Count > 1)
+                if (_repriceEstimate.ItemsToCheck.Count > 0)
                 {
                     RepriceCheckItemsModel repriceCheckItemsModel = new RepriceCheckItemsModel(_repriceEstimate);
                     RepriceCheckItemsPresenter repriceCheckItemsPresenter = new RepriceCheckItemsPresenter(repriceCheckItemsModel);
