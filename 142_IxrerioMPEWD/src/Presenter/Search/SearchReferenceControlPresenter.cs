@@ -659,8 +659,7 @@ namespace Ixrerio.MP.EWD.Presenter.Search
 
         /// <summary>
         /// Finds the first component of division "M" in the item's activity assemblies and lists
-        /// vendor items for it; if no such component is found, the grid keeps whatever rows it
-        /// already has.
+        /// vendor items for it; if no such component is found, the grid is cleared.
         /// </summary>
         private void PopulateMILResultsSmartListData(string componentCode)
         {
@@ -723,6 +722,10 @@ namespace Ixrerio.MP.EWD.Presenter.Search
                     {
                         this.MILResultsViewModel.SetRows(this.GetMILResultsRows(data));
                     });
+            }
+            else
+            {
+                this.MILResultsViewModel.ClearRows();
             }
         }
 
