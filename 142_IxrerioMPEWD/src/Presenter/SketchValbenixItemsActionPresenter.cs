@@ -54,8 +54,10 @@ namespace Ixrerio.MP.EWD.Presenter
             set
             {
                 _model.NumOfAttentionNeededObjs = value;
-                // Raises ValbenixItemsVersion rather than its own name, because the version text
-                // depends on this count.
+                // Raises its own name, the add-button state and ValbenixItemsVersion, because the
+                // button state and the version text depend on this count.
+                OnChange("NumOfAttentionNeededObjs");
+                OnChange("AddValbenixItemsBtnIsValid");
                 OnChange("ValbenixItemsVersion");
             }
         }
