@@ -207,18 +207,19 @@ namespace Ixrerio.MP.EWD.Presenter
                             // 10 joined with "5" with Qty 5 becomes "10+5" with Qty 15.
                             if (c.CalcQty.ContainsKey(kvp.Key))
                             {
-                                ICalcQtyCombo existingComboValues = c.CalcQty[kvp.Key];
+                                // The combos are boxed structs shared with the source items, so a
+                                // copy is changed and stored, never the shared box itself.
+                                ICalcQtyCombo existingComboValues = (ICalcQtyCombo)System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(c.CalcQty[kvp.Key]);
                                 ICalcQtyCombo lineItemComboValues = kvp.Value;
                                 existingComboValues.Calc += $"+{lineItemComboValues.Calc}";
                                 existingComboValues.Qty += lineItemComboValues.Qty;
-                                // The combo is assigned back to the dictionary, so the edit also
-                                // takes effect if ICalcQtyCombo is a value type.
+                                // The changed copy is assigned back to this row's dictionary only.
                                 c.CalcQty[kvp.Key] = existingComboValues;
                             }
                             else
                             {
-                                // This adds the incoming combo object itself, so if it is a
-                                // reference type it is shared with the source item.
+                                // This adds the incoming combo object itself; it is shared with the
+                                // source item, so a later join above changes a copy of it.
                                 c.CalcQty.Add(kvp.Key, kvp.Value);
                             }
                             ((IValbenixItem)c).Qty += kvp.Value.Qty;
