@@ -214,7 +214,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		}
 		/// <summary>
 		/// Re-entry guard: EnableControls sets this property while it is already running. A
-		/// Homeowner performer keeps its current value, so OP cannot be switched on here for
+		/// Homeowner performer accepts only non-OP, so OP cannot be switched on here for
 		/// homeowner work.
 		/// </summary>
 		public bool OPRadioChecked
@@ -227,7 +227,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				_updatingOP = true;
 
 				// Set Radio button for non OP but don't let operator change to OP
-				if (WorkPerformType.Homeowner != _model.WorkPerformedBy)
+				if (WorkPerformType.Homeowner != _model.WorkPerformedBy || !value)
 				{
 					_model.UseOverheadAndProfit = value;
 					SaveChanges(false); //throw dirty flag for IRestorabe
@@ -1226,14 +1226,15 @@ namespace Ixrerio.MP.EWD.Presenter
 		}
 
 		/// <summary>
-		/// Yes only sets the allow flag and does not go on to CheckForUnitTooLarge, so after this
-		/// answer the chain ends without saving.
+		/// Yes sets the allow flag and goes on to CheckForUnitTooLarge; No resets the adjustment
+		/// and ends the chain without saving.
 		/// </summary>
 		private void ValidateSecondaryActHomeownerAdjustmentsClosed(MessageBoxModel mbModel)
 		{
 			if (mbModel.Result == Result.Yes)
 			{
 				_model.AllowNegHomeownerAdjSecondaryAct = true;
+				CheckForUnitTooLarge();
 			}
 			else
 			{
