@@ -516,12 +516,14 @@ namespace Ixrerio.MP.EWD.Presenter.XactContents.CatSelReview
                 // but does not change when a new selector is selected if the category hasn't changed
                 // since NewSelCode is a pairing of CategoryCode + Selector Display Code. We'll commit
                 // the category, selector and selChanged here to keep it simple.
-                CatSelItem.NewCat = _translator.CatCodeFromDisplay(selector.Category);
+                var newCat = _translator.CatCodeFromDisplay(selector.Category);
+                var newSel = _translator.SelCodeFromDisplay(selector.Category, selector.DisplaySelector);
 
                 //PR 197252 / PR-ARS-158
-                CatSelItem.SelChanged = (selector.DisplaySelector != CatSelItem.NewSel || selector.Category != CatSelItem.NewCat);
+                CatSelItem.SelChanged = (newSel != CatSelItem.NewSel || newCat != CatSelItem.NewCat);
 
-                CatSelItem.NewSel = _translator.SelCodeFromDisplay(selector.Category, selector.DisplaySelector);
+                CatSelItem.NewCat = newCat;
+                CatSelItem.NewSel = newSel;
                 CatSelItem.TrItem.ManagementInformationReviewed = true;
                 // The row Key identifies the item; suppressActualCommit is passed to the save
                 // delegate.
