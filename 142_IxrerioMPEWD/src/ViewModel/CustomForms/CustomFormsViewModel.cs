@@ -148,6 +148,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
                     versionId, 
                     formData.FormTemplateId,
                     (bool retrievedSuccessfully, CustomFormJsonRecord record) =>
+                                    DispatcherManager.BeginInvoke(() =>
                                     {
                                         var selectionItem = new CustomFormGenericSelectionItem(
                                             formData.FormTemplateId,
@@ -171,7 +172,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
                                             false,
                                             isReadOnlyStatus);
                                         RemoveFormFromAddListIfMaxReached(selectionItem);
-                                    });
+                                    }));
             }
 
             foreach (var formObj in _formsData.Forms.Values)
