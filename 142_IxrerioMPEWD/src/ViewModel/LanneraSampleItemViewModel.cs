@@ -34,7 +34,7 @@ namespace Ixrerio.MP.EWD.ViewModel
     public LANNERAItemSampleType SampleType
     {
       get { return _model.SampleType; }
-      set { _model.SampleType = value; OnChange("SampleType"); }
+      set { _model.SampleType = value; OnChange("SampleType"); OnChange("ShowLaborRate"); OnChange("ShowTestForAsbestos"); }
     }
 
     [CanBeNull]
@@ -160,9 +160,8 @@ namespace Ixrerio.MP.EWD.ViewModel
     [NotNull]
     public string UnitOfMeasurement
     {
-      // A null unit is reported as squares here, even though LaborRateQuestion treats null as
-      // square feet.
-      get { return _model.UnitOfMeasure ?? UNIT_SQUARES; }
+      // A null unit is reported as square feet here, matching how LaborRateQuestion treats null.
+      get { return _model.UnitOfMeasure ?? UNIT_SQUARE_FEET; }
     }
 
     public bool AllowSquares
