@@ -257,8 +257,11 @@ namespace Ixrerio.MP.EWD.ViewModel
     {
       // The edited form is saved back only when it differs from the stored custom items, so
       // closing without edits does not mark the estimate as changed.
+      // The sample items already stored (by a send, a print or a preview) are kept with their IDs.
       var currentCustomItemsDoc = _model.EstData.CustomItems;
       var updatedCustomItemsDoc = GetUpdatedBaseCustomItemsDoc();
+      foreach (CustomItemDoc customItemDoc in currentCustomItemsDoc)
+        updatedCustomItemsDoc.Add(new CustomItemDoc(customItemDoc));
       if (CustomItemsDoc.IsDifferent(currentCustomItemsDoc, updatedCustomItemsDoc))
       {
         _model.EstData.CustomItems = updatedCustomItemsDoc;
@@ -282,10 +285,14 @@ namespace Ixrerio.MP.EWD.ViewModel
         BusyContent = "Uploading to XactNet...";
         SendToXactNet();
       }
+      else
+      {
+        _model.EstData.CustomItems = GetUpdatedCustomItems(false);
+      }
 
       BusyContent = "Printing...";
-      // Printing runs after any upload and then closes the view, which compares the base document
-      // and may overwrite the custom items the upload just set.
+      // Printing runs after any upload and then closes the view, which keeps the sample items just
+      // set.
       SysFunc.RunFunc(ShowReport, _model.EstData, PrintFormat.Print);
       CloseView();
       IsPrinting = false;
@@ -301,8 +308,7 @@ namespace Ixrerio.MP.EWD.ViewModel
       IsPrinting = true;
       BusyContent = "Generating Report...";
       // Preview replaces the estimate's custom items with the form contents, sample items
-      // included, but does not set Changed. CloseView may later replace them again with the base
-      // document only.
+      // included, but does not set Changed. CloseView keeps those sample items.
       _model.EstData.CustomItems = GetUpdatedCustomItems(false);
       SysFunc.RunFunc(ShowReport, _model.EstData, PrintFormat.Preview);
       IsPrinting = false;
