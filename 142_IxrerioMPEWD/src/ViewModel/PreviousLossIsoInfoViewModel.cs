@@ -42,8 +42,8 @@ namespace Ixrerio.MP.EWD.ViewModel {
         public Dictionary<string, ISOInsuredDoc> InsuredCollection { get; set; }
         public ObservableCollection<Ixrerio.Data.Contact.PhoneDoc> InsuredPhoneCollection { get { return _insuredPhoneCollection; } set { _insuredPhoneCollection = value; } }
         /// <summary>
-        /// Changing the selection rebuilds the insured details, but only address and occupation
-        /// raise change notices; the phone collection is replaced without one.
+        /// Changing the selection rebuilds the insured details; address, occupation and the
+        /// replaced phone collection raise change notices.
         /// </summary>
         public string SelectedInsured { 
             get { return _selectedInsured; } 
@@ -54,6 +54,7 @@ namespace Ixrerio.MP.EWD.ViewModel {
 
                     OnChange("InsuredAddress");
                     OnChange("InsuredOccupation");
+                    OnChange("InsuredPhoneCollection");
                 }
             }
         }
