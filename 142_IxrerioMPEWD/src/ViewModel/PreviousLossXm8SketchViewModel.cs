@@ -200,8 +200,9 @@ namespace Ixrerio.MP.EWD.ViewModel {
                 }
             }
 
-            // First throws when no sketch was found, so the level list must be non-empty by here.
-            SelectedSketch = SketchCollection.First();
+            // When no sketch was found, no sketch is selected.
+            if (SketchCollection.Count > 0)
+                SelectedSketch = SketchCollection.First();
         }
 
         /// <summary>
