@@ -24,6 +24,10 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 
 		private AutoSearchResultsRefineModel _model;
 
+		private Dispatcher _uiDispatcher;
+
+		private bool _loadPending;
+
         public event Action<SearchOptions> RunRefineSearch;
 
         [NotNull]
@@ -39,7 +43,19 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
         }
 
         [CanBeNull]
-        public Dispatcher UIDispatcher { private get; set; }
+        public Dispatcher UIDispatcher
+        {
+            private get { return _uiDispatcher; }
+            set
+            {
+                _uiDispatcher = value;
+                if (_loadPending && value != null)
+                {
+                    _loadPending = false;
+                    LoadResults();
+                }
+            }
+        }
 
 		public bool ResultsVisible
 		{
@@ -87,8 +103,8 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 
         private void UIDispatcherInvoke([NotNull]Action action)
         {
-            // With no UIDispatcher set, the action is dropped and nothing loads, so the
-            // UIDispatcher must be assigned before results arrive.
+            // With no UIDispatcher set, the action is dropped; LoadResults waits for the
+            // UIDispatcher to be assigned instead.
             if (UIDispatcher != null)
                 UIDispatcher.Invoke(action);
         }
@@ -119,6 +135,11 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 
 		private void LoadResults()
 		{
+            if (UIDispatcher == null)
+            {
+                _loadPending = true;
+                return;
+            }
             // The outer Invoke runs the loaders on the UI thread. Their inner Invoke calls then
             // run synchronously on that same thread.
             UIDispatcherInvoke(
