@@ -330,13 +330,24 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
       SplitOutSearchResultsSubGroups(tamSearchResults, xactContentEtimateResults,
         integratedInternetSearchResults, combinedSearchResults, refineResultsByResults);
 
-      // Each collection is replaced with a new one, not cleared and refilled, so bindings to the
-      // old collection do not see the new results.
+      // Each collection is replaced with a new one, not cleared and refilled, so the properties
+      // and their visibility flags are announced as changed afterwards.
       TamSearchResultItemViewModels = CreateAutoSearchResultsItemViewModels(tamSearchResults);
       CombinedSearchResultItemViewModels = CreateAutoSearchResultsItemViewModels(combinedSearchResults);
       XactContentsSearchResultItemViewModels = CreateAutoSearchResultsItemViewModels(xactContentEtimateResults);
       IntegratedInternetSearchResultItemViewModels = CreateAutoSearchResultsItemViewModels(integratedInternetSearchResults);
       RefineViewModel = CreateAutoSearchResultsRefineViewModel(refineResultsByResults);
+
+      OnChange("TamSearchResultItemViewModels");
+      OnChange("TamSearchResultsVisible");
+      OnChange("CombinedSearchResultItemViewModels");
+      OnChange("CombinedSearchResultsVisible");
+      OnChange("XactContentsSearchResultItemViewModels");
+      OnChange("XactContentsSearchResultsVisible");
+      OnChange("IntegratedInternetSearchResultItemViewModels");
+      OnChange("IntegratedInternetSearchResultsVisible");
+      OnChange("RefineViewModel");
+      OnChange("RefineResultsVisible");
     }
 
     private void SplitOutSearchResultsSubGroups([NotNull]ICollection<SearchResultsSetSubGroup> tamResults,
