@@ -383,11 +383,24 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
             }
             else
             {
-                // Each component code starts its own async search. Each callback replaces the
-                // rows, so the last one to finish is what stays shown.
+                // Each component code starts its own async search. Each callback adds its rows to
+                // those already found, so the results of all codes stay shown.
+                List<SearchResultItem> componentItems = new List<SearchResultItem>();
                 foreach (string componentCode in ComponentCodes)
                 {
-                    GlobalXCMILSearch.MILSearch.GetItemsByComponentCodeAsync(componentCode, "*", EDPL.ED.Info.ProfileCode, SetResultsRows);
+                    GlobalXCMILSearch.MILSearch.GetItemsByComponentCodeAsync(componentCode, "*", EDPL.ED.Info.ProfileCode, results =>
+                    {
+                        if (null == results)
+                        {
+                            return;
+                        }
+
+                        lock (componentItems)
+                        {
+                            componentItems.AddRange(results);
+                            SetResultsRows(new List<SearchResultItem>(componentItems));
+                        }
+                    });
                 }
             }
         }
