@@ -113,7 +113,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
     }
     public void SetPath(SearchPath path, [CanBeNull] SearchOptions currentSearchOptions, SearchType? searchType)
     {
-      _model.SetPath(GetPath(path, currentSearchOptions, searchType));
+      _model.SetPath(GetPath(path, currentSearchOptions, searchType).Where(link => link != null).ToArray());
       OnChange(PROPERTY_NAME_PATH);
     }
     public void AddLink(Link linkToAdd)
@@ -227,8 +227,8 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
       TRAIL_PATHS[(int)SearchPath.Related] = new[] { HOME, PL, RELATED };
       TRAIL_PATHS[(int)SearchPath.Similar] = new[] { HOME, PL, SIMILAR };
       TRAIL_PATHS[(int)SearchPath.MiscItem] = new[] { HOME, PL, MISC_ITEM };
-      // The second entry is left null. GetPath fails on this path when it sets SearchOptions on
-      // the last link.
+      // The second entry is left null. GetPath skips setting SearchOptions on a null last link,
+      // and SetPath leaves the null out of the trail.
       TRAIL_PATHS[(int)SearchPath.FEC] = new Link[] { HOME, null };
       TRAIL_PATHS[(int)SearchPath.Division] = new[] { HOME, DIVISION };
       TRAIL_PATHS[(int)SearchPath.Category] = new[] { HOME, CATEGORY };
@@ -285,16 +285,18 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
       }
       // The last link keeps the search options, so clicking it can reopen the same search. In the
       // default case this writes onto the shared link in TRAIL_PATHS. For FEC the last entry is
-      // null, so this line throws.
-      pathToReturn[pathToReturn.Length - 1].SearchOptions = currentSearchOptions;
+      // null, so it is skipped.
+      if (pathToReturn[pathToReturn.Length - 1] != null)
+        pathToReturn[pathToReturn.Length - 1].SearchOptions = currentSearchOptions;
       SetLinkTextForSearchType(pathToReturn, searchType);
       // This runs after the search type text is set. For trails that start Home >
       // AutoSearchResults > REFINE_PLACEHOLDER, index 2 is the placeholder that is relabelled
       // here.
       pathToReturn = SetRefineBy(pathToReturn, currentSearchOptions);
       // This is stored after the trail is built, so the next replacements or price range page
-      // extends this page's trail.
-      _lastPath = path;
+      // extends this page's trail. Paths without a trail of their own are not stored.
+      if (TRAIL_PATHS[(int)path] != null)
+        _lastPath = path;
       return pathToReturn;
     }
     /// <summary>
