@@ -221,8 +221,8 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 			get
 			{
 				// Reads _estData, which is set only by RegisterForRefreshMessage; before that call
-				// this getter throws. A missing custom-items document counts as zero items.
-				CustomItemsDoc customItems = _estData.CustomItems;
+				// it counts as zero items. A missing custom-items document counts as zero items.
+				CustomItemsDoc customItems = _estData == null ? null : _estData.CustomItems;
 				int lanneraItemsCount = customItems == null ? 0 : customItems.Count;
 				return lanneraItemsCount > 0;
 			}
