@@ -477,6 +477,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 			}
 
 			InternetConnection.Current.StatusChanged -= CurrentConnectionStatusChanged;
+			_model.EDPL.ED.UIExchange.EstUICommunicate -= UIExchange_EstUICommunicate;
 
 			base.CleanUpMemory();
 		}
