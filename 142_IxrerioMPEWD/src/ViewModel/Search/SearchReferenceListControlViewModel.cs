@@ -243,6 +243,9 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 
             _model.LoadItems(() => 
             {
+                if (_model == null)
+                    return;
+
                 // An empty property name tells bindings that all properties changed, refreshing
                 // both lists, their visibility flags and headers at once.
                 OnChange(string.Empty);
