@@ -224,6 +224,11 @@ namespace Ixrerio.MP.EWD.ViewModel
                             // A saved tag filter can only be restored if the tag was found on a
                             // current item in FillUsedCollections. Otherwise the key is not in
                             // FilterTypesCache.
+                            if (!FilterTypesCache.ContainsKey(key))
+                            {
+                                continue;
+                            }
+
                             switch (FilterTypesCache[GetTagKey(tag)].FilterBaseType)
                             {
                                 case FilterBindingObject.FilterBaseType.Amount:
