@@ -263,6 +263,8 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                 // The height depends on EmailSectionVisible when the additional-info section is
                 // hidden, so the window must be told to re-read it.
                 OnChange("DialogHeight");
+                OnChange(() => PreviewButtonVisible);
+                OnChange(() => ResendCollaborationLinkText);
             }
         }
 
@@ -937,7 +939,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                             // Detached only on this path, so a close that does not go through the
                             // question keeps the handler attached to the model's list.
                             _model.ItemsList.CollectionChanged -= OnModelItemsListCollectionChanged;
-                            CloseWindow();
+                            _model.Closed = true;
                         }
                     });
                     return retVal;
@@ -1028,8 +1030,6 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                             {
                                 //delete the zip folder
                                 Directory.Delete(Path.GetDirectoryName(zipFile), true);
-                                base.ShowInfoWithNoParent(RS.XCC_CLOSE_AND_CONNECT);
-                                CloseWindow();
                             });
                         }
                     }
@@ -1080,6 +1080,11 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                               // on the estimate messenger receives it, not just this dialog's
                               // views.
                               Messenger.Send(new XCRefreshMessage(true, null));
+                              if (!success)
+                              {
+                                  Invoke(dispatcher, () => OnAfterConnect(false));
+                                  return;
+                              }
 
                               // Callbacks may come back on a worker thread; the connect message is
                               // marshalled to the dispatcher captured when Send was clicked.
