@@ -151,7 +151,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 RCV = _rcv;
                 Depreciation = penny;
                 // Any other negative ACV is clamped to zero.
-                ACV = SysMath.AtLeastZero(dollar);
+                ACV = trItem.CreditItem ? dollar : SysMath.AtLeastZero(dollar);
             }
             else
             {
