@@ -548,6 +548,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 // DivideAll divides the currently filtered Items rather than every item in the
                 // estimate, so items hidden by the filters are left out.
                 int numItems = DivideAll ? Items.Count : _selectedItems.Count;
+                if (numItems == 0) return;
 
                 var req = PricingTaskRequest.CreateDistributionTask(EstimateData.Info.ProfileCode, EstimateData.Info.ProjCode, EstimateData.Xm8State.CompanyType);
 
