@@ -117,6 +117,10 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 // show the warning message and set the completion result
                 // of the Task source when done
                 ShowWarning.RunAction(errorMessage, () => tcs.TrySetResult(null));
+                if (ShowWarning == null)
+                {
+                    tcs.TrySetResult(null);
+                }
 
                 // return the appropriate Task
                 return tcs.Task;
@@ -203,8 +207,14 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             }, CancellationToken.None, TaskCreationOptions.None, DefaultTaskScheduler)
             .ContinueWith(task =>
             {
-                // Runs on the UI thread; an exception in the background task is rethrown here by
-                // Result.
+                // Runs on the UI thread; an exception in the background task is observed here and
+                // reported as Failed.
+                if (task.IsFaulted || task.IsCanceled)
+                {
+                    task.Exception?.Handle(e => true);
+                    onComplete.RunAction(ImportStatus.Failed, false, ED.RootGrpID, null);
+                    return;
+                }
                 po<ImportStatus, bool, int, SearchData> result = task.Result;
 
                 onComplete.RunAction(result.Status, result.GroupingModified, result.ParentGrpID, result.Searches);
