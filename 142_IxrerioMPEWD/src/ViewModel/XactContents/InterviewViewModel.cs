@@ -246,12 +246,15 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
 						if (searchMode == MILSearchManager.MILSearchMode.XactNet)
 						{
-							RefineSearchViewModel.FindItemsOfLikeKindAndQuality(item);
-
-							if (ActivePane == SearchPane.CombinedItems)
+							ThreadSafeEnvoke(() =>
 							{
-								_messenger.Send(new SwitchToTabMessage(SearchPane.VendorItems));
-							}
+								RefineSearchViewModel.FindItemsOfLikeKindAndQuality(item);
+
+								if (ActivePane == SearchPane.CombinedItems)
+								{
+									_messenger.Send(new SwitchToTabMessage(SearchPane.VendorItems));
+								}
+							});
 						}
 
 						return;
@@ -328,6 +331,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 			// add the distributed row to the estimate and that doesn't work.
 			if (row != null
 				&& row.IsModifyRow
+				&& !row.IsDistributed
 				&& XactContentsSearchProcessor.CheckCache(row.Description, EdPl))
 			{
 				// check cache 
