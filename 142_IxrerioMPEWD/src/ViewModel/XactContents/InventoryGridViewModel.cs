@@ -1881,6 +1881,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             if (MultipleGroupingsSelected || IsReadOnly)
             {
                 RemoveAddRow();
+                _addRowIndex = ADD_ROW_DEFAULT;
             }
             else
             {
@@ -2214,7 +2215,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             if (row == null)
             {
                 // insert the new row 
-                int itemIndex = _addRowIndex >= 0 ? _addRowIndex : Math.Max(0, Rows.Count - 1);
+                int itemIndex = _addRowIndex >= 0 ? _addRowIndex : Rows.Count;
 
                 ItemDoc nextItem;
                 if (item.GetNextSiblingNotAttached(out nextItem))
@@ -2229,7 +2230,10 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 row = new InventoryGridRow(trItem, _lineItemData, _priceCalculator, estData.Xm8State.ProfileLastUsed.ShowStatusIndicator);
                 // insert before add row
                 Rows.Insert(itemIndex, row);
-                _addRowIndex++;
+                if (_addRowIndex >= 0 && itemIndex <= _addRowIndex)
+                {
+                    _addRowIndex++;
+                }
             }
             AddNotesToRow(row, item);
             row.Refresh(trItem);
