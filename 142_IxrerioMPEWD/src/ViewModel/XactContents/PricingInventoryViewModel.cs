@@ -101,11 +101,10 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents {
 		}
 
 		/// <summary>
-		/// Removals are ignored, so LineItems can keep rows that the grid no longer has until a
-		/// Reset or Refresh rebuilds the list.
+		/// A removal or a Reset rebuilds LineItems from the grid's rows.
 		/// </summary>
 		private void Rows_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
-			if (e == null || e.Action == NotifyCollectionChangedAction.Remove) {
+			if (e == null) {
 				return;
 			}
 
@@ -134,6 +133,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents {
 						this.OnChange(() => LineItems);
 					}
 					break;
+				case NotifyCollectionChangedAction.Remove:
 				case NotifyCollectionChangedAction.Reset:
 					SetLineItems();
 					break;
@@ -141,12 +141,12 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents {
 		}
 
 				/// <summary>
-				/// Rebuilds the list and then subscribes to the grid rows. Each call adds another
-				/// subscription, and CleanUpActions removes only one, so repeated calls lead to
-				/// repeated handling of each Add.
+				/// Rebuilds the list and then subscribes to the grid rows. Repeated calls keep a
+				/// single subscription, which CleanUpActions removes.
 				/// </summary>
 				public void Refresh() {
 			SetLineItems();
+			_inventoryGridViewModel.Rows.CollectionChanged -= Rows_CollectionChanged;
 			_inventoryGridViewModel.Rows.CollectionChanged += Rows_CollectionChanged;
 		}
 
@@ -284,10 +284,13 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents {
 
 		/// <summary>
 		/// Toggles the highlight and saves the item without a price list check, then moves on to
-		/// the next row. SelectedItem must not be null here.
+		/// the next row. Does nothing when no item is selected.
 		/// </summary>
 		private void SkipPricingHandler() {
 			InventoryGridRow row = SelectedItem;
+			if (row == null) {
+				return;
+			}
 			row.IsHighlighted = !row.IsHighlighted;
 			EdPl.ED.LIN_ModifyItemNoPLCheck(row.Id, row.TransferItem, false, true);
 			SelectNext();
