@@ -139,6 +139,8 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                     // ICAROSE_XCENTRIC; in any other mode such an item is ignored.
                     if(Core.Busi.GlobalXCMILSearch.MILSearch.GetExpectedSearchMethod(out result) == Core.Busi.MILSearchManager.MILSearchMode.ICAROSE_XCENTRIC)
                     {
+                      ThreadSafeEnvoke(() =>
+                      {
                         RefineSearchViewModel.FindItemsOfLikeKindAndQuality(item);                    
                         // From the combined pane the view switches to the vendor tab, where the
                         // results appear once created.
@@ -148,6 +150,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                             _messenger.Send(new SwitchToTabMessage(SearchPane.VendorItems));
 
                         }
+                      });
                     }
                     
                 }
