@@ -1237,12 +1237,16 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents {
 				onComplete.RunAction(features);
 			}
 			else {
-				GetItemHierarchyByCatSelAsync(searcher, category, selector, countryType, (rec) =>
+				GetItemHierarchyByCatSelAsync(searcher, category, selector, countryType, (rec) => {
+					if (rec == null) {
+						onComplete.RunAction(null);
+						return;
+					}
 					searcher.GetFeatureDataByTypeIDAsync(rec.HierarchyID, infos => {
 						FeatureInfosByCatSelCache.Add(key, infos);
 						onComplete.RunAction(infos);
-					})
-				);
+					});
+				});
 			}
 		}
 
