@@ -174,6 +174,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Search
                         SearchResults.StopSuppressingNotifications();
                     }
 
+                    _currentUri = null;
                     IsHomeVisible = true;
                     WebPageUrl = null;
                     ClearHistory();
@@ -315,7 +316,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Search
                 }
 
                 // If parsing fails, uri stays null and the navigation goes to home.
-                Uri.TryCreate(url, UriKind.RelativeOrAbsolute, out uri);
+                Uri.TryCreate(url, UriKind.Absolute, out uri);
             }
 
             return uri;
