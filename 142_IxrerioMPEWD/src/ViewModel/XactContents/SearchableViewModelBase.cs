@@ -671,9 +671,8 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         private bool AreRowsAddable(IEnumerable<SmartListRow> rows)
         {
             // A price-list row in first position makes the whole selection addable, whatever the
-            // other rows are. FirstOrDefault is called on rows before the null test below, so a
-            // null rows throws here.
-            if (rows.FirstOrDefault() as PriceListSearchResultRow != null)
+            // other rows are. A null rows falls through to the test below.
+            if (rows != null && rows.FirstOrDefault() as PriceListSearchResultRow != null)
                 return true;
 
             // Contents rows are addable only when none of them can drill down. Both Unknown and
