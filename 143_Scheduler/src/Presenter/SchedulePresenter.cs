@@ -426,10 +426,15 @@ namespace Scheduler.Presenter
 
 					// Only the first running instance is told to end its run, with the /later
 					// state passed as wParam (1 or 0). This instance then exits.
-					if ((handles != null) && (handles[0].ToInt32() > 0))
+					IntPtr runningHandle = IntPtr.Zero;
+					if (handles != null)
+					{
+						runningHandle = Array.Find(handles, h => h.ToInt32() > 0);
+					}
+					if (runningHandle != IntPtr.Zero)
 					{
 						IntPtr laterFlag = new IntPtr(_laterMode ? 1 : 0);
-						User32.SendMessage(handles[0], XC_END_TIMER_RUN_MSG, laterFlag, IntPtr.Zero);
+						User32.SendMessage(runningHandle, XC_END_TIMER_RUN_MSG, laterFlag, IntPtr.Zero);
 						// This reset keeps a later save on close from acting on /later.
 						_laterMode = false; // reset so we don't try to save when presenter closes
 						return false;
@@ -741,6 +746,7 @@ namespace Scheduler.Presenter
 							if (localSettingData.Get("xNet", out tevTmrSetDoc))
 							{
 								tevTmrSetDoc.Later = new XWDateTime();
+								XNetSettingDoc.Later = new XWDateTime();
 								Xm8State.CoreTables.InstanceData.AddOrUpdate(true, InstanceDataType.TimerSettings, System.Environment.MachineName, "", localSettingData);
 							}
 						}
@@ -755,11 +761,12 @@ namespace Scheduler.Presenter
 										XNetSettingDoc.Operations.Exists("Send"), Xm8State.CoreTables);
 						}
 
-						// If the dialog does not return true, this method returns from inside the
-						// try, so RestoreItemSendStatus below does not run and LaunchIxrerio is not
+						// If the dialog does not return true, the item send flags are restored and
+						// this method returns from inside the try, so LaunchIxrerio is not
 						// called.
 						if (standardView.ShowDialog(false) != true)
 						{
+							RestoreItemSendStatus(Xm8State.CoreTables, itemsCache);
 							return (false);
 						}
 					}
@@ -1051,7 +1058,7 @@ namespace Scheduler.Presenter
 
 			if (shouldSave)
 			{
-				SaveDoc();
+				SaveDoc(this.XNetSettingDoc);
 			}
 		}
 
