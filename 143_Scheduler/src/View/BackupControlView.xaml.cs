@@ -110,7 +110,6 @@ namespace Scheduler.View {
 				Presenter.BKSettingDoc.StartTimes.Add(new TimerStartTimeDoc(hour, minute));
 
 			if (Presenter.DataXferbackupPath != browser.Directory) {
-				Presenter.DataXferbackupPath = browser.Directory;
 				if (Presenter.DataXferbackupPath != browser.Directory) {
 					Presenter.DataXferbackupPath = browser.Directory;
 					// Only a changed path is written to the instance data table.
