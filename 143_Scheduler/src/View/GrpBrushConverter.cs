@@ -4,17 +4,20 @@ using System.Windows.Media;
 
 namespace Scheduler.View {
 	/// <summary>
-	/// Any true value among the bindings gives a blue group, otherwise red. Every value is cast to
-	/// bool, so all bindings must supply bools.
+	/// Any true value among the bindings gives a blue group, otherwise red. A non-bool value met
+	/// before any true value gives no brush.
 	/// </summary>
 	public class GrpBrushConverter : IMultiValueConverter {
 		public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
-			// Only the first value's type is checked. A non-bool there, for example an unset
-			// binding, returns null and no brush.
+			// A non-bool value, for example an unset binding, met before any true value
+			// returns null and no brush.
 			if (values[0] is bool) {
 				var goodGroup = false;
-				foreach (var value in values)
+				foreach (var value in values) {
+					if (!goodGroup && !(value is bool))
+						return null;
 					goodGroup = goodGroup || (bool)value;
+				}
 
 				if (goodGroup)
 					return new SolidColorBrush(Colors.LightSteelBlue);
