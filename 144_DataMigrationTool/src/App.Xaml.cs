@@ -72,6 +72,7 @@ namespace DataMigrationTool
 
         private static bool _hasShownPopup;
         private static bool _fromSystem;
+        private static bool _isShuttingDown;
 
         public App()
         {
@@ -119,6 +120,8 @@ namespace DataMigrationTool
                 Directory.CreateDirectory(MigFile.ConfigurationRemote);
             SetMigrationParameters(e.Args);
             MoveConfigFilesToRemoteLocationIfNeeded();
+            if (_isShuttingDown)
+                return;
 
             if (ShouldLaunch())
             {
@@ -162,7 +165,7 @@ namespace DataMigrationTool
 
             // While projects are still queued the tool runs hidden in the tray unless ForceOpen is
             // set.
-            if (_parameters.ForceOpen || hasProjectDataFinished)
+            if (hasProjectDataFinished || _parameters.ForceOpen)
                 ShowWindow();
         }
 
@@ -284,11 +287,11 @@ namespace DataMigrationTool
         {
             if (File.Exists(MigFile.MigrationParametersPersonalPath))
             {
-                // If the file deserializes to null, this still returns true, so the caller's later
-                // SetValuesFromParams would be reading a null _parameters.
+                // If the file deserializes to null, this returns false, so the caller falls back
+                // to the arguments.
                 _parameters = JsonConvert.DeserializeObject<MigrationParameters>(File.ReadAllText(MigFile.MigrationParametersPersonalPath));
                 UpdateMigrationParametersWithNetworkParametersIfApplicable();
-                return true;
+                return _parameters != null;
             }
             return false;
         }
@@ -528,6 +531,7 @@ namespace DataMigrationTool
 
         private static void ShutDownMigration()
         {
+            _isShuttingDown = true;
             DisposeNotifyIcon();
             // Send marshals the shutdown onto the UI thread, so this can be called from worker
             // threads. _uiContext must already be captured in OnStartup.
