@@ -75,7 +75,7 @@ namespace DataMigrationTool.Data
         }
 
         /// <summary>
-        /// Returns an empty string if the directory, name or extension is missing. Example: if
+        /// Returns an empty string if the directory or name is missing. Example: if
         /// "dir/a.jpg" exists, the result is "dir/a_1.jpg", then "dir/a_2.jpg".
         /// </summary>
         public static string GetUniqueFileName(string path)
@@ -84,7 +84,7 @@ namespace DataMigrationTool.Data
             var fileName = Path.GetFileNameWithoutExtension(path);
             var type = Path.GetExtension(path);
 
-            if (string.IsNullOrEmpty(dir) || string.IsNullOrEmpty(fileName) || string.IsNullOrEmpty(type))
+            if (string.IsNullOrEmpty(dir) || string.IsNullOrEmpty(fileName))
             {
                 return string.Empty;
             }
