@@ -210,6 +210,7 @@ namespace DataMigrationTool.Data
                         // Mirrors the 28 cache tree into the 29 folder. Copy throws on an existing
                         // file and stops the rest of the copy.
                         destinationFile = sourceFile.Replace(xssCache28, xssFolderPath);
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(destinationFile));
                         System.IO.File.Copy(sourceFile, destinationFile); 
                     }
                 }
