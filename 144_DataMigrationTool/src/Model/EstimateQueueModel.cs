@@ -456,6 +456,11 @@ namespace DataMigrationTool.Model
                         {
                             SingleProjectUploadOrArchiveComplete(currentMigrationRow);
                         }
+                        else if (nextQueueItem.Item2 != MigrationDestination.Migration &&
+                                 nextQueueItem.Item2 != MigrationDestination.Upload)
+                        {
+                            RemoveFromQueue(currentProjectGuid);
+                        }
                     }
                     else
                     {
@@ -641,6 +646,11 @@ namespace DataMigrationTool.Model
                     }
                 }
 
+                if (_clientId.IsNullOrEmpty() || _signatureBase.IsNullOrEmpty())
+                {
+                    throw new NetworkTaskException(NetworkTaskException.ErrorType.NoInternet, "No client id was returned.");
+                }
+
                 MainModel.Instance.UpdateCommonHeaders();
                 long xid = MainModel.Instance.GetXidForUserCode(currentMigrationRow.ProjectOwner);
                 // If the project owner has no id and this is not a network install, the current
@@ -783,6 +793,11 @@ namespace DataMigrationTool.Model
                 {
                     Task.Run(() => ArchiveProject(currentMigrationRow));
                 }
+                else
+                {
+                    RemoveProjectFromBeingArchived(guid);
+                    RemoveFromQueue(guid);
+                }
             }
         }
 
@@ -858,13 +873,20 @@ namespace DataMigrationTool.Model
             else
             {
                 // A failed archive is treated as a missing estimate, which removes it from the
-                // pending totals before the row is removed below.
+                // pending totals before the item is dequeued below.
                 ChangeDestinationForQueueItem(currentMigrationRow.Guid, MigrationDestination.EstimateNotFound);
             }
 
-            // The old estimate row is deleted and the item dequeued whether or not the archive
-            // succeeded.
-            SingleProjectUploadOrArchiveComplete(currentMigrationRow);
+            // The old estimate row is deleted only when the archive succeeded; the item is
+            // dequeued either way.
+            if (archiveResult)
+            {
+                SingleProjectUploadOrArchiveComplete(currentMigrationRow);
+            }
+            else
+            {
+                RemoveFromQueue(currentMigrationRow.Guid);
+            }
             RemoveProjectFromBeingArchived(currentMigrationRow.Guid);
             currentMigrationRow.IsSyncing = false;
             SyncButtonPresenter.Instance.StopSyncing(SyncSource.Projects);
