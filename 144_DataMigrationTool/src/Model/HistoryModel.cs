@@ -118,9 +118,13 @@ namespace DataMigrationTool.Model
         name = nameSplit[0];
         renamedProjectCode = nameSplit[1];
       }
-      // Convert.ToInt32 throws on a non-numeric destination field, so the constructor fails rather
-      // than getting a null row.
-      var row = new MigrationRow(split[0], name, string.Empty, guid, String.Empty, split[3],""){RenamedProjectCode=renamedProjectCode, Destination = Convert.ToInt32(split[4])};
+      // A non-numeric destination field makes the row malformed, so it comes back null.
+      int destination;
+      if( !int.TryParse( split[4], out destination ) )
+      {
+        return null;
+      }
+      var row = new MigrationRow(split[0], name, string.Empty, guid, String.Empty, split[3],""){RenamedProjectCode=renamedProjectCode, Destination = destination};
       return row;
     }
 
