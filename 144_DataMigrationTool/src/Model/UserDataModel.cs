@@ -78,7 +78,11 @@ namespace DataMigrationTool.Model
         // starts over next time.
         File.WriteAllText( MigFile.UserDataBackupFinishedPath, "" );
         migrationComplete.RunAction();
-      } );
+      } ).ContinueWith( task =>
+      {
+        Log.WriteLog( LogLevel.Error, task.Exception?.GetBaseException().Message );
+        migrationComplete.RunAction();
+      }, System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted );
 
     }
 
@@ -90,8 +94,8 @@ namespace DataMigrationTool.Model
     private static void MigrateStatements(IXm8State xm8State28, IXm8State xm8State29, List<UserRecord> users)
     {
       var filter = new ModelOpeningStatementFilter();
-      var statements28 = xm8State28.Xm8Tables.ModelOpeningStatement.GetDataItems(filter);
-      var statements29 = xm8State29.Xm8Tables.ModelOpeningStatement.GetDataItems(filter);
+      var statements28 = ReadFrom28( () => xm8State28.Xm8Tables.ModelOpeningStatement.GetDataItems(filter) );
+      var statements29 = ReadFrom29( () => xm8State29.Xm8Tables.ModelOpeningStatement.GetDataItems(filter) );
       var addStatements = new List<ModelOpeningStatementData>();
       foreach( var statement28 in statements28 )
       {
@@ -125,7 +129,7 @@ namespace DataMigrationTool.Model
       // Rows are added after the comparison loop, so additions never affect matching in this run.
       foreach( var statement in addStatements )
       {
-        xm8State29.Xm8Tables.ModelOpeningStatement.Add( statement );
+        WriteTo29( () => xm8State29.Xm8Tables.ModelOpeningStatement.Add( statement ) );
       }
     }
 
@@ -135,8 +139,8 @@ namespace DataMigrationTool.Model
     private static void MigrateCompanies(IXm8State xm8State28, IXm8State xm8State29, List<UserRecord> users)
     {
       var filter = new CompanyFilter();
-      var data28 = xm8State28.Xm8Tables.Company.GetDataItems( filter );
-      var data29 = xm8State29.Xm8Tables.Company.GetDataItems( filter );
+      var data28 = ReadFrom28( () => xm8State28.Xm8Tables.Company.GetDataItems( filter ) );
+      var data29 = ReadFrom29( () => xm8State29.Xm8Tables.Company.GetDataItems( filter ) );
       var addData = new List<CompanyDocData>();
       foreach( var item28 in data28 )
       {
@@ -169,7 +173,7 @@ namespace DataMigrationTool.Model
 
       foreach( var item in addData )
       {
-        xm8State29.Xm8Tables.Company.Add( item );
+        WriteTo29( () => xm8State29.Xm8Tables.Company.Add( item ) );
       }
     }
 
@@ -179,8 +183,8 @@ namespace DataMigrationTool.Model
     private static void MigrateClaimReps(IXm8State xm8State28, IXm8State xm8State29, List<UserRecord> users)
     {
       var filter = new ContactFilter();
-      var data28 = xm8State28.Xm8Tables.Contact.GetDataItems( filter );
-      var data29 = xm8State29.Xm8Tables.Contact.GetDataItems( filter );
+      var data28 = ReadFrom28( () => xm8State28.Xm8Tables.Contact.GetDataItems( filter ) );
+      var data29 = ReadFrom29( () => xm8State29.Xm8Tables.Contact.GetDataItems( filter ) );
       var addData = new List<ContactDocData>();
       foreach( var item28 in data28 )
       {
@@ -212,7 +216,7 @@ namespace DataMigrationTool.Model
       }
       foreach( var item in addData )
       {
-        xm8State29.Xm8Tables.Contact.Add( item );
+        WriteTo29( () => xm8State29.Xm8Tables.Contact.Add( item ) );
       }
     }
 
@@ -222,8 +226,8 @@ namespace DataMigrationTool.Model
     private static void MigrateCompanyHeaders(IXm8State xm8State28, IXm8State xm8State29, List<UserRecord> users)
     {
       var filter = new CompanyHeaderFilter();
-      var headerData28 = xm8State28.Xm8Tables.CompanyHeader.GetDataItems( filter );
-      var headerData29 = xm8State29.Xm8Tables.CompanyHeader.GetDataItems( filter );
+      var headerData28 = ReadFrom28( () => xm8State28.Xm8Tables.CompanyHeader.GetDataItems( filter ) );
+      var headerData29 = ReadFrom29( () => xm8State29.Xm8Tables.CompanyHeader.GetDataItems( filter ) );
       var addHeaders = new List<CompanyHeaderDocData>();
       foreach( var header28 in headerData28 )
       {  
@@ -256,10 +260,37 @@ namespace DataMigrationTool.Model
 
       foreach( var header in addHeaders )
       {
-        xm8State29.Xm8Tables.CompanyHeader.Add( header );
+        WriteTo29( () => xm8State29.Xm8Tables.CompanyHeader.Add( header ) );
       }
     }
 #endif
+
+    private static T ReadFrom28<T>(Func<T> read)
+    {
+      lock(MigLock.DbAccessLock)
+      {
+        DbConnect.SetDataPathTo28();
+        return read();
+      }
+    }
+
+    private static T ReadFrom29<T>(Func<T> read)
+    {
+      lock(MigLock.DbAccessLock)
+      {
+        DbConnect.SetDataPathTo29();
+        return read();
+      }
+    }
+
+    private static void WriteTo29(Action write)
+    {
+      lock(MigLock.DbAccessLock)
+      {
+        DbConnect.SetDataPathTo29();
+        write();
+      }
+    }
 
     private static XfrBackupEngine Build28XfrBackupEngine(string backupPath)
     {
@@ -280,7 +311,7 @@ namespace DataMigrationTool.Model
       var userDataPath = MigFile.UserDataFolderPath;
       if( !String.IsNullOrEmpty( userCode ) )
       {
-        MainModel.Instance.Xm8State28.SetUserAndProfile(App.UserCode, "", out String message );
+        MainModel.Instance.Xm8State28.SetUserAndProfile(userCode, "", out String message );
         userDataPath = Path.Combine(MigFile.UserDataFolderPath, userCode);
       }
 
