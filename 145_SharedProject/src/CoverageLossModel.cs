@@ -121,8 +121,8 @@ namespace Shared.Project
                 // below uses the same CoverageDoc reference.
                 CoverageModel coverage = Coverages[row];
                 UpdateCoverages();
+                AllCoverages.Remove(Coverages[row]);
                 Coverages.RemoveAt(row);
-                AllCoverages.RemoveAt(row);
                 ((ProjectDoc)_estData.EstimateDoc).Adm.CoverageLossInfo.Coverages.Items.Remove(coverage.CoverageDoc);
             }
         }
