@@ -96,8 +96,8 @@ namespace Shared.Project.Documents
         public void UpdateAllDocuments()
         {
             UpdateDocumentsFromFileSystem(AllDocuments);
-            // In-flight downloads are not filtered by project, unlike the failed ones below.
-            CurrentDownloads.ForEach(meta =>
+            // In-flight downloads are filtered by project, like the failed ones below.
+            CurrentDownloads.Where(meta => meta.ProjectGUID == ProjectGUID).ToList().ForEach(meta =>
                 AllDocuments.Add(new DocumentModel()
                 {
                     ID = meta.Element.Code,

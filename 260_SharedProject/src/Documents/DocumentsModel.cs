@@ -103,12 +103,11 @@ namespace Shared.Project.Documents
         /// </summary>
         public void UpdateAllDocuments()
         {
-            // Downloads in progress are added without filtering by project, whereas failed
-            // downloads are filtered by ProjectGUID.
+            // Downloads in progress and failed downloads are both filtered by ProjectGUID.
             UpdateDocumentsFromFileSystem(AllDocuments);
 
             // include docs that are currently being downloaded
-            CurrentDownloads.ForEach((meta) =>
+            CurrentDownloads.Where(meta => meta.ProjectGUID == ProjectGUID).ToList().ForEach((meta) =>
             {
                 AllDocuments.Add(new DocumentModel()
                 {
