@@ -121,16 +121,17 @@ namespace Shared.Project
 
         public bool SetAdjustedGrandTotalAmt(double amount)
         {
-            // An equal value, or a rejected set, clears the changed flag instead of leaving it, so
-            // one no-op call can hide an earlier change.
-            _adjustedGrandTotalChanged = !_grandTotalAdjustment.AdjustedGTAmt.Equals(amount) && _grandTotalAdjustment.SetAdjustedGrandTotalAmt(amount);
-            return _adjustedGrandTotalChanged;
+            // An equal value, or a rejected set, leaves the changed flag as it was.
+            bool changed = !_grandTotalAdjustment.AdjustedGTAmt.Equals(amount) && _grandTotalAdjustment.SetAdjustedGrandTotalAmt(amount);
+            _adjustedGrandTotalChanged |= changed;
+            return changed;
         }
 
         public bool SetAdjustedGrandTotalPercent(double percent)
         {
-            _adjustedGrandTotalChanged = !_grandTotalAdjustment.AdjustedGTPercent.Equals(percent) && _grandTotalAdjustment.SetAdjustedGrandTotalPercent(percent);
-            return _adjustedGrandTotalChanged;
+            bool changed = !_grandTotalAdjustment.AdjustedGTPercent.Equals(percent) && _grandTotalAdjustment.SetAdjustedGrandTotalPercent(percent);
+            _adjustedGrandTotalChanged |= changed;
+            return changed;
         }
 
         public void ClearGrandTotalValues()

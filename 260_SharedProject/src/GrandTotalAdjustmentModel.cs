@@ -107,18 +107,19 @@ namespace Shared.Project
         public bool SetAdjustedGrandTotalAmt( double amount )
         {
             // Setting the same amount again counts as no change and does not call the setter. A
-            // later failed or equal set resets the flag to false, even if an earlier set changed
-            // the value.
-            _adjustedGrandTotalChanged = !_grandTotalAdjustment.AdjustedGTAmt.Equals( amount ) &&
-                                         _grandTotalAdjustment.SetAdjustedGrandTotalAmt( amount );
-            return _adjustedGrandTotalChanged;
+            // later failed or equal set leaves the flag as it was.
+            bool changed = !_grandTotalAdjustment.AdjustedGTAmt.Equals( amount ) &&
+                           _grandTotalAdjustment.SetAdjustedGrandTotalAmt( amount );
+            _adjustedGrandTotalChanged |= changed;
+            return changed;
         }
 
         public bool SetAdjustedGrandTotalPercent( double percent )
         {
-            _adjustedGrandTotalChanged = !_grandTotalAdjustment.AdjustedGTPercent.Equals( percent ) &&
-                                         _grandTotalAdjustment.SetAdjustedGrandTotalPercent( percent );
-            return _adjustedGrandTotalChanged;
+            bool changed = !_grandTotalAdjustment.AdjustedGTPercent.Equals( percent ) &&
+                           _grandTotalAdjustment.SetAdjustedGrandTotalPercent( percent );
+            _adjustedGrandTotalChanged |= changed;
+            return changed;
         }
 
         public void ClearGrandTotalValues()
