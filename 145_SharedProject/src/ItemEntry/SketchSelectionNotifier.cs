@@ -233,6 +233,7 @@ namespace Shared.Project.ItemEntry
 
             // Update items in the selected group
             ReloadAddedItemsList();
+            NotifyAddedItemObservers();
 
             // notify callers
             NotifySelectedGroupsObservers(SelectedGroups);
