@@ -208,6 +208,7 @@ namespace Shared.Project
 					if (minimumDoc.ID.Equals(id))
 					{
 						minimumDoc.Amount = newBaseAmount;
+						_estData.Changed = true;
 						_estData.RecalculateLaborMinimumAdjustedAmount(id);
 						laborMinimum.AdjustedValue = _estData.GetLaborMinAdjustedAmount(id);
 						return;
@@ -238,8 +239,7 @@ namespace Shared.Project
 					if (minimumDoc.ID.Equals(id))
 					{
 						minimumDoc.Apply = apply;
-						// Marks the flag as set by the user and flags the estimate as changed,
-						// which ModifyBaseAmount does not do.
+						// Marks the flag as set by the user and flags the estimate as changed.
 						minimumDoc.ApplyModified = true;
 						_estData.RecalculateLaborMinimumAdjustedAmount(id);
 						laborMinimum.AdjustedValue = _estData.GetLaborMinAdjustedAmount(id);

@@ -214,6 +214,7 @@ namespace Shared.Project
                     if (estMin.ID.Equals(id))
                     {
                         estMin.Amount = newBaseAmount;
+                        _estData.Changed = true;
                         _estData.QuickLookup.RecalculateLaborMinimumAdjustedAmount(id);
                         minimumItem.AdjustedValue = _estData.QuickLookup.GetLaborMinAdjustedAmount(id);
                         break;
@@ -223,8 +224,8 @@ namespace Shared.Project
         }
 
         /// <summary>
-        /// Unlike ModifyBaseAmount, this marks the apply flag as user-modified and flags the
-        /// estimate as changed. An unchanged value returns early, so neither flag is set.
+        /// This marks the apply flag as user-modified and flags the estimate as changed. An
+        /// unchanged value returns early, so neither flag is set.
         /// </summary>
         public void ModifyApply(int id, bool apply)
         {
