@@ -79,7 +79,7 @@ namespace Shared.Project
 				if (FilterID == "-1")
 				{
 					// If the filter ID is the other images, then include additional within - 1.
-					_images = allImages.Where(imageDoc => imageDoc.FilterID == FilterID || imageDoc.FilterID == "").ToList();
+					_images = allImages.Where(imageDoc => imageDoc.FilterID == FilterID || string.IsNullOrEmpty(imageDoc.FilterID)).ToList();
 				}
 				else
 				{
@@ -104,8 +104,10 @@ namespace Shared.Project
 			PhotoModel photoModel = media as PhotoModel;
 			if (photoModel != null)
 			{
-				// Only drops the photo from this view; the project image list and files are left
-				// as they are.
+				// The project image entry and files are kept, but its FilterID is cleared and
+				// saved.
+				photoModel.ImageDoc.FilterID = null;
+				photoModel.Save(true);
 				_images.Remove(photoModel.ImageDoc);
 			}
 		}
