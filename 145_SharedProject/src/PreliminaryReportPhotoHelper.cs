@@ -67,7 +67,7 @@ namespace Shared.Project
 				.Aggregate((IFormQuestion) null, (accum, section) => 
 					section.QuestionGroups.Select(pair => pair.Value)
 						.Aggregate<IFormQuestionGroup, IFormQuestion>(null, (a2, group) =>
-							group.Questions.Select(pair => pair.Value).FirstOrDefault(q => q.Type == QuestionType.AnnotatedImage))	 ?? accum)
+							group.Questions.Select(pair => pair.Value).FirstOrDefault(q => q.Type == QuestionType.AnnotatedImage) ?? a2)	 ?? accum)
 				.SetImageAnswers(filenames.ToList());
 
 			// Forms are saved before the estimate so the estimate save includes the new answers.
