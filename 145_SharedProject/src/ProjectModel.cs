@@ -830,9 +830,8 @@ namespace Shared.Project
                 // Use new code copy estdoc to make a copy of the sketch data:
                 var roofDoc = new RoofMeasurementDoc();
                 roofDoc.ID = ed_rmDocs.NextAvailID();
-                // FirstOrDefault throws here if the update has no property measurements, because
-                // GetProviderName is called on null.
-                roofDoc.ProviderName = updateData.PropertyMeasurements.FirstOrDefault().GetProviderName(true);
+                // The provider name stays null when the update has no property measurements.
+                roofDoc.ProviderName = updateData.PropertyMeasurements.FirstOrDefault()?.GetProviderName(true);
                 roofDoc.DateImported = new XWDateTime(DateTime.Now, SaveFormat.TimeStamp); //XACT-9600 MET-265
 
                 Document doc = updateData.GetDOM();
