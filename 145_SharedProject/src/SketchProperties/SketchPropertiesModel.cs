@@ -413,7 +413,7 @@ namespace Shared.Project.SketchProperties
                         // Values that convert to numbers are compared with DoubleEQ's tolerance,
                         // so 2.0 and 2.0000000001 can count as equal; other values fall back to
                         // Equals.
-                        property.IsMultipleValue = !SysMath.DoubleEQ(Convert.ToDouble(lastValue), Convert.ToDouble(selectedProp.Value));
+                        property.IsMultipleValue |= !SysMath.DoubleEQ(Convert.ToDouble(lastValue), Convert.ToDouble(selectedProp.Value));
                     }
                     catch (FormatException) 
                     {
@@ -435,8 +435,7 @@ namespace Shared.Project.SketchProperties
         }
         
         /// <summary>
-        /// The lock state flips once per selected object inside the loop, so with an even number of
-        /// objects it ends where it started.
+        /// The lock state flips once, after the loop, and is then applied to every selected object.
         /// </summary>
         public void LockChanged(Sketch.Busi.Property property)
         {
@@ -450,9 +449,10 @@ namespace Shared.Project.SketchProperties
                     properties.AddRange(GetDependentProperties(dependentProps));
                 }
 
-                property.LockState =  (property.LockState == LockOptions.LOCKED ? LockOptions.UNLOCKED : LockOptions.LOCKED);
-                EndEditLock(property);
             }
+
+            property.LockState =  (property.LockState == LockOptions.LOCKED ? LockOptions.UNLOCKED : LockOptions.LOCKED);
+            EndEditLock(property);
         }
 
         private void EndEditLock(Property property)

@@ -379,7 +379,7 @@ namespace Shared.Project.SketchProperties
                 {
                     try
                     {
-                        property.IsMultipleValue = !SysMath.DoubleEQ(Convert.ToDouble(value),
+                        property.IsMultipleValue |= !SysMath.DoubleEQ(Convert.ToDouble(value),
                             Convert.ToDouble(property2.Value));
                     }
                     catch (Exception ex) when (ex is FormatException || ex is InvalidCastException)
@@ -405,15 +405,14 @@ namespace Shared.Project.SketchProperties
                 {
                     properties.AddRange(GetDependentProperties(dependentProps));
                 }
-
-                // This toggle runs once per selected shape, so with an even number of shapes the
-                // lock state ends where it started. The dependent properties built above are not
-                // used.
-                property.LockState = property.LockState == LockOptions.Locked
-                    ? LockOptions.Unlocked
-                    : LockOptions.Locked;
-                EndEditLock(property);
             }
+
+            // The lock state flips once, after the loop, and is then applied to every selected
+            // shape. The dependent properties built above are not used.
+            property.LockState = property.LockState == LockOptions.Locked
+                ? LockOptions.Unlocked
+                : LockOptions.Locked;
+            EndEditLock(property);
         }
 
         void EndEditLock(Property property)
