@@ -80,8 +80,9 @@ namespace Shared.Project
         {
             if (media is VideoModel videoModel)
             {
-                // Only the view changes here; the document entry and FilterID are kept and nothing
-                // is saved.
+                // The document entry is kept, but its FilterID is cleared and saved.
+                videoModel.VideoDoc.FilterID = null;
+                videoModel.Save(true);
                 _videos.Remove(videoModel.VideoDoc);
             }
         }
