@@ -29,10 +29,10 @@ namespace Ixrerio.UI.EWD
         public bool FocusControl()
         {
             // With no selection the first month is used. ContainerFromItem returns null before the
-            // containers are generated, and the Focus call then throws.
+            // containers are generated, and no focus is given then.
             ListBoxItem first = SelectedListBoxItem(_listBoxMonth);
 
-            if (first.Focus())
+            if (first != null && first.Focus())
             {
                 return true;
             }
