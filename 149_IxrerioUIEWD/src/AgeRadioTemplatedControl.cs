@@ -53,9 +53,24 @@ namespace Ixrerio.UI.EWD
 			if (ageUpDown != null)
 			{
 				ageUpDown.LostFocus -= OnAgeEditFinished;
-				// Unhooking itself keeps Cleanup from running again on a later unload; it is only
-				// hooked when the age editor exists.
+				// Unhooking itself keeps Cleanup from running twice; it is hooked again when the
+				// control is loaded again, and only when the age editor exists.
 				Unloaded-= Cleanup;
+				Loaded -= Rewire;
+				Loaded += Rewire;
+			}
+		}
+
+		private void Rewire(object sender, RoutedEventArgs e)
+		{
+			Loaded -= Rewire;
+			var ageUpDown = GetTemplateChild("_ageUpDown") as RadNumericUpDown;
+			if (ageUpDown != null)
+			{
+				ageUpDown.LostFocus -= OnAgeEditFinished;
+				ageUpDown.LostFocus += OnAgeEditFinished;
+				Unloaded -= Cleanup;
+				Unloaded += Cleanup;
 			}
 		}
 
