@@ -242,9 +242,9 @@ namespace Ixrerio.UI.EWD
 		{
 			var ctrlKeyPressed = PlatformHelpers.IsControlOrCommandPressed();
 
-			// Exact match, so any extra modifier beyond Shift and Alt fails; ctrl is checked
-			// separately through the platform helper.
-			if (Keyboard.Modifiers == (ModifierKeys.Shift |
+			// Exact match apart from Control, so any other modifier beyond Shift and Alt fails;
+			// ctrl is checked separately through the platform helper.
+			if ((Keyboard.Modifiers & ~ModifierKeys.Control) == (ModifierKeys.Shift |
 			                           ModifierKeys.Alt))
 			{
 				if (ctrlKeyPressed)
