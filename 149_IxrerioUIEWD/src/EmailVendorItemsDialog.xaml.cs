@@ -93,7 +93,7 @@ namespace Ixrerio.UI.EWD
                 memoryStream.Seek(0, SeekOrigin.Begin);
 
                 // cleanup and return
-                Byte[] imageBytes = memoryStream.GetBuffer();
+                Byte[] imageBytes = memoryStream.ToArray();
                 memoryStream.Close();
                 imageStream.Close();
                 imageStream.Dispose();
