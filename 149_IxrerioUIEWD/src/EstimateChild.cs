@@ -30,12 +30,11 @@ namespace Ixrerio.UI.EWD
 
         public static void UnSubscribeRequest(string profile, string project, RequestNavigationDelegate requestNavigation)
         {
-            // Unsubscribing keeps the key but sets it to null, without checking that the delegate
-            // passed in is the one stored, so it also clears a handler added later for the same
-            // pair.
+            // Unsubscribing keeps the key but sets it to null, only when the delegate passed in
+            // is the one stored, so a handler added later for the same pair is kept.
             var key = GetRequestsKey(profile, project);
 
-            if (_requests.ContainsKey(key))
+            if (_requests.ContainsKey(key) && _requests[key] == requestNavigation)
             {
                 _requests[key] = null;
             }
