@@ -106,13 +106,11 @@ namespace Ixrerio.UI.EWD
 
 			DataContext = _presenter;
 
-			// Warning is subscribed only on first initialization, because an initialized presenter
-			// is taken to already have this handler. CleanUpControl unsubscribes it
+			// Warning is removed before it is added, so this view holds exactly one subscription
+			// whether or not the presenter is already initialized. CleanUpControl unsubscribes it
 			// unconditionally.
-			if (!_presenter.IsInitialized)
-			{
-				_presenter.Warning += SendWarning;
-			}
+			_presenter.Warning -= SendWarning;
+			_presenter.Warning += SendWarning;
 
 			_presenter.YesNoQuestion += AskYesNoQuestion;
 
@@ -172,6 +170,7 @@ namespace Ixrerio.UI.EWD
 				_presenter.PresentGroupingDeleteView = null;
 				_presenter.PresentEstGroupSLView = null;
 				_presenter.ExpandGroupingItem = null;
+				_presenter.SelectGroupingItem = null;
 				_presenter.RestoreExpandedState = null;
 				_presenter.SetSelections -= SetSelections;
 				_presenter.OnGroup = null;
@@ -182,6 +181,8 @@ namespace Ixrerio.UI.EWD
 				_presenter.OpenGroupingPasteDialog -= OpenGroupingPasteDialog;
 				_presenter.NavigateToSketch -= NavigateToSketch;
 				_presenter.CloseGroupingPadFormRequested -= OnCloseGroupingPadFormViewRequested;
+				_presenter.ShowLinDupView -= ShowLinDupView;
+				_presenter.ShowLineItemPadDialogView = null;
 				_presenter.ShowBaseDimensionForm -= ShowBaseDimensionForm;
 				_presenter.CleanupEvent -= CleanUpControl;
 			}
