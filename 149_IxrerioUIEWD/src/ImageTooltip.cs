@@ -116,8 +116,8 @@ namespace Ixrerio.UI.EWD
         }
 
         /// <summary>
-        /// Shows only the header text at a location. The null URL is passed on to the cache lookup
-        /// and the fetch thread.
+        /// Shows only the header text at a location. The null URL is passed on, and no lookup or
+        /// fetch is made for it.
         /// </summary>
         public void ShowImageTooltip(string headerText, Point location, IWin32Window owner)
         {
@@ -132,14 +132,22 @@ namespace Ixrerio.UI.EWD
         }
 
         /// <summary>
-        /// On a cache hit the picture is used with no network call and without setting the current
+        /// On a cache hit the picture is used with no network call and its URL becomes the current
         /// URL. On a miss the loading text is shown and the fetch runs on its own thread.
         /// </summary>
         private void BeginGetImage(string imageURL)
         {
+            if (imageURL == null)
+            {
+                _currImg = null;
+                _currTipText = " ";
+                return;
+            }
+
             Image tempImg;
             if (_imageCache.GetImage(imageURL, out tempImg))
             {
+                _currUrl = imageURL;
                 _currImg = tempImg;
                 return;
             }
@@ -292,6 +300,7 @@ namespace Ixrerio.UI.EWD
                 try
                 {
                     webRequest = HttpUtils.CreateWebRequest(_currUrl);
+                    _currUrl = webRequest.RequestUri.AbsoluteUri;
                     // Timeout covers getting the response, and ReadWriteTimeout covers reading the
                     // body stream.
                     webRequest.Timeout = 5000;
@@ -354,6 +363,20 @@ namespace Ixrerio.UI.EWD
                                     _currImg = Images.GetIndependentImage(remoteImage);
                                     _imageCache.AddImage(tempUrl, _currImg);
                                 }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        try
+                        {
+                            request.EndGetResponse(asyncResult).Close();
+                        }
+                        catch (WebException ex)
+                        {
+                            if (ex.Response != null)
+                            {
+                                ex.Response.Close();
                             }
                         }
                     }
