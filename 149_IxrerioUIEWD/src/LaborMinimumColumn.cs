@@ -122,8 +122,8 @@ namespace Ixrerio.UI.EWD
         [NotNull]
         protected TextBox GetBasicEditTextBox(string path, LaborMinimumsRow row, string matchingRegEx = null)
         {
-            // The path argument is not used here; the text binding always comes from
-            // DataMemberBinding.
+            // The text binding comes from DataMemberBinding; the path argument is used only when
+            // no DataMemberBinding is set.
             var tb = new PatternMatchingTextBox
                      {
                        DataContext = row,
@@ -131,7 +131,7 @@ namespace Ixrerio.UI.EWD
                        TextAlignment = this.TextAlignment
                      };
 
-            tb.SetBinding(TextBox.TextProperty, this.DataMemberBinding);
+            tb.SetBinding(TextBox.TextProperty, this.DataMemberBinding ?? this.GetBinding(path, BindingMode.OneWay));
 
             // TextBox.MaxLength of 0 already means no limit, so only positive values are copied.
             if (this.MaxLength > 0)
