@@ -260,7 +260,10 @@ namespace Ixrerio.UI.EWD
         {
             foreach (var column in _columns)
             {
-                column.SetColumnVisibility(column.DefaultIsVisible);
+                if (!_hiddenColumns.Contains(column.Column))
+                {
+                    column.SetColumnVisibility(column.DefaultIsVisible);
+                }
             }
 
             SaveCurrentColumnSettings();
@@ -427,7 +430,7 @@ namespace Ixrerio.UI.EWD
             // The highlight is cleared first, so it goes away even when the drop carries no data.
             SetRowDragVisuals(_lastRowOver, _originalBrush, _originalBorderThickness);
 
-            if (e.Data == null) return;
+            if (e.Data == null) { _dragStartedInQuickEntry = false; return; }
 
             GridViewRow row = ((FrameworkElement)e.OriginalSource).ParentOfType<GridViewRow>();
                  
@@ -461,8 +464,9 @@ namespace Ixrerio.UI.EWD
             args.Handled = true;
         }
 
-        private static void LaborMinimumsDragDropCompleted(object sender, DragDropCompletedEventArgs e)
+        private void LaborMinimumsDragDropCompleted(object sender, DragDropCompletedEventArgs e)
         {
+            _dragStartedInQuickEntry = false;
         }
 
         private void ContextMenu_Opening(object sender, RadRoutedEventArgs e)
