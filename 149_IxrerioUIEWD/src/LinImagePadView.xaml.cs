@@ -199,7 +199,7 @@ namespace Ixrerio.UI.EWD
 		private void SetupAcquireButton()
 		{
 			// Hidden rather than collapsed, so the toolbar keeps its layout when no device exists.
-			_acquireBtn.Visibility = _twain.AvailableDevice ? Visibility.Visible : Visibility.Hidden;
+			_acquireBtn.Visibility = _twain is not null && _twain.AvailableDevice ? Visibility.Visible : Visibility.Hidden;
 		}
 
 		private void _acquireBtn_Click(object sender, RoutedEventArgs e)
@@ -232,8 +232,7 @@ namespace Ixrerio.UI.EWD
 			{
 				var msgStruct = new WinMsg(lParam, wParam, msg, hwnd);
 				_twain.PassMessage(ref msgStruct);
-				// Marks each message handled while TWAIN is active, so WPF never processes it.
-				handled = true;
+				// Each message is still left unhandled, so WPF keeps processing it.
 			}
 			return IntPtr.Zero;
 		}
