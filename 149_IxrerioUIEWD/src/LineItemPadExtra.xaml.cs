@@ -81,10 +81,13 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         public override void CleanUpControl()
         {
-            _presenter.Cleanup();
+            _presenter?.Cleanup();
             _itemAmountsControl.DepreciationClicked -= _itemAmounts_DepreciationClicked;
-            _presenter.SetFocusOnReplacePrice -= SetFocusOnReplacePrice;
-            _presenter.UpdateTagsInView -= UpdateTagEditorPane;
+            if (_presenter is not null)
+            {
+                _presenter.SetFocusOnReplacePrice -= SetFocusOnReplacePrice;
+                _presenter.UpdateTagsInView -= UpdateTagEditorPane;
+            }
 
             _itemAmountsControl.CleanUpControl();
             _itemImageView.CleanUpControl();
