@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using Core.UI;
 using System.Windows.Controls;
@@ -34,18 +35,18 @@ namespace Ixrerio.UI.EWD.ParameterInformation
         }
 
         /// <summary>
-        /// The accessor casts the stored value on every read.
+        /// The accessor converts the stored value on every read.
         /// </summary>
         public string OverheadValue
         {
-            get { return (string)GetValue(OverheadValueProperty); }
-            set { SetValue(OverheadValueProperty, value); }
+            get { return Convert.ToString(GetValue(OverheadValueProperty)); }
+            set { SetValue(OverheadValueProperty, Convert.ToDouble(value)); }
         }
 
         public string ProfitValue
         {
-            get { return (string)GetValue(ProfitValueProperty); }
-            set { SetValue(ProfitValueProperty, value); }
+            get { return Convert.ToString(GetValue(ProfitValueProperty)); }
+            set { SetValue(ProfitValueProperty, Convert.ToDouble(value)); }
         }
 
         public bool UsesCumulative
