@@ -959,7 +959,10 @@ namespace Ixrerio.UI.EWD
 			// Closing the dialog while it waits for a button is treated as a request to abort and
 			// asks for confirmation first.
 			if (_waiting)
+			{
 				DoAbort();
+				e.Cancel = _waiting;
+			}
 		}
 
 		private Core.MP.Presenter.UI.BackgroundWorkerProgressFormViewModel backgroundWorkerProgressFormViewModel1;
