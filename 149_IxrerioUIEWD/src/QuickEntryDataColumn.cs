@@ -235,11 +235,12 @@ namespace Ixrerio.UI.EWD
         }
 
         /// <summary>
-        /// This method can only hide a column, never show it, because it starts from the current
-        /// IsVisible. In summary mode it hides line-item-only columns and applies CanEditSummary.
-        /// Otherwise it hides summary-only columns and applies CanEditLineItem. For example, a
-        /// column with IsLineItemonlyColumn set is hidden once IsSummary becomes true, and stays
-        /// hidden when IsSummary goes back to false.
+        /// This method starts from the current IsVisible and only changes it for summary-only or
+        /// line-item-only columns. In summary mode it hides line-item-only columns, shows
+        /// summary-only columns and applies CanEditSummary. Otherwise it hides summary-only
+        /// columns, shows line-item-only columns and applies CanEditLineItem; an unavailable
+        /// column is never shown here. For example, a column with IsLineItemonlyColumn set is
+        /// hidden once IsSummary becomes true, and shown again when IsSummary goes back to false.
         /// </summary>
         protected virtual void HandleSummaryChange()
         {
@@ -253,6 +254,10 @@ namespace Ixrerio.UI.EWD
                 {
                     isVisible = false;
                 }
+                else if (IsSummaryOnlyColumn && !IsUnavailableColumn)
+                {
+                    isVisible = true;
+                }
                 canEdit = CanEditSummary;
             }
             else
@@ -260,6 +265,10 @@ namespace Ixrerio.UI.EWD
                 if (IsSummaryOnlyColumn)
                 {
                     isVisible = false;
+                }
+                else if (IsLineItemonlyColumn && !IsUnavailableColumn)
+                {
+                    isVisible = true;
                 }
                 canEdit = CanEditLineItem;
             }
