@@ -57,10 +57,11 @@ namespace Ixrerio.UI.EWD
 
         private RadDropDownButton GetDepreciationDropDownEditor(DepreciationEditPresenter presenter, IQuickEntryRow row)
         {
+            UnwirePresenterEvents();
             _presenter = presenter;
 
-            // Only the latest presenter is unwired in Dispose. Editors built earlier keep their
-            // SaveEdits subscriptions.
+            // Only the latest presenter is unwired in Dispose. The presenter of an editor built
+            // earlier is unwired above before the new one is wired.
             _presenter.SaveEdits += SaveDepreciationEdits;
 
             var enabled = row.IsDepreciationEnabled;
