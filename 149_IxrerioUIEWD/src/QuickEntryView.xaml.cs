@@ -492,10 +492,8 @@ namespace Ixrerio.UI.EWD
 
             var controlPressed = PlatformHelpers.IsControlOrCommandPressed();
 
-            // Ctrl+M and Ctrl+Shift+M both match this first branch, so Ctrl+Shift+M runs Retrieve
-            // Macro. The second branch only runs when Ctrl is not pressed, and its inner check
-            // then always fails.
-            if (e.Key == Key.M && controlPressed)
+            // Ctrl+M runs Retrieve Macro, and Ctrl+Shift+M runs Save Macro.
+            if (e.Key == Key.M && controlPressed && !Keyboard.Modifiers.HasFlag(ModifierKeys.Shift))
             {
                 if (_presenter.RetrieveMacroCommand.CanExecute(null))
                 {
@@ -1975,7 +1973,7 @@ namespace Ixrerio.UI.EWD
                     
                     // The move happens only when the save has finished and either no category is
                     // chosen or both category and selector are set.
-                    if (!row.SavingItem && (row.Category == null || row.Selector != null))
+                    if (!row.SavingItem && (row.Category == null || row.Selector != null) && _presenter.TransferItemCollection.IndexOf(row) > 0)
                     {
                         // Editor has been used to save the item, so use the previous row, and set our selected cell to the category cell
                         var index = (_presenter.TransferItemCollection.IndexOf(row)) - 1;
