@@ -636,10 +636,12 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         private void SetFieldStates()
         {
-            // The price list and jurisdiction fields follow the price list checkbox, and the rate
-            // only matters when "pause if price differs" is chosen.
-            this._pl.Enabled = this._repricePLCB.Checked;
-            this._juridictionSF.Enabled = this._repricePLCB.Checked;
+            // The price list and jurisdiction fields follow the price list checkbox, unless the
+            // original price list differs from the current one, and the rate only matters when
+            // "pause if price differs" is chosen.
+            this._pl.Enabled = this._repricePLCB.Checked
+                && string.Compare(this._rprParams.OrigPLCode, this._rprParams.PLCode, true) == 0;
+            this._juridictionSF.Enabled = this._pl.Enabled;
             this._rate.Enabled = this._structDiffPauseRB.Checked;
         }
 
@@ -698,13 +700,9 @@ namespace Ixrerio.UI.EWD
         {
             if (viewModel.DialogResult)
             {
-                if (this._okButtonClick)
-                {
-                    // They clicked OK before they selected from the list,
-                    // so just process the OK part.
-                    this.PerformOK();
-                }
-                else if (this._smartListClick)
+                // When they clicked OK before they selected from the list, the picked row is
+                // applied here and JurisdictionClosed then processes the OK part.
+                if (this._okButtonClick || this._smartListClick)
                 {
                     // Validate the entered value.
                     var rows = viewModel.SelectedRows;
@@ -739,13 +737,7 @@ namespace Ixrerio.UI.EWD
         {
             if (model.DialogResult == Core.MP.Model.Result.OK)
             {
-                if (this._okButtonClick)
-                {
-                    // They clicked OK before they selected from the list,
-                    // so just process the OK part.
-                    this.PerformOK();
-                }
-                else if (this._smartListClick)
+                if (this._okButtonClick || this._smartListClick)
                 {
                     // Validate the entered value.
                     var jurisdictions = model.Jurisdictions.ToArray();
@@ -756,6 +748,13 @@ namespace Ixrerio.UI.EWD
                     }
 
                     this._juridictionSF.Text = value;
+                }
+
+                if (this._okButtonClick)
+                {
+                    // They clicked OK before they selected from the lists, so the OK part is
+                    // processed once the picked values are in the fields.
+                    this.PerformOK();
                 }
             }
 
@@ -845,8 +844,8 @@ namespace Ixrerio.UI.EWD
             this._useCurrent = string.Compare(this._pl.Text, RS.REPRICE_USE_CURRENT, true) == 0;
 
             // An unknown price list code opens the list dialogs instead of closing. _okButtonClick
-            // makes the close handlers call PerformOK once the user confirms a choice. If the list
-            // is cancelled, the dialog stays open.
+            // makes the close handlers copy the picked values and then call PerformOK once the
+            // jurisdiction is confirmed. If the list is cancelled, the dialog stays open.
             if (this._repricePLCB.Checked && !this._useCurrent
              && !this._rprParams.Xm8State.Xm8Tables.PriceList.Exists(this.PriceListProfileFilter, this._pl.Text))
             {
@@ -916,11 +915,11 @@ namespace Ixrerio.UI.EWD
         }
 
         /// <summary>
-        /// This path sets neither flag, so JurisdictionClosed does not copy the choice into the
-        /// field.
+        /// Handles the SmartListClick event of the _juridictionSF control.
         /// </summary>
         private void _juridictionSF_SmartListClick(object sender)
         {
+            this._smartListClick = true;
             this.JurisdictionSmartList();
         }
 
