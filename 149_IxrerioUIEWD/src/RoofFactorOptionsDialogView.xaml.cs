@@ -139,12 +139,14 @@ namespace Ixrerio.UI.EWD
             get { return _model.RoofAge; }
             set
             {
-                // Roof age can change the derived percent only; CanSave and the message are not
-                // re-raised here.
+                // Roof age can change the derived percent and validity, so CanSave and the
+                // message are re-raised here.
                 _model.RoofAge = value;
 
                 OnChange(nameof(RoofAge));
                 OnChange(nameof(FactorPercent));
+                OnChange(nameof(CanSave));
+                OnChange(nameof(DataValidityMessage));
             }
         }
 
