@@ -68,7 +68,7 @@ namespace Ixrerio.UI.EWD.Search
             if (control != null)
             {
                 AutoSearchResultsItemViewModel newVM = e.NewValue as AutoSearchResultsItemViewModel;
-                if (newVM != null && control.ViewModel != newVM)
+                if (newVM != null && control._viewModel != newVM)
                 {
                     control.Initialize(newVM);
                 }
