@@ -11,10 +11,14 @@ namespace Ixrerio.UI.EWD.Search
     {
         private SearchReferenceListControlViewModel _viewModel;
         private SearchReferenceControlView _currentRefSearchControlView;
+        private GridLength _structuralColumnWidth;
+        private GridLength _contentsColumnWidth;
 
         public SearchReferenceListControlView()
         {
             this.InitializeComponent();
+            this._structuralColumnWidth = this.StructuralColumn.Width;
+            this._contentsColumnWidth = this.ContentsColumn.Width;
         }
 
         /// <summary>
@@ -113,16 +117,20 @@ namespace Ixrerio.UI.EWD.Search
         }
 
         /// <summary>
-        /// Hides the structural and contents columns by setting their width to zero. Columns are
-        /// never widened again here.
+        /// Hides the structural and contents columns by setting their width to zero. Visible
+        /// columns get their original width back.
         /// </summary>
         private void AfterLoad()
         {
             if (!this._viewModel.IsStructuralItemsVisible)
                 this.StructuralColumn.Width = new GridLength(0);
+            else
+                this.StructuralColumn.Width = this._structuralColumnWidth;
 
             if (!this._viewModel.IsContentsItemsVisible)
                 this.ContentsColumn.Width = new GridLength(0);
+            else
+                this.ContentsColumn.Width = this._contentsColumnWidth;
         }
     }
 }
