@@ -144,16 +144,15 @@ namespace Ixrerio.UI.EWD
                             RadTreeViewItem secondNode = new RadTreeViewItem();
 
                             // Each word of the name is capitalised for the header. An empty word,
-                            // for example from two spaces in a row, would make Substring(0, 1)
-                            // throw.
+                            // for example from two spaces in a row, is kept as it is.
                             String[] names = name.Split();
                             String firstName = names[0];
-                            secondNode.Header = firstName.Substring(0, 1).ToUpper() + firstName.Substring(1);
+                            secondNode.Header = firstName.Length > 0 ? firstName.Substring(0, 1).ToUpper() + firstName.Substring(1) : firstName;
 
                             for (int y = 1; y < names.Length; y++)
                             {
                                 firstName = names[y];
-                                secondNode.Header += " " + firstName.Substring(0, 1).ToUpper() + firstName.Substring(1);
+                                secondNode.Header += " " + (firstName.Length > 0 ? firstName.Substring(0, 1).ToUpper() + firstName.Substring(1) : firstName);
                             }
                             
                             secondNode.IsLoadOnDemandEnabled = true;
@@ -245,7 +244,7 @@ namespace Ixrerio.UI.EWD
                 {
                     // Only categories strictly below the current path are kept. The trailing "|"
                     // stops a sibling such as "door" from matching a longer name such as "doors".
-                    return !category.StartsWith(cat + "|");
+                    return !category.ToLower().StartsWith(cat + "|");
                 });
 
                 String lastCategory = "";
@@ -271,12 +270,12 @@ namespace Ixrerio.UI.EWD
 
                             String[] names = name.Split();
                             String firstName = names[0];
-                            secondNode.Header = firstName.Substring(0, 1).ToUpper() + firstName.Substring(1);
+                            secondNode.Header = firstName.Length > 0 ? firstName.Substring(0, 1).ToUpper() + firstName.Substring(1) : firstName;
 
                             for (int y = 1; y < names.Length; y++)
                             {
                                 firstName = names[y];
-                                secondNode.Header += " " + firstName.Substring(0, 1).ToUpper() + firstName.Substring(1);
+                                secondNode.Header += " " + (firstName.Length > 0 ? firstName.Substring(0, 1).ToUpper() + firstName.Substring(1) : firstName);
                             }
 
                             secondNode.IsLoadOnDemandEnabled = true;
@@ -299,9 +298,9 @@ namespace Ixrerio.UI.EWD
 
                 foreach (SymObject sym in allSymbols)
                 {
-                    // The path built from Tags is lowercase, so this exact comparison only matches
-                    // descriptions that are already all lowercase.
-                    if ((sym.Description.Equals(cat)) && (!String.IsNullOrEmpty(sym.Name)))
+                    // The path built from Tags is lowercase, so descriptions are compared in
+                    // lowercase.
+                    if ((sym.Description != null) && (sym.Description.ToLower().Equals(cat)) && (!String.IsNullOrEmpty(sym.Name)))
                     {
                         symInCat.Add(sym);
                     }
@@ -649,12 +648,24 @@ namespace Ixrerio.UI.EWD
                      */
                     foreach (RadTreeViewItem catCont in _listView.Items)
                     {
+                        bool hadContent = catCont.Items.Count > 0;
                         catCont.Items.Clear();
-                        // The indexer throws for a category whose Tag was not saved when the list
-                        // view was stored.
-                        foreach (RadTreeViewItem sub in _inactiveListView[catCont.Tag as String])
+                        // A category whose Tag was not saved, or was saved empty, when the list
+                        // view was stored is loaded again if it had content.
+                        List<RadTreeViewItem> saved;
+                        if (_inactiveListView.TryGetValue(catCont.Tag as String, out saved) && saved.Count > 0)
                         {
-                            catCont.Items.Add(sub);
+                            foreach (RadTreeViewItem sub in saved)
+                            {
+                                catCont.Items.Add(sub);
+                            }
+                        }
+                        else if (hadContent)
+                        {
+                            LoadPredefinedSymbols(catCont, delegate(RadTreeViewItem loadedNode)
+                            {
+                                loadedNode.IsLoadingOnDemand = false;
+                            });
                         }
                     }
                 }
