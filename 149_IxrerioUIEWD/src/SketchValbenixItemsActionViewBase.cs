@@ -43,6 +43,9 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         private const string DOT_REPLACEMENT = "_dot_";
 
+        // Marks the row built in Question_OnLoaded so it can be found on a later load.
+        private static readonly object BuiltQuestionRowTag = new object();
+
         protected ISketchValbenixItemsActionPresenter Presenter { get; set; }
         private bool IsReadOnly { get { return Presenter.IsReadOnly; } }
 
@@ -73,9 +76,13 @@ namespace Ixrerio.UI.EWD
             // IndentLevel 1 gives 20 * 2 + 5 = 45.
             grid.Margin = new Thickness(Presenter.SpacerWidth * indentAmount + EXTRA_BUFFER, verticalMargin, 0, 0);
 
-            // Each Loaded event adds another row, so a grid that loads twice would show the
-            // question twice.
-            grid.Children.Add(CreateQuestionGrid(question));
+            // A row built by an earlier Loaded event is replaced, so a grid that loads twice
+            // still shows the question once.
+            foreach (var oldRow in grid.Children.OfType<Grid>().Where(g => g.Tag == BuiltQuestionRowTag).ToList())
+                grid.Children.Remove(oldRow);
+            Grid questionRow = CreateQuestionGrid(question);
+            questionRow.Tag = BuiltQuestionRowTag;
+            grid.Children.Add(questionRow);
         }
 
         private Grid CreateQuestionGrid(ValbenixItemActionItemQuestion question)
@@ -439,10 +446,10 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         private string GetValidNumericString(string text, double min, double max, int numDec)
         {
-            // Parsing and formatting use the current culture.
+            // Parsing reads the dotted form first, then the current culture; formatting uses the current culture.
             string toReturn = min.ToString();
             double parsedDouble;
-            if(Double.TryParse(text, out parsedDouble))
+            if(Double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out parsedDouble) || Double.TryParse(text, out parsedDouble))
             {
                 if(parsedDouble > max)
                 {
