@@ -474,22 +474,14 @@ namespace Ixrerio.UI.EWD
             if (_searchPane.Parent != null) _searchPane.RemoveFromParent();
             if (_photosPane.Parent != null) _photosPane.RemoveFromParent();
             if (_symbolsPane.Parent != null) _symbolsPane.RemoveFromParent();
+            if (_documentHostPane.Parent != null) _documentHostPane.RemoveFromParent();
             _sketchDocking.Items.Clear();
 
             // This rebuilds the same arrangement the XAML declares: a document host, Items docked
             // at the bottom, and Search, Symbols and Photos grouped on the left.
-            var documentPane = new Telerik.Windows.Controls.RadDocumentPane
-            {
-                Header = "Sketch",
-                CanUserClose = false,
-                CanFloat = false,
-                PaneHeaderVisibility = Visibility.Collapsed,
-                Visibility = Visibility.Collapsed
-            };
-
             var splitRight = new Telerik.Windows.Controls.RadSplitContainer();
             var paneGroupRight = new Telerik.Windows.Controls.RadPaneGroup();
-            paneGroupRight.Items.Add(documentPane);
+            paneGroupRight.Items.Add(_documentHostPane);
             splitRight.Items.Add(paneGroupRight);
 
             var documentHost = new DocumentHost();
