@@ -87,11 +87,13 @@ namespace Ixrerio.UI.EWD
         #endregion
 
         /// <summary>
-        /// Closing the window by any route, including after OK, reports a cancel to the view model.
+        /// Closing the window by any route reports a cancel to the view model; after OK the view
+        /// model has already finished and ignores it.
         /// </summary>
         protected override void OnClosed(EventArgs e)
         {
             _viewModel.OnCancel();
+            base.OnClosed(e);
         }
 
         #region Resource Files
