@@ -22,8 +22,7 @@ namespace Ixrerio.UI.EWD
 
         public WatermarkedTextBox()
         {
-            // Visibility is updated only on text changes, so the watermark keeps its template
-            // state until the first edit.
+            // Visibility is updated on text changes and again when the template is applied.
             TextChanged +=OnTextChanged;
         }
 
@@ -48,6 +47,12 @@ namespace Ixrerio.UI.EWD
                 // Null and empty text both show the watermark.
                 watermark.Visibility = string.IsNullOrEmpty(Text) ? Visibility.Visible : Visibility.Collapsed;
             }
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            OnTextChanged(this, null);
         }
 
         public void Cleanup()
