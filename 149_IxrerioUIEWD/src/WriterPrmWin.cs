@@ -401,6 +401,8 @@ namespace Ixrerio.UI.EWD
           if ( !ed.Xm8Tables.PriceList.Lock( plCode, Core.Interface.ITables.LockTypeEnum.Normal, null, out alreadyOpen ) )
           {
             MessageBoxOld.WarningNoParent( Ixrerio.Data.Res.RS.IDS_ERR_PL_ALREADY_OPENED( plCode, string.Join( ", ", alreadyOpen ) ) );
+            if ( ed.PLCode.Length > 0 && edpl.PL != null )
+              ed.Xm8Tables.PriceList.Lock( ed.PLCode, Core.Interface.ITables.LockTypeEnum.Normal, null, out alreadyOpen );
             return false;
           }
 
@@ -468,7 +470,7 @@ namespace Ixrerio.UI.EWD
       {
         // With no candidates, the list's primary or only jurisdiction is used, and failing that
         // the user picks one.
-        string pJur = edpl.PL.PLDoc.Jurisdictions.PrimaryOrOnly;
+        string pJur = edpl.PL != null ? edpl.PL.PLDoc.Jurisdictions.PrimaryOrOnly : null;
         if ( pJur != null )
         {
           ed.Prm.Jurisdiction = pJur;

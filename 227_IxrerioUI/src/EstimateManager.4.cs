@@ -359,6 +359,8 @@ namespace Ixrerio.UI
                     if (!estData.Xm8Tables.PriceList.Lock(plCode, LockTypeEnum.ExclusiveTemp, null, out lockedBy))
                     {
                         MessageBoxOld.WarningNoParent(RS.IDS_ERR_PL_ALREADY_OPENED(plCode, string.Join(", ", lockedBy)));
+                        if (estData.PLCode.Length > 0 && edpl.PL != null)
+                            estData.Xm8Tables.PriceList.Lock(estData.PLCode, LockTypeEnum.ExclusiveTemp, null, out lockedBy);
                         return false;
                     }
 				}
@@ -424,9 +426,9 @@ namespace Ixrerio.UI
 			}
 			else
 			{
-                // This assumes PL is loaded here. The jurisdiction is saved to the project
+                // With no list loaded there is no primary jurisdiction. The jurisdiction is saved to the project
                 // defaults only when changeDefJur is set.
-                string primaryJuris = edpl.PL.PLDoc.Jurisdictions.PrimaryOrOnly;
+                string primaryJuris = edpl.PL != null ? edpl.PL.PLDoc.Jurisdictions.PrimaryOrOnly : null;
 				if (primaryJuris != null)
 				{
 					estData.Prm.Jurisdiction = primaryJuris;
