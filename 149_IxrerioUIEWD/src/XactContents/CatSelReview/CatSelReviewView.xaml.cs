@@ -105,7 +105,7 @@ namespace Ixrerio.UI.EWD.XactContents.CatSelReview
             if (scrollViewer != null) { _scrollViewerToHeaderLookup.Remove(scrollViewer); }
             CleanUp();
             CatSelGrid.CleanUp();
-            _presenter.Dispatch = this.Dispatch;
+            _presenter.Dispatch = null;
             _presenter.ShowGlobalCategorizationWindow = null;
             _presenter.EnableDisableApproveSelected = null;
             _presenter.EnableDisableApproveAllAutoSuggested = null;

@@ -656,7 +656,7 @@ namespace Ixrerio.MP.EWD.Presenter.XactContents.CatSelReview
 			var updateSelected = item.IsSuggesting != ApproveAllSelected.IsEnabled;
 			if (updateAll || updateSelected)
 			{
-				Dispatch(() =>
+				SysAction.RunAction(Dispatch, () =>
 				{
 					if (updateSelected)
 					{
