@@ -52,9 +52,9 @@ namespace Ixrerio.UI.EWD.XactContents
 			}
 		}
 
-		public DateTime IsVisibleWithEvent
+		public Visibility IsVisibleWithEvent
 		{
-			get { return (DateTime) GetValue(IsVisibleWithEventProperty); }
+			get { return (Visibility) GetValue(IsVisibleWithEventProperty); }
 			set { SetValue(IsVisibleWithEventProperty, value); }
 		}
 
@@ -84,13 +84,13 @@ namespace Ixrerio.UI.EWD.XactContents
 			// to make room for the splitter.
 			if (splitter.Visibility == Visibility.Visible)
 			{
-				leftContent.Margin = new Thickness(0, 0, 5, 0);
+				if (leftContent != null) leftContent.Margin = new Thickness(0, 0, 5, 0);
 				rowDef.Width = splitter._storedSize;
 				splitter._collapsedState = false;
 			}
 			else if (!splitter._collapsedState)
 			{
-				leftContent.Margin = new Thickness(0, 0, 0, 0);
+				if (leftContent != null) leftContent.Margin = new Thickness(0, 0, 0, 0);
 				splitter._storedSize = rowDef.Width;
 				rowDef.Width = new GridLength(0);
 				splitter._collapsedState = true;
