@@ -36,6 +36,8 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 		private void DropDownButton_Click(object sender, RoutedEventArgs e)
 		{
 			var vm = ViewModel;
+			if (vm == null)
+				return;
 
 			var menuItems = new List<RadMenuItem>
 				{
