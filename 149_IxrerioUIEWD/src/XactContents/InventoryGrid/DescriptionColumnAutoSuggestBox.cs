@@ -59,6 +59,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
         private const int NEED_PL_RESULTS = 2;
 
         int _pendingResultsUseOnlyWithInterlock;
+        int _searchGeneration;
 
         public DescriptionColumnAutoSuggestBox()
         {
@@ -247,6 +248,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 var result = HighlightedRow;
                 IsDropDownOpen = false;
                 this.SelectedItem = result;
+                skipSelectionMade = false;
                 if (result != null)
                 {
                     OnAutoSuggestSelectionMade(result);
@@ -272,6 +274,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             // category in its place. The cleared value is also written back into the Category
             // property.
             Category = Category == "USR" ? "" : Category;
+            var generation = ++_searchGeneration;
 
             if (PLSuggest != null && MILSuggest != null)
             {
@@ -279,18 +282,18 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 // drop it to zero early. With both sources it starts at 3 (1 for the catalog plus
                 // 2 for the price list) and only the second callback to arrive brings it to 0.
                 Interlocked.Exchange(ref _pendingResultsUseOnlyWithInterlock, NEED_MIL_RESULTS + NEED_PL_RESULTS);
-                PLSuggest.PerformAutoSuggestAsync(Category, Query, CopyPLItemsToList);
-                MILSuggest.GetSuggestionsAsync(Category, Query, CopyMILItemsToList);
+                PLSuggest.PerformAutoSuggestAsync(Category, Query, list => OnCurrentSearch(generation, () => CopyPLItemsToList(list)));
+                MILSuggest.GetSuggestionsAsync(Category, Query, results => OnCurrentSearch(generation, () => CopyMILItemsToList(results)));
             }
             else if (PLSuggest != null)
             {
                 Interlocked.Exchange(ref _pendingResultsUseOnlyWithInterlock, NEED_PL_RESULTS);
-                PLSuggest.PerformAutoSuggestAsync(Category, Query, CopyPLItemsToList);
+                PLSuggest.PerformAutoSuggestAsync(Category, Query, list => OnCurrentSearch(generation, () => CopyPLItemsToList(list)));
             }
             else if (MILSuggest != null)
             {
                 Interlocked.Exchange(ref _pendingResultsUseOnlyWithInterlock, NEED_MIL_RESULTS);
-                MILSuggest.GetSuggestionsAsync(Category, Query, CopyMILItemsToList);
+                MILSuggest.GetSuggestionsAsync(Category, Query, results => OnCurrentSearch(generation, () => CopyMILItemsToList(results)));
             }
         }
 
@@ -315,6 +318,12 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             {
                 BeginInvokeSetResults();
             }
+        }
+
+        private void OnCurrentSearch(int generation, [NotNull]Action copy)
+        {
+            // Replies are applied on the dispatcher thread, and only for the latest search.
+            Dispatcher.BeginInvoke(new Action(() => { if (generation == _searchGeneration) copy(); }));
         }
 
         private void BeginInvokeSetResults()
@@ -344,6 +353,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             if (_changed && _searchText == Text)
             {
                 SettingSearchResults();
+                _collection.Clear();
                 // With notifications suppressed, the drop-down refreshes once for the whole batch
                 // rather than once per added row.
                 _collection.SuppressNotifications();
@@ -443,7 +453,8 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             _overrideDisplayOnReturn = false;
             _searchStartedFromHere = true;
             Query = text;
-            _timer.Start();
+            if (_timer != null)
+                _timer.Start();
         }
 
         public void StopTimer()
