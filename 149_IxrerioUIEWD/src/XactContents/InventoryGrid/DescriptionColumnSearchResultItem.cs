@@ -58,7 +58,12 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
         {
             // Once a row is clicked, it stops opening the preview popup on later highlight
             // changes.
-            _onIsHighlightedChanged = null;
+            _onIsHighlightedChanged = (oldValue, newValue) =>
+            {
+                if (!newValue)
+                    _imagePopup.IsOpen = false;
+                base.OnIsHighlightedChanged(oldValue, newValue);
+            };
             base.OnMouseLeftButtonDown(e);            
         }
 
