@@ -1064,7 +1064,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 
             // Space acts only when exactly one row is selected. It opens notes in the notes column
             // and runs search in a search column when search is enabled.
-            if (key == Key.Space && _grid.SelectedItems.Count == 1)
+            if (key == Key.Space && _grid.SelectedItems.Count == 1 && _grid.CurrentColumn != null)
             {
                 if (_grid.CurrentColumn.UniqueName == NotesColumnUniqueName)
                 {
