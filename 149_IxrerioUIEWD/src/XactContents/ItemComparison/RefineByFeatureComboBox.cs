@@ -161,12 +161,11 @@ namespace Ixrerio.UI.EWD.XactContents.ItemComparison
             parent.Background = new SolidColorBrush(Colors.White);
 
             var textContent = new TextBlock();            
-            // OneTime binding copies the text once, when this runs, and does not follow later
-            // changes.
+            // OneWay binding follows later changes to the editable text box's text.
             textContent.SetBinding(TextBlock.TextProperty, new Binding("Text")
             {
                 Source = EditableTextBox,
-                Mode = BindingMode.OneTime
+                Mode = BindingMode.OneWay
             });
             // The text block shows only while the list is closed, and the filter box only while it
             // is open, so they never show together.
