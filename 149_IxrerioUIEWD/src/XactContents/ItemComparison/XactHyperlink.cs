@@ -108,10 +108,10 @@ namespace Ixrerio.UI.EWD.XactContents.ItemComparison
         {
             XactHyperlink textBlock = sender as XactHyperlink;
             if (textBlock != null)
-                if (textBlock.NavigateUri != null)
+                if (textBlock.NavigateUri != null && textBlock.NavigateUri.IsAbsoluteUri)
                 {
-                    // The absolute URI is handed to the shell; a relative URI throws on
-                    // AbsoluteUri.
+                    // The absolute URI is handed to the shell; a relative URI, which has no
+                    // AbsoluteUri, is skipped.
                     Process.Start(new ProcessStartInfo(textBlock.NavigateUri.AbsoluteUri));
                 }
 
