@@ -57,7 +57,6 @@ namespace Ixrerio.UI.EWD.XactContents.Search
                 // The button is hidden for rows whose IsDistributed is true.
                 var vis = new Binding
                 {
-                    Source = cell.DataContext,
                     Path = new PropertyPath("IsDistributed"),
                     Converter = new InvertedBoolToVisibilityConverter()
                 };
