@@ -125,7 +125,7 @@ namespace Ixrerio.UI.EWD.XactContents
 		/// <param name="query"></param>
 		private void SetSelectorCollectionShowingCategories([NotNull] IEnumerable<PlAutoSuggestSelectorResult> newCollection, string query)
 		{
-			SetSelectorCollection(newCollection, query, true);
+			Dispatcher.BeginInvoke(new Action(() => SetSelectorCollection(newCollection, query, true)));
 		}
 
 		//We pass in show category as parameters because we want them to be executed on the proper thread
