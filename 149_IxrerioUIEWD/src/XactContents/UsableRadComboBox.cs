@@ -33,14 +33,14 @@ namespace Ixrerio.UI.EWD.XactContents
 
         protected virtual void HighlightedItemChanged(UsableRadComboBoxItem item, bool status)
         {
-            if (HighlightedUIElement != item)
+            if (status ? HighlightedUIElement != item : HighlightedUIElement == item)
             {
-                if (HighlightedUIElement != null)
-                    HighlightedUIElement.SetIsHighlighted(false);
+                UsableRadComboBoxItem previous = HighlightedUIElement;
                 // Un-highlighting the current element clears the highlight. Un-highlighting an
-                // element that is not the current one is ignored, because of the inequality check
-                // above.
+                // element that is not the current one is ignored, because of the check above.
                 HighlightedUIElement = status ? item : null;
+                if (previous != null)
+                    previous.SetIsHighlighted(false);
                 if (HighlightedUIElement != null)
                     HighlightedUIElement.SetIsHighlighted(true);
             }
