@@ -139,8 +139,12 @@ namespace Jalterel.Core.Calculations
           if (m > -1)
           {
             // When only a bare 'X' terminator is found, every '÷' in the text is removed, and the
-            // terminator then spans one character.
-            editorText = editorText.Replace("÷", "");
+            // terminator then spans one character. The search starts again on the changed text.
+            if (editorText.IndexOf('÷') > -1)
+            {
+              editorText = editorText.Replace("÷", "");
+              continue;
+            }
             nEndOffset = 1;
           }
         }
