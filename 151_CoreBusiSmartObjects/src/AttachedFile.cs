@@ -170,10 +170,11 @@ namespace Core.Busi.SmartObjects
 
       public byte[] GetContent(bool decrypt, string specificFileName, out ApplicationData.BoolEnum wasEncrypted)
       {
-         // The content read is cached back into the record through Content, so later calls return
-         // in-memory bytes and Size follows the decrypted length if decrypt was true.
+         // The content read is cached back into the record through Content only when it is the
+         // raw in-memory form, so the stored bytes always match Encryption and disk files stay on disk.
          byte[] content = GetContentNoCache(decrypt, out wasEncrypted);
-         Content = content;
+         if (!decrypt && !IsStoredOnFileSystem())
+            Content = content;
          // Unzipping happens after caching, so the cache always holds the whole archive and never
          // one entry.
          return UnzipSpecificIfNeeded(content, specificFileName);
@@ -194,11 +195,12 @@ namespace Core.Busi.SmartObjects
             wasEncrypted = ApplicationData.BoolEnum.Unknown;
             string filename;
             // The storage-folder name is used only when the file was moved there or loaded from a
-            // record, and Stamp and Extension are set; otherwise the original path is read.
+            // record, and Stamp and Extension are set; otherwise the in-memory path, or failing
+            // that the original path, is read.
             if (_storedInMILPath && !string.IsNullOrEmpty(Stamp) && !string.IsNullOrEmpty(Extension))
                filename = SmartObjectRecord.GetMILFileName(Stamp, Extension, ApplicationData.Instance);
             else
-               filename = _fullName;
+               filename = InMemoryPath ?? _fullName;
 
             if (File.Exists(filename))
                using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
