@@ -2298,7 +2298,7 @@ namespace Core.Busi.SmartObjects
                 if (type != SmartObjectTypeEnum.Unknown && soTbl.Get(item.Stamp, out record) && record != null)
                 {
                     SmartObject smartObject = new SmartObject(record, coreTables);
-                    if (smartObject.Files != null)
+                    if (smartObject.Type == type && smartObject.Files != null)
                     {
                         foreach (AttachedFile file in smartObject.Files)
                         {
