@@ -162,8 +162,8 @@ namespace xiwrapper
         foreach (string sharedLine in lines)
         {
           // A header must fill the whole line, so leading or trailing spaces make it an ordinary
-          // line. A repeated section header is not added again, and lines after it are not given a
-          // section of their own.
+          // line. A repeated section header is not added again, and lines after it go into the
+          // section that already exists.
           if (sharedLine.StartsWith("[") && sharedLine.EndsWith("]"))
           {
             string name = sharedLine.Substring(1, sharedLine.Length - 2);
@@ -171,6 +171,10 @@ namespace xiwrapper
             {
               section = new Section(name);
               _sections.Add(new Key(section.Name), section);
+            }
+            else
+            {
+              section = _sections[new Key(name)];
             }
           }
           else if ((section != null))
