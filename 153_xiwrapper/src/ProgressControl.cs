@@ -238,7 +238,7 @@ namespace xiwrapper
         {
           string formatted = null;
           // Walks back from the newest line to the first unread one and shows only the latest
-          // meaningful status. If none is found, formatted ends up null or non-meaningful, so the
+          // meaningful status. If none is found, formatted ends up null, so the
           // label keeps its old text.
           for (int i = newLastLine; i > _lastLine; i--)
           {
@@ -246,6 +246,7 @@ namespace xiwrapper
             {
               break;
             }
+            formatted = null;
           }
           if (!string.IsNullOrEmpty(formatted))
           {
@@ -258,12 +259,12 @@ namespace xiwrapper
         }
         else
         {
-          // In a data file every new line is processed in order, and _lastLine advances after each
-          // one, so an exception partway through resumes at the next line.
+          // In a data file every new line is processed in order, and _lastLine advances before each
+          // one is handled, so a line that throws is not retried and the next tick resumes after it.
           for (int i = _lastLine + 1; i <= newLastLine; i++)
           {
-            UpdateFromLine(lines[i]);
             _lastLine = i;
+            UpdateFromLine(lines[i]);
           }
         }
       }
