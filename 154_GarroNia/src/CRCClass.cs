@@ -106,9 +106,9 @@ namespace GarroNia
 				using ( var fs = new FileStream( filename, FileMode.Open, FileAccess.Read ) ) 
 				{
 					long fileLength = fs.Length;
-					// Files over int.MaxValue bytes are read in chunks of that size, because a
-					// single array cannot hold more.
-					var chunkToRead = fileLength > 2147483647 ? 2147483647 : (int) fileLength;	// move in 2 GIG chunks.	
+					// Files over 1 GB are read in chunks of that size, because a single array
+					// cannot hold int.MaxValue bytes.
+					var chunkToRead = fileLength > 1073741824 ? 1073741824 : (int) fileLength;	// move in 1 GIG chunks.	
 					var fileBytes = new byte[chunkToRead];											// this sucks, but we can't allocate > 2Gig at once.
 					long filePos = 0;
 
