@@ -188,7 +188,7 @@ namespace GarroNia {
 		}
 
 		private void _tbQuery_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) {
-			if (e.KeyChar == 13)
+			if (e.KeyChar == 13 && _btnExecute.Enabled)
 			{
 				//	Carriage return.  They want to execute the sql command
 				_btnExecute_Click(null, null);
@@ -377,13 +377,20 @@ namespace GarroNia {
 			_tableData.RowChanged -= new DataRowChangeEventHandler(_tableData_RowChanged);
 			_tableData.RowDeleting -= new DataRowChangeEventHandler(_tableData_RowDeleting);
 
-			_adapter.Update(_tableData);
-
 			SessionLog.AddSessionAction(string.Format("{0} editing table {1}", action, _cbSelectTable.Text.Trim()));
 		}
 
 		private void CommitChanges() {
-			_transaction.Commit();
+			try
+			{
+				_adapter.Update(_tableData);
+				_transaction.Commit();
+			}
+			catch(Exception ex)
+			{
+				MessageBox.Show(ex.ToString(), "Database Error");
+				return;
+			}
 			EndChanges("Commit");
 		}
 
@@ -470,6 +477,11 @@ namespace GarroNia {
 				{
 					//	Yes, commit the changes
 					CommitChanges();
+					if (_editing)
+					{
+						//	The commit failed, keep the form open
+						e.Cancel = true;
+					}
 				}
 				else if (result == DialogResult.No)
 				{
