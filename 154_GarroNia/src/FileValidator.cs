@@ -93,7 +93,7 @@ namespace GarroNia
         // and the report header names the file that was written.
         _baseFile2.Text = _baseFile.Text;
         // The mirrored field is locked so it cannot drift from _baseFile while both actions are
-        // selected. Only the browse handler re-syncs it when _baseFile changes.
+        // selected. The browse handler and CanGo re-sync it when _baseFile changes.
         _baseFile2.ReadOnly = true;
         _baseFile2Browse.Enabled = false;
       }
@@ -134,6 +134,7 @@ namespace GarroNia
       bool go = true;
       // The controls are copied into _options before validation, so every check below and Go
       // itself see what is currently on screen.
+      CheckBase2();
       GetOptions();
 
       // nothing selected
@@ -332,15 +333,14 @@ namespace GarroNia
       int i;
       for (i = 0; i < baseline.Files.Length; i++)
       {
-        // SortedList.Add throws on a duplicate key, so every name in a file list must be unique.
-        // Overlapping patterns such as "*.dll,*.*" list the same file twice, and nothing here
-        // catches that.
-        toCheck.Add(baseline.Files[i].Name, baseline.Files[i]);
+        // The indexer replaces an existing key, so a file listed twice by overlapping patterns
+        // such as "*.dll,*.*" is kept only once.
+        toCheck[baseline.Files[i].Name] = baseline.Files[i];
       }
 
       for (i = 0; i < testFile.Files.Length; i++)
       {
-        toRemove.Add(testFile.Files[i].Name, testFile.Files[i]);
+        toRemove[testFile.Files[i].Name] = testFile.Files[i];
       }
 
       foreach (KeyValuePair<string, VFileInfo> check in toCheck)
