@@ -97,24 +97,28 @@ namespace GarroNia
 				byte[] seekByte = new byte[reqLength];
 				long minSeekPos = Math.Max(0, readStream.Length - ZipDirHeader.MIN_HEADER_LEN - ZipDirHeader.MAX_COMMENT_LEN);
 
-				while (readStream.Position > minSeekPos)
+				bool found = false;
+				while (readStream.Position >= minSeekPos)
 				{
 					readStream.Read(seekByte, 0, reqLength);
 					if (seekByte[0] == 0x50 && seekByte[1] == 0x4b &&
 						seekByte[2] == 0x05 && seekByte[3] == 0x06)
 					{
 						readStream.Seek(-reqLength, SeekOrigin.Current);
+						found = true;
 						break;
 					}
 
 					// Read a byte, which will be three more than the reqd length because of the read routine,
 					// so minus five takes us "back" one more than the required 4 for the check
+					if (readStream.Position - 5 < minSeekPos)
+						break;
 					readStream.Seek(-5, SeekOrigin.Current);
 				}
 
 				// If the End of central directory signature was not found in the range of the last 64k of the file
 				// then return it as a zip read error.
-				if (readStream.Position == minSeekPos)
+				if (!found)
 				{
 					reason = "Could not find central directory";
 					return false;
@@ -138,7 +142,9 @@ namespace GarroNia
 				readStream.Read(seekByte, 0, reqLength);
 
 				// Actually initialize the Central Headers themselves
-				InitCH(seekByte);
+				_centralHeaders.Clear();
+				if (reqLength > 0)
+					InitCH(seekByte);
 
 				// Initialise the local extras on this file, or write 0's to all the information (sets Extra Local Length)
 				InitLocalExtras();
