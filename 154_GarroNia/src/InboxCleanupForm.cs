@@ -86,9 +86,10 @@ namespace GarroNia
                         if (dirInfo != null)
                         {
                             // Names in the header are taken as relative to the header's own
-                            // folder.
-                            string dataFileFullName = Path.Combine(dirInfo.FullName, dataFileName);
-                            if (File.Exists(dataFileFullName))
+                            // folder. Names that resolve outside that folder are skipped.
+                            string baseDirName = dirInfo.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                            string dataFileFullName = Path.GetFullPath(Path.Combine(dirInfo.FullName, dataFileName));
+                            if (dataFileFullName.StartsWith(baseDirName, StringComparison.OrdinalIgnoreCase) && File.Exists(dataFileFullName))
                             {
                                 File.Delete(dataFileFullName);
                             }
