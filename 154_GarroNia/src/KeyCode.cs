@@ -35,9 +35,9 @@ namespace GarroNia
 
         void _keyCodeTxt_TextChanged(object sender, EventArgs e)
         {
-            // The length reaches 20 only when every required position is filled, since literals
-            // and prompts are left out of Text.
-            _okBtn.Enabled = _keyCodeTxt.Text.Length == 20;
+            // MaskCompleted is true only when every required position is filled; inner
+            // unfilled positions would still count toward the length of Text.
+            _okBtn.Enabled = _keyCodeTxt.MaskCompleted;
         }
 
         /// <summary>
