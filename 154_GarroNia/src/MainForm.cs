@@ -173,8 +173,8 @@ namespace GarroNia
 
     private void MainForm_Load(object sender, EventArgs e)
     {
-      // Without admin rights no login is attempted, and _skipExitPoll stays false, so closing the
-      // form still shows the exit poll.
+      // Without admin rights no login is attempted; the form closes without showing the exit
+      // poll, as for a failed login.
       if(!IsUserAnAdmin())
       {
         string message = "You will need Admin rights in order to run the utility.";
@@ -185,6 +185,8 @@ namespace GarroNia
           message = "You will need to have Admin rights, turn off UAC and reboot in order to run the utility.";
         }
         MessageBox.Show( message );
+        _skipExitPoll = true;
+        Close();
       }
       else if(DoLogin())
       {
