@@ -415,7 +415,13 @@ namespace GarroNia
 				// The truncate commits in its own transaction before the bulk copy starts. A
 				// failed copy therefore leaves the table empty, and the backup file holds the old
 				// rows.
-				results += RunSQLCommands(new string[]{string.Format("truncate table {0}", tableName)}, new string[]{string.Format("Clearing Table {0}",tableName)});
+				string truncateResult = RunSQLCommands(new string[]{string.Format("truncate table {0}", tableName)}, new string[]{string.Format("Clearing Table {0}",tableName)});
+				results += truncateResult;
+				if (!truncateResult.EndsWith("Action Succeeded"))
+				{
+					SessionLog.AddSessionAction( "Import Table", results );
+					return;
+				}
 
 				using (SqlBulkCopy sqlImport = new SqlBulkCopy(_connection.Connection))
 				{
@@ -430,6 +436,9 @@ namespace GarroNia
 					}
 					catch (Exception ex)
 					{
+						if (_connection.Connection.State == System.Data.ConnectionState.Open)
+							_connection.Connection.Close();
+						results += string.Format("\r\nImport failed: {0}", ex.Message);
 						MessageBox.Show(ex.Message);
 					}
 					sqlImport.Close();
@@ -584,7 +593,7 @@ namespace GarroNia
 			string[] runCommandLines =
 				{
 					GetPathForSQLTools(),
-					string.Format("osql -S\"{0}\" -E -Q \"exec sp_attach_db '{1}', '{2}'\"", EscapeCommandArgument(serverName), EscapeSqlLiteral(EscapeCommandArgument(dbName)), EscapeSqlLiteral(EscapeCommandArgument(dbFile)))
+					string.Format("osql -S\"{0}\" -E -Q \"exec sp_attach_single_file_db '{1}', '{2}'\"", EscapeCommandArgument(serverName), EscapeSqlLiteral(EscapeCommandArgument(dbName)), EscapeSqlLiteral(EscapeCommandArgument(dbFile)))
 				};
 			WriteOutput("Attaching Database...");
 			SessionLog.AddSessionAction( "Attach Single File Database", RunBatchCommands( runCommandLines ) );
@@ -1670,7 +1679,7 @@ namespace GarroNia
 					{
 						string temp = string.Format("{0}\r\n", echoStatements[i]);
 						WriteOutput(temp);
-						rtnString.AppendFormat(temp, new object[]{});
+						rtnString.Append(temp);
 					}
 				}
 
