@@ -743,11 +743,16 @@ namespace GarroNia
                             {
                                 var uninstallString = (string)appKey.GetValue("UninstallString");
                                 // Keeps just the braced product code. For example, "MsiExec.exe
-                                // /X{ABC}" becomes "{ABC}". A string without braces makes
-                                // Substring throw, and nothing here catches that.
-                                uninstallString = uninstallString.Substring(uninstallString.IndexOf('{'),1+uninstallString.IndexOf('}') - uninstallString.IndexOf('{'));
+                                // /X{ABC}" becomes "{ABC}". An entry with no value or without a
+                                // braced code is skipped.
+                                var openBrace = uninstallString == null ? -1 : uninstallString.IndexOf('{');
+                                var closeBrace = openBrace < 0 ? -1 : uninstallString.IndexOf('}', openBrace);
+                                if (closeBrace > openBrace)
+                                {
+                                    uninstallString = uninstallString.Substring(openBrace, 1 + closeBrace - openBrace);
 
-                                ar.Add(uninstallString);
+                                    ar.Add(uninstallString);
+                                }
                             }
                         }
                         appKey.Close();
