@@ -194,8 +194,8 @@ namespace Core.App.Database
 		{
 			bool defaultsUsed = false;
 
-			string server = _settings.Server;
-			string user = _settings.User;
+			string server = _driver == _settings.Driver ? _settings.Server : "";
+			string user = _driver == _settings.Driver ? _settings.User : "";
 			string encryptedPassword = "";
 			if (_setupValues != null) {
 				defaultsUsed = true;
@@ -220,8 +220,8 @@ namespace Core.App.Database
 					defaultsUsed = false;
 				}
 			}
-			// Stored values belong to the stored driver, so a different driver gets all fields
-			// blanked.
+			// Stored values belong to the stored driver, so a different driver gets only the
+			// supplied setup values and otherwise blank fields.
 			if (_driver == _settings.Driver) {
 				// Only if driver unchanged (or first time)
 				_textBoxPath.Text = server;
@@ -229,9 +229,9 @@ namespace Core.App.Database
 				_textBoxPassword.Text = encryptedPassword;
 			} else {
 				// Driver changed
-				_textBoxPath.Text = "";
-				_textBoxUser.Text = "";
-				_textBoxPassword.Text = "";
+				_textBoxPath.Text = server;
+				_textBoxUser.Text = user;
+				_textBoxPassword.Text = encryptedPassword;
 			}
 			return defaultsUsed;
 		}
