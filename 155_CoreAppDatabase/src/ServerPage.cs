@@ -204,8 +204,8 @@ namespace Core.App.Database
 		{
 			bool defaultsUsed = false;
 
-			string server = _settings.Server;
-			string user = _settings.User;
+			string server = _driver == _settings.Driver ? _settings.Server : "";
+			string user = _driver == _settings.Driver ? _settings.User : "";
 			// The admin password is prefilled only when the stored user matches AdminUser,
 			// ignoring case.
 			string password =
@@ -249,13 +249,13 @@ namespace Core.App.Database
 				_textBoxUser.Text = user;
 				_textBoxPassword.Text = password;
 				// A value of 0 makes ValidatePage leave the server memory setting unchanged.
-				_numericUpDownMaxMemory.Value = maxMemory;
+				_numericUpDownMaxMemory.Value = Math.Min(maxMemory, _numericUpDownMaxMemory.Maximum);
 			} else {
-				// Driver changed
-				_textBoxServer.Text = "";
-				_textBoxUser.Text = "";
-				_textBoxPassword.Text = "";
-				_numericUpDownMaxMemory.Value = 0;
+				// Driver changed: only the supplied setup values, otherwise blank fields
+				_textBoxServer.Text = server;
+				_textBoxUser.Text = user;
+				_textBoxPassword.Text = password;
+				_numericUpDownMaxMemory.Value = Math.Min(maxMemory, _numericUpDownMaxMemory.Maximum);
 			}
 
 			return defaultsUsed;
