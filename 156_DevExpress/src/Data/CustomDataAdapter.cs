@@ -113,8 +113,8 @@ namespace DevExpress.Data {
 			if(columnHandle < 0) return null;
 			if(rowHandle == -999999) 
 				return null;
-			// Unlike GetRow, this does not check for new-row or negative handles. The DataView
-			// indexer handles those itself.
+			// Like GetRow, new-row and negative handles give null.
+			if(DataController.IsNewRow(rowHandle) || rowHandle < 0) return null;
 			return DataView[rowHandle][columnHandle];
 		}
 		public override bool GetRowEditing(int rowHandle) {
@@ -177,13 +177,12 @@ namespace DevExpress.Data {
 		}
 
 		public override void UpdateRow(int rowHandle) {
-			// GetRow gives back a DataRowView, not a DataRow, so this cast gives null and nothing
-			// is accepted.
-			DataRow row = GetRow(rowHandle) as DataRow;
+			// GetRow gives back a DataRowView, so the underlying DataRow is taken from it.
+			DataRow row = GetDataRow(rowHandle);
 			if(row != null) row.AcceptChanges();
 		}
 		public override void CancelUpdateRow(int rowHandle) {
-			DataRow row = GetRow(rowHandle) as DataRow;
+			DataRow row = GetDataRow(rowHandle);
 			if(row != null) row.RejectChanges();
 		}
 
