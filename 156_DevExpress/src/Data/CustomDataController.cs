@@ -1099,16 +1099,18 @@ namespace DevExpress.Data
 			GroupRowInfo groupInfo = null;
 			int sCount = this.DataManager.GroupSummary.Count;
 			do {
+				int groupRowHandle = rowHandle;
 				if(!IsGroupRow(rowHandle)) {
 					groupInfo = GetGroupInfoByDataRowHandle(rowHandle);
 					if(groupInfo == null) break;
+					groupRowHandle = GroupIndex2RowHandle(GroupRows.IndexOf(groupInfo));
 					rowHandle = groupInfo.ParentRowHandle;
 				}else {
 					groupInfo = GetGroupRowInfo(rowHandle);
 					if(groupInfo != null) rowHandle = groupInfo.ParentRowHandle;
 				}
 				if(groupInfo == null) break;
-				CalcGroupSummary(rowHandle, groupInfo, sCount);
+				CalcGroupSummary(groupRowHandle, groupInfo, sCount);
 			}while(groupInfo.ParentRowHandle != 0);
 		}
 
@@ -1321,7 +1323,7 @@ namespace DevExpress.Data
 					viaString = true;
 				}
 				if(!viaString) res = ConvertValueToString(columnValue);
-				str += " = " + strChar + res + strChar;
+				str += (equal ? " = " : " <> ") + strChar + res + strChar;
 			}
 			return str;
 		} 
