@@ -111,7 +111,7 @@ namespace DevExpress.Data {
 
 		public virtual int GetColumnHandle(string name) {
 			DataColumnInfo c = this[name];
-			if(c != null) return c.Handle;
+			if(c != null) return columns.IndexOf(c);
 			return -1;
 		}
 		public virtual void Clear() {
