@@ -77,7 +77,8 @@ namespace DevExpress.Data {
 			object[] obs = new object[n];
 			for(int i = 0; i < n; i++)
 			{
-				object value = DataAdapter.DataView.Table.Rows[i][columnHandle];
+				DataRow row = DataAdapter.DataView.Table.Rows[i];
+				object value = row.RowState == DataRowState.Deleted ? row[columnHandle, DataRowVersion.Original] : row[columnHandle];
 				if(value != null && !(value is DBNull) && value is IComparable)
 					obs[i] = value;
 			}
@@ -101,7 +102,7 @@ namespace DevExpress.Data {
 				s = s.Trim();
 				if(s.Length > 0) {
 					ColumnSortOrder sortOrder = ColumnSortOrder.Ascending;
-					j = s.IndexOf(' ');
+					j = s.StartsWith("[") ? s.IndexOf(' ', Math.Max(s.IndexOf(']'), 0)) : s.IndexOf(' ');
 					if(j != -1) {
 						if(s.Substring(j + 1).ToUpper() == "DESC")
 							sortOrder = ColumnSortOrder.Descending;
