@@ -119,7 +119,8 @@ namespace DevExpress.Data {
 			// A plain list raises no events, so the change is reported here to keep the grid and
 			// sort order in step.
 			if(!SupportsNotification) {
-				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, rowHandle, rowHandle));
+				int listIndex = GetRowHandle(rowHandle);
+				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, listIndex, listIndex));
 			}
 		}
 
@@ -215,8 +216,7 @@ namespace DevExpress.Data {
 								int ds = FindInsertIndex(visibleIndexes, DataController.SortColumns, ni);
 								visibleIndexes.Insert(ds, ni);
 								if(di != ds) {
-									e = new ListChangedEventArgs(ListChangedType.ItemMoved, ds, di);
-									base.OnListChanged(e);
+									base.OnListChanged(new ListChangedEventArgs(ListChangedType.ItemMoved, ds, di));
 								}
 								di = ds;
 							}
