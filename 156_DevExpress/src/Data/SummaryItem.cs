@@ -92,7 +92,7 @@ namespace DevExpress.Data {
 			return String.Format(displayFormat, value);
 		}
 		public virtual string GetDisplayFormatByType(SummaryItemType summaryType, bool fullForm) {
-			return "{1}";
+			return "{0}";
 		}
 		public virtual void Dispose() {
 			if(Owner != null) Owner.Remove(this);
