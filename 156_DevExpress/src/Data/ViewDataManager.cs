@@ -43,8 +43,9 @@ namespace DevExpress.Data{
 			if(CurrencyManager == null) return false;
 			if(index >= 0 && index < CurrencyManager.Count) {
 				// The position is moved off the last row before it is removed, so the
-				// CurrencyManager does not keep pointing past the end.
-				if(CurrencyManager.Position > 0 && CurrencyManager.Position >= CurrencyManager.Count - 1) 
+				// CurrencyManager does not keep pointing past the end. A binding list moves the
+				// position itself when an earlier row goes, so there only the last row counts.
+				if(CurrencyManager.Position > 0 && CurrencyManager.Position >= CurrencyManager.Count - 1 && (index == CurrencyManager.Count - 1 || !(CurrencyManager.List is IBindingList))) 
 					CurrencyManager.Position = CurrencyManager.Count - 2;
 				CurrencyManager.RemoveAt(index);
 				return true;
