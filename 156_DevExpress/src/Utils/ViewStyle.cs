@@ -476,6 +476,7 @@ namespace DevExpress.Utils {
 			strFormat = CreateStringFormat();
 		}
 		protected virtual void InternalReleaseResources() {
+			if(Cache != null) { backBrush = foreBrush = null; backPen = forePen = null; }
 			if(backBrush != null) backBrush.Dispose(); backBrush = null;
 			if(foreBrush != null) foreBrush.Dispose(); foreBrush = null;
 			if(backPen != null) backPen.Dispose(); backPen = null;
