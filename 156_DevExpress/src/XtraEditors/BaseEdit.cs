@@ -448,10 +448,12 @@ namespace DevExpress.XtraEditors {
 		[Category("Appearance")]
 		public PersistentBaseEdit Properties {
 			get { return PropertiesCore; }
-			// No null check is made. Handlers registered on the previous object stay there, and
-			// iChanged is not moved to the new one.
+			// No null check is made. Handlers registered on the previous object stay there, while
+			// iChanged is moved to the new one.
 			set {
+				if(PropertiesCore != null) PropertiesCore.iChanged -= new PropertiesChangedEventHandler(PropertiesChanged);
 				PropertiesCore = value;
+				PropertiesCore.iChanged += new PropertiesChangedEventHandler(PropertiesChanged);
 				PropertiesCore.MessageCenter.RaiseChanged(this, "Itself");
 			}
 		}
@@ -543,8 +545,11 @@ namespace DevExpress.XtraEditors {
 			lock(typeof(DevExpress.Utils.Paint.XPaint)) {
 				try {
 					Properties.BeginUpdate();
-					Painter.Paint(e.Graphics, viewInfo);
-					Properties.CancelUpdate();
+					try {
+						Painter.Paint(e.Graphics, viewInfo);
+					} finally {
+						Properties.CancelUpdate();
+					}
 				} catch(Exception ex) {
 					MessageBox.Show("The object cannot be drawn.  Error:\n\n" + ex.ToString());
 				}
