@@ -45,7 +45,7 @@ namespace Shared.Project.ItemEntry
 
         public List<int> PastedItems => _copyPasteModel.PastedRefIds;
 
-        public Ixrerio.Interface.ITables.Translator Translator { get; }
+        public Ixrerio.Interface.ITables.Translator Translator => _translator;
 
         /// <summary>
         /// Group id 1 as the first selected group also counts as nothing selected.

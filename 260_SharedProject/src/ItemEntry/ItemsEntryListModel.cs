@@ -45,7 +45,7 @@ namespace Shared.Project.ItemEntry
         public IEnumerable<int> SelectedGroups { get; private set; } = new List<int>();
         public List<TransferItemDoc> CopiedItems => _copyPasteModel.CopiedItems;
         public List<int> PastedItems => _copyPasteModel.PastedRefIds;
-        public Translator Translator { get; }
+        public Translator Translator => _translator;
 
         private ProjExtendedPriceData _extendedPriceData;
         private ProjExtendedPriceCalculator _projExtendedPriceCalculator;
