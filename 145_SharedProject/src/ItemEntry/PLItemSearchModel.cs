@@ -59,7 +59,12 @@ namespace Shared.Project.ItemEntry
 
         public void ClearPreviousResults()
         {
-            TransferItemDocs.Clear();
+            // Under the lock, and as a new generation, so a running fill loop stops.
+            lock (_transferItemDocsLock)
+            {
+                _fillGeneration++;
+                TransferItemDocs.Clear();
+            }
         }
 
         /// <summary>
