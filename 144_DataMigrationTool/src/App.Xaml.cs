@@ -251,7 +251,7 @@ namespace DataMigrationTool
             {
                 if (LoadMigrationParametersFromFile())
                 {
-                    if (_parameters != null && args.Length > 0 && !_fromSystem)
+                    if (args.Length > 0 && !_fromSystem)
                     {
                         var newParams = MigrationParameters.FromArgumentString(args[0]);
 
@@ -268,8 +268,8 @@ namespace DataMigrationTool
                 }
             }
 
-            // This is the first run with no saved file: parameters come from the argument, the
-            // user code is resolved, and the result is persisted.
+            // This is the first run with no usable saved file: parameters come from the argument,
+            // the user code is resolved, and the result is persisted.
             if (args.Length > 0 && !_fromSystem)
             {
                 _parameters = MigrationParameters.FromArgumentString(args[0]);

@@ -65,21 +65,6 @@ namespace Ixrerio.UI.EWD
             this._markedCats = new List<string>();
 
             this.InitForm();
-
-            // This runs after InitForm, whose SetFieldStates enables the fields from the checkbox.
-            // Moving it earlier would let that call re-enable them. When the estimate's original
-            // price list differs from the current one, the price list cannot be edited here.
-            if (string.Compare(this._rprParams.OrigPLCode, this._rprParams.PLCode, true) != 0)
-            {
-                this._pl.Enabled = false;
-            }
-
-            // The jurisdiction always follows the price list field, because jurisdictions are
-            // looked up by the price list text.
-            if (!this._pl.Enabled)
-            {
-                this._juridictionSF.Enabled = false;
-            }
         }
 
         /// <summary>

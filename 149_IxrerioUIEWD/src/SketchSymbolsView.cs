@@ -597,12 +597,20 @@ namespace Ixrerio.UI.EWD
                      */
                     foreach (RadTreeViewItem catCont in _listView.Items)
                     {
+                        bool hadContent = catCont.Items.Count > 0;
                         catCont.Items.Clear();
-                        // Only categories that had a grid when the grid view was saved get one
-                        // back; the others stay empty until they are expanded again.
+                        // Categories that had a grid when the grid view was saved get it back;
+                        // the others are loaded again if they had content.
                         if (_inactiveGridView.ContainsKey(catCont.Tag as String))
                         {
                             catCont.Items.Add(_inactiveGridView[catCont.Tag as String]);
+                        }
+                        else if (hadContent)
+                        {
+                            LoadPredefinedSymbols(catCont, delegate(RadTreeViewItem loadedNode)
+                            {
+                                loadedNode.IsLoadingOnDemand = false;
+                            });
                         }
                     }
                 }

@@ -138,8 +138,9 @@ namespace Jalterel.Core.Calculations
           m = editorText.IndexOf('X', l + 1);
           if (m > -1)
           {
-            // When only a bare 'X' terminator is found, every '÷' in the text is removed, and the
-            // terminator then spans one character. The search starts again on the changed text.
+            // When only a bare 'X' terminator is found, every '÷' in the text is removed and the
+            // search starts again on the changed text; with no '÷' left, the terminator spans one
+            // character.
             if (editorText.IndexOf('÷') > -1)
             {
               editorText = editorText.Replace("÷", "");

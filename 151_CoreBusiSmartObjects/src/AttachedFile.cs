@@ -150,7 +150,7 @@ namespace Core.Busi.SmartObjects
       /// <param name="decrypt">True to decrypt the contents, False to get them raw.</param>
       public byte[] GetContent(bool decrypt)
       {
-         //content is cached in content so no need for boolenum here.
+         //the caller does not need the encrypted state (boolenum) here.
          ApplicationData.BoolEnum shouldNotBeUsed;
          return GetContent(decrypt, out shouldNotBeUsed);
       }
@@ -170,13 +170,9 @@ namespace Core.Busi.SmartObjects
 
       public byte[] GetContent(bool decrypt, string specificFileName, out ApplicationData.BoolEnum wasEncrypted)
       {
-         // The content read is cached back into the record through Content only when it is the
-         // raw in-memory form, so the stored bytes always match Encryption and disk files stay on disk.
+         // The content read is not cached back into the record, so the stored bytes always match
+         // Encryption and disk files stay on disk.
          byte[] content = GetContentNoCache(decrypt, out wasEncrypted);
-         if (!decrypt && !IsStoredOnFileSystem())
-            Content = content;
-         // Unzipping happens after caching, so the cache always holds the whole archive and never
-         // one entry.
          return UnzipSpecificIfNeeded(content, specificFileName);
       }
 

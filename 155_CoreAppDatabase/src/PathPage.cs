@@ -222,17 +222,9 @@ namespace Core.App.Database
 			}
 			// Stored values belong to the stored driver, so a different driver gets only the
 			// supplied setup values and otherwise blank fields.
-			if (_driver == _settings.Driver) {
-				// Only if driver unchanged (or first time)
-				_textBoxPath.Text = server;
-				_textBoxUser.Text = user;
-				_textBoxPassword.Text = encryptedPassword;
-			} else {
-				// Driver changed
-				_textBoxPath.Text = server;
-				_textBoxUser.Text = user;
-				_textBoxPassword.Text = encryptedPassword;
-			}
+			_textBoxPath.Text = server;
+			_textBoxUser.Text = user;
+			_textBoxPassword.Text = encryptedPassword;
 			return defaultsUsed;
 		}
 

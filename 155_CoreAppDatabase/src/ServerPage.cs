@@ -243,20 +243,12 @@ namespace Core.App.Database
 					maxMemory = _setupValues.MaxMemory;
 				}
 			}
-			if (_driver == _settings.Driver) {
-				// Only if driver unchanged (or first time)
-				_textBoxServer.Text = server;
-				_textBoxUser.Text = user;
-				_textBoxPassword.Text = password;
-				// A value of 0 makes ValidatePage leave the server memory setting unchanged.
-				_numericUpDownMaxMemory.Value = Math.Min(maxMemory, _numericUpDownMaxMemory.Maximum);
-			} else {
-				// Driver changed: only the supplied setup values, otherwise blank fields
-				_textBoxServer.Text = server;
-				_textBoxUser.Text = user;
-				_textBoxPassword.Text = password;
-				_numericUpDownMaxMemory.Value = Math.Min(maxMemory, _numericUpDownMaxMemory.Maximum);
-			}
+			// A different driver gets only the supplied setup values, otherwise blank fields.
+			_textBoxServer.Text = server;
+			_textBoxUser.Text = user;
+			_textBoxPassword.Text = password;
+			// A value of 0 makes ValidatePage leave the server memory setting unchanged.
+			_numericUpDownMaxMemory.Value = Math.Min(maxMemory, _numericUpDownMaxMemory.Maximum);
 
 			return defaultsUsed;
 		}

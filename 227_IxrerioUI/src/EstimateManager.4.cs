@@ -426,8 +426,8 @@ namespace Ixrerio.UI
 			}
 			else
 			{
-                // With no list loaded there is no primary jurisdiction. The jurisdiction is saved to the project
-                // defaults only when changeDefJur is set.
+                // With no list loaded there is no primary jurisdiction. The jurisdiction is saved
+                // to the project defaults only when changeDefJur is set.
                 string primaryJuris = edpl.PL != null ? edpl.PL.PLDoc.Jurisdictions.PrimaryOrOnly : null;
 				if (primaryJuris != null)
 				{

@@ -223,7 +223,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                             var key = GetTagKey(tag);
                             // A saved tag filter can only be restored if the tag was found on a
                             // current item in FillUsedCollections. Otherwise the key is not in
-                            // FilterTypesCache.
+                            // FilterTypesCache and the saved filter is skipped.
                             if (!FilterTypesCache.ContainsKey(key))
                             {
                                 continue;

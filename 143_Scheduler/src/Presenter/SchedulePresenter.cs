@@ -424,8 +424,8 @@ namespace Scheduler.Presenter
 						return false;
 					}
 
-					// Only the first running instance is told to end its run, with the /later
-					// state passed as wParam (1 or 0). This instance then exits.
+					// Only the first running instance with a window is told to end its run, with the
+					// /later state passed as wParam (1 or 0). This instance then exits.
 					IntPtr runningHandle = IntPtr.Zero;
 					if (handles != null)
 					{

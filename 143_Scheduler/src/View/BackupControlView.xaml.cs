@@ -110,13 +110,11 @@ namespace Scheduler.View {
 				Presenter.BKSettingDoc.StartTimes.Add(new TimerStartTimeDoc(hour, minute));
 
 			if (Presenter.DataXferbackupPath != browser.Directory) {
-				if (Presenter.DataXferbackupPath != browser.Directory) {
-					Presenter.DataXferbackupPath = browser.Directory;
-					// Only a changed path is written to the instance data table.
-					Presenter.Xm8State.CoreTables.InstanceData.AddOrUpdate(null,
-						InstanceDataType.InstanceSettings,
-						Presenter.Xm8State.InstanceSettings);
-				}
+				Presenter.DataXferbackupPath = browser.Directory;
+				// Only a changed path is written to the instance data table.
+				Presenter.Xm8State.CoreTables.InstanceData.AddOrUpdate(null,
+					InstanceDataType.InstanceSettings,
+					Presenter.Xm8State.InstanceSettings);
 			}
 
 			//Set LastAttemptComplete to true if backup happens in the past

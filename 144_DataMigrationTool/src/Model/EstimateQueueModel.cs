@@ -449,7 +449,7 @@ namespace DataMigrationTool.Model
                         // Only Migration and Upload items are sent here; a failed upload leaves
                         // the item queued, and UploadProject may have already changed its
                         // destination to an archive one, so the next pass picks it up for
-                        // archiving.
+                        // archiving. An item with any other destination is dropped.
                         if ((nextQueueItem.Item2 == MigrationDestination.Migration ||
                             nextQueueItem.Item2 == MigrationDestination.Upload) &&
                             await UploadProject(currentMigrationRow, nextQueueItem.Item2))
@@ -866,25 +866,18 @@ namespace DataMigrationTool.Model
                 });
             }
 
-            if (archiveResult)
-            {
-                UpdateTotals((MigrationDestination) currentMigrationRow.Destination);
-            }
-            else
-            {
-                // A failed archive is treated as a missing estimate, which removes it from the
-                // pending totals before the item is dequeued below.
-                ChangeDestinationForQueueItem(currentMigrationRow.Guid, MigrationDestination.EstimateNotFound);
-            }
-
             // The old estimate row is deleted only when the archive succeeded; the item is
             // dequeued either way.
             if (archiveResult)
             {
+                UpdateTotals((MigrationDestination) currentMigrationRow.Destination);
                 SingleProjectUploadOrArchiveComplete(currentMigrationRow);
             }
             else
             {
+                // A failed archive is treated as a missing estimate, which removes it from the
+                // pending totals before the item is dequeued.
+                ChangeDestinationForQueueItem(currentMigrationRow.Guid, MigrationDestination.EstimateNotFound);
                 RemoveFromQueue(currentMigrationRow.Guid);
             }
             RemoveProjectFromBeingArchived(currentMigrationRow.Guid);

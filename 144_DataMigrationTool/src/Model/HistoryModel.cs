@@ -42,7 +42,7 @@ namespace DataMigrationTool.Model
       var nullFileLine = false;
       var rows = new List<MigrationRow>();
       // Header lines start with ':' and are skipped; any other line that does not split into five
-      // fields comes back null.
+      // fields, or whose destination is not a number, comes back null.
       foreach( var row in lines.Where( line => !line.StartsWith( IgnoreLine ) ).Select( StringToMigrationRow ) )
       {
         if( row != null )

@@ -232,8 +232,7 @@ namespace Shared.Project.ItemEntry
             _selectedGroups.AddRange(selections ?? _xm8ItemEntryOps.GetSelectedGroupsFromSketch());
 
             // Update items in the selected group
-            ReloadAddedItemsList();
-            NotifyAddedItemObservers();
+            UpdateAddedItems();
 
             // notify callers
             NotifySelectedGroupsObservers(SelectedGroups);

@@ -448,7 +448,6 @@ namespace Shared.Project.SketchProperties
                 {
                     properties.AddRange(GetDependentProperties(dependentProps));
                 }
-
             }
 
             property.LockState =  (property.LockState == LockOptions.LOCKED ? LockOptions.UNLOCKED : LockOptions.LOCKED);

@@ -102,7 +102,7 @@ namespace DevExpress.Data {
 				s = s.Trim();
 				if(s.Length > 0) {
 					ColumnSortOrder sortOrder = ColumnSortOrder.Ascending;
-					j = s.StartsWith("[") ? s.IndexOf(' ', Math.Max(s.IndexOf(']'), 0)) : s.IndexOf(' ');
+					j = s.StartsWith("[") ? s.IndexOf(' ', Math.Max(s.LastIndexOf(']'), 0)) : s.IndexOf(' ');
 					if(j != -1) {
 						if(s.Substring(j + 1).ToUpper() == "DESC")
 							sortOrder = ColumnSortOrder.Descending;

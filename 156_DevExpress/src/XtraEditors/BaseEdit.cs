@@ -448,12 +448,14 @@ namespace DevExpress.XtraEditors {
 		[Category("Appearance")]
 		public PersistentBaseEdit Properties {
 			get { return PropertiesCore; }
-			// No null check is made. Handlers registered on the previous object stay there, while
-			// iChanged is moved to the new one.
+			// The new value is not checked for null. Other handlers on the previous object stay there,
+			// while iChanged is moved to the new one. A first assignment, made by CreateProperties
+			// during construction, subscribes nothing: InitializeComponent does that afterwards.
 			set {
-				if(PropertiesCore != null) PropertiesCore.iChanged -= new PropertiesChangedEventHandler(PropertiesChanged);
+				PersistentBaseEdit old = PropertiesCore;
+				if(old != null) old.iChanged -= new PropertiesChangedEventHandler(PropertiesChanged);
 				PropertiesCore = value;
-				PropertiesCore.iChanged += new PropertiesChangedEventHandler(PropertiesChanged);
+				if(old != null) PropertiesCore.iChanged += new PropertiesChangedEventHandler(PropertiesChanged);
 				PropertiesCore.MessageCenter.RaiseChanged(this, "Itself");
 			}
 		}

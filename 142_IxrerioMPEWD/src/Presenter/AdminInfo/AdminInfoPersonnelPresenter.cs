@@ -192,8 +192,16 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
                     var mightBeCompany = personnelItem.TypeAsCompanyTypeString != null;
                     if (mightBeContact)
                     {
-                        // The lookup uses the row's own contact type.
-                        _model.State.Xm8Tables.Contact.ExistsAsync(personnelItem.TypeAsContactTypeEnum.Value, personnelItem.Doc.QuickCode, action);
+                        // The lookup uses the row's own contact type. As on leaving the editor, a trade
+                        // contractor code that is not found is looked up again as an estimator.
+                        var contactType = personnelItem.TypeAsContactTypeEnum.Value;
+                        _model.State.Xm8Tables.Contact.ExistsAsync(contactType, personnelItem.Doc.QuickCode, exists =>
+                        {
+                            if (!exists && contactType == ContactTypeEnum.TradeContractor)
+                                _model.State.Xm8Tables.Contact.ExistsAsync(ContactTypeEnum.Estimator, personnelItem.Doc.QuickCode, action);
+                            else
+                                action(exists);
+                        });
 
                     }
                     else if (mightBeCompany)

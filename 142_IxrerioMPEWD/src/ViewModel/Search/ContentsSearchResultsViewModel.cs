@@ -398,7 +398,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
                         lock (componentItems)
                         {
                             componentItems.AddRange(results);
-                            SetResultsRows(new List<SearchResultItem>(componentItems));
+                            SetResultsRows(componentItems);
                         }
                     });
                 }

@@ -220,8 +220,9 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 		{
 			get
 			{
-				// Reads _estData, which is set only by RegisterForRefreshMessage; before that call
-				// it counts as zero items. A missing custom-items document counts as zero items.
+				// Reads _estData, which is set only by RegisterForRefreshMessage. A null estimate
+				// (before that call or passed to it) or a missing custom-items document counts as
+				// zero items.
 				CustomItemsDoc customItems = _estData == null ? null : _estData.CustomItems;
 				int lanneraItemsCount = customItems == null ? 0 : customItems.Count;
 				return lanneraItemsCount > 0;

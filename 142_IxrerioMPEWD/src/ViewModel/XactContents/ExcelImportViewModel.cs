@@ -109,7 +109,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         {
             // Shows the warning on the UI thread; the returned task completes only when the
             // dialog's close callback fires, so Wait() blocks the background thread until the user
-            // dismisses it.
+            // dismisses it. With no ShowWarning set, nothing is shown and it completes at once.
             return Task.Factory.StartNew(() =>
             {
                 var tcs = new TaskCompletionSource<object>();

@@ -2194,8 +2194,8 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
         /// <summary>
         /// Items that fail to load or fall outside the label filter are skipped. A new row goes in
-        /// front of its next unattached sibling, or in front of the add row, and the add row index
-        /// moves down by one.
+        /// front of its next unattached sibling, or else in front of the add row (at the end when
+        /// there is none); the add row index moves down by one when the row goes in front of it.
         /// </summary>
         private void RefreshLineItem([NotNull]EstData estData, [NotNull]ItemDoc item)
         {

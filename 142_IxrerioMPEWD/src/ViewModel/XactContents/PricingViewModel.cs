@@ -127,8 +127,8 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         /// <param name="item"></param>
         public override void SearchResultItemDoubleClicked([NotNull]SearchResultItem item)
         {
-            // The callback may run after the result is known asynchronously; the else branch
-            // marshals onto the UI thread through ThreadSafeEnvoke before touching the inventory.
+            // The callback may run after the result is known asynchronously; both branches
+            // marshal onto the UI thread through ThreadSafeEnvoke before touching the view models.
             item.HasRequiredFeaturesAsync(hasRequired =>
             {
                 //Drill Icarose Url? Note: isInStock = false for Icarose item

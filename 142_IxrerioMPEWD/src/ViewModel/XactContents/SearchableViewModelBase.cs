@@ -647,8 +647,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         public bool ShouldAddBeEnabled( [CanBeNull] List<SmartListRow> rows )
         {
             var enable = false;
-            // The explicit null check matters because AreRowsAddable dereferences rows before it
-            // tests for null.
+            // A null rows skips this single-row test; AreRowsAddable treats it as addable.
             if ( rows != null && rows.Count == 1 &&
                  rows[ 0 ] is ContentsSearchResultRow &&
                  ( ( rows[ 0 ] as ContentsSearchResultRow ).SearchResultItem.DrillDownType == SearchResultItem.DrillDownEnum.Unknown ) )

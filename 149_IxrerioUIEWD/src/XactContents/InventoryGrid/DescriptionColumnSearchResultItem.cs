@@ -92,7 +92,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
         {
             Highlighted.RunAction(Content as ISuggestResult, newValue);
             // Highlight changes are always reported to the owner first. The popup is handled
-            // afterwards, and only while the click above has not disabled it.
+            // afterwards; after the click above it is only closed, never opened.
             _onIsHighlightedChanged.RunAction(oldValue, newValue);
         }
 

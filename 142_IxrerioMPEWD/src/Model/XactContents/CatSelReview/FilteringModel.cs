@@ -225,11 +225,9 @@ namespace Ixrerio.MP.EWD.Model.XactContents.CatSelReview
                     break;
 
                 case FilteringCondition.EndsWith:
-                    // The length guard keeps the expected index from going negative. For cell
-                    // "abc" and filter "bc", it requires the cell to end with "bc". The match is
-                    // taken at the end, so the cell "bcbc" with filter "bc" counts as ending with
-                    // it.
-                    shouldBePermitted = (isFilterStringEmpty || ((cellContents.Length >= filterString.Length) && cellContents.EndsWith(filterString, isCaseSensitive ? StringComparison.CurrentCulture : StringComparison.CurrentCultureIgnoreCase)));
+                    // The match is taken at the end, so the cell "bcbc" with filter "bc" counts as
+                    // ending with it.
+                    shouldBePermitted = (isFilterStringEmpty || cellContents.EndsWith(filterString, isCaseSensitive ? StringComparison.CurrentCulture : StringComparison.CurrentCultureIgnoreCase));
                     break;
 
                 case FilteringCondition.Contains:

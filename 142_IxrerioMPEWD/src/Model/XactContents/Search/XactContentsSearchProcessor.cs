@@ -86,10 +86,10 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Search
 
         private void ExecuteSearch([NotNull] SearchOptions searchOptions, bool isTopPriority, List<SearchType> searchList, bool isSelectionChange, bool isShownByUI)
         {
-            // Must run before cleaning, as it compares the raw string with the top priority term.
-            MakeUIPretty(searchOptions, searchList);
             searchOptions.SearchString = SearchProcessor.CleanSearchString(searchOptions.SearchString);
             var cleanSearchString = searchOptions.SearchString;
+            // Runs after cleaning, as it compares the cleaned string with the top priority term.
+            MakeUIPretty(searchOptions, searchList);
 
             // The price filter applies only to the visible search.
             if (isShownByUI && GetPriceRange != null)

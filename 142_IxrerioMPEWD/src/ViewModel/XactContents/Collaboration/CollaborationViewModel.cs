@@ -264,7 +264,6 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                 // hidden, so the window must be told to re-read it.
                 OnChange("DialogHeight");
                 OnChange(() => PreviewButtonVisible);
-                OnChange(() => ResendCollaborationLinkText);
             }
         }
 
