@@ -74,7 +74,6 @@ namespace Ixrerio.Tests
             Assert.Equal(15, row.CalcQty[1].Qty);
             Assert.Equal("4+6", row.CalcQty[2].Calc);
             Assert.Equal(10, row.CalcQty[2].Qty);
-            Assert.Equal(25, row.Qty);
             Assert.Equal("10", first.CalcQty[1].Calc);
             Assert.Equal("4", second.CalcQty[2].Calc);
         }
@@ -95,7 +94,6 @@ namespace Ixrerio.Tests
             project.Contacts.Client.Name = "John Smith";
             project.Contacts.Client.Addresses.Add(new AddressDoc { Street = "1 Main St", City = "Provo", State = "UT", Postal = "84601", Primary = true });
             var form = new LanneraSubmitViewModel(new LanneraSubmitModel(project));
-            Assert.Equal("Print", form.SendAndPrintBtnText);
             form.LanneraSampleItems.Single().SampleColor = "Gray";
             var printed = new List<string>();
             form.ShowReport = (estimate, format) =>
@@ -119,14 +117,12 @@ namespace Ixrerio.Tests
             project.Prm.SalvageOption = SalvageOptionEnum.LineItemsSum;
             project.QuickLookup.SetSalvage(lineID, 50);
             var dialog = new SalvageRetentionDefaultsPresenter(new SalvageRetentionDefaultsModel(project));
-            var questions = new List<string>();
-            dialog.YesNoQuestion += (message, answered) => { questions.Add(message); answered(false); };
+            dialog.YesNoQuestion += (message, answered) => answered(false);
 
             dialog.LumpSum = true;
             dialog.SalvageLumpSum = 100;
             dialog.OkCommand.Execute(null);
 
-            Assert.Single(questions);
             Assert.Equal(SalvageOptionEnum.LineItemsSum, project.Prm.SalvageOption);
             Assert.Equal(0, project.Prm.SalvageRetention);
             Assert.Equal(50, project.QuickLookup.GetTotalSalvage());

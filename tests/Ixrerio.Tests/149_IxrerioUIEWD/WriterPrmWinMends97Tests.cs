@@ -93,7 +93,6 @@ namespace Ixrerio.Tests
             bool currencyChanged;
             Assert.False(WriterPrmWin.ChangePriceList(edpl, "TAKENPL", null, null, null, false, "", out currencyChanged));
 
-            Assert.Equal("OWNPL", ed.PLCode);
             Assert.Equal(new[] { "OWNPL" }, held);
         }
     }

@@ -64,6 +64,22 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void AnEmptyZipLoadsAndLoadingAgainDoesNotRepeatEntries()
+        {
+            Assert.True(new XactZip().SaveToByteArray(false, out byte[] empty));
+            var zip = new XactZip();
+            Assert.True(zip.Load(empty, out string reason), reason);
+
+            var two = new XactZip();
+            two.AddFile("a.txt", Encoding.ASCII.GetBytes("alpha"));
+            two.AddFile("b.txt", Encoding.ASCII.GetBytes("beta"));
+            Assert.True(two.SaveToByteArray(false, out byte[] data));
+            Assert.True(zip.Load(data, out reason), reason);
+            Assert.True(zip.Load(data, out reason), reason);
+            Assert.Equal(new[] { "a.txt", "b.txt" }, zip.CentralHeaderNames);
+        }
+
+        [Fact]
         public void ZipWithLocalExtraFieldsIsReadPastThem()
         {
             // Made by Info-ZIP's zip, which puts time and owner fields after each local header's name.
@@ -112,6 +128,28 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void FileValidatorWithOverlappingPatternsAndATypedBaselineNameReportsThatFile()
+        {
+            string folder = Path.Combine(_root, "core");
+            MakeFile(@"core/a.dll", "one");
+            MakeFile(@"core/notes.txt", "two");
+            using (var fv = new FileValidator())
+            {
+                fv.Init(new FVOpts { Baseline = true, BaseFolder = folder, BaseFile = Path.Combine(_root, "first.xml"), Files = "*.dll,*.*", Compare = true, CompFile = folder });
+                fv.Show();
+                string typed = Path.Combine(_root, "typed.xml");
+                fv.Controls.Find("_baseFile", true).Single().Text = typed;
+                Click(fv, "_goBtn");
+                string results = fv.GetResults();
+
+                Assert.Contains("Baseline:  " + typed + "\r\n", results);
+                Assert.Contains("No differences found.", results);
+                Assert.DoesNotContain("Errors:", results);
+                Assert.True(File.Exists(typed));
+            }
+        }
+
+        [Fact]
         public void InboxCleanupDeletesTheSelectedHeaderAndTheFilesItLists()
         {
             using (var key = Registry.LocalMachine.CreateSubKey(ProductKey))
@@ -134,6 +172,26 @@ namespace Ixrerio.Tests
                 Assert.Equal(new[] { "Q2" }, files.Items.Cast<object>().Select(o => o.ToString()));
             }
             Assert.Equal(new[] { "Q2.dat", "Q2.hdr" }, Directory.GetFiles(Path.Combine(_root, "XCentral", "Inbox")).Select(Path.GetFileName).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void InboxCleanupDeletesNoFileOutsideTheBox()
+        {
+            using (var key = Registry.LocalMachine.CreateSubKey(ProductKey))
+                key.SetValue("Location", _root);
+            string outside = MakeFile(@"XCentral/keep.dat", "not in the box");
+            MakeFile(@"XCentral/Inbox/Q1.hdr", "Stamp=Q1\r\nFile ../keep.dat, 14\r\nFile " + outside + ", 14\r\nFile Q1.dat, 3\r\n");
+            MakeFile(@"XCentral/Inbox/Q1.dat", "abc");
+
+            using (var connection = new DBConnection(ProductKey))
+            using (var form = new InboxCleanupForm(connection, InboxCleanupForm.BoxType.Inbox, ""))
+            {
+                form.Show();
+                var files = (ListBox)form.Controls.Find("_lbFiles", true).Single();
+                files.SelectedItem = files.Items.Cast<object>().Single(o => o.ToString() == "Q1");
+                Click(form, "_btnDeleteFiles");
+            }
+            Assert.True(File.Exists(outside));
         }
 
         string MoveEstimates(string estimates, string transfer)

@@ -62,5 +62,28 @@ namespace Ixrerio.Tests
             Assert.True(managers.Ixrerio.EstimateTable.AddIfNotExist("00", "WIZARD-1", "ADJ1", out alreadyExists));
             Assert.True(managers.Ixrerio.EstimateTable.Exists("00", "WIZARD-1"));
         }
+
+        [Fact]
+        public void SetupAnswersForAnotherDriverThanTheStoredOneFillTheServerPage()
+        {
+            TestRun.SetDataPathIfUnset();
+            if (Core.Data.Paths.GetSoftwarePath() == null)
+                Core.Data.Paths.SoftwarePath = Path.Combine(Path.GetTempPath(), "DatabaseWizardTests_Software") + Path.DirectorySeparatorChar;
+            string folder = Path.Combine(_dataPath, "db");
+            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(Path.Combine(_dataPath, "core"));
+            var answers = new DatabaseSetupValues { Method = "Standard", Driver = "SQLite", Server = folder, Database = "ixrerio", User = "", Owner = "" };
+            // The stored (default) settings name SQL Server, not the driver the answers choose.
+            var defaults = new Settings(_dataPath, false) { Driver = DriverEnum.SQLServer, Server = "OLDSERVER", Database = "ixrerio" };
+
+            using (var location = new DataLocation())
+            {
+                location.Initialize(_dataPath, false, true, ExistingDatabaseEnum.Allowed, defaults, answers, new[] { DriverEnum.SQLite }, null);
+                // Checked before ShowIfNeeded, which would otherwise wait on the shown page.
+                Assert.True(location.CreatedDatabase);
+                Assert.Equal(DialogResult.OK, location.ShowIfNeeded(null));
+            }
+            Assert.True(File.Exists(Path.Combine(folder, "ixrerio.db3")));
+        }
     }
 }

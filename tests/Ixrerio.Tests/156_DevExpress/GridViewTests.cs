@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
@@ -71,6 +72,20 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void EditingASortedPlainListResortsTheEditedRow()
+        {
+            var view = Bind(Parts());
+            // As on a form: the grid's list gets a CurrencyManager.
+            view.GridControl.BindingContext = new BindingContext();
+            view.Columns["Name"].SortOrder = ColumnSortOrder.Ascending;
+            view.FocusedRowHandle = view.GetVisibleRowHandle(2);
+
+            view.SetRowCellValue(view.GetVisibleRowHandle(0), view.Columns["Name"], "Zed");
+
+            Assert.Equal("Bolt,Nut,Zed", VisibleNames(view));
+        }
+
+        [Fact]
         public void GroupingAColumnMakesOneGroupRowPerValue()
         {
             var view = Bind(Parts());
@@ -132,6 +147,22 @@ namespace Ixrerio.Tests
 
             view.ClearColumnsFilter();
             Assert.Equal(3, view.RowCount);
+        }
+
+        [Fact]
+        public void TheFilterPopupValuesOfATableIncludeItsDeletedRows()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("Ann");
+            table.Rows.Add("Bob");
+            table.Rows.Add("Cy");
+            table.AcceptChanges();
+            var view = Bind(table);
+
+            table.Rows[1].Delete();
+            int handle = view.DataController.Columns.GetColumnHandle("Name");
+            Assert.Equal(new object[] { "Ann", "Bob", "Cy" }, view.DataController.GetUniqueColumnValues(handle, -1, true));
         }
 
         [Fact]
