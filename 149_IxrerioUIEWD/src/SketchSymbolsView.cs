@@ -147,12 +147,12 @@ namespace Ixrerio.UI.EWD
                             // for example from two spaces in a row, is kept as it is.
                             String[] names = name.Split();
                             String firstName = names[0];
-                            secondNode.Header = firstName.Length > 0 ? firstName.Substring(0, 1).ToUpper() + firstName.Substring(1) : firstName;
+                            secondNode.Header = CapitalizeWord(firstName);
 
                             for (int y = 1; y < names.Length; y++)
                             {
                                 firstName = names[y];
-                                secondNode.Header += " " + (firstName.Length > 0 ? firstName.Substring(0, 1).ToUpper() + firstName.Substring(1) : firstName);
+                                secondNode.Header += " " + CapitalizeWord(firstName);
                             }
                             
                             secondNode.IsLoadOnDemandEnabled = true;
@@ -169,6 +169,15 @@ namespace Ixrerio.UI.EWD
             });
 
             
+        }
+
+        /// <summary>
+        /// Capitalises the first letter of a word of a category name; an empty word is returned
+        /// as it is.
+        /// </summary>
+        private static string CapitalizeWord(string word)
+        {
+            return word.Length > 0 ? word.Substring(0, 1).ToUpper() + word.Substring(1) : word;
         }
 
         //----------------------------------------------------------------
@@ -270,12 +279,12 @@ namespace Ixrerio.UI.EWD
 
                             String[] names = name.Split();
                             String firstName = names[0];
-                            secondNode.Header = firstName.Length > 0 ? firstName.Substring(0, 1).ToUpper() + firstName.Substring(1) : firstName;
+                            secondNode.Header = CapitalizeWord(firstName);
 
                             for (int y = 1; y < names.Length; y++)
                             {
                                 firstName = names[y];
-                                secondNode.Header += " " + (firstName.Length > 0 ? firstName.Substring(0, 1).ToUpper() + firstName.Substring(1) : firstName);
+                                secondNode.Header += " " + CapitalizeWord(firstName);
                             }
 
                             secondNode.IsLoadOnDemandEnabled = true;

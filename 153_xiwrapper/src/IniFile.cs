@@ -167,14 +167,10 @@ namespace xiwrapper
           if (sharedLine.StartsWith("[") && sharedLine.EndsWith("]"))
           {
             string name = sharedLine.Substring(1, sharedLine.Length - 2);
-            if (!_sections.ContainsKey(new Key(name)))
+            if (!_sections.TryGetValue(new Key(name), out section))
             {
               section = new Section(name);
               _sections.Add(new Key(section.Name), section);
-            }
-            else
-            {
-              section = _sections[new Key(name)];
             }
           }
           else if ((section != null))

@@ -450,14 +450,15 @@ namespace DataMigrationTool.Model
                         // the item queued, and UploadProject may have already changed its
                         // destination to an archive one, so the next pass picks it up for
                         // archiving. An item with any other destination is dropped.
-                        if ((nextQueueItem.Item2 == MigrationDestination.Migration ||
-                            nextQueueItem.Item2 == MigrationDestination.Upload) &&
-                            await UploadProject(currentMigrationRow, nextQueueItem.Item2))
+                        if (nextQueueItem.Item2 == MigrationDestination.Migration ||
+                            nextQueueItem.Item2 == MigrationDestination.Upload)
                         {
-                            SingleProjectUploadOrArchiveComplete(currentMigrationRow);
+                            if (await UploadProject(currentMigrationRow, nextQueueItem.Item2))
+                            {
+                                SingleProjectUploadOrArchiveComplete(currentMigrationRow);
+                            }
                         }
-                        else if (nextQueueItem.Item2 != MigrationDestination.Migration &&
-                                 nextQueueItem.Item2 != MigrationDestination.Upload)
+                        else
                         {
                             RemoveFromQueue(currentProjectGuid);
                         }

@@ -435,21 +435,10 @@ namespace Shared.Project.SketchProperties
         }
         
         /// <summary>
-        /// The lock state flips once, after the loop, and is then applied to every selected object.
+        /// The lock state flips once and is then applied to every selected object.
         /// </summary>
         public void LockChanged(Sketch.Busi.Property property)
         {
-            foreach (Base sketchObject in _selectedObjects)
-            {
-                var dependentProps = sketchObject.GetDependentProps(property, _properties);
-                // The dependent set is built here but not passed on.
-                Properties properties = new Properties(dependentProps.Count + 1);
-                if (dependentProps.Count > 0)
-                {
-                    properties.AddRange(GetDependentProperties(dependentProps));
-                }
-            }
-
             property.LockState =  (property.LockState == LockOptions.LOCKED ? LockOptions.UNLOCKED : LockOptions.LOCKED);
             EndEditLock(property);
         }

@@ -111,11 +111,10 @@ namespace DevExpress.Data {
 		}
 		public override object GetRowValue(int rowHandle, int columnHandle) {
 			if(columnHandle < 0) return null;
-			if(rowHandle == -999999) 
-				return null;
-			// Like GetRow, new-row and negative handles give null.
-			if(DataController.IsNewRow(rowHandle) || rowHandle < 0) return null;
-			return DataView[rowHandle][columnHandle];
+			// GetRow gives null for the no-row, new-row and negative handles.
+			DataRowView view = GetDataRowView(rowHandle);
+			if(view == null) return null;
+			return view[columnHandle];
 		}
 		public override bool GetRowEditing(int rowHandle) {
 			DataRowView view = GetRow(rowHandle) as DataRowView;

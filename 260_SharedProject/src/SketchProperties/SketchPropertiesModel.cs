@@ -397,18 +397,7 @@ namespace Shared.Project.SketchProperties
 
         public void LockChanged(Property property)
         {
-            foreach (var obj in _selectedObjects)
-            {
-                var dependentProps = obj.GetDependentProps(property, _properties);
-                var properties = new Properties(dependentProps.Count + 1);
-                if (dependentProps.Count > 0)
-                {
-                    properties.AddRange(GetDependentProperties(dependentProps));
-                }
-            }
-
-            // The lock state flips once, after the loop, and is then applied to every selected
-            // shape. The dependent properties built above are not used.
+            // The lock state flips once and is then applied to every selected shape.
             property.LockState = property.LockState == LockOptions.Locked
                 ? LockOptions.Unlocked
                 : LockOptions.Locked;

@@ -130,7 +130,7 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo
         public bool CoveragesVIsible
         {
             // True only when the model supplies a coverage list; a null list hides it.
-            get { return Coverages != null ? true : false; }
+            get { return Coverages != null; }
         }
 
         public string Title

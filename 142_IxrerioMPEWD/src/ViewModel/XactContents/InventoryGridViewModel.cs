@@ -2230,7 +2230,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 row = new InventoryGridRow(trItem, _lineItemData, _priceCalculator, estData.Xm8State.ProfileLastUsed.ShowStatusIndicator);
                 // insert before add row
                 Rows.Insert(itemIndex, row);
-                if (_addRowIndex >= 0 && itemIndex <= _addRowIndex)
+                if (itemIndex <= _addRowIndex)
                 {
                     _addRowIndex++;
                 }

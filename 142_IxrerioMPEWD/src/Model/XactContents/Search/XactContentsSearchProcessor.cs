@@ -77,17 +77,18 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Search
 
             foreach (var searchOptions in searches)
             {
-                // Compares the cleaned search string; a term that differs only before cleaning
-                // is still top priority.
-                ExecuteSearch(searchOptions, SearchProcessor.CleanSearchString(searchOptions.SearchString).Equals(_topPrioritySearch), searchList, isSelectionChange, isShownByUI);
+                ExecuteSearch(searchOptions, searchList, isSelectionChange, isShownByUI);
                 isShownByUI = false;
             }
         }
 
-        private void ExecuteSearch([NotNull] SearchOptions searchOptions, bool isTopPriority, List<SearchType> searchList, bool isSelectionChange, bool isShownByUI)
+        private void ExecuteSearch([NotNull] SearchOptions searchOptions, List<SearchType> searchList, bool isSelectionChange, bool isShownByUI)
         {
             searchOptions.SearchString = SearchProcessor.CleanSearchString(searchOptions.SearchString);
             var cleanSearchString = searchOptions.SearchString;
+            // Compares the cleaned search string; a term that differs only before cleaning is
+            // still top priority.
+            var isTopPriority = cleanSearchString.Equals(_topPrioritySearch);
             // Runs after cleaning, as it compares the cleaned string with the top priority term.
             MakeUIPretty(searchOptions, searchList);
 
