@@ -171,13 +171,14 @@ namespace DevExpress.XtraEditors {
 				DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo info = viewInfo as DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo;
 				if(info == null) return;
 				// ButtonPressed is raised only for an enabled button with an index in range.
-				// lastPressedButton is recorded in every case, including -1.
+				// lastPressedButton is recorded only for such a button, otherwise it is -1.
+				lastPressedButton = -1;
 				if(info.PressedButtonIndex >= 0 && info.PressedButtonIndex < Properties.Buttons.Count &&
 					Properties.Buttons[info.PressedButtonIndex].Enabled) {
+					lastPressedButton = info.PressedButtonIndex;
 					RaiseButtonPressed(info.PressedButtonIndex, e.X, e.Y);
 					mouseClicks = 0;
 				}
-				lastPressedButton = info.PressedButtonIndex;
 			}
 		}
 		#endregion
