@@ -395,7 +395,7 @@ namespace DevExpress.XtraEditors {
                     }
                     catch { }
                 }
-                else {
+                else if(editValue is int) {
                     Color colorValue = Color.FromArgb((int)editValue);
                     editValue = colorValue;
                 }
@@ -589,7 +589,7 @@ namespace DevExpress.XtraEditors {
             SyncronizeEditValueWithTextBox();
         }
 
-        TextEditStyles textEditStyleSaved;
+        TextEditStyles textEditStyleSaved = (TextEditStyles)(-1);
         /// <summary>
         /// Changes the visibility of the popup editor.
         /// </summary>
@@ -605,9 +605,10 @@ namespace DevExpress.XtraEditors {
                 Properties.LockTextEditStyle = true;
             } else {
                 Properties.LockTextEditStyle = false;
-                // Unlike the calculator box there is no sentinel: closing before any open restores
-                // the default style value.
-                Properties.TextEditStyle = textEditStyleSaved;
+                // Restore only when a style was actually saved, so closing before any open keeps
+                // the configured style.
+                if(textEditStyleSaved != (TextEditStyles)(-1))
+                    Properties.TextEditStyle = textEditStyleSaved;
             }
             return checkFocus;
         }
@@ -679,10 +680,10 @@ namespace DevExpress.XtraEditors {
                     value = DateTime.Parse(str, format);
                 }
             } catch {
-                // On a parse error DateOnError.Null keeps the current value rather than clearing
-                // it; every other setting gives today.
+                // On a parse error DateOnError.Null clears the value; every other setting gives
+                // today.
                 switch (Properties.DateOnError) {
-                    case DateOnError.Null: return EditValue;
+                    case DateOnError.Null: return null;
                     case DateOnError.Today: return DateTime.Today;
                 }
                 return DateTime.Today;
