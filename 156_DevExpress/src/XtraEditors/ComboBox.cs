@@ -236,8 +236,8 @@ namespace DevExpress.XtraEditors {
 							else {
 								// Backspace over a partial selection also removes the character
 								// before it, since the selection is the auto-completed tail.
-								str = str.Remove(Math.Max(0, SelectionStart - 1), SelectionLength + 1);
-								pos = SelectionStart - 1;
+								pos = Math.Max(0, SelectionStart - 1);
+								str = str.Remove(pos, SelectionStart + SelectionLength - pos);
 							}
 						} else if(str.Length > 0 && SelectionStart > 0) {
 							str = str.Remove(SelectionStart - 1, 1);
@@ -267,10 +267,10 @@ namespace DevExpress.XtraEditors {
 				if(item != null) {
 					this.Text = item.ToString();
 					if(textBoxEditor != null) {
-						SelectionStart = pos;
+						SelectionStart = Math.Max(0, pos);
 						// The auto-completed tail after the caret stays selected so the next key
 						// replaces it.
-						SelectionLength = Text.Length - pos;
+						SelectionLength = Text.Length - Math.Max(0, pos);
 					}
 				} else {
 					if(Properties.TextEditStyle != TextEditStyles.DisableTextEditor) {
