@@ -39,9 +39,9 @@ namespace DevExpress.XtraEditors.Controls {
 			base.OnMouseMove(e);
 			Point pt = new Point(e.X, e.Y);
 			BlobHitTest hitTest = MouseHitTest(pt);
-			// Sizing runs only while the stored press hit the grip; OnMouseUp clears this, so
+			// Sizing runs only while a left press on the grip is stored; OnMouseUp clears this, so
 			// later moves never resize.
-			if(mouseDownInfo.hitTest == BlobHitTest.SizeGrip) {
+			if(IsClientSizing) {
 				// The new size is the size at mouse-down plus the pointer's offset from the press
 				// point, so dragging 20 px right and 10 px down from 200x150 gives 220x160.
 				Size newSize = new Size(sizeBefore.Width + pt.X - mouseDownInfo.hitPoint.X, sizeBefore.Height + pt.Y - mouseDownInfo.hitPoint.Y);
