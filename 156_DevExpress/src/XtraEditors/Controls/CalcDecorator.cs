@@ -214,6 +214,7 @@ namespace DevExpress.XtraEditors.Controls {
 			if(val[val.Length - 1] == CalcEdit.CharSeparator) {
 				val = val.Remove(val.Length - 1, 1);
 			}
+			if(val.Length == 0 || val == "-") return 0.0;
 			return decimal.ToDouble((decimal)CalcEdit.DConverter.ConvertFromString(val));
 		}
 		/// <summary>
