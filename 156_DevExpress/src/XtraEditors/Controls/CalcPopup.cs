@@ -284,6 +284,7 @@ namespace DevExpress.XtraEditors.Controls {
 					break;
 				case CalcDecorator.ButtonType.Clear:
 					status = CalcPopup.Status.First;
+					keyOperator = CalcDecorator.ButtonType.Equal;
 					operand = "0";
 					result = 0;
 					SetDisplayText(result, true);
