@@ -217,6 +217,8 @@ namespace DevExpress.XtraEditors.Controls {
 			DrawTodayFrame(g);
 			daysRect.Location = new Point(dateRects.daysRect.Left, dateRects.daysRect.Top - daysIndent);
 			gg.DrawImageUnscaled(backImage, daysRect.Location);
+			g.Dispose();
+			backImage.Dispose();
 		}
 		protected void DrawWeekDays(Graphics g, Point fromWhere, StringFormat sf) {
 			Size dateSize = MaxDaySize;
@@ -246,7 +248,7 @@ namespace DevExpress.XtraEditors.Controls {
 			// Converts grid coordinates to bitmap coordinates, the same offset used when the
 			// bitmap is placed.
 			clientCurrentDayRect.Offset(-dateRects.daysRect.Left, -dateRects.daysRect.Top + daysIndent);
-			g.FillRectangle(SystemBrushes.Control, clientCurrentDayRect);
+			g.FillRectangle(SystemBrushes.Highlight, clientCurrentDayRect);
 			g.DrawString(firstVisibleDate.AddDays(currentDay).Day.ToString(),  
 				Properties.Style.Font, SystemBrushes.HighlightText, clientCurrentDayRect, sf);
 		}
