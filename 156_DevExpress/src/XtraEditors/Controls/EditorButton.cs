@@ -48,7 +48,7 @@ namespace DevExpress.XtraEditors.Controls {
 			image = b.image; caption = b.caption; enabled = b.enabled; kind = b.kind; isLeft = b.isLeft; glyphAlignment = b.glyphAlignment;
 			// The shortcut is rebuilt from the source's Shortcut property, which is empty when the
 			// source is disabled.
-			borderStyle = b.borderStyle; realBorderStyle = b.realBorderStyle; state = b.state; shortcut = new KeyShortcut(b.Shortcut.Key);
+			borderStyle = new Borders(b.borderStyle.Value); realBorderStyle = new Borders(b.realBorderStyle.Value); state = b.state; shortcut = new KeyShortcut(b.Shortcut.Key);
 			textRect = b.textRect; imageRect = b.imageRect; realId = b.realId; doubleSize = b.doubleSize; needTextRectRecalc = b.needTextRectRecalc; textSize = b.textSize; backColor = b.BackColor; foreColor = b.ForeColor; font = b.Font; 
 		}
 		internal bool ShouldSerializeBackColor() {
@@ -830,12 +830,11 @@ namespace DevExpress.XtraEditors.Controls {
 		protected virtual EditorButton createButton() { return new EditorButton(); }
 		public virtual bool CompareAppearance(EditorButton b)
 		{
-			// The drawn border style is compared by reference, so equal but separate Borders
-			// objects count as different.
+			// The drawn border style is compared by value, since each copy holds its own Borders.
 			return ((object)b != null) &&
 				Bounds == b.Bounds &&
 				BorderStyle == b.BorderStyle &&
-				(object)realBorderStyle == (object)b.realBorderStyle &&
+				realBorderStyle.Value == b.realBorderStyle.Value &&
 				Caption == b.Caption &&
 				Enabled == b.Enabled &&
 				foreColor == b.ForeColor &&
