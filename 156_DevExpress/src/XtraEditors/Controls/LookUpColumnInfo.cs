@@ -867,7 +867,7 @@ namespace DevExpress.XtraEditors.Controls
 					vScrollBar.Value = viewInfo.BarPosition;
 				// When the bar falls below the visible rows, the list scrolls so that the bar
 				// becomes the last visible row.
-				if (viewInfo.BarPosition > TopVisibleRow + Table.VisibleRowCount) 
+				if (viewInfo.BarPosition >= TopVisibleRow + Table.VisibleRowCount) 
 					vScrollBar.Value = Math.Min(viewInfo.BarPosition - Table.VisibleRowCount + 1,  Properties.RecordCount - Table.VisibleRowCount + 1);
 			}
 		}
