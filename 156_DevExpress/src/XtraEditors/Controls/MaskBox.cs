@@ -159,7 +159,13 @@ namespace DevExpress.XtraEditors.Controls {
 		/// </summary>
 		void SetEditValue(string value) {
 			if(enableValueChanging && editValue != value) {
-				if(DoEditValueChanging(value)) ResetText(editValue);
+				if(DoEditValueChanging(value)) {
+					if(!IsEmptyMask) {
+						MaskManager.Reset();
+						MaskManager.SetItems(editValue);
+					}
+					ResetText(IsEmptyMask ? editValue : MaskManager.Text);
+				}
 				else {
 					editValue = value;
 					DoEditValueChanged();
@@ -374,7 +380,7 @@ namespace DevExpress.XtraEditors.Controls {
 		}
 		void ResetPrevText() {
 			if(prevText != null)
-				SetTextWithoutValue(prevText);
+				SetText(prevText);
 		}
 		public event CheckInputCharEventHandler CheckInputChar;
 		protected bool ParentCheckInputChar(char charCode, int selectionStart, int selectionLength, string text) {
