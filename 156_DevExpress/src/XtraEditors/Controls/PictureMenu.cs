@@ -86,7 +86,7 @@ namespace DevExpress.XtraEditors.Controls {
 				try {
 					// Any load failure, including an unreadable or non-image file, is reported by
 					// message box rather than thrown.
-					PasteImage(Image.FromFile(openfile.FileName));
+					PasteImage(Image.FromStream(new MemoryStream(File.ReadAllBytes(openfile.FileName))));
 				} catch {
 					MessageBox.Show(Localizer.Active.GetLocalizedString(StringId.PictureEditOpenFileError), 
 						Localizer.Active.GetLocalizedString(StringId.PictureEditOpenFileErrorCaption), MessageBoxButtons.OK, MessageBoxIcon.Error);
