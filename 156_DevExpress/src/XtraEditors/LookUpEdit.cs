@@ -348,7 +348,7 @@ namespace DevExpress.XtraEditors {
 			if (Properties.ReadOnly) return;
 			if (Popup != null && Popup.IsVisible) return; 
 			string editText = GetSearchString(e.KeyChar);
-			if (!Properties.AutoComplete) {
+			if (!Properties.AutoComplete && editText != null) {
 				LookUpAutoSearchCriterion cr = new LookUpAutoSearchCriterionIncrementalEntrance(editText, Properties.CaseSensitiveSearch, Properties.AutoComplete,
 					0, Properties.RecordCount, 1);
 				valueFound = SearchValueForCriterion(cr) != -1;
