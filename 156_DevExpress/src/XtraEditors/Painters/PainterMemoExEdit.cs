@@ -14,7 +14,7 @@ namespace DevExpress.XtraEditors.Painters {
 			PersistentMemoExEdit pm = vi.Persistent as PersistentMemoExEdit;
 			if(vi != null && pm.ShowIcon && pm.mainImages != null) {
 				// Image 0 is used when there is text and image 1 when the text is empty.
-				int imageIndex = vi.DisplayText.Length > 0? 0: 1;
+				int imageIndex = vi.DisplayText != null && vi.DisplayText.Length > 0? 0: 1;
 				Point pt = new Point(
 					vi.EditRect.X + (vi.EditRect.Width - pm.mainImages.ImageSize.Width + 1) / 2,
 					vi.EditRect.Y + (vi.EditRect.Height - pm.mainImages.ImageSize.Height + 1) / 2);
