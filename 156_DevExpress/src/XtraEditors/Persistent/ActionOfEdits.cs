@@ -570,6 +570,7 @@ namespace DevExpress.XtraEditors.Persistent {
 				imageformat = source.imageformat;
 				erasebackground = source.erasebackground;
 				erasebackgroundEx = source.erasebackgroundEx;
+				showmenu = source.showmenu;
 				customHeight = source.customHeight;
 			}
 			return true;
@@ -695,6 +696,7 @@ namespace DevExpress.XtraEditors.Persistent {
 				showTitle = progress.ShowTitle;
 				percentView = progress.PercentView;
 				progressViewStyle = progress.ProgressViewStyle;
+				progressKind = progress.ProgressKind;
 			}
 			return true;
 		}
