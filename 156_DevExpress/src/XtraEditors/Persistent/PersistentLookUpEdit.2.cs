@@ -402,7 +402,9 @@ namespace DevExpress.XtraEditors.Persistent {
 				for(int j = 0; j < otherValues.Length; j++){
 					object val = LookUpDataAdapter.GetValueByIndex(this, otherFields[j], i);
 					if(val == nullValue){ 
-						if(otherValues[j] == null){ 
+						if(otherValues[j] != null && otherValues[j] != nullValue){ 
+							identical = false; 
+							break; 
 						} 
 					} else { 
 						if(!val.Equals(otherValues[j])){ 
