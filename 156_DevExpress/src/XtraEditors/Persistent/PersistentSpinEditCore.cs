@@ -117,9 +117,10 @@ namespace DevExpress.XtraEditors.Persistent {
 		}
 
 		/// <summary>
-		/// The declared default of false does not match InitializeComponent, which sets true.
+		/// No declared default: InitializeComponent sets true, but SpinEditCore.SetupDefaultProperties
+		/// sets false, so the value is always serialized.
 		/// </summary>
-		[DefaultValue(false), Localizable(true)]		
+		[Localizable(true)]		
 		public bool UseCtrlIncrement {
 			get { return useCtrlIncrement; }
 			set {
