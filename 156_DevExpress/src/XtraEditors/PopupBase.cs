@@ -99,7 +99,9 @@ namespace DevExpress.XtraEditors{
 		/// </summary>
 		/// <returns>true, if the popup window has been open and hidden; otherwise, false.</returns>
 		public bool DoCloseUp() {
-			return SwitchPopupActivity(false);
+			bool wasOpen = IsPopupOpen;
+			SwitchPopupActivity(false);
+			return wasOpen && !IsPopupOpen;
 		}
 		
 		/// <summary>
@@ -225,8 +227,8 @@ namespace DevExpress.XtraEditors{
 					viewInfo.AlwaysHotTrack = false;
 					RecalcPopupRect();
                     RaiseCloseUp(EditValue);
-					// After a successful close this is normally false, so callers of DoCloseUp see
-					// false.
+					// After a successful close this is normally false: callers of
+					// SwitchPopupActivityCore read the result as "drop-down open".
 					res = (Popup != null && Popup.IsVisible);
 					Properties.EndUpdate();
 				}
@@ -398,8 +400,7 @@ namespace DevExpress.XtraEditors{
 
 		protected override void OnLostFocus(EventArgs e) {
 			// Losing focus while the drop-down is being created must not destroy it half built.
-			if(popupCreating) return;
-			DestroyPopup(false);
+			if(!popupCreating) DestroyPopup(false);
 			base.OnLostFocus (e);
 		}
 		
