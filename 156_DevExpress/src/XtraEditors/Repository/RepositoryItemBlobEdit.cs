@@ -13,7 +13,7 @@ namespace DevExpress.XtraEditors.Repository {
 			get { return base.Properties as PersistentBlobEdit; }
 		}
 		protected override void CreatePropertiesCore() {
-			PropertiesCore = new PersistentLookUpEdit();
+			PropertiesCore = new PersistentBlobEdit();
 		}
 	}
 }
