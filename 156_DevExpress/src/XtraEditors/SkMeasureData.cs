@@ -76,25 +76,26 @@ namespace DevExpress.XtraEditors {
 		}
 
 		/// <summary>
-		/// Returns false without changing any field if there are not exactly six fields or any
-		/// field fails to parse as an int. Fields are assigned only after all six have parsed.
+		/// Returns false without changing any field if there are not exactly six fields, the unit
+		/// fails to parse as an int or any other field fails to parse as a double. Fields are
+		/// assigned only after all six have parsed.
 		/// </summary>
 		public bool FromString(string val) {
 			string[] store = val.Split(new char[]{','});
 			if (store.Length != 6) return false;
 			int unit_;
-			int def_;
-			int min_;
-			int max_;
-			int inc_;
-			int dec_;
+			double def_;
+			double min_;
+			double max_;
+			double inc_;
+			double dec_;
 			try {
 				unit_ = int.Parse(store[0]);
-				def_ = int.Parse(store[1]);
-				min_ = int.Parse(store[2]);
-				max_ = int.Parse(store[3]);
-				inc_ = int.Parse(store[4]);
-				dec_ = int.Parse(store[5]);
+				def_ = double.Parse(store[1]);
+				min_ = double.Parse(store[2]);
+				max_ = double.Parse(store[3]);
+				inc_ = double.Parse(store[4]);
+				dec_ = double.Parse(store[5]);
 			} catch {
 				return false;
 			}
