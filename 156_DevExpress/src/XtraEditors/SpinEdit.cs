@@ -99,10 +99,10 @@ namespace DevExpress.XtraEditors {
 				return false;
 			} else {
 				try {
-					// Text without "." that parses to zero, such as "00" or "-0", is accepted
+					// Text without the decimal separator that parses to zero, such as "00" or "-0", is accepted
 					// without the pattern check; text int.Parse rejects, including a lone "-" or a
 					// value beyond int range, is refused by the catch.
-					if(text.IndexOf(".") == -1){
+					if(text.IndexOf(separator) == -1){
 						int v = int.Parse(text);
 						if( v != 0 ) {
 							if(checkNumber.IsMatch(text) == false)
