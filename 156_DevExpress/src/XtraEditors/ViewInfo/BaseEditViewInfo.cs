@@ -208,7 +208,7 @@ namespace DevExpress.XtraEditors.ViewInfo {
 			// Set through the property, so DetailLevelChanged runs in a derived class before its
 			// fields are assigned.
 			DetailLevel = DetailLevel.Full;
-			enabled = persist.Enabled;
+			enabled = persist != null && persist.Enabled;
 			isNeedUpdate = true;
 			MousePos = Point.Empty;
 			editValue = null;
@@ -368,6 +368,8 @@ namespace DevExpress.XtraEditors.ViewInfo {
 				drawFocusRect != viewInfo.drawFocusRect ||
 				Focused != viewInfo.Focused ||
 				useXPPaint != viewInfo.useXPPaint ||
+				DisplayText != viewInfo.DisplayText ||
+				!CompareTwoObjects(editValue, viewInfo.editValue) ||
 				matchedString != viewInfo.matchedString)
 			{
 				if(UpdateRegion != null) UpdateRegion.Union(Bounds);
