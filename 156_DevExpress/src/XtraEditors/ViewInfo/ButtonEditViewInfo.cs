@@ -35,7 +35,7 @@ namespace DevExpress.XtraEditors.ViewInfo {
 			base.OffsetCore(x, y);
 			LeftIndent.Offset(x, y); RightIndent.Offset(x, y);
 			// Buttons may hold null slots, so a button must be null-checked before it is offset.
-			for(int n = 0; Buttons != null && n < Buttons.Length; n++) Buttons[n].Offset(x, y);
+			for(int n = 0; Buttons != null && n < Buttons.Length; n++) if(Buttons[n] != null) Buttons[n].Offset(x, y);
 		}
 		protected override void DetailLevelChanged() {
 			switch(DetailLevel) {
