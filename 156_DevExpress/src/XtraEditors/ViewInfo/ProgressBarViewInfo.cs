@@ -119,10 +119,10 @@ namespace DevExpress.XtraEditors.ViewInfo {
 			base.CalcCore(buttons, mousePosition, bounds, calcBrushes);
 			Rectangle cr = Persistent.BorderStyleTranslated.ClientRectangle(Bounds);
 			PersistentProgressBar properties = Persistent as PersistentProgressBar;
-			// Position is divided by the span without subtracting Minimum; when Maximum equals
+			// The offset of Position from Minimum is divided by the span; when Maximum equals
 			// Minimum this is a float division by zero, and its result is only used on the filled
 			// path and for the percent caption.
-			float posRate = (float)Position / (float)(properties.Maximum - properties.Minimum);
+			float posRate = (float)(Position - properties.Minimum) / (float)(properties.Maximum - properties.Minimum);
 			ScaleRect = cr;
 			VertKind = properties.ProgressKind == ProgressKind.Vertical;
 
@@ -167,7 +167,7 @@ namespace DevExpress.XtraEditors.ViewInfo {
 				if (properties.PercentView) {
 					// Example: Position 30 in a 0..120 range gives posRate 0.25 and the caption
 					// "25%".
-					int val = Convert.ToInt32(posRate * 100);
+					int val = properties.Maximum != properties.Minimum ? Convert.ToInt32(posRate * 100) : 0;
 					ProgressText = val.ToString() + "%";
 				} else {
 					ProgressText = Position.ToString();
