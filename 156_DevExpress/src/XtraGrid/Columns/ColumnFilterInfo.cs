@@ -17,7 +17,7 @@ namespace DevExpress.XtraGrid.Columns {
 		}
 		public bool Equals(ColumnFilterInfo filter) {
 			// Equal only when kind, value and filter text all match.
-			return (filter.Type == Type) && (filter.Value == Value) && (filter.FilterString == FilterString);
+			return (filter.Type == Type) && object.Equals(filter.Value, Value) && (filter.FilterString == FilterString);
 		}
 		public string FilterString {
 			get { return filterString; }
