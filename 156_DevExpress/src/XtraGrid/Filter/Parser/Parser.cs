@@ -44,10 +44,17 @@ namespace DevExpress.XtraGrid.Filter.Parser
 		{
 			string strTemp = "";
 			string strParse = "";
-			foreach (char ch in s)
+			for (int i = 0; i < s.Length; i++)
 			{
+				char ch = s[i];
 				strTemp += ch;
+				string unsplit = strTemp;
 				strParse = LexParser(ref strTemp);
+				if (strParse.Length > 1 && i + 1 < s.Length && (char.IsLetterOrDigit(s[i + 1]) || s[i + 1] == '_'))
+				{
+					strTemp = unsplit;
+					strParse = "";
+				}
 				if (strParse.Length > 0){
 					strTemp = strTemp.Trim();
 					if (strTemp.Length > 0){
@@ -108,14 +115,16 @@ namespace DevExpress.XtraGrid.Filter.Parser
 		}
 
 		/// <summary>
-		/// Shunting-yard conversion to postfix. Each NOT bumps the counter and each closing bracket
-		/// lowers it; an odd count prefixes operands with "!" and swaps AND with OR as the
+		/// Shunting-yard conversion to postfix. Each NOT bumps the counter and the closing bracket
+		/// of the group it opened lowers it; an odd count prefixes operands with "!" and swaps AND with OR as the
 		/// operators are stacked.
 		/// </summary>
 		private void CreateDestination(ArrayList arr){
 			ArrayList stack = new ArrayList();
 			string strTemp = "";
 			int not = 0;
+			ArrayList notBrackets = new ArrayList();
+			int notPending = 0;
 			for (int i = 0; i < arr.Count; i++)
 			{
 				strTemp = arr[i].ToString();
@@ -128,10 +137,17 @@ namespace DevExpress.XtraGrid.Filter.Parser
 				}
 				else
 				{
-					if (strTemp == operators[3]) stack.Add(strTemp);
+					if (strTemp == operators[3]) {
+						stack.Add(strTemp);
+						notBrackets.Add(notPending);
+						notPending = 0;
+					}
 					else
 						if (strTemp == operators[4]){
-							if (not != 0) not--;
+							if (notBrackets.Count > 0) {
+								not -= (int)notBrackets[notBrackets.Count - 1];
+								notBrackets.RemoveAt(notBrackets.Count - 1);
+							}
 							// An unmatched ")" empties the stack and then indexes past its start,
 							// which throws.
 							while (stack[stack.Count - 1].ToString() != operators[3])
@@ -139,7 +155,7 @@ namespace DevExpress.XtraGrid.Filter.Parser
 							stack.RemoveAt(stack.Count - 1);
 						}
 						else
-							if (strTemp == operators[0]) not++;
+							if (strTemp == operators[0]) { not++; notPending++; }
 							else
 								DestinationAdd(strTemp, not);
 				}
