@@ -187,7 +187,7 @@ namespace DevExpress.XtraGrid {
 			// than shared across views.
 			this.column = null;
 			this.applyToRow = source.ApplyToRow;
-			if(Collection.GridView is ColumnView) {
+			if(Collection != null && Collection.GridView is ColumnView) {
 				ColumnView view = Collection.GridView as ColumnView;
 				if(source.Column != null && source.Column.AbsoluteIndex != -1) column = view.Columns[source.Column.AbsoluteIndex];
 			}
