@@ -12,6 +12,28 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		/// Hides the base indexer with a typed getter; a non-GridRow item reads as null.
 		/// </summary>
 		public GridRow this[int index] { get { return base[index] as GridRow; } }
+		public override void Clear() {
+			base.Clear();
+			hash.Clear();
+		}
+		public override void RemoveAt(int index) {
+			object item = base[index];
+			base.RemoveAt(index);
+			Unmap(item);
+		}
+		public override void Remove(object obj) {
+			int index = IndexOf(obj);
+			if(index >= 0) RemoveAt(index);
+		}
+		public override void RemoveRange(int index, int count) {
+			object[] removed = GetRange(index, count).ToArray();
+			base.RemoveRange(index, count);
+			foreach(object item in removed) Unmap(item);
+		}
+		private void Unmap(object item) {
+			GridRow row = item as GridRow;
+			if(row != null && hash[row.RowHandle] == row) hash.Remove(row.RowHandle);
+		}
 		public GridRow Add(int rowHandle, int vIndex, int level) {
 			GridRow row = new GridRow(rowHandle, vIndex, level);
 			// Added to the list first; if the handle is already in the hash, Hashtable.Add throws
