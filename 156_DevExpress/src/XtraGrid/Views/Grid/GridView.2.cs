@@ -266,7 +266,7 @@ namespace DevExpress.XtraGrid.Views.Grid {
 				for(int n = 0; n < filterPopup.ListBox.Items.Count; n++) {
 					object val = filterPopup.ListBox.Items[n];
 					if(val == null) continue;
-					width = Math.Max(width, Convert.ToInt32(gr.MeasureString(val as string, filterPopup.ListBox.Font).Width) + 2);
+					width = Math.Max(width, Convert.ToInt32(gr.MeasureString(val.ToString(), filterPopup.ListBox.Font).Width) + 2);
 				}
 			}
 			// Text width is capped at 600 px, but the popup is never narrower than the column
