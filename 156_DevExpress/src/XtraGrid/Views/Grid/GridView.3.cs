@@ -606,11 +606,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 			// the editor value was modified and validates.
 			if(ActiveEditor == null || !EditingValueModified || _posting) return;
 			_posting = true;
-			if(ValidateEditor()) {
-				object newVal = ExtractEditingValue(editingCell.ColumnInfo.Column, EditingValue);
-				SetRowCellValue(editingCell.RowHandle, editingCell.ColumnInfo.Column, newVal);
+			try {
+				if(ValidateEditor()) {
+					object newVal = ExtractEditingValue(editingCell.ColumnInfo.Column, EditingValue);
+					SetRowCellValue(editingCell.RowHandle, editingCell.ColumnInfo.Column, newVal);
+				}
+			} finally {
+				_posting = false;
 			}
-			_posting = false;
 		}
 		public override void RestoreDefaultStyles() {
 			BeginUpdate();
