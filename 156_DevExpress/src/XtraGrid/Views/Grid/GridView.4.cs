@@ -68,13 +68,18 @@ namespace DevExpress.XtraGrid.Views.Grid
             if(relationIndex == -1)
                 relationIndex = DefaultRelationIndex;
             DevExpress.XtraGrid.Views.Base.BaseView detailView = null;
+            bool detailExpanded = false;
             try
             {
                 // The update lock taken here is released in the finally block, so the collapse and
                 // expand cause a single layout pass.
                 if(collapseAll)
                 {
-                    if(!CanCollapseMasterRowEx(rowHandle, -1)) return;
+                    if(!CanCollapseMasterRowEx(rowHandle, -1))
+                    {
+                        collapseAll = false;
+                        return;
+                    }
                     BeginUpdate();
                     DetailDataController.CollapseDetails(rowHandle);
                 }
@@ -104,6 +109,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     {
                         ApplyLevelDefaults(detailView, parentView, info, relName);
                         GridControl.RegisterView(detailView);
+                        detailExpanded = true;
                     }
                 }
             }
@@ -128,7 +134,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             if(collapseAll)
                 RaiseMasterRowCollapsed(rowHandle);
-            RaiseMasterRowExpanded(rowHandle, relationIndex);
+            if(detailExpanded)
+                RaiseMasterRowExpanded(rowHandle, relationIndex);
         }
 
         /// <summary>
@@ -988,7 +995,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     topRowHandle = GetVisibleRowHandle(topRowHandle);
                     if(cc - topRowHandle < BestFitMaxRowCount)
                         topRowHandle = RowCount - BestFitMaxRowCount;
-                    cc = BestFitMaxRowCount;
+                    cc = topRowHandle + BestFitMaxRowCount;
                 }
                 if(topRowHandle < 0) topRowHandle = 0;
 
@@ -1053,7 +1060,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 oldViewInfo = viewInfo;
             }
             viewInfo = oldInfo;
-            calculatedRealViewHeight = rh;
+            if(viewRect.Size == ViewRect.Size)
+                calculatedRealViewHeight = rh;
             return rh;
         }
         /// <summary>
