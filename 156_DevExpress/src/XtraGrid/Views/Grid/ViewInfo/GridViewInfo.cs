@@ -92,6 +92,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo {
 			r.ColumnPanel = ColumnPanel;
 			r.ColumnTotalWidth = ColumnTotalWidth;
 			r.EmptyRows = EmptyRows;
+			r.FilterPanel = FilterPanel;
 			r.Footer = Footer;
 			r.FooterTotal = FooterTotal;
 			r.GroupPanel = GroupPanel;
@@ -345,9 +346,10 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo {
 		}
 
 		/// <summary>
-		/// Resets the footer height, count and bounds to zero and empty.
+		/// Removes the footer infos and resets the footer height, count and bounds to zero and empty.
 		/// </summary>
 		public virtual void Clear() {
+			base.Clear();
 			RowFootersRect = Rectangle.Empty;
 			RowFootersHeight = 0;
 			RowFooterCount = 0; 
