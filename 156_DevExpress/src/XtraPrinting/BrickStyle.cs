@@ -117,8 +117,8 @@ namespace DevExpress.XtraPrinting {
 					borderColor.Equals(other.BorderColor) &&
 					backColor.Equals(other.BackColor) &&
 					foreColor.Equals(other.ForeColor) &&
-					font.Equals(other.Font) &&
-					sf.Equals(other.StringFormat);
+					Font.Equals(other.Font) &&
+					StringFormat.Equals(other.StringFormat);
 			} else
 				return false;
 		}
