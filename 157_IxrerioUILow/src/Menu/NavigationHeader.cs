@@ -64,12 +64,12 @@ namespace Ixrerio.UI.Low.Menu
 
 		    if (menuItem is MenuItem menu)
 		    {
-		        // Parent items update their own control first, then recurse into the stored or
-		        // default child until a leaf is reached.
+		        // Parent items update their own control first, then the header that control shows
+		        // selects the stored or default child, recursing until a leaf is reached.
 		        if (menu.HasSubMenu)
 		        {
-		            UpdateControlAsync(menuItem, menuItem.ShouldNavigateTo);
-		            return ChangeSelection(menu.SelectedMenu ?? menu.GetDefaultMenuItem());
+		            var header = UpdateControlAsync(menuItem, menuItem.ShouldNavigateTo) as NavigationHeader;
+		            return header?.ChangeSelection(menu.SelectedMenu ?? menu.GetDefaultMenuItem());
 		        }
 		        // The navigation timer starts only for leaf menu items.
 		        NavTiming.StartNavTimer(menu.MenuItemType);
