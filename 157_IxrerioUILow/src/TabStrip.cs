@@ -68,6 +68,7 @@ namespace Ixrerio.UI.Low
         Line       _bottomLine;
 
         TabStripTab _lastSelTab;
+        TabStripTab _prevSelTab;
 
         RadRibbonBackstage _backstage;
         ObservableCollection<TabStripBackstageItem> _backstageItems;
@@ -134,7 +135,7 @@ namespace Ixrerio.UI.Low
 
                     if (incomingSubIndex.HasValue)
                     {
-                        subIndex = Math.Max(0, Math.Min(incomingSubIndex.Value, _tabs.Length));
+                        subIndex = Math.Max(0, Math.Min(incomingSubIndex.Value, Math.Max(tb.Pages.Length, tb.ContextTabs.Length) - 1));
                         // An explicit sub index is stored as the tab's default, so coming back to
                         // this tab later reopens the same page.
                         SysAction.RunAction(tb.SetDefaultSubTabIndex, subIndex);
@@ -149,6 +150,7 @@ namespace Ixrerio.UI.Low
 
                     selTab = tb;
                     tb.Selected = true;
+                    _prevSelTab = _lastSelTab;
                     _lastSelTab = tb;
 
                     foreach (var otherTb in _tabs)
@@ -1844,6 +1846,8 @@ new TabStripMainTab
                 }
             }
 
+            created = null;
+
             // Both eager modes create the page only when dataContext is non-null.
             switch (initType)
             {
@@ -1892,8 +1896,11 @@ new TabStripMainTab
                     break;
             }
 
-            _pages.Add(created);
-            HideOthersAndShow(created);
+            if (created != null)
+            {
+                _pages.Add(created);
+                HideOthersAndShow(created);
+            }
 
             return created;
         }
@@ -1921,15 +1928,16 @@ new TabStripMainTab
             var handler = TabChanged;
             if (handler != null)
             {
-                // The event takes its names from _lastSelTab and from _tabs[SelectedIndex]. It
+                // The event takes its names from the previously selected tab and from _tabs[SelectedIndex]. It
                 // relies on a main tab being selected at this point, because SelectedIndex is used
                 // directly as an index.
                 handler(this, new TabChangedEventArgs
                                   {
-                                      PreviousTab = _lastSelTab.Text,
+                                      PreviousTab = (_prevSelTab ?? _lastSelTab).Text,
                                       CurrentTab = _tabs[SelectedIndex].Text,
                                   });
             }
+            _prevSelTab = _lastSelTab;
         }
 
         static void InitializePage([NotNull] Control page, [NotNull] object dataContext)
