@@ -85,6 +85,7 @@ namespace Ixrerio.UI.Low
             {
             // Sets ShowSize to true on each instance, overriding the registered default of false.
             this.ShowSize = true;
+            this.SetCurrentValue(DepartmentsProperty, new XCMILDepartmentsDoc());
 
             // wrap departments grid so that our checked changed event doesn't fire when the control is disabled.
             _departmentGridWrapper = new ContentControl();
