@@ -1914,7 +1914,8 @@ namespace Xss.Busi
             catch (Exception ex)
             {
                 // Any exception from the copy, including a short download, becomes the error text.
-                // The file stream is then not closed here.
+                // The file stream is then closed here.
+                fsResponse.Object?.Close();
                 error = $"download stream failed: {ex.Message}";
             }
 

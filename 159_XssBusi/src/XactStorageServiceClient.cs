@@ -45,21 +45,37 @@ namespace Xss.Busi
                         var length = response.FileLength;
                         GetFileStreamAsync(bucket, path, (stream) =>
                             {
+                                if (stream == null)
+                                {
+                                    onComplete(false);
+                                    return;
+                                }
                                 long totalRead = 0;
                                 int read;
                                 var buffer = new byte[4096];
-                                while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                                var ok = true;
+                                try
                                 {
-                                    totalRead += read;
-                                    destination.Write(buffer, 0, read);
-                                    if (DownloadFileProgress != null)
+                                    while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
                                     {
-                                        DownloadFileProgress(this, new DownloadFileProgressEventArgs(totalRead, length));
+                                        totalRead += read;
+                                        destination.Write(buffer, 0, read);
+                                        if (DownloadFileProgress != null)
+                                        {
+                                            DownloadFileProgress(this, new DownloadFileProgressEventArgs(totalRead, length));
+                                        }
                                     }
                                 }
-                                stream.Close();
-                                stream.Dispose();
-                                onComplete(true);
+                                catch (Exception)
+                                {
+                                    ok = false;
+                                }
+                                finally
+                                {
+                                    stream.Close();
+                                    stream.Dispose();
+                                }
+                                onComplete(ok);
                             });
                     }
                     else
@@ -597,7 +613,7 @@ namespace Xss.Busi
                     }
                     catch (Exception)
                     {
-                        resultStream = new MemoryStream();
+                        resultStream = null;
                     }
 
                     if (onComplete != null)
