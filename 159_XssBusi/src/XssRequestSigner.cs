@@ -14,7 +14,7 @@ namespace Xss.Busi
     {
         /// <summary>
         /// The path is passed by ref because backslashes in it are rewritten to forward slashes,
-        /// and the caller gets back the form that was signed.
+        /// and the caller gets back that form; the signed form has it URL-escaped.
         /// </summary>
         public static string SignGetOrDeleteFileRequest(XssCredentials credentials, string bucket, ref string path, long requestTime, out string signature)
         {
@@ -159,10 +159,11 @@ namespace Xss.Busi
         /// <summary>
         /// Replaces every backslash with a forward slash and writes the result back into the
         /// caller's variable. For example, "a\b\c.txt" becomes "a/b/c.txt". A null path throws.
+        /// The returned form has each segment URL-escaped, e.g. "a#1.txt" gives "a%231.txt".
         /// </summary>
         private static string NormalizePath(ref string path)
         {
-            return path = path.Replace('\\', '/');
+            return string.Join("/", Array.ConvertAll((path = path.Replace('\\', '/')).Split('/'), Uri.EscapeDataString));
         }
 
         /// <summary>
