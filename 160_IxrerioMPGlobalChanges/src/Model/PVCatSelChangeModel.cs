@@ -312,9 +312,9 @@ namespace Ixrerio.MP.GlobalChanges.Model
             string realCat = translator.CatCodeFromDisplay(SelectedCategory);
             string realSel = translator.SelCodeFromDisplay(realCat, SelectedSelector);
             if (ChangeItems.Ret.UpdateLifeExpectancy) {
-                // The code is converted to display form and back again before the life expectancy
+                // The raw selector code is used for the life expectancy
                 // lookup.
-                NewLifeExpectancy = GetLifeExpectancyValue(realCat, translator.SelCodeFromDisplay(realCat, realSel)).ToString();
+                NewLifeExpectancy = GetLifeExpectancyValue(realCat, realSel).ToString();
             }
         }
 
