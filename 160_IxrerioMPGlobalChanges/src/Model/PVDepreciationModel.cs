@@ -200,6 +200,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
             set
             {
                 _isRecoverable = value;
+                if ( !_fillingValues ) ChangeItems.NewItem.Recoverable = _isRecoverable;
                 OnChange( "IsRecoverable" );
             }
         }
@@ -210,6 +211,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
             set
             {
                 _isRecoverable = !value;
+                if ( !_fillingValues ) ChangeItems.NewItem.Recoverable = _isRecoverable;
                 OnChange( "IsNonRecoverable" );
             }
         }
@@ -659,9 +661,8 @@ namespace Ixrerio.MP.GlobalChanges.Model
         {
             if ( _fillingValues ) return;
 
-            // The age is written into the item here only for PaidIfIncurred. For other types the
-            // age is applied only when DoNotChangeAge is toggled.
-            if ( SelectedDepreciation == DeprecType.PaidIfIncurred && !DoNotChangeAge )
+            // The age is written into the item here whenever age changes are enabled.
+            if ( !DoNotChangeAge )
             {
                 ChangeItems.NewItem.Age = Age;
             }
