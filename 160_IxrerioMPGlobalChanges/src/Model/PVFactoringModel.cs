@@ -240,10 +240,12 @@ namespace Ixrerio.MP.GlobalChanges.Model {
         #region Overrides of SmartListRow
 
         /// <summary>
-        /// The symbol column has no case here and throws like any other unknown column name.
+        /// Any unknown column name throws.
         /// </summary>
         public override object GetColVal(string columnName) {
             switch (columnName) {
+                case SYMBOL_COL:
+                    return _symbol;
                 case ACTIVITY_COL:
                     return _act;
                 case ACTION_COL:
