@@ -98,8 +98,8 @@ namespace Ixrerio.MP.GlobalChanges.Model
         if (value == true)
         {
           _isPrice = false;
-          // The price-note list is loaded only once Note is chosen, so _priceNoteList stays null
-          // until then.
+          // The price-note list is loaded once Note is chosen or the smart-list button is used,
+          // so _priceNoteList stays null until then.
           GetPriceNoteData();
         }
       }
@@ -423,8 +423,11 @@ namespace Ixrerio.MP.GlobalChanges.Model
 
     private void ShowPriceNoteList()
     {
-      // Opening the list by the smart-list button before Note is chosen passes a null list to the
-      // model.
+      // Opening the list by the smart-list button before Note is chosen loads the list here first.
+      if (_priceNoteList == null)
+      {
+        GetPriceNoteData();
+      }
       var model = new PriceNoteListModel(_priceNoteList);
       var presenter = new PriceNoteListPresenter(model);
       presenter.WindowClosedEvent += PriceNoteSLClosed;
