@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Core.MP.Model;
@@ -162,7 +164,7 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
             _model.CloseWizard += GlobalChangesCloseWindow;
 
 			// Each page model is optional; when it is null its presenter stays null, and the
-			// matching visibility setter would then throw.
+			// matching visibility setter then only updates the model.
 			if (_model.CoveragesModel != null)
 			{
 				this.CoveragePresenter = new CoveragesPresenter(_model.CoveragesModel);
@@ -262,8 +264,14 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 				if (BusyIndicator != null) 
 					BusyIndicator.IsBusy = false;
 
-				// task.Result rethrows anything thrown while collecting items, so such a failure
-				// surfaces here on the UI thread.
+				// Anything thrown while collecting items is posted back to the UI thread, so such a
+				// failure surfaces there.
+				if (task.IsFaulted)
+				{
+					var error = ExceptionDispatchInfo.Capture(task.Exception.GetBaseException());
+					SynchronizationContext.Current.Post(_ => error.Throw(), null);
+					return;
+				}
 				ProcessChanges(task.Result.GlobalEstChangesItems, task.Result.ChangesReturn);
 			}, TaskScheduler.FromCurrentSynchronizationContext());
 		}
@@ -513,7 +521,8 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 			set
 			{
 				_model.IsCoveragesVisible = value;
-				CoveragePresenter.IsVisible = value;
+				if (CoveragePresenter != null)
+					CoveragePresenter.IsVisible = value;
 				OnChange(() => IsCoveragesVisible);
 			}
 		}
@@ -524,7 +533,8 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 			set
 			{
 				_model.IsLaborMinimumVisible = value;
-				LaborMinimumPresenter.IsVisible = value;
+				if (LaborMinimumPresenter != null)
+					LaborMinimumPresenter.IsVisible = value;
 				OnChange(() => IsLaborMinimumVisible);
 			}
 		}
@@ -535,7 +545,8 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 			set
 			{
 				_model.IsFactoringVisible = value;
-				FactoringPresenter.IsVisible = value;
+				if (FactoringPresenter != null)
+					FactoringPresenter.IsVisible = value;
 				OnChange(() => IsFactoringVisible);
 			}
 		}
@@ -546,7 +557,8 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 			set
 			{
 				_model.IsTOPRBVisible = value;
-				ToprbPresenter.IsVisible = value;
+				if (ToprbPresenter != null)
+					ToprbPresenter.IsVisible = value;
 				OnChange(() => IsTOPRBVisible);
 			}
 		}
@@ -557,7 +569,8 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 			set
 			{
 				_model.IsTagsVisible = value;
-				TagsPresenter.IsVisible = value;
+				if (TagsPresenter != null)
+					TagsPresenter.IsVisible = value;
 				OnChange(() => IsTagsVisible);
 			}
 		}
@@ -568,7 +581,8 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 			set
 			{
 				_model.IsDepreciationVisible = value;
-				DeprPresenter.IsVisible = value;
+				if (DeprPresenter != null)
+					DeprPresenter.IsVisible = value;
 				OnChange(() => IsDepreciationVisible);
 			}
 		}
@@ -579,7 +593,8 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 			set
 			{
 				_model.IsJobTaxTypeVisible = value;
-				JobTaxTypePresenter.IsVisible = value;
+				if (JobTaxTypePresenter != null)
+					JobTaxTypePresenter.IsVisible = value;
 				OnChange(() => IsJobTaxTypeVisible);
 			}
 		}
@@ -590,7 +605,8 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 			set
 			{
 				_model.IsCatSelChangeVisible = value;
-				CatSelChangePresenter.IsVisible = value;
+				if (CatSelChangePresenter != null)
+					CatSelChangePresenter.IsVisible = value;
 				OnChange(() => IsCatSelChangeVisible);
 			}
 		}
@@ -601,7 +617,8 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 			set
 			{
 				_model.IsNotesVisible = value;
-				NotesPresenter.IsVisible = value;
+				if (NotesPresenter != null)
+					NotesPresenter.IsVisible = value;
 				OnChange(() => IsNotesVisible);
 			}
 		}
