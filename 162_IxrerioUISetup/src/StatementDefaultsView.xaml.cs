@@ -127,7 +127,7 @@ namespace Ixrerio.UI.Setup
         private void StartLoadingStatementsSL()
         {
             _slDialogView = new ModelStatementSLDialogView();
-            _slDialogView.ShowDialog();
+            _slDialogView.SetOwner(this);
         }
 
         private void ShowStatementSL(ModelStatementSLDialogPresenter slPresenter)
