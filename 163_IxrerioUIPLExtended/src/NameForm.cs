@@ -345,10 +345,18 @@ namespace Ixrerio.UI.PLExtended
         /// </summary>
         private void SetDefaultCurrency()
         {
-            // Assumes currency ID n sits at index n-1, because ID 0 is left out of the list. For
-            // example, default currency 3 selects index 2. A default of 0 gives -1, which leaves
-            // nothing selected, so OK stays disabled.
-            _currencyCmb.SelectedIndex = Xm8State.CurrencyInfo.GetDefaultCurrency() - 1;
+            // Selects the item whose ID matches the default currency. A default of 0 is not
+            // listed, which leaves nothing selected, so OK stays disabled.
+            int defaultId = Xm8State.CurrencyInfo.GetDefaultCurrency();
+            _currencyCmb.SelectedIndex = -1;
+            for (int i = 0; i < _currencyCmb.Items.Count; i++)
+            {
+                if (((CurrencyDoc)_currencyCmb.Items[i]).ID == defaultId)
+                {
+                    _currencyCmb.SelectedIndex = i;
+                    break;
+                }
+            }
         }
 
         private void FillProfileCombo()
