@@ -68,9 +68,9 @@ namespace Ixrerio.Busi.XssCache
         /// </summary>
         public void Reset()
         {
-            _semBulkDownload.WaitOne();
             lock (_getBytesLock)
             {
+                _semBulkDownload.WaitOne();
                 ResetItems();
                 ResetItemsToDownload();
                 ResetOnCompletes();
@@ -84,9 +84,9 @@ namespace Ixrerio.Busi.XssCache
         /// </summary>
         public void CleanUp()
         {
-            _semBulkDownload.WaitOne();
             lock (_getBytesLock)
             {
+                _semBulkDownload.WaitOne();
                 _items = null;
                 _itemsToDownload = null;
                 _onCompletes = null;
@@ -207,7 +207,15 @@ namespace Ixrerio.Busi.XssCache
                 RunOnCompleteIfBytesAvailable(name, onComplete, out contained, out gotBytes);
                 if (!gotBytes)
                 {
-                    _onCompletes.TryAdd(name, onComplete);
+                    byte[] bytes;
+                    lock (_itemsLock)
+                    {
+                        gotBytes = _items.TryRemove(name, out bytes);
+                        if (!gotBytes)
+                            _onCompletes.TryAdd(name, onComplete);
+                    }
+                    if (gotBytes)
+                        RemoveBytesAndFile(name, bytes, onComplete);
                 }
                 if (!contained)
                 {
@@ -323,12 +331,18 @@ namespace Ixrerio.Busi.XssCache
             BulkDownloadAsync(needToDownload.Values, (nameDownloaded, bytes) =>
             {
                 Action<string, byte[]> onComplete = null;
-                if (_onCompletes.TryRemove(nameDownloaded, out onComplete) && onComplete != null)
+                bool parked;
+                lock (_itemsLock)
+                {
+                    parked = _onCompletes.TryRemove(nameDownloaded, out onComplete) && onComplete != null;
+                    if (!parked)
+                        _items.TryAdd(nameDownloaded, bytes);
+                }
+                if (parked)
                 {
                     RemoveBytesAndFile(nameDownloaded, bytes, onComplete);
                     return;
                 }
-                _items.TryAdd(nameDownloaded, bytes);
                 // A downloaded file with no waiting caller is kept in memory. More kept items than
                 // the chunk size means the budget was exceeded, so this throws.
                 if (_items.Count > _maxBulkDownload)
@@ -344,17 +358,31 @@ namespace Ixrerio.Busi.XssCache
         void BulkDownloadAsync(IEnumerable<string> files, Action<string, byte[]> processItem, Func<bool> onBegin, Action<bool> onComplete)
         {
             _semBulkDownload.WaitOne();
-            if (onBegin != null)
+            int released = 0;
+            Action release = () =>
             {
-                onBegin();
+                if (Interlocked.Exchange(ref released, 1) == 0)
+                    _semBulkDownload.Set();
+            };
+            try
+            {
+                if (onBegin != null)
+                {
+                    onBegin();
+                }
+                // The semaphore is released only when every recursive batch has finished, so downloads
+                // never overlap.
+                BulkDownloadAsyncRecursive(files.ToList(), processItem, (success) =>
+                {
+                    release();
+                    SysAction.RunAction(onComplete, success);
+                });
             }
-            // The semaphore is released only when every recursive batch has finished, so downloads
-            // never overlap.
-            BulkDownloadAsyncRecursive(files.ToList(), processItem, (success) =>
+            catch
             {
-                _semBulkDownload.Set();
-                SysAction.RunAction(onComplete, success);
-            });
+                release();
+                throw;
+            }
         }
 
         void BulkDownloadAsyncRecursive(List<string> files, Action<string, byte[]> processItem, Action<bool> onComplete)
