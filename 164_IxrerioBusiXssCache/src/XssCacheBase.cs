@@ -126,12 +126,17 @@ namespace Ixrerio.Busi.XssCache
                 // second part is a list of Dirty Attachments
                 reader.ReadStartElement();
                 // A self-closing list element means there are no dirty attachments. In that case
-                // the deque from the constructor stays empty and there is no end element to
-                // consume.
+                // the deque from the constructor stays empty, the list element is skipped and the
+                // wrapper end element is consumed.
                 if (!reader.IsEmptyElement)
                 {
                     var list = (List<string>)ser2.Deserialize(reader);
                     DirtyAttachments = new Deque<string>(list);
+                    reader.ReadEndElement();
+                }
+                else
+                {
+                    reader.Skip();
                     reader.ReadEndElement();
                 }
 
@@ -160,6 +165,7 @@ namespace Ixrerio.Busi.XssCache
         {
             System.Guid _guid;
             string _bucket;
+            string _shortBucket;
 
             public CacheID()
             {
@@ -197,7 +203,7 @@ namespace Ixrerio.Busi.XssCache
             /// </summary>
             public string BucketName => _bucket ?? (_bucket = $"{this.ProfileCode}_Xm8Attachments{(IsTestCache ? "T" : string.Empty)}");
 
-            public string ShortBucketName => _bucket ?? (_bucket = $"{this.ProfileCode}_Ixrerio{(IsTestCache ? "T" : string.Empty)}");
+            public string ShortBucketName => _shortBucket ?? (_shortBucket = $"{this.ProfileCode}_Ixrerio{(IsTestCache ? "T" : string.Empty)}");
 
             public string Name => Path.Combine(this.BucketName, this.SubDirPath);
 
