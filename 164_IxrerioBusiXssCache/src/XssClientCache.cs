@@ -142,6 +142,8 @@ namespace Ixrerio.Busi.XssCache
 
         private static int _attachmentsDownloadInProcessCount = 0;
 
+        private static int _uploadsInProcessCount = 0;
+
         #endregion
 
         #region Public Properties
@@ -268,6 +270,7 @@ namespace Ixrerio.Busi.XssCache
                     OnComplete = onComplete,
                     CacheControl = _instanceCacheControl,
                 });
+                Interlocked.Increment(ref _uploadsInProcessCount);
                 _uploadQueueSem.Set();
             }
         }
@@ -419,7 +422,7 @@ namespace Ixrerio.Busi.XssCache
             }
 
             int numItems;
-            while ((numItems = ItemsWaitingForUpload) > 0)
+            while ((numItems = ItemsWaitingForUpload) > 0 || UploadsInProgress())
             {
                 // Waiting stops early on an authentication failure, because the uploads cannot
                 // finish until credentials are fixed.
@@ -432,6 +435,18 @@ namespace Ixrerio.Busi.XssCache
                 Thread.Sleep(100);
             }
             return true;
+        }
+
+        private static bool UploadsInProgress()
+        {
+            if (Thread.VolatileRead(ref _uploadsInProcessCount) > 0)
+            {
+                return true;
+            }
+            lock (_cachesState)
+            {
+                return _cachesState.Values.Any(cacheControl => cacheControl.FlushInProgress);
+            }
         }
 
         #endregion
@@ -523,6 +538,8 @@ namespace Ixrerio.Busi.XssCache
                 {
                     if (srcStream == null)
                     {
+                        cacheFile.Close();
+                        cacheFile.Dispose();
                         if (retryCount > 0)
                         {
                             Thread.Sleep(DOWNLOAD_RETRY_DELAY);
@@ -545,10 +562,14 @@ namespace Ixrerio.Busi.XssCache
 
                     long archiveFileByteCount = length;
                     // The copy runs until the length reported by the server has been read. A
-                    // stream that ends early would return 0 bytes and leave this loop spinning.
+                    // stream that ends early stops the copy and the download is reported as failed.
                     while (archiveFileByteCount > 0)
                     {
                         int bytesRead = srcStream.Read(buffer, 0, buffer.Length);
+                        if (bytesRead <= 0)
+                        {
+                            break;
+                        }
                         cacheFile.Write(buffer, 0, bytesRead);
                         archiveFileByteCount -= bytesRead;
                     }
@@ -558,6 +579,15 @@ namespace Ixrerio.Busi.XssCache
 
                     cacheFile.Close();
                     cacheFile.Dispose();
+
+                    if (archiveFileByteCount > 0)
+                    {
+                        cacheIO.DeleteFile(cacheAttachmentPath);
+                        ReleaseReservedFreeSpace(cacheIO, length);
+                        cacheIO.Dispose();
+                        SysAction.RunAction(onComplete, false, null, onComplete2);
+                        return;
+                    }
 
                     //This seemingly wasteful code has been found to be necessary. The file seems to sometimes have
                     //an extra byte if it's written as above and then read.  Closing it and re-opening it seems to fix it.
@@ -971,6 +1001,7 @@ namespace Ixrerio.Busi.XssCache
                     _attachmentsToDownload.Enqueue(req);
                 }
                 _localFileBroker.Set(cacheAttachmentPath);
+                Thread.Sleep(DOWNLOAD_RETRY_DELAY);
                 ProcessDownloadQueue(state);
             }
             else if (cacheIO.FileExists(cacheAttachmentPath))
@@ -1084,6 +1115,7 @@ namespace Ixrerio.Busi.XssCache
                             ThreadPool.QueueUserWorkItem(obj =>
                             {
                                 _localFileBroker.Set(attachmentReq.CacheAttachmentPath);
+                                Interlocked.Decrement(ref _uploadsInProcessCount);
                                 SysAction.RunAction(attachmentReq.OnComplete, result);
                                 attachmentReq.CacheIO.Dispose();
                             });
@@ -1104,6 +1136,11 @@ namespace Ixrerio.Busi.XssCache
                     {
                         using (Stream cacheFile = uploadReq.CacheIO.CreateFile(uploadReq.CacheAttachmentPath))
                         {
+                            if (cacheFile == null)
+                            {
+                                SysAction.RunAction(onComplete, false, uploadReq);
+                                return;
+                            }
                             BumpHitCount(cacheControl, uploadReq.AttachmentName);
 
                             byte[] buffer = new byte[BUFFER_LEN];
@@ -1121,6 +1158,11 @@ namespace Ixrerio.Busi.XssCache
                             }
                             cacheFile.Close();
                         }
+                    }
+                    catch (IOException)
+                    {
+                        SysAction.RunAction(onComplete, false, uploadReq);
+                        return;
                     }
                     finally
                     {
@@ -1181,10 +1223,12 @@ namespace Ixrerio.Busi.XssCache
                             {
                                 XssCacheControl cacheControl = new XssCacheControl();
                                 var serializer = new XmlSerializer(cacheControl.GetType());
-                                StreamReader cacheControlReader = cacheIO.GetStreamReader(filePath);
-                                cacheControl = (XssCacheControl)serializer.Deserialize(cacheControlReader);
-                                cacheControlReader.Close();
-                                cacheControlReader.Dispose();
+                                using (StreamReader cacheControlReader = cacheIO.GetStreamReader(filePath))
+                                {
+                                    cacheControl = (XssCacheControl)serializer.Deserialize(cacheControlReader);
+                                    cacheControlReader.Close();
+                                    cacheControlReader.Dispose();
+                                }
                                 _cachesState[cacheControl.CacheID.Name] = cacheControl;
                             }
                             catch (InvalidOperationException)
@@ -1229,6 +1273,7 @@ namespace Ixrerio.Busi.XssCache
                 // entered. That holds only because EnsureAndReserveFreeSpace runs its callback
                 // before it returns.
                 Monitor.Enter(_controlFileLock);
+                bool lockReleased = false;
                 try
                 {
                     CacheFileIO cacheIO = new CacheFileIO();
@@ -1245,16 +1290,25 @@ namespace Ixrerio.Busi.XssCache
                         memStream.Dispose();
                         cacheIO.Dispose();
                         Monitor.Exit(_controlFileLock);
+                        lockReleased = true;
                         SysAction.RunAction(onComplete);
                     });
                 }
                 catch (IOException)
                 {
+                    if (lockReleased)
+                    {
+                        throw;
+                    }
                     Monitor.Exit(_controlFileLock);
                     SysAction.RunAction(onComplete);
                 }
                 catch (InvalidOperationException)
                 {
+                    if (lockReleased)
+                    {
+                        throw;
+                    }
                     Monitor.Exit(_controlFileLock);
                     SysAction.RunAction(onComplete);
                 }
