@@ -56,11 +56,12 @@ namespace Ixrerio.UI.ProjMergeWizard
 		/// </summary>
 		private void UpdateProjOrderSelectedIndicies()
 		{
+			var selectedIndices = new List<int>(_presenter.ProjOrderSelectedIndices);
 			_lstProjOrder.SelectedItems.Clear();
 
-			foreach (var selectedIndex in _presenter.ProjOrderSelectedIndices)
+			foreach (var selectedIndex in selectedIndices)
 			{
-				_lstProjOrder.SelectedItems.Add(selectedIndex);
+				_lstProjOrder.SelectedItems.Add(_lstProjOrder.Items[selectedIndex]);
 			}
 		}
 
