@@ -482,7 +482,7 @@ namespace Ixrerio.Data.ProjPLShared {
   [ClassCertified(NoMonetaryCalculations = true)]
   public partial class SalesTaxesDoc : XactDocContainer<SalesTaxDoc> {
     /// <summary>
-    /// Thrown by the MultipleTaxRates setter while any tax is assigned to Tax2.
+    /// Thrown by the MultipleTaxRates setter when turning it off while any tax is assigned to Tax2.
     /// </summary>
     public class Tax2InUseException : Exception {
       public Tax2InUseException() {}
@@ -509,10 +509,9 @@ namespace Ixrerio.Data.ProjPLShared {
         return ReadBool(ATTR_MULT_TAX_RATES);
       }
       set {
-        // Any tax on Tax2 blocks every write, turning it on as well as off, and nothing is written
-        // before the throw.
+        // Any tax on Tax2 blocks turning it off, and nothing is written before the throw.
         SalesTaxDoc tax;
-        if (GetFirst(out tax)) {
+        if (!value && GetFirst(out tax)) {
           do {
             if (tax.TaxJob == SalesTaxDoc.TaxJobType.Tax2) {
               throw new Tax2InUseException();
@@ -611,7 +610,7 @@ namespace Ixrerio.Data.ProjPLShared {
       SalesTaxDoc tax2;
 
       // Two containers that are both empty compare unequal, as does one empty and one not.
-      if (GetFirst(out tax1) && peer.GetFirst(out tax2)) {
+      if (Count == peer.Count && GetFirst(out tax1) && peer.GetFirst(out tax2)) {
         do {
           if (includeNames && tax1.Type != tax2.Type) {
             return false;
