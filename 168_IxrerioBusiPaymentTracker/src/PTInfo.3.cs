@@ -148,13 +148,13 @@ namespace Ixrerio.Busi.PaymentTracker
                                             bscDiffs.Base -= itemAct.BSCAmount;
                                             itemAct.BSCAmount = 0;
                                         }
-                                        if (SysMath.CompareDoubles(itemAct.AddonsOnBSC, 0) != 0)
+                                        if (SysMath.CompareDoubles(itemAct.AddonsOnBSC, 0) != 0 && SysMath.CompareDoubles(oldBasePay, 0) != 0)
                                         {
                                             // The ratio is taken against the base before it was
                                             // reduced, so add-ons shrink in proportion. Example:
                                             // base 200, add-ons 20, base cut to 150 gives pct 0.1
                                             // and new add-ons 15.00, a diff of 5. If oldBasePay is
-                                            // zero, the division yields infinity or NaN.
+                                            // zero, no ratio exists and this act is skipped here.
                                             double pct = itemAct.AddonsOnBSC / oldBasePay;
                                             double newAddons = SysMath.Round(pct * itemAct.BSCAmount, 2);
                                             double addonsDiff = itemAct.AddonsOnBSC - newAddons;
@@ -175,7 +175,7 @@ namespace Ixrerio.Busi.PaymentTracker
                                                 bscDiffs.Addons -= addonsDiff;
                                             }
                                         }
-                                        if (SysMath.CompareDoubles(itemAct.SalesTaxOnBSC, 0) != 0)
+                                        if (SysMath.CompareDoubles(itemAct.SalesTaxOnBSC, 0) != 0 && SysMath.CompareDoubles(oldBasePay, 0) != 0)
                                         {
                                             double pct = itemAct.SalesTaxOnBSC / oldBasePay;
                                             // Same proportional rule as add-ons. Example: base

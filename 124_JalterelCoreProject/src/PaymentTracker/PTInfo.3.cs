@@ -218,10 +218,10 @@ namespace Jalterel.Core.Project.PaymentTracker
             itemAct.BSCAmount = 0;
           }
 
-          if (SysMath.CompareDoubles(itemAct.AddonsOnBSC, 0) != 0)
+          if (SysMath.CompareDoubles(itemAct.AddonsOnBSC, 0) != 0 && SysMath.CompareDoubles(originalAmount, 0) != 0)
           {
-            // originalAmount is read before the base reduction above; it is nonzero here because
-            // add-ons on BSC exist only with a BSC amount.
+            // originalAmount is read before the base reduction above; when it is zero no ratio
+            // exists and this act is skipped here.
             double adjustedAddons =
               SysMath.Round(itemAct.AddonsOnBSC / originalAmount * itemAct.BSCAmount, 2);
 
@@ -239,7 +239,7 @@ namespace Jalterel.Core.Project.PaymentTracker
             }
           }
 
-          if (SysMath.CompareDoubles(itemAct.SalesTaxOnBSC, 0) != 0)
+          if (SysMath.CompareDoubles(itemAct.SalesTaxOnBSC, 0) != 0 && SysMath.CompareDoubles(originalAmount, 0) != 0)
           {
             double adjustedSalesTax =
               SysMath.Round(itemAct.SalesTaxOnBSC / originalAmount * itemAct.BSCAmount, 2);
