@@ -24,9 +24,9 @@ namespace Ixrerio.Busi.PaymentTracker
 			newItemAct.SalvageAtLastSupplement = oldItemAct.SalvageAtLastSupplement;
 			newItemAct.ACVPaid = oldItemAct.ACVPaid;
 			newItemAct.RCVAtLastSupplement = oldItemAct.RCVAtLastSupplement;
-			// The old item's current non-recoverable depreciation becomes the value at the last
-			// supplement.
-			newItemAct.NRDAtLastSupplement = oldItemAct.NonRecDepreciation;
+			// The old item's non-recoverable depreciation at the last supplement is carried
+			// over.
+			newItemAct.NRDAtLastSupplement = oldItemAct.NRDAtLastSupplement;
 			newItemAct.DRAtLastSupplement = oldItemAct.DRAtLastSupplement;
 			newItemAct.QtyAtLastSupplement = oldItemAct.QtyAtLastSupplement;
 			PTReceiptsDoc oldReceipts = null;

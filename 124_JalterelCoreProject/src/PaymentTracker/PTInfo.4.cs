@@ -151,9 +151,8 @@ namespace Jalterel.Core.Project.PaymentTracker
             newItemAct.SalvageAtLastSupplement = oldItemAct.SalvageAtLastSupplement;
             newItemAct.ACVPaid = oldItemAct.ACVPaid;
             newItemAct.RCVAtLastSupplement = oldItemAct.RCVAtLastSupplement;
-            // Takes the old action's current non-recoverable depreciation, not its value at the
-            // last supplement.
-            newItemAct.NRDAtLastSupplement = oldItemAct.NonRecDepreciation;
+            // The old action's non-recoverable depreciation at the last supplement is carried over.
+            newItemAct.NRDAtLastSupplement = oldItemAct.NRDAtLastSupplement;
             newItemAct.DRAtLastSupplement = oldItemAct.DRAtLastSupplement;
             newItemAct.QtyAtLastSupplement = oldItemAct.QtyAtLastSupplement;
             // Payment references are repointed before the new ID is used, so paid ACV stays
