@@ -155,8 +155,10 @@ namespace Ixrerio.Busi.PaymentTracker
 		{
 			//get the group receipt, if it's there
 			List<int> recIDs;
-			// A receipt outside every group gives null here, and Contains below would then throw.
+			// A receipt outside every group gives null here, and then no acts are returned.
 			recIDs = GetGroupRecIDsFromRecID(PaymentTracker, receiptID);
+			if (recIDs == null)
+				return new ItemActIDList();
 
 			ItemActIDList actIDs = new ItemActIDList();
 			foreach (PTHeaderDoc hDoc in PaymentTracker.Worksheet)

@@ -438,8 +438,10 @@ namespace Jalterel.Core.Project.PaymentTracker
 
         private ItemActIDList GetActsForReceipt(int receiptID)
         {
-            // receiptID must belong to a group, since the list is used without a null check below.
+            // A receipt outside every group gives null here, and then no acts are returned.
             List<int> recIDs = GetGroupRecIDsFromRecID(PaymentTracker, receiptID);
+            if (recIDs == null)
+                return new ItemActIDList();
 
             ItemActIDList actIDs = new ItemActIDList();
 
