@@ -207,10 +207,9 @@ namespace Ixrerio.Busi.PaymentTracker
         {
             if (_bw.IsBusy)
             {
-                // Waits while the background pass still has requests queued behind it. Once
-                // WaitingIDs is empty, or IsReady turns true, the current _ptInfo is returned,
-                // which may be the copy the running pass has not yet replaced.
-                while (!IsReady && WaitingIDs.Count > 0)
+                // Waits until the running background pass has published its copy, then returns
+                // the current _ptInfo.
+                while (!IsReady)
                 {
                     Thread.Sleep(100);
                 }
@@ -237,9 +236,10 @@ namespace Ixrerio.Busi.PaymentTracker
             // IDs that were processing are reported as finished even when generation threw,
             // because the exception is swallowed above and a fresh PTInfo is published either way.
             MoveItems(ProcessingIDs, FinishedIDs);
-            PTInfo = ptInfo;
+            _ptInfo = ptInfo;
             IsInitialized = true;
             IsReady = true;
+            PTInfo = ptInfo;
         }
 
         private void BwOnComplete(object sender, RunWorkerCompletedEventArgs e)
