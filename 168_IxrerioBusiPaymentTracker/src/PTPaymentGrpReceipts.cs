@@ -131,9 +131,8 @@ namespace Ixrerio.Busi.PaymentTracker
     {
       foreach (GrpReceiptRow grp in this)
       {
-        // Matches on the member list only. A row whose ReceiptID is not also in its
-        // GroupReceiptIDs is not found by its main ID. Returns null when no row matches.
-        if (grp.GroupReceiptIDs.Contains(recID))
+        // Matches on the main ReceiptID or the member list. Returns null when no row matches.
+        if (grp.ReceiptID == recID || grp.GroupReceiptIDs.Contains(recID))
         {
           return grp;
         }
