@@ -43,9 +43,8 @@ namespace Ixrerio.Busi.PaymentTracker
 
         public bool HasImageNote
         {
-            // Reads the backing field directly, so it throws if NotesCollection has not been read
-            // yet and the field is still null.
-            get { return _notesCollection.Any(note => note.ItemDoc.Type == ItemType.Image); }
+            // Reads through NotesCollection, so the notes are loaded if they have not been read yet.
+            get { return NotesCollection.Any(note => note.ItemDoc.Type == ItemType.Image); }
         }
 
         /// <summary>This is an enumerable, that returns a capped number of notes, to prevent the application from hanging for
@@ -90,11 +89,14 @@ namespace Ixrerio.Busi.PaymentTracker
         {
             get
             {
-                // Lazily reloaded after Reset sets the cache to null. The reloaded act is not
-                // re-subscribed to _ptAct_PropertyChanged, so forwarded notifications stop after a
-                // Reset.
+                // Lazily reloaded after Reset sets the cache to null. The reloaded act is
+                // subscribed to _ptAct_PropertyChanged again, so notifications keep being forwarded.
                 if (_ptAct == null)
+                {
                     ((ProjectDoc)_ptInfo.EstData).Get(ID, out _ptAct);
+                    if (_ptAct != null)
+                        _ptAct.PropertyChanged += new PropertyChangedEventHandler(_ptAct_PropertyChanged);
+                }
                 return _ptAct;
             }
         }
@@ -1112,9 +1114,9 @@ namespace Ixrerio.Busi.PaymentTracker
 
         public void Reset()
         {
-            // Requires a loaded act; calling Reset twice throws because _ptAct is null on the
-            // second call.
-            _ptAct.PropertyChanged -= new PropertyChangedEventHandler(_ptAct_PropertyChanged);
+            // The act is unsubscribed only when it is loaded.
+            if (_ptAct != null)
+                _ptAct.PropertyChanged -= new PropertyChangedEventHandler(_ptAct_PropertyChanged);
             _ptAct = null;
             _ptItm = null;            
             _ptHdr = null;
@@ -1122,13 +1124,13 @@ namespace Ixrerio.Busi.PaymentTracker
 
         public void InvalidateARC()
         {
-            // Uses the field directly, so it throws after Reset until PTAct is read again.
-            _ptAct.InvalidateARC();
+            // Uses PTAct, so the act is reloaded if Reset has cleared it.
+            PTAct.InvalidateARC();
         }
 
         public void SetActualReplacementCostIsEmpty()
         {
-            _ptAct.SetActualReplacementCostIsEmpty();
+            PTAct.SetActualReplacementCostIsEmpty();
         }   
 
         /// <summary>
