@@ -208,8 +208,8 @@ namespace Ixrerio.UI.PrintLib
 
         /// <summary>
         /// With clearPrintFilters the estimate's selection, note and line number settings are
-        /// forced to print everything and restored afterwards. A data engine failure returns before
-        /// the try block, so the restore never runs on that path.
+        /// forced to print everything and restored afterwards, including when the data engine
+        /// fails.
         /// </summary>
         public static bool GenerateReport(EstData estData, string reportName, PaperOrientation? orientation, bool accumulate, bool showProgressBar, PrintFormat format, IWin32Window win, string printFileName, bool clearPrintFilters, string currentUICulture, List<string> restrictedSelections)
         {
@@ -229,15 +229,15 @@ namespace Ixrerio.UI.PrintLib
                 estData.Setting.PrintOpts.PTIncludeLineNumbers = true;
             }
 
-            var result = RunDataEngine(estData, reportName, orientation, accumulate, showProgressBar, out var pt, currentUICulture, restrictedSelections);
-
-            if (!result || pt == null)
-            {
-                return false;
-            }
-
             try
             {
+                var result = RunDataEngine(estData, reportName, orientation, accumulate, showProgressBar, out var pt, currentUICulture, restrictedSelections);
+
+                if (!result || pt == null)
+                {
+                    return false;
+                }
+
                 // The returned handler and the out handler are assigned crosswise below, so the
                 // first slot holds the primary sketch.
                 var sketchHandler2 = pt.GetSketchImageHandler(out SketchImageHandler sketchHandler1);
@@ -586,9 +586,9 @@ namespace Ixrerio.UI.PrintLib
         }
 
         /// <summary>
-        /// Puts the signature on the estimate, rebuilds the report, renders a temporary PDF, then
-        /// shows it in the preview or deletes it, and attaches it to the project. The signature is
-        /// always cleared at the end.
+        /// Puts the signature on the estimate, rebuilds the report, renders a temporary PDF, shows
+        /// it in the preview if there is one, attaches it to the project, and otherwise deletes it
+        /// afterwards. The signature is always cleared at the end.
         /// </summary>
         private static void HandleSignatureCaptured([NotNull] EstData estData, SignatureData signatureData,
             FrmPreview? frmPreview, [NotNull] ReportDocExt rptDocExt, IWin32Window owner,
@@ -597,7 +597,7 @@ namespace Ixrerio.UI.PrintLib
         {
             estData.SignatureData = signatureData;
             // Captures the UI culture before any switch to the print culture, so it can be
-            // restored on error.
+            // restored at the end.
             var currentUICulture = Cultures.Current;
 
             try
@@ -643,10 +643,6 @@ namespace Ixrerio.UI.PrintLib
                     {
                         frmPreview.CloseCurrentPdfAndLoadNewPdf(fileName, options.ReportDesc);
                     }
-                    else if (fileName != null)
-                    {
-                        SysFile.SafeDeleteFile(fileName);
-                    }
 
                     // The localized format supplies the attachment's display name from the report
                     // description. Example: a format of "{0} (signed)" with "Estimate" gives
@@ -668,6 +664,11 @@ namespace Ixrerio.UI.PrintLib
                             }
                         }
                     }
+
+                    if (frmPreview == null && fileName != null)
+                    {
+                        SysFile.SafeDeleteFile(fileName);
+                    }
                 }
             }
 
@@ -681,6 +682,10 @@ namespace Ixrerio.UI.PrintLib
             {
                 // Cleared on every path, so later prints of this estimate carry no signature.
                 estData.SignatureData = null;
+                if (usePrintCulture)
+                {
+                    SetCulture(estData, currentUICulture);
+                }
             }
         }
 
