@@ -263,8 +263,8 @@ namespace Shared.ItemSearch.Macros
         }
 
         /// <summary>
-        /// Runs on a thread pool thread without taking macrosTablesLock, so it can overlap other
-        /// work on the same connection.
+        /// Runs on a thread pool thread; DropMacroTables takes macrosTablesLock, so it does not
+        /// overlap other macro work on the same connection.
         /// </summary>
         public Task DropMacroTablesAsync()
         {
@@ -278,11 +278,14 @@ namespace Shared.ItemSearch.Macros
         {
             // Both tables are dropped in one transaction; IF EXISTS lets this run even when they
             // are already gone.
-            using (SqliteTransaction transaction = _connection.BeginTransaction())
+            lock (macrosTablesLock)
             {
-                DropTable(transaction, MacroTable);
-                DropTable(transaction, MacroItemTable);
-                transaction.Commit();
+                using (SqliteTransaction transaction = _connection.BeginTransaction())
+                {
+                    DropTable(transaction, MacroTable);
+                    DropTable(transaction, MacroItemTable);
+                    transaction.Commit();
+                }
             }
         }
 

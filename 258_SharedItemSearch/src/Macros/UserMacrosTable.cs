@@ -8,8 +8,8 @@ using System.Threading.Tasks;
 namespace Shared.ItemSearch.Macros
 {
 	/// <summary>
-	/// Reads and writes the macro and macro_item tables. Every method except TableExist and
-	/// DropMacroTables takes macrosTablesLock, which is static and so is shared by all instances.
+	/// Reads and writes the macro and macro_item tables. Every method except TableExist takes
+	/// macrosTablesLock, which is static and so is shared by all instances.
 	/// </summary>
 	public class UserMacrosTable : ItemDatabase
 	{
@@ -259,16 +259,19 @@ namespace Shared.ItemSearch.Macros
 
 		/// <summary>
 		/// Drops both tables in one transaction; IF EXISTS makes a repeat call harmless. This
-		/// method does not take macrosTablesLock.
+		/// method takes macrosTablesLock.
 		/// </summary>
 		public void DropMacroTables()
 		{
-			using (var transaction = _connection.BeginTransaction())
+			lock (macrosTablesLock)
 			{
-				DropTable(transaction, MacroTable);
-				DropTable(transaction, MacroItemTable);
-					
-				transaction.Commit();
+				using (var transaction = _connection.BeginTransaction())
+				{
+					DropTable(transaction, MacroTable);
+					DropTable(transaction, MacroItemTable);
+						
+					transaction.Commit();
+				}
 			}
 		}
 
