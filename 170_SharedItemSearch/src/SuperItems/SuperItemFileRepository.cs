@@ -55,7 +55,7 @@ namespace Shared.ItemSearch.SuperItems
             var bestItem = superItem?.Items.Aggregate((accum, item) => accum != null
                 ? accum.Rank < item.Rank ? accum : item
                 : item);
-            return bestItem?.Id ?? string.Empty;
+            return bestItem?.ItemId ?? string.Empty;
         }
 
         public IList<SuperItem> GetItemsWithNameContaining(string searchTerm, string cultureCode = "")
