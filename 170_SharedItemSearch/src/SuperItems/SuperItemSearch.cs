@@ -59,7 +59,7 @@ namespace Shared.ItemSearch.SuperItems
                 }
 
                 LanguageSpecificValues names = _superItems.GetTranslatedNamesFrom(superItemId);
-                if (names == null)
+                if (names == null || !names.LanguageValues.ContainsKey(_culture))
                 {
                     return accum;
                 }
@@ -118,6 +118,10 @@ namespace Shared.ItemSearch.SuperItems
                     {
                         string errorMsg;
                         TransferItemDoc transferItem = _searchItemRetriever.GetTransferItemFromItemId(info.PriceListItemId, out errorMsg);
+                        if (transferItem == null)
+                        {
+                            return null;
+                        }
                         // The returned document gets the price-list item id so DefaultItemId
                         // resolves for these results.
                         transferItem.ItemId = info.PriceListItemId;
@@ -130,7 +134,8 @@ namespace Shared.ItemSearch.SuperItems
                             SuperItemName = (string)names.LanguageValues[_culture],
                             DefaultTransferItem = transferItem
                         };
-                    });
+                    })
+                .Where(result => result != null);
         }
 
         /// <summary>
