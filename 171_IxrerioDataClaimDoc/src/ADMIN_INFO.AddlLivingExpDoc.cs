@@ -184,26 +184,25 @@ public class AddlLivingExpDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAddlLiv
         [SchemaMethod(ExcludeFromSchema = true)]
         get
         {
-            // The sum reads the wrapper fields directly, not the properties, so it does not create
-            // missing sections. If a section has not been accessed yet, its field is still null
-            // and the sum throws.
+            // The sum reads the section properties, so a section that has not been accessed yet
+            // is created on demand before its values are added.
             double result = 0;
 
             // Each section gives a general Incurred value plus its specific lines. For example,
             // housing 100 + temp 50 + other 0 adds 150.
-            result += _housingDoc.Incurred + _housingDoc.TempIncurred + _housingDoc.OtherIncurred;
+            result += Housing.Incurred + Housing.TempIncurred + Housing.OtherIncurred;
 
-            result += _utilitiesDoc.Incurred + _utilitiesDoc.HeatIncurred + _utilitiesDoc.GasIncurred;
+            result += Utilities.Incurred + Utilities.HeatIncurred + Utilities.GasIncurred;
 
-            result += _utilitiesDoc.WaterIncurred + _utilitiesDoc.PhoneIncurred + _utilitiesDoc.OtherIncurred;
+            result += Utilities.WaterIncurred + Utilities.PhoneIncurred + Utilities.OtherIncurred;
 
-            result += _foodDoc.Incurred + _foodDoc.CostIncurred + _foodDoc.MotelIncurred + _foodDoc.OtherIncurred;
+            result += Food.Incurred + Food.CostIncurred + Food.MotelIncurred + Food.OtherIncurred;
 
-            result += _servicesDoc.Incurred + _servicesDoc.LaundryIncurred + _servicesDoc.DryCleanIncurred;
+            result += Services.Incurred + Services.LaundryIncurred + Services.DryCleanIncurred;
 
-            result += _servicesDoc.OtherIncurred + _transportDoc.Incurred + _transportDoc.AutoIncurred;
+            result += Services.OtherIncurred + Transportation.Incurred + Transportation.AutoIncurred;
 
-            result += _transportDoc.TaxiIncurred + _transportDoc.OtherIncurred;
+            result += Transportation.TaxiIncurred + Transportation.OtherIncurred;
 
             return result;
         }
@@ -236,24 +235,24 @@ public class AddlLivingExpDoc : XactDoc, Jalterel.Core.Project.ClaimDoc.IAddlLiv
         [SchemaMethod(ExcludeFromSchema = true)]
         get
         {
-            // This follows the same section order and the same direct field reads as
-            // IncurredTotal, so it has the same null rule. Keep both sums in step when a cost line
+            // This follows the same section order and the same property reads as
+            // IncurredTotal, so it creates missing sections the same way. Keep both sums in step when a cost line
             // is added.
             double result = 0;
             
-            result += _housingDoc.Normal + _housingDoc.TempNormal + _housingDoc.OtherNormal;
+            result += Housing.Normal + Housing.TempNormal + Housing.OtherNormal;
             
-            result += _utilitiesDoc.Normal + _utilitiesDoc.HeatNormal + _utilitiesDoc.GasNormal;
+            result += Utilities.Normal + Utilities.HeatNormal + Utilities.GasNormal;
             
-            result += _utilitiesDoc.WaterNormal + _utilitiesDoc.PhoneNormal + _utilitiesDoc.OtherNormal;
+            result += Utilities.WaterNormal + Utilities.PhoneNormal + Utilities.OtherNormal;
             
-            result += _foodDoc.Normal + _foodDoc.CostNormal + _foodDoc.MotelNormal + _foodDoc.OtherNormal;
+            result += Food.Normal + Food.CostNormal + Food.MotelNormal + Food.OtherNormal;
             
-            result += _servicesDoc.Normal + _servicesDoc.LaundryNormal + _servicesDoc.DryCleanNormal;
+            result += Services.Normal + Services.LaundryNormal + Services.DryCleanNormal;
             
-            result += _servicesDoc.OtherNormal + _transportDoc.Normal + _transportDoc.AutoNormal;
+            result += Services.OtherNormal + Transportation.Normal + Transportation.AutoNormal;
             
-            result += _transportDoc.TaxiNormal + _transportDoc.OtherNormal;
+            result += Transportation.TaxiNormal + Transportation.OtherNormal;
 
             return result;
         }
