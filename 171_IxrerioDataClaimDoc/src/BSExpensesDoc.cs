@@ -26,12 +26,12 @@ namespace Ixrerio.Data.ClaimDoc
 		}
 
 		/// <summary>
-		/// Copy constructor; it leaves _tag unset, so subclasses need their own EleTag or the tag
-		/// used by the base.
+		/// Copy constructor; it takes _tag from the peer, so EleTag on a copy returns the same tag.
 		/// </summary>
 		protected BSExpensesDoc( [NotNull]BSExpensesDoc peer )
 			: base( peer )
 		{
+			_tag = peer._tag;
 		}
 
 		protected BSExpensesDoc( [NotNull]XactDoc parent, XMLTag tag )

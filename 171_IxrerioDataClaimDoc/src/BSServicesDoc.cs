@@ -35,11 +35,12 @@ namespace Ixrerio.Data.ClaimDoc {
 		}
 
 		/// <summary>
-		/// The copy constructor does not set _tag, so EleTag returns null on a copy made this way.
+		/// The copy constructor takes _tag from the peer, so EleTag on a copy returns the same tag.
 		/// </summary>
 		protected BSServicesDoc( [NotNull] BSServicesDoc peer )
 			: base( peer )
 		{
+			_tag = peer._tag;
 		}
 
 		#region protected methods & properties
