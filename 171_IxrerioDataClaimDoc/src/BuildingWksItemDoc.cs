@@ -25,7 +25,9 @@ namespace Ixrerio.Data.ClaimDoc {
             _tag = tag;
         }
 
-        public BuildingWksItemDoc(BuildingWksItemDoc peer) : base(peer) {}
+        public BuildingWksItemDoc(BuildingWksItemDoc peer) : base(peer) {
+            _tag = peer._tag;
+        }
 
         #region Schema
 
