@@ -247,7 +247,7 @@ namespace Ixrerio.Data.ClaimDoc
 			[SchemaMethod(ExcludeFromSchema = true)]
 			get 
 			{
-				return Item1.ACVLoss + Item2.ACVLoss + Item3.ACVLoss + Item4.ACVLoss + Item5.ACVLoss + Item6.ACVLoss;
+				return Item1.ACVLoss + Item2.ACVLoss + Item3.ACVLoss + Item4.ACVLoss + Item5.ACVLoss + Item6.ACVLoss + LossOfUse.ACVLoss;
 			} 
 		}
 		//---------------------------------------------
@@ -333,7 +333,7 @@ namespace Ixrerio.Data.ClaimDoc
 			[SchemaMethod(ExcludeFromSchema = true)]
 			get 
 			{
-				return Item1.APP_Total + Item2.APP_Total + Item3.APP_Total + Item4.APP_Total + Item5.APP_Total + Item6.APP_Total + LossOfUse.Total;
+				return Item1.APP_Total + Item2.APP_Total + Item3.APP_Total + Item4.APP_Total + Item5.APP_Total + Item6.APP_Total + LossOfUse.APP_Total;
 			}
 		}
 	}
