@@ -225,7 +225,7 @@ namespace Ixrerio.Data.ClaimDoc
 			[SchemaMethod(ExcludeFromSchema = true)]
 			get 
 			{
-				return BldgInfo.ACVLoss + APSInfo.ACVLoss + UPPInfo.ACVLoss + Other1.ACVLoss + Other2.ACVLoss;	
+				return BldgInfo.ACVLoss + APSInfo.ACVLoss + UPPInfo.ACVLoss + Other1.ACVLoss + Other2.ACVLoss + LossOfUse.ACVLoss;	
 			}
 		}
 		//---------------------------------------------
@@ -313,7 +313,7 @@ namespace Ixrerio.Data.ClaimDoc
 			[SchemaMethod(ExcludeFromSchema = true)]
 			get 
 			{
-				return BldgInfo.APP_Total + APSInfo.APP_Total + UPPInfo.APP_Total + Other1.APP_Total + Other2.APP_Total + LossOfUse.Total;
+				return BldgInfo.APP_Total + APSInfo.APP_Total + UPPInfo.APP_Total + Other1.APP_Total + Other2.APP_Total + LossOfUse.APP_Total;
 			}
 		}
 	}
