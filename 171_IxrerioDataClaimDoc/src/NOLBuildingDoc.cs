@@ -30,7 +30,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// </summary>
 		public NOLBuildingDoc() : base(TAG_NAME)
 		{
-			// Every constructor except the copy constructor records the tag that EleTag returns.
+			// Every constructor records the tag that EleTag returns.
 			_tag	= TAG_NAME;
 		}
 
@@ -48,6 +48,7 @@ namespace Ixrerio.Data.ClaimDoc
 		/// <param name="peer"><c>NOLBuildingDoc</c> The document to copy.</param>
 		public NOLBuildingDoc([NotNull]NOLBuildingDoc peer) : base(peer)
 		{
+			_tag	= peer._tag;
 		}
 
 		/// <summary>
