@@ -356,7 +356,7 @@ namespace Ixrerio.Busi
 			var activities = new ObservableCollection<ActivityDoc>();
 
 			var sysSettings = xm8State.Xm8Tables.SysSettings;
-			// If the system settings record comes back null, onComplete is never called.
+			// If the system settings record comes back null, onComplete is called with an empty list.
 			sysSettings.GetAsync(
 				(SysSettingsRecord sysRec) =>
 				{
@@ -409,6 +409,10 @@ namespace Ixrerio.Busi
 									SysAction.RunAction(onComplete, activities);
 								});
 						}
+					}
+					else
+					{
+						SysAction.RunAction(onComplete, activities);
 					}
 				});
 		}
@@ -556,8 +560,9 @@ namespace Ixrerio.Busi
 
 		private static void RemoveActivityFromEstimateDoc([NotNull] ProjectDoc estData, [NotNull] ActivityDoc activity)
 		{
-			foreach (ActivityDoc activityDoc in estData.ClaimInfo.Activities)
+			for (int i = estData.ClaimInfo.Activities.Count - 1; i >= 0; i--)
 			{
+				var activityDoc = estData.ClaimInfo.Activities[i];
 				// Every activity with the same LastUpdated time is removed, not only the first,
 				// and the loop keeps going after each Remove.
 				if (activityDoc.LastUpdated.CompareTo(activity.LastUpdated) == 0)
@@ -571,9 +576,8 @@ namespace Ixrerio.Busi
 		{
 			activity.Insured = estData.Client.Name;
 
-			// Only the last activity is checked for the same time; the list must hold at least one
-			// entry, because an empty list makes the index -1.
-			var lastAct = estData.ClaimInfo.Activities[estData.ClaimInfo.Activities.Count - 1];
+			// Only the last activity is checked for the same time; an empty list has none to check.
+			var lastAct = estData.ClaimInfo.Activities.Count > 0 ? estData.ClaimInfo.Activities[estData.ClaimInfo.Activities.Count - 1] : null;
 			if (lastAct != null)
 			{
 				//Hopefully 100 millisecond sleeps should prevent duplicate times
