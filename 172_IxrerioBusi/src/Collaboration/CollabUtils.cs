@@ -53,7 +53,7 @@ namespace Ixrerio.Busi.Collaboration
 
             projDoc.ProjectInfo.MakeBackwardsCompatible();
 
-            // Nothing is sent and OnComplete is never called when there are no contents items to
+            // Nothing is sent and OnComplete gets false when there are no contents items to
             // request receipts for.
             if (doc.Rooms.Count > 0)
             {
@@ -66,6 +66,10 @@ namespace Ixrerio.Busi.Collaboration
                     ed.CollabProject.LastReceiptSmartObjectName = soFileName;
                     SaveAsync(ed, () => OnComplete.RunAction(result));
                 });
+            }
+            else
+            {
+                OnComplete.RunAction(false);
             }
         }
 
@@ -1121,6 +1125,7 @@ namespace Ixrerio.Busi.Collaboration
             // therefore runs only inside both async chains.
             MILCatCache.GetCategoriesAsync(edPl.ED.Xm8State, group => edPl.ED.EnsureDeprListAsync(() => { SearchData searchList;
                 bool importSucceeded;
+                CSEstUIExchange uiExchange = edPl.ED.UIExchange;
                 try
                 {
                     importSucceeded = ImportInventoryInternal(edPl, data, opts, out searchList, dispatcher);
@@ -1132,6 +1137,7 @@ namespace Ixrerio.Busi.Collaboration
                     Log.WriteLog(LogLevel.Error, "Collaboration Import Failed: " + e.Message);
                     searchList = null;
                     importSucceeded = false;
+                    edPl.ED.UIExchange = uiExchange;
                 }
 
                 onComplete.RunAction(importSucceeded, searchList);
