@@ -15,12 +15,14 @@ namespace Ixrerio.Busi.CustomForms
 	//Evaluates the given logic expression against the given lists of sources for a form item; returns true if the logic action applies.
 	public class ExpressionEvaluator
 	{
+		[ThreadStatic]
 		private static CultureInfo _logicCultureInfo;
 		/// <summary>
-		/// The evaluator's state lives in static fields set by each public entry point and read by
-		/// every private evaluator, so calls on different threads at once can read each other's
+		/// The evaluator's state lives in thread-static fields set by each public entry point and read by
+		/// every private evaluator, so calls on different threads at once each keep their own
 		/// culture and sources.
 		/// </summary>
+		[ThreadStatic]
 		private static ExpressionSources _sources;
 
 		#region Public Functions
