@@ -69,10 +69,10 @@ namespace Ixrerio.Busi.CustomForms.Models
             // Clears every option before applying saved answers, so options missing from the saved
             // data end up unselected.
             var savedAnswers = JsonAnswerUtils.GetAnswer_SelectedOptions(_responseAnswer, _control, FormHelper, _estData.EstimateDoc.GetDOM());
-            Options.ForEach(opt => 
+            Options?.ForEach(opt => 
                 opt.SilentlySetSelected(false));
             // With no saved answer the options stay cleared, which reads as no selection.
-            if (savedAnswers == null)
+            if (savedAnswers == null || Options == null)
             {
                 return;
             }
