@@ -222,7 +222,7 @@ namespace Ixrerio.Busi
                     // inserted as a separate line.
                     var newId = ed.EstimateDoc.GetNextAvailLinID(true);
                     // if we're importing notes that aren't associated to an item, make sure we make a new item ID so duplicate notes aren't applied to existing items
-                    if (detachedNote && grouping == null)
+                    if (detachedNote)
                         grouping = this.GetGrouping(ed, note);
 
                     var importNote = Note.CreateNote(ed, newId, prevId, grouping.ID);
