@@ -72,7 +72,7 @@ namespace Ixrerio.Busi.Inspections
       }
 
       // profileRequiredForms may be null here if only datasetInfo exists, and the overload
-      // iterates it without a check.
+      // skips it in that case.
       return GetMandatoryXmlForms(profileRequiredForms, datasetInfo);
     }
 
@@ -81,10 +81,11 @@ namespace Ixrerio.Busi.Inspections
     {
       var result = new Dictionary<string, string>();
         
+      if (profileRequiredForms != null)
       foreach (MandatoryXmlCustomFormRequiredFormDoc form in profileRequiredForms)
       {
-        // Add throws on a duplicate Id, both here and for a dataset form that repeats a profile
-        // form.
+        // Add throws on a duplicate Id here; a dataset form that repeats a profile form
+        // replaces it.
         result.Add(form.Id, form.Title);
       }
 
@@ -92,7 +93,7 @@ namespace Ixrerio.Busi.Inspections
       {
         datasetInfo.RequiredForms.ForEach(form =>
         {
-          result.Add(form.Id, form.Title);
+          result[form.Id] = form.Title;
         });
 
         // Removal runs after the additions, so NotRequiredIds also cancels forms the dataset
