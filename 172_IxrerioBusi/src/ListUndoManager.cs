@@ -81,9 +81,9 @@ namespace Ixrerio.Busi
                         CurrentDataCollection.Add(item);
                     break;
                 case UndoOperation.AddCollection:
-                    // Undoing an AddCollection clears the whole collection, not just the added
-                    // range.
-                    CurrentDataCollection.Clear();
+                    // Undoing an AddCollection removes just the added range.
+                    foreach (var item in undoInstance.DataCollection)
+                        CurrentDataCollection.Remove(item);
                     break;                   
             }
 
