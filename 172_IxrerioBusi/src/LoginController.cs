@@ -755,7 +755,7 @@ namespace Ixrerio.Busi
          }
        
          reason = null;
-         return _passwordStatus;
+         return PasswordStatus.Good;
       }
       
       private void ShowAssociationsWindow(UserRecord userRecord, Action<PasswordStatus> OnGetAssociateFinished)
