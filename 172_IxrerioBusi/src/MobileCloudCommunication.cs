@@ -497,8 +497,8 @@ namespace Ixrerio.Busi
         projects = new List<MobileProject>();
 
         var projectsResponse = _stub.GetProjects(this.AuthToken, phoneIds.ToArray(), _xnAddr, Mobile.GetProductType(), true);
-        // ElementAt(0) throws on an empty phoneIds. The catch swallows that and returns an empty
-        // error dictionary, with projects empty, so the caller sees success.
+        // ElementAt(0) throws on an empty phoneIds. The catch reports that under the key "All",
+        // with projects empty, so the caller sees the error.
         UpdatePhoneNumberIfNeeded(projectsResponse, phoneIds.ElementAt(0));
 
         if (projectsResponse.Status)
@@ -518,8 +518,9 @@ namespace Ixrerio.Busi
 
         return errorDict;
       }
-      catch (Exception)
+      catch (Exception e)
       {
+        errorDict["All"] = e.Message;
         return errorDict;
       }
     }
