@@ -76,11 +76,12 @@ namespace Ixrerio.Busi
         public byte[] ImageBytes
         { 
             get { return _imageBytes; } 
-            // ThumbnailBytes is announced as changed here, but the cached _thumbnail is not
-            // cleared, so a thumbnail already built from older image bytes is still returned.
+            // ThumbnailBytes is announced as changed here, and the cached _thumbnail is
+            // cleared so that it is built again from the new image bytes.
             set 
             { 
                 _imageBytes = value; 
+                _thumbnail = null;
                 OnChange("ImageBytes");
                 OnChange("ImageBytesAreEmpty");
                 OnChange("ThumbnailBytes");
