@@ -875,12 +875,13 @@ namespace Ixrerio.Busi
                         LogItemInResolution(violationDoc, item);
                     }
 
-                    // This check runs after each item, so the "all removed" text is set whenever
-                    // no item has been logged yet. Later items that are found are still added.
-                    if (violationDoc.InspectResolution.Count == 0)
-                    {
-                        resolutionDoc.Desc = Ixrerio.Data.InspRes.RS.PID_ALL_REM;
-                    }
+                }
+
+                // This check runs after all items, so the "all removed" text is set only when
+                // none of the offending items was logged.
+                if (violation.OffendingItems.Any() && violationDoc.InspectResolution.Count == 0)
+                {
+                    resolutionDoc.Desc = Ixrerio.Data.InspRes.RS.PID_ALL_REM;
                 }
             }
 
