@@ -145,12 +145,10 @@ namespace Ixrerio.Busi
                                     double sketchRoofWasteAlternate = ProjMasterInspectDataNew.GetSketchRoofWasteAlternate(item.Calc);
                                     if (SysMath.DoubleGT(sketchRoofWasteAlternate, 0.0))
                                     {
-                                        // Returning here ends the whole inspection, so items
-                                        // already flagged in earlier loop passes are never
-                                        // reported. The return happens when an item's calc has no
-                                        // splittable factor but its text after the last '*' parses
-                                        // to a positive number.
-                                        return;
+                                        // The item is skipped when its calc has no splittable
+                                        // factor but its text after the last '*' parses to a
+                                        // positive number.
+                                        continue;
                                     }
                                 }
                                 double? sketchRoofWaste = item.SketchRoofWaste;
@@ -878,6 +876,10 @@ namespace Ixrerio.Busi
         /// </summary>
         public bool CheckInvoiceSupplements([NotNull] GroupingDoc grp, List<string> rules, bool runInvoiceSupplements, string helpStringOverride, string descStringOverride, bool doNotShow, [NotNull] List<Violation> violations, bool hideBypassField)
         {
+            if (!runInvoiceSupplements && !doNotShow)
+            {
+                return true;
+            }
             List<System.DateTime> allsupplementCreationDates = new List<System.DateTime>();
             List<System.DateTime> neededCreationDateIDs = new List<System.DateTime>();
             VendorInvoiceDoc vendorInvoiceDoc;
