@@ -439,16 +439,19 @@ namespace Ixrerio.Busi
             }
             var lookupTable = GetFemaBasementLookupTable(femaBasementCategory);
 
-            // The violation is always added, even when no estimate item is flagged as a basement
-            // item and the offending item list stays empty.
+            // The violation is only added when at least one estimate item is flagged as a basement
+            // item.
+            bool hasBasementItems = false;
             TempViolation = SetViolation(grp, Inspect_Fema_Flood_Basement_Items, 530, 0.0, "", ViolationEditor.LinPad,
                             helpOverrideString, descOverrideString, doNotShow, hideBypassField);
 
             foreach (var estItem in EstimateItemList.Where(item => lookupTable.ItemIsAllowedInBasement(item.Cat, item.Sel)))
             {
                 TempViolation.AddOffendingItem(estItem.Id);
+                hasBasementItems = true;
             }
-            violations.Add(TempViolation);
+            if (hasBasementItems)
+                violations.Add(TempViolation);
 
         }
 
