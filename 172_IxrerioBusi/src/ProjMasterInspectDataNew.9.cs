@@ -547,7 +547,7 @@ namespace Ixrerio.Busi {
     private RequiredInputStatus CheckAdjusterPhoneNumber(ClaimRepDoc claimRep) {
       string phoneUnformatted = string.Empty;
       PhoneDoc phoneDoc;
-      if (claimRep.ContactMethods.GetPrimaryPhone(out phoneDoc)) {
+      if (claimRep.ContactMethods.GetPrimaryPhone(out phoneDoc) && phoneDoc != null) {
         //phoneDoc may be null
         phoneUnformatted = phoneDoc.PhoneUnformatted;
       }
@@ -585,7 +585,7 @@ namespace Ixrerio.Busi {
       // The cutoff is today's date ten years back. For example, on 2024-03-15 any report date
       // before 2014-03-15 fails. The checked block makes overflow in the year arithmetic throw
       // instead of wrapping.
-      var tenYrsAgo = new XWDateTime(checked(now.Year - 10), now.Month, now.Day);
+      var tenYrsAgo = new XWDateTime(checked(now.Year - 10), now.Month, Math.Min(now.Day, DateTime.DaysInMonth(checked(now.Year - 10), now.Month)));
       if (tenYrsAgo > date) {
         // Any status from CheckValidDate other than OK is returned before this check runs.
         mRequiredEnum = RequiredInputStatus.DATE_OVER_TEN_YEARS_OLD;
