@@ -606,6 +606,7 @@ namespace Ixrerio.Busi
 						notes.GetNext(ref noteDoc);
 						}
 					
+					curItemID = prevItemID;
 					return ImportStatus.Ok;
 					}
 				
