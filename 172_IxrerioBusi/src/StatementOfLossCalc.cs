@@ -613,7 +613,10 @@ namespace Ixrerio.Busi
             
             GLStatementDoc stDoc = glDoc.Statement;
             stDoc.ClaimPayable = CalculatedClaimPayable;
-            stDoc.Deductible = CalculatedDeductible;
+            if (_firstTime || !stDoc.UserSetValues)
+            {
+                stDoc.Deductible = CalculatedDeductible;
+            }
             stDoc.Advances = CalculatedAdvPayments;
             stDoc.DueInsured = CalculatedDueInsured;
             stDoc.RecoverableDepreciation = CalculatedRecDeprec;
