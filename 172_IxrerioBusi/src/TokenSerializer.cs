@@ -757,7 +757,7 @@ namespace Ixrerio.Busi {
                // The loss description is stored as rich or HTML text. It is expanded and converted
                // to RTF, and then only its plain text is returned, with trailing control
                // characters removed.
-               return GetTrimmedPlainText(GetRtfEditorText(_estData.ClaimInfo.LossInfo.DescLossInfo, "DESC_LOSS_DAMAGE"));
+               return GetTrimmedPlainText(GetRtfEditorText(_estData.ClaimInfo.LossInfo.DescLossInfo, "[DESC_LOSS_DAMAGE]"));
             }
             case "ESTIMATE_CODE":
             case "PROJECTNAAM":

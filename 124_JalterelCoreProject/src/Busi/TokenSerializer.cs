@@ -790,7 +790,7 @@ namespace Jalterel.Core.Project.Busi
                         // The loss description is stored as rich or HTML text. It is expanded and converted
                         // to RTF, and then only its plain text is returned, with trailing control
                         // characters removed.
-                        return GetTrimmedPlainText(ConvertRtfwTokensToString(_estData.Estimate.ClaimInfo.LossInfo.DescLossInfo, "DESC_LOSS_DAMAGE"));
+                        return GetTrimmedPlainText(ConvertRtfwTokensToString(_estData.Estimate.ClaimInfo.LossInfo.DescLossInfo, "[DESC_LOSS_DAMAGE]"));
                     }
                 case "ESTIMATE_CODE":
                 case "PROJECTNAAM":
