@@ -83,6 +83,11 @@ namespace Ixrerio.Busi {
             _running = false;
             _started = true;
             _canceled = false;
+            _result = null;
+            lock (_vendorAddLock) {
+                _vendors.Clear();
+                _nexTagVendors.Clear();
+            }
             _worker = CoreThread.Start("Vendor Link HTML Generator Thread", GenerateVendorLinkHtmlAsync);
         }
 
@@ -251,10 +256,8 @@ namespace Ixrerio.Busi {
             if (timedOut) {
                 var request = state as HttpWebRequest;
                 if (request != null) {
+                    // The aborted request's callback removes it from _requests after adding its row.
                     request.Abort();
-                    lock (_requestsLock) {
-                        _requests.Remove(request);
-                    }
                 }
             }
         }
