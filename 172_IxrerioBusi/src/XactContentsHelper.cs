@@ -59,7 +59,8 @@ namespace Ixrerio.Busi
             var cleanDeptCode = cleanDeptName.Substring(0, 3).ToUpper();
 
             // An existing embedded category is reused, so repeated calls never add duplicates.
-            if (edpl.ED.EstimateDoc.EmbeddedPL.Categories.Get(cleanDeptCode, out cat))
+            if (edpl.ED.EstimateDoc.EmbeddedPL.Categories.Get(cleanDeptCode, out cat)
+                || (cleanDeptCode == APP_CATEGORY && edpl.ED.EstimateDoc.EmbeddedPL.Categories.Get(APM_CATEGORY, out cat)))
             {
                 return cat;
             }
