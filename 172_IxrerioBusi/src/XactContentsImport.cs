@@ -482,15 +482,17 @@ namespace Ixrerio.Busi {
                 string temp = o.ToString().Trim();
                 if (temp.Length > 0) {
                     // Leading non-digit characters such as a currency sign are removed before
-                    // parsing, so "$12.50" gives 12.5. This also removes a minus sign or a leading
-                    // decimal point, so "-3" parses as 3 and ".5" as 5.
-                    while (temp.Length > 0 && !char.IsDigit(temp[0])) {
+                    // parsing, so "$12.50" gives 12.5. A removed minus sign is kept as the sign
+                    // and a decimal point before a digit is kept, so "-3" gives -3 and ".5" 0.5.
+                    bool negative = false;
+                    while (temp.Length > 0 && !char.IsDigit(temp[0]) && !(temp[0] == '.' && temp.Length > 1 && char.IsDigit(temp[1]))) {
+                        negative |= temp[0] == '-';
                         temp = temp.Substring(1);
                     }
                     try {
                         // When parsing fails, result is 0 and hasValue is false.
                         hasValue = double.TryParse(temp, out result);
-                        return result;
+                        return negative ? -result : result;
                     }
                     catch (FormatException) { 
                     }
