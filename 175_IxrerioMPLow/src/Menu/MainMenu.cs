@@ -198,7 +198,7 @@ namespace Ixrerio.MP.Low.Menu
 				}
 				else
 				{
-					navResult = ChangeSelectionAsync(subMenu as MenuItem, true);
+					navResult = ChangeSelectionAsync(secondaryMenu as MenuItem, true);
 				}
 			}
 
