@@ -134,7 +134,7 @@ namespace Ixrerio.MP.Low.Menu
             {
                 if (IsSelected) { return true; }
 
-                return MenuItems.Any(item => item.IsAncestorOfSelectedControl);
+                return MenuItems.Any(item => item != null && item.IsAncestorOfSelectedControl);
             }
         }
 
