@@ -188,6 +188,7 @@ namespace Core.MP.VelmeRo.Presenter
                     break;
                 case ManualRegistrationTypeEnum.SecurityCode:
                     RecoverVelmeRo = true;
+                    EnterEmail = false;
                     EnterCode = true;
                     FocusOnSecurityCode();
                     break;
