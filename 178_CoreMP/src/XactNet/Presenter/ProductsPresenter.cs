@@ -178,7 +178,7 @@ namespace Core.MP.XactNet.Presenter
             }
             // The result depends only on whether the top-level list has entries, not on how many
             // leaves were hooked.
-            return ProductsList.Count > 0;
+            return ProductsList.Count == 0;
         }
         
         private void CleanupProductsList([NotNull] ObservableCollection<TreeNodeController> nodeList)
