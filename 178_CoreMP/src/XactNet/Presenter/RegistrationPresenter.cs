@@ -725,8 +725,8 @@ namespace Core.MP.XactNet.Presenter
             else
             {
                 StateVisible = true;
-                Address2Visible = true;
-                Address3Visible = true;
+                Address2Visible = false;
+                Address3Visible = false;
                 CountyVisible = false;
                 CountyVisible = false;
             }
