@@ -61,8 +61,13 @@ namespace XactAsystWrapper {
                 // This must run before any call into xactasyst.dll. The library is resolved on
                 // first use, so the search folder has to be set beforehand.
                 if (prog.LoadDll()) {
-                    string param = File.ReadAllText(inFileName);
-                    prog.CallJobView(command, param, paramEx);
+                    try {
+                        string param = File.ReadAllText(inFileName);
+                        prog.CallJobView(command, param, paramEx);
+                    }
+                    catch (Exception ex) {
+                        prog._errorDoc.ErrorMessage = ex.ToString();
+                    }
                 }
                 prog.SaveOutFile(outFileXML);
             }
