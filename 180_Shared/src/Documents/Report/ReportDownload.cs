@@ -52,7 +52,13 @@ namespace Shared.Documents.Report
                     if ( reportBytes == null || CancellationToken.IsCancellationRequested) {
                         return;
                     }
-                    Document.FilePath = SaveDocumentToFileSystem(reportBytes, Document);
+                    try {
+                        Document.FilePath = SaveDocumentToFileSystem(reportBytes, Document);
+                    }
+                    catch ( Exception e ) {
+                        DocumentFailedDownload( Document, e);
+                        return;
+                    }
                     DocumentCompletedDownload(Document);
                     return;
                 }

@@ -68,7 +68,15 @@ namespace Shared.Documents.Report
 					{
 						return;
 					}
-					Document.FilePath = SaveDocumentToFileSystem(reportBytes, Document);
+					try
+					{
+						Document.FilePath = SaveDocumentToFileSystem(reportBytes, Document);
+					}
+					catch (Exception e)
+					{
+						DocumentFailedDownload(Document, e);
+						return;
+					}
 					DocumentCompletedDownload(Document);
 					return;
                 }
