@@ -14,12 +14,23 @@ namespace Shared {
         protected Dictionary<string, EventHandlerRepository> EventHandlerPool =
             new Dictionary<string, EventHandlerRepository>();
 
+        private static EventHandlerRepository ToRepository(EventHandler handler)
+        {
+            EventHandlerRepository result = null;
+            foreach (EventHandler single in handler.GetInvocationList())
+            {
+                result += (EventHandlerRepository)Delegate.CreateDelegate(
+                    typeof(EventHandlerRepository), single.Target, single.Method);
+            }
+            return result;
+        }
+
         /// <summary>
         /// Handlers for the same key are combined into one multicast delegate.
         /// </summary>
         public void Subscribe(string eventKey, EventHandler handler)
         {
-            EventHandlerRepository repository = new EventHandlerRepository(handler.Invoke);
+            EventHandlerRepository repository = ToRepository(handler);
             EventHandlerRepository eventHandlerRepository = null;
             if (!EventHandlerPool.ContainsKey(eventKey))
             {
@@ -40,9 +51,9 @@ namespace Shared {
                 return;
             }
 
-            // Removal compares the target and method of handler.Invoke, so a handler is removed
-            // only if the same delegate instance was subscribed.
-            EventHandlerRepository repository = new EventHandlerRepository(handler.Invoke);
+            // Removal compares the target and method of each handler, so a handler is removed
+            // whenever one with the same target and method was subscribed.
+            EventHandlerRepository repository = ToRepository(handler);
 
             EventHandlerRepository eventHandlerRepository = EventHandlerPool[eventKey];
             eventHandlerRepository -= repository;

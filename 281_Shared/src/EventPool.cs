@@ -15,12 +15,23 @@ namespace Shared
 		//dictionary of all the events.. the keys are issued by the participants
 		protected Dictionary<string, EventHandlerRepository> EventHandlerPool = new Dictionary<string, EventHandlerRepository>();
 
+		private static EventHandlerRepository ToRepository (EventHandler handler)
+		{
+			EventHandlerRepository result = null;
+			foreach (EventHandler single in handler.GetInvocationList ())
+			{
+				result += (EventHandlerRepository)Delegate.CreateDelegate (
+					typeof (EventHandlerRepository), single.Target, single.Method);
+			}
+			return result;
+		}
+
 		/// <summary>
 		/// Subscribes to an event having only a 'key' for identification
 		/// </summary>
 		public void Subscribe (string eventKey, EventHandler handler)
 		{
-			var eventHandlerRepository = new EventHandlerRepository (handler.Invoke);
+			var eventHandlerRepository = ToRepository (handler);
 
 			EventHandlerRepository eventHandler = null;
 			if (!EventHandlerPool.ContainsKey (eventKey))
@@ -43,7 +54,7 @@ namespace Shared
 			if (!EventHandlerPool.ContainsKey (eventKey))
 				return;
 			
-			var eventHandlerRepository = new EventHandlerRepository (handler.Invoke);
+			var eventHandlerRepository = ToRepository (handler);
 
 			var eventHandler = EventHandlerPool [eventKey];
 			eventHandler -= eventHandlerRepository;
