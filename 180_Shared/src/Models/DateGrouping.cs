@@ -82,7 +82,7 @@ namespace Shared.Models
             // not claim. Month is compared without year, so a date in the same month of an earlier
             // year is ThisMonth.
             var calendar = CultureInfo.CurrentCulture.Calendar;
-            if (GetWeek(calendar, today) == GetWeek(calendar, date))
+            if (calendar.GetYear(today) == calendar.GetYear(date) && GetWeek(calendar, today) == GetWeek(calendar, date))
             {
                 return Category.ThisWeek;
             }
