@@ -132,7 +132,7 @@ namespace Shared.Models
 
         private void CreateWorkerThread()
         {
-            if (_workerThread == null)
+            if (_workerThread == null || (_workerThread.ThreadState & ThreadState.Stopped) != 0)
             {
                 _workerThread = CoreThread.Create("InternetConnectionModel background", CheckInternetConnectionThread);
                 _workerThread.SetApartmentState(ApartmentState.STA);

@@ -192,8 +192,8 @@ namespace Shared.Models
         /// </summary>
         private void CreateWorkerThread()
         {
-            // If the worker thread hasn't been created, make one.
-            if (_workerThread == null)
+            // If the worker thread hasn't been created or has finished, make one.
+            if (_workerThread == null || (_workerThread.ThreadState & ThreadState.Stopped) != 0)
             {
                 _workerThread = CoreThread.Create("InternetConnectionModel background", CheckInternetConnectionThread);
                 // This must be set before Start, because the apartment state cannot be changed
