@@ -859,10 +859,9 @@ namespace Shared.Models
         #region Count/Repricing
 
         /// <summary>
-        /// Reads the estimate's filtered total before and after repricing. The result uses the
-        /// local success flag right after GoAsync returns, so it counts as success only if the
-        /// completion callback has already run. On failure, afterTotal equals beforeTotal and 0
-        /// items are reported.
+        /// Reads the estimate's filtered total before and after repricing. The method waits for
+        /// the completion callback and uses the success flag it reports. On failure, afterTotal
+        /// equals beforeTotal and 0 items are reported.
         /// </summary>
         private Int32 DoReprice(RepriceParams repriceParams, out Double beforeTotal, out Double afterTotal)
         {
@@ -870,12 +869,14 @@ namespace Shared.Models
 
             var repriceProc = new RepriceProcess(repriceParams);
 
-            var success = false;
+            var completion = new TaskCompletionSource<bool>();
 
             repriceProc.GoAsync((scs, reason) =>
             {
-                success = scs;
+                completion.TrySetResult(scs);
             });
+
+            var success = completion.Task.GetAwaiter().GetResult();
 
             if (success)
             {
