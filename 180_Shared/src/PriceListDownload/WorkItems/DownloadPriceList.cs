@@ -31,14 +31,18 @@ namespace Shared.PriceListDownload.WorkItems
         {
             byte[] priceListResponse = null;
             int tryCount = 0;
-            // Only async timeouts are retried: three timeouts in a row give up with Unknown, and
-            // other errors pass straight through.
+            // Async timeouts and empty responses are retried: three failed tries give up with Unknown,
+            // and other errors pass straight through.
             do
             {
                 try
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                     priceListResponse = await DownloadPriceListAsync(downloadData);
+                    if (priceListResponse == null && ++tryCount >= 3)
+                    {
+                        throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown);
+                    }
                 }
                 catch (NetworkTaskException ex) when (ex.Error == NetworkTaskException.ErrorType.AsyncTaskTimeout)
                 {
@@ -78,7 +82,7 @@ namespace Shared.PriceListDownload.WorkItems
             var priceListResponse = await NetworkApi.Resolve<IPriceListApi>()
                                                     .Execute((api) => api.GetPriceList(downloadData.PLKey?.Name, downloadData.PLKey?.Culture, downloadData.Profile, downloadData?.Xm8State?.CultureCode));
 
-            // Null bytes would make the loop ask again without counting a try.
+            // Null bytes make the loop ask again, counting a try.
             return priceListResponse.PLBytes;
         }
     }
