@@ -249,23 +249,30 @@ namespace Shared.RefSearch
             {
                 _dbConnection.Open();
 
-                SqliteCommand c = _dbConnection.CreateCommand();
-                c.CommandText = "SELECT * from ZRSHEADER as h WHERE h.ZCODE = @code";
-                c.Parameters.AddWithValue("@code", headerCode ?? string.Empty);
-                c.CommandType = CommandType.Text;
-                using (var dr = c.ExecuteReader())
+                try
                 {
-                    while (dr.Read())
+                    using (SqliteCommand c = _dbConnection.CreateCommand())
                     {
-                        header.ID = (long)dr["Z_PK"];
-                        header.ParentHeaderId = (long)dr["ZPARENTHEADER"];
-                        header.Code = (string)dr["ZCODE"];
-                        var desc = (string)dr[CultureDescString];
-                        header.Desc = IsCultureAnEnglishBase() ? desc : GetTranslatedDescription(desc);
+                        c.CommandText = "SELECT * from ZRSHEADER as h WHERE h.ZCODE = @code";
+                        c.Parameters.AddWithValue("@code", headerCode ?? string.Empty);
+                        c.CommandType = CommandType.Text;
+                        using (var dr = c.ExecuteReader())
+                        {
+                            while (dr.Read())
+                            {
+                                header.ID = (long)dr["Z_PK"];
+                                header.ParentHeaderId = (long)dr["ZPARENTHEADER"];
+                                header.Code = (string)dr["ZCODE"];
+                                var desc = (string)dr[CultureDescString];
+                                header.Desc = IsCultureAnEnglishBase() ? desc : GetTranslatedDescription(desc);
+                            }
+                        }
                     }
                 }
-
-                _dbConnection.Close();
+                finally
+                {
+                    _dbConnection.Close();
+                }
             }
 
             return header;
