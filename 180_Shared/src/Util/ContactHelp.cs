@@ -104,9 +104,9 @@ class CountryCode
 		
 		public static string GetSalesTelLink()
 		{
-			var salesPhone = GetSalesPhone();
-			// Spaces are removed for the tel link. With the default withXact, the number contains
-			// letters such as "HELP".
+			var salesPhone = GetSalesPhone(false);
+			// Spaces are removed for the tel link. The digits form is used, so the number contains
+			// no letters such as "HELP".
 			return "tel://" + salesPhone.Replace(" ", "");
 		}
 		
