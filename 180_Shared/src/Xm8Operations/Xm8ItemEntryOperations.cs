@@ -308,12 +308,14 @@ namespace Shared.Xm8Operations
         public IEnumerable<TransferItemDoc> GetTransferItemsFromContentsSearch(IList<ISearchResultItem> searchResults)
         {
             // Results whose category plus selector is exactly USRMISC are skipped. The filter is
-            // copied with ToList before iterating, so it runs once. The status from
-            // GetFromContents is ignored, and an item is yielded even if loading it failed.
+            // copied with ToList before iterating, so it runs once. Items that GetFromContents
+            // fails to load are skipped.
             foreach (var item in searchResults.Where(item => item.Category+item.Selector != UsrMisc).ToList())
             {
                 var transferItem = TransferItemDoc.Create();
                 var result = transferItem.GetFromContents(_edpl.Translator, _edpl.ED.EstimateDoc, item);
+                if (result != ErrorStatus.Success)
+                    continue;
                 yield return transferItem;
             }
         }
@@ -991,7 +993,7 @@ namespace Shared.Xm8Operations
         {
             var items = new List<TransferItemDoc>();
             IGroupingDoc group = null;
-            foreach (var groupId in _edpl.ED.GetGroupIDs())
+            foreach (var groupId in AllGroupIDs)
             {
                 // The same group variable is reused for every ID. This assumes Get always fills
                 // it; a failed lookup would leave the previous group or null in place. Lines that

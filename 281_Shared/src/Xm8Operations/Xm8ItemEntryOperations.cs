@@ -826,7 +826,7 @@ namespace Shared.Xm8Operations
 		{
 			var transferItems = new List<TransferItemDoc>();
 
-			foreach (var groupId in EDPL.ED.GetGroupIDs(null))
+			foreach (var groupId in AllGroupIDs)
 			{
 				EDPL.ED.EstimateDoc.Get(groupId, out GroupingDoc group);
 
