@@ -99,7 +99,14 @@ namespace Shared.SyncQueue
                         // Random factor between 1.0 and 1.3 spreads retries out; the delay
                         // accumulates rather than resetting per item.
                         fibCount = fibCount + (int)((baseDelay) * (rndGen.NextDouble() * .3 + 1));
-                        await Task.Delay(fibCount);
+                        try
+                        {
+                            await Task.Delay(fibCount, token);
+                        }
+                        catch (OperationCanceledException)
+                        {
+                            return itemResult;
+                        }
                     }
                 }
 
