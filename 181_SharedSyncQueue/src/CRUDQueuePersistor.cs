@@ -91,7 +91,7 @@ namespace Shared.SyncQueue
                         {
                             // Payload is stored as Base64 of the ASCII bytes; an empty column
                             // means the task had no payload.
-                            payload = System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(enBase64));
+                            payload = System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(enBase64)).Replace("\\\\", "\\");
                         }
                         // Each row gets its own copy of the state so that changing instance and
                         // user does not alter the caller's state.
@@ -177,8 +177,8 @@ namespace Shared.SyncQueue
                 object obj = taskPayload.Payload;
                 if (obj != null)
                 {
-                    // Backslashes are doubled before encoding. The loader does not undo this, so
-                    // every stored backslash comes back doubled.
+                    // Backslashes are doubled before encoding. The loader halves them again after
+                    // decoding.
                     string data = Newtonsoft.Json.JsonConvert.SerializeObject(obj).Replace("\\", "\\\\");
                     // ASCII encoding turns any non-ASCII character into '?', so such payloads do
                     // not survive the round trip.

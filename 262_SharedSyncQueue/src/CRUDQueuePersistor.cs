@@ -98,7 +98,7 @@ namespace Shared.SyncQueue
 						{
 							// Payloads are stored as Base64 over ASCII bytes; characters outside
 							// ASCII do not survive the round trip.
-							payload = Encoding.ASCII.GetString(Convert.FromBase64String(payloadData));
+							payload = Encoding.ASCII.GetString(Convert.FromBase64String(payloadData)).Replace("\\\\", "\\");
 						}
 
 						// Each row gets its own state copy so switching instance or user for one
