@@ -123,9 +123,9 @@ namespace Shared.SyncQueue
         public Task StopQueue()
         {
             _tokenSource?.Cancel();
-            // Returns the running task so callers can await the cancel; this is null if the queue
-            // was never started.
-            return QueueTask;
+            // Returns the running task so callers can await the cancel; this is a completed task if
+            // the queue was never started.
+            return QueueTask ?? Task.CompletedTask;
         }
 
         public bool StartQueueIfNeeded()
@@ -162,8 +162,19 @@ namespace Shared.SyncQueue
             QueueTask = Task.Run(() => _processor.StartQueue(_tokenSource.Token), _tokenSource.Token)
                 .ContinueWith(async task =>
                 {
-                    bool isDirtyTaskRemoved = await task;
-                    await UploadCompleted(isDirtyTaskRemoved);
+                    bool isDirtyTaskRemoved = false;
+                    try
+                    {
+                        isDirtyTaskRemoved = await task;
+                    }
+                    catch (OperationCanceledException)
+                    {
+                        // A cancelled run processed no item.
+                    }
+                    finally
+                    {
+                        await UploadCompleted(isDirtyTaskRemoved);
+                    }
                 });
 
             return true;
