@@ -81,12 +81,11 @@ namespace Core.UI.WinForms {
                 Workbook wb = xlApp.Workbooks.Add(System.Reflection.Missing.Value);
                 Worksheet ws = ((Worksheet)(wb.ActiveSheet));
                
-                int columnCount = view.VisibleColumnCount;
+                int columnCount = view.Columns.Cast<GridColumn>().Count(c => (c.VisibleIndex >= 0 || alwaysExportColumns.Contains(c.FieldName)) && false == neverExportColumns.Contains(c.FieldName));
                 int rowCount = view.TotalRowCount;
                 
-                // The array is sized by visible columns only, so it must hold every column the
-                // loops below export; always-export columns that are hidden add to the count
-                // written, not to this size.
+                // The array is sized by the columns the loops below export, so hidden
+                // always-export columns are counted and never-export columns are not.
                 object[,] newData = new object[rowCount, columnCount];
 
                 int outColIndex = 0;
