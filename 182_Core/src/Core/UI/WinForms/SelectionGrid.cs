@@ -29,6 +29,7 @@ namespace Core.UI.WinForms
 		#region Private members
 		private const int	RESET_BG_SEARCH_SECONDS = 2;
 		private string		_bgSearchText = string.Empty;
+		private string		_fixedRowFilter = string.Empty;
 		private DateTime	_lastGridKeyPressTime = DateTime.MinValue;
 		
 		private const int	ALLOWANCE = 4;
@@ -230,8 +231,8 @@ namespace Core.UI.WinForms
 				else
 				{
 					// With filtering off, the panel stays shown only if it was already visible and
-					// the combo is not in use.
-					_controlPnl.Visible = !ComboBoxVisible && _controlPnl.Visible;
+					// the combo is in use.
+					_controlPnl.Visible = ComboBoxVisible && _controlPnl.Visible;
 				}
 			}
 		}
@@ -773,8 +774,15 @@ namespace Core.UI.WinForms
 				GridHeaderContextMenuStrip = new ContextMenuStrip();
 			}
 
+			CleanUpContextMenuStrip();
 			ToolStripItemCollection menuItems = GridHeaderContextMenuStrip.Items;
+			ToolStripItem[] oldItems = new ToolStripItem[menuItems.Count];
+			menuItems.CopyTo(oldItems, 0);
 			menuItems.Clear();
+			foreach (ToolStripItem oldItem in oldItems)
+			{
+				oldItem.Dispose();
+			}
 
 			/* Restore column defaults */
 			RestoreColumnDefaultsMenuItem = new ToolStripMenuItem(RS.CUI_RESTORE_COL_DEF);
@@ -1178,7 +1186,7 @@ namespace Core.UI.WinForms
 										{
 											GridColumn gridColumn = columns[cd.ColNum];
 											gridColumn.Width = cd.Width;
-											bool alwaysHidden = this.DoesColumnContainStyle(this._columnView.ColumnInfos[cd.ColNum], ColumnStyleEnum.AlwaysHidden);
+											bool alwaysHidden = this.DoesColumnContainStyle(gridColumn.FieldName, ColumnStyleEnum.AlwaysHidden);
 
 											// The saved Hidden flag is compared with the column's
 											// current AlwaysHidden style. When they agree and the
@@ -1481,6 +1489,7 @@ namespace Core.UI.WinForms
 
 				// bind
 				_dataView = new DataView(_dataTable, filterStr.ToString(), sortStr.ToString(), DataViewRowState.CurrentRows);
+				_fixedRowFilter = filterStr.ToString();
 
 				_gridControl.DataSource = _dataView;
 				
@@ -1912,6 +1921,11 @@ namespace Core.UI.WinForms
 			if (string.IsNullOrEmpty(rowFilter))
 			{
 				return false;
+			}
+
+			if (!string.IsNullOrEmpty(_fixedRowFilter))
+			{
+				rowFilter = "(" + _fixedRowFilter + ") AND (" + rowFilter + ")";
 			}
 
 			try
@@ -2742,9 +2756,12 @@ namespace Core.UI.WinForms
 					{
 						if (this._columnHeadSel == ColumnHeaderSelection.UseNewMenuStrips)
 						{
-							this.ContextMenuStrip.Show(this, clientPoint);
+							if (this.ContextMenuStrip != null)
+							{
+								this.ContextMenuStrip.Show(this, clientPoint);
+							}
 						}
-						else
+						else if (this._contextMenu != null)
 						{
 							this._contextMenu.Show(this, clientPoint);
 						}
@@ -2753,9 +2770,12 @@ namespace Core.UI.WinForms
 					{
 						if (_contextMenuType == ContextMenuType.ToolStripMenu)
 						{
-							this.ContextMenuStrip.Show(this, clientPoint);
+							if (this.ContextMenuStrip != null)
+							{
+								this.ContextMenuStrip.Show(this, clientPoint);
+							}
 						}
-						else if (_contextMenuType == ContextMenuType.ContextMenu)
+						else if (_contextMenuType == ContextMenuType.ContextMenu && _contextMenu != null)
 						{
 							_contextMenu.Show(this, clientPoint);
 						}
@@ -2782,7 +2802,7 @@ namespace Core.UI.WinForms
 			if (!_readOnly && DragOverItem != null)
 			{
 				Point p = new Point(e.X,e.Y);
-				p = PointToClient(p); // Doesn't necessarily need to be done, but doesn't hurt.
+				p = _gridControl.PointToClient(p); // Screen coordinates are converted to grid coordinates.
 
 				GridHitInfo gridHitInfo = _gridView.CalcHitInfo(p);
 				int curRowIndex = gridHitInfo.RowHandle;
@@ -2826,7 +2846,7 @@ namespace Core.UI.WinForms
 				_dragOverIndex = -1;
 
 				Point p = new Point(e.X,e.Y);
-				p = PointToClient(p); // Doesn't necessarily need to be done, but doesn't hurt.
+				p = _gridControl.PointToClient(p); // Screen coordinates are converted to grid coordinates.
 
 				GridHitInfo gridHitInfo = _gridView.CalcHitInfo(p);
 				int rowIndex = gridHitInfo.RowHandle;
