@@ -720,7 +720,7 @@ namespace Core.UI.WinForms
 
 		public virtual void SelectFirst() {
 			if(DataTable != null && DataTable.Rows.Count > 0)
-				SelectRows(new string[] {(string) DataTable.Rows[0].ItemArray[Keys[0]]});
+				SelectRows(new string[] {DataTable.Rows[0].ItemArray[Keys[0]].ToString()});
 		}
 
 		public bool IsEmptyList() {
@@ -2062,21 +2062,21 @@ namespace Core.UI.WinForms
 						}
 						catch(ArgumentException) {
 						}
-						// This runs for every key, so focus ends on the last key that matched. If
-						// nothing has matched yet and the table has rows, the first row is
-						// selected unless SL_NO_FIRST_ITEM_FOCUS is set.
-						if(focusRow != -1) {
-							gridView.FocusedRowHandle = focusRow;
-						}
-						else if(!selected && dataTbl.Rows.Count > 0) {
-							// Focus is moved off row 0 before row 0 is selected again, so that
-							// SelectRow and the focus change raise fresh events.
-							if(gridView.FocusedRowHandle == 0)
-								gridView.FocusedRowHandle = GridControl.InvalidRowHandle;
-							if(SysMath.IsFlagOff((ulong) _flags, (ulong) SmartListModel.SLFlags.SL_NO_FIRST_ITEM_FOCUS)) {
-								gridView.SelectRow(0);
-								gridView.FocusedRowHandle = 0;
-							}
+					}
+					// This runs after all keys, so focus ends on the last key that matched. If
+					// nothing matched and the table has rows, the first row is
+					// selected unless SL_NO_FIRST_ITEM_FOCUS is set.
+					if(focusRow != -1) {
+						gridView.FocusedRowHandle = focusRow;
+					}
+					else if(!selected && dataTbl.Rows.Count > 0) {
+						// Focus is moved off row 0 before row 0 is selected again, so that
+						// SelectRow and the focus change raise fresh events.
+						if(gridView.FocusedRowHandle == 0)
+							gridView.FocusedRowHandle = GridControl.InvalidRowHandle;
+						if(SysMath.IsFlagOff((ulong) _flags, (ulong) SmartListModel.SLFlags.SL_NO_FIRST_ITEM_FOCUS)) {
+							gridView.SelectRow(0);
+							gridView.FocusedRowHandle = 0;
 						}
 					}
 				}
