@@ -743,9 +743,8 @@ namespace Ixrerio.Busi.PaymentTracker
                     paymentAdjustments.ExcessACV += deduct.ExcessACV;
                     paymentAdjustments.SettlementFactor += deduct.SettlementFactor;
                     covIDList.Add(dist.CoverageID);
-                    // covIDList grows each pass, so later distributions include earlier coverages
-                    // in the credit-item total.
-                    totalACVOfCreditItems -= payment.SupplementNum == 0 && SysMath.CompareDoubles(dist.ACVAmount, 0) < 0 ? snapShot.GetTotalACVOfCreditItems(covIDList, true) : 0;
+                    // Each distribution adds only the credit items of its own coverage.
+                    totalACVOfCreditItems -= payment.SupplementNum == 0 && SysMath.CompareDoubles(dist.ACVAmount, 0) < 0 ? snapShot.GetTotalACVOfCreditItems(distCovIDs, true) : 0;
                 }
                 paymentAdjustments.Salvage = snapShot.GetSalvageInsured(EstData, covIDList);
                 paymentAdjustments.OverPayment = totalACVOfCreditItems;

@@ -2111,11 +2111,12 @@ namespace Ixrerio.Busi.PaymentTracker
             // supplement - so subtracting is a no-op in base case.
             // The subcoverage on previous supplements is accounted for as well.
             double totRCBPaidPrior = 0;
-            // Sums the before-supplement RC for every supplement from the current one down, so
-            // earlier supplements are counted more than once.
+            // Sums the before-supplement RC for every supplement from the current one down, each
+            // supplement counted once.
             for (int sup = _ptDoc.SupplementNum; sup > 0; sup--)
             {
-                totRCBPaidPrior += GetRCPaidBeforeSup(covID, subCovID, sup);
+                if (_rcPaidBeforeSup.ContainsKey(sup))
+                    totRCBPaidPrior += _rcPaidBeforeSup[sup].GetAmountByID(covID, subCovID);
             }
             double factShift = _rcbPaidItems.GetAmountByID(covID, subCovID) - totRCBPaidPrior;
 

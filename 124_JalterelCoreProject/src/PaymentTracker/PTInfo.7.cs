@@ -436,10 +436,9 @@ namespace Jalterel.Core.Project.PaymentTracker
                     coverageIDList.Add(paymentDist.CoverageID);
 
                     // Credit-item ACV is only counted as an overpayment on supplement 0 with a
-                    // negative ACV distribution. The list grows on each pass, so coverages already
-                    // seen are counted again.
+                    // negative ACV distribution, and only for that distribution's own coverage.
                     overpayment -= (payment.SupplementNum == 0 && SysMath.CompareDoubles(paymentDist.GetACVAmount(), 0.0) < 0)
-                                   ? snapShot.GetTotalACVOfCreditItems(coverageIDList, true)
+                                   ? snapShot.GetTotalACVOfCreditItems(coveragesToTest, true)
                                    : 0.0;
                 }
 

@@ -314,17 +314,17 @@ namespace Shared.ItemSearch.Database
 
                         try
                         {
-                            // On success this adds one entry per query; a failed query adds none,
-                            // so the result can be shorter than the query list and positions no
-                            // longer match.
+                            // On success this adds one entry per query; a failed query throws,
+                            // so no shorter result list is returned.
                             int count = command.ExecuteNonQuery();
                             results.Add(count);
                         }
                         catch (Exception e)
                         {
-                            // A failed query is only written to the console; the remaining queries
-                            // still run and the transaction is still committed.
+                            // A failed query is written to the console and rethrown; the remaining
+                            // queries do not run and the transaction is rolled back.
                             Console.WriteLine(e.Message);
+                            throw;
                         }
                     }
                 }

@@ -103,6 +103,10 @@ namespace Shared.SyncData
 			_totalProgressed = 0f;
 			_downloadedCount = 0;
 			_importedCount = 0;
+			lock (_lock)
+			{
+				_stopProcess = false;
+			}
 
 			_progress = progress;
 
@@ -412,9 +416,9 @@ namespace Shared.SyncData
 		//Since this class operates on copies of cloud sync objects from the UI, this method can be used to update the objects with cloud last modified info, which can then be saved to file and queued for re-sync if necessary
 		private void UpdateSyncedObjectWithCloudInfo(CloudSyncObject toBeUpdatedObj, List<CloudSyncObject> cloudObjectsInfo)
 		{
-			// Equals is called on DataTypeName, so the cloud object must not have a null
-			// DataTypeName.
-			var cloudObj = cloudObjectsInfo.FirstOrDefault(obj => obj.TableName.Equals(toBeUpdatedObj.TableName) && obj.DataTypeName.Equals(toBeUpdatedObj.DataTypeName));
+			// DataTypeName is compared with the static string.Equals, so a null DataTypeName is
+			// allowed.
+			var cloudObj = cloudObjectsInfo.FirstOrDefault(obj => obj.TableName.Equals(toBeUpdatedObj.TableName) && string.Equals(obj.DataTypeName, toBeUpdatedObj.DataTypeName));
 			if (cloudObj != null)
 			{
 				toBeUpdatedObj.LastModifiedTicks = cloudObj.LastModifiedTicks;

@@ -137,13 +137,13 @@ namespace Shared.Xm8Operations
         public bool SaveEstimate(EstData estData)
         {
             //Lock This
-            var success = true;
+            var success = false;
             var lockTaken = false;
 
             try
             {
                 // TryEnter does not wait: if another thread holds the lock, nothing is saved and
-                // true is still returned.
+                // false is returned.
                 lockTaken = Monitor.TryEnter(_updateLock); // Acquire the lock
             }
             finally

@@ -147,7 +147,7 @@ namespace Shared.Xm8Operations
             {
                 // MakeUnique produces a code of at most 12 characters that passes the existence
                 // check; the loop checks again and retries while the code exists.
-                newCode = oldCode.MakeUnique(MaxCodeLength, groupCode => !GroupCodeExists(groupCode, ProfileCode, (int)Xid, InstanceId, Type));
+                newCode = oldCode.MakeUnique(MaxCodeLength, groupCode => !GroupCodeExists(groupCode, ProfileCode, Xid, InstanceId, Type));
                 exists = GroupCodeExists(newCode, ProfileCode, Xid, InstanceId, Type);
 
             } while (exists);

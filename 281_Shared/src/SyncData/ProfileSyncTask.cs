@@ -91,6 +91,10 @@ namespace Shared.SyncData
         {
             _downloadedCount = 0;
             _importedCount = 0;
+            lock (_lock)
+            {
+                _stopProcess = false;
+            }
             _progress = progress;
             _progressReport = new ProfileSyncTaskProgress { Progress = 0f, ProfileCode = ProfileCode };
 
