@@ -1226,8 +1226,6 @@ namespace Ixrerio.Busi.XssCache
                                 using (StreamReader cacheControlReader = cacheIO.GetStreamReader(filePath))
                                 {
                                     cacheControl = (XssCacheControl)serializer.Deserialize(cacheControlReader);
-                                    cacheControlReader.Close();
-                                    cacheControlReader.Dispose();
                                 }
                                 _cachesState[cacheControl.CacheID.Name] = cacheControl;
                             }

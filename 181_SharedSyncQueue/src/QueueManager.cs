@@ -57,7 +57,7 @@ namespace Shared.SyncQueue
         {
             // Processing is cancelled and awaited first, so the processor cannot return an item to
             // the queue after the clear.
-            await (StopQueue() ?? Task.CompletedTask);
+            await StopQueue();
             _queue.ClearQueue();
             _processor.PausedGuids.Clear();
         }
