@@ -81,11 +81,12 @@ namespace Core.UI.WinForms {
                 Workbook wb = xlApp.Workbooks.Add(System.Reflection.Missing.Value);
                 Worksheet ws = ((Worksheet)(wb.ActiveSheet));
                
-                int columnCount = view.Columns.Cast<GridColumn>().Count(c => (c.VisibleIndex >= 0 || alwaysExportColumns.Contains(c.FieldName)) && false == neverExportColumns.Contains(c.FieldName));
+                List<GridColumn> exportColumns = view.Columns.Cast<GridColumn>().Where(c => (c.VisibleIndex >= 0 || alwaysExportColumns.Contains(c.FieldName)) && false == neverExportColumns.Contains(c.FieldName)).ToList();
+                int columnCount = exportColumns.Count;
                 int rowCount = view.TotalRowCount;
                 
-                // The array is sized by the columns the loops below export, so hidden
-                // always-export columns are counted and never-export columns are not.
+                // The exported columns are the visible and always-export ones, less the never-export
+                // ones; the array is sized by them.
                 object[,] newData = new object[rowCount, columnCount];
 
                 int outColIndex = 0;
@@ -93,13 +94,7 @@ namespace Core.UI.WinForms {
                     // Attribute lookups use the type of the first row's object, so every row is
                     // taken to share that type.
                     object dataObj = view.GetRow(0);
-                    foreach(GridColumn gc in view.Columns) {
-                        if(gc.VisibleIndex < 0 && false == alwaysExportColumns.Contains(gc.FieldName))
-                            continue;
-
-                        if(neverExportColumns.Contains(gc.FieldName))
-                            continue;
-
+                    foreach(GridColumn gc in exportColumns) {
                         ws.Cells[1, outColIndex + 1] = GetExportCaption(gc);
 
                         bool fillDiv100 = false;
@@ -147,13 +142,7 @@ namespace Core.UI.WinForms {
                         outColIndex++;
                     }
                 } else {
-                    foreach(GridColumn gc in view.Columns) {
-                        if(gc.VisibleIndex < 0 && false == alwaysExportColumns.Contains(gc.FieldName))
-                            continue;
-                            
-                        if(neverExportColumns.Contains(gc.FieldName))
-                            continue;
-
+                    foreach(GridColumn gc in exportColumns) {
                         ws.Cells[1, outColIndex + 1] = GetExportCaption(gc);
 
                         if(true == foreign) {
