@@ -19,7 +19,7 @@ namespace Sketch.Busi
 {
 public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 {
-#if false // another version of the framer properties (Level.9.cs builds: it returns the framers Level.cs creates; Document has no GetWallFramer and the like)
+#if false // another version of the framer properties (Level.ObjectGetters.cs builds: it returns the framers Level.cs creates; Document has no GetWallFramer and the like)
 		#region Properties/Events ///////////////////////////////////
 
 	public IWallFramer WallFramer { get { return Document.GetWallFramer(); }}
