@@ -20,7 +20,7 @@ namespace Ixrerio.MP.EW.Presenter
 	{
 		private delegate void CleanUpDelegate();
 
-#if false // SetupBackstageItems, CheckRetainDescriptionFromXactContents and ExecuteNotifyDataHasChangedInternal have no caller; they name a view, ribbon layout, ProjService and DataHasChanged event no part holds (EstimateWriterPresenter.8.cs SetupBackstage and .6.cs HandleGetRetainDescriptionPriceAsync do this work).
+#if false // SetupBackstageItems, CheckRetainDescriptionFromXactContents and ExecuteNotifyDataHasChangedInternal have no caller; they name a view, ribbon layout, ProjService and DataHasChanged event no part holds (EstimateWriterPresenter.ZipCodeAndTabs.cs SetupBackstage and .6.cs HandleGetRetainDescriptionPriceAsync do this work).
 		#region Backstage Methods
 		/// <summary>
 		/// Builds the backstage item list and passes it to AfterRequestData through onComplete.
