@@ -139,7 +139,7 @@ namespace Ixrerio.Data.ProjDoc {
 		private PriceAdjustmentsDoc _priceAdjustments;
 		private BSCBestPracticesDoc _bscBestPractices;
 		private VIRoofsDoc _roofsDoc;
-		// _lastCmpID, _lastSptID and _allowPre24Versions are declared in ProjectDoc.6.cs and ProjectDoc.5.cs,
+		// _lastCmpID, _lastSptID and _allowPre24Versions are declared in ProjectDoc.ElementLookup.cs and ProjectDoc.ElementAccessors.cs,
 		// beside their uses.
 		private PriceAdjustmentsData _priceAdjustmentsDataCache;
 		private SnapShotsDoc _testingSnapShots;

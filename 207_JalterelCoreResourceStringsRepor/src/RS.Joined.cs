@@ -2,7 +2,7 @@ namespace Jalterel.Core.ResourceStrings.Report
 {
     /// <summary>
     /// Members of RS that Jalterel.Core.Report reads and that only the other version of the report
-    /// strings declares (167_CoreRptRes/src/RS.23.cs). Same key and form as there.
+    /// strings declares (167_CoreRptRes/src/RS.Tokens18293To18473.cs). Same key and form as there.
     /// </summary>
     public static partial class RS
     {

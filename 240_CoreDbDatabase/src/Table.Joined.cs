@@ -519,7 +519,7 @@ namespace Core.Db.Database
         }
 
         /// <summary>
-        /// Written from UpdateBlobStorage's own account (this version's Table.9.cs): the stored
+        /// Written from UpdateBlobStorage's own account (this version's Table.BlobStorage.cs): the stored
         /// blobs need updating only when the table keeps blobs in storage and one of the changed
         /// columns is a blob column.
         /// </summary>

@@ -475,7 +475,7 @@ namespace Sketch.Busi
             return null;
         }
 
-#if false // another version of RoofImport.2.cs's MergeRoofs (same signature); that one, which also removes repeated names, builds and serves both callers
+#if false // another version of RoofImport.OverlapAndMerge.cs's MergeRoofs (same signature); that one, which also removes repeated names, builds and serves both callers
         /// <summary>
         /// Folds every roof in overlapRoofs into the first one, then drops the others from roofs.
         /// Owner IDs are added without duplicates. Faces, lines and points are appended as they

@@ -13,7 +13,7 @@ namespace Sketch.Busi {
 	//  ----  ----  ----  ----   ----  ----  ----  ----   ----  ----  ----  ----  
 
 	public partial class RoofWireFrame : Base {
-#if false // repeats the constant (RoofWireFrame.cs) and fields (RoofWireFrame.2.cs, which initialises them)
+#if false // repeats the constant (RoofWireFrame.cs) and fields (RoofWireFrame.Correspondence.cs, which initialises them)
 		#region Constants
 
 		/// <summary>

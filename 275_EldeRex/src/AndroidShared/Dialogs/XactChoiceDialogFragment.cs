@@ -6,7 +6,7 @@ using Android.Support.V7.App;
 
 namespace EldeRex.AndroidShared.Dialogs
 {
-#if false // the other version: every handler takes (XactChoiceDialogFragment, int, string), as XactChoiceDialogFragment.2.cs declares it
+#if false // the other version: every handler takes (XactChoiceDialogFragment, int, string), as XactChoiceSelectedDelegate.cs declares it
 	public delegate void XactChoiceSelectedDelegate(DialogFragment sender, int index, string choiceText);
 #endif
 

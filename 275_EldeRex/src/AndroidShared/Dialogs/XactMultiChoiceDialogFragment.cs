@@ -9,7 +9,7 @@ using AlertDialog = Android.Support.V7.App.AlertDialog;
 
 namespace EldeRex.AndroidShared.Dialogs
 {
-#if false // the other version: the handler takes (XactMultiChoiceDialogFragment, int, bool), as XactMultiChoiceDialogFragment.2.cs declares it
+#if false // the other version: the handler takes (XactMultiChoiceDialogFragment, int, bool), as XactMultiChoiceSelectedDelegate.cs declares it
     /// <summary>
     /// Reports one item's index and new checked state.
     /// </summary>
