@@ -18,7 +18,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// The Control Center's Price List tab (job 19): 002's PriceListPagedSlView (WPF, not run here) over the
+    /// The Control Center's Price List tab: 002's PriceListPagedSlView (WPF, not run here) over the
     /// PriceListPagedSlViewModel 041's InitializePriceListViewModelAsync makes, with the price-list manager App hands
     /// the Control Center (227's PriceListManager), over a SQLite product database. The page's bindings are read from
     /// its XAML and followed on the view model.

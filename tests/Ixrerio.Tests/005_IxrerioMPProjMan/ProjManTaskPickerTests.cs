@@ -21,7 +21,7 @@ namespace Ixrerio.Tests
     /// set up as the Ixrerio.Db.Tables tests do. The picker's model reads the company's tasks and phases from the
     /// instance's data and the user's own tasks from the user's data. The product stores those lists compressed, which
     /// the Xceed licence check refuses here (see the README), so none is stored: the picker reads a new database. The
-    /// schedule list's presenter (job 24) runs its bound Add and Edit commands with the WPF stand-ins (stubs/wpf), each
+    /// schedule list's presenter runs its bound Add and Edit commands with the WPF stand-ins (stubs/wpf), each
     /// Show* action standing in for the view that opens the picker or the task editor.
     /// </summary>
     public class ProjManTaskPickerTests : IDisposable

@@ -18,7 +18,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Issue 85's mends of 041's presenters (login through underwriting checklist): the payment tracker's search, the
+    /// Mends of 041's presenters (login through underwriting checklist): the payment tracker's search, the
     /// loss defaults page and the valuation schedule dialog, each made as its caller makes it.
     /// </summary>
     public class ProjLoginAndPreferencePresenterMendsTests : IDisposable

@@ -21,7 +21,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Mends of issue 85 in 041's models: the project preview, the O&amp;P inspection page, the last-sync records and
+    /// Mends in 041's models: the project preview, the O&amp;P inspection page, the last-sync records and
     /// the group code list.
     /// </summary>
     public class ProjModelMendsTests : IDisposable

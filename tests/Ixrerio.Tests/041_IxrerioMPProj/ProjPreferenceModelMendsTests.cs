@@ -21,7 +21,7 @@ using GlobalNewProjectPresenter = Ixrerio.MP.Global.Presenter.NewProjectPresente
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Mends of issue 85 in 041's preference pages and models (and the new-project dialog of 130 that shares a mend):
+    /// Mends in 041's preference pages and models (and the new-project dialog of 130 that shares a mend):
     /// each case drives the page model or presenter as the preferences dialog, the missing-wall dialog or the estimate
     /// manager makes it.
     /// </summary>

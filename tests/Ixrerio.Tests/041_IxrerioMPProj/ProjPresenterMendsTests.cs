@@ -27,7 +27,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Mends of issue 85 in 041's presenters: the payment tracker's item association total, the calendar's
+    /// Mends in 041's presenters: the payment tracker's item association total, the calendar's
     /// activity dialog (expenses, process and activity lists), the subroom code list's duplicate and the project
     /// preview.
     /// </summary>

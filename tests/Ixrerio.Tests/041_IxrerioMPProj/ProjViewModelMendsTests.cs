@@ -23,7 +23,7 @@ using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Mends of issue 85 in 041's view models: the grand total adjustment's comparable estimates, the model statement
+    /// Mends in 041's view models: the grand total adjustment's comparable estimates, the model statement
     /// list without an edit-rights profile list, and the payment tracker's grouping tool.
     /// </summary>
     public class ProjViewModelMendsTests : IDisposable

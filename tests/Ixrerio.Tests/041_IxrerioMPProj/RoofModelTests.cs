@@ -10,7 +10,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// The roof evaluation's roof (job 59): a depreciation row can be removed only while another is left.
+    /// The roof evaluation's roof: a depreciation row can be removed only while another is left.
     /// </summary>
     public class RoofModelTests
     {

@@ -16,7 +16,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Mends of issue 87 in 062's claim reports: the general loss report's enclosures, coverage lines and remark
+    /// Mends in 062's claim reports: the general loss report's enclosures, coverage lines and remark
     /// buttons, the loss recap's loss of use line, valuation link and required input checks, the narrative report's
     /// section text, and the edits that mark the claim changed.
     /// </summary>

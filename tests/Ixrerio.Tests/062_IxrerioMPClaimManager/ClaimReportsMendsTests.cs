@@ -12,7 +12,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Mends of issue 87 in 062's claim report presenters: the final report's later alteration and prior loss
+    /// Mends in 062's claim report presenters: the final report's later alteration and prior loss
     /// rows, the required-input checks of the preliminary, final and proof of loss reports, and the Galtavex
     /// switches' change notices. (067's formula screen models do not load under Mono: BaseFormulaControlModel's
     /// BitmapSource field needs WPF's PresentationCore.)

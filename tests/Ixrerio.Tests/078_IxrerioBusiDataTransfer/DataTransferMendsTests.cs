@@ -12,7 +12,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Mends of issue 89 in Ixrerio.Busi.DataTransfer (078): the contents transfer item reads its cost and unit price
+    /// Mends in Ixrerio.Busi.DataTransfer (078): the contents transfer item reads its cost and unit price
     /// back as written; a preferences save whose profile switch fails still calls its completion; a send to several
     /// network addresses puts each address in the outbox package without the delimiter; listing the messages of all
     /// users ordered by status lists every user's.

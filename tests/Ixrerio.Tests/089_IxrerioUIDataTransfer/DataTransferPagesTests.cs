@@ -24,7 +24,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// The Control Center's data transfer (job 16) and price-list request (job 20) windows of 089 (WPF, not run here):
+    /// The Control Center's data transfer and price-list request windows of 089 (WPF, not run here):
     /// their bindings are read from their XAML and followed on the view model and presenter the program hands them,
     /// over a SQLite product database.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// The image viewer (job 51: 100's ImageViewerControlView over 041's ImageViewerControlPresenter). Its folder tree
+    /// The image viewer (100's ImageViewerControlView over 041's ImageViewerControlPresenter). Its folder tree
     /// (100's FolderTreeView, WPF) takes the viewer's DataContext, the presenter. Neither the view nor the presenter is
     /// made under Mono (the presenter's constructor posts to its dispatcher through BeginInvoke(Delegate, object[]),
     /// which Mono's WindowsBase does not implement), so the tree's bindings are read from its XAML and looked up on the

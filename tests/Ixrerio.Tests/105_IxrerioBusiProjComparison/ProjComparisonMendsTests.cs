@@ -12,7 +12,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Issue 91's mends in 105 (estimate comparison) and 104 (project management).
+    /// Mends in 105 (estimate comparison) and 104 (project management).
     /// </summary>
     public class ProjComparisonMendsTests
     {

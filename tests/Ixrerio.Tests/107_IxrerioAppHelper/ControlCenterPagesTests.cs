@@ -21,8 +21,8 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Control Center pages of jobs 1 (107's project preview, 227's message dialog), 14 and 37 (028's RtfEditorDialogView)
-    /// and 24 (047's Gantt chart summary, schedule list, resource list and milestone warnings), WPF, which does not run
+    /// Control Center pages: 107's project preview, 227's message dialog, 028's RtfEditorDialogView
+    /// and 047's Gantt chart summary, schedule list, resource list and milestone warnings, WPF, which does not run
     /// under Mono: each binding of the page (commands too) is read from its XAML and looked up on the DataContext its
     /// code-behind gives it (WindowBase's presenter, or the presenter Initialize sets); the editor menus' bindings by
     /// ElementName name the commands of the page's RtfEditorControl, whose properties are read from Core.UI.Extended's

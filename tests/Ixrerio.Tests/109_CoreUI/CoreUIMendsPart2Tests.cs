@@ -6,7 +6,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Core.UI's Windows Forms input boxes and lists, after the mends of issue 91 (second third of part 109).
+    /// Core.UI's Windows Forms input boxes and lists, after their mends (second third of part 109).
     /// </summary>
     public class CoreUIMendsPart2Tests
     {

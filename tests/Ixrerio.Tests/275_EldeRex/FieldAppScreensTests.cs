@@ -13,7 +13,7 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// The field app's screens on the host stand-ins (issue 46): the estimate screen (275's EditProjectActivity) opened on
+    /// The field app's screens on the host stand-ins: the estimate screen (275's EditProjectActivity) opened on
     /// a new project the app makes, over a new product database, launched through ActivityHost as the host launches it;
     /// pages are reached by touches on the texts they show, as on the host example.
     /// </summary>
