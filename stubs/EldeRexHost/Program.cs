@@ -1,4 +1,4 @@
-// The host example of the field app (issue 22): does what Android does when the app is started, and no more.
+// The host example of the field app: does what Android does when the app is started, and no more.
 // It loads the app (EldeRex.dll and its Resources folder, from the folder given) and the Java side of its libraries
 // where a stand-in plays it (Alrinor.Sdk.dll: the Disto SDK's), creates its application class
 // (EldeRex.AndroidShared.XactApplication) and runs its OnCreate, starts the launcher activity

@@ -1,4 +1,4 @@
-// Gap written for this project (issue 22): the "same as" address picker that AddressEditorFragment starts with the
+// Written for this project: the "same as" address picker that AddressEditorFragment starts with the
 // current address and the candidate addresses as JSON, and whose result it reads under SameAsAddressResult.
 using System.Collections.Generic;
 using System.Linq;

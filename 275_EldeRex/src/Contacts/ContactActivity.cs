@@ -1,4 +1,4 @@
-// Gap written for this project (issue 22): the contact editor host that XactContactControl starts
+// Written for this project: the contact editor host that XactContactControl starts
 // (extras ContactType, ContactData, FragmentTag) and that ContactEditFragment/ContactManagerFragment
 // reach through ContactEditInterface.
 using Android.App;

@@ -1,4 +1,4 @@
-// Gap written for this project (issue 22): the row of the contact manager's list, as ContactManagerFragment
+// Written for this project: the row of the contact manager's list, as ContactManagerFragment
 // builds it from the project's contacts data source and ContactsAdapter and ContactEditInterface pass it on.
 using Ixrerio.Busi;
 using Shared;

@@ -1,4 +1,4 @@
-// Gap written for this project (issue 22): the tag keys the sketch property controls carry and the string-keyed
+// Written for this project: the tag keys the sketch property controls carry and the string-keyed
 // view tags they are kept in, as SketchPropertiesLoader sets them and the property fragments and dialogs read them.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

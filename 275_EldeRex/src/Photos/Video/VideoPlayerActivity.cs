@@ -1,4 +1,4 @@
-// Gap written for this project (issue 22): the video player that VideoEditFragment starts for a local video file or
+// Written for this project: the video player that VideoEditFragment starts for a local video file or
 // a project video in the cloud (extras IsLocalVideoExtra, VideoURIExtras, VideoApplicationIdExtra, VideoProjectIdExtra).
 using System.Collections.Generic;
 using Android.App;

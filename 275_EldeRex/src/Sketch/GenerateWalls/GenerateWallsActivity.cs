@@ -1,4 +1,4 @@
-// Gap written for this project (issue 22): the generate-walls screen that SketchFragment.ShowGenerateRooms starts,
+// Written for this project: the generate-walls screen that SketchFragment.ShowGenerateRooms starts,
 // put together from the pieces it hosts: LevelsAdapter with LevelSwipeCallback, GenerateWallsLevelEditActivity
 // (edit or add one level, result under BundleLevelData/BundleLevelPosition) and GenerateWallsViewModel.
 using System.Collections.Generic;

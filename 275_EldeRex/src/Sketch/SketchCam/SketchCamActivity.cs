@@ -1,4 +1,4 @@
-// Gap written for this project (issue 22): the SketchCam measuring screen as its callers name it: SketchEditView
+// Written for this project: the SketchCam measuring screen as its callers name it: SketchEditView
 // starts it (extra StartCalibration, "True"/"False"), Sketch2DFlyout offers the tool only when
 // GetBackFacingCameraID finds a back camera. The camera-and-sensor measuring itself needs a device this host lacks.
 using Android.App;
