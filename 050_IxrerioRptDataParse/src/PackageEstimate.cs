@@ -566,17 +566,17 @@ namespace Ixrerio.Rpt.DataParse
       string tmpPath,
       out string archiveFileName)
     {
-      const string str1 = "ESTARC";
+      const string baseName = "ESTARC";
       if (!Directory.Exists(tmpPath))
         Directory.CreateDirectory(tmpPath);
-      XwFilename xwFilename = new XwFilename(str1, "ARC", tmpPath);
+      XwFilename xwFilename = new XwFilename(baseName, "ARC", tmpPath);
       int num = 0;
-      string str2 = str1;
+      string namePrefix = baseName;
       for (; File.Exists(xwFilename.ToString()) && num < 99; ++num)
       {
-        string str3 = num.ToString();
-        string str4 = str2 + str3;
-        xwFilename.SetFilename(str4);
+        string suffixText = num.ToString();
+        string candidateName = namePrefix + suffixText;
+        xwFilename.SetFilename(candidateName);
         xwFilename.SetExtension("ARC");
       }
       if (num > 99)
@@ -657,25 +657,25 @@ namespace Ixrerio.Rpt.DataParse
                   // Item pruning runs only when a coverage, category or tag filter is in force.
                   if (referralDoc.CoverageSelect || referralDoc.CategorySelect || tags != null && tags.NumTags > 0)
                   {
-                    bool flag2 = true;
+                    bool deletedAny = true;
                     // Deletion repeats until a pass removes nothing. This is because deleting
                     // through EDPL can change the item list that the next pass sees.
-                    while (flag2)
+                    while (deletedAny)
                     {
                       List<int> intList = new List<int>();
                       if (estDataProject.SumItems.GetFirst(out sumItemDoc))
                       {
                         do
                         {
-                          bool flag3 = false;
+                          bool itemDeleted = false;
                           // An item is dropped when its coverage or category is not selected. Only
                           // items that survive that test are then checked against the tag filter.
                           if (referralDoc.CoverageSelect && !coveragesSelected.Contains(estDataProject.GetCovNameFromID(sumItemDoc.CoverageID)) || referralDoc.CategorySelect && !categoriesSelected.Contains(sumItemDoc.Cat))
                           {
-                            flag3 = true;
+                            itemDeleted = true;
                             intList.Add(sumItemDoc.ID);
                           }
-                          if (!flag3 && tags != null && (tags.NumTags > 0 && this.DeleteByTag(sumItemDoc, tags)))
+                          if (!itemDeleted && tags != null && (tags.NumTags > 0 && this.DeleteByTag(sumItemDoc, tags)))
                             intList.Add(sumItemDoc.ID);
                         }
                         while (estDataProject.SumItems.GetNext(ref sumItemDoc));
@@ -685,7 +685,7 @@ namespace Ixrerio.Rpt.DataParse
                         int sumItemID = intList[index];
                         edpl.SUM_DeleteItem(sumItemID, (GroupMarks) null);
                       }
-                      flag2 = intList.Count > 0;
+                      deletedAny = intList.Count > 0;
                     }
                   }
                   estDataProject.SavbrimeRelInfo();
@@ -928,62 +928,62 @@ namespace Ixrerio.Rpt.DataParse
       bool inProgressUpload)
     {
       bool enabled = true;
-      bool flag1 = this._rptsDoc.RunDataXML(UploadEstType.Estimate);
-      bool flag2 = this._rptsDoc.RunEstAudit;
-      bool flag3 = this._rptsDoc.RunEstXML;
-      bool flag4 = this._rptsDoc.RunPDF(UploadEstType.Estimate);
-      int num1 = 0;
-      int num2 = 0;
+      bool runDataXml = this._rptsDoc.RunDataXML(UploadEstType.Estimate);
+      bool runEstAudit = this._rptsDoc.RunEstAudit;
+      bool runEstXml = this._rptsDoc.RunEstXML;
+      bool runPdf = this._rptsDoc.RunPDF(UploadEstType.Estimate);
+      int noSteps = 0;
+      int currentStep = 0;
       // The step count is the number of enabled sets. For example, data XML plus PDF gives 2. With
       // none enabled, the progress UI is left untouched.
-      int num3 = num1 + (flag1 ? 1 : 0);
-      int num4 = num3 + (flag2 ? 1 : 0);
-      int num5 = num4 + (flag3 ? 1 : 0);
-      int num6 = num5 + (flag4 ? 1 : 0);
-      if (num6 > 0)
-        this.SetupProgressProvider(num6, ref enabled);
-      bool flag5 = true;
-      if (flag1)
+      int countWithDataXml = noSteps + (runDataXml ? 1 : 0);
+      int countWithAudit = countWithDataXml + (runEstAudit ? 1 : 0);
+      int countWithEstXml = countWithAudit + (runEstXml ? 1 : 0);
+      int stepCount = countWithEstXml + (runPdf ? 1 : 0);
+      if (stepCount > 0)
+        this.SetupProgressProvider(stepCount, ref enabled);
+      bool success = true;
+      if (runDataXml)
       {
         if (this._progress != null)
         {
-          this._progress.SetN(++num2);
+          this._progress.SetN(++currentStep);
           this._progress.SetAction(RS.CREATING_ESTIMATE_DATA_REPORT);
         }
         // The data XML (.ED2) must come before the XML bundle, which picks it up from the same
         // base name.
-        flag5 = this.CreateEstimateDataReportXml(tmpFile, profilePath);
+        success = this.CreateEstimateDataReportXml(tmpFile, profilePath);
       }
-      if (flag5 && flag2)
+      if (success && runEstAudit)
       {
         if (this._progress != null)
         {
-          this._progress.SetN(++num2);
+          this._progress.SetN(++currentStep);
           this._progress.SetAction(RS.CREATING_AUDIT_REPORT);
         }
-        flag5 = this.CreateEstAuditReport(tmpFile, profilePath);
+        success = this.CreateEstAuditReport(tmpFile, profilePath);
       }
-      if (flag5 && flag3)
+      if (success && runEstXml)
       {
         if (this._progress != null)
         {
-          this._progress.SetN(++num2);
+          this._progress.SetN(++currentStep);
           this._progress.SetAction(RS.CREATING_XML_REPORTS);
         }
-        flag5 = this.CreateEstXMLReports(tmpFile, profilePath, new XwFilename(reportFiles[2]), projAB, inProgressUpload);
+        success = this.CreateEstXMLReports(tmpFile, profilePath, new XwFilename(reportFiles[2]), projAB, inProgressUpload);
       }
-      if (flag5 && flag4)
+      if (success && runPdf)
       {
         if (this._progress != null)
         {
-          this._progress.SetN(++num2);
+          this._progress.SetN(++currentStep);
           this._progress.SetAction(RS.CREATING_PDF_REPORTS);
         }
-        flag5 = this.CreateEstPDFReports(tmpFile, profilePath, new XwFilename(reportFiles[3]), projAB, inProgressUpload);
+        success = this.CreateEstPDFReports(tmpFile, profilePath, new XwFilename(reportFiles[3]), projAB, inProgressUpload);
       }
       if (enabled && this._progress != null)
         this._progress.EnableParent(true);
-      return flag5;
+      return success;
     }
 
     /// <summary>
@@ -997,7 +997,7 @@ namespace Ixrerio.Rpt.DataParse
     {
       ProjInfoDoc info = this._estData.Info;
       string xactnetAddr = info.XactnetAddr = info.XactnetAddr.Trim();
-      string str1 = xactnetAddr.Trim();
+      string recipientAddr = xactnetAddr.Trim();
       string asgnCode = info.AsgnCode;
       bool isAsgn = info.IsAsgn;
       this._isFieldEstimate = info.IsFieldAsgn;
@@ -1012,18 +1012,18 @@ namespace Ixrerio.Rpt.DataParse
       SmartObject smartObject = new SmartObject(objType, this._estData.Xm8State);
       if (this._isFieldEstimate)
         smartObject.Recipients.Add(SmartObject.XactNetHome);
-      else if (str1.IndexOf(' ') != -1)
+      else if (recipientAddr.IndexOf(' ') != -1)
       {
-        string str3 = str1.Split(' ')[0];
-        smartObject.Recipients.Add(str3);
+        string firstAddress = recipientAddr.Split(' ')[0];
+        smartObject.Recipients.Add(firstAddress);
       }
       else
       {
-        if (str1.Length != 0)
-          smartObject.Recipients.Add(str1);
+        if (recipientAddr.Length != 0)
+          smartObject.Recipients.Add(recipientAddr);
         else
           smartObject.Recipients.Add(SmartObject.XactNetHome);
-        str1 = "";
+        recipientAddr = "";
       }
       AttachedFiles files = smartObject.Files;
       // Attachment slots are fixed: 001 archive, 003 audit, 004 XML, 006 PDF. Reports are attached
@@ -1038,7 +1038,7 @@ namespace Ixrerio.Rpt.DataParse
         if (this._rptsDoc.RunPDF(UploadEstType.Estimate))
           files.Add(new AttachedFile(reportFiles[3], "PDF", "006", true, false));
       }
-      string str4 = info.ProfileCode + "-" + this._estData.Xm8Tables.ProfileName;
+      string assignmentType = info.ProfileCode + "-" + this._estData.Xm8Tables.ProfileName;
       string propertyValue1 = this._estData.Adm.CoverageLossInfo.GetClaimUnformatted(this._estData.Xm8State.IsAvailable(AvailableEnum.UnFormattedClaimCode));
       XNetInfoDoc xnetInfo = this._estData.XNetInfo;
       // Non-assignments send the current tick count as the claim number, which gives a unique
@@ -1048,8 +1048,8 @@ namespace Ixrerio.Rpt.DataParse
       PropertyList properties = smartObject.Properties;
       properties.SetValue(PropertyID.ProjCode, info.ProjCode, true);
       properties.SetValue(PropertyID.SourceApplication, "Jalterel", true);
-      properties.SetValue(PropertyID.DestinationApplication, str1.Length == 0 ? "XactCentral" : "Jalterel", true);
-      properties.SetValue(PropertyID.AssignmentType, str4, true);
+      properties.SetValue(PropertyID.DestinationApplication, recipientAddr.Length == 0 ? "XactCentral" : "Jalterel", true);
+      properties.SetValue(PropertyID.AssignmentType, assignmentType, true);
       properties.SetValue(PropertyID.InsuredName, this._estData.Contacts.Client.Name, false);
       properties.SetValue(PropertyID.TransactionID, xnetInfo.TransactionID, false);
       properties.SetValue(PropertyID.TransactionID2, xnetInfo.TransactionID2, false);
@@ -1106,7 +1106,7 @@ namespace Ixrerio.Rpt.DataParse
       // The copy's address is taken from the source estimate, not from the copy, which had its
       // address cleared when it was archived.
       string xactnetAddr = info.XactnetAddr = this._estData.Info.XactnetAddr.Trim();
-      string str1 = xactnetAddr.Trim();
+      string recipientAddr = xactnetAddr.Trim();
       bool isAsgn = info.IsAsgn;
       SmartObjectTypeEnum objType = SmartObjectTypeEnum.Assignment;
       bool toXnetAddress = refDoc.ToXNetAddress;
@@ -1121,7 +1121,7 @@ namespace Ixrerio.Rpt.DataParse
         smartObject.Recipients.Add(Core.Data.Res.RS.FENDANEX_ADDR);
       if (reportFiles != null)
         smartObject.Files.Add(new AttachedFile(reportFiles[0], "ZIP", "001", true, false));
-      string str3 = info.ProfileCode + "-" + estData.Xm8Tables.ProfileName;
+      string assignmentType = info.ProfileCode + "-" + estData.Xm8Tables.ProfileName;
       string propertyValue1 = estData.Adm.CoverageLossInfo.GetClaimUnformatted(this._estData.Xm8State.IsAvailable(AvailableEnum.UnFormattedClaimCode));
       XNetInfoDoc xnetInfo = estData.XNetInfo;
       string transactionId = xnetInfo.TransactionID;
@@ -1132,9 +1132,9 @@ namespace Ixrerio.Rpt.DataParse
       if (!toXnetAddress)
       {
         properties.SetValue(PropertyID.SourceApplication, "Jalterel", true);
-        properties.SetValue(PropertyID.DestinationApplication, str1.Length == 0 ? "XactCentral" : "Jalterel", true);
+        properties.SetValue(PropertyID.DestinationApplication, recipientAddr.Length == 0 ? "XactCentral" : "Jalterel", true);
       }
-      properties.SetValue(PropertyID.AssignmentType, str3, true);
+      properties.SetValue(PropertyID.AssignmentType, assignmentType, true);
       if (refDoc.ReferralID != 0)
       {
         properties.Add(new Property(PropertyID.Special1, "CARRIER  " + refDoc.ReceiverID));
@@ -1268,24 +1268,24 @@ namespace Ixrerio.Rpt.DataParse
     {
       StringBuilder reportFilenames = new StringBuilder();
       StringBuilder reportNames = new StringBuilder();
-      bool flag1 = true;
+      bool success = true;
       if (this._rptsDoc.RunEstVariation(UploadReportFormat.PDF))
-        flag1 = this.CreateEstVariationReport(tmpFile, profilePath, reportFilenames, reportNames, UploadReportFormat.PDF, projAB, true);
-      if (flag1 && this._rptsDoc.RunEstRoughDraft(UploadReportFormat.PDF))
-        flag1 = this.CreateEstRoughDraftReport(tmpFile, profilePath, reportFilenames, reportNames, UploadReportFormat.PDF, projAB, true);
-      if (flag1 && this._rptsDoc.RunEstLaborMaterial(UploadReportFormat.PDF))
-        flag1 = this.CreateEstLaborMaterialReport(tmpFile, profilePath, reportFilenames, reportNames, UploadReportFormat.PDF, projAB, true);
-      if (flag1 && this._rptsDoc.RunEstFinalDraft(UploadReportFormat.PDF))
-        flag1 = this.CreateFinalDraftPDF(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, inProgressUpload);
+        success = this.CreateEstVariationReport(tmpFile, profilePath, reportFilenames, reportNames, UploadReportFormat.PDF, projAB, true);
+      if (success && this._rptsDoc.RunEstRoughDraft(UploadReportFormat.PDF))
+        success = this.CreateEstRoughDraftReport(tmpFile, profilePath, reportFilenames, reportNames, UploadReportFormat.PDF, projAB, true);
+      if (success && this._rptsDoc.RunEstLaborMaterial(UploadReportFormat.PDF))
+        success = this.CreateEstLaborMaterialReport(tmpFile, profilePath, reportFilenames, reportNames, UploadReportFormat.PDF, projAB, true);
+      if (success && this._rptsDoc.RunEstFinalDraft(UploadReportFormat.PDF))
+        success = this.CreateFinalDraftPDF(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, inProgressUpload);
       string reportName;
       string desc;
-      if (flag1 && this._rptsDoc.RunEstReport("SCP", UploadReportFormat.PDF, out reportName, out desc))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "SCP", desc);
-      if (flag1 && this._rptsDoc.RunEstReport("NOT", UploadReportFormat.PDF, out reportName, out desc))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "NOT", desc);
-      if (flag1 && this._rptsDoc.RunEstReport("STL", UploadReportFormat.PDF, out reportName, out desc))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "STL", desc);
-      if (flag1 && this._rptsDoc.RunEstReport("GLS", UploadReportFormat.PDF, out reportName, out desc))
+      if (success && this._rptsDoc.RunEstReport("SCP", UploadReportFormat.PDF, out reportName, out desc))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "SCP", desc);
+      if (success && this._rptsDoc.RunEstReport("NOT", UploadReportFormat.PDF, out reportName, out desc))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "NOT", desc);
+      if (success && this._rptsDoc.RunEstReport("STL", UploadReportFormat.PDF, out reportName, out desc))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "STL", desc);
+      if (success && this._rptsDoc.RunEstReport("GLS", UploadReportFormat.PDF, out reportName, out desc))
       {
         // When the general loss report has never run, its loss recap and defaults are filled in
         // first so the uploaded copy is not blank. This writes to the live estimate.
@@ -1294,16 +1294,16 @@ namespace Ixrerio.Rpt.DataParse
           StatementOfLossCalc.UpdateLossRecapAndSOL(this._estData, projAB.ProjAmounts);
           new GeneralLossDefaultValues(this._estData).SetDefaults();
         }
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "GLS", desc);
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "GLS", desc);
       }
-      if (flag1 && this._rptsDoc.RunEstReport("LOS", UploadReportFormat.PDF, out reportName, out desc))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "LOS", desc);
+      if (success && this._rptsDoc.RunEstReport("LOS", UploadReportFormat.PDF, out reportName, out desc))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "LOS", desc);
       string attachedDocFile = null;
       XactDoc attachedDoc = null;
       // The sample estimate document is attached only on the first upload (count 0) of a final
       // upload for that CAT group, when the attached document file exists. It is copied in, not
       // printed.
-      if (flag1 && this._rptsDoc.RunEstReport("SER", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.XNetInfo.IsBraveBexCATGroup && !inProgressUpload) && (this._estData.Info.CorrectedCnt == 0 && this._estData.Xm8State.Xm8Tables.ProfileData.Get(ProfileDataTypes.AttachedDocument, reportName, out attachedDocFile, out attachedDoc) && File.Exists(attachedDocFile)))
+      if (success && this._rptsDoc.RunEstReport("SER", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.XNetInfo.IsBraveBexCATGroup && !inProgressUpload) && (this._estData.Info.CorrectedCnt == 0 && this._estData.Xm8State.Xm8Tables.ProfileData.Get(ProfileDataTypes.AttachedDocument, reportName, out attachedDocFile, out attachedDoc) && File.Exists(attachedDocFile)))
       {
         XwFilename filename = new XwFilename(tmpFile, "SER", profilePath);
         File.Copy(attachedDocFile, filename.ToString(), true);
@@ -1315,84 +1315,84 @@ namespace Ixrerio.Rpt.DataParse
         reportFilenames.Append(filename);
       }
       ProjAB.ProjAB projAb1 = (ProjAB.ProjAB) null;
-      if (flag1 && this._rptsDoc.RunEstReport("INS", UploadReportFormat.PDF, out reportName, out desc))
+      if (success && this._rptsDoc.RunEstReport("INS", UploadReportFormat.PDF, out reportName, out desc))
       {
         // Insured and supplement reports may need payment tracker info refreshed for in-progress
         // uploads. That accumulator is built once and reused.
         this.GetInfoForEstimatePTReport(inProgressUpload, projAB, out projAb1);
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAb1, true, reportName, "INS", desc);
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAb1, true, reportName, "INS", desc);
       }
-      if (flag1 && this._rptsDoc.RunEstReport("SUP", UploadReportFormat.PDF, out reportName, out desc))
+      if (success && this._rptsDoc.RunEstReport("SUP", UploadReportFormat.PDF, out reportName, out desc))
       {
         if (projAb1 == null)
           this.GetInfoForEstimatePTReport(inProgressUpload, projAB, out projAb1);
         // The supplement report is included only when at least one supplement exists.
         if (projAb1.EstData.PaymentTracker.SupplementNum > 0)
-          flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAb1, true, reportName, "SUP", desc);
+          success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAb1, true, reportName, "SUP", desc);
       }
-      if (flag1 && this._rptsDoc.RunEstReport("TAM", UploadReportFormat.PDF, out reportName, out desc))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "TAM", desc);
-      if (flag1 && this._rptsDoc.RunEstReport("CCR", UploadReportFormat.PDF, out reportName, out desc))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "CCR", desc);
-      if (flag1 && this._rptsDoc.RunEstReport("PHO", UploadReportFormat.PDF, out reportName, out desc))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "PHO", desc);
+      if (success && this._rptsDoc.RunEstReport("TAM", UploadReportFormat.PDF, out reportName, out desc))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "TAM", desc);
+      if (success && this._rptsDoc.RunEstReport("CCR", UploadReportFormat.PDF, out reportName, out desc))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "CCR", desc);
+      if (success && this._rptsDoc.RunEstReport("PHO", UploadReportFormat.PDF, out reportName, out desc))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "PHO", desc);
       UnderwritingChecklistDoc checkListDoc = null;
-      if (flag1 && this._rptsDoc.RunEstReport("UWC", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.GetUnderwritingChecklistDoc(out checkListDoc) && this._estData.Checklist.AnyQuestionsAnswered(checkListDoc)))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "UWC", desc);
+      if (success && this._rptsDoc.RunEstReport("UWC", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.GetUnderwritingChecklistDoc(out checkListDoc) && this._estData.Checklist.AnyQuestionsAnswered(checkListDoc)))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "UWC", desc);
       // Contents reports share one contents accumulator. Each of the three runs only if
       // configured.
-      if (flag1 && this._estData.CoverageTypeInUseByItems(CovBaseType.Contents, true, true, true, true))
+      if (success && this._estData.CoverageTypeInUseByItems(CovBaseType.Contents, true, true, true, true))
       {
         ProjAB.ProjAB contentsProjAb = PackageEstimate.CreateContentsProjAB(this._estData);
-        flag1 = this.CreateContentsReportPDF("CTA", tmpFile, profilePath, reportFilenames, reportNames, contentsProjAb);
-        if (flag1)
-          flag1 = this.CreateContentsReportPDF("CTD", tmpFile, profilePath, reportFilenames, reportNames, contentsProjAb);
-        if (flag1)
-          flag1 = this.CreateContentsReportPDF("CTS", tmpFile, profilePath, reportFilenames, reportNames, contentsProjAb);
+        success = this.CreateContentsReportPDF("CTA", tmpFile, profilePath, reportFilenames, reportNames, contentsProjAb);
+        if (success)
+          success = this.CreateContentsReportPDF("CTD", tmpFile, profilePath, reportFilenames, reportNames, contentsProjAb);
+        if (success)
+          success = this.CreateContentsReportPDF("CTS", tmpFile, profilePath, reportFilenames, reportNames, contentsProjAb);
       }
       if (this._estData.Xm8State.IsAvailable(AvailableEnum.PaymentTracker) && this._estData.PaymentTracker.Generated)
       {
-        if (flag1 && this._rptsDoc.RunEstReport("PTW", UploadReportFormat.PDF, out reportName, out desc))
-          flag1 = this.CreatePaymentTrackerWSPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, reportName, desc);
-        if (flag1 && this._rptsDoc.RunEstReport("PTP", UploadReportFormat.PDF, out reportName, out desc))
-          flag1 = this.CreatePaymentTrackerPayPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, reportName, desc);
-        if (flag1 && this._rptsDoc.RunEstReport("PTD", UploadReportFormat.PDF, out reportName, out desc))
-          flag1 = this.CreatePaymentTrackerDetailPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, desc);
-        if (flag1 && this._rptsDoc.RunEstReport("HDP", UploadReportFormat.PDF, out reportName, out desc))
-          flag1 = this.CreatePaymentTrackerHDPPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, reportName, desc);
-        if (flag1 && this._rptsDoc.RunEstReport("EAR", UploadReportFormat.PDF, out reportName, out desc))
-          flag1 = this.CreatePaymentTrackerEARPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, reportName, desc);
+        if (success && this._rptsDoc.RunEstReport("PTW", UploadReportFormat.PDF, out reportName, out desc))
+          success = this.CreatePaymentTrackerWSPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, reportName, desc);
+        if (success && this._rptsDoc.RunEstReport("PTP", UploadReportFormat.PDF, out reportName, out desc))
+          success = this.CreatePaymentTrackerPayPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, reportName, desc);
+        if (success && this._rptsDoc.RunEstReport("PTD", UploadReportFormat.PDF, out reportName, out desc))
+          success = this.CreatePaymentTrackerDetailPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, desc);
+        if (success && this._rptsDoc.RunEstReport("HDP", UploadReportFormat.PDF, out reportName, out desc))
+          success = this.CreatePaymentTrackerHDPPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, reportName, desc);
+        if (success && this._rptsDoc.RunEstReport("EAR", UploadReportFormat.PDF, out reportName, out desc))
+          success = this.CreatePaymentTrackerEARPDFReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, reportName, desc);
       }
-      if (flag1 && this._rptsDoc.RunEstReport("XAD", UploadReportFormat.PDF, out reportName, out desc))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "XAD", desc);
+      if (success && this._rptsDoc.RunEstReport("XAD", UploadReportFormat.PDF, out reportName, out desc))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "XAD", desc);
       // The changed flag is cleared before generating, so a failed attempt does not resend the
       // invoices next time.
-      if (flag1 && this._estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoices) && this._estData.VendorInvoices.DocsHaveChanged)
+      if (success && this._estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoices) && this._estData.VendorInvoices.DocsHaveChanged)
       {
         this._estData.VendorInvoices.DocsHaveChanged = false;
-        flag1 = this.CreateVendorInvoiceReports(profilePath, tmpFile, reportFilenames, reportNames);
+        success = this.CreateVendorInvoiceReports(profilePath, tmpFile, reportFilenames, reportNames);
       }
-      if (flag1 && this._estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoices) && (this._estData.RoofsDoc.Count > 0 && this._rptsDoc.RunEstReport("VIE", UploadReportFormat.PDF, out reportName, out desc)))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "VIE", desc);
-      if (flag1 && this._rptsDoc.RunEstReport("MDI", UploadReportFormat.PDF, out reportName, out desc))
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "MDI", desc);
+      if (success && this._estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoices) && (this._estData.RoofsDoc.Count > 0 && this._rptsDoc.RunEstReport("VIE", UploadReportFormat.PDF, out reportName, out desc)))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "VIE", desc);
+      if (success && this._rptsDoc.RunEstReport("MDI", UploadReportFormat.PDF, out reportName, out desc))
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "MDI", desc);
       ProjectSnapshotDoc firstSnapshot = null;
       ProjectSnapshotDoc secondSnapshot = null;
       EstData firstEstData = null;
       EstData secondEstData = null;
       // The change report needs two snapshots and the estimate data for both. If any of these is
       // missing, the report is skipped without failing the upload.
-      if (flag1 && this._rptsDoc.RunEstReport("CHG", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.ProjectSnapshots.GetSnapShotsForUploadingChangeReport(out firstSnapshot, out secondSnapshot) && this._estData.GetSnapshotEstData(firstSnapshot, out firstEstData) && this._estData.GetSnapshotEstData(secondSnapshot, out secondEstData)))
+      if (success && this._rptsDoc.RunEstReport("CHG", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.ProjectSnapshots.GetSnapShotsForUploadingChangeReport(out firstSnapshot, out secondSnapshot) && this._estData.GetSnapshotEstData(firstSnapshot, out firstEstData) && this._estData.GetSnapshotEstData(secondSnapshot, out secondEstData)))
       {
         ProjComparisonAB projComparisonAb = new ProjComparisonAB(firstEstData, secondEstData);
         projComparisonAb.Accumulate();
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projComparisonAb, true, reportName, "CHG", desc);
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projComparisonAb, true, reportName, "CHG", desc);
       }
       // Quality review assignments always get the reinspection form, regardless of upload
       // settings.
-      if (flag1 && this._estData.Info.IsQRAsgn)
-        flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, RPT_QUALITY_REVIEW_NAME, "QRT", RPT_QUALITY_REVIEW_DESC);
-      if (flag1)
+      if (success && this._estData.Info.IsQRAsgn)
+        success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, RPT_QUALITY_REVIEW_NAME, "QRT", RPT_QUALITY_REVIEW_DESC);
+      if (success)
       {
         List<UploadReportDoc> otherPdfReports = this._rptsDoc.GetOtherPdfReports();
         if (otherPdfReports != null && otherPdfReports.Count > 0)
@@ -1412,22 +1412,22 @@ namespace Ixrerio.Rpt.DataParse
             }
             else
               ab = projAB;
-            flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, ab, true, uploadReportDoc.Name, uploadReportDoc.ReportType, uploadReportDoc.Desc);
-            if (!flag1)
+            success = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, ab, true, uploadReportDoc.Name, uploadReportDoc.ReportType, uploadReportDoc.Desc);
+            if (!success)
               break;
           }
         }
       }
-      if (flag1)
+      if (success)
       {
         string reason;
         // The names list is consumed by position in ZipReportFiles. Every file appended above must
         // therefore have exactly one matching name.
-        flag1 = PackageEstimate.ZipReportFiles(reportFilenames.ToString(), pdfReportFile, reportNames.ToString(), "PDF", out reason);
-        if (!flag1)
+        success = PackageEstimate.ZipReportFiles(reportFilenames.ToString(), pdfReportFile, reportNames.ToString(), "PDF", out reason);
+        if (!success)
           this.ErrorMsg = reason;
       }
-      return flag1;
+      return success;
     }
 
     /// <summary>
@@ -1457,10 +1457,10 @@ namespace Ixrerio.Rpt.DataParse
       using (new WaitIndicator())
       {
         SketchRect bounds = new SketchRect();
-        bool flag1 = false;
+        bool pdfSaved = false;
         if (this._estData.SketchDocument != null)
-          flag1 = this._estData.SketchDocument.SavePDF(bounds, pdfFile.ToString());
-        if (flag1)
+          pdfSaved = this._estData.SketchDocument.SavePDF(bounds, pdfFile.ToString());
+        if (pdfSaved)
         {
           if (reportFilenames.Length != 0)
           {
@@ -1486,16 +1486,16 @@ namespace Ixrerio.Rpt.DataParse
         if (new FileInfo(filename1.ToString()).Exists)
         {
           doc = new ScaledXML.Document();
-          if (doc.ReadFromFile(filename1.ToString()) && flag1)
+          if (doc.ReadFromFile(filename1.ToString()) && pdfSaved)
           {
             ScaledXML.Element headElement = doc.HeadElement;
             headElement.SetAttributeValue(xtag1, Path.GetFileName(pdfFile.ToString()));
           }
         }
-        int num1 = 0;
+        int sketchDocCount = 0;
         if (this._estData.SketchDocument != null)
-          num1 = this._estData.SketchDocument.DocCount;
-        for (int index = 0; index < num1; ++index)
+          sketchDocCount = this._estData.SketchDocument.DocCount;
+        for (int index = 0; index < sketchDocCount; ++index)
         {
           string path1 = Path.GetFileNameWithoutExtension(destfile.ToString());
           string extension = Path.GetExtension(destfile.ToString());
@@ -2334,15 +2334,15 @@ namespace Ixrerio.Rpt.DataParse
       while (stringBuilder.Length != 0)
       {
         XwFilename xwFilename = new XwFilename(StringUtils.PopFirstToken(stringBuilder, ","));
-        string str1 = strArray[index1++];
+        string reportName = strArray[index1++];
         int length;
-        while ((length = str1.IndexOfAny("\"<>|+=/;:,?*".ToCharArray())) != -1)
+        while ((length = reportName.IndexOfAny("\"<>|+=/;:,?*".ToCharArray())) != -1)
         {
-          str1 = str1.Remove(length, 1);
-          str1 = str1.Insert(length, "_");
+          reportName = reportName.Remove(length, 1);
+          reportName = reportName.Insert(length, "_");
         }
         XwFilename file = new XwFilename(xwFilename);
-        file.SetFilename(str1);
+        file.SetFilename(reportName);
         string extension = Path.GetExtension(file.ToString());
         if (extension.Length == 0)
           file.SetExtension(ext);
@@ -2403,26 +2403,26 @@ namespace Ixrerio.Rpt.DataParse
       ++info.CorrectedCnt;
       projectDoc.Save(filename1.ToString(), true);
       string tempPath = Paths.TempPath;
-      const string str1 = "VALARC";
-      XwFilename filename2 = new XwFilename(str1, "ARC", tempPath);
+      const string archiveBaseName = "VALARC";
+      XwFilename filename2 = new XwFilename(archiveBaseName, "ARC", tempPath);
       int num = 0;
-      string actualArchiveFilename = str1;
+      string actualArchiveFilename = archiveBaseName;
       for (; File.Exists(filename2.ToString()) && num < 99; ++num)
       {
-        string str2 = num.ToString();
-        actualArchiveFilename = str1 + str2;
+        string suffixText = num.ToString();
+        actualArchiveFilename = archiveBaseName + suffixText;
         filename2.SetFilename(actualArchiveFilename);
         filename2.SetExtension("ARC");
       }
-      string str3 = actualArchiveFilename;
+      string archiveName = actualArchiveFilename;
       if (num > 99)
       {
         filename1.Remove();
         return false;
       }
-      XwFilename xwFilename1 = new XwFilename(str3, "ARC", tempPath);
-      XwFilename xwFilename2 = new XwFilename(str3, "ED2", tempPath);
-      XwFilename filename3 = new XwFilename(str3, "XVR", tempPath);
+      XwFilename xwFilename1 = new XwFilename(archiveName, "ARC", tempPath);
+      XwFilename xwFilename2 = new XwFilename(archiveName, "ED2", tempPath);
+      XwFilename filename3 = new XwFilename(archiveName, "XVR", tempPath);
       // The order is fixed: 0 archive, 1 ED2 data, 2 XVR PDF. The zipped .XML and .PDF files use
       // the same base name and are deleted at the end.
       System.Collections.Specialized.StringCollection reportFiles = new System.Collections.Specialized.StringCollection()
@@ -2433,7 +2433,7 @@ namespace Ixrerio.Rpt.DataParse
       };
       File.Copy(filename1.ToString(), xwFilename1.ToString(), true);
       filename1.Remove();
-      bool flag = this.CreateValuationReports(tempPath, reportFiles, str3);
+      bool flag = this.CreateValuationReports(tempPath, reportFiles, archiveName);
       // Data collection sends its own object. A carrier's non-assignment valuation is stored on
       // the project instead of being sent.
       if (flag)
@@ -2441,9 +2441,9 @@ namespace Ixrerio.Rpt.DataParse
       File.Delete(reportFiles[0]);
       File.Delete(reportFiles[1]);
       File.Delete(reportFiles[2]);
-      XwFilename filename4 = new XwFilename(str3, "XML", tempPath);
+      XwFilename filename4 = new XwFilename(archiveName, "XML", tempPath);
       File.Delete(filename4.ToString());
-      XwFilename filename5 = new XwFilename(str3, "PDF", tempPath);
+      XwFilename filename5 = new XwFilename(archiveName, "PDF", tempPath);
       File.Delete(filename5.ToString());
       return flag;
     }
@@ -2458,54 +2458,54 @@ namespace Ixrerio.Rpt.DataParse
       string tmpFile)
     {
       bool enabled = true;
-      bool flag1 = this._rptsDoc.RunDataXML(UploadEstType.Valuation);
-      bool flag2 = this._rptsDoc.RunPDF(UploadEstType.Valuation);
-      int num1 = 0;
-      int num2 = 0;
-      int num3 = num1 + (flag1 ? 1 : 0);
-      int num4 = num3 + (flag2 ? 1 : 0);
-      this.SetupProgressProvider(num4, ref enabled);
-      bool flag3 = true;
-      if (flag1)
+      bool runDataXml = this._rptsDoc.RunDataXML(UploadEstType.Valuation);
+      bool runPdf = this._rptsDoc.RunPDF(UploadEstType.Valuation);
+      int noSteps = 0;
+      int currentStep = 0;
+      int countWithDataXml = noSteps + (runDataXml ? 1 : 0);
+      int stepCount = countWithDataXml + (runPdf ? 1 : 0);
+      this.SetupProgressProvider(stepCount, ref enabled);
+      bool success = true;
+      if (runDataXml)
       {
         if (this._progress != null)
         {
-          this._progress.SetN(++num2);
+          this._progress.SetN(++currentStep);
           this._progress.SetAction("Creating XML Reports");
         }
-        flag3 = this.CreateEstimateDataReportXml(tmpFile, profilePath);
-        if (flag3)
+        success = this.CreateEstimateDataReportXml(tmpFile, profilePath);
+        if (success)
         {
           XwFilename filename = new XwFilename(reportFiles[1]);
           filename.SetExtension("XML");
           string reason;
-          flag3 = PackageEstimate.ZipReportFiles(reportFiles[1], filename, "EstimateDataReport", "XML", out reason);
-          if (!flag3)
+          success = PackageEstimate.ZipReportFiles(reportFiles[1], filename, "EstimateDataReport", "XML", out reason);
+          if (!success)
             this.ErrorMsg = reason;
         }
       }
-      if (flag3 && flag2)
+      if (success && runPdf)
       {
         if (this._progress != null)
         {
-          this._progress.SetN(++num2);
+          this._progress.SetN(++currentStep);
           this._progress.SetAction("Creating PDF Reports");
         }
         StringBuilder reportNames = new StringBuilder();
-        flag3 = this.CreateValuationPdfReport(reportFiles, reportNames);
-        if (flag3)
+        success = this.CreateValuationPdfReport(reportFiles, reportNames);
+        if (success)
         {
           XwFilename filename = new XwFilename(reportFiles[2]);
           filename.SetExtension("PDF");
           string reason;
-          flag3 = PackageEstimate.ZipReportFiles(reportFiles[2], filename, reportNames.ToString(), "PDF", out reason);
-          if (!flag3)
+          success = PackageEstimate.ZipReportFiles(reportFiles[2], filename, reportNames.ToString(), "PDF", out reason);
+          if (!success)
             this.ErrorMsg = reason;
         }
       }
       if (enabled && this._progress != null)
         this._progress.EnableParent(true);
-      return flag3;
+      return success;
     }
 
     /// <summary>
@@ -2610,7 +2610,7 @@ namespace Ixrerio.Rpt.DataParse
     {
       ProjInfoDoc info = this._estData.Info;
       string xactnetAddr = info.XactnetAddr = info.XactnetAddr.Trim();
-      string str1 = xactnetAddr.Trim();
+      string recipientAddr = xactnetAddr.Trim();
       SmartObjectTypeEnum objType;
       if (info.Status == ProjectStatus.Job)
         objType = SmartObjectTypeEnum.AutoUpdateXact;
@@ -2621,18 +2621,18 @@ namespace Ixrerio.Rpt.DataParse
       string transactionId = xnetInfo.TransactionID;
       if (transactionId.Length > 0)
       {
-        if (str1.IndexOf(' ') != -1)
+        if (recipientAddr.IndexOf(' ') != -1)
         {
-          string str3 = str1.Split(' ')[0];
-          smartObject.Recipients.Add(str3);
+          string firstAddress = recipientAddr.Split(' ')[0];
+          smartObject.Recipients.Add(firstAddress);
         }
         else
         {
-          if (str1.Length == 0)
+          if (recipientAddr.Length == 0)
             smartObject.Recipients.Add(SmartObject.XactNetHome);
           else
-            smartObject.Recipients.Add(str1);
-          str1 = "";
+            smartObject.Recipients.Add(recipientAddr);
+          recipientAddr = "";
         }
       }
       else
@@ -2653,15 +2653,15 @@ namespace Ixrerio.Rpt.DataParse
         files.Add(new AttachedFile(filename2.ToString(), "PDF", "006", true, false));
       }
       string profileCode = info.ProfileCode;
-      string str4 = profileCode + "-" + this._estData.Xm8Tables.ProfileName;
+      string assignmentType = profileCode + "-" + this._estData.Xm8Tables.ProfileName;
       string propertyValue1 = string.Empty;
       if (profileCode == "2T")
         propertyValue1 = this._estData.Adm.CoverageLossInfo.GetClaimUnformatted(this._estData.Xm8State.IsAvailable(AvailableEnum.UnFormattedClaimCode));
       PropertyList properties = smartObject.Properties;
       properties.SetValue(PropertyID.ProjCode, info.ProjCode, true);
       properties.SetValue(PropertyID.SourceApplication, "Jalterel", true);
-      properties.SetValue(PropertyID.DestinationApplication, str1.Length == 0 ? "XactCentral" : "Jalterel", true);
-      properties.SetValue(PropertyID.AssignmentType, str4, true);
+      properties.SetValue(PropertyID.DestinationApplication, recipientAddr.Length == 0 ? "XactCentral" : "Jalterel", true);
+      properties.SetValue(PropertyID.AssignmentType, assignmentType, true);
       // A missing valuation ID is created once from "FLD", the current ticks and the user code. It
       // is kept on the estimate so later uploads track under the same ID.
       if (this._estData.XNetInfo.ValuationID.Length == 0)
@@ -2766,11 +2766,11 @@ namespace Ixrerio.Rpt.DataParse
       ProjInfoDoc info = this._estData.Info;
       XNetInfoDoc xnetInfo = this._estData.XNetInfo;
       string xactnetAddr = info.XactnetAddr = info.XactnetAddr.Trim();
-      string str1 = xactnetAddr.Trim();
+      string recipientAddr = xactnetAddr.Trim();
       PropertyList properties = smartObject.Properties;
       properties.SetValue(PropertyID.ProjCode, info.ProjCode, true);
       properties.SetValue(PropertyID.SourceApplication, "Jalterel", true);
-      properties.SetValue(PropertyID.DestinationApplication, str1.Length == 0 ? "XactCentral" : "Jalterel", true);
+      properties.SetValue(PropertyID.DestinationApplication, recipientAddr.Length == 0 ? "XactCentral" : "Jalterel", true);
       properties.SetValue(PropertyID.AssignmentType, info.ProfileCode, true);
       properties.SetValue(PropertyID.ClaimNumber, this._estData.Adm.CoverageLossInfo.GetClaimUnformatted(this._estData.Xm8State.IsAvailable(AvailableEnum.UnFormattedClaimCode)), true);
       properties.SetValue(PropertyID.ServiceType, "MINI", true);
@@ -2784,13 +2784,13 @@ namespace Ixrerio.Rpt.DataParse
       }
       if (this.IsFieldEstimate)
         smartObject.Recipients.Add(SmartObject.XactNetHome);
-      else if (str1.IndexOf(' ') != -1)
+      else if (recipientAddr.IndexOf(' ') != -1)
       {
-        string str3 = str1.Split(' ')[0];
-        smartObject.Recipients.Add(str3);
+        string firstAddress = recipientAddr.Split(' ')[0];
+        smartObject.Recipients.Add(firstAddress);
       }
-      else if (str1.Length != 0)
-        smartObject.Recipients.Add(str1);
+      else if (recipientAddr.Length != 0)
+        smartObject.Recipients.Add(recipientAddr);
       else
         smartObject.Recipients.Add(SmartObject.XactNetHome);
       XwFilename newTempFilename = XwFilename.GetNewTempFilename();

@@ -661,7 +661,7 @@ namespace Core.Busi
 
           bool footer = false;
           bool autoFit = true;
-          int i2 = 0;
+          int colIndex = 0;
 
           // One row is reserved before each section. With headings, they go on that row and the
           // data starts one row lower.
@@ -678,12 +678,12 @@ namespace Core.Busi
           {
             if (hasExportHeadings)
             {
-              rngInitial[curRow, i2 + 1] = info.ColHeading;
+              rngInitial[curRow, colIndex + 1] = info.ColHeading;
             }
             int startRow = hasExportHeadings ? orignalRow - 1 : orignalRow;
             // The alignment range takes in the total row when the column has a total.
             int stopRow = info.Total ? rows + orignalRow + 1 : rows + orignalRow;
-            rng = ws[rngInitial[startRow, i2 + 1], rngInitial[stopRow, i2 + 1]];
+            rng = ws[rngInitial[startRow, colIndex + 1], rngInitial[stopRow, colIndex + 1]];
             switch (info.ColumnAlignment)
             {
               case ColumnAlignment.Left:
@@ -697,57 +697,57 @@ namespace Core.Busi
                 break;
             }
 
-            rng = ws[rngInitial[orignalRow, i2 + 1], rngInitial[rows + orignalRow, i2 + 1]];
+            rng = ws[rngInitial[orignalRow, colIndex + 1], rngInitial[rows + orignalRow, colIndex + 1]];
             if (useEnUs)
               rng.NumberFormat = "@";
             else
               rng.NumberFormat = info.FieldFormat.FormatString;
 
-            for (int i3 = 0; i3 < rows; i3++)
+            for (int rowIndex = 0; rowIndex < rows; rowIndex++)
             {
               if (!info.FieldFormat.Div100)
               {
-                var gridData = item.GridData[i3, i2];
+                var gridData = item.GridData[rowIndex, colIndex];
                 if (gridData is bool)
                 {
                   // Values are rewritten in place in the caller's GridData array, so the data is
                   // changed after the export. true becomes "*" and false an empty string.
-                  item.GridData[i3, i2] = (bool) gridData ? "*" : "";
+                  item.GridData[rowIndex, colIndex] = (bool) gridData ? "*" : "";
                 }
                 else if (gridData is string && shortText)
                 {
                   string text = (string) gridData;
                   if (text.Length > 256)
                     gridData = text.Substring(0, 256);
-                  item.GridData[i3, i2] = gridData;
+                  item.GridData[rowIndex, colIndex] = gridData;
                 }
                 else if (useEnUs
                   || gridData is DateTime
                   || gridData is XWDateTime
                   || gridData is Enum)
                 {
-                  item.GridData[i3, i2] = gridData.ToString();
+                  item.GridData[rowIndex, colIndex] = gridData.ToString();
                 }
                 else if (gridData is Bitmap)
                 {
                   // Only the last bitmap in a section is kept. Its cell is blanked so that the
                   // bitmap is pasted over it later.
                   barcodeBitmap = (Bitmap) gridData;
-                  barcodeRow = i3 + 1;
-                  barcodeColumn = i2 + 1;
-                  item.GridData[i3, i2] = "";
+                  barcodeRow = rowIndex + 1;
+                  barcodeColumn = colIndex + 1;
+                  item.GridData[rowIndex, colIndex] = "";
                 }
               }
               else if (!useEnUs)
               {
-                var gridData = item.GridData[i3, i2];
+                var gridData = item.GridData[rowIndex, colIndex];
                 if (gridData is double)
                 {
-                  item.GridData[i3, i2] = (double) gridData * 0.01;
+                  item.GridData[rowIndex, colIndex] = (double) gridData * 0.01;
                 }
                 else if (gridData is decimal)
                 {
-                  item.GridData[i3, i2] = (decimal) gridData * 0.01m;
+                  item.GridData[rowIndex, colIndex] = (decimal) gridData * 0.01m;
                 }
               }
             }
@@ -770,22 +770,22 @@ namespace Core.Busi
                 gridData = gridData.ToString();
               }
 
-              rngInitial[orignalRow + rows, i2 + 1] = gridData;
+              rngInitial[orignalRow + rows, colIndex + 1] = gridData;
             }
             if (!info.AutoFitColumn)
             {
               autoFit = false;
             }
-            i2++;
+            colIndex++;
           }
           // The whole grid is written in one Value2 assignment. The rewrites above have to come
           // first.
-          rng = ws[rngInitial[orignalRow, 1], rngInitial[orignalRow + rows - 1, i2]];
+          rng = ws[rngInitial[orignalRow, 1], rngInitial[orignalRow + rows - 1, colIndex]];
           rng.Value2 = item.GridData;
 
           if (hasExportHeadings)
           {
-            rng = ws[rngInitial[curRow, 1], rngInitial[curRow, i2]];
+            rng = ws[rngInitial[curRow, 1], rngInitial[curRow, colIndex]];
             rng.Font.Bold = true;
             rng.Borders[XlBordersIndex.xlEdgeBottom].LineStyle = XlLineStyle.xlContinuous;
           }
@@ -802,14 +802,14 @@ namespace Core.Busi
 
           if (footer)
           {
-            rng = ws[rngInitial[orignalRow + rows, 1], rngInitial[orignalRow + rows, i2]];
+            rng = ws[rngInitial[orignalRow + rows, 1], rngInitial[orignalRow + rows, colIndex]];
             rng.Font.Bold = true;
 
             rng.Borders[XlBordersIndex.xlEdgeTop].LineStyle = XlLineStyle.xlDouble;
           }
           if (autoFit)
           {
-            rng = ws[rngInitial[curRow, 1], rngInitial[curRow, i2]];
+            rng = ws[rngInitial[curRow, 1], rngInitial[curRow, colIndex]];
             rng.EntireColumn.AutoFit();
           }
 

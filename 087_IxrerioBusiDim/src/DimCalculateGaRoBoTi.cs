@@ -55,51 +55,51 @@ namespace Ixrerio.Busi.Dim
 
 		public override void CalculateVars()
 		{
-			double num = 0.5 * (this.GblWallLen + this.SideOverhang);
+			double halfSpan = 0.5 * (this.GblWallLen + this.SideOverhang);
 			double rise;
 			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.Degrees))
 			{
-				rise = num * Math.Tan(this.RoofSlope * 3.1415926535897931 / 180.0);
+				rise = halfSpan * Math.Tan(this.RoofSlope * 3.1415926535897931 / 180.0);
 			}
 			else
 			{
-				rise = num * (this.RoofSlope / 12.0);
+				rise = halfSpan * (this.RoofSlope / 12.0);
 			}
-			double num2 = num;
-			double num3 = rise;
-			double num4 = num2 * num2;
-			double num5 = num3 * num3;
-			double num6 = Math.Sqrt(num4 + num5);
-			double num7;
+			double run = halfSpan;
+			double rafterRise = rise;
+			double runSq = run * run;
+			double riseSq = rafterRise * rafterRise;
+			double rafterLen = Math.Sqrt(runSq + riseSq);
+			double tieAngle;
 			// Tie angle in radians, read as degrees or as rise per 12, following the same option
 			// as the main slope.
 			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.Degrees))
 			{
-				num7 = this._tieSlope * 3.1415926535897931 / 180.0;
+				tieAngle = this._tieSlope * 3.1415926535897931 / 180.0;
 			}
 			else
 			{
-				num7 = Math.Atan(this._tieSlope / 12.0);
+				tieAngle = Math.Atan(this._tieSlope / 12.0);
 			}
 			// A zero angle is replaced by 1 radian so the tangent below stays finite.
-			if (num7 == 0.0)
+			if (tieAngle == 0.0)
 			{
-				num7 = 1.0;
+				tieAngle = 1.0;
 			}
 			// Horizontal reach of the tie-in, given by the cotangent of the tie angle times the
 			// rise; the next line turns it into an area using the rafter length.
-			double num8 = Math.Tan(1.5707963267948966 - num7) * num3;
-			double num9 = num8 * num6;
-			this.C = num9 + 2.0 * num6 * (this.SideWallLen + this.GblOverhang);
+			double tieReach = Math.Tan(1.5707963267948966 - tieAngle) * rafterRise;
+			double tieArea = tieReach * rafterLen;
+			this.C = tieArea + 2.0 * rafterLen * (this.SideWallLen + this.GblOverhang);
 			this.F = this.SideWallLen * this.GblWallLen;
 			this.HH = this.SideWallHeight;
 			this.SH = this.HH;
 			// Larger and smaller of the two wall lengths, written without branches.
 			this.LL = 0.5 * (this.SideWallLen + this.GblWallLen) + 0.5 * Math.Abs(this.SideWallLen - this.GblWallLen);
 			this.LW = this.SideWallHeight * this.SideWallLen;
-			this.PC = 2.0 * (num6 + this.SideWallLen + this.GblOverhang) + this.GblWallLen;
+			this.PC = 2.0 * (rafterLen + this.SideWallLen + this.GblOverhang) + this.GblWallLen;
 			this.PF = 2.0 * (this.SideWallLen + this.GblWallLen);
-			this.SW = num * num3 + this.SideWallHeight * this.GblWallLen;
+			this.SW = halfSpan * rafterRise + this.SideWallHeight * this.GblWallLen;
 			// Only one gable wall is counted here, plus one wall at full height across the gable
 			// length.
 			this.W = 2.0 * this.LW + this.SW + this.GblWallLen * this.SideWallHeight;

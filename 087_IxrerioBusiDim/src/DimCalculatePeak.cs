@@ -82,40 +82,40 @@ namespace Ixrerio.Busi.Dim
 		public override void CalculateVars()
 		{
 			// Left side of the peak: rise from the low wall, over a run of SWall2Peak.
-			double num = this.PeakHeight - this.LowWallHeight;
-			double num2 = num * num;
-			double num3 = this.SWall2Peak * this.SWall2Peak;
+			double leftRise = this.PeakHeight - this.LowWallHeight;
+			double leftRiseSq = leftRise * leftRise;
+			double leftRunSq = this.SWall2Peak * this.SWall2Peak;
 			// Right side: rise from the high wall, over the rest of the peak wall length.
-			double num4 = this.PeakHeight - this.HighWallHeight;
-			double num5 = num4 * num4;
-			double num6 = this.PeakWallLen - this.SWall2Peak;
-			double num7 = num6 * num6;
+			double rightRise = this.PeakHeight - this.HighWallHeight;
+			double rightRiseSq = rightRise * rightRise;
+			double rightRun = this.PeakWallLen - this.SWall2Peak;
+			double rightRunSq = rightRun * rightRun;
 			// Lengths of the two ceiling slopes; with ConstWallLen they give the ceiling area.
-			double num8 = Math.Sqrt(num2 + num3);
-			double num9 = Math.Sqrt(num5 + num7);
+			double leftSlopeLen = Math.Sqrt(leftRiseSq + leftRunSq);
+			double rightSlopeLen = Math.Sqrt(rightRiseSq + rightRunSq);
 			// Area of each end wall piece: a rectangle up to its wall height plus the triangle
 			// under its slope.
-			double num10 = 0.5 * (this.SWall2Peak * num) + this.SWall2Peak * this.LowWallHeight;
-			double num11 = 0.5 * num6 * num4 + this.HighWallHeight * num6;
-			this.C = (num8 + num9) * this.ConstWallLen;
+			double leftEndArea = 0.5 * (this.SWall2Peak * leftRise) + this.SWall2Peak * this.LowWallHeight;
+			double rightEndArea = 0.5 * rightRun * rightRise + this.HighWallHeight * rightRun;
+			this.C = (leftSlopeLen + rightSlopeLen) * this.ConstWallLen;
 			this.F = this.ConstWallLen * this.PeakWallLen;
 			this.HH = this.HighWallHeight;
 			this.SH = this.LowWallHeight;
 			// LL is the larger of the two lengths and WW the smaller, without branches.
 			this.LL = 0.5 * (this.ConstWallLen + this.PeakWallLen) + 0.5 * Math.Abs(this.ConstWallLen - this.PeakWallLen);
-			this.PC = 2.0 * (num9 + num8 + this.ConstWallLen);
+			this.PC = 2.0 * (rightSlopeLen + leftSlopeLen + this.ConstWallLen);
 			this.PF = 2.0 * (this.ConstWallLen + this.PeakWallLen);
 			// Both end walls plus the two long walls at the low and high heights.
-			this.W = 2.0 * (num11 + num10) + this.ConstWallLen * (this.LowWallHeight + this.HighWallHeight);
+			this.W = 2.0 * (rightEndArea + leftEndArea) + this.ConstWallLen * (this.LowWallHeight + this.HighWallHeight);
 			this.WW = 0.5 * (this.ConstWallLen + this.PeakWallLen) - 0.5 * Math.Abs(this.ConstWallLen - this.PeakWallLen);
 			// Volume of the cross-section: a rectangle at the low height, the left triangle, a
 			// strip for the difference in wall height on the right, and the right triangle, times
 			// the length.
-			double num12 = this.PeakWallLen * this.LowWallHeight;
-			double num13 = this.SWall2Peak * num * 0.5;
-			double num14 = (this.HighWallHeight - this.LowWallHeight) * num6;
-			double num15 = num6 * num4 * 0.5;
-			this.V = (num12 + num13 + num14 + num15) * this.ConstWallLen;
+			double baseRectArea = this.PeakWallLen * this.LowWallHeight;
+			double leftTriangleArea = this.SWall2Peak * leftRise * 0.5;
+			double heightStepArea = (this.HighWallHeight - this.LowWallHeight) * rightRun;
+			double rightTriangleArea = rightRun * rightRise * 0.5;
+			this.V = (baseRectArea + leftTriangleArea + heightStepArea + rightTriangleArea) * this.ConstWallLen;
 		}
 
 		public override void SaveVars()

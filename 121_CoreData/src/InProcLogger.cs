@@ -79,8 +79,8 @@ namespace Core.Data
 		{
 			this._logName = Path.GetFileNameWithoutExtension(logName);
 			this._logExtension = Path.GetExtension(logName);
-			bool flag = string.IsNullOrEmpty(this._logExtension);
-			if (flag)
+			bool noExtension = string.IsNullOrEmpty(this._logExtension);
+			if (noExtension)
 			{
 				this._logExtension = ".log";
 			}
@@ -88,23 +88,23 @@ namespace Core.Data
 			string defaultLogPath = InProcLogger.DefaultLogPath();
 			// Crash reports go to the system temp folder unless the log path has been changed from
 			// the default.
-			bool flag2 = appLogPath != defaultLogPath;
+			bool logPathChanged = appLogPath != defaultLogPath;
 			string directoryName = Paths.SystemTempPath;
-			if (flag2)
+			if (logPathChanged)
 			{
 				directoryName = appLogPath;
 			}
 			this._errPath = Path.Combine(directoryName, "IXRERIO_QA");
 			this._level = this._constructedLogLevel = DebugMode.AppLogLevel;
 			this._path = DebugMode.AppLogPath;
-			bool flag3 = !string.IsNullOrEmpty(additionalFolder);
-			if (flag3)
+			bool hasAdditionalFolder = !string.IsNullOrEmpty(additionalFolder);
+			if (hasAdditionalFolder)
 			{
 				this._path = Path.Combine(this._path, additionalFolder);
 			}
 			string text = this._path;
-			bool flag4 = !string.IsNullOrEmpty(additionalPath);
-			if (flag4)
+			bool hasAdditionalPath = !string.IsNullOrEmpty(additionalPath);
+			if (hasAdditionalPath)
 			{
 				text = Path.Combine(text, additionalPath);
 			}
@@ -143,8 +143,8 @@ namespace Core.Data
 		{
 			string text = "An unexpected error has occurred.";
 			string str = "Unhandled exception";
-			bool flag = e != null;
-			if (flag)
+			bool hasException = e != null;
+			if (hasException)
 			{
 				string message = e.Message;
 				// Formatting the full exception can itself throw, so the fallback uses only the
@@ -188,9 +188,9 @@ namespace Core.Data
 				}
 			}
 			// Errors with these texts return null and produce no report or agent launch.
-			bool flag2 = text.IndexOf("An unexpected internal failure occured in the FileSystem component") >= 0 || text.IndexOf("RemoveZipHandler") >= 0;
+			bool isIgnoredError = text.IndexOf("An unexpected internal failure occured in the FileSystem component") >= 0 || text.IndexOf("RemoveZipHandler") >= 0;
 			string result;
-			if (flag2)
+			if (isIgnoredError)
 			{
 				result = null;
 			}
@@ -198,16 +198,16 @@ namespace Core.Data
 			{
 				try
 				{
-					bool flag3 = !Directory.Exists(this._errPath);
-					if (flag3)
+					bool errDirMissing = !Directory.Exists(this._errPath);
+					if (errDirMissing)
 					{
 						Directory.CreateDirectory(this._errPath);
 					}
 					// Each report gets a fresh GUID name with an .err extension, so reports never
 					// overwrite each other.
-					string text2 = Path.Combine(this._errPath, Guid.NewGuid().ToString());
-					text2 = Path.ChangeExtension(text2, ".err");
-					File.WriteAllText(text2, str);
+					string reportPath = Path.Combine(this._errPath, Guid.NewGuid().ToString());
+					reportPath = Path.ChangeExtension(reportPath, ".err");
+					File.WriteAllText(reportPath, str);
 				}
 				catch
 				{
@@ -216,16 +216,16 @@ namespace Core.Data
 				{
 					this.LoupeLogger.WriteException(e);
 				}
-				bool flag4 = QaAgent.IsEnabled || DebugMode.AllowQAAgentToRun;
-				if (flag4)
+				bool runQaAgent = QaAgent.IsEnabled || DebugMode.AllowQAAgentToRun;
+				if (runQaAgent)
 				{
-					string text3 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "qualityagent.exe");
-					bool flag5 = File.Exists(text3);
-					if (flag5)
+					string qaAgentPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "qualityagent.exe");
+					bool qaAgentExists = File.Exists(qaAgentPath);
+					if (qaAgentExists)
 					{
 						try
 						{
-							ProcessStartInfo processStartInfo = new ProcessStartInfo(text3, ApplicationData.Application.ToString());
+							ProcessStartInfo processStartInfo = new ProcessStartInfo(qaAgentPath, ApplicationData.Application.ToString());
 							Process.Start(processStartInfo);
 						}
 						catch
@@ -287,8 +287,8 @@ namespace Core.Data
 				foreach (string current in SysFile.EnumerateFiles(path, string.Format("{0}*{1}", Path.GetFileNameWithoutExtension(baseFilename), extension)))
 				{
 					FileInfo fileInfo = new FileInfo(current);
-					bool flag = fileInfo.LastWriteTime < dateTime;
-					if (flag)
+					bool isOld = fileInfo.LastWriteTime < dateTime;
+					if (isOld)
 					{
 						try
 						{
@@ -302,8 +302,8 @@ namespace Core.Data
 				foreach (string current2 in SysFile.EnumerateDirectories(path))
 				{
 					InProcLogger.RemoveOldLogs(current2, baseFilename, maxAge);
-					bool flag2 = SysFile.EnumerateFiles(current2).Count<string>() == 0 && SysFile.EnumerateDirectories(current2).Count<string>() == 0;
-					if (flag2)
+					bool isEmptyDir = SysFile.EnumerateFiles(current2).Count<string>() == 0 && SysFile.EnumerateDirectories(current2).Count<string>() == 0;
+					if (isEmptyDir)
 					{
 						try
 						{
@@ -337,8 +337,8 @@ namespace Core.Data
 		private string Format(LogLevel level, string userID, string msg, params object[] prms)
 		{
 			object result;
-			bool flag = (int)level < this._level;
-			if (flag)
+			bool belowLevel = (int)level < this._level;
+			if (belowLevel)
 			{
 				result = null;
 			}
@@ -347,8 +347,8 @@ namespace Core.Data
 				// With null prms the message is used verbatim, so braces in it are not treated as
 				// placeholders.
 				string text = (prms == null) ? msg : string.Format(msg, prms);
-				bool flag2 = !this.AllowFormatting;
-				if (flag2)
+				bool noFormatting = !this.AllowFormatting;
+				if (noFormatting)
 				{
 					result = text;
 				}
@@ -356,20 +356,20 @@ namespace Core.Data
 				{
 					// The user and time header is written only when it differs from the previous
 					// one; entries within the same second share it.
-					string text2 = string.Format("{0} @ {1}\r\n", userID, DateTime.Now);
-					bool flag3 = text2 == this._header;
-					if (flag3)
+					string header = string.Format("{0} @ {1}\r\n", userID, DateTime.Now);
+					bool sameHeader = header == this._header;
+					if (sameHeader)
 					{
-						text2 = string.Empty;
+						header = string.Empty;
 					}
 					else
 					{
-						this._header = text2;
+						this._header = header;
 					}
 					// Normalises line ends to CRLF without doubling those already present.
 					text = text.Replace("\n", "\r\n").Replace("\r\r\n", "\r\n");
-					bool flag4 = text.Contains("\r\n");
-					if (flag4)
+					bool isMultiLine = text.Contains("\r\n");
+					if (isMultiLine)
 					{
 						text = string.Format("\r\n{0}", SysString.Indent(text, 1));
 					}
@@ -379,7 +379,7 @@ namespace Core.Data
 					}
 					text = string.Format("{0}:{1}", level, text);
 					text = SysString.Indent(text, 1);
-					result = string.Format("{0}{1}", text2, text);
+					result = string.Format("{0}{1}", header, text);
 				}
 			}
 			return (string)result;
@@ -417,14 +417,14 @@ namespace Core.Data
 				string summary = msg.Length > 50 ? msg.Substring(0, 49) + "..." : msg;
 				this.LoupeLogger.WriteLog(level, text ?? msg, summary, 3);
 			}
-			bool flag = text != null;
-			if (flag)
+			bool hasText = text != null;
+			if (hasText)
 			{
 				object lockObj = InProcLogger._lockObj;
 				lock (lockObj)
 				{
-					bool flag3 = this._sw == null;
-					if (flag3)
+					bool noWriter = this._sw == null;
+					if (noWriter)
 					{
 						try
 						{

@@ -281,17 +281,17 @@ namespace Core.Sys
         /// </summary>
         public static bool operator <(XWDateTime t1, XWDateTime t2)
         {
-            bool flag = Equals(t1, null);
-            bool flag2 = Equals(t2, null);
-            if (flag && flag2)
+            bool t1IsNull = Equals(t1, null);
+            bool t2IsNull = Equals(t2, null);
+            if (t1IsNull && t2IsNull)
             {
                 return false;
             }
-            if (flag2)
+            if (t2IsNull)
             {
                 return false;
             }
-            if (flag)
+            if (t1IsNull)
             {
                 return true;
             }
@@ -300,17 +300,17 @@ namespace Core.Sys
 
         public static bool operator >(XWDateTime t1, XWDateTime t2)
         {
-            bool flag = Equals(t1, null);
-            bool flag2 = Equals(t2, null);
-            if (flag && flag2)
+            bool t1IsNull = Equals(t1, null);
+            bool t2IsNull = Equals(t2, null);
+            if (t1IsNull && t2IsNull)
             {
                 return false;
             }
-            if (flag2)
+            if (t2IsNull)
             {
                 return true;
             }
-            if (flag)
+            if (t1IsNull)
             {
                 return false;
             }
@@ -319,17 +319,17 @@ namespace Core.Sys
 
         public static bool operator <=(XWDateTime t1, XWDateTime t2)
         {
-            bool flag = Equals(t1, null);
-            bool flag2 = Equals(t2, null);
-            if (flag && flag2)
+            bool t1IsNull = Equals(t1, null);
+            bool t2IsNull = Equals(t2, null);
+            if (t1IsNull && t2IsNull)
             {
                 return true;
             }
-            if (flag2)
+            if (t2IsNull)
             {
                 return false;
             }
-            if (flag)
+            if (t1IsNull)
             {
                 return true;
             }
@@ -338,17 +338,17 @@ namespace Core.Sys
 
         public static bool operator >=(XWDateTime t1, XWDateTime t2)
         {
-            bool flag = Equals(t1, null);
-            bool flag2 = Equals(t2, null);
-            if (flag && flag2)
+            bool t1IsNull = Equals(t1, null);
+            bool t2IsNull = Equals(t2, null);
+            if (t1IsNull && t2IsNull)
             {
                 return true;
             }
-            if (flag2)
+            if (t2IsNull)
             {
                 return true;
             }
-            if (flag)
+            if (t1IsNull)
             {
                 return false;
             }
@@ -360,13 +360,13 @@ namespace Core.Sys
         /// </summary>
         public static bool operator !=(XWDateTime t1, XWDateTime t2)
         {
-            bool flag = Equals(t1, null);
-            bool flag2 = Equals(t2, null);
-            if (flag && flag2)
+            bool t1IsNull = Equals(t1, null);
+            bool t2IsNull = Equals(t2, null);
+            if (t1IsNull && t2IsNull)
             {
                 return false;
             }
-            if (flag || flag2)
+            if (t1IsNull || t2IsNull)
             {
                 return true;
             }
@@ -375,13 +375,13 @@ namespace Core.Sys
 
         public static bool operator ==(XWDateTime t1, XWDateTime t2)
         {
-            bool flag = Equals(t1, null);
-            bool flag2 = Equals(t2, null);
-            if (flag && flag2)
+            bool t1IsNull = Equals(t1, null);
+            bool t2IsNull = Equals(t2, null);
+            if (t1IsNull && t2IsNull)
             {
                 return true;
             }
-            if (flag || flag2)
+            if (t1IsNull || t2IsNull)
             {
                 return false;
             }
@@ -588,30 +588,30 @@ namespace Core.Sys
         public static XWDateTime GetStampDateTime(string stamp)
         {
             char[] array = stamp.ToCharArray();
-            int num = array.Length;
-            if (num < 9)
+            int charCount = array.Length;
+            if (charCount < 9)
             {
                 // Input that is too short yields an empty value, not an exception.
                 return new XWDateTime();
             }
-            Array.Reverse(array, 0, num);
-            int num2 = 0;
-            char c = array[num2++];
+            Array.Reverse(array, 0, charCount);
+            int position = 0;
+            char c = array[position++];
             int month = 127 - c;
-            c = array[num2++];
+            c = array[position++];
             int day = 127 - c;
-            string text = string.Empty;
+            string yearText = string.Empty;
             for (int i = 0; i < 4; i = checked(i + 1))
             {
-                c = array[num2++];
-                text += checked((char)(127 - c)).ToString();
+                c = array[position++];
+                yearText += checked((char)(127 - c)).ToString();
             }
-            int year = Convert.ToInt32(text);
-            c = array[num2++];
+            int year = Convert.ToInt32(yearText);
+            c = array[position++];
             int hour = checked((ushort)(127 - c));
-            c = array[num2++];
+            c = array[position++];
             int minute = checked((ushort)(127 - c));
-            c = array[num2];
+            c = array[position];
             int second = checked((ushort)(127 - c));
             return new XWDateTime(year, month, day, hour, minute, second, SaveFormat.DateTime);
         }
@@ -677,20 +677,20 @@ namespace Core.Sys
         /// </summary>
         private static XWDateTime TranslateFromXMLZoneString(string attrValue, XWDateTime dateTime)
         {
-            int num = attrValue.IndexOf('+');
-            if (num == -1)
+            int signIndex = attrValue.IndexOf('+');
+            if (signIndex == -1)
             {
-                num = attrValue.IndexOf('-');
+                signIndex = attrValue.IndexOf('-');
             }
-            if (num == -1)
+            if (signIndex == -1)
             {
                 return dateTime;
             }
-            string text = attrValue.Substring(num, checked(attrValue.Length - num));
+            string text = attrValue.Substring(signIndex, checked(attrValue.Length - signIndex));
             int length = text.Length;
-            int num2 = 0;
-            int num3 = 0;
-            int num4 = 0;
+            int offsetHours = 0;
+            int offsetMinutes = 0;
+            int position = 0;
             XWDateTime xWDateTime = dateTime;
             if (text[0] == '+' || text[0] == '-')
             {
@@ -699,56 +699,56 @@ namespace Core.Sys
                 {
                     flag = true;
                 }
-                num4 = checked(num4 + 1);
+                position = checked(position + 1);
                 // The hours end at the first non-digit or at the end of the text, so an offset of
                 // only a sign and digits, such as "-05", is read as hours.
-                while (num4 < length && text[num4] >= '0' && text[num4] <= '9')
+                while (position < length && text[position] >= '0' && text[position] <= '9')
                 {
-                    num2 = checked(num2 * 10);
-                    num2 = checked(num2 + (text[num4] - 48));
-                    num4 = checked(num4 + 1);
+                    offsetHours = checked(offsetHours * 10);
+                    offsetHours = checked(offsetHours + (text[position] - 48));
+                    position = checked(position + 1);
                 }
-                while (num4 < length && text[num4] != ':')
+                while (position < length && text[position] != ':')
                 {
-                    num4 = checked(num4 + 1);
+                    position = checked(position + 1);
                 }
-                num4 = checked(num4 + 1);
-                while (num4 < length && text[num4] == ' ')
+                position = checked(position + 1);
+                while (position < length && text[position] == ' ')
                 {
-                    num4 = checked(num4 + 1);
+                    position = checked(position + 1);
                 }
-                while (num4 < length)
+                while (position < length)
                 {
-                    char c = text[num4];
+                    char c = text[position];
                     if (c < '0' || c > '9')
                     {
                         break;
                     }
-                    num3 = checked(num3 * 10);
-                    num3 = checked(num3 + (c - 48));
-                    num4 = checked(num4 + 1);
+                    offsetMinutes = checked(offsetMinutes * 10);
+                    offsetMinutes = checked(offsetMinutes + (c - 48));
+                    position = checked(position + 1);
                 }
                 xWDateTime = xWDateTime.WithSaveFormat(SaveFormat.TimeZone);
-                int num5 = checked(num2 * 60 + num3);
+                int totalMinutes = checked(offsetHours * 60 + offsetMinutes);
                 // An offset of -07:00 gives 420 minutes with the minus flag, so the value is
                 // returned unshifted and only marked TimeZone.
-                if (num5 == 420 && flag)
+                if (totalMinutes == 420 && flag)
                 {
                     return xWDateTime;
                 }
-                int num6;
+                int shiftMinutes;
                 if (flag)
                 {
                     // For example, -05:00 gives 300 - 420 = -120 minutes; that is negative, so
                     // the time moves back by two hours.
-                    num6 = checked(num5 - 420);
+                    shiftMinutes = checked(totalMinutes - 420);
                 }
                 else
                 {
                     // For example, +01:00 gives 60 + 420 = 480 minutes, which are subtracted.
-                    num6 = checked(num5 + 420);
+                    shiftMinutes = checked(totalMinutes + 420);
                 }
-                TimeSpan value = new TimeSpan(0, num6, 0);
+                TimeSpan value = new TimeSpan(0, shiftMinutes, 0);
                 if (flag)
                 {
                     xWDateTime = xWDateTime.Add(value);
@@ -793,71 +793,71 @@ namespace Core.Sys
         /// </summary>
         public static XWDateTime GetDateFromXMLString(string attrValue)
         {
-            int num = 0;
+            int year = 0;
             int month = 0;
             int day = 0;
-            int num2 = 0;
+            int position = 0;
             int length = attrValue.Length;
-            while (num2 < length && attrValue[num2] == ' ')
+            while (position < length && attrValue[position] == ' ')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            while (num2 < length)
+            while (position < length)
             {
-                char c = attrValue[num2];
+                char c = attrValue[position];
                 if (c < '0' || c > '9')
                 {
                     break;
                 }
-                num = checked(num * 10);
-                num = checked(num + (c - 48));
-                num2 = checked(num2 + 1);
+                year = checked(year * 10);
+                year = checked(year + (c - 48));
+                position = checked(position + 1);
             }
-            while (num2 < length && attrValue[num2] != '-')
+            while (position < length && attrValue[position] != '-')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            num2 = checked(num2 + 1);
-            while (num2 < length && attrValue[num2] == ' ')
+            position = checked(position + 1);
+            while (position < length && attrValue[position] == ' ')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            while (num2 < length)
+            while (position < length)
             {
-                char c = attrValue[num2];
+                char c = attrValue[position];
                 if (c < '0' || c > '9')
                 {
                     break;
                 }
                 month = checked(month * 10);
                 month = checked(month + (c - 48));
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            while (num2 < length && attrValue[num2] != '-')
+            while (position < length && attrValue[position] != '-')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            num2 = checked(num2 + 1);
-            while (num2 < length && attrValue[num2] == ' ')
+            position = checked(position + 1);
+            while (position < length && attrValue[position] == ' ')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            if (num2 >= length)
+            if (position >= length)
             {
                 return new XWDateTime();
             }
-            while (num2 < length)
+            while (position < length)
             {
-                char c = attrValue[num2];
+                char c = attrValue[position];
                 if (c < '0' || c > '9')
                 {
                     break;
                 }
                 day = checked(day * 10);
                 day = checked(day + (c - 48));
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            return new XWDateTime(num, month, day, SaveFormat.Date);
+            return new XWDateTime(year, month, day, SaveFormat.Date);
         }
 
         /// <summary>
@@ -866,91 +866,91 @@ namespace Core.Sys
         /// </summary>
         public static XWDateTime GetTimeFromXMLString(ref string attrValue, XWDateTime date)
         {
-            int num = 0;
+            int hour = 0;
             int minute = 0;
             int second = 0;
-            int num2 = 0;
+            int position = 0;
             int length = attrValue.Length;
-            int num3 = attrValue.IndexOf('T');
-            if (num3 >= 0)
+            int timeSeparatorIndex = attrValue.IndexOf('T');
+            if (timeSeparatorIndex >= 0)
             {
-                num2 = checked(num3 + 1);
+                position = checked(timeSeparatorIndex + 1);
             }
-            while (num2 < length && attrValue[num2] == ' ')
+            while (position < length && attrValue[position] == ' ')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            while (num2 < length)
+            while (position < length)
             {
-                char c = attrValue[num2];
+                char c = attrValue[position];
                 if (c < '0' || c > '9')
                 {
                     break;
                 }
-                num = checked(num * 10);
-                num = checked(num + (c - 48));
-                num2 = checked(num2 + 1);
+                hour = checked(hour * 10);
+                hour = checked(hour + (c - 48));
+                position = checked(position + 1);
             }
-            while (num2 < length && attrValue[num2] != ':')
+            while (position < length && attrValue[position] != ':')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            num2 = checked(num2 + 1);
-            while (num2 < length && attrValue[num2] == ' ')
+            position = checked(position + 1);
+            while (position < length && attrValue[position] == ' ')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            while (num2 < length)
+            while (position < length)
             {
-                char c = attrValue[num2];
+                char c = attrValue[position];
                 if (c < '0' || c > '9')
                 {
                     break;
                 }
                 minute = checked(minute * 10);
                 minute = checked(minute + (c - 48));
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            while (num2 < length && attrValue[num2] != ':')
+            while (position < length && attrValue[position] != ':')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            num2 = checked(num2 + 1);
-            while (num2 < length && attrValue[num2] == ' ')
+            position = checked(position + 1);
+            while (position < length && attrValue[position] == ' ')
             {
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
-            if (num2 >= length)
+            if (position >= length)
             {
                 attrValue = "";
                 return new XWDateTime();
             }
-            while (num2 < length)
+            while (position < length)
             {
-                char c = attrValue[num2];
+                char c = attrValue[position];
                 if (c < '0' || c > '9')
                 {
                     break;
                 }
                 second = checked(second * 10);
                 second = checked(second + (c - 48));
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
             bool gMT = false;
-            if (num2 < length && attrValue[num2] == 'Z')
+            if (position < length && attrValue[position] == 'Z')
             {
                 gMT = true;
-                num2 = checked(num2 + 1);
+                position = checked(position + 1);
             }
             // Accepts 24:00:00 as midnight, but on the same date, not the next day.
-            if (num == 24 && minute == 0 && second == 0)
+            if (hour == 24 && minute == 0 && second == 0)
             {
-                num = 0;
+                hour = 0;
             }
             // The rest of the text after the seconds (and any Z) is handed back for offset
             // parsing.
-            attrValue = attrValue.Substring(num2, checked(length - num2));
-            return new XWDateTime(date.Year, date.Month, date.Day, num, minute, second, gMT ? SaveFormat.TimeZone : SaveFormat.DateTime);
+            attrValue = attrValue.Substring(position, checked(length - position));
+            return new XWDateTime(date.Year, date.Month, date.Day, hour, minute, second, gMT ? SaveFormat.TimeZone : SaveFormat.DateTime);
         }
 
         /// <summary>

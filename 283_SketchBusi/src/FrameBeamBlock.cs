@@ -92,50 +92,50 @@ namespace Sketch.Busi
             // two of a room's materials gets the area twice.
             section.pRoom.GetVariable("F", out area, null, false);
 
-            string str1 = section.pRoom.GetCastBeamBeamBlock();
-            if (!_floorArea.ContainsKey(str1))
+            string beamBlockCode = section.pRoom.GetCastBeamBeamBlock();
+            if (!_floorArea.ContainsKey(beamBlockCode))
             {
-                _floorArea.Add(str1, 0);
+                _floorArea.Add(beamBlockCode, 0);
             }
-            _floorArea[str1] += area;
+            _floorArea[beamBlockCode] += area;
 
-            string str2 = section.pRoom.GetCastBeamInsulation();
-            if (!_floorArea.ContainsKey(str2))
+            string insulationCode = section.pRoom.GetCastBeamInsulation();
+            if (!_floorArea.ContainsKey(insulationCode))
             {
-                _floorArea.Add(str2, 0);
+                _floorArea.Add(insulationCode, 0);
             }
-            _floorArea[str2] += area;
+            _floorArea[insulationCode] += area;
 
-            string str3 = section.pRoom.GetCastBeamSlab();
-            if (!_floorArea.ContainsKey(str3))
+            string slabCode = section.pRoom.GetCastBeamSlab();
+            if (!_floorArea.ContainsKey(slabCode))
             {
-                _floorArea.Add(str3, 0);
+                _floorArea.Add(slabCode, 0);
             }
-            _floorArea[str3] += area;
+            _floorArea[slabCode] += area;
 
 
-            string str4 = section.pRoom.GetCastBeamReinforce();
-            if (!_floorArea.ContainsKey(str4))
+            string reinforceCode = section.pRoom.GetCastBeamReinforce();
+            if (!_floorArea.ContainsKey(reinforceCode))
             {
-                _floorArea.Add(str4, 0);
+                _floorArea.Add(reinforceCode, 0);
             }
-            _floorArea[str4] += area;
+            _floorArea[reinforceCode] += area;
 
 
-            string str5 = section.pRoom.GetCastBeamReinforceMesh();
-            if (!_floorArea.ContainsKey(str5))
+            string reinforceMeshCode = section.pRoom.GetCastBeamReinforceMesh();
+            if (!_floorArea.ContainsKey(reinforceMeshCode))
             {
-                _floorArea.Add(str5, 0);
+                _floorArea.Add(reinforceMeshCode, 0);
             }
-            _floorArea[str5] += area;
+            _floorArea[reinforceMeshCode] += area;
 
 
-            string str6 = section.pRoom.GetCastBeamFloorScreed();
-            if (!_floorArea.ContainsKey(str6))
+            string floorScreedCode = section.pRoom.GetCastBeamFloorScreed();
+            if (!_floorArea.ContainsKey(floorScreedCode))
             {
-                _floorArea.Add(str6, 0);
+                _floorArea.Add(floorScreedCode, 0);
             }
-            _floorArea[str6] += area;
+            _floorArea[floorScreedCode] += area;
 
             return true;
         }

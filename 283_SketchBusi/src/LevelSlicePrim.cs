@@ -126,23 +126,23 @@ namespace Sketch.Busi
       // Only windows whose base lies strictly within this distance above or below Z are
       // considered. The search starts at Z + 762 and only moves down, so the lowest qualifying
       // window base wins. If there is none, Z is returned unchanged.
-      double num1 = 762.0;
-      double num2 = intersectPt.Z + num1;
-      bool flag = false;
+      double searchRange = 762.0;
+      double lowestBase = intersectPt.Z + searchRange;
+      bool foundWindow = false;
       foreach (WallOpening wallOpening in wallOpenings)
       {
         if (wallOpening.OpeningType == WOPTypeID.SKT_WOP_WINDOW)
         {
           double baseElevation = wallOpening.BaseElevation;
-          if (baseElevation < intersectPt.Z + num1 && baseElevation > intersectPt.Z - num1 && num2 > baseElevation)
+          if (baseElevation < intersectPt.Z + searchRange && baseElevation > intersectPt.Z - searchRange && lowestBase > baseElevation)
           {
-            num2 = baseElevation;
-            flag = true;
+            lowestBase = baseElevation;
+            foundWindow = true;
           }
         }
       }
-      if (flag)
-        z = num2;
+      if (foundWindow)
+        z = lowestBase;
       return z;
     }
 
@@ -157,37 +157,37 @@ namespace Sketch.Busi
       if (slice == null || slice.IsBaseElevationSlice || (_baseElevationSect == null || _level == null))
         return;
       SortLevelSlices();
-      double num1 = _baseElevationSect.Elevation;
+      double prevElevation = _baseElevationSect.Elevation;
       RoofWalls roofs = new RoofWalls(_level.GetRoofWalls());
       ExteriorSurfaces surfaces = new ExteriorSurfaces(_level.GetExteriorSurfaces());
-      double num2 = 0.0;
+      double offset = 0.0;
       // When the list holds a single slice, the offset stays 0 for every call.
-      bool flag = _addedSlices.Count == 1;
-      bool flag2 = false;
+      bool singleSlice = _addedSlices.Count == 1;
+      bool sliceHandled = false;
       foreach (LevelSlice addedSlice in (List<LevelSlice>) _addedSlices)
       {
         // The new slice is handled just before the first slice above it. This keeps the gap chain
         // in elevation order without putting the new slice into the list.
-        if (addedSlice.Elevation > slice.Elevation && !flag2)
+        if (addedSlice.Elevation > slice.Elevation && !sliceHandled)
         {
-          if (!flag)
-            num2 = 0.5 * (slice.Elevation - num1);
-          slice.UpdateIntersections(roofs, surfaces, num2);
-          num1 = slice.Elevation;
-          flag2 = true;
+          if (!singleSlice)
+            offset = 0.5 * (slice.Elevation - prevElevation);
+          slice.UpdateIntersections(roofs, surfaces, offset);
+          prevElevation = slice.Elevation;
+          sliceHandled = true;
         }
-        if (!flag)
-          num2 = 0.5 * (addedSlice.Elevation - num1);
-        addedSlice.UpdateIntersections(roofs, surfaces, num2);
-        num1 = addedSlice.Elevation;
+        if (!singleSlice)
+          offset = 0.5 * (addedSlice.Elevation - prevElevation);
+        addedSlice.UpdateIntersections(roofs, surfaces, offset);
+        prevElevation = addedSlice.Elevation;
       }
       // If no slice lies above the new slice, it is the topmost and is handled last against the
       // highest listed slice.
-      if (flag2)
+      if (sliceHandled)
         return;
-      if (!flag)
-        num2 = 0.5 * (slice.Elevation - num1);
-      slice.UpdateIntersections(roofs, surfaces, num2);
+      if (!singleSlice)
+        offset = 0.5 * (slice.Elevation - prevElevation);
+      slice.UpdateIntersections(roofs, surfaces, offset);
     }
 
     public override bool EndDrag(View view, ref PointD point)

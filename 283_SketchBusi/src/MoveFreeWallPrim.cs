@@ -62,11 +62,11 @@ namespace Sketch.Busi
 				for (int i = 0; i < 2; i++)
 				{
 					LevelVertex vertex = this._wall.GetVertex(i);
-					bool flag2 = vertex != null;
-					if (flag2)
+					bool hasVertex = vertex != null;
+					if (hasVertex)
 					{
-						bool flag3 = vertex.Count > 1;
-						if (flag3)
+						bool vertexShared = vertex.Count > 1;
+						if (vertexShared)
 						{
 							vertex.RemoveWallID(this._wall.ID);
 							LevelVertex levelVertex = this._level.AddChildObject<LevelVertex>();
@@ -78,18 +78,18 @@ namespace Sketch.Busi
 							// After removing this wall, a count of 2 means exactly two walls
 							// remain at the old vertex; if they can coalesce, the longer one
 							// absorbs the shorter and the vertex is deleted.
-							bool flag4 = vertex.Count == 2;
-							if (flag4)
+							bool twoWallsRemain = vertex.Count == 2;
+							if (twoWallsRemain)
 							{
 								Wall wall = (Wall)vertex.GetWall(0);
 								Wall wall2 = (Wall)vertex.GetWall(1);
-								bool flag5 = wall != null && wall2 != null && wall.IsCoalescable(wall2, true);
-								if (flag5)
+								bool canCoalesce = wall != null && wall2 != null && wall.IsCoalescable(wall2, true);
+								if (canCoalesce)
 								{
 									// Ties in length keep wall2 as the survivor.
-									bool flag6 = wall.GetLength() > wall2.GetLength();
-									Wall wall3 = flag6 ? wall : wall2;
-									Wall wall4 = flag6 ? wall2 : wall;
+									bool firstIsLonger = wall.GetLength() > wall2.GetLength();
+									Wall wall3 = firstIsLonger ? wall : wall2;
+									Wall wall4 = firstIsLonger ? wall2 : wall;
 									this._level.CoalesceWall(vertex, wall3, wall4);
 									this._level.DeleteByID(vertex.ID);
 									this._wallPrim.UpdateSurfaces(wall3);
@@ -107,8 +107,8 @@ namespace Sketch.Busi
 						// rebuilds rooms.
 						SktID roomID = this._wall.GetRoomID(i);
 						Room byID = this._level.GetByID<Room>(roomID);
-						bool flag7 = byID != null;
-						if (flag7)
+						bool hasRoom = byID != null;
+						if (hasRoom)
 						{
 							byID.RemoveWallID(this._wall.ID);
 							sktIDs.AppendUnique(roomID);
@@ -121,8 +121,8 @@ namespace Sketch.Busi
 				foreach (SktID byID2 in sktIDs)
 				{
 					Room byID3 = this._level.GetByID<Room>(byID2);
-					bool flag8 = byID3 != null;
-					if (flag8)
+					bool roomExists = byID3 != null;
+					if (roomExists)
 					{
 						byID3.OrderWalls();
 					}
@@ -158,25 +158,25 @@ namespace Sketch.Busi
 				PointD pointD = PointD.Origin;
 				PointD origin = PointD.Origin;
 				// Best snap distance so far; any candidate within snapDistance beats it initially.
-				double num = double.MaxValue;
-				bool flag2 = false;
+				double bestSnapDist = double.MaxValue;
+				bool snappedToSurface = false;
 				PointD point2 = this._wall.GetVertex(0).Point;
 				PointD point3 = this._wall.GetVertex(1).Point;
 				foreach (Wall wall in MoveFreeWallPrim.EnumerateWalls(visibleLevels))
 				{
-					bool flag3 = wall.ID != this._wall.ID;
-					if (flag3)
+					bool isOtherWall = wall.ID != this._wall.ID;
+					if (isOtherWall)
 					{
 						bool isArcedWall = wall.IsArcedWall;
 						if (isArcedWall)
 						{
 							Arc arcInfo = wall.GetArcInfo();
-							DragToLessThanSnapDistArc(wall, in arcInfo, snapDistance, point3, point2, ref origin, ref pointD, ref num, ref sktID);
+							DragToLessThanSnapDistArc(wall, in arcInfo, snapDistance, point3, point2, ref origin, ref pointD, ref bestSnapDist, ref sktID);
 						}
 						else
 						{
 							LineSeg centerLine = wall.GetCenterLine();
-							DragToLessThanSnapDist(wall, centerLine, snapDistance, point3, point2, ref origin, ref pointD, ref num, ref sktID);
+							DragToLessThanSnapDist(wall, centerLine, snapDistance, point3, point2, ref origin, ref pointD, ref bestSnapDist, ref sktID);
 						}
 					}
 				}
@@ -188,14 +188,14 @@ namespace Sketch.Busi
 						IEnumerable<ExteriorSurface> exteriorSurfaces = level.GetExteriorSurfaces();
 						// A wall snap already found bounds the exterior search, so a surface wins
 						// only if strictly closer than that wall.
-						double num2 = (sktID != (SktID)0) ? num : snapDistance;
-						flag2 = this.DragToExteriorSurfaces(ref origin, ref currPoint, exteriorSurfaces, ref pointD, ref num2);
+						double surfaceSnapDist = (sktID != (SktID)0) ? bestSnapDist : snapDistance;
+						snappedToSurface = this.DragToExteriorSurfaces(ref origin, ref currPoint, exteriorSurfaces, ref pointD, ref surfaceSnapDist);
 						// Only the first visible exterior level is searched.
 						break;
 					}
 				}
-				bool flag4 = sktID != (SktID)0 || flag2;
-				if (flag4)
+				bool hasSnap = sktID != (SktID)0 || snappedToSurface;
+				if (hasSnap)
 				{
 					// The second translation moves the chosen wall end (origin) onto the snap
 					// point (pointD).
@@ -225,34 +225,34 @@ namespace Sketch.Busi
 			}
 			else
 			{
-				bool flag = false;
+				bool snapped = false;
 				Polygon surfacePolyNoCopy = this._wall.GetSurface(0).GetSurfacePolyNoCopy();
 				double z = surfacePolyNoCopy.P0.Z;
 				double z2 = surfacePolyNoCopy.P3.Z;
 				foreach (ExteriorSurface exteriorSurface in extSurfs)
 				{
 					// Vertical overlap test: skip surfaces entirely above or below the wall face.
-					bool flag2 = z2 < exteriorSurface.GetPoint(0).Z;
-					if (!flag2)
+					bool surfaceAboveWall = z2 < exteriorSurface.GetPoint(0).Z;
+					if (!surfaceAboveWall)
 					{
-						bool flag3 = z > exteriorSurface.GetPoint(3).Z;
-						if (!flag3)
+						bool surfaceBelowWall = z > exteriorSurface.GetPoint(3).Z;
+						if (!surfaceBelowWall)
 						{
 							PlaneEq planeEquation = exteriorSurface.GetPlaneEquation();
 							PointD normal = planeEquation.GetNormal();
-							double num = planeEquation.Distance(curPoint);
-							bool flag4 = num < snapDist;
-							if (flag4)
+							double planeDistance = planeEquation.Distance(curPoint);
+							bool withinSnapDist = planeDistance < snapDist;
+							if (withinSnapDist)
 							{
 								// Faces within one degree of parallel in plan count as parallel.
-								bool flag5 = surfacePolyNoCopy.GetSurfaceNormal().IsParallelXY(normal, Angle.Turn.Deg1_0);
-								if (flag5)
+								bool isParallel = surfacePolyNoCopy.GetSurfaceNormal().IsParallelXY(normal, Angle.Turn.Deg1_0);
+								if (isParallel)
 								{
 									Polygon polygon;
 									// For walls with two faces, the face nearer the surface plane
 									// is the one aligned to it.
-									bool flag6 = !_wall.IsA(TypeID.JambWall);
-									if (flag6)
+									bool hasTwoFaces = !_wall.IsA(TypeID.JambWall);
+									if (hasTwoFaces)
 									{
 										Polygon surfacePolyNoCopy2 = _wall.GetSurface(1).GetSurfacePolyNoCopy();
 										PointD p = surfacePolyNoCopy.P0;
@@ -263,18 +263,18 @@ namespace Sketch.Busi
 									{
 										polygon = surfacePolyNoCopy;
 									}
-									snapDist = num;
+									snapDist = planeDistance;
 									// The anchor is the midpoint of the face's bottom edge, so the
 									// wall slides perpendicular onto the plane.
 									origPoint = PointD.GetMidPoint(polygon.P0, polygon.P1);
 									snapPoint = planeEquation.ProjectPointToPlane(curPoint);
-									flag = true;
+									snapped = true;
 								}
 							}
 						}
 					}
 				}
-				result = flag;
+				result = snapped;
 			}
 			return result;
 		}
@@ -289,27 +289,27 @@ namespace Sketch.Busi
 			PointD arcPt1;
 			double d = a.SnapPoint(vertPt0, out arcPt0);
 			double d2 = a.SnapPoint(vertPt1, out arcPt1);
-			double num = vertPt0.Distance2D(arcPt0);
-			double num2 = vertPt1.Distance2D(arcPt1);
-			bool flag = d.Range0_1();
-			bool flag2 = d2.Range0_1();
-			bool flag3 = (num < snapDistance && flag) || (num2 < snapDistance && flag2);
-			if (flag3)
+			double dist0 = vertPt0.Distance2D(arcPt0);
+			double dist1 = vertPt1.Distance2D(arcPt1);
+			bool proj0OnArc = d.Range0_1();
+			bool proj1OnArc = d2.Range0_1();
+			bool eitherEndNear = (dist0 < snapDistance && proj0OnArc) || (dist1 < snapDistance && proj1OnArc);
+			if (eitherEndNear)
 			{
-				bool flag4 = flag && num < bestDistance;
-				if (flag4)
+				bool end0Closer = proj0OnArc && dist0 < bestDistance;
+				if (end0Closer)
 				{
 					origPoint = vertPt0;
 					snapPoint = arcPt0;
-					bestDistance = num;
+					bestDistance = dist0;
 					snap = pTmp.ID;
 				}
-				bool flag5 = flag2 && num2 < bestDistance;
-				if (flag5)
+				bool end1Closer = proj1OnArc && dist1 < bestDistance;
+				if (end1Closer)
 				{
 					origPoint = vertPt1;
 					snapPoint = arcPt1;
-					bestDistance = num2;
+					bestDistance = dist1;
 					snap = pTmp.ID;
 				}
 			}
@@ -318,22 +318,22 @@ namespace Sketch.Busi
 			for (int i = 0; i < 2; i++)
 			{
 				PointD point = pTmp.GetVertex(i).Point;
-				num = vertPt0.Distance2D(point);
-				num2 = vertPt1.Distance2D(point);
-				bool flag6 = num < snapDistance;
-				if (flag6)
+				dist0 = vertPt0.Distance2D(point);
+				dist1 = vertPt1.Distance2D(point);
+				bool end0NearVertex = dist0 < snapDistance;
+				if (end0NearVertex)
 				{
 					origPoint = vertPt0;
 					snapPoint = point;
-					bestDistance = num;
+					bestDistance = dist0;
 					snap = pTmp.ID;
 				}
-				bool flag7 = num2 < snapDistance;
-				if (flag7)
+				bool end1NearVertex = dist1 < snapDistance;
+				if (end1NearVertex)
 				{
 					origPoint = vertPt1;
 					snapPoint = point;
-					bestDistance = num2;
+					bestDistance = dist1;
 					snap = pTmp.ID;
 				}
 			}
@@ -344,63 +344,63 @@ namespace Sketch.Busi
 		/// </summary>
 		private static void DragToLessThanSnapDist(Wall pTmp, LineSeg line, double snapDistance, PointD vertPt1, PointD vertPt0, ref PointD origPoint, ref PointD snapPoint, ref double bestDistance, ref SktID snap)
 		{
-			bool flag = pTmp == null || line == null;
-			if (!flag)
+			bool missingInput = pTmp == null || line == null;
+			if (!missingInput)
 			{
-				bool flag2 = line.DistanceXY(vertPt0) < snapDistance || line.DistanceXY(vertPt1) < snapDistance;
-				if (flag2)
+				bool eitherEndNear = line.DistanceXY(vertPt0) < snapDistance || line.DistanceXY(vertPt1) < snapDistance;
+				if (eitherEndNear)
 				{
 					PointD linePt0;
 					PointD linePt1;
-					double num = line.SnapPointXY(vertPt0, out linePt0, 1E-06);
-					double num2 = line.SnapPointXY(vertPt1, out linePt1, 1E-06);
-					bool flag3 = num.Range0_1() && line.DistanceXY(vertPt0) < snapDistance;
-					bool flag4 = num2.Range0_1() && line.DistanceXY(vertPt1) < snapDistance;
+					double param0 = line.SnapPointXY(vertPt0, out linePt0, 1E-06);
+					double param1 = line.SnapPointXY(vertPt1, out linePt1, 1E-06);
+					bool end0OnLine = param0.Range0_1() && line.DistanceXY(vertPt0) < snapDistance;
+					bool end1OnLine = param1.Range0_1() && line.DistanceXY(vertPt1) < snapDistance;
 					// Also accepts the case where the dragged wall's ends project past opposite
 					// ends of the line, i.e. the dragged wall spans the whole line; only end 0 is
 					// then snapped.
-					bool flag5 = (num.LT0() && num2.GT1()) || (num2.LT0() && num.GT1());
-					bool flag6 = flag3 || flag4 || flag5;
-					if (flag6)
+					bool spansLine = (param0.LT0() && param1.GT1()) || (param1.LT0() && param0.GT1());
+					bool anySnap = end0OnLine || end1OnLine || spansLine;
+					if (anySnap)
 					{
-						double num3 = vertPt0.Distance2D(linePt0);
-						double num4 = vertPt1.Distance2D(linePt1);
-						bool flag7 = (flag3 || flag5) && num3 < bestDistance;
-						if (flag7)
+						double dist0 = vertPt0.Distance2D(linePt0);
+						double dist1 = vertPt1.Distance2D(linePt1);
+						bool snapEnd0 = (end0OnLine || spansLine) && dist0 < bestDistance;
+						if (snapEnd0)
 						{
 							origPoint = vertPt0;
 							snapPoint = linePt0;
-							bestDistance = num3;
+							bestDistance = dist0;
 							snap = pTmp.ID;
 						}
-						bool flag8 = flag4 && num4 < bestDistance;
-						if (flag8)
+						bool snapEnd1 = end1OnLine && dist1 < bestDistance;
+						if (snapEnd1)
 						{
 							origPoint = vertPt1;
 							snapPoint = linePt1;
-							bestDistance = num4;
+							bestDistance = dist1;
 							snap = pTmp.ID;
 						}
 					}
 					for (int i = 0; i < 2; i++)
 					{
 						PointD point = pTmp.GetVertex(i).Point;
-						double num5 = vertPt0.Distance2D(point);
-						double num6 = vertPt1.Distance2D(point);
-						bool flag9 = num5 < snapDistance;
-						if (flag9)
+						double vertexDist0 = vertPt0.Distance2D(point);
+						double vertexDist1 = vertPt1.Distance2D(point);
+						bool end0NearVertex = vertexDist0 < snapDistance;
+						if (end0NearVertex)
 						{
 							origPoint = vertPt0;
 							snapPoint = point;
-							bestDistance = num5;
+							bestDistance = vertexDist0;
 							snap = pTmp.ID;
 						}
-						bool flag10 = num6 < snapDistance;
-						if (flag10)
+						bool end1NearVertex = vertexDist1 < snapDistance;
+						if (end1NearVertex)
 						{
 							origPoint = vertPt1;
 							snapPoint = point;
-							bestDistance = num6;
+							bestDistance = vertexDist1;
 							snap = pTmp.ID;
 						}
 					}
@@ -434,15 +434,15 @@ namespace Sketch.Busi
 				{
 					// The wall itself and its own vertices are always under its ends, so they are
 					// skipped.
-					bool flag = b.ID == this._wall.ID || this._wall.HasVertexID(b.ID);
-					if (!flag)
+					bool isOwnPart = b.ID == this._wall.ID || this._wall.HasVertexID(b.ID);
+					if (!isOwnPart)
 					{
-						bool flag2 = b.IsA(TypeID.LevelVertex);
-						if (flag2)
+						bool isVertex = b.IsA(TypeID.LevelVertex);
+						if (isVertex)
 						{
 							LevelVertex levelVertex = (LevelVertex)b;
-							bool flag3 = level.IsConnectedToSectorWall(levelVertex);
-							if (flag3)
+							bool onSectorWall = level.IsConnectedToSectorWall(levelVertex);
+							if (onSectorWall)
 							{
 								// A vertex on a sector wall stops the search for this end, leaving
 								// it unconnected.
@@ -465,8 +465,8 @@ namespace Sketch.Busi
 							this._level.DeleteByID(vertex.ID);
 							break;
 						}
-						bool flag4 = b.IsA(TypeID.Wall);
-						if (flag4)
+						bool isWall = b.IsA(TypeID.Wall);
+						if (isWall)
 						{
 							Wall wall = (Wall)b;
 							bool pArced = wall.IsArcedWall;
@@ -474,8 +474,8 @@ namespace Sketch.Busi
 							{
 								Arc arcInfo = wall.GetArcInfo();
 								// An end that is not exactly on the arc aborts the whole drop.
-								bool flag5 = !SktMathExt.EQ(point.Distance2D(arcInfo.Center), arcInfo.Radius);
-								if (flag5)
+								bool offArc = !SktMathExt.EQ(point.Distance2D(arcInfo.Center), arcInfo.Radius);
+								if (offArc)
 								{
 									return false;
 								}
@@ -492,8 +492,8 @@ namespace Sketch.Busi
 							((WallBase)wall).GetSnap(point, out point3);
 							// A failed break only aborts when free-wall checks are active;
 							// otherwise the end is still moved onto the wall.
-							bool flag6 = !this._wallPrim.BreakWall((Wall)b, vertex, point3) && WallIssuesFlags.FreeWallsActive;
-							if (flag6)
+							bool breakFailed = !this._wallPrim.BreakWall((Wall)b, vertex, point3) && WallIssuesFlags.FreeWallsActive;
+							if (breakFailed)
 							{
 								return false;
 							}
@@ -505,16 +505,16 @@ namespace Sketch.Busi
 				}
 			}
 			ResultCodes resultCodes = this._wallPrim.SetupCreateRooms(this._wall);
-			bool flag7 = resultCodes == ResultCodes.RC_OK;
-			if (flag7)
+			bool setupOk = resultCodes == ResultCodes.RC_OK;
+			if (setupOk)
 			{
 				SktID pStartBreak = this._wallPrim.RoomBreakNeeded(this._wall);
 				SktIDs sktIDs;
 				resultCodes = FreeWallPrim.CreateRooms(this._doc, this._level, this._wall, pStartBreak, this._wall.V1, out sktIDs);
 			}
-			bool flag8 = resultCodes == ResultCodes.RC_NO_CREATE;
+			bool noCreate = resultCodes == ResultCodes.RC_NO_CREATE;
 			bool result;
-			if (flag8)
+			if (noCreate)
 			{
 				result = false;
 			}
@@ -522,8 +522,8 @@ namespace Sketch.Busi
 			{
 				// If old rooms could not be deleted the wall is refreshed but the drop still
 				// succeeds.
-				bool flag9 = resultCodes == ResultCodes.RC_ERROR;
-				if (flag9)
+				bool hadError = resultCodes == ResultCodes.RC_ERROR;
+				if (hadError)
 				{
 					this._wallPrim.UpdateWall(this._wall);
 				}
@@ -591,8 +591,8 @@ namespace Sketch.Busi
 			sktIDs.AppendUnique(this._wall.V1);
 			foreach (Sector sector in this._level.GetSectors())
 			{
-				bool flag = this._wall.ID == sector.ContainWallID;
-				if (flag)
+				bool containsWall = this._wall.ID == sector.ContainWallID;
+				if (containsWall)
 				{
 					sector.Transform(trans, null);
 					foreach (Wall wall in sector.GetWalls())
@@ -606,8 +606,8 @@ namespace Sketch.Busi
 			foreach (SktID pID in sktIDs)
 			{
 				LevelVertex byID = this._level.GetByID<LevelVertex>(pID);
-				bool flag2 = byID != null;
-				if (flag2)
+				bool vertexExists = byID != null;
+				if (vertexExists)
 				{
 					byID.Transform(trans);
 				}

@@ -385,19 +385,19 @@ namespace Sketch.Busi
 					RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags vertexFlags = RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.None;
 					RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags vertexFlags2 = RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.None;
 					double val = pointD.MagnitudeXY;
-					double num = roofUnderlayBuilder.Options.MaterialOverlap * val;
-					double num2 = roofUnderlayBuilder.Options.MaterialOverlap * val;
+					double maxOffset0 = roofUnderlayBuilder.Options.MaterialOverlap * val;
+					double maxOffset1 = roofUnderlayBuilder.Options.MaterialOverlap * val;
 					if (vertex._pos.Z.GT(vertex2._pos.Z))
 					{
 						vertexFlags |= RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyTop;
 						vertexFlags2 |= RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyBottom;
-						num = roofUnderlayBuilder.Options.MaxValleyTopMaterial * val;
+						maxOffset0 = roofUnderlayBuilder.Options.MaxValleyTopMaterial * val;
 					}
 					else if (vertex._pos.Z.LT(vertex2._pos.Z))
 					{
 						vertexFlags |= RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyBottom;
 						vertexFlags2 |= RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyTop;
-						num2 = roofUnderlayBuilder.Options.MaxValleyTopMaterial * val;
+						maxOffset1 = roofUnderlayBuilder.Options.MaxValleyTopMaterial * val;
 					}
 					PointD constrainVector = -pointD2;
 					PointD lineVec3D = -pointD;
@@ -405,31 +405,31 @@ namespace Sketch.Busi
 					double adjCosine2D;
 					double adjCosine3D;
 					long adjLineID;
-					double num3 = line.CalcEndpointOffset_V1(roofUnderlayBuilder, face, vertex, constrainVector, lineVec3D, pointD4, perpVecMagnitude, out adjLineType, out adjCosine2D, out adjCosine3D, out adjLineID);
+					double offset0 = line.CalcEndpointOffset_V1(roofUnderlayBuilder, face, vertex, constrainVector, lineVec3D, pointD4, perpVecMagnitude, out adjLineType, out adjCosine2D, out adjCosine3D, out adjLineID);
 					if ((vertexFlags & RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyTop) != 0 && (adjLineType & (LineTypeEnum.Valley | LineTypeEnum.TransitionValley)) != 0 && adjCosine2D.GT0())
 					{
 						// The V1 path changes only the first end for adjoining valleys. The second
 						// end keeps its top allowance.
-						num = roofUnderlayBuilder._options.MaterialOverlap * val;
+						maxOffset0 = roofUnderlayBuilder._options.MaterialOverlap * val;
 					}
 					if ((vertexFlags & RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyBottom) != 0 && (adjLineType & LineTypeEnum.Eave) != 0)
 					{
-						num = roofUnderlayBuilder._options.MaxValleyBottomMaterial * val;
+						maxOffset0 = roofUnderlayBuilder._options.MaxValleyBottomMaterial * val;
 					}
-					num3 = Math.Min(num3, num);
+					offset0 = Math.Min(offset0, maxOffset0);
 					PointD constrainVector2 = pointD2;
 					PointD lineVec3D2 = pointD;
 					LineTypeEnum adjLineType2;
 					double adjCosine3D2;
 					long adjLineID2;
-					double num4 = line.CalcEndpointOffset_V1(roofUnderlayBuilder, face, vertex2, constrainVector2, lineVec3D2, pointD4, perpVecMagnitude, out adjLineType2, out _, out adjCosine3D2, out adjLineID2);
+					double offset1 = line.CalcEndpointOffset_V1(roofUnderlayBuilder, face, vertex2, constrainVector2, lineVec3D2, pointD4, perpVecMagnitude, out adjLineType2, out _, out adjCosine3D2, out adjLineID2);
 					if ((vertexFlags2 & RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyBottom) != 0 && (adjLineType2 & LineTypeEnum.Eave) != 0)
 					{
-						num2 = roofUnderlayBuilder._options.MaxValleyBottomMaterial * val;
+						maxOffset1 = roofUnderlayBuilder._options.MaxValleyBottomMaterial * val;
 					}
-					num4 = Math.Min(num4, num2);
-					PointD overhang = constrainVector * num3;
-					PointD overhang2 = constrainVector2 * num4;
+					offset1 = Math.Min(offset1, maxOffset1);
+					PointD overhang = constrainVector * offset0;
+					PointD overhang2 = constrainVector2 * offset1;
 					PointD v = pointD3 * roofUnderlayBuilder._options.MaxRollHalfWidth;
 					PointD v2 = vertex._pos + overhang + v;
 					PointD pointD5 = vertex._pos + overhang;
@@ -521,12 +521,12 @@ namespace Sketch.Busi
 				}
 				adjCosine2D = PointD.DotProductXY(lineVec2D, pointD);
 				adjCosine3D = lineVec3D.DotProduct(pointD2);
-				double num2 = PointD.DotProductXY(perpVec2D, pointD);
-				if (num2.EQ0(0.01))
+				double perpDot = PointD.DotProductXY(perpVec2D, pointD);
+				if (perpDot.EQ0(0.01))
 				{
 					return 0.0;
 				}
-				if (num2.GE0(0.01))
+				if (perpDot.GE0(0.01))
 				{
 					if (PointD.DotProductXY(lineVec2D, pointD).GT0())
 					{
@@ -540,13 +540,13 @@ namespace Sketch.Busi
 				}
 				PointD val2 = (lineVec2D - pointD) * 0.5;
 				val2 = val2.NormalizeXY();
-				double num3 = PointD.DotProductXY(perpVec2D, val2);
+				double bisectorCos = PointD.DotProductXY(perpVec2D, val2);
 				// Sine of the half-angle from the cosine: for example, a cosine of 0.6 gives 0.8.
 				// The width divided by that cosine then gives the reach. A cosine of zero divides
 				// by zero.
-				double num4 = Math.Sqrt(1.0 - num3 * num3);
-				double num5 = perpVecMagnitude / num3;
-				return num4 * num5;
+				double bisectorSin = Math.Sqrt(1.0 - bisectorCos * bisectorCos);
+				double widthOverCos = perpVecMagnitude / bisectorCos;
+				return bisectorSin * widthOverCos;
 			}
 
 			/// <summary>
@@ -575,8 +575,8 @@ namespace Sketch.Busi
 					double perpCoverage = roofUnderlayBuilder._options.MaxRollHalfWidth;
 					RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags vertexFlags = RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.None;
 					RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags vertexFlags2 = RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.None;
-					double num = roofUnderlayBuilder.Options.MaterialOverlap;
-					double num2 = roofUnderlayBuilder.Options.MaterialOverlap;
+					double maxOffset0 = roofUnderlayBuilder.Options.MaterialOverlap;
+					double maxOffset1 = roofUnderlayBuilder.Options.MaterialOverlap;
 					if (vertex._pos.Z.GT(vertex2._pos.Z))
 					{
 						vertexFlags |= RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyTop;
@@ -591,48 +591,48 @@ namespace Sketch.Busi
 					LineTypeEnum adjLineType;
 					double adjCosine3D;
 					long adjLineID;
-					double num3 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex, constrainVector, perpVec3D, perpCoverage, out adjLineType, out adjCosine3D, out adjLineID);
+					double offset0 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex, constrainVector, perpVec3D, perpCoverage, out adjLineType, out adjCosine3D, out adjLineID);
 					if ((vertexFlags & RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyTop) != 0 && (adjLineType & (LineTypeEnum.Valley | LineTypeEnum.TransitionValley)) != 0)
 					{
 						if (adjCosine3D.GT0())
 						{
-							num = roofUnderlayBuilder.Options.MaterialOverlap;
+							maxOffset0 = roofUnderlayBuilder.Options.MaterialOverlap;
 						}
 						else
 						{
-							num = roofUnderlayBuilder.Options.MaxValleyTopMaterial;
+							maxOffset0 = roofUnderlayBuilder.Options.MaxValleyTopMaterial;
 						}
 					}
 					if ((vertexFlags & RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyBottom) != 0 && (adjLineType & LineTypeEnum.Eave) != 0)
 					{
-						num = roofUnderlayBuilder.Options.MaxValleyBottomMaterial;
+						maxOffset0 = roofUnderlayBuilder.Options.MaxValleyBottomMaterial;
 					}
-					num3 = Math.Min(num3, num);
+					offset0 = Math.Min(offset0, maxOffset0);
 					PointD constrainVector2 = lineVec3D;
 					LineTypeEnum adjLineType2;
 					double adjCosine3D2;
 					long adjLineID2;
-					double num4 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex2, constrainVector2, perpVec3D, perpCoverage, out adjLineType2, out adjCosine3D2, out adjLineID2);
+					double offset1 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex2, constrainVector2, perpVec3D, perpCoverage, out adjLineType2, out adjCosine3D2, out adjLineID2);
 					if ((vertexFlags2 & RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyTop) != 0 && (adjLineType2 & (LineTypeEnum.Valley | LineTypeEnum.TransitionValley)) != 0)
 					{
 						if (adjCosine3D2.GT0())
 						{
 							// An adjoining valley that leans forward needs only the course lap at
 							// the top, as at the first end.
-							num2 = roofUnderlayBuilder.Options.MaterialOverlap;
+							maxOffset1 = roofUnderlayBuilder.Options.MaterialOverlap;
 						}
 						else
 						{
-							num2 = roofUnderlayBuilder.Options.MaxValleyTopMaterial;
+							maxOffset1 = roofUnderlayBuilder.Options.MaxValleyTopMaterial;
 						}
 					}
 					if ((vertexFlags2 & RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.ValleyBottom) != 0 && (adjLineType2 & LineTypeEnum.Eave) != 0)
 					{
-						num2 = roofUnderlayBuilder.Options.MaxValleyBottomMaterial;
+						maxOffset1 = roofUnderlayBuilder.Options.MaxValleyBottomMaterial;
 					}
-					num4 = Math.Min(num4, num2);
-					PointD overhang = constrainVector * num3;
-					PointD overhang2 = constrainVector2 * num4;
+					offset1 = Math.Min(offset1, maxOffset1);
+					PointD overhang = constrainVector * offset0;
+					PointD overhang2 = constrainVector2 * offset1;
 					PointD v = perpVec3D * perpCoverage;
 					PointD v2 = vertex._pos + overhang + v;
 					PointD pointD = vertex._pos + overhang;
@@ -688,34 +688,34 @@ namespace Sketch.Busi
 					double perpCoverage = roofUnderlayBuilder._options.MaxRollWidth;
 					RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags vertexFlags = RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.None;
 					RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags vertexFlags2 = RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.None;
-					double num = roofUnderlayBuilder.Options.MaxRakeBottomMaterial;
-					double num2 = roofUnderlayBuilder.Options.MaxRakeBottomMaterial;
+					double maxOffset0 = roofUnderlayBuilder.Options.MaxRakeBottomMaterial;
+					double maxOffset1 = roofUnderlayBuilder.Options.MaxRakeBottomMaterial;
 					if (vertex._pos.Z.GT(vertex2._pos.Z))
 					{
 						vertexFlags |= RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.RakeTop;
 						vertexFlags2 |= RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.RakeBottom;
-						num = roofUnderlayBuilder.Options.MaxRakeTopMaterial;
+						maxOffset0 = roofUnderlayBuilder.Options.MaxRakeTopMaterial;
 					}
 					else if (vertex._pos.Z.LT(vertex2._pos.Z))
 					{
 						vertexFlags |= RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.RakeBottom;
 						vertexFlags2 |= RoofUnderlay.PrecomputedFaceInfo.LineInfo.VertexFlags.RakeTop;
-						num2 = roofUnderlayBuilder.Options.MaxRakeTopMaterial;
+						maxOffset1 = roofUnderlayBuilder.Options.MaxRakeTopMaterial;
 					}
 					PointD constrainVector = -lineVec3D;
 					LineTypeEnum adjLineType;
 					double adjCosine3D;
 					long adjLineID;
-					double num3 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex, constrainVector, perpVec3D, perpCoverage, out adjLineType, out adjCosine3D, out adjLineID);
-					num3 = Math.Min(num3, num);
+					double offset0 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex, constrainVector, perpVec3D, perpCoverage, out adjLineType, out adjCosine3D, out adjLineID);
+					offset0 = Math.Min(offset0, maxOffset0);
 					PointD constrainVector2 = lineVec3D;
 					LineTypeEnum adjLineType2;
 					double adjCosine3D2;
 					long adjLineID2;
-					double num4 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex2, constrainVector2, perpVec3D, perpCoverage, out adjLineType2, out adjCosine3D2, out adjLineID2);
-					num4 = Math.Min(num4, num2);
-					PointD overhang = constrainVector * num3;
-					PointD overhang2 = constrainVector2 * num4;
+					double offset1 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex2, constrainVector2, perpVec3D, perpCoverage, out adjLineType2, out adjCosine3D2, out adjLineID2);
+					offset1 = Math.Min(offset1, maxOffset1);
+					PointD overhang = constrainVector * offset0;
+					PointD overhang2 = constrainVector2 * offset1;
 					PointD v = perpVec3D * perpCoverage;
 					PointD v2 = vertex._pos + overhang + v;
 					PointD pointD = vertex._pos + overhang;
@@ -770,23 +770,23 @@ namespace Sketch.Busi
 					face.CalcLineVectors(vertex._pos, vertex2._pos, out var lineVec3D, out var perpVec3D);
 					double perpCoverage = roofUnderlayBuilder._options.MaxRollWidth;
 					double val = lineVec3D.MagnitudeXY;
-					double num = roofUnderlayBuilder.Options.MaxFlashEndMaterial * val;
-					double num2 = roofUnderlayBuilder.Options.MaxFlashEndMaterial * val;
+					double maxOffset0 = roofUnderlayBuilder.Options.MaxFlashEndMaterial * val;
+					double maxOffset1 = roofUnderlayBuilder.Options.MaxFlashEndMaterial * val;
 					PointD constrainVector = -lineVec3D;
 					LineTypeEnum adjLineType;
 					double adjCosine3D;
 					long adjLineID;
-					double num3 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex, constrainVector, perpVec3D, perpCoverage, out adjLineType, out adjCosine3D, out adjLineID);
-					num3 = Math.Min(num3, num);
+					double offset0 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex, constrainVector, perpVec3D, perpCoverage, out adjLineType, out adjCosine3D, out adjLineID);
+					offset0 = Math.Min(offset0, maxOffset0);
 					PointD constrainVector2 = lineVec3D;
 					LineTypeEnum adjLineType2;
 					double adjCosine3D2;
 					long adjLineID2;
-					double num4 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex2, constrainVector2, perpVec3D, perpCoverage, out adjLineType2, out adjCosine3D2, out adjLineID2);
-					num4 = Math.Min(num4, num2);
+					double offset1 = line.CalcEndpointOffset(roofUnderlayBuilder, face, vertex2, constrainVector2, perpVec3D, perpCoverage, out adjLineType2, out adjCosine3D2, out adjLineID2);
+					offset1 = Math.Min(offset1, maxOffset1);
 					PointD pointD = -perpVec3D * roofUnderlayBuilder._options.MaxFlashVerticalMaterial;
-					PointD overhang = constrainVector * num3;
-					PointD overhang2 = constrainVector2 * num4;
+					PointD overhang = constrainVector * offset0;
+					PointD overhang2 = constrainVector2 * offset1;
 					PointD v = perpVec3D * perpCoverage;
 					PointD v2 = vertex._pos + overhang + v;
 					PointD pointD2 = vertex._pos + overhang + pointD;
@@ -871,12 +871,12 @@ namespace Sketch.Busi
 					}
 				}
 				adjCosine3D = lineVec3D.DotProduct(pointD);
-				double num2 = perpVec3D.DotProduct(pointD);
-				if (num2.EQ0(0.01))
+				double perpDot = perpVec3D.DotProduct(pointD);
+				if (perpDot.EQ0(0.01))
 				{
 					return 0.0;
 				}
-				if (num2.GE0(0.01))
+				if (perpDot.GE0(0.01))
 				{
 					if (lineVec3D.DotProduct(pointD).GT0())
 					{
@@ -889,9 +889,9 @@ namespace Sketch.Busi
 				}
 				PointD obj = (lineVec3D - pointD) * 0.5;
 				obj = obj.Normalize();
-				double num3 = perpVec3D.DotProduct(obj);
-				double num4 = Math.Sqrt(1.0 - num3 * num3);
-				return num4 * (perpCoverage / num3);
+				double bisectorCos = perpVec3D.DotProduct(obj);
+				double bisectorSin = Math.Sqrt(1.0 - bisectorCos * bisectorCos);
+				return bisectorSin * (perpCoverage / bisectorCos);
 			}
 		}
 
@@ -914,11 +914,11 @@ namespace Sketch.Busi
 				}
 				if (rwFace.Parent is RoofWireFrame roofWireFrame)
 				{
-					List<SktID> list = new List<SktID>(2) { rwLine.Pt0Id, rwLine.Pt1Id };
-					List<Vertex> list2 = new List<Vertex>(2);
+					List<SktID> pointIds = new List<SktID>(2) { rwLine.Pt0Id, rwLine.Pt1Id };
+					List<Vertex> vertices = new List<Vertex>(2);
 					for (int i = 0; i < 2; i++)
 					{
-						SktID pointId = list[i];
+						SktID pointId = pointIds[i];
 						if (!roofWireFrame.GetPoint(pointId, rwFace, out var pt))
 						{
 							return null;
@@ -928,9 +928,9 @@ namespace Sketch.Busi
 						{
 							vertex = roofUnderlayBuilder.AddVertex((long)pointId, pt);
 						}
-						list2.Add(vertex);
+						vertices.Add(vertex);
 					}
-					line = roofUnderlayBuilder.AddLine(rwLine, list2[0], list2[1]);
+					line = roofUnderlayBuilder.AddLine(rwLine, vertices[0], vertices[1]);
 				}
 				return line;
 			}
@@ -1273,9 +1273,9 @@ namespace Sketch.Busi
 						Vertex vertex9 = AddRegionVertex(uint.MaxValue, ptD3);
 						polygon2.AddPoint(vertex9._pos);
 					}
-					for (int num2 = underlayPts.Count - 1; num2 >= 0; num2--)
+					for (int reverseIndex = underlayPts.Count - 1; reverseIndex >= 0; reverseIndex--)
 					{
-						PointD ptD4 = underlayPts[num2];
+						PointD ptD4 = underlayPts[reverseIndex];
 						Vertex vertex10 = AddRegionVertex(uint.MaxValue, ptD4);
 						polygon2.AddPoint(vertex10._pos);
 					}
@@ -1619,20 +1619,20 @@ namespace Sketch.Busi
 			foreach (RoofWireFace face in rwFrame.GetFaces())
 			{
 				RoofWireLines polygonAsRoofWireLines = face.PolygonAsRoofWireLines;
-				List<uint> list = new List<uint>(polygonAsRoofWireLines.Count);
+				List<uint> lineIds = new List<uint>(polygonAsRoofWireLines.Count);
 				foreach (RoofWireLine item in polygonAsRoofWireLines)
 				{
 					Line line = AddLine(item, face);
 					if (line != null)
 					{
-						list.Add(line.ID);
+						lineIds.Add(line.ID);
 					}
 				}
 				List<RoofWireLines> holesAsRoofWireLines = face.GetHolesAsRoofWireLines(null);
-				List<Line> list2 = null;
+				List<Line> holeLines = null;
 				if (holesAsRoofWireLines != null && holesAsRoofWireLines.Count > 0)
 				{
-					list2 = new List<Line>();
+					holeLines = new List<Line>();
 					foreach (RoofWireLines item2 in holesAsRoofWireLines)
 					{
 						foreach (RoofWireLine item3 in item2)
@@ -1641,13 +1641,13 @@ namespace Sketch.Busi
 							if (line2 != null)
 							{
 								line2.IsHole = true;
-								list2.Add(line2);
-								list.Add(line2.ID);
+								holeLines.Add(line2);
+								lineIds.Add(line2.ID);
 							}
 						}
 					}
 				}
-				Face newFace = new Face(this, NextFaceId, face.ID, face.FacePlaneEq, list, list2);
+				Face newFace = new Face(this, NextFaceId, face.ID, face.FacePlaneEq, lineIds, holeLines);
 				AddFace(newFace);
 			}
 		}
@@ -1728,11 +1728,11 @@ namespace Sketch.Busi
 			{
 				return null;
 			}
-			List<SktID> list = new List<SktID>(2) { rwLine.Pt0Id, rwLine.Pt1Id };
-			List<Vertex> list2 = new List<Vertex>(2);
+			List<SktID> pointIds = new List<SktID>(2) { rwLine.Pt0Id, rwLine.Pt1Id };
+			List<Vertex> vertices = new List<Vertex>(2);
 			for (int i = 0; i < 2; i++)
 			{
-				SktID srcPtId = list[i];
+				SktID srcPtId = pointIds[i];
 				if (!rwFrame.GetPoint(srcPtId, rwFace, out var pt))
 				{
 					return null;
@@ -1742,9 +1742,9 @@ namespace Sketch.Busi
 				{
 					vertex = AddVertex((long)srcPtId, pt);
 				}
-				list2.Add(vertex);
+				vertices.Add(vertex);
 			}
-			return AddLine(rwLine, list2[0], list2[1]);
+			return AddLine(rwLine, vertices[0], vertices[1]);
 		}
 
 		public Line AddLine(RoofWireLine rwLine, Vertex v0, Vertex v1)
@@ -1967,9 +1967,9 @@ namespace Sketch.Busi
 				// cancelling out. Averaging the angles gives a stable bisector instead.
 				if (Math.Abs(num - 180.0) < 10.0)
 				{
-					double num2 = (angle + angle2) * 0.5;
-					num2 = Angle.DegToRad(num2);
-					projectionVec = new PointD(Math.Cos(num2), Math.Sin(num2), 0.0);
+					double bisectorAngle = (angle + angle2) * 0.5;
+					bisectorAngle = Angle.DegToRad(bisectorAngle);
+					projectionVec = new PointD(Math.Cos(bisectorAngle), Math.Sin(bisectorAngle), 0.0);
 				}
 				else
 				{
@@ -2041,9 +2041,9 @@ namespace Sketch.Busi
 				((GeomD)polygon).AddPoint(ixPt);
 				return polygon;
 			}
-			bool flag = false;
-			bool flag2 = false;
-			bool flag3 = false;
+			bool closingCrossesV1 = false;
+			bool firstCrossesV0 = false;
+			bool v0CrossesV1 = false;
 			LineSeg lineSeg3 = null;
 			if (numV1Pts > 1)
 			{
@@ -2061,15 +2061,15 @@ namespace Sketch.Busi
 			PointD ixPt4 = PointD.Origin;
 			if (lineSeg3 != null)
 			{
-				flag = lineSeg.IntersectsXY(lineSeg3, out ixPt2);
+				closingCrossesV1 = lineSeg.IntersectsXY(lineSeg3, out ixPt2);
 				if (lineSeg4 != null)
 				{
-					flag3 = lineSeg4.IntersectsXY(lineSeg3, out ixPt4);
+					v0CrossesV1 = lineSeg4.IntersectsXY(lineSeg3, out ixPt4);
 				}
 			}
 			if (lineSeg4 != null)
 			{
-				flag2 = lineSeg2.IntersectsXY(lineSeg4, out ixPt3);
+				firstCrossesV0 = lineSeg2.IntersectsXY(lineSeg4, out ixPt3);
 			}
 			if (numV1Pts > 1)
 			{
@@ -2087,20 +2087,20 @@ namespace Sketch.Busi
 					return polygon;
 				}
 			}
-			if (flag3)
+			if (v0CrossesV1)
 			{
 				((GeomD)polygon).AddPoint(p3);
 				((GeomD)polygon).AddPoint(ixPt4);
 				((GeomD)polygon).AddPoint(p);
 				return polygon;
 			}
-			if (flag)
+			if (closingCrossesV1)
 			{
 				((GeomD)polygon).AddPoint(p3);
 				((GeomD)polygon).AddPoint(ixPt2);
 				return polygon;
 			}
-			if (flag2)
+			if (firstCrossesV0)
 			{
 				((GeomD)polygon).AddPoint(ixPt3);
 				((GeomD)polygon).AddPoint(p);

@@ -176,19 +176,19 @@ namespace Sketch.Busi
                 double opdVal;
                 // A token that does not parse still fills its x, y or z slot, as 0.0, so later
                 // triples keep their alignment.
-                double num2 = ((!SktConvert.StringToDouble(text, out opdVal)) ? 0.0 : opdVal);
+                double coordValue = ((!SktConvert.StringToDouble(text, out opdVal)) ? 0.0 : opdVal);
 				switch (num)
 				{
 				case 0:
-					x = num2;
+					x = coordValue;
 					num = 1;
 					break;
 				case 1:
-					y = num2;
+					y = coordValue;
 					num = 2;
 					break;
 				case 2:
-					z = num2;
+					z = coordValue;
 					PointD item = new PointD(x, y, z);
 					_pCoord3Points.Add(item);
 					num = 0;
@@ -285,11 +285,11 @@ namespace Sketch.Busi
 			string text = _pCurElement.GetAttributeValue(tag);
 			if (text != null)
 			{
-				string text2 = Global.PopToken(ref text, ' ');
-				while(text2.Length > 0)
+				string token = Global.PopToken(ref text, ' ');
+				while(token.Length > 0)
 				{
 					int result;
-					if (!int.TryParse(text2, out result))
+					if (!int.TryParse(token, out result))
 					{
 						return false;
 					}
@@ -305,7 +305,7 @@ namespace Sketch.Busi
 						}
 						array[num++] = result;
 					}
-					text2 = Global.PopToken(ref text, ' ');
+					token = Global.PopToken(ref text, ' ');
 				}
 				return true;
 			}
@@ -319,11 +319,11 @@ namespace Sketch.Busi
 			string text = _pCurElement.GetAttributeValue(tag);
 			if (text != null)
 			{
-				string text2 = Global.PopToken(ref text, ' ');
-				while(text2.Length > 0)
+				string token = Global.PopToken(ref text, ' ');
+				while(token.Length > 0)
 				{
 					uint result;
-					if (!uint.TryParse(text2, out result))
+					if (!uint.TryParse(token, out result))
 					{
 						return false;
 					}
@@ -339,7 +339,7 @@ namespace Sketch.Busi
 						}
 						array[num++] = result;
 					}
-					text2 = Global.PopToken(ref text, ' ');
+					token = Global.PopToken(ref text, ' ');
 				}
 				return true;
 			}
@@ -353,11 +353,11 @@ namespace Sketch.Busi
 			string text = _pCurElement.GetAttributeValue(tag);
 			if (text != null)
 			{
-				string text2 = Global.PopToken(ref text, ' ');
-				while(text2.Length > 0)
+				string token = Global.PopToken(ref text, ' ');
+				while(token.Length > 0)
 				{
 					long result;
-					if (!long.TryParse(text2, out result))
+					if (!long.TryParse(token, out result))
 					{
 						return false;
 					}
@@ -373,7 +373,7 @@ namespace Sketch.Busi
 						}
 						array[num++] = result;
 					}
-					text2 = Global.PopToken(ref text, ' ');
+					token = Global.PopToken(ref text, ' ');
 				}
 				return true;
 			}
@@ -387,11 +387,11 @@ namespace Sketch.Busi
 			string text = _pCurElement.GetAttributeValue(tag);
 			if (text != null)
 			{
-				string text2 = Global.PopToken(ref text, ' ');
-				while(text2.Length > 0)
+				string token = Global.PopToken(ref text, ' ');
+				while(token.Length > 0)
 				{
 					double result;
-					if (!double.TryParse(text2, NumberStyles.Any, SktSysLang.CULTURE_INFO_ENGLISH_US, out result))
+					if (!double.TryParse(token, NumberStyles.Any, SktSysLang.CULTURE_INFO_ENGLISH_US, out result))
 					{
 						return false;
 					}
@@ -407,7 +407,7 @@ namespace Sketch.Busi
 						}
 						array[num++] = result;
 					}
-					text2 = Global.PopToken(ref text, ' ');
+					token = Global.PopToken(ref text, ' ');
 				}
 				return true;
 			}
@@ -425,17 +425,17 @@ namespace Sketch.Busi
 			if (attributeValue != null)
 			{
 				attributeValue = attributeValue.Trim();
-				int num2 = 0;
+				int tokenStart = 0;
 				do
 				{
 					int j;
-					for (j = num2 + 1; j < attributeValue.Length && !char.IsWhiteSpace(attributeValue[j]); j++)
+					for (j = tokenStart + 1; j < attributeValue.Length && !char.IsWhiteSpace(attributeValue[j]); j++)
 					{
 					}
 					string text;
 					if (j < attributeValue.Length)
 					{
-						text = attributeValue.Substring(num2, j - num2);
+						text = attributeValue.Substring(tokenStart, j - tokenStart);
 						do
 						{
 							j++;
@@ -448,7 +448,7 @@ namespace Sketch.Busi
 					}
 					else
 					{
-						text = attributeValue.Substring(num2);
+						text = attributeValue.Substring(tokenStart);
 					}
 					SktID id = default(SktID);
 					if (!IDMethods.TryParse(text, out id))
@@ -467,9 +467,9 @@ namespace Sketch.Busi
 						}
 						array[num++] = id;
 					}
-					num2 = j;
+					tokenStart = j;
 				}
-				while (num2 < attributeValue.Length);
+				while (tokenStart < attributeValue.Length);
 				return true;
 			}
 			return false;
@@ -482,11 +482,11 @@ namespace Sketch.Busi
 			string text = _pCurElement.GetAttributeValue(tag);
 			if (text != null)
 			{
-				string text2 = Global.PopToken(ref text, ' ');
-				while(text2.Length > 0)
+				string token = Global.PopToken(ref text, ' ');
+				while(token.Length > 0)
 				{
 					SktFaceID id;
-					if (!IDMethods.TryParse(text2, out id))
+					if (!IDMethods.TryParse(token, out id))
 					{
 						return false;
 					}
@@ -502,7 +502,7 @@ namespace Sketch.Busi
 						}
 						array[num++] = id;
 					}
-					text2 = Global.PopToken(ref text, ' ');
+					token = Global.PopToken(ref text, ' ');
 				}
 				return true;
 			}
@@ -514,16 +514,16 @@ namespace Sketch.Busi
 			string text = _pCurElement.GetAttributeValue(tag);
 			if (text != null)
 			{
-				string text2 = Global.PopToken(ref text, ' ');
-				while(text2.Length > 0)
+				string token = Global.PopToken(ref text, ' ');
+				while(token.Length > 0)
 				{
 					SktID id = default(SktID);
-					if (!IDMethods.TryParse(text2, out id))
+					if (!IDMethods.TryParse(token, out id))
 					{
 						return false;
 					}
 					values.Add(id);
-					text2 = Global.PopToken(ref text, ' ');
+					token = Global.PopToken(ref text, ' ');
 				}
 				return true;
 			}

@@ -298,16 +298,16 @@ namespace Sketch.Sys
 				// from a0.
 				PointD point = PointD.CrossProduct( b0 - a0, normalizedVectorB );
 				PointD point2 = PointD.CrossProduct( normalizedVectorA, normalizedVectorB );
-				double num = point.DotProduct( point2 );
-				double num2 = point2.DotProduct( point2 );
+				double numerator = point.DotProduct( point2 );
+				double crossLengthSq = point2.DotProduct( point2 );
 				// A zero |vA x vB|^2 means the directions are parallel, so no single crossing
 				// exists.
-				if ( SktMathExt.EQ0( num2 ) )
+				if ( SktMathExt.EQ0( crossLengthSq ) )
 				{
 					this.Valid = false;
 					return;
 				}
-				double t = num / num2;
+				double t = numerator / crossLengthSq;
 				double x = a0.X + ( normalizedVectorA.X * t );
 				double y = a0.Y + ( normalizedVectorA.Y * t );
 				double z = a0.Z + ( normalizedVectorA.Z * t );

@@ -611,30 +611,30 @@ namespace Sketch.UI.Logic
 			// This picks the longest side whose outward normal points along the object's
 			// orientation by a strictly positive dot product; if none qualifies the base stays at
 			// the origin.
-			double num1 = 0.0;
-			double num2 = 0.0;
-			int num3 = -1;
+			double bestDot = 0.0;
+			double bestLengthSq = 0.0;
+			int bestSideIndex = -1;
 			for (int index = 0; index < ObjPoly.Count; ++index)
 			{
 				PointD nonNormalizedVector = ObjPoly.GetSideNonNormalizedVector(index);
 				PointD pointD = nonNormalizedVector.Normalize().RotateXYMinus90();
-				double num4 = pointD.DotProduct(_objOrient);
+				double sideDot = pointD.DotProduct(_objOrient);
 				// A side is kept only if it beats the best dot product and is also longer than the
 				// best side so far, so a shorter, better-aligned side never replaces a longer one.
-				if (SktMath.DoubleGT(num4, num1))
+				if (SktMath.DoubleGT(sideDot, bestDot))
 				{
-					double num5 = nonNormalizedVector.MagnitudeSquared;
-					if (num5 > num2)
+					double sideLengthSq = nonNormalizedVector.MagnitudeSquared;
+					if (sideLengthSq > bestLengthSq)
 					{
-						num1 = num4;
-						num2 = num5;
-						num3 = index;
+						bestDot = sideDot;
+						bestLengthSq = sideLengthSq;
+						bestSideIndex = index;
 					}
 				}
 			}
 			PointD D = PointD.Origin;
-			if (num3 != -1)
-				D = ObjPoly.GetSide(num3).GetMidPoint();
+			if (bestSideIndex != -1)
+				D = ObjPoly.GetSide(bestSideIndex).GetMidPoint();
 			return D;
 		}
 
@@ -904,17 +904,17 @@ namespace Sketch.UI.Logic
 			};
 			TypeID sketchType1 = p1.SketchType;
 			TypeID sketchType2 = p2.SketchType;
-			int num1 = 0;
-			int num2 = 0;
+			int p1Rank = 0;
+			int p2Rank = 0;
 			for (int index = 0; index < typeIdList.Count; ++index)
 			{
 				if (sketchType1 == typeIdList[index])
-					num1 = index;
+					p1Rank = index;
 				if (sketchType2 == typeIdList[index])
-					num2 = index;
+					p2Rank = index;
 			}
 
-			return num1 - num2;
+			return p1Rank - p2Rank;
 		}
 
 		private PointD SnapIt(PointD startPt, PointD endPt)
@@ -929,15 +929,15 @@ namespace Sketch.UI.Logic
 		{
 			PointD vec2 = new PointD(1.0, 0.0, 0.0);
 			PointD vec1 = PointD.NormalizedVectorXY(startPt, snapPt);
-			double num1 = Angle.RadToDeg(Math.Acos(vec2.DotProduct(vec1)));
+			double rawAngle = Angle.RadToDeg(Math.Acos(vec2.DotProduct(vec1)));
 			// Acos only yields 0 to 180 degrees, so a negative Y maps the angle into 180 to 360
 			// for a full-circle angle.
-			double num2 = vec1.Y < 0.0 ? 360.0 - num1 : num1;
+			double cursorAngle = vec1.Y < 0.0 ? 360.0 - rawAngle : rawAngle;
 			foreach (PointD snapVec in snapVecs)
 			{
-				double num3 = Angle.RadToDeg(Math.Acos(vec2.DotProduct(snapVec)));
-				double snapAngle = snapVec.Y < 0.0 ? 360.0 - num3 : num3;
-				if (InternalSnap(num2, snapAngle, startPt, ref snapPt))
+				double rawSnapAngle = Angle.RadToDeg(Math.Acos(vec2.DotProduct(snapVec)));
+				double snapAngle = snapVec.Y < 0.0 ? 360.0 - rawSnapAngle : rawSnapAngle;
+				if (InternalSnap(cursorAngle, snapAngle, startPt, ref snapPt))
 				{
 					return;
 				}
@@ -946,8 +946,8 @@ namespace Sketch.UI.Logic
 			// When no edge normal lies within 5 degrees, the angle is rounded to the nearest
 			// multiple of the step; InternalSnap still applies only if the rounding moved it by
 			// less than 5 degrees.
-			double snapAngle1 = SktMath.RoundDoubleToInt(num2 / angleInc) * angleInc;
-			InternalSnap(num2, snapAngle1, startPt, ref snapPt);
+			double snapAngle1 = SktMath.RoundDoubleToInt(cursorAngle / angleInc) * angleInc;
+			InternalSnap(cursorAngle, snapAngle1, startPt, ref snapPt);
 		}
 
 		private static bool InternalSnap(double testAngle, double snapAngle, PointD startPt, ref PointD snapPt)

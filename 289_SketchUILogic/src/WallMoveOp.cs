@@ -579,16 +579,16 @@ namespace Sketch.UI.Logic
     {
       // Three screen pixels converted to model units. A mouse drag smaller than this on both axes
       // is ignored, but a literal (typed) point always proceeds.
-      double num1 = this._wc.GetView().UnProject1D(3);
+      double minDragDist = this._wc.GetView().UnProject1D(3);
       PointD point = info.GetCursorPos(usePtAs);
       if (this._ptStart.IsZero())
         this._ptStart = point;
       PointD pointD1 = PointD.VectorXY(this._ptStart, point);
-      double num2 = Math.Abs(pointD1.X);
-      if (SktMathExt.LT(num2, num1))
+      double dragX = Math.Abs(pointD1.X);
+      if (SktMathExt.LT(dragX, minDragDist))
       {
         double y = Math.Abs(pointD1.Y);
-        if (SktMathExt.LT(y, num1) && usePtAs != PT_USE_TYPE.PT_LITERAL)
+        if (SktMathExt.LT(y, minDragDist) && usePtAs != PT_USE_TYPE.PT_LITERAL)
           return false;
       }
       if (!this.TryMoveVector(pointD1))
@@ -1049,25 +1049,25 @@ namespace Sketch.UI.Logic
       // as point1.
       if (lineSeg.DistanceXY(Pt3_1).EQ0())
       {
-        double num1 = Pt1.Distance2D(Pt3_1);
-        double num2 = Pt2.Distance2D(Pt3_1);
-        point1 = num1 > num2 ? Pt1 : Pt2;
-        point3 = num1 > num2 ? Pt1_2 : Pt2_2;
-        double num3 = Pt1.Distance2D(Pt4_1);
-        point2 = num1 > num3 ? Pt3_1 : Pt4_1;
-        point4 = num1 > num3 ? Pt3_2 : Pt4_2;
+        double distPt1Pt3_1 = Pt1.Distance2D(Pt3_1);
+        double distPt2Pt3_1 = Pt2.Distance2D(Pt3_1);
+        point1 = distPt1Pt3_1 > distPt2Pt3_1 ? Pt1 : Pt2;
+        point3 = distPt1Pt3_1 > distPt2Pt3_1 ? Pt1_2 : Pt2_2;
+        double distPt1Pt4_1 = Pt1.Distance2D(Pt4_1);
+        point2 = distPt1Pt3_1 > distPt1Pt4_1 ? Pt3_1 : Pt4_1;
+        point4 = distPt1Pt3_1 > distPt1Pt4_1 ? Pt3_2 : Pt4_2;
       }
       else
       {
-        double num4 = Pt1.Distance2D(Pt3_2);
-        double num5 = Pt2.Distance2D(Pt3_2);
-        PointD point5 = num4 > num5 ? Pt1 : Pt2;
-        PointD point6 = num4 > num5 ? Pt1_2 : Pt2_2;
+        double distPt1Pt3_2 = Pt1.Distance2D(Pt3_2);
+        double distPt2Pt3_2 = Pt2.Distance2D(Pt3_2);
+        PointD point5 = distPt1Pt3_2 > distPt2Pt3_2 ? Pt1 : Pt2;
+        PointD point6 = distPt1Pt3_2 > distPt2Pt3_2 ? Pt1_2 : Pt2_2;
         // The pairing test compares Pt1-to-Pt4_2 against the Pt1-to-Pt3_2 distance, not against
         // the distance of the new wall's other end.
-        double num6 = Pt1.Distance2D(Pt4_2);
-        point2 = num4 > num6 ? Pt3_2 : Pt4_2;
-        point4 = num4 > num6 ? Pt3_1 : Pt4_1;
+        double distPt1Pt4_2 = Pt1.Distance2D(Pt4_2);
+        point2 = distPt1Pt3_2 > distPt1Pt4_2 ? Pt3_2 : Pt4_2;
+        point4 = distPt1Pt3_2 > distPt1Pt4_2 ? Pt3_1 : Pt4_1;
         point1 = point5;
         point3 = point6;
       }

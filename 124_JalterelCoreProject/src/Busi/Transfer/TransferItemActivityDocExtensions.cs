@@ -179,34 +179,34 @@ namespace Jalterel.Core.Project.Busi.Transfer
             {
                 // Trailing whitespace is ignored, so text that differs only by trailing spaces
                 // still matches.
-                var str1 = doc.DefinitionIncluded.TrimEnd();
-                var str2 = peer.DefinitionIncluded.TrimEnd();
-                if (str1 != str2)
+                var docText = doc.DefinitionIncluded.TrimEnd();
+                var peerText = peer.DefinitionIncluded.TrimEnd();
+                if (docText != peerText)
                     return ItemFlags.Definitions;
 
-                str1 = doc.DefinitionExcluded.TrimEnd();
-                str2 = peer.DefinitionExcluded.TrimEnd();
-                if (str1 != str2)
+                docText = doc.DefinitionExcluded.TrimEnd();
+                peerText = peer.DefinitionExcluded.TrimEnd();
+                if (docText != peerText)
                     return ItemFlags.Definitions;
 
-                str1 = doc.DefinitionQuality.TrimEnd();
-                str2 = peer.DefinitionQuality.TrimEnd();
-                if (str1 != str2)
+                docText = doc.DefinitionQuality.TrimEnd();
+                peerText = peer.DefinitionQuality.TrimEnd();
+                if (docText != peerText)
                     return ItemFlags.Definitions;
 
-                str1 = doc.DefinitionReference.TrimEnd();
-                str2 = peer.DefinitionReference.TrimEnd();
-                if (str1 != str2)
+                docText = doc.DefinitionReference.TrimEnd();
+                peerText = peer.DefinitionReference.TrimEnd();
+                if (docText != peerText)
                     return ItemFlags.Definitions;
 
-                str1 = doc.DefinitionGreen.TrimEnd();
-                str2 = peer.DefinitionGreen.TrimEnd();
-                if (str1 != str2)
+                docText = doc.DefinitionGreen.TrimEnd();
+                peerText = peer.DefinitionGreen.TrimEnd();
+                if (docText != peerText)
                     return ItemFlags.Definitions;
 
-                str1 = doc.DefinitionNotes.TrimEnd();
-                str2 = peer.DefinitionNotes.TrimEnd();
-                if (str1 != str2)
+                docText = doc.DefinitionNotes.TrimEnd();
+                peerText = peer.DefinitionNotes.TrimEnd();
+                if (docText != peerText)
                     return ItemFlags.Definitions;
             }
             if ((flags & (ItemFlags.Assemblies | ItemFlags.Components)) > 0)
