@@ -1,4 +1,4 @@
-// GALSAFEN.UI was the older name of XV.UI (see GALSAFEN/UI/BaseGridControl.cs); XVParamInfo opens this dialog.
+// GALSAFEN.UI was the older name of XV.UI (see BaseGridControl.DesignerHandlers.cs); XVParamInfo opens this dialog.
 namespace XV.UI
 {
     using Core.Data;
