@@ -2,7 +2,7 @@ namespace XV
 {
     /// <summary>
     /// The occupancy values of the item hierarchy's MO test (the same codes the debug walk accepts
-    /// in XVData.10: CD, CD_AB, CD_BWI, AGR; MH is the manufactured-home code of XVData.8 and .3).
+    /// in XVData.WriteAndExtractItems: CD, CD_AB, CD_BWI, AGR; MH is the manufactured-home code of XVData.PLItemsAndZipCode and XVData.Queries).
     /// </summary>
     public static class Keyword
     {

@@ -1372,7 +1372,7 @@ namespace Sketch.Busi
 
 		protected void SetEngineZOrder()
 		{
-			_pEngine.SetZOrder( 4 ); // the wall openings' z-order, as WallOpening.2 draws them
+			_pEngine.SetZOrder( 4 ); // the wall openings' z-order, as WallOpening.DrawingAndShapes draws them
 		}
 
 		/// <summary>

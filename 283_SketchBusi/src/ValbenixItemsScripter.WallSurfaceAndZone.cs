@@ -155,7 +155,7 @@ namespace Sketch.Busi
             // The linear and area figures are converted through Dimensioned with false as the
             // second argument before they go to the script. A script that reads these variables
             // works in the units that conversion returns.
-            // The linear area deducts openings, as the room's own variable does (Room.7). The
+            // The linear area deducts openings, as the room's own variable does (Room.Variables). The
             // lower/upper split height (2 ft) and the nook depth (18 in), in sketch units of 1524 a
             // foot, are assumed: no caller in the tree names them; they are the usual wall-height
             // split and nook size of water mitigation drying rules.

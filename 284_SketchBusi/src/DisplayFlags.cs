@@ -49,7 +49,7 @@ namespace Sketch.Busi
         public const uint DF_PHOTOREALISM = ViewDisplayFlags.RENDERED;
         public const uint FULL_RENDERING = ViewDisplayFlags.RENDERED;
         public const uint DF_FRAMING_VIEW = ViewDisplayFlags.BASIC_FRAMING;
-        /// <summary>Wall framing is drawn while it is on (Wall.2): the framing view.</summary>
+        /// <summary>Wall framing is drawn while it is on (Wall.DisplayAndSelect): the framing view.</summary>
         public const uint LIB = ViewDisplayFlags.BASIC_FRAMING;
         public const uint DF_FLOORING_VIEW = ViewDisplayFlags.BASIC_FLOORING;
         public const uint SKT_DISPLAY_WIREFRAME_ONLY = ViewDisplayFlags.WIRE;
@@ -65,7 +65,7 @@ namespace Sketch.Busi
         public const uint DF_COMPASS = 1u << 27;
         public const uint DF_NO_LABELS = 1u << 28;
         public const uint DF_ROOF_ANNOTATION = 1u << 29;
-        /// <summary>Wall bases (footings) are drawn while it is on (Wall.2): the footings preference.</summary>
+        /// <summary>Wall bases (footings) are drawn while it is on (Wall.DisplayAndSelect): the footings preference.</summary>
         public const uint BASE = DF_FOOTINGS;
         // Set from the preferences, read by no code: one bit (the measurements one).
         public const uint DF_NO_ANNOTATION = 1u << 30;

@@ -1,7 +1,7 @@
 namespace Sketch.Busi
 {
     // Further spellings of the display-flag words (see the top of DisplayFlags.cs), named by
-    // DrawDoor, StdRoof2.6, Staircase_3.0, RefPoint.3 and WireArea. Their values stand nowhere in
+    // DrawDoor, StdRoof2.Measurements, Staircase.PropertiesAndReadWrite, RefPoint and WireArea. Their values stand nowhere in
     // the tree; they are ASSIGNED HERE. Every one of them is only read (no code sets it), so each
     // takes its word's unset bit (bit 31, which no caller sets) and reads as off, as it does now.
 

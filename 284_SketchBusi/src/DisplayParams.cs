@@ -103,7 +103,7 @@ namespace Sketch.Busi
         /// <summary>Per-draw bit: drawing a print layout (values assigned in DisplayFlags.cs).</summary>
         public const uint OD_LAYOUT = DisplayFlags.OD_LAYOUT;
 
-        /// <summary>Per-draw bits under Room.3's spelling (values assigned in DisplayFlags.cs).</summary>
+        /// <summary>Per-draw bits under Room.DisplayAndRead's spelling (values assigned in DisplayFlags.cs).</summary>
         public static class DISP_FLAGS
         {
             public const uint DF_HIGHLITE = DisplayFlags.HILITE;

@@ -613,7 +613,7 @@ namespace Sketch.Busi {
 
 		public void FramingCameraDisplay(DisplayParams dp, List<PointD> framingPts) {
 			RenderFillType flgRender = dp.view.IsDisplayFlagOn(ViewDisplayFlags.DETAILED_RENDERING) ? RenderFillType.RFT_FILL : RenderFillType.RFT_FILL;
-			Int32 texID = flgRender == RenderFillType.RFT_FILL ? 0 : 5; // the timber texture, as Level.6 draws roof framing
+			Int32 texID = flgRender == RenderFillType.RFT_FILL ? 0 : 5; // the timber texture, as Level.CopyAndVariables draws roof framing
 			// Without shades or window panes, texturing is turned off completely, even when
 			// texture mode was chosen.
 			if (!dp.view.IsDisplayFlagOn(ViewDisplayFlags.SHOW_SHADES) && !dp.view.IsDisplayFlagOn(ViewDisplayFlags.WINDOW_PANES)) {
@@ -720,7 +720,7 @@ namespace Sketch.Busi {
 			FloorFramer.GetJoists(framingItems);
 			FloorFramer.GetRimBoards(framingItems);
 			FloorFramer.GetCrossBeams(framingItems);
-			Texture tex0 = new Texture(5, Host); // the timber texture, as Level.6 draws roof framing
+			Texture tex0 = new Texture(5, Host); // the timber texture, as Level.CopyAndVariables draws roof framing
 			Double texWidth = tex0.GetWidth();
 			Double texHeight = tex0.GetHeight();
 			PointD upVec = new PointD(0, 0, 1);

@@ -796,7 +796,7 @@ namespace Sketch.Busi
     }
 
     /// <summary>
-    /// The render sets of a room's render list, as Room builds and Room.3 draws them: the floor is
+    /// The render sets of a room's render list, as Room builds and Room.DisplayAndRead draws them: the floor is
     /// set 0, drawn unless floor surfaces are hidden; the ceiling is the top side, drawn in the
     /// ceiling colour; the slab underside of a concrete floor is the bottom side. The numbers are
     /// assigned here: the tree holds them nowhere.

@@ -73,7 +73,7 @@ namespace Sketch.Busi
 			private DisplayFlags() { }
 		}
 
-		/// <summary>View-word and extended-word bits under Room.3's spelling (values assigned in DisplayFlags.cs).</summary>
+		/// <summary>View-word and extended-word bits under Room.DisplayAndRead's spelling (values assigned in DisplayFlags.cs).</summary>
 		public static class DISPLAY_FLAGS
 		{
 			public const uint DISP_FLG_WIREFRAME = ViewDisplayFlags.WIRE;

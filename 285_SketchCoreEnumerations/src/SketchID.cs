@@ -18,7 +18,7 @@ namespace Sketch.CoreEnumerations
     First = 1,
     // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
     // Reserved ids of the scripter's document and profile-defaults objects: the values the Valbenix scripters
-    // use for the document-default and profile-default objects (ValbenixItemsScripter.3, ValbenixItemsUserDefaultsScripter).
+    // use for the document-default and profile-default objects (ValbenixItemsScripter.SelectionAndSetup, ValbenixItemsUserDefaultsScripter).
     ScripterInternalsOid = 9223372036854775804,
     ProfileDefaultsOID = 9223372036854775806
     }

@@ -843,7 +843,7 @@ namespace Sketch.Interface
         CMD_HEXAGON,
         CMD_OCTAGON,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-        // Select the roof faces facing east, north, south, west (kept contiguous: WorkspaceController.10 tests the range).
+        // Select the roof faces facing east, north, south, west (kept contiguous: WorkspaceController.SelectionFilters tests the range).
         SELEAVESEASTOBJS,
         SELEAVESNORTHOBJS,
         SELEAVESSOUTHOBJS,
