@@ -31,48 +31,48 @@ namespace XV
         public override bool EvalVar([NotNull] string var, [NotNull] out object result)
         {
             result = 0.0;
-            string text = var.ToUpper();
+            string upperVar = var.ToUpper();
             // Dispatch is on the first upper-cased character, so variable names are
             // case-insensitive; an empty name throws here rather than returning false.
-            char c = text[0];
-            switch (c)
+            char firstChar = upperVar[0];
+            switch (firstChar)
             {
                 // A lone "C" is the C dimension; "COV" reads the COVERED count from the
                 // questionnaire instead.
                 case 'C':
-                    if (text.Length == 1)
+                    if (upperVar.Length == 1)
                     {
                         result = DimVars.C;
                         return true;
                     }
-                    if (text == "COV")
+                    if (upperVar == "COV")
                     {
-                        int num = 0;
+                        int coveredCount = 0;
                         XVData.ReadInt(_pInputData, XVData.GetStandardFilter(), "COVERED",
-                            ref num);
-                        result = num;
+                            ref coveredCount);
+                        result = coveredCount;
                         return true;
                     }
                     break;
                 case 'E':
-                    if (text == "ENC")
+                    if (upperVar == "ENC")
                     {
-                        int num2 = 0;
+                        int enclosedCount = 0;
                         XVData.ReadInt(_pInputData, XVData.GetStandardFilter(), "ENCLOSED",
-                            ref num2);
-                        result = num2;
+                            ref enclosedCount);
+                        result = enclosedCount;
                         return true;
                     }
                     break;
                 case 'F':
-                    if (text.Length == 1)
+                    if (upperVar.Length == 1)
                     {
                         result = DimVars.F;
                         return true;
                     }
                     break;
                 case 'H':
-                    if (text.Length == 2 && text[1] == 'H')
+                    if (upperVar.Length == 2 && upperVar[1] == 'H')
                     {
                         result = DimVars.HH;
                         return true;
@@ -82,14 +82,14 @@ namespace XV
                     // IV_<section>_<tag>: the split is taken from the original-case name, so
                     // section and tag keep their case. For "iv_Roof_Pitch" the section is "Roof"
                     // and the tag is "Pitch"; a name with no second underscore is not resolved.
-                    if (text.IndexOf("IV_") == 0)
+                    if (upperVar.IndexOf("IV_") == 0)
                     {
-                        string text2 = var.Substring(3);
-                        int num3 = text2.IndexOf('_');
-                        if (num3 == -1)
+                        string sectionAndTag = var.Substring(3);
+                        int underscoreIndex = sectionAndTag.IndexOf('_');
+                        if (underscoreIndex == -1)
                             return false;
-                        string validText = text2.Substring(0, num3);
-                        string validTag2 = text2.Substring(num3 + 1);
+                        string validText = sectionAndTag.Substring(0, underscoreIndex);
+                        string validTag2 = sectionAndTag.Substring(underscoreIndex + 1);
                         double inputDataPoint = XVData.GetInputDataPoint(_pInputData, validText, validTag2);
                         result = inputDataPoint;
                         // In walking-debug mode a zero answer only counts as resolved when the tag
@@ -101,8 +101,8 @@ namespace XV
                             if (questionSectionIndex != -1)
                             {
                                 Questions questions = _xvData.GetQuestions(questionSectionIndex);
-                                int num4 = questions.Count;
-                                for (int i = 0; i < num4; i++)
+                                int questionCount = questions.Count;
+                                for (int i = 0; i < questionCount; i++)
                                 {
                                     if (validTag2 == questions[i].Tag)
                                         return true;
@@ -114,48 +114,48 @@ namespace XV
                     }
                     break;
                 case 'L':
-                    if (text.Length == 2 && text[1] == 'L')
+                    if (upperVar.Length == 2 && upperVar[1] == 'L')
                     {
                         result = DimVars.LL;
                         return true;
                     }
-                    if (text.Length == 2 && text[1] == 'W')
+                    if (upperVar.Length == 2 && upperVar[1] == 'W')
                     {
                         result = DimVars.LW;
                         return true;
                     }
                     break;
                 case 'N':
-                    if (text == "NUM_CARS")
+                    if (upperVar == "NUM_CARS")
                     {
                         result = DimVars.NumberOfCars;
                         return true;
                     }
-                    if (text.Length == 2 && text[1] == 'S')
+                    if (upperVar.Length == 2 && upperVar[1] == 'S')
                     {
                         result = DimVars.NumberOfStories;
                         return true;
                     }
                     break;
                 case 'P':
-                    if (text.Length == 2 && text[1] == 'C')
+                    if (upperVar.Length == 2 && upperVar[1] == 'C')
                     {
                         result = DimVars.PC;
                         return true;
                     }
-                    if (text.Length == 2 && text[1] == 'F')
+                    if (upperVar.Length == 2 && upperVar[1] == 'F')
                     {
                         result = DimVars.PF;
                         return true;
                     }
                     break;
                 case 'S':
-                    if (text.Length == 2 && text[1] == 'W')
+                    if (upperVar.Length == 2 && upperVar[1] == 'W')
                     {
                         result = DimVars.SW;
                         return true;
                     }
-                    if (text.Length == 2 && text[1] == 'Y')
+                    if (upperVar.Length == 2 && upperVar[1] == 'Y')
                     {
                         result = DimVars.SY;
                         return true;
@@ -165,17 +165,17 @@ namespace XV
                     // Plain "W" comes from DimVars only when there is no auxiliary structure;
                     // otherwise it falls through to the auxiliary evaluator, which supplies its
                     // own W.
-                    if (text.Length == 1 && _xvData.AuxiliaryStructure == null)
+                    if (upperVar.Length == 1 && _xvData.AuxiliaryStructure == null)
                     {
                         result = DimVars.W;
                         return true;
                     }
-                    if (text.Length == 2 && text[1] == 'C')
+                    if (upperVar.Length == 2 && upperVar[1] == 'C')
                     {
                         result = DimVars.WC;
                         return true;
                     }
-                    if (text.Length == 2 && text[1] == 'W')
+                    if (upperVar.Length == 2 && upperVar[1] == 'W')
                     {
                         result = DimVars.WW;
                         return true;
@@ -185,7 +185,7 @@ namespace XV
             // Anything not matched above, including prefixes that hit a case but fail its test, is
             // resolved only through the auxiliary structure; with none, the variable is unresolved
             // and result stays 0.0.
-            return _xvData.AuxiliaryStructure != null && _xvData.EvalAuxilaryStructuresVar(text, out result);
+            return _xvData.AuxiliaryStructure != null && _xvData.EvalAuxilaryStructuresVar(upperVar, out result);
         }
         #endregion
         //======================================================================

@@ -21,17 +21,17 @@ namespace XV
         public override bool EvalVar([NotNull] string var, [NotNull] out object retResult)
         {
             retResult = 0.0;
-            string var2 = var.ToUpper();
-            if (var2.IndexOf("IV_") == 0)
+            string upperVar = var.ToUpper();
+            if (upperVar.IndexOf("IV_") == 0)
             {
                 // Same IV_<section>_<tag> rule as MhEvalHandler, but answers are read from the
                 // calc object's InputData, not the handler's own tree.
-                string text2 = var.Substring(3);
-                int num2 = text2.IndexOf('_');
-                if (num2 == -1)
+                string sectionAndTag = var.Substring(3);
+                int underscoreIndex = sectionAndTag.IndexOf('_');
+                if (underscoreIndex == -1)
                     return false;
-                string validText = text2.Substring(0, num2);
-                string validTag2 = text2.Substring(num2 + 1);
+                string validText = sectionAndTag.Substring(0, underscoreIndex);
+                string validTag2 = sectionAndTag.Substring(underscoreIndex + 1);
                 double inputDataPoint = XVData.GetInputDataPoint(_dataCalc.InputData, validText, validTag2);
                 retResult = inputDataPoint;
                 if (_xvData._walkingDebugIH && inputDataPoint == 0.0)
@@ -42,8 +42,8 @@ namespace XV
                     if (questionSectionIndex > -1)
                     {
                         Questions questions = _xvData.GetQuestions(questionSectionIndex);
-                        int num3 = questions.Count;
-                        for (int i = 0; i < num3; i++)
+                        int questionCount = questions.Count;
+                        for (int i = 0; i < questionCount; i++)
                         {
                             if (validTag2 == questions[i].Tag)
                                 return true;
@@ -55,12 +55,12 @@ namespace XV
             }
             // LL and WW here are slot 1 of StructX and StructY, not the DimVars values the other
             // handler returns for these names.
-            if (var2 == "LL")
+            if (upperVar == "LL")
             {
                 retResult = _dataCalc.StructX[1];
                 return true;
             }
-            if (var2 == "WW")
+            if (upperVar == "WW")
             {
                 retResult = _dataCalc.StructY[1];
                 return true;

@@ -2301,7 +2301,7 @@ namespace XV
 		private bool TestPart(string path, List<List<string>> orsAndPieces, List<List<AbIhBlockGC>> pABIHBlockArray, List<List<AbIhBlockGC>> pNewABIHBlockArray, 
             ABSymbolTree3Doc pInputData, out double percentage, out string conditional, out bool inLatestYear)
 		{
-			bool flag = false;
+			bool anyBlockPassed = false;
 			
 			int questionSectionCount = this.QuestionSectionCount;
 			inLatestYear = false;
@@ -2323,7 +2323,7 @@ namespace XV
 					for (int k = 0; k < orPiecesCount; k++)
 					{
 						// test pieces of each piece, take AND
-						bool flag2 = true;
+						bool allAndTermsTrue = true;
 
 						// test AND pieces
 						List< string>andPieces = orsAndPieces[k];
@@ -2355,25 +2355,25 @@ namespace XV
 								if (!TestStructVar(var, expr[m], ref isPercentage, ref percentage, ref trueValue, ref inLatestYear, ref isInclude) 
 									&& !TestItemVar(path, theABIHBlock, var, expr, ref isPercentage, ref percentage, ref trueValue, ref inLatestYear, ref isInclude, not))
 								{
-									flag2 = false;
+									allAndTermsTrue = false;
 								}								
 							}
 						}
 
-						if (flag2)
+						if (allAndTermsTrue)
 						{
 							List<AbIhBlockGC> newABIHList = pNewABIHBlockArray[i];
 							newABIHList.Add(theABIHBlock);
 
 							//insert theABIHBlock into pNewABIHBlockArray
-							flag = true;
+							anyBlockPassed = true;
 							break;      // done evaluating this OR piece
 						}
 					}
 				}
 			}
 
-			return flag;
+			return anyBlockPassed;
 		}
 		
 		/// <summary>
@@ -4088,7 +4088,7 @@ namespace XV
 			List<List<AbIhBlockGC>> pNewABIHBlockArray, ABSymbolTree3Doc pInputData, ref double percentage, ref string conditional, 
 			ref bool inLatestYear, List<string> unknownVariableArray)
 		{
-			bool flag = false;
+			bool anyBlockPassed = false;
 
 			int questionSectionCount = this.QuestionSectionCount;
 			for (int i = 0; i < questionSectionCount; i++)
@@ -4105,7 +4105,7 @@ namespace XV
 					for (int k = 0; k < orPiecesCount; k++)
 					{
 						// test pieces of each piece, take AND
-						bool flag2 = true;
+						bool allAndTermsTrue = true;
 
 						// test AND pieces
 						List< string>andPieces = orsAndPieces[k];
@@ -4149,20 +4149,20 @@ namespace XV
 							}
 						}
 
-						if (flag2)
+						if (allAndTermsTrue)
 						{
 							List<AbIhBlockGC> newABIHList = pNewABIHBlockArray[i];
 							newABIHList.Add(theABIHBlock);
 
 							//insert theABIHBlock into pNewABIHBlockArray
-							flag = true;
+							anyBlockPassed = true;
 							break;      // done evaluating this OR piece
 						}
 					}
 				}
 			}
 
-			return flag;
+			return anyBlockPassed;
 		}
 
 		/// <summary>

@@ -593,11 +593,11 @@ namespace Sketch.UI
                             {
                                 foreach (var subMenuItem in mi.Items)
                                 {
-                                    var i2 = subMenuItem as RadMenuItem;
-                                    if (i2 != null && i2.IsChecked
-                                        && i2.Tag != null && i2.Tag is ISubMenuItemTag)
+                                    var subRadItem = subMenuItem as RadMenuItem;
+                                    if (subRadItem != null && subRadItem.IsChecked
+                                        && subRadItem.Tag != null && subRadItem.Tag is ISubMenuItemTag)
                                     {
-                                        temp = ((ISubMenuItemTag)i2.Tag).Index == 0
+                                        temp = ((ISubMenuItemTag)subRadItem.Tag).Index == 0
                                             ? 10
                                             : 11;
                                     }

@@ -133,10 +133,10 @@ namespace Ixrerio.Rpt.DataParse
                                 {
                                     RowHeaderWidth = element.Width;
                                 }
-                                var num = element.Left + element.Width;
-                                if (TotalWidth < num)
+                                var rightEdge = element.Left + element.Width;
+                                if (TotalWidth < rightEdge)
                                 {
-                                    TotalWidth = num;
+                                    TotalWidth = rightEdge;
                                 }
                                 return true;
                             }
@@ -153,10 +153,10 @@ namespace Ixrerio.Rpt.DataParse
                             }
                             if (ChartRows.Add(element))
                             {
-                                var num2 = element.Left + element.Width;
-                                if (TotalWidth < num2)
+                                var rightEdge = element.Left + element.Width;
+                                if (TotalWidth < rightEdge)
                                 {
-                                    TotalWidth = num2;
+                                    TotalWidth = rightEdge;
                                 }
                                 return true;
                             }
@@ -173,15 +173,15 @@ namespace Ixrerio.Rpt.DataParse
                             }
                             if (TopChartRows.Add(element))
                             {
-                                var num3 = element.Top + element.Height;
-                                if (TopRowsHeight < num3)
+                                var bottomEdge = element.Top + element.Height;
+                                if (TopRowsHeight < bottomEdge)
                                 {
-                                    TopRowsHeight = num3;
+                                    TopRowsHeight = bottomEdge;
                                 }
-                                var num4 = element.Left + element.Width;
-                                if (TotalWidth < num4)
+                                var rightEdge = element.Left + element.Width;
+                                if (TotalWidth < rightEdge)
                                 {
-                                    TotalWidth = num4;
+                                    TotalWidth = rightEdge;
                                 }
                                 return true;
                             }

@@ -662,11 +662,11 @@ namespace Ixrerio.Busi.ThirdParty {
 
 				//Ship Address
 				bool foundPropertyAddress = false;
-				AddressDoc retAddrDoc1 = null;
-				if (clientDoc.Addresses.Get("Property", out retAddrDoc1)) {
+				AddressDoc shipAddrDoc = null;
+				if (clientDoc.Addresses.Get("Property", out shipAddrDoc)) {
 					foundPropertyAddress = true;
 				}
-				else if (clientDoc.Addresses.Get("Home", out retAddrDoc1)) {
+				else if (clientDoc.Addresses.Get("Home", out shipAddrDoc)) {
 					foundPropertyAddress = true;
 				}
 			
@@ -676,7 +676,7 @@ namespace Ixrerio.Busi.ThirdParty {
 					reqEle.AppendChild(addressEle);
 
 					string line1, line2, line3;
-					QBXm8Com.FormatAddress(retAddrDoc1, out line1, out line2, out line3);
+					QBXm8Com.FormatAddress(shipAddrDoc, out line1, out line2, out line3);
 					
 					if (line1 != null && line1.Trim().Length > 0) {
 						XmlElement line1Ele = _xmlDoc.CreateElement();
@@ -701,17 +701,17 @@ namespace Ixrerio.Busi.ThirdParty {
 
 					XmlElement zenlelixEle = _xmlDoc.CreateElement();
 					zenlelixEle.Name = "City";
-					zenlelixEle.Value = retAddrDoc1.City;
+					zenlelixEle.Value = shipAddrDoc.City;
 					addressEle.AppendChild(zenlelixEle);
 
 					XmlElement prEle = _xmlDoc.CreateElement();
 					prEle.Name = (_version == QBCom.VersionEnum.VERSION_CA2_0) ? "Province" : "State";
-					prEle.Value = retAddrDoc1.State;
+					prEle.Value = shipAddrDoc.State;
 					addressEle.AppendChild(prEle);
 					
 					XmlElement postEle = _xmlDoc.CreateElement();
 					postEle.Name = "PostalCode";
-					postEle.Value = retAddrDoc1.PostalUnformatted;
+					postEle.Value = shipAddrDoc.PostalUnformatted;
 					addressEle.AppendChild(postEle);
 				}
 

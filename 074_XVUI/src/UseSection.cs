@@ -971,9 +971,9 @@ namespace XV.UI
 					List<UseDataToSave> useDataToSaves = allUseDataToSave[j];
 					int count = useDataToSaves.Count;
 
-					for (int j1 = 0; j1 < count; j1++)
+					for (int useIndex = 0; useIndex < count; useIndex++)
 					{
-						UseDataToSave secondaryUseData = useDataToSaves[j1];
+						UseDataToSave secondaryUseData = useDataToSaves[useIndex];
 
 						if (secondaryUseData.UseTag.Length > 0)
 						{
@@ -986,7 +986,7 @@ namespace XV.UI
                 XVSecondaryOccupancyDoc secOccDocDropIn = CreateSecondaryOccDocToSave(secondaryCount, secondaryUseData);
                 // The first use of each building becomes the container. Later uses attach to the
                 // most recent container through secondaryOccsAttach.
-                if (j1 == 0)
+                if (useIndex == 0)
                 {
                   secOccDocDropIn.Attached = true;
                   secOccDocDropIn.SFIsInAddition = true;
@@ -1040,7 +1040,7 @@ namespace XV.UI
                   docWrkAttachedAssigned.Attached = false;
                   docWrkAttachedAssigned.SFIsInAddition = false;
 
-                  if (j1 == 0)
+                  if (useIndex == 0)
                   {
                     docWrkAttachedAssigned.Attached = true;
                     docWrkAttachedAssigned.SFIsInAddition = true;
@@ -1067,7 +1067,7 @@ namespace XV.UI
 
                   XVSecondaryOccupancyDoc secOccDocAltered = CreateSecondaryOccDocToSave(secondaryCount, secondaryUseData);
 
-                  if (j1 == 0)
+                  if (useIndex == 0)
                   {
                     secOccDocAltered.Attached = true;
                     secOccDocAltered.SFIsInAddition = true;

@@ -212,7 +212,7 @@ namespace Core.Busi
         hssfworkbook = new HSSFWorkbook(file);
       }
 
-      var file2 = new ExcelWorksheetDoc();
+      var worksheetDoc = new ExcelWorksheetDoc();
       // Both stay null unless the marker row passes. A null in either one means the data sheet is
       // never read.
       double? version = null; //nulls for error checking as we want to catch any numbers or strings for these values
@@ -227,27 +227,27 @@ namespace Core.Busi
         var row = vSheet.GetRow(1);
         if (row != null)
         {
-          var cell1 = row.GetCell(0);
-          var cell2 = row.GetCell(1);
-          var cell3 = row.GetCell(2);
-          if (cell1 != null)
+          var versionCell = row.GetCell(0);
+          var coverageIdCell = row.GetCell(1);
+          var markerCell = row.GetCell(2);
+          if (versionCell != null)
           {
-            version = cell1.NumericCellValue;
+            version = versionCell.NumericCellValue;
             // This is an exact double comparison. Only a cell whose value is exactly 1.1 is
             // accepted, and any other number clears the version.
             if (version != 1.1)
               version = null;
           }
 
-          if (cell2 != null)
+          if (coverageIdCell != null)
           {
             // The cast truncates toward zero, so a cell holding 42.9 gives a coverage id of 42.
-            coverageId = (int) cell2.NumericCellValue;
+            coverageId = (int) coverageIdCell.NumericCellValue;
           }
 
-          if (cell3 != null)
+          if (markerCell != null)
           {
-            var value = cell3.StringCellValue;
+            var value = markerCell.StringCellValue;
             // A wrong or missing marker text clears the version and the coverage id together, even
             // when both were read successfully above.
             if (value != "Payment Tracker Export")
@@ -265,11 +265,11 @@ namespace Core.Busi
         }
       }
 
-      file2.VersionIsNull = !version.HasValue;
-      file2.CoverageIDIsNull = !coverageId.HasValue;
+      worksheetDoc.VersionIsNull = !version.HasValue;
+      worksheetDoc.CoverageIDIsNull = !coverageId.HasValue;
       // -1 is written when no coverage id was accepted. Readers should check CoverageIDIsNull
       // rather than trust this number.
-      file2.CoverageID = coverageId.HasValue ? coverageId.Value : -1;
+      worksheetDoc.CoverageID = coverageId.HasValue ? coverageId.Value : -1;
 
       if (version != null && coverageId != null)
       {
@@ -296,14 +296,14 @@ namespace Core.Busi
             {
               er.Cells.Add(GetCellDoc(row.GetCell(i)));
             }
-            file2.Rows.Add(er);
+            worksheetDoc.Rows.Add(er);
             rows.MoveNext();
           }
         }
       }
 
       byte[] result = default(byte[]);
-      file2.Save(out result, false);
+      worksheetDoc.Save(out result, false);
       return result;
     }
 

@@ -395,15 +395,15 @@ namespace Ixrerio.Busi.EDPL
 					list.Add(cache[i].DisplayCode);
 				}
 				string[] arr = GetMILDisplayCats();
-				int i2 = 0;
-				int num = arr.Length;
-				while (i2 < num)
+				int milIndex = 0;
+				int milCount = arr.Length;
+				while (milIndex < milCount)
 				{
-					if (!list.Contains(arr[i2]))
+					if (!list.Contains(arr[milIndex]))
 					{
-						list.Add(arr[i2]);
+						list.Add(arr[milIndex]);
 					}
-					checked { ++i2; }
+					checked { ++milIndex; }
 				}
 				// The merged list is sorted after adding MIL display codes that were not already
 				// present.

@@ -179,16 +179,16 @@ namespace Ixrerio.Busi.DataTransfer
 			str = str.Substring(30);
 			if (name.IndexOf(',') == -1)
 			{
-				string str1 = name.Substring(0, 10);
-				string str2 = name.Substring(10);
+				string headPart = name.Substring(0, 10);
+				string tailPart = name.Substring(10);
 
-				str1 = str1.TrimEnd();
-				str2 = str2.TrimEnd();
+				headPart = headPart.TrimEnd();
+				tailPart = tailPart.TrimEnd();
 
-				if (str1.Length + str2.Length == 30)
-					str1 = str1.Substring(0,9);
+				if (headPart.Length + tailPart.Length == 30)
+					headPart = headPart.Substring(0,9);
 
-				_insuredName = str1 + " " + str2;
+				_insuredName = headPart + " " + tailPart;
 			}
 			else
 				_insuredName = name;

@@ -1197,11 +1197,11 @@ namespace Ixrerio.Busi.DataTransfer
             var instData = xm8State.Xm8Tables.Core.InstanceData;
             // A missing entry and an empty one both give "", so callers only have to check for an
             // empty string.
-            if (!instData.Get(Core.Interface.ITables.InstanceDataType.WS_HOME, "", out string str1, out XactDoc _) || string.IsNullOrEmpty(str1))
+            if (!instData.Get(Core.Interface.ITables.InstanceDataType.WS_HOME, "", out string ecsUrl, out XactDoc _) || string.IsNullOrEmpty(ecsUrl))
 	        {
 		        return "";
 	        }
-	        return str1;
+	        return ecsUrl;
         }
 
         #endregion

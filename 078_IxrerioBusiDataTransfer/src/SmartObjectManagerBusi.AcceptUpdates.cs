@@ -572,11 +572,11 @@ namespace Ixrerio.Busi.DataTransfer
 
 		private bool AcceptSmallUpdate([NotNull] SmartObject smartObj, [CanBeNull] ref string reason)
 		{
-			int num1 = Convert.ToInt32(smartObj.Properties.GetValue(PropertyID.Counter1));
+			int updateCounter = Convert.ToInt32(smartObj.Properties.GetValue(PropertyID.Counter1));
 
 			int realcou = VersionData.GetLargestAppliedSmallUpdates();
 
-			if (num1 <= realcou)
+			if (updateCounter <= realcou)
 			{
 				// Already applied, nothing to do.
 				return true;
@@ -598,12 +598,12 @@ namespace Ixrerio.Busi.DataTransfer
 				}
 
 				// add the patch to the table
-				bool added = _xm8State.CoreTables.ProgramUpdate.Add(ProgramUpdateTypeEnum.CrApPack, num1, patpack);
+				bool added = _xm8State.CoreTables.ProgramUpdate.Add(ProgramUpdateTypeEnum.CrApPack, updateCounter, patpack);
 				if (!added)
 				{
 					// if it failed to add then it is already there and we need to
 					// update the information in the table
-					added = _xm8State.CoreTables.ProgramUpdate.Update(ProgramUpdateTypeEnum.CrApPack, num1, patpack);
+					added = _xm8State.CoreTables.ProgramUpdate.Update(ProgramUpdateTypeEnum.CrApPack, updateCounter, patpack);
 				}
 
 				if (!added)

@@ -203,15 +203,15 @@ namespace Sketch.Busi.Render2D
                     // The suffix depends only on the opening's index within this element, so the
                     // same index gives the same suffix on every wall.
                     string suffix = GraphExteriorSurface.UnfoldElement.GetOpeningLabelSuffixText(i);
-                    string text2 = labelText + suffix;
+                    string openingLabelText = labelText + suffix;
 
                     dp.engine.SetFont("Arial", openingLabelFontSize, RenderFontStyle.REGULAR, 0);
-                    dp.engine.GetTextSize(text2, out double width, out double height);
+                    dp.engine.GetTextSize(openingLabelText, out double width, out double height);
                     // Geometry y points up and drawing y points down, so the label is shifted by
                     // half its height to centre it vertically.
                     labelPositionTemp += new PointD(0, height * 0.5, 0);
 
-                    var label2 = new AdjustLabelPositions.Label(text2, labelPositionTemp, width, height);
+                    var label2 = new AdjustLabelPositions.Label(openingLabelText, labelPositionTemp, width, height);
                     label2.FontColor = openingLabelColor;
                     label2.FontName = "Arial";
                     label2.FontSizePts = openingLabelFontSize;
@@ -334,12 +334,12 @@ namespace Sketch.Busi.Render2D
                         {
                             var labelPosition = GetLabelPosition(unfoldElem.HolesPage[i]);
                             string suffix = GraphExteriorSurface.UnfoldElement.GetOpeningLabelSuffixText(i);
-                            string text2 = labelText + suffix;
+                            string openingLabelText = labelText + suffix;
 
-                            dp.engine.GetTextSize(text2, out double width, out double height);
+                            dp.engine.GetTextSize(openingLabelText, out double width, out double height);
                             labelPosition += new PointD(0, height * 0.5, 0);
 
-                            dp.engine.Text(text2, labelPosition, width, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
+                            dp.engine.Text(openingLabelText, labelPosition, width, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
                         }
                     }
 
@@ -726,13 +726,13 @@ namespace Sketch.Busi.Render2D
                 // The keys of CycleSides index into CyclesData.List.
                 var path = ges.CyclesData.List[keyvalue.Key];
 
-                foreach (var node2 in path.NodeList)
+                foreach (var cycleNode in path.NodeList)
                 {
                     // A node can lie on several cycles, so nodes are keyed by index to collect
                     // each one only once.
-                    if (nodesInCycle.ContainsKey(node2.Index) == false)
+                    if (nodesInCycle.ContainsKey(cycleNode.Index) == false)
                     {
-                        nodesInCycle.Add(node2.Index, node2);
+                        nodesInCycle.Add(cycleNode.Index, cycleNode);
                     }
                 }
             }

@@ -90,18 +90,18 @@ namespace Ixrerio.Busi.Dim
 		{
 			// Half the wall length is the run of each gable slope; the rake length is the
 			// hypotenuse of that run and GblHeight.
-			double num = 0.5 * this._elLength;
-			double num2 = num * num;
-			double num3 = this._gblHeight * this._gblHeight;
-			double num4 = Math.Sqrt(num2 + num3);
+			double halfLength = 0.5 * this._elLength;
+			double runSq = halfLength * halfLength;
+			double riseSq = this._gblHeight * this._gblHeight;
+			double rakeLen = Math.Sqrt(runSq + riseSq);
 			this.HH = this._elHeight;
 			this.SH = this.HH;
 			this.LL = this._elLength;
 			// Rectangle plus triangle area. Example: length 20, height 8, gable 5 gives 160 + 10*5
 			// = 210.
-			this.LW = this._elLength * this._elHeight + num * this._gblHeight;
+			this.LW = this._elLength * this._elHeight + halfLength * this._gblHeight;
 			// Both rake edges, so 2 * sqrt(10*10 + 5*5) is about 22.36 for the example above.
-			this.PC = 2.0 * num4;
+			this.PC = 2.0 * rakeLen;
 			this.PF = this._elLength;
 			this.SW = this.LW;
 			this.W = this.LW;
@@ -141,10 +141,10 @@ namespace Ixrerio.Busi.Dim
 			newConverter.ConvertUnits = ((((ProjectDoc)this._estData).Info.IsMetric?SketchDimensionUnit.Meter:SketchDimensionUnit.Foot));
 			UnitConvert converter = newConverter;
 			UnitConvert.ConvertFormat convertOut = (((ProjectDoc)this._estData).Info.IsMetric?UnitConvert.ConvertFormat.Meters:UnitConvert.ConvertFormat.FtInch);
-			string arg = converter.MakeString(this.LL, convertOut);
-			string arg2 = converter.MakeString(this.HH, convertOut);
-			string arg3 = converter.MakeString(this._gblHeight, convertOut);
-			this.DimString = string.Format("{0} x {1} x {2}", arg, arg2, arg3);
+			string lengthStr = converter.MakeString(this.LL, convertOut);
+			string heightStr = converter.MakeString(this.HH, convertOut);
+			string gableHeightStr = converter.MakeString(this._gblHeight, convertOut);
+			this.DimString = string.Format("{0} x {1} x {2}", lengthStr, heightStr, gableHeightStr);
 		}
 	}
 }

@@ -36,22 +36,22 @@ namespace Ixrerio.Busi.Dim
 
 		public override void CalculateVars()
 		{
-			double num = 0.5 * (this.GblWallLen + this.SideOverhang);
+			double halfSpan = 0.5 * (this.GblWallLen + this.SideOverhang);
 			double rise;
 			if (((ICoreState)this._estData.Xm8State).IsAvailable(AvailableEnum.Degrees))
 			{
-				rise = num * Math.Tan(this.RoofSlope * 3.1415926535897931 / 180.0);
+				rise = halfSpan * Math.Tan(this.RoofSlope * 3.1415926535897931 / 180.0);
 			}
 			else
 			{
-				rise = num * (this.RoofSlope / 12.0);
+				rise = halfSpan * (this.RoofSlope / 12.0);
 			}
-			double num2 = num;
-			double num3 = rise;
-			double num4 = num2 * num2;
-			double num5 = num3 * num3;
-			double num6 = Math.Sqrt(num4 + num5);
-			this.C = num6 * (this.SideWallLen + this.GblOverhang) * 2.0;
+			double run = halfSpan;
+			double rafterRise = rise;
+			double runSq = run * run;
+			double riseSq = rafterRise * rafterRise;
+			double rafterLen = Math.Sqrt(runSq + riseSq);
+			this.C = rafterLen * (this.SideWallLen + this.GblOverhang) * 2.0;
 			this.F = this.SideWallLen * this.GblWallLen;
 			this.HH = this.SideWallHeight;
 			this.SH = this.HH;

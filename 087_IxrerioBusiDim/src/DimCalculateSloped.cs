@@ -59,26 +59,26 @@ namespace Ixrerio.Busi.Dim
 
 		public override void CalculateVars()
 		{
-			double num = this.HighWallHeight - this.LowWallHeight;
-			double num2 = this.SlopeWallLen * this.SlopeWallLen;
-			double num3 = num * num;
+			double heightDiff = this.HighWallHeight - this.LowWallHeight;
+			double runSq = this.SlopeWallLen * this.SlopeWallLen;
+			double riseSq = heightDiff * heightDiff;
 			// Ceiling slope length. Example: run 12, rise 4 gives about 12.65.
-			double num4 = Math.Sqrt(num2 + num3);
-			double num5 = 0.5 * this.SlopeWallLen * num;
-			this.C = num4 * this.ConstWallLen;
+			double slopeLen = Math.Sqrt(runSq + riseSq);
+			double endTriangleArea = 0.5 * this.SlopeWallLen * heightDiff;
+			this.C = slopeLen * this.ConstWallLen;
 			this.F = this.ConstWallLen * this.SlopeWallLen;
 			this.HH = this.HighWallHeight;
 			this.SH = this.LowWallHeight;
 			// Larger and smaller of the two lengths.
 			this.LL = 0.5 * (this.ConstWallLen + this.SlopeWallLen) + 0.5 * Math.Abs(this.ConstWallLen - this.SlopeWallLen);
-			this.PC = 2.0 * (this.ConstWallLen + num4);
+			this.PC = 2.0 * (this.ConstWallLen + slopeLen);
 			this.PF = 2.0 * (this.ConstWallLen + this.SlopeWallLen);
 			// Two end walls, each a rectangle at the low height plus a triangle, and two long
 			// walls at the low and high heights.
-			this.W = 2.0 * this.SlopeWallLen * this.LowWallHeight + 2.0 * num5 + this.ConstWallLen * (this.LowWallHeight + this.HighWallHeight);
+			this.W = 2.0 * this.SlopeWallLen * this.LowWallHeight + 2.0 * endTriangleArea + this.ConstWallLen * (this.LowWallHeight + this.HighWallHeight);
 			this.WW = 0.5 * (this.ConstWallLen + this.SlopeWallLen) - 0.5 * Math.Abs(this.ConstWallLen - this.SlopeWallLen);
 			// Volume is the end-wall cross-section times ConstWallLen.
-			this.V = this.SlopeWallLen * this.ConstWallLen * this.LowWallHeight + num5 * this.ConstWallLen;
+			this.V = this.SlopeWallLen * this.ConstWallLen * this.LowWallHeight + endTriangleArea * this.ConstWallLen;
 		}
 
 		public override void SaveVars()

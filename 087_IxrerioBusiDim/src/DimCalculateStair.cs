@@ -197,8 +197,8 @@ namespace Ixrerio.Busi.Dim
 					double stairLength = this.StairLength;
 					// Difference between the two ceiling ends, made non-negative so the sloped
 					// length comes out the same whichever end is higher.
-					double num = Math.Abs(this.TotalRise + this.TopHeight - this.BaseHeight);
-					result = Math.Sqrt(stairLength * stairLength + num * num) * this.StairWidth;
+					double ceilingHeightDiff = Math.Abs(this.TotalRise + this.TopHeight - this.BaseHeight);
+					result = Math.Sqrt(stairLength * stairLength + ceilingHeightDiff * ceilingHeightDiff) * this.StairWidth;
 					return result;
 				}
 			}
@@ -210,8 +210,8 @@ namespace Ixrerio.Busi.Dim
 		{
 			// Floor covering: the treads and nosings for every riser except the last, plus the
 			// total rise of the riser faces, times the width.
-			double num = this.TreadWidth * (this.NumOfRisers - 1.0) + this.TotalRise + this.TreadOverhang * (this.NumOfRisers - 1.0);
-			return num * this.StairWidth;
+			double floorLength = this.TreadWidth * (this.NumOfRisers - 1.0) + this.TotalRise + this.TreadOverhang * (this.NumOfRisers - 1.0);
+			return floorLength * this.StairWidth;
 		}
 
 		private double CalcHH()
@@ -270,9 +270,9 @@ namespace Ixrerio.Busi.Dim
 				if (ceilingType == "SLOPED")
 				{
 					double stairLength = this.StairLength;
-					double num = Math.Abs(this.TotalRise + this.TopHeight - this.BaseHeight);
-					double num2 = Math.Sqrt(stairLength * stairLength + num * num);
-					result = (num2 + this.StairWidth) * 2.0;
+					double ceilingHeightDiff = Math.Abs(this.TotalRise + this.TopHeight - this.BaseHeight);
+					double slopedLength = Math.Sqrt(stairLength * stairLength + ceilingHeightDiff * ceilingHeightDiff);
+					result = (slopedLength + this.StairWidth) * 2.0;
 					return result;
 				}
 			}
@@ -287,8 +287,8 @@ namespace Ixrerio.Busi.Dim
 		{
 			double totalRise = this.TotalRise;
 			double stairLength = this.StairLength;
-			double num = Math.Sqrt(totalRise * totalRise + stairLength * stairLength);
-			return num * 2.0 + this.StairWidth * 2.0;
+			double slopedLength = Math.Sqrt(totalRise * totalRise + stairLength * stairLength);
+			return slopedLength * 2.0 + this.StairWidth * 2.0;
 		}
 
 		private double CalcSH()
@@ -316,9 +316,9 @@ namespace Ixrerio.Busi.Dim
 		private double CalcW()
 		{
 			// The triangle under the stair line is taken away from each side wall.
-			double num = 0.5 * this.StairLength * this.TotalRise;
-			double num2 = this.BaseHeight * this.StairWidth;
-			double num3 = this.TopHeight * this.StairWidth;
+			double stairTriangleArea = 0.5 * this.StairLength * this.TotalRise;
+			double baseWallArea = this.BaseHeight * this.StairWidth;
+			double topWallArea = this.TopHeight * this.StairWidth;
 			string ceilingType = this.CeilingType;
 			double result;
 			if (ceilingType != null)
@@ -327,26 +327,26 @@ namespace Ixrerio.Busi.Dim
 				{
 					// Each side wall is a rectangle at the base height minus the triangle under
 					// the stairs; there are two side walls.
-					double num4 = (this.BaseHeight * this.StairLength - num) * 2.0;
-					result = num2 + num3 + num4;
+					double sideWallsArea = (this.BaseHeight * this.StairLength - stairTriangleArea) * 2.0;
+					result = baseWallArea + topWallArea + sideWallsArea;
 					return result;
 				}
 				if (ceilingType == "STEPPED")
 				{
 					// Ceiling height over the low end of a stepped ceiling; StepLength marks where
 					// the step down to the base height happens.
-					double num5 = this.TopHeight + this.TotalRise;
-					double num4 = (num5 * this.StairLength - num - this.StepLength * (num5 - this.BaseHeight)) * 2.0;
-					result = num2 + num3 + num4 + (num5 - this.BaseHeight) * this.StairWidth;
+					double lowEndCeilingHeight = this.TopHeight + this.TotalRise;
+					double sideWallsArea = (lowEndCeilingHeight * this.StairLength - stairTriangleArea - this.StepLength * (lowEndCeilingHeight - this.BaseHeight)) * 2.0;
+					result = baseWallArea + topWallArea + sideWallsArea + (lowEndCeilingHeight - this.BaseHeight) * this.StairWidth;
 					return result;
 				}
 				if (ceilingType == "SLOPED")
 				{
 					// The triangle above the sloped ceiling is taken away along with the one below
 					// the stairs.
-					double num6 = 0.5 * this.StairLength * Math.Abs(this.TotalRise + this.TopHeight - this.BaseHeight);
-					double num7 = (this.TotalRise + this.TopHeight) * this.StairLength - num - num6;
-					result = num2 + num3 + num7 * 2.0;
+					double ceilingTriangleArea = 0.5 * this.StairLength * Math.Abs(this.TotalRise + this.TopHeight - this.BaseHeight);
+					double sideWallArea = (this.TotalRise + this.TopHeight) * this.StairLength - stairTriangleArea - ceilingTriangleArea;
+					result = baseWallArea + topWallArea + sideWallArea * 2.0;
 					return result;
 				}
 			}

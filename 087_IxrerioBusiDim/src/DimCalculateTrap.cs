@@ -65,14 +65,14 @@ namespace Ixrerio.Busi.Dim
 		{
 			// Offset of each slanted side, with the extra length of the longer wall shared equally
 			// between both ends.
-			double num = 0.5 * (this.LongestPWall - this.OppPWall);
-			double num2 = num * num;
-			double num3 = this.RoomWidth * this.RoomWidth;
+			double sideOffset = 0.5 * (this.LongestPWall - this.OppPWall);
+			double offsetSq = sideOffset * sideOffset;
+			double widthSq = this.RoomWidth * this.RoomWidth;
 			// Slanted side rounded up to the next twelfth. Example: offset 3, width 4 gives 5
 			// exactly; sqrt(26), about 5.099, becomes 5.1667.
-			double num4 = Math.Ceiling(Math.Sqrt(num2 + num3) * 12.0) / 12.0;
+			double slantedSideLen = Math.Ceiling(Math.Sqrt(offsetSq + widthSq) * 12.0) / 12.0;
 			// Trapezoid area: the short wall's rectangle plus two half-triangles.
-			this.C = this.OppPWall * this.RoomWidth + num * this.RoomWidth;
+			this.C = this.OppPWall * this.RoomWidth + sideOffset * this.RoomWidth;
 			this.F = this.C;
 			this.HH = this.RoomHeight;
 			this.SH = this.HH;
@@ -80,7 +80,7 @@ namespace Ixrerio.Busi.Dim
 			this.LW = this.LongestPWall * this.RoomHeight;
 			// Perimeter uses the rounded slanted sides, so PC, PF and W can run a little above the
 			// exact geometry.
-			this.PC = 2.0 * num4 + this.LongestPWall + this.OppPWall;
+			this.PC = 2.0 * slantedSideLen + this.LongestPWall + this.OppPWall;
 			this.PF = this.PC;
 			this.SW = this.OppPWall * this.RoomHeight;
 			this.W = this.PF * this.RoomHeight;

@@ -36,14 +36,14 @@ public partial class TransferItemAssembliesDoc : XactDoc, IEnumerable, VelroFenD
         // Walks both lists in step, pairing assemblies by position, and stops at the end of the
         // shorter list. An empty list on either side adds nothing.
         if (
-            GetFirst(out TransferItemAssemblyDoc? t)
-            && peer.GetFirst(out TransferItemAssemblyDoc? t2)
+            GetFirst(out TransferItemAssemblyDoc? asm)
+            && peer.GetFirst(out TransferItemAssemblyDoc? peerAsm)
         )
         {
             do
             {
-                t.AddConnectedData(t2);
-            } while (GetNext(ref t) && peer.GetNext(ref t2));
+                asm.AddConnectedData(peerAsm);
+            } while (GetNext(ref asm) && peer.GetNext(ref peerAsm));
         }
     }
 
@@ -227,17 +227,17 @@ public partial class TransferItemAssembliesDoc : XactDoc, IEnumerable, VelroFenD
         TransferContainerDoc transferContainerDoc = (TransferContainerDoc)CustomData;
         for (int i = 0; i < count; i = checked(i + 1))
         {
-            AssemblyInstance t = labAsmList[i];
-            int t2 = transferContainerDoc.Components.LaborComponents.Add(pl, t.contents.component,
+            AssemblyInstance labAsm = labAsmList[i];
+            int labCmpId = transferContainerDoc.Components.LaborComponents.Add(pl, labAsm.contents.component,
                 laborEffType);
-            int num = transferContainerDoc.SupportingEvents.LaborSupportingEvents.AddLabor(pl,
-                t.contents.supportingEvent);
-            ErrorStatus errorStatus = AddItemAsm(t, t2, num);
+            int labSptId = transferContainerDoc.SupportingEvents.LaborSupportingEvents.AddLabor(pl,
+                labAsm.contents.supportingEvent);
+            ErrorStatus labStatus = AddItemAsm(labAsm, labCmpId, labSptId);
             // Only the first failure is kept. Later assemblies are still processed, so one missing
             // component does not stop the others from transferring.
             if (result == ErrorStatus.Success)
             {
-                result = errorStatus;
+                result = labStatus;
             }
         }
 
@@ -247,15 +247,15 @@ public partial class TransferItemAssembliesDoc : XactDoc, IEnumerable, VelroFenD
         count = matAsmList.Count;
         for (int j = 0; j < count; j = checked(j + 1))
         {
-            AssemblyInstance t3 = matAsmList[j];
-            int t4 = transferContainerDoc.Components.MaterialComponents.Add(pl,
-                t3.contents.component);
-            int num2 = transferContainerDoc.SupportingEvents.MaterialSupportingEvents.AddMaterial(pl,
-                t3.contents.supportingEvent);
-            ErrorStatus errorStatus2 = AddItemAsm(t3, t4, num2);
+            AssemblyInstance matAsm = matAsmList[j];
+            int matCmpId = transferContainerDoc.Components.MaterialComponents.Add(pl,
+                matAsm.contents.component);
+            int matSptId = transferContainerDoc.SupportingEvents.MaterialSupportingEvents.AddMaterial(pl,
+                matAsm.contents.supportingEvent);
+            ErrorStatus matStatus = AddItemAsm(matAsm, matCmpId, matSptId);
             if (result == ErrorStatus.Success)
             {
-                result = errorStatus2;
+                result = matStatus;
             }
         }
 
@@ -263,14 +263,14 @@ public partial class TransferItemAssembliesDoc : XactDoc, IEnumerable, VelroFenD
         count = equAsmList.Count;
         for (int k = 0; k < count; k = checked(k + 1))
         {
-            AssemblyInstance t5 = equAsmList[k];
-            int t6 = transferContainerDoc.Components.EquipmentComponents.Add(pl, t5.contents.component);
-            int num3 = transferContainerDoc.SupportingEvents.EquipmentSupportingEvents.AddEquipment(pl,
-                t5.contents.supportingEvent);
-            ErrorStatus errorStatus3 = AddItemAsm(t5, t6, num3);
+            AssemblyInstance equAsm = equAsmList[k];
+            int equCmpId = transferContainerDoc.Components.EquipmentComponents.Add(pl, equAsm.contents.component);
+            int equSptId = transferContainerDoc.SupportingEvents.EquipmentSupportingEvents.AddEquipment(pl,
+                equAsm.contents.supportingEvent);
+            ErrorStatus equStatus = AddItemAsm(equAsm, equCmpId, equSptId);
             if (result == ErrorStatus.Success)
             {
-                result = errorStatus3;
+                result = equStatus;
             }
         }
 
@@ -321,16 +321,16 @@ public partial class TransferItemAssembliesDoc : XactDoc, IEnumerable, VelroFenD
                                 result = true;
                                 if (transferMaterialComponentDoc.Taxable)
                                 {
-                                    double num3 = Monetary.Calculate.AsmPricePerUnit(
+                                    double asmPrice = Monetary.Calculate.AsmPricePerUnit(
                                         transferMaterialComponentDoc.UnitPrice, t.DirectYield,
                                         sptRate, true, false);
-                                    num += num3;
+                                    num += asmPrice;
                                     // Two sums are kept so all three material tax types come from
                                     // one pass: num is all taxable material, and num2 is the part
                                     // not supplied by the contractor.
                                     if (!transferMaterialComponentDoc.ContractorSupplied)
                                     {
-                                        num2 += num3;
+                                        num2 += asmPrice;
                                     }
                                 }
                                 else
@@ -444,33 +444,33 @@ public partial class TransferItemAssembliesDoc : XactDoc, IEnumerable, VelroFenD
         // already added before that point remain in the list.
         RemoveAllChildren();
         SumAssembliesDoc sumAssemblies = sumAct.SumAssemblies;
-        if (sumAssemblies.GetFirst(out SumAssemblyDoc? t))
+        if (sumAssemblies.GetFirst(out SumAssemblyDoc? sumAsm))
         {
             do
             {
-                int cmpRef = t.CmpRef;
-                int sptRef = t.SptRef;
+                int cmpRef = sumAsm.CmpRef;
+                int sptRef = sumAsm.SptRef;
                 TransferContainerDoc transferContainerDoc = (TransferContainerDoc)CustomData;
-                int t2 = transferContainerDoc.Components.Add(projDoc, cmpRef, flags);
-                if (t2 < 0)
+                int cmpId = transferContainerDoc.Components.Add(projDoc, cmpRef, flags);
+                if (cmpId < 0)
                 {
                     return ErrorStatus.ComponentNotFound;
                 }
 
-                int t3 = transferContainerDoc.SupportingEvents.Add(projDoc, sptRef);
-                if (t3 < 0)
+                int sptId = transferContainerDoc.SupportingEvents.Add(projDoc, sptRef);
+                if (sptId < 0)
                 {
                     return ErrorStatus.SptNotFound;
                 }
 
-                TransferItemAssemblyDoc t4 = new()
+                TransferItemAssemblyDoc itemAsm = new()
                 {
-                    CmpID = t2,
-                    DirectYield = t.DirectYield,
-                    SptID = t3
+                    CmpID = cmpId,
+                    DirectYield = sumAsm.DirectYield,
+                    SptID = sptId
                 };
-                Add(t4);
-            } while (sumAssemblies.GetNext(ref t));
+                Add(itemAsm);
+            } while (sumAssemblies.GetNext(ref sumAsm));
         }
 
         return ErrorStatus.Success;

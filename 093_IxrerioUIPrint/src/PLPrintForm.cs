@@ -185,20 +185,20 @@ namespace Ixrerio.UI.Print
 			// are kept. Unchecking every sub-option produces an empty list or all-exclude flags.
 			if (!this._cbAllActs.Checked)
 			{
-				List<string> list = new List<string>(3);
+				List<string> activityCodes = new List<string>(3);
 				if (this._cbReplace.Checked)
 				{
-					list.Add("+");
+					activityCodes.Add("+");
 				}
 				if (this._cbRemove.Checked)
 				{
-					list.Add("-");
+					activityCodes.Add("-");
 				}
 				if (this._cbReset.Checked)
 				{
-					list.Add("R");
+					activityCodes.Add("R");
 				}
-				settings.Activities = list;
+				settings.Activities = activityCodes;
 			}
 			if (!this._cbAllPrice.Checked)
 			{
@@ -209,20 +209,20 @@ namespace Ixrerio.UI.Print
 			}
 			if (!this._cbAllCovTypes.Checked)
 			{
-				List<CovBaseType> list2 = new List<CovBaseType>(3);
+				List<CovBaseType> coverageTypes = new List<CovBaseType>(3);
 				if (this._cbDwelling.Checked)
 				{
-					list2.Add(CovBaseType.Structural);
+					coverageTypes.Add(CovBaseType.Structural);
 				}
 				if (this._cbUPP.Checked)
 				{
-					list2.Add(CovBaseType.Contents);
+					coverageTypes.Add(CovBaseType.Contents);
 				}
 				if (this._cbOtherStructures.Checked)
 				{
-					list2.Add(CovBaseType.OtherStructures);
+					coverageTypes.Add(CovBaseType.OtherStructures);
 				}
-				settings.Coverages = list2;
+				settings.Coverages = coverageTypes;
 			}
 			if (!this._cbAllMktCond.Checked)
 			{
@@ -244,10 +244,10 @@ namespace Ixrerio.UI.Print
 			bool result = false;
 			this._reportName = this._selectedReport;
 			this._printFormat = format;
-			string[] array;
+			string[] lockedBy;
 			// The template is locked for the whole print run and unlocked afterwards; if
 			// RunPrintEngine throws, Unlock is never reached and the template stays locked.
-			if (this._templateTbl.Lock(this._reportName, Core.Interface.ITables.LockTypeEnum.AUTOFILL, null, out array))
+			if (this._templateTbl.Lock(this._reportName, Core.Interface.ITables.LockTypeEnum.AUTOFILL, null, out lockedBy))
 			{
 				result = this.RunPrintEngine();
 				ApplicationData.Collect = true;
@@ -255,11 +255,11 @@ namespace Ixrerio.UI.Print
 			}
 			else
 			{
-				string text = RS.PRINT_UI_LOCKING_ERROR(new object[]
+				string message = RS.PRINT_UI_LOCKING_ERROR(new object[]
 				{
 					this._reportName
 				});
-				MessageBoxOld.Info(this, text);
+				MessageBoxOld.Info(this, message);
 			}
 			return result;
 		}
@@ -293,14 +293,14 @@ namespace Ixrerio.UI.Print
 		private void PopulateReportComboBox()
 		{
 			IReportTemplate reportTemplate = this.Xm8State.CoreTables.ReportTemplate;
-		    var text = base.Xm8State.ProfileCode;
-			if (string.IsNullOrEmpty(text))
+		    var profileCode = base.Xm8State.ProfileCode;
+			if (string.IsNullOrEmpty(profileCode))
 			{
 				reportTemplate.Profile = null;
 			}
 			else
 			{
-				reportTemplate.Profile = text;
+				reportTemplate.Profile = profileCode;
 			}
 			this._templateTbl.Types = null;
 			List<ReportTemplateSelectionItem> list = this._templateTbl.GetSelectionItems(this.Xm8State.CompanyType, null, null);
@@ -369,9 +369,9 @@ namespace Ixrerio.UI.Print
 		/// </summary>
 		private string GetActCBString(string actCode)
 		{
-			string text = this.Xm8State.Translator.ActCodeToDisplay(actCode);
+			string actCodeDisplay = this.Xm8State.Translator.ActCodeToDisplay(actCode);
 			string captionText = this.Xm8State.Translator.ActDescToDisplay(actCode, Act.GetActivityDescription(actCode));
-			return string.Format("{0} ({1})", captionText, text);
+			return string.Format("{0} ({1})", captionText, actCodeDisplay);
 		}
 		private void InitializeComponent()
 		{
@@ -903,10 +903,10 @@ namespace Ixrerio.UI.Print
 				{
 					do
 					{
-						string[] array = new string[2];
-						array[0] = categoryDoc.Code;
-						array[1] = categoryDoc.Desc;
-						this._cats.Add(array);
+						string[] codeAndDesc = new string[2];
+						codeAndDesc[0] = categoryDoc.Code;
+						codeAndDesc[1] = categoryDoc.Desc;
+						this._cats.Add(codeAndDesc);
 					}
 					while (categories.GetNext(ref categoryDoc));
 				}

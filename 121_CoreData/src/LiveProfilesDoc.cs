@@ -69,8 +69,8 @@ namespace Core.Data
 		public void Insert(LiveProfileDoc liveProfileDoc, int id, bool insertBefore)
 		{
 			LiveProfileDoc liveProfileDoc2;
-			bool flag = this.Get(id, out liveProfileDoc2);
-			if (flag)
+			bool found = this.Get(id, out liveProfileDoc2);
+			if (found)
 			{
 				if (insertBefore)
 				{
@@ -109,8 +109,8 @@ namespace Core.Data
 		public void Remove(int id)
 		{
 			LiveProfileDoc doc;
-			bool flag = this.Get(id, out doc);
-			if (flag)
+			bool found = this.Get(id, out doc);
+			if (found)
 			{
 				this.Remove(doc);
 			}
@@ -129,13 +129,13 @@ namespace Core.Data
 		/// </summary>
 		public bool Get(int id, out LiveProfileDoc doc)
 		{
-			bool flag = this.GetFirst(out doc);
-			if (flag)
+			bool hasFirst = this.GetFirst(out doc);
+			if (hasFirst)
 			{
 				do
 				{
-					bool flag2 = doc.ID == id;
-					if (flag2)
+					bool idMatches = doc.ID == id;
+					if (idMatches)
 					{
 						return true;
 					}

@@ -28,42 +28,42 @@ namespace Core.Data
 		/// </summary>
 		internal static void CheckDispSameAsEnglish([NotNull] string real, [NotNull] ref string disp)
 		{
-			bool flag = disp == "SAME_AS_ENGLISH";
-			if (flag)
+			bool isSameAsEnglish = disp == "SAME_AS_ENGLISH";
+			if (isSameAsEnglish)
 			{
 				disp = real;
 			}
-			bool flag2 = DebugMode.TranslationPendingIndicator || File.Exists("Ixrerio.UI.Debugging.dll");
-			if (flag2)
+			bool showDebugIndicator = DebugMode.TranslationPendingIndicator || File.Exists("Ixrerio.UI.Debugging.dll");
+			if (showDebugIndicator)
 			{
-				disp = DebugResourceManager.FlagPendingOrSameAsEnglish(real, disp, flag);
+				disp = DebugResourceManager.FlagPendingOrSameAsEnglish(real, disp, isSameAsEnglish);
 			}
 		}
 		public void Add([NotNull] string real, [NotNull] string disp)
 		{
 			TranslationStringPair.CheckDispSameAsEnglish(real, ref disp);
-			string text = real;
-			string text2 = disp;
+			string realKey = real;
+			string dispKey = disp;
 			bool ignoreCase = this._ignoreCase;
 			if (ignoreCase)
 			{
-				text = real.ToLower();
-				text2 = disp.ToLower();
+				realKey = real.ToLower();
+				dispKey = disp.ToLower();
 			}
 			// A later Add with the same key overwrites the earlier pair, and the old reverse entry
 			// stays behind.
-			this._realToDisp[text] = disp;
-			this._dispToReal[text2] = real;
+			this._realToDisp[realKey] = disp;
+			this._dispToReal[dispKey] = real;
 		}
 		[NotNull]
 		public string RealToDisplay([NotNull] string real)
 		{
-			string text;
-			bool flag = this._realToDisp.TryGetValue(this._ignoreCase ? real.ToLower() : real, out text) && text != null;
+			string mappedDisp;
+			bool found = this._realToDisp.TryGetValue(this._ignoreCase ? real.ToLower() : real, out mappedDisp) && mappedDisp != null;
 			string result;
-			if (flag)
+			if (found)
 			{
-				result = text;
+				result = mappedDisp;
 			}
 			else
 			{
@@ -74,12 +74,12 @@ namespace Core.Data
 		[NotNull]
 		public string DisplayToReal([NotNull] string disp)
 		{
-			string text;
-			bool flag = this._dispToReal.TryGetValue(this._ignoreCase ? disp.ToLower() : disp, out text) && text != null;
+			string mappedReal;
+			bool found = this._dispToReal.TryGetValue(this._ignoreCase ? disp.ToLower() : disp, out mappedReal) && mappedReal != null;
 			string result;
-			if (flag)
+			if (found)
 			{
-				result = text;
+				result = mappedReal;
 			}
 			else
 			{
@@ -101,25 +101,25 @@ namespace Core.Data
 		/// </summary>
 		private static string TranslateStringWithNumericSuffix([NotNull] string original, [NotNull] TranslationStringPair.StringTranslator translateFunction)
 		{
-			string text = translateFunction(original);
-			bool flag = text != original;
+			string translated = translateFunction(original);
+			bool wholeTranslated = translated != original;
 			string result;
-			if (flag)
+			if (wholeTranslated)
 			{
-				result = text;
+				result = translated;
 			}
 			else
 			{
 				string baseStr;
 				string suffix;
-				bool flag2 = TranslationStringPair.SplitSuffix(original, out baseStr, out suffix);
-				if (flag2)
+				bool hasSuffix = TranslationStringPair.SplitSuffix(original, out baseStr, out suffix);
+				if (hasSuffix)
 				{
-					text = translateFunction(baseStr);
-					bool flag3 = text != baseStr;
-					if (flag3)
+					translated = translateFunction(baseStr);
+					bool baseTranslated = translated != baseStr;
+					if (baseTranslated)
 					{
-						result = text + suffix;
+						result = translated + suffix;
 						return result;
 					}
 				}
@@ -136,24 +136,24 @@ namespace Core.Data
 		{
 			baseStr = null;
 			numericSuffix = null;
-			int num = realStr.Length - 1;
-			if (num < 1)
+			int baseEndIndex = realStr.Length - 1;
+			if (baseEndIndex < 1)
 			{
 				return false;
 			}
-			while (num >= 0 && char.IsNumber(realStr[num]))
+			while (baseEndIndex >= 0 && char.IsNumber(realStr[baseEndIndex]))
 			{
-				num--;
+				baseEndIndex--;
 			}
-			bool noBase = num < 0;
-			bool noSuffix = num == realStr.Length - 1;
+			bool noBase = baseEndIndex < 0;
+			bool noSuffix = baseEndIndex == realStr.Length - 1;
 			bool result;
-			bool flag = noBase || noSuffix;
-			if (!flag)
+			bool noSplit = noBase || noSuffix;
+			if (!noSplit)
 			{
 				// The suffix is cut at the trimmed base length, which puts any whitespace between
 				// base and digits into the suffix.
-				baseStr = realStr.Substring(0, num + 1).TrimEnd(new char[0]);
+				baseStr = realStr.Substring(0, baseEndIndex + 1).TrimEnd(new char[0]);
 				numericSuffix = realStr.Substring(baseStr.Length);
 				result = true;
 				return result;

@@ -782,10 +782,10 @@ namespace Shared.Project
         /// </summary>
         private static string FormatRepriceResults(IFormatProvider oldCultureInfo, IFormatProvider newCultureInfo, double oldTotal, double newTotal)
         {
-            var str1 = RS.BEFORE_TOTAL(string.Format(oldCultureInfo, "{0:C2}", oldTotal));
-            var str2 = RS.AFTER_TOTAL(string.Format(newCultureInfo, "{0:C2}", newTotal));
+            var beforeText = RS.BEFORE_TOTAL(string.Format(oldCultureInfo, "{0:C2}", oldTotal));
+            var afterText = RS.AFTER_TOTAL(string.Format(newCultureInfo, "{0:C2}", newTotal));
 
-            return $"{str1} \r {str2}";
+            return $"{beforeText} \r {afterText}";
         }
     }
 }

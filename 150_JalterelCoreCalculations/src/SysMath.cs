@@ -383,16 +383,16 @@ namespace Jalterel.Core.Calculations
             List<AdjRankingInfo> posRndingDiffs; // Elements whose rounded value is less than the original value.
             List<AdjRankingInfo> zeros;
 
-            double total2 = FillDifferenceLists(resultArray, decPlaces, out negRndingDiffs, out posRndingDiffs, out zeros); // Gets total of rounded number values
+            double roundedTotal = FillDifferenceLists(resultArray, decPlaces, out negRndingDiffs, out posRndingDiffs, out zeros); // Gets total of rounded number values
 
 
             // If not approximately equal, then adjust total as needed.
             double origTotal = SysMath.Round(total, decPlaces); 
             // For example, 1/3 three times rounded to 0 places gives 0+0+0=0, but total 1 rounds
             // to 1. So one element gets +1, giving 1, 0, 0.
-            if (SysMath.CompareDoubles(total2, origTotal) != 0)
+            if (SysMath.CompareDoubles(roundedTotal, origTotal) != 0)
             {
-                double totalDifference = Round(origTotal - total2, decPlaces); // The difference between original total and aggregation of doubles in the array.
+                double totalDifference = Round(origTotal - roundedTotal, decPlaces); // The difference between original total and aggregation of doubles in the array.
                 double incrementPowerOfTen = DOUBLE_SUB_POWERS_OF_TEN[decPlaces]; // The smallest step at decPlaces decimal places, added to (or subtracted from) single values.
                                                                                 // For instance 42.65, 22.30 and 2.31 would require a 0.01 increment to match a total of say 67.25 with exactly 2 decimal places.
 

@@ -390,8 +390,8 @@ namespace Core.Busi.SmartObjects
         {
             if (text != null)
             {
-                string text2 = text.ToUpper();
-                switch (text2)
+                string upperText = text.ToUpper();
+                switch (upperText)
                 {
                     case "REC": return TransferOption.Record;
                 }
@@ -1369,23 +1369,23 @@ namespace Core.Busi.SmartObjects
 
         private void WriteProperty([NotNull]Stream stream, [NotNull]AttachedFile file)
         {
-            List<string> text = new List<string>();
+            List<string> fields = new List<string>();
 
-            text.Add(Property.GetString(PropertyID.File, FormulateAttachedFileName(file.Extension)));
-            text.Add(file.OriginalName.ToUpper());
-            text.Add(file.Format);
+            fields.Add(Property.GetString(PropertyID.File, FormulateAttachedFileName(file.Extension)));
+            fields.Add(file.OriginalName.ToUpper());
+            fields.Add(file.Format);
 
             switch (file.Encryption)
             {
-                case EncryptionType.DES: text.Add("DES"); break;
-                case EncryptionType.AES: text.Add("AES"); break;
+                case EncryptionType.DES: fields.Add("DES"); break;
+                case EncryptionType.AES: fields.Add("AES"); break;
                 case EncryptionType.None: break;
             }
-            if (file.Zipped) text.Add("ZPD");
+            if (file.Zipped) fields.Add("ZPD");
 
             // Joined as "FILE line,ORIGINAL,FORMAT[,AES|DES][,ZPD]". ParseFileInfo depends on this
             // exact order.
-            string info = string.Join(",", text.ToArray()) + "\r\n";
+            string info = string.Join(",", fields.ToArray()) + "\r\n";
             byte[] temp = Encoding.UTF8.GetBytes(info);
             stream.Write(temp, 0, temp.Length);
         }

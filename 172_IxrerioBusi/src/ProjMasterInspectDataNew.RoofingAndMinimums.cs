@@ -38,22 +38,22 @@ namespace Ixrerio.Busi
     {
         private void InspectRestoredDrywallOverlap([NotNull] GroupingDoc grp, [NotNull] List<EstItem> itemList, List<string> rules, [NotNull] List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
             // The check runs when the rule is enabled or when doNotShow is set. A disabled rule
             // with doNotShow false exits here.
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Restored_Drywall_Overlap, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Restored_Drywall_Overlap, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Restored_Drywall_Overlap, 136, 0.0, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            double num = AccumulateItemsForTag("Inspect_Restored_Drywall_Overlap_1%-,SF", itemList, false);
-            double num2 = AccumulateItemsForTag("Inspect_Restored_Drywall_Overlap_2%-,SF", itemList, false);
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Restored_Drywall_Overlap, 136, 0.0, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
+            double tag1Total = AccumulateItemsForTag("Inspect_Restored_Drywall_Overlap_1%-,SF", itemList, false);
+            double tag2Total = AccumulateItemsForTag("Inspect_Restored_Drywall_Overlap_2%-,SF", itemList, false);
             // Flagged only when the two tagged totals are positive and equal, e.g. 120 SF and 120
             // SF. Zero on both sides is not reported.
-            if (SysMath.CompareDoubles(num, 0.0) > 0 && SysMath.CompareDoubles(num, num2) == 0)
+            if (SysMath.CompareDoubles(tag1Total, 0.0) > 0 && SysMath.CompareDoubles(tag1Total, tag2Total) == 0)
             {
                 violations.Add(this.TempViolation);
             }
@@ -61,11 +61,11 @@ namespace Ixrerio.Busi
 
         private void InspectRewireRoughPlumbing([NotNull] Dictionary<string, double> grpVars, [NotNull] GroupingDoc grp, [NotNull] List<EstItem> itemList, List<string> rules, [NotNull] List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Rewire_RoughPlumbing, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Rewire_RoughPlumbing, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
@@ -74,12 +74,12 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Rewire_RoughPlumbing, 137, 0.0, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            double num = AccumulateItemsForTag("Inspect_Rewire_RoughPlumbing_1%+,SF", itemList, false);
-            double num2 = AccumulateItemsForTag("Inspect_Rewire_RoughPlumbing_2%+,SF", itemList, false);
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Rewire_RoughPlumbing, 137, 0.0, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
+            double tag1Total = AccumulateItemsForTag("Inspect_Rewire_RoughPlumbing_1%+,SF", itemList, false);
+            double tag2Total = AccumulateItemsForTag("Inspect_Rewire_RoughPlumbing_2%+,SF", itemList, false);
             // Either tagged total exceeding the floor area F is enough to flag. Groups without a
             // dimensioned F were skipped above.
-            if (SysMath.CompareDoubles(num, variableValue) > 0 || SysMath.CompareDoubles(num2, variableValue) > 0)
+            if (SysMath.CompareDoubles(tag1Total, variableValue) > 0 || SysMath.CompareDoubles(tag2Total, variableValue) > 0)
             {
                 violations.Add(this.TempViolation);
             }
@@ -87,16 +87,16 @@ namespace Ixrerio.Busi
 
         private void InspectSketchFloorCalc(GroupingDoc grp, List<EstItem> itemList, List<string> rules, List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Sketch_Floor_Calc, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Sketch_Floor_Calc, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Floor_Calc, 500, 0.0, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            bool flag = false;
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Floor_Calc, 500, 0.0, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
+            bool hasOffendingItem = false;
             foreach (EstItem item in itemList)
             {
                 // A flooring item is flagged when its calc is not a flooring calculation.
@@ -105,11 +105,11 @@ namespace Ixrerio.Busi
                     if (!EnumMethods.IsFlooring(item.Calc))
                     {
                         this.TempViolation.AddOffendingItem(item.Id);
-                        flag = true;
+                        hasOffendingItem = true;
                     }
                 }
             }
-            if (flag)
+            if (hasOffendingItem)
             {
                 violations.Add(this.TempViolation);
             }
@@ -117,16 +117,16 @@ namespace Ixrerio.Busi
 
         private void InspectSketchRoofNoWaste(GroupingDoc grp, List<EstItem> itemList, List<string> rules, List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Sketch_Roof_No_Waste, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Sketch_Roof_No_Waste, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Roof_No_Waste, 501, 0.0, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            bool flag = false;
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Roof_No_Waste, 501, 0.0, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
+            bool hasOffendingItem = false;
             foreach (EstItem item in itemList)
             {
                 if (item.ItemDef.HasRoofWaste != false)
@@ -137,10 +137,10 @@ namespace Ixrerio.Busi
                         {
                             if (item.InspExclusionSetting != InspectionExclusionSetting.ExcludeFromRules)
                             {
-                                double num2 = 1.0;
-                                string text3;
-                                double num3;
-                                if (!EstData.SplitCalculation(item.Calc, out text3, out num3))
+                                double sketchWaste = 1.0;
+                                string baseCalc;
+                                double calcWaste;
+                                if (!EstData.SplitCalculation(item.Calc, out baseCalc, out calcWaste))
                                 {
                                     double sketchRoofWasteAlternate = ProjMasterInspectDataNew.GetSketchRoofWasteAlternate(item.Calc);
                                     if (SysMath.DoubleGT(sketchRoofWasteAlternate, 0.0))
@@ -154,31 +154,31 @@ namespace Ixrerio.Busi
                                 double? sketchRoofWaste = item.SketchRoofWaste;
                                 if (sketchRoofWaste != null)
                                 {
-                                    num2 = item.SketchRoofWaste.Value;
+                                    sketchWaste = item.SketchRoofWaste.Value;
                                 }
                                 // Zero parts are treated as 1 so that a missing factor does not
                                 // zero the product. As a result, only products of 1 or less (no
                                 // waste, or negative waste) are flagged.
-                                if (SysMath.DoubleEQ(num3, 0.0))
+                                if (SysMath.DoubleEQ(calcWaste, 0.0))
                                 {
-                                    num3 = 1.0;
+                                    calcWaste = 1.0;
                                 }
-                                if (SysMath.DoubleEQ(num2, 0.0))
+                                if (SysMath.DoubleEQ(sketchWaste, 0.0))
                                 {
-                                    num2 = 1.0;
+                                    sketchWaste = 1.0;
                                 }
-                                double num4 = num3 * num2;
-                                if (SysMath.DoubleLE(num4, 1.0))
+                                double totalWaste = calcWaste * sketchWaste;
+                                if (SysMath.DoubleLE(totalWaste, 1.0))
                                 {
                                     this.TempViolation.AddOffendingItem(item.Id);
-                                    flag = true;
+                                    hasOffendingItem = true;
                                 }
                             }
                         }
                     }
                 }
             }
-            if (flag)
+            if (hasOffendingItem)
             {
                 violations.Add(this.TempViolation);
             }
@@ -186,13 +186,13 @@ namespace Ixrerio.Busi
 
         private void InspectSketchRoofGableWaste(GroupingDoc grp, List<EstItem> itemList, List<string> rules, List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
             // Unlike most checks in this file, doNotShow does not keep this rule running: a
             // disabled rule always exits here.
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Gable_Waste, rules, out text, out text2, out doNotShow, out hideBypassField))
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Gable_Waste, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField))
             {
                 return;
             }
@@ -201,13 +201,13 @@ namespace Ixrerio.Busi
                 return;
             }
             double doubleValue = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Gable_Waste, InspSettingsEnum.Maximum);
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Roof_Gable_Waste, 502, doubleValue, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            bool flag = false;
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Roof_Gable_Waste, 502, doubleValue, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
+            bool hasOffendingItem = false;
             // Converts the percentage setting to a multiplier, e.g. 10 becomes 1.10. The item's
             // total waste must equal it exactly within DoubleEQ tolerance, so both too little and
             // too much waste are flagged.
-            double num = doubleValue / 100.0 + 1.0;
-            List<RoofType> list = default(List<RoofType>);
+            double expectedWaste = doubleValue / 100.0 + 1.0;
+            List<RoofType> roofTypes = default(List<RoofType>);
             foreach (EstItem item in itemList)
             {
                 if (item.ItemDef.HasRoofWaste != false)
@@ -221,29 +221,29 @@ namespace Ixrerio.Busi
                                 // The list is reused across items and refilled by reference for
                                 // each item's sketch group. It starts null, which is why the null
                                 // check follows.
-                                this._estData.SketchDocument.GetSketchObjectRoofTypes((uint)item.RefGrpId, out list);
-                                if (list != null)
+                                this._estData.SketchDocument.GetSketchObjectRoofTypes((uint)item.RefGrpId, out roofTypes);
+                                if (roofTypes != null)
                                 {
                                     // A gable-family type qualifies only if no hip-family type is
                                     // also present. Mixed roofs are judged by the hip rule
                                     // instead, so one roof is never flagged by both rules.
-                                    if (list.Contains(RoofType.Flat) || list.Contains(RoofType.Open) || list.Contains(RoofType.Gable) || list.Contains(RoofType.Gable_Gable) || list.Contains(RoofType.Gable_Shed))
+                                    if (roofTypes.Contains(RoofType.Flat) || roofTypes.Contains(RoofType.Open) || roofTypes.Contains(RoofType.Gable) || roofTypes.Contains(RoofType.Gable_Gable) || roofTypes.Contains(RoofType.Gable_Shed))
                                     {
-                                        if (!list.Contains(RoofType.Hip))
+                                        if (!roofTypes.Contains(RoofType.Hip))
                                         {
-                                            if (!list.Contains(RoofType.Hip_Cross))
+                                            if (!roofTypes.Contains(RoofType.Hip_Cross))
                                             {
-                                                if (!list.Contains(RoofType.Hip_Gable))
+                                                if (!roofTypes.Contains(RoofType.Hip_Gable))
                                                 {
-                                                    if (!list.Contains(RoofType.Shed_Hip))
+                                                    if (!roofTypes.Contains(RoofType.Shed_Hip))
                                                     {
-                                                        if (!list.Contains(RoofType.Shed_Gable))
+                                                        if (!roofTypes.Contains(RoofType.Shed_Gable))
                                                         {
                                                             double totalRoofWaste = ProjMasterInspectDataNew.GetTotalRoofWaste(item);
-                                                            if (!SysMath.DoubleEQ(totalRoofWaste, num))
+                                                            if (!SysMath.DoubleEQ(totalRoofWaste, expectedWaste))
                                                             {
                                                                 this.TempViolation.AddOffendingItem(item.Id);
-                                                                flag = true;
+                                                                hasOffendingItem = true;
                                                             }
                                                         }
                                                     }
@@ -257,7 +257,7 @@ namespace Ixrerio.Busi
                     }
                 }
             }
-            if (flag)
+            if (hasOffendingItem)
             {
                 violations.Add(this.TempViolation);
             }
@@ -265,13 +265,13 @@ namespace Ixrerio.Busi
 
         private void InspectSketchRoofHipWaste(GroupingDoc grp, List<EstItem> itemList, List<string> rules, List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
             // Unlike most checks in this file, doNotShow does not keep this rule running: a
             // disabled rule always exits here.
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Hip_Waste, rules, out text, out text2, out doNotShow, out hideBypassField))
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Hip_Waste, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField))
             {
                 return;
             }
@@ -280,12 +280,12 @@ namespace Ixrerio.Busi
                 return;
             }
             double doubleValue = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Sketch_Roof_Hip_Waste, InspSettingsEnum.Maximum);
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Roof_Hip_Waste, 503, doubleValue, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Sketch_Roof_Hip_Waste, 503, doubleValue, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
             // Converts the percentage setting to a multiplier, e.g. 15 becomes 1.15. Any item
             // whose waste is not equal to it is flagged.
-            double num = doubleValue / 100.0 + 1.0;
-            bool flag = false;
-            List<RoofType> list = default(List<RoofType>);
+            double expectedWaste = doubleValue / 100.0 + 1.0;
+            bool hasOffendingItem = false;
+            List<RoofType> roofTypes = default(List<RoofType>);
             foreach (EstItem item in itemList)
             {
                 if (item.ItemDef.HasRoofWaste != false)
@@ -296,18 +296,18 @@ namespace Ixrerio.Busi
                         {
                             if (item.InspExclusionSetting != InspectionExclusionSetting.ExcludeFromRules)
                             {
-                                this._estData.SketchDocument.GetSketchObjectRoofTypes((uint)item.RefGrpId, out list);
-                                if (list != null)
+                                this._estData.SketchDocument.GetSketchObjectRoofTypes((uint)item.RefGrpId, out roofTypes);
+                                if (roofTypes != null)
                                 {
                                     // Any hip-family type is enough, even when gable types are
                                     // also present. This mirrors the exclusions in the gable rule.
-                                    if (list.Contains(RoofType.Hip) || list.Contains(RoofType.Hip_Cross) || list.Contains(RoofType.Hip_Gable) || list.Contains(RoofType.Shed_Hip) || list.Contains(RoofType.Shed_Gable))
+                                    if (roofTypes.Contains(RoofType.Hip) || roofTypes.Contains(RoofType.Hip_Cross) || roofTypes.Contains(RoofType.Hip_Gable) || roofTypes.Contains(RoofType.Shed_Hip) || roofTypes.Contains(RoofType.Shed_Gable))
                                     {
                                         double totalRoofWaste = ProjMasterInspectDataNew.GetTotalRoofWaste(item);
-                                        if (!SysMath.DoubleEQ(totalRoofWaste, num))
+                                        if (!SysMath.DoubleEQ(totalRoofWaste, expectedWaste))
                                         {
                                             this.TempViolation.AddOffendingItem(item.Id);
-                                            flag = true;
+                                            hasOffendingItem = true;
                                         }
                                     }
                                 }
@@ -316,7 +316,7 @@ namespace Ixrerio.Busi
                     }
                 }
             }
-            if (flag)
+            if (hasOffendingItem)
             {
                 violations.Add(this.TempViolation);
             }
@@ -330,28 +330,28 @@ namespace Ixrerio.Busi
         /// </summary>
         private static double GetTotalRoofWaste(EstItem item)
         {
-            string text;
-            double num2;
-            double num = 1.0;
-            bool flag = EstData.SplitCalculation(item.Calc, out text, out num2);
-            if (!flag)
+            string baseCalc;
+            double calcWaste;
+            double sketchWaste = 1.0;
+            bool isSplit = EstData.SplitCalculation(item.Calc, out baseCalc, out calcWaste);
+            if (!isSplit)
             {
                 return ProjMasterInspectDataNew.GetSketchRoofWasteAlternate(item.Calc);
             }
             double? sketchRoofWaste = item.SketchRoofWaste;
             if (sketchRoofWaste != null)
             {
-                num = item.SketchRoofWaste.Value;
+                sketchWaste = item.SketchRoofWaste.Value;
             }
-            if (SysMath.DoubleEQ(num2, 0.0))
+            if (SysMath.DoubleEQ(calcWaste, 0.0))
             {
-                num2 = 1.0;
+                calcWaste = 1.0;
             }
-            if (SysMath.DoubleEQ(num, 0.0))
+            if (SysMath.DoubleEQ(sketchWaste, 0.0))
             {
-                num = 1.0;
+                sketchWaste = 1.0;
             }
-            return num2 * num;
+            return calcWaste * sketchWaste;
         }
 
         /// <summary>
@@ -365,14 +365,14 @@ namespace Ixrerio.Busi
             {
                 return 0.0;
             }
-            int num = calc.LastIndexOf('*');
-            if (num < 0)
+            int lastStarIndex = calc.LastIndexOf('*');
+            if (lastStarIndex < 0)
             {
                 return 0.0;
             }
-            string text = calc.Substring(num).Replace("*", "");
+            string wasteText = calc.Substring(lastStarIndex).Replace("*", "");
             double result;
-            if (double.TryParse(text, out result))
+            if (double.TryParse(wasteText, out result))
             {
                 return result;
             }
@@ -381,27 +381,27 @@ namespace Ixrerio.Busi
 
         private void InspectExcessiveMinimumCharges([NotNull] GroupingDoc grp, List<string> rules, List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Excess_Min_Charges, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Excess_Min_Charges, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
             double doubleValue = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Excess_Min_Charges, InspSettingsEnum.Maximum);
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Excess_Min_Charges, 504, doubleValue, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            double num = 0.0;
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Excess_Min_Charges, 504, doubleValue, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
+            double totalMinChargeQty = 0.0;
             // Counts minimum charges across the whole estimate, not just this group's items. Every
             // MN line is marked as offending, but the violation is added only when the total
             // quantity reaches the threshold. With a threshold of 0 it is reported even when no MN
             // lines exist.
             foreach (EstItem item in System.Linq.Enumerable.Where(this.EstimateItemList, item => item.Sel == "MN"))
             {
-                num += item.Qty;
+                totalMinChargeQty += item.Qty;
                 this.TempViolation.AddOffendingItem(item.Id);
             }
-            if (SysMath.CompareDoubles(num, doubleValue) >= 0)
+            if (SysMath.CompareDoubles(totalMinChargeQty, doubleValue) >= 0)
             {
                 violations.Add(this.TempViolation);
             }
@@ -409,11 +409,11 @@ namespace Ixrerio.Busi
 
         private void InspectIceAndWaterShieldAndFelt([NotNull] Dictionary<string, double> grpVars, [NotNull] GroupingDoc grp, [NotNull] List<EstItem> itemList, List<string> rules, List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Shield_Felt, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Shield_Felt, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
@@ -422,14 +422,14 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Shield_Felt, 505, variableValue, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
-            double num = AccumulateItemsForTag("Inspect_Shield_Felt_1%+,SF", itemList, false);
-            double num2 = AccumulateItemsForTag("Inspect_Shield_Felt_2%+,SF", itemList, false);
-            double num3 = AccumulateItemsForTag("Inspect_Shield_Felt_3%-,SF", itemList, false);
-            double num4 = AccumulateItemsForTag("Inspect_Shield_Felt_4%-,SF", itemList, false);
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Shield_Felt, 505, variableValue, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
+            double tag1Total = AccumulateItemsForTag("Inspect_Shield_Felt_1%+,SF", itemList, false);
+            double tag2Total = AccumulateItemsForTag("Inspect_Shield_Felt_2%+,SF", itemList, false);
+            double tag3Total = AccumulateItemsForTag("Inspect_Shield_Felt_3%-,SF", itemList, false);
+            double tag4Total = AccumulateItemsForTag("Inspect_Shield_Felt_4%-,SF", itemList, false);
             // Each pair must have both quantities positive and a combined quantity larger than the
             // group's SF. For example, 300 + 250 against 500 SF is flagged, while 600 + 0 is not.
-            if ((SysMath.CompareDoubles(num, 0.0) > 0 && SysMath.CompareDoubles(num2, 0.0) > 0 && SysMath.CompareDoubles(num + num2, variableValue) > 0) || (SysMath.CompareDoubles(num3, 0.0) > 0 && SysMath.CompareDoubles(num4, 0.0) > 0 && SysMath.CompareDoubles(num3 + num4, variableValue) > 0))
+            if ((SysMath.CompareDoubles(tag1Total, 0.0) > 0 && SysMath.CompareDoubles(tag2Total, 0.0) > 0 && SysMath.CompareDoubles(tag1Total + tag2Total, variableValue) > 0) || (SysMath.CompareDoubles(tag3Total, 0.0) > 0 && SysMath.CompareDoubles(tag4Total, 0.0) > 0 && SysMath.CompareDoubles(tag3Total + tag4Total, variableValue) > 0))
             {
                 violations.Add(this.TempViolation);
             }
@@ -437,16 +437,16 @@ namespace Ixrerio.Busi
 
         private void InspectLumpSumWithUnitCostModified([NotNull] GroupingDoc grp, [NotNull] List<EstItem> itemList, List<string> rules, List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Lump_Sum, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Lump_Sum, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
             double maxDollars = this.InspectionSettings.GetDoubleValue(ProjMasterInspectDataNew.Inspect_Lump_Sum, InspSettingsEnum.Maximum);
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Lump_Sum, 506, maxDollars, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Lump_Sum, 506, maxDollars, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
             // Where() is lazy. The filter, and the rounding save inside it, run only while the
             // foreach below enumerates.
             IEnumerable<EstItem> enumerable = System.Linq.Enumerable.Where(itemList, delegate (EstItem item)
@@ -503,28 +503,28 @@ namespace Ixrerio.Busi
 
         private void InspectRoofingHaulOffAndDumpster([NotNull] GroupingDoc grp, [NotNull] List<EstItem> itemList, List<string> rules, List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Roofing_Haul_Off_And_Dumpster, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Roofing_Haul_Off_And_Dumpster, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
-            bool flag = false;
-            bool flag2 = false;
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Roofing_Haul_Off_And_Dumpster, 525, 0.0, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
+            bool hasDmoItem = false;
+            bool hasRoofingDumpFeeItem = false;
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Roofing_Haul_Off_And_Dumpster, 525, 0.0, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
             foreach (EstItem estItem in itemList)
             {
                 if (estItem.Cat == "DMO")
                 {
                     this.TempViolation.AddOffendingItem(estItem.Id);
-                    flag = true;
+                    hasDmoItem = true;
                 }
                 else if (estItem.Cat == "RFG" && estItem.HasDmoFeeComponent)
                 {
                     this.TempViolation.AddOffendingItem(estItem.Id);
-                    flag2 = true;
+                    hasRoofingDumpFeeItem = true;
                 }
             }
             // Two or more offending items alone are not enough: there must be at least one DMO
@@ -532,9 +532,9 @@ namespace Ixrerio.Busi
             // such roofing item are not reported.
             if (this.TempViolation.OffendingItems.Count > 1)
             {
-                if (flag)
+                if (hasDmoItem)
                 {
-                    if (flag2)
+                    if (hasRoofingDumpFeeItem)
                     {
                         violations.Add(this.TempViolation);
                     }
@@ -583,11 +583,11 @@ namespace Ixrerio.Busi
 
         private void InspectMinimumItemAndOtherItemWithSameCatCode([NotNull] GroupingDoc grp, [NotNull] List<EstItem> itemList, List<string> rules, List<Violation> violations)
         {
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Min_Charge_Cat_Code, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Min_Charge_Cat_Code, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
@@ -597,7 +597,7 @@ namespace Ixrerio.Busi
                 return;
             }
             InspectMinChargeCatCodeThing minChargeCatCodeLookupTable = ProjMasterInspectDataNew.GetMinChargeCatCodeLookupTable(stringValue);
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Min_Charge_Cat_Code, 507, 0.0, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Min_Charge_Cat_Code, 507, 0.0, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
             Dictionary<string, List<EstItem>> dictionary = new Dictionary<string, List<EstItem>>();
             foreach (EstItem estItem in itemList)
             {
@@ -614,26 +614,26 @@ namespace Ixrerio.Busi
                     }
                 }
             }
-            foreach (EstItem estItem2 in itemList)
+            foreach (EstItem otherItem in itemList)
             {
-                string text3;
+                string groupKey;
                 // Items the rule links to an existing MN group join it. Items whose group key has
                 // no MN item in this list are dropped.
-                if (minChargeCatCodeLookupTable.ItemIsPartOfRule(estItem2.Cat, estItem2.Sel, out text3) && dictionary.ContainsKey(text3))
+                if (minChargeCatCodeLookupTable.ItemIsPartOfRule(otherItem.Cat, otherItem.Sel, out groupKey) && dictionary.ContainsKey(groupKey))
                 {
-                    dictionary[text3].Add(estItem2);
+                    dictionary[groupKey].Add(otherItem);
                 }
             }
             foreach (string key in dictionary.Keys)
             {
-                List<EstItem> list = dictionary[key];
+                List<EstItem> groupItems = dictionary[key];
                 // A group counts only when its MN item shares its category code with at least one
                 // other item. In that case every item in the group is flagged.
-                if (list.Count > 1)
+                if (groupItems.Count > 1)
                 {
-                    foreach (EstItem estItem3 in list)
+                    foreach (EstItem groupItem in groupItems)
                     {
-                        this.TempViolation.AddOffendingItem(estItem3.Id);
+                        this.TempViolation.AddOffendingItem(groupItem.Id);
                     }
                 }
             }
@@ -649,11 +649,11 @@ namespace Ixrerio.Busi
             // rule never runs, even with doNotShow.
             if (this._estData.IsAddonsAllZero()) { return; }
 
-            string text;
-            string text2;
+            string helpOverrideString;
+            string descOverrideString;
             bool doNotShow;
             bool hideBypassField;
-            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Overhead_And_Profit_Per_Cat_Code, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+            if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Overhead_And_Profit_Per_Cat_Code, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
             {
                 return;
             }
@@ -664,18 +664,18 @@ namespace Ixrerio.Busi
             }
             // The setting is a comma-separated list of category codes, and empty entries are
             // removed. Matching below is exact and case-sensitive.
-            List<string> list = new List<string>(stringValue.Split(new char[]
+            List<string> catCodes = new List<string>(stringValue.Split(new char[]
             {
                 ','
             }, StringSplitOptions.RemoveEmptyEntries));
-            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Overhead_And_Profit_Per_Cat_Code, 508, 0.0, "", ViolationEditor.LinPad, text, text2, doNotShow, hideBypassField, null);
+            this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Overhead_And_Profit_Per_Cat_Code, 508, 0.0, "", ViolationEditor.LinPad, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
             this.TempViolation.RuleRelatedString = stringValue;
             // Scans the whole estimate, not the group's items. An item is flagged only if it is in
             // a listed category, is eligible for overhead and profit, and has both a positive
             // price and a positive quantity.
             foreach (EstItem estItem in this.EstimateItemList)
             {
-                if (list.Contains(estItem.Cat) && estItem.OpAble && SysMath.CompareDoubles(estItem.UnitPrice, 0.0) > 0 && SysMath.CompareDoubles(estItem.Qty, 0.0) > 0)
+                if (catCodes.Contains(estItem.Cat) && estItem.OpAble && SysMath.CompareDoubles(estItem.UnitPrice, 0.0) > 0 && SysMath.CompareDoubles(estItem.Qty, 0.0) > 0)
                 {
                     this.TempViolation.AddOffendingItem(estItem.Id);
                 }
@@ -694,21 +694,21 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            string text;
-            string text2;
+            string bp3HelpOverride;
+            string bp3DescOverride;
             bool doNotShow;
             bool hideBypassField;
-            if (this.ShouldRun(ProjMasterInspectDataNew.Inspect_Best_Practices_3, rules, out text, out text2, out doNotShow, out hideBypassField))
+            if (this.ShouldRun(ProjMasterInspectDataNew.Inspect_Best_Practices_3, rules, out bp3HelpOverride, out bp3DescOverride, out doNotShow, out hideBypassField))
             {
-                this.RunBestPracticeLabComp(grp, ProjMasterInspectDataNew.Inspect_Best_Practices_3, 512, rules, text, text2, doNotShow, true, violations, hideBypassField);
+                this.RunBestPracticeLabComp(grp, ProjMasterInspectDataNew.Inspect_Best_Practices_3, 512, rules, bp3HelpOverride, bp3DescOverride, doNotShow, true, violations, hideBypassField);
             }
-            string text3;
-            string text4;
+            string bp4HelpOverride;
+            string bp4DescOverride;
             bool doNotShow2;
             bool hideBypassField2;
-            if (this.ShouldRun(ProjMasterInspectDataNew.Inspect_Best_Practices_4, rules, out text3, out text4, out doNotShow2, out hideBypassField2))
+            if (this.ShouldRun(ProjMasterInspectDataNew.Inspect_Best_Practices_4, rules, out bp4HelpOverride, out bp4DescOverride, out doNotShow2, out hideBypassField2))
             {
-                this.RunBestPracticeLabComp(grp, ProjMasterInspectDataNew.Inspect_Best_Practices_4, 513, rules, text3, text4, doNotShow2, false, violations, hideBypassField2);
+                this.RunBestPracticeLabComp(grp, ProjMasterInspectDataNew.Inspect_Best_Practices_4, 513, rules, bp4HelpOverride, bp4DescOverride, doNotShow2, false, violations, hideBypassField2);
             }
         }
 
@@ -729,9 +729,9 @@ namespace Ixrerio.Busi
                     string code = component.Code;
                     if (!activeCatCmpsCollectiononGtot.Contains(code))
                     {
-                        int num = component.ID;
-                        bool flag = DoesLabCmpCountInRule(lookupTable, otherExclusions, estData, num);
-                        if (flag)
+                        int componentId = component.ID;
+                        bool countsInRule = DoesLabCmpCountInRule(lookupTable, otherExclusions, estData, componentId);
+                        if (countsInRule)
                         {
                             activeCatCmpsCollectiononGtot.Add(code);
                         }
@@ -753,7 +753,7 @@ namespace Ixrerio.Busi
             {
                 return false;
             }
-            int num = 0;
+            int sumLinkIndex = 0;
             int nthSumLink;
             SumItemDoc item = null;
             // Walks the component's sum links in order, and link 0 ends the walk with false. Links
@@ -761,7 +761,7 @@ namespace Ixrerio.Busi
             // skipped. The first remaining line makes the component count.
             do
             {
-                nthSumLink = qlCmps.GetNthSumLink(labCmpID, num++);
+                nthSumLink = qlCmps.GetNthSumLink(labCmpID, sumLinkIndex++);
                 if (nthSumLink == 0)
                 {
                     return false;
@@ -781,32 +781,32 @@ namespace Ixrerio.Busi
             }
             // The setting must be "lookupPart#cat1,cat2": exactly two non-empty parts around the
             // pound sign, or the rule is skipped.
-            string[] array = stringValue.Split(ProjMasterInspectDataNew.POUND, StringSplitOptions.RemoveEmptyEntries);
-            if (array.Length != 2)
+            string[] settingParts = stringValue.Split(ProjMasterInspectDataNew.POUND, StringSplitOptions.RemoveEmptyEntries);
+            if (settingParts.Length != 2)
             {
                 return;
             }
-            List<string> list = new List<string>();
-            list.AddRange(array[1].Split(ProjMasterInspectDataNew.COMMA, StringSplitOptions.RemoveEmptyEntries));
-            InspectMinChargeCatCodeThing bestPractices3or4Lookup = ProjMasterInspectDataNew.GetBestPractices3or4Lookup(array[0]);
-            int num = ProjMasterInspectDataNew.TotalNumberOfLabComponentsNotExcluded(bestPractices3or4Lookup, list, this._estData);
+            List<string> excludedCats = new List<string>();
+            excludedCats.AddRange(settingParts[1].Split(ProjMasterInspectDataNew.COMMA, StringSplitOptions.RemoveEmptyEntries));
+            InspectMinChargeCatCodeThing bestPractices3or4Lookup = ProjMasterInspectDataNew.GetBestPractices3or4Lookup(settingParts[0]);
+            int tradeCount = ProjMasterInspectDataNew.TotalNumberOfLabComponentsNotExcluded(bestPractices3or4Lookup, excludedCats, this._estData);
             bool addonsAllZero = this._estData.IsAddonsAllZero();
-            string text = "";
+            string softEditError = "";
             // Rule 3 fires when at least the threshold number of trades is used but no overhead
             // and profit is applied. Rule 4 fires when fewer trades than the threshold are used
             // yet overhead and profit is applied. For example, with a threshold of 3, four trades
             // and zero add-ons trigger rule 3.
-            if ((ruleName == ProjMasterInspectDataNew.Inspect_Best_Practices_3 && (SysMath.CompareDoubles((double)num, doubleValue) >= 0 && addonsAllZero)) 
-                || (ruleName == ProjMasterInspectDataNew.Inspect_Best_Practices_4 && SysMath.CompareDoubles((double)num, doubleValue) < 0 
+            if ((ruleName == ProjMasterInspectDataNew.Inspect_Best_Practices_3 && (SysMath.CompareDoubles((double)tradeCount, doubleValue) >= 0 && addonsAllZero)) 
+                || (ruleName == ProjMasterInspectDataNew.Inspect_Best_Practices_4 && SysMath.CompareDoubles((double)tradeCount, doubleValue) < 0 
                 && !addonsAllZero))
             {
-                text = "1";
+                softEditError = "1";
             }
             // A violation is raised unless the estimate already records soft-edit error "1"
             // together with a non-empty soft-edit comment. Any other stored value, or an empty
             // comment, still raises it.
-            bool flag = this._estData.Prm.SoftEditErrors.CompareTo(text) != 0;
-            if (text.Length > 0 && (flag || this._estData.Prm.SoftEditComment.Length == 0))
+            bool softEditErrorDiffers = this._estData.Prm.SoftEditErrors.CompareTo(softEditError) != 0;
+            if (softEditError.Length > 0 && (softEditErrorDiffers || this._estData.Prm.SoftEditComment.Length == 0))
             {
                 this.TempViolation = this.SetViolation(grp, ruleName, ruleId, doubleValue, "", ViolationEditor.BestPracticesLabTrades, helpStringOverride, descStringOverride, dontShow, hideBypassField, null);
                 violations.Add(this.TempViolation);
@@ -823,15 +823,15 @@ namespace Ixrerio.Busi
                 {
                     return;
                 }
-                string text;
-                string text2;
+                string helpOverrideString;
+                string descOverrideString;
                 bool doNotShow;
                 bool hideBypassField;
-                if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Bsc_Page_Visited, rules, out text, out text2, out doNotShow, out hideBypassField) && !doNotShow)
+                if (!this.ShouldRun(ProjMasterInspectDataNew.Inspect_Bsc_Page_Visited, rules, out helpOverrideString, out descOverrideString, out doNotShow, out hideBypassField) && !doNotShow)
                 {
                     return;
                 }
-                this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Bsc_Page_Visited, 519, 0.0, "", ViolationEditor.BscPage, text, text2, doNotShow, hideBypassField, null);
+                this.TempViolation = this.SetViolation(grp, ProjMasterInspectDataNew.Inspect_Bsc_Page_Visited, 519, 0.0, "", ViolationEditor.BscPage, helpOverrideString, descOverrideString, doNotShow, hideBypassField, null);
                 violations.Add(this.TempViolation);
             }
         }
@@ -842,30 +842,30 @@ namespace Ixrerio.Busi
             {
                 return;
             }
-            string text;
-            string text2;
+            string supplementsHelpOverride;
+            string supplementsDescOverride;
             bool doNotShow;
             bool hideBypassField;
             bool doNotShow2;
             bool hideBypassField2;
-            string text3;
-            string text4;
-            string text5;
-            string text6;
+            string invoices1HelpOverride;
+            string invoices1DescOverride;
+            string invoices2HelpOverride;
+            string invoices2DescOverride;
             bool doNotShow3;
             bool hideBypassField3;
             // All three rule states are read up front. The vendor invoice checks run only if the
             // supplement check passes.
-            bool flag = this.ShouldRun(ProjMasterInspectDataNew.Inspect_Invoice_Supplements, rules, out text, out text2, out doNotShow3, out hideBypassField3);
-            bool flag2 = this.ShouldRun(ProjMasterInspectDataNew.Inspect_Vendor_Invoices_1, rules, out text3, out text4, out doNotShow, out hideBypassField);
-            bool flag3 = this.ShouldRun(ProjMasterInspectDataNew.Inspect_Vendor_Invoices_2, rules, out text5, out text6, out doNotShow2, out hideBypassField2);
+            bool runInvoiceSupplements = this.ShouldRun(ProjMasterInspectDataNew.Inspect_Invoice_Supplements, rules, out supplementsHelpOverride, out supplementsDescOverride, out doNotShow3, out hideBypassField3);
+            bool runVendorInvoices1 = this.ShouldRun(ProjMasterInspectDataNew.Inspect_Vendor_Invoices_1, rules, out invoices1HelpOverride, out invoices1DescOverride, out doNotShow, out hideBypassField);
+            bool runVendorInvoices2 = this.ShouldRun(ProjMasterInspectDataNew.Inspect_Vendor_Invoices_2, rules, out invoices2HelpOverride, out invoices2DescOverride, out doNotShow2, out hideBypassField2);
             // An invoice that is a supplement of a missing invoice stops the vendor invoice checks
             // for this pass.
-            if (!this.CheckInvoiceSupplements(grp, rules, flag, text, text2, doNotShow3, violations, hideBypassField3))
+            if (!this.CheckInvoiceSupplements(grp, rules, runInvoiceSupplements, supplementsHelpOverride, supplementsDescOverride, doNotShow3, violations, hideBypassField3))
             {
                 return;
             }
-            this.CheckVendorInvoices(grp, rules, flag2, flag3, text3, text5, text4, text6, doNotShow, doNotShow2, violations, hideBypassField, hideBypassField2);
+            this.CheckVendorInvoices(grp, rules, runVendorInvoices1, runVendorInvoices2, invoices1HelpOverride, invoices2HelpOverride, invoices1DescOverride, invoices2DescOverride, doNotShow, doNotShow2, violations, hideBypassField, hideBypassField2);
         }
 
         /// <summary>

@@ -593,8 +593,8 @@ namespace Core.Sys
 			internal byte[] ExtractAttrValue(out int len, bool fix = false)
 			{
 				this.SkipWhitespace();
-				byte str = this.ByteAt(0);
-				if (str != '\"' && str != '\'')
+				byte quoteChar = this.ByteAt(0);
+				if (quoteChar != '\"' && quoteChar != '\'')
 				{
 					len = 0;
 					return null;
@@ -612,7 +612,7 @@ namespace Core.Sys
 					byte c = this._buffer[this._bufPos];
 					if (c == '&')  // Translated char
 						this.FillFromNextTranslatedChar(ref curPos);
-					else if (c == str)
+					else if (c == quoteChar)
 					{
 						this._bufPos++;
 						len = curPos;

@@ -44,11 +44,11 @@ namespace Core.Sys
         public override bool Equals(object obj)
         {
             bool value = false;
-            ListItem obj2 = obj as ListItem;
-            if (obj2 != null)
+            ListItem otherItem = obj as ListItem;
+            if (otherItem != null)
             {
                 // Throws NullReferenceException if this instance was constructed with a null item.
-                value = _item.Equals(obj2.Item);
+                value = _item.Equals(otherItem.Item);
             }
             return value;
         }

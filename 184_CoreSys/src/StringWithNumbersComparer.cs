@@ -47,7 +47,7 @@ namespace Core.Sys {
       // CompareTo at the end.
       for (int i = 0; i < str1.Length && i < str2.Length; i++) {
 
-        int num;
+        int digitValue;
         bool stillIsNum = true;
         int j = i;
 
@@ -55,7 +55,7 @@ namespace Core.Sys {
 
           // Each character is tested on its own as a digit, and consecutive digits are collected
           // into num1.
-          if (Int32.TryParse(str1[j].ToString(), out num)) {
+          if (Int32.TryParse(str1[j].ToString(), out digitValue)) {
             num1 += str1[j].ToString();
             j++;
 
@@ -70,7 +70,7 @@ namespace Core.Sys {
 
         do {
 
-          if (Int32.TryParse(str2[j].ToString(), out num)) {
+          if (Int32.TryParse(str2[j].ToString(), out digitValue)) {
             num2 += str2[j].ToString();
             j++;
 

@@ -2473,9 +2473,9 @@ namespace Core.Sys
 
         protected XMLTag[] GetAttributes()
         {
-            int num = _ele.GetAttributeCount();
-            var tags = new XMLTag[num];
-            for (int i = 0; i < num; ++i)
+            int attrCount = _ele.GetAttributeCount();
+            var tags = new XMLTag[attrCount];
+            for (int i = 0; i < attrCount; ++i)
             {
                 XMLTag tag;
                 string val;
@@ -4164,8 +4164,8 @@ namespace Core.Sys
 				FileType = GetFileType(fileName),
 			};
 
-			bool tmp2 = !String.IsNullOrEmpty(externalPath);
-			if (tmp2)
+			bool hasExternalPath = !String.IsNullOrEmpty(externalPath);
+			if (hasExternalPath)
 			{
 				doc.Archived = true;
 				if (!isSet)
@@ -4176,7 +4176,7 @@ namespace Core.Sys
 
 			extFiles._extFilesDoc.Add(doc);
 
-			if (tmp2)
+			if (hasExternalPath)
 			{
 				AddPathFile(externalPath, bArray, fileName);
 			}
@@ -5431,16 +5431,16 @@ namespace Core.Sys
 			} while (j != -1);
 
 			name = xpath.Substring(i + 1);
-			int num = name.IndexOf('[');
-			if (num != -1)
+			int bracketIndex = name.IndexOf('[');
+			if (bracketIndex != -1)
 			{
 				int objs = name.IndexOf('=');
 				int jj = name.IndexOf(']');
 				if (objs != -1)
-					attributeName = name.Substring(num + 1, objs - (num + 1));
+					attributeName = name.Substring(bracketIndex + 1, objs - (bracketIndex + 1));
 				if (jj != -1)
 					attributeValue = name.Substring(objs + 1, jj - (objs + 1));
-				name = name.Substring(0, num);
+				name = name.Substring(0, bracketIndex);
 				element = GetByPath(element, name, attributeName, attributeValue);
 			}
 			else if (name.Length > 0 && element != null)

@@ -246,27 +246,27 @@ namespace Ixrerio.UI.ProjCalcFormula
 		/// </summary>
 		StringData[] GetStrings()
 		{
-			string str1, str2, str3;
+			string crossSectionLabel, interiorFootingLabel, exteriorFootingLabel;
 			
-			str1 = RS.PROJ_AS_CROSS_SECTION_SHOWN;
-			str2 = RS.PROJ_AS_INTERIOR_FOOTING;
-			str3 = RS.PROJ_AS_EXTERIOR_FOOTING;
+			crossSectionLabel = RS.PROJ_AS_CROSS_SECTION_SHOWN;
+			interiorFootingLabel = RS.PROJ_AS_INTERIOR_FOOTING;
+			exteriorFootingLabel = RS.PROJ_AS_EXTERIOR_FOOTING;
 
 			float stringAreasPoint = 8.25f;
 			StringData[] lsd = new StringData[3];
 			lsd[0] = new StringData(
 				new RectangleF( 27, 69, 230, 17) ,
-				str1,
+				crossSectionLabel,
 				stringAreasPoint,
 				StringAlignment.Near);
 			lsd[1] = new StringData(
 				new RectangleF(50, 130, 110, 17),
-				str2,
+				interiorFootingLabel,
 				stringAreasPoint,
 				StringAlignment.Far);
 			lsd[2] = new StringData(
 				new RectangleF( 57, 202, 150, 17) ,
-				str3,
+				exteriorFootingLabel,
 				stringAreasPoint,
 				StringAlignment.Near);
 			return lsd;

@@ -275,8 +275,8 @@ namespace Ixrerio.UI.PLControls {
 		public bool Equals(SearchCriteria sc) {
 			// The text is compared ignoring case, so "Pipe" and "pipe" count as equal; the split
 			// SearchStrings and ExactPhrase are not compared.
-			bool b1 = string.Compare(SearchString, sc.SearchString, true) == 0;
-			bool b2 = 
+			bool searchStringMatches = string.Compare(SearchString, sc.SearchString, true) == 0;
+			bool optionsMatch = 
 				PL == sc.PL && 
 				GlobalBurdens == sc.GlobalBurdens &&
 				TradeBurdens == sc.TradeBurdens &&
@@ -296,7 +296,7 @@ namespace Ixrerio.UI.PLControls {
 				ItemActivity == sc.ItemActivity;
 
 			// WordC and StringC are compared with ==, so their own equality rules apply.
-			return b1 && b2 && WordC == sc.WordC && StringC == sc.StringC;
+			return searchStringMatches && optionsMatch && WordC == sc.WordC && StringC == sc.StringC;
 		}
 
 		// Private section

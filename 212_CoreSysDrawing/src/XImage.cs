@@ -67,13 +67,13 @@ namespace Core.Sys.Drawing
 						// image decoded from it needs that stream.
 						if (annotationImageBytes == (null)) return new Bitmap(image);
 
-						using (MemoryStream ms2 = new MemoryStream(annotationImageBytes, false))
+						using (MemoryStream annotationStream = new MemoryStream(annotationImageBytes, false))
 						{
-							Image image2;
-							using (image2 = Image.FromStream(ms2, true))
+							Image annotationImage;
+							using (annotationImage = Image.FromStream(annotationStream, true))
 							{
-								ms2.Close();
-								Bitmap oBitMap = new Bitmap(image2.Width, image2.Height);
+								annotationStream.Close();
+								Bitmap oBitMap = new Bitmap(annotationImage.Width, annotationImage.Height);
 								using (Graphics oGraphics = Graphics.FromImage(oBitMap))
 								{
 									oGraphics.Clear(Color.White);
@@ -83,7 +83,7 @@ namespace Core.Sys.Drawing
 									oGraphics.DrawImageUnscaledAndClipped(image, border);
 									// The annotation is drawn second so that its opaque pixels
 									// cover the photo.
-									oGraphics.DrawImageUnscaledAndClipped(image2,new System.Drawing.Rectangle(0, 0, oBitMap.Width, oBitMap.Height));
+									oGraphics.DrawImageUnscaledAndClipped(annotationImage,new System.Drawing.Rectangle(0, 0, oBitMap.Width, oBitMap.Height));
 									oGraphics.Flush();
 								}
 								return oBitMap;
@@ -473,11 +473,11 @@ namespace Core.Sys.Drawing
 
 				if (dateTakenPropertyID != -1)
 				{
-					PropertyItem date1 = img.GetPropertyItem(dateTakenPropertyID);
+					PropertyItem dateTakenItem = img.GetPropertyItem(dateTakenPropertyID);
 
 					// EXIF dates have the fixed form "YYYY:MM:DD HH:MM:SS", so fields are read at
 					// fixed offsets, for example month at 5 and second at 17.
-					string result = UnicodeEncoding.UTF8.GetString(date1.Value, 0, date1.Value.Length);
+					string result = UnicodeEncoding.UTF8.GetString(dateTakenItem.Value, 0, dateTakenItem.Value.Length);
 					int year = Convert.ToInt32(result.Substring(0, 4));
 					int month = Convert.ToInt32(result.Substring(5, 2));
 					int day = Convert.ToInt32(result.Substring(8, 2));

@@ -886,83 +886,83 @@ namespace Core.Db.Database
         // Joined from 055's Table.8.cs: the insert ... select statement.
 		private string SQLInsertFromOtherTableStatement([Core.Sys.NotNull] Table sourceTbl, WhereConditions sourceWhere, [Core.Sys.NotNull] ColumnValue[] destValues, [Core.Sys.NotNull] ColumnMap cols, [Core.Sys.NotNull] IDataParameterCollection parameters)
 		{
-			StringBuilder stringBuilder = new StringBuilder(128);
-			StringBuilder stringBuilder2 = new StringBuilder(128);
-			stringBuilder.Append("(");
+			StringBuilder columnList = new StringBuilder(128);
+			StringBuilder selectList = new StringBuilder(128);
+			columnList.Append("(");
 			if (Driver == DriverEnum.Oracle && Layout.IdentityCol != -1)
 			{
 				Column column = Layout.Columns[Layout.IdentityCol];
-				stringBuilder.AppendFormat("{0},", SQLColumnName(column.GetName(Core.Interface.IDatabase.NameStyleEnum.Database), null));
-				stringBuilder2.AppendFormat("{0}.nextval,", SQLSequenceName(column));
+				columnList.AppendFormat("{0},", SQLColumnName(column.GetName(Core.Interface.IDatabase.NameStyleEnum.Database), null));
+				selectList.AppendFormat("{0}.nextval,", SQLSequenceName(column));
 			}
-			int num = destValues.Length;
-			for (int i = 0; i < num; i++)
+			int valueCount = destValues.Length;
+			for (int i = 0; i < valueCount; i++)
 			{
 				if (!Layout.Columns[destValues[i].Column].Identity)
 				{
-					Column column2 = Layout.Columns[destValues[i].Column];
-					stringBuilder.Append(SQLColumnName(column2.GetName(Core.Interface.IDatabase.NameStyleEnum.Database), null));
+					Column destColumn = Layout.Columns[destValues[i].Column];
+					columnList.Append(SQLColumnName(destColumn.GetName(Core.Interface.IDatabase.NameStyleEnum.Database), null));
 					int colNum;
 					// Mapped destination columns take the source column from alias "a"; unmapped
 					// ones take the given value.
 					if (cols.TryGetValue(destValues[i].Column, out colNum))
 					{
-						Column column3 = sourceTbl.Layout.Columns[colNum];
-						stringBuilder2.Append(SQLColumnName(column3.GetName(Core.Interface.IDatabase.NameStyleEnum.Database), "a"));
+						Column sourceColumn = sourceTbl.Layout.Columns[colNum];
+						selectList.Append(SQLColumnName(sourceColumn.GetName(Core.Interface.IDatabase.NameStyleEnum.Database), "a"));
 					}
 					else
 					{
-						stringBuilder2.Append(SQLColumnValue(column2, destValues[i].Value, parameters, false, "a"));
+						selectList.Append(SQLColumnValue(destColumn, destValues[i].Value, parameters, false, "a"));
 					}
-					if (i < num - 1)
+					if (i < valueCount - 1)
 					{
-						int num2 = i + 1;
-						if (num2 != num - 1 || !Layout.Columns[destValues[num2].Column].Identity)
+						int nextIndex = i + 1;
+						if (nextIndex != valueCount - 1 || !Layout.Columns[destValues[nextIndex].Column].Identity)
 						{
-							stringBuilder.Append(",");
-							stringBuilder2.Append(",");
+							columnList.Append(",");
+							selectList.Append(",");
 						}
 					}
 				}
 			}
-			stringBuilder.Append(")");
-			StringBuilder stringBuilder3 = new StringBuilder(128);
-			string text = sourceTbl.SQLWhereClause(sourceWhere, parameters, "a", new HashSet<string> { "a" });
-			StringBuilder stringBuilder4 = stringBuilder3;
+			columnList.Append(")");
+			StringBuilder statement = new StringBuilder(128);
+			string whereClause = sourceTbl.SQLWhereClause(sourceWhere, parameters, "a", new HashSet<string> { "a" });
+			StringBuilder statementBuilder = statement;
 			string format = "insert into {0} {1} select {2} from {3}{4}";
-			object[] array = new object[5];
-			array[0] = FullName;
-			array[1] = stringBuilder;
-			array[2] = stringBuilder2;
-			array[3] = sourceTbl.TableAsAlias("a");
-			array[4] = text;
-			stringBuilder4.AppendFormat(format, array);
-			return stringBuilder3.ToString();
+			object[] formatArgs = new object[5];
+			formatArgs[0] = FullName;
+			formatArgs[1] = columnList;
+			formatArgs[2] = selectList;
+			formatArgs[3] = sourceTbl.TableAsAlias("a");
+			formatArgs[4] = whereClause;
+			statementBuilder.AppendFormat(format, formatArgs);
+			return statement.ToString();
 		}
 
         // Joined from 055's Table.8.cs: the update from another table.
 		private string SQLUpdateFromOtherTableStatement([Core.Sys.NotNull] Table sourceTbl, WhereConditions sourceWhere, [Core.Sys.NotNull] ColumnMap cols, [Core.Sys.NotNull] IDataParameterCollection parameters)
 		{
-			StringBuilder stringBuilder = new StringBuilder(128);
+			StringBuilder setList = new StringBuilder(128);
 			foreach (KeyValuePair<int, int> item in cols)
 			{
 				int key = item.Key;
 				int value = item.Value;
-				if (stringBuilder.Length > 0)
+				if (setList.Length > 0)
 				{
-					stringBuilder.Append(",");
+					setList.Append(",");
 				}
-				stringBuilder.Append(SQLColumnName(key, null));
-				stringBuilder.Append("=(");
+				setList.Append(SQLColumnName(key, null));
+				setList.Append("=(");
 				// Each mapped column gets its own correlated subselect over the source table, with
 				// the same source filter repeated.
-				stringBuilder.Append(sourceTbl.SQLSelectStatement(new int[1] { value }, "a"));
-				stringBuilder.Append(sourceTbl.SQLWhereClause(sourceWhere, parameters, "a", new HashSet<string> { "a" }));
-				stringBuilder.Append(")");
+				setList.Append(sourceTbl.SQLSelectStatement(new int[1] { value }, "a"));
+				setList.Append(sourceTbl.SQLWhereClause(sourceWhere, parameters, "a", new HashSet<string> { "a" }));
+				setList.Append(")");
 			}
-			StringBuilder stringBuilder2 = new StringBuilder(128);
-			stringBuilder2.AppendFormat("update {0} set {1}", FullName, stringBuilder);
-			return stringBuilder2.ToString();
+			StringBuilder statement = new StringBuilder(128);
+			statement.AppendFormat("update {0} set {1}", FullName, setList);
+			return statement.ToString();
 		}
 
         // Joined from 055's Tables.cs: reading one blob value.

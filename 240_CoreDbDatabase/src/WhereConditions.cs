@@ -146,16 +146,16 @@ namespace Core.Db.Database
             if (obj is System.Collections.Generic.ICollection<object> list)
             {
                 System.Collections.Generic.List<object> peer = new System.Collections.Generic.List<object>(list.Count);
-                foreach (object obj2 in list)
+                foreach (object element in list)
                 {
-                    condition = obj2 as WhereCondition;
+                    condition = element as WhereCondition;
                     if (condition != null)
                     {
                         peer.Add(new WhereCondition(condition));
                     }
                     else
                     {
-                        conditions = obj2 as WhereConditions;
+                        conditions = element as WhereConditions;
                         if (conditions != null)
                         {
                             peer.Add(new WhereConditions(conditions));
@@ -264,11 +264,11 @@ namespace Core.Db.Database
             }
             else if (obj is WhereConditions conditions)
                 return conditions.AddToSimpleList(list, allowInList);
-            else if (obj is System.Collections.Generic.ICollection<object> array)
+            else if (obj is System.Collections.Generic.ICollection<object> items)
             {
-                foreach (object obj2 in array)
+                foreach (object element in items)
                 {
-                    if (!AddToSimpleList(obj2, list, allowInList))
+                    if (!AddToSimpleList(element, list, allowInList))
                         // We can deal only with one type, in whatever lay-out
                         return false;
                 }
@@ -358,10 +358,10 @@ namespace Core.Db.Database
                 return this;
 
             ModifiedColumn column = null;
-            var array = new System.Collections.Generic.List<object>();
-            if (!AddSingleColumnOrs(where, ref column, array))
+            var inValues = new System.Collections.Generic.List<object>();
+            if (!AddSingleColumnOrs(where, ref column, inValues))
                 return where;
-            return new WhereConditions(new WhereCondition(column, WhereCondition.CompareTypeEnum.InList, array.ToArray()));
+            return new WhereConditions(new WhereCondition(column, WhereCondition.CompareTypeEnum.InList, inValues.ToArray()));
         }
 
         bool AddObjectIfSameColumn(object obj, ref ModifiedColumn column, List<object> values)
@@ -384,11 +384,11 @@ namespace Core.Db.Database
             if (obj is WhereConditions where)
                 return AddSingleColumnOrs(where, ref column, values);
 
-            if (obj is System.Collections.Generic.List<object> array)
+            if (obj is System.Collections.Generic.List<object> items)
             {
-                for (int i = 0; i < array.Count; i++)
+                for (int i = 0; i < items.Count; i++)
                 {
-                    if (!AddObjectIfSameColumn(array[i], ref column, values))
+                    if (!AddObjectIfSameColumn(items[i], ref column, values))
                         return false;
                 }
 

@@ -171,7 +171,7 @@ namespace Core.Db.Tables
       if ((this.GetDataRows(selectColumns, whereConditions, null, out DataRowCollection rows) && (rows != null)) && (rows.Count != 0))
       {
         // If the stored text does not parse, it is overwritten with the new version.
-        if (int.TryParse(base.GetColumnAsString(3, rows[0]), out int num) && (version <= num))
+        if (int.TryParse(base.GetColumnAsString(3, rows[0]), out int storedVersion) && (version <= storedVersion))
         {
           return true;
         }
@@ -248,7 +248,7 @@ namespace Core.Db.Tables
       {
         return null;
       }
-      List<SharedInstanceDataSelectionItem> list2 = new List<SharedInstanceDataSelectionItem>();
+      List<SharedInstanceDataSelectionItem> items = new List<SharedInstanceDataSelectionItem>();
       foreach (DataRow row in rows)
       {
         if (row == null)
@@ -261,9 +261,9 @@ namespace Core.Db.Tables
           // One unreadable document makes the whole call return null instead of a partial list.
           return null;
         }
-        list2.Add(item);
+        items.Add(item);
       }
-      return list2;
+      return items;
     }
 
     public bool GetDocFromDataRow([CanBeNull] DataRow row, out XactDoc doc)
@@ -271,14 +271,14 @@ namespace Core.Db.Tables
       // Starts as true so a null row also yields a null document.
       bool mightBeUncompressedTextFile = true;
       doc = new XactDoc();
-      bool flag = (row != null) && base.GetDecompressedDocFromRow(4, row, doc, out mightBeUncompressedTextFile);
+      bool readOk = (row != null) && base.GetDecompressedDocFromRow(4, row, doc, out mightBeUncompressedTextFile);
       // Content that may be plain text is not treated as a document, so the document is set to
       // null even when the read reports success.
       if (mightBeUncompressedTextFile)
       {
         doc = null;
       }
-      return flag;
+      return readOk;
     }
 
     public override bool UpdateLayout(int layoutVersion, bool updateLayout, [CanBeNull] List<string> descriptionsOnly, out string reason)

@@ -1431,9 +1431,9 @@ namespace Core.Sys.ScaledXML
 				int pos = 0;
 				do
 				{
-					byte t2 = this._attrPool[pos];
-					byte t3 = this._attrPool[pos+1];
-					if(t2+t3*256 == (int)tag)
+					byte tagLow = this._attrPool[pos];
+					byte tagHigh = this._attrPool[pos+1];
+					if(tagLow+tagHigh*256 == (int)tag)
 					{
 						return pos;
 					}
@@ -1914,10 +1914,10 @@ namespace Core.Sys.ScaledXML
 
 		private int GetAttributeTag(ref int pos)
 		{
-			byte t2 = this._attrPool[pos];
-			byte t3 = this._attrPool[pos+1];
+			byte tagLow = this._attrPool[pos];
+			byte tagHigh = this._attrPool[pos+1];
 			pos += 2;
-			return t2+t3*256;
+			return tagLow+tagHigh*256;
 		}
 
 		private void WriteAttributeTag(XMLTag tag, ref int pos)

@@ -14,11 +14,11 @@ namespace Jalterel.Core.Calculations
         public static bool StringListContainsString(string list, string findStr)
         {
             // Entries are not trimmed, so " a" in the list does not match "a". A null list throws.
-            String[] list1 = list.Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            if (list1.Length == 0) return false;
-            foreach (String str in list1)
+            String[] entries = list.Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (entries.Length == 0) return false;
+            foreach (String entry in entries)
             {
-                if (String.Compare(findStr, str, StringComparison.OrdinalIgnoreCase) == 0)
+                if (String.Compare(findStr, entry, StringComparison.OrdinalIgnoreCase) == 0)
                     return true;
             }
             return false;

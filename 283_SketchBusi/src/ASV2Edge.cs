@@ -189,11 +189,11 @@ namespace Sketch.Busi
 
             List<LineSeg> list0 = new List<LineSeg>();
             List<LineSeg> list1 = new List<LineSeg>();
-            List<LineSeg> list = new List<LineSeg>();
+            List<LineSeg> overlaps = new List<LineSeg>();
             list0.Add(edge0.LineSeg);
             list1.Add(edge1.LineSeg);
-            LineSeg.GetOverlappingSegments(list0, list1, list, 0.001);
-            if (list.Count > 0)
+            LineSeg.GetOverlappingSegments(list0, list1, overlaps, 0.001);
+            if (overlaps.Count > 0)
             {
                 var d00 = pt00.Distance2D(pt10);
                 var d01 = pt00.Distance2D(pt11);

@@ -1636,8 +1636,8 @@ namespace Sketch.Busi
             {
                 Rounding = SktInchRoundingEnum.Foot,
             };
-            var str = sint.MakeEnglishString(area * 1524d, sint.Format);
-            sint.MakeUnit(str, ref area);
+            var englishText = sint.MakeEnglishString(area * 1524d, sint.Format);
+            sint.MakeUnit(englishText, ref area);
             area /= 1524d;
             return area;
         }
@@ -2490,7 +2490,7 @@ namespace Sketch.Busi
             {
                 forward = false;
             }
-            var num = 0.0;
+            var startShift = 0.0;
             var pos = startPt.Y;
             var increment = width;
             var buildNumber = _pDoc.BuildNumber;
@@ -2506,20 +2506,20 @@ namespace Sketch.Busi
                         // depth of 300 with an increment of 141 leaves 18. A remainder up to the
                         // minimum fill width moves the start line by the shortfall, so the last
                         // strip is not a sliver.
-                        num = (int)deltaY % (int)increment;
+                        startShift = (int)deltaY % (int)increment;
                     }
-                    if (num > 0.0 && num <= roomPtr.FloorMinFillCutWidth)
+                    if (startShift > 0.0 && startShift <= roomPtr.FloorMinFillCutWidth)
                     {
-                        num = roomPtr.FloorMinFillCutWidth - num;
+                        startShift = roomPtr.FloorMinFillCutWidth - startShift;
                     }
                     else
                     {
-                        num = 0.0;
+                        startShift = 0.0;
                     }
-                    pos += num;
+                    pos += startShift;
                     if (pos < pDueDateInRoomBoundingCube.Hi.Y && pos > pDueDateInRoomBoundingCube.Lo.Y)
                     {
-                        pos = startPt.Y - num;
+                        pos = startPt.Y - startShift;
                     }
                 }
             }
@@ -2532,23 +2532,23 @@ namespace Sketch.Busi
                 }
                 if (!increment.EQ0())
                 {
-                    num = (int)deltaY % (int)increment;
+                    startShift = (int)deltaY % (int)increment;
                 }
-                if (num > 0.0 && num <= roomPtr.FloorMinFillCutWidth)
+                if (startShift > 0.0 && startShift <= roomPtr.FloorMinFillCutWidth)
                 {
-                    num = roomPtr.FloorMinFillCutWidth - num;
+                    startShift = roomPtr.FloorMinFillCutWidth - startShift;
                 }
                 else
                 {
-                    num = 0.0;
+                    startShift = 0.0;
                 }
 
                 if (buildNumber < SketchBuildNumberEnum.BUILD_2019_FEB_XO)
                 {
-                    pos += num;
+                    pos += startShift;
                     if (pos < pDueDateInRoomBoundingCube.Hi.Y && pos > pDueDateInRoomBoundingCube.Lo.Y)
                     {
-                        pos = startPt.Y - num;
+                        pos = startPt.Y - startShift;
                     }
                 }
                 else
@@ -2561,16 +2561,16 @@ namespace Sketch.Busi
                     {
                         if (distanceToHi < distanceToLo)
                         {
-                            pos = pDueDateInRoomBoundingCube.Hi.Y + num;
+                            pos = pDueDateInRoomBoundingCube.Hi.Y + startShift;
                         }
                         else
                         {
-                            pos = pDueDateInRoomBoundingCube.Lo.Y - num;
+                            pos = pDueDateInRoomBoundingCube.Lo.Y - startShift;
                         }
                     }
                     else
                     {
-                        pos += num;
+                        pos += startShift;
                     }
                 }
             }
@@ -2729,22 +2729,22 @@ namespace Sketch.Busi
             }
             if (pMatGroup.FLR_RPL_BS.Contains(group.ID))
             {
-                var num = _groupTotals[name]["FLR_RPL_BS"];
-                num += val;
+                var bsTotal = _groupTotals[name]["FLR_RPL_BS"];
+                bsTotal += val;
                 // Each total is rounded through the unit converter and then to two decimals.
-                num = RoundFlooring(num);
-                num = SketchMath.RoundDoubleToZeroth(num * 100.0) / 100.0;
-                _groupTotals[name]["FLR_RPL_BS"] = num;
+                bsTotal = RoundFlooring(bsTotal);
+                bsTotal = SketchMath.RoundDoubleToZeroth(bsTotal * 100.0) / 100.0;
+                _groupTotals[name]["FLR_RPL_BS"] = bsTotal;
             }
             if (!pMatGroup.FLR_RPL.Contains(group.ID))
             {
                 return;
             }
-            var num2 = _groupTotals[name]["FLR_RPL"];
-            num2 += val;
-            num2 = RoundFlooring(num2);
-            num2 = SketchMath.RoundDoubleToZeroth(num2 * 100.0) / 100.0;
-            _groupTotals[name]["FLR_RPL"] = num2;
+            var rplTotal = _groupTotals[name]["FLR_RPL"];
+            rplTotal += val;
+            rplTotal = RoundFlooring(rplTotal);
+            rplTotal = SketchMath.RoundDoubleToZeroth(rplTotal * 100.0) / 100.0;
+            _groupTotals[name]["FLR_RPL"] = rplTotal;
         }
 
         private void AddCutsTotalToRoom(MaterialGroup pMatGroup, CoveringCut.CutType type, out double areaOfCuts)

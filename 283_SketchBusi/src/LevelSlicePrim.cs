@@ -101,8 +101,8 @@ namespace Sketch.Busi
         // slice stays a whole number of rounding steps above the base. For example, with base 100,
         // rounding 10 and Z 137: round(3.7) = 4, so the height is 100 + 40 = 140.
         double baseElevation = _baseElevationSect != null ? _baseElevationSect.Elevation : 0.0;
-        double num = Math.Round((point.Z - baseElevation) / view.MsrRounding) * view.MsrRounding + baseElevation;
-        _pSlice.Elevation = num;
+        double roundedElevation = Math.Round((point.Z - baseElevation) / view.MsrRounding) * view.MsrRounding + baseElevation;
+        _pSlice.Elevation = roundedElevation;
         UpdateIntersectWalls(_pSlice);
         Property.UpdateAfterSetProperty(_tempDoc, _tempLevel, _pSlice.UpdateFlag);
         GetMeasurements(view);
@@ -225,10 +225,10 @@ namespace Sketch.Busi
       // This finds the lowest listed slice at or below the requested height. On a tie, LE picks
       // the later index. If one is found, it is reused as the base; otherwise a new slice is
       // created at that height with no joist height.
-      int index1 = -1;
-      for (int index2 = 0; index2 < _addedSlices.Count; ++index2)
+      int baseSliceIndex = -1;
+      for (int sliceIndex = 0; sliceIndex < _addedSlices.Count; ++sliceIndex)
       {
-        LevelSlice addedSlice = _addedSlices[index2];
+        LevelSlice addedSlice = _addedSlices[sliceIndex];
         if (addedSlice.IsBaseElevationSlice)
         {
           // If the current base is already at this height, nothing changes, and its flag is not
@@ -240,16 +240,16 @@ namespace Sketch.Busi
         if (SktMathExt.LE(addedSlice.Elevation, baseElevation))
         {
           baseElevation = addedSlice.Elevation;
-          index1 = index2;
+          baseSliceIndex = sliceIndex;
         }
       }
-      if (index1 >= 0)
+      if (baseSliceIndex >= 0)
       {
-        _baseElevationSect = _addedSlices[index1];
-        _addedSlices[index1].IsBaseElevationSlice = true;
+        _baseElevationSect = _addedSlices[baseSliceIndex];
+        _addedSlices[baseSliceIndex].IsBaseElevationSlice = true;
         ExteriorSurfaces surfaces = new ExteriorSurfaces();
         RoofWalls roofs = new RoofWalls();
-        _addedSlices[index1].UpdateIntersections(roofs, surfaces, 0.0);
+        _addedSlices[baseSliceIndex].UpdateIntersections(roofs, surfaces, 0.0);
       }
       else
       {
@@ -280,22 +280,22 @@ namespace Sketch.Busi
       {
         // The slice is raised to the highest point of any exterior surface or roof polygon on the
         // level. If the level has neither, this stays at double.MinValue.
-        double val1 = double.MinValue;
+        double maxHeight = double.MinValue;
         foreach (ExteriorSurface exteriorSurface in _level.GetExteriorSurfaces())
         {
-          if (exteriorSurface.GetMaxHeight() > val1)
-            val1 = exteriorSurface.GetMaxHeight();
+          if (exteriorSurface.GetMaxHeight() > maxHeight)
+            maxHeight = exteriorSurface.GetMaxHeight();
         }
         foreach (RoofWall roofWall in _level.GetRoofWalls())
         {
           foreach (Polygon poly in roofWall.GetPolys())
           {
             double maxZ = poly.GetMaxZ();
-            if (maxZ > val1)
-              val1 = maxZ;
+            if (maxZ > maxHeight)
+              maxHeight = maxZ;
           }
         }
-        _pSlice.Elevation = val1;
+        _pSlice.Elevation = maxHeight;
         UpdateIntersectWalls(_pSlice);
         IsActiveSliceAtTop = true;
         Property.UpdateAfterSetProperty(_tempDoc, _tempLevel, _pSlice.UpdateFlag);
@@ -364,16 +364,16 @@ namespace Sketch.Busi
 
     private int GetSliceIndex(SktID sliceID)
     {
-      int num = -1;
+      int sliceIndex = -1;
       for (int index = 0; index < _addedSlices.Count; ++index)
       {
         if (((Base) _addedSlices[index]).ID == sliceID)
         {
-          num = index;
+          sliceIndex = index;
           break;
         }
       }
-      return num;
+      return sliceIndex;
     }
 
     public void CleanUpAllSlices()
@@ -385,7 +385,7 @@ namespace Sketch.Busi
 
     public void SortLevelSlices()
     {
-      _addedSlices.Sort(new Comparison<LevelSlice>((LevelSlice sector, LevelSlice sector1) => sector.Elevation.CompareTo(sector1.Elevation)));
+      _addedSlices.Sort(new Comparison<LevelSlice>((LevelSlice sliceA, LevelSlice sliceB) => sliceA.Elevation.CompareTo(sliceB.Elevation)));
     }
 
     public LevelSlice GetBaseSlice()
@@ -460,22 +460,22 @@ namespace Sketch.Busi
       }
       LevelSlice addedSlice = _addedSlices[index];
       Polygon interiorPolygon = addedSlice.InteriorPolygon;
-      PointD hi1 = interiorPolygon.GetBoundingCube().Hi;
+      PointD nearestPoint = interiorPolygon.GetBoundingCube().Hi;
       if (view != null)
       {
         view.GetCamera(out PointD pos, out PointD _, out PointD _);
-        double hi2 = pos.Distance(hi1);
-        foreach (PointD hi3 in (GeomD) interiorPolygon)
+        double nearestDistance = pos.Distance(nearestPoint);
+        foreach (PointD vertex in (GeomD) interiorPolygon)
         {
-          double num = pos.Distance(hi3);
-          if (SktMathExt.LT(num, hi2))
+          double distance = pos.Distance(vertex);
+          if (SktMathExt.LT(distance, nearestDistance))
           {
-            hi1 = hi3;
-            hi2 = num;
+            nearestPoint = vertex;
+            nearestDistance = distance;
           }
         }
       }
-      hotSpot = hi1.SetZ(addedSlice.Elevation);
+      hotSpot = nearestPoint.SetZ(addedSlice.Elevation);
       return true;
     }
 
@@ -551,7 +551,7 @@ namespace Sketch.Busi
       pt1 = pt0 = PointD.Origin;
       if (!mmt.Is3D)
         return false;
-      int num = (int) mmt.GetID();
+      int measurementID = (int) mmt.GetID();
       LevelSlice baseElevationSect = _baseElevationSect;
       LevelSlice pSlice = _pSlice;
       if (mmt.GetID() == 0U)
@@ -584,20 +584,20 @@ namespace Sketch.Busi
         mmt.Container3D.Add((LinearMeasurementConstraint) new LMC_OffsetOnPolygonExtentsPerpSeg(interiorPolygon, 0.0, 1.0, CameraConstraint.None));
         return true;
       }
-      if (num <= 0 || num > _addedSlices.Count)
+      if (measurementID <= 0 || measurementID > _addedSlices.Count)
         return false;
       pSlice = _addedSlices[(int) mmt.GetID() - 1];
       // Each slice is measured from the slice below it, and the first slice is measured from the
       // base. A dragged slice that lies between the two becomes the lower end.
-      if (num > 1)
+      if (measurementID > 1)
         baseElevationSect = _addedSlices[(int) mmt.GetID() - 2];
       if (_pSlice.Elevation < pSlice.Elevation && _pSlice.Elevation > baseElevationSect.Elevation)
         baseElevationSect = _pSlice;
-      Polygon interiorPolygon1 = pSlice.InteriorPolygon;
-      pt0 = interiorPolygon1.GetCenterPoint();
+      Polygon slicePolygon = pSlice.InteriorPolygon;
+      pt0 = slicePolygon.GetCenterPoint();
       pt0 = pt0.SetZ(pSlice.Elevation - pSlice.JoistHeight);
       pt1 = pt0.SetZ(baseElevationSect.Elevation);
-      mmt.Container3D.Add((LinearMeasurementConstraint) new LMC_OffsetOnPolygonExtentsPerpSeg(interiorPolygon1, 0.0, 1.0, CameraConstraint.None));
+      mmt.Container3D.Add((LinearMeasurementConstraint) new LMC_OffsetOnPolygonExtentsPerpSeg(slicePolygon, 0.0, 1.0, CameraConstraint.None));
       return true;
     }
 

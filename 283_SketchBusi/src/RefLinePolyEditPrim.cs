@@ -84,10 +84,10 @@ namespace Sketch.Busi
             // Rounds to the nearest increment. For example, 50 degrees divided by 22.5 is about
             // 2.22, which rounds to 2. The doubling means QuickSin and QuickCos take their angle
             // in steps half that size.
-            int num = 2 * (int)Math.Round(angle360 / ANGLE_INCREMENT);
-            double num1 = Angle.QuickSin(num);
-            double num2 = Angle.QuickCos(num);
-            var pt = new PointD(num2, num1, 0.0);
+            int quickAngle = 2 * (int)Math.Round(angle360 / ANGLE_INCREMENT);
+            double snappedSin = Angle.QuickSin(quickAngle);
+            double snappedCos = Angle.QuickCos(quickAngle);
+            var pt = new PointD(snappedCos, snappedSin, 0.0);
             // The snapped direction keeps the length within the plane, so only the angle changes.
             pt *= magnitudeXy;
             return m.Transform(pt);
@@ -131,13 +131,13 @@ namespace Sketch.Busi
         {
             pt0 = _poly.P0;
             pt1 = _poly.P1;
-            double num = EditHandle.EditHandleSize();
+            double handleSize = EditHandle.EditHandleSize();
             PointD vector = RefLine.GetContainerNormal();
             PointD pt = PointD.CrossProduct(vector, RefLine.GetLine().GetEdgeVector(0));
             // Offsets the dimension by half a handle size off the surface and by one handle size
             // sideways from the line.
-            mmt.Container3D.Add(new LMC_OffsetAlongVec(vector, num / 2.0, false, true));
-            mmt.Container3D.Add(new LMC_OffsetAlongVec(pt, num, false, true));
+            mmt.Container3D.Add(new LMC_OffsetAlongVec(vector, handleSize / 2.0, false, true));
+            mmt.Container3D.Add(new LMC_OffsetAlongVec(pt, handleSize, false, true));
             return true;
         }
     }

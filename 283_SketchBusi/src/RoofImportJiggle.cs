@@ -210,35 +210,35 @@ namespace Sketch.Busi
         oldPoly0.ReplacePointXY( ptEnd, ptInt );
 
         // If ptEnd is not found in poly2, the insert index works out from the not-found value.
-        int num5 = poly2.FindPointXY( ptEnd, 0.001 );
-        oldPoly1.InsertPoint( num5 + 1, ptInt );
+        int matchIndex = poly2.FindPointXY( ptEnd, 0.001 );
+        oldPoly1.InsertPoint( matchIndex + 1, ptInt );
       }
 
       if ( poly.IsPtInside( ptInt2, false ) )
       {
-        PointD point7 = poly.GetPoint( index0 );
-        oldPoly0.ReplacePointXY( point7, ptInt2 );
+        PointD ptStart = poly.GetPoint( index0 );
+        oldPoly0.ReplacePointXY( ptStart, ptInt2 );
 
-        int num9 = poly2.FindPointXY( point7, 0.001 );
-        oldPoly1.InsertPoint( num9 + 1, ptInt2 );
+        int matchIndex = poly2.FindPointXY( ptStart, 0.001 );
+        oldPoly1.InsertPoint( matchIndex + 1, ptInt2 );
       }
 
       if ( poly2.IsPtInside( ptInt3, false ) )
       {
-        PointD point21 = poly2.CircGetPoint( index1 + 1 );
-        oldPoly1.ReplacePointXY( point21, ptInt3 );
+        PointD ptEnd = poly2.CircGetPoint( index1 + 1 );
+        oldPoly1.ReplacePointXY( ptEnd, ptInt3 );
 
-        int num17 = poly.FindPointXY( point21, 0.001 );
-        oldPoly0.InsertPoint( num17 + 1, ptInt3 );
+        int matchIndex = poly.FindPointXY( ptEnd, 0.001 );
+        oldPoly0.InsertPoint( matchIndex + 1, ptInt3 );
       }
 
       if ( poly2.IsPtInside( ptInt4, false ) )
       {
-        PointD point27 = poly2.GetPoint( index1 );
-        oldPoly1.ReplacePointXY( point27, ptInt4 );
+        PointD ptStart = poly2.GetPoint( index1 );
+        oldPoly1.ReplacePointXY( ptStart, ptInt4 );
 
-        int num21 = poly.FindPointXY( point27, 0.001 );
-        oldPoly0.InsertPoint( num21 + 1, ptInt4 );
+        int matchIndex = poly.FindPointXY( ptStart, 0.001 );
+        oldPoly0.InsertPoint( matchIndex + 1, ptInt4 );
       }
 
       poly.Set( oldPoly0 );

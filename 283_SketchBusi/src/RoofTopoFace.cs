@@ -81,20 +81,20 @@ namespace Sketch.Busi
 		/// </summary>
 		public double GetNetArea(bool isMetric)
 		{
-			double num = GetPolygon.Area();
-			double num2 = 0.0;
+			double outlineArea = GetPolygon.Area();
+			double holesArea = 0.0;
 			if (_holes != null)
 			{
 				foreach (RoofTopoHole value in _holes.Values)
 				{
-					num2 += value.GetPolygon.Area();
+					holesArea += value.GetPolygon.Area();
 				}
 			}
-			double value2 = num - num2;
-			double num3 = (isMetric ? 5000 : 1524);
-			num3 *= num3;
-			value2 /= num3;
-			return System.Math.Max(0.0, value2);
+			double netArea = outlineArea - holesArea;
+			double areaScale = (isMetric ? 5000 : 1524);
+			areaScale *= areaScale;
+			netArea /= areaScale;
+			return System.Math.Max(0.0, netArea);
 		}
 
 		/// <summary>

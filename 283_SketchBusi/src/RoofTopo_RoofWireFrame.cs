@@ -34,48 +34,48 @@ namespace Sketch.Busi
 			{
 				return;
 			}
-			List<TopoID> list = new List<TopoID>(polygonAsRoofWireLines.Count);
-			foreach (RoofWireLine item in polygonAsRoofWireLines)
+			List<TopoID> outlineLineIDs = new List<TopoID>(polygonAsRoofWireLines.Count);
+			foreach (RoofWireLine wireLine in polygonAsRoofWireLines)
 			{
-				RoofTopoLine roofTopoLine = AddLine(item, rwFrame, rwFace);
+				RoofTopoLine roofTopoLine = AddLine(wireLine, rwFrame, rwFace);
 				// Lines whose end points cannot be found are left out, which can leave the outline
 				// open.
 				if (roofTopoLine != null)
 				{
-					list.Add(roofTopoLine.TopoID);
+					outlineLineIDs.Add(roofTopoLine.TopoID);
 				}
 			}
 			List<SktID> holeSrcIds = new List<SktID>();
 			List<RoofWireLines> holesAsRoofWireLines = rwFace.GetHolesAsRoofWireLines(holeSrcIds);
-			List<RoofTopoHole> list2 = null;
+			List<RoofTopoHole> holes = null;
 			if (holesAsRoofWireLines != null && holesAsRoofWireLines.Count > 0)
 			{
-				list2 = new List<RoofTopoHole>(holesAsRoofWireLines.Count);
-				int num = 0;
-				foreach (RoofWireLines item2 in holesAsRoofWireLines)
+				holes = new List<RoofTopoHole>(holesAsRoofWireLines.Count);
+				int holeIndex = 0;
+				foreach (RoofWireLines holeWireLines in holesAsRoofWireLines)
 				{
-					List<RoofWireLine> list3 = item2;
-					List<TopoID> list4 = new List<TopoID>(list3.Count);
-					foreach (RoofWireLine item3 in list3)
+					List<RoofWireLine> holeLines = holeWireLines;
+					List<TopoID> holeLineIDs = new List<TopoID>(holeLines.Count);
+					foreach (RoofWireLine holeWireLine in holeLines)
 					{
-						RoofTopoLine roofTopoLine2 = AddLine(item3, rwFrame, rwFace);
-						if (roofTopoLine2 != null)
+						RoofTopoLine holeTopoLine = AddLine(holeWireLine, rwFrame, rwFace);
+						if (holeTopoLine != null)
 						{
 							// Sets the flag on the shared line, so a line already used by another
 							// face is marked as well.
-							roofTopoLine2.IsHole = true;
-							list4.Add(roofTopoLine2.TopoID);
+							holeTopoLine.IsHole = true;
+							holeLineIDs.Add(holeTopoLine.TopoID);
 						}
 					}
 					// Hole source IDs are matched to hole outlines by position, so both lists must
 					// line up.
-					SktID srcID = holeSrcIds[num];
-					RoofTopoHole roofTopoHole = new RoofTopoHole(NextID(srcID), srcID, rwFace.FacePlaneEq, list4);
-					list2.Add(roofTopoHole);
-					num++;
+					SktID srcID = holeSrcIds[holeIndex];
+					RoofTopoHole roofTopoHole = new RoofTopoHole(NextID(srcID), srcID, rwFace.FacePlaneEq, holeLineIDs);
+					holes.Add(roofTopoHole);
+					holeIndex++;
 				}
 			}
-			RoofTopoFace face = new RoofTopoFace(this, NextID(rwFace.ID), rwFace.ID, rwFace.FacePlaneEq, list, list2);
+			RoofTopoFace face = new RoofTopoFace(this, NextID(rwFace.ID), rwFace.ID, rwFace.FacePlaneEq, outlineLineIDs, holes);
 			AddFace(face);
 		}
 

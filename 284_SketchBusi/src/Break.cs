@@ -410,13 +410,13 @@ namespace Sketch.Busi
 						_endT = _startT;
 					}
 				}
-				Base obj = _pObj;
+				Base targetObj = _pObj;
 				LineSeg seg = _origSeg;
 				if (_pObj.IsA(TypeID.Wall) && Is3D)
 				{
 					WallSurface surf = NearestWallSurface;
-					obj = surf;
-					if (obj == null)
+					targetObj = surf;
+					if (targetObj == null)
 					{
 						return false;
 					}
@@ -424,7 +424,7 @@ namespace Sketch.Busi
 					// and a wall with no nearest surface gets no handles.
 					seg = surf.GetSurfaceLine().SnapLine(_origSeg, 1e-06);
 				}
-				BoundingCube extents = obj.GetBoundingCube(dp);
+				BoundingCube extents = targetObj.GetBoundingCube(dp);
 				// Handles are raised to half the object's height so they sit mid-height on the
 				// element.
 				double height = extents.DeltaZ / 2;

@@ -1885,20 +1885,20 @@ namespace Sketch.Busi
                 while (true)
                 {
                     // append an index to the tag to emulate a repeating element
-                    var str = (idx == 0) ? "" : idx.ToString();
+                    var tagSuffix = (idx == 0) ? "" : idx.ToString();
 
                     string scriptTmp = "", profileDefaultsScriptTmp = "";
                     int engineVerTmp = 0;
 
-                    if (!stream.ReadEditorText(ref scriptTmp, ATTR_SKT_VALBENIX_ITEMS_SCRIPT + str))
+                    if (!stream.ReadEditorText(ref scriptTmp, ATTR_SKT_VALBENIX_ITEMS_SCRIPT + tagSuffix))
                         break;
 
-                    stream.ReadEditorText(ref profileDefaultsScriptTmp, ATTR_SKT_VALBENIX_ITEMS_PROFILE_DEFAULTS + str);
-                    stream.ReadField(ATTR_SKT_VALBENIX_ITEMS_ENGINE_VER + str, ref engineVerTmp);
+                    stream.ReadEditorText(ref profileDefaultsScriptTmp, ATTR_SKT_VALBENIX_ITEMS_PROFILE_DEFAULTS + tagSuffix);
+                    stream.ReadField(ATTR_SKT_VALBENIX_ITEMS_ENGINE_VER + tagSuffix, ref engineVerTmp);
 
                     // Entries with no type tag are read as Desktop.
                     int iScriptType = (int)ScriptType.Roof;
-                    stream.ReadField(ATTR_SKT_VALBENIX_ITEMS_SCRIPT_TYPE + str, ref iScriptType);
+                    stream.ReadField(ATTR_SKT_VALBENIX_ITEMS_SCRIPT_TYPE + tagSuffix, ref iScriptType);
                     var scriptType = (ScriptType) iScriptType;
 
                     if (scriptTmp.Length > 0)
@@ -1925,11 +1925,11 @@ namespace Sketch.Busi
                 {
                     foreach (var scriptData in itmLst)
                     {
-                        string str = (cnt == 0) ? "" : cnt.ToString();
-                        stream.WriteEditorText(ATTR_SKT_VALBENIX_ITEMS_SCRIPT + str, scriptData.Script, false);
-                        stream.WriteEditorText(ATTR_SKT_VALBENIX_ITEMS_PROFILE_DEFAULTS + str, scriptData.ProfileDefaults, false);
-                        stream.WriteField(ATTR_SKT_VALBENIX_ITEMS_ENGINE_VER + str, scriptData.EngineVersion, false);
-                        stream.WriteField(ATTR_SKT_VALBENIX_ITEMS_SCRIPT_TYPE + str, (int) scriptData.ScriptType, false);
+                        string tagSuffix = (cnt == 0) ? "" : cnt.ToString();
+                        stream.WriteEditorText(ATTR_SKT_VALBENIX_ITEMS_SCRIPT + tagSuffix, scriptData.Script, false);
+                        stream.WriteEditorText(ATTR_SKT_VALBENIX_ITEMS_PROFILE_DEFAULTS + tagSuffix, scriptData.ProfileDefaults, false);
+                        stream.WriteField(ATTR_SKT_VALBENIX_ITEMS_ENGINE_VER + tagSuffix, scriptData.EngineVersion, false);
+                        stream.WriteField(ATTR_SKT_VALBENIX_ITEMS_SCRIPT_TYPE + tagSuffix, (int) scriptData.ScriptType, false);
                         ++cnt;
                     }
                 }

@@ -39,26 +39,26 @@ namespace Sketch.Busi {
 		/// subtracts one.
 		/// </summary>
 		private static int GetVerdict(GraphExteriorSurface.GraphParams gp, int wallCount, double ratio, double xTotal, double heightOfSectionToAdd, double heightSoFar) {
-			int num = 0;
+			int verdict = 0;
 			// Height mismatch only counts once the page already has height; 7620.0 is the allowed
 			// absolute difference between the new section's height and the height so far.
 			if (heightSoFar > 0.0) {
-				double num1 = heightOfSectionToAdd - heightSoFar;
-				double num2 = Math.Abs(num1);
-				if (num2 > 7620.0)
-					--num;
+				double heightDifference = heightOfSectionToAdd - heightSoFar;
+				double absHeightDifference = Math.Abs(heightDifference);
+				if (absHeightDifference > 7620.0)
+					--verdict;
 			}
 			if (wallCount < gp.LowerWallCount)
-				++num;
+				++verdict;
 			if (wallCount > gp.UpperWallCount)
-				--num;
+				--verdict;
 			if (ratio < gp.LowerRatio)
-				++num;
+				++verdict;
 			if (ratio > gp.UpperRatio)
-				--num;
+				--verdict;
 			if (xTotal > gp.MaxPageWidth)
-				--num;
-			return num;
+				--verdict;
+			return verdict;
 		}
 
 		/// <summary>
@@ -81,8 +81,8 @@ namespace Sketch.Busi {
 					GraphExteriorSurface.UnfoldBounds bounds2 = groups[index - 1].Bounds;
 					// Gap beyond the required spacing; translating by its negative closes the dead
 					// space and can also widen a gap that is too narrow.
-					double num = bounds1.Xmin - bounds2.Xmax - gp.SpacingBetweenUELineWithinUEPage;
-					mat4.Translate(new PointD(-num, 0.0, 0.0));
+					double extraGap = bounds1.Xmin - bounds2.Xmax - gp.SpacingBetweenUELineWithinUEPage;
+					mat4.Translate(new PointD(-extraGap, 0.0, 0.0));
 				}
 				foreach (GraphExteriorSurface.UnfoldElement unfoldElement in unfoldElementGroup.List)
 					unfoldElement.MyChildrenAndITransformToTotalTransformAndApplyAndUpdatePagePolys(mat4);
@@ -97,27 +97,27 @@ namespace Sketch.Busi {
 			List<GraphExteriorSurface.UnfoldElementGroup> unfoldElementGroupList = new List<GraphExteriorSurface.UnfoldElementGroup>();
 			for (int index1 = 0; index1 < uel.Count; ++index1) {
 				GraphExteriorSurface.UnfoldBounds singleBounds = stats[index1].SingleBounds;
-				bool flag = false;
+				bool addedToGroup = false;
 				foreach (GraphExteriorSurface.UnfoldElementGroup unfoldElementGroup in unfoldElementGroupList) {
 					if (unfoldElementGroup.DoesOverlapXThisGroup(singleBounds, gp.SpacingBetweenUELineWithinUEPage)) {
 						unfoldElementGroup.Add(singleBounds, uel[index1]);
-						flag = true;
+						addedToGroup = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!addedToGroup)
 					unfoldElementGroupList.Add(new GraphExteriorSurface.UnfoldElementGroup(singleBounds, uel[index1]));
 			}
 			// A merge can make a group overlap one it was earlier checked against, so merging
 			// repeats until a full pass changes nothing. The inner loop runs backward so RemoveAt
 			// does not skip entries.
-			bool flag1 = true;
-			while (flag1) {
-				flag1 = false;
+			bool merged = true;
+			while (merged) {
+				merged = false;
 				for (int index1 = 0; index1 < unfoldElementGroupList.Count; ++index1) {
 					for (int index2 = unfoldElementGroupList.Count - 1; index2 > index1; --index2) {
 						if (unfoldElementGroupList[index1].DoesOverlapXThisGroup(unfoldElementGroupList[index2], gp.SpacingBetweenUELineWithinUEPage)) {
-							flag1 = true;
+							merged = true;
 							unfoldElementGroupList[index1].Add(unfoldElementGroupList[index2]);
 							unfoldElementGroupList.RemoveAt(index2);
 						}
@@ -138,19 +138,19 @@ namespace Sketch.Busi {
 		private static int CompareByCycleSideArea(List<GraphExteriorSurface.UnfoldElement> a, List<GraphExteriorSurface.UnfoldElement> b) {
 			int cycle1 = a[0].Cycle;
 			int cycle2 = b[0].Cycle;
-			int num1 = cycle1.CompareTo(cycle2);
-			if (num1 != 0)
-				return num1;
-			int num2;
+			int cycleComparison = cycle1.CompareTo(cycle2);
+			if (cycleComparison != 0)
+				return cycleComparison;
+			int sideA;
 			// A node with no side recorded for its cycle sorts after every node that has one.
-			if (!a[0].Node.CycleSides.TryGetValue(cycle1, out num2))
-				num2 = int.MaxValue;
-			int num3;
-			if (!b[0].Node.CycleSides.TryGetValue(cycle2, out num3))
-				num3 = int.MaxValue;
-			int num4 = num2.CompareTo(num3);
-			if (num4 != 0)
-				return num4;
+			if (!a[0].Node.CycleSides.TryGetValue(cycle1, out sideA))
+				sideA = int.MaxValue;
+			int sideB;
+			if (!b[0].Node.CycleSides.TryGetValue(cycle2, out sideB))
+				sideB = int.MaxValue;
+			int sideComparison = sideA.CompareTo(sideB);
+			if (sideComparison != 0)
+				return sideComparison;
 			double area1 = GraphExteriorSurface.GetArea(a);
 			// Area is compared b to a so larger areas sort first.
 			return GraphExteriorSurface.GetArea(b).CompareTo(area1);
@@ -159,23 +159,23 @@ namespace Sketch.Busi {
 		private static int CompareByCycleparentCycleSideArea(List<GraphExteriorSurface.UnfoldElement> a, List<GraphExteriorSurface.UnfoldElement> b) {
 			int parent1 = a[0].SmallestCycleParent;
 			int parent2 = b[0].SmallestCycleParent;
-			int num1 = parent1.CompareTo(parent2);
-			if (num1 != 0)
-				return num1;
+			int parentComparison = parent1.CompareTo(parent2);
+			if (parentComparison != 0)
+				return parentComparison;
 			int cycle1 = a[0].Cycle;
 			int cycle2 = b[0].Cycle;
-			int num2 = cycle1.CompareTo(cycle2);
-			if (num2 != 0)
-				return num2;
-			int num3;
-			if (!a[0].Node.CycleSides.TryGetValue(cycle1, out num3))
-				num3 = int.MaxValue;
-			int num4;
-			if (!b[0].Node.CycleSides.TryGetValue(cycle2, out num4))
-				num4 = int.MaxValue;
-			int num5 = num3.CompareTo(num4);
-			if (num5 != 0)
-				return num5;
+			int cycleComparison = cycle1.CompareTo(cycle2);
+			if (cycleComparison != 0)
+				return cycleComparison;
+			int sideA;
+			if (!a[0].Node.CycleSides.TryGetValue(cycle1, out sideA))
+				sideA = int.MaxValue;
+			int sideB;
+			if (!b[0].Node.CycleSides.TryGetValue(cycle2, out sideB))
+				sideB = int.MaxValue;
+			int sideComparison = sideA.CompareTo(sideB);
+			if (sideComparison != 0)
+				return sideComparison;
 			double area1 = GraphExteriorSurface.GetArea(a);
 			return GraphExteriorSurface.GetArea(b).CompareTo(area1);
 		}
@@ -187,28 +187,28 @@ namespace Sketch.Busi {
 			double yTotal2 = unfoldStats2[unfoldStats2.Count - 1].YTotal;
 			// Heights differing by less than 3048.0 are treated as equal so nearly equal sections
 			// fall through to the next key; taller sections sort first.
-			int num1 = Math.Abs(yTotal1 - yTotal2) < 3048.0 ? 0 : yTotal2.CompareTo(yTotal1);
-			if (num1 != 0)
-				return num1;
+			int heightComparison = Math.Abs(yTotal1 - yTotal2) < 3048.0 ? 0 : yTotal2.CompareTo(yTotal1);
+			if (heightComparison != 0)
+				return heightComparison;
 			int parent1 = a[0].SmallestCycleParent;
 			int parent2 = b[0].SmallestCycleParent;
-			int num2 = parent1.CompareTo(parent2);
-			if (num2 != 0)
-				return num2;
+			int parentComparison = parent1.CompareTo(parent2);
+			if (parentComparison != 0)
+				return parentComparison;
 			int cycle1 = a[0].Cycle;
 			int cycle2 = b[0].Cycle;
-			int num3 = cycle1.CompareTo(cycle2);
-			if (num3 != 0)
-				return num3;
-			int num4;
-			if (!a[0].Node.CycleSides.TryGetValue(cycle1, out num4))
-				num4 = int.MaxValue;
-			int num5;
-			if (!b[0].Node.CycleSides.TryGetValue(cycle2, out num5))
-				num5 = int.MaxValue;
-			int num6 = num4.CompareTo(num5);
-			if (num6 != 0)
-				return num6;
+			int cycleComparison = cycle1.CompareTo(cycle2);
+			if (cycleComparison != 0)
+				return cycleComparison;
+			int sideA;
+			if (!a[0].Node.CycleSides.TryGetValue(cycle1, out sideA))
+				sideA = int.MaxValue;
+			int sideB;
+			if (!b[0].Node.CycleSides.TryGetValue(cycle2, out sideB))
+				sideB = int.MaxValue;
+			int sideComparison = sideA.CompareTo(sideB);
+			if (sideComparison != 0)
+				return sideComparison;
 			double area1 = GraphExteriorSurface.GetArea(a);
 			return GraphExteriorSurface.GetArea(b).CompareTo(area1);
 		}
@@ -216,41 +216,41 @@ namespace Sketch.Busi {
 		private static int CompareByCycleparentCycleHeightSideArea(List<GraphExteriorSurface.UnfoldElement> a, List<GraphExteriorSurface.UnfoldElement> b) {
 			int parent1 = a[0].SmallestCycleParent;
 			int parent2 = b[0].SmallestCycleParent;
-			int num1 = parent1.CompareTo(parent2);
-			if (num1 != 0)
-				return num1;
+			int parentComparison = parent1.CompareTo(parent2);
+			if (parentComparison != 0)
+				return parentComparison;
 			int cycle1 = a[0].Cycle;
 			int cycle2 = b[0].Cycle;
-			int num2 = cycle1.CompareTo(cycle2);
-			if (num2 != 0)
-				return num2;
+			int cycleComparison = cycle1.CompareTo(cycle2);
+			if (cycleComparison != 0)
+				return cycleComparison;
 			List<GraphExteriorSurface.UnfoldStats> unfoldStats1 = GraphExteriorSurface.GetUnfoldStats(a);
 			List<GraphExteriorSurface.UnfoldStats> unfoldStats2 = GraphExteriorSurface.GetUnfoldStats(b);
 			double yTotal1 = unfoldStats1[unfoldStats1.Count - 1].YTotal;
 			double yTotal2 = unfoldStats2[unfoldStats2.Count - 1].YTotal;
 			// Same height tolerance as the other height comparer, but applied only after parent
 			// cycle and cycle match.
-			int num3 = Math.Abs(yTotal1 - yTotal2) < 3048.0 ? 0 : yTotal2.CompareTo(yTotal1);
-			if (num3 != 0)
-				return num3;
-			int num4;
-			if (!a[0].Node.CycleSides.TryGetValue(cycle1, out num4))
-				num4 = int.MaxValue;
-			int num5;
-			if (!b[0].Node.CycleSides.TryGetValue(cycle2, out num5))
-				num5 = int.MaxValue;
-			int num6 = num4.CompareTo(num5);
-			if (num6 != 0)
-				return num6;
+			int heightComparison = Math.Abs(yTotal1 - yTotal2) < 3048.0 ? 0 : yTotal2.CompareTo(yTotal1);
+			if (heightComparison != 0)
+				return heightComparison;
+			int sideA;
+			if (!a[0].Node.CycleSides.TryGetValue(cycle1, out sideA))
+				sideA = int.MaxValue;
+			int sideB;
+			if (!b[0].Node.CycleSides.TryGetValue(cycle2, out sideB))
+				sideB = int.MaxValue;
+			int sideComparison = sideA.CompareTo(sideB);
+			if (sideComparison != 0)
+				return sideComparison;
 			double area1 = GraphExteriorSurface.GetArea(a);
 			return GraphExteriorSurface.GetArea(b).CompareTo(area1);
 		}
 
 		private static double GetArea(List<GraphExteriorSurface.UnfoldElement> list) {
-			double num = 0.0;
+			double totalArea = 0.0;
 			foreach (GraphExteriorSurface.UnfoldElement unfoldElement in list)
-				num += unfoldElement.Node.MyChildrenAndIArea3D();
-			return num;
+				totalArea += unfoldElement.Node.MyChildrenAndIArea3D();
+			return totalArea;
 		}
 
 		private void GetPageBreaks(GraphExteriorSurface.GraphParams gp) {
@@ -290,12 +290,12 @@ namespace Sketch.Busi {
 			List<PIData.PISummaryItem> piSumaryItems = PIData.GetPISumaryItems(host, true);
 			if (piSumaryItems != null) {
 				foreach (PIData.PISummaryItem piSummaryItem in piSumaryItems) {
-					List<string> stringList1 = new List<string>();
-					stringList1.Add(piSummaryItem.Value);
-					stringList1.Add(piSummaryItem.DisplayUnit);
-					stringList1.Add(piSummaryItem.DisplayName);
-					stringList1.Add(piSummaryItem.MaterialCode);
-					stringList.Add(stringList1);
+					List<string> row = new List<string>();
+					row.Add(piSummaryItem.Value);
+					row.Add(piSummaryItem.DisplayUnit);
+					row.Add(piSummaryItem.DisplayName);
+					row.Add(piSummaryItem.MaterialCode);
+					stringList.Add(row);
 				}
 			}
 			// Sums wall square footage per (material, item code); surfaces with blank item codes
@@ -306,18 +306,18 @@ namespace Sketch.Busi {
 				Tuple<string, string> key = new Tuple<string, string>(surface.PIMaterial, surface.PIItemCode);
 				double output;
 				if (!string.IsNullOrWhiteSpace(key.Item2) && surface.GetVariable("SF", out output, null, false)) {
-					double num = 0.0;
-					dictionary.TryGetValue(key, out num);
-					dictionary[key] = GraphExteriorSurface.Round2Dec(output) + num;
+					double previousTotal = 0.0;
+					dictionary.TryGetValue(key, out previousTotal);
+					dictionary[key] = GraphExteriorSurface.Round2Dec(output) + previousTotal;
 				}
 			}
 			foreach (KeyValuePair<Tuple<string, string>, double> keyValuePair in dictionary) {
-				List<string> stringList1 = new List<string>();
-				stringList1.Add(GraphExteriorSurface.Round2DecString2Dec(keyValuePair.Value));
-				stringList1.Add("SF");
-				stringList1.Add("Wall - " + keyValuePair.Key.Item1);
-				stringList1.Add(keyValuePair.Key.Item2);
-				stringList.Add(stringList1);
+				List<string> row = new List<string>();
+				row.Add(GraphExteriorSurface.Round2DecString2Dec(keyValuePair.Value));
+				row.Add("SF");
+				row.Add("Wall - " + keyValuePair.Key.Item1);
+				row.Add(keyValuePair.Key.Item2);
+				stringList.Add(row);
 			}
 			return stringList;
 		}
@@ -333,19 +333,19 @@ namespace Sketch.Busi {
 					Tuple<string, string> key = new Tuple<string, string>(face.PIMaterial, face.PIItemCode);
 					double output;
 					if (!string.IsNullOrWhiteSpace(key.Item2) && face.GetVariable("SF", out output, null, false)) {
-						double num = 0.0;
-						dictionary.TryGetValue(key, out num);
-						dictionary[key] = GraphExteriorSurface.Round2Dec(output) + num;
+						double previousTotal = 0.0;
+						dictionary.TryGetValue(key, out previousTotal);
+						dictionary[key] = GraphExteriorSurface.Round2Dec(output) + previousTotal;
 					}
 				}
 			}
 			foreach (KeyValuePair<Tuple<string, string>, double> keyValuePair in dictionary) {
-				List<string> stringList1 = new List<string>();
-				stringList1.Add(GraphExteriorSurface.Round2DecString2Dec(keyValuePair.Value));
-				stringList1.Add("SF");
-				stringList1.Add("Roof - " + keyValuePair.Key.Item1);
-				stringList1.Add(keyValuePair.Key.Item2);
-				stringList.Add(stringList1);
+				List<string> row = new List<string>();
+				row.Add(GraphExteriorSurface.Round2DecString2Dec(keyValuePair.Value));
+				row.Add("SF");
+				row.Add("Roof - " + keyValuePair.Key.Item1);
+				row.Add(keyValuePair.Key.Item2);
+				stringList.Add(row);
 			}
 			return stringList;
 		}
@@ -388,47 +388,47 @@ namespace Sketch.Busi {
 			foreach (List<GraphExteriorSurface.PISummaryDoorInfo> piSummaryDoorInfoList in doorInfosByGroup) {
 				if (piSummaryDoorInfoList.Count != 0) {
 					GraphExteriorSurface.PISummaryDoorInfo summaryDoorInfo = piSummaryDoorInfoList[0];
-					string str1 = piSummaryDoorInfoList.Count.ToString();
-					string str2 = summaryDoorInfo.Label;
+					string countText = piSummaryDoorInfoList.Count.ToString();
+					string labels = summaryDoorInfo.Label;
 					for (int index = 1; index < piSummaryDoorInfoList.Count; ++index)
-						str2 = str2 + ", " + piSummaryDoorInfoList[index].Label;
-					List<string> stringList1 = new List<string>() {
-						str1,
+						labels = labels + ", " + piSummaryDoorInfoList[index].Label;
+					List<string> groupRow = new List<string>() {
+						countText,
 						summaryDoorInfo.Item,
 						summaryDoorInfo.Width,
 						summaryDoorInfo.Height,
 						summaryDoorInfo.Perimeter,
 						summaryDoorInfo.Area,
-						str2,
+						labels,
 						summaryDoorInfo.ItemCode
 					};
-					stringList.Add(stringList1);
+					stringList.Add(groupRow);
 				}
 			}
 			// The total row counts every door, and sums perimeter and area as each group's rounded
 			// first value times the group size; this relies on grouped doors sharing sizes.
-			string str3 = doors.Count.ToString();
-			double num1 = 0.0;
-			double num2 = 0.0;
+			string totalCountText = doors.Count.ToString();
+			double totalPerimeter = 0.0;
+			double totalArea = 0.0;
 			// Every group built by grouping has at least one entry, so indexing [0] here is valid.
 			foreach (List<GraphExteriorSurface.PISummaryDoorInfo> piSummaryDoorInfoList in doorInfosByGroup) {
 				GraphExteriorSurface.PISummaryDoorInfo summaryDoorInfo = piSummaryDoorInfoList[0];
-				num1 += GraphExteriorSurface.Round2Dec(summaryDoorInfo.PerimeterValue) * (double)piSummaryDoorInfoList.Count;
-				num2 += GraphExteriorSurface.Round2Dec(summaryDoorInfo.AreaValue) * (double)piSummaryDoorInfoList.Count;
+				totalPerimeter += GraphExteriorSurface.Round2Dec(summaryDoorInfo.PerimeterValue) * (double)piSummaryDoorInfoList.Count;
+				totalArea += GraphExteriorSurface.Round2Dec(summaryDoorInfo.AreaValue) * (double)piSummaryDoorInfoList.Count;
 			}
-			string str4 = GraphExteriorSurface.Round2DecString2Dec(num1);
-			string str5 = GraphExteriorSurface.Round2DecString2Dec(num2);
-			List<string> stringList2 = new List<string>() {
-				str3,
+			string totalPerimeterText = GraphExteriorSurface.Round2DecString2Dec(totalPerimeter);
+			string totalAreaText = GraphExteriorSurface.Round2DecString2Dec(totalArea);
+			List<string> totalRow = new List<string>() {
+				totalCountText,
 				"",
 				"",
 				"",
-				str4,
-				str5,
+				totalPerimeterText,
+				totalAreaText,
 				"",
 				""
 			};
-			stringList.Add(stringList2);
+			stringList.Add(totalRow);
 			return stringList;
 		}
 
@@ -438,59 +438,59 @@ namespace Sketch.Busi {
 			foreach (List<GraphExteriorSurface.PISummaryWindowInfo> piSummaryWindowInfoList in windowInfosByGroup) {
 				if (piSummaryWindowInfoList.Count != 0) {
 					GraphExteriorSurface.PISummaryWindowInfo windowInfo = piSummaryWindowInfoList[0];
-					string str1 = piSummaryWindowInfoList.Count.ToString();
-					string str2 = windowInfo.Label;
+					string countText = piSummaryWindowInfoList.Count.ToString();
+					string labels = windowInfo.Label;
 					for (int index = 1; index < piSummaryWindowInfoList.Count; ++index)
-						str2 = str2 + ", " + piSummaryWindowInfoList[index].Label;
-					List<string> stringList1 = new List<string>() {
-						str1,
+						labels = labels + ", " + piSummaryWindowInfoList[index].Label;
+					List<string> row = new List<string>() {
+						countText,
 						windowInfo.Width,
 						windowInfo.Height,
 						windowInfo.Perimeter,
 						windowInfo.Area,
 						windowInfo.Shape,
-						str2,
+						labels,
 						windowInfo.ItemCode
 					};
-					stringList.Add(stringList1);
+					stringList.Add(row);
 				}
 			}
-			string str3 = windows.Count.ToString();
-			double num1 = 0.0;
-			double num2 = 0.0;
+			string totalCountText = windows.Count.ToString();
+			double totalPerimeter = 0.0;
+			double totalArea = 0.0;
 			foreach (List<GraphExteriorSurface.PISummaryWindowInfo> piSummaryWindowInfoList in windowInfosByGroup) {
 				GraphExteriorSurface.PISummaryWindowInfo windowInfo = piSummaryWindowInfoList[0];
-				num1 += GraphExteriorSurface.Round2Dec(windowInfo.PerimeterValue) * (double)piSummaryWindowInfoList.Count;
-				num2 += GraphExteriorSurface.Round2Dec(windowInfo.AreaValue) * (double)piSummaryWindowInfoList.Count;
+				totalPerimeter += GraphExteriorSurface.Round2Dec(windowInfo.PerimeterValue) * (double)piSummaryWindowInfoList.Count;
+				totalArea += GraphExteriorSurface.Round2Dec(windowInfo.AreaValue) * (double)piSummaryWindowInfoList.Count;
 			}
-			string str4 = GraphExteriorSurface.Round2DecString2Dec(num1);
-			string str5 = GraphExteriorSurface.Round2DecString2Dec(num2);
-			List<string> stringList2 = new List<string>() {
-				str3,
+			string totalPerimeterText = GraphExteriorSurface.Round2DecString2Dec(totalPerimeter);
+			string totalAreaText = GraphExteriorSurface.Round2DecString2Dec(totalArea);
+			List<string> totalRow = new List<string>() {
+				totalCountText,
 				"",
 				"",
-				str4,
-				str5,
+				totalPerimeterText,
+				totalAreaText,
 				"",
 				"",
 				""
 			};
-			stringList.Add(stringList2);
+			stringList.Add(totalRow);
 			return stringList;
 		}
 
 		private static List<List<GraphExteriorSurface.PISummaryDoorInfo>> GetDoorInfosByGroup(List<GraphExteriorSurface.PISummaryDoorInfo> doors, GraphExteriorSurface.GraphParams gp) {
 			List<List<GraphExteriorSurface.PISummaryDoorInfo>> doorInfoListList = new List<List<GraphExteriorSurface.PISummaryDoorInfo>>();
 			foreach (GraphExteriorSurface.PISummaryDoorInfo door in doors) {
-				bool flag = false;
+				bool addedToGroup = false;
 				foreach (List<GraphExteriorSurface.PISummaryDoorInfo> doorInfoList in doorInfoListList) {
 					if (GraphExteriorSurface.AreTheyInSameGroup(door, doorInfoList[0])) {
 						doorInfoList.Add(door);
-						flag = true;
+						addedToGroup = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!addedToGroup)
 					doorInfoListList.Add(new List<GraphExteriorSurface.PISummaryDoorInfo>() {
 						door
 					});
@@ -501,15 +501,15 @@ namespace Sketch.Busi {
 		private static List<List<GraphExteriorSurface.PISummaryWindowInfo>> GetWindowInfosByGroup(List<GraphExteriorSurface.PISummaryWindowInfo> windows, GraphExteriorSurface.GraphParams gp) {
 			List<List<GraphExteriorSurface.PISummaryWindowInfo>> windowInfoListList = new List<List<GraphExteriorSurface.PISummaryWindowInfo>>();
 			foreach (GraphExteriorSurface.PISummaryWindowInfo window in windows) {
-				bool flag = false;
+				bool addedToGroup = false;
 				foreach (List<GraphExteriorSurface.PISummaryWindowInfo> windowInfoList in windowInfoListList) {
 					if (GraphExteriorSurface.AreTheyInSameGroup(window, windowInfoList[0])) {
 						windowInfoList.Add(window);
-						flag = true;
+						addedToGroup = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!addedToGroup)
 					windowInfoListList.Add(new List<GraphExteriorSurface.PISummaryWindowInfo>() {
 						window
 					});
@@ -539,40 +539,40 @@ namespace Sketch.Busi {
 			double perimeter = GraphExteriorSurface.GetPerimeter(door.Item2);
 			double area = GraphExteriorSurface.GetArea(door.Item2);
 			double width = door.Item2.Width;
-			double num1 = door.Item2.Height;
+			double doorHeight = door.Item2.Height;
 			// Converts the stored width and height into inches for the fractional display, using
 			// the same factor as windows.
 			double inches1 = width * 0.0006561679790026247;
-			double d = num1 * 0.0006561679790026247;
+			double d = doorHeight * 0.0006561679790026247;
 			string curvedName = door.Item2.PIDisplayName;
-			string str1 = SktUnitConvert.MakeEnglishString(inches1, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
-			string str2 = SktUnitConvert.MakeEnglishString(d, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
-			string str3 = GraphExteriorSurface.Round2DecString2Dec(perimeter);
-			string str4 = GraphExteriorSurface.Round2DecString2Dec(area);
+			string widthText = SktUnitConvert.MakeEnglishString(inches1, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
+			string heightText = SktUnitConvert.MakeEnglishString(d, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
+			string perimeterText = GraphExteriorSurface.Round2DecString2Dec(perimeter);
+			string areaText = GraphExteriorSurface.Round2DecString2Dec(area);
 			string label = door.Item1;
 			string pIitemCode = door.Item2.PIItemCode;
 			double perimeterValue = perimeter;
 			double areaValue = area;
-			return new GraphExteriorSurface.PISummaryDoorInfo(door.Item2, curvedName, str1, str2, str3, str4, label, pIitemCode, perimeterValue, areaValue);
+			return new GraphExteriorSurface.PISummaryDoorInfo(door.Item2, curvedName, widthText, heightText, perimeterText, areaText, label, pIitemCode, perimeterValue, areaValue);
 		}
 
 		private static GraphExteriorSurface.PISummaryWindowInfo GetWindowInfo(Tuple<string, WallOpening> window, GraphExteriorSurface.GraphParams gp) {
 			double perimeter = GraphExteriorSurface.GetPerimeter(window.Item2);
 			double area = GraphExteriorSurface.GetArea(window.Item2);
 			double width = window.Item2.Width;
-			double num1 = window.Item2.Height;
+			double height = window.Item2.Height;
 			double inches1 = width * 0.0006561679790026247;
-			double num2 = num1 * 0.0006561679790026247;
-			string str1 = SktUnitConvert.MakeEnglishString(inches1, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
-			string str2 = SktUnitConvert.MakeEnglishString(num2, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
-			string str3 = GraphExteriorSurface.Round2DecString2Dec(perimeter);
-			string str4 = GraphExteriorSurface.Round2DecString2Dec(area);
+			double heightInches = height * 0.0006561679790026247;
+			string widthText = SktUnitConvert.MakeEnglishString(inches1, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
+			string heightText = SktUnitConvert.MakeEnglishString(heightInches, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
+			string perimeterText = GraphExteriorSurface.Round2DecString2Dec(perimeter);
+			string areaText = GraphExteriorSurface.Round2DecString2Dec(area);
 			string shapeUiName = window.Item2.GetShapeUIName(window.Item2.Shape);
 			string label = window.Item1;
 			string pIitemCode = window.Item2.PIItemCode;
 			double perimeterValue = perimeter;
 			double areaValue = area;
-			return new GraphExteriorSurface.PISummaryWindowInfo(window.Item2, str1, str2, str3, str4, shapeUiName, label, pIitemCode, perimeterValue, areaValue);
+			return new GraphExteriorSurface.PISummaryWindowInfo(window.Item2, widthText, heightText, perimeterText, areaText, shapeUiName, label, pIitemCode, perimeterValue, areaValue);
 		}
 
 		/// <summary>
@@ -615,8 +615,8 @@ namespace Sketch.Busi {
 				return false;
 			// Flattens the (row, block) cell into one slot index, reading two blocks across per
 			// row; at most 12 slots (0..11) fit on a page, e.g. row 3 block 1 gives slot 7.
-			int num1 = rowIndex * 2 + blockIndex;
-			if (num1 >= 12)
+			int slotIndex = rowIndex * 2 + blockIndex;
+			if (slotIndex >= 12)
 				return false;
 			GraphExteriorSurface.UnfoldElementPage page = this.Pages[pageIndex];
 			if (page == null)
@@ -627,30 +627,30 @@ namespace Sketch.Busi {
 			// as a blank spacer and every later slot shifts back by one, so the total row lands
 			// after the spacer; e.g. 4 materials: slot 4 is blank, slot 5 becomes the total.
 			if (materialCount < 11 && materialCount % 2 == 0) {
-				if (num1 == materialCount) {
+				if (slotIndex == materialCount) {
 					strValue = " ";
 					return true;
 				}
 				// Without this, slots after the spacer would be off by one.
-				if (num1 > materialCount)
-					--num1;
+				if (slotIndex > materialCount)
+					--slotIndex;
 			}
-			if (num1 > materialCount)
+			if (slotIndex > materialCount)
 				return false;
 			// Sorting must run before any slot lookup so the ten largest walls take the individual
 			// rows; it leaves the list unchanged when fewer than 12 walls exist.
 			GraphExteriorSurface.SortWallList(unfoldElements, 12);
 			// The total row sits either right after the last material or in the final slot 11 when
 			// the materials overflow the page.
-			if (num1 == materialCount || num1 == 11)
+			if (slotIndex == materialCount || slotIndex == 11)
 				return GraphExteriorSurface.GetExtWallInfoTotal(unfoldElements, colIndex, out strValue, out isTotal);
 			// When 12 or more materials exist, slot 10 holds one combined row for everything past
 			// the first ten, because slot 11 is taken by the total.
-			if (materialCount >= 12 && num1 == 10)
+			if (materialCount >= 12 && slotIndex == 10)
 				return GraphExteriorSurface.GetExtWallInfoCombined(unfoldElements, 10, colIndex, out strValue, out isTotal);
 			GraphExteriorSurface.UnfoldElement output1;
 			int output2;
-			unfoldElements.GetWallAndMaterialIndex(num1, out output1, out output2);
+			unfoldElements.GetWallAndMaterialIndex(slotIndex, out output1, out output2);
 			return GraphExteriorSurface.GetExtWallInfo(output1, colIndex, output2, out strValue, out isTotal);
 		}
 
@@ -663,19 +663,19 @@ namespace Sketch.Busi {
 		private static void SortWallList(GraphExteriorSurface.UnfoldElements wallList, int totalRowCount) {
 			if (wallList.Count < totalRowCount)
 				return;
-			int num = totalRowCount - 2;
-			List<GraphExteriorSurface.UnfoldElement> list1 = new List<GraphExteriorSurface.UnfoldElement>((IEnumerable<GraphExteriorSurface.UnfoldElement>)wallList);
-			list1.Sort(new Comparison<GraphExteriorSurface.UnfoldElement>(GraphExteriorSurface.UnfoldElement.CompareByArea));
-			List<GraphExteriorSurface.UnfoldElement> list2 = new List<GraphExteriorSurface.UnfoldElement>();
-			for (int index = 0; index < num; ++index)
-				list2.Add(list1[index]);
+			int individualCount = totalRowCount - 2;
+			List<GraphExteriorSurface.UnfoldElement> sortedByArea = new List<GraphExteriorSurface.UnfoldElement>((IEnumerable<GraphExteriorSurface.UnfoldElement>)wallList);
+			sortedByArea.Sort(new Comparison<GraphExteriorSurface.UnfoldElement>(GraphExteriorSurface.UnfoldElement.CompareByArea));
+			List<GraphExteriorSurface.UnfoldElement> largestWalls = new List<GraphExteriorSurface.UnfoldElement>();
+			for (int index = 0; index < individualCount; ++index)
+				largestWalls.Add(sortedByArea[index]);
 			List<GraphExteriorSurface.UnfoldElement> collection = new List<GraphExteriorSurface.UnfoldElement>();
 			List<GraphExteriorSurface.UnfoldElement> unfoldElementList = new List<GraphExteriorSurface.UnfoldElement>();
 			for (int index = 0; index < wallList.Count; ++index) {
 				GraphExteriorSurface.UnfoldElement unfoldElement = wallList[index];
 				// Membership is by reference, so the original order is kept rather than the
 				// area-sorted order.
-				if (list2.Contains(unfoldElement))
+				if (largestWalls.Contains(unfoldElement))
 					collection.Add(unfoldElement);
 				else
 					unfoldElementList.Add(unfoldElement);

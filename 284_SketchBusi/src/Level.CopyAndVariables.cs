@@ -18,15 +18,15 @@ namespace Sketch.Busi
 			for (int i = 0; i < 2; i++)
 			{
 				FramingItems framingItems = new FramingItems();
-				FramingItems framingItems2 = new FramingItems();
+				FramingItems ridgeFramingItems = new FramingItems();
 				if (i == 0)
 				{
-					GetFramingItems(StickFramer, framingItems, framingItems2);
-					GetFramingItems(StickFramer_RoofWireframe2, framingItems, framingItems2);
+					GetFramingItems(StickFramer, framingItems, ridgeFramingItems);
+					GetFramingItems(StickFramer_RoofWireframe2, framingItems, ridgeFramingItems);
 					// Stick framing from the second wireframe list is drawn dropped by 5% of the
 					// member width. This keeps it apart from members at the same position in the
 					// main list.
-					DrawRoofFramingItems(dp, framingItems2, 0.05, _roofCubePts);
+					DrawRoofFramingItems(dp, ridgeFramingItems, 0.05, _roofCubePts);
 				}
 				else
 				{
@@ -52,12 +52,12 @@ namespace Sketch.Busi
 			for (int i = 0; i < 2; i++)
 			{
 				FramingItems framingItems = new FramingItems();
-				FramingItems framingItems2 = new FramingItems();
+				FramingItems ridgeFramingItems = new FramingItems();
 				if (i == 0)
 				{
-					GetFramingItems(StickFramer, framingItems, framingItems2);
-					GetFramingItems(StickFramer_RoofWireframe2, framingItems, framingItems2);
-					DrawRoofFramingItemsBatch(dp, framingItems2, 0.05, roofCubePts, roofNormals, roofTexCoords, width, height);
+					GetFramingItems(StickFramer, framingItems, ridgeFramingItems);
+					GetFramingItems(StickFramer_RoofWireframe2, framingItems, ridgeFramingItems);
+					DrawRoofFramingItemsBatch(dp, ridgeFramingItems, 0.05, roofCubePts, roofNormals, roofTexCoords, width, height);
 				}
 				else
 				{
@@ -170,7 +170,7 @@ namespace Sketch.Busi
 
 		private int CountWallsByRoom(LevelVertex pVert, Wall pWall, SktID roomID)
 		{
-			int num = 0;
+			int otherWallCount = 0;
 			if (pVert == null || pWall == null)
 			{
 				// Returns -1 when a vertex or wall is missing. Callers that test for > 0 then
@@ -181,10 +181,10 @@ namespace Sketch.Busi
 			{
 				if ((object)wall != pWall && wall.ContainsRoomID(roomID))
 				{
-					num++;
+					otherWallCount++;
 				}
 			}
-			return num;
+			return otherWallCount;
 		}
 
 		private bool IsKittyKorner(LevelVertex vert, SktID roomID, SktID ignoreWall)
@@ -196,29 +196,29 @@ namespace Sketch.Busi
 			{
 				return false;
 			}
-			bool flag = false;
-			int num = 0;
+			bool bordersRoomOnOneSide = false;
+			int freeStandingCount = 0;
 			foreach (Wall wall in vert.GetWalls())
 			{
 				if (wall.ID != ignoreWall)
 				{
-					SktID room = wall.Room0;
-					SktID room2 = wall.Room1;
+					SktID room0 = wall.Room0;
+					SktID room1 = wall.Room1;
 					if (wall.IsFreeStanding())
 					{
-						num++;
+						freeStandingCount++;
 					}
-					else if ((room == roomID && !IDMethods.IsValid(room2)) || (!IDMethods.IsValid(room) && room2 == roomID))
+					else if ((room0 == roomID && !IDMethods.IsValid(room1)) || (!IDMethods.IsValid(room0) && room1 == roomID))
 					{
-						flag = true;
+						bordersRoomOnOneSide = true;
 					}
 				}
 			}
-			if (count - num <= 2)
+			if (count - freeStandingCount <= 2)
 			{
 				return false;
 			}
-			return flag;
+			return bordersRoomOnOneSide;
 		}
 
 		public void RemoveSameRoomWalls(SktIDs wallIDs, SktID roomID)
@@ -227,35 +227,35 @@ namespace Sketch.Busi
 			for (int i = 0; i < wallIDs.Count; i++)
 			{
 				SktID item = wallIDs[i];
-				Wall byID = GetByID<Wall>(item);
-				if (byID != null && !byID.ContainsRoomID(roomID))
+				Wall candidateWall = GetByID<Wall>(item);
+				if (candidateWall != null && !candidateWall.ContainsRoomID(roomID))
 				{
-					LevelVertex byID2 = GetByID<LevelVertex>(byID.V0);
-					LevelVertex byID3 = GetByID<LevelVertex>(byID.V1);
+					LevelVertex startVertex = GetByID<LevelVertex>(candidateWall.V0);
+					LevelVertex endVertex = GetByID<LevelVertex>(candidateWall.V1);
 					// A wall that is not in the room is dropped when both of its ends touch other
 					// walls of that room. Removals are collected first so that wallIDs is not
 					// changed while it is being read.
-					if (CountWallsByRoom(byID2, byID, roomID) > 0 && CountWallsByRoom(byID3, byID, roomID) > 0)
+					if (CountWallsByRoom(startVertex, candidateWall, roomID) > 0 && CountWallsByRoom(endVertex, candidateWall, roomID) > 0)
 					{
 						sktIDs.Add(item);
 					}
 				}
 			}
-			foreach (SktID item2 in sktIDs)
+			foreach (SktID removedID in sktIDs)
 			{
-				wallIDs.RemoveID(item2);
+				wallIDs.RemoveID(removedID);
 			}
 		}
 
 		public void RemoveRectRoomWalls(SktIDs wallIDs, SktID roomID)
 		{
-			Room byID = GetByID<Room>(roomID);
-			if (byID == null)
+			Room room = GetByID<Room>(roomID);
+			if (room == null)
 			{
 				return;
 			}
 			SktIDs sktIDs = new SktIDs();
-			byID.GetWallIDs(sktIDs);
+			room.GetWallIDs(sktIDs);
 			// This only applies to four-walled rooms. When two walls share no end and are
 			// parallel, the other two walls are removed from wallIDs. The search stops at the
 			// first non-parallel pair it finds.
@@ -265,19 +265,19 @@ namespace Sketch.Busi
 			}
 			for (int i = 0; i < 3; i++)
 			{
-				Wall byID2 = GetByID<Wall>(sktIDs[i]);
-				if (byID2 == null)
+				Wall wallI = GetByID<Wall>(sktIDs[i]);
+				if (wallI == null)
 				{
 					continue;
 				}
 				for (int j = i + 1; j < 4; j++)
 				{
-					Wall byID3 = GetByID<Wall>(sktIDs[j]);
-					if (byID3 != null && byID2.GetSharedEnd(byID3) == -1)
+					Wall wallJ = GetByID<Wall>(sktIDs[j]);
+					if (wallJ != null && wallI.GetSharedEnd(wallJ) == -1)
 					{
-						PointD vector = byID2.GetVector();
-						PointD vector2 = byID3.GetVector();
-						if (!vector.IsEqualOrOpposite(vector2))
+						PointD vectorI = wallI.GetVector();
+						PointD vectorJ = wallJ.GetVector();
+						if (!vectorI.IsEqualOrOpposite(vectorJ))
 						{
 							break;
 						}
@@ -376,14 +376,14 @@ namespace Sketch.Busi
 			{
 				return;
 			}
-			Wall byID = GetByID<Wall>(adjacentID);
-			Wall byID2 = GetByID<Wall>(adjacentID2);
-			int sharedEnd = byID.GetSharedEnd(wall);
-			int sharedEnd2 = byID2.GetSharedEnd(wall);
+			Wall adjacentWall = GetByID<Wall>(adjacentID);
+			Wall adjacentWall2 = GetByID<Wall>(adjacentID2);
+			int sharedEnd = adjacentWall.GetSharedEnd(wall);
+			int sharedEnd2 = adjacentWall2.GetSharedEnd(wall);
 			if (sharedEnd != -1 && sharedEnd2 != -1)
 			{
-				WallVert surface = new WallVert(byID, sharedEnd);
-				WallVert surface2 = new WallVert(byID2, sharedEnd2);
+				WallVert surface = new WallVert(adjacentWall, sharedEnd);
+				WallVert surface2 = new WallVert(adjacentWall2, sharedEnd2);
 				WallBases walls = new WallBases();
 				UpdateWallSurfaces updateWallSurfaces = new UpdateWallSurfaces((SktID)0L, walls);
 				PointD X = PointD.Origin;
@@ -404,7 +404,7 @@ namespace Sketch.Busi
 		private void GetNextGroupingName(Group group, ref string baseName, ref string newName)
 		{
 			Status status = Status.ErrorUnknown;
-			int num = _nextRoomBegin;
+			int suffixNumber = _nextRoomBegin;
 			Namespace spaceWall = new Namespace();
 			Namespace spaceUI = new Namespace();
 			GetDimensionedNamesAndCodes(spaceWall, spaceUI, group.ID);
@@ -421,22 +421,22 @@ namespace Sketch.Busi
 						baseName = baseName.Remove(baseName.Length - 1, 1);
 					}
 					status = Status.NameExists;
-					newName = baseName + num.ToString();
-					num++;
+					newName = baseName + suffixNumber.ToString();
+					suffixNumber++;
 					// Names are limited to 12 characters. The base is shortened until the base
 					// plus the current counter fits. For example, "Bedroom" with counter 123456
 					// gives "Bedro123456".
 					while (newName.Length > 12)
 					{
 						baseName = baseName.Remove(baseName.Length - 1, 1);
-						newName = baseName + (num - 1).ToString();
+						newName = baseName + (suffixNumber - 1).ToString();
 					}
 				}
 			}
 			while (status == Status.NameExists);
 			// The counter is kept in the level, so the next call starts after the last number
 			// tried instead of at the beginning again.
-			_nextRoomBegin = num;
+			_nextRoomBegin = suffixNumber;
 		}
 
 		public override Group GetGroup()
@@ -477,75 +477,75 @@ namespace Sketch.Busi
 					val = 0.0;
 					foreach (ExteriorSurface exteriorSurface in GetExteriorSurfaces())
 					{
-						double val3;
+						double surfaceArea;
 						if (metric)
 						{
-							exteriorSurface.GetVariable("M2", out val3, item, includeNonLineItemVariables);
+							exteriorSurface.GetVariable("M2", out surfaceArea, item, includeNonLineItemVariables);
 						}
 						else
 						{
-							exteriorSurface.GetVariable("SF", out val3, item, includeNonLineItemVariables);
+							exteriorSurface.GetVariable("SF", out surfaceArea, item, includeNonLineItemVariables);
 						}
-						val += val3;
+						val += surfaceArea;
 					}
 					return true;
 				}
-				foreach (WallBase item2 in GetAllWallBases())
+				foreach (WallBase wallBase in GetAllWallBases())
 				{
-					if (item2.IsA(TypeID.StaircaseWall) || item2.IsA(TypeID.RailingWall) || item2.IsA(TypeID.SectorWall))
+					if (wallBase.IsA(TypeID.StaircaseWall) || wallBase.IsA(TypeID.RailingWall) || wallBase.IsA(TypeID.SectorWall))
 					{
 						continue;
 					}
-					double val2 = 0.0;
+					double wallValue = 0.0;
 					if (nameStr.Equals("IW"))
 					{
-						if (!item2.IsA(TypeID.Wall))
+						if (!wallBase.IsA(TypeID.Wall))
 						{
 							continue;
 						}
-						Room room = item2.GetRoom(0);
-						if (room != null && !room.IsA(TypeID.Deck))
+						Room room0 = wallBase.GetRoom(0);
+						if (room0 != null && !room0.IsA(TypeID.Deck))
 						{
-							((Wall)(object)item2).GetVariable("W", room.ID, out val2, includeNonLineItemVariables);
-							val += val2;
+							((Wall)(object)wallBase).GetVariable("W", room0.ID, out wallValue, includeNonLineItemVariables);
+							val += wallValue;
 						}
-						Room room2 = item2.GetRoom(1);
-						if (room2 != null && !room2.IsA(TypeID.Deck))
+						Room room1 = wallBase.GetRoom(1);
+						if (room1 != null && !room1.IsA(TypeID.Deck))
 						{
-							((Wall)(object)item2).GetVariable("W", room2.ID, out val2, includeNonLineItemVariables);
-							val += val2;
+							((Wall)(object)wallBase).GetVariable("W", room1.ID, out wallValue, includeNonLineItemVariables);
+							val += wallValue;
 						}
 						continue;
 					}
-					Room room3 = item2.GetRoom(0);
-					Room room4 = item2.GetRoom(1);
-					bool flag = false;
-					int num = -1;
+					Room side0Room = wallBase.GetRoom(0);
+					Room side1Room = wallBase.GetRoom(1);
+					bool hasExteriorSide = false;
+					int exteriorSide = -1;
 					SktID sktID = (SktID)0L;
-					if (room3 == null || room3.IsA(TypeID.Deck))
+					if (side0Room == null || side0Room.IsA(TypeID.Deck))
 					{
-						flag = true;
-						num = 0;
-						sktID = ((room3 != null) ? room3.ID : 0);
+						hasExteriorSide = true;
+						exteriorSide = 0;
+						sktID = ((side0Room != null) ? side0Room.ID : 0);
 					}
-					else if (room4 == null || room4.IsA(TypeID.Deck))
+					else if (side1Room == null || side1Room.IsA(TypeID.Deck))
 					{
-						flag = true;
-						num = 1;
-						sktID = ((room4 != null) ? room4.ID : 0);
+						hasExteriorSide = true;
+						exteriorSide = 1;
+						sktID = ((side1Room != null) ? side1Room.ID : 0);
 					}
-					if (!flag)
+					if (!hasExteriorSide)
 					{
 						continue;
 					}
-					if (item2.IsA(TypeID.Wall))
+					if (wallBase.IsA(TypeID.Wall))
 					{
 						// Documents converted before version 114 take the exterior area straight
 						// from the exposed surface polygon. Newer ones ask the wall for its "W"
 						// value and leave fences out.
 						if (Document.ConvertedVersion < 114)
 						{
-							Polygon surfacePoly = item2.GetSurfacePoly(num);
+							Polygon surfacePoly = wallBase.GetSurfacePoly(exteriorSide);
 							// Surface polygon areas are in raw sketch units. Dividing by 2322576
 							// (1524 squared) gives square feet, and dividing by 2.5E+07 (5000
 							// squared) gives the metric area, matching the length divisors used
@@ -554,17 +554,17 @@ namespace Sketch.Busi
 						}
 						else
 						{
-							((Wall)(object)item2).GetVariable("W", sktID, out val2, includeNonLineItemVariables);
-							if (!item2.IsA(TypeID.Fence))
+							((Wall)(object)wallBase).GetVariable("W", sktID, out wallValue, includeNonLineItemVariables);
+							if (!wallBase.IsA(TypeID.Fence))
 							{
-								val += val2;
+								val += wallValue;
 							}
 						}
 					}
-					else if (item2.IsA(TypeID.RoofWall))
+					else if (wallBase.IsA(TypeID.RoofWall))
 					{
-						item2.GetVariable("SF", out val2, item, includeNonLineItemVariables);
-						val += val2;
+						wallBase.GetVariable("SF", out wallValue, item, includeNonLineItemVariables);
+						val += wallValue;
 					}
 				}
 				return true;
@@ -575,16 +575,16 @@ namespace Sketch.Busi
 				{
 					if (!wall.IsA(TypeID.RailingWall) && !wall.IsA(TypeID.SectorWall))
 					{
-						double val4 = 0.0;
+						double wallLength = 0.0;
 						if (nameStr.Equals("WLF"))
 						{
-							wall.GetVariable("LF", out val4, item, includeNonLineItemVariables);
+							wall.GetVariable("LF", out wallLength, item, includeNonLineItemVariables);
 						}
 						else if (nameStr.Equals("WLM"))
 						{
-							wall.GetVariable("LM", out val4, item, includeNonLineItemVariables);
+							wall.GetVariable("LM", out wallLength, item, includeNonLineItemVariables);
 						}
-						val += val4;
+						val += wallLength;
 					}
 				}
 				return true;
@@ -593,10 +593,10 @@ namespace Sketch.Busi
 			{
 				if (IsExteriorLevel)
 				{
-					using IEnumerator<ExteriorSurface> enumerator3 = GetExteriorSurfaces().GetEnumerator();
-					while (enumerator3.MoveNext())
+					using IEnumerator<ExteriorSurface> surfaceEnumerator = GetExteriorSurfaces().GetEnumerator();
+					while (surfaceEnumerator.MoveNext())
 					{
-						ExteriorSurface current = enumerator3.Current;
+						ExteriorSurface current = surfaceEnumerator.Current;
 						val += current.GetOpeningVars(nameStr, metric);
 					}
 				}
@@ -620,42 +620,42 @@ namespace Sketch.Busi
 			}
 			if (nameStr.Equals("EPW"))
 			{
-				bool flag2 = BuildNumber < SketchBuildNumberEnum.BUILD_2018_FEB_XO;
-				foreach (Wall item3 in this.ChildrenOfExactType<Wall>())
+				bool isOldBuild = BuildNumber < SketchBuildNumberEnum.BUILD_2018_FEB_XO;
+				foreach (Wall candidateWall in this.ChildrenOfExactType<Wall>())
 				{
 					for (int j = 0; j < 2; j++)
 					{
-						bool flag3;
-						if (flag2)
+						bool sideIsExterior;
+						if (isOldBuild)
 						{
 							// Older builds treat a side as exterior only when it has no room ID.
 							// Newer builds also count a side facing a deck as exterior.
-							flag3 = !IDMethods.IsValid(item3.GetRoomID(j));
+							sideIsExterior = !IDMethods.IsValid(candidateWall.GetRoomID(j));
 						}
 						else
 						{
-							Room room5 = item3.GetRoom(j);
-							flag3 = (room5 == null || room5.IsA(TypeID.Deck));
+							Room sideRoom = candidateWall.GetRoom(j);
+							sideIsExterior = (sideRoom == null || sideRoom.IsA(TypeID.Deck));
 						}
-						if (flag3)
+						if (sideIsExterior)
 						{
-							if (item3.IsArcedWall)
+							if (candidateWall.IsArcedWall)
 							{
-								foreach (Polygon item4 in item3.GetSurfacePolys(j))
+								foreach (Polygon surfacePolygon in candidateWall.GetSurfacePolys(j))
 								{
-									GeomD geomD = (GeomD)item4;
+									GeomD geomD = (GeomD)surfacePolygon;
 									PointD p = geomD.P0;
 									PointD p2 = geomD.P1;
 									// Each arced segment is measured as a straight chord between
 									// its end points in plan. For example, a 3048-unit chord adds
 									// 3048 / 1524 = 2 linear feet.
-									double num2 = p.Distance2D(p2) / (metric ? 5000.0 : 1524.0);
-									val += num2;
+									double chordLength = p.Distance2D(p2) / (metric ? 5000.0 : 1524.0);
+									val += chordLength;
 								}
 								continue;
 							}
-							double num3 = item3.GetSurfaceLine(j).GetLength() / (metric ? 5000.0 : 1524.0);
-							val += num3;
+							double sideLength = candidateWall.GetSurfaceLine(j).GetLength() / (metric ? 5000.0 : 1524.0);
+							val += sideLength;
 						}
 					}
 				}
@@ -685,35 +685,35 @@ namespace Sketch.Busi
 				for (int k = 0; k < polygons.Count; k++)
 				{
 					Polygon polygon = polygons[k];
-					bool flag4 = false;
+					bool isHole = false;
 					for (int l = 0; l < polygons.Count; l++)
 					{
 						if (l != k && polygons[l].IsPolyInsidePoly(polygon))
 						{
-							flag4 = true;
+							isHole = true;
 							break;
 						}
 					}
 					if (buildNumber < SketchBuildNumberEnum.BUILD_2016_SEP_SU23)
 					{
-						double num4 = polygon.AreaXY() / (metric ? 2.5E+07 : 2322576.0);
-						if (flag4)
+						double polygonArea = polygon.AreaXY() / (metric ? 2.5E+07 : 2322576.0);
+						if (isHole)
 						{
-							val -= num4;
+							val -= polygonArea;
 						}
 						else
 						{
-							val += num4;
+							val += polygonArea;
 						}
 					}
-					else if (flag4)
+					else if (isHole)
 					{
 						polygons2.Add(polygon);
 					}
 					else
 					{
-						double num5 = polygon.AreaXY() / (metric ? 2.5E+07 : 2322576.0);
-						val += num5;
+						double polygonArea = polygon.AreaXY() / (metric ? 2.5E+07 : 2322576.0);
+						val += polygonArea;
 					}
 				}
 				if (buildNumber >= SketchBuildNumberEnum.BUILD_2016_SEP_SU23 && polygons2.Count > 0)
@@ -721,30 +721,30 @@ namespace Sketch.Busi
 					// The union merges overlapping inner polygons, so each covered area is
 					// subtracted only once.
 					Polygon.UnionPolysXY(ref polygons2);
-					foreach (Polygon item5 in polygons2)
+					foreach (Polygon holePolygon in polygons2)
 					{
-						double num6 = item5.AreaXY() / (metric ? 2.5E+07 : 2322576.0);
-						val -= num6;
+						double holeArea = holePolygon.AreaXY() / (metric ? 2.5E+07 : 2322576.0);
+						val -= holeArea;
 					}
 				}
 				return true;
 			}
 			if (nameStr.Equals("RSQ") || nameStr.Equals("RSF") || nameStr.Equals("RSM"))
 			{
-				foreach (StdRoof2 item6 in this.ChildrenOfType<StdRoof2>())
+				foreach (StdRoof2 stdRoof in this.ChildrenOfType<StdRoof2>())
 				{
-					if (!item6.IsSubGroup())
+					if (!stdRoof.IsSubGroup())
 					{
-						double val5;
+						double roofArea;
 						if (!GetIsMetric())
 						{
-							item6.GetVariable("SF", out val5, item, includeNonLineItemVariables);
+							stdRoof.GetVariable("SF", out roofArea, item, includeNonLineItemVariables);
 						}
 						else
 						{
-							item6.GetVariable("M2", out val5, item, includeNonLineItemVariables);
+							stdRoof.GetVariable("M2", out roofArea, item, includeNonLineItemVariables);
 						}
-						val += val5;
+						val += roofArea;
 					}
 				}
 				if (nameStr.Equals("RSQ"))
@@ -754,18 +754,18 @@ namespace Sketch.Busi
 					// "SQ" themselves, so their share is added after this division.
 					val /= 100.0;
 				}
-				string text = "";
+				string unitName = "";
 				if (nameStr.Equals("RSQ"))
 				{
-					text = "SQ";
+					unitName = "SQ";
 				}
 				else if (nameStr.Equals("RSF"))
 				{
-					text = "SF";
+					unitName = "SF";
 				}
 				else if (nameStr.Equals("RSM"))
 				{
-					text = "M2";
+					unitName = "M2";
 				}
 				IEnumerable<Group> enumerable;
 				// Wire-face mode and ordinary roof wireframe groups are separate sources. Only one
@@ -779,46 +779,46 @@ namespace Sketch.Busi
 					IEnumerable<Group> collection = GetRoofWireFrameGroups();
 					enumerable = collection;
 				}
-				foreach (Group item7 in enumerable)
+				foreach (Group roofGroup in enumerable)
 				{
-					double val6;
-					item7.GetVariable(text, out val6, null, includeNonLineItemVariables);
-					val += val6;
+					double groupValue;
+					roofGroup.GetVariable(unitName, out groupValue, null, includeNonLineItemVariables);
+					val += groupValue;
 				}
 				return true;
 			}
 			if (nameStr.Equals("FLF") || nameStr.Equals("FLM"))
 			{
-				foreach (Wall wall3 in GetWalls(false))
+				foreach (Wall footingWall in GetWalls(false))
 				{
-					if (wall3.FootingConstruction != 0)
+					if (footingWall.FootingConstruction != 0)
 					{
-						PointD baseLineEndPoint = wall3.GetBaseLineEndPoint(0);
-						PointD baseLineEndPoint2 = wall3.GetBaseLineEndPoint(1);
-						double num7 = baseLineEndPoint.Distance(baseLineEndPoint2);
-						val += num7 / (metric ? 5000.0 : 1524.0);
+						PointD baseLineEndPoint = footingWall.GetBaseLineEndPoint(0);
+						PointD baseLineEndPoint2 = footingWall.GetBaseLineEndPoint(1);
+						double footingLength = baseLineEndPoint.Distance(baseLineEndPoint2);
+						val += footingLength / (metric ? 5000.0 : 1524.0);
 					}
 				}
 				return true;
 			}
 			if (nameStr.Equals("V"))
 			{
-				double num8 = 0.0;
-				bool flag5 = BuildNumber < SketchBuildNumberEnum.BUILD_2021_FEB;
-				foreach (Room room6 in GetRooms(true))
+				double totalVolume = 0.0;
+				bool includeSubGroups = BuildNumber < SketchBuildNumberEnum.BUILD_2021_FEB;
+				foreach (Room volumeRoom in GetRooms(true))
 				{
 					// From BUILD2300 on, sub-group rooms are skipped so their volume is not
 					// counted inside the parent as well.
-					if (flag5 || !room6.IsSubGroup())
+					if (includeSubGroups || !volumeRoom.IsSubGroup())
 					{
-						double val7;
-						if (room6.GetVariable(nameStr, out val7, item, includeNonLineItemVariables))
+						double roomVolume;
+						if (volumeRoom.GetVariable(nameStr, out roomVolume, item, includeNonLineItemVariables))
 						{
-							num8 += val7;
+							totalVolume += roomVolume;
 						}
 					}
 				}
-				val = num8;
+				val = totalVolume;
 				return true;
 			}
 			// Roof edge variables are tried before dotted names and area lookups, so a roof total
@@ -833,9 +833,9 @@ namespace Sketch.Busi
 			{
 				Dimensioneds dimensioneds = new Dimensioneds();
 				GetAllDimensioned(dimensioneds);
-				foreach (Dimensioned item8 in dimensioneds)
+				foreach (Dimensioned dimensionedItem in dimensioneds)
 				{
-					if (item8.GetVariable(variable, out val, item, includeNonLineItemVariables))
+					if (dimensionedItem.GetVariable(variable, out val, item, includeNonLineItemVariables))
 					{
 						return true;
 					}
@@ -850,18 +850,18 @@ namespace Sketch.Busi
 
 		public IEnumerable<Group> GetAreas(SktID groupID)
 		{
-			foreach (Group item in GetSectors())
+			foreach (Group sector in GetSectors())
 			{
-				if (item != null && item.GetGroup().ID == groupID)
+				if (sector != null && sector.GetGroup().ID == groupID)
 				{
-					yield return item;
+					yield return sector;
 				}
 			}
-			foreach (Group item2 in GetShapes())
+			foreach (Group shape in GetShapes())
 			{
-				if (item2 != null && item2.GetGroup().ID == groupID)
+				if (shape != null && shape.GetGroup().ID == groupID)
 				{
-					yield return item2;
+					yield return shape;
 				}
 			}
 		}
@@ -918,8 +918,8 @@ namespace Sketch.Busi
 			val /= (isMetric ? 5000.0 : 1524.0);
 			foreach (RoofWireFrameGroup roofWireFrameGroup in GetRoofWireFrameGroups())
 			{
-				roofWireFrameGroup.GetVariable(dimVar, out var val2, null, includeNonLineItemVariables: false);
-				val += val2;
+				roofWireFrameGroup.GetVariable(dimVar, out var groupValue, null, includeNonLineItemVariables: false);
+				val += groupValue;
 			}
 			return true;
 		}

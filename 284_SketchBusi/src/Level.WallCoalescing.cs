@@ -21,111 +21,111 @@ namespace Sketch.Busi
 		/// </summary>
 		public bool BreakWall(WallBreakPrim brkPrim, SktID wallID, PointD brkPoint, bool createShortWall, LevelVertex v0)
 		{
-			bool flag = v0 != null;
+			bool hasGivenVertex = v0 != null;
 			if (!wallID.IsValid())
 			{
 				return false;
 			}
-			Wall byID = GetByID<Wall>(wallID);
-			if (byID == null)
+			Wall origWall = GetByID<Wall>(wallID);
+			if (origWall == null)
 			{
 				return false;
 			}
-			brkPrim.SetOrigWallType(byID.SketchType);
+			brkPrim.SetOrigWallType(origWall.SketchType);
 			ObjectsContainer objectsContainer = Manager.CreateTempContainer();
 			// The break vertex is built in a temporary container and moved under the level further
 			// down, so every new object is fully created before it joins the level.
-			LevelVertex levelVertex = (flag ? v0 : objectsContainer.CreateObject<LevelVertex>());
-			LevelVertex levelVertex2 = (createShortWall ? objectsContainer.CreateObject<LevelVertex>() : null);
-			Wall wall = null;
-			Wall wall2 = byID.CloneWithNewIDs<Wall>(null);
+			LevelVertex breakVertex = (hasGivenVertex ? v0 : objectsContainer.CreateObject<LevelVertex>());
+			LevelVertex secondVertex = (createShortWall ? objectsContainer.CreateObject<LevelVertex>() : null);
+			Wall shortWall = null;
+			Wall firstPart = origWall.CloneWithNewIDs<Wall>(null);
 			if (createShortWall)
 			{
-				wall = byID.CloneWithNewIDs<Wall>(null);
+				shortWall = origWall.CloneWithNewIDs<Wall>(null);
 			}
-			Wall wall3 = byID.CloneWithNewIDs<Wall>(null);
-			SktID sktID = SktID.None;
-			SktID sktID2 = SktID.None;
-			SktID iD = wall2.ID;
-			SktID iD2 = wall3.ID;
+			Wall lastPart = origWall.CloneWithNewIDs<Wall>(null);
+			SktID shortWallID = SktID.None;
+			SktID secondVertexID = SktID.None;
+			SktID firstPartID = firstPart.ID;
+			SktID lastPartID = lastPart.ID;
 			if (createShortWall)
 			{
-				sktID = wall.ID;
+				shortWallID = shortWall.ID;
 			}
-			SktID vertID = levelVertex.ID;
+			SktID breakVertexID = breakVertex.ID;
 			if (createShortWall)
 			{
-				sktID2 = levelVertex2.ID;
+				secondVertexID = secondVertex.ID;
 			}
-			wall2.MoveUnder(this);
-			wall3.MoveUnder(this);
-			if (!flag)
+			firstPart.MoveUnder(this);
+			lastPart.MoveUnder(this);
+			if (!hasGivenVertex)
 			{
-				levelVertex.MoveUnder(this);
+				breakVertex.MoveUnder(this);
 			}
 			if (createShortWall)
 			{
-				wall.MoveUnder(this);
-				levelVertex2.MoveUnder(this);
+				shortWall.MoveUnder(this);
+				secondVertex.MoveUnder(this);
 			}
 			// SingleBreak fills the clones with the geometry; vertex and room links are rewired
 			// below, so this must run before any SetEnd call.
-			byID.SingleBreak(brkPoint, wall2, wall, wall3);
-			levelVertex.Point = brkPoint;
-			levelVertex.AddWallID(iD);
+			origWall.SingleBreak(brkPoint, firstPart, shortWall, lastPart);
+			breakVertex.Point = brkPoint;
+			breakVertex.AddWallID(firstPartID);
 			if (createShortWall)
 			{
 				// With a short wall, the break vertex joins the first part and the short wall, and
 				// the second vertex joins the short wall and the last part. Both vertices start at
 				// the same point, so the short wall has zero length.
-				levelVertex.AddWallID(sktID);
-				levelVertex2.AddWallID(sktID);
-				levelVertex2.AddWallID(iD2);
-				levelVertex2.Point = brkPoint;
+				breakVertex.AddWallID(shortWallID);
+				secondVertex.AddWallID(shortWallID);
+				secondVertex.AddWallID(lastPartID);
+				secondVertex.Point = brkPoint;
 			}
 			else
 			{
-				levelVertex.AddWallID(iD2);
+				breakVertex.AddWallID(lastPartID);
 			}
-			SktID v = byID.V0;
-			SktID v2 = byID.V1;
-			LevelVertex byID2 = GetByID<LevelVertex>(v);
-			LevelVertex byID3 = GetByID<LevelVertex>(v2);
-			PointD point = byID2.Point;
-			PointD point2 = byID3.Point;
-			wall2.SetVertexID(0, v);
+			SktID startVertexID = origWall.V0;
+			SktID endVertexID = origWall.V1;
+			LevelVertex startVertex = GetByID<LevelVertex>(startVertexID);
+			LevelVertex endVertex = GetByID<LevelVertex>(endVertexID);
+			PointD startPoint = startVertex.Point;
+			PointD endPoint = endVertex.Point;
+			firstPart.SetVertexID(0, startVertexID);
 			// Break IDs 1 and 4 name the outer ends. Writing the stored point back pins that end
 			// so the break does not move it.
 			if (brkPrim.GetBreakID() == 1)
 			{
-				byID2.Point = point;
-				wall2.SetEnd(v, point);
+				startVertex.Point = startPoint;
+				firstPart.SetEnd(startVertexID, startPoint);
 			}
-			wall2.SetVertexID(1, vertID);
-			wall3.SetVertexID(1, v2);
+			firstPart.SetVertexID(1, breakVertexID);
+			lastPart.SetVertexID(1, endVertexID);
 			if (brkPrim.GetBreakID() == 4)
 			{
-				byID3.Point = point2;
-				wall3.SetEnd(v2, point2);
+				endVertex.Point = endPoint;
+				lastPart.SetEnd(endVertexID, endPoint);
 			}
 			if (createShortWall)
 			{
 				// The short wall runs from the break vertex to the second vertex, and the last
 				// part then starts at the second vertex instead of the break vertex.
-				wall.SetVertexIDs(vertID, sktID2);
-				wall.SetEnd(sktID2, brkPoint);
-				wall3.SetVertexID(0, sktID2);
-				wall3.SetEnd(sktID2, brkPoint);
+				shortWall.SetVertexIDs(breakVertexID, secondVertexID);
+				shortWall.SetEnd(secondVertexID, brkPoint);
+				lastPart.SetVertexID(0, secondVertexID);
+				lastPart.SetEnd(secondVertexID, brkPoint);
 			}
 			else
 			{
-				wall3.SetVertexID(0, vertID);
+				lastPart.SetVertexID(0, breakVertexID);
 			}
-			brkPrim.SetWall(0, wall2);
-			brkPrim.SetWall(4, wall3);
+			brkPrim.SetWall(0, firstPart);
+			brkPrim.SetWall(4, lastPart);
 			if (!createShortWall)
 			{
-				brkPrim.SetVertex(0, levelVertex);
+				brkPrim.SetVertex(0, breakVertex);
 			}
 			
 			// Each room bordering the wall gets the new walls in place of the old ID, in the same
@@ -134,100 +134,100 @@ namespace Sketch.Busi
 			Sys.SktIDs sktIDs;
 			for (int i = 0; i < 2; i++)
 			{
-				SktID roomID = byID.GetRoomID(i);
+				SktID roomID = origWall.GetRoomID(i);
 				if (roomID.IsValid())
 				{
-					Room byID4 = GetByID<Room>(roomID);
-					if (byID4 != null)
+					Room wallRoom = GetByID<Room>(roomID);
+					if (wallRoom != null)
 					{
 						sktIDs = new SktIDs();
-						if (!IsWallReversedInRoom(byID4, byID))
+						if (!IsWallReversedInRoom(wallRoom, origWall))
 						{
-							sktIDs.Add(iD);
+							sktIDs.Add(firstPartID);
 							if (createShortWall)
 							{
-								sktIDs.Add(sktID);
+								sktIDs.Add(shortWallID);
 							}
-							sktIDs.Add(iD2);
+							sktIDs.Add(lastPartID);
 						}
 						else
 						{
-							sktIDs.Add(iD2);
+							sktIDs.Add(lastPartID);
 							if (createShortWall)
 							{
-								sktIDs.Add(sktID);
+								sktIDs.Add(shortWallID);
 							}
-							sktIDs.Add(iD);
+							sktIDs.Add(firstPartID);
 						}
-						byID4.ReplaceWallID(wallID, sktIDs);
+						wallRoom.ReplaceWallID(wallID, sktIDs);
 					}
 				}
 			}
 			// The end vertices keep one wall each. V0 now points to the first part and V1 to the
 			// last part; the short wall touches only the new vertices.
-			byID2.ReplaceWallID(byID.ID, iD);
-			byID3.ReplaceWallID(byID.ID, iD2);
-			wall2.CleanupOpenings();
-			wall3.CleanupOpenings();
+			startVertex.ReplaceWallID(origWall.ID, firstPartID);
+			endVertex.ReplaceWallID(origWall.ID, lastPartID);
+			firstPart.CleanupOpenings();
+			lastPart.CleanupOpenings();
 			if (createShortWall)
 			{
-				wall.CleanupOpenings();
+				shortWall.CleanupOpenings();
 			}
 			
 			
 						Walls walls = new Walls
 			{
-				wall2,
-				wall3
+				firstPart,
+				lastPart
 			};
 			UpdateWalls(walls);
-			wall2.UpdateRefPts();
-			wall2.CleanupAttachedObjects();
-			wall3.UpdateRefPts();
-			wall3.CleanupAttachedObjects();
+			firstPart.UpdateRefPts();
+			firstPart.CleanupAttachedObjects();
+			lastPart.UpdateRefPts();
+			lastPart.CleanupAttachedObjects();
 			if (createShortWall)
 			{
-				wall.UpdateRefPts();
-				wall.CleanupAttachedObjects();
+				shortWall.UpdateRefPts();
+				shortWall.CleanupAttachedObjects();
 			}
 			// Arced parts change the boundary order of their rooms, so each bordering room is
 			// re-ordered once. The rooms list stops a room shared by both parts from being ordered
 			// twice.
-			if (wall2.IsArcedWall)
+			if (firstPart.IsArcedWall)
 			{
 				Rooms rooms = new Rooms();
-				Room room = wall2.GetRoom(0);
+				Room room = firstPart.GetRoom(0);
 				if (room != null && !rooms.Contains(room))
 				{
 					rooms.Add(room);
 				}
-				room = wall2.GetRoom(1);
-				if (room != null && !rooms.Contains(room))
-				{
-					rooms.Add(room);
-				}
-				
-				room = wall3.GetRoom(0);
+				room = firstPart.GetRoom(1);
 				if (room != null && !rooms.Contains(room))
 				{
 					rooms.Add(room);
 				}
 				
-				room = wall3.GetRoom(1);
+				room = lastPart.GetRoom(0);
 				if (room != null && !rooms.Contains(room))
 				{
 					rooms.Add(room);
 				}
-				foreach (Room item in rooms)
+				
+				room = lastPart.GetRoom(1);
+				if (room != null && !rooms.Contains(room))
 				{
-					item.OrderWalls();
+					rooms.Add(room);
+				}
+				foreach (Room arcRoom in rooms)
+				{
+					arcRoom.OrderWalls();
 				}
 			}
 			// Sectors are copied before the original is deleted, because CopySectorsFrom reads
 			// from it. FixWalls runs last, once the original is gone.
-			wall2.CopySectorsFrom(byID);
-			wall3.CopySectorsFrom(byID);
-			byID.ClearSharedSnapRecordIDs();
+			firstPart.CopySectorsFrom(origWall);
+			lastPart.CopySectorsFrom(origWall);
+			origWall.ClearSharedSnapRecordIDs();
 			DeleteByID(wallID);
 			FixWalls();
 			return true;
@@ -258,10 +258,10 @@ namespace Sketch.Busi
 				}
 				brkPrim.SetOrigWallType(attachedWallSegRef.SketchType);
 				InitBreak(attachedWallSegRef, out cInfoW, out var rout, out var rin, vec, out var normVec);
-				int num = 0;
+				int wallCountBefore = 0;
 				if (IsMsrMode)
 				{
-					num = ChildrenOfType<Wall>().Count();
+					wallCountBefore = ChildrenOfType<Wall>().Count();
 				}
 				Wall pNewWall;
 				if (i == 0)
@@ -272,11 +272,11 @@ namespace Sketch.Busi
 				{
 					BreakWallNormalVertex(out cInfo2, out pNewWall, vertexID, rout, rin, normVec, attachedWallSegRef, false);
 				}
-				bool flag = IsMultiopSelectedVert(vertexID);
-				if (IsMsrMode && pNewWall != null && flag)
+				bool isMultiopVert = IsMultiopSelectedVert(vertexID);
+				if (IsMsrMode && pNewWall != null && isMultiopVert)
 				{
 					int count = ChildrenOfType<Wall>().Count();
-					if (num != count)
+					if (wallCountBefore != count)
 					{
 						newWalls.Add(pNewWall);
 					}
@@ -355,19 +355,19 @@ namespace Sketch.Busi
 		{
 			// A zero MultiOpVertID means no single vertex is chosen, so every vertex counts as
 			// selected.
-			bool flag = vertID == MultiOpVertID || MultiOpVertID == SktID.None;
-			if (IsMsrMode && !flag && MultiOpWallVertexIds.Count > 0)
+			bool isSelected = vertID == MultiOpVertID || MultiOpVertID == SktID.None;
+			if (IsMsrMode && !isSelected && MultiOpWallVertexIds.Count > 0)
 			{
 				foreach (KeyValuePair<SktID, SktID> multiOpWallVertexId in MultiOpWallVertexIds)
 				{
 					if (multiOpWallVertexId.Key == vertID)
 					{
-						flag = true;
+						isSelected = true;
 						break;
 					}
 				}
 			}
-			return flag;
+			return isSelected;
 		}
 
 		
@@ -380,21 +380,21 @@ namespace Sketch.Busi
 		public void BreakWallNormalVertex(out ConstraintInfo cInfo, out Wall pNewWall, SktID vertID, SktID Rout, SktID Rin, PointD moveVec, Wall pMoveWall, bool forceBreak)
 		{
 			pNewWall = null;
-			LevelVertex byID = GetByID<LevelVertex>(vertID);
-			if (byID == null)
+			LevelVertex oldVertex = GetByID<LevelVertex>(vertID);
+			if (oldVertex == null)
 			{
 				cInfo = default(ConstraintInfo);
 				return;
 			}
 			bool arcOnLeft = true;
-			int sideFromEnd = pMoveWall.GetSideFromEnd(byID.ID, true);
+			int sideFromEnd = pMoveWall.GetSideFromEnd(oldVertex.ID, true);
 			if (pMoveWall.GetRoomID(sideFromEnd) != Rin)
 			{
 				arcOnLeft = false;
 			}
 			// The out names are swapped by position here: pWin receives GetAffectedWalls' pWout
 			// and pWout receives its pWin. The code below relies on this order.
-			GetAffectedWalls(pMoveWall, byID, Rout, Rin, out var pWin, out var pWout, arcOnLeft);
+			GetAffectedWalls(pMoveWall, oldVertex, Rout, Rin, out var pWin, out var pWout, arcOnLeft);
 			if (pWout == null || pWin == null)
 			{
 				cInfo = default(ConstraintInfo);
@@ -408,15 +408,15 @@ namespace Sketch.Busi
 			}
 			
 			ObjectsContainer objectsContainer;
-			LevelVertex levelVertex;
-			PointD point;
-			PointD vectorFromEnd;
-			PointD vectorFromEnd2;
-			PointD normalizedVectorFromEnd;
-			PointD normalizedVectorFromEnd2;
-			double num;
+			LevelVertex newVertex;
+			PointD vertexPoint;
+			PointD woutVector;
+			PointD winVector;
+			PointD moveWallVector;
+			PointD moveDirection;
+			double woutAlongMove;
 			double vl;
-			double num2;
+			double neighbourCos;
 			if (!forceBreak)
 			{
 				if (pWin == pWout)
@@ -430,7 +430,7 @@ namespace Sketch.Busi
 				PointD normal2 = pWin.GetNormal();
 				// At a three-wall vertex whose two straight neighbours are in line, the moving
 				// wall can slide along them, so no new wall is needed.
-				if (byID.Count == 3 && normal.IsEqualOrOpposite(normal2) && !pWout.IsArcedWall && !pWin.IsArcedWall)
+				if (oldVertex.Count == 3 && normal.IsEqualOrOpposite(normal2) && !pWout.IsArcedWall && !pWin.IsArcedWall)
 				{
 					pNewWall = pWin;
 					pWin.SetConstraintInfo(out cInfo);
@@ -439,30 +439,30 @@ namespace Sketch.Busi
 			}
 			objectsContainer = Manager.CreateTempContainer();
 			pNewWall = objectsContainer.CreateObject<Wall>(pMoveWall.SketchType);
-			levelVertex = objectsContainer.CreateObject<LevelVertex>();
-			point = (levelVertex.Point = byID.Point);
-			levelVertex.AddWallID(pNewWall.ID);
-			levelVertex.AddWallID(pMoveWall.ID);
-			byID.ReplaceWallID(pMoveWall.ID, pNewWall.ID);
-			vectorFromEnd = pWout.GetNormalizedVectorFromEnd(byID.ID);
-			vectorFromEnd2 = pWin.GetNormalizedVectorFromEnd(byID.ID);
-			normalizedVectorFromEnd = pMoveWall.GetNormalizedVectorFromEnd(byID.ID);
-			normalizedVectorFromEnd2 = moveVec.Normalize();
-			num = vectorFromEnd.DotProduct(normalizedVectorFromEnd2);
-			double num4 = 0.0 - vectorFromEnd2.DotProduct(normalizedVectorFromEnd2);
-			vl = 0.0 - normalizedVectorFromEnd.DotProduct(vectorFromEnd);
-			num2 = 0.0 - vectorFromEnd2.DotProduct(vectorFromEnd);
+			newVertex = objectsContainer.CreateObject<LevelVertex>();
+			vertexPoint = (newVertex.Point = oldVertex.Point);
+			newVertex.AddWallID(pNewWall.ID);
+			newVertex.AddWallID(pMoveWall.ID);
+			oldVertex.ReplaceWallID(pMoveWall.ID, pNewWall.ID);
+			woutVector = pWout.GetNormalizedVectorFromEnd(oldVertex.ID);
+			winVector = pWin.GetNormalizedVectorFromEnd(oldVertex.ID);
+			moveWallVector = pMoveWall.GetNormalizedVectorFromEnd(oldVertex.ID);
+			moveDirection = moveVec.Normalize();
+			woutAlongMove = woutVector.DotProduct(moveDirection);
+			double winAlongMove = 0.0 - winVector.DotProduct(moveDirection);
+			vl = 0.0 - moveWallVector.DotProduct(woutVector);
+			neighbourCos = 0.0 - winVector.DotProduct(woutVector);
 			// 0.866 is about cos 30°. The new wall takes over the Rout neighbour when the Rin
 			// neighbour points back along the move, or when the Rout neighbour lies ahead of the
 			// move and meets the moving wall at more than about 30° or more sharply than the two
 			// neighbours meet. Otherwise it copies the moving wall and sits between it and the Rin
 			// side.
 			double n = 0.866;
-			if (SktMathExt.LT0(num4) || (SktMathExt.GT0(num) && (SktMathExt.LT(vl, n) || SktMathExt.LT(vl, num2))))
+			if (SktMathExt.LT0(winAlongMove) || (SktMathExt.GT0(woutAlongMove) && (SktMathExt.LT(vl, n) || SktMathExt.LT(vl, neighbourCos))))
 			{
 				pWout.SetConstraintInfo(out cInfo);
-				levelVertex.AddWallID(pWout.ID);
-				byID.RemoveWallID(pWout.ID);
+				newVertex.AddWallID(pWout.ID);
+				oldVertex.RemoveWallID(pWout.ID);
 				pNewWall.CopyFromWithNewIDs(pWout, null);
 				if (pWout.SketchType == TypeID.RailingWall && pMoveWall.SketchType != TypeID.RailingWall)
 				{
@@ -482,9 +482,9 @@ namespace Sketch.Busi
 				}
 				else if (pNewWall.IsFreeStanding() || pWin.IsFreeStanding())
 				{
-					int num5 = pNewWall.GetSideFromEnd(byID.ID, arcOnLeft ? false : true);
-					pNewWall.SetRoomID(num5, Rout);
-					pNewWall.SetRoomID(SktMathExt.Other(num5), Rin);
+					int newWallSide = pNewWall.GetSideFromEnd(oldVertex.ID, arcOnLeft ? false : true);
+					pNewWall.SetRoomID(newWallSide, Rout);
+					pNewWall.SetRoomID(SktMathExt.Other(newWallSide), Rin);
 				}
 				else
 				{
@@ -496,7 +496,7 @@ namespace Sketch.Busi
 					SktID roomId = pWout.GetRoomID(pWout.GetOtherSide(Rin));
 					AddWallsToRoom(roomId, pWout, pNewWall, vertID);
 				}
-				pWout.ReplaceVertexID(vertID, levelVertex.ID);
+				pWout.ReplaceVertexID(vertID, newVertex.ID);
 			}
 			else
 			{
@@ -522,19 +522,19 @@ namespace Sketch.Busi
 			}
 			// Rewiring the moving wall to the new vertex comes after room and neighbour updates,
 			// because AddWallsToRoom tests walls against the old vertID.
-			pMoveWall.ReplaceVertexID(vertID, levelVertex.ID);
+			pMoveWall.ReplaceVertexID(vertID, newVertex.ID);
 			if (IsMsrMode && IsMultiopSelectedVert(vertID))
 			{
-				MultiOpWallVertexIds.Add(new KeyValuePair<SktID, SktID>(vertID, levelVertex.ID));
+				MultiOpWallVertexIds.Add(new KeyValuePair<SktID, SktID>(vertID, newVertex.ID));
 			}
-			pNewWall.SetVertexID(pNewWall.GetOtherEnd(vertID), levelVertex.ID);
+			pNewWall.SetVertexID(pNewWall.GetOtherEnd(vertID), newVertex.ID);
 			// Both ends sit at the old point, so the new wall starts with zero length until the
 			// move stretches it.
-			pNewWall.SetEnd(vertID, point);
-			pNewWall.SetEnd(levelVertex.ID, point);
+			pNewWall.SetEnd(vertID, vertexPoint);
+			pNewWall.SetEnd(newVertex.ID, vertexPoint);
 			pNewWall.Dirty = true;
 			pNewWall.MoveUnder(this);
-			levelVertex.MoveUnder(this);
+			newVertex.MoveUnder(this);
 		}
 
 		/// <summary>
@@ -546,24 +546,24 @@ namespace Sketch.Busi
 		{
 			if (!roomID.IsNone())
 			{
-				Room byID = GetByID<Room>(roomID);
-				if (byID != null)
+				Room room = GetByID<Room>(roomID);
+				if (room != null)
 				{
 					SktIDs sktIDs = new SktIDs();
 					sktIDs.SetID(0, pRefWall.ID);
 					sktIDs.SetID(1, pNewWall.ID);
-					byID.ContainsWall(pRefWall.ID);
-					SktID nextWallID = byID.GetNextWallID();
+					room.ContainsWall(pRefWall.ID);
+					SktID nextWallID = room.GetNextWallID();
 					if (nextWallID == SktID.None)
 					{
-						nextWallID = byID.GetFirstWallID();
+						nextWallID = room.GetFirstWallID();
 					}
-					Wall byID2 = GetByID<Wall>(nextWallID);
-					if (!byID2.HasVertexID(vertID))
+					Wall nextWall = GetByID<Wall>(nextWallID);
+					if (!nextWall.HasVertexID(vertID))
 					{
 						sktIDs.Reverse();
 					}
-					byID.ReplaceWallID(pRefWall.ID, sktIDs);
+					room.ReplaceWallID(pRefWall.ID, sktIDs);
 				}
 			}
 		}
@@ -580,8 +580,8 @@ namespace Sketch.Busi
 					refShape.CopyFromSector(sector, this);
 					sector.TestSquareDelete();
 					refShape.UniquifyNameAndCode(this);
-					Group byID = GetByID<Group>(refShape.ContainGroupID);
-					refShape.AbbrevNum = byID?.GetUniqueNumber(refShape.SketchType, refShape.ID) ?? 1;
+					Group containGroup = GetByID<Group>(refShape.ContainGroupID);
+					refShape.AbbrevNum = containGroup?.GetUniqueNumber(refShape.SketchType, refShape.ID) ?? 1;
 				}
 			}
 		}
@@ -592,22 +592,22 @@ namespace Sketch.Busi
 		/// </summary>
 		public bool CoalesceAndDeleteWalls()
 		{
-			bool num = false;
-			bool flag = true;
-			while (flag)
+			bool anyChanged = false;
+			bool coalesced = true;
+			while (coalesced)
 			{
-				flag = CoalesceWalls();
-				num |= flag;
+				coalesced = CoalesceWalls();
+				anyChanged |= coalesced;
 			}
-			num |= DeleteZeroLengthWalls();
-			if (num)
+			anyChanged |= DeleteZeroLengthWalls();
+			if (anyChanged)
 			{
 				do
 				{
 				}
 				while (CoalesceWalls());
 			}
-			return num;
+			return anyChanged;
 		}
 
 		public void Cleanup()
@@ -622,26 +622,26 @@ namespace Sketch.Busi
 
 		public void Cleanup(bool resetDirty, bool coalesceWalls)
 		{
-			bool flag = false;
+			bool surfacesNeedUpdate = false;
 			if (coalesceWalls)
 			{
-				flag = CoalesceAndDeleteWalls();
+				surfacesNeedUpdate = CoalesceAndDeleteWalls();
 			}
 			SktIDs sktIDs = new SktIDs();
 			// When CleanupVerts reports a change, centre polygons are not re-derived here.
 			// Vertical sector walls are never re-derived.
-			bool flag2 = CleanupVerts(GetWalls(true));
+			bool vertsChanged = CleanupVerts(GetWalls(true));
 			foreach (Wall wall in GetWalls(true))
 			{
-				if (!flag2)
+				if (!vertsChanged)
 				{
-					bool flag3 = false;
+					bool isVerticalSector = false;
 					if (wall.IsA(TypeID.SectorWall))
 					{
 						bool? isVertical = (wall as SectorWall)?.GetSector()?.IsVertical;
-						flag3 = isVertical.GetValueOrDefault();
+						isVerticalSector = isVertical.GetValueOrDefault();
 					}
-					if (!flag3)
+					if (!isVerticalSector)
 					{
 						wall.DeriveCenterPolyFromVerts(FloorElev);
 					}
@@ -649,41 +649,41 @@ namespace Sketch.Busi
 				if (wall.Dirty)
 				{
 					sktIDs.Add(wall.ID);
-					flag = true;
+					surfacesNeedUpdate = true;
 				}
 			}
-			if (flag)
+			if (surfacesNeedUpdate)
 			{
 				UpdateSurfaces(resetDirty, false, true, false);
 			}
-			foreach (SktID item in sktIDs)
+			foreach (SktID dirtyWallID in sktIDs)
 			{
-				WallBase byID = GetByID<WallBase>(item);
-				if (byID != null && !byID.ViewedInElevation)
+				WallBase dirtyWall = GetByID<WallBase>(dirtyWallID);
+				if (dirtyWall != null && !dirtyWall.ViewedInElevation)
 				{
-					byID.CleanupOpenings();
-					byID.UpdateSectors();
-					byID.UpdateShapes(out var shapes);
-					if (byID.IsA(TypeID.Wall))
+					dirtyWall.CleanupOpenings();
+					dirtyWall.UpdateSectors();
+					dirtyWall.UpdateShapes(out var shapes);
+					if (dirtyWall.IsA(TypeID.Wall))
 					{
-						((Wall)byID).UpdateRefPts();
-						((Wall)byID).CleanupAttachedObjects();
+						((Wall)dirtyWall).UpdateRefPts();
+						((Wall)dirtyWall).CleanupAttachedObjects();
 					}
 				}
 			}
 			TypeIDs typeIDs = new TypeIDs(TypeID.Room, TypeID.Deck, TypeID.Staircase);
-			foreach (Room item2 in ChildrenOfExactTypes<Room>(typeIDs))
+			foreach (Room room in ChildrenOfExactTypes<Room>(typeIDs))
 			{
-				item2.UpdateRefPts();
-				item2.CleanupAttachedRefPts();
-				item2.UpdateShapes();
-				item2.CleanupAttachedShapes();
+				room.UpdateRefPts();
+				room.CleanupAttachedRefPts();
+				room.UpdateShapes();
+				room.CleanupAttachedShapes();
 			}
-			foreach (AnnoLineNew item3 in ChildrenOfType<AnnoLineNew>())
+			foreach (AnnoLineNew annoLine in ChildrenOfType<AnnoLineNew>())
 			{
-				if (item3.Dirty)
+				if (annoLine.Dirty)
 				{
-					item3.ShapeChanged();
+					annoLine.ShapeChanged();
 				}
 			}
 			CleanupSectors();
@@ -693,25 +693,25 @@ namespace Sketch.Busi
 
 		private bool DeleteZeroLengthWalls()
 		{
-			List<Wall> list = new List<Wall>();
-			foreach (Wall item in ChildrenOfType<Wall>())
+			List<Wall> shortWalls = new List<Wall>();
+			foreach (Wall wall in ChildrenOfType<Wall>())
 			{
 				// Walls under 32 units count as zero length. The deletedWalls set skips walls
 				// already removed as a side effect of an earlier deletion.
-				if (item.IsZeroLength() || item.GetLength() < 32.0)
+				if (wall.IsZeroLength() || wall.GetLength() < 32.0)
 				{
-					list.Add(item);
+					shortWalls.Add(wall);
 				}
 			}
 			HashSet<SktID> deletedWalls = new HashSet<SktID>();
-			foreach (Wall item2 in list)
+			foreach (Wall shortWall in shortWalls)
 			{
-				if (!deletedWalls.Contains(item2.ID))
+				if (!deletedWalls.Contains(shortWall.ID))
 				{
-					DeleteZeroLengthWall(item2, deletedWalls);
+					DeleteZeroLengthWall(shortWall, deletedWalls);
 				}
 			}
-			return list.Count > 0;
+			return shortWalls.Count > 0;
 		}
 
 		/// <summary>
@@ -721,26 +721,26 @@ namespace Sketch.Busi
 		/// </summary>
 		private void DeleteZeroLengthWall(Wall pZeroWall, HashSet<SktID> deletedWalls)
 		{
-			LevelVertex byID = GetByID<LevelVertex>(pZeroWall.V0);
-			LevelVertex byID2 = GetByID<LevelVertex>(pZeroWall.V1);
+			LevelVertex v0Vert = GetByID<LevelVertex>(pZeroWall.V0);
+			LevelVertex v1Vert = GetByID<LevelVertex>(pZeroWall.V1);
 			LevelVertex oldVert;
 			LevelVertex newVert;
-			if (byID == null || byID2 == null)
+			if (v0Vert == null || v1Vert == null)
 			{
-				SktID iD = pZeroWall.ID;
-				byID?.RemoveWallID(iD);
-				byID2?.RemoveWallID(iD);
+				SktID zeroWallID = pZeroWall.ID;
+				v0Vert?.RemoveWallID(zeroWallID);
+				v1Vert?.RemoveWallID(zeroWallID);
 				pZeroWall.ClearSharedSnapRecordIDs();
-				DeleteByID(iD);
-				deletedWalls.Add(iD);
+				DeleteByID(zeroWallID);
+				deletedWalls.Add(zeroWallID);
 				return;
 			}
 			for (int i = 0; i < 2; i++)
 			{
-				Room byID3 = GetByID<Room>(pZeroWall.GetRoomID(i));
-				if (byID3 != null)
+				Room room = GetByID<Room>(pZeroWall.GetRoomID(i));
+				if (room != null)
 				{
-					byID3.DeleteWallID(pZeroWall.ID);
+					room.DeleteWallID(pZeroWall.ID);
 				}
 			}
 			
@@ -750,91 +750,91 @@ namespace Sketch.Busi
 				// same at V1. For a mostly horizontal short wall, V0 is kept when it has a
 				// vertical wall; for a mostly vertical one, V1 is kept when it has a horizontal
 				// wall. Either way, the kept vertex anchors perpendicular walls.
-				uint num = 0u;
-				PointD pointD5 = new PointD(0.0, 1.0, 0.0);
-				PointD pointD6 = new PointD(1.0, 0.0, 0.0);
-				for (int j = 0; j < byID.Count; j++)
+				uint axisBits = 0u;
+				PointD yAxis = new PointD(0.0, 1.0, 0.0);
+				PointD xAxis = new PointD(1.0, 0.0, 0.0);
+				for (int j = 0; j < v0Vert.Count; j++)
 				{
-					SktID wallID = byID.GetWallID(j);
-					Wall byID4 = GetByID<Wall>(wallID);
-					PointD vector = byID4.GetVector();
-					if (vector.IsEqualOrOpposite(pointD5))
+					SktID v0WallID = v0Vert.GetWallID(j);
+					Wall v0Wall = GetByID<Wall>(v0WallID);
+					PointD v0WallVector = v0Wall.GetVector();
+					if (v0WallVector.IsEqualOrOpposite(yAxis))
 					{
-						num |= 1u;
+						axisBits |= 1u;
 					}
-					if (vector.IsEqualOrOpposite(pointD6))
+					if (v0WallVector.IsEqualOrOpposite(xAxis))
 					{
-						num |= 2u;
+						axisBits |= 2u;
 					}
 				}
-				for (int k = 0; k < byID2.Count; k++)
+				for (int k = 0; k < v1Vert.Count; k++)
 				{
-					SktID wallID2 = byID2.GetWallID(k);
-					Wall byID5 = GetByID<Wall>(wallID2);
-					PointD vector2 = byID5.GetVector();
-					if (vector2.IsEqualOrOpposite(pointD5))
+					SktID v1WallID = v1Vert.GetWallID(k);
+					Wall v1Wall = GetByID<Wall>(v1WallID);
+					PointD v1WallVector = v1Wall.GetVector();
+					if (v1WallVector.IsEqualOrOpposite(yAxis))
 					{
-						num |= 4u;
+						axisBits |= 4u;
 					}
-					if (vector2.IsEqualOrOpposite(pointD6))
+					if (v1WallVector.IsEqualOrOpposite(xAxis))
 					{
-						num |= 8u;
+						axisBits |= 8u;
 					}
 				}
-				PointD point = byID.Point;
-				PointD point2 = byID2.Point;
-				if (System.Math.Abs(point.X - point2.X) > System.Math.Abs(point.Y - point2.Y))
+				PointD v0Point = v0Vert.Point;
+				PointD v1Point = v1Vert.Point;
+				if (System.Math.Abs(v0Point.X - v1Point.X) > System.Math.Abs(v0Point.Y - v1Point.Y))
 				{
-					if (!SktMath.IsFlagOn(num, 1u))
+					if (!SktMath.IsFlagOn(axisBits, 1u))
 					{
-						oldVert = byID;
-						newVert = byID2;
+						oldVert = v0Vert;
+						newVert = v1Vert;
 					}
 					else
 					{
-						oldVert = byID2;
-						newVert = byID;
+						oldVert = v1Vert;
+						newVert = v0Vert;
 					}
 				}
-				else if (SktMath.IsFlagOn(num, 8u))
+				else if (SktMath.IsFlagOn(axisBits, 8u))
 				{
-					oldVert = byID;
-					newVert = byID2;
+					oldVert = v0Vert;
+					newVert = v1Vert;
 				}
 				else
 				{
-					oldVert = byID2;
-					newVert = byID;
+					oldVert = v1Vert;
+					newVert = v0Vert;
 				}
 			}
 			else if (IsMsrMode)
 			{
-				if (byID.Count < 2)
+				if (v0Vert.Count < 2)
 				{
-					oldVert = byID;
-					newVert = byID2;
+					oldVert = v0Vert;
+					newVert = v1Vert;
 				}
 				else
 				{
-					oldVert = byID2;
-					newVert = byID;
+					oldVert = v1Vert;
+					newVert = v0Vert;
 				}
 			}
 			else
 			{
-				oldVert = byID2;
-				newVert = byID;
+				oldVert = v1Vert;
+				newVert = v0Vert;
 			}
-			byID.RemoveWallID(pZeroWall.ID);
-			byID2.RemoveWallID(pZeroWall.ID);
+			v0Vert.RemoveWallID(pZeroWall.ID);
+			v1Vert.RemoveWallID(pZeroWall.ID);
 			SktIDs sktIDs = new SktIDs();
-			int num2 = oldVert.Count;
-			for (int l = 0; l < num2; l++)
+			int oldVertWallCount = oldVert.Count;
+			for (int l = 0; l < oldVertWallCount; l++)
 			{
-				SktID wallID3 = oldVert.GetWallID(l);
-				if (wallID3.IsValid())
+				SktID oldVertWallID = oldVert.GetWallID(l);
+				if (oldVertWallID.IsValid())
 				{
-					sktIDs.Add(wallID3);
+					sktIDs.Add(oldVertWallID);
 					// The wall list is capped at 20 entries.
 					if (oldVert.Count >= 20)
 					{
@@ -843,40 +843,40 @@ namespace Sketch.Busi
 				}
 			}
 			
-			foreach (SktID item in sktIDs)
+			foreach (SktID listedWallID in sktIDs)
 			{
-				SktID wallID4 = item;
-				Wall byID6 = GetByID<Wall>(wallID4);
-				if (byID6 == null)
+				SktID attachedWallID = listedWallID;
+				Wall attachedWall = GetByID<Wall>(attachedWallID);
+				if (attachedWall == null)
 				{
 					continue;
 				}
-				SktID objID = oldVert.ID;
-				SktID objID2 = newVert.ID;
-				int end = byID6.GetEnd(objID);
+				SktID oldVertID = oldVert.ID;
+				SktID newVertID = newVert.ID;
+				int end = attachedWall.GetEnd(oldVertID);
 				// A wall that already joins both vertices would collapse to a point, so it is
 				// deleted instead of being moved.
-				if (byID6.GetVertexID(end ^ 1) == objID2)
+				if (attachedWall.GetVertexID(end ^ 1) == newVertID)
 				{
-					LevelVertex vertex = byID6.GetVertex(end);
-					LevelVertex vertex2 = byID6.GetVertex(end ^ 1);
-					vertex.RemoveWallID(wallID4);
-					vertex2.RemoveWallID(wallID4);
+					LevelVertex endVertex = attachedWall.GetVertex(end);
+					LevelVertex otherEndVertex = attachedWall.GetVertex(end ^ 1);
+					endVertex.RemoveWallID(attachedWallID);
+					otherEndVertex.RemoveWallID(attachedWallID);
 					for (int m = 0; m < 2; m++)
 					{
-						Room byID7 = GetByID<Room>(byID6.GetRoomID(m));
-						if (byID7 != null)
+						Room attachedRoom = GetByID<Room>(attachedWall.GetRoomID(m));
+						if (attachedRoom != null)
 						{
-							byID7.DeleteWallID(wallID4);
+							attachedRoom.DeleteWallID(attachedWallID);
 						}
 					}
-					DeleteByID(wallID4);
-					deletedWalls.Add(wallID4);
+					DeleteByID(attachedWallID);
+					deletedWalls.Add(attachedWallID);
 					continue;
 				}
-				byID6.ReplaceVertexID(oldVert.ID, newVert.ID);
-				byID6.Dirty = true;
-				newVert.AddWallID(wallID4);
+				attachedWall.ReplaceVertexID(oldVert.ID, newVert.ID);
+				attachedWall.Dirty = true;
+				newVert.AddWallID(attachedWallID);
 			}
 			DeleteByID(oldVert.ID);
 			// Records the old-to-new vertex mapping so references to the removed vertex can be
@@ -933,9 +933,9 @@ namespace Sketch.Busi
 					sktIDs.Add(vert.ID);
 				}
 			}
-			foreach (SktID item in sktIDs)
+			foreach (SktID mergedVertID in sktIDs)
 			{
-				DeleteByID(item);
+				DeleteByID(mergedVertID);
 			}
 			return result;
 		}
@@ -954,15 +954,15 @@ namespace Sketch.Busi
 			pDelWall.CleanupOpenings();
 			int otherEnd = pDelWall.GetOtherEnd(pVert.ID);
 			SktID vertexID = pDelWall.GetVertexID(otherEnd);
-			LevelVertex byID = GetByID<LevelVertex>(vertexID);
-			if (byID == null)
+			LevelVertex farVertex = GetByID<LevelVertex>(vertexID);
+			if (farVertex == null)
 			{
 				return;
 			}
-			byID.ReplaceWallID(pDelWall.ID, pSavWall.ID);
+			farVertex.ReplaceWallID(pDelWall.ID, pSavWall.ID);
 			pSavWall.ReplaceVertexID(pVert.ID, vertexID);
-			PointD point = byID.Point;
-			pSavWall.SetEnd(vertexID, point);
+			PointD farPoint = farVertex.Point;
+			pSavWall.SetEnd(vertexID, farPoint);
 			// Non-short-circuit & is used here. Both values are plain locals, so the result is the
 			// same as &&.
 			if (isMissing & isMissing2)
@@ -985,20 +985,20 @@ namespace Sketch.Busi
 			pSavWall.SetAttached(pDelWall.IsAttached() && pSavWall.IsAttached());
 			int end = pSavWall.GetEnd(vertexID);
 			pSavWall.SetEndAttached(end, pDelWall.IsEndAttached(otherEnd));
-			Room byID2 = GetByID<Room>(pDelWall.Room0);
-			Room byID3 = GetByID<Room>(pDelWall.Room1);
-			if (byID2 != null && byID2.IsA(TypeID.Room))
+			Room room0 = GetByID<Room>(pDelWall.Room0);
+			Room room1 = GetByID<Room>(pDelWall.Room1);
+			if (room0 != null && room0.IsA(TypeID.Room))
 			{
-				byID2.DeleteWallID(pDelWall.ID);
+				room0.DeleteWallID(pDelWall.ID);
 			}
-			if (byID3 != null && byID3.IsA(TypeID.Room))
+			if (room1 != null && room1.IsA(TypeID.Room))
 			{
-				byID3.DeleteWallID(pDelWall.ID);
+				room1.DeleteWallID(pDelWall.ID);
 			}
-			foreach (ExteriorSurface item in pDelWall.GetAllSnappedExteriorSurfaces().ToList())
+			foreach (ExteriorSurface snappedSurface in pDelWall.GetAllSnappedExteriorSurfaces().ToList())
 			{
-				item.RemoveWallFromSharedSnapRecords(pDelWall);
-				item.AddWallToSharedSnapRecords(pSavWall, 127.0);
+				snappedSurface.RemoveWallFromSharedSnapRecords(pDelWall);
+				snappedSurface.AddWallToSharedSnapRecords(pSavWall, 127.0);
 			}
 			DeleteByID(pDelWall.ID);
 		}

@@ -1103,21 +1103,21 @@ namespace Sketch.Busi
                 dp.engine.SetFillColor(SysCore.STDCOLOR_BLACK);
             }
 
-            var text = $"{angleDeg:F1}";
+            var angleText = $"{angleDeg:F1}";
             var topPtText = topPt + face;
 
             {
                 Mat4 rotMat = MeasurableHelper.GetTextRotationConstrainedToSegment(topPt, topPtText, dp.engine);
-                dp.engine.Text3D(text, topPt, rotMat, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
+                dp.engine.Text3D(angleText, topPt, rotMat, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
             }
 
-            var text2 = $"{90 - angleDeg:F1}";
+            var complementAngleText = $"{90 - angleDeg:F1}";
 
             var topPtText2 = otherPt + face;
 
             {
                 Mat4 rotMat2 = MeasurableHelper.GetTextRotationConstrainedToSegment(otherPt, topPtText2, dp.engine);
-                dp.engine.Text3D(text2, otherPt, rotMat2, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
+                dp.engine.Text3D(complementAngleText, otherPt, rotMat2, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
             }
         }
 

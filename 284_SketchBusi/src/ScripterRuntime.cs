@@ -163,10 +163,10 @@ namespace Sketch.Busi
 		/// </summary>
 		public bool TryGetObject(long id, out ScripterRuntimeObject runTimeObj)
 		{
-			ScripterRuntimeObject obj;
-			if (_objects.TryGetObject(id, out obj))
+			ScripterRuntimeObject liveObj;
+			if (_objects.TryGetObject(id, out liveObj))
 			{
-				runTimeObj = new ScripterRuntimeObject(obj, true);
+				runTimeObj = new ScripterRuntimeObject(liveObj, true);
 				return true;
 			}
 			runTimeObj = null;
@@ -299,18 +299,18 @@ namespace Sketch.Busi
 			List<List<long>> autoSelectIDs = scripterRuntimeObject.GetAutoSelectIDs();
 			if (autoSelectIDs != null)
 			{
-				foreach (List<long> list in autoSelectIDs)
+				foreach (List<long> idGroup in autoSelectIDs)
 				{
-					bool flag = true;
-					foreach (long objID3 in list)
+					bool allSelected = true;
+					foreach (long groupObjID in idGroup)
 					{
-						if (!IsSelected(objID3))
+						if (!IsSelected(groupObjID))
 						{
-							flag = false;
+							allSelected = false;
 							break;
 						}
 					}
-					if (flag)
+					if (allSelected)
 					{
 						return true;
 					}
@@ -348,18 +348,18 @@ namespace Sketch.Busi
 			List<List<long>> autoSelectIDs = scripterRuntimeObject.GetAutoSelectIDs();
 			if (autoSelectIDs != null)
 			{
-				foreach (List<long> list in autoSelectIDs)
+				foreach (List<long> idGroup in autoSelectIDs)
 				{
-					bool flag = true;
-					foreach (long objID3 in list)
+					bool allSelected = true;
+					foreach (long groupObjID in idGroup)
 					{
-						if (!WouldBeSelected(objID3, selectedIDs))
+						if (!WouldBeSelected(groupObjID, selectedIDs))
 						{
-							flag = false;
+							allSelected = false;
 							break;
 						}
 					}
-					if (flag)
+					if (allSelected)
 					{
 						return true;
 					}
@@ -407,48 +407,48 @@ namespace Sketch.Busi
 		/// </summary>
 		public List<List<long>> ObjectIDsWithAttentionFlag()
 		{
-			List<Tuple<ScripterDisplay, List<long>>> list = null;
+			List<Tuple<ScripterDisplay, List<long>>> displayGroups = null;
 			foreach (ScripterRuntimeObject scripterRuntimeObject in _objects)
 			{
 				ScripterDisplay scripterDisplay;
 				if (scripterRuntimeObject.HasAttentionAnswer && this.GenerateDisplay(scripterRuntimeObject, out scripterDisplay, false, false).ErrorType == ScripterErrorType.None)
 				{
-					if (list == null)
+					if (displayGroups == null)
 					{
-						list = new List<Tuple<ScripterDisplay, List<long>>>();
+						displayGroups = new List<Tuple<ScripterDisplay, List<long>>>();
 					}
 					long id = scripterRuntimeObject.ID;
-					bool flag = false;
-					foreach (Tuple<ScripterDisplay, List<long>> tuple in list)
+					bool foundGroup = false;
+					foreach (Tuple<ScripterDisplay, List<long>> tuple in displayGroups)
 					{
 						if (DisplaysEqual(tuple.Item1, scripterDisplay, null, null))
 						{
 							tuple.Item2.Add(id);
-							flag = true;
+							foundGroup = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!foundGroup)
 					{
-						Tuple<ScripterDisplay, List<long>> item = new Tuple<ScripterDisplay, List<long>>(scripterDisplay, new List<long>
+						Tuple<ScripterDisplay, List<long>> newGroup = new Tuple<ScripterDisplay, List<long>>(scripterDisplay, new List<long>
 						{
 							id
 						});
-						list.Add(item);
+						displayGroups.Add(newGroup);
 					}
 				}
 			}
-			if (list == null)
+			if (displayGroups == null)
 			{
 				return null;
 			}
-			list.Sort(new Comparison<Tuple<ScripterDisplay, List<long>>>(ObjectIDsWithAttentionFlagComparer));
-			List<List<long>> list2 = new List<List<long>>();
-			foreach (Tuple<ScripterDisplay, List<long>> tuple2 in list)
+			displayGroups.Sort(new Comparison<Tuple<ScripterDisplay, List<long>>>(ObjectIDsWithAttentionFlagComparer));
+			List<List<long>> idGroups = new List<List<long>>();
+			foreach (Tuple<ScripterDisplay, List<long>> sortedGroup in displayGroups)
 			{
-				list2.Add(tuple2.Item2);
+				idGroups.Add(sortedGroup.Item2);
 			}
-			return list2;
+			return idGroups;
 		}
 
 		/// <summary>
@@ -1498,16 +1498,16 @@ namespace Sketch.Busi
 			ScripterEvalHandler handler = new ScripterEvalHandler(this, runTimeObject);
 			display = new ScripterDisplay();
 
-			foreach (ScripterCompilerFilter obj in _scripter.Filters)
+			foreach (ScripterCompilerFilter filter in _scripter.Filters)
 			{
-				if (obj != null && obj.InAppliesToCache(runTimeObject.Type))
+				if (filter != null && filter.InAppliesToCache(runTimeObject.Type))
 				{
-					string curFilterName = GetRuntimeName(handler, obj);
-					int order = obj.Location.Order;
-					ScripterDisplayFilter scripterDisplayFilter = new ScripterDisplayFilter(curFilterName, obj.AppliesTo, order);
+					string curFilterName = GetRuntimeName(handler, filter);
+					int order = filter.Location.Order;
+					ScripterDisplayFilter scripterDisplayFilter = new ScripterDisplayFilter(curFilterName, filter.AppliesTo, order);
 					handler.CurFilterName = curFilterName;
 
-					ScripterError scripterError = ProcessFilter(handler, runTimeObject, scripterDisplayFilter, obj, fillDefaults, generateEvents);
+					ScripterError scripterError = ProcessFilter(handler, runTimeObject, scripterDisplayFilter, filter, fillDefaults, generateEvents);
 					if (scripterError.ErrorType != ScripterErrorType.None)
 					{
 						return scripterError;
@@ -1517,7 +1517,7 @@ namespace Sketch.Busi
 						ScripterErrorType scripterErrorType = display.AddFilter(scripterDisplayFilter);
 						if (scripterErrorType != ScripterErrorType.None)
 						{
-							return new ScripterError(scripterErrorType, obj.Location, null);
+							return new ScripterError(scripterErrorType, filter.Location, null);
 						}
 					}
 				}
@@ -2158,25 +2158,25 @@ namespace Sketch.Busi
 		private ScripterError KeepAnswerInBounds(ScripterRuntimeObject runTimeObject, ScripterDisplayQuestion displayQuest, bool generateEvents)
 		{
 			ScripterRunTimeAnswer runTimeAnswer;
-			double num;
-			if (runTimeObject.TryGetAnswer(displayQuest.Name, out runTimeAnswer) && double.TryParse(runTimeAnswer.Value, out num))
+			double answerValue;
+			if (runTimeObject.TryGetAnswer(displayQuest.Name, out runTimeAnswer) && double.TryParse(runTimeAnswer.Value, out answerValue))
 			{
-				bool flag = false;
-				double num2 = 0.0;
-				if (num > displayQuest.Max)
+				bool outOfBounds = false;
+				double clampedValue = 0.0;
+				if (answerValue > displayQuest.Max)
 				{
-					flag = true;
-					num2 = displayQuest.Max;
+					outOfBounds = true;
+					clampedValue = displayQuest.Max;
 				}
-				else if (num < displayQuest.Min)
+				else if (answerValue < displayQuest.Min)
 				{
-					flag = true;
-					num2 = displayQuest.Min;
+					outOfBounds = true;
+					clampedValue = displayQuest.Min;
 				}
-				if (generateEvents && flag)
+				if (generateEvents && outOfBounds)
 				{
 					string value = runTimeAnswer.Value;
-					runTimeObject.AddOrChangeNumericAnswer(displayQuest.Name, num2, false);
+					runTimeObject.AddOrChangeNumericAnswer(displayQuest.Name, clampedValue, false);
 					ScripterChangeAction action = new ScripterChangeAction
 					{
 						ObjectID = runTimeObject.ID,
@@ -2184,7 +2184,7 @@ namespace Sketch.Busi
 						Reason = ScripterChangeAction.ReasonType.SettingDefault,
 						TypeOfChange = ScripterChangeAction.ChangeType.AnswerAddedOrChanged,
 						PreviousAnswer = value,
-						Answer = num2.ToString((IFormatProvider)CultureInfo.InvariantCulture)
+						Answer = clampedValue.ToString((IFormatProvider)CultureInfo.InvariantCulture)
 					};
 					ChangeEvent?.Invoke(action);
 					AddToChangedObjectsList(runTimeObject.ID);
@@ -2215,14 +2215,14 @@ namespace Sketch.Busi
 			{
 				return new ScripterError(ScripterErrorType.IllegalType, compiledObj.Location, null);
 			}
-			double num = (double)retValue;
+			double defaultValue = (double)retValue;
 			ScripterRunTimeAnswer runTimeAnswer;
 			if (runTimeObject.TryGetAnswer(displayQuest.Name, out runTimeAnswer))
 			{
-				double num2;
-				if ((runTimeAnswer.FromDefault || displayQuest.OnlyDefault) && double.TryParse(runTimeAnswer.Value, out num2) && Sketch.Interface.Extras.SktMath.CompareDoubles(num2, num) != 0)
+				double currentValue;
+				if ((runTimeAnswer.FromDefault || displayQuest.OnlyDefault) && double.TryParse(runTimeAnswer.Value, out currentValue) && Sketch.Interface.Extras.SktMath.CompareDoubles(currentValue, defaultValue) != 0)
 				{
-					runTimeObject.AddOrChangeNumericAnswer(displayQuest.Name, num, true);
+					runTimeObject.AddOrChangeNumericAnswer(displayQuest.Name, defaultValue, true);
 					if (generateEvents)
 					{
 						ScripterChangeAction action = new ScripterChangeAction
@@ -2231,7 +2231,7 @@ namespace Sketch.Busi
 							QuestionName = displayQuest.Name,
 							Reason = ScripterChangeAction.ReasonType.SettingDefault,
 							TypeOfChange = ScripterChangeAction.ChangeType.AnswerAddedOrChanged,
-							Answer = num.ToString((IFormatProvider)CultureInfo.InvariantCulture)
+							Answer = defaultValue.ToString((IFormatProvider)CultureInfo.InvariantCulture)
 						};
 						ChangeEvent?.Invoke(action);
 						AddToChangedObjectsList(runTimeObject.ID);
@@ -2240,18 +2240,18 @@ namespace Sketch.Busi
 			}
 			else if (displayQuest.Default != null)
 			{
-				runTimeObject.AddOrChangeNumericAnswer(displayQuest.Name, num, true);
+				runTimeObject.AddOrChangeNumericAnswer(displayQuest.Name, defaultValue, true);
 				if (generateEvents)
 				{
-					ScripterChangeAction action2 = new ScripterChangeAction
+					ScripterChangeAction defaultAction = new ScripterChangeAction
 					{
 						ObjectID = runTimeObject.ID,
 						TypeOfChange = ScripterChangeAction.ChangeType.AnswerAddedOrChanged,
 						Reason = ScripterChangeAction.ReasonType.SettingDefault,
 						QuestionName = displayQuest.Name,
-						Answer = num.ToString((IFormatProvider)CultureInfo.InvariantCulture)
+						Answer = defaultValue.ToString((IFormatProvider)CultureInfo.InvariantCulture)
 					};
-					ChangeEvent?.Invoke(action2);
+					ChangeEvent?.Invoke(defaultAction);
 					AddToChangedObjectsList(runTimeObject.ID);
 				}
 			}
@@ -2350,14 +2350,14 @@ namespace Sketch.Busi
 						return new ScripterError(ScripterErrorType.UnknownExpressionError, choices.Location, null);
 				}
 			}
-			string str = o as string;
-			if (str == null)
+			string choicesText = o as string;
+			if (choicesText == null)
 			{
 				return new ScripterError(ScripterErrorType.IllegalType, choices.Location, null);
 			}
 			List<Tuple<string, string>> choiceItems;
 			string defChoice;
-			if (!Scripter.DeserializeChoices(str, out choiceItems, out defChoice))
+			if (!Scripter.DeserializeChoices(choicesText, out choiceItems, out defChoice))
 			{
 				return new ScripterError(ScripterErrorType.IllegalType, choices.Location, null);
 			}
@@ -2373,10 +2373,10 @@ namespace Sketch.Busi
 			}
 			if (fillDefaults && defChoice != null)
 			{
-				ScripterCompilerSetDefaultChoice obj = new ScripterCompilerSetDefaultChoice();
-				obj.Expression = ScripterExpression.Create(defChoice);
-				obj.Location = choices.Location;
-				ScripterError scripterError = ProcessDefaultChoice(handler, obj, compiledObj, runTimeObject, displayQuest, generateEvents, ref defaultWasSet);
+				ScripterCompilerSetDefaultChoice setDefaultChoice = new ScripterCompilerSetDefaultChoice();
+				setDefaultChoice.Expression = ScripterExpression.Create(defChoice);
+				setDefaultChoice.Location = choices.Location;
+				ScripterError scripterError = ProcessDefaultChoice(handler, setDefaultChoice, compiledObj, runTimeObject, displayQuest, generateEvents, ref defaultWasSet);
 				if (scripterError.ErrorType != ScripterErrorType.None)
 				{
 					return scripterError;

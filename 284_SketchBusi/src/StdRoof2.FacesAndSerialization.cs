@@ -78,15 +78,15 @@ namespace Sketch.Busi
         private void CreateFaces()
         {
             int count = this._faces.Count;
-            int num2 = 0;
+            int expectedFaceCount = 0;
             if (this.RoofType == RoofType.N_Sided)
             {
-                num2 = this.GetNumFacesByType();
+                expectedFaceCount = this.GetNumFacesByType();
             }
             // Faces are rebuilt from scratch when none exist, when an NSided roof's face count no
             // longer matches its segment count, or on every call for an Outline roof. Otherwise
             // the existing faces are kept and only renamed if two of them share an ID.
-            if ((this._faces.Count == 0) || (((this.RoofType == RoofType.N_Sided) && (num2 != count)) || (this.RoofType == RoofType.Outline)))
+            if ((this._faces.Count == 0) || (((this.RoofType == RoofType.N_Sided) && (expectedFaceCount != count)) || (this.RoofType == RoofType.Outline)))
             {
                 this.AppendNewFaces();
                 this.GiveFacesUniqueNames(false, null);
@@ -96,17 +96,17 @@ namespace Sketch.Busi
                 // A duplicate ID within this roof's own faces is enough to trigger renaming. IDs
                 // that collide with other roofs are not checked on this path.
                 HashSet<SktFaceID> values = new HashSet<SktFaceID>();
-                bool flag = true;
+                bool idsUnique = true;
                 for (int i = 0; i < count; i++)
                 {
                     if (values.Contains(this._faces[i].GetUniqueID()))
                     {
-                        flag = false;
+                        idsUnique = false;
                         break;
                     }
                     values.Add(this._faces[i].GetUniqueID());
                 }
-                if (!flag)
+                if (!idsUnique)
                 {
                     // Passing false keeps this roof's own IDs in the taken set. A face is then
                     // renamed only if its ID collides, including the case where it matches another
@@ -140,15 +140,15 @@ namespace Sketch.Busi
             // Polyroof and NSided roofs count one face per segment. Every other type counts one
             // more face than it has ridges, so a single-ridge gable has 2 faces before wall faces
             // are added.
-            int num = ((this.RoofType == RoofType.Turret) || (this.RoofType == RoofType.N_Sided)) ? this._segmCount : (this._ridgeCount + 1);
+            int faceCount = ((this.RoofType == RoofType.Turret) || (this.RoofType == RoofType.N_Sided)) ? this._segmCount : (this._ridgeCount + 1);
             foreach (RoofWall wall in this.GetWalls())
             {
                 if (wall.HasRoofFace)
                 {
-                    num++;
+                    faceCount++;
                 }
             }
-            return num;
+            return faceCount;
         }
 
         public void GiveFacesUniqueNames()
@@ -470,26 +470,26 @@ namespace Sketch.Busi
                 if (int.TryParse(this.RidgeBeamMatID, out result))
                 {
                     FRAME_MATERIAL_ID frame_material_id3 = (FRAME_MATERIAL_ID) result;
-                    SKDDItem item = DataDrivenMethods.GetStaticItem(frame_material_id3, null, false, false, translator);
-                    this.RidgeBeamMatID = (item != null) ? item.PersistName : string.Empty;
+                    SKDDItem ridgeBeamItem = DataDrivenMethods.GetStaticItem(frame_material_id3, null, false, false, translator);
+                    this.RidgeBeamMatID = (ridgeBeamItem != null) ? ridgeBeamItem.PersistName : string.Empty;
                 }
                 if (int.TryParse(this.HipRafterMatID, out result))
                 {
                     FRAME_MATERIAL_ID frame_material_id4 = (FRAME_MATERIAL_ID) result;
-                    SKDDItem item2 = DataDrivenMethods.GetStaticItem(frame_material_id4, null, false, false, translator);
-                    this.HipRafterMatID = (item2 != null) ? item2.PersistName : string.Empty;
+                    SKDDItem hipRafterItem = DataDrivenMethods.GetStaticItem(frame_material_id4, null, false, false, translator);
+                    this.HipRafterMatID = (hipRafterItem != null) ? hipRafterItem.PersistName : string.Empty;
                 }
                 if (int.TryParse(this.CollarTieMatID, out result))
                 {
                     FRAME_MATERIAL_ID frame_material_id5 = (FRAME_MATERIAL_ID) result;
-                    SKDDItem item3 = DataDrivenMethods.GetStaticItem(frame_material_id5, null, false, false, translator);
-                    this.CollarTieMatID = (item3 != null) ? item3.PersistName : string.Empty;
+                    SKDDItem collarTieItem = DataDrivenMethods.GetStaticItem(frame_material_id5, null, false, false, translator);
+                    this.CollarTieMatID = (collarTieItem != null) ? collarTieItem.PersistName : string.Empty;
                 }
                 if (int.TryParse(this.SubfasciaMatID, out result))
                 {
                     FRAME_MATERIAL_ID frame_material_id6 = (FRAME_MATERIAL_ID) result;
-                    SKDDItem item4 = DataDrivenMethods.GetStaticItem(frame_material_id6, null, false, false, translator);
-                    this.SubfasciaMatID = (item4 != null) ? item4.PersistName : string.Empty;
+                    SKDDItem subfasciaItem = DataDrivenMethods.GetStaticItem(frame_material_id6, null, false, false, translator);
+                    this.SubfasciaMatID = (subfasciaItem != null) ? subfasciaItem.PersistName : string.Empty;
                 }
             }
             // Set to -1 after conversion. ConvertChildren reads this value for rake overhangs on
@@ -524,14 +524,14 @@ namespace Sketch.Busi
             this._ridgeCount = children.Count;
             foreach (Roof2HipEnd end in this.ChildrenOfType<Roof2HipEnd>())
             {
-                int num2 = end._end;
+                int hipEndIndex = end._end;
                 // A hip end index must be 0 (HipC) or 1 (HipD). Any other value makes the load
                 // fail.
-                if ((num2 != 0) && (num2 != 1))
+                if ((hipEndIndex != 0) && (hipEndIndex != 1))
                 {
                     return false;
                 }
-                this.CopyHipEndInfo((num2 == 0) ? Side.HipC : Side.HipD, end._hipEndInfo);
+                this.CopyHipEndInfo((hipEndIndex == 0) ? Side.HipC : Side.HipD, end._hipEndInfo);
             }
             if (base.Version <= 0x7b)
             {

@@ -35,31 +35,31 @@ public partial class StdRoof2 : Roof2
 #endif
   private double GetDefaultRidgeHeight(RoofType roofType)
   {
-    var b1 = Math.Min(GetEaveHeight(Side.A), GetEaveHeight(Side.B));
-    var b2 = Math.Max(GetEaveHeight(Side.A), GetEaveHeight(Side.B));
-    double num;
-    var num2 = CalcWidth() / 2.0;
-    var flag = false;
+    var lowerEave = Math.Min(GetEaveHeight(Side.A), GetEaveHeight(Side.B));
+    var higherEave = Math.Max(GetEaveHeight(Side.A), GetEaveHeight(Side.B));
+    double ridgeHeight;
+    var halfWidth = CalcWidth() / 2.0;
+    var isProfileSolveLio = false;
     var document = Document;
     var profileCode = Manager.StateVars.ProfileCode;
-    flag = document.Host.IsProfileSolveLio(profileCode);
+    isProfileSolveLio = document.Host.IsProfileSolveLio(profileCode);
     // The checks run in priority order, and the first match decides. Note that the HalfHip test
     // reads the field _roofType, not the roofType parameter.
     if (roofType == RoofType.Barrel)
-      num = num2;
-    else if (roofType == RoofType.Gambrel && SktMath.DoubleGT(num2, b1))
-      num = num2;
-    else if ((_roofType == RoofType.HalfHip || roofType == RoofType.Shed) & flag)
-      num = 0.0;
+      ridgeHeight = halfWidth;
+    else if (roofType == RoofType.Gambrel && SktMath.DoubleGT(halfWidth, lowerEave))
+      ridgeHeight = halfWidth;
+    else if ((_roofType == RoofType.HalfHip || roofType == RoofType.Shed) & isProfileSolveLio)
+      ridgeHeight = 0.0;
     else if (roofType == RoofType.Turret)
-      num = num2;
-    else if (_ridgeCount > 0 && SktMath.DoubleGT(GetMaxRidgeHeight(), b1))
-      num = GetMaxRidgeHeight();
-    else if (!SktMathExt.EQ(b1, b2))
-      num = b2;
+      ridgeHeight = halfWidth;
+    else if (_ridgeCount > 0 && SktMath.DoubleGT(GetMaxRidgeHeight(), lowerEave))
+      ridgeHeight = GetMaxRidgeHeight();
+    else if (!SktMathExt.EQ(lowerEave, higherEave))
+      ridgeHeight = higherEave;
     else
-      num = b1 + DimDefs.DefaultRidgeHeight;
-    return num;
+      ridgeHeight = lowerEave + DimDefs.DefaultRidgeHeight;
+    return ridgeHeight;
   }
 
 
@@ -190,14 +190,14 @@ public partial class StdRoof2 : Roof2
   public bool IsPtInFaceLabel(DisplayParams dp, PointD pt, out SktFaceID faceID)
   {
     faceID = default;
-    var flag = dp.view.Type == View.ViewType.Camera;
+    var isCameraView = dp.view.Type == View.ViewType.Camera;
     var half = false;
     var roofType = RoofType;
     var isHalfHip = IsHalfHip;
     for (var index = 0; index < _faces.Count; ++index)
     {
       var face = _faces[index];
-      if (flag)
+      if (isCameraView)
       {
         if (!GetFaceLabelPoly(face, dp).IsPtOnPlaneInside(pt))
           continue;
@@ -232,13 +232,13 @@ public partial class StdRoof2 : Roof2
       ridgeLine = LineSeg.Empty;
       return false;
     }
-    var flag = true;
+    var success = true;
     if (!GetRidgePt(1, out var end, ridgePosIndex, adjusted))
-      flag = false;
+      success = false;
     if (!GetRidgePt(3, out var end1, ridgePosIndex, adjusted))
-      flag = false;
+      success = false;
     ridgeLine = new LineSeg(end, end1);
-    return flag;
+    return success;
   }
 
   public override void GetAllDimensioned(Dimensioneds dimObjs)
@@ -333,27 +333,27 @@ public partial class StdRoof2 : Roof2
   public static double GetEdgeLength(bool getFlash, bool getStepFlash, bool includeEave, bool includeRake,
     IEnumerable<StdRoof2> roofs, ICollection<SktFaceID> filterToFaces)
   {
-    double num = 0;
+    double totalLength = 0;
     var edgeLines = GetEdgeLines(getFlash || getStepFlash, roofs, filterToFaces);
     foreach (var edgeInfo in edgeLines)
     {
-      bool flag;
+      bool countsEdge;
       var isFlat = edgeInfo.IsFlat;
       // Flashing mode: with both flags set, every edge counts. With getFlash alone, only flat
       // edges count. With getStepFlash alone, only sloped edges count. Outside flashing mode, with
       // only one of eave or rake set, flat edges count as eaves and the rest as rakes.
       if ((getFlash || getStepFlash))
-        flag = getFlash && getStepFlash || (getFlash
+        countsEdge = getFlash && getStepFlash || (getFlash
           ? isFlat
           : !isFlat);
       else if (includeEave && includeRake)
-        flag = true;
+        countsEdge = true;
       else
-        flag = includeEave == isFlat;
-      if (flag)
-        num += edgeInfo.Edge.GetLength();
+        countsEdge = includeEave == isFlat;
+      if (countsEdge)
+        totalLength += edgeInfo.Edge.GetLength();
     }
-    return num;
+    return totalLength;
   }
 
   public static List<EdgeInfo> GetEdgeLines(bool getFlash,
@@ -554,8 +554,8 @@ public partial class StdRoof2 : Roof2
     if (index < 0 || index >= _ridgeCount)
       return;
     // Stale data stays in the last slot. Only _ridgeCount marks which ridges are active.
-    for (var index1 = index; index1 < _ridgeCount - 1; ++index1)
-      _ridges[index1] = _ridges[index1 + 1];
+    for (var ridgeIndex = index; ridgeIndex < _ridgeCount - 1; ++ridgeIndex)
+      _ridges[ridgeIndex] = _ridges[ridgeIndex + 1];
     --_ridgeCount;
   }
 
@@ -739,15 +739,15 @@ public partial class StdRoof2 : Roof2
   {
     if (IsHipType(RoofType, false))
     {
-      double num = 0;
+      double totalHipOffset = 0;
       if (IsHipEnd(0))
-        num += CalcHipEndOffset(0);
+        totalHipOffset += CalcHipEndOffset(0);
       if (IsHipEnd(1))
-        num += CalcHipEndOffset(1);
+        totalHipOffset += CalcHipEndOffset(1);
       var length = CalcLength();
       // The hip is invalid when the combined hip-end offsets exceed the roof length by more than
       // the 7.9375 tolerance.
-      if (SktMathExt.GT(num, length, 7.9375))
+      if (SktMathExt.GT(totalHipOffset, length, 7.9375))
         return true;
     }
     return false;
@@ -806,28 +806,28 @@ public partial class StdRoof2 : Roof2
   public bool Create3rdPartyRoof(IRIPrimClass roofPrim, string roofName)
   {
     Create3rdPartyRoofSetup(roofName, roofPrim.FPPoly);
-    var flag = false;
+    var created = false;
     switch (roofPrim.PrimClass)
     {
       case PrimClassEnum.Face:
-        flag = Create3rdPartyRoof((RIFace) roofPrim);
+        created = Create3rdPartyRoof((RIFace) roofPrim);
         break;
       case PrimClassEnum.GableHip:
-        flag = Create3rdPartyRoof((RIPrimGableHip) roofPrim);
+        created = Create3rdPartyRoof((RIPrimGableHip) roofPrim);
         break;
       case PrimClassEnum.MultiFace:
-        flag = Create3rdPartyRoof((RIPrimMultiFace) roofPrim);
+        created = Create3rdPartyRoof((RIPrimMultiFace) roofPrim);
         break;
     }
     // Dirty marking, face naming and label placement run only when the primitive was built. An
     // unsupported primitive class returns false.
-    if (flag)
+    if (created)
     {
       SetDirty();
       GiveFacesUniqueNames();
       UpdateLabelPosition();
     }
-    return flag;
+    return created;
   }
 
   public bool Create3rdPartyRoof(RIPrimMultiFace multiFacePrim)
@@ -836,7 +836,7 @@ public partial class StdRoof2 : Roof2
     if (oriNormVec.HasValue)
       Orientation = oriNormVec.Value.RotateXY90();
     var minZ = multiFacePrim.UnionPoly.GetMinZ();
-    var flag = false;
+    var created = false;
     switch (multiFacePrim.PrimData.PrimType)
     {
       case PrimTypeEnum.Turret:
@@ -844,28 +844,28 @@ public partial class StdRoof2 : Roof2
         SetTurret(multiFacePrim.TurretSegCount, false);
         SetTurret_EaveHeightNoneLocked(minZ, false);
         SetTurret_SlopeNoneLocked(multiFacePrim.Slope, false);
-        flag = true;
+        created = true;
         break;
       case PrimTypeEnum.Gambrel:
-        var num = CalcWidth();
+        var roofWidth = CalcWidth();
         _roofType = RoofType.Gambrel;
         // Ridges[0].position is a fraction of the width. It is multiplied by CalcWidth to get a
         // distance.
         var resultCode1 = SetGambrel_Ridge(multiFacePrim.Ridges[1].height, multiFacePrim.Ridges[0].height,
-          multiFacePrim.Ridges[0].position * num, minZ, num, false);
+          multiFacePrim.Ridges[0].position * roofWidth, minZ, roofWidth, false);
         if (resultCode1.Code != ResultCodes.RC_OK)
           return false;
-        flag = true;
+        created = true;
         break;
       case PrimTypeEnum.Barrel:
         _roofType = RoofType.Barrel;
         var resultCode2 = SetBarrelArch(CalcWidth(), minZ, multiFacePrim.Ridges[0].height, false);
         if (resultCode2.Code != ResultCodes.RC_OK)
           return false;
-        flag = true;
+        created = true;
         break;
     }
-    return flag;
+    return created;
   }
 }
 #pragma warning restore 1591

@@ -471,7 +471,7 @@ namespace Sketch.Busi
             if( ViewedInElevation && !SktMath.IsFlagOn( dp.dispFlags, 1u ) )
             {
                 int surf = ViewedSurface;
-                string text = RC.GetStr( "SKWALL_WALL_ELEVATION_VIEW" );
+                string titleText = RC.GetStr( "SKWALL_WALL_ELEVATION_VIEW" );
 
                 DrawProps dps = DrawProps.GetDrawProp( DrawingProps.ELEVATION_WALL );
                 dps.SetProps( dp.engine );
@@ -520,17 +520,17 @@ namespace Sketch.Busi
                 Room room = GetRoom( surf );
                 // The % in the resource string is replaced with the room code, or the exterior
                 // label when the viewed side has no room.
-                text = text.Replace( "%", ( room == null ) ? RC.GetStr( "SKWALL_EXTERIOR" ) : room.Code );
+                titleText = titleText.Replace( "%", ( room == null ) ? RC.GetStr( "SKWALL_EXTERIOR" ) : room.Code );
                 if ( dp.view.IsDisplayFlagOn ( 1u << 24 /* NO_HIDDEN_LINE */ ))
                 {
-                    text = text + " - " + Code;
+                    titleText = titleText + " - " + Code;
                 }
 
                 String fontName = "Arial";
                 int fontSize = dp.view.GetFontPoints( SKT_FONT_SIZE.SKT_HUGE_FONT, false );
                 dp.engine.SetFont( fontName ); dp.engine.SetFont( fontSize ); dp.engine.SetFont( RenderFontStyle.BOLD );
                 dp.engine.SetPenColor( SysCore.STDCOLOR_BLACK );
-                dp.engine.Text( text, loc, out _, out _, SK_TEXT_JUSTIFY.SK_TEXT_CENTER );
+                dp.engine.Text( titleText, loc, out _, out _, SK_TEXT_JUSTIFY.SK_TEXT_CENTER );
 
 
                 // The floor label and the dashed line are drawn only for an exterior side whose
@@ -540,12 +540,12 @@ namespace Sketch.Busi
                     PointD p = poly.GetSide(0).P1;
                     p = new PointD(p.X, p.Y + ExtendExtSurfaceDownLength, p.Z);
 
-                    String text2 = RC.GetStr("APDUI_FLOOR");
-                    dp.engine.GetTextSize(text2, out double xSz, out double ySz);
+                    String floorLabel = RC.GetStr("APDUI_FLOOR");
+                    dp.engine.GetTextSize(floorLabel, out double xSz, out double ySz);
 
                     PointD l2 = new PointD(p.X - xSz - 40, p.Y + ySz, p.Z);
                     dp.engine.SetFont(fontName); dp.engine.SetFont(fontSize);
-                    dp.engine.Text(text2, l2, out _, out _, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
+                    dp.engine.Text(floorLabel, l2, out _, out _, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
                 }
 
                 // draw face highlights

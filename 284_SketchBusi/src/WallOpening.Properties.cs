@@ -74,8 +74,8 @@ namespace Sketch.Busi
             }
             // Takes the lower of the two bottoms. For example, with bottoms at 0 and 10 and tops
             // at 2400 and 2500, the result is 2400 - 0 = 2400.
-            double num = !SktMathExt.GT(boundingCube1.Lo.Z, boundingCube2.Lo.Z) ? boundingCube2.Lo.Z : boundingCube1.Lo.Z;
-            return val1 - num;
+            double lowerBottom = !SktMathExt.GT(boundingCube1.Lo.Z, boundingCube2.Lo.Z) ? boundingCube2.Lo.Z : boundingCube1.Lo.Z;
+            return val1 - lowerBottom;
         }
 
         /// <summary>
@@ -96,9 +96,9 @@ namespace Sketch.Busi
                 Polygon surfacePolyNoCopy2 = wallBase.GetSurface(1).GetSurfacePolyNoCopy();
                 BoundingCube boundingCube1 = surfacePolyNoCopy1.GetBoundingCube();
                 BoundingCube boundingCube2 = surfacePolyNoCopy2.GetBoundingCube();
-                double num1 = Math.Max(boundingCube1.Hi.Z, boundingCube2.Hi.Z);
+                double higherTop = Math.Max(boundingCube1.Hi.Z, boundingCube2.Hi.Z);
                 fromElevation = Math.Max(boundingCube1.Lo.Z, boundingCube2.Lo.Z);
-                return num1 - fromElevation;
+                return higherTop - fromElevation;
             }
             if (!pWall.IsA(TypeID.ExteriorSurface)) {
                 fromElevation = this._baseElevationInSU;
@@ -115,7 +115,7 @@ namespace Sketch.Busi
         /// half width.
         /// </summary>
         private void CalcArchParams(out int start, out int stop, ref PointD wRadius, ref double hRadius, out bool hasSides) {
-            double num1 = hRadius;
+            double requestedHeight = hRadius;
             if (this._shape == WOPShapeID.SKT_WSH_ROUND_ARCH)
             {
                 start = Angle.QuickAngle(0.0);
@@ -131,8 +131,8 @@ namespace Sketch.Busi
             // This is the rise of the arc above its chord. If the requested height exceeds it,
             // straight sides fill the rest and one more angle step is added to stop. Otherwise
             // hRadius is rescaled so the rise equals the requested height.
-            double num2 = hRadius * (1.0 - Angle.QuickSin(start));
-            if (SktMath.DoubleGT(num1, num2))
+            double arcRise = hRadius * (1.0 - Angle.QuickSin(start));
+            if (SktMath.DoubleGT(requestedHeight, arcRise))
             {
                 hasSides = true;
                 ++stop;
@@ -140,8 +140,8 @@ namespace Sketch.Busi
             else
             {
                 hasSides = false;
-                double num3 = num1;
-                hRadius = num3 / (1.0 - Angle.QuickSin(start));
+                double riseToMatch = requestedHeight;
+                hRadius = riseToMatch / (1.0 - Angle.QuickSin(start));
             }
         }
 
@@ -184,7 +184,7 @@ namespace Sketch.Busi
             PointD p1 = seg.P1;
             PointD point1 = PointD.Origin;
             PointD point2 = PointD.Origin;
-            double num = HelperWallHeight(pWall);
+            double wallHeight = HelperWallHeight(pWall);
             Staircase staircase = null;
             // The empty loop body is intentional. The loop stops at the first of the two staircase
             // slots that is not null.
@@ -193,18 +193,18 @@ namespace Sketch.Busi
             }
             if (staircase != null)
             {
-                Polygon polygon1 = staircase.IntersectStairs(seg, staircaseWall.Thickness, false, false, 0.0);
-                if (Polygon.NullOrEmpty((GeomD)polygon1, 2))
+                Polygon stairProfile = staircase.IntersectStairs(seg, staircaseWall.Thickness, false, false, 0.0);
+                if (Polygon.NullOrEmpty((GeomD)stairProfile, 2))
                     return new Polygon();
                 // The stair profile is flipped when needed so that it starts at seg.P0, letting it
                 // join the seg points in order.
-                if (!polygon1.P0.IsEqualXY(p0))
-                    polygon1.Reverse();
+                if (!stairProfile.P0.IsEqualXY(p0))
+                    stairProfile.Reverse();
                 switch (staircaseWall.WallType)
                 {
                     case StaircaseWallType.FULL:
-                        point1 = p0.AddZ(num);
-                        point2 = p1.AddZ(num);
+                        point1 = p0.AddZ(wallHeight);
+                        point2 = p1.AddZ(wallHeight);
                         break;
                     case StaircaseWallType.PARTIAL_MISSING_ABOVE_STAIRS:
                         PlaneEq planeEq;
@@ -224,11 +224,11 @@ namespace Sketch.Busi
                         polygon.AddPoint(p1);
                         // Reversed so the stair profile runs back from p1 to p0 and closes the
                         // polygon without crossing itself.
-                        polygon1.Reverse();
-                        polygon.AddPoints((GeomD) polygon1);
+                        stairProfile.Reverse();
+                        polygon.AddPoints((GeomD) stairProfile);
                         break;
                     case WOPPosID.WOP_POS_MISSING_BELOW_STAIR:
-                        polygon.AddPoints((GeomD) polygon1);
+                        polygon.AddPoints((GeomD) stairProfile);
                         polygon.AddPoint(point2);
                         polygon.AddPoint(point1);
                         break;
@@ -256,16 +256,16 @@ namespace Sketch.Busi
             poly.IntersectXY(wallSurf, a, polygons, b);
             if (((List<Polygon>) polygons).Count == 0)
             {
-                bool flag = false;
+                bool anyVertexInside = false;
                 foreach (PointD pD in (GeomD) poly)
                 {
                     if (wallSurf.IsPtInside(pD, true))
                     {
-                        flag = true;
+                        anyVertexInside = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!anyVertexInside)
                 {
                     poly.Clear();
                     return true;
@@ -325,20 +325,20 @@ namespace Sketch.Busi
             // walls after it.
             for (int index1 = 0; index1 < allOverlapingWalls.Count - 1; ++index1) {
                 Dimensioned dimensioned = allOverlapingWalls[index1];
-                int num1;
+                int isNonRoofWall;
                 if (dimensioned.IsA(TypeID.WallBase))
                 {
-                    num1 = !dimensioned.IsA(TypeID.RoofWall) ? 1 : 0;
+                    isNonRoofWall = !dimensioned.IsA(TypeID.RoofWall) ? 1 : 0;
                 }
                 else
                 {
-                    num1 = 0;
+                    isNonRoofWall = 0;
                 }
-                if (num1 != 0)
+                if (isNonRoofWall != 0)
                 {
                     WallBase wallBase1 = (WallBase) dimensioned;
                     Level level1 = dimensioned.GetLevel();
-                    double num2 = level1.FloorElev + wallBase1.WallHeight;
+                    double wallTopElev = level1.FloorElev + wallBase1.WallHeight;
                     Polygon surfacePoly1 = HelperGetSurfacePoly(dimensioned, 0);
                     Transform transform = new Transform();
                     HelperGetElevationTransforms(dimensioned, transform, (Transform) null, 0);
@@ -348,22 +348,22 @@ namespace Sketch.Busi
                     for (int index2 = index1 + 1; index2 < allOverlapingWalls.Count; ++index2)
                     {
                         Dimensioned dimensioned1 = allOverlapingWalls[index2];
-                        int num3;
+                        int otherIsNonRoofWall;
                         if (dimensioned1.IsA(TypeID.WallBase))
                         {
-                            num3 = !dimensioned1.IsA(TypeID.RoofWall) ? 1 : 0;
+                            otherIsNonRoofWall = !dimensioned1.IsA(TypeID.RoofWall) ? 1 : 0;
                         }
                         else
                         {
-                            num3 = 0;
+                            otherIsNonRoofWall = 0;
                         }
-                        if (num3 != 0)
+                        if (otherIsNonRoofWall != 0)
                         {
                             Level level2 = ((WallBase) dimensioned1).GetLevel();
                             // Because of operator precedence, this reads as the same level, or
                             // (the floor at or above level1's floor and below the top of its
                             // wall).
-                            if (level2.ID == level1.ID || level2.FloorElev >= level1.FloorElev && level2.FloorElev < num2)
+                            if (level2.ID == level1.ID || level2.FloorElev >= level1.FloorElev && level2.FloorElev < wallTopElev)
                             {
                                 Polygon surfacePoly2 = HelperGetSurfacePoly(dimensioned1, 0);
                                 if (!HelperViewedInElevation(dimensioned1))
@@ -392,30 +392,30 @@ namespace Sketch.Busi
             if (surface == null)
                 return baseHeight;
             BoundingCube cubeFromClippedPolygon = surface.GetBoundingCubeFromClippedPolygon();
-            double num1 = this._centerPoly.GetMaxZ();
-            int num2;
-            int num3;
+            double openingTopZ = this._centerPoly.GetMaxZ();
+            int surfaceIndex;
+            int surfaceEnd;
             // A side outside 0..2 means every surface: two for ordinary walls, but only surface 0
             // for a roof wall.
             if (side < 0 || side > 2)
             {
-                num2 = 0;
-                num3 = !pWall.IsA(TypeID.RoofWall) ? 2 : 1;
+                surfaceIndex = 0;
+                surfaceEnd = !pWall.IsA(TypeID.RoofWall) ? 2 : 1;
             }
             else
             {
-                num2 = side;
-                num3 = side + 1;
+                surfaceIndex = side;
+                surfaceEnd = side + 1;
             }
             double val2 = baseHeight;
-            while (num2 < num3) {
-                Polygon surfacePolyNoCopy = pWall.GetSurfacePolyNoCopy(num2);
-                Room room = pWall.GetRoom(num2);
+            while (surfaceIndex < surfaceEnd) {
+                Polygon surfacePolyNoCopy = pWall.GetSurfacePolyNoCopy(surfaceIndex);
+                Room room = pWall.GetRoom(surfaceIndex);
                 if (room != null)
                 {
-                    double num4 = room.GetLevel().FloorElev + room.FloorLevelOffset;
+                    double roomFloorElev = room.GetLevel().FloorElev + room.FloorLevelOffset;
                     BoundingCube boundingCube = surfacePolyNoCopy.GetBoundingCube();
-                    if (SktMathExt.GE(num1, boundingCube.Lo.Z) && SktMathExt.LE(num1, boundingCube.Hi.Z) && SktMathExt.LE(cubeFromClippedPolygon.Lo.Z, num4) && SktMathExt.GE(cubeFromClippedPolygon.Hi.Z, num4 + this.Height))
+                    if (SktMathExt.GE(openingTopZ, boundingCube.Lo.Z) && SktMathExt.LE(openingTopZ, boundingCube.Hi.Z) && SktMathExt.LE(cubeFromClippedPolygon.Lo.Z, roomFloorElev) && SktMathExt.GE(cubeFromClippedPolygon.Hi.Z, roomFloorElev + this.Height))
                     {
                         // For example, with a base of 300, a surface bottom at 1000 and an
                         // exterior bottom at 200, the result is 1100. A negative result is clamped
@@ -427,7 +427,7 @@ namespace Sketch.Busi
                             val2 = val1;
                     }
                 }
-                ++num2;
+                ++surfaceIndex;
             }
             return val2;
         }
@@ -503,21 +503,21 @@ namespace Sketch.Busi
                     }
                     else
                     {
-                        double num1 = this.GetMaxRoomCeilingHeight();
+                        double maxCeilingHeight = this.GetMaxRoomCeilingHeight();
                         double height = this.Height;
                         bool goesToTopOfWall = this.GoesToTopOfWall;
                         if (value < 0.0)
                             value = 0.0;
                         // The ceiling clamp is skipped for top-of-wall openings, whose height
                         // follows the wall.
-                        if (value > num1 - height && !goesToTopOfWall)
-                            value = num1 - height;
+                        if (value > maxCeilingHeight - height && !goesToTopOfWall)
+                            value = maxCeilingHeight - height;
                         if (owner.IsA(TypeID.WallBase))
                         {
                             WallBase pWall = (WallBase) owner;
                             // A failed header check aborts the whole setter for an ordinary
                             // opening, so no base height is stored.
-                            if (!WallBase.ValidateHeightBaseMaxHeightHeader(this.Host, pWall, this.Height, value, pWall.Bearing, num1) && !goesToTopOfWall)
+                            if (!WallBase.ValidateHeightBaseMaxHeightHeader(this.Host, pWall, this.Height, value, pWall.Bearing, maxCeilingHeight) && !goesToTopOfWall)
                                 return;
                         }
                     }
@@ -581,11 +581,11 @@ namespace Sketch.Busi
             }
             set {
                 double height = this.Height;
-                double num1 = this.GetMaxRoomCeilingHeight();
+                double maxCeilingHeight = this.GetMaxRoomCeilingHeight();
                 double baseHeight = this.BaseHeight;
                 // Unlike the width setter, this throws instead of silently ignoring an
                 // out-of-range value.
-                if (value > num1 - baseHeight)
+                if (value > maxCeilingHeight - baseHeight)
                     throw new ArgumentException(RC.GetStr("SKT_RESULT_HEIGHT_TOO_BIG"));
                 bool pBearing = false;
                 Dimensioned owner = this.GetOwner();
@@ -594,11 +594,11 @@ namespace Sketch.Busi
                 // With no owner, the header check is still run, with a null wall.
                 if (owner == null || owner.IsA(TypeID.WallBase))
                 {
-                    double num2 = value;
+                    double newHeight = value;
                     double pBaseHeight = baseHeight;
-                    int num3 = pBearing ? 1 : 0;
-                    double pMaxCeilingHeight = num1;
-                    if (!WallBase.ValidateHeightBaseMaxHeightHeader(this.Host, (WallBase) owner, num2, pBaseHeight, num3 != 0, pMaxCeilingHeight))
+                    int bearingAsInt = pBearing ? 1 : 0;
+                    double pMaxCeilingHeight = maxCeilingHeight;
+                    if (!WallBase.ValidateHeightBaseMaxHeightHeader(this.Host, (WallBase) owner, newHeight, pBaseHeight, bearingAsInt != 0, pMaxCeilingHeight))
                         throw new ArgumentException(RC.GetStr("SKT_RESULT_BASE_HEIGHT_WALL_HEIGHT"));
                 }
                 this.SetHeight(value);

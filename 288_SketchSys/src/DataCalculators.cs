@@ -296,10 +296,10 @@ namespace Sketch.Sys
 				// The intersection is found with the cross-product form of the line-line solve: t
 				// = ((b0-a0) x vB) . (vA x vB) / |vA x vB|^2, measured along normalizedVectorA
 				// from a0.
-				PointD point = PointD.CrossProduct( b0 - a0, normalizedVectorB );
-				PointD point2 = PointD.CrossProduct( normalizedVectorA, normalizedVectorB );
-				double numerator = point.DotProduct( point2 );
-				double crossLengthSq = point2.DotProduct( point2 );
+				PointD offsetCrossB = PointD.CrossProduct( b0 - a0, normalizedVectorB );
+				PointD crossAB = PointD.CrossProduct( normalizedVectorA, normalizedVectorB );
+				double numerator = offsetCrossB.DotProduct( crossAB );
+				double crossLengthSq = crossAB.DotProduct( crossAB );
 				// A zero |vA x vB|^2 means the directions are parallel, so no single crossing
 				// exists.
 				if ( SktMathExt.EQ0( crossLengthSq ) )

@@ -49,10 +49,10 @@ namespace Sketch.Sys
 
             // Null intersect or colinear entries are still passed on, so the callees must accept
             // nulls in their arrays.
-            IntersectInfo i2 = IntersectInfo.EpsilonIntersection(lsi.ToArray());
-            ColinearInfo c2 = ColinearInfo.EpsilonIntersection(lci.ToArray());
+            IntersectInfo combinedIntersect = IntersectInfo.EpsilonIntersection(lsi.ToArray());
+            ColinearInfo combinedColinear = ColinearInfo.EpsilonIntersection(lci.ToArray());
 
-            return new LineSegLineSegInfo() { intersect = i2, colinear = c2 };
+            return new LineSegLineSegInfo() { intersect = combinedIntersect, colinear = combinedColinear };
 
         }
 

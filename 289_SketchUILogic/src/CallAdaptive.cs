@@ -79,9 +79,9 @@ namespace Sketch.UI.Logic
             // store a binary member info so we can call this later w/o a
             // lot of lookups
             XmlElement elemMethod = doc.CreateElement(ELEM_METHOD);
-            byte[] arr = Serialize(Info);
-            string text = Convert.ToBase64String(arr);
-            elemMethod.InnerText = text;
+            byte[] methodBytes = Serialize(Info);
+            string methodBase64 = Convert.ToBase64String(methodBytes);
+            elemMethod.InnerText = methodBase64;
             elem.AppendChild(elemMethod);
 
             for (int i = 0; i < Args.Length; i++)
@@ -105,9 +105,9 @@ namespace Sketch.UI.Logic
                     }
                     else
                     {
-                        byte[] arr2 = Serialize(arg);
-                        string text2 = Convert.ToBase64String(arr2);
-                        elemArg.InnerText = text2;
+                        byte[] argBytes = Serialize(arg);
+                        string argBase64 = Convert.ToBase64String(argBytes);
+                        elemArg.InnerText = argBase64;
                     }
                 }
 
@@ -122,9 +122,9 @@ namespace Sketch.UI.Logic
             if (String.Compare(ELEMENT_NAME, elem.Name, StringComparison.InvariantCultureIgnoreCase) == 0)
             {
                 XmlNode node = elem.SelectSingleNode(ELEM_METHOD);
-                string text = node.InnerText;
-                byte[] bytes = Convert.FromBase64String(text);
-                MethodBase method = Deserialize(bytes) as MethodBase;
+                string methodBase64 = node.InnerText;
+                byte[] methodBytes = Convert.FromBase64String(methodBase64);
+                MethodBase method = Deserialize(methodBytes) as MethodBase;
 
                 List<object> argsList = new List<object>();
                 XmlNodeList argsNodes = elem.SelectNodes(ELEM_ARG);
@@ -137,8 +137,8 @@ namespace Sketch.UI.Logic
                         SketchXMLElement xEle = new SketchXMLElement(arg.FirstChild);
                         // Read into a container of its own: imperial units and a no-op host, as the old reader was given no host.
                         XInStream xInStream = new XInStream(xEle);
-                        StdRoof2 object2 = xInStream.Read(new ObjectsManager(false, state, new SketchClientNoOp(state)).CreateRealContainer()) as StdRoof2;
-                        argsList.Add(object2);
+                        StdRoof2 stdRoof = xInStream.Read(new ObjectsManager(false, state, new SketchClientNoOp(state)).CreateRealContainer()) as StdRoof2;
+                        argsList.Add(stdRoof);
 
                     }
 
@@ -148,16 +148,16 @@ namespace Sketch.UI.Logic
                         StateVariables state = new StateVariables();
                         SketchXMLElement xEle = new SketchXMLElement(arg.FirstChild);
                         XInStream xInStream = new XInStream(xEle);
-                        Level object2 = xInStream.Read(new ObjectsManager(false, state, new SketchClientNoOp(state)).CreateRealContainer()) as Level;
-                        argsList.Add(object2);
+                        Level level = xInStream.Read(new ObjectsManager(false, state, new SketchClientNoOp(state)).CreateRealContainer()) as Level;
+                        argsList.Add(level);
                     }
 
                     else
                     {
-                        string text2 = arg.InnerText;
-                        byte[] bytes2 = Convert.FromBase64String(text2);
-                        object obj = Deserialize(bytes2);
-                        argsList.Add(obj);
+                        string argBase64 = arg.InnerText;
+                        byte[] argBytes = Convert.FromBase64String(argBase64);
+                        object argValue = Deserialize(argBytes);
+                        argsList.Add(argValue);
                     }
                 }
 

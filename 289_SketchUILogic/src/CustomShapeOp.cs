@@ -421,14 +421,14 @@ namespace Sketch.UI.Logic
 
 				// The index in poly1 differs from the one in poly0, so the vertex is looked up by
 				// position within a tolerance of 0.001.
-				int i1 = poly1.FindPoint(curPoint.Point, 0.001);
-				if(i1 < 0)
+				int poly1Index = poly1.FindPoint(curPoint.Point, 0.001);
+				if(poly1Index < 0)
 				{
 					return forRealReturn;
 				}
 
 				poly0.RemovePoint(curPoint.Index);
-				poly1.RemovePoint(i1);
+				poly1.RemovePoint(poly1Index);
 				forRealReturn = true;
 				shouldContinue = true;
 			}

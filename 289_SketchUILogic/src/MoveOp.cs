@@ -198,29 +198,29 @@ namespace Sketch.UI.Logic
             // We're doing an actual move; clear shared-snap records, where applicable.
             foreach (Selection selection in _wc.GetSelections())
             {
-                Base obj = selection.SktObject;
+                Base selObj = selection.SktObject;
 
-                if (obj.IsA(TypeID.Wall))
+                if (selObj.IsA(TypeID.Wall))
                 {
-                    ((WallBase)obj).ClearSharedSnapRecordIDs();
+                    ((WallBase)selObj).ClearSharedSnapRecordIDs();
                 }
-                else if (obj.IsA(TypeID.ExteriorSurface))
+                else if (selObj.IsA(TypeID.ExteriorSurface))
                 {
-                    ((ExteriorSurface)obj).ClearSharedSnapRecordIDs();
+                    ((ExteriorSurface)selObj).ClearSharedSnapRecordIDs();
                 }
-                else if (obj.IsA(TypeID.Room))
+                else if (selObj.IsA(TypeID.Room))
                 {
-                    foreach (Wall wall in ((Room)obj).GetWalls())
+                    foreach (Wall wall in ((Room)selObj).GetWalls())
                     {
                         wall.ClearSharedSnapRecordIDs();
                     }
                 }
-                else if (obj.IsA(TypeID.CoveringCutSketchObject))
+                else if (selObj.IsA(TypeID.CoveringCutSketchObject))
                 {
                     if (multiWallsUpdateFlag)
                         continue;
 
-                    Base parentObject = obj.Parent;
+                    Base parentObject = selObj.Parent;
 
                     if (parentObject == null)
                         continue;
@@ -489,9 +489,9 @@ namespace Sketch.UI.Logic
                                 {
                                     // A wall has two surfaces, index 0 and 1; reference points on
                                     // each are turned to face along that surface's new normal.
-                                    for (int i1 = 0; i1 < 2; i1++)
+                                    for (int surfaceIndex = 0; surfaceIndex < 2; surfaceIndex++)
                                     {
-                                        WallSurface wallSurf = wall.GetSurface(i1);
+                                        WallSurface wallSurf = wall.GetSurface(surfaceIndex);
                                         PointD surfNormal = wallSurf.GetSurfaceNormal();
 
                                         foreach (RefPoint refPtWS in wallSurf.ChildrenOfType<RefPoint>())
@@ -554,19 +554,19 @@ namespace Sketch.UI.Logic
                 // Update the snap info for any surfaces that need it and pattern alignment
                 foreach (Selection sel in _wc.GetSelections())
                 {
-                    Base obj = sel.SktObject;
+                    Base selObj = sel.SktObject;
 
-                    if (obj.IsA(TypeID.ExteriorSurface))
+                    if (selObj.IsA(TypeID.ExteriorSurface))
                     {
-                        ((ExteriorSurface) obj).BuildSharedSnapRecordIDs();
+                        ((ExteriorSurface) selObj).BuildSharedSnapRecordIDs();
                     }
-                    else if (obj.IsA(TypeID.Room))
+                    else if (selObj.IsA(TypeID.Room))
                     {
-                        foreach (Wall wll in ((Room) obj).GetWalls())
+                        foreach (Wall wll in ((Room) selObj).GetWalls())
                             wll.MakeThisAndAllAttachedWallsDirty();
                     }
 
-                    CheckThresholdAndNotifyImageInspection(obj);
+                    CheckThresholdAndNotifyImageInspection(selObj);
                 }
             }
 
@@ -794,14 +794,14 @@ namespace Sketch.UI.Logic
 
                         SetCurPtAndKeyboardState(nudgeAmount, msg);
 
-                        UIInfo info1 = new UIInfo(info) { PosWin = _ptCurr.Value };
+                        UIInfo nudgeInfo = new UIInfo(info) { PosWin = _ptCurr.Value };
 
-                        EDIT_OP_RET result1 = MouseMove(info1, PT_USE_TYPE.PT_LITERAL);
+                        EDIT_OP_RET nudgeResult = MouseMove(nudgeInfo, PT_USE_TYPE.PT_LITERAL);
                         // The state goes back to KB_ACTIVE after each nudge so that real mouse
                         // moves stay ignored until the key is released.
                         KeyboardState = KEYBOARD_STATE.KB_ACTIVE;
 
-                        return result1;
+                        return nudgeResult;
                     }
                     else
                     {

@@ -187,10 +187,10 @@ namespace Sketch.UI.Logic
             this.RoomBreak = false;
         }
       }
-      PT_USE_TYPE usePtAs1 = usePtAs == PT_USE_TYPE.PT_LITERAL ? PT_USE_TYPE.PT_LITERAL : PT_USE_TYPE.PT_NON_SNAPPING;
+      PT_USE_TYPE effectiveUsePtAs = usePtAs == PT_USE_TYPE.PT_LITERAL ? PT_USE_TYPE.PT_LITERAL : PT_USE_TYPE.PT_NON_SNAPPING;
       // Client refresh is suspended during the press so intermediate states are not drawn.
       this._wc.SetClientRefresh(false);
-      EDIT_OP_RET editOpRet = this.CommonLButtonDown(info, usePtAs1);
+      EDIT_OP_RET editOpRet = this.CommonLButtonDown(info, effectiveUsePtAs);
       this._wc.SetClientRefresh();
       // The undo point is only taken after a successful start, so a refused drag leaves no undo
       // entry.
@@ -323,8 +323,8 @@ namespace Sketch.UI.Logic
       this._mouseProjection.DisplayFlag = false;
       if (this.KeyboardState == KEYBOARD_STATE.KB_ACTIVE)
         return EDIT_OP_RET.OPR_SUCCESS;
-      PT_USE_TYPE usePtAs1 = usePtAs == PT_USE_TYPE.PT_LITERAL ? PT_USE_TYPE.PT_LITERAL : PT_USE_TYPE.PT_NON_SNAPPING;
-      EDIT_OP_RET editOpRet = this.ResetEditPrim(info, usePtAs1, false);
+      PT_USE_TYPE effectiveUsePtAs = usePtAs == PT_USE_TYPE.PT_LITERAL ? PT_USE_TYPE.PT_LITERAL : PT_USE_TYPE.PT_NON_SNAPPING;
+      EDIT_OP_RET editOpRet = this.ResetEditPrim(info, effectiveUsePtAs, false);
       this.SetDragStarted(false);
       this.firstMove = true;
       if (this._bForcedOutline)
@@ -358,13 +358,13 @@ namespace Sketch.UI.Logic
 
     public void SetUpDragMeasureMultiOp()
     {
-      if (this._edHandle == null || !(this._edHandle.ObjPtr is Wall objPtr1))
+      if (this._edHandle == null || !(this._edHandle.ObjPtr is Wall handleWall))
         return;
-      if (!(((Base) this._wc.SktDoc).GetByID<Wall>(objPtr1.ID) is Wall obj))
+      if (!(((Base) this._wc.SktDoc).GetByID<Wall>(handleWall.ID) is Wall docWall))
         this._wc.Logger?.Log(SketchLogLevel.Warning, "Did not find wall on doc");
       else
       {
-        this.UpdateNewEditHandles(obj, EditHandleMsrMode.DRAG_MSR, default(SktID), false, false, false, false, PointD.Origin);
+        this.UpdateNewEditHandles(docWall, EditHandleMsrMode.DRAG_MSR, default(SktID), false, false, false, false, PointD.Origin);
         this._prim.SetupMsrMode(SKT_EH_TYPE_ID.MEASUREMENT_VERTICAL, this._wc.GetSelections());
       }
     }
@@ -534,30 +534,30 @@ namespace Sketch.UI.Logic
       }
       if (!this._isEditingMsr && (info.IsLButtonDown() || usePtAs == PT_USE_TYPE.PT_LITERAL))
       {
-        double num = -1.0;
+        double savedDragPastVertDist = -1.0;
         WallMovePrim wallMovePrim = (WallMovePrim) this._prim;
         if (usePtAs == PT_USE_TYPE.PT_LITERAL)
         {
           // A typed value temporarily sets the past-vertex distance to 1 and restores it
           // afterward. The restore only happens when no reset returned early.
-          num = wallMovePrim.DragPastVertDist;
+          savedDragPastVertDist = wallMovePrim.DragPastVertDist;
           wallMovePrim.DragPastVertDist = 1.0;
         }
-        PT_USE_TYPE usePtAs1 = usePtAs == PT_USE_TYPE.PT_LITERAL ? PT_USE_TYPE.PT_LITERAL : PT_USE_TYPE.PT_NON_SNAPPING;
-        editOpRet = this.CommonMouseMove(info, usePtAs1);
-        bool flag = SktMath.IsFlagOn(wallMovePrim.Flags, 8U);
+        PT_USE_TYPE effectiveUsePtAs = usePtAs == PT_USE_TYPE.PT_LITERAL ? PT_USE_TYPE.PT_LITERAL : PT_USE_TYPE.PT_NON_SNAPPING;
+        editOpRet = this.CommonMouseMove(info, effectiveUsePtAs);
+        bool statusBit8Set = SktMath.IsFlagOn(wallMovePrim.Flags, 8U);
         // Crossing a vertex rebuilds the primitive so the move can continue past it. For a room
         // break this happens only once status bit 8 is set, and the previous snap state is carried
         // over the rebuild.
-        if (wallMovePrim.IsPastVertex() && (!this.RoomBreak || this.RoomBreak & flag))
+        if (wallMovePrim.IsPastVertex() && (!this.RoomBreak || this.RoomBreak & statusBit8Set))
         {
           wallMovePrim.GetPrevSnapInfo(out bool prevSnapped, out TypeID prevSnapType, out PointD prevSnapPt);
-          editOpRet = this.ResetEditPrim(info, usePtAs1, true);
+          editOpRet = this.ResetEditPrim(info, effectiveUsePtAs, true);
           wallMovePrim.SetPrevSnapInfo(prevSnapped, prevSnapType, prevSnapPt);
           return editOpRet;
         }
-        if (num != -1.0)
-          ((WallMovePrim) this._prim).DragPastVertDist = num;
+        if (savedDragPastVertDist != -1.0)
+          ((WallMovePrim) this._prim).DragPastVertDist = savedDragPastVertDist;
       }
       return editOpRet;
     }
@@ -583,38 +583,38 @@ namespace Sketch.UI.Logic
       PointD point = info.GetCursorPos(usePtAs);
       if (this._ptStart.IsZero())
         this._ptStart = point;
-      PointD pointD1 = PointD.VectorXY(this._ptStart, point);
-      double dragX = Math.Abs(pointD1.X);
+      PointD dragVector = PointD.VectorXY(this._ptStart, point);
+      double dragX = Math.Abs(dragVector.X);
       if (SktMathExt.LT(dragX, minDragDist))
       {
-        double y = Math.Abs(pointD1.Y);
+        double y = Math.Abs(dragVector.Y);
         if (SktMathExt.LT(y, minDragDist) && usePtAs != PT_USE_TYPE.PT_LITERAL)
           return false;
       }
-      if (!this.TryMoveVector(pointD1))
+      if (!this.TryMoveVector(dragVector))
         return false;
       if (this._edHandle.BreakObj != null)
       {
         Break breakObj = this._edHandle.BreakObj;
-        Wall objPtr1 = (Wall) breakObj.GetObj();
-        LineSeg centerLine = objPtr1.GetCenterLine();
+        Wall brokenWall = (Wall) breakObj.GetObj();
+        LineSeg centerLine = brokenWall.GetCenterLine();
         PointD pointByT1 = centerLine.GetPointByT(Math.Min(breakObj.GetStartT(), breakObj.GetEndT()));
         PointD pointByT2 = centerLine.GetPointByT(Math.Max(breakObj.GetStartT(), breakObj.GetEndT()));
         // A break shorter than twice the wall thickness is refused, because the moved piece would
         // be thinner than its own walls. A zero-length break (equal points) is allowed through.
-        if (pointByT1 != pointByT2 && pointByT1.Distance(pointByT2) < objPtr1.Thickness * 2.0)
+        if (pointByT1 != pointByT2 && pointByT1.Distance(pointByT2) < brokenWall.Thickness * 2.0)
           return false;
         // The drag must exceed both the wall thickness and DragPastVertDist before the wall is
         // actually broken, so small jitter does not split it.
-        if (SktMathExt.LE(pointD1.Magnitude, objPtr1.Thickness))
+        if (SktMathExt.LE(dragVector.Magnitude, brokenWall.Thickness))
           return false;
         WallMovePrim wallMovePrim = (WallMovePrim) this._prim;
-        if (SktMathExt.LE(pointD1.Magnitude, wallMovePrim.DragPastVertDist))
+        if (SktMathExt.LE(dragVector.Magnitude, wallMovePrim.DragPastVertDist))
           return false;
-        if (!this.FinishWallBreakOp(info, pointD1))
+        if (!this.FinishWallBreakOp(info, dragVector))
           return false;
       }
-      if (!this.SetMoveWall(pointD1, true, false))
+      if (!this.SetMoveWall(dragVector, true, false))
         return false;
       return true;
     }
@@ -810,9 +810,9 @@ namespace Sketch.UI.Logic
       // While editing a measurement, reaching max is flagged when a constraint line crosses the
       // measured wall's center line (other than coinciding with it). Returning false then stops
       // the move.
-      if (this.CurrentLevel.IsMsrMode && ((WallMovePrim) this._prim).UpdateMsrLoops > 0 && ((Measurement) this._editedMsr).GetObj() is Wall obj1)
+      if (this.CurrentLevel.IsMsrMode && ((WallMovePrim) this._prim).UpdateMsrLoops > 0 && ((Measurement) this._editedMsr).GetObj() is Wall msrWall)
       {
-        Wall tempLevelWall = ((WallMovePrim) this._prim).GetMsrWallOnTempLevel(obj1.ID);
+        Wall tempLevelWall = ((WallMovePrim) this._prim).GetMsrWallOnTempLevel(msrWall.ID);
         if (tempLevelWall != null)
         {
           LineSeg centerLine = ((WallBase) tempLevelWall).GetCenterLine();
@@ -845,10 +845,10 @@ namespace Sketch.UI.Logic
         EHContainer editHandles = this._wc.GetEditHandles();
         for (int index = 0; index < editHandles.Count; ++index)
         {
-          EditHandle handle1 = editHandles[index];
-          if (handle1.CompWall != compWall)
+          EditHandle listHandle = editHandles[index];
+          if (listHandle.CompWall != compWall)
           {
-            this._wc.RemoveSelection(handle1.ObjPtr);
+            this._wc.RemoveSelection(listHandle.ObjPtr);
             // Removing a selection changes the handle list, so the index is reset to -1. After the
             // loop increment, the scan restarts from 0 until every handle belongs to this
             // composite wall.
@@ -921,8 +921,8 @@ namespace Sketch.UI.Logic
           info = new UIInfo() { PosWin = startPtForMsrMove };
           if (this._editedMsr != null)
           {
-            double num = ((Measurement) this._editedMsr).GetValue(false);
-            ((WallMovePrim) this._prim).IncreaseMsr = newValue > num;
+            double currentMsrValue = ((Measurement) this._editedMsr).GetValue(false);
+            ((WallMovePrim) this._prim).IncreaseMsr = newValue > currentMsrValue;
           }
         }
         else
@@ -947,8 +947,8 @@ namespace Sketch.UI.Logic
         {
           this.GetMeasurements(true);
           PointD AdjoiningWallVect = PointD.Origin;
-          if (this._editedMsr != null && ((Measurement) this._editedMsr).GetObj() is Wall obj)
-            AdjoiningWallVect = obj.GetVector();
+          if (this._editedMsr != null && ((Measurement) this._editedMsr).GetObj() is Wall msrWall)
+            AdjoiningWallVect = msrWall.GetVector();
           Wall tempMoveWall = this._prim.GetTempMoveWall();
           if (tempMoveWall == null)
           {
@@ -980,14 +980,14 @@ namespace Sketch.UI.Logic
       if (this._editedMsr == null)
         return PointD.Origin;
       PointD origin = PointD.Origin;
-      if (((Measurement) this._editedMsr).GetObj() is Wall obj)
+      if (((Measurement) this._editedMsr).GetObj() is Wall msrWall)
       {
-        PointD p1 = obj.GetBaseLineEndPoint(0);
-        PointD p2 = obj.GetBaseLineEndPoint(1);
-        PointD pointD = PointD.NormalizedVector(p1, p2);
+        PointD p1 = msrWall.GetBaseLineEndPoint(0);
+        PointD p2 = msrWall.GetBaseLineEndPoint(1);
+        PointD baseLineDir = PointD.NormalizedVector(p1, p2);
         if (this._editedMsr.GetOrientation() == -1)
-          pointD = -pointD;
-        PointD vector = pointD * (newValue - curValue);
+          baseLineDir = -baseLineDir;
+        PointD vector = baseLineDir * (newValue - curValue);
         origin += vector;
       }
       return this.GetStartPt() + origin;
@@ -1004,21 +1004,21 @@ namespace Sketch.UI.Logic
 
     private void GetMeasurements(bool sendNotification)
     {
-      if (this._editedMsr == null || !(((Measurement) this._editedMsr).GetObj() is Wall obj))
+      if (this._editedMsr == null || !(((Measurement) this._editedMsr).GetObj() is Wall msrWall))
         return;
-      Wall tempLevelWall = ((WallMovePrim) this._prim).GetMsrWallOnTempLevel(obj.ID);
+      Wall tempLevelWall = ((WallMovePrim) this._prim).GetMsrWallOnTempLevel(msrWall.ID);
       if (tempLevelWall == null)
         return;
       SktID v0 = tempLevelWall.V0;
       SktID v1 = tempLevelWall.V1;
-      bool flag = false;
+      bool usedCombined = false;
       this._measurements.Clear();
       // Combined measurements are used only when the temp wall still has one of its original
       // vertices and the value has grown past the original measure. Otherwise the plain
       // two-surface measurements of the temp wall are used.
       if ((v0 == this._origMsrWallVert0 || v1 == this._origMsrWallVert1) && (double) this._curValue > ((WallMovePrim) this._prim).MultiOpOrigMsr && ((WallMovePrim) this._prim).GetNewConnectedWall(this.CurrentLevel, tempLevelWall) is Wall newWall)
-        flag = this.GetCombinedMeasrements(tempLevelWall, newWall, sendNotification);
-      if (flag)
+        usedCombined = this.GetCombinedMeasrements(tempLevelWall, newWall, sendNotification);
+      if (usedCombined)
         return;
       ((WallMovePrim) this._prim).GetMeasurements(false, false, tempLevelWall.ID);
       Measurements measurementsList = this._prim.GetMeasurementsList();
@@ -1031,14 +1031,14 @@ namespace Sketch.UI.Logic
     {
       if (msrWall == null || newWall == null)
         return false;
-      LinearMeasurement linearMeasurement1 = new LinearMeasurement((IMeasurable) msrWall, MSR_TYPE.MEASUREMENT_LEFT_WALL_TO_WALL, msrWall.Document);
-      LinearMeasurement linearMeasurement2 = new LinearMeasurement((IMeasurable) msrWall, MSR_TYPE.MEASUREMENT_RIGHT_WALL_TO_WALL, msrWall.Document);
-      LinearMeasurement msr = new LinearMeasurement((IMeasurable) newWall, MSR_TYPE.MEASUREMENT_LEFT_WALL_TO_WALL, newWall.Document);
-      LinearMeasurement linearMeasurement = new LinearMeasurement((IMeasurable) newWall, MSR_TYPE.MEASUREMENT_RIGHT_WALL_TO_WALL, newWall.Document);
-      msrWall.GetLinearMeasurement(linearMeasurement1, out PointD Pt1, out PointD Pt2);
-      msrWall.GetLinearMeasurement(linearMeasurement2, out PointD Pt1_2, out PointD Pt2_2);
-      newWall.GetLinearMeasurement(msr, out PointD Pt3_1, out PointD Pt4_1);
-      newWall.GetLinearMeasurement(linearMeasurement, out PointD Pt3_2, out PointD Pt4_2);
+      LinearMeasurement msrWallLeftMsr = new LinearMeasurement((IMeasurable) msrWall, MSR_TYPE.MEASUREMENT_LEFT_WALL_TO_WALL, msrWall.Document);
+      LinearMeasurement msrWallRightMsr = new LinearMeasurement((IMeasurable) msrWall, MSR_TYPE.MEASUREMENT_RIGHT_WALL_TO_WALL, msrWall.Document);
+      LinearMeasurement newWallLeftMsr = new LinearMeasurement((IMeasurable) newWall, MSR_TYPE.MEASUREMENT_LEFT_WALL_TO_WALL, newWall.Document);
+      LinearMeasurement newWallRightMsr = new LinearMeasurement((IMeasurable) newWall, MSR_TYPE.MEASUREMENT_RIGHT_WALL_TO_WALL, newWall.Document);
+      msrWall.GetLinearMeasurement(msrWallLeftMsr, out PointD Pt1, out PointD Pt2);
+      msrWall.GetLinearMeasurement(msrWallRightMsr, out PointD Pt1_2, out PointD Pt2_2);
+      newWall.GetLinearMeasurement(newWallLeftMsr, out PointD Pt3_1, out PointD Pt4_1);
+      newWall.GetLinearMeasurement(newWallRightMsr, out PointD Pt3_2, out PointD Pt4_2);
       LineSeg lineSeg = new LineSeg(Pt1, Pt2);
       PointD point1;
       PointD point2;
@@ -1078,9 +1078,9 @@ namespace Sketch.UI.Logic
       this._measurements.Clear();
       this._combineMsrSide0.SkipOverlapCheck = true;
       this._combineMsrSide1.SkipOverlapCheck = true;
-      uint displayFlags1 = linearMeasurement1.GetDisplayFlags();
+      uint displayFlags1 = msrWallLeftMsr.GetDisplayFlags();
       this._combineMsrSide0.SetDisplayFlags(displayFlags1);
-      uint displayFlags2 = linearMeasurement2.GetDisplayFlags();
+      uint displayFlags2 = msrWallRightMsr.GetDisplayFlags();
       this._combineMsrSide1.SetDisplayFlags(displayFlags2);
       this._measurements.Add((Measurement) this._combineMsrSide0);
       this._measurements.Add((Measurement) this._combineMsrSide1);
@@ -1117,12 +1117,12 @@ namespace Sketch.UI.Logic
       // whether the wall has merged with a new one.
       this._curValue = msr.GetValue(false);
       ((WallMovePrim) this._prim).MultiOpOrigMsr = this._curValue;
-      if (((Measurement) msr).GetObj() is Wall obj)
+      if (((Measurement) msr).GetObj() is Wall msrWall)
       {
-        this._origMsrWallVert0 = obj.V0;
-        this._origMsrWallVert1 = obj.V1;
-        this._combineMsrSide0 = new LinearMeasurement((IMeasurable) obj, MSR_TYPE.MEASUREMENT_LEFT_WALL_TO_WALL, obj.Document);
-        this._combineMsrSide1 = new LinearMeasurement((IMeasurable) obj, MSR_TYPE.MEASUREMENT_RIGHT_WALL_TO_WALL, obj.Document);
+        this._origMsrWallVert0 = msrWall.V0;
+        this._origMsrWallVert1 = msrWall.V1;
+        this._combineMsrSide0 = new LinearMeasurement((IMeasurable) msrWall, MSR_TYPE.MEASUREMENT_LEFT_WALL_TO_WALL, msrWall.Document);
+        this._combineMsrSide1 = new LinearMeasurement((IMeasurable) msrWall, MSR_TYPE.MEASUREMENT_RIGHT_WALL_TO_WALL, msrWall.Document);
         int orientation = msr.GetOrientation();
         // ID 11 maps to the left-side combined measurement; any other ID maps to the right side.
         if (((Measurement) msr).GetID() == 11U)

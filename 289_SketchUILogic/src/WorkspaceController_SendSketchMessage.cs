@@ -858,16 +858,16 @@ namespace Sketch.UI.Logic
 
                             // An edit-doodad op or a 3D nav op handles delete on its own. The flag
                             // keeps the generic copy/cut/delete from running on top.
-                            if (_currEditOp is EditDoodadOp op2)
+                            if (_currEditOp is EditDoodadOp doodadOp)
                             {
-                                op2.HandleDeleteMessage();
+                                doodadOp.HandleDeleteMessage();
                                 isSubOpHandledDelete = true;
                                 OperationFinished();
                             }
 
-                            else if (_currEditOp is Nav3dOp op1)
+                            else if (_currEditOp is Nav3dOp nav3dOp)
                             {
-                                op1.HandleDeleteMessage();
+                                nav3dOp.HandleDeleteMessage();
                                 isSubOpHandledDelete = true;
                                 OperationFinished();
 
@@ -898,15 +898,15 @@ namespace Sketch.UI.Logic
                     ClearSelections();
                     ResetEditOp();
 
-                    var paste5 = new PasteOp(this, EDIT_MODE.EM_NORMAL, false, true, false);
+                    var clipboardPasteOp = new PasteOp(this, EDIT_MODE.EM_NORMAL, false, true, false);
 
                     // The clipboard paste fails with false when the clipboard holds nothing the
                     // paste op can use.
-                    if (!paste5.SetPasteDoc((int)message, 0))
+                    if (!clipboardPasteOp.SetPasteDoc((int)message, 0))
                         return false;
                     else
                     {
-                        TypeID type = paste5.GetPasteObjType();
+                        TypeID type = clipboardPasteOp.GetPasteObjType();
 
                         // A pasted roof or roof frame makes the view check its roof annotations
                         // again before placement.
@@ -917,9 +917,9 @@ namespace Sketch.UI.Logic
                         }
                     }
 
-                    paste5.IsClipboardPaste = true;
+                    clipboardPasteOp.IsClipboardPaste = true;
 
-                    ResetEditOp(paste5);
+                    ResetEditOp(clipboardPasteOp);
                     SendUINotification(UINotification.FAKE_MOUSEMOVE);
                     break;
 
@@ -2632,12 +2632,12 @@ namespace Sketch.UI.Logic
 
                     var currLvl = GetCurrentLevel();
 
-                    var data1 = new List<object>();
-                    data1.Add(isEntering);
-                    data1.Add(currLvl.ImgInspGetCurrObjId());
-                    data1.Add(currLvl.ImgInspGetCurrImgTextureId());
+                    var enterImageModeData = new List<object>();
+                    enterImageModeData.Add(isEntering);
+                    enterImageModeData.Add(currLvl.ImgInspGetCurrObjId());
+                    enterImageModeData.Add(currLvl.ImgInspGetCurrImgTextureId());
 
-                    SendUINotification(UINotification.NOTIFY_ENTER_IMAGE_MODE,data1);
+                    SendUINotification(UINotification.NOTIFY_ENTER_IMAGE_MODE,enterImageModeData);
 
                     // Old inspection underlays are always removed. When entering, the current
                     // image is loaded again as an underlay if the host knows its id (id >= 0).
@@ -2866,14 +2866,14 @@ namespace Sketch.UI.Logic
 
                     SendSketchMessage(MESSAGE_ID.SKE_CAMERA_VIEW);
 
-                    var obj1 = lev.ImgInspGetCurrObj();
+                    var currInspObj = lev.ImgInspGetCurrObj();
 
-                    if (obj1 == null)
+                    if (currInspObj == null)
                         break;
 
                     ClearSelections();
-                    AddSelection(obj1 as Base);
-                    obj1.ImageFloatingRectangle = lev.ImgInspGetCurrImgTextureId();
+                    AddSelection(currInspObj as Base);
+                    currInspObj.ImageFloatingRectangle = lev.ImgInspGetCurrImgTextureId();
 
                     break;
                 case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_SELECT_FACE_IN_PLAN:
@@ -3021,20 +3021,20 @@ namespace Sketch.UI.Logic
                     if (data == null)
                         break;
 
-                    var editOp1 = _currEditOp as ImageInspectionAlignmentPointToPointOp;
+                    var addPointAlignOp = _currEditOp as ImageInspectionAlignmentPointToPointOp;
 
-                    if (editOp1 == null)
+                    if (addPointAlignOp == null)
                         break;
 
-                    editOp1.AddImagePoint(data);
+                    addPointAlignOp.AddImagePoint(data);
 
                     break;
 
                 case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_DONE:
 
-                    var editOp2 = _currEditOp as ImageInspectionAlignmentPointToPointOp;
+                    var calibrateAlignOp = _currEditOp as ImageInspectionAlignmentPointToPointOp;
 
-                    editOp2?.Calibrate();
+                    calibrateAlignOp?.Calibrate();
 
                     // The edit op is reset and the view returns to plan whether or not an
                     // alignment op was active to calibrate.
@@ -3047,12 +3047,12 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_RESET:
 
-                    var editOp3 = _currEditOp as ImageInspectionAlignmentPointToPointOp;
+                    var resetAlignOp = _currEditOp as ImageInspectionAlignmentPointToPointOp;
 
-                    if (editOp3 == null)
+                    if (resetAlignOp == null)
                         break;
 
-                    editOp3.Reset();
+                    resetAlignOp.Reset();
 
                     SendUINotification(UINotification.INVALIDATE);
 
@@ -3067,12 +3067,12 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_UNDO:
 
-                    var editOp4 = _currEditOp as ImageInspectionAlignmentPointToPointOp;
+                    var undoAlignOp = _currEditOp as ImageInspectionAlignmentPointToPointOp;
 
-                    if (editOp4 == null)
+                    if (undoAlignOp == null)
                         break;
 
-                    editOp4.Undo();
+                    undoAlignOp.Undo();
 
                     SendUINotification(UINotification.INVALIDATE);
                     break;

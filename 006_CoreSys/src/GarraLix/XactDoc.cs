@@ -5635,20 +5635,20 @@
                var str = p.Substring(pos + 1, next - (pos + 1));
                var attributeName = "";
                var attributeValue = "";
-               var p1 = str.IndexOf(lhs);
-               if (p1 != -1)
+               var lhsPos = str.IndexOf(lhs);
+               if (lhsPos != -1)
                {
-                  var p2 = str.IndexOf(sep);
-                  var p3 = str.IndexOf(rhs);
-                  if (p2 != -1)
+                  var sepPos = str.IndexOf(sep);
+                  var rhsPos = str.IndexOf(rhs);
+                  if (sepPos != -1)
                   {
-                     attributeName = str.Substring(p1 + 1, p2 - (p1 + 1));
+                     attributeName = str.Substring(lhsPos + 1, sepPos - (lhsPos + 1));
                   }
-                  if (p3 != -1)
+                  if (rhsPos != -1)
                   {
-                     attributeValue = str.Substring(p2 + 1, p3 - (p2 + 1));
+                     attributeValue = str.Substring(sepPos + 1, rhsPos - (sepPos + 1));
                   }
-                  str = str.Substring(0, p1);
+                  str = str.Substring(0, lhsPos);
                }
                // Intermediate segments use the first matching child. With an attribute filter, the
                // search moves on through same-tag siblings until the value matches.

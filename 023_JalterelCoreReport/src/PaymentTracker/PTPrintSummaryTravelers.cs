@@ -267,18 +267,18 @@ namespace Jalterel.Core.Report.PaymentTracker
                     token.Top += token.Height;
                 }
 
-                string str = addressToUse.Street2;
-                if (!string.IsNullOrEmpty(str))
+                string street2 = addressToUse.Street2;
+                if (!string.IsNullOrEmpty(street2))
                 {
-                    token.CurrentValue = str;
+                    token.CurrentValue = street2;
                     this._sec.Add(token.Copy());
                     token.Top += token.Height;
                 }
 
-                string str2 = addressToUse.Street3;
-                if (!string.IsNullOrEmpty(str2))
+                string street3 = addressToUse.Street3;
+                if (!string.IsNullOrEmpty(street3))
                 {
-                    token.CurrentValue = str2;
+                    token.CurrentValue = street3;
                     this._sec.Add(token.Copy());
                     token.Top += token.Height;
                 }

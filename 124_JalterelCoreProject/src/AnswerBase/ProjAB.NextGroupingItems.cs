@@ -791,23 +791,23 @@ namespace Jalterel.Core.Project.AnswerBase
             else
             {
                 prevAct = act;
-                IItemDoc item2;
-                if (!LaborMinimumVirtualizor.Get(linID, out item2) || item2 == null)
+                IItemDoc prevItem;
+                if (!LaborMinimumVirtualizor.Get(linID, out prevItem) || prevItem == null)
                 {
                     return ABStatus.CantFindPrevious;
                 }
                 else if (prevAct == "-" && _settings.SplitR_R)
                 {
-                    item = item2;
+                    item = prevItem;
                 }
                 else
                 {
-                    int i = items.Items.IndexOf(item2);
+                    int i = items.Items.IndexOf(prevItem);
                     // IndexOf returns -1 when the previous item is not in this group, so the walk
                     // would restart at the first item.
                     item = items.Items.ElementAtOrDefault(++i);
 
-                    if (!(covID == null ? item != null : LaborMinimumVirtualizor.GetNextCoverageItem((int)covID, sublimitID, grpi, item2, out item)) || item == null)
+                    if (!(covID == null ? item != null : LaborMinimumVirtualizor.GetNextCoverageItem((int)covID, sublimitID, grpi, prevItem, out item)) || item == null)
                     { return ABStatus.NotFound; }
                 }
             }

@@ -159,11 +159,11 @@ namespace Jalterel.Core.Project.AnswerBase
                         _answer = "";
                         return ABStatus.OK;
                     }
-                    string str1, str2;
+                    string shapeDbValue, dimShapeDbValue;
                     if (QuestionID == ABID.SHAPE)
                     {
-                        str1 = SubroomTypeEnumUtil.GetDbValue(subroom.Type);
-                        _answer = Translator.DimShapeToDisplay(str1);
+                        shapeDbValue = SubroomTypeEnumUtil.GetDbValue(subroom.Type);
+                        _answer = Translator.DimShapeToDisplay(shapeDbValue);
                     }
                     else
                     {
@@ -171,8 +171,8 @@ namespace Jalterel.Core.Project.AnswerBase
                             _answer = RS.PRAB_BOX_DIM(subroom.PrintableDimensions);
                         else
                         {
-                            str2 = SubroomTypeEnumUtil.GetDbValue(subroom.Type);
-                            _answer = RS.PRAB_DIM_FORMULA(Translator.DimShapeToDisplay(str2), subroom.PrintableDimensions);
+                            dimShapeDbValue = SubroomTypeEnumUtil.GetDbValue(subroom.Type);
+                            _answer = RS.PRAB_DIM_FORMULA(Translator.DimShapeToDisplay(dimShapeDbValue), subroom.PrintableDimensions);
                         }
                     }
                     return ABStatus.OK;

@@ -901,16 +901,16 @@ namespace	Jalterel.Core.Project.Calculations
 						}
 						if (j == i)		// no digits found
 							return false;
-						string str2;
+						string digitText;
 						int		tokVal;
 						// Only the first nine digits are parsed so that int.TryParse cannot
 						// overflow. The rest of the digits are skipped.
 						if (j - i <= 9)
-							str2 = str.Substring(i, j - i);
+							digitText = str.Substring(i, j - i);
 						else
-							str2 = str.Substring(i, 9);
+							digitText = str.Substring(i, 9);
 
-						if (int.TryParse(str2, out tokVal))
+						if (int.TryParse(digitText, out tokVal))
 						{
 							tokens[count++] = tokVal;
 						}

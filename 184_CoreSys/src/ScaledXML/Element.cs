@@ -1119,7 +1119,7 @@ namespace Core.Sys.ScaledXML
         [NotNull]
         public AttributeList GetAttributes(string startsWith)
         {
-            AttributeList list = new AttributeList();
+            AttributeList attributes = new AttributeList();
 
             int pos = 0;
             LockElement();
@@ -1153,7 +1153,7 @@ namespace Core.Sys.ScaledXML
                     {
                         string value = Document.ByteArrayToString(_attrPool, pos, len);
                         AttributePair pair = new AttributePair(tag, value);
-                        list.Add(pair);
+                        attributes.Add(pair);
                     }
 
                     pos += len;
@@ -1163,7 +1163,7 @@ namespace Core.Sys.ScaledXML
             {
                 UnLockElement();
             }
-            return list;
+            return attributes;
         }
 
         /*---------------------------------------------*/
@@ -1875,11 +1875,11 @@ namespace Core.Sys.ScaledXML
             // as an integer, and a nonzero result means true.
             if (length == 1)
             {
-                var flag = _attrPool[position];
-                if (flag == '1')
+                var flagByte = _attrPool[position];
+                if (flagByte == '1')
                     return true;
 
-                if (flag == '0')
+                if (flagByte == '0')
                     return false;
             }
 
@@ -3616,11 +3616,11 @@ namespace Core.Sys.ScaledXML
             get
             {
                 string ret = "";
-                List<AttributePair> list = GetAttributes(null);
-                for (int i = 0; i < list.Count; i++)
+                List<AttributePair> attributes = GetAttributes(null);
+                for (int i = 0; i < attributes.Count; i++)
                 {
-                    string val = list[i].Value;
-                    string key = XMLTagStrings.GetTagName(list[i].Tag);
+                    string val = attributes[i].Value;
+                    string key = XMLTagStrings.GetTagName(attributes[i].Tag);
                     ret += key + " = " + val + " | ";
                 }
 

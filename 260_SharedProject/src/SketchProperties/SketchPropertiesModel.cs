@@ -78,8 +78,8 @@ namespace Shared.Project.SketchProperties
                 return false;
             }
 
-            var flag = false;
-            var flag2 = false;
+            var hasStandardRoofType = false;
+            var hasTurretOrCustomRoof = false;
             foreach (Base target in selectedObjects)
             {
                 if (target.IsA(TypeID.StdRoof2))
@@ -91,8 +91,8 @@ namespace Shared.Project.SketchProperties
                         case RoofType.PYRAMID:
                         case RoofType.Hip:
                         case RoofType.Barrel:
-                            flag = true;
-                            if (flag2)
+                            hasStandardRoofType = true;
+                            if (hasTurretOrCustomRoof)
                             {
                                 return true;
                             }
@@ -100,8 +100,8 @@ namespace Shared.Project.SketchProperties
                             break;
                         case RoofType.Turret:
                         case RoofType.Custom:
-                            flag2 = true;
-                            if (flag)
+                            hasTurretOrCustomRoof = true;
+                            if (hasStandardRoofType)
                             {
                                 return true;
                             }
@@ -123,25 +123,25 @@ namespace Shared.Project.SketchProperties
                 return;
             }
 
-            Properties[] array = new Properties[_selectedObjects.Length];
+            Properties[] perObjectProperties = new Properties[_selectedObjects.Length];
             _sketchOps.GetGroupSelectStats(out var selected, out var anyLocked, out var allLocked);
             for (var i = 0; i < _selectedObjects.Length; i++)
             {
                 Base target = _selectedObjects[i];
                 Properties properties = new Properties();
                 _sketchOps.GetProperties(properties, target);
-                array[i] = properties;
+                perObjectProperties[i] = properties;
             }
 
             // Merges each shape's properties into one set, taking account of the group's lock
             // state. The set is in lock mode if any merged property carries a lock.
-            Properties properties2 =
-                _sketchOps.FilterAndMergeProps(array, selected, anyLocked, allLocked, 0);
-            _sketchOps.UpdatePropertyVisibility(properties2, selected, anyLocked);
+            Properties mergedProperties =
+                _sketchOps.FilterAndMergeProps(perObjectProperties, selected, anyLocked, allLocked, 0);
+            _sketchOps.UpdatePropertyVisibility(mergedProperties, selected, anyLocked);
 
-            IEnumerable<Property> source = properties2.Where(prop => prop.LockState != LockOptions.None);
+            IEnumerable<Property> source = mergedProperties.Where(prop => prop.LockState != LockOptions.None);
             _lockMode = source.Count() > 0;
-            _properties = properties2;
+            _properties = mergedProperties;
         }
 
         public bool IsValidGroup(string sectionTitle)

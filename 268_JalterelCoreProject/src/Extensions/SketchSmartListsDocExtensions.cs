@@ -10,11 +10,11 @@ namespace Jalterel.Core.Project.Extensions
 		public static void CopyTo(this ISketchSmartListsDoc source, ISketchSmartListsDoc dest)
 		{
 			dest.Items.Clear();
-			foreach (var obj in source.Items)
+			foreach (var sourceItem in source.Items)
 			{
-				var obj2 = dest.CreateItem();
-				obj.CopyTo(obj2);
-				dest.Items.Add(obj2);
+				var destItem = dest.CreateItem();
+				sourceItem.CopyTo(destItem);
+				dest.Items.Add(destItem);
 			}
 		}
 	}

@@ -194,15 +194,15 @@ namespace DevExpress.Utils.About{
 			if (font1==null) return;
 			StringFormat fmt = new StringFormat();
 			fmt.Alignment = StringAlignment.Center;
-			Brush b=new SolidBrush(Color.FromArgb(223,234,255));
-			Brush b1=new SolidBrush(Color.FromArgb(167,19,2));
+			Brush copyrightBrush=new SolidBrush(Color.FromArgb(223,234,255));
+			Brush redBrush=new SolidBrush(Color.FromArgb(167,19,2));
 			Brush BackColor=new SolidBrush(Color.FromArgb(228,239,255));
-			e.Graphics.DrawString(copyright1, font3, b, new Rectangle(0, 95, Width, 105), fmt);
-			e.Graphics.DrawString(copyright2, font3, b, new Rectangle(0, 105, Width, 115), fmt);
+			e.Graphics.DrawString(copyright1, font3, copyrightBrush, new Rectangle(0, 95, Width, 105), fmt);
+			e.Graphics.DrawString(copyright2, font3, copyrightBrush, new Rectangle(0, 105, Width, 115), fmt);
 			if (IsDemo) {
 				// Keeps the demo notice on a single line.
 				fmt.FormatFlags |= StringFormatFlags.NoWrap;
-				e.Graphics.DrawString(demo, font2, b1, new Rectangle(0,30,Width,45), fmt);
+				e.Graphics.DrawString(demo, font2, redBrush, new Rectangle(0,30,Width,45), fmt);
 			}
 			// Drawing order matters: backdrop title first, then the grey shadow offset by 2
 			// pixels, then the red title on top.
@@ -210,7 +210,7 @@ namespace DevExpress.Utils.About{
 			if (font1.Size>=14){
 				e.Graphics.DrawString(text, font1, new SolidBrush(Color.Gainsboro), new Rectangle(12, 12, Width-18, 45), fmt);
 			}
-			e.Graphics.DrawString(text, font1, b1, new Rectangle(10, 10, Width-20, 45), fmt);
+			e.Graphics.DrawString(text, font1, redBrush, new Rectangle(10, 10, Width-20, 45), fmt);
 		}		
 		#region имплементация ссылок на сайт
 		protected void llbDevExpress_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {

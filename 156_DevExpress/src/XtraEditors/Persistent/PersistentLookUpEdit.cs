@@ -268,15 +268,15 @@ namespace DevExpress.XtraEditors.Persistent {
 				// When the field is not a property of the items, values come from the editor's
 				// not-in-list provider if it has one, otherwise whole items are compared.
 				if(ple.GetNotInListValueExists) {
-					for(int i2 = indexFrom; i2 < list.Count; i2++) {
-						object lo = ple.InternalGetNotInListValue(propName, i2);
-						if(obj.Equals(lo)) return i2;
+					for(int i = indexFrom; i < list.Count; i++) {
+						object lo = ple.InternalGetNotInListValue(propName, i);
+						if(obj.Equals(lo)) return i;
 					}
 				}
 				else {
-					for(int i3 = indexFrom; i3 < list.Count; i3++) {
-						object lo = list[i3];
-						if(obj.Equals(lo)) return i3;
+					for(int i = indexFrom; i < list.Count; i++) {
+						object lo = list[i];
+						if(obj.Equals(lo)) return i;
 					}
 				}
 			}

@@ -83,14 +83,14 @@ namespace Ixdalor.Helpers.SketchHelpers
         public string GenUniqueLevelCodeFromName(string name, int originalLevelPosition)
         {
             string andReplace = Regex.Replace(name.Replace(' ', '_'), @"\W", string.Empty);
-            string str = andReplace;
-            int num = 0;
-            while (!IsLevelCodeUnique(str, originalLevelPosition))
+            string candidateCode = andReplace;
+            int suffixNumber = 0;
+            while (!IsLevelCodeUnique(candidateCode, originalLevelPosition))
             {
-                ++num;
-                str = andReplace + "_" + num;
+                ++suffixNumber;
+                candidateCode = andReplace + "_" + suffixNumber;
             }
-            return str.ToUpper();
+            return candidateCode.ToUpper();
         }
 
         public bool IsLevelCodeUnique(string code, int originalLevelPosition)
@@ -155,10 +155,10 @@ namespace Ixdalor.Helpers.SketchHelpers
                 return false;
             // Moves the current level to the one above, or below if there is none, before
             // deleting, so the current level never points at the removed one.
-            long num = (long)parent.GetLevelAbove((SktID)levelID);
-            if (num == 0L)
-                num = (long)parent.GetLevelBelow((SktID)levelID);
-            _workspaceController.SetCurrentLevel(num);
+            long newCurrentLevelId = (long)parent.GetLevelAbove((SktID)levelID);
+            if (newCurrentLevelId == 0L)
+                newCurrentLevelId = (long)parent.GetLevelBelow((SktID)levelID);
+            _workspaceController.SetCurrentLevel(newCurrentLevelId);
             Selections selections = new Selections();
             Selection selection = new Selection(levelByID);
             // The selection set was just created empty, so this check never returns here.
@@ -191,16 +191,16 @@ namespace Ixdalor.Helpers.SketchHelpers
 
         private long GetSelectedLevelId()
         {
-            long? nullable = (long?)_workspaceController.GetCurrentLevel()?.ID;
-            long num1 = 0;
+            long? currentLevelId = (long?)_workspaceController.GetCurrentLevel()?.ID;
+            long minValidId = 0;
 
             // A current level with ID 0 or below, or a single level, falls back to the first level
             // in sorted order, or 0 when the list is empty. A null current level with several
             // levels throws on Value.
-            if (nullable.GetValueOrDefault() <= num1 & nullable.HasValue || Levels.Count == 1)
+            if (currentLevelId.GetValueOrDefault() <= minValidId & currentLevelId.HasValue || Levels.Count == 1)
                 return Levels.FirstOrDefault()?.ID ?? 0;
 
-            return nullable.Value;
+            return currentLevelId.Value;
         }
 
         public void SelectAllLevels()
