@@ -1,352 +1,485 @@
-using System;
-using System.ComponentModel;
-using System.ComponentModel.Design;
 using System.Collections;
 using System.Windows.Forms;
-using System.Collections.Generic;
-using System.Globalization;
-using System.Drawing.Design;
-using System.Data;
-using System.Security.Permissions;
-using DevExpress.XtraEditors.DXErrorProvider;
-using DevExpress.XtraEditors.Design;
-using DevExpress.XtraEditors.Drawing;
-using DevExpress.XtraEditors.Registrator;
-using DevExpress.XtraEditors.Persistent;
-using DevExpress.Accessibility;
-using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.Mask.Design;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.Persistent.Design;
 using DevExpress.XtraEditors.ViewInfo;
-using DevExpress.XtraEditors.ButtonPanel;
-using DevExpress.XtraEditors.Popup.Design;
-using DevExpress.XtraEditors.Mask.Serialize;
-using DevExpress.Utils.Svg;
-using System.Reflection;
-using DevExpress.XtraEditors.Internal;
-using DevExpress.Utils.Drawing;
-using DevExpress.XtraEditors.Designer;
-using DevExpress.XtraEditors.Persistent.Adapters;
-using DevExpress.Utils.Serializing;
-using DevExpress.Utils.Serializing.Helpers;
-using DevExpress.XtraEditors.Widget;
-using DevExpress.Utils.Design.Serializable;
-using System.Runtime.Serialization;
-using DevExpress.Data.ExpressionEditor;
-using DevExpress.XtraEditors.Preview;
+using System.ComponentModel;
+using System.Drawing;
+using DevExpress.XtraEditors.Painters;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraTreeList;
+using System.Data;
+using DevExpress.XtraEditors.DXErrorProvider;
+using System;
+using DevExpress.XtraEditors.Convertor;
 
 namespace DevExpress.XtraEditors.Persistent {
 	/// <summary>
-	/// Represents a collection of lookup columns.
+	/// Stored settings for a lookup editor: popup layout, search options, the lookup data and its
+	/// columns. It creates the matching editor, repository item, view info and painter.
 	/// </summary>
-	[ Editor("DevExpress.XtraEditors.Design.LookUpFieldsCollectionEditor, DevExpress.XtraEditors.Design", "System.Drawing.Design.UITypeEditor, System.Drawing") ]
-	public class FieldsList : XtraArrayList {
-		internal PersistentLookUpEdit persistent;
-		/// <summary>
-		/// Initializes a new instance of the FieldsList class.
-		/// </summary>
-		public FieldsList() {
-			this.persistent = null;
+	[System.ComponentModel.DesignTimeVisible(false), System.ComponentModel.ToolboxItem(false)]
+	public class PersistentLookUpEdit : PersistentPopup {
+		internal bool _wasUserModified;
+		internal PersistentBaseEdit _lastInitializer;
+		#region Events
+		[Browsable(false)]
+		public event GetNotInListValueEventHandler GetNotInListValue;
+		#endregion
+		[Browsable(false)]
+		public event ProcessNewValueEventHandler ProcessNewValue;
+		#region Default Properties
+		bool sizeable, showLines, showHeader, showFooter, autoComplete, immediatePopup, throwExceptionOnInvalidLookUpEditValueType;
+		bool caseSensitiveSearch, hotTrackRows;
+		int popupWidth, dropDownRows, autoSearchColumnIndex;
+		string nullString;
+		#endregion
+		#region Backing stores
+		LookUpDataInfo lookUpData;
+		#endregion
+		#region LocalizationObject
+		protected override void LocalizatorChanged(object sender, EventArgs e) {
+			base.LocalizatorChanged(sender, e);
+			// Replaces NullString with the localized text whenever the active localizer changes,
+			// including any value set earlier.
+			nullString = Localizer.Active.GetLocalizedString(StringId.LookUpKeyValueIsNull);
 		}
-		/// <summary>
-		/// Copies inner fields to the specified list. All previous items in the destination list are removed.
-		/// </summary>
-		/// <param name="dest">The destination list.</param>
-		public void CopyTo(FieldsList dest) {
-			if(dest == null) return;
-			// The Begin and End calls wrap the clear and refill, so listeners get one batched
-			// change, not one per column.
-			if(dest.MessageCenter != null) dest.MessageCenter.BeginUpdate();
-			dest.Clear();
-			foreach(LookUpColumnInfo field in this) {
-				// Each column is rebuilt as a new object, so later edits to the destination do not
-				// alter the source columns.
-				LookUpColumnInfo finfo = new LookUpColumnInfo();
-				finfo.Caption = field.Caption;
-				finfo.FieldName = field.FieldName;
-				finfo.Width = field.Width;
-				finfo.LeftSide = field.LeftSide;
-				finfo.FormatType = field.FormatType;
-				finfo.FormatString = field.FormatString;
-				finfo.Alignment = field.Alignment;
-				finfo.orderIndex = field.orderIndex;
-				finfo.Visible = field.Visible;
-				dest.Add(finfo);
-			}
-			if(dest.MessageCenter != null) dest.MessageCenter.EndUpdate();
+		#endregion
+		protected override void InitializeComponent() {
+			base.InitializeComponent();
+			this.LockTextEditStyle = false;
+			_wasUserModified = false;
+			_lastInitializer = null;
+			this.sizeable = this.showLines = this.showHeader = this.showFooter = this.autoComplete  = true;
+			this.throwExceptionOnInvalidLookUpEditValueType = false;
+			this.immediatePopup = false;
+			this.caseSensitiveSearch = false;
+			this.hotTrackRows = false;
+			this.popupWidth = 150;
+			this.dropDownRows = 18;
+			this.autoSearchColumnIndex = 0;
+			ClassNameCore = "LookUpEdit";
+			this.lookUpData = new LookUpDataInfo();
+			this.lookUpData.iChanged += new LookUpDataInfo.PropertyChangedHandler(this.lookUpDataChanged);
+			this.lookUpData.ListFields.persistent = this;
+			this.GetNotInListValue = null;
+			this.ProcessNewValue = null;
 		}
-		/// <summary>
-		/// Gets or sets an item at the specified index.
-		/// </summary>
-		public LookUpColumnInfo this[int index] {
-			get { return base[index] as LookUpColumnInfo; }
-			set { base[index] = value; }
+		void lookUpDataChanged(object sender, string name) {
+			this.MessageCenter.RaiseChanged(sender, name);
 		}
+		protected override BaseEdit CreateEditorCore() { return new LookUpEdit(this); }
+		protected override RepositoryItem CreateRepositoryItemCore() { return new RepositoryItemLookUpEdit(this); }		
 		/// <summary>
-		/// Gets or sets the column that has the specified column field name.
+		/// The view info starts with the current key value from LookUpData as its edit value.
 		/// </summary>
-		public LookUpColumnInfo this[string name] {
-			get {
-				for(int i = 0; i < Count; i++) {
-					LookUpColumnInfo lk = base[i] as LookUpColumnInfo;
-					// Matching is exact and case-sensitive; the first column with that name wins
-					// and null means there is no such column.
-					if(lk != null && lk.FieldName == name) return lk;
+		protected override BaseEditViewInfo CreateViewInfoCore() { return new LookUpEditViewInfo(this) { EditValue = LookUpData.KeyValue }; }
+		protected override PainterBaseEdit CreatePainterCore() { return new PainterLookUpEdit(); }
+		protected override bool AssignCore(PersistentBaseEdit sample) {
+			if(!base.AssignCore(sample)) return false;
+			PersistentLookUpEdit s = sample as PersistentLookUpEdit;
+			if(s != null) {
+				this.sizeable = s.Sizeable;
+				this.showLines = s.ShowLines;
+				this.showHeader = s.ShowHeader;
+				this.showFooter = s.ShowFooter;
+				this.autoComplete = s.AutoComplete;
+				this.caseSensitiveSearch = s.CaseSensitiveSearch;
+				this.hotTrackRows = s.HotTrackRows;
+				this.throwExceptionOnInvalidLookUpEditValueType = s.ThrowExceptionOnInvalidLookUpEditValueType;
+				this.immediatePopup = s.ImmediatePopup;
+				this.nullString = s.NullString;
+				this.autoSearchColumnIndex = s.AutoSearchColumnIndex;
+				this.GetNotInListValue = s.GetNotInListValue;
+				this.ProcessNewValue = s.ProcessNewValue;
+				// Popup size and lookup data come from the sample unless the user has edited this
+				// item and the sample is the same one that last initialized it. In that case the
+				// user's PopupWidth, DropDownRows and data are kept.
+				bool fromSample = !this._wasUserModified || (object)this._lastInitializer != (object)s;
+				if(fromSample) {
+					this.popupWidth = s.PopupWidth;
+					this.dropDownRows = s.DropDownRows;
 				}
-				return null;
+				// The flag lets LookUpData choose between copying from the sample and keeping
+				// local edits.
+				lookUpData.Assign(s.LookUpData, fromSample);
+				this.MessageCenter.RaiseChanged(this, "PersistentLookUpEditAssign");
 			}
+			// Recorded even when the sample is not a lookup edit, so a later assign from a
+			// different sample counts as a new initializer.
+			this._lastInitializer = s;
+			return true;
 		}
-		/// <summary>
-		/// Re-populates the columns collection.
-		/// </summary>
-		public void Reset() {
-			if(persistent != null) persistent.PopulateColumns();
-		}
-	}
-	/// <summary>
-	/// Provides information which will be used for populating look-up drop-down.
-	/// </summary>
-	public class LookUpDataInfo {
-		string keyField;
-		string displayField;
-		object keyValue;
-		object dataSource;
-		FieldsList listFields;
-		internal delegate void PropertyChangedHandler(object sender, string name);
-		internal event LookUpDataInfo.PropertyChangedHandler iChanged;
-
-		/// <summary>
-		/// Initializes a new instance of the LookUpDataInfo class.
-		/// </summary>
-		public LookUpDataInfo() {
-			this.dataSource = null;
-			this.keyField = String.Empty;
-			this.displayField = String.Empty;
-			this.keyValue = null;
-			this.listFields = new FieldsList();
-			this.iChanged = null;
-		}
-		/// <summary>
-		/// Copies property values from another instance.
-		/// </summary>
-		/// <param name="ldi">The LookUpDataInfo instance whose values are copied.</param>
-		/// <param name="canAssignSavedOptions">true to copy data fields as well; otherwise, false.</param>
-		public void Assign(LookUpDataInfo ldi, bool canAssignSavedOptions) {
-			this.keyField = ldi.keyField;
-			this.displayField = ldi.displayField;
-			this.keyValue = ldi.keyValue;
-			// Must run before dataSource is replaced, because GetListChanged unhooks the list that
-			// DataSource still returns.
-			GetListChanged(ldi.dataSource);
-			this.dataSource = ldi.dataSource;
-			// Without saved options the existing columns of this instance stay as they are.
-			if(canAssignSavedOptions) ldi.listFields.CopyTo(this.listFields);
-		}
-		/// <summary>
-		/// Gets or sets the data source for this editor instance.
-		/// </summary>
-		[DefaultValue(null), TypeConverter("System.Windows.Forms.Design.DataSourceConverter, System.Design")]
-		public object DataSource {
-			get { return dataSource; }
+		#region Properties
+		[DefaultValue(true), Localizable(true)]
+		public virtual bool Sizeable {
+			get{ return sizeable; }
 			set {
-				if(DataSource != value) {
-					// Same ordering rule as in Assign: the old list is unhooked while dataSource
-					// still holds it.
-					GetListChanged(value);
-					dataSource = value;
-					RaisePropertyChanged(this, "DataSource");
+				if(sizeable != value){
+					sizeable = value;
+					this.MessageCenter.RaiseChanged(this, "Sizeable");
 				}
 			}
 		}
-		/// <summary>
-		/// Gets or sets the name of the key data column.
-		/// </summary>
-		[DefaultValue(""), Editor("DevExpress.XtraEditors.Design.LookUpFieldsEditor, DevExpress.XtraEditors.Design", typeof(UITypeEditor)), ListFields("DataSource")]
-		public string KeyField {
-			get { return keyField; }
+		[DefaultValue(true), Localizable(true)]
+		public virtual bool ShowLines {
+			get{ return showLines; }
 			set {
-				// Null is stored as an empty string, so KeyField never returns null.
-				if(value == null) value = String.Empty;
-				if(KeyField != value) {
-					keyField = value;
-					RaisePropertyChanged(this, "KeyField");
+				if(showLines != value){
+					showLines = value;
+					this.MessageCenter.RaiseChanged(this, "ShowLines");
 				}
 			}
 		}
-		/// <summary>
-		/// Gets or sets the name of the column whose values are to be displayed in a drop-down list.
-		/// </summary>
-		[DefaultValue(""), Editor("DevExpress.XtraEditors.Design.LookUpFieldsEditor, DevExpress.XtraEditors.Design", typeof(UITypeEditor)), ListFields("DataSource")]
-		public string DisplayField {
-			get { return displayField; }
+		[DefaultValue(true), Localizable(true)]
+		public virtual bool ShowHeader {
+			get{ return showHeader; }
 			set {
-				if(value == null) value = String.Empty;
-				if(DisplayField != value) {
-					displayField = value;
-					RaisePropertyChanged(this, "DisplayField");
+				if(ShowHeader != value){
+					showHeader = value;
+					this.MessageCenter.RaiseChanged(this, "ShowHeader");
 				}
 			}
 		}
-		/// <summary>
-		/// Gets or sets the key data value.
-		/// </summary>
-		[DefaultValue(null), Editor("DevExpress.Utils.Editors.UIObjectEditor, DevExpress.Utils", typeof(UITypeEditor))]
-		public object KeyValue {
-			get { return keyValue; }
+		[DefaultValue(true), Localizable(true)]
+		public virtual bool ShowFooter {
+			get{ return showFooter; }
 			set {
-				// Compares references, so a boxed value equal to the current one still counts as a
-				// change and raises a notice.
-				if(KeyValue != value) {
-					keyValue = value;
-					RaisePropertyChanged(this, "KeyValue");
+				if(ShowFooter != value){
+					showFooter = value;
+					this.MessageCenter.RaiseChanged(this, "ShowFooter");
 				}
 			}
+		}
+		[DefaultValue(true), Localizable(true)]
+		public virtual bool AutoComplete {
+			get{ return autoComplete; }
+			set {
+				if(AutoComplete != value){
+					autoComplete = value;
+					this.MessageCenter.RaiseChanged(this, "AutoComplete");
+				}
+			}
+		}
+        [DefaultValue(false), Localizable(true)]
+        public virtual bool ThrowExceptionOnInvalidLookUpEditValueType {
+            get { return throwExceptionOnInvalidLookUpEditValueType; }
+            set {
+                throwExceptionOnInvalidLookUpEditValueType = value;
+            }
+        }
+		[DefaultValue(false), Localizable(true)]
+		public virtual bool ImmediatePopup {
+			get{ return immediatePopup; }
+			set {
+				if(ImmediatePopup != value){ 
+					immediatePopup = value;
+				}
+			}
+		}
+		[DefaultValue(false), Localizable(true)]
+		public virtual bool CaseSensitiveSearch {
+			get{ return caseSensitiveSearch; }
+			set {
+				if(CaseSensitiveSearch != value){ 
+					caseSensitiveSearch = value;
+				}
+			}
+		}
+		[DefaultValue(false), Localizable(true)]
+		public virtual bool HotTrackRows {
+			get { return hotTrackRows; }
+			set { 
+				if(HotTrackRows != value) {
+					hotTrackRows = value;
+				}
+			}
+		}
+		[DefaultValue(150), Localizable(true)]
+		public virtual int PopupWidth {
+			get{ return popupWidth; }
+			set {
+				// Widths below 100 are raised to 100. A value of 40 stores 100 and raises the
+				// change notice only if the old width was not already 100.
+				if (value < 100) value = 100;
+				if(popupWidth != value){
+					popupWidth = value;
+					this.MessageCenter.RaiseChanged(this, "PopupWidth");
+				}
+			}
+		}
+		[DefaultValue(18), Localizable(true)]
+		public virtual int DropDownRows {
+			get{ return dropDownRows; }
+			set {
+				// Fewer than 3 rows is raised to 3, so the popup always lists at least three rows.
+				if (value < 3) value = 3;
+				if(DropDownRows != value){
+					dropDownRows = value;
+					this.MessageCenter.RaiseChanged(this, "DropDownRows");
+				}
+			}
+		}
+		[DefaultValue(0), Localizable(true)]
+		public virtual int AutoSearchColumnIndex {
+			get{ return autoSearchColumnIndex; }
+			set {
+				if(AutoSearchColumnIndex != value){
+					autoSearchColumnIndex = value;
+					this.MessageCenter.RaiseChanged(this, "AutoSearchColumnIndex");
+				}
+			}
+		}
+		[DefaultValue("<KeyValue is null>"), Localizable(true)]
+		public virtual string NullString {
+			get{ return nullString; }
+			set {
+				if(NullString != value){
+					nullString = value;
+					this.MessageCenter.RaiseChanged(this, "NullString");
+				}
+			}
+		}
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), TypeConverter(typeof(ExpandableObjectConverter))]
+		public virtual LookUpDataInfo LookUpData {
+			get{ return lookUpData; }
+			set{
+				if (!object.ReferenceEquals(lookUpData, value)) {
+					this.lookUpData.Assign(value, true);
+					this.MessageCenter.RaiseChanged(this, "LookUpData");
+				}
+			}
+		}
+		[Browsable(true), DefaultValue(DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor)]
+        public override DevExpress.XtraEditors.Controls.TextEditStyles TextEditStyle {
+			get { return base.TextEditStyle; }
+			set { base.TextEditStyle = value; }
 		}
 		/// <summary>
-		/// Gets fields of the data source used to display columns in the drop-down window.
+		/// Gives the lookup source as a list. A DataTable is replaced by its DefaultView. Any
+		/// source that is not an IList yields null.
 		/// </summary>
-		[ DesignerSerializationVisibility(DesignerSerializationVisibility.Content) ]
-		public FieldsList ListFields { get { return listFields; } }
-		void RaisePropertyChanged(object sender, string name) {
-			if(iChanged != null) iChanged(sender, name);
+		internal IList DataSource { 
+			get { 
+				DataView dataView = null;
+				object _dataSource = LookUpData.DataSource;
+				if(_dataSource == null) return null;
+				if(_dataSource is DataView) dataView = _dataSource as DataView;
+				else if(_dataSource is DataTable) dataView = ((DataTable)_dataSource).DefaultView;
+				if(dataView != null) _dataSource = dataView;
+				return _dataSource as IList;
+			} 
 		}
-		IBindingList GetBindingList(object ds) {
-			IBindingList source = null;
-			if(ds != null) {
-				if(ds is IBindingList) 
-					source = ds as IBindingList;
-				else {
-					// A DataTable raises list changes through its DefaultView; other sources that
-					// are not IBindingList are never watched.
-					if(ds is DataTable)
-						source = (ds as DataTable).DefaultView;
-				}
-			}
-			return source;
+		internal bool GetNotInListValueExists{ get{ return GetNotInListValue != null; } }
+		internal bool ProcessNewValueExists{ get{ return ProcessNewValue != null; } }
+		/// <summary>
+		/// Returns 0 when there is no source or the source is not a list.
+		/// </summary>
+		internal int RecordCount { get {IList list = DataSource; if(list != null) return list.Count; else return 0; }}
+		#endregion
+		protected override string GetDisplayTextCore(object val, IFormatProvider format, IFormatProvider customFormat, string formatString) {
+			// Null and DBNull both show NullString, not an empty string.
+			if(val == null || val == System.DBNull.Value) return NullString; 
+			int nRow = LookUpDataAdapter.LocateValue(this, LookUpData.KeyField, val);
+			val = LookUpDataAdapter.GetValueByIndex(this, LookUpData.DisplayField, nRow);
+			// A key with no display value shows empty text, not NullString.
+			if(val == null) return string.Empty;
+			return base.GetDisplayTextCore(val, format, customFormat, formatString);
 		}
-		void GetListChanged(object ds) {
-			IBindingList source = GetBindingList(DataSource);
-			// Unhooks the handler from the old list before hooking the new one, so a list is never
-			// subscribed twice.
-			if(source != null) source.ListChanged -= new ListChangedEventHandler(OnListChanged);
-			source = GetBindingList(ds);
-			if(source != null) source.ListChanged += new ListChangedEventHandler(OnListChanged);
+		public virtual void BestFit() {
+			DoBestFit();
+			this.MessageCenter.RaiseChanged(this, "BestFit");
 		}
 		/// <summary>
-		/// Handles changes of the bound list.
+		/// Measures every list column with a screen device context, so the result follows the
+		/// current screen DPI and this item's font.
 		/// </summary>
-		/// <param name="sender">The event source.</param>
-		/// <param name="e">A ListChangedEventArgs instance representing the arguments passed along with the event.</param>
-		protected virtual void OnListChanged(object sender, ListChangedEventArgs e) {
-			RaisePropertyChanged(this, "ListChanged");
-		}
-	}
-	/// <summary>
-	/// Represents base data adapter for look-up editor.
-	/// </summary>
-	internal class LookUpDataAdapter {
-		protected LookUpDataAdapter() { }
-		internal static int LocateValue(PersistentLookUpEdit ple, string propName, object obj) {
-			return LocateValue(ple, propName, obj, 0);
-		}
-		internal static int LocateValue(PersistentLookUpEdit ple, string propName, object obj, int indexFrom) {
-			IList list = ple.DataSource;
-			// Returns -1 when there is no list or it is empty; obj must not be null, as Equals is
-			// called on it.
-			if(list == null || list.Count == 0) return -1;
-			// A negative start index is treated as 0.
-			if(indexFrom < 0) indexFrom = 0;
-			PropertyDescriptor desc = GetPropertyDescriptor(list, propName);
-			if(desc != null) {
-				for(int i = indexFrom; i < list.Count; i++) {
-					object lo = list[i];
-					if(obj.Equals(desc.GetValue(lo))) return i;
+		void DoBestFit() {
+			using (Graphics g = Graphics.FromHwnd(IntPtr.Zero)) {
+				for(int i = 0; i < this.LookUpData.ListFields.Count; i++) {
+					LookUpColumnInfo ci = this.LookUpData.ListFields[i];
+					ci.Width = MeasureColumn(g, ci, i);
 				}
 			}
-			else {
-				// When the field is not a property of the items, values come from the editor's
-				// not-in-list provider if it has one, otherwise whole items are compared.
-				if(ple.GetNotInListValueExists) {
-					for(int i = indexFrom; i < list.Count; i++) {
-						object lo = ple.InternalGetNotInListValue(propName, i);
-						if(obj.Equals(lo)) return i;
+		}	
+		/// <summary>
+		/// Column width is the widest cell text or caption, each plus 6 pixels of padding. The
+		/// auto-search column gets 17 extra on its caption. For example, a 40-pixel caption gives
+		/// 46, or 63 on the search column, unless a cell is wider.
+		/// </summary>
+		internal int MeasureColumn(Graphics g, LookUpColumnInfo ci, int j) { 
+			int w = 0, w1 = 0;
+			IList _dataSource = this.DataSource;
+			if(_dataSource != null) {
+				for(int i = 0; i < _dataSource.Count; i++) {
+					object obj = LookUpDataAdapter.GetValueByIndex(this, ci.FieldName, i);
+					// Cells equal to the source's null marker add no width.
+					if(obj == LookUpDataAdapter.Null(_dataSource)) w = 0;
+					else {
+						string s = LookUpDataAdapter.GetStringByObject(obj, ci); 
+						w = (int)g.MeasureString(s, this.Style.Font, 0).Width + 6;
+					}
+					if(w1 < w) w1 = w;
+				}
+			}
+			w = (int)g.MeasureString(ci.Caption, this.Style.Font, 0).Width + 6;
+			if(j == AutoSearchColumnIndex) {
+				w += 17; 
+			}
+			if(w1 < w) w1 = w;
+			return w1;
+		}
+		/// <summary>
+		/// Returns null when no handler is attached. Otherwise it returns whatever the handler put
+		/// in the event arguments.
+		/// </summary>
+		internal object InternalGetNotInListValue(string fieldName, int rowIndex){
+			if(this.GetNotInListValue != null){ 
+				GetNotInListValueEventArgs e = new GetNotInListValueEventArgs(fieldName, rowIndex);
+				GetNotInListValue(this, e);
+				return e.Value;
+			}
+			return null;
+		}
+		/// <summary>
+		/// Returns false when no handler is attached, so the caller treats the new value as not
+		/// handled.
+		/// </summary>
+		internal bool InternalProcessNewValue(object val) {
+			if(!this.ProcessNewValueExists) return false;
+			ProcessNewValueEventArgs e = new ProcessNewValueEventArgs(val);
+			ProcessNewValue(this, e);
+			return e.Handled;
+		}
+		/// <summary>
+		/// Rebuilds the columns from the source's properties, then sizes them. This replaces any
+		/// columns set by hand.
+		/// </summary>
+		public virtual void PopulateColumns() {
+			FillColumns(LookUpDataAdapter.GetPropertyCollection(DataSource), this.DataSource as DataView);
+			BestFit();
+		}
+		public virtual object GetDisplayValueByKeyValue(object keyValue) {
+			int i = LookUpDataAdapter.LocateValue(this, LookUpData.KeyField, keyValue);
+			return LookUpDataAdapter.GetValueByIndex(this, LookUpData.DisplayField, i);
+		}
+		public virtual object GetKeyValueByDisplayValue(object displayValue) {
+			int i = LookUpDataAdapter.LocateValue(this, LookUpData.DisplayField, displayValue); 
+			return LookUpDataAdapter.GetValueByIndex(this, LookUpData.KeyField, i);
+		}
+		/// <summary>
+		/// The located index is range-checked against the current list. A missing key or a missing
+		/// source gives null.
+		/// </summary>
+		public virtual object GetDataSourceRowByKeyValue(object keyValue) { 
+			int i = LookUpDataAdapter.LocateValue(this, LookUpData.KeyField, keyValue); 
+			if(DataSource == null) return null;
+			if(i > -1 && i < DataSource.Count) return DataSource[i]; 
+			return null;
+		}
+		public virtual object GetDataSourceRowByDisplayValue(object displayValue) { 
+			int i = LookUpDataAdapter.LocateValue(this, LookUpData.DisplayField, displayValue); 
+			if(DataSource == null) return null;
+			if(i > -1 && i < DataSource.Count) return DataSource[i]; 
+			return null;
+		}
+		/// <summary>
+		/// Finds the first row whose key matches and whose other fields match too. Missing or empty
+		/// extra fields fall back to a key-only lookup. Arrays of different lengths throw.
+		/// </summary>
+		public virtual object GetDisplayValueByMultiplyKeyValues(object keyValue, object[] otherValues, string[] otherFields){
+			if(otherValues == null || otherValues.Length == 0) return GetDisplayValueByKeyValue(keyValue);
+			if(otherFields == null || otherFields.Length == 0) return GetDisplayValueByKeyValue(keyValue);
+			if(otherValues.Length != otherFields.Length) throw new IndexOutOfRangeException(Localizer.Active.GetLocalizedString(StringId.NotValidArrayLength));
+			if(DataSource == null) return null;
+			int i = 0;
+			object nullValue = LookUpDataAdapter.Null(DataSource);
+			for(; i < DataSource.Count ; i++){
+				// Searching resumes from the current row, so rows sharing the same key are tried
+				// in turn. The value -1 ends the search.
+				i = LookUpDataAdapter.LocateValue(this, LookUpData.KeyField, keyValue, i); 
+				if(i == -1) return null;
+				bool identical = true;
+				for(int j = 0; j < otherValues.Length; j++){
+					object val = LookUpDataAdapter.GetValueByIndex(this, otherFields[j], i);
+					if(val == nullValue){ 
+						if(otherValues[j] != null && otherValues[j] != nullValue){ 
+							identical = false; 
+							break; 
+						} 
+					} else { 
+						if(!val.Equals(otherValues[j])){ 
+							identical = false; 
+							break; 
+						}
 					}
 				}
-				else {
-					for(int i = indexFrom; i < list.Count; i++) {
-						object lo = list[i];
-						if(obj.Equals(lo)) return i;
+				if(identical) return LookUpDataAdapter.GetValueByIndex(this, LookUpData.DisplayField, i);
+			}
+			return null;
+		}
+		internal string GetDisplayValueText(object dispValue) {
+			return base.GetDisplayTextCore(dispValue, Format, CustomFormat, FormatString);
+		}
+		/// <summary>
+		/// Columns are rebuilt inside a batch update. The finally block releases the update lock
+		/// even if adding a column throws.
+		/// </summary>
+		void FillColumns(PropertyDescriptorCollection props, DataView dataView) {
+			try {
+				this.LookUpData.ListFields.MessageCenter.BeginUpdate();
+				this.LookUpData.ListFields.Clear();
+				if(props != null) {
+					for(int i = 0; i < props.Count; i++){
+						PropertyDescriptor prop = props[i];
+						if(dataView != null) { 
+							DataColumn dc = dataView.Table.Columns[prop.Name]; 
+							// DataTable columns mapped as Hidden get no lookup column.
+							if(dc != null && dc.ColumnMapping == MappingType.Hidden) continue;
+						}
+						LookUpColumnInfo ci = new LookUpColumnInfo(prop.Name, 20, prop.DisplayName);
+						this.LookUpData.ListFields.Add(ci);
+						SetFormatInfo(ci, prop.PropertyType);
 					}
+				} else { 
+					LookUpColumnInfo ci = new LookUpColumnInfo(LookUpData.KeyField, 20, LookUpData.KeyField);
+					SetFormatInfo(ci, typeof(string));
+					this.LookUpData.ListFields.Add(ci);
 				}
-			}
-			return -1;
-		}
-		internal static object GetValueByIndex(PersistentLookUpEdit ple, string dispFieldName, int index) {
-			IList list = ple.DataSource;
-			if(list == null) return Null(list);
-			// Out-of-range indexes, -1 included, give the list's empty value rather than throwing.
-			if(index < 0 || index > list.Count - 1) return Null(list);
-			if(!PropertyIsInList(list, dispFieldName)) {
-				return ple.InternalGetNotInListValue(dispFieldName, index);
-			}
-			else {
-				object obj = list[index];
-				PropertyDescriptor desc = GetPropertyDescriptor(list, dispFieldName);
-				if(desc != null) obj = desc.GetValue(obj);
-				return obj;
+			} finally {
+				this.LookUpData.ListFields.MessageCenter.CancelUpdate();
 			}
 		}
-		internal static string GetStringByObject(object obj, LookUpColumnInfo ci) {
-			string val = String.Empty;
-			if(obj != null && obj != DBNull.Value) {
-				IFormattable form = obj as IFormattable;
-				// The column's format string is used only for DateTime or Numeric columns whose
-				// value is IFormattable; every other value shows its ToString text.
-				if(ci.FormatType == LookUpFormatType.DateTime && form != null) {
-					val = form.ToString(ci.FormatString, CultureInfo.CurrentCulture.DateTimeFormat);
-				}
-				else if(ci.FormatType == LookUpFormatType.Numeric && form != null) {
-					val = form.ToString(ci.FormatString, CultureInfo.CurrentCulture.NumberFormat);
-				}
-				else val = obj.ToString();
+		/// <summary>
+		/// Each call first resets format and alignment. DateTime columns then use the current
+		/// culture's short date pattern. The listed numeric types are right-aligned.
+		/// </summary>
+		void SetFormatInfo(LookUpColumnInfo ci, Type aType){
+			ci.FormatType = LookUpFormatType.None;
+			ci.FormatString = string.Empty;
+			ci.Alignment = StringAlignment.Near;
+			TypeCode typeCode = Type.GetTypeCode(aType);
+			if(typeCode == System.TypeCode.DateTime) {
+				ci.FormatType = LookUpFormatType.DateTime;
+				ci.FormatString = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
+				return;
 			}
-			return val;
-		}
-		internal static PropertyDescriptorCollection GetPropertyCollection(IList lst) {
-			if(lst != null) {
-				if(lst is ITypedList)
-					return (lst as ITypedList).GetItemProperties(null);
-				else if(lst.Count > 0) {
-					PropertyDescriptorCollection cprop = TypeDescriptor.GetProperties(lst[0]);
-					if(cprop == null || cprop.Count == 0) return null;
-					return cprop;
-				}
+			switch(typeCode){
+				case System.TypeCode.SByte: 
+				case System.TypeCode.Decimal: 
+				case System.TypeCode.Double: 
+				case System.TypeCode.Int16: 
+				case System.TypeCode.Int32:
+				case System.TypeCode.Int64: 
+				case System.TypeCode.Single:
+				case System.TypeCode.UInt16:
+				case System.TypeCode.UInt32:
+				case System.TypeCode.UInt64:
+					ci.FormatType = LookUpFormatType.Numeric;
+					ci.Alignment = StringAlignment.Far;
+					ci.FormatString = string.Empty;
+					break;
+				default: break;
 			}
-			return null;
-		}
-		static PropertyDescriptor GetPropertyDescriptor(IList list, string propName) {
-			PropertyDescriptorCollection collection = GetPropertyCollection(list);
-			if(collection == null) return null;
-			for(int n = 0; n < collection.Count; n++) {
-				PropertyDescriptor desc = collection[n];
-				if(desc.Name == propName) return desc;
-			}
-			return null;
-		}
-		internal static Type GetFieldType(IList list, string propName) {
-			PropertyDescriptor desc = GetPropertyDescriptor(list, propName);
-			if(desc != null) return desc.PropertyType;
-			// Unknown fields report Object as their type.
-			return typeof(Object);
-		}
-		internal static bool PropertyIsInList(IList list, string propName) {
-			return GetPropertyDescriptor(list, propName) != null;
-		}
-		internal static object Null(IList list) {
-			// DataView rows use DBNull for "no value", while other lists use null.
-			if(list is DataView) return DBNull.Value;
-			return null;
 		}
 	}
 }
