@@ -2103,7 +2103,7 @@ namespace Opengl
 
             // The depth range of zero puts the raster position at the near plane.
             gl.DepthRange(0.0, 0.0);
-            gl.Viewport((int)x - 1, (int)y - 1, (int)2, (int)2);
+            gl.Viewport((int)x - 1, (int)y - 1, 2, 2);
 
             // Only the fractional parts go to RasterPos, because the 2x2 viewport is already
             // placed at the integer pixel.

@@ -68,7 +68,7 @@ namespace Core.UI
         }
 
         private static readonly DependencyProperty PercentVisibleProperty =
-            DependencyProperty.Register("PercentVisible", typeof(bool), typeof(RadialProgressControl), new FrameworkPropertyMetadata((bool)true));
+            DependencyProperty.Register("PercentVisible", typeof(bool), typeof(RadialProgressControl), new FrameworkPropertyMetadata(true));
 
         public bool PercentVisible
         {
@@ -77,7 +77,7 @@ namespace Core.UI
         }
 
         private static readonly DependencyProperty IsIndeterminateProperty =
-            DependencyProperty.Register("IsIndeterminate", typeof(bool), typeof(RadialProgressControl), new FrameworkPropertyMetadata((bool)false));
+            DependencyProperty.Register("IsIndeterminate", typeof(bool), typeof(RadialProgressControl), new FrameworkPropertyMetadata(false));
 
         /// <summary>
         /// Setting the property through this wrapper restarts the timer; a binding or SetValue
@@ -94,7 +94,7 @@ namespace Core.UI
         }
 
         private static readonly DependencyProperty InverseProperty =
-            DependencyProperty.Register("Inverse", typeof(bool), typeof(RadialProgressControl), new FrameworkPropertyMetadata((bool)false));
+            DependencyProperty.Register("Inverse", typeof(bool), typeof(RadialProgressControl), new FrameworkPropertyMetadata(false));
 
         public bool Inverse
         {

@@ -612,7 +612,7 @@ namespace Core.Data
 
 				case ColorEnum.None:
 				default:	// fall-through case
-					return unchecked((int)0);
+					return unchecked(0);
 			}
 		}
 

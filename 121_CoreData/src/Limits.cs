@@ -220,23 +220,23 @@ namespace Core.Data
 		/// <summary>
 		/// The (int) casts have no effect on these integer literals.
 		/// </summary>
-		public const int DecPlacesItemPrice = (int)2;
-		public const int DecPlacesUnitPrice = (int)2;
-		public const int DecPlacesLabComponent = (int)2;
-		public const int DecPlacesMatComponent = (int)3;
-		public const int DecPlacesEquComponent = (int)3;
-		public const int DecPlacesNonLabAsmPricePerUnit = (int)3;
-		public const int DecPlacesLabAsmPricePerUnit = (int)2;
-		public const int DecPlacesQuantity = (int)2;
-		public const int DecPlacesAge = (int)2;
-		public const int DecPlacesDeprecPercent = (int)2;
-		public const int DecPlacesLabMinAmnt = (int)2;
-		public const int DecPlacesCents = (int)2;
+		public const int DecPlacesItemPrice = 2;
+		public const int DecPlacesUnitPrice = 2;
+		public const int DecPlacesLabComponent = 2;
+		public const int DecPlacesMatComponent = 3;
+		public const int DecPlacesEquComponent = 3;
+		public const int DecPlacesNonLabAsmPricePerUnit = 3;
+		public const int DecPlacesLabAsmPricePerUnit = 2;
+		public const int DecPlacesQuantity = 2;
+		public const int DecPlacesAge = 2;
+		public const int DecPlacesDeprecPercent = 2;
+		public const int DecPlacesLabMinAmnt = 2;
+		public const int DecPlacesCents = 2;
 		/// <summary>
 		/// The one four-place value in this group; the rest use two or three.
 		/// </summary>
-		public const int DecPlacesDeprPartsEstDataTxt = (int)4;
-        public const int DecPlacesExternalUnitPrice = (int)2;
+		public const int DecPlacesDeprPartsEstDataTxt = 4;
+        public const int DecPlacesExternalUnitPrice = 2;
 
 		// Other Values
 		public const int MaxImportantDateTypeLength = 20;

@@ -211,13 +211,13 @@ namespace Core.Sys
 				case InchRoundingEnum.Whole:
 					return (double)127;
 				case InchRoundingEnum.Half:
-					return (double)63.5;
+					return 63.5;
 				case InchRoundingEnum.Quarter:
-					return (double)31.75;
+					return 31.75;
 				case InchRoundingEnum.Eighth:
-					return (double)15.875;
+					return 15.875;
 				case InchRoundingEnum.Sixteenth:
-					return (double)7.9375;
+					return 7.9375;
 				case InchRoundingEnum.Foot:
 					return (double)1524;
 				default:
@@ -271,7 +271,7 @@ namespace Core.Sys
 				case MetricRoundingEnum.Thousandths:
 					return (double)5;
 				case MetricRoundingEnum.TenThousandths:
-					return (double)0.5;
+					return 0.5;
 				default:
 					//ERROR
 					return (0);

@@ -20,13 +20,13 @@ namespace Ixrerio.UI.DataGrid
         /// value actually changes.
         /// </summary>
         public static readonly DependencyProperty ColumnIsVisibleProperty =
-            DependencyProperty.Register("ColumnIsVisible", typeof(bool), typeof(XactDataGridTemplateColumn), new PropertyMetadata((bool)true, OnColumnIsVisibleChanged));
+            DependencyProperty.Register("ColumnIsVisible", typeof(bool), typeof(XactDataGridTemplateColumn), new PropertyMetadata(true, OnColumnIsVisibleChanged));
 
         /// <summary>
         /// Has no change callback. The value is only stored here for code that reads it through
         /// VelroFenDataGridColumn.
         /// </summary>
-        public static readonly DependencyProperty IsDisplayedInColumnMenuProperty = DependencyProperty.Register("IsDisplayedInColumnMenu", typeof(bool), typeof(XactDataGridTemplateColumn), new PropertyMetadata((bool)true));
+        public static readonly DependencyProperty IsDisplayedInColumnMenuProperty = DependencyProperty.Register("IsDisplayedInColumnMenu", typeof(bool), typeof(XactDataGridTemplateColumn), new PropertyMetadata(true));
 
         public bool ColumnIsVisible
         {

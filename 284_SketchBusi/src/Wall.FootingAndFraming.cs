@@ -748,7 +748,7 @@ namespace Sketch.Busi
     {
 	    capEnd0 = capEnd1 = false;
 
-	    LevelVertex vertex = GetVertex( (int)0 );
+	    LevelVertex vertex = GetVertex( 0 );
         Wall thisWall = null;
 	    int footingWallCount = 0;
 	    if ( vertex == null )
@@ -797,7 +797,7 @@ namespace Sketch.Busi
         UpdateWallSurfaces pWallSurfMan = new UpdateWallSurfaces( this.V0 ,wallBases );
 	    pWallSurfMan.UpdateSurfaces();
 
-		    vertex = GetVertex( (int)1);
+		    vertex = GetVertex( 1);
 		    if ( vertex == null )
 		    {
                 s0e0 = PointD.Origin;

@@ -34,7 +34,7 @@ namespace Sketch.Sys
                         if (nValue != 0)
                         {
                             // ReSharper disable once RedundantCast
-                            nValue = checked((int)nValue * (int)10);
+                            nValue = checked((int)nValue * 10);
                         }
 
                         // ReSharper disable once RedundantCast
@@ -83,7 +83,7 @@ namespace Sketch.Sys
                 if (bIsNegative)
                 {
                     // ReSharper disable once RedundantCast
-                    retInt = checked((int)0 - (int)nValue);
+                    retInt = checked(0 - (int)nValue);
                 }
                 else
                 {

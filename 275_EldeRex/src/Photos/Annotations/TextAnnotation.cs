@@ -114,7 +114,7 @@ namespace EldeRex.Photos.Annotations {
       // This is N lines plus N-1 gaps. For example, 3 lines at size 30 with spacing 7.5 give
       // 3*37.5-7.5 = 105.
       float originLineTotalHeight = _textLines.Count * (_paint.TextSize + LineSpacing) - LineSpacing;
-      Rect bounds = new Rect(0, (int)0 - (int)originLineTotalHeight, (int)LineWidth, 0);
+      Rect bounds = new Rect(0, 0 - (int)originLineTotalHeight, (int)LineWidth, 0);
       return OffsetBoundsByOrigin(origin, bounds);
     }
 

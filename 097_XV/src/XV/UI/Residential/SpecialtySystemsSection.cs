@@ -526,7 +526,7 @@ namespace XV.UI.Residential
                 }
 
                 // Show the section as viewed
-                _pXVData.PutUISectionSeen((int)XVDataRes.XDR_UI_SECTION.XDR_UI_SPECIAL_SYS, (bool)true);
+                _pXVData.PutUISectionSeen((int)XVDataRes.XDR_UI_SECTION.XDR_UI_SPECIAL_SYS, true);
 
                 // Set the card to disabled if the section is read only
                 if (_pXVWrit.IsReadOnly)

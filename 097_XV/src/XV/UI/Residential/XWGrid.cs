@@ -682,7 +682,7 @@ namespace XV.UI.Residential
                     bRow[0] = true;
                     bRow[1] = g.Title;
                     dataTable.Rows.Add(bRow);
-                    ReadOnlyDataRowList subrows = g.GetSortedDataRows((bool)true);
+                    ReadOnlyDataRowList subrows = g.GetSortedDataRows(true);
                     foreach (DataRow r in subrows)
                     {
                         AddExcelRow(r, dataTable, columnList);
@@ -699,7 +699,7 @@ namespace XV.UI.Residential
             }
             else
             {
-                ReadOnlyDataRowList rowList = this.GetSortedDataRows((bool)true);
+                ReadOnlyDataRowList rowList = this.GetSortedDataRows(true);
                 foreach (DataRow r in rowList)
                 {
                     AddExcelRow(r, dataTable, columnList);
