@@ -67,7 +67,7 @@ namespace Shared.Networking.Config
                     CertificatePinningValidator.IsCertificatePinningEnabled() == false ||
                     CertificatePinningValidator.IsHTTPSProxyEnabled() == true)
                 {
-                    return sslPolicyErrors == SslPolicyErrors.None || CertificatePinningValidator.IsHTTPSProxyEnabled();
+                    return sslPolicyErrors == SslPolicyErrors.None;
                 }
                 else
                 {
@@ -106,7 +106,7 @@ namespace Shared.Networking.Config
                 }
             }
 
-            return sslPolicyErrors == SslPolicyErrors.None || CertificatePinningValidator.IsHTTPSProxyEnabled();
+            return sslPolicyErrors == SslPolicyErrors.None;
         }
 
         private static Uri MakeAbsoluteUri(string uri)
