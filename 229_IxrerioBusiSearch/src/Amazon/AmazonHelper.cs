@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Web;
@@ -34,7 +35,9 @@ namespace Ixrerio.Busi.Search.Amazon
                                       Json = json,
                                       SearchOptions = searchOptions,
                                       Callback = callback,
-                                      PageNumber = pageNumber
+                                      PageNumber = pageNumber,
+                                      OnlineSearchGuid = onlineSearchGuid,
+                                      OnlineCallback = onlineCallback
                                   };
                 // The callback fires later from the lookup's completion or error handler, not from
                 // this call.
@@ -135,26 +138,25 @@ namespace Ixrerio.Busi.Search.Amazon
                     break;
                 case SearchOptions.SearchFilterType.PRICE:
                     // Prices are written with two decimals, e.g. 12.5 becomes "12.50".
-                    criteria = string.Format("&MinimumPrice={0:0.00}", searchOptions.BeginPriceRange);
+                    criteria = string.Format(CultureInfo.InvariantCulture, "&MinimumPrice={0:0.00}", searchOptions.BeginPriceRange);
                     // A zero or negative end price means no upper bound, so only the minimum is
                     // sent.
                     if (searchOptions.EndPriceRange > 0)
                     {
-                        criteria = string.Format("{0}&MaximumPrice={1:0.00}", criteria, searchOptions.EndPriceRange);
+                        criteria = string.Format(CultureInfo.InvariantCulture, "{0}&MaximumPrice={1:0.00}", criteria, searchOptions.EndPriceRange);
                     }
                     break;
                 default:
                     break;
             }
 
-            // The keywords are inserted unencoded here; the criteria values above were already
-            // URL-encoded.
-            string path = string.Format("Service=AWSECommerceService&Operation=ItemSearch&SearchIndex={0}&Keywords={1}{2}&ItemPage={3}&ResponseGroup=OfferSummary,Images,ItemAttributes,BrowseNodes&Version={4}", searchIndex, searchString, criteria, pageNumber, "2011-08-01");
+            // The keywords are URL-encoded here, as the criteria values above were.
+            string path = string.Format("Service=AWSECommerceService&Operation=ItemSearch&SearchIndex={0}&Keywords={1}{2}&ItemPage={3}&ResponseGroup=OfferSummary,Images,ItemAttributes,BrowseNodes&Version={4}", searchIndex, HttpUtility.UrlEncode(searchString), criteria, pageNumber, "2011-08-01");
 
             // searchGuid and CallBack are sent even when null, which formats them as empty values.
             if (json)
             {
-                path = string.Format("{0}&ContentType=text/javascript&Style=http://test.contents.example/xcrequest/amazon8.xsl&searchGuid={1}&CallBack={2}", path, onlineSearchGuid, onlineCallback);
+                path = string.Format("{0}&ContentType=text/javascript&Style=http://test.contents.example/xcrequest/amazon8.xsl&searchGuid={1}&CallBack={2}", path, HttpUtility.UrlEncode(onlineSearchGuid), HttpUtility.UrlEncode(onlineCallback));
             }
 
             // Without a callback, the address is built but never signed or returned.
@@ -175,6 +177,8 @@ namespace Ixrerio.Busi.Search.Amazon
             public bool Json { get; set; }
             public int PageNumber { get; set; }
             public Action<string> Callback { get; set; }
+            public string OnlineSearchGuid { get; set; }
+            public string OnlineCallback { get; set; }
         }
 
         private void GetBrandFilter(BrandFilterContext context)
@@ -188,7 +192,7 @@ namespace Ixrerio.Busi.Search.Amazon
         private void CommunicationError([NotNull] Exception ex, [NotNull] BrandFilterContext context)
         {
             // A failed lookup still produces an address, falling back to the default parameters.
-            BuildUrl(context.SearchOptions, context.Country, context.Json, context.PageNumber, context.Callback);
+            BuildUrl(context.SearchOptions, context.Country, context.Json, context.PageNumber, context.Callback, false, null, context.OnlineSearchGuid, context.OnlineCallback);
         }
 
         private void ResponseCompleted([NotNull] WebResponse response, [NotNull] BrandFilterContext context)
@@ -217,7 +221,7 @@ namespace Ixrerio.Busi.Search.Amazon
             }
 
             BuildUrl(context.SearchOptions, context.Country, context.Json, context.PageNumber, context.Callback, 
-                canSearchBrand, brandFilter);
+                canSearchBrand, brandFilter, context.OnlineSearchGuid, context.OnlineCallback);
         }
 
         [NotNull]
