@@ -709,8 +709,7 @@ namespace Core.Db.Database
 			string i_com = string.Empty;
 			bool db2 = true;
 			FileInfo inputInfo = new FileInfo(fullpath);
-			// Files over 100000 bytes use LOAD instead of IMPORT. LOAD gets no commitcount and
-			// always uses replace.
+			// Files over 100000 bytes use LOAD instead of IMPORT. LOAD gets no commitcount.
 			if (inputInfo.Length > 100000L)
 				db2 = false;
 			string q = db2 ? "import" : "load";
@@ -725,10 +724,10 @@ namespace Core.Db.Database
 				q += " method" + i_mea;
 			if(db2)
 				q += i_com + " commitcount 1000";
-			// Replace clears the table as part of the load when a clear was requested and has not
-			// yet happened. Otherwise import inserts.
+			// Replace clears the table as part of the import or load when a clear was requested and
+			// has not yet happened. Otherwise the rows are inserted.
 			bool wantLoadCopy = wantClear && !alreadyCleared;
-			q += db2 && !wantLoadCopy ? " insert " : " replace ";
+			q += wantLoadCopy ? " replace " : " insert ";
 			q += "into " + FullName;
 			LogInfo logInfo = LogBegin(q);
 			Database currentDB = Database;
@@ -739,15 +738,15 @@ namespace Core.Db.Database
 				return false;
 			}
 			string fullPathSQLFile = string.Format(@"{0}\{1}.sql", path2, GetName(NameStyleEnum.Internal));
-			StreamWriter sw = File.CreateText(fullPathSQLFile);
-			sw.WriteLine("connect to {0} user {1} using '{2}';", currentDB.GetName(NameStyleEnum.Databasic), server.User, server.DecryptedPassword());
-			sw.WriteLine("commit;");
-			sw.WriteLine(q + ";");
-			sw.WriteLine("terminate;");
-			sw.Close();
 			bool result = false;
 			try
 			{
+				StreamWriter sw = File.CreateText(fullPathSQLFile);
+				sw.WriteLine("connect to {0} user {1} using '{2}';", currentDB.GetName(NameStyleEnum.Databasic), server.User, server.DecryptedPassword());
+				sw.WriteLine("commit;");
+				sw.WriteLine(q + ";");
+				sw.WriteLine("terminate;");
+				sw.Close();
 				string outfilename = string.Format("{0}.out", GetName(NameStyleEnum.Internal));
 				string outFullFilename = Path.Combine(path2, outfilename);
 				// The output file is created empty first so ReadOutputFile can read it even if the
@@ -791,6 +790,8 @@ namespace Core.Db.Database
 						int numRead = GetNumberFromString(output, "Number of rows read         = ");
 						int numImported = GetNumberFromString(output, db2 ? "Number of rows inserted     = " : "Number of rows loaded       = ");
 						result = numRead >= 0 && numImported >= 0 && numRead == numImported;
+						if (result && wantLoadCopy)
+							alreadyCleared = true;
 						reason = result ? string.Empty : RS.IMPORT_FAILED_REASON(numRead, numImported);
 					}
 				}
@@ -853,15 +854,15 @@ namespace Core.Db.Database
 				return false;
 			}
 			string fullPathSQLFile = string.Format(@"{0}\{1}.sql", path2, GetName(NameStyleEnum.Internal));
-			StreamWriter sw = File.CreateText(fullPathSQLFile);
-			sw.WriteLine("connect to {0} user {1} using '{2}';", currentDB.GetName(NameStyleEnum.Databasic), server.User, server.DecryptedPassword());
-			sw.WriteLine("commit;");
-			sw.WriteLine(q + ";");
-			sw.WriteLine("terminate;");
-			sw.Close();
 			bool result = false;
 			try
 			{
+				StreamWriter sw = File.CreateText(fullPathSQLFile);
+				sw.WriteLine("connect to {0} user {1} using '{2}';", currentDB.GetName(NameStyleEnum.Databasic), server.User, server.DecryptedPassword());
+				sw.WriteLine("commit;");
+				sw.WriteLine(q + ";");
+				sw.WriteLine("terminate;");
+				sw.Close();
 				string outfilename = string.Format("{0}.out", GetName(NameStyleEnum.Internal));
 				string outFullFilename = Path.Combine(path2, outfilename);
 				File.WriteAllText(outFullFilename, "");
