@@ -114,8 +114,8 @@ namespace Core.Data {
     }
 
     /// <summary>
-    /// Declared nullable, yet the getter gives back whatever ReadUInt returns, and the setter reads
-    /// value.Value, which throws InvalidOperationException when null is assigned.
+    /// Declared nullable, yet the getter gives back whatever ReadUInt returns; assigning null
+    /// removes the stored color.
     /// </summary>
     public uint? FontColor {
       [SchemaMethod(SchemaType = SchemaType.Revision,
@@ -123,7 +123,7 @@ namespace Core.Data {
                     Use = SchemaUsage.Standard,
                     RequiresReview = true)]
       get { return ReadUInt(TAG_FONT_COLOR); }
-      set { Write(TAG_FONT_COLOR, value.Value); }
+      set { if (value.HasValue) Write(TAG_FONT_COLOR, value.Value); else RemoveAttribute(TAG_FONT_COLOR); }
     }
 
     public uint StrokeColor {

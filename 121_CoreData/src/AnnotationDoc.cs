@@ -122,10 +122,9 @@ namespace Core.Data {
             get {
                 return ReadUInt(TAG_FONT_COLOR);
             }
-            // Assigning null throws InvalidOperationException from value.Value, so callers must
-            // supply a color.
+            // Assigning null removes the stored color, so HasFontColor reads false.
             set {
-                Write(TAG_FONT_COLOR, value.Value);
+                if (value.HasValue) Write(TAG_FONT_COLOR, value.Value); else RemoveAttribute(TAG_FONT_COLOR);
             }
         }
 

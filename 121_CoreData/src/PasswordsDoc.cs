@@ -339,7 +339,7 @@ namespace Core.Data
         {
             ConvertPassword();
             if (!string.IsNullOrEmpty(PasswordHash))
-                passwords.Add(PasswordChanged, this);
+                passwords.AddIfNotExists(PasswordChanged, this);
 
             OldPasswords.ConvertPasswords();
         }

@@ -1,3 +1,6 @@
+using System;
+using System.Reflection;
+using System.Text;
 using Core.Data;
 using Xunit;
 
@@ -23,6 +26,28 @@ namespace Ixrerio.Tests
             Assert.True(info.ChangePassword("Second#2"));
             Assert.Equal(1, info.OldPasswords.Count);
             Assert.True(info.OldPasswords[0].CheckPassword("First#1"));
+        }
+
+        [Fact]
+        public void AnOldUserWhosePasswordsShareOneChangeTimeIsConverted()
+        {
+            // The old format kept the password both on the user and on an application, here with no change time on either.
+            var encrypt = typeof(PasswordInfoDoc).GetMethod("EncryptPassword", BindingFlags.NonPublic | BindingFlags.Static);
+            string hex = BitConverter.ToString((byte[])encrypt.Invoke(null, new object[] { "Secret#1" })).Replace("-", "");
+            var user = new UserDoc();
+            Assert.True(user.Load(Encoding.UTF8.GetBytes("<USER id='ADJ' version='0'><PASSWORD_INFO password='" + hex +
+                "'/><APPLICATIONS><APPLICATION id='1'><PASSWORD_INFO password='" + hex + "'/></APPLICATION></APPLICATIONS></USER>"), false));
+            Assert.Equal(1, user.Version);
+            Assert.True(user.CheckPassword("Secret#1"));
+        }
+
+        [Fact]
+        public void ClearingAnAnnotationsFontColorRemovesIt()
+        {
+            var annotation = new AnnotationDoc { FontColor = 0xFF0000u };
+            Assert.True(annotation.HasFontColor);
+            annotation.FontColor = null;
+            Assert.False(annotation.HasFontColor);
         }
 
         [Fact]
