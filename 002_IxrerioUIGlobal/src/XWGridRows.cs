@@ -26,12 +26,9 @@ namespace Ixrerio.UI.Global
             Height = XWGrid.ROW_HEIGHT;
         }
 
-        /// <summary>
-        /// This constructor sets no master control, so the forwarding overrides need one of the
-        /// other constructors.
-        /// </summary>
-        public XWTextRow(RowSelector rowSelector) : base(rowSelector)
+        public XWTextRow(Xm8ControlContainsGrid masterControl, RowSelector rowSelector) : base(rowSelector)
         {
+            _masterControl = masterControl;
             Height = XWGrid.ROW_HEIGHT;
         }
 
