@@ -717,7 +717,7 @@ namespace Core.Sys
 
             var xidIndex = msg.IndexOf("xid", StringComparison.Ordinal);
 
-            if (xidIndex < 0)
+            if (xidIndex != 0)
             {
                 // message is not in format of "xid-123:a=b;c=d"
                 result.ErrorCode = -1;
@@ -726,7 +726,7 @@ namespace Core.Sys
             }
 
             var sepIndex = msg.IndexOf(':');
-            if (sepIndex < 1)
+            if (sepIndex < 3)
             {
                 // message is not in format of "xid-123:a=b;c=d"
                 result.ErrorCode = -1;

@@ -11,7 +11,8 @@ namespace Ixrerio.Tests
 {
     /// <summary>
     /// HttpUtils against a listener on this machine: a GET gives the body, a POST sends its
-    /// content, and a refused request reports false with the server's status.
+    /// content, and a refused request reports false with the server's status; the ID server's
+    /// client reads its failure reply.
     /// </summary>
     public class CoreSysHttpTests : IDisposable
     {
@@ -44,7 +45,9 @@ namespace Ixrerio.Tests
                 try { context = _listener.GetContext(); }
                 catch (Exception) { return; }
                 string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                string answer = context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + body;
+                string answer = context.Request.Url.AbsolutePath == "/xid"
+                    ? "<XID status='failure' message='DB: xid lookup failed'/>"
+                    : context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + body;
                 context.Response.StatusCode = context.Request.Url.AbsolutePath == "/missing" ? 404 : 200;
                 byte[] bytes = Encoding.UTF8.GetBytes(answer);
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -77,6 +80,15 @@ namespace Ixrerio.Tests
             Assert.False(http.Get(_baseUrl + "missing", out string response));
             Assert.Null(response);
             Assert.Equal(HttpStatusCode.NotFound, http.StatusCode);
+        }
+
+        [Fact]
+        public void AnIdServerFailureWithoutAnErrorCodeIsReportedWhole()
+        {
+            AuthorizeUserResponse response = new XidClient(_baseUrl + "xid", "en-US").AuthorizeUser("ann", "secret");
+            Assert.False(response.Success);
+            Assert.Equal(-1, response.ErrorCode);
+            Assert.Equal("DB: xid lookup failed", response.Message);
         }
     }
 }
