@@ -1,7 +1,7 @@
-using System;
 using System.Reflection;
 using System.Text;
 using Core.Data;
+using Core.Sys;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -33,7 +33,7 @@ namespace Ixrerio.Tests
         {
             // The old format kept the password both on the user and on an application, here with no change time on either.
             var encrypt = typeof(PasswordInfoDoc).GetMethod("EncryptPassword", BindingFlags.NonPublic | BindingFlags.Static);
-            string hex = BitConverter.ToString((byte[])encrypt.Invoke(null, new object[] { "Secret#1" })).Replace("-", "");
+            string hex = SysConvert.ByteArrayToHexString((byte[])encrypt.Invoke(null, new object[] { "Secret#1" }));
             var user = new UserDoc();
             Assert.True(user.Load(Encoding.UTF8.GetBytes("<USER id='ADJ' version='0'><PASSWORD_INFO password='" + hex +
                 "'/><APPLICATIONS><APPLICATION id='1'><PASSWORD_INFO password='" + hex + "'/></APPLICATION></APPLICATIONS></USER>"), false));
