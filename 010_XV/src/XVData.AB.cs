@@ -2906,17 +2906,19 @@ namespace XV
 								FactorLabor(transferItemDoc, plItemGc.LaborFactor);
 							}
 
-							// divide quantity by nine if sq yards, not structure Miscellaneous items(STU\MISC) which are SY
+							// divide quantity by nine if sq yards, not structure Miscellaneous items(STU\MISC) which are SY;
+							// the item keeps its quantity, which the second pass divides
+							double qty = plItemGc.Qty;
 							if (String.Compare(transferItemDoc.Unit, "SY", true) == 0 && plItemGc.Cat != "STU")
 							{								
-								plItemGc.Qty /= 9.0;
-							    double round = plItemGc.Qty;
+								qty /= 9.0;
+							    double round = qty;
 							    round = SysMath.Round(round, 2);
-							    plItemGc.Qty = round;
+							    qty = round;
 							}
 
 							string estMult = null;
-							double extendedPrice = transferItemDoc.GetExtendedPrice(act, plItemGc.Qty, out estMult, true, EstData.QuickLookup.UnitPriceDecPlaces);
+							double extendedPrice = transferItemDoc.GetExtendedPrice(act, qty, out estMult, true, EstData.QuickLookup.UnitPriceDecPlaces);
 							localTotal += extendedPrice;
 						}
 					}

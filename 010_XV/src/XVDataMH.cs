@@ -1570,7 +1570,7 @@ namespace XV
                         dataCalc.NumAttachedCarSpaces += numCars;
                         if (type == GroupingType.Garage)
                         {
-                            if (pRoom.GarageSubtype == GarageSubTypeValues.GetTag((int)GarageSubType.Basement))
+                            if (pRoom.GarageSubtype != GarageSubTypeValues.GetTag((int)GarageSubType.Basement))
                             {
                                 dataCalc.NumAcsNotPartOfBasement += numCars;
                                 var livingSpaceAboveInPercent = pRoom.GetVarS32(TAG_LIVING_SPACE_ABOVE);

@@ -130,10 +130,10 @@ namespace XV
 				case GroupingType.BathHalf:
 					name = "Bathroom (half)";
 					break;
-				case GroupingType.QtrBath:
+				case GroupingType.Bath3Q:
 					name = "Bathroom (3/4)";
 					break;
-				case GroupingType.Bath3Q:
+				case GroupingType.Bath_1_5:
 					name = "Bathroom (1 1/2)";
 					break;
 				case GroupingType.Bed:

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Core.Data.Estimation;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.PL;
+using Ixrerio.Data.PLDoc;
 using XV;
 using Xunit;
 
@@ -95,6 +98,67 @@ namespace Ixrerio.Tests
             res.CheckForMismatchedQualityConditionals("Q=A", mismatched, "ROOT\\");
 
             Assert.Single(mismatched);
+        }
+
+        // The calculation log looks for its switch file in the install's local data folder.
+        static void SetLocalDataPath()
+        {
+            if (Core.Data.Paths.GetLocalDataPath() == null) Core.Data.Paths.LocalDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Ixrerio.Tests-local");
+        }
+
+        [Fact]
+        public void ResidentialBathsAreNamedByTheirKind()
+        {
+            var res = new XVDataRes(new EstData(EstimateBuilder.State()), false, true);
+
+            Assert.Equal("Bathroom (3/4)", res.GetGroupNameFromGroupType(GroupingType.Bath3Q, false));
+            Assert.Equal("Bathroom (1 1/2)", res.GetGroupNameFromGroupType(GroupingType.Bath_1_5, false));
+        }
+
+        [Fact]
+        public void ManufacturedHomeCountsOnlyGaragesOutsideTheBasementAsNotPartOfIt()
+        {
+            SetLocalDataPath();
+            var mh = new XVDataMH(new EstData(EstimateBuilder.State()));
+            // A two-car attached garage and a one-car garage inside the basement.
+            foreach (var subtype in new[] { XVData.GarageSubType.Attached, XVData.GarageSubType.Basement })
+            {
+                var garage = new XVRoomDoc { Type = GroupingType.Garage, ID = mh.XVRooms.NextAvailID, Code = subtype.ToString(), Desc = subtype.ToString() };
+                garage.XVRooms = mh.XVRooms;
+                garage.RoomSize = subtype == XVData.GarageSubType.Attached ? 2 : 0;
+                garage.GarageSubtype = mh.GarageSubTypeValues.GetTag((int)subtype);
+                mh.XVRooms.AddToEnd(garage);
+            }
+            var calc = new XVDataMHCalc(mh);
+
+            typeof(XVDataMH).GetMethod("GatherStructureInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mh, new object[] { calc });
+
+            Assert.Equal(3, calc.NumAttachedCarSpaces);
+            Assert.Equal(2, calc.NumAcsNotPartOfBasement);
+        }
+
+        [Fact]
+        public void CondoSquareYardItemIsTurnedIntoSquareFeetOnce()
+        {
+            SetLocalDataPath();
+            var doc = new PLDoc();
+            var category = new CategoryDoc();
+            new PriceList(doc).SetCategoryCode(category, "FCC");
+            doc.Categories.Add(category);
+            var carpet = PlSearchProviderTests.NewItem("FCC", "AV", "Carpet");
+            carpet.Unit = "SY";
+            carpet.Add(new ItemActivityDoc { Act = "+" });
+            doc.ItemTree.Items.AddItemBefore(null, carpet);
+            var item = new XV.PLItem { Cat = "FCC", Sel = "AV", Act = "+", Qty = 90 };
+            var block = new AbIhBlockGC { OriginalItem = true };
+            block.MainPLItems.Add(item);
+            var ab = new XVDataAB(new EstData(EstimateBuilder.State()));
+            object[] args = { new List<List<AbIhBlockGC>> { new List<AbIhBlockGC> { block } }, new PriceList(doc), 0.0, 0.0, null, null, new Dictionary<string, bool>(), new int[3] };
+
+            typeof(XVDataAB).GetMethod("CalculateTotalFromPLItems", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Invoke(ab, args);
+
+            // 90 SF are 10 SY.
+            Assert.Equal(10.0, item.Qty, 6);
         }
     }
 }
