@@ -110,7 +110,7 @@ namespace Core.Rpt.Print
             doc.NewPage();
             // Each page carries a named destination equal to its rendered page number. Bookmarks
             // built in AddBookmark jump to these names, so the two must stay in step.
-            doc.Add(new Chunk(NumPagesRendered.ToString()).SetLocalDestination(NumPagesRendered.ToString()));
+            doc.Add(new Chunk(" ").SetLocalDestination(NumPagesRendered.ToString()));
 
             // The watermark is drawn first so that later tokens on the page paint over it.
             if( p.Watermark != null )

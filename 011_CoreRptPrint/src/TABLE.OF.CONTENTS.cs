@@ -98,7 +98,7 @@ namespace Core.Rpt.Print {
                     pg.AddToken( ln , "", _pages.ColorTable , _pages.FontTable , cultureName );
 
                     //Create Bottom Totken P.N Record - Page Number
-                    t = CreateTextToken( _footerTop +0.135F , FOOTER_PN_LEFT , 0F , 4.083F , "" , WrapStyle.Chop , CONTENTS_FONT , TextAlign.Center );
+                    t = CreateTextToken( _footerTop +0.135F , FOOTER_PN_LEFT - 4.083F , 0F , 4.083F , "" , WrapStyle.Chop , CONTENTS_FONT , TextAlign.Center );
                     // A price list in the record makes the footer show the price list plus a long
                     // date; otherwise a short date is shown.
                     if( priceList.Length > 0 ) {

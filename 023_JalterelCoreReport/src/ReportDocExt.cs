@@ -446,7 +446,7 @@ namespace Jalterel.Core.Report
 				case DATE_FORMAT_MM_DD_YY_SLASH_SEPARATED:
 					return DateFormat.MM_DD_YY_SLASH_SEPERATED;
 				case DATE_FORMAT_DD_MM_YY_SLASH_SEPARATED:
-					return DateFormat.MM_DD_YY_SLASH_SEPERATED;
+					return DateFormat.DD_MM_YY_SLASH_SEPERATED;
 				case DATE_FORMAT_DD_MM_YYYY_SLASH_SEPARATED:
 					return DateFormat.DD_MM_YYYY_SLASH_SEPERATED;
 				case DATE_FORMAT_DD:

@@ -574,7 +574,7 @@ namespace Core.Rpt.Data
                 case DATE_FORMAT_MM_DD_YY_SLASH_SEPARATED:
                     return DateFormat.MM_DD_YY_SLASH_SEPERATED;
                 case DATE_FORMAT_DD_MM_YY_SLASH_SEPARATED:
-                    return DateFormat.MM_DD_YY_SLASH_SEPERATED;
+                    return DateFormat.DD_MM_YY_SLASH_SEPERATED;
                 case DATE_FORMAT_DD_MM_YYYY_SLASH_SEPARATED:
                     return DateFormat.DD_MM_YYYY_SLASH_SEPERATED;
                 case DATE_FORMAT_DD:

@@ -72,7 +72,6 @@ namespace Core.Sys.Drawing
 							Image annotationImage;
 							using (annotationImage = Image.FromStream(annotationStream, true))
 							{
-								annotationStream.Close();
 								Bitmap oBitMap = new Bitmap(annotationImage.Width, annotationImage.Height);
 								using (Graphics oGraphics = Graphics.FromImage(oBitMap))
 								{

@@ -38,11 +38,6 @@ namespace Jalterel.Core.Report.Imaging
                         // Load the annotation image
                         using (Image annotation = Image.FromStream(annotationData, true))
                         {
-                            // Closing early is harmless here because the using block disposes the
-                            // stream anyway; the annotation Image is still drawn afterwards from
-                            // its decoded data.
-                            annotationData.Close();
-
                             // Create blank Image that's the same size as the annotation
                             Bitmap bmp = new Bitmap(annotation.Width, annotation.Height);
 

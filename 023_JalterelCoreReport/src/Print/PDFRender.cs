@@ -626,7 +626,7 @@ namespace Jalterel.Core.Report.Print
             // Each page gets a local destination named after its running page count. The bookmarks
             // and the table of contents jump to these names through GotoLocalPage, so the same
             // counter has to be used on both sides.
-            doc.Add(new Chunk(NumPagesRendered.ToString()).SetLocalDestination(NumPagesRendered.ToString()));
+            doc.Add(new Chunk(" ").SetLocalDestination(NumPagesRendered.ToString()));
 
             if (p.Watermark != null)
             {

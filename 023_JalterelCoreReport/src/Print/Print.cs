@@ -338,7 +338,7 @@ namespace Jalterel.Core.Report.Print {
 					contPage.AddToken(blackBar, "", _pages.ColorTable, _pages.FontTable, cultureName);
 
 					//now footer stuff
-					contTitle = CreateTextToken(_footerTop + 0.135F, FOOTER_PN_LEFT, 0, 4.0830F, "", WrapStyle.NoWrapping, CONTENTS_FONT, TextAlign.Right, orientation);
+					contTitle = CreateTextToken(_footerTop + 0.135F, FOOTER_PN_LEFT - 4.0830F, 0, 4.0830F, "", WrapStyle.NoWrapping, CONTENTS_FONT, TextAlign.Right, orientation);
 					// The footer uses the price list of the first entry on the page; with none,
 					// only the date is shown.
 					if (prlist.Length > 0) {

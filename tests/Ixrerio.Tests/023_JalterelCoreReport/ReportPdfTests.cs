@@ -201,5 +201,12 @@ namespace Ixrerio.Tests
                 CultureInfo.CurrentCulture = saved;
             }
         }
+
+        [Fact]
+        public void ADayMonthTwoDigitYearTemplateFormatLoadsAsItself()
+        {
+            Assert.Equal(DateFormat.DD_MM_YY_SLASH_SEPERATED, ReportDocExt.GetDateFormat("DD_MM_YY_SLASH_SEPERATED", "en-US"));
+            Assert.Equal(global::Core.Rpt.Data.DateFormat.DD_MM_YY_SLASH_SEPERATED, global::Core.Rpt.Data.ReportDocExt.GetDateFormat("DD_MM_YY_SLASH_SEPERATED", "en-US"));
+        }
     }
 }
