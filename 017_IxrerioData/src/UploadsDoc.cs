@@ -144,7 +144,7 @@ namespace Ixrerio.Data
     {
       UploadReportDoc rptDoc;
 
-      // When the merged list is empty nothing is added, since the add sits inside this branch.
+      // An empty merged list has nothing to replace; the copy is still added below.
       if (defaultRptsDoc.GetLast(out rptDoc))
       {
         do
@@ -161,11 +161,11 @@ namespace Ixrerio.Data
           }
         }
         while (defaultRptsDoc.GetPrev(ref rptDoc));
-
-        // Adds a copy so the merged list does not share the profile entry.
-        UploadReportDoc ins = new UploadReportDoc(newRptDoc);
-        defaultRptsDoc.Add(ins);
       }
+
+      // Adds a copy so the merged list does not share the profile entry.
+      UploadReportDoc ins = new UploadReportDoc(newRptDoc);
+      defaultRptsDoc.Add(ins);
     }
 
     private static bool IsOtherPdfReport([NotNull] UploadReportDoc rptDoc)

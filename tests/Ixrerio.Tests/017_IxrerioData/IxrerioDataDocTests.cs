@@ -79,5 +79,18 @@ namespace Ixrerio.Tests
             Assert.False(read.PTIncludeSystemNotes);
             Assert.Equal(new[] { "Recap By Room" }, read.GetUncheckedRptSections());
         }
+
+        [Fact]
+        public void AProfilesReportIsAddedWhenTheDefaultEntryHasNone()
+        {
+            var uploads = new UploadsDoc();
+            uploads.Add(new UploadReportsDoc { Profile = "default" });
+            var profile = new UploadReportsDoc { Profile = "AB" };
+            profile.Add(new UploadReportDoc { Name = "Final", ReportType = UploadReportsDoc.REPORT_TYPE_FINAL_DRAFT, FormatType = UploadReportFormat.PDF });
+            uploads.Add(profile);
+
+            UploadReportsDoc merged = uploads.Get(Core.Data.CompanyTypeEnum.Unknown, "AB", false);
+            Assert.True(merged.RunEstFinalDraft(UploadReportFormat.PDF));
+        }
     }
 }
