@@ -77,7 +77,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.DISCOUNTED:
 					// Only the discounted cost is rounded, to 2 decimals, and only when the caller
 					// asks for it. Normal cost and discount come back unrounded.
-					_answer = roundPiecesBeforeCalcDiscount ? normalAndDiscounted.GetDiscountRounded(2) : normalAndDiscounted.Discounted;
+					_answer = roundPiecesBeforeCalcDiscount ? SysMath.Round(normalAndDiscounted.Discounted, 2) : normalAndDiscounted.Discounted;
 					return ABStatus.OK;
 				case ABID.DiscountedCostBreakdown_ItemDiscount:
 					_answer = normalAndDiscounted.Discount;

@@ -627,6 +627,7 @@ namespace Ixrerio.Rpt.ProjAB
             ABStatus status = TopLevelFilterCheck(filter);
             if (status != ABStatus.OK) return status;
             ABPair subFilter = filter.Next;
+            if (subFilter == null) return ABStatus.NotHandled;
             var ansID = (ABID)filter.AnswerID;
             if (ansID == ABID.WORK_ORDER) return GetNextValueFromWorkOrder(subFilter);
             return ABStatus.NotHandled;

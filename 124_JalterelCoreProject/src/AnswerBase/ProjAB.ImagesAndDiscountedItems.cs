@@ -943,11 +943,10 @@ namespace Jalterel.Core.Project.AnswerBase
                     return ABStatus.OK;
 
                 case ABID.DISCOUNTED:
-                    // Aggregate totals pass true, so the discounted figure is rebuilt from pieces
-                    // rounded to two places; per-item unit and extended prices pass false and
-                    // report the raw discounted value. Summing rounded pieces keeps a printed
-                    // total equal to the rounded lines a reader would add up.
-                    _answer = roundPiecesBeforeCalcDiscount ? normalAndDiscounted.GetDiscountRounded(2) : normalAndDiscounted.Discounted;
+                    // Aggregate totals pass true, so the discounted figure is rounded to two
+                    // places; per-item unit and extended prices pass false and report the raw
+                    // discounted value.
+                    _answer = roundPiecesBeforeCalcDiscount ? SysMath.Round(normalAndDiscounted.Discounted, 2) : normalAndDiscounted.Discounted;
                     return ABStatus.OK;
 
                 case ABID.DISCOUNT:

@@ -890,6 +890,7 @@ namespace Jalterel.Core.Project.AnswerBase
       if (status != ABStatus.OK) return status;
 
       ABPair next = filter.Next;
+      if (next == null) return ABStatus.IncompleteFilter;
 
       ABID wo = (ABID)filter.AnswerID;
       switch (wo)
