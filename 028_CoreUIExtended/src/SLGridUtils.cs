@@ -20,7 +20,7 @@ namespace Core.UI.Extended
         /// Evaluated once per process, so installing or removing Excel while the app runs is not
         /// seen until restart.
         /// </summary>
-        public static readonly bool ExcelExists = Core.Sys.Registry.DoesPathExist(RegistryRootEnum.ClassesRoot, @"software\classes\Excel.Application");
+        public static readonly bool ExcelExists = Core.Sys.Registry.DoesPathExist(RegistryRootEnum.ClassesRoot, @"Excel.Application");
 
         public static bool SendToExcel([CanBeNull] GridViewDataControl view, bool unbound = false, List<string> alwaysExportColumns = null, List<string> neverExportColumns = null)
         {

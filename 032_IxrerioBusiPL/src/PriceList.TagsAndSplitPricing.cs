@@ -135,7 +135,7 @@ namespace Ixrerio.Busi.PL
             }
 
             SKDDItems items;
-            // For profiles "71" and "5L" the cache key gets the profile code appended, for example
+            // For profiles "71" and "5R" the cache key gets the profile code appended, for example
             // "SKDDSR71". These profiles then get separate lists, because
             // ProcessSpecialProfileDefaultItem alters defaults for them.
             profileCode = profileCode ?? "";
@@ -182,9 +182,8 @@ namespace Ixrerio.Busi.PL
 
         private static bool IsSpecialProfile(string profileCode)
         {
-            // Note "5L" here but "5R" in ProcessSpecialProfileDefaultItem. Cache keys and the
-            // default rules therefore apply to different profile sets.
-            if (profileCode == "71" || profileCode == "5L")
+            // The same profiles ProcessSpecialProfileDefaultItem alters defaults for.
+            if (profileCode == "71" || profileCode == "5R")
             {
                 return true;
             }

@@ -161,10 +161,9 @@ namespace Ixrerio.Data.SystemDoc
       IHBaseDoc firstChild;
       if (current.GetFirst(out firstChild))
       {
-        // Only the first child in each sibling list has its description trimmed.
-        firstChild.Description = firstChild.Description.Trim();
         do
         {          
+          firstChild.Description = firstChild.Description.Trim();
           IHHeaderDoc headerDoc = firstChild as IHHeaderDoc;
           // Each header's display string is pushed to every header with the same description
           // across the whole main tree.

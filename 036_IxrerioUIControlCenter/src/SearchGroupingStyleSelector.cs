@@ -39,11 +39,10 @@ namespace Ixrerio.UI.ControlCenter
                 return null;
             }
 
-            // A Search-type group gets ExistingFilterDataTemplate; SearchDataTemplate is never
-            // returned here.
+            // A Search-type group gets SearchDataTemplate.
             if (chipItem.SearchType.Equals(FilterSearchType.Search))
             {
-                return ExistingFilterDataTemplate;
+                return SearchDataTemplate;
             }
 
             if (chipItem.SearchType.Equals(FilterSearchType.None))

@@ -38,7 +38,7 @@ namespace Ixrerio.Busi.Windows
         /// <summary>
         /// Checked once per process, so Excel installed later is only seen after a restart.
         /// </summary>
-        private static readonly bool ExcelExists = Registry.DoesPathExist(RegistryRootEnum.ClassesRoot, "software\\classes\\Excel.Application");
+        private static readonly bool ExcelExists = Registry.DoesPathExist(RegistryRootEnum.ClassesRoot, "Excel.Application");
 		private readonly EstData _ed;
         private ProjExtendedPriceData _extData;
         private ProjExtendedPriceCalculator _extCalc;

@@ -33,5 +33,21 @@ namespace Ixrerio.Tests
                 Assert.False(search.Search("screw", true));
             }
         }
+
+        [Fact]
+        public void ExcelIsFoundByItsClassRegisteredUnderTheClassesRoot()
+        {
+            // As an Excel install registers it: HKEY_CLASSES_ROOT\Excel.Application.
+            Assert.NotNull(Core.Sys.Registry.CreateSubKey(Core.Sys.RegistryRootEnum.ClassesRoot, "Excel.Application"));
+            try
+            {
+                // Read in a lambda of its own, so SLGridUtils is initialized after the key exists.
+                Assert.True(new System.Func<bool>(() => SLGridUtils.ExcelExists)());
+            }
+            finally
+            {
+                Core.Sys.Registry.DeletePath(Core.Sys.RegistryRootEnum.ClassesRoot, "Excel.Application");
+            }
+        }
     }
 }

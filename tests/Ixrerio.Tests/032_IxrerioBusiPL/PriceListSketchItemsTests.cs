@@ -36,5 +36,20 @@ namespace Ixrerio.Tests
             Assert.Equal("2x6 stud", studs.FindItemCode(stud6).DisplayName);
             Assert.Equal("2x4 stud", pl.GetPLItem(stud4).Description);
         }
+
+        [Fact]
+        public void ProfileFiveRGetsItsOwnDeckJoistDefaultsApartFromOtherProfiles()
+        {
+            var doc = new PLDoc();
+            doc.PLInfo.SketchTagsVersion = 3;
+            doc.ItemTree.Items.AddItemBefore(null, NewItem("FRM", "2X8X8T", "2x8 treated joist", "SKDDDJ|0|"));
+            doc.ItemTree.Items.AddItemBefore(null, NewItem("FRM", "2X6X8", "2x6 joist", "SKDDDJ|0|^SKDEFAULTS|0|SKDDDJ"));
+            var pl = new PriceList(doc);
+
+            string treated = Item.BuildCode("FRM", "2X8X8T");
+            Assert.False(pl.GetTaggedPLItemList("SKDDDJ", "", null).FindItemCode(treated).IsDefault);
+            Assert.True(pl.GetTaggedPLItemList("SKDDDJ", "5R", null).FindItemCode(treated).IsDefault);
+            Assert.False(pl.GetTaggedPLItemList("SKDDDJ", "", null).FindItemCode(treated).IsDefault);
+        }
     }
 }

@@ -53,5 +53,25 @@ namespace Ixrerio.Tests
             Assert.Equal("Provider", measurement.ProviderName);
             Assert.Equal(new System.DateTime(2020, 5, 6, 7, 8, 9), measurement.DateImported);
         }
+
+        [Fact]
+        public void FixingTheDisplayStringsTrimsEveryHeadersDescription()
+        {
+            var main = new IHMainReferenceDoc2();
+            foreach (string desc in new[] { "ROOF", "WALLS" })
+                main.AppendChild(new IHHeaderDoc { Description = desc });
+            string xml;
+            Assert.True(main.SaveToString(out xml, false));
+            // As read from a file whose header descriptions carry spaces.
+            string text = System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(xml));
+            var loaded = new IHMainReferenceDoc2();
+            Assert.True(loaded.Load(System.Text.Encoding.UTF8.GetBytes(text.Replace(">ROOF<", "> ROOF <").Replace(">WALLS<", "> WALLS <")), false));
+            Assert.False(loaded.HeaderDescExists("WALLS"));
+
+            IHMainReferenceDoc2.FixDisplayStrings(loaded, loaded);
+
+            Assert.True(loaded.HeaderDescExists("ROOF"));
+            Assert.True(loaded.HeaderDescExists("WALLS"));
+        }
     }
 }
