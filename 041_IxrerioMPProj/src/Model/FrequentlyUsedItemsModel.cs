@@ -590,11 +590,8 @@ namespace Ixrerio.MP.Proj.Model
 				String selStr = trans.SelCodeToDisplay(cat, sel);
 				FreqUsedList.Add(new FreqListRow(num, catStr, selStr, desc));
 			}
-			// With no rows RefreshList is skipped, and the grid keeps whatever it showed before.
-			if (FreqUsedList.Count > 0)
-			{
-				this.RefreshList<SmartListRow>(this.FreqUsedList.OfType<SmartListRow>());
-			}
+			// The grid is refreshed even with no rows, so it never keeps the rows of an earlier run.
+			this.RefreshList<SmartListRow>(this.FreqUsedList.OfType<SmartListRow>());
 			// Runs on every path that reaches here, so Create PL and Report are switched off when
 			// the list is empty.
 			this.EnableActions();

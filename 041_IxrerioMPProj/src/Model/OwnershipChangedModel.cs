@@ -33,17 +33,16 @@ namespace Ixrerio.MP.Proj.Model
             SaveAsNewModel saveAsNew = new SaveAsNewModel();
             ProjectResponse response = await saveAsNew.SaveAsNewProject(new EstimateKeyPlus(instance, map.EstimateDoc.Info.ProfileCode, map.EstimateDoc.Info.ProjCode, guid));
 
-            // The local copy is deleted once the server call returns, before its result is
-            // checked, so a failed save still removes it.
-            var estTable = _helper.GetEstTable(instance, userCode);
-            estTable?.DeleteByProjectTask(profileCode, guid);
-
             // The new copy is built against the global state, not the state passed to the
             // constructor.
             EstData map2 = new EstData(GlobalXm8StateWrapper.Xm8State);
 
             if (response.ProjectEstData != null && map2.EstimateDoc.Load(response.ProjectEstData, true))
             {
+                // The local copy is deleted only once the server's new copy has loaded, so a
+                // failed save keeps it.
+                var estTable = _helper.GetEstTable(instance, userCode);
+                estTable?.DeleteByProjectTask(profileCode, guid);
                 return map2;
             }
 

@@ -14,6 +14,8 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Model.App;
 using Ixrerio.MP.Proj.Model.BestPractices;
+using Ixrerio.MP.Proj.Model.CategorySL;
+using Ixrerio.MP.Proj.Model.Dim;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Presenter.BestPractices;
 using Xunit;
@@ -21,8 +23,8 @@ using Xunit;
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// Mends in 041's models: the project preview, the O&amp;P inspection page, the last-sync records and
-    /// the group code list.
+    /// Mends in 041's models: the project preview, the O&amp;P inspection page, the last-sync records,
+    /// the group code list, the category dialog's item and component lists and the dimension variables list.
     /// </summary>
     public class ProjModelMendsTests : IDisposable
     {
@@ -168,6 +170,40 @@ namespace Ixrerio.Tests
             model.DeleteSelectedRows();
 
             Assert.Empty(model.ListData);
+        }
+
+        [Fact]
+        public void OkOnItemOrComponentRowsMarksTheirCategories()
+        {
+            // As CategorySLModel makes the all-items and components lists over a caller's marked categories.
+            var state = ProductDatabase.State(_dataPath, "projmodelmends");
+            var marked = new List<string>();
+            var items = new SelModel(state, new CategorySLParams { _markedCats = marked }, "Sel", SmartListModel.SLFlags.SL_NONE, false);
+            items.GetSelectedRows = () => new List<Core.Data.SmartListRow> { new SelRow(Core.Data.Item.BuildCode("DRY", "1/2"), "Drywall", "SF", "", "", false) };
+            items.OkButton.ButtonCommand.Execute(null);
+            Assert.Equal(new[] { "DRY" }, marked);
+
+            var components = new CmpModel(state, new CategorySLParams { _markedCats = marked }, "Cmp", SmartListModel.SLFlags.SL_NONE, false);
+            components.GetSelectedRows = () => new List<Core.Data.SmartListRow> { new CmpRow("PNT" + "LAB1", "Painter", "HR", "+", "", "L", "LAB1") };
+            components.OkButton.ButtonCommand.Execute(null);
+            Assert.Equal(new[] { "PNT" }, marked);
+        }
+
+        [Fact]
+        public void EachSubroomsVolumeIsListedUnderItsNumberedVariable()
+        {
+            // A room of two subrooms, as DimControlModel's all-variables list shows it.
+            var ed = new EstData(ProductDatabase.State(_dataPath, "projmodelmends"));
+            Assert.True(ed.AttachGroup(ed.RootGroup, new GroupingDoc { Code = "LIVING", Desc = "LIVING", ID = ed.GetNextAvailGrpID(true) }));
+            GroupingDoc room = EstimateBuilder.Room(ed, "LIVING");
+            room.Dim.Add(null, new DimSubroomDoc());
+            room.Dim.Add(null, new DimSubroomDoc());
+            var list = new DimAllVarsSLModel(ed.Xm8State, ed) { GrpDoc = room };
+
+            // The totals' V, then V0 and V1 (as formulas name them), like F0 and F1.
+            var rows = list.ListData.Cast<DimAllVarsSLRow>().ToList();
+            Assert.Equal(new[] { "F", "F0", "F1" }, rows.Where(r => r.Dimension == RS.F_DESC).Select(r => r.Variable));
+            Assert.Equal(new[] { "V", "V0", "V1" }, rows.Where(r => r.Dimension == RS.V_DESC).Select(r => r.Variable));
         }
     }
 }

@@ -144,8 +144,11 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 				string disp;
 				foreach (CmpRow cmpRow in selRows)
 				{
-					// The display code here includes the item part as well as the category.
-					disp = Xm8State.Translator.CatCodeFromDisplay(cmpRow.Code);
+					// The display code here includes the item part as well as the category, so
+					// only its category piece is marked.
+					string dispCat, dispSel;
+					Core.Data.Item.ExtractCodePieces(cmpRow.Code, out dispCat, out dispSel);
+					disp = Xm8State.Translator.CatCodeFromDisplay(dispCat);
 					Params._markedCats.Add(disp);
 				}
 				Params._markedCats.Sort();

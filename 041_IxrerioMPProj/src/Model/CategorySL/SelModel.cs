@@ -222,7 +222,11 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 
                 foreach (SelRow row in rows)
                 {
-                    string code = translator.CatCodeFromDisplay(row.Code);
+                    // Only the category piece of the row's item code is marked.
+                    string dispCat;
+                    string sel;
+                    Item.ExtractCodePieces(row.Code, out dispCat, out sel);
+                    string code = translator.CatCodeFromDisplay(dispCat);
 
                     Params._markedCats.Add(code);
                 }

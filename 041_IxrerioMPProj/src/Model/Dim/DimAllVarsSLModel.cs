@@ -386,9 +386,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
       data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "PC" ), RS.PC_DESC, dimSub.GetPC ( out val ) ? val : 0.0, RS.EWD2_FT, true ) );
       data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "SW" ), RS.SW_DESC, dimSub.GetSW ( out val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
       data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "LW" ), RS.LW_DESC, dimSub.GetLW ( out val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
-      // V is the only subroom row built without the room suffix, so its code is not numbered the
-      // way the other rows are.
-      data.Add ( GetRow ( roomID, nameToUse, posID,   translator.VarCodeToDisplay ( "V" ), RS.V_DESC, dimSub.GetV ( out val ) ? val : 0.0, RS.EWD2_FT + " ³", false ) );
+      data.Add ( GetRow ( roomID, nameToUse, posID,   translator.VarCodeToDisplay ( "V" ), RS.V_DESC, dimSub.GetV ( out val ) ? val : 0.0, RS.EWD2_FT + " ³", true ) );
     }
      
     [NotNull]
