@@ -16,8 +16,13 @@ using Ixrerio.MP.Proj.Model.App;
 using Ixrerio.MP.Proj.Model.BestPractices;
 using Ixrerio.MP.Proj.Model.CategorySL;
 using Ixrerio.MP.Proj.Model.Dim;
+using Ixrerio.MP.Proj.Model.Preferences.Valuation;
+using Ixrerio.MP.Proj.Model.UI;
+using Ixrerio.MP.Proj.Model.VendorInvoice;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Presenter.BestPractices;
+using Ixrerio.MP.Proj.Presenter.Preferences.Valuation;
+using Ixrerio.MP.Proj.Presenter.UI;
 using Xunit;
 
 namespace Ixrerio.Tests
@@ -204,6 +209,61 @@ namespace Ixrerio.Tests
             var rows = list.ListData.Cast<DimAllVarsSLRow>().ToList();
             Assert.Equal(new[] { "F", "F0", "F1" }, rows.Where(r => r.Dimension == RS.F_DESC).Select(r => r.Variable));
             Assert.Equal(new[] { "V", "V0", "V1" }, rows.Where(r => r.Dimension == RS.V_DESC).Select(r => r.Variable));
+        }
+
+        [Fact]
+        public void ResettingTheScheduleAgainShowsTheDefaultsNotTheEdits()
+        {
+            // As the valuation preference pages open the schedule dialog; the user answers Yes to each reset.
+            var defaults = new List<ValuationPricingSchedule> { new ValuationPricingSchedule(0, 1000000, 8), new ValuationPricingSchedule(1000000.01, 2000000, 7) };
+            var dialog = new EldaVioSchedulePresenter(new EldaVioScheduleModel(new List<ValuationPricingSchedule>(), defaults, EldaVioScheduleType.OverheadAndProfit, false));
+            dialog.ShowOkCancel += (question, closed) => closed(Result.Yes, null);
+
+            dialog.ResetToDefaultsCommand.Execute(null);
+            dialog.PricingSchedule[0].PercentageRate = 9;
+            dialog.ResetToDefaultsCommand.Execute(null);
+
+            Assert.Equal(8, dialog.PricingSchedule[0].PercentageRate);
+        }
+
+        [Fact]
+        public void ViewingTheDayCardWithAProjectInTheProfileBuildsIt()
+        {
+            // As the control center opens the day card dialog, with one project in the profile.
+            var state = ProductDatabase.State(_dataPath, "projmodelmends");
+            bool existed;
+            Assert.True(state.Xm8Tables.Estimate.AddIfNotExist("00", "ALPHA-1", state.UserCode, out existed));
+            var dialog = new EvvezoDayCardPresenter(new EvvezoDayCardModel(state))
+            {
+                BeginningDate = new Core.Sys.XWDateTime(2024, 5, 1, 0, 0, 0),
+                EndingDate = new Core.Sys.XWDateTime(2024, 5, 31, 0, 0, 0),
+            };
+
+            // The user clicks View.
+            ((Core.Sys.ButtonControllers.ButtonController)dialog.ButtonList.ButtonList[0]).ButtonCommand.Execute(null);
+
+            Assert.False(dialog.IsBusy);
+        }
+
+        [Fact]
+        public void AnAssignmentWithAnUnreviewedInvoiceRunsTheCheckBeforeComplete()
+        {
+            // An assignment of a company with a vendor schedule, its one invoice not viewed since it went in progress.
+            var ed = EstimateBuilder.Estimate("ASGN-1");
+            ed.Info.AsgnCode = "A1";
+            ed.XNetInfo.ProfileCompanyCode = "CO54";
+            ed.LastInProgressDate = new Core.Sys.XWDateTime(true);
+            ed.VendorInvoices.Add(null, new VendorInvoiceDoc());
+            Ixrerio.Busi.VendorInvoiceBusi.ResetVendorSchedules();
+            try
+            {
+                Ixrerio.Busi.VendorInvoiceBusi.GetVendorScheduleInfo(ed.Xm8State).VendorSchedules.Add(new Ixrerio.Data.SystemDoc.VendorScheduleDoc { DatasetID = "CO54" });
+                Assert.True(VendorInvoiceModel.ShouldRunBeforeComplete(ed));
+            }
+            finally
+            {
+                Ixrerio.Busi.VendorInvoiceBusi.ResetVendorSchedules();
+            }
         }
     }
 }

@@ -348,7 +348,7 @@ namespace Ixrerio.MP.Proj.Model.UI
                       tbl.SelectDocAsync(r.Name, r.Profile, true,
                       (success, estData) =>
                       {
-                          var estimate = (EstimateDoc)estData;
+                          var estimate = estData;
                           ActivityDoc activity;
                           estimate.ClaimInfo.Activities.GetFirst(out activity);
 

@@ -2282,7 +2282,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
         /// <summary>
         /// Walks the invoices while retVal holds and stops at the first one that has every required
         /// screen viewed since the last in-progress date. Wind or hail losses also require the roof
-        /// screen. Whatever is computed, the method returns false.
+        /// screen. Returns what is computed.
         /// </summary>
         public static bool ShouldRunBeforeComplete(EstData ed)
         {
@@ -2313,7 +2313,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                 }
             }
 
-            return false;
+            return retVal;
         }
         #endregion
     }

@@ -64,9 +64,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
 
         internal void ResetToDefaults()
         {
-            // Wraps the default items themselves, not copies, so later edits change the defaults
-            // list's objects too; a second reset shows those edited values.
-            ResetGrid(_defaults);
+            // Wraps copies of the default items, so edits leave the defaults as they were and each
+            // reset shows them again.
+            ResetGrid(_defaults.ConvertAll(d => new ValuationPricingSchedule(d.beginningAmount, d.endingAmount, d.percentageRate)));
         }
 
         internal void SaveData()
