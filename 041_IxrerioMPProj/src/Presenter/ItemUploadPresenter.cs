@@ -133,8 +133,6 @@ namespace Ixrerio.MP.Proj.Presenter
             set
             {
                 _cancel = value;
-                OnChange(() => PercentComplete);
-                OnChange(() => OkVisible);
                 if (Cancel)
                 {
                     // Forcing uploaded to equal the total makes PercentComplete read 100, so
@@ -142,6 +140,8 @@ namespace Ixrerio.MP.Proj.Presenter
                     _numItemsUploaded = _numItemsToUpload;
                     _model.UnlockEstimate();
                 }
+                OnChange(() => PercentComplete);
+                OnChange(() => OkVisible);
             }
         }
 

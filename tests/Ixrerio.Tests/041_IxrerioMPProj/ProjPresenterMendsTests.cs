@@ -21,6 +21,7 @@ using Ixrerio.MP.Proj.Model.Dim;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Presenter.App;
 using Ixrerio.MP.Proj.Presenter.Dim;
+using Ixrerio.MP.Proj.Presenter.VendorExport;
 using Ixrerio.MP.Proj.ViewModel;
 using Xunit;
 
@@ -28,8 +29,8 @@ namespace Ixrerio.Tests
 {
     /// <summary>
     /// Mends in 041's presenters: the payment tracker's item association total, the calendar's
-    /// activity dialog (expenses, process and activity lists), the subroom code list's duplicate and the project
-    /// preview.
+    /// activity dialog (expenses, process and activity lists), the subroom code list's duplicate, the project
+    /// preview and the vendor fields.
     /// </summary>
     public class ProjPresenterMendsTests : IDisposable
     {
@@ -186,6 +187,18 @@ namespace Ixrerio.Tests
 
             Assert.True(presenter.IsInsufficientPrivMessageVisible);
             Assert.False(presenter.IsLoadingData);
+        }
+
+        [Fact]
+        public void AVendorsFieldsAreBuiltWhenNoDataPathsDocumentIsStored()
+        {
+            // A vendor with one text field, on a database whose global data holds no vendor data paths.
+            var vendorDoc = new VendorDoc();
+            vendorDoc.FieldsDoc.Add(new FieldDoc { Type = CustomFieldGenerator.TEXT_TYPE, Path = "Contact.Name" });
+
+            var vendor = new Vendor(ProductDatabase.State(_dataPath, "projpresentermends"), vendorDoc, new VendorDefaultsDoc());
+
+            Assert.True(vendor.HasControls);
         }
     }
 }

@@ -888,7 +888,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
                         SelectProjectType, RS.XV_CONDOBAREWALL) {IsCheckable = true});
                 }
 
-                if (pm.HasManHomeValuations)
+                if (pm.HasCondoABValuations)
                 {
                     ProjectTypes.Add(new ContextMenuController(CONDO_AS_BUILT_VAL_MENU, RS.XV_CONDOASBUILT,
                         SelectProjectType, RS.XV_CONDOASBUILT) {IsCheckable = true});

@@ -226,15 +226,15 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
       var dpDoc = new DataPathsDoc();
       this.EstData.Xm8State.CoreTables.GlobalData.GetAsync(Core.Interface.ITables.GlobalDataType.VendorUIDataPaths, (docBytes) =>
         {
-          // When no bytes come back, onComplete is never called.
+          // When no bytes come back, the fields are built without data paths.
           if (docBytes != null)
           {
             dpDoc.Load(docBytes, true);
             // The loaded doc is copied into DataPaths, so the instance that other code holds stays
             // the same.
             this.DataPaths.CloneReferenceFrom(dpDoc);
-            onComplete.RunAction();
           }
+          onComplete.RunAction();
         });
     }
 
