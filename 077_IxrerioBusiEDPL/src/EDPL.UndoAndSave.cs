@@ -681,9 +681,9 @@ namespace Ixrerio.Busi.EDPL
         DuplicateChecker.GroupMarks.Mark(currGrpID);
       }
       DuplicateChecker.OnComplete = OnTestNotDuplicateComplete;
-      // Starting with OK means the queued duplicates are all accepted unless the view or a caller
-      // changes this answer before the queue is drained.
-      DuplicateChecker.UserAllResponse = ReturnValue.IDP_PL_OK;
+      // Starting with OK to all means the view is asked about each queued duplicate until its
+      // answer changes this response.
+      DuplicateChecker.UserAllResponse = ReturnValue.IDP_PL_ASK_FORM_OKALL;
       CheckForDuplicates(openPlAskUserView, DuplicateChecker);
       openPlAskUserView = null;
       OnTestNotDuplicateComplete = null;

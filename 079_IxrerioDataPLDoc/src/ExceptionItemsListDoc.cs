@@ -40,7 +40,7 @@ namespace Ixrerio.Data.PLDoc
                         var name3 = GetNextAvailExceptionName(name1);
 
                         throw new DuplicateException("", name1, name3,
-                            DuplicateException.DuplicateType.SalesTaxItemList);
+                            DuplicateException.DuplicateType.ExceptionItem);
                     }
                     // The first existing name ordinally greater than the new one marks the insert
                     // point, so the list stays ascending.

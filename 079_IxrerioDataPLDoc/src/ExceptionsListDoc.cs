@@ -39,7 +39,7 @@ namespace Ixrerio.Data.PLDoc
                         var name3 = GetNextAvailExceptionName(name1);
 
                         throw new DuplicateException("", name1, name3,
-                            DuplicateException.DuplicateType.SalesTaxItemList);
+                            DuplicateException.DuplicateType.Exception);
                     }
                     // Inserting before the first greater name keeps the ascending ordinal order
                     // that this scan relies on.

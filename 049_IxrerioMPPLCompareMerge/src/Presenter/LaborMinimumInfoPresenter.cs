@@ -24,16 +24,16 @@ namespace Ixrerio.MP.PLCompareMerge.Presenter {
 
 
         /// <summary>
-        /// Code is assigned after LoadInfo, so LoadInfo reads Code before it is set.
+        /// Code is assigned before LoadInfo, which translates the descriptions with it.
         /// </summary>
         public LaborMinimumInfoPresenter([NotNull] LaborMinimumInfoModel model, [NotNull] Translator translator, [NotNull] string sourceLabel, [NotNull] string targetLabel, [NotNull] string code) : base(model) {
             _translator = translator;
+            Code = code;
             SetupCalcBoxModels();
             LoadInfo();
 
             SourceLabel = sourceLabel;
             TargetLabel = targetLabel;
-            Code = code;
 
             Title = RS.LABOR_MINIMUM_INFO_FOR(Code);
 

@@ -21,12 +21,12 @@ namespace Ixrerio.MP.EWD.Model
             };
 
             var presenter = new Presenter.PLAskUserPresenter(plAskModel);
-            // Try and Delete mark the group. Ignore leaves the all-items response at Delete; any
+            // Yes and Yes to All mark the group. Ignore leaves the all-items response at Delete; any
             // other button becomes that response.
             presenter.WindowClosedEvent += (model) =>
             {
-                if (plAskModel.LastButtonClicked == EDPL.ReturnValue.Try ||
-                    plAskModel.LastButtonClicked == EDPL.ReturnValue.Delete)
+                if (plAskModel.LastButtonClicked == EDPL.ReturnValue.IDP_PL_OK ||
+                    plAskModel.LastButtonClicked == EDPL.ReturnValue.IDP_PL_ASK_FORM_OKALL)
                 {
                     duplicateChecker.GroupMarks.Mark((int)model.Item);
                 }

@@ -94,6 +94,30 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void AddingAnItemTheMarkedRoomAlreadyHoldsAsksTheUserAndYesAddsIt()
+        {
+            GroupingDoc room;
+            EDPL edpl = Project(null, out room);
+            var marks = new GroupMarks();
+            marks.Mark(room.ID);
+            int asked = 0;
+            bool? added = null;
+            // The duplicate question as the item screens open it; the user answers Yes.
+            var dialog = new Ixrerio.MP.EWD.Model.DuplicateItemDialog();
+            dialog.ShowPLAskUserView += ask =>
+            {
+                asked++;
+                ((Core.Sys.ButtonControllers.ButtonController)ask.ButtonListModel.ButtonList[0]).ButtonCommand.Execute(null);
+                ask.DialogClosed();
+            };
+
+            edpl.TestNotDuplicateItem("DRY", "1/2", "+", LinFlags.NONE, null, null, marks, EstimateLines.Drywall(0), ok => added = ok, dialog.OpenPLAskUserView);
+
+            Assert.Equal(1, asked);
+            Assert.True(added);
+        }
+
+        [Fact]
         public void UseCounterGetsOverATruncatedOrUnreadableCountFile()
         {
             var folder = Path.Combine(Path.GetTempPath(), "g6-mil-" + Guid.NewGuid().ToString("N"));

@@ -3,6 +3,7 @@ using System.Text;
 using Ixrerio.Data.PLDoc;
 using Jalterel.Core.Pricelist;
 using Xunit;
+using DuplicateException = Ixrerio.Data.PLDoc.DuplicateException;
 using ICategoriesDoc = Jalterel.Core.Project.ICategoriesDoc;
 
 namespace Ixrerio.Tests
@@ -46,6 +47,20 @@ namespace Ixrerio.Tests
             byte[] again;
             Assert.True(copy.Save(out again, false));
             Assert.Equal(Encoding.UTF8.GetString(xml), Encoding.UTF8.GetString(again));
+        }
+
+        [Fact]
+        public void ATaxExceptionListNameAlreadyInUseIsReportedAsThatKind()
+        {
+            var itemSets = new ExceptionItemsListDoc();
+            itemSets.Add(new Ixrerio.Data.ProjPLShared.ExceptionItemsDoc { Name = "FOOD" });
+            var rules = new ExceptionsListDoc();
+            rules.Add(new Ixrerio.Data.ProjPLShared.ExceptionsDoc { Name = "FOOD" });
+
+            var clash = Assert.Throws<DuplicateException>(() => itemSets.Add(new Ixrerio.Data.ProjPLShared.ExceptionItemsDoc { Name = "FOOD" }));
+            Assert.Equal(DuplicateException.DuplicateType.ExceptionItem, clash.Type);
+            clash = Assert.Throws<DuplicateException>(() => rules.Add(new Ixrerio.Data.ProjPLShared.ExceptionsDoc { Name = "FOOD" }));
+            Assert.Equal(DuplicateException.DuplicateType.Exception, clash.Type);
         }
     }
 }
