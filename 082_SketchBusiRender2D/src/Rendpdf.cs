@@ -31,6 +31,7 @@ namespace Sketch.Busi.Render2D
         private int _width;
         private int _height;
         private int _numMajorObjs;
+        private readonly int _startNumMajorObjs;
         private int _centerOffsetX;
         private int _centerOffsetY;
         private float _font_scale_factor;
@@ -55,7 +56,7 @@ namespace Sketch.Busi.Render2D
 
         public Rendpdf(int numMajorObjs)
         {
-            _numMajorObjs = numMajorObjs;
+            _numMajorObjs = _startNumMajorObjs = numMajorObjs;
         }
 
         #endregion
@@ -96,8 +97,9 @@ namespace Sketch.Busi.Render2D
             _proj = new double[6];
 
             // Scale, viewport, projection and object count are reset per page, so every page is
-            // fitted and font-scaled on its own.
-            _numMajorObjs = 0;
+            // fitted and font-scaled on its own; the count goes back to the one this renderer was
+            // made with.
+            _numMajorObjs = _startNumMajorObjs;
 
             // flip the axes around
             _cb.ConcatCtm(1, 0, 0, -1, 0, _cb.PdfDocument.PageSize.Height);

@@ -204,6 +204,8 @@ namespace Ixrerio.MP.ClaimManager.Model
                                 Extension = "JPG"
                             };
 
+            // The path lookup may take a new EXT ID, so it holds the lock the saves hold.
+            lock (_attachSync)
             switch (type)
             {
                 case AttachmentType.ANNOTATION:

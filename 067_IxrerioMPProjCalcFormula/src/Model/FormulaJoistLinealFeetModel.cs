@@ -118,17 +118,17 @@ namespace Ixrerio.MP.ProjCalcFormula.Model
         /// <param name="HandleValidate">callback function</param>
         public override void ValidateValues([CanBeNull] Action<bool> HandleValidate)
         {
-            // A warning appears when Width is greater than Length, but HandleValidate(true) is
-            // still called afterwards regardless.
+            // A width greater than the length is rejected with a message and HandleValidate is
+            // skipped; equal sides pass.
             if ((SysMath.CompareDoubles(Width, Length) > 0))
             {
                 if (ShowMessage != null)
-                    ShowMessage(false, RS.PROJCALCFORMULA_UI_ERROR_ZERO_IN_QUANTITY, (result, messageBoxModel) =>
+                    ShowMessage(false, RS.PROJCALCFORMULA_UI_JSTLF_ERROR, (result, messageBoxModel) =>
                     {
                         SetFocus();
                     });
             }
-            if (HandleValidate != null)
+            else if (HandleValidate != null)
             {
                 HandleValidate(true);
             }

@@ -74,5 +74,31 @@ namespace Ixrerio.Tests
             xaml.GetDPI(out int dpiX, out int dpiY);
             Assert.True(dpiX > 0 && dpiY > 0);
         }
+
+        // A PDF renderer made for a dense drawing (ten major objects) keeps that count once its
+        // file is started, so its text is drawn smaller than a sparse drawing's at the same scale.
+        [Fact]
+        public void PdfRendererKeepsTheObjectCountItWasMadeWith()
+        {
+            double TextWidth(Rendpdf pdf)
+            {
+                string file = System.IO.Path.GetTempFileName();
+                try
+                {
+                    Assert.True(pdf.Start(file));
+                    pdf.ViewPort(new Rect(0, 0, 100, 100));
+                    pdf.OrthoProjection(0, 100000, 0, 100000, -1, 1);
+                    pdf.GetTextSize("A", out double width, out double height);
+                    pdf.EndDocument();
+                    return width;
+                }
+                finally
+                {
+                    System.IO.File.Delete(file);
+                }
+            }
+
+            Assert.True(TextWidth(new Rendpdf(10)) < TextWidth(new Rendpdf()));
+        }
     }
 }
