@@ -618,7 +618,7 @@ namespace Ixrerio.Busi.DataTransfer
             [CanBeNull]string homePhone,
             [NotNull]IXm8State xm8State)
         {
-            var phoneFormat = xm8State.IsAvailable(AvailableEnum.NA) ? PhoneFormats.unknown : PhoneFormats.NorthAmerica;
+            var phoneFormat = xm8State.IsAvailable(AvailableEnum.NA) ? PhoneFormats.NorthAmerica : PhoneFormats.unknown;
             // Empty or invalid numbers show as an empty cell instead of the raw text; valid ones
             // are normalised by unformatting and reformatting in the chosen format.
             if (string.IsNullOrEmpty(homePhone) || !Core.Data.PhoneFormatting.ValidatePhone(phoneFormat, homePhone))

@@ -305,12 +305,12 @@ namespace Ixrerio.UI.Print
 			return true;
 		}
 		/// <summary>
-		/// This does nothing unless expansion has finished. It deletes the whole temp folder,
+		/// This does nothing while expansion is running. It deletes the whole temp folder,
 		/// including every expanded and merged file.
 		/// </summary>
 		public bool ClearExpandedData()
 		{
-			if (IsExpanding || !IsExpanded)
+			if (IsExpanding)
 			{
 				return false;
 			}

@@ -15,7 +15,8 @@ namespace Ixrerio.Tests
     /// Mends in Ixrerio.Busi.DataTransfer (078): the contents transfer item reads its cost and unit price
     /// back as written; a preferences save whose profile switch fails still calls its completion; a send to several
     /// network addresses puts each address in the outbox package without the delimiter; listing the messages of all
-    /// users ordered by status lists every user's.
+    /// users ordered by status lists every user's; a project's home phone is shown in the North American
+    /// format only where that is available.
     /// </summary>
     public class DataTransferMendsTests : IDisposable
     {
@@ -89,6 +90,26 @@ namespace Ixrerio.Tests
             var messages = new SmartObjectService(state).GetMessages(false, true, new MessagePagedQueryParams { OrderByStatus = true, MaxRows = -1 });
 
             Assert.Equal(new[] { "Gutter", "Roof" }, messages.Select(m => m.Subject).OrderBy(u => u));
+        }
+
+        [Fact]
+        public void AProjectsHomePhoneShowsInTheFormatOfTheRegion()
+        {
+            bool northAmerica = false;
+            IXm8State state = EstimateSyncQueueTests.Stand<IXm8State>.Make((method, args) =>
+            {
+                switch (method.Name)
+                {
+                    case "IsAvailable": return (AvailableEnum)args[0] == AvailableEnum.NA && northAmerica;
+                    case "get_CurrencyInfo": return new CurrencyInfoDoc();
+                    default: return null;
+                }
+            });
+
+            northAmerica = true;
+            Assert.Equal("555-123-4567", DataTransferSelectionRetriever.ProjectRowFromSelectionItem(new EstimateSelectionItem { Name = "SMITH", Extra2 = "5551234567" }, state).HomePhone);
+            northAmerica = false;
+            Assert.Equal("+44 20 7946 0958", DataTransferSelectionRetriever.ProjectRowFromSelectionItem(new EstimateSelectionItem { Name = "JONES", Extra2 = "+44 20 7946 0958" }, state).HomePhone);
         }
     }
 }
