@@ -282,8 +282,8 @@ namespace Core.Rpt.Data
 			}
 			set
 			{
-				// Unlike Top and Left, a value without '|' is ignored here when loading both
-				// orientations, so both widths keep their previous values.
+				// Unlike Top and Left, a value without '|' (as written for a landscape width of 0)
+				// sets only the portrait width when loading both orientations.
 				if(OrientationData.orientationDataLoad == OrientationDataLoad.All)
 				{
 					int i = value.IndexOf('|');
@@ -292,6 +292,8 @@ namespace Core.Rpt.Data
 						SysConvert.StringToFloat(value.Substring(0, i), out _pWidth);
 						SysConvert.StringToFloat(value.Substring(i + 1), out _lWidth);
 					}
+					else
+						SysConvert.StringToFloat(value, out _pWidth);
 				}
 				else if(OrientationData.orientationDataLoad == OrientationDataLoad.Landscape)
 					SysConvert.StringToFloat(value, out _lWidth);

@@ -73,5 +73,21 @@ namespace Ixrerio.Tests
             Assert.Equal("ROOM_NAME EST_ONLY", Names(estimate));
             Assert.Equal("ROOM_NAME XV_ONLY", Names(valuation));
         }
+
+        [Fact]
+        public void TokenWidthWrittenWithoutLandscapeIsReadBack()
+        {
+            // A landscape width of 0 is written as the portrait width alone ("2.5").
+            var saved = new TextToken { PWidth = 2.5f, LWidth = 0f };
+            string xml =
+                "<TEMPLATE Name=\"Estimate\"><S Name=\"BODY\"><S Name=\"ROOMS\">" +
+                  "<T Name=\"ROOM_NAME\" Type=\"TEXT\" Width=\"" + saved.WidthOrientations + "\"/>" +
+                "</S></S></TEMPLATE>";
+            var doc = new ReportDoc();
+            Assert.True(doc.ReadFromString(xml));
+            Section rooms = new ReportDocExt(doc) { DefinitionDocType = DefinitionTypeEnum.Estimate }.GetSectionFromNodePath(ROOMS_PATH, "", false);
+
+            Assert.Equal(2.5f, Assert.IsType<TextToken>(rooms.Children[0]).PWidth);
+        }
     }
 }

@@ -2204,7 +2204,7 @@ namespace XV.UI.Residential
 
 							room.TotalSF = sqFtg;
 							XVData.SaveRoomSize(ref room, sqFtg);
-							AddPorchMaterial(ref room, rsMaterial);
+							AddPorchMaterial(ref room, _pXVWrit.Translator.IHEldaVioDispToReal(rsMaterial, _pXVData.ProfileCode));
 							room.Covered = covered;
 							room.Enclosed = enclosed;
 

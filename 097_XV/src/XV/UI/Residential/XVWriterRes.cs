@@ -1318,7 +1318,7 @@ namespace XV.UI.Residential
 					bool saveInNav = InNavigate;
 					InNavigate = false;
 					// Condo estimates have no foundation page, so a request for page 1 is
-					// redirected. Rewind goes on to the next page (2, exterior) and any other
+					// redirected. Next goes on to the next page (2, exterior) and any other
 					// command falls back to the previous one (0, owner info).
 					if (cmd == NavigateCommand.NAVIGATE_NEXT)
 						Navigate(NavigateCommand.NAVIGATE_TO, GetNextChildID(toID));
