@@ -43,8 +43,8 @@ namespace Ixrerio.Db.Tables
 
         /// <summary>
         /// Reads names in ascending order and then narrows the range by names: with 50 rows, start
-        /// 10 and stop 20, the second query keeps names after the one at row 10 and before the one
-        /// at row 20.
+        /// 10 and stop 20, the second query keeps names from the one at row 10 to before the one
+        /// at row 20. A start at or past the row count gives no rows.
         /// </summary>
         public bool GetKeys(int start, int stop, [CanBeNull] out System.Data.DataRowCollection rows)
         {
@@ -55,12 +55,18 @@ namespace Ixrerio.Db.Tables
             var whereConditions = GetFilterConditions();
             if (GetDataRows(new[] { colName }, whereConditions, orderBy, out rows))
             {
+                if (start != 0 && rows.Count <= start)
+                {
+                    rows.Clear();
+                    return true;
+                }
+
                 // Get start and stop keys
                 if (rows.Count > start && start != 0)
-                    whereConditions.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.GreaterThan, GetColumnAsString(colName, rows[start])));
+                    whereConditions.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, GetColumnAsString(colName, rows[start])));
 
                 // When there are no more than stop rows, no upper bound is added and every row
-                // after start is returned.
+                // from start on is returned.
                 if (rows.Count > stop)
                     whereConditions.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.LessThan, GetColumnAsString(colName, rows[stop])));
             }

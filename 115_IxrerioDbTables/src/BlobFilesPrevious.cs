@@ -281,14 +281,14 @@ namespace Ixrerio.Db.Tables
 			var whereConditions = GetWhereConditions(isSetup, file, priority);
 			var columnValues = new[]
 			{
-				new ColumnValue(colPriority, 0),
+				new ColumnValue(colPriority, -1),
 			};
 			// The move stops if no row, or more than one row, matches the given key.
 			if (Update(columnValues, whereConditions) != 1) // should only match one row
 				return false;
 
             whereConditions = GetWhereConditions(isSetup, file, -1);
-			// The moved row now has priority 0 and is included here, so it ends up with 1 after
+			// The moved row now has priority -1 and is included here, so it ends up with 0 after
 			// the shift.
 			whereConditions.And(new WhereCondition(colPriority, WhereCondition.CompareTypeEnum.LessThan, priority));
 			columnValues = new[]

@@ -61,7 +61,7 @@ namespace Ixrerio.Db.Tables
                 new Column("deleted_by", Column.DataTypeEnum.String, true, 256, 0, false, true, null, StringCaseEnum.Upper, false),
                 new Column("profile", Column.DataTypeEnum.String, false, CoreTables.dbLengthProfile, 0, CoreTables.dbFixedProfileLength, true, null, StringCaseEnum.Upper, false),
                 
-                new Column("project_name", Column.DataTypeEnum.String, false, 20, 0, false, true, null, StringCaseEnum.Upper, false),
+                new Column("project_name", Column.DataTypeEnum.String, false, 20, 0, false, true, null, StringCaseEnum.Unknown, false),
                 new Column("insured_name", Column.DataTypeEnum.String, true, 160, 0, false, true),
                 new Column("claim_number", Column.DataTypeEnum.String, true, 40, 0, false, true),
                 new Column("project_status", Column.DataTypeEnum.Integer, true, -1, 0, false, true),

@@ -134,11 +134,17 @@ namespace Ixrerio.Db.Tables
             if (GetDataRows(new int[] { colName }, where, orderBy, out rows))
             {
                 // The first query reads all names in order; a row's name at start and at stop then
-                // bound the second query. Start 0 needs no lower bound, and a bound past the row
-                // count is dropped, so the range runs to that end.
+                // bound the second query, the start row kept. Start 0 needs no lower bound, a stop
+                // past the row count is dropped, so the range runs to the end, and a start past it
+                // gives no rows.
+                if (start != 0 && rows.Count <= start)
+                {
+                    rows.Clear();
+                    return true;
+                }
                 if (rows.Count > start && start != 0)
                 {
-                    where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.GreaterThan, GetColumnAsString(colName, rows[start])));
+                    where.And(new WhereCondition(colName, WhereCondition.CompareTypeEnum.GreaterThanOrEqual, GetColumnAsString(colName, rows[start])));
                 }
                 if (rows.Count > stop)
                 {

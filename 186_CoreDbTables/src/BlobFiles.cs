@@ -285,9 +285,9 @@ new Column("modified",  Column.DataTypeEnum.XDateTime, true, 0, 0)
     public bool MoveToTopPriority(bool isSetup, [NotNull] string file, int priority) {
       var where = GetWhereConditions(isSetup, file, priority);
       ColumnValue[] columnValues = new ColumnValue[] {
-        new ColumnValue(colPriority, val: 0)
+        new ColumnValue(colPriority, val: -1)
       };
-      // Fails unless exactly one row was moved to priority 0.
+      // Fails unless exactly one row was moved to priority -1, which the shift below makes 0.
       if (Update(columnValues, where) != 1) { return false; }
       
       where = GetWhereConditions(isSetup, file, -1);

@@ -478,7 +478,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         private async Task<bool> DeleteProjectAsync(ProjectGridRow project, List<ProjectGridRow> failedProjectDeletions, List<ProjectGridRow> deletedProjects, bool refresh = true)
         {
             var deletionResult = await DeleteCloudProjectAsync(project, refresh);
-            if (deletionResult.Successful)
+            if (deletionResult?.Successful == true)
             {
                 deletedProjects.Add(project);
                 // Projects is bound to the UI, so the row is removed synchronously on the captured
@@ -491,7 +491,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
                 return await Task.FromResult(true);
             }
-            if (deletionResult.ErrorType == NetworkTaskException.ErrorType.Conflict)
+            if (deletionResult?.ErrorType == NetworkTaskException.ErrorType.Conflict)
                 return await Task.FromResult(false);
 
             failedProjectDeletions.Add(project);
@@ -542,7 +542,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         {
             var deletionResult = await _model.ListModel.ConnectToDeleteProject(projectToDelete.CloudEstimate, false);
             // A null result is followed by a refresh when refresh is true. It is then handed back
-            // to the caller, whose Successful check would throw on it.
+            // to the caller, which records the row as failed.
             if (deletionResult == null && refresh)
             {
                 Refresh();

@@ -164,6 +164,22 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void ADeletedEstimateKeepsTheCaseOfItsProjectName()
+        {
+            Xm8Tables tables = NewTables();
+            var deleted = new DeletedEstimates(tables.Database, null, tables);
+            Assert.True(deleted.Create());
+            Assert.True(deleted.Add(new DeletedEstimateRecord
+            {
+                Instance = 3, ProjectID = "Smith Roof_00", Timestamp = new Core.Sys.XWDateTime(true),
+                ProfileCode = "00", ProjectName = "Smith Roof", DeletedBy = "ADJ1",
+            }));
+
+            List<DeletedEstimateSelectionItem> items = deleted.GetSelectionItems("Smith Roof_00");
+            Assert.Equal(new[] { "Smith Roof" }, items.Select(i => i.ProjectName));
+        }
+
+        [Fact]
         public void ACopyOfUserProfileDataKeepsTheUserFilter()
         {
             UserProfileData userData = NewTables().UserProfileDataTable;

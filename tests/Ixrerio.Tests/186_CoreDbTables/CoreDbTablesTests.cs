@@ -147,6 +147,22 @@ namespace Ixrerio.Tests
         }
 
         [Fact]
+        public void MovingABlobFileRecordToTheTopPriorityPutsTheOldTopSecond()
+        {
+            string file;
+            BlobFiles blobFiles = NewDatabase(out file).BlobFilesTable;
+            for (int priority = 0; priority < 2; priority++)
+                Assert.True(blobFiles.Add(new BlobFileRecord { File = "pl.zip", Priority = priority, Directory = "/data/p" + priority, IsCurrent = true, LastModified = new XWDateTime(true) }));
+
+            Assert.True(blobFiles.MoveToTopPriority(false, "pl.zip", 1));
+            BlobFileRecord rec;
+            Assert.True(blobFiles.Get(false, "pl.zip", 0, out rec));
+            Assert.EndsWith("p1", rec.Directory);
+            Assert.True(blobFiles.Get(false, "pl.zip", 1, out rec));
+            Assert.EndsWith("p0", rec.Directory);
+        }
+
+        [Fact]
         public void SketchSymbolsOfTwoInstancesAreReadAndDeletedTogether()
         {
             string file;
