@@ -8,8 +8,8 @@ namespace Ixrerio.Busi.PLData
     using Ixrerio.Interface.ITables;
 
     /// <summary>
-    /// Editing context for one exception item set. It also passes the STaxItemList data type to the
-    /// base, so base behaviour tied to data type treats it as an item list.
+    /// Editing context for one exception item set. It passes the Exception data type, the type of
+    /// its view, to the base, so its data path names an exception item set and not an item list.
     /// </summary>
     [ ClassCertified ( NoMonetaryCalculations = true ) ]
     public class ExceptionItem_Context : BaseContext
@@ -40,7 +40,7 @@ namespace Ixrerio.Busi.PLData
         internal ExceptionItem_Context ( [ NotNull ] PriceList pl,
                 [ NotNull ] ExceptionItemDocView view,
                 PL_Context parent, UndoList undoList )
-            : base ( pl, PLDataType.STaxItemList, undoList )
+            : base ( pl, PLDataType.Exception, undoList )
         {
             _view = view;
             _parent = parent;

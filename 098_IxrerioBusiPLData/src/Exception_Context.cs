@@ -8,8 +8,8 @@ namespace Ixrerio.Busi.PLData
     using Ixrerio.Interface.ITables;
 
     /// <summary>
-    /// Editing context for one exception set. It is built with the STaxItemList data type, so
-    /// anything in the base class that depends on the data type treats it as an item list.
+    /// Editing context for one exception set. It is built with the TaxableDefaults data type, the
+    /// type of its view, so its data path names an exception set and not an item list.
     /// </summary>
     [ ClassCertified ( NoMonetaryCalculations = true ) ]
     public class Exception_Context : BaseContext
@@ -40,7 +40,7 @@ namespace Ixrerio.Busi.PLData
         internal Exception_Context ( [ NotNull ] PriceList pl,
                 [ NotNull ] ExceptionDocView view,
                 PL_Context parent, UndoList undoList )
-            : base ( pl, PLDataType.STaxItemList, undoList )
+            : base ( pl, PLDataType.TaxableDefaults, undoList )
         {
             _view = view;
             _parent = parent;

@@ -1142,7 +1142,6 @@ namespace Ixrerio.Busi.PLData
             containerDoc = new TransferContainerDoc();
             // PasteCat checks this currency against the target price list before pasting.
             containerDoc.Currency = _plDocView._pl.PLDoc.PLInfo.Currency;
-            TransferCategoryDoc catContainerDoc = new TransferCategoryDoc();
             foreach (string cat in categories)
             {
                 totalToCopy++;
@@ -1157,8 +1156,8 @@ namespace Ixrerio.Busi.PLData
                     Cat_Context catContext = GetCat(index);
                     CategoryDoc catDoc = ((CatDocView)catContext.GetView())._doc;
 
-                    // One transfer doc is refilled on every pass of the loop and added again each
-                    // time.
+                    // Each category gets a transfer doc of its own, filled from it and added.
+                    TransferCategoryDoc catContainerDoc = new TransferCategoryDoc();
                     catContainerDoc.FillFromPLCat(catDoc);
 
                     containerDoc.Categories.Add(catContainerDoc);

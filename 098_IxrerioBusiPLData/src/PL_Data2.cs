@@ -395,9 +395,9 @@ namespace Ixrerio.Busi.PLData
 			PLDoc doc = null;
 			if (!Xm8State.Xm8Tables.PriceList.SelectDoc(name, out doc, out his))
 			{
-				// badCRC is set only when a document came back and its CRC check passed. A null
-				// document always gives false.
-				badCRC = doc != null && doc.TestCRC();
+				// badCRC is set only when a document came back and its load failed on the CRC
+				// check. A null document always gives false.
+				badCRC = doc != null && doc.LastErrorType == XactDocErrorType.CRCError;
 				reason = RS.PLD_CANT_OPEN_PL(his);
 				return false;
 			}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Core.Sys;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.PLData;
 using Ixrerio.Busi.Transfer;
@@ -151,6 +152,61 @@ namespace Ixrerio.Tests
 
             Assert.NotNull(data.Undo(out int[] affected));
             Assert.Contains(dry, affected);
+        }
+
+        [Fact]
+        public void UndoingAnExceptionSetRenameLeavesASalesTaxItemListOfTheSameNameAlone()
+        {
+            var data = PLDataTests.Load(PLDataTests.NewPL("Seattle"));
+            Assert.Null(data.AddSTaxItemList(out int list, "Groceries"));
+            Assert.Null(data.AddExceptions(out int set, "Groceries"));
+            Assert.Null(data.GetExceptions(set).SetName("Food"));
+
+            data.Undo(out int[] affected);
+
+            Assert.DoesNotContain(list, affected);
+        }
+
+        [Fact]
+        public void CopyingTwoCategoriesPastesEachWithItsOwnDescription()
+        {
+            var source = PLDataTests.Load(PLDataTests.NewPL("Seattle", ("DRY", "Drywall"), ("PNT", "Painting")));
+            var to = PLDataTests.NewPL("Portland");
+            var target = PLDataTests.Load(to);
+            Assert.True(source.CopyCat(new[] { "DRY", "PNT" }, out TransferContainerDoc clip, false));
+
+            Assert.True(target.PasteCat(clip, null));
+
+            Assert.True(to.Categories.Get("DRY", out CategoryDoc dry));
+            Assert.Equal("Drywall", dry.Desc);
+            Assert.True(to.Categories.Get("PNT", out CategoryDoc pnt));
+            Assert.Equal("Painting", pnt.Desc);
+        }
+
+        [Fact]
+        public void OpeningAStoredListWhoseCrcDoesNotMatchReportsABadCrc()
+        {
+            Assert.True(PLDataTests.NewPL("Seattle", ("DRY", "Drywall")).Save(out byte[] saved, false));
+            // The stored CRC no longer matches the list, as after a change outside the program.
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(
+                System.Text.RegularExpressions.Regex.Replace(System.Text.Encoding.UTF8.GetString(saved), "XD_CRC=\"\\d+\"", "XD_CRC=\"1\""));
+            var data = new PL_Data2();
+            string reason = null;
+            // The table answers as its SelectDoc does: a new document for a missing name, else the stored
+            // one as loaded, and whether it loaded cleanly.
+            Assert.True(data.SetXm8State(PLDataTests.State(args =>
+            {
+                var doc = new PLDoc();
+                bool loaded = (string)args[0] == "Seattle" && doc.Load(bytes, false) && doc.LastErrorType == XactDocErrorType.None;
+                args[1] = doc;
+                args[2] = loaded ? null : "cannot be read";
+                return loaded;
+            }), ref reason), reason);
+
+            Assert.False(data.Open("Seattle", false, ref reason, out bool badCRC));
+            Assert.True(badCRC);
+            Assert.False(data.Open("Tacoma", false, ref reason, out badCRC));
+            Assert.False(badCRC);
         }
     }
 }

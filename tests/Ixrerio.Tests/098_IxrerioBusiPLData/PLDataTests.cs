@@ -21,14 +21,15 @@ namespace Ixrerio.Tests
         /// <summary>
         /// The program's state (IXm8State) as the price-list data work meets it: every interface it hands out
         /// answers with defaults, the price-list table grants each lock (and records its mode), no feature is
-        /// available, and lists and records come back empty.
+        /// available, and lists and records come back empty. A selectDoc given answers the price-list table's SelectDoc.
         /// </summary>
         sealed class StateFake : RealProxy
         {
             public readonly List<LockTypeEnum> Locks;
-            StateFake(Type type, List<LockTypeEnum> locks) : base(type) { Locks = locks; }
+            readonly Func<object[], object> _selectDoc;
+            StateFake(Type type, List<LockTypeEnum> locks, Func<object[], object> selectDoc = null) : base(type) { Locks = locks; _selectDoc = selectDoc; }
 
-            public static T Make<T>(List<LockTypeEnum> locks) => (T)new StateFake(typeof(T), locks).GetTransparentProxy();
+            public static T Make<T>(List<LockTypeEnum> locks, Func<object[], object> selectDoc = null) => (T)new StateFake(typeof(T), locks, selectDoc).GetTransparentProxy();
 
             public override IMessage Invoke(IMessage msg)
             {
@@ -44,12 +45,14 @@ namespace Ixrerio.Tests
                     Locks.Add((LockTypeEnum)args[1]);
                     result = true;
                 }
+                else if (method.Name == "SelectDoc" && _selectDoc != null)
+                    result = _selectDoc(args);
                 else if (ret == typeof(bool))
                     result = method.Name != "IsAvailable";
                 else if (ret.IsGenericType && ret.GetGenericTypeDefinition() == typeof(IEnumerable<>))
                     result = Array.CreateInstance(ret.GetGenericArguments()[0], 0);
                 else if (ret.IsInterface)
-                    result = new StateFake(ret, Locks).GetTransparentProxy();
+                    result = new StateFake(ret, Locks, _selectDoc).GetTransparentProxy();
                 else if (ret.IsValueType && ret != typeof(void))
                     result = Activator.CreateInstance(ret);
                 else
@@ -70,6 +73,8 @@ namespace Ixrerio.Tests
             Assert.True(data.LoadPL(new PriceList(doc), readOnly, ref reason), reason);
             return data;
         }
+
+        internal static IXm8State State(Func<object[], object> selectDoc) => StateFake.Make<IXm8State>(new List<LockTypeEnum>(), selectDoc);
 
         internal static PLDoc NewPL(string name, params (string code, string desc)[] cats)
         {
