@@ -51,7 +51,7 @@ namespace Ixrerio.UI.Proj
 				calcMod.Formulas = estData.Translator.CalcFormulaListToDisplay(forms);
 			}
 
-			var calcPopMod = new PopupCalculatorModel();
+			var calcPopMod = new PopupCalculatorModel(calcMod);
 
 			if (showSubroomList)
 			{

@@ -156,12 +156,10 @@ namespace Ixrerio.MP.ControlCenter.Model
                 // Clear the items in the list model.
                 _uiContext.Send((x) => ProjectsOnCloud.ListItems.Clear(), null);
 
-                lock (ProjectsAccess)
+                // The lock is taken on the UI thread, so this thread holds none while it waits there.
+                if (clear)
                 {
-                    if (clear)
-                    {
-                        _uiContext.Send((x) => Projects.Clear(), null);
-                    }
+                    _uiContext.Send((x) => { lock (ProjectsAccess) Projects.Clear(); }, null);
                 }
 
                 var result = await ProjectsOnCloud.GetPagedProjectsFromServerAsync();
@@ -191,10 +189,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                         gridRows.Add(model);
                     }
 
-                    lock (ProjectsAccess)
-                    {
-                        _uiContext.Send((x) => Projects.AddRange(gridRows), null);
-                    }
+                    _uiContext.Send((x) => { lock (ProjectsAccess) Projects.AddRange(gridRows); }, null);
                 }
 
                 // onComplete runs on the UI thread even when the request failed.

@@ -506,9 +506,9 @@ namespace Ixrerio.MP.ControlCenter.Model
       {
         if (saved)
         {
-          // The recent projects list is moved from the old name to the new one only after a
-          // successful save. The list refresh happens only then as well.
-          _state.LastUsedProjectsDoc.UpdateRecentProjectsList(estRecord.Profile, _oldProjectName, _projectName);
+          // The recent projects list is moved from the old name to the validated new one only after
+          // a successful save; a refused name leaves it. The list refresh happens only then as well.
+          _state.LastUsedProjectsDoc.UpdateRecentProjectsList(estRecord.Profile, _oldProjectName, projectName ?? _oldProjectName);
           _refreshList?.Invoke();
         }
       });

@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Menu.Preferences;
@@ -23,6 +25,7 @@ namespace Ixrerio.Tests
         public void Dispose()
         {
             DashboardPresenterBase.Xm8State = null;
+            Shared.Data.GlobalXm8StateWrapper.Xm8State = null;
             if (Directory.Exists(_dataPath))
                 Directory.Delete(_dataPath, true);
         }
@@ -77,6 +80,53 @@ namespace Ixrerio.Tests
             var model = new ProjectPreferencesModel(new ProjectMenu(null, 0, state));
 
             model.ResequenceOnComplete = !model.ResequenceOnComplete;
+        }
+
+        /// <summary>
+        /// The program's UI thread as the cloud list meets it: work sent to it runs on that other thread, which is first
+        /// busy looking a row up (GetProject, as the presenters do when a sync message comes in).
+        /// </summary>
+        private sealed class BusyUiContext : SynchronizationContext
+        {
+            public CloudProjectsModel Model;
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                var ui = new Thread(() => { Model.GetProject("none"); d(state); }) { IsBackground = true };
+                ui.Start();
+                ui.Join();
+            }
+        }
+
+        [Fact]
+        public void AReloadOfTheCloudListOffTheUiThreadClearsItWhileTheUiThreadLooksUpARow()
+        {
+            Xm8State state = ProductDatabase.State(_dataPath, "cloudmends");
+            // As the program's login leaves it: the cloud list model takes its state and preferences from here.
+            Shared.Data.GlobalXm8StateWrapper.Xm8State = state;
+            Shared.Managers.FactoryManager.PreferenceFactory = new Ixrerio.MP.Global.Model.PreferenceFactory();
+            // The model is made on the UI thread and sends its grid changes through that thread's context.
+            var ui = new BusyUiContext();
+            SynchronizationContext saved = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(ui);
+            CloudProjectsModel model;
+            try
+            {
+                model = ui.Model = new CloudProjectsModel(state) { PageSize = 50 };
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(saved);
+            }
+            var cleared = new ManualResetEventSlim();
+            model.Projects.CollectionChanged += (s, e) => cleared.Set();
+
+            // As the filter's setter runs it: on a pool thread, reloading from the first row.
+            Task download = Task.Run(() => model.GetEstimateListFromCloudAsync(model.PageSize, true));
+
+            Assert.True(cleared.Wait(TimeSpan.FromSeconds(30)), download.Exception?.ToString() ?? "the grid was never cleared");
+            // The server request that follows has no server here.
+            Record.Exception(() => download.Wait(TimeSpan.FromSeconds(30)));
         }
     }
 }
