@@ -637,14 +637,14 @@ namespace Core.UI
 
 			int ButtonLeft = this.PointToScreen(_winButton.Location).X;
 			// If a drop-down starting at the button's left edge would run past the screen's
-			// working area, the anchor is flipped.
+			// working area, the anchor is flipped to the button's right edge.
 			if (ButtonLeft + _winButton.DropDownSize.Width > screen.WorkingArea.Right)
 			{
-				_winButton.DropDownAnchor = DropDownAnchor.Left;
+				_winButton.DropDownAnchor = DropDownAnchor.Right;
 			}
 			else
 			{
-				_winButton.DropDownAnchor = DropDownAnchor.Right;
+				_winButton.DropDownAnchor = DropDownAnchor.Left;
 			}
 
 		}

@@ -529,14 +529,14 @@ namespace Ixrerio.Busi.ProjReprice
         }
             
         /// <summary>
-        /// The record carries the price-list item passed in or the estimate clone, not the target
-        /// copy that holds the entered prices.
+        /// The record carries the target copy, which holds the entered prices over the price-list
+        /// item passed in or the estimate clone.
         /// </summary>
         internal RepriceRecord GetRepriceRecord()
         {
             return new RepriceRecord()
             {
-                plTr = _pricelistTransferItem,
+                plTr = _targetPricelistItem,
                 sTr = _estimateTransferItem,
                 sumID = _estimateTransferItem.RefSumItemID
             };
@@ -554,7 +554,7 @@ namespace Ixrerio.Busi.ProjReprice
             TransferItemActivityDoc act;
             // When the target copy has no activity of that code, the entered price is kept only in
             // this object.
-            if(_targetPricelistItem.ItemActivities.Get(_pricelistTransferItem.Act, out act))
+            if(_targetPricelistItem.ItemActivities.Get("-", out act))
             {
                 act.SetUnitPrice(RemovePrice, _targetPricelistItem.Homeowner, _unitPriceDecimalPlaces);
             }
@@ -571,7 +571,7 @@ namespace Ixrerio.Busi.ProjReprice
             TransferItemActivityDoc act;
             // When the target copy has no activity of that code, the entered price is kept only in
             // this object.
-            if(_targetPricelistItem.ItemActivities.Get("-", out act))
+            if(_targetPricelistItem.ItemActivities.Get("+", out act))
             {
                 act.SetUnitPrice(ReplacePrice, _targetPricelistItem.Homeowner, _unitPriceDecimalPlaces);
             }

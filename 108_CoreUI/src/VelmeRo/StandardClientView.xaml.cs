@@ -16,8 +16,8 @@ namespace Core.UI.VelmeRo {
 		public StandardClientView() {
 			this.InitializeComponent();
 
-            // Window grows to fit its content, so Width and Height used for placement below are
-            // what the layout produced.
+            // Window grows to fit its content, so the placement in OnInitialize waits for the
+            // layout's size (ActualWidth and ActualHeight once loaded).
             this.SizeToContent = System.Windows.SizeToContent.WidthAndHeight;
 
             // Telerik: Define the style used for the abort button
@@ -49,14 +49,16 @@ namespace Core.UI.VelmeRo {
             // taskbar uncovered.
             if (_presenter.Style == Core.MP.VelmeRo.Model.ClientStyleEnum.NormalAutoClose) {
                 this.WindowStartupLocation = WindowStartupLocation.Manual;
-                this.Left = workArea.Right - this.Width;
-                this.Top = workArea.Bottom - this.Height;
+                this.Loaded += (s, e) => {
+                    this.Left = workArea.Right - this.ActualWidth;
+                    this.Top = workArea.Bottom - this.ActualHeight;
+                };
             }
             // The status-only (startup) style docks to the bottom-left only when SideWin is set, otherwise the
             // startup location is kept.
             if (_presenter.Style == Core.MP.VelmeRo.Model.ClientStyleEnum.StatusOnly && _presenter.SideWin) {
                 this.Left = workArea.Left;
-                this.Top = workArea.Bottom - this.Height;
+                this.Loaded += (s, e) => this.Top = workArea.Bottom - this.ActualHeight;
             }
         }
         /// <summary>
